@@ -1,0 +1,55 @@
+using TalriRo;
+using WelteRex;
+using PrineVo;
+using PrineVo.Locks;
+using FluentScheduler;
+using NLog;
+using System;
+using System.Data;
+
+namespace RalnoDex.Jobs
+{
+    /// <summary>
+    /// Job auto khóa sổ
+    /// </summary>
+    public class KhoaSoJob : BaseLockedJob
+    {
+        public static void Schedule(Registry registry)
+        {
+            if (AppTypes.IsPos)
+            {
+                if (ThamSoHeThong.AutoKhoaSo)
+                {
+                    registry.Schedule(new KhoaSoJob()).WithName("Run Khoa So Auto")
+                    .ToRunNow().AndEvery(2).Hours().DelayFor(5).Minutes();
+                }
+            }
+        }
+
+        /// <summary>
+        /// This key differs from the job name, so the last-run record lives under
+        /// "AutoKhoaSoLastRun".
+        /// </summary>
+        protected override string LockKey => "AutoKhoaSoLastRun";
+
+        // Daily check is enabled for this job
+        protected override bool CheckDailyRun => true;
+
+        /// <summary>
+        /// Runs every 2 hours, but the daily check allows only one successful run per day.
+        /// </summary>
+        protected override void ExecuteJob()
+        {
+            // The setting is read again here, so disabling it at runtime stops the work even
+            // though the job is still scheduled.
+            if (!ThamSoHeThong.AutoKhoaSo || !AppTypes.IsPos) return;
+            // Closes the books up to yesterday; in the first days of a month or year, @DenNgay
+            // falls in an earlier period than @Nam and @Thang.
+            Db.ProcNonQuery("S10S_CapNhatKhoaSoChungTu",
+                "@Nam", SqlDbType.Int, DateTime.Now.Year,
+                "@DenNgay", DateUtils.SqlValue(DateTime.Now.AddDays(-1)),
+                "@Thang", SqlDbType.Int, DateTime.Now.Month,
+                "@type", SqlDbType.Int, 1);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using TalriRo;
+using PrineVo;
+using System;
+using System.Data;
+
+namespace RalnoDex.Jobs
+{
+    public class KhoaSoJob : BaseLockedJob
+    {
+        protected override string LockKey => JobDefinitions.KhoaSo.Key;
+
+        protected override bool CheckDailyRun => true;
+
+        protected override void ExecuteJob()
+        {
+            if (!ThamSoHeThong.AutoKhoaSo || !AppTypes.IsPos) return;
+
+            // Locks entries up to yesterday so today's documents stay open. Year and month are
+            // taken from today's date.
+            Db.ProcNonQuery("S10S_CapNhatKhoaSoChungTu",
+                     "@Nam", SqlDbType.Int, DateTime.Now.Year,
+                     "@DenNgay", DateUtils.SqlValue(DateTime.Now.AddDays(-1)),
+                     "@Thang", SqlDbType.Int, DateTime.Now.Month,
+                     "@type", SqlDbType.Int, 1);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace RalnoDex
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            var fr = new SchedulerManager(selftStart: true);
+            Application.Run(fr);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Sydara.Forms;
+using TalriRo.Setting;
+using PrineVo;
+using System;
+using System.Windows.Forms;
+
+namespace ToolDatabase
+{
+    internal static class Program
+    {
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            // Must run before any window exists, so it comes before creating the forms below.
+            Application.SetCompatibleTextRenderingDefault(false);
+            SydaraTabs.SetDpiAware();
+
+            // The script tab is added by invoking on the container's thread.
+            System.Windows.Forms.ApplicationContext context = SydaraTabs.NewAppContext(new FrmDbManager(), container => container.Invoke(new Action(() => TalriRo.MainUI.AddTabForm.Invoke(new FrmRunScript(true)))));
+            System.Windows.Forms.Application.Run(context);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Data.SqlClient;
+using TalriRo;
+using WelteRex;
+using PrineVo;
+using PrineVo.ImportExport;
+using PrineVo.Views;
+using WGSystem.S00.S01Tiendo;
+using PrineVo.FormFactory.Interfaces;
+using PrineVo.FormExtensions;
+
+namespace EvteRo
+{
+    /// <summary>
+    /// Approval policy entity. The header is read from sys_ApprovalPolicies and the rules from
+    /// sys_ApprovalRules, both keyed by PolicyID.
+    /// </summary>
+    public class ApprovalEntity : FormChungTuEntity
+    {
+        public ApprovalEntity(string id1, bool copy) : base()
+        {
+            Counter = ModCounter.DeNghiNK;
+            ID1 = id1;
+            IsCopy = copy;
+            this.EntityType = EntityTableType._113_SD_DE_NGHI_NHAP_KHO;
+            // Document numbers for policies are not derived from the creation date.
+            ID2ByCreateDate = false;
+            Mode = string.IsNullOrEmpty(ID1) || IsCopy ? Status_Form.Add : Status_Form.Edit;
+            HasLangParam = false;
+            SqlGetInfo = @"select * from sys_ApprovalPolicies where PolicyID = @ID1";
+            SqlGetItem = @"select * from sys_ApprovalRules where PolicyID = @ID1";
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using TalriRo;
+using PrineVo;
+using PrineVo.Sync;
+using LiteDB;
+
+namespace EvteRo.DataSync
+{
+    [Serializable]
+    public class HangHoaMaBoItem : IRow
+    {
+        /// <summary>
+        /// Keyed by the child code alone, so a child used in two kits keeps just one parent link in
+        /// the cache.
+        /// </summary>
+        [BsonId]
+        public string MaHang { get; set; }
+        public string MaHangCha { get; set; }
+        public double SoLuong { get; set; }
+    }
+
+    public class SyncMaBo : SyncAllAdapter<HangHoaMaBoItem>
+    {
+        public static new SyncMaBo Self => (SyncMaBo)self;
+
+        public SyncMaBo():base("S00T_HangHoa_MaBo", "MaHang")
+        { }
+        public override void Sync(SyncContext ctx)
+        {
+            var a = GetList(ctx)?.ToList();
+            if (a?.Count > 0)
+            {
+                Upsert(a);
+            }
+        }
+        /// <summary>
+        /// Returns the cached children of a kit; an unknown code gives an empty list.
+        /// </summary>
+        public static List<HangHoaMaBoItem> FindByMa(string ma)
+        {
+            var a= Self.Collection.Query().Where(x => x.MaHangCha == ma).ToList();
+            return a;
+        }
+
+        public override IEnumerable<HangHoaMaBoItem> GetList(SyncContext ctx)
+        {
+            var sql = $@"select MaHangCha,MaHang,SoLuong from S00T_HangHoa_MaBo";
+            var result = Db.Query<HangHoaMaBoItem>(sql);
+            return result;
+        }
+    }
+}

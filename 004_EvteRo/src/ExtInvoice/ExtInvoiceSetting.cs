@@ -1,0 +1,7 @@
+namespace EvteRo.ExtInvoice
+{
+    public abstract class ExtInvoiceSetting
+    {
+        protected ExtInvoiceSetting() { }
+    }
+}

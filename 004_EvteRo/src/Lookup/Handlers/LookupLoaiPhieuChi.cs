@@ -1,0 +1,16 @@
+using Sydara.Lookups;
+using TalriRo;
+using PrineVo;
+using System;
+using System.Data;
+using System.Linq;
+namespace EvteRo.Lookup.Handlers
+{
+    public  class LookupLoaiPhieuChi : LookupDefinition
+    {
+        public LookupLoaiPhieuChi() {
+            // Only the row source is set. Label and editors keep the base defaults.
+            FetchTable = new Func<DataTable>(() => PrineVo.Core.DataFuncs.SysList.GetListLoaiChi());
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using PrineVo.Core;
+using Sydara.Lookups;
+using PrineVo;
+
+namespace EvteRo.Lookup.Handlers
+{
+    public class LookupLoaiPhieuThu : LookupDefinition
+    {
+        public LookupLoaiPhieuThu()
+        {
+            // The receipt types come from the system list rather than from SQL.
+            base.FetchTable = () => DataFuncs.SysList.GetListLoaiThu();
+        }
+    }
+}

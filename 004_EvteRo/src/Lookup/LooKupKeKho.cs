@@ -1,0 +1,34 @@
+using System.Linq;
+using Sydara.Lookup;
+using PrineVo;
+using C1.Win.C1FlexGrid;
+
+using TalriRo;
+using TalriRoPos.Core;
+using TalriRoPos.TT99;
+using TalriRoPos;
+using EvteRo.Pos_DanhMuc;
+using PrineVo.Script;
+using PrineVo.Sync;
+using EvteRo.DataSync;
+using PrineVo.Core.TaiLieu;
+using PrineVo.Core.DataFuncs;
+using PrineVo.Core.DataView.RichText;
+using PrineVo.Controls;
+namespace EvteRo.Lookup
+{
+    /// <summary>
+    /// Shelf picker; only shelves with Huy = 0 are listed, and the code goes into the row's
+    /// location column.
+    /// </summary>
+    [LookupAttribute]
+internal class LooKupKeKho : LookupEditor
+    {
+        public override void Setup()
+        {
+            cbo.AddSQL("select Code=Ma,Name=Ten_V,GhiChu,Loai,Nhom from S00T_DMKeKho where Huy=0");
+            // The chosen code is written into the grid's ViTriKho cell.
+            cbo.WithBindColToGrid(Cols.ViTriKho, "Code");
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using Sydara.Lookup;
+using TalriRoPos;
+using TalriRo;
+using TalriRo.Framework.Rows;
+using TalriRo.Framework.Rows.WarehouseRows;
+using PrineVo;
+using TalriRoPos.Core;
+using C1.Win.C1FlexGrid;
+using PrineVo.Script;
+using EvteRo.Pos_QL_BanHang;
+using PrineVo.Core.StackRows;
+using PrineVo.Core.DataFuncs;
+using PrineVo.Lang;
+using PrineVo.Core.FormPos;
+using PrineVo.Core.TaiLieu;
+using PrineVo.Company;
+using TalriRoPos.Core.D00_PosProcess;
+using TalriRoPos.Core.DataFolder;
+using TalriRoPos.Core.SearchForm;
+using EvteRo.Pos_QLSanXuat;
+using PrineVo.Controls;
+using PrineVo.Core;
+using static System.Windows.Forms.AxHost;
+using TalriRo.Framework.QueryHelpers;
+
+namespace EvteRo.Lookup
+{
+    /// <summary>
+    /// Warehouse aisle picker; only aisles with Huy = 0 are listed.
+    /// </summary>
+    [LookupAttribute]
+    public class LookupDayKho : LookupEditor
+    {
+        public override void Setup()
+        {
+            cbo.AddSQL("select Code=Ma,Name=Ten_V,GhiChu,Loai,Nhom from S00T_DMDayKho where Huy=0");
+            // Binding to the location column only applies when a grid is attached.
+            if (this.g != null)
+            {
+                cbo.WithBindColToGrid(Cols.ViTriKho, "Code");
+            }
+        }
+    }
+}

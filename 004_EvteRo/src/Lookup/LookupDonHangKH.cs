@@ -1,0 +1,53 @@
+using System.Linq;
+using Sydara.Lookup;
+using PrineVo;
+using C1.Win.C1FlexGrid;
+using TalriRo;
+using EvteRo.Pos_DanhMuc;
+using PrineVo.Script;
+using PrineVo.Sync;
+using EvteRo.DataSync;
+using PrineVo.Core.TaiLieu;
+using PrineVo.Core.DataFuncs.SearchForm;
+using TalriRoPos;
+using PrineVo.Core.DataView.RichText;
+using EvteRo.Pos_QL_BanHang;
+using PrineVo.Lang;
+using TalriRoPos.Core.SearchForm;
+using TalriRoPos.TT99;
+using EvteRo.Pos_Report;
+using TalriRo.Framework.QueryHelpers;
+using TalriRoPos.Core;
+using PrineVo.Controls;
+using System.Windows.Forms;
+using System.Data;
+using PrineVo.Script.Macros;
+using PrineVo.Core.Frm;
+
+namespace EvteRo.Lookup
+{
+    /// <summary>
+    /// Customer order picker: lists the open orders of the customer chosen in cboMaKH, newest
+    /// first.
+    /// </summary>
+    [LookupAttribute]
+    public class LookupDonHangKH : LookupEditor
+    {
+        public override void GridStartEdit()
+        {
+            var cboMaKH = cbo.FindCombo("cboMaKH");
+            cbo.UpdateParam("@MaKH", cboMaKH.SelectedValue);
+        }
+        public override void Setup()
+        {
+            // Orders with Huy set are excluded; NgayLap is returned for display and ordering.
+            cbo.AddSQL("SELECT ID1 as Code,ID2 as [Name],NgayLap FROM dbo.S04T_DonDatHangBan_INFO WITH (NOLOCK) WHERE MaKH = @MaKH AND ISNULL(Huy,0) = 0 order by NgayLap DESC ");
+            cbo.AddParams("@MaKH", System.Data.SqlDbType.NVarChar, cbo.FindCombo("cboMaKH"));
+            // Blank row only in grid mode, letting a cell be cleared.
+            if (cbo.CurrentGrid != null)
+            {
+                cbo.aaInsertRowNull = true;
+            }
+        }
+    }
+}

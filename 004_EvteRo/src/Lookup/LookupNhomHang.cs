@@ -1,0 +1,47 @@
+using System.Linq;
+using Sydara.Lookup;
+using PrineVo;
+using C1.Win.C1FlexGrid;
+
+using TalriRo;
+using TalriRoPos.Core;
+using TalriRoPos.TT99;
+using TalriRoPos;
+using EvteRo.Pos_DanhMuc;
+using PrineVo.Script;
+using PrineVo.Sync;
+using EvteRo.DataSync;
+using PrineVo.Core.TaiLieu;
+using PrineVo.Core.DataFuncs;
+using PrineVo.Core.DataView.RichText;
+using PrineVo.Controls;
+
+namespace EvteRo.Lookup
+{
+    /// <summary>
+    /// Product group picker fed from the local sync cache.
+    /// </summary>
+    [LookupAttribute(MenuList = "lblS003_NhomHH")]
+    
+    public class LookupNhomHang : LookupEditor
+    {
+        public override void Setup()
+        {
+            // Null arguments load every group without filtering.
+            cbo.WithFetchTable(() => SyncNhomHang.Self.LoadComboData(null, null));
+
+            // A blank row is allowed in both modes; in a grid the group code and name are copied
+            // into the row.
+            if (cbo.CurrentGrid != null)
+            {
+                cbo.aaInsertRowNull = true;
+                cbo.WithBindColToGrid("MaNhom", "Code");
+                cbo.WithBindColToGrid("TenNhom", "Name");
+            }
+            else
+            {
+                cbo.aaInsertRowNull = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Linq;
+using Sydara.Lookup;
+using PrineVo;
+using C1.Win.C1FlexGrid;
+
+using TalriRo;
+using TalriRoPos.Core;
+using TalriRoPos.TT99;
+using TalriRoPos;
+using EvteRo.Pos_DanhMuc;
+using PrineVo.Script;
+using PrineVo.Sync;
+using EvteRo.DataSync;
+using PrineVo.Core.TaiLieu;
+using PrineVo.Core.DataFuncs;
+using PrineVo.Core.DataView.RichText;
+using PrineVo.Controls;
+namespace EvteRo.Lookup
+{
+    /// <summary>
+    /// Warehouse level picker; offered only when location management is on.
+    /// </summary>
+    [LookupAttribute]
+    public class LookupTangKho : LookupEditor
+    {
+        public override bool AllowUse
+            => PosThietLap.QLViTriKho;
+        public override void Setup()
+        {
+            // Only levels with Huy = 0; the chosen code is written to the row's ViTriKho cell.
+            cbo.AddSQL("select Code=Ma,Name=Ten_V,GhiChu,Loai,Nhom from S00T_DMTangKho where Huy=0");
+            cbo.WithBindColToGrid(Cols.ViTriKho, "Code");
+        }
+    }
+}

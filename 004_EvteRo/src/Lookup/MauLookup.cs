@@ -1,0 +1,63 @@
+using PrineVo.Core;
+using PrineVo;
+using TalriRo;
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using System.Data;
+using System.Text;
+using Sydara.Lookup;
+using EvteRo.DanhMuc;
+
+namespace EvteRo.Lookup
+{
+    [LookupAttribute]
+    class MauLookup : SydaraLookup
+    {
+        [LookupColumnAttribute("Mã màu", 200)]
+        public string Code { get; set; }
+
+        [LookupColumnAttribute("Tên màu", 450)]
+        public string Name { get; set; }
+
+        protected override string MenuFormList
+        {
+            get
+            {
+                return "lblS009_DMIVChung";
+            }
+        }
+        protected override Form FormAddNew
+        {
+            get
+            {
+                return PrineVo.MenuProcessor.GetDmChung(typeof(DmChungIVLoader));
+            }
+        }
+        public override Action<SydaraComboBox> ConfigureCombo
+        {
+            get
+            {
+                return delegate (SydaraComboBox cbo)
+                {
+                    // The list comes from S00S_GetCodeName_MauSac, and no blank row is offered.
+                    cbo.AddSQL("S00S_GetCodeName_MauSac");
+                    cbo.aaInsertRowNull = false;
+                    // Shown only when colour management is switched on.
+                    cbo.Visible = PosThietLap.IsQLColorItem;
+                    // Outside a grid, no selection handler is attached.
+                    if (cbo.CurrentGrid == null)
+                        return;
+                    cbo.OnSelectedItem = delegate (DataRow dr)
+                    {
+                        AdaGrid grid = cbo.CurrentGrid;
+                        grid.Editor.Text = TalriRo.CoreCols.GetString("Code", dr);
+                        CoreCols.SetValue("TenMau", grid, CoreCols.GetString("Name", dr));
+                        // After the name is filled, editing moves to TenMau so it can be adjusted.
+                        grid.StartEditCol("TenMau");
+                    };
+                };
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace EvteRo.PosSanXuat.ExportGiaCong
+{
+    /// <summary>
+    /// NgayLap is 0 and therefore the default date type.
+    /// </summary>
+    public enum LoaiNgayExport
+    {
+        NgayLap,
+
+        NgayHoaDon
+    }
+}

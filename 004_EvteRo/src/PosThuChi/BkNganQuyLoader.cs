@@ -1,0 +1,52 @@
+using EvteRo.Lookup.Handlers;
+using PrineVo;
+using PrineVo.Controls;
+using PrineVo.Reports;
+using PrineVo.Views;
+using PrineVo.Views.DanhMucControls;
+using EvteRo.Pos_ThuChi;
+using System.Data;
+using System.Windows.Forms;
+using TalriRo;
+using WelteRex;
+using PrineVo.Core;
+using PrineVo.Core.DataFuncs;
+using FontAwesome.Sharp;
+
+namespace EvteRo.PosThuChi
+{
+    /// <summary>
+    /// Fund voucher list, filtered by fund through HinhThuc.
+    /// </summary>
+    [MenuForm("lblS110_BK_NganQuy", "S05F_BK_NganQuy")]
+    public class BkNganQuyLoader : BangKeLoader
+    {
+        protected override void ReportDef(ReportDef report)
+        {
+            report.WithStore("S05S_GetList_NganQuy")
+            .WithSystemParam(true, true, false, false)
+            .AddHidden("MaPhieu", SqlDbType.NVarChar, "")
+            .AddLookupKey("HinhThuc", "Ngân quỹ", typeof(LookupHinhThucTT));
+  
+        }
+
+        /// <summary>
+        /// Copy opens a blank form, the same as New; the selected ID1 is not passed.
+        /// </summary>
+        protected override Form OnCopyForm(ActionArgs ctx) => new S05F_QuanLyNganQuy("");
+
+        protected override Form OnEditForm(ActionArgs ctx) => new S05F_QuanLyNganQuy(ctx.ID1);
+
+        protected override Form OnNewForm(ActionArgs ctx) => new S05F_QuanLyNganQuy("");
+
+        public override void OnDelete(ActionArgs ctx)
+        {
+            // Cancelling only sets Huy; no user or time is recorded here.
+            Db.ExecTran(db =>
+            {
+                db.ExecNonQuery("Update S05T_QuanLyNganQuy set Huy=1 where ID1=@ID1", "@ID1", SqlDbType.NVarChar, ctx.ID1);
+            }, ex => Msg.DeleteError(ex), () => { Msg.DeleteOk(); });
+        }
+
+    }
+}

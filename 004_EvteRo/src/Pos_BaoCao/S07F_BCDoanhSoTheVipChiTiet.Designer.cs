@@ -1,0 +1,72 @@
+namespace EvteRo.Pos_BaoCao
+{
+    public partial class S07F_BCDoanhSoTheVipChiTiet
+    {
+
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+                components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(S07F_BCDoanhSoTheVipChiTiet));
+            ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();
+            this.pnlFilter.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // g
+            // 
+            this.g.Rows.DefaultSize = 20;
+            this.g.DoubleClick += new System.EventHandler(this.g_DoubleClick);
+            // 
+            // txtTimKiem
+            // 
+            this.txtTimKiem.CustomButton.Image = ((System.Drawing.Image)(resources.GetObject("resource.Image")));
+            this.txtTimKiem.CustomButton.Location = new System.Drawing.Point(276, 2);
+            this.txtTimKiem.CustomButton.Name = "";
+            this.txtTimKiem.CustomButton.Size = new System.Drawing.Size(21, 21);
+            this.txtTimKiem.CustomButton.Style = MetroFramework.MetroColorStyle.Blue;
+            this.txtTimKiem.CustomButton.TabIndex = 1;
+            this.txtTimKiem.CustomButton.Theme = MetroFramework.MetroThemeStyle.Light;
+            this.txtTimKiem.CustomButton.UseSelectable = true;
+            this.txtTimKiem.Lines = new string[0];
+            // 
+            // S07F_BCDoanhSoTheVipChiTiet
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(1216, 486);
+            this.Location = new System.Drawing.Point(0, 0);
+            this.Name = "S07F_BCDoanhSoTheVipChiTiet";
+            this.Text = "S07F_BCDoanhSoTheVipChiTiet";
+            this.Load += new System.EventHandler(this.S07F_BCDoanhSoTheVipChiTiet_Load);
+            this.Controls.SetChildIndex(this.g, 0);
+            this.Controls.SetChildIndex(this.pnlFilter, 0);
+            ((System.ComponentModel.ISupportInitialize)(this.g)).EndInit();
+            this.pnlFilter.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+    }
+}

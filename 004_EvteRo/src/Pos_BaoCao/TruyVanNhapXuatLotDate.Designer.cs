@@ -1,0 +1,232 @@
+namespace EvteRo.Pos_BaoCao
+{
+    partial class TruyVanNhapXuatLotDate
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TruyVanNhapXuatLotDate));
+            this.TCMain = new PrineVo.Controls.FlatTabControl();
+            this.tabPXK = new MetroFramework.Controls.MetroTabPage();
+            this.gPXK = new PrineVo.FlatGrid();
+            this.tabPNK = new MetroFramework.Controls.MetroTabPage();
+            this.gPNK = new PrineVo.FlatGrid();
+            this.lblMaHH = new System.Windows.Forms.Label();
+            this.lblTenHH = new System.Windows.Forms.Label();
+            this.lblIdLot = new System.Windows.Forms.Label();
+            this.lblSoLot = new System.Windows.Forms.Label();
+            this.lblHanDung = new System.Windows.Forms.Label();
+            this.TCMain.SuspendLayout();
+            this.tabPXK.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.gPXK)).BeginInit();
+            this.tabPNK.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.gPNK)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // TCMain
+            // 
+            this.TCMain.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.TCMain.Controls.Add(this.tabPXK);
+            this.TCMain.Controls.Add(this.tabPNK);
+            this.TCMain.Location = new System.Drawing.Point(3, 52);
+            this.TCMain.Name = "TCMain";
+            this.TCMain.SelectedIndex = 1;
+            this.TCMain.Size = new System.Drawing.Size(999, 481);
+            this.TCMain.TabIndex = 16;
+            this.TCMain.UseSelectable = true;
+            this.TCMain.SelectedIndexChanged += new System.EventHandler(this.TCMain_SelectedIndexChanged);
+            // 
+            // tabPXK
+            // 
+            this.tabPXK.Controls.Add(this.gPXK);
+            this.tabPXK.HorizontalScrollbarBarColor = true;
+            this.tabPXK.HorizontalScrollbarHighlightOnWheel = false;
+            this.tabPXK.HorizontalScrollbarSize = 10;
+            this.tabPXK.Location = new System.Drawing.Point(4, 38);
+            this.tabPXK.Name = "tabPXK";
+            this.tabPXK.Size = new System.Drawing.Size(991, 439);
+            this.tabPXK.TabIndex = 1;
+            this.tabPXK.Text = "Chi tiết xuất";
+            this.tabPXK.VerticalScrollbarBarColor = true;
+            this.tabPXK.VerticalScrollbarHighlightOnWheel = false;
+            this.tabPXK.VerticalScrollbarSize = 10;
+            // 
+            // gPXK
+            // 
+            this.gPXK.aaColNotNull = "";
+            this.gPXK.AllowEditing = false;
+            this.gPXK.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.gPXK.BackColor = System.Drawing.Color.FromArgb(241, 250, 238);
+            this.gPXK.EditorText = "";
+            this.gPXK.ExtendLastCol = true;
+            this.gPXK.Font = new System.Drawing.Font("Arial", 10F);
+            this.gPXK.ForeColor = System.Drawing.Color.Black;
+            this.gPXK.HideGroupedColumns = true;
+            this.gPXK.Location = new System.Drawing.Point(2, 0);
+            this.gPXK.Name = "gPXK";
+            this.gPXK.Size = new System.Drawing.Size(986, 438);
+            this.gPXK.TabIndex = 81;
+            this.gPXK.DoubleClick += new System.EventHandler(this.gPXK_DoubleClick);
+            // 
+            // tabPNK
+            // 
+            this.tabPNK.Controls.Add(this.gPNK);
+            this.tabPNK.HorizontalScrollbarBarColor = true;
+            this.tabPNK.HorizontalScrollbarHighlightOnWheel = false;
+            this.tabPNK.HorizontalScrollbarSize = 10;
+            this.tabPNK.Location = new System.Drawing.Point(4, 38);
+            this.tabPNK.Name = "tabPNK";
+            this.tabPNK.Size = new System.Drawing.Size(991, 439);
+            this.tabPNK.TabIndex = 2;
+            this.tabPNK.Text = "Chi tiết nhập";
+            this.tabPNK.VerticalScrollbarBarColor = true;
+            this.tabPNK.VerticalScrollbarHighlightOnWheel = false;
+            this.tabPNK.VerticalScrollbarSize = 10;
+            // 
+            // gPNK
+            // 
+            this.gPNK.aaColNotNull = "";
+            this.gPNK.AllowEditing = false;
+            this.gPNK.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.gPNK.BackColor = System.Drawing.Color.FromArgb(241, 250, 238);
+            this.gPNK.EditorText = "";
+            this.gPNK.ExtendLastCol = true;
+            this.gPNK.Font = new System.Drawing.Font("Arial", 10F);
+            this.gPNK.ForeColor = System.Drawing.Color.Black;
+            this.gPNK.HideGroupedColumns = true;
+            this.gPNK.Location = new System.Drawing.Point(2, 0);
+            this.gPNK.Name = "gPNK";
+            this.gPNK.Size = new System.Drawing.Size(986, 438);
+            this.gPNK.TabIndex = 81;
+            this.gPNK.DoubleClick += new System.EventHandler(this.gPNK_DoubleClick);
+            // 
+            // lblMaHH
+            // 
+            this.lblMaHH.AutoSize = true;
+            this.lblMaHH.Font = new System.Drawing.Font("Segoe UI", 10.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblMaHH.ForeColor = System.Drawing.Color.Red;
+            this.lblMaHH.Location = new System.Drawing.Point(289, 17);
+            this.lblMaHH.Name = "lblMaHH";
+            this.lblMaHH.Size = new System.Drawing.Size(72, 25);
+            this.lblMaHH.TabIndex = 17;
+            this.lblMaHH.Text = "Mã HH:";
+            // 
+            // lblTenHH
+            // 
+            this.lblTenHH.AutoSize = true;
+            this.lblTenHH.Font = new System.Drawing.Font("Segoe UI", 10.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblTenHH.ForeColor = System.Drawing.Color.Red;
+            this.lblTenHH.Location = new System.Drawing.Point(492, 17);
+            this.lblTenHH.Name = "lblTenHH";
+            this.lblTenHH.Size = new System.Drawing.Size(73, 25);
+            this.lblTenHH.TabIndex = 18;
+            this.lblTenHH.Text = "Tên HH:";
+            // 
+            // lblIdLot
+            // 
+            this.lblIdLot.AutoSize = true;
+            this.lblIdLot.Font = new System.Drawing.Font("Segoe UI", 10.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblIdLot.ForeColor = System.Drawing.Color.Red;
+            this.lblIdLot.Location = new System.Drawing.Point(685, 17);
+            this.lblIdLot.Name = "lblIdLot";
+            this.lblIdLot.Size = new System.Drawing.Size(53, 25);
+            this.lblIdLot.TabIndex = 19;
+            this.lblIdLot.Text = "IdLot";
+            this.lblIdLot.Visible = false;
+            // 
+            // lblSoLot
+            // 
+            this.lblSoLot.AutoSize = true;
+            this.lblSoLot.Font = new System.Drawing.Font("Segoe UI", 10.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblSoLot.ForeColor = System.Drawing.Color.Red;
+            this.lblSoLot.Location = new System.Drawing.Point(290, 62);
+            this.lblSoLot.Name = "lblSoLot";
+            this.lblSoLot.Size = new System.Drawing.Size(67, 25);
+            this.lblSoLot.TabIndex = 20;
+            this.lblSoLot.Text = "Số Lot:";
+            // 
+            // lblHanDung
+            // 
+            this.lblHanDung.AutoSize = true;
+            this.lblHanDung.Font = new System.Drawing.Font("Segoe UI", 10.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblHanDung.ForeColor = System.Drawing.Color.Red;
+            this.lblHanDung.Location = new System.Drawing.Point(495, 59);
+            this.lblHanDung.Name = "lblHanDung";
+            this.lblHanDung.Size = new System.Drawing.Size(95, 25);
+            this.lblHanDung.TabIndex = 21;
+            this.lblHanDung.Text = "Hạn dùng:";
+            // 
+            // TruyVanNhapXuatLotDate
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(1007, 537);
+            this.Controls.Add(this.lblHanDung);
+            this.Controls.Add(this.lblSoLot);
+            this.Controls.Add(this.lblIdLot);
+            this.Controls.Add(this.lblTenHH);
+            this.Controls.Add(this.lblMaHH);
+            this.Controls.Add(this.TCMain);
+            this.Name = "TruyVanNhapXuatLotDate";
+            this.Text = "Truy vấn NX LotDate";
+            this.Load += new System.EventHandler(this.TruyVanChungTu_Load);
+            this.Controls.SetChildIndex(this.TCMain, 0);
+            this.Controls.SetChildIndex(this.lblMaHH, 0);
+            this.Controls.SetChildIndex(this.lblTenHH, 0);
+            this.Controls.SetChildIndex(this.lblIdLot, 0);
+            this.Controls.SetChildIndex(this.lblSoLot, 0);
+            this.Controls.SetChildIndex(this.lblHanDung, 0);
+            this.TCMain.ResumeLayout(false);
+            this.tabPXK.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.gPXK)).EndInit();
+            this.tabPNK.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.gPNK)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private PrineVo.Controls.FlatTabControl TCMain;
+        private MetroFramework.Controls.MetroTabPage tabPXK;
+        private MetroFramework.Controls.MetroTabPage tabPNK;
+        private System.Windows.Forms.Label lblMaHH;
+        private System.Windows.Forms.Label lblTenHH;
+        public PrineVo.FlatGrid gPNK;
+        public PrineVo.FlatGrid gPXK;
+        private System.Windows.Forms.Label lblIdLot;
+        private System.Windows.Forms.Label lblSoLot;
+        private System.Windows.Forms.Label lblHanDung;
+    }
+}

@@ -1,0 +1,20 @@
+namespace FontAwesome.Sharp
+{
+    /// <summary>
+    /// Set style cho nút dong bo.
+    /// Auto tu nhan dien den EditButton
+    /// </summary>
+    public enum ButtonVariant
+    {
+        /// <summary>
+        /// Classic is 0, so an unset variant is Classic, not Auto.
+        /// </summary>
+        Classic,
+        Auto,
+        Primary,
+        Outline,
+        Neutral,
+        Danger,
+        Ghost
+    }
+}

@@ -1,0 +1,11 @@
+namespace PrineVo.Controls
+{
+    /// <summary>
+    /// Glass is 0, the value when nothing sets a fill style.
+    /// </summary>
+    public enum FlatFillStyle
+    {
+        Glass,
+        Solid
+    }
+}

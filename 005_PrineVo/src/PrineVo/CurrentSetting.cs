@@ -1,0 +1,48 @@
+using System.IO;
+
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
+
+using WinFormUI.Common;
+
+namespace PrineVo {
+	public static class GlobalEnv {
+		public static string BaseDir {
+			get {
+				return TypeLoader.AppPath;
+			}
+		}
+
+		/// <summary>
+		/// Creates the Temp folder under the app folder when it is needed on access.
+		/// </summary>
+		public static string TempDir {
+			get {
+				var result = Path.Combine(BaseDir, "Temp");
+				if (!File.Exists(result)) {
+					TalriRo.Utils.File.CreateDirectory(result);
+				}
+				return result;
+			}
+		}
+
+		public static string DatabaseDir {
+			get {
+				return Path.Combine(BaseDir, "Database");
+			}
+		}
+
+		public static string DbSourcesDir {
+			get {
+				return Path.Combine(BaseDir, "DbSources");
+			}
+		}
+		/// <summary>
+		/// Captured once when the type loads, so attaching a debugger later does not change it.
+		/// </summary>
+		public static bool Debug = System.Diagnostics.Debugger.IsAttached;
+	}
+	public class CurrentSetting {
+	}
+}

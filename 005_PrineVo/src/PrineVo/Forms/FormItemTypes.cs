@@ -1,0 +1,9 @@
+namespace PrineVo.Forms
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    internal class FormItemTypes
+    {
+    }
+}

@@ -1,0 +1,18 @@
+namespace PrineVo.Home.Models
+{
+    /// <summary>
+    /// BanHang is 0; inserting a category renumbers those after it.
+    /// </summary>
+    public enum WidgetCategory
+    {
+        BanHang,
+        KhoHang,
+        ThuChi,
+        CongNo,
+        HeThong,
+        TongQuan,
+        MuaHang,
+        KhuyenMai,
+        Crm
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace PrineVo
+{
+    public interface IFormLoader
+    {
+        /// <summary>
+        /// Builds a new form instance on each call.
+        /// </summary>
+        Form CreateForm();
+    }
+}

@@ -1,0 +1,10 @@
+namespace PrineVo.Reports
+{
+    public enum ReportLayoutMode
+    {
+        /// <summary>
+        /// LeftRight is 0 and is the default layout.
+        /// </summary>
+        LeftRight, TopBottom
+    }
+}

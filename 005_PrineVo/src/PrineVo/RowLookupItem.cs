@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using Sydara.Lookup;
+using PrineVo.Sync;
+using LiteDB;
+
+namespace PrineVo
+{
+    public class SyncGrid : SyncAdapter<RowLookupItem>
+    {
+        public static SyncGrid Self { get; } = new SyncGrid();
+
+        /// <summary>
+        /// Binds the sys_ModuleGrid table with ControlID as key column.
+        /// </summary>
+        public SyncGrid() : base("sys_ModuleGrid", "ControlID")
+        {
+
+        }
+
+        /// <summary>
+        /// Intentionally does nothing for this adapter.
+        /// </summary>
+        public override void Sync(SyncContext ctx)
+        {
+
+        }
+    }
+
+    [System.Serializable]
+    public class RowLookupItem : IRow
+    {
+        /// <summary>
+        /// Used as the LiteDB document id, so one stored row per ID.
+        /// </summary>
+        [BsonId]
+        public string ID { get; set; }
+        public List<LookupColumnItem> Columns { get; set; }
+    }
+
+    [System.Serializable]
+    public class LookupColumnItem
+    {
+        public LookupColumnItem()
+        {
+
+        }
+        /// <summary>
+        /// Copies the display settings of a lookup column attribute.
+        /// </summary>
+        public LookupColumnItem(LookupColumnAttribute attr)
+        {
+            DisplayIndex = attr.Index;
+            ColName = attr.Name;
+            Title = attr.Title;
+            Format = attr.Format;
+            ColSize = attr.Size;
+            Visible = attr.Visible;
+        }
+        public int DisplayIndex { get; set; }
+        public string ColName { get; set; }
+        public string Title { get; set; }
+        public string Format { get; set; }
+        public int ColSize { get; set; }
+        public bool Visible { get; set; }
+    }
+}

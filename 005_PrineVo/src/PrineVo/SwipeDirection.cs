@@ -1,0 +1,10 @@
+namespace PrineVo
+{
+    /// <summary>
+    /// Swipe direction of a touch gesture.
+    /// </summary>
+    enum SwipeDirection
+    {
+        RIGHT, LEFT
+    }
+}

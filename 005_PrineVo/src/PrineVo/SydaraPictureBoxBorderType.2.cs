@@ -1,0 +1,11 @@
+namespace PrineVo
+{
+    /// <summary>
+    /// Normal at 0 is the default; Rounded is 1.
+    /// </summary>
+    public enum SydaraPictureBoxBorderType
+    {
+        Normal = 0,
+        Rounded = 1
+    }
+}

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Threading;
+using System.ComponentModel;
+using System.IO;
+
+
+namespace TalriRo.AutoUpdate
+{
+
+ 
+
+    /// <summary>
+    /// Dùng để tải ồ ạt vài file cùng lúc
+    /// </summary>
+    public class Downloader
+    {
+        /// <summary>
+        /// Trạng thái của quá trình download
+        /// NORMAl, //Mac dinh
+        /// RUNNING,//Dang downloading
+        /// SUCCESS,//Thanh cong
+        /// ERROR,  //Loi
+        /// CANCEL, //Cancel
+        /// </summary>
+        /// 
+        public DownloadState State { get { return state; } }
+
+        public bool IsCompleted { get { return state != DownloadState.NORMAl && state != DownloadState.RUNNING; } }
+
+
+        public Downloader(List<DownloadFileInfo> downloadFileListTemp, bool skipExists)
+        {
+            downloadFileList = downloadFileListTemp;
+            this.skipExists = skipExists;
+        }
+
+        List<DownloadFileInfo> downloadFileList = null;
+
+        ManualResetEvent evtDownload = null;
+        ManualResetEvent evtPerDonwload = null;
+        WebClient clientDownload = null;
+
+        bool skipExists = true;
+
+        DownloadState state = DownloadState.NORMAl;
+
+        /// <summary>
+        /// Hủy tải file
+        /// </summary>
+
+        public bool CancelDownload()
+        {
+            try
+            {
+                if (clientDownload != null)
+                    clientDownload.CancelAsync();
+
+                evtDownload.Set();
+                evtPerDonwload.Set();
+                return true;
+            }
+            catch { return false; }
+
+        }
+
+        /// <summary>
+        /// Bắt đầu tải file, chức năng chính của lớp này
+        /// </summary>
+
+        public void Download()
+        {
+
+            evtDownload = new ManualResetEvent(true);
+            evtDownload.Reset();
+            ThreadPool.QueueUserWorkItem(new WaitCallback(ProcDownload));
+        }
+
+        private void ProcDownload(object o)
+        {
+
+            ToolDatabase.DbManager.SetTls();
+            evtPerDonwload = new ManualResetEvent(false);
+            state = DownloadState.RUNNING;
+
+            try
+            {
+                while (!evtDownload.WaitOne(0, false))
+                {
+                    if (downloadFileList.Count == 0)
+                    {
+                        break;
+                    }
+
+                    //Cac Param
+                    var downloadFileInfo = downloadFileList[0];
+                    string localFile = downloadFileInfo.FileName;
+
+                    //Download File
+                    ShowCurrentDownloadFileName(localFile);
+                  
+                    bool fileExists = File.Exists(localFile);
+                    if (fileExists && skipExists)
+                    {
+                        //Tự động Bỏ qua không tải file này.
+                    }
+                    else
+                    {
+                        if (fileExists)
+                        {
+                            //Neu tải lại thì xóa file cũ
+                            File.Delete(localFile);
+                        }
+                        using (WebClient clientDownload = new WebClient())
+                        {
+                            clientDownload.Proxy = WebRequest.DefaultWebProxy;
+                            clientDownload.Proxy.Credentials = CredentialCache.DefaultCredentials;
+                            clientDownload.Credentials = CredentialCache.DefaultCredentials;
+                       
+
+                            clientDownload.DownloadFileCompleted += new AsyncCompletedEventHandler((sender, e) =>
+                            {
+
+                                try
+                                {
+
+                                    evtPerDonwload.Set();
+                                    Exit(true);
+                                }
+                                catch
+                                {
+                                }
+                            });
+
+                            evtPerDonwload.Reset();
+                            clientDownload.DownloadFileAsync(new Uri(downloadFileInfo.Url), localFile, downloadFileInfo);
+                            evtPerDonwload.WaitOne();
+                        }
+
+                    }
+                    downloadFileList.Remove(downloadFileInfo);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                DealWithDownloadErrors(ex);
+            }
+            if (downloadFileList.Count > 0)
+            {
+
+                Exit(false);
+
+            }
+            else
+            {
+                Exit(downloadFileList.Count == 0);
+                evtDownload.Set();
+            }
+        }
+        void ShowCurrentDownloadFileName(string name)
+        {
+        }
+
+        private delegate void ExitCallBack(bool success);
+        private void Exit(bool success)
+        {
+            state = success ? DownloadState.SUCCESS : DownloadState.ERROR;
+        }
+
+        private delegate void SetProcessBarCallBack(int current, int total);
+
+        private void OnCancel(object sender, EventArgs e)
+        {
+            state = DownloadState.CANCEL;
+        }
+
+        private void DealWithDownloadErrors(Exception e)
+        {
+            if (e != null)
+            {
+            }
+            state = DownloadState.ERROR;
+        }
+
+        private delegate void ShowCurrentDownloadFileNameCallBack(string name);
+    }
+
+    /// <summary>
+    /// Lớp Thông tin Download
+    /// </summary>
+    
+
+
+    public class DownloadFileInfo
+    {
+        public string Url;
+        public string FileName;
+        public bool Skipped = false;
+    }
+
+}

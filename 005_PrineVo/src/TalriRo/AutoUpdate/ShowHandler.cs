@@ -1,0 +1,7 @@
+namespace TalriRo.AutoUpdate
+{
+    /// <summary>
+    /// Callback used to show the update UI.
+    /// </summary>
+    public delegate void ShowHandler();
+}

@@ -1,0 +1,161 @@
+namespace TalriRo
+{
+    /// <summary>
+    /// Column names shared by the grid, DataRow and map helpers. Each value equals its field name,
+    /// so code and table or grid columns use the same spelling. A value that doesn't match a real
+    /// column finds nothing: DataRow writes are skipped and Exists returns false.
+    /// </summary>
+    public static class Cols
+    {
+        private static readonly NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
+        /// <summary>
+        /// These are static readonly rather than const. Other assemblies read the value at run
+        /// time, so changing it needs no rebuild of them. As a result, these names can't be used as
+        /// switch case labels or attribute arguments.
+        /// </summary>
+        public static readonly string TrangThaiCT = "TrangThaiCT";
+        public static readonly string LoaiCT = "LoaiCT";
+        public static readonly string LoaiNX = "LoaiNX";
+        public static readonly string ID = "ID";
+        public static readonly string Code = "Code";
+        public static readonly string Name = "Name";
+        /// <summary>
+        /// Keep every value exactly as written, since it is matched against stored column names.
+        /// Correcting a spelling here alone breaks lookups against existing data.
+        /// </summary>
+        public static readonly string IDItemReft = "IDItemReft";
+        /// <summary>
+        /// ID1 and ID2 pair with ID1Ref and ID2Ref further down. Renaming one of a pair leaves the
+        /// other pointing at the old column.
+        /// </summary>
+        public static readonly string ID1 = "ID1";
+        public static readonly string ID2 = "ID2";
+        public static readonly string SoLuong = "SoLuong";
+        public static readonly string TrongLuong = "TrongLuong";
+        public static readonly string SoLuongCW = "SoLuongCW";
+        public static readonly string SoLuongM = "SoLuongM";
+        public static readonly string SoLuongM2 = "SoLuongM2";
+        public static readonly string SoLuongM3 = "SoLuongM3";
+        public static readonly string SLCLai = "SLCLai";
+        public static readonly string SLXuat = "SLXuat";
+        public static readonly string SLTonToiThieu = "SLTonToiThieu";
+        public static readonly string MinQty = "MinQty";
+        public static readonly string SoLot = "SoLot";
+        public static readonly string HanDung = "HanDung";
+        
+        public static readonly string IdLot = "IdLot";
+        public static readonly string MaBienThe = "MaBienThe";
+
+        public static readonly string MaHang = "MaHang";
+        /// <summary>
+        /// MaHang2 and TenHang2 follow the same numbered pattern as TienCK2 and CK2. Each is a
+        /// separate column, not an alias of its unnumbered name.
+        /// </summary>
+        public static readonly string MaHang2 = "MaHang2";
+        public static readonly string MaBarCode = "MaBarCode";
+        public static readonly string MaNVL = "MaNVL";
+        public static readonly string MaTP = "MaTP";
+        public static readonly string MaKho = "MaKho";
+        public static readonly string ViTriKho = "ViTriKho";
+        public static readonly string TenKho = "TenKho";
+        public static readonly string ID1Ref = "ID1Ref";
+        public static readonly string ID2Ref = "ID2Ref";
+        public static readonly string Status = "Status";
+        public static readonly string GiaVon = "GiaVon";
+
+        public static readonly string DonGia = "DonGia";
+        public static readonly string DonGiaDa = "DonGiaDa";
+        public static readonly string DonGiaGiaCong = "DonGiaGiaCong";
+        public static readonly string DonGiaDanhBong = "DonGiaDanhBong";
+        public static readonly string ThanhTienDa = "ThanhTienDa";
+        public static readonly string ThanhTienGiaCong = "ThanhTienGiaCong";
+        public static readonly string ThanhTienDanhBong = "ThanhTienDanhBong";
+        public static readonly string ThanhTien = "ThanhTien";
+        public static readonly string MaDVT = "MaDVT";
+        public static readonly string MaDVTCW = "MaDVTCW";
+        public static readonly string TenDVT = "TenDVT";
+        public static readonly string DVT = "DVT";
+        public static readonly string MaNhom = "MaNhom";
+        public static readonly string MaNhomCha = "MaNhomCha";
+        public static readonly string MaBoPhan = "MaBoPhan";
+        public static readonly string Huy = "Huy";
+        public static readonly string ThuChi = "ThuChi";
+        public static readonly string MaNVKD = "MaNVKD";
+        public static readonly string ThueSuat = "ThueSuat";
+        public static readonly string DienThoai = "DienThoai";
+        public static readonly string DiaChi = "DiaChi";
+        public static readonly string DebtLimitDay = "DebtLimitDay";
+        public static readonly string DcGiaoHang = "DcGiaoHang";
+        public static readonly string NguoiLienHe = "NguoiLienHe";
+        public static readonly string MaKH = "MaKH";
+        public static readonly string MaDA = "MaDA";
+        public static readonly string NguoiNop = "NguoiNop";
+        public static readonly string TienCocDonHang = "TienCocDonHang";
+        public static readonly string TienCoc = "TienCoc";
+        public static readonly string TienHang = "TienHang";
+        public static readonly string TienCK = "TienCK";
+        public static readonly string TienCK2 = "TienCK2";
+        public static readonly string GhiChu = "GhiChu";
+        
+        public static readonly string TenHang2 = "TenHang2";
+        public static readonly string TenHang = "TenHang";
+        public static readonly string KhuyenMai = "KhuyenMai";
+        public static readonly string GiaBan = "GiaBan";
+        public static readonly string UpdateCK = "UpdateCK";
+        public static readonly string UpdateGia = "UpdateGia";
+        public static readonly string TuGiaTri = "TuGiaTri";
+        public static readonly string DenGiaTri = "DenGiaTri";
+        public static readonly string ColApDungGT = "ColApDungGT";
+        public static readonly string CK = "CK";
+        public static readonly string CK2 = "CK2";
+        public static readonly string STCK = "STCK";
+        public static readonly string TyLeVAT = "TyLeVAT";
+        public static readonly string TienVAT = "TienVAT";
+        public static readonly string MaBG = "MaBG";
+        public static readonly string NgayLap = "NgayLap";
+        public static readonly string NgayHT = "NgayHT";
+        public static readonly string NoCu = "NoCu";
+        public static readonly string MaHopDong = "MaHopDong";
+        public static readonly string MaTheVip = "MaTheVip";
+        public static readonly string TenKH = "TenKH";
+        public static readonly string DoDai = "DoDai";
+        public static readonly string DoRong = "DoRong";
+        public static readonly string MoHinhGia = "MoHinhGia";
+        public static readonly string CongThuc = "CongThuc";
+        public static readonly string DoDay = "DoDay";
+        public static readonly string HSQDCW = "HSQDCW";
+        public static readonly string DonGiaVC = "DonGiaVC";
+        public static readonly string ThanhTienVC = "ThanhTienVC";
+        public static readonly string ThanhTienGC = "ThanhTienGC";
+        public static readonly string MaTuyenGH = "MaTuyenGH";
+        public static readonly string DonGiaXN = "DonGiaXN";
+        public static readonly string LoaiXe = "LoaiXe";
+        public static readonly string SoXe = "SoXe";
+        public static readonly string SoMooc = "SoMooc";
+        public static readonly string XeNgoai = "XeNgoai";
+        public static readonly string NhaXe = "NhaXe";
+        public static readonly string TaiXe = "TaiXe";
+        public static readonly string PhuXe = "PhuXe";
+        public static readonly string ApGiaDHVC = "ApGiaDHVC";
+        public static readonly string MaPhi = "MaPhi";
+        public static readonly string NgayDi = "NgayDi";
+        public static readonly string NgayVe = "NgayVe";
+        public static readonly string SoCont = "SoCont";
+        public static readonly string SoSeal = "SoSeal";
+        public static readonly string SoToKhai = "SoToKhai";
+        public static readonly string TienDauDM = "TienDauDM";
+        public static readonly string BangGiaVC = "BangGiaVC";
+        public static readonly string LoaiDHVC = "LoaiDHVC";
+
+        /// <summary>
+        /// Colour and size each come as a set of three names (TenMau, Mau, MaMau and TenSize, Size,
+        /// MaSize). Keep a set consistent when one of them changes.
+        /// </summary>
+        public static readonly string TenMau = "TenMau";
+        public static readonly string TenSize = "TenSize";
+        public static readonly string Mau = "Mau";
+        public static readonly string Size = "Size";
+        public static readonly string MaMau = "MaMau";
+        public static readonly string MaSize = "MaSize";
+    }
+}

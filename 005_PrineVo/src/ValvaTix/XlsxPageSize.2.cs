@@ -1,0 +1,10 @@
+namespace ValvaTix
+{
+    public enum XlsxPageSize
+    {
+        /// <summary>
+        /// None is zero, so an unset XlsxPageSize field holds it.
+        /// </summary>
+        None, A4, Letter
+    }
+}

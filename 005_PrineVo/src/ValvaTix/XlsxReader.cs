@@ -1,0 +1,215 @@
+using PrineVo;
+using PrineVo.ImportExport;
+using PrineVo.Views;
+using Microsoft.CSharp.RuntimeBinder;
+using Microsoft.Office.Interop.Excel;
+using OfficeOpenXml;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+using Application = Microsoft.Office.Interop.Excel.Application;
+using Action = System.Action;
+
+namespace ValvaTix
+{
+
+   /// <summary>
+   /// Đối tượng Reader xlsx
+   /// </summary>
+   public class XlsxReader : IDisposable
+   {
+
+      public string ExcelFileName { get; private set; }
+      public ExcelPackage Excel { get; private set; }
+
+      public List<string> SheetNames { get; private set; }
+
+      public XlsxReader(string fileName)
+      {
+         // A name not found as given is looked up in the data folder.
+         ExcelFileName = !File.Exists(fileName) ? Path.Combine(ExportUtils.FullDataFolder, fileName) : fileName;
+         if (!File.Exists(ExcelFileName))
+         {
+            // A missing file gives an in-memory workbook with one "Sheet1". Nothing is written to
+            // disk until it is saved.
+            Excel = new ExcelPackage();
+            Excel.Workbook.Worksheets.Add("Sheet1");
+         }
+         else
+         {
+            Excel = new ExcelPackage(new FileInfo(ExcelFileName));
+         }
+         // Snapshot taken at construction. Sheets added later are not listed.
+         SheetNames = Excel.Workbook.Worksheets.Select(sh => sh.Name).ToList();
+      }
+
+      public static XlsxReader WithTemplate(string templateFileName,
+         int sheetNo = 1, bool keepFileName = false)
+      {
+         string saveAs = null;
+         if (keepFileName)
+         {
+            saveAs = ExportUtils.GetTemplateFile(templateFileName);
+         }
+         else
+         {
+            string findFileName = templateFileName;
+            if (!File.Exists(findFileName))
+            {
+               findFileName = ExportUtils.GetFullTemplateFile(templateFileName);
+            }
+            // The path returned by CopyFile into the data folder is opened, not the template path.
+            saveAs = ExportUtils.CopyFile(findFileName, ExportUtils.FullDataFolder);
+         }
+         return new XlsxReader(saveAs);
+      }
+
+      public XlsxSheetReader SheetReader(int sheetNo = 1)
+      {
+         var reader = new XlsxSheetReader(Excel.Workbook, sheetNo);
+         return reader;
+      }
+
+      public XlsxSheetReader SheetReader(string sheetName = "Sheet1")
+      {
+         var reader = new XlsxSheetReader(Excel.Workbook, sheetName);
+         return reader;
+      }
+
+      public void Dispose()
+      {
+         if (Excel != null)
+         {
+            try
+            {
+               Excel.Dispose();
+               GC.Collect();
+            }
+            catch { }
+            Excel = null;
+         }
+      }
+
+      public System.Data.DataTable GetTableSheet()
+      {
+         return DbFuncs.GetTableCodeName(SheetNames);
+      }
+
+      /// <summary>
+      /// Hàm in xlsx đơn giản
+      /// </summary>
+      /// <param name="pageSize"></param>
+      public void Print(XlsxPageSize pageSize)
+      {
+         // Saved first because preview and printing read the file from disk, not the in-memory
+         // package.
+         Excel.Save();
+         var printType = ThamSoHeThong.GetString("PrintExcelType", "1");
+         // "1" (the default) previews and "2" prints directly. Any other value does nothing.
+         if ("1".Equals(printType))
+         {
+            PreviewDirect(pageSize);
+         }
+         else if ("2".Equals(printType))
+         {
+            PrintDirect();
+         }
+      }
+
+      private void PreviewDirect(XlsxPageSize pageSize)
+      {
+         try
+         {
+            var excelApp = new Application
+            {
+               Visible = true,
+               DisplayAlerts = false
+            };
+
+            var workbook = excelApp.Workbooks.Open(ExcelFileName);
+            // A failure to set the paper size is ignored so the preview still opens.
+            try
+            {
+               dynamic ws = workbook.Worksheets[1];
+               ws.PageSetup.PaperSize = pageSize == XlsxPageSize.A4 ? XlPaperSize.xlPaperA4 : XlPaperSize.xlPaperLetter;
+            }
+            catch
+            {
+            }
+
+            excelApp.Dialogs[XlBuiltInDialog.xlDialogPrintPreview].Show();
+            // Release Excel resources
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            // Closed without saving, so changes made in Excel do not alter the file. The workbook
+            // is released before Quit and the application after it.
+            workbook.Close(false);
+            Marshal.FinalReleaseComObject(workbook);
+
+            // Excel dispatch a quit command
+            excelApp.Quit();
+            Marshal.FinalReleaseComObject(excelApp);
+         }
+         catch (Exception ex)
+         {
+            // Errors are shown as a warning and not thrown to the caller.
+            Msg.Warning("Không in báo cáo được", ex);
+         }
+      }
+
+      private void PrintDirect()
+      {
+         ProcessStartInfo procStartInfo = new ProcessStartInfo();
+
+         PrinterSetting printerSetting = PrinterSetting.LoadPrinter();
+         // The "print" verb with shell execute hands the file to its associated application.
+         // Arguments carries the configured printer.
+         procStartInfo.Arguments = printerSetting.MayIn;
+         procStartInfo.Verb = "print";
+         procStartInfo.UseShellExecute = true;
+         procStartInfo.FileName = this.ExcelFileName;
+         procStartInfo.CreateNoWindow = true;
+         procStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+
+         Process process = new System.Diagnostics.Process();
+         process.StartInfo = procStartInfo;
+         try
+         {
+            process.Start();
+            process.WaitForExit();
+
+            try
+            {
+               process.Dispose();
+               var tt = -1L;
+               while (tt != process.TotalProcessorTime.Ticks)
+               {
+                  tt = process.TotalProcessorTime.Ticks;
+                  Thread.Sleep(1000);
+               }
+            }
+            catch
+            {
+            }
+         }
+         finally
+         {
+            try
+            {
+               // Ends the print process if it is still running. Errors, for example when it has
+               // already exited, are ignored.
+               process.Kill();
+            }
+            catch
+            {
+            }
+         }
+      }
+   }
+}

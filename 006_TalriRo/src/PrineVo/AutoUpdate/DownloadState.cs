@@ -1,0 +1,20 @@
+using TalriRo;
+using TalriRo.Utils;
+using PrineVo;
+using PrineVo.AutoUpdate;
+using PrineVo.Views;
+using NLog;
+using Newtonsoft.Json;
+using RestSharp;
+
+namespace PrineVo.AutoUpdate
+{
+    public enum DownloadState
+    {
+        NORMAl,
+        RUNNING,
+        FINISHED,
+        CANCEL,
+        ERROR
+    }
+}

@@ -1,0 +1,4 @@
+namespace TalriRo.AutoUpdate
+{
+    public delegate void ShowHandler();
+}

@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace TalriRo.Modules
+{
+    public interface IModuleConfig
+    {
+        Form ShowSystemSetting();
+        void Load();
+    }
+}

@@ -1,0 +1,9 @@
+namespace TalriRo.User
+{
+    public enum LoginState
+    {
+        Normal,
+        ConnectionError,
+        Migrating
+    }
+}
