@@ -4,7 +4,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.DataFuncs;
 using PrineVo.DataFuncs.Config;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -7,7 +7,7 @@ using TalriRo;
 using TalriRo.Base;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.ExcelGrid;
 
 namespace EvteRo

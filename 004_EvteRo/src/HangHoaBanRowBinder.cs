@@ -16,23 +16,23 @@ namespace EvteRo
     {
         private static readonly Logger log = LogManager.GetCurrentClassLogger();
 
-        protected readonly AdalineComboBox _cboMaKH;
+        protected readonly SydaraComboBox _cboMaKH;
 
         /// <summary>
         /// Ctor chính cho grid bán hàng.
         /// cboMaKH có thể truyền từ form; nếu null binder tự tìm cboMaKH/txtMaKH trên form.
         /// </summary>
-        public HangHoaBanRowBinder(IGridData g, AdalineComboBox cboKho, AdalineComboBox cboMaKH,
+        public HangHoaBanRowBinder(IGridData g, SydaraComboBox cboKho, SydaraComboBox cboMaKH,
             string colGia = "GiaBan", string colSoLuong = null)
             : base(g, cboKho, colGia, colSoLuong)
         {
             _cboMaKH = cboMaKH ?? g?.FindFormCombo("cboMaKH") ?? g?.FindFormCombo("txtMaKH");
         }
 
-        public HangHoaBanRowBinder(IGridData g, AdalineComboBox cboKho = null, string colGia = "GiaBan", string colSoLuong = null)
+        public HangHoaBanRowBinder(IGridData g, SydaraComboBox cboKho = null, string colGia = "GiaBan", string colSoLuong = null)
             : this(g, cboKho, null, colGia, colSoLuong) { }
 
-        public HangHoaBanRowBinder(IGridData g, AdalineComboBox cboMaKH)
+        public HangHoaBanRowBinder(IGridData g, SydaraComboBox cboMaKH)
             : this(g, null, cboMaKH, "GiaBan") { }
 
         protected override string GetBoundMaHang(DataRow dr) => PosUIHelper.GetMaHangGoc(dr);

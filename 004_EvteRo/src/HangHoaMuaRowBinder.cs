@@ -11,7 +11,7 @@ namespace EvteRo
     /// </summary>
     public class HangHoaMuaRowBinder : HangHoaRowBinder
     {
-        public HangHoaMuaRowBinder(IGridData g, AdalineComboBox cboKho = null, string colGia = "DonGia", string colSoLuong = null)
+        public HangHoaMuaRowBinder(IGridData g, SydaraComboBox cboKho = null, string colGia = "DonGia", string colSoLuong = null)
             : base(g, cboKho, colGia, colSoLuong) { }
 
         protected override string ResolvePriceColumn(IGridData g) => ColGia ?? "DonGia";

@@ -2,7 +2,7 @@ using SydaraBase;
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid.Util;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ using PrineVo.Reports;
 using TalriRo;
 using EvteRo.Pos_BaoCao;
 using EvteRo.Pos_KhuyenMai;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_BanHang;
 using EvteRo.Pos_Kho;
 using WelteRex;

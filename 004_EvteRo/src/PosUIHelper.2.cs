@@ -3,7 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using NLog;
 
@@ -129,7 +129,7 @@ namespace EvteRo
             DataTable dtItem,
             DataRow[] rows,
             string strID1,
-            AdalineComboBox cboMaKho,
+            SydaraComboBox cboMaKho,
             string TyLeVAT,
             double CK2 = 0,
             bool isAR = false,
@@ -631,7 +631,7 @@ namespace EvteRo
             }
         }
 
-        public static void CalculateTienVAT(this AdalineComboBox cboThueSuat, AdalineNumber txtTienThue, AdaGrid g, bool IsNewForm)
+        public static void CalculateTienVAT(this SydaraComboBox cboThueSuat, SydaraNumber txtTienThue, AdaGrid g, bool IsNewForm)
         {
             if (g == null || !(g.Rows.Count > 0))
             {
@@ -714,9 +714,9 @@ namespace EvteRo
 
         public static void CalculateTienCK(
             bool suaCK,
-            AdalineNumber txtCK,
-            AdalineNumber txtTienCKMaster,
-            AdalineNumber txtTienHang,
+            SydaraNumber txtCK,
+            SydaraNumber txtTienCKMaster,
+            SydaraNumber txtTienHang,
             AdaGrid g,
             bool IsReadOnly = false
         )

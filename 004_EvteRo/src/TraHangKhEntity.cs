@@ -3,7 +3,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WGSystem.S00.S01Tiendo;
 using PrineVo.FormFactory.Interfaces;
 using PrineVo.FormExtensions;

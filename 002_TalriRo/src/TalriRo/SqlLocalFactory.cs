@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using PrineVo.Classes;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Views.MessageBox;
 
 namespace TalriRo { 

@@ -154,7 +154,7 @@ namespace EvteRo.BanHang
                     if (!string.IsNullOrEmpty(attr.Label)) lbl.Text = attr.Label;
                     break;
 
-                case AdalineComboBox combo:
+                case SydaraComboBox combo:
                     combo.BackColor = System.Drawing.Color.White;
                     combo.Font = FlatGlobalLayout.DefaultLabelFont;
                     combo.AutoSizeMode = AutoSizeMode.GrowAndShrink;
@@ -174,7 +174,7 @@ namespace EvteRo.BanHang
                     editor.Height = attr.Height > 0 ? attr.Height : 26;
                     ApplyEditorField(editor, property, attr);
                     editor.aaLabelWidth = ResolveLabelWidth(attr.Label, attr.LabelWidth, editor.Font);
-                    if (editor is AdalineNumber num)
+                    if (editor is SydaraNumber num)
                     {
                         num.aaTextAlign = HorizontalAlignment.Right;
                         if (!string.IsNullOrWhiteSpace(attr.LabelColor))
@@ -222,7 +222,7 @@ namespace EvteRo.BanHang
         /// </summary>
         private static void AfterAdd(Control control, FieldBarcodeBarAttribute attr)
         {
-            if (control is AdalineComboBox combo && attr.LookupType != null)
+            if (control is SydaraComboBox combo && attr.LookupType != null)
                 combo.LookupKey = attr.LookupType;
         }
 

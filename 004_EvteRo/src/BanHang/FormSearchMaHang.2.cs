@@ -10,7 +10,7 @@ using System.Data;
 
 namespace EvteRo.BanHang
 {
-    public partial class FormSearchMaHang : AdalineForm, IFormDanhMuc
+    public partial class FormSearchMaHang : SydaraForm, IFormDanhMuc
     {
         public event ItemSelectedEventHandler ItemSelected = null;
         public Func<DataTable> OnLoadNhom;

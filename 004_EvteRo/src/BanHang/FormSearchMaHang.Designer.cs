@@ -32,9 +32,9 @@ namespace EvteRo.BanHang
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormSearchMaHang));
             this.g = new PrineVo.AdaGrid();
             this.ToolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.txtTimKiem = new PrineVo.AdalineSearch();
+            this.txtTimKiem = new PrineVo.SydaraSearch();
             this.label2 = new System.Windows.Forms.Label();
-            this.cboNhom = new PrineVo.AdalineComboBox();
+            this.cboNhom = new PrineVo.SydaraComboBox();
             this.chkCheckAll = new System.Windows.Forms.CheckBox();
             this.btnChonCT = new MetroFramework.Controls.MetroLink();
             ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();
@@ -197,9 +197,9 @@ namespace EvteRo.BanHang
 
         private PrineVo.AdaGrid g;
         private System.Windows.Forms.ToolTip ToolTip1;
-        private PrineVo.AdalineSearch txtTimKiem;
+        private PrineVo.SydaraSearch txtTimKiem;
         private System.Windows.Forms.Label label2;
-        private PrineVo.AdalineComboBox cboNhom;
+        private PrineVo.SydaraComboBox cboNhom;
         private System.Windows.Forms.CheckBox chkCheckAll;
         public MetroFramework.Controls.MetroLink btnChonCT;
     }

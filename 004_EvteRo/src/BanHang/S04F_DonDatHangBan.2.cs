@@ -12,7 +12,7 @@ using PrineVo.Controls;
 using PrineVo.Core.DataFuncs;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo;
 using EvteRo.Lookup;
 using EvteRo.Lookup.Handlers;

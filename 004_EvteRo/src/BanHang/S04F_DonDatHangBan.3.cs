@@ -21,7 +21,7 @@ using PrineVo.FormExtensions;
 using PrineVo.Controls;
 using PrineVo.Reports;
 using EvteRo.LotDate;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_MuaHang;
 
 namespace EvteRo.BanHang

@@ -10,7 +10,7 @@ using PrineVo.Data.Reports.UI;
 using PrineVo.Forms;
 using PrineVo.Reports;
 using PrineVo.Struct;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang.BanLeV2;
 using EvteRo.BanHang.Pos_BanLeV2;
 using EvteRo.Lookup.Handlers;

@@ -6,7 +6,7 @@ using PrineVo;
 using PrineVo.Interfaces;
 using PrineVo.Logging;
 using PrineVo.Scanner;
-using PrineVo.Views;
+using static PrineVo.Views;
 using SydaraProLib.Class;
 using SydaraProLib.Forms;
 using Microsoft.VisualBasic;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.BanHang
 {

@@ -2,7 +2,7 @@ using TalriRo;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Data;
 using Microsoft.VisualBasic;
 

@@ -10,7 +10,7 @@ using Adaline;
 using Adaline.Properties;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ReportUtils = PrineVo.ReportUtils;
 using PrineVo.BillPrint;
 using PrineVo.Extensions;

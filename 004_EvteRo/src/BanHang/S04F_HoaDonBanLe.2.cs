@@ -5,7 +5,7 @@ using PrineVo.BankQr;
 using PrineVo.Controls;
 using PrineVo.FormExtensions;
 using PrineVo.Kb;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo;
 using EvteRo.DataSync;
 using EvteRo.Lookup.Handlers;

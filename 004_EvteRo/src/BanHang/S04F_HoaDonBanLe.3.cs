@@ -5,7 +5,7 @@ namespace EvteRo.BanHang
     using ValvaTix;
     using PrineVo.Controls;
     using PrineVo.Reports;
-    using PrineVo.Views;
+    using static PrineVo.Views;
     using EvteRo.Pos_BanHang;
     using C1.Win.C1FlexGrid;
     using FastReport;

@@ -17,7 +17,7 @@ using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Menus;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang.BanLeV2;
 using EvteRo.EInvoice.Forms;
 using EvteRo.Lookup.Handlers;
@@ -33,7 +33,7 @@ using EvteRo.Modules;
 namespace EvteRo.BanHang
 {
     [MenuForm("lblS202_HoaDonBanSi")]
-    public partial class S04F_HoaDonBanSi : AdalineFormChungTu
+    public partial class S04F_HoaDonBanSi : SydaraFormChungTu
     {
         protected override int? DynamicHeaderHeightOverride => 160;
 
@@ -42,7 +42,7 @@ namespace EvteRo.BanHang
 
 
         [FieldTLeft("MaKH", typeof(LookupKhachHang), Width = FieldWidth.Half)]
-        public AdalineComboBox cboMaKH { get; set; }
+        public SydaraComboBox cboMaKH { get; set; }
 
         [FieldTLeft("DienThoai", Label = "Điện thoại", Width = FieldWidth.Half)]
         public TextEditor txtDienThoai { get; set; }
@@ -51,13 +51,13 @@ namespace EvteRo.BanHang
         public TextEditor txtDiaChi { get; set; }
 
         [FieldTLeft("MaBG", typeof(LookupBangGiaSi), Width = FieldWidth.Half)]
-        public AdalineComboBox cboMaBG { get; set; }
+        public SydaraComboBox cboMaBG { get; set; }
 
         [FieldTLeft("DcGiaoHang", Label = "ĐC G/Hàng", Width = FieldWidth.Half)]
         public TextEditor txtDcGiaoHang { get; set; }
 
         [FieldTLeft("NVGiaoHang", typeof(LookupNhanVien), Label = "NV giao hàng", Width = FieldWidth.Half)]
-        public AdalineComboBox cboNVGiaoHang { get; set; }
+        public SydaraComboBox cboNVGiaoHang { get; set; }
 
         [FieldTLeft("GhiChu", Label = "Diễn giải", Width = FieldWidth.Half)]
         public TextEditor txtGhiChu { get; set; }
@@ -69,11 +69,11 @@ namespace EvteRo.BanHang
         public DateEditor dtpNgayHoaDon { get; set; }
 
         [FieldTLeft("MaNVKD", typeof(LookupNhanVien), Label = "NV kinh doanh", Width = FieldWidth.Half)]
-        public AdalineComboBox cboMaNVKD { get; set; }
+        public SydaraComboBox cboMaNVKD { get; set; }
         [FieldTLeft("MaDa", typeof(LookupDuAn), Width = FieldWidth.Half)]
-        public AdalineComboBox cboMaDa { get; set; }
+        public SydaraComboBox cboMaDa { get; set; }
         [FieldTLeft("MaKho", typeof(LookupKho), Width = FieldWidth.Half)]
-        public AdalineComboBox cboMaKho { get; set; }
+        public SydaraComboBox cboMaKho { get; set; }
 
         [FieldTRight("ID2", Label = "Mã phiếu", Width = FieldWidth.Two)]
         public TextEditor txtID2 { get; set; }
@@ -81,19 +81,19 @@ namespace EvteRo.BanHang
         [FieldTRight("NgayLap", Label = "Ngày lập", Width = FieldWidth.Two)]
         public DateTimeEditor dtpNgayLap { get; set; }
         [FieldTRight("NgayTT", Label = "Hạn TT", Width = FieldWidth.Two)]
-        public AdalineNgayTT dtpNgayTT { get; set; }
+        public SydaraNgayTT dtpNgayTT { get; set; }
 
         [FieldTRight("CK", Label = "% CK", Width = FieldWidth.Half)]
-        public AdalineNumber txtCK { get; set; }
+        public SydaraNumber txtCK { get; set; }
 
         [FieldTRight("TienCKMaster", Label = "Tiền CK", Width = FieldWidth.Half)]
-        public AdalineNumber txtTienCKMaster { get; set; }
+        public SydaraNumber txtTienCKMaster { get; set; }
 
         [FieldTRight("ThueSuat", typeof(LookupThueSuat), Width = FieldWidth.Half)]
-        public AdalineComboBox cboThueSuat { get; set; }
+        public SydaraComboBox cboThueSuat { get; set; }
 
         [FieldTRight("TienThue", Label = "Tiền thuế", Width = FieldWidth.Half)]
-        public AdalineNumber txtTienThue { get; set; }
+        public SydaraNumber txtTienThue { get; set; }
 
         [FieldTRight("TrangThaiCT", Label = "Trạng thái", Width = FieldWidth.Two)]
         public DropdownEditor cboTrangThaiCT { get; set; }
@@ -103,33 +103,33 @@ namespace EvteRo.BanHang
         public TextEditor txtTenKH { get; set; }
 
         [FieldBLeft("MaKH2", typeof(LookupKhachHangIsNganHang), Width = FieldWidth.Two)]
-        public AdalineComboBox cboMaKH2 { get; set; }
+        public SydaraComboBox cboMaKH2 { get; set; }
 
         [FieldBLeft("TienChuyenNo", Label = "Tiền NH trả", Width = FieldWidth.Half)]
-        public AdalineNumber txtTienChuyenNo { get; set; }
+        public SydaraNumber txtTienChuyenNo { get; set; }
 
         [FieldBLeft("MaHopDong", typeof(LookupHopDong), Width = FieldWidth.Half)]
-        public AdalineComboBox cboMaHopDong { get; set; }
+        public SydaraComboBox cboMaHopDong { get; set; }
 
         [FieldBLeft("SalesChannelID", Label = "Kênh BH", Width = FieldWidth.Half)]
-        public AdalineComboBox cboSalesChannelID { get; set; }
+        public SydaraComboBox cboSalesChannelID { get; set; }
 
         [FieldBLeft("SalesOriginID", Label = "Nguồn BH", Width = FieldWidth.Half)]
-        public AdalineComboBox cboSalesOriginID { get; set; }
+        public SydaraComboBox cboSalesOriginID { get; set; }
 
         [FieldBLeft("SalesSupervisorID", typeof(LookupNhanVien), Label = "Giám sát BH", Width = FieldWidth.Half)]
-        public AdalineComboBox cboSalesSupervisorID { get; set; }
+        public SydaraComboBox cboSalesSupervisorID { get; set; }
 
         [FieldBLeft("SalesSegmentID", Label = "Thị trường", Width = FieldWidth.Half)]
-        public AdalineComboBox cboSalesSegmentID { get; set; }
+        public SydaraComboBox cboSalesSegmentID { get; set; }
 
 
         [FieldBRight("MaTien", typeof(LookupTyGia))]
-        public AdalineComboBox cboMaTien { get; set; }
+        public SydaraComboBox cboMaTien { get; set; }
 
 
         [FieldBRight("MaKHTT", typeof(LookupKHTT))]
-        public AdalineComboBox cboMaKHTT { get; set; }
+        public SydaraComboBox cboMaKHTT { get; set; }
 
 
         [FieldBRightReadOnly("MaCNBP", Label = "CN Bộ phận")]
@@ -148,29 +148,29 @@ namespace EvteRo.BanHang
         public TextEditor txtMaHopDong { get; set; }
 
         [FieldBRightReadOnly("MaNVLap", typeof(LookupMaNVLap))]
-        public AdalineComboBox cboMaNVLap { get; set; }
+        public SydaraComboBox cboMaNVLap { get; set; }
 
 
         [FieldFooter("TienKhachDua", Label = "Đặt cọc", Order = 10, ValueColor = "#007ACC", LabelColor = "#000000")]
-        public AdalineNumber txtTienKhachDua { get; set; }
+        public SydaraNumber txtTienKhachDua { get; set; }
 
         [FieldFooter("STTien", Label = "Sửa trường tiền", Order = 15, Hidden = true)]
         public AdaCheckBox chkSTTien { get; set; }
 
         [FieldFooter("TongTienPhaiTra", Label = "Tổng phải trả", Order = 20, ValueColor = "#007ACC", ControlTag = "N")]
-        public AdalineNumber txtTongTienPhaiTra { get; set; }
+        public SydaraNumber txtTongTienPhaiTra { get; set; }
 
         [FieldFooter("TongTien", Label = "Tiền hóa đơn", Order = 30, ValueColor = "#007ACC")]
-        public AdalineNumber txtTongTien { get; set; }
+        public SydaraNumber txtTongTien { get; set; }
 
         [FieldFooter("TienCK", Label = "Tổng Tiền CK", Order = 40, ValueColor = "#007ACC", LabelColor = "#000000")]
-        public AdalineNumber txtTienCK { get; set; }
+        public SydaraNumber txtTienCK { get; set; }
 
         [FieldFooter("TienHang", Label = "Tiền hàng", Order = 50, ValueColor = "#007ACC")]
-        public AdalineNumber txtTienHang { get; set; }
+        public SydaraNumber txtTienHang { get; set; }
 
         [FieldFooter("NoCu", Label = "Nợ cũ", Align = FooterAlign.Left, Order = 10, ValueColor = "#007ACC", ControlTag = "S")]
-        public AdalineNumber txtNoCu { get; set; }
+        public SydaraNumber txtNoCu { get; set; }
 
         // Bar sản phẩm (inline) & tiền vận chuyển — khai báo qua [FieldBarcodeBar],
         // gắn vào tabPageInfo.
@@ -183,7 +183,7 @@ namespace EvteRo.BanHang
         public StatusLabel lblTonKho { get; set; }
 
         [FieldBarcodeBar("Tiền vận chuyển", Column = "ChiPhi", Align = BarcodeBarAlign.Right, Order = 10)]
-        public AdalineNumber txtChiPhi { get; set; }
+        public SydaraNumber txtChiPhi { get; set; }
 
         #endregion
         protected override List<FieldCategory> GetPanels()

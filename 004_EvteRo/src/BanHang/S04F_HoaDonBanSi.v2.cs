@@ -19,7 +19,7 @@ using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Menus;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang.BanLeV2;
 using EvteRo.EInvoice.Forms;
 using EvteRo.Lookup.Handlers;

@@ -5,7 +5,7 @@ using PrineVo.Core.General;
 using PrineVo.Forms;
 using PrineVo.FormExtensions;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.DataSync;
 using EvteRo.Pos_BanHang;
 using EvteRo.Pos_Common;

@@ -7,7 +7,7 @@ using WelteRex;
 using PrineVo.Core.DataFuncs;
 using PrineVo;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_BanHang;
 using C1.Win.C1FlexGrid;
 using EvteRo.Pos_Common;

@@ -10,7 +10,7 @@ using TalriRo.Labels;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Controls;
 using PrineVo.Menus;
 using System.Data;

@@ -11,7 +11,7 @@ using PrineVo;
 using TalriRo;
 using TalriRo.Dynamics;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Controls;
 using PrineVo.Reports;
 using PrineVo.FormExtensions;

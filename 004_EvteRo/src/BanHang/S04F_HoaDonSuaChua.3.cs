@@ -11,7 +11,7 @@ namespace EvteRo.BanHang
     using PrineVo.Forms;
     using PrineVo.Menus;
     using PrineVo.Reports;
-    using PrineVo.Views;
+    using static PrineVo.Views;
     using EvteRo.LotDate;
     using EvteRo.Lookup.Handlers;
     using EvteRo.Pos_BanHang;

@@ -9,7 +9,7 @@ using PrineVo.Forms;
 using PrineVo.FormExtensions;
 using PrineVo.Menus;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang.BanLeV2;
 using EvteRo.LotDate;
 using EvteRo.Lookup.Handlers;

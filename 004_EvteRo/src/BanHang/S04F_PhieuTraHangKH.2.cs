@@ -4,7 +4,7 @@ using PrineVo;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.ARVM;
 using EvteRo.Invoices;
 using EvteRo.Lookup.Handlers;

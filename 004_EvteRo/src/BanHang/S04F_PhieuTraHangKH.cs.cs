@@ -9,7 +9,7 @@ using PrineVo.Core;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using System;
 using System.Collections.Generic;

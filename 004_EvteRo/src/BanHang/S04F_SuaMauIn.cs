@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Data;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FastReport;
 using System;
 using System.Data;

@@ -1,5 +1,5 @@
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -12,19 +12,19 @@ using EvteRo.Pos_BanHang;
 
 namespace EvteRo.BanHang
 {
-    public class S04F_ThongTinTheVip : AdalineForm
+    public class S04F_ThongTinTheVip : SydaraForm
     {
         DataTable dtDSTheVip;
         private Label Label21;
         public AdaAutoCompleteTextBox txtMaTheVip1;
-        private AdalineNumber txtDiemTichLuy;
-        private AdalineTextBox txtDienThoai1;
-        public AdalineTextBox txtMaTheVip;
+        private SydaraNumber txtDiemTichLuy;
+        private SydaraTextBox txtDienThoai1;
+        public SydaraTextBox txtMaTheVip;
         private AdaCheckBox chkSuDung;
-        private AdalineTextBox txtDiaChi1;
-        private AdalineNumber txtMucChietKhau;
+        private SydaraTextBox txtDiaChi1;
+        private SydaraNumber txtMucChietKhau;
         private AdaDateTimePicker dtpNgayPhatHanh;
-        private AdalineTextBox txtTenKH1;
+        private SydaraTextBox txtTenKH1;
         private AdaDateTimePicker dtpNgayHetHan;
         private MetroFramework.Controls.MetroLink btnF3;
         private IContainer components = null;
@@ -150,14 +150,14 @@ namespace EvteRo.BanHang
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(S04F_ThongTinTheVip));
             this.Label21 = new System.Windows.Forms.Label();
             this.txtMaTheVip1 = new PrineVo.AdaAutoCompleteTextBox();
-            this.txtDiemTichLuy = new PrineVo.AdalineNumber();
-            this.txtDienThoai1 = new PrineVo.AdalineTextBox();
-            this.txtMaTheVip = new PrineVo.AdalineTextBox();
+            this.txtDiemTichLuy = new PrineVo.SydaraNumber();
+            this.txtDienThoai1 = new PrineVo.SydaraTextBox();
+            this.txtMaTheVip = new PrineVo.SydaraTextBox();
             this.chkSuDung = new PrineVo.AdaCheckBox();
-            this.txtDiaChi1 = new PrineVo.AdalineTextBox();
-            this.txtMucChietKhau = new PrineVo.AdalineNumber();
+            this.txtDiaChi1 = new PrineVo.SydaraTextBox();
+            this.txtMucChietKhau = new PrineVo.SydaraNumber();
             this.dtpNgayPhatHanh = new PrineVo.AdaDateTimePicker();
-            this.txtTenKH1 = new PrineVo.AdalineTextBox();
+            this.txtTenKH1 = new PrineVo.SydaraTextBox();
             this.dtpNgayHetHan = new PrineVo.AdaDateTimePicker();
             this.btnF3 = new MetroFramework.Controls.MetroLink();
             this.SuspendLayout();

@@ -4,7 +4,7 @@ using PrineVo.Controls;
 using PrineVo.Forms;
 using PrineVo.FormExtensions;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using System;
 using System.Collections.Generic;

@@ -14,9 +14,9 @@ namespace EvteRo.CongNo
     {
         public static void OnShowCongNoPhaiThuChiTiet(AdaGrid g)
         {
-            // The grid must sit on an AdalineFormBaoCao, or the `as` cast gives null and the next
+            // The grid must sit on an SydaraFormBaoCao, or the `as` cast gives null and the next
             // reads fail. The detail report gets this row's customer and the same date range.
-            var report = g.FindForm() as AdalineFormBaoCao;
+            var report = g.FindForm() as SydaraFormBaoCao;
             var makh = CoreCols.GetString(Cols.MaKH, g);
             var tuNgay = report.dtpTuNgay.Value;
             var denNgay = report.dtpDenNgay.Value;
@@ -35,7 +35,7 @@ namespace EvteRo.CongNo
 
         public static void OnShowCongNoPhaiTraChiTiet(AdaGrid g)
         {
-            var report = g.FindForm() as AdalineFormBaoCao;
+            var report = g.FindForm() as SydaraFormBaoCao;
             var makh = CoreCols.GetString(Cols.MaKH, g);
             var tuNgay = report.dtpTuNgay.Value;
             var denNgay = report.dtpDenNgay.Value;
@@ -64,7 +64,7 @@ namespace EvteRo.CongNo
             // A customer is required. The contract code may be empty.
             if (string.IsNullOrEmpty(MaKH)) { return; }
 
-            var report = g.FindForm() as AdalineFormBaoCao;
+            var report = g.FindForm() as SydaraFormBaoCao;
             MainUI.Show(new S10F_BC_CongNoPhaiThuChiTietDA(MaKH, MaHopDong, report.dtpTuNgay.Value, report.dtpDenNgay.Value));
         }
 
@@ -86,7 +86,7 @@ namespace EvteRo.CongNo
                 var LoaiCT = row.ToRowText("LoaiCT");
                 SoPhieuNhap = row.ToRowText("ID1");
                 
-                var report = g.FindForm() as AdalineFormBaoCao;
+                var report = g.FindForm() as SydaraFormBaoCao;
                 report.ShowChungTu(LoaiCT, SoPhieuNhap);
             }
         }
@@ -97,7 +97,7 @@ namespace EvteRo.CongNo
             // Opens from the grid's own ID1 and LoaiCT, without a lookup.
             string ID1 = g.ID1;
             string loaiCT = CoreCols.GetString("LoaiCT", g);
-            var report = g.FindForm() as AdalineFormBaoCao;
+            var report = g.FindForm() as SydaraFormBaoCao;
             report.ShowChungTu(loaiCT, ID1);
         }
     }
@@ -213,7 +213,7 @@ namespace EvteRo.CongNo
                .WithOnExport(
                     g => g.Table.Copy(),
                     (form, dt) => {
-                        var baoCao = form as AdalineFormBaoCao;
+                        var baoCao = form as SydaraFormBaoCao;
                         var makh = baoCao?.GetFilterString("MaKH") ?? "";
 
                         double tienDk = 0;
@@ -252,7 +252,7 @@ namespace EvteRo.CongNo
                     })
                .WithOnDtFind(
                     (form, dtFind) => {
-                        var baoCao = form as AdalineFormBaoCao;
+                        var baoCao = form as SydaraFormBaoCao;
                         var makh = baoCao?.GetFilterString("MaKH") ?? "";
                         double tienDk = 0;
                         double tienCk = 0;

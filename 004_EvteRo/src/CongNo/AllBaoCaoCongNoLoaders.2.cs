@@ -16,12 +16,12 @@ namespace EvteRo.CongNo
         /// </summary>
         public static void OnShowCongNoPhaiThuChiTiet(AdaGrid g)
         {
-            var frmBaoCao = g.FindForm() as AdalineFormBaoCao;
+            var frmBaoCao = g.FindForm() as SydaraFormBaoCao;
             var makh = g.GetString(Cols.MaKH);
             var tuNgay = frmBaoCao.dtpTuNgay.Value;
             var denNgay = frmBaoCao.dtpDenNgay.Value;
             var formLoader = new BcCongNoPhaiThuChiTietLoader();
-            var form = formLoader.CreateForm() as AdalineFormBaoCao;
+            var form = formLoader.CreateForm() as SydaraFormBaoCao;
             form.dtpTuNgay.Value = tuNgay;
             form.dtpDenNgay.Value = denNgay;
             // Parameters are handed over as a callback, so the detail form applies them when it
@@ -39,12 +39,12 @@ namespace EvteRo.CongNo
 
         public static void OnShowCongNoPhaiTraChiTiet(AdaGrid g)
         {
-            var frmBaoCao = g.FindForm() as AdalineFormBaoCao;
+            var frmBaoCao = g.FindForm() as SydaraFormBaoCao;
             var makh = g.GetString(Cols.MaKH);
             var tuNgay = frmBaoCao.dtpTuNgay.Value;
             var denNgay = frmBaoCao.dtpDenNgay.Value;
             var formLoader = new BcCongNoPhaiTraChiTietLoader();
-            var form = formLoader.CreateForm() as AdalineFormBaoCao;
+            var form = formLoader.CreateForm() as SydaraFormBaoCao;
             form.dtpTuNgay.Value = tuNgay;
             form.dtpDenNgay.Value = denNgay;
             form.SetParamValue = setParam =>
@@ -67,7 +67,7 @@ namespace EvteRo.CongNo
             // ledger.
             if (string.IsNullOrEmpty(maKH))
                 return;
-            var frmBaoCao = g.FindForm() as AdalineFormBaoCao;
+            var frmBaoCao = g.FindForm() as SydaraFormBaoCao;
             var frmCongNo = new S10F_BC_CongNoPhaiThuChiTietDA(maKH, maDA, frmBaoCao.dtpTuNgay.Value, frmBaoCao.dtpDenNgay.Value);
             MainUI.Show(frmCongNo);
         }
@@ -86,7 +86,7 @@ namespace EvteRo.CongNo
                 // The grid row holds the ledger line key (ID2), and the ledger row points to the
                 // source document through ID1 and LoaiCT.
                 id2 = r.ToRowText("ID1");
-                var frmBaoCao = g.FindForm() as AdalineFormBaoCao;
+                var frmBaoCao = g.FindForm() as SydaraFormBaoCao;
                 frmBaoCao.ShowChungTu(loaiCT, id2);
             }
         }
@@ -99,7 +99,7 @@ namespace EvteRo.CongNo
             // so no ledger lookup is needed.
             var id2 = g.ID1;
             var loaiCT = g.GetString(Cols.LoaiCT);
-            var frmBaoCao = g.FindForm() as AdalineFormBaoCao;
+            var frmBaoCao = g.FindForm() as SydaraFormBaoCao;
             frmBaoCao.ShowChungTu(loaiCT, id2);
         }
     }

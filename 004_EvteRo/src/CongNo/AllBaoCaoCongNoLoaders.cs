@@ -5,7 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.CongNo
 {

@@ -8,7 +8,7 @@ using PrineVo.Controls;
 using PrineVo.Java;
 using PrineVo.Reports;
 using PrineVo.Utils;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_BanHang;
 using EvteRo.Pos_ThuChi.NgungTheoDoi;
 using FastReport;

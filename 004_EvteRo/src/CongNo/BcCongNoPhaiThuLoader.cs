@@ -80,8 +80,8 @@ namespace EvteRo.CongNo
                     g => g.Table.Copy(),
                     (form, dt) =>
                     {
-                        var frm = form as AdalineFormBaoCao;
-                        var cboMaKh = frm?.pnlFilter.Controls.Find("cboMaKH", true).FirstOrDefault() as AdalineComboBox;
+                        var frm = form as SydaraFormBaoCao;
+                        var cboMaKh = frm?.pnlFilter.Controls.Find("cboMaKH", true).FirstOrDefault() as SydaraComboBox;
                         double tienDk = 0;
                         double tienCk = 0;
                         // Blocks are read by position: 0 is opening and 3 is closing, so the
@@ -112,9 +112,9 @@ namespace EvteRo.CongNo
                         }
                     })
                 .WithOnDtFind((form, dtFind) => {
-                    var frm = form as AdalineFormBaoCao;
+                    var frm = form as SydaraFormBaoCao;
 
-                    var cboMaKh = frm?.pnlFilter.Controls.Find("cboMaKH", true).FirstOrDefault() as AdalineComboBox;
+                    var cboMaKh = frm?.pnlFilter.Controls.Find("cboMaKH", true).FirstOrDefault() as SydaraComboBox;
                     double tienDk = 0;
                     double tienCk = 0;
                     if (report.SummaryBlocks.Count > 0)

@@ -3,7 +3,7 @@ using TalriRo.Dynamics;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo;
 using EvteRo.Core;
 using FontAwesome.Sharp;

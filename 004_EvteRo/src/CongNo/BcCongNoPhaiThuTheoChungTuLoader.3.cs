@@ -9,7 +9,7 @@ using EvteRo.Pos_BanHang;
 using EvteRo.Pos_ThuChi;
 using TalriRo.Dynamics;
 using TalriRo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.CongNo
 {

@@ -4,7 +4,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
 using PrineVo.Utils;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_BanHang;
 using FontAwesome.Sharp;
 using System;

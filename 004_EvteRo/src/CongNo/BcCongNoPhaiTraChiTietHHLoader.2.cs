@@ -38,7 +38,7 @@ namespace EvteRo.CongNo
                 }, "N0", FontAwesome.Sharp.IconChar.Box, true)
                 .WithOnExport(g => g.Table.Copy(), (form, dt) =>
                 {
-                    AdalineFormBaoCao form_bc = form as AdalineFormBaoCao;
+                    SydaraFormBaoCao form_bc = form as SydaraFormBaoCao;
                     string maKH = form_bc?.GetFilterString("MaKH") ?? "";
                     double djdk = 0, ckdk = 0;
                     // Blocks are looked up by position here: 0 is the opening balance and 3 is the
@@ -69,7 +69,7 @@ namespace EvteRo.CongNo
                 })
                 .WithOnDtFind((form, dtFind) =>
                 {
-                    AdalineFormBaoCao form_bc = form as AdalineFormBaoCao;
+                    SydaraFormBaoCao form_bc = form as SydaraFormBaoCao;
                     string maKH = form_bc?.GetFilterString("MaKH") ?? "";
                     double deu_ky = 0, cuoi_ky = 0;
                     // Uses the same positional lookup as the export: block 0 is the opening

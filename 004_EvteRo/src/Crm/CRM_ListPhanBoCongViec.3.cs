@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.Crm
 {

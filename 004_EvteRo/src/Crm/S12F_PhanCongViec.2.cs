@@ -13,7 +13,7 @@ using System.Windows.Forms;
 namespace EvteRo.Crm
 {
     [PrineVo.MenuForm("lblS12_PhanCongViec")]
-    public class S12F_PhanCongViec : PrineVo.Forms.AdalineFormChungTu, PrineVo.IFormAddTap
+    public class S12F_PhanCongViec : PrineVo.Forms.SydaraFormChungTu, PrineVo.IFormAddTap
     {
         PhanCongVienEntity currentEntity;
         private DateTime ngayChungTu;
@@ -47,7 +47,7 @@ namespace EvteRo.Crm
         public PrineVo.TextEditor txtDcGiaoHang { get; set; }
 
         [PrineVo.Forms.FieldTLeft("TongTien", Label = "Tổng tiền", Width = PrineVo.Forms.FieldWidth.W3, Editable = false)]
-        public PrineVo.AdalineNumber txtTongTien { get; set; }
+        public PrineVo.SydaraNumber txtTongTien { get; set; }
 
         [PrineVo.Forms.FieldTLeft("HeSoDoanhThu", Label = "Hệ số doanh thu", Width = PrineVo.Forms.FieldWidth.W3, Editable = false)]
         public PrineVo.TextEditor txtHeSoDoanhThu { get; set; }
@@ -59,7 +59,7 @@ namespace EvteRo.Crm
         public PrineVo.TextEditor txtTongLuotLap { get; set; }
 
         [PrineVo.Forms.FieldTLeft("DiemCoBan", Label="Điểm cơ bản / 1 lượt", Width = PrineVo.Forms.FieldWidth.W3, Editable = false)]
-        public PrineVo.AdalineNumber txtDiemCoBan1Luot { get; set; }
+        public PrineVo.SydaraNumber txtDiemCoBan1Luot { get; set; }
 
         [PrineVo.Forms.FieldTLeft("NgayHoanThanh", Label="Ngày dự kiến hoàn thành", Width = PrineVo.Forms.FieldWidth.W3)]
         public PrineVo.DateEditor dtpNgayHoanThanh { get; set; }
@@ -353,7 +353,7 @@ namespace EvteRo.Crm
 
         protected override void ShowImport()
         {
-            TalriRo.Forms.AdalineFormImport frm = new TalriRo.Forms.AdalineFormImport(
+            TalriRo.Forms.SydaraFormImport frm = new TalriRo.Forms.SydaraFormImport(
                 g, GetTableForImport(), GetImportTemplate());
             // Imported rows are matched on ID2.
             frm.PrimaryColumn = "ID2";

@@ -10,7 +10,7 @@ using PrineVo;
 using PrineVo.Forms;
 using PrineVo.ImportExport;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo;
 using EvteRo.Lookup.Handlers;
 

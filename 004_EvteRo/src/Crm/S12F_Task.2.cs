@@ -4,7 +4,7 @@ using PrineVo.Core.DataFuncs;
 using PrineVo.Panels;
 using PrineVo.Prints;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_Common;
 using FontAwesome.Sharp;
 using System;

@@ -3,7 +3,7 @@ using PrineVo;
 using PrineVo.Core;
 using PrineVo.Panels;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_Common;
 using FontAwesome.Sharp;
 using System;

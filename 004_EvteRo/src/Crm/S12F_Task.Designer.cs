@@ -28,7 +28,7 @@ namespace EvteRo.Crm {
             this.btnRefresh = new FontAwesome.Sharp.NormalButton();
             this.dtpNgayChungTu = new PrineVo.DateEditor();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.cboLoaiCongViec = new PrineVo.AdalineComboBox();
+            this.cboLoaiCongViec = new PrineVo.SydaraComboBox();
             this.btnTimDonHang = new FontAwesome.Sharp.NormalButton();
             this.lblID2 = new System.Windows.Forms.Label();
             this.grpTask = new EvteRo.Crm.S12F_TaskSingle();
@@ -195,7 +195,7 @@ namespace EvteRo.Crm {
         private PrineVo.DateEditor dtpNgayChungTu;
         private System.Windows.Forms.GroupBox groupBox1;
         private S12F_TaskSingle grpTask;
-        private PrineVo.AdalineComboBox cboLoaiCongViec;
+        private PrineVo.SydaraComboBox cboLoaiCongViec;
         private FontAwesome.Sharp.NormalButton btnTimDonHang;
         private System.Windows.Forms.Label lblID2;
     }

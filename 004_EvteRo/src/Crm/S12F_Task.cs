@@ -3,7 +3,7 @@ using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Panels;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace EvteRo.Crm {
     [MenuForm( "lblS12_Task" ) ]
-    public partial class S12F_Task : AdalineForm, IFormAddTap {
+    public partial class S12F_Task : SydaraForm, IFormAddTap {
         public S12F_Task() {
             InitializeComponent();
             btnF4Visible = false;
@@ -327,7 +327,7 @@ namespace EvteRo.Crm {
                     var lastBoardVking = dicBoard.Values.FirstOrDefault();
                     if(lastBoardVking != null) {
                         lastBoardVking.Items.Add( item );
-                        PrineVo.AdalineForm.log.Debug( $"Cột '{key}' không hợp lệ, chuyển sang '{lastBoardVking.Status}'" );
+                        PrineVo.SydaraForm.log.Debug( $"Cột '{key}' không hợp lệ, chuyển sang '{lastBoardVking.Status}'" );
                     }
                 }
             }

@@ -6,7 +6,7 @@ using PrineVo.Forms;
 using PrineVo.ImportExport;
 using PrineVo.Lookup;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_Common;
 using C1.Win.C1FlexGrid;
 using LiteDB.Engine;

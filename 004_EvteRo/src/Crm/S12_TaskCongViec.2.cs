@@ -8,7 +8,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_Common;
 

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using TalriRo;
 using EvteRo.Pos_Common;
 using PrineVo.Core;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using SydaraAnalytics;
 using PrineVo.Reports;

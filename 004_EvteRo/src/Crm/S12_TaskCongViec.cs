@@ -4,7 +4,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Core;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using System;
 using System.ComponentModel;

@@ -5,7 +5,7 @@ using PrineVo.Core;
 using PrineVo.Core.Mvvm;
 using PrineVo.Core.MvvmV2;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Views.Forms;
 using PrineVo.Views.Util;
 using PrineVo.Views.Util.Search;

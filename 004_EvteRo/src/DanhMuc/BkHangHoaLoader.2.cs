@@ -12,7 +12,7 @@ using PrineVo.Core.DataFuncs;
 using ValvaTix;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_DanhMuc;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Windows.Forms;
 
 namespace EvteRo.DanhMuc

@@ -6,7 +6,7 @@ using TalriRo.UI;
 using PrineVo;
 using System.Windows.Forms;
 using TalriRo.Views;
-using PrineVo.Views;
+using static PrineVo.Views;
 using TalriRo.Reports;
 using EvteRo.Pos_DanhMuc;
 using PrineVo.Reports;

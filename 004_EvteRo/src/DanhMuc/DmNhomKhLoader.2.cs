@@ -5,7 +5,7 @@ using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Reports;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;

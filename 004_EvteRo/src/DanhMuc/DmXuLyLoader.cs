@@ -2,7 +2,7 @@ using TalriRo.Dynamics;
 using WelteRex;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using EvteRo;
 using EvteRo.CongNo;

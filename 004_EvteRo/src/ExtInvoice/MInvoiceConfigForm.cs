@@ -1,14 +1,14 @@
 using Newtonsoft.Json;
 
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace EvteRo.ExtInvoice
 {
-    public class MInvoiceConfigForm : AdalineForm
+    public class MInvoiceConfigForm : SydaraForm
     {
         private Label lblTokenGetInvoice;
         private TextBox txtTokenGetInvoice;

@@ -7,7 +7,7 @@ using System.Linq;
 using PrineVo;
 using TalriRoPos;
 using static PrineVo.BaseEditor;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using PrineVo.Core;
 using static TalriRo.CoreKeys;

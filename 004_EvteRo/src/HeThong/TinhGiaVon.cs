@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.Forms;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Lookup.handlers;

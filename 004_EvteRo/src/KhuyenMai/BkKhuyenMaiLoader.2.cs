@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.Dynamics;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Modules;
 using EvteRo.Pos_KhuyenMai;

@@ -5,7 +5,7 @@ using PrineVo.Calendars;
 using PrineVo.Forms;
 using PrineVo.Hotkey;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using System.Data;
 using System.Linq;

@@ -4,7 +4,7 @@ using PrineVo;
 using PrineVo.Features;
 using PrineVo.Forms;
 using PrineVo.Lookups;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Base;
 using EvteRo.BaseForms;
 using System.Data.SqlClient;

@@ -8,7 +8,7 @@ using Sydara.Lookup.Internal;
 using TalriRo;
 using PrineVo;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 using EvteRo.DataSync;
 

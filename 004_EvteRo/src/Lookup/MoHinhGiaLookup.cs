@@ -3,7 +3,7 @@ using System.Data;
 using TalriRo;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.Pos_MuaHang;
 using Sydara.Lookup;

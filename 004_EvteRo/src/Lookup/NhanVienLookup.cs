@@ -5,7 +5,7 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.DataSync;
 using EvteRo.Pos_DanhMuc;
 using Sydara.Lookup;

@@ -5,7 +5,7 @@ using System.Text;
 using C1.Win.C1FlexGrid;
 using Sydara.Lookup;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using TalriRo;
 
 namespace EvteRo.Lookup

@@ -1,6 +1,6 @@
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using System;
 using System.Collections.Generic;

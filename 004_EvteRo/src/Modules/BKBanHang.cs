@@ -8,7 +8,7 @@ using PrineVo;
 using PrineVo.Common.MsgType;
 using PrineVo.Reports;
 using PrineVo.UiHelpers;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.DataSync;
 using EvteRo.Pos_BanHang;

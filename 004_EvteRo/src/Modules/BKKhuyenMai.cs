@@ -5,7 +5,7 @@ using TalriRo.Dynamics;
 using TalriRo.DataFuncs;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_BanHang;
 using System.Data;
 using EvteRo.Modules;

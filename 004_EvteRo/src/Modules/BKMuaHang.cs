@@ -6,7 +6,7 @@ using PrineVo;
 using TalriRo.DataFuncs;
 using EvteRo.DataSync;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_BanHang;
 using System.Data;
 using static EvteRo.Pos_Kho.PosKhos;

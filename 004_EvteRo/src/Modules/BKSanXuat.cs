@@ -5,7 +5,7 @@ using EvteRo.Pos_MuaHang;
 using EvteRo.PosSanXuat;
 using PrineVo;
 using PrineVo.Plugins;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Data;
 using TalriRo.DataFuncs;

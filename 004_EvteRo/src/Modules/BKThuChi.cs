@@ -7,7 +7,7 @@ using TalriRo.Dynamics;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.Modules
 {

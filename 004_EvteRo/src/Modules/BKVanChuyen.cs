@@ -6,7 +6,7 @@ using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Reports;
 using PrineVo.Ribbon;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_VanChuyen;
 using EvteRo.Pos_VanChuyen.Controls.BKLuongVC;
 using EvteRo.Pos_VanChuyen.Controls.BKPhieuSuaChua;

@@ -3,7 +3,7 @@ using TalriRo.DataFuncs;
 using TalriRo.GridView;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.DataSync;
 using EvteRo.Pos_BanHang;
 using EvteRo.Pos_MuaHang;

@@ -2,7 +2,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_DanhMuc;
 using EvteRo.Pos_Report;
 using System;

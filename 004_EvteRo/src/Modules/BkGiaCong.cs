@@ -5,7 +5,7 @@ namespace EvteRo.Modules {
   using TalriRo.DataFuncs;
   using PrineVo;
   using PrineVo.Reports;
-  using PrineVo.Views;
+  using static PrineVo.Views;
   using EvteRo.Pos_GiaCong;
   using EvteRo.Pos_Kho;
   using static System.Data.SqlDbType;

@@ -3,7 +3,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Windows.Forms;
 using EvteRo.Pos_BanHang;

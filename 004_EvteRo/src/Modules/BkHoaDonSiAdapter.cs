@@ -10,7 +10,7 @@ using TalriRo.Dynamics;
 using PrineVo;
 using PrineVo.Db;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.DataSync;
 using EvteRo.Pos_BanHang;

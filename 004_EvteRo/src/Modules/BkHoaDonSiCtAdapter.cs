@@ -3,7 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.Pos_Sales;
 using TalriRo.DataFuncs;

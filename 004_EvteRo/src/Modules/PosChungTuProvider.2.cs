@@ -1,5 +1,5 @@
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Windows.Forms;
 using static TalriRo.CoreCols;
 using TalriRo;

@@ -1,6 +1,6 @@
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.Pos_DanhMuc;
 using EvteRo.Pos_Kho;

@@ -52,40 +52,40 @@ namespace EvteRo.Modules
             switch (gridName)
             {
                 case "Cbo_Nhom":
-                    return AdalineLookup.WithColsDefault("Mã nhóm|Tên nhóm", "150|250");
+                    return SydaraLookup.WithColsDefault("Mã nhóm|Tên nhóm", "150|250");
                 case "Cbo_DVT":
-                    return AdalineLookup.WithColsDefault("Mã ĐVT|Tên ĐVT", "150|150");
+                    return SydaraLookup.WithColsDefault("Mã ĐVT|Tên ĐVT", "150|150");
                 case "Cbo_Tinh":
-                    return AdalineLookup.WithColsDefault("Mã tỉnh|Tên tỉnh", "200|450");
+                    return SydaraLookup.WithColsDefault("Mã tỉnh|Tên tỉnh", "200|450");
                 case "Cbo_Kho":
-                    return AdalineLookup.WithColsDefault("Mã kho|Tên kho", "160|400");
+                    return SydaraLookup.WithColsDefault("Mã kho|Tên kho", "160|400");
                 case "Cbo_KH":
-                    return AdalineLookup.WithColsDefault("Mã khách hàng|Tên khách hàng", "200|450");
+                    return SydaraLookup.WithColsDefault("Mã khách hàng|Tên khách hàng", "200|450");
 
                 case "cboChiNhanh":
-                    return AdalineLookup.WithCols("Code|CompanyName|CompanyAddress|Tel|MST|SoTKNH|TenNganHang", "Mã|Tên CN|Địa chỉ|SĐT|MST|Số TKNH| Tên ngân hàng", "80|120|150|50|50|50|100");
+                    return SydaraLookup.WithCols("Code|CompanyName|CompanyAddress|Tel|MST|SoTKNH|TenNganHang", "Mã|Tên CN|Địa chỉ|SĐT|MST|Số TKNH| Tên ngân hàng", "80|120|150|50|50|50|100");
                 case "cboLichSuGiaBan":
                     // A width of 0 keeps a field in the lookup but hides it from view.
-                    return AdalineLookup.WithCols("MaHang|Name|GiaBan|MaHoaDon|MaPhieu|NgayCT|ID", "Mã hàng|Tên hàng hóa|Giá bán|Hóa đơn|Mã phiếu|Ngày lập|ID", "100|180|80|0|110|90|20");
+                    return SydaraLookup.WithCols("MaHang|Name|GiaBan|MaHoaDon|MaPhieu|NgayCT|ID", "Mã hàng|Tên hàng hóa|Giá bán|Hóa đơn|Mã phiếu|Ngày lập|ID", "100|180|80|0|110|90|20");
                 case "cboLichSuGiaMua":
-                    return AdalineLookup.WithCols("MaHang|TenHang|DonGia|MaPhieu|SoPhieu|NgayLap|ID", "Mã hàng|Tên hàng hóa|Đơn giá|Số phiếu|Mã phiếu|Ngày Lập|ID", "100|180|80|0|110|90|20");
+                    return SydaraLookup.WithCols("MaHang|TenHang|DonGia|MaPhieu|SoPhieu|NgayLap|ID", "Mã hàng|Tên hàng hóa|Đơn giá|Số phiếu|Mã phiếu|Ngày Lập|ID", "100|180|80|0|110|90|20");
                 case "cboDataHangHoa":
-                    return AdalineLookup.WithCols("Code|Name|DVT", "Mã hàng|Tên hàng|DVT", "160|300|40");
+                    return SydaraLookup.WithCols("Code|Name|DVT", "Mã hàng|Tên hàng|DVT", "160|300|40");
                 case "cboGridMaBo":
-                    return AdalineLookup.WithCols("Code|Barcode|Name|DVT", "Mã hàng|BarCode|Tên hàng|ĐVT", "150|150|350|50");
+                    return SydaraLookup.WithCols("Code|Barcode|Name|DVT", "Mã hàng|BarCode|Tên hàng|ĐVT", "150|150|350|50");
                 case "cboDSHoaDon":
-                    return AdalineLookup.WithCols("MaPhieu2|LoaiCT|SoSeri|SoHoaDon|NgayHoaDon|TienHD|TienCL|MaPhieu", "Mã phiếu|Loại CT|Số seri|Số hoá đơn|Ngày hoá đơn|Tiền hoá đơn|Tiền nợ|Mã phiếu", "100|90|90|100|100|100|100|0");
+                    return SydaraLookup.WithCols("MaPhieu2|LoaiCT|SoSeri|SoHoaDon|NgayHoaDon|TienHD|TienCL|MaPhieu", "Mã phiếu|Loại CT|Số seri|Số hoá đơn|Ngày hoá đơn|Tiền hoá đơn|Tiền nợ|Mã phiếu", "100|90|90|100|100|100|100|0");
                 case "cboHDSi":
-                    return AdalineLookup.WithCols("Code|Name|MaNVLap|MaNVKD|TongTien|SoSeri|SoHoaDon", "Mã phiếu|Ngày lập|N.Viên lập|N.Viên K.Doanh|Tổng tiền|Số Seri|Số HD", "150|50|100|100|100|100|100");
+                    return SydaraLookup.WithCols("Code|Name|MaNVLap|MaNVKD|TongTien|SoSeri|SoHoaDon", "Mã phiếu|Ngày lập|N.Viên lập|N.Viên K.Doanh|Tổng tiền|Số Seri|Số HD", "150|50|100|100|100|100|100");
                 case "cboGridLotDateFromLenh":
                     // Nine fields but only eight captions, so the last field has no caption here.
-                    return AdalineLookup.WithCols("SoLot|SLN|SLX|LSCLai|DonGia|DoDai|DoRong|DoDay|IdLot", "Số lot|SLN|SLX|SLCLai|Đơn giá|Dài|Rộng|Cao", "180|80|80|80|80|120|70|70|70");
+                    return SydaraLookup.WithCols("SoLot|SLN|SLX|LSCLai|DonGia|DoDai|DoRong|DoDay|IdLot", "Số lot|SLN|SLX|SLCLai|Đơn giá|Dài|Rộng|Cao", "180|80|80|80|80|120|70|70|70");
                 case "cboMaKHTT":
                     // Only the first six fields have captions and widths; the rest are loaded
                     // without them.
-                    return AdalineLookup.WithCols("Code|Name|TyLeTT|SoTienTT|NgayTT|GhiChu|SoTien|MaKHTT|DotTT", "Mã|Tên|Tỷ lệ TT|Số tiền TT|Ngày TT|Ghi chú", "100|180|50|100|80|200");
+                    return SydaraLookup.WithCols("Code|Name|TyLeTT|SoTienTT|NgayTT|GhiChu|SoTien|MaKHTT|DotTT", "Mã|Tên|Tỷ lệ TT|Số tiền TT|Ngày TT|Ghi chú", "100|180|50|100|80|200");
                 case "cboLotDate":
-                    return AdalineLookup.WithCols("IdLot|SoLot|DoDay|DoRong|DoDai", "Mã|Tên|Dày|Rộng|Dài", "200|200|140|140|140");
+                    return SydaraLookup.WithCols("IdLot|SoLot|DoDay|DoRong|DoDai", "Mã|Tên|Dày|Rộng|Dài", "200|200|140|140|140");
             }
 
             return null;

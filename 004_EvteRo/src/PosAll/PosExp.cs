@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.Expressions;
 using PrineVo;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using Newtonsoft.Json.Linq;
 using System;

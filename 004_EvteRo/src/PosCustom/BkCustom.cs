@@ -10,7 +10,7 @@ using TalriRoSale.Secss;
 using TalriRoSale.XuatXu;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_GiaCong;
 using static EvteRo.S04.S041F_PhieuCMTT07;
 using EvteRo.Pos_PXBT;

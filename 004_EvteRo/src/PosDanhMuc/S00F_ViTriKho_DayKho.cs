@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_BaoCao;
 using C1.Win.C1FlexGrid;
 using System;

@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Data;
 using System.Windows.Forms;

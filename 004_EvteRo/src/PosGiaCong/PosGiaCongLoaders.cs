@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Sydara.Db;
 using Sydara.Luoi;
 using Sydara.Misc;

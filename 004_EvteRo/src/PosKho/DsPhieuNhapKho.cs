@@ -6,7 +6,7 @@ using EvteRo.Pos_Kho;
 using PrineVo;
 
 using EvteRo.DataSync;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.PosKho
 {

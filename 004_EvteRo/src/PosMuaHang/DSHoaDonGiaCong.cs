@@ -4,7 +4,7 @@ using System.Data;
 using PrineVo.Reports;
 using EvteRo.Pos_MuaHang;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.PosMuaHang
 {

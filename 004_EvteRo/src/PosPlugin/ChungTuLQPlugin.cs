@@ -1,7 +1,7 @@
 using TalriRo.DataFuncs;
 using PrineVo;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Windows.Forms;
 
 namespace EvteRo.PosPlugin

@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.DataFuncs;
 using PrineVo;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.CongNo;
 using EvteRo.Pos_BaoCao;
 using System;

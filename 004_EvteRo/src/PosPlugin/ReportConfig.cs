@@ -1,6 +1,6 @@
 using PrineVo;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Windows.Forms;
 

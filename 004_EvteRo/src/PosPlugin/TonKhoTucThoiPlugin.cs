@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_BaoCao;
 using System.Windows.Forms;
 

@@ -5,7 +5,7 @@ using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_BanHang;
 using EvteRo.BanHang;
 using EvteRo.DanhMuc;
-using PrineVo.Views;
+using static PrineVo.Views;
 using TalriRo;
 using PrineVo.Core.DataFuncs;
 

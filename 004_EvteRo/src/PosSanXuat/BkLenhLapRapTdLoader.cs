@@ -6,7 +6,7 @@ using EvteRo.Pos_BanHang;
 using PrineVo.Reports;
 using PrineVo.Core.DataFuncs;
 using EvteRo.DanhMuc;
-using PrineVo.Views;
+using static PrineVo.Views;
 using TalriRo;
 
 namespace EvteRo.PosSanXuat

@@ -4,7 +4,7 @@ using TalriRo.Dynamics;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo;
 using EvteRo.BanHang;
 using EvteRo.Pos_BanHang;

@@ -2,7 +2,7 @@ using TalriRo.Taxes;
 using PrineVo;
 using PrineVo.ModParameters;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.DanhMuc;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_Report.Handlers;

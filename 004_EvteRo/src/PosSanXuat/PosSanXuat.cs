@@ -58,7 +58,7 @@ namespace EvteRo.PosSanXuat
         /// <summary>
         /// Combo set MaDM
         /// </summary>
-        public static void ComboMaster_DinhMucSX(this AdalineComboBox cbo) => cbo.LookupKey = "DinhMucSXLookup";
+        public static void ComboMaster_DinhMucSX(this SydaraComboBox cbo) => cbo.LookupKey = "DinhMucSXLookup";
 
         public static DataTable GetCodeName_CongDoanSX()
         {

@@ -5,7 +5,7 @@ using PrineVo.Controls;
 using PrineVo.Controls.AdaGridNs;
 using PrineVo.Core;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using System;
 using System.Data;

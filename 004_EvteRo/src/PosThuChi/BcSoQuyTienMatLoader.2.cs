@@ -3,7 +3,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Core.DataFuncs_UserView;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup;
 using EvteRo.Lookup.Handlers;
 using FastReport.Utils;

@@ -3,7 +3,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Controls.AdaGridNs;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using System;
 using System.Data;

@@ -6,7 +6,7 @@ using PrineVo.Controls;
 using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Modules;
 using EvteRo.Pos_ThuChi;
 using System.Data;

@@ -1,7 +1,7 @@
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_ThuChi;
 using FastReport.Utils;
 using System.Data;

@@ -5,7 +5,7 @@ using WelteRex;
 using PrineVo;
 using EvteRo.Pos_ThuChi;
 using PrineVo.Core;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.PosThuChi
 {

@@ -2,7 +2,7 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_ThuChi;

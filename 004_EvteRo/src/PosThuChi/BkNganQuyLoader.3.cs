@@ -6,7 +6,7 @@ using PrineVo;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_ThuChi;
 using PrineVo.Core;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.PosThuChi
 {

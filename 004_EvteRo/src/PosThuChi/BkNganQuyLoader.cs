@@ -2,7 +2,7 @@ using EvteRo.Lookup.Handlers;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Views.DanhMucControls;
 using EvteRo.Pos_ThuChi;
 using System.Data;

@@ -5,7 +5,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Core;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using static EvteRo.Pos_ThuChi.PosThuChis;
 

@@ -7,7 +7,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.BanHang.BanLeV2;
 using EvteRo.Pos_ThuChi;

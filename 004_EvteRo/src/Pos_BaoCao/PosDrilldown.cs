@@ -2,7 +2,7 @@ using TalriRo;
 using PrineVo;
 using PrineVo.MenuSystem;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.Pos_GiaCong;
 using EvteRo.Pos_Kho;
@@ -14,7 +14,7 @@ using FastReport;
 using Microsoft.VisualBasic;
 using System.Windows.Forms;
 using EvteRo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using static EvteRo.BanHang.S04F_HoaDonBanLe;
 
 

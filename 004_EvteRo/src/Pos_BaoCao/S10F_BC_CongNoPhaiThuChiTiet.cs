@@ -5,7 +5,7 @@ using TalriRo;
 using TalriRo.Class;
 using PrineVo;
 using EvteRo.Pos_ThuChi;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework;
 using ValvaTix;
 using PrineVo.Reports;

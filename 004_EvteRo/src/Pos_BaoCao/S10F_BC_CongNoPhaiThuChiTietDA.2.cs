@@ -4,7 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using FastReport;
 using FontAwesome.Sharp;

@@ -3,7 +3,7 @@ using System.Data;
 using TalriRo;
 using ValvaTix;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework.Controls;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_ThuChi;

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 using TalriRo;
 using ValvaTix;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Reports;
 using C1.Win.C1FlexGrid;
 

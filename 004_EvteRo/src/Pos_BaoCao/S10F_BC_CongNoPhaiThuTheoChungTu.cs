@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using EvteRo.Pos_ThuChi;
 using C1.Win.C1FlexGrid;

@@ -5,7 +5,7 @@ using TalriRo;
 using TalriRo.Class;
 using EvteRo.Lookup.Handlers;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using PrineVo.Reports;
 

@@ -10,7 +10,7 @@ using C1.Win.C1FlexGrid;
 using PrineVo.Controls;
 using PrineVo.Reports;
 using PrineVo.Security;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Controls.Searching;
 using PrineVo.Lookup;
 using PrineVo.Lookup.Support;

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.Runtime;
 using ValvaTix;
-using AdalineFilters.Dialogs;
+using SydaraFilters.Dialogs;
 using Sydara.Analytics;
 using LiteDB;
 using PrineVo.Info;
@@ -19,7 +19,7 @@ using PrineVo.Info;
 namespace EvteRo.Pos_BaoCao
 {
     [PrineVo.MenuForm("lblS419_BCNTP_XNVL")]
-    public class S10F_BC_NTP_XNVL : PrineVo.AdalineFormBaoCao
+    public class S10F_BC_NTP_XNVL : PrineVo.SydaraFormBaoCao
     {
         public S10F_BC_NTP_XNVL()
         {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using PrineVo;
 using TalriRo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework.Controls;
 
 namespace EvteRo.Pos_BaoCao

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using ValvaTix;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 
 

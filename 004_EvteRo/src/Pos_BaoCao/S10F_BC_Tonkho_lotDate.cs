@@ -2,7 +2,7 @@ using TalriRo;
 using ValvaTix.Interop;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Data;
 using System.Drawing;
@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.Runtime;
 using ValvaTix;
-using AdalineFilters.Dialogs;
+using SydaraFilters.Dialogs;
 using Sydara.Analytics;
 using LiteDB;
 using PrineVo.Info;
@@ -21,7 +21,7 @@ using System.Diagnostics.Eventing.Reader;
 
 namespace EvteRo.Pos_BaoCao
 {
-    public class S10F_BC_TonKho_lotDate : PrineVo.AdalineFormBaoCao
+    public class S10F_BC_TonKho_lotDate : PrineVo.SydaraFormBaoCao
     {
 
 

@@ -9,7 +9,7 @@ using C1.Win.C1FlexGrid;
 
 namespace EvteRo.Pos_BaoCao
 {
-    public partial class S10F_Onhand : AdalineForm
+    public partial class S10F_Onhand : SydaraForm
     {
         public S10F_Onhand()
         {

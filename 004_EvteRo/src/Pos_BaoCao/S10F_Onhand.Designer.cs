@@ -45,7 +45,7 @@ namespace EvteRo.Pos_BaoCao
             this.gvTKSLBan = new PrineVo.AdaGrid();
             this.TabKHMua = new MetroFramework.Controls.MetroTabPage();
             this.gvTopKHMua = new PrineVo.AdaGrid();
-            this.cboMaHang = new PrineVo.AdalineComboBox();
+            this.cboMaHang = new PrineVo.SydaraComboBox();
             this.gbRight = new System.Windows.Forms.GroupBox();
             this.chkNhomKho = new PrineVo.AdaCheckBox();
             this.chkShowMauSize = new PrineVo.AdaCheckBox();
@@ -53,8 +53,8 @@ namespace EvteRo.Pos_BaoCao
             this.chkAvarible = new PrineVo.AdaCheckBox();
             this.chkShowLotDate = new PrineVo.AdaCheckBox();
             this.chkDVTCW = new PrineVo.AdaCheckBox();
-            this.cboDVT = new PrineVo.AdalineComboBox();
-            this.txtTimKiem = new PrineVo.AdalineSearch();
+            this.cboDVT = new PrineVo.SydaraComboBox();
+            this.txtTimKiem = new PrineVo.SydaraSearch();
             this.TCMain.SuspendLayout();
             this.tabTonKho.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gTK)).BeginInit();
@@ -723,10 +723,10 @@ namespace EvteRo.Pos_BaoCao
 
         public PrineVo.AdaGrid gPNK;
         public PrineVo.AdaGrid gTK;
-        private PrineVo.AdalineComboBox cboMaHang;
+        private PrineVo.SydaraComboBox cboMaHang;
         private System.Windows.Forms.GroupBox gbRight;
-        private PrineVo.AdalineComboBox cboDVT;
-        protected PrineVo.AdalineSearch txtTimKiem;
+        private PrineVo.SydaraComboBox cboDVT;
+        protected PrineVo.SydaraSearch txtTimKiem;
         public PrineVo.AdaCheckBox chkDVTCW;
         public PrineVo.AdaCheckBox chkShowLotDate;
         public PrineVo.AdaCheckBox chkShowViTriKho;

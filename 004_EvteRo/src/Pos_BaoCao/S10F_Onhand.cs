@@ -13,7 +13,7 @@ using PrineVo.Controls;
 using PrineVo.Controls.Grid;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using FontAwesome.Sharp;
 

@@ -6,7 +6,7 @@ using C1.Win.C1FlexGrid;
 using PrineVo;
 using PrineVo.Core;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Controls.Attachment;
 using EvteRo.Pos_ThuChi;
 using TalriRo;

@@ -2,7 +2,7 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_Kho;
 using C1.Win.C1FlexGrid;
 using FontAwesome.Sharp;

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Properties;
 using FontAwesome.Sharp;
 using MetroFramework.Forms;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.Pos_Common
 {

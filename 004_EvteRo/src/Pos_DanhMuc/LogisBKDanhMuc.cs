@@ -2,7 +2,7 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Core;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Windows.Forms;
 namespace EvteRo.Pos_DanhMuc;

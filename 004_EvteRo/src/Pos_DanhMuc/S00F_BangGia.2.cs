@@ -3,7 +3,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.FormExtensions;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using EvteRo.Lookup.Handlers;
 using C1.Win.C1FlexGrid;

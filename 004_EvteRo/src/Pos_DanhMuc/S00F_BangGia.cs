@@ -11,7 +11,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Controls.Grid;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 
 namespace EvteRo.Pos_DanhMuc

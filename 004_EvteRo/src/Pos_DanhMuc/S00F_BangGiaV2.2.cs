@@ -9,7 +9,7 @@ using System.Windows.Forms.VisualStyles;
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.Pos_DanhMuc

@@ -4,7 +4,7 @@ using TalriRo.Code.Controls;
 using PrineVo;
 using PrineVo.Dialogs;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.ThaoTac;
 using FontAwesome.Sharp;
 using Newtonsoft.Json;

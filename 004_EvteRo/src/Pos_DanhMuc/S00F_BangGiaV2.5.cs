@@ -15,7 +15,7 @@ using FontAwesome.Sharp;
 
 namespace EvteRo.Pos_DanhMuc
 {
-    public partial class S00F_BangGiaV2 : AdalineFormEdit, IFormAddTap
+    public partial class S00F_BangGiaV2 : SydaraFormEdit, IFormAddTap
     {
         #region Điều chỉnh giá hàng loạt
 

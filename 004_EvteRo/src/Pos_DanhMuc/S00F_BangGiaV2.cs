@@ -18,7 +18,7 @@ namespace EvteRo.Pos_DanhMuc
     /// <summary>
     /// Form nhập bảng giá phiên bản 2.
     /// </summary>
-    public partial class S00F_BangGiaV2 : AdalineFormEdit, IFormAddTap
+    public partial class S00F_BangGiaV2 : SydaraFormEdit, IFormAddTap
     {
         #region Fields
         private const string ColGiaGoc = "GiaGoc";
@@ -67,9 +67,9 @@ namespace EvteRo.Pos_DanhMuc
         private FlatLabel lblCauPT;
         private FlatLabel lblCauTien;
         private FlatLabel lblXemTruocTitle;
-        private AdalineComboBox cboLamTron;
+        private SydaraComboBox cboLamTron;
         private Panel pnlHeader;
-        private AdalineLabel lblTenBangGia;
+        private SydaraLabel lblTenBangGia;
         private TextEditor txtMaBG;
         private TextEditor txtTenBG_V;
         private TextEditor txtMoTa;
@@ -80,10 +80,10 @@ namespace EvteRo.Pos_DanhMuc
         private Panel pnlNhom;
         private Panel pnlDieuChinhGiaNav;
         private NormalButton btnMoDieuChinhGia;
-        private AdalineLabel lblNhom;
+        private SydaraLabel lblNhom;
         private TreeView trvNhom;
         private Panel pnlGrid;
-        private AdalineSearch txtTimKiem;
+        private SydaraSearch txtTimKiem;
         private MetroFramework.Controls.Toggle chkDaDoiGia;
         private NormalButton btnLayDSHH;
         private NormalButton btnXemNhom;
@@ -98,7 +98,7 @@ namespace EvteRo.Pos_DanhMuc
         private FlatLabel lblInfo;
         private Panel pnlDieuChinh;
         private Panel pnlDCHeader;
-        private AdalineLabel lblDCTitle;
+        private SydaraLabel lblDCTitle;
         private NormalButton btnThuGon;
         private NormalButton btnMoRong;
         private Panel pnlDCBody;
@@ -129,8 +129,8 @@ namespace EvteRo.Pos_DanhMuc
         private Panel pnlKieuTien;
         private Panel pnlKieuBG;
         private Panel pnlKieuGN;
-        private AdalineNumber txtSoTien;
-        private AdalineComboBox cboBGNguon;
+        private SydaraNumber txtSoTien;
+        private SydaraComboBox cboBGNguon;
         private FlatLabel lblGiaGanNhat;
         private PrineVo.RJControls.FlatProgressBar pbGiaGanNhat;
         private FlatLabel lblDCKieu;
@@ -139,7 +139,7 @@ namespace EvteRo.Pos_DanhMuc
         private FlatRadioButton radTangTien;
         private FlatRadioButton radGiamTien;
         private FlatRadioButton radDatGia;
-        private AdalineNumber txtGiaTri;
+        private SydaraNumber txtGiaTri;
         private FlatLabel lblLamTron;
         private Panel pnlDCLamTron;
         private FlatRadioButton radLamTron0;
@@ -149,7 +149,7 @@ namespace EvteRo.Pos_DanhMuc
         private FlatLabel lblXemTruoc;
         private NormalButton btnHoanTac;
         private NormalButton btnApDung;
-        private AdalineComboBox cboMaBGOld;
+        private SydaraComboBox cboMaBGOld;
         private CustomFlowLayoutPanel pnlToolbar;
 
         [DllImport("uxtheme.dll", EntryPoint = "SetWindowTheme", CharSet = CharSet.Unicode)]

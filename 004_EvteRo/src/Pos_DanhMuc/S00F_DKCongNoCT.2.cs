@@ -2,34 +2,34 @@ using System;
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using System.Data;
 using WelteRex;
 
 namespace EvteRo.Pos_DanhMuc
 {
-    public class S00F_DKCongNoCT : AdalineForm
+    public class S00F_DKCongNoCT : SydaraForm
 
     {
 
         #region  ConTrol
 
-        private AdalineTextBox txtMota;
-        private AdalineNumber txtSoTien;
-        private AdalineTextBox txtMaCT;
+        private SydaraTextBox txtMota;
+        private SydaraNumber txtSoTien;
+        private SydaraTextBox txtMaCT;
         private PrineVo.DateEditor dtpNgayNhap;
-        private AdalineComboBox cboMaKH;
+        private SydaraComboBox cboMaKH;
         private PrineVo.AdaGrid g;
         private System.Windows.Forms.Label Label2;
-        private AdalineNumber txtID;
-        private AdalineComboBox cboLoaiCN;
+        private SydaraNumber txtID;
+        private SydaraComboBox cboLoaiCN;
         private System.Windows.Forms.Label Label4;
-        private AdalineNumber txtNam;
+        private SydaraNumber txtNam;
         protected FontAwesome.Sharp.NormalButton btnF5;
         protected FontAwesome.Sharp.NormalButton btnF2;
         protected FontAwesome.Sharp.NormalButton btnF3;
-        private AdalineSearch txtTImKiem;
+        private SydaraSearch txtTImKiem;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label lblChuy;
         private int rowIndex;
@@ -390,21 +390,21 @@ namespace EvteRo.Pos_DanhMuc
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(S00F_DKCongNoCT));
-            this.txtMota = new PrineVo.AdalineTextBox();
-            this.txtSoTien = new PrineVo.AdalineNumber();
-            this.txtMaCT = new PrineVo.AdalineTextBox();
+            this.txtMota = new PrineVo.SydaraTextBox();
+            this.txtSoTien = new PrineVo.SydaraNumber();
+            this.txtMaCT = new PrineVo.SydaraTextBox();
             this.dtpNgayNhap = new PrineVo.DateEditor();
-            this.cboMaKH = new PrineVo.AdalineComboBox();
+            this.cboMaKH = new PrineVo.SydaraComboBox();
             this.g = new PrineVo.AdaGrid();
             this.Label2 = new System.Windows.Forms.Label();
-            this.txtID = new PrineVo.AdalineNumber();
-            this.cboLoaiCN = new PrineVo.AdalineComboBox();
+            this.txtID = new PrineVo.SydaraNumber();
+            this.cboLoaiCN = new PrineVo.SydaraComboBox();
             this.Label4 = new System.Windows.Forms.Label();
-            this.txtNam = new PrineVo.AdalineNumber();
+            this.txtNam = new PrineVo.SydaraNumber();
             this.btnF5 = new FontAwesome.Sharp.NormalButton();
             this.btnF2 = new FontAwesome.Sharp.NormalButton();
             this.btnF3 = new FontAwesome.Sharp.NormalButton();
-            this.txtTImKiem = new PrineVo.AdalineSearch();
+            this.txtTImKiem = new PrineVo.SydaraSearch();
             this.label1 = new System.Windows.Forms.Label();
             this.lblChuy = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();

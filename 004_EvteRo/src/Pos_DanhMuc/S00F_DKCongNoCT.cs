@@ -8,7 +8,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using Newtonsoft.Json;
 using TalriRo;

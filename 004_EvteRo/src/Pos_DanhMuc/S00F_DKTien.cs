@@ -8,23 +8,23 @@ using System.Windows.Forms;
 using TalriRo;
 using AdalineDanhMuc;
 using EvteRo.Lookup.Handlers;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 
 namespace EvteRo.Pos_DanhMuc
 {
-    public partial class S00F_DKTien : AdalineForm
+    public partial class S00F_DKTien : SydaraForm
     {
         #region ---- Khai báo các biến chung ----
         private Label Label2;
-        private AdalineComboBox cboMaHTTToan;
-        private AdalineTextBox txtMota;
-        private AdalineNumber txtGiaTri;
+        private SydaraComboBox cboMaHTTToan;
+        private SydaraTextBox txtMota;
+        private SydaraNumber txtGiaTri;
         private DateEditor dtpNgayNhap;
         private AdaGrid g;
-        private AdalineNumber txtID;
-        private AdalineNumber txtDKL_Nam;
-        private AdalineNumber txtNam;
+        private SydaraNumber txtID;
+        private SydaraNumber txtDKL_Nam;
+        private SydaraNumber txtNam;
         protected FontAwesome.Sharp.NormalButton btnF5;
         protected FontAwesome.Sharp.NormalButton btnF2;
         protected FontAwesome.Sharp.NormalButton btnF3;
@@ -51,14 +51,14 @@ namespace EvteRo.Pos_DanhMuc
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(S00F_DKTien));
             this.Label2 = new System.Windows.Forms.Label();
-            this.txtID = new PrineVo.AdalineNumber();
-            this.cboMaHTTToan = new PrineVo.AdalineComboBox();
-            this.txtMota = new PrineVo.AdalineTextBox();
-            this.txtGiaTri = new PrineVo.AdalineNumber();
+            this.txtID = new PrineVo.SydaraNumber();
+            this.cboMaHTTToan = new PrineVo.SydaraComboBox();
+            this.txtMota = new PrineVo.SydaraTextBox();
+            this.txtGiaTri = new PrineVo.SydaraNumber();
             this.dtpNgayNhap = new PrineVo.DateEditor();
             this.g = new PrineVo.AdaGrid();
-            this.txtDKL_Nam = new PrineVo.AdalineNumber();
-            this.txtNam = new PrineVo.AdalineNumber();
+            this.txtDKL_Nam = new PrineVo.SydaraNumber();
+            this.txtNam = new PrineVo.SydaraNumber();
             this.btnF5 = new FontAwesome.Sharp.NormalButton();
             this.btnF2 = new FontAwesome.Sharp.NormalButton();
             this.btnF3 = new FontAwesome.Sharp.NormalButton();

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using TalriRo;
 using WelteRex;
 using C1.Win.C1FlexGrid;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid.Util;
 using PrineVo;
 

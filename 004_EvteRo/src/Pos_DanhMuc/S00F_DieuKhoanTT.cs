@@ -1,6 +1,6 @@
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Data;
 using System.Windows.Forms;

@@ -7,7 +7,7 @@ using PrineVo.Controls;
 using PrineVo.Controls.Combox;
 using PrineVo.Controls.DataGridView;
 using PrineVo.Controls.Events;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Sync;
 using PrineVo.Controls.Attachment;
 using PrineVo.Interface;
@@ -30,7 +30,7 @@ using System.Drawing;
 
 namespace EvteRo.Pos_DanhMuc
 {
-    public partial class S00F_HangHoa : AdalineFormEdit, IFormAddTap
+    public partial class S00F_HangHoa : SydaraFormEdit, IFormAddTap
     {
         private string CheckDataBeforeSave()
         {
@@ -761,7 +761,7 @@ namespace EvteRo.Pos_DanhMuc
         }
 
         /// <summary>Dựng một nhóm chip cho danh mục. Tag của chip giữ <b>mã</b>, Text là tên.</summary>
-        private void TaoChip(FlowLayoutPanel flp, List<AdalineChip> chips, DataTable dt, string colMa, string colTen)
+        private void TaoChip(FlowLayoutPanel flp, List<SydaraChip> chips, DataTable dt, string colMa, string colTen)
         {
             flp.SuspendLayout();
             try
@@ -772,7 +772,7 @@ namespace EvteRo.Pos_DanhMuc
                     string ten = CoreCols.GetString(colTen, row);
                     // Tag holds the code used to build combinations. An empty name shows the code
                     // instead.
-                    var chip = new AdalineChip { Tag = ma, Text = string.IsNullOrEmpty(ten) ? ma : ten };
+                    var chip = new SydaraChip { Tag = ma, Text = string.IsNullOrEmpty(ten) ? ma : ten };
                     chip.CheckedChanged += (s, e) => CapNhatToHop();
                     chips.Add(chip);
                     flp.Controls.Add(chip);
@@ -809,7 +809,7 @@ namespace EvteRo.Pos_DanhMuc
         }
 
         /// <summary>Mã các chip đang tích.</summary>
-        private static List<string> MaDaChon(List<AdalineChip> chips)
+        private static List<string> MaDaChon(List<SydaraChip> chips)
         {
             return chips.Where(c => c.Checked).Select(c => Convert.ToString(c.Tag)).ToList();
         }

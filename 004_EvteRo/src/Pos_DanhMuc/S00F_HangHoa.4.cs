@@ -10,7 +10,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Controls.Attachment;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Properties;
 using C1.Win.C1FlexGrid;
 using MetroFramework;

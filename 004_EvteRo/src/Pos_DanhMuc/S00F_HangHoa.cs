@@ -4,7 +4,7 @@ using EvteRo.Properties;
 using TalriRo;
 
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Controls;
 
 using System;

@@ -9,12 +9,12 @@ using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
-using static PrineVo.AdalineFormEdit;
+using static PrineVo.Views;
+using static PrineVo.SydaraFormEdit;
 
 namespace EvteRo.Pos_DanhMuc
 {
-    public partial class S00F_HangHoa : AdalineFormEdit, IFormAddTap
+    public partial class S00F_HangHoa : SydaraFormEdit, IFormAddTap
     {
         // ===== Mẫu màu size =====
 

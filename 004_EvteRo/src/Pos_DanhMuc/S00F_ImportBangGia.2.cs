@@ -5,7 +5,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo.ImportExport;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using EvteRo.Pos_Objects;
 using FastReport;

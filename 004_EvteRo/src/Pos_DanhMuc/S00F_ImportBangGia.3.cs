@@ -18,12 +18,12 @@ using WelteRex;
 using PrineVo.ImportExport;
 using PrineVo.RJControls;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.Pos_DanhMuc
 {
     [MenuForm("lblS209_ImportBangGia")]
-    public class S00F_ImportBangGia : AdalineForm
+    public class S00F_ImportBangGia : SydaraForm
     {
         private static readonly NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
 
@@ -1689,9 +1689,9 @@ INNER JOIN #TempUpdateGia src
             pnlMainContainer = new Panel();
             pnlStep1 = new Panel();
             grpFileSelect = new GroupBox();
-            fileUpload = new AdalineFileUpload();
-            cboSheet = new AdalineComboBox();
-            cboBangGiaTarget = new AdalineComboBox();
+            fileUpload = new SydaraFileUpload();
+            cboSheet = new SydaraComboBox();
+            cboBangGiaTarget = new SydaraComboBox();
             lblFileInfo = new Label();
             lblDetectedRows = new Label();
             lblDetectedCols = new Label();
@@ -1700,7 +1700,7 @@ INNER JOIN #TempUpdateGia src
             gColumns = new AdaGrid();
             pnlMappingSummary = new Panel();
             lblHeaderRowTitle = new Label();
-            txtDocTuViTri = new AdalineTextBox();
+            txtDocTuViTri = new SydaraTextBox();
             chkHeader = new CheckBox();
             lblTotalRowsStat = new Label();
             lblMappedColsStat = new Label();
@@ -2525,9 +2525,9 @@ INNER JOIN #TempUpdateGia src
         private Panel pnlMainContainer;
         private Panel pnlStep1;
         private GroupBox grpFileSelect;
-        private AdalineFileUpload fileUpload;
-        private AdalineComboBox cboSheet;
-        private AdalineComboBox cboBangGiaTarget;
+        private SydaraFileUpload fileUpload;
+        private SydaraComboBox cboSheet;
+        private SydaraComboBox cboBangGiaTarget;
         private Label lblFileInfo;
         private Label lblDetectedRows;
         private Label lblDetectedCols;
@@ -2535,7 +2535,7 @@ INNER JOIN #TempUpdateGia src
         private Panel pnlStep2;
         private Panel pnlMappingSummary;
         private Label lblHeaderRowTitle;
-        private AdalineTextBox txtDocTuViTri;
+        private SydaraTextBox txtDocTuViTri;
         private CheckBox chkHeader;
         private Label lblTotalRowsStat;
         private Label lblMappedColsStat;

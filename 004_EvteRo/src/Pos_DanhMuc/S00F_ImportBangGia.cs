@@ -16,7 +16,7 @@ using OfficeOpenXml;
 using PrineVo;
 using PrineVo.RJControls;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using EvteRo.Lookup.Handlers;
 using NLog;

@@ -10,7 +10,7 @@ using System.Drawing;
 using EvteRo.Lookup.Handlers;
 using PrineVo.ImportExport;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Diagnostics;
 using Microsoft.VisualBasic.CompilerServices;
 

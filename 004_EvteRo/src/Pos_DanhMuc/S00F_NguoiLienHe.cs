@@ -1,7 +1,7 @@
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -13,7 +13,7 @@ using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.Pos_DanhMuc
 {
-    public class S00F_NguoiLienHe : AdalineForm
+    public class S00F_NguoiLienHe : SydaraForm
     {
         private DataTable dtInfo;
         private string MaKH;
@@ -24,10 +24,10 @@ namespace EvteRo.Pos_DanhMuc
         private FontAwesome.Sharp.SecondaryButton btnF5;
         private Label label1;
         private Label label2;
-        private AdalineSearch txtTImKiem;
+        private SydaraSearch txtTImKiem;
         private IContainer components = null;
-        private AdalineComboBox cboMaKH;
-        private AdalineComboBox editorMaKH;
+        private SydaraComboBox cboMaKH;
+        private SydaraComboBox editorMaKH;
 
         public S00F_NguoiLienHe(string maKH = null)
         {
@@ -265,9 +265,9 @@ namespace EvteRo.Pos_DanhMuc
             btnF5 = new FontAwesome.Sharp.SecondaryButton();
             label1 = new Label();
             label2 = new Label();
-            txtTImKiem = new AdalineSearch();
-            cboMaKH = new AdalineComboBox();
-            editorMaKH = new AdalineComboBox();
+            txtTImKiem = new SydaraSearch();
+            cboMaKH = new SydaraComboBox();
+            editorMaKH = new SydaraComboBox();
             ((System.ComponentModel.ISupportInitialize)g).BeginInit();
             SuspendLayout();
             // 

@@ -1,7 +1,7 @@
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 using System;
 using System.Data;

@@ -10,7 +10,7 @@ using PrineVo.DataManager.DataPresentationLayers;
 using PrineVo.Forms;
 using PrineVo.ImportExport;
 using PrineVo.LookupUIs;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Builders;
 using EvteRo.PosKho;
 using C1.Win.C1FlexGrid;

@@ -2,7 +2,7 @@ using Sydara.PosDanhMuc;
 using TalriRo;
 using PrineVo;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Properties;
 using C1.Win.C1FlexGrid;
 using FontAwesome.Sharp;

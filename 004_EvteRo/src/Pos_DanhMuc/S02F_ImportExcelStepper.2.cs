@@ -7,7 +7,7 @@ using System.Drawing;
 using System.IO;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.ImportExport;
 using PrineVo.RJControls;
 using ValvaTix;

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using NLog;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.ImportExport;
 using PrineVo.Constants;
 using OfficeOpenXml;

@@ -10,7 +10,7 @@ using EvteRo.Lookup.Handlers;
 using PrineVo;
 using PrineVo.Module.Reports;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using Sydara.PosDanhMuc;
 using OfficeOpenXml;

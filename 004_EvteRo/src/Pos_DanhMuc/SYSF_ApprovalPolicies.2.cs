@@ -9,7 +9,7 @@ using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using PrineVo.Util;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using Microsoft.VisualBasic.CompilerServices;
 

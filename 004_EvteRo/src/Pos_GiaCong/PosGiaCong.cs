@@ -3,7 +3,7 @@ namespace EvteRo.Pos_GiaCong
     using TalriRo;
     using WelteRex;
     using PrineVo;
-    using PrineVo.Views;
+    using static PrineVo.Views;
     using EvteRo.LotDate;
     using C1.Win.C1FlexGrid;
     using C1.Win.C1FlexGrid.Util;

@@ -12,7 +12,7 @@ using EvteRo.Pos_PrxTra;
 using EvteRo.Pos_Tra;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 
 namespace EvteRo.Pos_GiaCong

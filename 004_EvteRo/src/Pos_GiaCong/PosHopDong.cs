@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.Pos_GiaCong
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using PrineVo.Forms;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.FormExtensions;
 using C1.Win.C1FlexGrid;
 using WelteRex;

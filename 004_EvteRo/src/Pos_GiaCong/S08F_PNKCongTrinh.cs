@@ -5,7 +5,7 @@ using PrineVo;
 using PrineVo.Core;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using System;
 using System.Collections.Generic;
@@ -16,34 +16,34 @@ using System.Windows.Forms;
 namespace EvteRo.Pos_GiaCong
 {
     [MenuForm("lblS1001_PNKCongTrinh")]
-    public class S08F_PNKCongTrinh : AdalineFormChungTu
+    public class S08F_PNKCongTrinh : SydaraFormChungTu
     {
         public Action<S08F_PNKCongTrinh> OnLoadLGC;
 
         private IContainer components;
 
-        private AdalineTextBox txtID2;
-        private AdalineTextBox txtGhiChu;
-        private AdalineComboBox cboMaKH;
+        private SydaraTextBox txtID2;
+        private SydaraTextBox txtGhiChu;
+        private SydaraComboBox cboMaKH;
         private DateEditor dtpNgayHT;
-        private AdalineComboBox cboMaNV;
+        private SydaraComboBox cboMaNV;
         private DateEditor dtpNgayLap;
         private AdaCheckBox chkKhoaSo;
-        private AdalineComboBox cboKhoNhap;
+        private SydaraComboBox cboKhoNhap;
         private GroupBox grpLeft;
         private GroupBox grpRight;
-        private AdalineComboBox cboMaDA;
-        private AdalineComboBox cboMaHopDong;
-        private AdalineNumber txtTongTien;
-        private AdalineNumber txtTongSL;
-        private AdalineTextBox txtID1;
-        public AdalineTextBox txtMaCNBP;
-        public AdalineTextBox txtLoaiCT;
-        public AdalineComboBox cboTrangThaiCT;
-        public AdalineComboBox cboMaNVLap;
-        public AdalineTextBox txtID2Ref;
-        private AdalineComboBox adalineComboBox1;
-        private AdalineTextBox txtNguoiLienHe;
+        private SydaraComboBox cboMaDA;
+        private SydaraComboBox cboMaHopDong;
+        private SydaraNumber txtTongTien;
+        private SydaraNumber txtTongSL;
+        private SydaraTextBox txtID1;
+        public SydaraTextBox txtMaCNBP;
+        public SydaraTextBox txtLoaiCT;
+        public SydaraComboBox cboTrangThaiCT;
+        public SydaraComboBox cboMaNVLap;
+        public SydaraTextBox txtID2Ref;
+        private SydaraComboBox adalineComboBox1;
+        private SydaraTextBox txtNguoiLienHe;
 
         public S08F_PNKCongTrinh() : this("", false)
         {
@@ -412,7 +412,7 @@ namespace EvteRo.Pos_GiaCong
         /// </summary>
         protected override void btnF7_Click(object sender, EventArgs e)
         {
-            AdalineFormImport adalineFormImport = new AdalineFormImport(g, entity.dtItem, new EvteRo.Forms.ImportChungTuTemplate(entity.ID1));
+            SydaraFormImport adalineFormImport = new SydaraFormImport(g, entity.dtItem, new EvteRo.Forms.ImportChungTuTemplate(entity.ID1));
             adalineFormImport.TemplateName = "Nhap_NhapXuatKho.xlsx";
             adalineFormImport.AfterClose += delegate
             {
@@ -571,28 +571,28 @@ namespace EvteRo.Pos_GiaCong
 
         private void InitializeComponent()
         {
-            this.txtID2 = new PrineVo.AdalineTextBox();
-            this.txtGhiChu = new PrineVo.AdalineTextBox();
-            this.cboMaKH = new PrineVo.AdalineComboBox();
+            this.txtID2 = new PrineVo.SydaraTextBox();
+            this.txtGhiChu = new PrineVo.SydaraTextBox();
+            this.cboMaKH = new PrineVo.SydaraComboBox();
             this.dtpNgayHT = new PrineVo.DateEditor();
-            this.cboMaNV = new PrineVo.AdalineComboBox();
+            this.cboMaNV = new PrineVo.SydaraComboBox();
             this.dtpNgayLap = new PrineVo.DateEditor();
-            this.cboKhoNhap = new PrineVo.AdalineComboBox();
+            this.cboKhoNhap = new PrineVo.SydaraComboBox();
             this.chkKhoaSo = new PrineVo.AdaCheckBox();
             this.grpLeft = new System.Windows.Forms.GroupBox();
-            this.cboMaHopDong = new PrineVo.AdalineComboBox();
-            this.cboMaDA = new PrineVo.AdalineComboBox();
+            this.cboMaHopDong = new PrineVo.SydaraComboBox();
+            this.cboMaDA = new PrineVo.SydaraComboBox();
             this.grpRight = new System.Windows.Forms.GroupBox();
-            this.txtTongTien = new PrineVo.AdalineNumber();
-            this.txtTongSL = new PrineVo.AdalineNumber();
-            this.txtID1 = new PrineVo.AdalineTextBox();
-            this.txtMaCNBP = new PrineVo.AdalineTextBox();
-            this.txtLoaiCT = new PrineVo.AdalineTextBox();
-            this.cboTrangThaiCT = new PrineVo.AdalineComboBox();
-            this.cboMaNVLap = new PrineVo.AdalineComboBox();
-            this.txtID2Ref = new PrineVo.AdalineTextBox();
-            this.adalineComboBox1 = new PrineVo.AdalineComboBox();
-            this.txtNguoiLienHe = new PrineVo.AdalineTextBox();
+            this.txtTongTien = new PrineVo.SydaraNumber();
+            this.txtTongSL = new PrineVo.SydaraNumber();
+            this.txtID1 = new PrineVo.SydaraTextBox();
+            this.txtMaCNBP = new PrineVo.SydaraTextBox();
+            this.txtLoaiCT = new PrineVo.SydaraTextBox();
+            this.cboTrangThaiCT = new PrineVo.SydaraComboBox();
+            this.cboMaNVLap = new PrineVo.SydaraComboBox();
+            this.txtID2Ref = new PrineVo.SydaraTextBox();
+            this.adalineComboBox1 = new PrineVo.SydaraComboBox();
+            this.txtNguoiLienHe = new PrineVo.SydaraTextBox();
             this.pnlBottom.SuspendLayout();
             this.tabFormInfo.SuspendLayout();
             this.tabPageInfo.SuspendLayout();

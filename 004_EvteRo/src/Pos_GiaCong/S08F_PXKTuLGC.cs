@@ -11,7 +11,7 @@ using PrineVo;
 using PrineVo.BaseForm;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.LotDate;
 using ValvaTix;
 using System.Collections;

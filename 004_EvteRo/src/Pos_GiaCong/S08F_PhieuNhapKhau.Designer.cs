@@ -17,24 +17,24 @@ namespace EvteRo.Pos_GiaCong
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        private PrineVo.AdalineTextBox txtID1;                                    // Mã phiếu (ẩn)
-        private PrineVo.AdalineNumber txtTongTien;                                // Tổng tiền
-        private PrineVo.AdalineTextBox txtID2;                                    // Mã phiếu
-        private PrineVo.AdalineTextBox txtGhiChu;
-        private PrineVo.AdalineComboBox cboMaKH;
+        private PrineVo.SydaraTextBox txtID1;                                    // Mã phiếu (ẩn)
+        private PrineVo.SydaraNumber txtTongTien;                                // Tổng tiền
+        private PrineVo.SydaraTextBox txtID2;                                    // Mã phiếu
+        private PrineVo.SydaraTextBox txtGhiChu;
+        private PrineVo.SydaraComboBox cboMaKH;
         private DateEditor dtpNgayHT;                                                   // Ngày hiệu lực
         private System.Windows.Forms.GroupBox grpLeft;
         private System.Windows.Forms.GroupBox grpRight;
-        private PrineVo.AdalineComboBox cboMaNV;                                  // Người thu mua
+        private PrineVo.SydaraComboBox cboMaNV;                                  // Người thu mua
         private DateEditor dtpNgayLap;                                                  // Ngày lập
-        private PrineVo.AdalineNumber txtTongSL;                                  // Tổng số lượng
+        private PrineVo.SydaraNumber txtTongSL;                                  // Tổng số lượng
         private PrineVo.AdaCheckBox chkKhoaSo;                                    // Khóa sổ
-        private PrineVo.AdalineComboBox cboKhoNhap;                               // Kho nhập
+        private PrineVo.SydaraComboBox cboKhoNhap;                               // Kho nhập
         private System.Windows.Forms.ComboBox cboCongThuc;                              // Công thức
-        private PrineVo.AdalineTextBox txtLoaiCT;                                 // Loại chứng từ
-        public PrineVo.AdalineTextBox txtMaCNBP;                                  // CNBP
-        public PrineVo.AdalineComboBox cboTrangThaiCT;                            // Trạng thái
-        public PrineVo.AdalineComboBox cboMaNVLap;                                // NVLP
+        private PrineVo.SydaraTextBox txtLoaiCT;                                 // Loại chứng từ
+        public PrineVo.SydaraTextBox txtMaCNBP;                                  // CNBP
+        public PrineVo.SydaraComboBox cboTrangThaiCT;                            // Trạng thái
+        public PrineVo.SydaraComboBox cboMaNVLap;                                // NVLP
         private PrineVo.Controls.Attachment.AttachmentUploader atuAttachment;
 
         /// <summary>
@@ -58,24 +58,24 @@ namespace EvteRo.Pos_GiaCong
         /// </summary>
         private void InitializeComponent()
         {
-            this.txtID1 = new PrineVo.AdalineTextBox();
-            this.txtTongTien = new PrineVo.AdalineNumber();
-            this.txtID2 = new PrineVo.AdalineTextBox();
-            this.txtGhiChu = new PrineVo.AdalineTextBox();
-            this.cboMaKH = new PrineVo.AdalineComboBox();
+            this.txtID1 = new PrineVo.SydaraTextBox();
+            this.txtTongTien = new PrineVo.SydaraNumber();
+            this.txtID2 = new PrineVo.SydaraTextBox();
+            this.txtGhiChu = new PrineVo.SydaraTextBox();
+            this.cboMaKH = new PrineVo.SydaraComboBox();
             this.dtpNgayHT = new PrineVo.DateEditor();
-            this.cboMaNV = new PrineVo.AdalineComboBox();
+            this.cboMaNV = new PrineVo.SydaraComboBox();
             this.dtpNgayLap = new PrineVo.DateEditor();
-            this.cboKhoNhap = new PrineVo.AdalineComboBox();
+            this.cboKhoNhap = new PrineVo.SydaraComboBox();
             this.chkKhoaSo = new PrineVo.AdaCheckBox();
-            this.txtTongSL = new PrineVo.AdalineNumber();
+            this.txtTongSL = new PrineVo.SydaraNumber();
             this.cboCongThuc = new System.Windows.Forms.ComboBox();
-            this.txtLoaiCT = new PrineVo.AdalineTextBox();
+            this.txtLoaiCT = new PrineVo.SydaraTextBox();
             this.grpLeft = new System.Windows.Forms.GroupBox();
             this.grpRight = new System.Windows.Forms.GroupBox();
-            this.txtMaCNBP = new PrineVo.AdalineTextBox();
-            this.cboTrangThaiCT = new PrineVo.AdalineComboBox();
-            this.cboMaNVLap = new PrineVo.AdalineComboBox();
+            this.txtMaCNBP = new PrineVo.SydaraTextBox();
+            this.cboTrangThaiCT = new PrineVo.SydaraComboBox();
+            this.cboMaNVLap = new PrineVo.SydaraComboBox();
             this.atuAttachment = new PrineVo.Controls.Attachment.AttachmentUploader();
             this.pnlBottom.SuspendLayout();
             this.tabFormInfo.SuspendLayout();

@@ -14,7 +14,7 @@ using C1.Win.C1FlexGrid.Util;
 using TalriRo;
 using PrineVo;
 using WelteRex;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Core.DataFuncs;
 
 using EvteRo.LotDate;
@@ -22,7 +22,7 @@ using EvteRo.Pos_Kho;
 
 namespace EvteRo.Pos_GiaCong
 {
-    public partial class S08F_PhieuNhapKhau : PrineVo.Forms.AdalineFormChungTu
+    public partial class S08F_PhieuNhapKhau : PrineVo.Forms.SydaraFormChungTu
     {
         private DataTable dtInput;
         public Action<S08F_PhieuNhapKhau> OnLoadLGC;

@@ -12,7 +12,7 @@ using PrineVo.Core.Helpers;
 using PrineVo.Extends;
 using PrineVo.Forms;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using SydaraDao;
 using ValvaTix;
 using Sydara.Lookup;

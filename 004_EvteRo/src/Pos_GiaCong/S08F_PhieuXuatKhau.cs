@@ -4,7 +4,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using Array = System.Array;
 using Convert = System.Convert;
@@ -17,7 +17,7 @@ using System.Windows.Forms.VisualStyles;
 
 namespace EvteRo.Pos_GiaCong
 {
-    public partial class S08F_PhieuXuatKhau : AdalineFormChungTu
+    public partial class S08F_PhieuXuatKhau : SydaraFormChungTu
     {
         private DataTable dtInput = null;
 
@@ -474,7 +474,7 @@ namespace EvteRo.Pos_GiaCong
 
         protected override void btnF7_Click(object sender, EventArgs e)
         {
-            var frm = new TalriRo.Forms.AdalineFormImport(g, this.entity.dtItem);
+            var frm = new TalriRo.Forms.SydaraFormImport(g, this.entity.dtItem);
             frm.OnReader += OnReadExcel;
             frm.AfterClose += () => TinhTongTien();
             ShowImport(frm);

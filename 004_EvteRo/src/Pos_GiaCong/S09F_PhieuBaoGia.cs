@@ -16,7 +16,7 @@ using PrineVo.ImportExport;
 using EvteRo.Pos_BanHang;
 using PrineVo.Core;
 using OfficeOpenXml;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Controls.EmployFilter;
 using PrineVo.Controls.Attachment;
 using PrineVo.Controls.Middle;
@@ -25,39 +25,39 @@ using EvteRo.Pos_ThuChi;
 namespace EvteRo.Pos_GiaCong
 {
     [MenuForm("lblS1001_BaoGia")]
-    public class S09F_PhieuBaoGia : AdalineFormChungTu
+    public class S09F_PhieuBaoGia : SydaraFormChungTu
     {
         #region Fields
 
         private System.ComponentModel.IContainer components;
-        private AdalineComboBox cboThueSuat;
-        private AdalineTextBox txtID2;
+        private SydaraComboBox cboThueSuat;
+        private SydaraTextBox txtID2;
         private DateEditor dtpNgayLap;
-        private AdalineComboBox cboMaBG;
+        private SydaraComboBox cboMaBG;
         private ContextMenuStrip ctmMenuBottom;
         private ToolStripMenuItem tlsTaoPTTienMat;
         private ToolStripMenuItem tlsTaoPTNganHang;
         private GroupBox grpLeft;
-        private AdalineTextBox txtTenHD;
-        private AdalineComboBox cboMaKH;
-        private AdalineTextBox txtGhiChu;
-        private AdalineComboBox cboMaDA;
+        private SydaraTextBox txtTenHD;
+        private SydaraComboBox cboMaKH;
+        private SydaraTextBox txtGhiChu;
+        private SydaraComboBox cboMaDA;
         private GroupBox grpRight;
         private AttachmentUploader atuAttachment;
         private AdaCheckBox chkKhoaSo;
         private DateEditor dtpNgayGiao;
-        private AdalineTextBox txtNguoiLienHe;
-        private AdalineTextBox txtDcGiaoHang;
-        private AdalineComboBox cboMaNVLap;
-        private AdalineTextBox txtDiaChi;
-        private AdalineComboBox cboMaNVKD;
-        private AdalineTextBox txtDienThoai;
-        private AdalineNumber txtTienHang;
-        private AdalineNumber txtTongTien;
-        private AdalineNumber txtTienThue;
-        private AdalineNumber txtTienCoc;
-        private AdalineTextBox txtTenKH;
-        private AdalineNumber txtTienCK;
+        private SydaraTextBox txtNguoiLienHe;
+        private SydaraTextBox txtDcGiaoHang;
+        private SydaraComboBox cboMaNVLap;
+        private SydaraTextBox txtDiaChi;
+        private SydaraComboBox cboMaNVKD;
+        private SydaraTextBox txtDienThoai;
+        private SydaraNumber txtTienHang;
+        private SydaraNumber txtTongTien;
+        private SydaraNumber txtTienThue;
+        private SydaraNumber txtTienCoc;
+        private SydaraTextBox txtTenKH;
+        private SydaraNumber txtTienCK;
         #endregion
 
         #region Constructor
@@ -104,7 +104,7 @@ namespace EvteRo.Pos_GiaCong
         {
             g.SetFormatGrid("", 0);
             PosGiaCongs.FormatGroupLenh(g);
-            AdalineNumber.SetFormatThanhTien(txtTienHang, txtTienThue, txtTongTien);
+            SydaraNumber.SetFormatThanhTien(txtTienHang, txtTienThue, txtTongTien);
         }
         #endregion
 
@@ -737,8 +737,8 @@ namespace EvteRo.Pos_GiaCong
 
         protected override void btnF7_Click(object sender, EventArgs e)
         {
-            var form = new AdalineFormImport(this.g, this.entity.dtItem, null);
-            form.OnReader += new AdalineFormImport.ReadXlsxEventHandler(this.OnReadExcel);
+            var form = new SydaraFormImport(this.g, this.entity.dtItem, null);
+            form.OnReader += new SydaraFormImport.ReadXlsxEventHandler(this.OnReadExcel);
             form.AfterClose += () => TinhTongTien();
 
             ShowImport(form);
@@ -889,30 +889,30 @@ namespace EvteRo.Pos_GiaCong
             this.tlsTaoPTTienMat = new System.Windows.Forms.ToolStripMenuItem();
             this.tlsTaoPTNganHang = new System.Windows.Forms.ToolStripMenuItem();
             this.dtpNgayLap = new PrineVo.DateEditor();
-            this.cboThueSuat = new PrineVo.AdalineComboBox();
-            this.txtID2 = new PrineVo.AdalineTextBox();
-            this.cboMaBG = new PrineVo.AdalineComboBox();
+            this.cboThueSuat = new PrineVo.SydaraComboBox();
+            this.txtID2 = new PrineVo.SydaraTextBox();
+            this.cboMaBG = new PrineVo.SydaraComboBox();
             this.grpLeft = new System.Windows.Forms.GroupBox();
-            this.txtTenHD = new PrineVo.AdalineTextBox();
-            this.cboMaKH = new PrineVo.AdalineComboBox();
-            this.txtGhiChu = new PrineVo.AdalineTextBox();
-            this.cboMaDA = new PrineVo.AdalineComboBox();
+            this.txtTenHD = new PrineVo.SydaraTextBox();
+            this.cboMaKH = new PrineVo.SydaraComboBox();
+            this.txtGhiChu = new PrineVo.SydaraTextBox();
+            this.cboMaDA = new PrineVo.SydaraComboBox();
             this.grpRight = new System.Windows.Forms.GroupBox();
-            this.txtNguoiLienHe = new PrineVo.AdalineTextBox();
-            this.txtDcGiaoHang = new PrineVo.AdalineTextBox();
-            this.cboMaNVLap = new PrineVo.AdalineComboBox();
-            this.txtDiaChi = new PrineVo.AdalineTextBox();
-            this.cboMaNVKD = new PrineVo.AdalineComboBox();
-            this.txtDienThoai = new PrineVo.AdalineTextBox();
+            this.txtNguoiLienHe = new PrineVo.SydaraTextBox();
+            this.txtDcGiaoHang = new PrineVo.SydaraTextBox();
+            this.cboMaNVLap = new PrineVo.SydaraComboBox();
+            this.txtDiaChi = new PrineVo.SydaraTextBox();
+            this.cboMaNVKD = new PrineVo.SydaraComboBox();
+            this.txtDienThoai = new PrineVo.SydaraTextBox();
             this.atuAttachment = new PrineVo.Controls.Attachment.AttachmentUploader();
             this.chkKhoaSo = new PrineVo.AdaCheckBox();
             this.dtpNgayGiao = new PrineVo.DateEditor();
-            this.txtTienHang = new PrineVo.AdalineNumber();
-            this.txtTongTien = new PrineVo.AdalineNumber();
-            this.txtTienThue = new PrineVo.AdalineNumber();
-            this.txtTienCoc = new PrineVo.AdalineNumber();
-            this.txtTenKH = new PrineVo.AdalineTextBox();
-            this.txtTienCK = new PrineVo.AdalineNumber();
+            this.txtTienHang = new PrineVo.SydaraNumber();
+            this.txtTongTien = new PrineVo.SydaraNumber();
+            this.txtTienThue = new PrineVo.SydaraNumber();
+            this.txtTienCoc = new PrineVo.SydaraNumber();
+            this.txtTenKH = new PrineVo.SydaraTextBox();
+            this.txtTienCK = new PrineVo.SydaraNumber();
             this.pnlBottom.SuspendLayout();
             this.tabFormInfo.SuspendLayout();
             this.tabPageInfo.SuspendLayout();

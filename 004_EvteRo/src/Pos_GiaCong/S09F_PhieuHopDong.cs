@@ -5,7 +5,7 @@ using PrineVo.Controls.Attachment;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using EvteRo.Pos_Common;
 using EvteRo.Pos_ThuChi;
@@ -25,40 +25,40 @@ using System.Windows.Forms;
 namespace EvteRo.Pos_GiaCong
 {
     [MenuForm("lblS1001_HopDong")]
-    public class S09F_PhieuHopDong : AdalineFormChungTu
+    public class S09F_PhieuHopDong : SydaraFormChungTu
     {
         public Action<S09F_PhieuHopDong> OnLoadRef;
 
         private IContainer components = null;
-        private AdalineComboBox cboThueSuat;
-        private AdalineTextBox txtID2;
+        private SydaraComboBox cboThueSuat;
+        private SydaraTextBox txtID2;
         private DateEditor dtpNgayLap;
-        private AdalineComboBox cboMaBG;
+        private SydaraComboBox cboMaBG;
         private ContextMenuStrip ctmMenuBottom;
         private ToolStripMenuItem tlsTaoPTTienMat;
         private ToolStripMenuItem tlsTaoPTNganHang;
         private GroupBox grpLeft;
-        private AdalineTextBox txtTenHD;
-        private AdalineComboBox cboMaKH;
-        private AdalineTextBox txtGhiChu;
+        private SydaraTextBox txtTenHD;
+        private SydaraComboBox cboMaKH;
+        private SydaraTextBox txtGhiChu;
         private GroupBox grpRight;
-        private AdalineComboBox cboMaDA;
-        private AdalineTextBox txtNguoiLienHe;
-        private AdalineTextBox txtDcGiaoHang;
-        private AdalineComboBox cboMaNVLap;
-        private AdalineTextBox txtDiaChi;
-        private AdalineComboBox cboMaNVKD;
-        private AdalineTextBox txtDienThoai;
+        private SydaraComboBox cboMaDA;
+        private SydaraTextBox txtNguoiLienHe;
+        private SydaraTextBox txtDcGiaoHang;
+        private SydaraComboBox cboMaNVLap;
+        private SydaraTextBox txtDiaChi;
+        private SydaraComboBox cboMaNVKD;
+        private SydaraTextBox txtDienThoai;
         private AttachmentUploader atuAttachment;
         private DateEditor dtpNgayGiao;
         private AdaCheckBox chkKhoaSo;
-        private AdalineNumber txtTienHang;
-        private AdalineNumber txtTongTien;
-        private AdalineNumber txtTienThue;
-        private AdalineNumber txtTienCoc;
-        public AdalineTextBox txtID2Ref;
-        private AdalineTextBox txtTenKH;
-        private AdalineNumber txtTienCK;
+        private SydaraNumber txtTienHang;
+        private SydaraNumber txtTongTien;
+        private SydaraNumber txtTienThue;
+        private SydaraNumber txtTienCoc;
+        public SydaraTextBox txtID2Ref;
+        private SydaraTextBox txtTenKH;
+        private SydaraNumber txtTienCK;
         private MetroTabPage pageDieuKhoanThanhToan;
         private AdaGrid gDotTT;
 
@@ -98,7 +98,7 @@ namespace EvteRo.Pos_GiaCong
             g.SetFormatGrid();
             PosGiaCongs.FormatGroupLenh(g, new[] { "ThanhTien" });
 
-            AdalineNumber.SetFormatThanhTien(txtTienHang, txtTienThue, txtTongTien);
+            SydaraNumber.SetFormatThanhTien(txtTienHang, txtTienThue, txtTongTien);
         }
 
         protected override bool BeforeSave()
@@ -1020,31 +1020,31 @@ where a.ID1=@ID1", "@ID1", SqlDbType.NVarChar, ID1);
             this.tlsTaoPTTienMat = new System.Windows.Forms.ToolStripMenuItem();
             this.tlsTaoPTNganHang = new System.Windows.Forms.ToolStripMenuItem();
             this.dtpNgayLap = new PrineVo.DateEditor();
-            this.cboThueSuat = new PrineVo.AdalineComboBox();
-            this.txtID2 = new PrineVo.AdalineTextBox();
-            this.cboMaBG = new PrineVo.AdalineComboBox();
+            this.cboThueSuat = new PrineVo.SydaraComboBox();
+            this.txtID2 = new PrineVo.SydaraTextBox();
+            this.cboMaBG = new PrineVo.SydaraComboBox();
             this.grpLeft = new System.Windows.Forms.GroupBox();
-            this.cboMaDA = new PrineVo.AdalineComboBox();
-            this.cboMaKH = new PrineVo.AdalineComboBox();
-            this.txtTenHD = new PrineVo.AdalineTextBox();
-            this.txtGhiChu = new PrineVo.AdalineTextBox();
+            this.cboMaDA = new PrineVo.SydaraComboBox();
+            this.cboMaKH = new PrineVo.SydaraComboBox();
+            this.txtTenHD = new PrineVo.SydaraTextBox();
+            this.txtGhiChu = new PrineVo.SydaraTextBox();
             this.grpRight = new System.Windows.Forms.GroupBox();
-            this.txtNguoiLienHe = new PrineVo.AdalineTextBox();
-            this.txtDcGiaoHang = new PrineVo.AdalineTextBox();
-            this.cboMaNVLap = new PrineVo.AdalineComboBox();
-            this.txtDiaChi = new PrineVo.AdalineTextBox();
-            this.cboMaNVKD = new PrineVo.AdalineComboBox();
-            this.txtDienThoai = new PrineVo.AdalineTextBox();
+            this.txtNguoiLienHe = new PrineVo.SydaraTextBox();
+            this.txtDcGiaoHang = new PrineVo.SydaraTextBox();
+            this.cboMaNVLap = new PrineVo.SydaraComboBox();
+            this.txtDiaChi = new PrineVo.SydaraTextBox();
+            this.cboMaNVKD = new PrineVo.SydaraComboBox();
+            this.txtDienThoai = new PrineVo.SydaraTextBox();
             this.atuAttachment = new PrineVo.Controls.Attachment.AttachmentUploader();
             this.dtpNgayGiao = new PrineVo.DateEditor();
             this.chkKhoaSo = new PrineVo.AdaCheckBox();
-            this.txtTienHang = new PrineVo.AdalineNumber();
-            this.txtTongTien = new PrineVo.AdalineNumber();
-            this.txtTienThue = new PrineVo.AdalineNumber();
-            this.txtTienCoc = new PrineVo.AdalineNumber();
-            this.txtID2Ref = new PrineVo.AdalineTextBox();
-            this.txtTenKH = new PrineVo.AdalineTextBox();
-            this.txtTienCK = new PrineVo.AdalineNumber();
+            this.txtTienHang = new PrineVo.SydaraNumber();
+            this.txtTongTien = new PrineVo.SydaraNumber();
+            this.txtTienThue = new PrineVo.SydaraNumber();
+            this.txtTienCoc = new PrineVo.SydaraNumber();
+            this.txtID2Ref = new PrineVo.SydaraTextBox();
+            this.txtTenKH = new PrineVo.SydaraTextBox();
+            this.txtTienCK = new PrineVo.SydaraNumber();
             this.pageDieuKhoanThanhToan = new MetroFramework.Controls.MetroTabPage();
             this.gDotTT = new PrineVo.AdaGrid();
             this.pnlBottom.SuspendLayout();

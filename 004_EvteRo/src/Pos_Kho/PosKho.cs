@@ -5,7 +5,7 @@ using WelteRex;
 using PrineVo;
 using System.Windows.Forms;
 using System.Linq;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Views.Forms;
 using EvteRo.LotDate;
 using EvteRo.Pos_Kho;

@@ -3,7 +3,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Core;
 using PrineVo.Enums;
 using EvteRo.LotDate;

@@ -42,8 +42,8 @@ namespace EvteRo.Pos_Kho
         private FontAwesome.Sharp.NormalButton btnNhapFile;
         private System.Windows.Forms.FlowLayoutPanel pnlDateRangeFilter;
         private FontAwesome.Sharp.IconButton btnDieuKienLoc;
-        private PrineVo.AdalineSearch txtTimKiem;
-        private PrineVo.AdalineDateRangePickerEditor dtpNgay;
+        private PrineVo.SydaraSearch txtTimKiem;
+        private PrineVo.SydaraDateRangePickerEditor dtpNgay;
         private FontAwesome.Sharp.NormalButton btnF6;
         private PrineVo.AdaCheckBox chkDaKiemKe;
         private PrineVo.FlatSettingMenuStrip ctmFrmTemplate;
@@ -524,8 +524,8 @@ namespace EvteRo.Pos_Kho
             this.btnNhapFile = new FontAwesome.Sharp.NormalButton();
             this.pnlDateRangeFilter = new System.Windows.Forms.FlowLayoutPanel();
             this.btnDieuKienLoc = new FontAwesome.Sharp.IconButton();
-            this.txtTimKiem = new PrineVo.AdalineSearch();
-            this.dtpNgay = new PrineVo.AdalineDateRangePickerEditor();
+            this.txtTimKiem = new PrineVo.SydaraSearch();
+            this.dtpNgay = new PrineVo.SydaraDateRangePickerEditor();
             this.btnF6 = new FontAwesome.Sharp.NormalButton();
             this.chkDaKiemKe = new PrineVo.AdaCheckBox();
             this.ctmFrmTemplate = new PrineVo.FlatSettingMenuStrip(this.components);

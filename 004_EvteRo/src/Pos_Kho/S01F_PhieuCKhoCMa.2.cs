@@ -5,7 +5,7 @@ using PrineVo.Controls;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using C1.Win.C1FlexGrid;
 using System;

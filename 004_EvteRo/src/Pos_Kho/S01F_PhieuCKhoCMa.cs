@@ -12,7 +12,7 @@ using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.Pos_Kho

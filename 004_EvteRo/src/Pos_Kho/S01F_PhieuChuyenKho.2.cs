@@ -6,7 +6,7 @@ using PrineVo.Core.Forms;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_BaoCao;

@@ -13,7 +13,7 @@ using PrineVo.Data.Entities;
 using PrineVo.Forms;
 using PrineVo.Grid.Extensions;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Views.GridTemplates;
 using PrineVo.Views.Grids;
 using WelteRex;

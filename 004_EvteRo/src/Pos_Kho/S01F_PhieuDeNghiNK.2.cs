@@ -13,7 +13,7 @@ using EvteRo.LotDate;
 using EvteRo.PosKho;
 using EvteRo.Tools;
 using TalriRo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Views.Criteria;
 using ValvaTix;
 using C1.Win.C1FlexGrid;

@@ -5,7 +5,7 @@ using PrineVo;
 using ValvaTix;
 using PrineVo.ImportExport;
 using PrineVo.Core;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Forms;
 using PrineVo.Controls;
 using C1.Win.C1FlexGrid;

@@ -8,7 +8,7 @@ namespace EvteRo.Pos_Kho
     using PrineVo.FormExtensions;
     using PrineVo.Forms;
     using PrineVo.Utils;
-    using PrineVo.Views;
+    using static PrineVo.Views;
     using ValvaTix;
     using EvteRo.BanHang;
     using EvteRo.BanHang.BanLeV2;

@@ -9,7 +9,7 @@ namespace EvteRo.Pos_Kho
 	using System.Data;
 	using C1.Win.C1FlexGrid;
 	using PrineVo;
-	using PrineVo.Views;
+	using static PrineVo.Views;
 	using PrineVo.Core.DataFuncs;
 	using TalriRo;
 	using WelteRex;

@@ -12,7 +12,7 @@ using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Lookup;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.Lookup.Handlers;
 using EvteRo.LotDate;

@@ -12,7 +12,7 @@ using PrineVo;
 using PrineVo.Core;
 using PrineVo.Forms;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using C1.Win.C1FlexGrid;
 using EvteRo.LotDate;

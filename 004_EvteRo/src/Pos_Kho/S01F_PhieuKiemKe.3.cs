@@ -6,7 +6,7 @@ using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Core.LoadConfig;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using EvteRo.Banha;
 using EvteRo.Lookup.Handlers;

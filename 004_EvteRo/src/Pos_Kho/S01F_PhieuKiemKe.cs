@@ -5,7 +5,7 @@ using PrineVo.Controls;
 using PrineVo.Core.DataFuncs;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 using ValvaTix;
 

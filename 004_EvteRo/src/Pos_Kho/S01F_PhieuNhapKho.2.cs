@@ -13,7 +13,7 @@ using PrineVo.Forms;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_Common;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using PrineVo.Core;
 using PrineVo.Core.DataFuncs;

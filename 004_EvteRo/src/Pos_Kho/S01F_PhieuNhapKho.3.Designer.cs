@@ -29,14 +29,14 @@ namespace EvteRo.Pos_Kho
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.txtSoLuong = new PrineVo.AdalineNumber();
-            this.txtTongTien = new PrineVo.AdalineNumber();
-            this.txtTongSL = new PrineVo.AdalineNumber();
+            this.txtSoLuong = new PrineVo.SydaraNumber();
+            this.txtTongTien = new PrineVo.SydaraNumber();
+            this.txtTongSL = new PrineVo.SydaraNumber();
             this.cboBarcode = new PrineVo.BarcodeTextBox();
             this.grbSerial = new System.Windows.Forms.GroupBox();
             this.lblTonKho = new PrineVo.Controls.StatusLabel();
-            this.txtSerial = new PrineVo.AdalineTextBox();
-            this.cboHHSerial = new PrineVo.AdalineComboBox();
+            this.txtSerial = new PrineVo.SydaraTextBox();
+            this.cboHHSerial = new PrineVo.SydaraComboBox();
             this.pnlBottom.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.tabFormInfo)).BeginInit();
             this.tabFormInfo.SuspendLayout();
@@ -264,13 +264,13 @@ namespace EvteRo.Pos_Kho
 
         #endregion
 
-        private PrineVo.AdalineNumber txtSoLuong;
-        private PrineVo.AdalineNumber txtTongTien;
-        private PrineVo.AdalineNumber txtTongSL;
+        private PrineVo.SydaraNumber txtSoLuong;
+        private PrineVo.SydaraNumber txtTongTien;
+        private PrineVo.SydaraNumber txtTongSL;
         private PrineVo.BarcodeTextBox cboBarcode;
         private System.Windows.Forms.GroupBox grbSerial;
         private PrineVo.Controls.StatusLabel lblTonKho;
-        private PrineVo.AdalineTextBox txtSerial;
-        private PrineVo.AdalineComboBox cboHHSerial;
+        private PrineVo.SydaraTextBox txtSerial;
+        private PrineVo.SydaraComboBox cboHHSerial;
     }
 }

@@ -17,7 +17,7 @@ using System.Windows.Forms;
 
 namespace EvteRo.Pos_Kho
 {
-    public partial class S01F_PhieuNhapKho : AdalineFormChungTu
+    public partial class S01F_PhieuNhapKho : SydaraFormChungTu
     {
         #region danh-muc-params
         /// <summary>
@@ -81,19 +81,19 @@ namespace EvteRo.Pos_Kho
         #endregion
         #region danh-muc-view
         [FieldTLeft("KhoNhap", typeof(Lookup.Handlers.LookupKho), Label = "Kho hàng", Width = FieldWidth.W1)]
-        public PrineVo.AdalineComboBox cboKhoNhap { get; set; }
+        public PrineVo.SydaraComboBox cboKhoNhap { get; set; }
         [FieldTLeft("MaKH", typeof(Lookup.Handlers.LookupDoiTuong), Label = "Đối tác", Width = FieldWidth.W1)]
-        public PrineVo.AdalineComboBox cboMaKH { get; set; }
+        public PrineVo.SydaraComboBox cboMaKH { get; set; }
         [FieldTLeft("MaDA", typeof(Lookup.Handlers.LookupDuAn), Label = "Dự án", Width = FieldWidth.W1)]
-        public PrineVo.AdalineComboBox cboMaDA { get; set; }
+        public PrineVo.SydaraComboBox cboMaDA { get; set; }
         [FieldTLeft("MaHopDong", typeof(Lookup.Handlers.LookupHopDong), Label = "Hợp đồng", Width = FieldWidth.W1)]
-        public PrineVo.AdalineComboBox cboMaHopDong { get; set; }
+        public PrineVo.SydaraComboBox cboMaHopDong { get; set; }
         [FieldTLeft("MaBP", typeof(Lookup.Handlers.LookupBoPhan), Label = "Bộ phận", Width = FieldWidth.W1)]
-        public PrineVo.AdalineComboBox cboMaBP { get; set; }
+        public PrineVo.SydaraComboBox cboMaBP { get; set; }
         [FieldTLeft("MaBG", typeof(Lookup.Handlers.LookupBangGiaMua), Label = "Bảng giá", Width = FieldWidth.W1)]
-        public PrineVo.AdalineComboBox cboMaBG { get; set; }
+        public PrineVo.SydaraComboBox cboMaBG { get; set; }
         [FieldTLeft(FlexCols.MaNV, typeof(Lookup.Handlers.LookupNhanVien), Label = "NV Nhận", Width = FieldWidth.W1)]
-        public PrineVo.AdalineComboBox cboMaNV { get; set; }
+        public PrineVo.SydaraComboBox cboMaNV { get; set; }
         [FieldTLeft("GhiChu", Label = "Diễn giải", Width = FieldWidth.W2)]
         public PrineVo.TextEditor txtGhiChu { get; set; }
 
@@ -103,16 +103,16 @@ namespace EvteRo.Pos_Kho
         [FieldTRight("NgayLap", Label = "Ngày lập", Width = FieldWidth.W2)]
         public DateTimeEditor dtpNgayLap { get; set; }
         [FieldTRight("LoaiCT", typeof(Lookup.Handlers.LookupLoaiCTNhapKho), Label = "Loại C.từ", Width = FieldWidth.W2)]
-        public PrineVo.AdalineComboBox cboLoaiCT { get; set; }
+        public PrineVo.SydaraComboBox cboLoaiCT { get; set; }
         [FieldTRight("TrangThaiCT", typeof(Lookup.Handlers.LookupTrangThaiNK), Label = "Trạng thái", Width = FieldWidth.W2)]
-        public PrineVo.AdalineComboBox cboTrangThaiCT { get; set; }
+        public PrineVo.SydaraComboBox cboTrangThaiCT { get; set; }
 
         [FieldBLeft("NVGiaoHang", typeof(Lookup.Handlers.LookupDoiTuong), Label = "NV giao hàng", Width = FieldWidth.W2)]
-        public PrineVo.AdalineComboBox cboNVGiaoHang { get; set; }
+        public PrineVo.SydaraComboBox cboNVGiaoHang { get; set; }
         [FieldBLeft("Buyer", typeof(Lookup.Handlers.LookupDoiTuong), Label = "NV mua hàng", Width = FieldWidth.W2)]
-        public PrineVo.AdalineComboBox cboBuyer { get; set; }
+        public PrineVo.SydaraComboBox cboBuyer { get; set; }
         [FieldBLeft(FlexCols.MaNVLap, typeof(Lookup.Handlers.LookupNhanVien), Label = "NV Lập", Width = FieldWidth.W2)]
-        public PrineVo.AdalineComboBox cboMaNVLap { get; set; }
+        public PrineVo.SydaraComboBox cboMaNVLap { get; set; }
         [FieldBLeft("NguoiLienHe", Label = "Người liên hệ", Width = FieldWidth.W2)]
         public PrineVo.TextEditor txtNguoiLienHe { get; set; }
         [FieldBLeft("Field1", Label = "Field1", Width = FieldWidth.W2)]
@@ -124,7 +124,7 @@ namespace EvteRo.Pos_Kho
         [FieldBRight("NgayHT", Label = "Ngày HT", Width = FieldWidth.W2)]
         public DateTimeEditor dtpNgayHT { get; set; }
         [FieldBRight("MaTien", typeof(Lookup.Handlers.LookupTyGia), Label = "Tỷ giá", Width = FieldWidth.W2)]
-        public PrineVo.AdalineComboBox cboMaTien { get; set; }
+        public PrineVo.SydaraComboBox cboMaTien { get; set; }
         [FieldBRightReadOnly("MaCNBP", Label = "CNBP", Width = FieldWidth.W2)]
         public PrineVo.TextEditor txtMaCNBP { get; set; }
         [FieldBRight("KhoaSo", Label = "Khóa sổ chứng từ", Width = FieldWidth.W2)]
@@ -675,8 +675,8 @@ namespace EvteRo.Pos_Kho
             g.Options.GridName = name;
             g.Name = name;
             g.SetFormatGrid(name);
-            AdalineNumber.SetFormatThanhTien(txtTongTien);
-            AdalineNumber.SetFormatSoLuong(txtTongSL);
+            SydaraNumber.SetFormatThanhTien(txtTongTien);
+            SydaraNumber.SetFormatSoLuong(txtTongSL);
         }
         protected override void TinhTongTien()
         {

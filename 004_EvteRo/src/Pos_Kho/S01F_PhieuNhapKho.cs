@@ -6,7 +6,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Core.Utils;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using EvteRo.BanHang;
 using EvteRo.BanHang.BanLeV2;

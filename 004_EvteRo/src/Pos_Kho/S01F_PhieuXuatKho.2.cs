@@ -8,7 +8,7 @@ using PrineVo;
 using C1.Win.C1FlexGrid;
 
 using TalriRo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using PrineVo.Data;
 using EvteRo.Lookup.Handlers;

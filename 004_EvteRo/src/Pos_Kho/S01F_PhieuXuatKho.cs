@@ -16,7 +16,7 @@ using PrineVo.Forms;
 using PrineVo.Lookups;
 using PrineVo.Printing;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.BanHang.BanLeV2;
 using EvteRo.LotDate;
@@ -28,12 +28,12 @@ namespace EvteRo.Pos_Kho
 {
 
     [MenuForm("lblS402_PhieuXuatKho")]
-    public class S01F_PhieuXuatKho : AdalineChungTu
+    public class S01F_PhieuXuatKho : SydaraChungTu
     {
         System.Data.DataTable dtInput;
         public Action<S01F_PhieuXuatKho> OnLoadPXK;
-        private PrineVo.AdalineNumber txtTongTien;
-        private PrineVo.AdalineNumber txtTongSL;
+        private PrineVo.SydaraNumber txtTongTien;
+        private PrineVo.SydaraNumber txtTongSL;
         private EvteRo.BanHang.BanLeV2.PosScanBox scanBox;
         private System.Windows.Forms.GroupBox grpBarCode;
         private PrineVo.Controls.StatusLabel lblTonKho;
@@ -91,19 +91,19 @@ namespace EvteRo.Pos_Kho
         public string MaPhieuParent { get; set; }
 
         [FieldTLeft("MaKH", typeof(LookupDoiTuong), Label = "Đối tác", Width= FieldWidth.Single)]
-        public AdalineComboBox cboMaKH { get; set; }
+        public SydaraComboBox cboMaKH { get; set; }
         [FieldTLeft("KhoXuat", typeof(LookupKho), Label = "Kho hàng", Width = FieldWidth.Single)]
-        public AdalineComboBox cboKhoXuat { get; set; }
+        public SydaraComboBox cboKhoXuat { get; set; }
 
         [FieldTLeft("MaDA", typeof(LookupDuAn), Label = "Dự án", Width = FieldWidth.Single)]
-        public AdalineComboBox cboMaDA { get; set; }
+        public SydaraComboBox cboMaDA { get; set; }
         [FieldTLeft("MaHopDong", typeof(LookupHopDong), Label = "Hợp đồng", Width = FieldWidth.Single)]
-        public AdalineComboBox cboMaHopDong { get; set; }
+        public SydaraComboBox cboMaHopDong { get; set; }
 
         [FieldTLeft("MaBP", typeof(LookupBoPhan), Label = "Bộ phận", Width = FieldWidth.Single)]
-        public AdalineComboBox cboMaBP { get; set; }
+        public SydaraComboBox cboMaBP { get; set; }
         [FieldTLeft("MaNV", typeof(LookupNhanVien), Label = "NV xuất", Width = FieldWidth.Single)]
-        public AdalineComboBox cboMaNV { get; set; }
+        public SydaraComboBox cboMaNV { get; set; }
 
         [FieldTLeft("GhiChu", Label = "Diễn giải", Width = FieldWidth.Double)]
         public TextEditor txtGhiChu { get; set; }
@@ -116,20 +116,20 @@ namespace EvteRo.Pos_Kho
         public DateTimeEditor dtpNgayLap { get; set; }
 
         [FieldTRight("LoaiCT", typeof(LookupLoaiCTXuatKho), Label = "Loại C.từ", Width = FieldWidth.Double)]
-        public AdalineComboBox cboLoaiCT { get; set; }
+        public SydaraComboBox cboLoaiCT { get; set; }
         [FieldTRight("MaBG", typeof(LookupBangGiaMua), Label = "Bảng giá", Width = FieldWidth.Double)]
-        public AdalineComboBox cboMaBG { get; set; }
+        public SydaraComboBox cboMaBG { get; set; }
 
 
         [FieldTRight("TrangThaiCT", typeof(LookupTrangThaiXK), Label = "Trạng thái", Width = FieldWidth.Double)]
-        public AdalineComboBox cboTrangThaiCT { get; set; }
+        public SydaraComboBox cboTrangThaiCT { get; set; }
 
         [FieldBLeft("NVGiaoHang", typeof(LookupDoiTuong), Label = "NV giao hàng", Width = FieldWidth.Double)]
-        public AdalineComboBox cboNVGiaoHang { get; set; }
+        public SydaraComboBox cboNVGiaoHang { get; set; }
         [FieldBLeft("Buyer", typeof(LookupDoiTuong), Label = "NV mua hàng", Width = FieldWidth.Double)]
-        public AdalineComboBox cboBuyer { get; set; }
+        public SydaraComboBox cboBuyer { get; set; }
         [FieldBLeft("MaNVLap", typeof(LookupNhanVien), Label = "NV Lập", Width = FieldWidth.Double)]
-        public AdalineComboBox cboMaNVLap { get; set; }
+        public SydaraComboBox cboMaNVLap { get; set; }
 
 
         [FieldBLeft("NguoiLienHe", Label = "Người liên hệ", Width = FieldWidth.Double)]
@@ -146,7 +146,7 @@ namespace EvteRo.Pos_Kho
         public DateTimeEditor dtpNgayHT { get; set; }
 
         [FieldBRight("MaTien", typeof(LookupTyGia), Label = "Tỷ giá", Width = FieldWidth.Double)]
-        public AdalineComboBox cboMaTien { get; set; }
+        public SydaraComboBox cboMaTien { get; set; }
 
         [FieldBRightReadOnly("MaCNBP", Label = "CNBP", Width = FieldWidth.Double)]
         public TextEditor txtMaCNBP { get; set; }
@@ -1324,8 +1324,8 @@ namespace EvteRo.Pos_Kho
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            txtTongTien = new PrineVo.AdalineNumber();
-            txtTongSL = new PrineVo.AdalineNumber();
+            txtTongTien = new PrineVo.SydaraNumber();
+            txtTongSL = new PrineVo.SydaraNumber();
             scanBox = new EvteRo.BanHang.BanLeV2.PosScanBox();
             grpBarCode = new System.Windows.Forms.GroupBox();
             lblTonKho = new PrineVo.Controls.StatusLabel();

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using TalriRo;
 using TalriRo.ORM;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_BaoCao;
 using FontAwesome.Sharp;

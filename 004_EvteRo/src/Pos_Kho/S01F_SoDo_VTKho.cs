@@ -1,6 +1,6 @@
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using EvteRo.PosDanhMuc;
 using System;

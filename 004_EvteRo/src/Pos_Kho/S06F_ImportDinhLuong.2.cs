@@ -5,19 +5,19 @@ using System.Drawing;
 using System.Windows.Forms;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using DorvoTix;
 using C1.Win.C1FlexGrid;
 
 namespace EvteRo.Pos_Kho
 {
-    public class S06F_ImportDinhLuong : AdalineForm
+    public class S06F_ImportDinhLuong : SydaraForm
     {
-        private AdalineComboBox cboSheet;
+        private SydaraComboBox cboSheet;
         private Button btnImportDuLieu;
         private Button btnBrowse;
-        private AdalineNumber txtDocTuViTri;
-        private AdalineNumber txtDuongDan;
+        private SydaraNumber txtDocTuViTri;
+        private SydaraNumber txtDuongDan;
         private AdaGrid g;
         private IContainer components;
         private Button btnLayMauIp;
@@ -165,11 +165,11 @@ namespace EvteRo.Pos_Kho
         {
             this.components = new Container();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(S06F_ImportDinhLuong));
-            this.cboSheet = new AdalineComboBox();
+            this.cboSheet = new SydaraComboBox();
             this.btnImportDuLieu = new Button();
             this.btnBrowse = new Button();
-            this.txtDocTuViTri = new AdalineNumber();
-            this.txtDuongDan = new AdalineNumber();
+            this.txtDocTuViTri = new SydaraNumber();
+            this.txtDuongDan = new SydaraNumber();
             this.g = new AdaGrid();
             this.btnLayMauIp = new Button();
             ((ISupportInitialize)this.g).BeginInit();

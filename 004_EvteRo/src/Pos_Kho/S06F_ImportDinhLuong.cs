@@ -1,5 +1,5 @@
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using DorvoTix;
 
 using System;
@@ -12,13 +12,13 @@ using System.Windows.Forms;
 
 namespace EvteRo.Pos_Kho
 {
-    public class S06F_ImportDinhLuong : AdalineForm
+    public class S06F_ImportDinhLuong : SydaraForm
     {
-        private AdalineComboBox cboSheet;
+        private SydaraComboBox cboSheet;
         private Button btnImportDuLieu;
         private Button btnBrowse;
-        private AdalineNumber txtDocTuViTri;
-        private AdalineNumber txtDuongDan;
+        private SydaraNumber txtDocTuViTri;
+        private SydaraNumber txtDuongDan;
         private FlatGrid g;
         private System.ComponentModel.IContainer components;
         private Button btnLayMauIp;
@@ -29,11 +29,11 @@ namespace EvteRo.Pos_Kho
         {
             components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(S06F_ImportDinhLuong));
-            cboSheet = new PrineVo.AdalineComboBox();
+            cboSheet = new PrineVo.SydaraComboBox();
             btnImportDuLieu = new System.Windows.Forms.Button();
             btnBrowse = new System.Windows.Forms.Button();
-            txtDocTuViTri = new PrineVo.AdalineNumber();
-            txtDuongDan = new PrineVo.AdalineNumber();
+            txtDocTuViTri = new PrineVo.SydaraNumber();
+            txtDuongDan = new PrineVo.SydaraNumber();
             g = new PrineVo.FlatGrid();
             btnLayMauIp = new System.Windows.Forms.Button();
             SuspendLayout();

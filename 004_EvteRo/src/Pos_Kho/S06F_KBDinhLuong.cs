@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_DanhMuc;
 using C1.Win.C1FlexGrid;

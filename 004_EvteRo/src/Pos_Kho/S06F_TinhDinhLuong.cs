@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using WelteRex;
 using System.Data.SqlClient;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Drawing.Imaging;
 
 namespace EvteRo.Pos_Kho

@@ -3,7 +3,7 @@ using EvteRo.Lookup.Handlers;
 using WelteRex;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.ComponentModel;
 using ValvaTix;
@@ -19,7 +19,7 @@ namespace EvteRo.Pos_KhuyenMai
     /// Menu label key under which this list form is registered.
     /// </summary>
     [MenuForm("lblS606_DSTheVip")]
-    public class S07F_BK_TheVip : AdalineFormBangKe
+    public class S07F_BK_TheVip : SydaraFormBangKe
     {
         /// <summary>
         /// Usage detail for all listed cards (query Type 1). It is filtered locally for the card

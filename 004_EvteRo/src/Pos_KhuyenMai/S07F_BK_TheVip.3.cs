@@ -9,7 +9,7 @@ using SydaraBase;
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using SydaraFast;
 using PrineVo.Attributes;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using ValvaTix;
 using EvteRo.Lookup.Handlers;

@@ -6,7 +6,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Ex;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.Pos_KhuyenMai
 {

@@ -2,7 +2,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Controls.Grid;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using System;
 using System.ComponentModel;

@@ -3,7 +3,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
-using PrineVo.Views;
+using static PrineVo.Views;
 using DorvoTix;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_KhuyenMai;

@@ -8,7 +8,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 
 namespace EvteRo.Pos_KhuyenMai

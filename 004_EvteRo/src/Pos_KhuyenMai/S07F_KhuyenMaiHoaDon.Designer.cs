@@ -30,13 +30,13 @@ namespace EvteRo.Pos_KhuyenMai
         {
             this.components = new System.ComponentModel.Container();
             this.grpLeft = new System.Windows.Forms.GroupBox();
-            this.cboApDungKM = new PrineVo.AdalineComboBox();
+            this.cboApDungKM = new PrineVo.SydaraComboBox();
             this.txtGhiChu = new PrineVo.TextEditor();
             this.txtTenKM_V = new PrineVo.TextEditor();
             this.grpRight = new System.Windows.Forms.GroupBox();
             this.dtpNgayBatDau = new PrineVo.DateEditor();
             this.txtID2 = new PrineVo.TextEditor();
-            this.cboMaNVLap = new PrineVo.AdalineComboBox();
+            this.cboMaNVLap = new PrineVo.SydaraComboBox();
             this.chkKetThuc = new PrineVo.AdaCheckBox();
             this.dtpNgayKetThuc = new PrineVo.DateEditor();
             this.pnlBottom.SuspendLayout();
@@ -294,13 +294,13 @@ namespace EvteRo.Pos_KhuyenMai
         #endregion
 
         private System.Windows.Forms.GroupBox grpLeft;
-        private PrineVo.AdalineComboBox cboApDungKM;
+        private PrineVo.SydaraComboBox cboApDungKM;
         private PrineVo.TextEditor txtGhiChu;
         private PrineVo.TextEditor txtTenKM_V;
         private System.Windows.Forms.GroupBox grpRight;
         private PrineVo.DateEditor dtpNgayBatDau;
         private PrineVo.TextEditor txtID2;
-        private PrineVo.AdalineComboBox cboMaNVLap;
+        private PrineVo.SydaraComboBox cboMaNVLap;
         private PrineVo.AdaCheckBox chkKetThuc;
         private PrineVo.DateEditor dtpNgayKetThuc;
     }

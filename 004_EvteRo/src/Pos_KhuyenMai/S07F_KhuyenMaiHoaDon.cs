@@ -7,13 +7,13 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Core;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using static TalriRo.CoreCols;
 
 namespace EvteRo.Pos_KhuyenMai
 {
     [MenuForm("lblS604_KMTheoHD")]
-    public partial class S07F_KhuyenMaiHoaDon : AdalineChungTu
+    public partial class S07F_KhuyenMaiHoaDon : SydaraChungTu
     {
         public S07F_KhuyenMaiHoaDon() : this("") { }
         public S07F_KhuyenMaiHoaDon(string ID1) : base()

@@ -8,12 +8,12 @@ using PrineVo;
 using WelteRex;
 using PrineVo.Core;
 using C1.Win.C1FlexGrid;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid.Util.BaseControls;
 
 namespace EvteRo.Pos_KhuyenMai
 {
-    public class S07F_KhuyenMaiHoaDon_old : AdalineFormEdit
+    public class S07F_KhuyenMaiHoaDon_old : SydaraFormEdit
     {
         public S07F_KhuyenMaiHoaDon_old(string ID1 = "")
         {
@@ -248,33 +248,33 @@ namespace EvteRo.Pos_KhuyenMai
         }
 
         private IContainer components;
-        private AdalineTextBox txtID1;
+        private SydaraTextBox txtID1;
         private DateEditor dtpNgayBatDau;
-        private AdalineTextBox txtTenKM_V;
+        private SydaraTextBox txtTenKM_V;
         private DateEditor dtpNgayKetThuc;
-        private AdalineTextBox txtID2;
-        private AdalineTextBox txtGhiChu;
-        private AdalineComboBox cboMaNVLap;
+        private SydaraTextBox txtID2;
+        private SydaraTextBox txtGhiChu;
+        private SydaraComboBox cboMaNVLap;
         private AdaCheckBox chkKetThuc;
         private AdaGrid g;
         private GroupBox grpLeft;
         private GroupBox grpRight;
-        private AdalineComboBox cboApDungKM;
+        private SydaraComboBox cboApDungKM;
 
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(S07F_KhuyenMaiHoaDon_old));
-            txtID1 = new AdalineTextBox();
-            txtGhiChu = new AdalineTextBox();
-            txtTenKM_V = new AdalineTextBox();
-            cboMaNVLap = new AdalineComboBox();
+            txtID1 = new SydaraTextBox();
+            txtGhiChu = new SydaraTextBox();
+            txtTenKM_V = new SydaraTextBox();
+            cboMaNVLap = new SydaraComboBox();
             dtpNgayBatDau = new DateEditor();
             chkKetThuc = new AdaCheckBox();
-            txtID2 = new AdalineTextBox();
+            txtID2 = new SydaraTextBox();
             dtpNgayKetThuc = new DateEditor();
             g = new AdaGrid();
             grpLeft = new GroupBox();
-            cboApDungKM = new AdalineComboBox();
+            cboApDungKM = new SydaraComboBox();
             grpRight = new GroupBox();
             ((ISupportInitialize)g).BeginInit();
             grpLeft.SuspendLayout();

@@ -1,7 +1,7 @@
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -13,7 +13,7 @@ namespace EvteRo.Pos_KhuyenMai
     /// <summary>
     /// KM theo hóa đơn (cũ)
     /// </summary>
-    public class S07F_KhuyenMaiHoaDon_old : AdalineFormEdit
+    public class S07F_KhuyenMaiHoaDon_old : SydaraFormEdit
     {
         private IContainer components = null;
         private TextEditor txtID1;
@@ -22,12 +22,12 @@ namespace EvteRo.Pos_KhuyenMai
         private DateEditor dtpNgayKetThuc;
         private TextEditor txtID2;
         private TextEditor txtGhiChu;
-        private AdalineComboBox cboMaNVLap;
+        private SydaraComboBox cboMaNVLap;
         private AdaCheckBox chkKetThuc;
         private FlatGrid g;
         private GroupBox grpLeft;
         private GroupBox grpRight;
-        private AdalineComboBox cboApDungKM;
+        private SydaraComboBox cboApDungKM;
 
         #region ============  METHOD  ============
 
@@ -323,14 +323,14 @@ namespace EvteRo.Pos_KhuyenMai
             this.txtID1 = new TextEditor();
             this.txtGhiChu = new TextEditor();
             this.txtTenKM_V = new TextEditor();
-            this.cboMaNVLap = new AdalineComboBox();
+            this.cboMaNVLap = new SydaraComboBox();
             this.dtpNgayBatDau = new DateEditor();
             this.chkKetThuc = new AdaCheckBox();
             this.txtID2 = new TextEditor();
             this.dtpNgayKetThuc = new DateEditor();
             this.g = new FlatGrid();
             this.grpLeft = new GroupBox();
-            this.cboApDungKM = new AdalineComboBox();
+            this.cboApDungKM = new SydaraComboBox();
             this.grpRight = new GroupBox();
             ((ISupportInitialize)(this.g)).BeginInit();
             this.grpLeft.SuspendLayout();

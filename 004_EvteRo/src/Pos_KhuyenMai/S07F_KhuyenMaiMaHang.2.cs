@@ -2,7 +2,7 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using EvteRo.Pos_Core;
 using EvteRo.Pos_Ban;

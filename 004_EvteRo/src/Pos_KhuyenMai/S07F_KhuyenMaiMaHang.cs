@@ -7,7 +7,7 @@ using PrineVo;
 using PrineVo.Forms;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Editors;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using TalriRo;
 using EvteRo.Lookup.Handlers;

@@ -12,7 +12,7 @@ using PrineVo.Controls;
 namespace EvteRo.Pos_KhuyenMai
 {
     [global::PrineVo.MenuForm("lblS601_TheVIP")]
-    public partial class S07F_TheVip : PrineVo.AdalineFormEdit, IFormAddTap
+    public partial class S07F_TheVip : PrineVo.SydaraFormEdit, IFormAddTap
     {
         #region "Private members"
 
@@ -471,13 +471,13 @@ namespace EvteRo.Pos_KhuyenMai
 
             // Each editor type exposes its own aaLabelWidth, so every type is checked separately.
             // Controls of other types only get location, size and font.
-            if (control is PrineVo.AdalineTextBox textbox)
+            if (control is PrineVo.SydaraTextBox textbox)
                 textbox.aaLabelWidth = labelWidth;
-            if (control is PrineVo.AdalineNumber number)
+            if (control is PrineVo.SydaraNumber number)
                 number.aaLabelWidth = labelWidth;
             if (control is PrineVo.DateEditor date)
                 date.aaLabelWidth = labelWidth;
-            if (control is PrineVo.AdalineComboBox combo)
+            if (control is PrineVo.SydaraComboBox combo)
                 combo.aaLabelWidth = labelWidth;
         }
     }

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Drawing;
 using System.Windows.Forms;

@@ -2,7 +2,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using System;
 using System.Collections.Generic;

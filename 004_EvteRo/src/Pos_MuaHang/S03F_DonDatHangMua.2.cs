@@ -6,7 +6,7 @@ using PrineVo.Core.DataFuncs;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.LotDate;
 using EvteRo.Lookup.Handlers;
@@ -20,7 +20,7 @@ using System.Windows.Forms;
 namespace EvteRo.Pos_MuaHang
 {
     [MenuForm("lblS301_DonDatHangMua")]
-    public partial class S03F_DonDatHangMua : AdalineFormChungTu
+    public partial class S03F_DonDatHangMua : SydaraFormChungTu
     {
         /// <summary>
         /// Invoked from NewMode so that callers can prefill a new order.
@@ -46,25 +46,25 @@ namespace EvteRo.Pos_MuaHang
         public DateTimeEditor dtpNgayLap { get; set; }
 
         [FieldTRight("CK", Label = "% Chiết khấu", Width = FieldWidth.Quarter)]
-        public AdalineNumber txtCK { get; set; }
+        public SydaraNumber txtCK { get; set; }
 
         [FieldTRight("TienCKMaster", Label = "Tiền CK", Width = FieldWidth.Quarter)]
-        public AdalineNumber txtTienCKMaster { get; set; }
+        public SydaraNumber txtTienCKMaster { get; set; }
 
         [FieldTRight("ThueSuat", typeof(LookupThueSuat), Label = "Thuế suất", Width = FieldWidth.Quarter)]
-        public AdalineComboBox cboThueSuat { get; set; }
+        public SydaraComboBox cboThueSuat { get; set; }
 
         [FieldTRight("TienThue", Label = "Tiền thuế", Width = FieldWidth.Quarter)]
-        public AdalineNumber txtTienThue { get; set; }
+        public SydaraNumber txtTienThue { get; set; }
 
         [FieldTLeft("MaKH", typeof(LookupNhaCungCap), Label = "Khách hàng", Width = FieldWidth.Quarter_2)]
-        public AdalineComboBox cboMaKH { get; set; }
+        public SydaraComboBox cboMaKH { get; set; }
 
         [FieldTLeft("TenHD", Label = "Tên HD", Width = FieldWidth.Quarter)]
         public TextEditor txtTenHD { get; set; }
 
         [FieldTLeft("MaBG", typeof(LookupBangGiaMua), Label = "Bảng giá", Width = FieldWidth.Quarter)]
-        public AdalineComboBox cboMaBG { get; set; }
+        public SydaraComboBox cboMaBG { get; set; }
 
         [FieldTLeft("DiaChi", Label = "Địa chỉ", Width = FieldWidth.Quarter_2)]
         public TextEditor txtDiaChi { get; set; }
@@ -82,7 +82,7 @@ namespace EvteRo.Pos_MuaHang
         public TextEditor txtID1Ref { get; set; }
 
         [FieldBLeft("MaNVLap", typeof(LookupNhanVien), Label = "NV Lập", Width = FieldWidth.Quarter_2)]
-        public AdalineComboBox cboMaNVLap { get; set; }
+        public SydaraComboBox cboMaNVLap { get; set; }
 
         [FieldBLeft("Field1", Label = "Trường mở rộng 1", Width = FieldWidth.Quarter_2)]
         public TextEditor txtField1 { get; set; }
@@ -97,7 +97,7 @@ namespace EvteRo.Pos_MuaHang
         public TextEditor txtID2Ref { get; set; }
 
         [FieldBRight("MaTien", typeof(LookupTyGia), Label = "Loại tiền", Width = FieldWidth.Quarter_2)]
-        public AdalineComboBox cboMaTien { get; set; }
+        public SydaraComboBox cboMaTien { get; set; }
 
         [FieldBRight("MaCNBP", Label = "Chi nhánh", Width = FieldWidth.Quarter_2)]
         public TextEditor txtMaCNBP { get; set; }
@@ -447,7 +447,7 @@ namespace EvteRo.Pos_MuaHang
         protected override void FormatGrid()
         {
             g.SetFormatGrid("S03F_DonDatHangMua.g");
-            AdalineNumber.SetFormatThanhTien(txtTienHang, txtTongTien, txtTienCK, txtCK, txtTienThue);
+            SydaraNumber.SetFormatThanhTien(txtTienHang, txtTongTien, txtTienCK, txtCK, txtTienThue);
         }
 
         protected override void TinhTongTien()

@@ -5,10 +5,10 @@ namespace EvteRo.Pos_MuaHang
     partial class S03F_DonDatHangMua
     {
         private System.ComponentModel.IContainer components = null;
-        private AdalineNumber txtTongTien;
-        private AdalineNumber txtTienCoc;
-        private AdalineNumber txtTienHang;
-        private AdalineNumber txtTienCK;
+        private SydaraNumber txtTongTien;
+        private SydaraNumber txtTienCoc;
+        private SydaraNumber txtTienHang;
+        private SydaraNumber txtTienCK;
 
         protected override void Dispose(bool disposing)
         {
@@ -24,10 +24,10 @@ namespace EvteRo.Pos_MuaHang
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.txtTongTien = new PrineVo.AdalineNumber();
-            this.txtTienCoc = new PrineVo.AdalineNumber();
-            this.txtTienHang = new PrineVo.AdalineNumber();
-            this.txtTienCK = new PrineVo.AdalineNumber();
+            this.txtTongTien = new PrineVo.SydaraNumber();
+            this.txtTienCoc = new PrineVo.SydaraNumber();
+            this.txtTienHang = new PrineVo.SydaraNumber();
+            this.txtTienCK = new PrineVo.SydaraNumber();
             this.pnlBottom.SuspendLayout();
             this.tabFormInfo.SuspendLayout();
             this.tabPageInfo.SuspendLayout();

@@ -7,7 +7,7 @@ using PrineVo.Forms;
 using PrineVo.ReportApi;
 using PrineVo.Reports;
 using PrineVo.Themes.Dark;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.Pos_Common;
 using AdalineUI.Controls;
@@ -30,15 +30,15 @@ namespace EvteRo.Pos_MuaHang
 {
 	[MenuForm("lblS301_DonDatHangMua")]
 
-	public class S03F_DonDatHangMua : AdalineChungTu
+	public class S03F_DonDatHangMua : SydaraChungTu
 	{
 		public Action<S03F_DonDatHangMua> OnLoadDHB;
 
 		private IContainer components;
-		private AdalineNumber txtTongTien;
-		private AdalineNumber txtTienCoc;
-		private AdalineNumber txtTienHang;
-		private AdalineNumber txtTienCK;
+		private SydaraNumber txtTongTien;
+		private SydaraNumber txtTienCoc;
+		private SydaraNumber txtTienHang;
+		private SydaraNumber txtTienCK;
 
 		public S03F_DonDatHangMua()
 			: this("", false)
@@ -66,25 +66,25 @@ namespace EvteRo.Pos_MuaHang
 		public DateTimeEditor dtpNgayLap { get; set; }
 
 		[FieldTRight("CK", Label="% Chiết khấu", Width=FieldWidth.Mini)]
-		public AdalineNumber txtCK { get; set; }
+		public SydaraNumber txtCK { get; set; }
 
 		[FieldTRight("TienCKMaster", Label="Tiền CK", Width=FieldWidth.Mini)]
-		public AdalineNumber txtTienCKMaster { get; set; }
+		public SydaraNumber txtTienCKMaster { get; set; }
 
 		[FieldTRight("ThueSuat", typeof(LookupThueSuat), Label="Thuế suất", Width=FieldWidth.Mini)]
-		public AdalineComboBox cboThueSuat { get; set; }
+		public SydaraComboBox cboThueSuat { get; set; }
 
 		[FieldTRight("TienThue", Label="Tiền thuế", Width=FieldWidth.Mini)]
-		public AdalineNumber txtTienThue { get; set; }
+		public SydaraNumber txtTienThue { get; set; }
 
 		[FieldTLeft("MaKH", typeof(LookupNhaCungCap), Label="Khách hàng", Width=FieldWidth.Small)]
-		public AdalineComboBox cboMaKH { get; set; }
+		public SydaraComboBox cboMaKH { get; set; }
 
 		[FieldTLeft("TenHD", Label="Tên HD", Width=FieldWidth.Mini)]
 		public TextEditor txtTenHD { get; set; }
 
 		[FieldTLeft("MaBG", typeof(LookupBangGiaMua), Label="Bảng giá", Width=FieldWidth.Mini)]
-		public AdalineComboBox cboMaBG { get; set; }
+		public SydaraComboBox cboMaBG { get; set; }
 
 		[FieldTLeft("DiaChi", Label="Địa chỉ", Width=FieldWidth.Small)]
 		public TextEditor txtDiaChi { get; set; }
@@ -103,7 +103,7 @@ namespace EvteRo.Pos_MuaHang
 		public TextEditor txtID1Ref { get; set; }
 
 		[FieldBLeft("MaNVLap", typeof(LookupNhanVien), Label="NV Lập", Width=FieldWidth.Small)]
-		public AdalineComboBox cboMaNVLap { get; set; }
+		public SydaraComboBox cboMaNVLap { get; set; }
 
 		[FieldBLeft("Field1", Label="Trường mở rộng 1", Width=FieldWidth.Small)]
 		public TextEditor txtField1 { get; set; }
@@ -119,7 +119,7 @@ namespace EvteRo.Pos_MuaHang
 		public TextEditor txtID2Ref { get; set; }
 
 		[FieldBRight("MaTien", typeof(LookupTyGia), Label="Loại tiền", Width=FieldWidth.Small)]
-		public AdalineComboBox cboMaTien { get; set; }
+		public SydaraComboBox cboMaTien { get; set; }
 
 		[FieldBRight("MaCNBP", Label="Chi nhánh", Width=FieldWidth.Small)]
 		public TextEditor txtMaCNBP { get; set; }
@@ -489,7 +489,7 @@ namespace EvteRo.Pos_MuaHang
 		protected override void FormatGrid()
 		{
 			this.g.SetFormatGrid("S03F_DonDatHangMua.g", 0);
-			AdalineNumber.SetFormatThanhTien(this.txtTienHang, this.txtTongTien, this.txtTienCK, this.txtCK, this.txtTienThue);
+			SydaraNumber.SetFormatThanhTien(this.txtTienHang, this.txtTongTien, this.txtTienCK, this.txtCK, this.txtTienThue);
 		}
 		/// <summary>
 		/// Every header total is rebuilt from the grid's column sums. The master discount box is
@@ -882,10 +882,10 @@ namespace EvteRo.Pos_MuaHang
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.txtTongTien = new AdalineNumber();
-			this.txtTienCoc = new AdalineNumber();
-			this.txtTienHang = new AdalineNumber();
-			this.txtTienCK = new AdalineNumber();
+			this.txtTongTien = new SydaraNumber();
+			this.txtTienCoc = new SydaraNumber();
+			this.txtTienHang = new SydaraNumber();
+			this.txtTienCK = new SydaraNumber();
 
 			this.pnlBottom.SuspendLayout();
 			this.tabFormInfo.SuspendLayout();

@@ -11,7 +11,7 @@ using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Menus;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_Common;
 using EvteRo.Pos_Kho;
 using EvteRo.Pos_ThuChi;

@@ -11,7 +11,7 @@ using PrineVo.Core.DataFuncs;
 using PrineVo.Controls;
 using PrineVo.Reports;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using PrineVo.Menus;
 using EvteRo.Lookup.Handlers;

@@ -12,7 +12,7 @@ using PrineVo.Forms;
 using PrineVo.Reports;
 using PrineVo.Menus;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.LotDate;
 using EvteRo.Pos_Common;
 using EvteRo.Pos_Kho;

@@ -13,7 +13,7 @@ using PrineVo.Core.DataFuncs;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.LotDate;
 using EvteRo.Lookup.Handlers;

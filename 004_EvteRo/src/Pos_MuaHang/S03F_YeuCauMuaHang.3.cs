@@ -15,32 +15,32 @@ using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using EvteRo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using TalriRo.Dynamics;
 
 namespace EvteRo.Pos_MuaHang
 {
     [MenuForm("lblS03F_YeuCauMuaHang")]
-    public class S03F_YeuCauMuaHang : AdalineFormChungTu
+    public class S03F_YeuCauMuaHang : SydaraFormChungTu
     {
         public Action<S03F_YeuCauMuaHang> OnLoadYCMH;
 
         #region Các biến mở rộng
 
         [FieldTLeft("MaKH", typeof(LookupNhaCungCap), Label = "Nhà cung cấp", Width = FieldWidth.Normal)]
-        public AdalineComboBox cboMaKH { get; set; }
+        public SydaraComboBox cboMaKH { get; set; }
         [FieldTLeft("MaKho", typeof(LookupKho), Label = "Kho hàng", Width = FieldWidth.Normal)]
-        public AdalineComboBox cboMaKho { get; set; }
+        public SydaraComboBox cboMaKho { get; set; }
         [FieldTLeft("MaNVYeuCau", typeof(LookupNhanVien), Label = "Nhân viên YC", Width = FieldWidth.Normal)]
-        public AdalineComboBox cboMaNVYeuCau { get; set; }
+        public SydaraComboBox cboMaNVYeuCau { get; set; }
         [FieldTLeft("MaBPYeuCau", typeof(LookupBoPhan), Label = "Bộ phận YC", Width = FieldWidth.Normal)]
-        public AdalineComboBox cboMaBPYeuCau { get; set; }
+        public SydaraComboBox cboMaBPYeuCau { get; set; }
         [FieldTLeft("MaNVMua", typeof(LookupNhanVien), Label = "Nhân viên mua", Width = FieldWidth.Normal)]
-        public AdalineComboBox cboMaNVMua { get; set; }
+        public SydaraComboBox cboMaNVMua { get; set; }
         [FieldTLeft("MaHopDong", typeof(LookupHopDong), Label = "Hợp đồng", Width = FieldWidth.Normal)]
-        public AdalineComboBox cboMaHopDong { get; set; }
+        public SydaraComboBox cboMaHopDong { get; set; }
         [FieldTLeft("MaDA", typeof(LookupDuAn), Label = "Dự án", Width = FieldWidth.Normal)]
-        public AdalineComboBox cboMaDA { get; set; }
+        public SydaraComboBox cboMaDA { get; set; }
         [FieldTLeft("GhiChu", Label = "Diễn giải", Width = FieldWidth.Double)]
         public PrineVo.TextEditor txtGhiChu { get; set; }
 
@@ -52,13 +52,13 @@ namespace EvteRo.Pos_MuaHang
         [FieldTRight("NgayCanHang", Label = "Ngày cần hàng", Width = FieldWidth.Double)]
         public PrineVo.DateTimeEditor dtpNgayCanHang { get; set; }
         [FieldTRight("LoaiYeuCau", Label = "Loại ĐN", Width = FieldWidth.Double)]
-        public AdalineComboBox cboLoaiYeuCau { get; set; }
+        public SydaraComboBox cboLoaiYeuCau { get; set; }
 
         //BOT LEFT
         [FieldBLeft("MaNVLap", typeof(LookupNhanVien), Label = "NV Lập", Width = FieldWidth.Double)]
-        public AdalineComboBox cboMaNVLap { get; set; }
+        public SydaraComboBox cboMaNVLap { get; set; }
         [FieldBLeft("MaBG", typeof(LookupBangGiaMua), Label = "Bảng giá", Width = FieldWidth.Double)]
-        public AdalineComboBox cboMaBG { get; set; }
+        public SydaraComboBox cboMaBG { get; set; }
         [FieldBLeft("Field1", Label = "Field1", Width = FieldWidth.Double)]
         public PrineVo.TextEditor txtField1 { get; set; }
         [FieldBLeft("Field2", Label = "Field2", Width = FieldWidth.Double)]
@@ -68,7 +68,7 @@ namespace EvteRo.Pos_MuaHang
 
         //BOT RIGHT
         [FieldBRight("MaTien", typeof(LookupTyGia), Label = "Tỷ giá", Width = FieldWidth.Double)]
-        public AdalineComboBox cboMaTien { get; set; }
+        public SydaraComboBox cboMaTien { get; set; }
         [FieldBRight("NgayHT", Label = "Ngày HT", Width = FieldWidth.Double)]
         public PrineVo.DateTimeEditor dtpNgayHT { get; set; }
         [FieldBRight("TrangThaiCT", Label = "Trạng thái", Width = FieldWidth.Double)]

@@ -17,7 +17,7 @@ using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Reports;
 using PrineVo.Icons;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_Common;

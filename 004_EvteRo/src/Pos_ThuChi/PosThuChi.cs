@@ -1,7 +1,7 @@
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -153,7 +153,7 @@ namespace EvteRo.Pos_ThuChi
             object t = Db.QueryScalar(cmd, "@ID1PT", SqlDbType.NVarChar, id1PhieuTu, "@ID1DH", SqlDbType.NVarChar, id1DonHang);
             return Fields.ToLong(t, 0) <= 0;
         }
-        public static void TaoPTTienMat_Click(AdaGrid g, AdalineComboBox cboMaKH)
+        public static void TaoPTTienMat_Click(AdaGrid g, SydaraComboBox cboMaKH)
         {
             string sophieu = CoreCols.GetString("SoPhieuNhap", g);
             string typedoc = CoreCols.GetString("LoaiCT", g);
@@ -178,7 +178,7 @@ namespace EvteRo.Pos_ThuChi
             }
         }
 
-        public static void TaoPTNganHang_Click(AdaGrid g, AdalineComboBox cboMaKH)
+        public static void TaoPTNganHang_Click(AdaGrid g, SydaraComboBox cboMaKH)
         {
             string sophieu = CoreCols.GetString("SoPhieuNhap", g);
             string typedoc = CoreCols.GetString("LoaiCT", g);

@@ -2,7 +2,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Data;
 using System.Windows.Forms;
 
@@ -192,7 +192,7 @@ namespace EvteRo.Pos_ThuChi
         #region Hàng hóa se agrid
 
 
-        public static void TaoPTTienMat_Click(AdaGrid g, AdalineComboBox cboMaKH)
+        public static void TaoPTTienMat_Click(AdaGrid g, SydaraComboBox cboMaKH)
         {
             string SoPhieuNhap = CoreCols.GetString("SoPhieuNhap", g);
             string loaiCT = CoreCols.GetString("LoaiCT", g);
@@ -220,7 +220,7 @@ namespace EvteRo.Pos_ThuChi
                 }
             }
         }
-        public static void TaoPTNganHang_Click(AdaGrid g, AdalineComboBox cboMaKH)
+        public static void TaoPTNganHang_Click(AdaGrid g, SydaraComboBox cboMaKH)
         {
             string SoPhieuNhap = CoreCols.GetString("SoPhieuNhap", g);
             string loaiCT = CoreCols.GetString("LoaiCT", g);

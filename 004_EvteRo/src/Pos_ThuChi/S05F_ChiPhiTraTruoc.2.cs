@@ -2,7 +2,7 @@ using TalriRo.Runtime.CustomFields;
 using EvteRo.DataSet;
 using PrineVo;
 using TalriRo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Models;
 using System;
 using System.Data;

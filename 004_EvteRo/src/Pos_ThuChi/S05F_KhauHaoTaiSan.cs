@@ -1,6 +1,6 @@
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Controls;
 using System;

@@ -8,7 +8,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Core;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Forms;
 using TalriRo.SQL;
 using PrineVo.FormExtensions.Command;

@@ -7,7 +7,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using PrineVo.Core.DataFuncs;
 using FontAwesome.Sharp;

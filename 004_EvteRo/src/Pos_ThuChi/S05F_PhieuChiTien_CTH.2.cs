@@ -3,7 +3,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_DanhMuc;
 using EvteRo.Pos_TaiChinh;
@@ -14,7 +14,7 @@ using System.Windows.Forms;
 
 namespace EvteRo.Pos_ThuChi
 {
-    public partial class S05F_PhieuChiTien_CTH : AdalineFormChungTu
+    public partial class S05F_PhieuChiTien_CTH : SydaraFormChungTu
     {
         private string strHinhThuc = "TM";
 
@@ -42,7 +42,7 @@ namespace EvteRo.Pos_ThuChi
         /// </summary>
         private bool ShouldClear => (int)PTMode == 0 && base.Mode == Status_Form.New && !base.IsCopy;
         [FieldTLeftAttribute("MaKH", typeof(LookupDoiTuong), Label = "Khách hàng", Width = FieldWidth.Single)]
-        public AdalineComboBox cboMaKH
+        public SydaraComboBox cboMaKH
         {
             get;
             set;
@@ -56,7 +56,7 @@ namespace EvteRo.Pos_ThuChi
         }
 
         [FieldTLeftAttribute("TongTien", Label = "Tiền chi", Width = FieldWidth.Single)]
-        public AdalineNumber txtTongTien
+        public SydaraNumber txtTongTien
         {
             get;
             set;
@@ -98,21 +98,21 @@ namespace EvteRo.Pos_ThuChi
         }
 
         [FieldTRight("HinhThuc", typeof(LookupHinhThucTT), Label = "Hình thức", Width = FieldWidth.Double)]
-        public AdalineComboBox cboHinhThuc
+        public SydaraComboBox cboHinhThuc
         {
             get;
             set;
         }
 
         [FieldTRight("LoaiPhieu", typeof(LookupLoaiPhieuChi), Label = "Loại phiếu", Width = FieldWidth.Double)]
-        public AdalineComboBox cboLoaiPhieu
+        public SydaraComboBox cboLoaiPhieu
         {
             get;
             set;
         }
 
         [FieldTRight("MaNV", Label = "NV chi tiền", Width = FieldWidth.Double)]
-        public AdalineComboBox cboMaNV
+        public SydaraComboBox cboMaNV
         {
             get;
             set;

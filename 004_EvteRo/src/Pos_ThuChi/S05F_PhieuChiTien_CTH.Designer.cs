@@ -16,22 +16,22 @@ namespace EvteRo.Pos_ThuChi
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.txtDiaChi = new PrineVo.AdalineTextBox();
-            this.txtMaCNBP = new PrineVo.AdalineTextBox();
-            this.cboMaNVLap = new PrineVo.AdalineComboBox();
-            this.txtField3 = new PrineVo.AdalineTextBox();
-            this.txtField2 = new PrineVo.AdalineTextBox();
-            this.txtField1 = new PrineVo.AdalineTextBox();
-            this.txtLoaiCT = new PrineVo.AdalineTextBox();
-            this.txtID1 = new PrineVo.AdalineTextBox();
+            this.txtDiaChi = new PrineVo.SydaraTextBox();
+            this.txtMaCNBP = new PrineVo.SydaraTextBox();
+            this.cboMaNVLap = new PrineVo.SydaraComboBox();
+            this.txtField3 = new PrineVo.SydaraTextBox();
+            this.txtField2 = new PrineVo.SydaraTextBox();
+            this.txtField1 = new PrineVo.SydaraTextBox();
+            this.txtLoaiCT = new PrineVo.SydaraTextBox();
+            this.txtID1 = new PrineVo.SydaraTextBox();
             this.chkKhoaSo = new PrineVo.AdaCheckBox();
-            this.cboTrangThaiCT = new PrineVo.AdalineComboBox();
+            this.cboTrangThaiCT = new PrineVo.SydaraComboBox();
             this.dtpNgayHT = new PrineVo.DateEditor();
-            this.txtTienNo = new PrineVo.AdalineNumber();
-            this.txtTongThanhToan = new PrineVo.AdalineNumber();
-            this.cboMaDA = new PrineVo.AdalineComboBox();
-            this.cboMaHopDong = new PrineVo.AdalineComboBox();
-            this.cboMaTien = new PrineVo.AdalineComboBox();
+            this.txtTienNo = new PrineVo.SydaraNumber();
+            this.txtTongThanhToan = new PrineVo.SydaraNumber();
+            this.cboMaDA = new PrineVo.SydaraComboBox();
+            this.cboMaHopDong = new PrineVo.SydaraComboBox();
+            this.cboMaTien = new PrineVo.SydaraComboBox();
             this.pnlBottom.SuspendLayout();
             this.tabFormInfo.SuspendLayout();
             this.tabPageInfo.SuspendLayout();
@@ -403,21 +403,21 @@ namespace EvteRo.Pos_ThuChi
             this.ResumeLayout(false);
         }
 
-        private PrineVo.AdalineTextBox txtDiaChi;
-        public PrineVo.AdalineTextBox txtMaCNBP;
-        public PrineVo.AdalineComboBox cboMaNVLap;
-        public PrineVo.AdalineTextBox txtField3;
-        public PrineVo.AdalineTextBox txtField2;
-        public PrineVo.AdalineTextBox txtField1;
-        public PrineVo.AdalineTextBox txtLoaiCT;
-        public PrineVo.AdalineTextBox txtID1;
+        private PrineVo.SydaraTextBox txtDiaChi;
+        public PrineVo.SydaraTextBox txtMaCNBP;
+        public PrineVo.SydaraComboBox cboMaNVLap;
+        public PrineVo.SydaraTextBox txtField3;
+        public PrineVo.SydaraTextBox txtField2;
+        public PrineVo.SydaraTextBox txtField1;
+        public PrineVo.SydaraTextBox txtLoaiCT;
+        public PrineVo.SydaraTextBox txtID1;
         public PrineVo.AdaCheckBox chkKhoaSo;
-        public PrineVo.AdalineComboBox cboTrangThaiCT;
+        public PrineVo.SydaraComboBox cboTrangThaiCT;
         public PrineVo.DateEditor dtpNgayHT;
-        private PrineVo.AdalineNumber txtTienNo;
-        private PrineVo.AdalineNumber txtTongThanhToan;
-        public PrineVo.AdalineComboBox cboMaDA;
-        public PrineVo.AdalineComboBox cboMaHopDong;
-        private PrineVo.AdalineComboBox cboMaTien;
+        private PrineVo.SydaraNumber txtTienNo;
+        private PrineVo.SydaraNumber txtTongThanhToan;
+        public PrineVo.SydaraComboBox cboMaDA;
+        public PrineVo.SydaraComboBox cboMaHopDong;
+        private PrineVo.SydaraComboBox cboMaTien;
     }
 }

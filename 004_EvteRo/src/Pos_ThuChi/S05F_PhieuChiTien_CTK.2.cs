@@ -9,7 +9,7 @@ using PrineVo.Plugins;
 using PrineVo.Core;
 using PrineVo.Forms;
 using PrineVo.Core.Engines;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Reports;
 using PrineVo.Logging;
 using EvteRo.Adapters;

@@ -5,7 +5,7 @@ using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using PrineVo.Journal;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Helper;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_ThuChi.Entities;

@@ -13,7 +13,7 @@ using PrineVo.Core.DataFuncs;
 using PrineVo.Core.Ops;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.Pos_ThuChi;

@@ -6,7 +6,7 @@ using EvteRo.Lookup.Handlers;
 using System.Windows.Forms;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Data;
 using System.Collections.Generic;
 using PrineVo.Reports;

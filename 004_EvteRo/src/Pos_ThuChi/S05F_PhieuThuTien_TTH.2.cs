@@ -4,7 +4,7 @@ using PrineVo.FormExtensions;
 using TalriRo;
 using EvteRo.Lookup.Handlers;
 using WelteRex;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,29 +17,29 @@ using PrineVo.Core.DataFuncs;
 namespace EvteRo.Pos_ThuChi
 {
     [MenuForm("lblS101_PhieuThuTien_TTH")]
-    public partial class S05F_PhieuThuTien_TTH : AdalineFormChungTu
+    public partial class S05F_PhieuThuTien_TTH : SydaraFormChungTu
     {
         public Action<S05F_PhieuThuTien_TTH> OnLoadPhieuThu;
 
         #region FormField -----------------------------------------------------------------
 
         [Forms.FieldTLeft("MaKH", Label = "Khách hàng", Width = FieldWidth.FULL)]
-        public AdalineComboBox cboMaKH { get; set; }
+        public SydaraComboBox cboMaKH { get; set; }
         [Forms.FieldTLeft("DienThoai", Label = "Điện thoại", Width = FieldWidth.FULL)]
         public TextEditor txtDienThoai { get; set; }
         [Forms.FieldTLeft("NguoiNop", Label = "Người nộp", Width = FieldWidth.FULL)]
         public TextEditor txtNguoiNop { get; set; }
         [Forms.FieldTLeft("NVKD", Label = "NV thu", Width = FieldWidth.FULL)]
-        public AdalineComboBox cboNVKD { get; set; }
+        public SydaraComboBox cboNVKD { get; set; }
 
         [Forms.FieldTLeft("TongTien", Label = "Số tiền", Width = FieldWidth.FULL)]
-        public AdalineNumber txtTongTien { get; set; }
+        public SydaraNumber txtTongTien { get; set; }
         [Forms.FieldTLeft("LaThuCoc", Label = "Thu tiền cọc của khách hàng", Width = FieldWidth.FULL)]
         public AdaCheckBox chkLaThuCoc { get; set; }
         //// cong nợ
 
         [Forms.FieldTLeftReadOnly("TienNo", Label = "Nợ củ",Width = FieldWidth.FULL)]
-        public AdalineNumber txtTienNo { get; set; }
+        public SydaraNumber txtTienNo { get; set; }
 
         [Forms.FieldTLeft("GhiChu", Label = "Ghi chú", Width = FieldWidth.FULL)]
         public TextEditor txtGhiChu { get; set; }
@@ -52,25 +52,25 @@ namespace EvteRo.Pos_ThuChi
         public DateTimeEditor dtpNgayLap { get; set; }
 
         [Forms.FieldTRight("HinhThuc", lookupKey: typeof(LookupHinhThucTT), Width = FieldWidth.DOUBLE)]
-        public AdalineComboBox cboHinhThuc { get; set; }
+        public SydaraComboBox cboHinhThuc { get; set; }
         [Forms.FieldTRight("LoaiPhieu", Label = "Loại phiếu", Width = FieldWidth.DOUBLE)]
-        public AdalineComboBox cboLoaiPhieu { get; set; }
+        public SydaraComboBox cboLoaiPhieu { get; set; }
         [Forms.FieldTRight("TrangThaiCT", Label = "Tình trạng", Width = FieldWidth.DOUBLE)]
         public Controls.DropdownEditor cboTrangThaiCT { get; set; }
 
         [Forms.FieldBLeft("DiaChi", Label = "Địa chỉ", Width = FieldWidth.DOUBLE)]
         public TextEditor txtDiaChi { get; set; }
         [Forms.FieldBLeft("ID1DHB", Label = "Đơn hàng", Width = FieldWidth.DOUBLE)]
-        public AdalineComboBox cboID1DHB { get; set; }
+        public SydaraComboBox cboID1DHB { get; set; }
         [Forms.FieldBLeft("MaDA", lookupKey: typeof(LookupDuAn), Width = FieldWidth.DOUBLE)]
-        public AdalineComboBox cboMaDA { get; set; }
+        public SydaraComboBox cboMaDA { get; set; }
         [Forms.FieldBLeft("MaHopDong", lookupKey: typeof(LookupHopDong), Width = FieldWidth.DOUBLE)]
-        public AdalineComboBox cboMaHopDong { get; set; }
+        public SydaraComboBox cboMaHopDong { get; set; }
 
         [Forms.FieldBRight("MaTien", lookupKey: typeof(LookupTyGia))]
-        public AdalineComboBox cboMaTien { get; set; }
+        public SydaraComboBox cboMaTien { get; set; }
         [Forms.FieldBRightReadOnly("MaNVLap", lookupKey: typeof(LookupMaNVLap))]
-        public AdalineComboBox cboMaNVLap { get; set; }
+        public SydaraComboBox cboMaNVLap { get; set; }
 
         protected override System.Collections.Generic.List<Forms.FieldCategory> GetPanels()
         {

@@ -18,7 +18,7 @@ namespace EvteRo.Pos_ThuChi
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.txtTongThanhToan = new PrineVo.AdalineNumber();
+            this.txtTongThanhToan = new PrineVo.SydaraNumber();
             this.pnlBottom.SuspendLayout();
             this.tabFormInfo.SuspendLayout();
             this.tabPageInfo.SuspendLayout();
@@ -103,6 +103,6 @@ namespace EvteRo.Pos_ThuChi
 
         #endregion
 
-        private PrineVo.AdalineNumber txtTongThanhToan;
+        private PrineVo.SydaraNumber txtTongThanhToan;
     }
 }

@@ -10,7 +10,7 @@ using PrineVo.Ctls.Bases.CtlFormChungTu;
 using PrineVo.Forms;
 using PrineVo.Reports;
 using PrineVo.Tab_Ribbon;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup;
 using EvteRo.Lookup.Handlers;
 using C1.Win.C1FlexGrid;

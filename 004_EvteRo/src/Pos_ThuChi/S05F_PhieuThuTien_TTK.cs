@@ -12,7 +12,7 @@ using PrineVo;
 using PrineVo.Core;
 using PrineVo.Forms;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Reports;
 
 using EvteRo.Lookup.Handlers;
@@ -26,7 +26,7 @@ namespace EvteRo.Pos_ThuChi
     /// Receipt voucher form, cash or bank. It totals the fee lines with tax, checks the data, saves
     /// the header and lines, and prints the receipt matching the payment type.
     /// </summary>
-    public class S05F_PhieuThuTien_TTK : AdalineChungTu
+    public class S05F_PhieuThuTien_TTK : SydaraChungTu
     {
 
         #region Private Fields
@@ -38,9 +38,9 @@ namespace EvteRo.Pos_ThuChi
 
         private System.ComponentModel.IContainer components = null;
 
-        private PrineVo.AdalineNumber txtTongThanhToan;
-        private PrineVo.AdalineNumber txtTienThue;
-        private PrineVo.AdalineNumber txtTongTien;
+        private PrineVo.SydaraNumber txtTongThanhToan;
+        private PrineVo.SydaraNumber txtTienThue;
+        private PrineVo.SydaraNumber txtTongTien;
         #endregion
 
         #region Constructors & Destructor
@@ -81,10 +81,10 @@ namespace EvteRo.Pos_ThuChi
 
         #region Properties
         [FieldTLeft("HinhThuc", typeof (LookupHinhThucTT), Width = FieldWidth.Narrow)]
-        public AdalineComboBox cboHinhThuc { get; set; }
+        public SydaraComboBox cboHinhThuc { get; set; }
 
         [FieldTLeft("MaNV", Label = "Nhân viên", Width = FieldWidth.Narrow)]
-        public AdalineComboBox cboMaNV { get; set; }
+        public SydaraComboBox cboMaNV { get; set; }
 
         [FieldTLeft("NguoiNop", Label = "Người nhận", Width = FieldWidth.Wide)]
         public TextEditor txtNguoiNop { get; set; }
@@ -93,7 +93,7 @@ namespace EvteRo.Pos_ThuChi
         public TextEditor txtLyDo { get; set; }
 
         [FieldTLeft("MaKH", Label = "Đối tượng", Width = FieldWidth.Narrow)]
-        public AdalineComboBox cboMaKH { get; set; }
+        public SydaraComboBox cboMaKH { get; set; }
 
         [FieldTLeft("DienThoai", Label = "Điện thoại", Width = FieldWidth.Narrow)]
         public TextEditor txtDienThoai { get; set; }
@@ -105,7 +105,7 @@ namespace EvteRo.Pos_ThuChi
         public DateTimeEditor dtpNgayLap { get; set; }
 
         [FieldTRight("ThueSuat", typeof(LookupThueSuat), Width = FieldWidth.Wide)]
-        public AdalineComboBox cboThueSuat { get; set; }
+        public SydaraComboBox cboThueSuat { get; set; }
 
         [FieldTRight("TrangThaiCT", Label = "Tình trạng", Width = FieldWidth.Wide)]
         public PrineVo.Controls.DropdownEditor cboTrangThaiCT { get; set; }
@@ -114,10 +114,10 @@ namespace EvteRo.Pos_ThuChi
         public TextEditor txtDiaChi { get; set; }
 
         [FieldBRight("MaTien", typeof(LookupTyGia))]
-        public AdalineComboBox cboMaTien { get; set; }
+        public SydaraComboBox cboMaTien { get; set; }
 
         [FieldBRightReadOnly("MaNVLap", typeof (LookupMaNVLap))]
-        public AdalineComboBox cboMaNVLap { get; set; }
+        public SydaraComboBox cboMaNVLap { get; set; }
 
         [FieldBRightReadOnly("LoaiCT", Label = "Loại CT")]
         public TextEditor txtLoaiCT { get; set; }
@@ -489,9 +489,9 @@ namespace EvteRo.Pos_ThuChi
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.txtTongThanhToan = new PrineVo.AdalineNumber();
-            this.txtTienThue = new PrineVo.AdalineNumber();
-            this.txtTongTien = new PrineVo.AdalineNumber();
+            this.txtTongThanhToan = new PrineVo.SydaraNumber();
+            this.txtTienThue = new PrineVo.SydaraNumber();
+            this.txtTongTien = new PrineVo.SydaraNumber();
             this.pnlBottom.SuspendLayout();
             this.tabFormInfo.SuspendLayout();
             this.tabPageInfo.SuspendLayout();

@@ -7,26 +7,26 @@ using PrineVo;
 using WelteRex;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.Pos_ThuChi
 {
     [MenuForm("lblS109_NganQuy")]
-    public class S05F_QuanLyNganQuy : AdalineFormEdit
+    public class S05F_QuanLyNganQuy : SydaraFormEdit
     {
         private System.ComponentModel.IContainer components = null;
 
         [PrineVo.Forms.FieldTLeft("MaNV", typeof(LookupNhanVien), Label = "NV lập phiếu", Width = PrineVo.Forms.FieldWidth._2)]
-        public AdalineComboBox cboMaNV { get; set; }
+        public SydaraComboBox cboMaNV { get; set; }
         [FieldTLeft("ChiTuNganQuy", typeof(LookupHinhThucTT), Label = "Chi từ ngân quỹ", Width = FieldWidth._2)]
-        public AdalineComboBox cboChiTuNganQuy { get; set; }
+        public SydaraComboBox cboChiTuNganQuy { get; set; }
         [FieldTLeft("TienNganQuy", Label = "Tiền ngân quỹ", Width = FieldWidth._2, Editable = false)]
-        public AdalineNumber txtTienNganQuy { get; set; }
+        public SydaraNumber txtTienNganQuy { get; set; }
         [FieldTLeft("ChiDenNganQuy", typeof(LookupHinhThucTT), Label = "Chi đến ngân quỹ", Width = FieldWidth._2)]
-        public AdalineComboBox cboChiDenNganQuy { get; set; }
+        public SydaraComboBox cboChiDenNganQuy { get; set; }
         [FieldTLeft("SoTienChi", Label = "Số tiền chi", Width = FieldWidth._2)]
-        public AdalineNumber txtSoTienChi { get; set; }
+        public SydaraNumber txtSoTienChi { get; set; }
         [FieldTLeft("LyDo", Label = "Lý do chi", Width = FieldWidth._2)]
         public TextEditor txtLyDo { get; set; }
         [FieldTLeft("ID2", Label = "Mã phiếu", Width = FieldWidth._2)]

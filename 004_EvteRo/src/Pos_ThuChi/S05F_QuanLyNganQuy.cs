@@ -5,7 +5,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using FastReport;
 

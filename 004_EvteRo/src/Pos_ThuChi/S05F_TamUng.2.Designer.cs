@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.Pos_ThuChi;
 

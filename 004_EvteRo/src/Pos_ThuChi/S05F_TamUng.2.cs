@@ -8,7 +8,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.FormExtensions;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 
 [MenuForm("S05F_TamUng")]

@@ -4,7 +4,7 @@ using System.Data;
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using static PrineVo.FormExtensions;
 
 namespace EvteRo.Pos_ThuChi

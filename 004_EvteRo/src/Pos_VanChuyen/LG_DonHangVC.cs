@@ -16,7 +16,7 @@ using PrineVo.Drawing;
 using PrineVo.Forms;
 using PrineVo.Reports;
 using PrineVo.Retail;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework.Forms;
 using Microsoft.VisualBasic;
 using System;

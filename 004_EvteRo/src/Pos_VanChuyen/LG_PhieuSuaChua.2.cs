@@ -8,7 +8,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo;
 using EvteRo.Lookup.Handlers;
 using EvteRo.LotDate;

@@ -5,7 +5,7 @@ using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_Kho;
 using EvteRo.Pos_Sales_manager;
 using EvteRo.Pos_VanChuyen;
@@ -18,7 +18,7 @@ using System.Windows.Forms;
 namespace EvteRo.Pos_VanChuyen
 {
     [PrineVo.MenuForm("lblLG_PhieuSuaChua", Title = "Phiếu sửa chữa")]
-    public partial class LG_PhieuSuaChua : PrineVo.Forms.AdalineChungTu
+    public partial class LG_PhieuSuaChua : PrineVo.Forms.SydaraChungTu
     {
         public LG_PhieuSuaChua()
             : this("", false)
@@ -281,7 +281,7 @@ namespace EvteRo.Pos_VanChuyen
         protected override void FormatGrid()
         {
             g.SetFormatGrid();
-            AdalineNumber.SetFormatThanhTien(new[] { txtTienHang, txtTienThue, txtTongTien });
+            SydaraNumber.SetFormatThanhTien(new[] { txtTienHang, txtTienThue, txtTongTien });
 
             // With CKHoaDonMua off the row discount columns are hidden, but their values still
             // enter the totals.

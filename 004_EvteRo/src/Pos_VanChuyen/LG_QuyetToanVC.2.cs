@@ -6,7 +6,7 @@ using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Reports;
 using PrineVo.UIControls.Grid;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_Common;
 using EvteRo.Pos_Kho;
 using EvteRo.Pos_ThuChi;

@@ -11,7 +11,7 @@ using PrineVo.Core;
 using PrineVo.Forms;
 using PrineVo.FormExtensions;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_Common;
 using EvteRo.Pos_Kho;
 using EvteRo.Pos_ThuChi;

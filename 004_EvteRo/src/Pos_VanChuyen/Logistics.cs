@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.Pos_VanChuyen
 {

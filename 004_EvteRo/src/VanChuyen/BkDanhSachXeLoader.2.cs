@@ -7,7 +7,7 @@ using TalriRo;
 using PrineVo;
 using EvteRo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_DanhMuc;
 
 namespace EvteRo.VanChuyen

@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_VanChuyen;
 using System;
 using System.Data;

@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.Utils;
 using WelteRex;
 using PrineVo.Controls.Attachment;
-using PrineVo.Views;
+using static PrineVo.Views;
 using NLog;
 using RestSharp;
 using System;

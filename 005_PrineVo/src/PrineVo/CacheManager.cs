@@ -5,7 +5,7 @@ using System.IO;
 using TalriRo;
 using TalriRo.Message;
 using TalriRo.Modules.DataCache;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace PrineVo
 {

@@ -7,7 +7,7 @@ using NLog;
 using WelteRex;
 using System.ComponentModel;
 using TalriRo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace PrineVo
 {

@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using TalriRo;
 using WelteRex;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Dapper;
 
 namespace PrineVo

@@ -8,7 +8,7 @@ using System.Linq;
 using TalriRo;
 using WelteRex;
 using PrineVo.DbConfiguration;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace PrineVo
 {

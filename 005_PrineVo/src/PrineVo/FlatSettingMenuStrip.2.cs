@@ -8,7 +8,7 @@ using PrineVo.Menu;
 using PrineVo.Module.Settings;
 using PrineVo.Sync;
 using PrineVo.TreeView;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Win32;
 using C1.Win.C1FlexGrid;
 using FastReport;

@@ -12,7 +12,7 @@ using PrineVo.Forms;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Controls;
 using Utils;
-using Views;
+using static PrineVo.Views;
 
 namespace PrineVo
 {

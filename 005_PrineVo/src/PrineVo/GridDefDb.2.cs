@@ -2,7 +2,7 @@ using C1.Win.C1FlexGrid;
 using NLog;
 using TalriRo;
 using WelteRex;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Collections.Generic;
 using System.Data;

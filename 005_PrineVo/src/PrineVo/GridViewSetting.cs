@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using TalriRo;
 using WelteRex;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 
 #endregion

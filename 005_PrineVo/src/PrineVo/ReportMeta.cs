@@ -10,7 +10,7 @@ using FastReport;
 using FastReport.Utils;
 using MetroFramework;
 using Utils;
-using Views;
+using static PrineVo.Views;
 
 namespace PrineVo
 {

@@ -7,7 +7,7 @@ using System.IO;
 using PrineVo.Reports;
 using System.Linq;
 using PrineVo.Module.Reports;
-using Views;
+using static PrineVo.Views;
 using System.Drawing.Printing;
 using FastReport;
 

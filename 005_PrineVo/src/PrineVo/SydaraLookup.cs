@@ -9,7 +9,7 @@ using TalriRo;
 using TalriRo.Utils;
 using TalriRo.Components;
 using PrineVo.Menus;
-using Views;
+using static PrineVo.Views;
 
 namespace PrineVo
 {

@@ -2,7 +2,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Controls.Panels;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Windows.Forms;
 

@@ -5,7 +5,7 @@ using PrineVo;
 using PrineVo.Menus;
 using PrineVo.Modules.Dialog;
 using PrineVo.ThongBao;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

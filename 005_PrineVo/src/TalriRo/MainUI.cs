@@ -4,7 +4,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Controls.Panels;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Microsoft.Win32;
 using MetroFramework.Forms;
 using System;

@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using OfficeOpenXml;
 using SmartFormat;
 using System;

@@ -11,7 +11,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace ValvaTix
 {

@@ -1,6 +1,6 @@
 using PrineVo;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Office.Interop.Excel;
 using OfficeOpenXml;

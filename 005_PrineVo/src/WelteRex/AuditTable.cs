@@ -7,7 +7,7 @@ using TalriRo;
 using PrineVo.Module.Audit;
 using TalriRo.Message;
 using System.Collections.Concurrent;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo;
 
 namespace WelteRex

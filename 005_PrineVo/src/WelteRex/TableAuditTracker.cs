@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.Message;
 using PrineVo;
 using PrineVo.Module.Audit;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Newtonsoft.Json;
 using System;
 using System.Data;

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using NLog;
 using C1.Win.C1FlexGrid;

@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using NLog;
 using System.Data;

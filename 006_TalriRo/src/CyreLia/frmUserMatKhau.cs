@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework.Forms;
 namespace CyreLia
 {

@@ -4,7 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using WelteRex;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo;
 
 namespace HeThong

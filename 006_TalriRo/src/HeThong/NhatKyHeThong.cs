@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 using PrineVo;
 using WelteRex;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework;
 using MetroFramework.Controls;
 

@@ -3,7 +3,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using RalnoDex.AutoBackup;
 using System;
 using System.Data;

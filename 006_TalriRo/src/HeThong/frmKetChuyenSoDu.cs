@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 
 namespace HeThong

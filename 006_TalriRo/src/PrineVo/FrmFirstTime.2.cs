@@ -8,7 +8,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Windows.Forms;
-using Views;
+using static PrineVo.Views;
 using ToolDatabase;
 using TalriRo.AutoUpdate;
 

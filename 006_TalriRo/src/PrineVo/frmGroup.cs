@@ -2,7 +2,7 @@ namespace PrineVo
 {
     using TalriRo;
     using TalriRo.Funcs;
-    using PrineVo.Views;
+    using static PrineVo.Views;
     using System;
     using System.Windows.Forms;
 

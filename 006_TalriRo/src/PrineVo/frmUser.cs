@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using TalriRo;
 using PrivoLix;
-using Views;
+using static PrineVo.Views;
 
 namespace PrineVo
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using TalriRo.Json;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo;
 using RalnoDex.Cron;
 

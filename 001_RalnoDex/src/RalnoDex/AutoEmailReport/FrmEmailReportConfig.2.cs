@@ -1,5 +1,5 @@
 using TalriRo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Common;
 using PrineVo.Common.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using DbUp.Support.SqlServer;
 using System;
 using System.Collections.Generic;

@@ -2,44 +2,44 @@ using System.Drawing.Drawing2D;
 
 namespace EvteRo.BanHang.BanLeV2
 {
-  // Chuyển tiếp sang PrineVo.AdalineTheme (dùng chung, gọi trực tiếp).
+  // Chuyển tiếp sang PrineVo.SydaraTheme (dùng chung, gọi trực tiếp).
   internal static class BanLeTheme
   {
     /// <summary>
-    /// Every member reads AdalineTheme on each access, so a change to the shared theme shows on the
+    /// Every member reads SydaraTheme on each access, so a change to the shared theme shows on the
     /// next paint.
     /// </summary>
-    public static System.Drawing.Font Regular => PrineVo.AdalineTheme.Regular;
-    public static System.Drawing.Font Small => PrineVo.AdalineTheme.Small;
-    public static System.Drawing.Font Bold => PrineVo.AdalineTheme.Bold;
-    public static System.Drawing.Font Title => PrineVo.AdalineTheme.Title;
-    public static System.Drawing.Font Big => PrineVo.AdalineTheme.Big;
-    public static System.Drawing.Font Input => PrineVo.AdalineTheme.Input;
+    public static System.Drawing.Font Regular => PrineVo.SydaraTheme.Regular;
+    public static System.Drawing.Font Small => PrineVo.SydaraTheme.Small;
+    public static System.Drawing.Font Bold => PrineVo.SydaraTheme.Bold;
+    public static System.Drawing.Font Title => PrineVo.SydaraTheme.Title;
+    public static System.Drawing.Font Big => PrineVo.SydaraTheme.Big;
+    public static System.Drawing.Font Input => PrineVo.SydaraTheme.Input;
 
-    public static System.Drawing.Color Primary => PrineVo.AdalineTheme.Primary;
-    public static System.Drawing.Color PrimarySoft => PrineVo.AdalineTheme.PrimarySoft;
-    public static System.Drawing.Color PrimaryBorder => PrineVo.AdalineTheme.PrimaryBorder;
-    public static System.Drawing.Color Text => PrineVo.AdalineTheme.Text;
-    public static System.Drawing.Color TextSecondary => PrineVo.AdalineTheme.TextSecondary;
-    public static System.Drawing.Color TextMuted => PrineVo.AdalineTheme.TextMuted;
-    public static System.Drawing.Color Border => PrineVo.AdalineTheme.Border;
-    public static System.Drawing.Color Background => PrineVo.AdalineTheme.Background;
-    public static System.Drawing.Color Surface => PrineVo.AdalineTheme.Surface;
-    public static System.Drawing.Color Danger => PrineVo.AdalineTheme.Danger;
-    public static System.Drawing.Color Success => PrineVo.AdalineTheme.Success;
-    public static System.Drawing.Color Warning => PrineVo.AdalineTheme.Warning;
+    public static System.Drawing.Color Primary => PrineVo.SydaraTheme.Primary;
+    public static System.Drawing.Color PrimarySoft => PrineVo.SydaraTheme.PrimarySoft;
+    public static System.Drawing.Color PrimaryBorder => PrineVo.SydaraTheme.PrimaryBorder;
+    public static System.Drawing.Color Text => PrineVo.SydaraTheme.Text;
+    public static System.Drawing.Color TextSecondary => PrineVo.SydaraTheme.TextSecondary;
+    public static System.Drawing.Color TextMuted => PrineVo.SydaraTheme.TextMuted;
+    public static System.Drawing.Color Border => PrineVo.SydaraTheme.Border;
+    public static System.Drawing.Color Background => PrineVo.SydaraTheme.Background;
+    public static System.Drawing.Color Surface => PrineVo.SydaraTheme.Surface;
+    public static System.Drawing.Color Danger => PrineVo.SydaraTheme.Danger;
+    public static System.Drawing.Color Success => PrineVo.SydaraTheme.Success;
+    public static System.Drawing.Color Warning => PrineVo.SydaraTheme.Warning;
 
-    public static System.Drawing.Color Tint(System.Drawing.Color color, double opacity) => PrineVo.AdalineTheme.Tint(color, opacity);
+    public static System.Drawing.Color Tint(System.Drawing.Color color, double opacity) => PrineVo.SydaraTheme.Tint(color, opacity);
 
-    public static string Money(double value) => PrineVo.AdalineTheme.Money(value);
+    public static string Money(double value) => PrineVo.SydaraTheme.Money(value);
 
-    public static string Number(double value) => PrineVo.AdalineTheme.Number(value);
+    public static string Number(double value) => PrineVo.SydaraTheme.Number(value);
 
-    public static GraphicsPath RoundedRect(System.Drawing.Rectangle bounds, int radius) => PrineVo.AdalineTheme.RoundedRect(bounds, radius);
+    public static GraphicsPath RoundedRect(System.Drawing.Rectangle bounds, int radius) => PrineVo.SydaraTheme.RoundedRect(bounds, radius);
 
     public static void DrawBadge(System.Drawing.Graphics g, System.Drawing.Rectangle bounds, string text, System.Drawing.Color color, System.Drawing.Font font)
     {
-      PrineVo.AdalineTheme.DrawBadge(g, bounds, text, color, font);
+      PrineVo.SydaraTheme.DrawBadge(g, bounds, text, color, font);
     }
 
     // Màu theo hạng thẻ khách hàng: vàng, bạc, VIP/kim cương = tím, còn lại = Primary.

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.BanHang.BanLeV2
 {

@@ -13,7 +13,7 @@ namespace EvteRo.BanHang.BanLeV2
             this.tlpDoiDiem = new System.Windows.Forms.TableLayoutPanel();
             this.lblSoDiemCaption = new System.Windows.Forms.Label();
             this.flpDiem = new System.Windows.Forms.FlowLayoutPanel();
-            this.numDiem = new PrineVo.AdalineNumber();
+            this.numDiem = new PrineVo.SydaraNumber();
             this.btnMax = new FontAwesome.Sharp.IconButton();
             this.lblTienCaption = new System.Windows.Forms.Label();
             this.lblTien = new System.Windows.Forms.Label();
@@ -165,7 +165,7 @@ namespace EvteRo.BanHang.BanLeV2
         private TableLayoutPanel tlpDoiDiem;
         private Label lblSoDiemCaption;
         private FlowLayoutPanel flpDiem;
-        private AdalineNumber numDiem;
+        private SydaraNumber numDiem;
         private IconButton btnMax;
         private Label lblTienCaption;
         private Label lblTien;

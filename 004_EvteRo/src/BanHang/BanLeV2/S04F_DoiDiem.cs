@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using TalriRo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.BanHang.BanLeV2
 {

@@ -1,5 +1,5 @@
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using FontAwesome.Sharp;
 using System;
@@ -248,7 +248,7 @@ namespace EvteRo.BanHang.BanLeV2
             return dt;
         }
 
-        private static string FixedCode(AdalineComboBox cbo)
+        private static string FixedCode(SydaraComboBox cbo)
         {
             DataRow row = cbo.SelectedRow;
             // Returns an empty string when nothing is selected.
@@ -569,7 +569,7 @@ namespace EvteRo.BanHang.BanLeV2
         private NormalButton btnPrev, btnNext;
         private TableLayoutPanel tlpFilter;
         private Label lblHangThe, lblTrangThai, lblSapXep;
-        private AdalineComboBox cboLoaiThe, cboTrangThai, cboSapXep;
+        private SydaraComboBox cboLoaiThe, cboTrangThai, cboSapXep;
         private Panel pnlSearch;
         private global::PrineVo.Controls.ModernSearchBox txtSearch;
         private Panel pnlSearchGap;
@@ -585,16 +585,16 @@ namespace EvteRo.BanHang.BanLeV2
         private Label lblSinhNhat;
         private DateEditor dtpSinhNhat;
         private Label lblNhomKH;
-        private AdalineComboBox cboNhomKH;
+        private SydaraComboBox cboNhomKH;
         private Label lblGhiChu;
         private TextEditor txtGhiChu;
         private TableLayoutPanel tlpVip;
         private Label lblVipTitle;
         private AdaCheckBox chkDangKyVip;
         private Label lblLoaiTheMoi;
-        private AdalineComboBox cboLoaiTheMoi;
+        private SydaraComboBox cboLoaiTheMoi;
         private Label lblDiemKhoiTao;
-        private AdalineNumber numDiemKhoiTao;
+        private SydaraNumber numDiemKhoiTao;
         private Label lblVipNote;
         private FlowLayoutPanel flpMoiFooter;
         private IconButton btnDangKy, btnDatLai;
@@ -605,7 +605,7 @@ namespace EvteRo.BanHang.BanLeV2
         private TableLayoutPanel tlpInfo, tlpCard;
         private FlatGrid gridLichSu;
         private FlowLayoutPanel flpLichSu;
-        private AdalineDateRangePickerEditor dtpLichSu;
+        private SydaraDateRangePickerEditor dtpLichSu;
         private global::PrineVo.Controls.FlatTabStrip detailStrip;
         private FlowLayoutPanel flpDetailFooter;
         private IconButton btnSua;
@@ -627,9 +627,9 @@ namespace EvteRo.BanHang.BanLeV2
             lblHangThe = new Label();
             lblTrangThai = new Label();
             lblSapXep = new Label();
-            cboLoaiThe = new AdalineComboBox();
-            cboTrangThai = new AdalineComboBox();
-            cboSapXep = new AdalineComboBox();
+            cboLoaiThe = new SydaraComboBox();
+            cboTrangThai = new SydaraComboBox();
+            cboSapXep = new SydaraComboBox();
             pnlSearch = new Panel();
             txtSearch = new global::PrineVo.Controls.ModernSearchBox();
             pnlSearchGap = new Panel();
@@ -646,16 +646,16 @@ namespace EvteRo.BanHang.BanLeV2
             lblSinhNhat = new Label();
             dtpSinhNhat = new DateEditor();
             lblNhomKH = new Label();
-            cboNhomKH = new AdalineComboBox();
+            cboNhomKH = new SydaraComboBox();
             lblGhiChu = new Label();
             txtGhiChu = new TextEditor();
             tlpVip = new TableLayoutPanel();
             lblVipTitle = new Label();
             chkDangKyVip = new AdaCheckBox();
             lblLoaiTheMoi = new Label();
-            cboLoaiTheMoi = new AdalineComboBox();
+            cboLoaiTheMoi = new SydaraComboBox();
             lblDiemKhoiTao = new Label();
-            numDiemKhoiTao = new AdalineNumber();
+            numDiemKhoiTao = new SydaraNumber();
             lblVipNote = new Label();
             flpMoiFooter = new FlowLayoutPanel();
             btnDangKy = new IconButton();
@@ -670,7 +670,7 @@ namespace EvteRo.BanHang.BanLeV2
             pageLichSu = new TabPage();
             gridLichSu = new FlatGrid();
             flpLichSu = new FlowLayoutPanel();
-            dtpLichSu = new AdalineDateRangePickerEditor();
+            dtpLichSu = new SydaraDateRangePickerEditor();
             detailStrip = new global::PrineVo.Controls.FlatTabStrip();
             flpDetailFooter = new FlowLayoutPanel();
             btnSua = new IconButton();

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_BanHang;
 using MetroFramework.Controls;
  

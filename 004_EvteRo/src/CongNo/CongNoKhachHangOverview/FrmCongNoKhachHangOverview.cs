@@ -10,7 +10,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.ImportExport;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using NLog;
 using CoreCols = TalriRo.CoreCols;

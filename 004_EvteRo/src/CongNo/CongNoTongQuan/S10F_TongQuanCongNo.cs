@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 
 namespace EvteRo.CongNo.CongNoTongQuan

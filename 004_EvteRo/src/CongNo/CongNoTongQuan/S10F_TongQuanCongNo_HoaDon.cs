@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.CongNo.CongNoTongQuan
 {

@@ -5,7 +5,7 @@ using TalriRo;
 using TalriRo.Dynamics;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using NLog;
 
 namespace EvteRo.Crm.NhanSu

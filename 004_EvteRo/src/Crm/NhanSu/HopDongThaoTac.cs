@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using NLog;
 
 namespace EvteRo.Crm.NhanSu

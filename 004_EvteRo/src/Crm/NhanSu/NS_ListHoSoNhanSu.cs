@@ -5,7 +5,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Reports;
 using PrineVo.Tasks.Views;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Crm;
 using EvteRo.Lookup.Handlers;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Newtonsoft.Json;
 
 namespace EvteRo.Crm.NhanSu

@@ -1,6 +1,6 @@
 using TalriRo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using NLog;
 using System;

@@ -10,7 +10,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using FontAwesome.Sharp;
 
@@ -21,7 +21,7 @@ namespace EvteRo.Crm.NhanSu
 	// B2: tính thuế theo ngày chi.
 	// B3: ghi nhận đã chi / bỏ ghi nhận → tờ khai 05/KK-TNCN lấy số liệu từ đây.
 	[MenuForm("S13F_ChiTra", "S13F_ChiTra")]
-	public class S13F_ChiTra : AdalineForm, IFormAddTap
+	public class S13F_ChiTra : SydaraForm, IFormAddTap
 	{
 		private static readonly NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
 
@@ -687,9 +687,9 @@ namespace EvteRo.Crm.NhanSu
 		private CustomFlowLayoutPanel flpLoc;
 		private TextEditor txtSoChiTra;
 		private DateEditor dtpNgayChi;
-		private AdalineComboBox cboLoai;
-		private AdalineNumber txtThang;
-		private AdalineNumber txtNam;
+		private SydaraComboBox cboLoai;
+		private SydaraNumber txtThang;
+		private SydaraNumber txtNam;
 		private TextEditor txtDienGiai;
 		private Label lblTrangThai;
 		private Panel pnlNut;
@@ -719,9 +719,9 @@ namespace EvteRo.Crm.NhanSu
 			flpLoc = new CustomFlowLayoutPanel();
 			txtSoChiTra = new TextEditor();
 			dtpNgayChi = new DateEditor();
-			cboLoai = new AdalineComboBox();
-			txtThang = new AdalineNumber();
-			txtNam = new AdalineNumber();
+			cboLoai = new SydaraComboBox();
+			txtThang = new SydaraNumber();
+			txtNam = new SydaraNumber();
 			txtDienGiai = new TextEditor();
 			lblTrangThai = new Label();
 			pnlNut = new Panel();

@@ -1,6 +1,6 @@
 using System;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System.Windows.Forms;
 using MetroFramework.Forms;
 

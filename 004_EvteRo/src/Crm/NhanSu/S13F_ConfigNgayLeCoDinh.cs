@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework.Forms;
 
 namespace EvteRo.Crm.NhanSu

@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using WelteRex;
 using EvteRo.Lookup.Handlers;
 using System;

@@ -10,7 +10,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Core;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_DanhMuc;
 
@@ -20,7 +20,7 @@ namespace EvteRo.Crm.NhanSu
      * Hợp đồng lao động — mỗi bản ghi = một hợp đồng của một nhân viên.
      ****/
     [MenuForm("S13F_HopDongLD", "S13F_HopDongLD")]
-    public class S13F_HopDongLD : AdalineFormEdit, IFormAddTap
+    public class S13F_HopDongLD : SydaraFormEdit, IFormAddTap
     {
         /// <summary>
         /// Status colours: green is active, orange is unsaved or near expiry, red is expired, grey
@@ -300,7 +300,7 @@ namespace EvteRo.Crm.NhanSu
             dangGan = true;
             try
             {
-                foreach (var edt in new AdalineComboBox[] { cboMaNV, cboMaLoai, cboMaBoPhan })
+                foreach (var edt in new SydaraComboBox[] { cboMaNV, cboMaLoai, cboMaBoPhan })
                 {
                     // The column name is the combo name without its first three characters, so
                     // cboMaNV reads MaNV. Combos added here must follow that naming.
@@ -741,8 +741,8 @@ namespace EvteRo.Crm.NhanSu
             this.lblTrangThai = new System.Windows.Forms.Label();
             this.lblMaTen = new System.Windows.Forms.Label();
             this.pnlTrang = new System.Windows.Forms.Panel();
-            this.stkTrang = new PrineVo.Controls.AdalineFieldStack();
-            this.fgrTinhTrang = new PrineVo.Controls.AdalineFieldGrid();
+            this.stkTrang = new PrineVo.Controls.SydaraFieldStack();
+            this.fgrTinhTrang = new PrineVo.Controls.SydaraFieldGrid();
             this.lblTinhTrangHD = new System.Windows.Forms.Label();
             this.lblChiTietHD = new System.Windows.Forms.Label();
             this.btnTaiKy = new FontAwesome.Sharp.NormalButton();
@@ -751,11 +751,11 @@ namespace EvteRo.Crm.NhanSu
             this.btnInHD = new FontAwesome.Sharp.NormalButton();
             this.btnXuatWord = new FontAwesome.Sharp.NormalButton();
             this.btnFieldWord = new FontAwesome.Sharp.NormalButton();
-            this.stkCards = new PrineVo.Controls.AdalineFieldStack();
-            this.fgrHopDong = new PrineVo.Controls.AdalineFieldGrid();
-            this.lblHdrHopDong = new PrineVo.Controls.AdalineLabel();
-            this.cboMaNV = new PrineVo.AdalineComboBox();
-            this.cboMaLoai = new PrineVo.AdalineComboBox();
+            this.stkCards = new PrineVo.Controls.SydaraFieldStack();
+            this.fgrHopDong = new PrineVo.Controls.SydaraFieldGrid();
+            this.lblHdrHopDong = new PrineVo.Controls.SydaraLabel();
+            this.cboMaNV = new PrineVo.SydaraComboBox();
+            this.cboMaLoai = new PrineVo.SydaraComboBox();
             this.txtSoHopDong = new PrineVo.TextEditor();
             this.dtpNgayKy = new PrineVo.DateEditor();
             this.txtHopDongTruoc = new PrineVo.TextEditor();
@@ -763,18 +763,18 @@ namespace EvteRo.Crm.NhanSu
             this.dtpNgayHetHan = new PrineVo.DateEditor();
             this.txtThoiHan = new PrineVo.TextEditor();
             this.lblCanhBao = new System.Windows.Forms.Label();
-            this.fgrCongViec = new PrineVo.Controls.AdalineFieldGrid();
-            this.lblHdrCongViec = new PrineVo.Controls.AdalineLabel();
+            this.fgrCongViec = new PrineVo.Controls.SydaraFieldGrid();
+            this.lblHdrCongViec = new PrineVo.Controls.SydaraLabel();
             this.txtChucVu = new PrineVo.TextEditor();
-            this.cboMaBoPhan = new PrineVo.AdalineComboBox();
+            this.cboMaBoPhan = new PrineVo.SydaraComboBox();
             this.txtNoiLamViec = new PrineVo.TextEditor();
             this.txtThoiGioLamViec = new PrineVo.TextEditor();
             this.txtCongViec = new PrineVo.TextEditor();
             this.txtGhiChu = new PrineVo.TextEditor();
-            this.fgrLuong = new PrineVo.Controls.AdalineFieldGrid();
-            this.lblHdrLuong = new PrineVo.Controls.AdalineLabel();
-            this.txtLuongCoBan = new PrineVo.AdalineNumber();
-            this.txtLuongDongBH = new PrineVo.AdalineNumber();
+            this.fgrLuong = new PrineVo.Controls.SydaraFieldGrid();
+            this.lblHdrLuong = new PrineVo.Controls.SydaraLabel();
+            this.txtLuongCoBan = new PrineVo.SydaraNumber();
+            this.txtLuongDongBH = new PrineVo.SydaraNumber();
             this.pnlCoDongBH = new System.Windows.Forms.Panel();
             this.lblNhanDongBH = new System.Windows.Forms.Label();
             this.chkCoDongBH = new MetroFramework.Controls.Toggle();
@@ -784,8 +784,8 @@ namespace EvteRo.Crm.NhanSu
             this.txtHinhThucTraLuong = new PrineVo.TextEditor();
             this.txtDaiDienCongTy = new PrineVo.TextEditor();
             this.txtChucVuDaiDien = new PrineVo.TextEditor();
-            this.fgrKhoanLuong = new PrineVo.Controls.AdalineFieldGrid();
-            this.lblHdrKhoanLuong = new PrineVo.Controls.AdalineLabel();
+            this.fgrKhoanLuong = new PrineVo.Controls.SydaraFieldGrid();
+            this.lblHdrKhoanLuong = new PrineVo.Controls.SydaraLabel();
             this.btnThemDong = new FontAwesome.Sharp.NormalButton();
             this.gKhoanLuong = new PrineVo.FlatGrid();
             this.pnlTrang.SuspendLayout();
@@ -1863,8 +1863,8 @@ namespace EvteRo.Crm.NhanSu
         private System.Windows.Forms.Label lblTrangThai;
         private System.Windows.Forms.Label lblMaTen;
         private System.Windows.Forms.Panel pnlTrang;
-        private PrineVo.Controls.AdalineFieldStack stkTrang;
-        private PrineVo.Controls.AdalineFieldGrid fgrTinhTrang;
+        private PrineVo.Controls.SydaraFieldStack stkTrang;
+        private PrineVo.Controls.SydaraFieldGrid fgrTinhTrang;
         private System.Windows.Forms.Label lblTinhTrangHD;
         private System.Windows.Forms.Label lblChiTietHD;
         private FontAwesome.Sharp.NormalButton btnTaiKy;
@@ -1873,11 +1873,11 @@ namespace EvteRo.Crm.NhanSu
         private FontAwesome.Sharp.NormalButton btnInHD;
         private FontAwesome.Sharp.NormalButton btnXuatWord;
         private FontAwesome.Sharp.NormalButton btnFieldWord;
-        private PrineVo.Controls.AdalineFieldStack stkCards;
-        private PrineVo.Controls.AdalineFieldGrid fgrHopDong;
-        private PrineVo.Controls.AdalineLabel lblHdrHopDong;
-        private PrineVo.AdalineComboBox cboMaNV;
-        private PrineVo.AdalineComboBox cboMaLoai;
+        private PrineVo.Controls.SydaraFieldStack stkCards;
+        private PrineVo.Controls.SydaraFieldGrid fgrHopDong;
+        private PrineVo.Controls.SydaraLabel lblHdrHopDong;
+        private PrineVo.SydaraComboBox cboMaNV;
+        private PrineVo.SydaraComboBox cboMaLoai;
         private PrineVo.TextEditor txtSoHopDong;
         private PrineVo.DateEditor dtpNgayKy;
         private PrineVo.TextEditor txtHopDongTruoc;
@@ -1885,18 +1885,18 @@ namespace EvteRo.Crm.NhanSu
         private PrineVo.DateEditor dtpNgayHetHan;
         private PrineVo.TextEditor txtThoiHan;
         private System.Windows.Forms.Label lblCanhBao;
-        private PrineVo.Controls.AdalineFieldGrid fgrCongViec;
-        private PrineVo.Controls.AdalineLabel lblHdrCongViec;
+        private PrineVo.Controls.SydaraFieldGrid fgrCongViec;
+        private PrineVo.Controls.SydaraLabel lblHdrCongViec;
         private PrineVo.TextEditor txtChucVu;
-        private PrineVo.AdalineComboBox cboMaBoPhan;
+        private PrineVo.SydaraComboBox cboMaBoPhan;
         private PrineVo.TextEditor txtNoiLamViec;
         private PrineVo.TextEditor txtThoiGioLamViec;
         private PrineVo.TextEditor txtCongViec;
         private PrineVo.TextEditor txtGhiChu;
-        private PrineVo.Controls.AdalineFieldGrid fgrLuong;
-        private PrineVo.Controls.AdalineLabel lblHdrLuong;
-        private PrineVo.AdalineNumber txtLuongCoBan;
-        private PrineVo.AdalineNumber txtLuongDongBH;
+        private PrineVo.Controls.SydaraFieldGrid fgrLuong;
+        private PrineVo.Controls.SydaraLabel lblHdrLuong;
+        private PrineVo.SydaraNumber txtLuongCoBan;
+        private PrineVo.SydaraNumber txtLuongDongBH;
         private System.Windows.Forms.Panel pnlCoDongBH;
         private System.Windows.Forms.Label lblNhanDongBH;
         private MetroFramework.Controls.Toggle chkCoDongBH;
@@ -1906,8 +1906,8 @@ namespace EvteRo.Crm.NhanSu
         private PrineVo.TextEditor txtHinhThucTraLuong;
         private PrineVo.TextEditor txtDaiDienCongTy;
         private PrineVo.TextEditor txtChucVuDaiDien;
-        private PrineVo.Controls.AdalineFieldGrid fgrKhoanLuong;
-        private PrineVo.Controls.AdalineLabel lblHdrKhoanLuong;
+        private PrineVo.Controls.SydaraFieldGrid fgrKhoanLuong;
+        private PrineVo.Controls.SydaraLabel lblHdrKhoanLuong;
         private FontAwesome.Sharp.NormalButton btnThemDong;
         private PrineVo.FlatGrid gKhoanLuong;
     }

@@ -1,7 +1,7 @@
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

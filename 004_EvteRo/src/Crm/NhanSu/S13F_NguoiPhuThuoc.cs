@@ -6,7 +6,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.Crm.NhanSu

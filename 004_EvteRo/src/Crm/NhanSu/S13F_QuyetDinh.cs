@@ -8,13 +8,13 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 
 namespace EvteRo.Crm.NhanSu
 {
     [MenuForm("S13F_QuyetDinh", "S13F_QuyetDinh")]
-    public class S13F_QuyetDinh : AdalineFormEdit, IFormAddTap
+    public class S13F_QuyetDinh : SydaraFormEdit, IFormAddTap
     {
         /// <summary>
         /// Status colours: green for issued, amber for new or draft, grey for cancelled.
@@ -55,37 +55,37 @@ namespace EvteRo.Crm.NhanSu
         private NormalButton btnInQD;
         private NormalButton btnXuatWord;
         private NormalButton btnFieldWord;
-        private AdalineFieldGrid fgrTinhTrang;
-        private AdalineLabel lblHdrQuyetDinh;
-        private AdalineComboBox cboMaLoai;
+        private SydaraFieldGrid fgrTinhTrang;
+        private SydaraLabel lblHdrQuyetDinh;
+        private SydaraComboBox cboMaLoai;
         private TextEditor txtSoQD;
         private DateEditor dtpNgayKy;
         private DateEditor dtpNgayHieuLuc;
         private DateEditor dtpNgayHetHieuLuc;
-        private AdalineComboBox cboHinhThucKL;
+        private SydaraComboBox cboHinhThucKL;
         private TextEditor txtNguoiKy;
         private TextEditor txtChucVuNguoiKy;
-        private AdalineFieldGrid fgrQuyetDinh;
-        private AdalineLabel lblHdrNoiDung;
+        private SydaraFieldGrid fgrQuyetDinh;
+        private SydaraLabel lblHdrNoiDung;
         private TextEditor txtCanCu;
         private TextEditor txtLyDo;
         private TextEditor txtNoiDung;
         private TextEditor txtGhiChu;
-        private AdalineFieldGrid fgrNoiDung;
-        private AdalineFieldStack stkCards;
-        private AdalineLabel lblHdrNhanVien;
+        private SydaraFieldGrid fgrNoiDung;
+        private SydaraFieldStack stkCards;
+        private SydaraLabel lblHdrNhanVien;
         private NormalButton btnThemNV;
-        private AdalineComboBox cboBoPhanThem;
+        private SydaraComboBox cboBoPhanThem;
         private NormalButton btnThemBoPhan;
-        private AdalineNumber txtTyLeTang;
+        private SydaraNumber txtTyLeTang;
         private NormalButton btnApTyLe;
         private FlatGrid gNhanVien;
-        private AdalineFieldGrid fgrNhanVien;
-        private AdalineLabel lblHdrKhoanLuong;
+        private SydaraFieldGrid fgrNhanVien;
+        private SydaraLabel lblHdrKhoanLuong;
         private NormalButton btnThemKhoan;
         private FlatGrid gKhoanLuong;
-        private AdalineFieldGrid fgrKhoanLuong;
-        private AdalineFieldStack stkTrang;
+        private SydaraFieldGrid fgrKhoanLuong;
+        private SydaraFieldStack stkTrang;
 
         #endregion
         #region ===== Khởi tạo =====
@@ -285,7 +285,7 @@ namespace EvteRo.Crm.NhanSu
             dangGan = true;
             try
             {
-                foreach (var cb in new AdalineComboBox[] { cboMaLoai, cboHinhThucKL })
+                foreach (var cb in new SydaraComboBox[] { cboMaLoai, cboHinhThucKL })
                 {
                     // The column name comes from the control name minus its three-letter prefix:
                     // cboMaLoai reads MaLoai and cboHinhThucKL reads HinhThucKL. Renaming either
@@ -954,37 +954,37 @@ namespace EvteRo.Crm.NhanSu
             btnInQD = new NormalButton();
             btnXuatWord = new NormalButton();
             btnFieldWord = new NormalButton();
-            fgrTinhTrang = new AdalineFieldGrid();
-            lblHdrQuyetDinh = new AdalineLabel();
-            cboMaLoai = new AdalineComboBox();
+            fgrTinhTrang = new SydaraFieldGrid();
+            lblHdrQuyetDinh = new SydaraLabel();
+            cboMaLoai = new SydaraComboBox();
             txtSoQD = new TextEditor();
             dtpNgayKy = new DateEditor();
             dtpNgayHieuLuc = new DateEditor();
             dtpNgayHetHieuLuc = new DateEditor();
-            cboHinhThucKL = new AdalineComboBox();
+            cboHinhThucKL = new SydaraComboBox();
             txtNguoiKy = new TextEditor();
             txtChucVuNguoiKy = new TextEditor();
-            fgrQuyetDinh = new AdalineFieldGrid();
-            lblHdrNoiDung = new AdalineLabel();
+            fgrQuyetDinh = new SydaraFieldGrid();
+            lblHdrNoiDung = new SydaraLabel();
             txtCanCu = new TextEditor();
             txtLyDo = new TextEditor();
             txtNoiDung = new TextEditor();
             txtGhiChu = new TextEditor();
-            fgrNoiDung = new AdalineFieldGrid();
-            stkCards = new AdalineFieldStack();
-            lblHdrNhanVien = new AdalineLabel();
+            fgrNoiDung = new SydaraFieldGrid();
+            stkCards = new SydaraFieldStack();
+            lblHdrNhanVien = new SydaraLabel();
             btnThemNV = new NormalButton();
-            cboBoPhanThem = new AdalineComboBox();
+            cboBoPhanThem = new SydaraComboBox();
             btnThemBoPhan = new NormalButton();
-            txtTyLeTang = new AdalineNumber();
+            txtTyLeTang = new SydaraNumber();
             btnApTyLe = new NormalButton();
             gNhanVien = new FlatGrid();
-            fgrNhanVien = new AdalineFieldGrid();
-            lblHdrKhoanLuong = new AdalineLabel();
+            fgrNhanVien = new SydaraFieldGrid();
+            lblHdrKhoanLuong = new SydaraLabel();
             btnThemKhoan = new NormalButton();
             gKhoanLuong = new FlatGrid();
-            fgrKhoanLuong = new AdalineFieldGrid();
-            stkTrang = new AdalineFieldStack();
+            fgrKhoanLuong = new SydaraFieldGrid();
+            stkTrang = new SydaraFieldStack();
             pnlTrang.SuspendLayout();
             fgrTinhTrang.SuspendLayout();
             fgrQuyetDinh.SuspendLayout();
@@ -1781,7 +1781,7 @@ namespace EvteRo.Crm.NhanSu
             fgrKhoanLuong.TabIndex = 36;
             fgrKhoanLuong.Padding = new Padding(16, 10, 16, 14);
             fgrKhoanLuong.Size = new Size(1404, 240);
-            // ===== Toàn trang: 4 thẻ xếp dọc trong AdalineFieldStack =====
+            // ===== Toàn trang: 4 thẻ xếp dọc trong SydaraFieldStack =====
             stkTrang.Controls.Add(fgrTinhTrang);
             stkTrang.Controls.Add(stkCards);
             stkTrang.Controls.Add(fgrNhanVien);

@@ -12,7 +12,7 @@ using PrineVo;
 using PrineVo.Controls;
 using WelteRex;
 using FontAwesome.Sharp;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.Crm.NhanSu
 {

@@ -4,7 +4,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using NLog;
 
 namespace EvteRo.Crm.NhanSu

@@ -9,14 +9,14 @@ using WelteRex;
 using PrineVo;
 using PrineVo.ImportExport;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using static TalriRo.UBase;
 
 namespace EvteRo.Crm.NhanSu
 {
     [MenuForm("S13F_TinhLuong", "S13F_TinhLuong")]
-    public class S13F_TinhLuong : AdalineForm
+    public class S13F_TinhLuong : SydaraForm
     {
         static readonly NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
 
@@ -35,8 +35,8 @@ namespace EvteRo.Crm.NhanSu
         Panel pnlNen;
         Panel pnlLoc;
         CustomFlowLayoutPanel flpLoc;
-        AdalineNumber txtThang;
-        AdalineNumber txtNam;
+        SydaraNumber txtThang;
+        SydaraNumber txtNam;
         NormalButton btnNap;
         NormalButton btnTinh;
         NormalButton btnChot;
@@ -46,7 +46,7 @@ namespace EvteRo.Crm.NhanSu
         Label lblThongKe;
         Label lblChuThich;
         FlatGrid gLuong;
-        AdalineFieldGrid fgrPhieu;
+        SydaraFieldGrid fgrPhieu;
         Label lblPhieuNV;
         FlatGrid gPhieu;
         IContainer components = null;
@@ -549,8 +549,8 @@ namespace EvteRo.Crm.NhanSu
             pnlNen = new Panel();
             pnlLoc = new Panel();
             flpLoc = new CustomFlowLayoutPanel();
-            txtThang = new AdalineNumber();
-            txtNam = new AdalineNumber();
+            txtThang = new SydaraNumber();
+            txtNam = new SydaraNumber();
             btnNap = new NormalButton();
             btnTinh = new NormalButton();
             btnChot = new NormalButton();
@@ -560,7 +560,7 @@ namespace EvteRo.Crm.NhanSu
             lblThongKe = new Label();
             lblChuThich = new Label();
             gLuong = new FlatGrid();
-            fgrPhieu = new AdalineFieldGrid();
+            fgrPhieu = new SydaraFieldGrid();
             lblPhieuNV = new Label();
             gPhieu = new FlatGrid();
             pnlLoc.SuspendLayout();

@@ -9,7 +9,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using FontAwesome.Sharp;
 using NLog;

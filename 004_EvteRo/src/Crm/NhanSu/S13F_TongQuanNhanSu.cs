@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using FontAwesome.Sharp;
 using NLog;
@@ -975,13 +975,13 @@ namespace EvteRo.Crm.NhanSu
         {
             this.pnlHeader = new System.Windows.Forms.Panel();
             this.flpActions = new PrineVo.Controls.CustomFlowLayoutPanel();
-            this.txtThang = new PrineVo.AdalineNumber();
-            this.txtNam = new PrineVo.AdalineNumber();
-            this.cboMaBoPhan = new PrineVo.AdalineComboBox();
+            this.txtThang = new PrineVo.SydaraNumber();
+            this.txtNam = new PrineVo.SydaraNumber();
+            this.cboMaBoPhan = new PrineVo.SydaraComboBox();
             this.btnRefresh = new FontAwesome.Sharp.NormalButton();
             this.btnHoSoMoi = new FontAwesome.Sharp.NormalButton();
-            this.lblSubTitle = new PrineVo.Controls.AdalineLabel();
-            this.lblTitle = new PrineVo.Controls.AdalineLabel();
+            this.lblSubTitle = new PrineVo.Controls.SydaraLabel();
+            this.lblTitle = new PrineVo.Controls.SydaraLabel();
             this.flpMain = new PrineVo.Controls.CustomFlowLayoutPanel();
             this.metrics = new PrineVo.Controls.OverviewMetricsPanel();
             this.flpRow2 = new PrineVo.Controls.CustomFlowLayoutPanel();
@@ -1372,13 +1372,13 @@ namespace EvteRo.Crm.NhanSu
 
         private System.Windows.Forms.Panel pnlHeader;
         private PrineVo.Controls.CustomFlowLayoutPanel flpActions;
-        private PrineVo.AdalineNumber txtThang;
-        private PrineVo.AdalineNumber txtNam;
-        private PrineVo.AdalineComboBox cboMaBoPhan;
+        private PrineVo.SydaraNumber txtThang;
+        private PrineVo.SydaraNumber txtNam;
+        private PrineVo.SydaraComboBox cboMaBoPhan;
         private FontAwesome.Sharp.NormalButton btnRefresh;
         private FontAwesome.Sharp.NormalButton btnHoSoMoi;
-        private PrineVo.Controls.AdalineLabel lblSubTitle;
-        private PrineVo.Controls.AdalineLabel lblTitle;
+        private PrineVo.Controls.SydaraLabel lblSubTitle;
+        private PrineVo.Controls.SydaraLabel lblTitle;
         private PrineVo.Controls.CustomFlowLayoutPanel flpMain;
         private PrineVo.Controls.OverviewMetricsPanel metrics;
         private PrineVo.Controls.CustomFlowLayoutPanel flpRow2;

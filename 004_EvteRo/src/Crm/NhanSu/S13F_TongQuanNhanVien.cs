@@ -10,7 +10,7 @@ using PrineVo;
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using NLog;
 
@@ -66,14 +66,14 @@ namespace EvteRo.Crm.NhanSu
 
         private Panel pnlHeader;
         private CustomFlowLayoutPanel flpInfo;
-        private AdalineLabel lblTen;
-        private AdalineLabel lblMoTa;
-        private AdalineLabel lblLienHe;
-        private AdalinePictureBox picAvatar;
+        private SydaraLabel lblTen;
+        private SydaraLabel lblMoTa;
+        private SydaraLabel lblLienHe;
+        private SydaraPictureBox picAvatar;
         private CustomFlowLayoutPanel flpActions;
-        private AdalineComboBox cboMaNV;
-        private AdalineNumber txtThang;
-        private AdalineNumber txtNam;
+        private SydaraComboBox cboMaNV;
+        private SydaraNumber txtThang;
+        private SydaraNumber txtNam;
         private NormalButton btnRefresh;
         private NormalButton btnLapDon;
         private NormalButton btnSuaHoSo;
@@ -222,8 +222,8 @@ namespace EvteRo.Crm.NhanSu
             lichCong.NgayDoubleClick += ngay => MainUI.Show(new S13F_ZenvitiaCong(), true);
             // Axis labels in millions: 12,500,000 shows as "12.5".
             chartLuong.AxisFormat = v => (v / 1000000d).ToString("#,##0.#");
-            chartLuong.TooltipFormat = p => p.Label + "\nLương theo công: " + AdalineTheme.Money(p.Bottom)
-                + "\nPhụ cấp: " + AdalineTheme.Money(p.Top) + "\nThực lĩnh: " + AdalineTheme.Money(p.Line);
+            chartLuong.TooltipFormat = p => p.Label + "\nLương theo công: " + SydaraTheme.Money(p.Bottom)
+                + "\nPhụ cấp: " + SydaraTheme.Money(p.Top) + "\nThực lĩnh: " + SydaraTheme.Money(p.Line);
 
             // --------- lưới ---------
             SetupGrid(panelDon, "S13F_TongQuanNhanVien.gDon", CaptionDon,
@@ -568,10 +568,10 @@ namespace EvteRo.Crm.NhanSu
                 : cum.Length == 1 ? cum[0].Substring(0, Math.Min(2, cum[0].Length)).ToUpper()
                 : (cum[0].Substring(0, 1) + cum[cum.Length - 1].Substring(0, 1)).ToUpper();
 
-            Color primary = AdalineTheme.Primary;
+            Color primary = SydaraTheme.Primary;
             Bitmap bitmap = new Bitmap(size, size);
             using (Graphics g = Graphics.FromImage(bitmap))
-            using (SolidBrush nen = new SolidBrush(AdalineTheme.BlendWithWhite(primary, 0.15)))
+            using (SolidBrush nen = new SolidBrush(SydaraTheme.BlendWithWhite(primary, 0.15)))
             using (Font font = new Font("Segoe UI", size * 0.32f, FontStyle.Bold, GraphicsUnit.Pixel))
             {
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
@@ -580,7 +580,7 @@ namespace EvteRo.Crm.NhanSu
                 // the bitmap.
                 g.FillEllipse(nen, 0, 0, size - 1, size - 1);
                 TextRenderer.DrawText(g, chu, font, new Rectangle(0, 0, size, size),
-                    AdalineTheme.ReadableOnWhite(primary),
+                    SydaraTheme.ReadableOnWhite(primary),
                     TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix);
             }
             return bitmap;
@@ -839,9 +839,9 @@ namespace EvteRo.Crm.NhanSu
                 int n = (int)OverviewRow.Num(latest, "Nam");
                 card.Title = "Thực lĩnh " + t.ToString("00") + "/" + n;
                 double khau = OverviewRow.Num(latest, "TongBH") + OverviewRow.Num(latest, "ThueTNCN");
-                card.SetValue(AdalineTheme.Money(OverviewRow.Num(latest, "ThucLinh")),
+                card.SetValue(SydaraTheme.Money(OverviewRow.Num(latest, "ThucLinh")),
                     (current == null ? "kỳ " + thang.ToString("00") + "/" + nam + " chưa tính · " : string.Empty)
-                    + "BH + thuế " + AdalineTheme.Money(khau));
+                    + "BH + thuế " + SydaraTheme.Money(khau));
             }
         }
 
@@ -969,14 +969,14 @@ namespace EvteRo.Crm.NhanSu
         {
             pnlHeader = new Panel();
             flpInfo = new CustomFlowLayoutPanel();
-            lblTen = new AdalineLabel();
-            lblMoTa = new AdalineLabel();
-            lblLienHe = new AdalineLabel();
-            picAvatar = new AdalinePictureBox();
+            lblTen = new SydaraLabel();
+            lblMoTa = new SydaraLabel();
+            lblLienHe = new SydaraLabel();
+            picAvatar = new SydaraPictureBox();
             flpActions = new CustomFlowLayoutPanel();
-            cboMaNV = new AdalineComboBox();
-            txtThang = new AdalineNumber();
-            txtNam = new AdalineNumber();
+            cboMaNV = new SydaraComboBox();
+            txtThang = new SydaraNumber();
+            txtNam = new SydaraNumber();
             btnRefresh = new NormalButton();
             btnLapDon = new NormalButton();
             btnSuaHoSo = new NormalButton();
@@ -1085,7 +1085,7 @@ namespace EvteRo.Crm.NhanSu
             picAvatar.BorderColor = Color.FromArgb(226, 232, 240);
             picAvatar.BorderRadius = 37;
             picAvatar.BorderSize = 1;
-            picAvatar.BorderType = AdalinePictureBoxBorderType.Round;
+            picAvatar.BorderType = SydaraPictureBoxBorderType.Round;
             picAvatar.Dock = DockStyle.Left;
             picAvatar.Location = new Point(14, 10);
             picAvatar.Name = "picAvatar";

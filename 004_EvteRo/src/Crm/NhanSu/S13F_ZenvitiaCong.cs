@@ -4,7 +4,7 @@ using PrineVo;
 using PrineVo.Base;
 using PrineVo.Controls;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using NLog;
 using System;

@@ -2,7 +2,7 @@ using Sydara.Base;
 using EvteRo.Crm.QuanLyFile.GoogleDrive;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using NLog;
 using System;

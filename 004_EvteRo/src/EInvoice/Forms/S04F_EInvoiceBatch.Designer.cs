@@ -5,7 +5,7 @@ using Sydara.Base.Data;
 using Sydara.Base.Utilities;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.EInvoice.Forms
 {

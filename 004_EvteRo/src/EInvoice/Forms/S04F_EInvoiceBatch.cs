@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.EInvoice.Forms
 {

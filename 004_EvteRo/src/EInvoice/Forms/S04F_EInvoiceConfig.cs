@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using TalriRo.Lib;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using Newtonsoft.Json;
 

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Pos_DanhMuc;
 using C1.Win.C1FlexGrid;
 

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Crm.QuanLyFile;
 using C1.Win.C1FlexGrid;
 using FontAwesome.Sharp;

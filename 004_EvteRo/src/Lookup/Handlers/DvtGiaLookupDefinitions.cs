@@ -14,14 +14,14 @@ namespace EvteRo.Lookup.Handlers
             "SELECT h.MaDVT as Code,TenDVT as [Name] FROM S00T_HangHoa_DVT h\r\n" +
             "LEFT OUTER join S00T_DonViTinh d ON h.MaDVT=d.MaDVT WHERE h.MaHang=ISNULL((SELECT TOP 1 MaHang FROM dbo.S00T_HangHoa_Detail WHERE MaBienThe=@MaHang),@MaHang)";
 
-        internal static void ConfigurePrice(PrineVo.AdalineComboBox cbo, LoaiBangGia type)
+        internal static void ConfigurePrice(PrineVo.SydaraComboBox cbo, LoaiBangGia type)
         {
             cbo.aaInsertRowNull = false;
             cbo.AddParams("@lang", SqlDbType.NVarChar, CurrentUser.Language);
             cbo.AddParams("@LoaiBG", SqlDbType.Int, (int)type);
         }
 
-        private static void SetDefaultPrice(PrineVo.AdalineComboBox cbo, LoaiBangGia type)
+        private static void SetDefaultPrice(PrineVo.SydaraComboBox cbo, LoaiBangGia type)
         {
             // If the default price list is not among the loaded items (not set, or no longer in
             // use), the first list is selected instead, so a new record never starts with no price

@@ -8,7 +8,7 @@ using Sydara.Lookup;
 using PrineVo.Controls;
 using TalriRo; using TalriRo.Debugging;
 using EvteRo.DataSync; using Sydara.Base;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.Pos_DanhMuc;
 

@@ -55,9 +55,9 @@ namespace EvteRo.Lookup.Handlers
         /// Replaces the combo's lookup with a fresh instance, letting a form pick cost type and
         /// target columns without a subclass.
         /// </summary>
-        public static void Configure(AdalineComboBox cbo, string loaiCP = "0000000000",
+        public static void Configure(SydaraComboBox cbo, string loaiCP = "0000000000",
             string codeField = "MaPhi", string nameField = "GhiChu", string amountField = "TienPhi") =>
-            cbo.Lookup = new AdalineLookup(new LookupChiPhiVC(loaiCP, codeField, nameField, amountField));
+            cbo.Lookup = new SydaraLookup(new LookupChiPhiVC(loaiCP, codeField, nameField, amountField));
     }
 
     public sealed class LookupChiPhiVCTuyen : LookupChiPhiVC

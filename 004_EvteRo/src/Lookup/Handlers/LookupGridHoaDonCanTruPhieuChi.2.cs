@@ -17,13 +17,13 @@ namespace EvteRo.Lookup.Handlers
             OnStartEdit = Start;
         }
 
-        static void Configure(AdalineComboBox cbo)
+        static void Configure(SydaraComboBox cbo)
         {
             cbo.WithComboKey("cboDSHoaDon");
             cbo.ValueColumnName = "MaPhieu2";
         }
 
-        static void Start(AdalineComboBox cbo)
+        static void Start(SydaraComboBox cbo)
         {
             var frm = cbo.FindForm();
             if (frm == null) return;

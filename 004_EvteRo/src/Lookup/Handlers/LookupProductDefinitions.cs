@@ -32,7 +32,7 @@ namespace EvteRo.Lookup.Handlers
             ConfigureCombo = Configure;
         }
 
-        private static void Configure(AdalineComboBox cbo)
+        private static void Configure(SydaraComboBox cbo)
         {
             cbo.BindAdapter(SyncNhomHang.Self);
             cbo.aaInsertRowNull = true;
@@ -138,7 +138,7 @@ namespace EvteRo.Lookup.Handlers
             };
         }
 
-        protected static DateTime GetDocumentDate(AdalineComboBox cbo)
+        protected static DateTime GetDocumentDate(SydaraComboBox cbo)
         {
             Form frm = cbo.FindForm();
             var dateEditor = frm?.Controls.Find("dtpNgayLap", true).FirstOrDefault() as DateEditor;
@@ -147,7 +147,7 @@ namespace EvteRo.Lookup.Handlers
             return dateEditor != null && dateEditor.Value.Year >= 2000 ? dateEditor.Value : DateTime.Now;
         }
 
-        internal static bool HandleKeyDown(AdalineComboBox cbo, KeyEventArgs e, bool useCustomer)
+        internal static bool HandleKeyDown(SydaraComboBox cbo, KeyEventArgs e, bool useCustomer)
         {
             // Only the G key refreshes the filters, and only inside a grid. Returning false lets
             // other keys through.
@@ -212,7 +212,7 @@ namespace EvteRo.Lookup.Handlers
                 string widths = "100|180|80|0|110|90|20";
                 cbo.WithColumns("MaHang,TenHang,GiaBan,ID2,ID1,NgayLap,ID", headers, widths);
 
-                AdalineComboBox cboKH = cbo.FindCombo("cboMaKH");
+                SydaraComboBox cboKH = cbo.FindCombo("cboMaKH");
                 if (cboKH != null)
                 {
                     // When the form has a customer combo, @MaKH is added again and bound to it;

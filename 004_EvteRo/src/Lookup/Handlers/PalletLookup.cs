@@ -1,7 +1,7 @@
 using Sydara.Lookup;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Linq;
 using System.Data;

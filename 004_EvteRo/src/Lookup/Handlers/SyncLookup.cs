@@ -1,7 +1,7 @@
 using Sydara.Lookup;
 using TalriRo;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using System;
 using System.Collections.Generic;

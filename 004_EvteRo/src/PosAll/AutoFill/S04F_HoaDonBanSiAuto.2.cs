@@ -11,7 +11,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_All.ReportMau;

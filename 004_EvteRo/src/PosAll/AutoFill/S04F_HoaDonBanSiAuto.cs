@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using TalriRo;
 using PrineVo.Forms;
 using TalriRo.Success;
@@ -31,7 +31,7 @@ using System.ComponentModel;
 namespace EvteRo.PosAll.AutoFill
 {
     [PrineVo.MenuForm("lblS203_HoaDonBanAuto")]
-    public class S04F_HoaDonBanSiAuto : PrineVo.Forms.AdalineChungTu
+    public class S04F_HoaDonBanSiAuto : PrineVo.Forms.SydaraChungTu
     {
         #region contructor
 
@@ -181,7 +181,7 @@ namespace EvteRo.PosAll.AutoFill
         protected override void FormatGrid()
         {
             g.SetFormatGrid(try_CauHinhLuoiHDSi, 0);
-            AdalineNumber.SetFormatThanhTien(txtTienHang, txtTienThue, txtTongTien);
+            SydaraNumber.SetFormatThanhTien(txtTienHang, txtTienThue, txtTongTien);
         }
 
         private void PrintBC()
@@ -1001,10 +1001,10 @@ namespace EvteRo.PosAll.AutoFill
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(S04F_HoaDonBanSiAuto));
-            this.txtTongTienPhaiTra = new PrineVo.AdalineNumber();
-            this.txtTongTien = new PrineVo.AdalineNumber();
-            this.txtTienHang = new PrineVo.AdalineNumber();
-            this.txtNoCu = new PrineVo.AdalineNumber();
+            this.txtTongTienPhaiTra = new PrineVo.SydaraNumber();
+            this.txtTongTien = new PrineVo.SydaraNumber();
+            this.txtTienHang = new PrineVo.SydaraNumber();
+            this.txtNoCu = new PrineVo.SydaraNumber();
             this.btnMenuBottom = new MetroFramework.Controls.MetroLink();
             this.ctmMenuBottom = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tlsTaoPTTienMat = new System.Windows.Forms.ToolStripMenuItem();
@@ -1013,15 +1013,15 @@ namespace EvteRo.PosAll.AutoFill
             this.dtpNgayLap = new PrineVo.DateEditor();
             this.chkKhoaSo = new PrineVo.AdaCheckBox();
             this.dtpNgayHT = new PrineVo.DateEditor();
-            this.cboMaKH = new PrineVo.AdalineComboBox();
-            this.cboMaNVLap = new PrineVo.AdalineComboBox();
-            this.cboMaBG = new PrineVo.AdalineComboBox();
-            this.cboMaKho = new PrineVo.AdalineComboBox();
+            this.cboMaKH = new PrineVo.SydaraComboBox();
+            this.cboMaNVLap = new PrineVo.SydaraComboBox();
+            this.cboMaBG = new PrineVo.SydaraComboBox();
+            this.cboMaKho = new PrineVo.SydaraComboBox();
             this.txtGhiChu = new PrineVo.TextEditor();
             this.btnTaoMaHangTuDong = new MetroFramework.Controls.MetroLink();
-            this.cboThueSuat = new PrineVo.AdalineComboBox();
-            this.txtTienThue = new PrineVo.AdalineNumber();
-            this.txtCK = new PrineVo.AdalineNumber();
+            this.cboThueSuat = new PrineVo.SydaraComboBox();
+            this.txtTienThue = new PrineVo.SydaraNumber();
+            this.txtCK = new PrineVo.SydaraNumber();
             this.chkSTTien = new PrineVo.AdaCheckBox();
             this.txtMaHopDong = new PrineVo.TextEditor();
             this.txtMaHopDong2 = new PrineVo.TextEditor();
@@ -1034,18 +1034,18 @@ namespace EvteRo.PosAll.AutoFill
             this.grbLeft = new System.Windows.Forms.GroupBox();
             this.dtpGioLap = new System.Windows.Forms.DateTimePicker();
             this.dtpThoiGianLap = new PrineVo.DateEditor();
-            this.cboMaCNBP = new PrineVo.AdalineComboBox();
+            this.cboMaCNBP = new PrineVo.SydaraComboBox();
             this.grbRight = new System.Windows.Forms.GroupBox();
-            this.txtTienCKMaster = new PrineVo.AdalineNumber();
+            this.txtTienCKMaster = new PrineVo.SydaraNumber();
             this.txtID1Ref = new PrineVo.TextEditor();
             this.txtID2Ref = new PrineVo.TextEditor();
             this.dtpNgayTT = new PrineVo.DateEditor();
             this.ctmTheVipActions = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tlsCTKM = new System.Windows.Forms.ToolStripMenuItem();
             this.tlsTheVip = new System.Windows.Forms.ToolStripMenuItem();
-            this.txtTienKhachDua = new PrineVo.AdalineNumber();
-            this.txtTongTienInput = new PrineVo.AdalineNumber();
-            this.txtSoDong = new PrineVo.AdalineNumber();
+            this.txtTienKhachDua = new PrineVo.SydaraNumber();
+            this.txtTongTienInput = new PrineVo.SydaraNumber();
+            this.txtSoDong = new PrineVo.SydaraNumber();
             this.pnlMore = new System.Windows.Forms.FlowLayoutPanel();
             this.pnlBottom.SuspendLayout();
             this.tabFormInfo.SuspendLayout();
@@ -1923,10 +1923,10 @@ namespace EvteRo.PosAll.AutoFill
         }
 
         private System.ComponentModel.IContainer components = null;
-        private PrineVo.AdalineNumber txtTongTienPhaiTra;
-        private PrineVo.AdalineNumber txtTongTien;
-        private PrineVo.AdalineNumber txtTienHang;
-        private PrineVo.AdalineNumber txtNoCu;
+        private PrineVo.SydaraNumber txtTongTienPhaiTra;
+        private PrineVo.SydaraNumber txtTongTien;
+        private PrineVo.SydaraNumber txtTienHang;
+        private PrineVo.SydaraNumber txtNoCu;
         public MetroFramework.Controls.MetroLink btnMenuBottom;
         private System.Windows.Forms.ContextMenuStrip ctmMenuBottom;
         private System.Windows.Forms.ToolStripMenuItem tlsTaoPTTienMat;
@@ -1935,15 +1935,15 @@ namespace EvteRo.PosAll.AutoFill
         public PrineVo.DateEditor dtpNgayLap;
         public PrineVo.AdaCheckBox chkKhoaSo;
         public PrineVo.DateEditor dtpNgayHT;
-        private PrineVo.AdalineComboBox cboMaKH;
-        private PrineVo.AdalineComboBox cboMaNVLap;
-        private PrineVo.AdalineComboBox cboMaBG;
-        private PrineVo.AdalineComboBox cboMaKho;
+        private PrineVo.SydaraComboBox cboMaKH;
+        private PrineVo.SydaraComboBox cboMaNVLap;
+        private PrineVo.SydaraComboBox cboMaBG;
+        private PrineVo.SydaraComboBox cboMaKho;
         private PrineVo.TextEditor txtGhiChu;
         public MetroFramework.Controls.MetroLink btnTaoMaHangTuDong;
-        private PrineVo.AdalineComboBox cboThueSuat;
-        private PrineVo.AdalineNumber txtTienThue;
-        private PrineVo.AdalineNumber txtCK;
+        private PrineVo.SydaraComboBox cboThueSuat;
+        private PrineVo.SydaraNumber txtTienThue;
+        private PrineVo.SydaraNumber txtCK;
         private PrineVo.AdaCheckBox chkSTTien;
         private PrineVo.TextEditor txtMaHopDong;
         private PrineVo.TextEditor txtMaHopDong2;
@@ -1957,17 +1957,17 @@ namespace EvteRo.PosAll.AutoFill
         private System.Windows.Forms.GroupBox grbRight;
         public PrineVo.TextEditor txtID2Ref;
         public PrineVo.TextEditor txtID1Ref;
-        private PrineVo.AdalineNumber txtTienCKMaster;
+        private PrineVo.SydaraNumber txtTienCKMaster;
         private PrineVo.DateEditor dtpNgayTT;
         private System.Windows.Forms.ContextMenuStrip ctmTheVipActions;
         private System.Windows.Forms.ToolStripMenuItem tlsCTKM;
         private System.Windows.Forms.ToolStripMenuItem tlsTheVip;
-        private PrineVo.AdalineNumber txtTienKhachDua;
-        private PrineVo.AdalineNumber txtTongTienInput;
+        private PrineVo.SydaraNumber txtTienKhachDua;
+        private PrineVo.SydaraNumber txtTongTienInput;
         public PrineVo.DateEditor dtpThoiGianLap;
         private System.Windows.Forms.DateTimePicker dtpGioLap;
-        private PrineVo.AdalineNumber txtSoDong;
-        private PrineVo.AdalineComboBox cboMaCNBP;
+        private PrineVo.SydaraNumber txtSoDong;
+        private PrineVo.SydaraComboBox cboMaCNBP;
         private System.Windows.Forms.FlowLayoutPanel pnlMore;
 
         #endregion

@@ -4,7 +4,7 @@ using PrineVo.Controls;
 using PrineVo.Controls.Grid;
 using PrineVo.Module.Reports;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FastReport;
 using System;
 using System.Data;

@@ -1,5 +1,5 @@
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 using EvteRo.PosOmni.Service;
 using EvteRo.PosOmni.View;

@@ -1,4 +1,4 @@
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.PosOmni.Service;
 using EvteRo.PosOmni.View;
 using System;

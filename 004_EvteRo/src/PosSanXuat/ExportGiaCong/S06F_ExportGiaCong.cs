@@ -13,7 +13,7 @@ using PrineVo.Controls;
 using PrineVo.Forms;
 using PrineVo.ImportExport;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using TalriRo;
 using FontAwesome.Sharp;
@@ -26,7 +26,7 @@ namespace EvteRo.PosSanXuat.ExportGiaCong
     ///     chuẩn hóa trên lưới rồi lưu bảng log, tạo một file Excel cho mỗi mã hàng theo mẫu.
     /// </summary>
     [MenuForm("S06F_ExportGiaCong")]
-    public class S06F_ExportGiaCong : AdalineForm, IFormAddTap
+    public class S06F_ExportGiaCong : SydaraForm, IFormAddTap
     {
         private const string ColChon = "Chon";
         private const string ColNhom = "NhomHD";
@@ -655,9 +655,9 @@ namespace EvteRo.PosSanXuat.ExportGiaCong
         private Label lblDem;
         private CustomFlowLayoutPanel flpHeader;
         private ReportDropdownButton btnLoaiNgay;
-        private AdalineDateRangePickerEditor dtRange;
+        private SydaraDateRangePickerEditor dtRange;
         private SearchComboBox cboMaHang;
-        private AdalineComboBox cboTrangThai;
+        private SydaraComboBox cboTrangThai;
         private NormalButton btnLayDuLieu;
         private NormalButton btnLuu;
         private NormalButton btnExport;
@@ -683,9 +683,9 @@ namespace EvteRo.PosSanXuat.ExportGiaCong
             this.lblDem = new Label();
             this.flpHeader = new CustomFlowLayoutPanel();
             this.btnLoaiNgay = new ReportDropdownButton();
-            this.dtRange = new AdalineDateRangePickerEditor();
+            this.dtRange = new SydaraDateRangePickerEditor();
             this.cboMaHang = new SearchComboBox();
-            this.cboTrangThai = new AdalineComboBox();
+            this.cboTrangThai = new SydaraComboBox();
             this.btnLayDuLieu = new NormalButton();
             this.pnlBody.SuspendLayout();
             this.pnlLuoi.SuspendLayout();

@@ -10,13 +10,13 @@ namespace EvteRo.PosSanXuat.Kinh
         private System.ComponentModel.IContainer components = null;
 
         private Panel pnlHeader;
-        private AdalineLabel lblSubTitle;
-        private AdalineLabel lblTitle;
+        private SydaraLabel lblSubTitle;
+        private SydaraLabel lblTitle;
         private Panel pnlTrai;
         private SxkBuocStepper stepper;
         private Panel pnlPhai;
         private Panel pnlNoiDung;
-        private AdalineHuongDanView vwThaoTac;
+        private SydaraHuongDanView vwThaoTac;
         private SxkBuocTieuDe tieuDe;
         private Panel pnlNav;
         private CustomFlowLayoutPanel flpNavPhai;
@@ -36,13 +36,13 @@ namespace EvteRo.PosSanXuat.Kinh
         private void InitializeComponent()
         {
             this.pnlHeader = new Panel();
-            this.lblSubTitle = new AdalineLabel();
-            this.lblTitle = new AdalineLabel();
+            this.lblSubTitle = new SydaraLabel();
+            this.lblTitle = new SydaraLabel();
             this.pnlTrai = new Panel();
             this.stepper = new SxkBuocStepper();
             this.pnlPhai = new Panel();
             this.pnlNoiDung = new Panel();
-            this.vwThaoTac = new AdalineHuongDanView();
+            this.vwThaoTac = new SydaraHuongDanView();
             this.tieuDe = new SxkBuocTieuDe();
             this.pnlNav = new Panel();
             this.flpNavPhai = new CustomFlowLayoutPanel();

@@ -2,7 +2,7 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -9,7 +9,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 using FontAwesome.Sharp;
 
@@ -22,7 +22,7 @@ namespace EvteRo.PosSanXuat.Kinh
     /// Phiếu đã ghi kho không sửa được, chỉ hủy.
     /// </summary>
     [MenuForm(MauIn, MauIn)]
-    public class S06F_PhieuCatKinh : AdalineFormEdit, IFormAddTap
+    public class S06F_PhieuCatKinh : SydaraFormEdit, IFormAddTap
     {
         public const string MauIn = "S06F_PhieuCatKinh";
 
@@ -45,44 +45,44 @@ namespace EvteRo.PosSanXuat.Kinh
         private NormalButton btnInPhieu;
         private NormalButton btnInTemDu;
         private NormalButton btnHuyPhieu;
-        private AdalineLabel lblHdrThongTin;
+        private SydaraLabel lblHdrThongTin;
         private TextEditor txtSoPhieu;
         private DateEditor dtpNgayCat;
-        private AdalineComboBox cboMaHang;
+        private SydaraComboBox cboMaHang;
         private System.Windows.Forms.Label lblNguonTam;
-        private AdalineComboBox cboMaNVCat;
+        private SydaraComboBox cboMaNVCat;
         private TextEditor txtMayCat;
-        private AdalineComboBox cboMaKhoXuat;
-        private AdalineComboBox cboMaKhoDu;
+        private SydaraComboBox cboMaKhoXuat;
+        private SydaraComboBox cboMaKhoDu;
         private TextEditor txtGhiChu;
-        private AdalineNumber txtPheKg;
-        private AdalineLabel lblHdrNguon;
+        private SydaraNumber txtPheKg;
+        private SydaraLabel lblHdrNguon;
         private NormalButton btnThemPhoi;
-        private AdalineComboBox cboKinhDu;
+        private SydaraComboBox cboKinhDu;
         private NormalButton btnThemDu;
         private NormalButton btnXoaNguon;
         private FlatGrid gNguon;
-        private AdalineLabel lblHdrCho;
+        private SydaraLabel lblHdrCho;
         private ModernSearchBox txtTimCho;
         private NormalButton btnNapCho;
         private NormalButton btnDuaVao;
         private FlatGrid gCho;
-        private AdalineLabel lblHdrKetQua;
+        private SydaraLabel lblHdrKetQua;
         private NormalButton btnThemDuKQ;
         private NormalButton btnXoaKQ;
         private FlatGrid gKetQua;
-        private AdalineLabel lblHdrTongHop;
+        private SydaraLabel lblHdrTongHop;
         private System.Windows.Forms.Label lblTongHop;
-        private AdalineFieldGrid fgrTinhTrang;
-        private AdalineFieldGrid fgrThongTin;
-        private AdalineFieldGrid fgrNguon;
-        private AdalineFieldGrid fgrCho;
-        private AdalineFieldGrid fgrKetQua;
-        private AdalineFieldGrid fgrTongHop;
-        private AdalineFieldStack stkTrang;
+        private SydaraFieldGrid fgrTinhTrang;
+        private SydaraFieldGrid fgrThongTin;
+        private SydaraFieldGrid fgrNguon;
+        private SydaraFieldGrid fgrCho;
+        private SydaraFieldGrid fgrKetQua;
+        private SydaraFieldGrid fgrTongHop;
+        private SydaraFieldStack stkTrang;
         private System.Windows.Forms.Panel pnlTrang;
         private NormalButton btnHuongDan;
-        private AdalineHuongDanDrawer drwHuongDan;
+        private SydaraHuongDanDrawer drwHuongDan;
 
         public S06F_PhieuCatKinh() : this("")
         {
@@ -1130,44 +1130,44 @@ namespace EvteRo.PosSanXuat.Kinh
             btnInPhieu = new NormalButton();
             btnInTemDu = new NormalButton();
             btnHuyPhieu = new NormalButton();
-            lblHdrThongTin = new AdalineLabel();
+            lblHdrThongTin = new SydaraLabel();
             txtSoPhieu = new TextEditor();
             dtpNgayCat = new DateEditor();
-            cboMaHang = new AdalineComboBox();
+            cboMaHang = new SydaraComboBox();
             lblNguonTam = new System.Windows.Forms.Label();
-            cboMaNVCat = new AdalineComboBox();
+            cboMaNVCat = new SydaraComboBox();
             txtMayCat = new TextEditor();
-            cboMaKhoXuat = new AdalineComboBox();
-            cboMaKhoDu = new AdalineComboBox();
+            cboMaKhoXuat = new SydaraComboBox();
+            cboMaKhoDu = new SydaraComboBox();
             txtGhiChu = new TextEditor();
-            txtPheKg = new AdalineNumber();
-            lblHdrNguon = new AdalineLabel();
+            txtPheKg = new SydaraNumber();
+            lblHdrNguon = new SydaraLabel();
             btnThemPhoi = new NormalButton();
-            cboKinhDu = new AdalineComboBox();
+            cboKinhDu = new SydaraComboBox();
             btnThemDu = new NormalButton();
             btnXoaNguon = new NormalButton();
             gNguon = new FlatGrid();
-            lblHdrCho = new AdalineLabel();
+            lblHdrCho = new SydaraLabel();
             txtTimCho = new ModernSearchBox();
             btnNapCho = new NormalButton();
             btnDuaVao = new NormalButton();
             gCho = new FlatGrid();
-            lblHdrKetQua = new AdalineLabel();
+            lblHdrKetQua = new SydaraLabel();
             btnThemDuKQ = new NormalButton();
             btnXoaKQ = new NormalButton();
             gKetQua = new FlatGrid();
-            lblHdrTongHop = new AdalineLabel();
+            lblHdrTongHop = new SydaraLabel();
             lblTongHop = new System.Windows.Forms.Label();
-            fgrTinhTrang = new AdalineFieldGrid();
-            fgrThongTin = new AdalineFieldGrid();
-            fgrNguon = new AdalineFieldGrid();
-            fgrCho = new AdalineFieldGrid();
-            fgrKetQua = new AdalineFieldGrid();
-            fgrTongHop = new AdalineFieldGrid();
-            stkTrang = new AdalineFieldStack();
+            fgrTinhTrang = new SydaraFieldGrid();
+            fgrThongTin = new SydaraFieldGrid();
+            fgrNguon = new SydaraFieldGrid();
+            fgrCho = new SydaraFieldGrid();
+            fgrKetQua = new SydaraFieldGrid();
+            fgrTongHop = new SydaraFieldGrid();
+            stkTrang = new SydaraFieldStack();
             pnlTrang = new System.Windows.Forms.Panel();
             btnHuongDan = new NormalButton();
-            drwHuongDan = new AdalineHuongDanDrawer();
+            drwHuongDan = new SydaraHuongDanDrawer();
             fgrTinhTrang.SuspendLayout();
             fgrThongTin.SuspendLayout();
             fgrNguon.SuspendLayout();

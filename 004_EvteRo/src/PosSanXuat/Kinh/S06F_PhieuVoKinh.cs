@@ -15,7 +15,7 @@ namespace EvteRo.PosSanXuat.Kinh
     using PrineVo.Controls;
     using PrineVo.Forms;
     using PrineVo.FormExtensions;
-    using PrineVo.Views;
+    using static PrineVo.Views;
     using PrineVo.Reports;
     using EvteRo.Lookup.Handlers;
 
@@ -23,7 +23,7 @@ namespace EvteRo.PosSanXuat.Kinh
     /// Phiếu vỡ kính (PVK): quét mã tấm vỡ, mỗi tấm chọn nguyên nhân vỡ → cắt lại.
     /// </summary>
     [MenuForm("S06F_PhieuVoKinh", "S06F_PhieuVoKinh")]
-    public class S06F_PhieuVoKinh : AdalineChungTu
+    public class S06F_PhieuVoKinh : SydaraChungTu
     {
         public const string MauIn = "S06F_PhieuVoKinh";
 
@@ -62,9 +62,9 @@ namespace EvteRo.PosSanXuat.Kinh
 
         // ===================== Controls (pattern Designer) =====================
         [FieldTLeft("CongDoanVo", typeof(LookupSxkCongDoanVo), Label = "Công đoạn vỡ", Width = FieldWidth.One)]
-        public AdalineComboBox cboCongDoanVo { get; set; }
+        public SydaraComboBox cboCongDoanVo { get; set; }
         [FieldTLeft("MaNVPhatHien", typeof(LookupNhanVien), Label = "Người phát hiện", Width = FieldWidth.One)]
-        public AdalineComboBox cboMaNVPhatHien { get; set; }
+        public SydaraComboBox cboMaNVPhatHien { get; set; }
         [FieldTLeft("NguoiChiuTN", Label = "Người chịu TN", Width = FieldWidth.One)]
         public TextEditor txtNguoiChiuTN { get; set; }
         [FieldTLeft("TrongDinhMuc", Label = "Trong định mức hao hụt", Width = FieldWidth.One)]
@@ -78,16 +78,16 @@ namespace EvteRo.PosSanXuat.Kinh
         public DateTimeEditor dtpNgayLap { get; set; }
 
         [FieldBLeft("MaNVLap", typeof(LookupNhanVien), Label = "NV lập", Width = FieldWidth.Two)]
-        public AdalineComboBox cboMaNVLap { get; set; }
+        public SydaraComboBox cboMaNVLap { get; set; }
         [FieldBRightReadOnly("LoaiCT", Label = "Loại CT", Width = FieldWidth.Two)]
         public TextEditor txtLoaiCT { get; set; }
         [FieldBRightReadOnly("MaCNBP", Label = "CN bộ phận", Width = FieldWidth.Two)]
         public TextEditor txtMaCNBP { get; set; }
 
         [FieldFooter("TongM2", Label = "Tổng m² vỡ", Order = 10, ValueColor = "#DC2626")]
-        public AdalineNumber txtTongM2 { get; set; }
+        public SydaraNumber txtTongM2 { get; set; }
         [FieldFooter("TongTam", Label = "Số tấm vỡ", Order = 20, ValueColor = "#DC2626")]
-        public AdalineNumber txtTongTam { get; set; }
+        public SydaraNumber txtTongTam { get; set; }
 
         // ---------------- Hướng dẫn (drawer bám tab, giữ chỗ vùng lưới) ----------------
         Rectangle VungHuongDan()
@@ -473,7 +473,7 @@ namespace EvteRo.PosSanXuat.Kinh
         private System.ComponentModel.IContainer components = null;
 
         private FontAwesome.Sharp.NormalButton btnHuongDan = null;
-        private AdalineHuongDanDrawer drwHuongDan = null;
+        private SydaraHuongDanDrawer drwHuongDan = null;
         private void InitializeComponent()
         {
 			this.components = new System.ComponentModel.Container();
@@ -490,7 +490,7 @@ namespace EvteRo.PosSanXuat.Kinh
             this.SuspendLayout();
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.btnHuongDan = new FontAwesome.Sharp.NormalButton();
-			this.drwHuongDan = new AdalineHuongDanDrawer();
+			this.drwHuongDan = new SydaraHuongDanDrawer();
             // tabPageInfo — thanh quét nằm trên lưới
             this.tabPageInfo.Controls.Add(this.flpQuet);
             this.tabPageInfo.Controls.SetChildIndex(this.gFooter, 0);

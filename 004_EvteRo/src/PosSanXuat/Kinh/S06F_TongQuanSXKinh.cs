@@ -11,7 +11,7 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 
 namespace EvteRo.PosSanXuat.Kinh
@@ -805,8 +805,8 @@ namespace EvteRo.PosSanXuat.Kinh
 
         private IContainer components = null;
         private Panel pnlHeader;
-        private AdalineLabel lblSubTitle;
-        private AdalineLabel lblTitle;
+        private SydaraLabel lblSubTitle;
+        private SydaraLabel lblTitle;
         private CustomFlowLayoutPanel flpActions;
         private OverviewSegmentedFilter segKy;
         private NormalButton btnHuongDan;
@@ -852,8 +852,8 @@ namespace EvteRo.PosSanXuat.Kinh
         {
             components = new Container();
             pnlHeader = new Panel();
-            lblSubTitle = new AdalineLabel();
-            lblTitle = new AdalineLabel();
+            lblSubTitle = new SydaraLabel();
+            lblTitle = new SydaraLabel();
             flpActions = new CustomFlowLayoutPanel();
             segKy = new OverviewSegmentedFilter();
             btnHuongDan = new NormalButton();

@@ -36,8 +36,8 @@ namespace EvteRo.PosSanXuat.Kinh
             txtQuet = new PrineVo.Controls.ModernSearchBox();
             lblKetQuaQuet = new Label();
             flpFilter = new PrineVo.Controls.CustomFlowLayoutPanel();
-            cboCongDoan = new PrineVo.AdalineComboBox();
-            cboCheDo = new PrineVo.AdalineComboBox();
+            cboCongDoan = new PrineVo.SydaraComboBox();
+            cboCheDo = new PrineVo.SydaraComboBox();
             btnLayDuLieu = new FontAwesome.Sharp.NormalButton();
             btnXong = new FontAwesome.Sharp.NormalButton();
             btnBoXacNhan = new FontAwesome.Sharp.NormalButton();
@@ -482,8 +482,8 @@ namespace EvteRo.PosSanXuat.Kinh
         private PrineVo.Controls.ModernSearchBox txtQuet;
         private Label lblKetQuaQuet;
         private PrineVo.Controls.CustomFlowLayoutPanel flpFilter;
-        private PrineVo.AdalineComboBox cboCongDoan;
-        private PrineVo.AdalineComboBox cboCheDo;
+        private PrineVo.SydaraComboBox cboCongDoan;
+        private PrineVo.SydaraComboBox cboCheDo;
         private FontAwesome.Sharp.NormalButton btnLayDuLieu;
         private FontAwesome.Sharp.NormalButton btnXong;
         private FontAwesome.Sharp.NormalButton btnBoXacNhan;

@@ -2,7 +2,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Controls.Grid;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ using System.Windows.Forms;
 namespace EvteRo.PosSanXuat.Kinh
 {
     [MenuForm("S06F_XacNhanCongDoanKinh")]
-    public partial class S06F_XacNhanCongDoanKinh : AdalineForm, IFormAddTap
+    public partial class S06F_XacNhanCongDoanKinh : SydaraForm, IFormAddTap
     {
         private static readonly Color MauXam = Color.FromArgb(100, 116, 139);
         private static readonly Color MauXanh = Color.FromArgb(22, 101, 52);

@@ -7,7 +7,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Controls.CellValue;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.PosSanXuat.Kinh
 {

@@ -7,7 +7,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Controls.CellValue;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.PosSanXuat.Kinh

@@ -6,7 +6,7 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace EvteRo.PosSanXuat.Kinh
 {

@@ -29,7 +29,7 @@ namespace EvteRo.PosSanXuat.Kinh
             string nhanSo = "BƯỚC " + soBuoc + " / " + tongBuoc;
             var sizeNhanSo = TextRenderer.MeasureText(g, nhanSo, SoFont, Size.Empty, TextFormatFlags.NoPadding);
             if (ve) TextRenderer.DrawText(g, nhanSo, SoFont, new Point(0, y),
-                                          AdalineTheme.ReadableOnWhite(buoc.Mau), TextFormatFlags.NoPadding);
+                                          SydaraTheme.ReadableOnWhite(buoc.Mau), TextFormatFlags.NoPadding);
             y += sizeNhanSo.Height + S(4);
 
             // Only the width limits wrapping, so the full step name is measured on as many lines
@@ -37,7 +37,7 @@ namespace EvteRo.PosSanXuat.Kinh
             var sizeTen = TextRenderer.MeasureText(g, buoc.Ten, TenFont, new Size(rong, int.MaxValue),
                                                    TextFormatFlags.NoPrefix | TextFormatFlags.WordBreak | TextFormatFlags.NoPadding);
             if (ve) TextRenderer.DrawText(g, buoc.Ten, TenFont, new Rectangle(0, y, rong, sizeTen.Height),
-                                          AdalineTheme.Text,
+                                          SydaraTheme.Text,
                                           TextFormatFlags.NoPrefix | TextFormatFlags.WordBreak | TextFormatFlags.NoPadding);
             y += sizeTen.Height + S(6);
 
@@ -47,12 +47,12 @@ namespace EvteRo.PosSanXuat.Kinh
                 var sizeMuc = TextRenderer.MeasureText(g, buoc.MucDich, ChuFont, new Size(rong, int.MaxValue),
                                                        TextFormatFlags.NoPrefix | TextFormatFlags.WordBreak | TextFormatFlags.NoPadding);
                 if (ve) TextRenderer.DrawText(g, buoc.MucDich, ChuFont, new Rectangle(0, y, rong, sizeMuc.Height),
-                                              AdalineTheme.TextSecondary,
+                                              SydaraTheme.TextSecondary,
                                               TextFormatFlags.NoPrefix | TextFormatFlags.WordBreak | TextFormatFlags.NoPadding);
                 y += sizeMuc.Height + S(10);
             }
 
-            y = DongNhan(g, ve, "Làm ở", buoc.NoiLam, y, rong, AdalineTheme.Text, Color.Empty, Color.Empty);
+            y = DongNhan(g, ve, "Làm ở", buoc.NoiLam, y, rong, SydaraTheme.Text, Color.Empty, Color.Empty);
             // The 6 px gap is added even when the "Làm ở" line was skipped.
             y = DongNhan(g, ve, "Xong khi", buoc.XongKhi, y + S(6), rong, XongChu, XongNen, XongVien);
             return y + S(12);
@@ -84,7 +84,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 if (coKhung)
                 {
                     // Using w − 1 keeps the right edge of the border inside the control.
-                    using (var path = AdalineTheme.RoundedRect(new Rectangle(0, y, w - 1, cao), S(6)))
+                    using (var path = SydaraTheme.RoundedRect(new Rectangle(0, y, w - 1, cao), S(6)))
                     using (var nenBr = new SolidBrush(nen))
                     using (var vienPen = new Pen(vien))
                     {

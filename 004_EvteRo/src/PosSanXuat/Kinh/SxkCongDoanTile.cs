@@ -154,18 +154,18 @@ namespace EvteRo.PosSanXuat.Kinh
             Graphics g = e.Graphics;
             // Filling with the parent's colour paints the corners outside the rounded card.
             // Without a parent, the theme surface is used.
-            g.Clear(Parent?.BackColor ?? AdalineTheme.Surface);
+            g.Clear(Parent?.BackColor ?? SydaraTheme.Surface);
             g.SmoothingMode = SmoothingMode.AntiAlias;
 
             // Width - 1 and Height - 1 keep the one-pixel border inside the client area.
             Rectangle card = new Rectangle(0, 0, Width - 1, Height - 1);
-            Color back = NutThat ? HotBack : AdalineTheme.Surface;
+            Color back = NutThat ? HotBack : SydaraTheme.Surface;
             // The hover border wins over the bottleneck border, but a bottleneck tile keeps its
             // warm background.
             Color border = hover
-                ? AdalineTheme.Tint(mau, 0.55)
+                ? SydaraTheme.Tint(mau, 0.55)
                 : NutThat ? HotBorder : OverviewColors.Slate200;
-            using (GraphicsPath path = AdalineTheme.RoundedRect(card, 8))
+            using (GraphicsPath path = SydaraTheme.RoundedRect(card, 8))
             using (SolidBrush fill = new SolidBrush(back))
             using (Pen line = new Pen(border))
             {
@@ -183,7 +183,7 @@ namespace EvteRo.PosSanXuat.Kinh
             // The box is at least S(26) and grows to the name font's line height plus S(6). The
             // name rectangle reuses this height.
             Rectangle stepBox = new Rectangle(left, top, boxSize, boxSize);
-            using (GraphicsPath path = AdalineTheme.RoundedRect(stepBox, S(6)))
+            using (GraphicsPath path = SydaraTheme.RoundedRect(stepBox, S(6)))
             using (SolidBrush fill = new SolidBrush(mau))
             {
                 g.FillPath(fill, path);
@@ -201,7 +201,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 // box. A radius of half its height gives round ends.
                 Rectangle pill = new Rectangle(right - pillSize.Width - S(16),
                     stepBox.Top + (stepBox.Height - pillHeight) / 2, pillSize.Width + S(16), pillHeight);
-                using (GraphicsPath path = AdalineTheme.RoundedRect(pill, pillHeight / 2))
+                using (GraphicsPath path = SydaraTheme.RoundedRect(pill, pillHeight / 2))
                 using (SolidBrush fill = new SolidBrush(PillBack))
                 {
                     g.FillPath(fill, path);
@@ -216,7 +216,7 @@ namespace EvteRo.PosSanXuat.Kinh
             // tên công đoạn
             Rectangle nameRect = new Rectangle(stepBox.Right + S(10), stepBox.Top,
                 Math.Max(0, nameRight - stepBox.Right - S(10)), stepBox.Height);
-            TextRenderer.DrawText(g, tenCongDoan, NameFont, nameRect, AdalineTheme.Text,
+            TextRenderer.DrawText(g, tenCongDoan, NameFont, nameRect, SydaraTheme.Text,
                 TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine
                 | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
 
@@ -235,14 +235,14 @@ namespace EvteRo.PosSanXuat.Kinh
             Rectangle captionRect = new Rectangle(left + choSize.Width + S(6),
                 top + choSize.Height - captionHeight - S(4), Math.Max(0, right - left - choSize.Width - S(6)),
                 captionHeight + S(2));
-            TextRenderer.DrawText(g, choCaption, TextFont, captionRect, AdalineTheme.TextSecondary,
+            TextRenderer.DrawText(g, choCaption, TextFont, captionRect, SydaraTheme.TextSecondary,
                 TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine
                 | TextFormatFlags.NoPadding);
             top += choSize.Height + S(6);
 
             // thanh tỉ lệ
             Rectangle bar = new Rectangle(left, top, Math.Max(0, right - left), S(8));
-            using (GraphicsPath clip = AdalineTheme.RoundedRect(bar, bar.Height / 2))
+            using (GraphicsPath clip = SydaraTheme.RoundedRect(bar, bar.Height / 2))
             using (SolidBrush track = new SolidBrush(OverviewColors.Track))
             {
                 g.FillPath(track, clip);
@@ -271,7 +271,7 @@ namespace EvteRo.PosSanXuat.Kinh
             string dangLabel = "Đang: ";
             Size dangLabelSize = TextRenderer.MeasureText(g, dangLabel, TextFont, Size.Empty, TextFormatFlags.NoPadding);
             TextRenderer.DrawText(g, dangLabel, TextFont, new Point(left, top),
-                AdalineTheme.TextSecondary, TextFormatFlags.NoPadding);
+                SydaraTheme.TextSecondary, TextFormatFlags.NoPadding);
             TextRenderer.DrawText(g, Dang.ToString("N0"), BoldFont,
                 new Point(left + dangLabelSize.Width, top), OverviewColors.Slate900, TextFormatFlags.NoPadding);
 
@@ -285,7 +285,7 @@ namespace EvteRo.PosSanXuat.Kinh
             string xongCaption = XongLabel + ": ";
             int xongCaptionWidth = TextRenderer.MeasureText(g, xongCaption, TextFont, Size.Empty, TextFormatFlags.NoPadding).Width;
             TextRenderer.DrawText(g, xongCaption, TextFont, new Point(right - xongWidth - xongCaptionWidth, top),
-                AdalineTheme.TextSecondary, TextFormatFlags.NoPadding);
+                SydaraTheme.TextSecondary, TextFormatFlags.NoPadding);
             // The whole row advances by the height of the Dang label.
             top += dangLabelSize.Height + S(6);
 
@@ -295,7 +295,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 int noteHeight = TextRenderer.MeasureText(g, Note, NoteFont, Size.Empty, TextFormatFlags.NoPadding).Height;
                 TextRenderer.DrawText(g, Note, NoteFont,
                     new Rectangle(left, top, Math.Max(0, right - left), noteHeight + S(2)),
-                    NutThat ? HotText : AdalineTheme.TextMuted,
+                    NutThat ? HotText : SydaraTheme.TextMuted,
                     TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine
                     | TextFormatFlags.NoPadding);
             }

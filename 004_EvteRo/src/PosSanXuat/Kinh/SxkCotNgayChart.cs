@@ -161,7 +161,7 @@ namespace EvteRo.PosSanXuat.Kinh
 
                 if (i == hoverIndex)
                 {
-                    using (SolidBrush c = new SolidBrush(AdalineTheme.Background))
+                    using (SolidBrush c = new SolidBrush(SydaraTheme.Background))
                     {
                         g.FillRectangle(c, plot.X + (colWidth * i) + 1, plot.Y, colWidth - 2, plot.Height);
                     }
@@ -190,13 +190,13 @@ namespace EvteRo.PosSanXuat.Kinh
                     TextRenderer.DrawText(g, cot.ValueText, ValueFont,
                         new Rectangle((int)(cx - colWidth / 2f), (int)(plot.Bottom - barHeight) - valueHeight - S(2),
                             (int)colWidth, valueHeight),
-                        AdalineTheme.TextSecondary, TextFormatFlags.HorizontalCenter
+                        SydaraTheme.TextSecondary, TextFormatFlags.HorizontalCenter
                         | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine | TextFormatFlags.NoPadding);
                 }
 
                 TextRenderer.DrawText(g, cot.Label, LabelFont,
                     new Rectangle((int)(cx - colWidth / 2f), plot.Bottom + S(5), (int)colWidth, labelHeight),
-                    cot.Highlight ? AdalineTheme.Text : AdalineTheme.TextMuted,
+                    cot.Highlight ? SydaraTheme.Text : SydaraTheme.TextMuted,
                     TextFormatFlags.HorizontalCenter | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine
                     | TextFormatFlags.NoPadding);
             }

@@ -268,7 +268,7 @@ namespace EvteRo.PosSanXuat.Kinh
             {
                 TextRenderer.DrawText(g, emptyText, MainFont,
                     new Rectangle(0, HeaderHeight, ClientSize.Width, S(60)),
-                    AdalineTheme.TextMuted,
+                    SydaraTheme.TextMuted,
                     TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.NoPrefix
                     | TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
             }
@@ -301,7 +301,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 TextFormatFlags canh = TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine
                                      | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding;
                 if (Cots[t].Phai) canh |= TextFormatFlags.Right;
-                TextRenderer.DrawText(g, Cots[t].Ten, HeaderFont, o, AdalineTheme.TextSecondary, canh);
+                TextRenderer.DrawText(g, Cots[t].Ten, HeaderFont, o, SydaraTheme.TextSecondary, canh);
                 x += w[t];
             }
         }
@@ -333,24 +333,24 @@ namespace EvteRo.PosSanXuat.Kinh
             int yMid = row.Top + (row.Height - hMain) / 2;
             TextRenderer.DrawText(g, it.SoLenh, CodeFont, Cell(0, yMa, hMain, x0, w), LinkColor, trai);
             if (!string.IsNullOrEmpty(it.SoHD))
-                TextRenderer.DrawText(g, "HĐ " + it.SoHD, SubFont, Cell(0, yPhu, hSub, x0, w), AdalineTheme.TextMuted, trai);
+                TextRenderer.DrawText(g, "HĐ " + it.SoHD, SubFont, Cell(0, yPhu, hSub, x0, w), SydaraTheme.TextMuted, trai);
 
             // ── Khách hàng + công trình ─────────────────────────────────────────────
             x0 += w[0];
             // With no project line, the customer name is centred vertically.
             if (string.IsNullOrEmpty(it.CongTrinh))
             {
-                TextRenderer.DrawText(g, it.KhachHang, MainFont, Cell(1, yMid, hMain, x0, w), AdalineTheme.Text, trai);
+                TextRenderer.DrawText(g, it.KhachHang, MainFont, Cell(1, yMid, hMain, x0, w), SydaraTheme.Text, trai);
             }
             else
             {
-                TextRenderer.DrawText(g, it.KhachHang, MainFont, Cell(1, yMa, hMain, x0, w), AdalineTheme.Text, trai);
-                TextRenderer.DrawText(g, it.CongTrinh, SubFont, Cell(1, yPhu, hSub, x0, w), AdalineTheme.TextMuted, trai);
+                TextRenderer.DrawText(g, it.KhachHang, MainFont, Cell(1, yMa, hMain, x0, w), SydaraTheme.Text, trai);
+                TextRenderer.DrawText(g, it.CongTrinh, SubFont, Cell(1, yPhu, hSub, x0, w), SydaraTheme.TextMuted, trai);
             }
 
             // ── Hạn giao + nhãn mức hạn ─────────────────────────────────────────────
             x0 += w[1];
-            TextRenderer.DrawText(g, it.NgayGiao, MainFont, Cell(2, yMa, hMain, x0, w), AdalineTheme.Text, trai);
+            TextRenderer.DrawText(g, it.NgayGiao, MainFont, Cell(2, yMa, hMain, x0, w), SydaraTheme.Text, trai);
 
             if (!string.IsNullOrEmpty(it.NhanHan))
             {
@@ -367,7 +367,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 // The pill is the text width plus 12, capped at the cell width. A radius of half
                 // the height gives it fully round ends.
                 Rectangle nhan = new Rectangle(o.Left, o.Top, Math.Min(o.Width, nho.Width + S(12)), Math.Max(hSub, nho.Height + S(3)));
-                using (GraphicsPath path = AdalineTheme.RoundedRect(nhan, nhan.Height / 2))
+                using (GraphicsPath path = SydaraTheme.RoundedRect(nhan, nhan.Height / 2))
                 using (var b = new SolidBrush(nhanNen))
                 {
                     g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -385,9 +385,9 @@ namespace EvteRo.PosSanXuat.Kinh
             // ── Số tấm + diện tích ──────────────────────────────────────────────────
             x0 += w[2];
             TextRenderer.DrawText(g, it.SoTam.ToString("N0"), MainFont, Cell(3, yMa, hMain, x0, w),
-                AdalineTheme.Text, trai | TextFormatFlags.Right);
+                SydaraTheme.Text, trai | TextFormatFlags.Right);
             TextRenderer.DrawText(g, it.M2Text + " m²", SubFont, Cell(3, yPhu, hSub, x0, w),
-                AdalineTheme.TextMuted, trai | TextFormatFlags.Right);
+                SydaraTheme.TextMuted, trai | TextFormatFlags.Right);
 
             // ── Tiến độ đóng kiện — thanh 6px + phần trăm căn phải ──────────────────
             x0 += w[3];
@@ -402,7 +402,7 @@ namespace EvteRo.PosSanXuat.Kinh
             double tyLe = Math.Max(0d, Math.Min(100d, it.TyLe));
 
             g.SmoothingMode = SmoothingMode.AntiAlias;
-            using (GraphicsPath path = AdalineTheme.RoundedRect(thanh, thanh.Height / 2))
+            using (GraphicsPath path = SydaraTheme.RoundedRect(thanh, thanh.Height / 2))
             using (var chay = new SolidBrush(OverviewColors.Track))
             {
                 g.FillPath(chay, path);
@@ -420,7 +420,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 }
             }
             g.SmoothingMode = SmoothingMode.None;
-            TextRenderer.DrawText(g, pText, MainFont, new Rectangle(thanh.Right + S(8), yMid, pW, hMain), AdalineTheme.Text,
+            TextRenderer.DrawText(g, pText, MainFont, new Rectangle(thanh.Right + S(8), yMid, pW, hMain), SydaraTheme.Text,
                 trai | TextFormatFlags.Right);
 
             // ── Đang kẹt ở — chấm màu + tên công đoạn ──────────────────────────────
@@ -435,7 +435,7 @@ namespace EvteRo.PosSanXuat.Kinh
                     g.FillEllipse(b, ketRow.Left, ketRow.Top + (hMain - zenvitia) / 2, zenvitia, zenvitia);
                 g.SmoothingMode = SmoothingMode.None;
                 TextRenderer.DrawText(g, it.KetText, MainFont,
-                    new Rectangle(ketRow.Left + zenvitia + S(6), ketRow.Top, Math.Max(0, ketRow.Width - zenvitia - S(6)), hMain), AdalineTheme.Text, trai);
+                    new Rectangle(ketRow.Left + zenvitia + S(6), ketRow.Top, Math.Max(0, ketRow.Width - zenvitia - S(6)), hMain), SydaraTheme.Text, trai);
             }
 
             // ── Vỡ ─────────────────────────────────────────────────────────────────

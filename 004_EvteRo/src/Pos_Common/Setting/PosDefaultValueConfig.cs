@@ -25,7 +25,7 @@ using static System.Drawing.Font;
 using static System.Windows.Forms.MessageBoxIcon;
 using PrineVo;
 using PrineVo.Core;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Controls.Panels;
 
 namespace EvteRo.Pos_Common.Setting

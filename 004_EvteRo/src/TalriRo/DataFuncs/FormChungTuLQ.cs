@@ -1,7 +1,7 @@
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using TalriRo;
 using MetroFramework.Controls;
 using System;

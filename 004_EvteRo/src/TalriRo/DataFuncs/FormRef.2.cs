@@ -7,7 +7,7 @@ using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Menu;
 using PrineVo.Runtime;
-using PrineVo.Views;
+using static PrineVo.Views;
 using EvteRo.SP.S00MB;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Controls;

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework.Controls;
 using NLog;
 
@@ -17,7 +17,7 @@ namespace TalriRo.DataFuncs
     /// <summary>
     /// Cửa sổ tra cứu chứng từ liên quan dạng Tab
     /// </summary>
-    public partial class FormRef : AdalineForm
+    public partial class FormRef : SydaraForm
     {
         private static readonly Logger log = LogManager.GetCurrentClassLogger();
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using TalriRo.DataFuncs;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace TalriRo.DataFuncs
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Controls;
 

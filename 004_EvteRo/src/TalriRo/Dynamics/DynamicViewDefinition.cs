@@ -3,7 +3,7 @@ using System.Data;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace TalriRo.Dynamics
 {

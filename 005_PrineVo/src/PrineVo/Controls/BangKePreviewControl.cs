@@ -467,7 +467,7 @@ namespace PrineVo.Controls
                      currentLoaiCT.IndexOf("PXK", StringComparison.OrdinalIgnoreCase) >= 0)
                 currentIcon = IconChar.TruckLoading;
 
-            Bitmap bmp = AdalineIconCache.Get(currentIcon, iconColor, 20);
+            Bitmap bmp = SydaraIconCache.Get(currentIcon, iconColor, 20);
             if (bmp != null)
             {
                 // Centered in the panel; e.g. a 20 px icon in a 36 px panel is drawn at offset 8.

@@ -1,4 +1,4 @@
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Properties;
 using TalriRo;
 using GlobalEnv;

@@ -8,7 +8,7 @@ using NLog;
 using System.Windows.Forms;
 using PrineVo.ImportExport;
 using FontAwesome.Sharp;
-using Views;
+using static PrineVo.Views;
 
 namespace PrineVo.Controls
 {

@@ -10,7 +10,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace PrineVo.FormExtensions
 {

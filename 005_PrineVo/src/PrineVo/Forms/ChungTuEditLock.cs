@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using System.Diagnostics;
 using NLog;
 using PrineVo.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace PrineVo.Forms
 {

@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.Forms;
 using PrineVo.Controls;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using FontAwesome.Sharp;
 using System;

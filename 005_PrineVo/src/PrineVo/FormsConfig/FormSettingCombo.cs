@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using Views;
+using static PrineVo.Views;
 
 namespace PrineVo.FormsConfig
 {

@@ -10,7 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Views;
+using static PrineVo.Views;
 
 namespace PrineVo.FormsConfig
 {

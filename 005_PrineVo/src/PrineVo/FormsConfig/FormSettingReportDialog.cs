@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo.Module.Reports;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace PrineVo.ImportExport
 {

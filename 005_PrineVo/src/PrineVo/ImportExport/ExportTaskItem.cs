@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace PrineVo.ImportExport
 {

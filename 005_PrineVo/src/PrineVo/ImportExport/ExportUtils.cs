@@ -22,7 +22,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PrineVo.ImportExport;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Reports;
 using TalriRo.DataModels;
 using File = System.IO.File;

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace PrineVo.ImportExport
 {

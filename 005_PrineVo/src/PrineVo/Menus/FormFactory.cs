@@ -5,7 +5,7 @@ using PrineVo.Controls.Containers;
 using PrineVo.Controls.Panels;
 using PrineVo.Documents.Documents;
 using PrineVo.Extends;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FastReport.Data;
 using FontAwesome.Sharp;
 using NLog;

@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.Config;
 using PrineVo.Api;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Views.Controls;
 using NLog;
 using System;

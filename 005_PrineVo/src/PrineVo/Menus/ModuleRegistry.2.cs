@@ -2,7 +2,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using NLog;
 using System;
 using System.Collections.Generic;

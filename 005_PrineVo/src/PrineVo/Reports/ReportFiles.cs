@@ -6,7 +6,7 @@ using System.IO;
 using System.Threading;
 using NLog;
 using System.Windows.Forms;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FastReport;
 using FastReport.Export.Pdf;
 using System.Security.Cryptography;

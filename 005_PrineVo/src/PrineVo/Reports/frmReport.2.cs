@@ -10,7 +10,7 @@ using System.Linq;
 using TalriRo;
 using TalriRoRepo;
 using NLog;
-using Views;
+using static PrineVo.Views;
 using ofx;
 using PrineVo.Forms;
 using System.Threading;

@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo.Forms;
 using PrineVo.Module.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FastReport;
 using FastReport.Export;
 using FastReport.Export.Email;

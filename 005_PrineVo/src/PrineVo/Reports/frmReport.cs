@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo.Controls;
 using PrineVo.Module.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FastReport;
 using FastReport.Utils;
 using FontAwesome.Sharp;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls.Grid;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Forms;
 

@@ -15,7 +15,7 @@ using PrineVo.Properties;
 using System.Diagnostics;
 using PrineVo;
 using PrineVo.Controls.Panels;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Forms;
 using PrineVo.Menus;
 using PrineVo.Controls;

@@ -9,7 +9,7 @@ using ToolDatabase;
 
 using TalriRo.Check;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace TalriRo.AutoUpdate
 {

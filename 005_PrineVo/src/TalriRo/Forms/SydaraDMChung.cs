@@ -9,7 +9,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Forms;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 
 namespace TalriRo.Forms

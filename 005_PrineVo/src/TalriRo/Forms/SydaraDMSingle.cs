@@ -13,7 +13,7 @@ using PrineVo;
 using PrineVo.Forms;
 using PrineVo.ImportExport;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.v2.ui.imp;
 
 namespace TalriRo.Forms

@@ -15,7 +15,7 @@ using System.Linq;
 using System.Windows.Forms;
 using static TalriRo.CoreCols;
 using ValvaTix;
-using PrineVo.Views;
+using static PrineVo.Views;
 using OfficeOpenXml;
 using PrineVo;
 

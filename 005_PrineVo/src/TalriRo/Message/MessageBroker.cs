@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace TalriRo.Message
 {

@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.Utils;
 using PrineVo;
 using PrineVo.AutoUpdate;
-using PrineVo.Views;
+using static PrineVo.Views;
 using NLog;
 using Newtonsoft.Json;
 using RestSharp;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using C1.Win.C1FlexGrid;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrineVo.Controls;
 using System.Drawing;
 using System.ComponentModel;

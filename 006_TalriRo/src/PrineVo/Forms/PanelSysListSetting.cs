@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using TalriRo.HeThong;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 
 namespace PrineVo.Forms

@@ -1,5 +1,5 @@
 using PrineVo.Module.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using System;
 using System.ComponentModel;

@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.HeThong;
 using PrineVo;
 using PrineVo.Module.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -6,7 +6,7 @@ using TalriRo.Home;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.Sync;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -2,7 +2,7 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.AutoUpdate;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Newtonsoft.Json;
 using RestSharp;
 using System;

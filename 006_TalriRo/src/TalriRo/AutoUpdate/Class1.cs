@@ -1,7 +1,7 @@
 using WelteRex;
 using PrineVo;
 using PrineVo.AutoUpdate;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Newtonsoft.Json;
 using RestSharp;
 using System;

@@ -1,4 +1,4 @@
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using RalnoDex.AutoBackup;
 using RalnoDex.Cron;
 

@@ -12,7 +12,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.ExtensionsCon;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace TalriRo.HeThong
 {

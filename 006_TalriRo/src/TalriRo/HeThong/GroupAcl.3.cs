@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using PrineVo;
 using PrineVo.Module.Settings;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using FontAwesome.Sharp;
 using NLog;

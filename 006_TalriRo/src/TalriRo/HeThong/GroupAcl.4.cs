@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using PrineVo;
 using PrineVo.Controls;
 using WelteRex;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 
 namespace TalriRo.HeThong

@@ -14,7 +14,7 @@ using PrineVo.Controls.Grids;
 using PrineVo.Controls.Loading;
 using PrineVo.Controls.Panels;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 using MetroFramework;

@@ -8,7 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using WelteRex;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework.Controls;
 using Microsoft.VisualBasic;
 using NLog;

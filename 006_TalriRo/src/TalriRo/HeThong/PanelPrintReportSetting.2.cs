@@ -1,6 +1,6 @@
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using MetroFramework.Controls;
 using System;
 using System.ComponentModel;

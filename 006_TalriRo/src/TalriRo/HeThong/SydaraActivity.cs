@@ -13,7 +13,7 @@ using PrineVo.AuditLog;
 using PrineVo.EntityViews;
 using PrineVo.Forms;
 using PrineVo.Notifications;
-using PrineVo.Views;
+using static PrineVo.Views;
 using RalnoDex;
 using RalnoDex.AutoBackup;
 using NLog;

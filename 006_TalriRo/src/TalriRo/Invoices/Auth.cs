@@ -1,5 +1,5 @@
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using Newtonsoft.Json;
 using RestSharp;
 using System.Net;

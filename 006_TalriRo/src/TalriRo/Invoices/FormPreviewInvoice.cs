@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using PrineVo.Forms;
 using NLog;

@@ -1,5 +1,5 @@
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 using AppScheduler.SydaraApi;
 using FastPin;
 using Newtonsoft.Json;

@@ -1,5 +1,5 @@
 using TalriRo.Invoices;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -9,7 +9,7 @@ using PrineVo.Controls;
 using PrineVo.Forms;
 using PrineVo.Module.Settings;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 
 namespace TalriRo.Settings

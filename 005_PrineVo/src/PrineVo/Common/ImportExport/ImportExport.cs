@@ -4,7 +4,7 @@ using TalriRo.Cryptography;
 using TalriRo.Extensions;
 using PrineVo.Common.Common;
 using PrineVo.Common.Facade;
-using PrineVo.Views;
+using static PrineVo.Views;
 using ValvaTix;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Forms;

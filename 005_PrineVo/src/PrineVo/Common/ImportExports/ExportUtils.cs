@@ -1,4 +1,4 @@
-using PrineVo.Views;
+using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;

@@ -1,4 +1,4 @@
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -37,7 +37,7 @@ namespace PrineVo.Controls.Panel
 
         public Model.ScreenItem ScreenData { get; protected set; } = new Model.ScreenItem();
 
-        public AdalineModType ModuleType { get; set; } = AdalineModType.None;
+        public SydaraModType ModuleType { get; set; } = SydaraModType.None;
 
         public AdalineScreen() : base()
         {
@@ -163,7 +163,7 @@ namespace PrineVo.Controls.Panel
                 // still appear.
                 try
                 {
-                    Control item_control = AdalineTileMetrics.BuildTile(item, grpTopGroup.ClientSize.Width, 3);
+                    Control item_control = SydaraTileMetrics.BuildTile(item, grpTopGroup.ClientSize.Width, 3);
                     flpTop.Controls.Add(item_control);
                 }
                 catch (Exception ex)
@@ -188,7 +188,7 @@ namespace PrineVo.Controls.Panel
 
                     try
                     {
-                        Control item_control = AdalineTileMetrics.BuildMenuRightItem(item, tooltip, grpRightGroup.Width);
+                        Control item_control = SydaraTileMetrics.BuildMenuRightItem(item, tooltip, grpRightGroup.Width);
                         flpBottom.Controls.Add(item_control);
                     }
                     catch (Exception ex)
@@ -208,7 +208,7 @@ namespace PrineVo.Controls.Panel
 
                     try
                     {
-                        Control item_control = AdalineTileMetrics.BuildTile(item, grpBottomGroup.ClientSize.Width, 2);
+                        Control item_control = SydaraTileMetrics.BuildTile(item, grpBottomGroup.ClientSize.Width, 2);
                         flpBottom.Controls.Add(item_control);
                     }
                     catch (Exception ex)
@@ -233,7 +233,7 @@ namespace PrineVo.Controls.Panel
                 {
                     // Entries are sized to the panel width because flpRight stacks items top-down
                     // without wrapping.
-                    Control item_control = AdalineTileMetrics.BuildMenuRightItem(item, tooltip, flpRight.Width);
+                    Control item_control = SydaraTileMetrics.BuildMenuRightItem(item, tooltip, flpRight.Width);
                     flpRight.Controls.Add(item_control);
                 }
                 catch (Exception ex)

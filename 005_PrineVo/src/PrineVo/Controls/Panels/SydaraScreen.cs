@@ -1,7 +1,7 @@
 using TalriRo;
 using PrineVo.Controls.Grids;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FontAwesome.Sharp;
 using NLog;
 using System.Linq;

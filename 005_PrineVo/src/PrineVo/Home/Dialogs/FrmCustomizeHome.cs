@@ -7,7 +7,7 @@ using PrineVo.Home.Controls;
 using PrineVo.Home.Models;
 using PrineVo.Home.Services;
 using PrineVo.Properties;
-using PrineVo.Views;
+using static PrineVo.Views;
 using NLog;
 
 namespace PrineVo.Home.Dialogs

@@ -1,7 +1,7 @@
 using TalriRo;
 using TalriRo.Extensions;
 using TalriRo.Message;
-using PrineVo.Views;
+using static PrineVo.Views;
 using FluentScheduler;
 using LiteDB;
 using System;

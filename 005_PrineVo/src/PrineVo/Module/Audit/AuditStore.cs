@@ -4,7 +4,7 @@ using TalriRo.Extensions;
 using TalriRo.Message;
 using PrineVo.Common.Common;
 using PrineVo.Module.Message;
-using PrineVo.Views;
+using static PrineVo.Views;
 using LiteDB;
 using System;
 using System.Collections.Generic;

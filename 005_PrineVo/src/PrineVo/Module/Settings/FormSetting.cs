@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using PrineVo.FormsConfig;
 using PrineVo.Sync;
 using FontAwesome.Sharp;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 
   namespace PrineVo.Module.Settings

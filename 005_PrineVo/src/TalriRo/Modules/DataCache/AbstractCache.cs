@@ -5,7 +5,7 @@ using System.IO;
 using WelteRex;
 using PrineVo;
 using PrineVo.Module.DataCache;
-using PrineVo.Views;
+using static PrineVo.Views;
 using PrivoLix;
 using LiteDB;
 

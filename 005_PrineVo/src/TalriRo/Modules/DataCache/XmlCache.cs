@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using PrineVo;
-using PrineVo.Views;
+using static PrineVo.Views;
 
 namespace TalriRo.Modules.DataCache
 {

@@ -1,7 +1,7 @@
 using TalriRo;
 using TalriRo.HeThong;
 using PrineVo.Menus;
-using PrineVo.Views;
+using static PrineVo.Views;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using TalriRo;
 using TalriRo.Modules;
 using TalriRo.Modules.Data;
 using PrineVo.Reports;
-using PrineVo.Views;
+using static PrineVo.Views;
 using System;
 using System.Collections.Generic;
 using System.Data;
