@@ -217,6 +217,23 @@ namespace TalriRo
                 NLog.LogManager.GetCurrentClassLogger().Error("SetValue {0}: {1}", col, ex.Message);
             }
         }
+
+        /// <summary>
+        /// SetValue with the value converted to T first (for string: ToText, so null gives "").
+        /// A value that does not convert is stored as DBNull.
+        /// </summary>
+        public static void SetValue<T>(DataRow row, string col, object value)
+        {
+            object converted;
+            if (typeof(T) == typeof(string)) converted = value.ToText();
+            else if (IsEmpty(value) || value is T) converted = value;
+            else
+            {
+                try { converted = Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), CultureInfo.CurrentCulture); }
+                catch (Exception) { converted = null; }
+            }
+            SetValue(row, col, converted);
+        }
         #endregion
 
         #region Dictionary (JSON objects)

@@ -40,7 +40,7 @@ namespace TalriRo
         /// Roman numeral for 1..3999 (section numbers of printed documents: 1 gives I, 14 gives XIV).
         /// Other values come back as decimal digits.
         /// </summary>
-        public static string ToRoman(int number)
+        public static string ToRoman(this int number)
         {
             if (number < 1 || number > 3999) return number.ToString();
             int[] values = { 1000, 900, 500, 400, 100, 90, 50, 40, 10, 9, 5, 4, 1 };
