@@ -266,11 +266,11 @@ namespace TalriRo
 
         #region Kích thước (mm) sang số lượng mét
         /// <summary>
-        /// Length in millimetres times piece count, as metres rounded to 3 places (2500 x 4 = 10).
+        /// Length in millimetres times piece count, as metres rounded to 3 places (as NumUtils.Round3) (2500 x 4 = 10).
         /// </summary>
         public static double GetSoLuongM(double doDai, double soLuongCW = 1)
         {
-            return NumUtils.Round3(doDai / 1000 * soLuongCW);
+            return Math.Round(doDai / 1000 * soLuongCW, 3, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace TalriRo
         /// </summary>
         public static double GetSoLuongM2(double doDai, double doRong, double soLuongCW)
         {
-            return NumUtils.Round3(doDai * doRong * soLuongCW / Math.Pow(10, 6));
+            return Math.Round(doDai * doRong * soLuongCW / Math.Pow(10, 6), 3, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace TalriRo
         /// </summary>
         public static double GetSoLuongM3(double doDai, double doRong, double doDay, double soLuongCW = 1)
         {
-            return NumUtils.Round3(doDai * doRong * doDay / Math.Pow(10, 9) * soLuongCW);
+            return Math.Round(doDai * doRong * doDay / Math.Pow(10, 9) * soLuongCW, 3, MidpointRounding.AwayFromZero);
         }
         #endregion
     }
