@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using TalriRo;
 using TalriRo.DataSets;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 using WelteRex;
 using PrineVo;
 using PrineVo.Context;

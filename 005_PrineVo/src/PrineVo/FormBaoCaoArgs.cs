@@ -1,6 +1,6 @@
 using C1.Win.C1FlexGrid;
 using TalriRo;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 using WelteRex;
 using System.Resources;
 namespace PrineVo

@@ -5,13 +5,13 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using TalriRo;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 using WelteRex;
 using PrineVo.Controls;
 using PrineVo.Forms;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Controls;
-using Utils;
+using static TalriRo.Utils;
 using static PrineVo.Views;
 
 namespace PrineVo

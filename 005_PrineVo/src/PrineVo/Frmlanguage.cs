@@ -11,7 +11,7 @@ using PrineVo.Properties;
 using WelteRex;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Controls;
-using Utils;
+using static TalriRo.Utils;
 using static PrineVo.Views;
 
 namespace PrineVo

@@ -9,7 +9,7 @@ using PrineVo.Forms;
 using FastReport;
 using FastReport.Utils;
 using MetroFramework;
-using Utils;
+using static TalriRo.Utils;
 using static PrineVo.Views;
 
 namespace PrineVo

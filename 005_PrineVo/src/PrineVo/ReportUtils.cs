@@ -19,7 +19,7 @@ using PrineVo.Forms.Report;
 using NLog;
 using PrineVo.Module.Reports;
 using PrineVo.Reports;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 
 namespace PrineVo
 {

@@ -1,5 +1,5 @@
 using TalriRo;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Classic;
 using FastReport.Preview;

@@ -1,5 +1,5 @@
 using TalriRo;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 using WelteRex;
 using PrineVo;
 using PrineVo.Controls;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Sydara.Lookups;
 using NLog;
 using TalriRo;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 using TalriRo.Components;
 using PrineVo.Menus;
 using static PrineVo.Views;

@@ -1,5 +1,5 @@
 using TalriRo.Forms;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 using PrineVo.Controls;
 using NLog;
 using System;

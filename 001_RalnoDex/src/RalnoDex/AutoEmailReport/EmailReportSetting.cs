@@ -3,7 +3,7 @@ using PrineVo;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 
 namespace RalnoDex.AutoEmailReport
 {

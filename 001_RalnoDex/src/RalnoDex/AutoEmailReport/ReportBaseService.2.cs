@@ -1,5 +1,5 @@
 using TalriRo;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 using PrineVo;
 using PrineVo.Module.Reports;
 using FastReport;

@@ -9,7 +9,7 @@ using C1.Win.C1FlexGrid;
 using NLog;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
-using TalriRo.Utils;
+using static TalriRo.Utils;
 using ValvaTix;
 using System.Threading;
 using PrineVo.Reports;

@@ -1,4 +1,4 @@
-using TalriRo.Utils;
+using static TalriRo.Utils;
 
 using EvteRo.Utils;
 using ValvaTix;

@@ -8,7 +8,7 @@ using TalriRo.Check.Properties;
 using TalriRo.Enum;
 using PrivoLix;
 using NLog;
-using Utils;
+using static TalriRo.Utils;
 using RestSharp;
 using RestSharp.Authenticators;
 using Newtonsoft.Json;

@@ -4,7 +4,7 @@ using NLog;
 using RestSharp;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Utils;
+using static TalriRo.Utils;
 
 namespace TalriRo.Invoices
 {

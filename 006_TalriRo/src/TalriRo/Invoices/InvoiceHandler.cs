@@ -8,7 +8,7 @@ using RestSharp;
 using System;
 using System.Data;
 using System.Text;
-using Utils;
+using static TalriRo.Utils;
 using System.Collections.Generic;
 using Sydara.Analytics;
 using MetroFramework;
