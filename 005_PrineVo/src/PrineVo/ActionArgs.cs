@@ -158,4 +158,16 @@ namespace PrineVo
 
 
     }
+
+    // FormChungTuArgs comes from ActionArgs.2.cs, which stays out of the build (this file holds the
+    // fuller ActionArgs): the plugins receive it for a voucher form.
+    public class FormChungTuArgs
+    {
+        public Form form;
+        public AdaGrid g;
+
+        public static FormChungTuArgs New (Form f, AdaGrid g = null) {
+            return new FormChungTuArgs {form = f, g = g};
+        }
+    }
 }

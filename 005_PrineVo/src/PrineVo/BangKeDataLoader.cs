@@ -189,6 +189,35 @@ namespace PrineVo
             _handoffRowCount = LoadedRows; HasHandedOff = true;
         }
 
+        // TotalRows and BuildCombinedTable come from BangKeStreamLoader.cs, which stays out of the
+        // build: SydaraBangKe reads them. Here no stream reports a total, so TotalRows stays -1.
+        /// <summary>
+        /// Stays -1 unless the unpaged master stream reports a total. The other paths never set it.
+        /// </summary>
+        internal int TotalRows { get; private set; } = -1;
+
+        // Gộp bảng chính với ngăn đệm thành một bảng đầy đủ.
+        internal DataTable BuildCombinedTable()
+        {
+            // Returns null when nothing arrived after handoff; MainTable is then left as it is.
+            if (!HasHandedOff || TailTable == null || TailTable.Rows.Count == 0) return null;
+            // A copy, because the grid still holds the original MainTable.
+            var combined = MainTable.Copy();
+            combined.BeginLoadData();
+            try
+            {
+                foreach (DataRow row in TailTable.Rows) combined.ImportRow(row);
+            }
+            finally
+            {
+                combined.EndLoadData();
+            }
+            // TailTable is cleared, so the next batch after this starts a new TailTable.
+            MainTable = combined;
+            TailTable = null;
+            return combined;
+        }
+
         internal bool AppendTailToGridTable()
         {
             // Nothing is merged before handoff or when no tail rows exist.

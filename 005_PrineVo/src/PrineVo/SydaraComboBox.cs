@@ -733,8 +733,29 @@ namespace PrineVo
         #endregion
         #endregion
         #region "Subscribers"
+        // BindAdapter (with its two fields and the body of OnNext) comes from SydaraComboBox.3.cs,
+        // which stays out of the build: the lookups still bind their combos to a sync adapter.
+        IDisposable adapterDisposable;
+        EntityTableType BindType;
+
+        /// <summary>
+        /// Subscribes to sync notices for the adapter's entity type. Any earlier subscription is
+        /// disposed first so only one is active.
+        /// </summary>
+        public void BindAdapter(PrineVo.Sync.IRowAdapter adapter)
+        {
+            BindType = adapter.EntityType;
+            if (adapterDisposable != null) { adapterDisposable.Dispose(); }
+            adapterDisposable = PrineVo.Sync.SyncManager.Processor.Subscribe(this);
+        }
+
         public void OnNext(EntityTableType value)
         {
+            if (value == BindType)
+            {
+                DoSetDataSource(null);
+                ResetAutoFetchMode();
+            }
         }
 
         public void OnError(Exception error)

@@ -220,6 +220,25 @@ namespace PrineVo.Reports
             this.ColColor = colColor;
             return this;
         }
+        // WithTitle, WithStoreSummary and WithDoubleClick come from ReportDef.2.cs, which stays out
+        // of the build (this file holds the fuller ReportDef): report loaders still call them.
+        public ReportDef WithTitle(string title)
+        {
+            this.ReportTitle = title;
+            return this;
+        }
+
+        public ReportDef WithStoreSummary(string storeName = "sp_GetList_Detail_Summary")
+        {
+            this.StoreSummary = storeName;
+            return this;
+        }
+
+        public ReportDef WithDoubleClick(Action<AdaGrid> action)
+        {
+            this.OnDoubleClick = action;
+            return this;
+        }
         public ReportDef WithReportKey(string key)
         {
             ReportKey = key;

@@ -47,4 +47,14 @@ namespace PrineVo.Sync
 
         DataTable LoadGridDanhMuc();
     }
+
+    // ITableOffsetAdapter comes from ISyncAdapter.cs, which stays out of the build (this file holds
+    // the fuller ISyncAdapter): SyncProcessor and SyncAllAdapter use it.
+    /// <summary>
+    /// Any ITableOffsetAdapter is also an ISyncAdapter and adds only RemoteOffsetSql.
+    /// </summary>
+    public interface ITableOffsetAdapter : ISyncAdapter
+    {
+        string RemoteOffsetSql { get; }
+    }
 }

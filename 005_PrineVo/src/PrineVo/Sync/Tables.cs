@@ -25,6 +25,12 @@ namespace PrineVo.Sync
     public class SyncMenu : SyncAdapter<RowMenu>
     {
         public static SyncMenu Self { get; } = new SyncMenu();
+        // ClearMenuCache and menuCache come from SyncMenu.cs, which stays out of the build:
+        // ModuleRegistry clears the menu cache. GetMenus below reads live, so nothing is cached here.
+        private static readonly HashMap<IDictionary<string, RowMenu>> menuCache = new HashMap<IDictionary<string, RowMenu>>();
+        public static void ClearMenuCache() {
+            menuCache.Clear();
+        }
         /// <summary>
         /// Menus are read live by GetMenus rather than synced, hence no version column and sync
         /// disabled.
