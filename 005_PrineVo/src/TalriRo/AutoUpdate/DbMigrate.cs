@@ -178,6 +178,18 @@ namespace TalriRo.AutoUpdate
                     log.Warn("Reporter.OnMigrating failed: {0}", ex.Message);
                 }
             }
+
+            // dbup-core 6 calls the log under these names.
+            public void LogTrace(string format, params object[] args) => log.Trace(format, args);
+            public void LogDebug(string format, params object[] args) => log.Debug(format, args);
+            public void LogInformation(string format, params object[] args) => WriteInformation(format, args);
+            public void LogWarning(string format, params object[] args) => WriteWarning(format, args);
+            public void LogError(string format, params object[] args) => WriteError(format, args);
+            public void LogError(Exception ex, string format, params object[] args)
+            {
+                log.Error(ex);
+                WriteError(format, args);
+            }
         }
     }
 
