@@ -1,0 +1,590 @@
+// Stand-in for Microsoft SQL Server: server state (databases as SQLite files, application locks),
+// value and type mapping between SQLite, the wire and T-SQL, and the T-SQL built-in functions
+// registered on each SQLite connection.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Microsoft.Data.Sqlite;
+
+namespace SqlServerStandIn
+{
+    /// <summary>An error as SQL Server reports it (number, severity, state).</summary>
+    class SqlError : Exception
+    {
+        public int Number; public byte Class; public byte State = 1;
+        public SqlError(int number, string message, byte cls = 16) : base(message) { Number = number; Class = cls; }
+
+        public static SqlError From(Exception ex)
+        {
+            if (ex is SqlError se) return se;
+            var m = ex.Message; var sq = ex as SqliteException;
+            if (sq != null && m.StartsWith("SQLite Error ")) { int c = m.IndexOf(": '"); if (c > 0) m = m.Substring(c + 3).TrimEnd('.', '\''); }
+            string Tail(string p) => m.Substring(m.IndexOf(p) + p.Length).Trim();
+            if (m.Contains("no such table: ")) return new SqlError(208, $"Invalid object name '{Tail("no such table: ").Replace("main.", "")}'.");
+            if (m.Contains("no such column: ")) return new SqlError(207, $"Invalid column name '{Tail("no such column: ")}'.");
+            if (m.Contains("no such function: ")) return new SqlError(195, $"'{Tail("no such function: ")}' is not a recognized built-in function name.");
+            if (m.Contains("UNIQUE constraint failed")) return new SqlError(2627, $"Violation of PRIMARY KEY or UNIQUE KEY constraint. Cannot insert duplicate key ({Tail("failed:")}).", 14);
+            if (m.Contains("NOT NULL constraint failed")) return new SqlError(515, $"Cannot insert the value NULL into column '{Tail("failed:")}'; column does not allow nulls. INSERT fails.");
+            if (m.Contains("FOREIGN KEY constraint failed")) return new SqlError(547, "The statement conflicted with a FOREIGN KEY constraint.");
+            if (m.Contains("syntax error") || m.Contains("incomplete input")) return new SqlError(102, "Incorrect syntax: " + m, 15);
+            if (m.Contains("already exists")) return new SqlError(2714, "There is already an object named " + m);
+            return new SqlError(50000, m);
+        }
+    }
+
+    static class Values
+    {
+        public static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+        public const string DateFormat = "yyyy-MM-dd HH:mm:ss.fff";
+
+        /// <summary>A value of the client or of T-SQL into what SQLite stores.</summary>
+        public static object ToSqlite(object v) => v switch
+        {
+            null => null,
+            DBNull _ => null,
+            bool b => b ? 1L : 0L,
+            DateTime d => d.ToString(DateFormat, Inv),
+            Guid g => g.ToString("D").ToUpperInvariant(),
+            decimal m => (double)m,
+            float f => (double)f,
+            int or short or byte or sbyte or ushort or uint => Convert.ToInt64(v),
+            ulong u => (long)u,
+            char c => c.ToString(),
+            _ => v
+        };
+
+        public static ColInfo FromDecl(string name, string decl)
+        {
+            var b = TSql.TypeBase(decl);
+            int prec = 38, scale = -1; bool max = false;
+            int p = decl?.IndexOf('(') ?? -1;
+            if (p >= 0)
+            {
+                var args = decl.Substring(p + 1).TrimEnd(')', ' ').Split(',');
+                if (args[0].Trim().Equals("max", StringComparison.OrdinalIgnoreCase) || args[0].Trim() == "-1") max = true;
+                else if (int.TryParse(args[0], out int a0)) { prec = a0; if (a0 > 4000) max = true; }
+                if (args.Length > 1 && int.TryParse(args[1], out int a1)) scale = a1;
+            }
+            ColInfo c(WT t) => new ColInfo(name, t);
+            switch (b)
+            {
+                case "int": case "integer": return c(WT.Int);
+                case "bigint": return c(WT.BigInt);
+                case "smallint": return c(WT.SmallInt);
+                case "tinyint": return c(WT.TinyInt);
+                case "bit": case "boolean": return c(WT.Bit);
+                case "decimal": case "numeric": return new ColInfo(name, WT.Decimal) { Prec = (byte)Math.Min(38, Math.Max(1, p >= 0 ? prec : 18)), Scale = (byte)Math.Max(0, scale) };
+                case "money": case "smallmoney": return new ColInfo(name, WT.Decimal) { Prec = 19, Scale = 4 };
+                case "float": case "real": case "double": return c(WT.Float);
+                case "datetime": case "date": case "smalldatetime": case "datetime2": case "datetimeoffset": return c(WT.DateTime);
+                case "uniqueidentifier": return c(WT.Guid);
+                case "varbinary": case "binary": case "image": case "blob": case "timestamp": case "rowversion": return new ColInfo(name, WT.VarBinary) { Max = max || b == "image" || b == "blob" };
+                case "nvarchar": case "varchar": case "char": case "nchar": case "sysname": case "time": return new ColInfo(name, WT.NVarChar) { Max = max };
+                case "text": case "ntext": case "xml": return new ColInfo(name, WT.NVarChar) { Max = true };
+                default: return null;
+            }
+        }
+
+        static bool LooksLikeDate(string s) => s.Length >= 19 && s.Length <= 23 && s[4] == '-' && s[7] == '-' && (s[10] == ' ' || s[10] == 'T') && s[13] == ':' && char.IsDigit(s[0]);
+
+        /// <summary>Column type: from the declared type, or from the values when there is none.</summary>
+        public static ColInfo Column(string name, string decl, List<object[]> rows, int i)
+        {
+            var d = (decl ?? "").ToUpperInvariant();
+            ColInfo c = d == "" || d == "TEXT" || d == "REAL" || d == "BLOB" || d == "NUMERIC" ? null : FromDecl(name, decl);
+            if (c != null)
+            {
+                if (c.T == WT.Int && rows.Any(r => r[i] is long l && (l > int.MaxValue || l < int.MinValue))) c.T = WT.BigInt;
+                if (c.T == WT.Decimal && d.IndexOf('(') < 0 && !d.Contains("MONEY")) c.Scale = Scale(rows, i);
+                if (c.T == WT.NVarChar && !c.Max && rows.Any(r => r[i] is string s && s.Length > 4000)) c.Max = true;
+                if (c.T == WT.VarBinary && !c.Max && rows.Any(r => r[i] is byte[] b && b.Length > 8000)) c.Max = true;
+                return c;
+            }
+            var vals = rows.Select(r => r[i]).Where(v => v != null).ToList();
+            if (vals.Count == 0) return d == "INTEGER" ? new ColInfo(name, WT.Int) : d == "REAL" ? new ColInfo(name, WT.Decimal) { Scale = 4 } : new ColInfo(name, WT.NVarChar);
+            if (vals.All(v => v is long)) return new ColInfo(name, vals.All(v => (long)v >= int.MinValue && (long)v <= int.MaxValue) ? WT.Int : WT.BigInt);
+            if (vals.All(v => v is long || v is double)) return new ColInfo(name, WT.Decimal) { Scale = Scale(rows, i) };
+            if (vals.All(v => v is byte[])) return new ColInfo(name, WT.VarBinary) { Max = vals.Any(v => ((byte[])v).Length > 8000) };
+            if (vals.All(v => v is string s && LooksLikeDate(s))) return new ColInfo(name, WT.DateTime);
+            return new ColInfo(name, WT.NVarChar) { Max = vals.Any(v => v.ToString().Length > 4000) };
+        }
+
+        static byte Scale(List<object[]> rows, int i)
+        {
+            int s = 0;
+            foreach (var r in rows) if (r[i] is double dv && !double.IsInfinity(dv) && Math.Abs(dv) < 1e27) s = Math.Max(s, (decimal.GetBits((decimal)dv)[3] >> 16) & 0xFF);
+            return (byte)Math.Min(s, 10);
+        }
+
+        public static DateTime? Date(object v)
+        {
+            switch (v)
+            {
+                case null: return null;
+                case DateTime d: return d;
+                case long l: return new DateTime(1900, 1, 1).AddDays(l);
+                case double dd: return new DateTime(1900, 1, 1).AddDays(dd);
+                case string s:
+                    s = s.Trim();
+                    if (s.Length == 8 && s.All(char.IsDigit)) return DateTime.ParseExact(s, "yyyyMMdd", Inv);
+                    if (DateTime.TryParse(s, Inv, DateTimeStyles.AllowWhiteSpaces, out var r)) return r;
+                    if (DateTime.TryParseExact(s, new[] { "dd/MM/yyyy", "dd/MM/yyyy HH:mm:ss", "d/M/yyyy" }, Inv, DateTimeStyles.None, out r)) return r;
+                    throw new SqlError(241, "Conversion failed when converting date and/or time from character string.");
+                default: return null;
+            }
+        }
+
+        public static object Num(object v, bool integer)
+        {
+            switch (v)
+            {
+                case null: return null;
+                case long l: return l;
+                case double d: return integer ? (object)(long)Math.Truncate(d) : d;
+                case byte[] _: return 0L;
+                default:
+                    var s = v.ToString().Trim();
+                    if (long.TryParse(s, NumberStyles.Integer, Inv, out var li)) return li;
+                    if (double.TryParse(s, NumberStyles.Float, Inv, out var dd)) { if (integer) throw new SqlError(245, $"Conversion failed when converting the varchar value '{s}' to data type int."); return dd; }
+                    throw new SqlError(245, $"Conversion failed when converting the varchar value '{s}' to data type {(integer ? "int" : "numeric")}.");
+            }
+        }
+
+        /// <summary>A SQLite or T-SQL value into the .NET type that the wire type carries.</summary>
+        public static object To(ColInfo c, object v)
+        {
+            if (v == null || v is DBNull) return null;
+            try
+            {
+                switch (c.T)
+                {
+                    case WT.Int: return Convert.ToInt32(Num(v is bool b0 ? (b0 ? 1L : 0L) : v is decimal ? (double)(decimal)v : ToSqlite(v), true));
+                    case WT.BigInt: return Convert.ToInt64(Num(ToSqlite(v), true));
+                    case WT.SmallInt: return Convert.ToInt16(Num(ToSqlite(v), true));
+                    case WT.TinyInt: return Convert.ToByte(Num(ToSqlite(v), true));
+                    case WT.Bit: { var n = Num(ToSqlite(v is string s && (s.Equals("true", StringComparison.OrdinalIgnoreCase) || s.Equals("false", StringComparison.OrdinalIgnoreCase)) ? (s.Length == 4 ? 1L : 0L) : v), false); return Convert.ToDouble(n) != 0; }
+                    case WT.Float: return Convert.ToDouble(Num(ToSqlite(v), false));
+                    case WT.Decimal: return v is decimal m ? m : Convert.ToDecimal(Num(ToSqlite(v), false));
+                    case WT.DateTime: return Date(v);
+                    case WT.Guid: return v is Guid g ? g : v is byte[] gb && gb.Length == 16 ? new Guid(gb) : Guid.Parse(v.ToString());
+                    case WT.VarBinary: return v is byte[] bb ? bb : v is Guid gg ? gg.ToByteArray() : Encoding.UTF8.GetBytes(v.ToString());
+                    default: return Text(v);
+                }
+            }
+            catch (SqlError) { throw; }
+            catch (Exception) { return null; }
+        }
+
+        public static string Text(object v) => v switch
+        {
+            null => null,
+            string s => s,
+            double d => d.ToString("0.############", Inv),
+            DateTime dt => dt.ToString(DateFormat, Inv),
+            bool b => b ? "1" : "0",
+            decimal m => m.ToString(Inv),
+            byte[] bb => "0x" + Convert.ToHexString(bb),
+            Guid g => g.ToString("D").ToUpperInvariant(),
+            _ => Convert.ToString(v, Inv)
+        };
+
+        /// <summary>A value converted to a T-SQL declared type (variables, parameters), as SQLite stores it.</summary>
+        public static object Coerce(string type, object v)
+        {
+            v = ToSqlite(v);
+            if (v == null || type == null) return v;
+            var c = FromDecl("", type);
+            if (c == null) return v;
+            switch (c.T)
+            {
+                case WT.Int: case WT.BigInt: case WT.SmallInt: case WT.TinyInt: return Convert.ToInt64(Num(v, true));
+                case WT.Bit: return Convert.ToDouble(Num(v, false)) != 0 ? 1L : 0L;
+                case WT.Float: return Convert.ToDouble(Num(v, false));
+                case WT.Decimal: { var d = Convert.ToDouble(Num(v, false)); return c.Scale < 38 && TSql.TypeBase(type) != "decimal" || type.Contains(',') ? Math.Round(d, c.Scale) : d; }
+                case WT.DateTime: return Date(v)?.ToString(DateFormat, Inv);
+                case WT.Guid: return v is byte[] b ? new Guid(b).ToString("D").ToUpperInvariant() : v.ToString().ToUpperInvariant();
+                case WT.NVarChar:
+                    {
+                        var s = Text(v);
+                        int p = type.IndexOf('(');
+                        if (p > 0 && int.TryParse(type.Substring(p + 1).TrimEnd(')', ' '), out int n) && n > 0 && s.Length > n) s = s.Substring(0, n);
+                        return s;
+                    }
+                default: return v;
+            }
+        }
+    }
+
+    /// <summary>One database: its SQLite file, its stored procedures and functions, identity columns.</summary>
+    class Database
+    {
+        public readonly string Name, Path;
+        public int Version;
+        public readonly object Lock = new object();
+        public Dictionary<string, Module> Modules = new Dictionary<string, Module>(StringComparer.OrdinalIgnoreCase);
+        public Dictionary<string, string> Identity = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        public Dictionary<string, string> ObjectTypes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        public Database(string name, string path) { Name = name; Path = path; }
+
+        /// <summary>Reloads the catalog after a change of schema (from any session).</summary>
+        public void Reload(SqliteConnection c)
+        {
+            lock (Lock)
+            {
+                var mods = new Dictionary<string, Module>(StringComparer.OrdinalIgnoreCase);
+                var ids = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                var types = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                using (var cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT name, type, src FROM __procs";
+                    using (var r = cmd.ExecuteReader()) while (r.Read()) { var n = r.GetString(0); mods[n] = Modules.TryGetValue(n, out var old) && old.Source == r.GetString(2) ? old : new Module { Name = n, Type = r.GetString(1), Source = r.GetString(2) }; types[n] = r.GetString(1); }
+                    cmd.CommandText = "SELECT tbl, col FROM __identity";
+                    using (var r = cmd.ExecuteReader()) while (r.Read()) ids[r.GetString(0)] = r.GetString(1);
+                    cmd.CommandText = "SELECT name, type FROM sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite_%' AND name NOT LIKE '\\_\\_%' ESCAPE '\\'";
+                    using (var r = cmd.ExecuteReader()) while (r.Read()) types[r.GetString(0)] = r.GetString(1) == "table" ? "U" : "V";
+                }
+                Modules = mods; Identity = ids; ObjectTypes = types; Version++;
+            }
+        }
+
+        public static int ObjectId(string name) { unchecked { int h = 17; foreach (var ch in name.ToLowerInvariant()) h = h * 31 + ch; return (h & 0x3FFFFFFF) + 1000; } }
+    }
+
+    /// <summary>A stored procedure or function: source kept, parsed on first use.</summary>
+    class Module
+    {
+        public string Name, Type, Source;
+        public List<ParamDef> Params; public List<Stmt> Body; public List<Tok> Inline; public string ReturnType;
+    }
+
+    class ParamDef { public string Name, Type; public List<Tok> Default; public bool Output; }
+
+    class Server
+    {
+        public readonly string DataDir; public readonly bool AutoCreate;
+        readonly Dictionary<string, Database> dbs = new Dictionary<string, Database>(StringComparer.OrdinalIgnoreCase);
+        public Server(string dataDir, bool autoCreate) { DataDir = dataDir; AutoCreate = autoCreate; Directory.CreateDirectory(dataDir); }
+
+        public string FileOf(string name) => System.IO.Path.Combine(DataDir, name.ToLowerInvariant() + ".db");
+        public bool Exists(string name) => name.Equals("master", StringComparison.OrdinalIgnoreCase) || name.Equals("tempdb", StringComparison.OrdinalIgnoreCase) || File.Exists(FileOf(name));
+        public List<string> Names()
+        {
+            var names = new List<string> { "master", "tempdb" };
+            lock (dbs) foreach (var f in Directory.GetFiles(DataDir, "*.db"))
+                {
+                    var n = System.IO.Path.GetFileNameWithoutExtension(f);
+                    if (n == "master" || n == "tempdb") continue;
+                    names.Add(dbs.TryGetValue(n, out var d) ? d.Name : n);
+                }
+            return names;
+        }
+
+        public Database Get(string name)
+        {
+            lock (dbs)
+            {
+                if (dbs.TryGetValue(name, out var d)) return d;
+                bool isNew = !File.Exists(FileOf(name));
+                d = new Database(name, FileOf(name));
+                using (var c = new SqliteConnection("Data Source=" + d.Path))
+                {
+                    c.Open();
+                    using var cmd = c.CreateCommand();
+                    cmd.CommandText = "PRAGMA journal_mode=WAL; CREATE TABLE IF NOT EXISTS __procs(name TEXT PRIMARY KEY COLLATE NOCASE, type TEXT, src TEXT);" +
+                                      "CREATE TABLE IF NOT EXISTS __identity(tbl TEXT PRIMARY KEY COLLATE NOCASE, col TEXT);";
+                    cmd.ExecuteNonQuery();
+                    d.Reload(c);
+                }
+                dbs[name] = d;
+                return d;
+            }
+        }
+
+        public void Drop(string name)
+        {
+            lock (dbs)
+            {
+                dbs.Remove(name); SqliteConnection.ClearAllPools();
+                foreach (var ext in new[] { "", "-wal", "-shm" }) { try { File.Delete(FileOf(name) + ext); } catch { } }
+            }
+        }
+
+        // Application locks (sp_getapplock / sp_releaseapplock)
+        readonly Dictionary<string, (Session owner, int count, bool tran)> locks = new Dictionary<string, (Session, int, bool)>(StringComparer.OrdinalIgnoreCase);
+
+        public int GetAppLock(Session s, string resource, bool tran, int timeoutMs)
+        {
+            var key = s.Db.Name + ":" + resource; var until = DateTime.UtcNow.AddMilliseconds(timeoutMs < 0 ? int.MaxValue : timeoutMs);
+            lock (locks)
+            {
+                bool waited = false;
+                while (locks.TryGetValue(key, out var l) && l.owner != s)
+                {
+                    var left = until - DateTime.UtcNow;
+                    if (timeoutMs >= 0 && left <= TimeSpan.Zero) return -1;
+                    Monitor.Wait(locks, timeoutMs < 0 ? 1000 : (int)Math.Min(left.TotalMilliseconds + 1, 1000)); waited = true;
+                }
+                locks[key] = locks.TryGetValue(key, out var own) ? (s, own.count + 1, tran) : (s, 1, tran);
+                return waited ? 1 : 0;
+            }
+        }
+
+        public int ReleaseAppLock(Session s, string resource)
+        {
+            var key = s.Db.Name + ":" + resource;
+            lock (locks)
+            {
+                if (!locks.TryGetValue(key, out var l) || l.owner != s) return -999;
+                if (l.count > 1) locks[key] = (s, l.count - 1, l.tran); else locks.Remove(key);
+                Monitor.PulseAll(locks); return 0;
+            }
+        }
+
+        public void ReleaseAll(Session s, bool tranOnly)
+        {
+            lock (locks)
+            {
+                foreach (var k in locks.Where(x => x.Value.owner == s && (!tranOnly || x.Value.tran)).Select(x => x.Key).ToList()) locks.Remove(k);
+                Monitor.PulseAll(locks);
+            }
+        }
+    }
+
+    /// <summary>T-SQL built-in functions as SQLite functions.</summary>
+    static class Builtins
+    {
+        static string DS(DateTime d) => d.ToString(Values.DateFormat, Values.Inv);
+
+        static DateTime Add(string part, long n, DateTime d) => part switch
+        {
+            "year" or "yy" or "yyyy" => d.AddYears((int)n),
+            "quarter" or "qq" or "q" => d.AddMonths((int)n * 3),
+            "month" or "mm" or "m" => d.AddMonths((int)n),
+            "day" or "dd" or "d" or "dayofyear" or "dy" or "y" or "weekday" or "dw" => d.AddDays(n),
+            "week" or "wk" or "ww" => d.AddDays(7 * n),
+            "hour" or "hh" => d.AddHours(n),
+            "minute" or "mi" or "n" => d.AddMinutes(n),
+            "second" or "ss" or "s" => d.AddSeconds(n),
+            "millisecond" or "ms" => d.AddMilliseconds(n),
+            _ => throw new SqlError(155, $"'{part}' is not a recognized dateadd option.")
+        };
+
+        static long Diff(string part, DateTime a, DateTime b) => part switch
+        {
+            "year" or "yy" or "yyyy" => b.Year - a.Year,
+            "quarter" or "qq" or "q" => (b.Year - a.Year) * 4 + (b.Month - 1) / 3 - (a.Month - 1) / 3,
+            "month" or "mm" or "m" => (b.Year - a.Year) * 12 + b.Month - a.Month,
+            "day" or "dd" or "d" or "dayofyear" or "dy" or "y" => (long)(b.Date - a.Date).TotalDays,
+            "week" or "wk" or "ww" => (long)((b.Date.AddDays(-(int)b.DayOfWeek) - a.Date.AddDays(-(int)a.DayOfWeek)).TotalDays / 7),
+            "hour" or "hh" => (long)(new DateTime(b.Year, b.Month, b.Day, b.Hour, 0, 0) - new DateTime(a.Year, a.Month, a.Day, a.Hour, 0, 0)).TotalHours,
+            "minute" or "mi" or "n" => (long)(b.AddSeconds(-b.Second).AddMilliseconds(-b.Millisecond) - a.AddSeconds(-a.Second).AddMilliseconds(-a.Millisecond)).TotalMinutes,
+            "second" or "ss" or "s" => (long)(b.AddMilliseconds(-b.Millisecond) - a.AddMilliseconds(-a.Millisecond)).TotalSeconds,
+            "millisecond" or "ms" => (long)(b - a).TotalMilliseconds,
+            _ => throw new SqlError(155, $"'{part}' is not a recognized datediff option.")
+        };
+
+        static long Part(string part, DateTime d) => part switch
+        {
+            "year" or "yy" or "yyyy" => d.Year,
+            "quarter" or "qq" or "q" => (d.Month - 1) / 3 + 1,
+            "month" or "mm" or "m" => d.Month,
+            "day" or "dd" or "d" => d.Day,
+            "dayofyear" or "dy" or "y" => d.DayOfYear,
+            "weekday" or "dw" => (int)d.DayOfWeek + 1,
+            "week" or "wk" or "ww" => CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(d, CalendarWeekRule.FirstDay, DayOfWeek.Sunday),
+            "hour" or "hh" => d.Hour,
+            "minute" or "mi" or "n" => d.Minute,
+            "second" or "ss" or "s" => d.Second,
+            "millisecond" or "ms" => d.Millisecond,
+            _ => throw new SqlError(155, $"'{part}' is not a recognized datepart option.")
+        };
+
+        public static object Cast(object v, string type, long style = -1)
+        {
+            if (v == null) return null;
+            var b = TSql.TypeBase(type);
+            if (TSql.TextTypes.Contains(b))
+            {
+                string s;
+                if (v is string vs && style >= 0 && style != 0 && LooksDate(vs)) v = Values.Date(vs);
+                if (v is DateTime d || (v is string ds && style > 0 && LooksDate(ds) && (d = Values.Date(ds).Value) != default))
+                {
+                    d = v is DateTime dd ? dd : Values.Date(v).Value;
+                    s = style switch
+                    {
+                        101 => d.ToString("MM/dd/yyyy"), 103 => d.ToString("dd/MM/yyyy"), 104 => d.ToString("dd.MM.yyyy"), 105 => d.ToString("dd-MM-yyyy"),
+                        108 => d.ToString("HH:mm:ss"), 111 => d.ToString("yyyy/MM/dd"), 112 => d.ToString("yyyyMMdd"), 23 => d.ToString("yyyy-MM-dd"),
+                        120 => d.ToString("yyyy-MM-dd HH:mm:ss"), 126 => d.ToString("yyyy-MM-ddTHH:mm:ss.fff"), 121 => DS(d), 3 => d.ToString("dd/MM/yy"),
+                        1 => d.ToString("MM/dd/yy"), 110 => d.ToString("MM-dd-yyyy"), 102 => d.ToString("yyyy.MM.dd"), 106 => d.ToString("dd MMM yyyy", Values.Inv),
+                        _ => d.ToString("MMM dd yyyy  h:mmtt", Values.Inv)
+                    };
+                }
+                else s = Values.Text(v);
+                int p = type.IndexOf('(');
+                if (p > 0 && int.TryParse(type.Substring(p + 1).TrimEnd(')', ' '), out int n) && n > 0 && s.Length > n) s = s.Substring(0, n);
+                return s;
+            }
+            if ((b == "datetime" || b == "date" || b == "smalldatetime" || b == "datetime2") && v is string sd && (style == 103 || style == 3 || style == 104 || style == 105))
+            {
+                var fmts = new[] { "dd/MM/yyyy", "d/M/yyyy", "dd/MM/yyyy HH:mm:ss", "dd.MM.yyyy", "dd-MM-yyyy", "dd/MM/yy" };
+                if (DateTime.TryParseExact(sd.Trim(), fmts, Values.Inv, DateTimeStyles.None, out var pd)) v = pd;
+            }
+            var r = Values.Coerce(type, v);
+            if (b == "date" && r is string ds2) r = ds2.Substring(0, 10) + " 00:00:00.000";
+            return r;
+        }
+
+        static bool LooksDate(string s) => s.Length >= 10 && s[4] == '-' && s[7] == '-' && char.IsDigit(s[0]);
+
+        public static object AddValues(object a, object b)
+        {
+            if (a == null || b == null) return null;
+            if (a is string sa && b is string sb) return sa + sb;
+            if (a is string || b is string)
+            {
+                var s = a as string ?? (string)b; var o = a is string ? b : a;
+                if (o is byte[]) return null;
+                if (LooksDate(s) && (o is long || o is double)) return DS(Values.Date(s).Value.AddDays(Convert.ToDouble(o)));
+                if (double.TryParse(s, NumberStyles.Float, Values.Inv, out var dv)) { if (o is long lo && long.TryParse(s, out var ls)) return lo + ls; return dv + Convert.ToDouble(o); }
+                return a is string ? s + Values.Text(o) : Values.Text(o) + s;
+            }
+            if (a is byte[] ba && b is byte[] bb) return ba.Concat(bb).ToArray();
+            if (a is long x && b is long y) return x + y;
+            return Convert.ToDouble(a) + Convert.ToDouble(b);
+        }
+
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<(string, string), System.Text.RegularExpressions.Regex> likes = new();
+
+        /// <summary>T-SQL LIKE (case-insensitive for all letters, with [set] and [^set]).</summary>
+        public static bool Like(string pattern, string value, string escape)
+        {
+            var re = likes.GetOrAdd((pattern, escape), k =>
+            {
+                var sb = new StringBuilder("^"); var p = k.Item1; char esc = string.IsNullOrEmpty(k.Item2) ? '\0' : k.Item2[0];
+                for (int i = 0; i < p.Length; i++)
+                {
+                    char ch = p[i];
+                    if (ch == esc && i + 1 < p.Length) { sb.Append(System.Text.RegularExpressions.Regex.Escape(p[++i].ToString())); continue; }
+                    if (ch == '%') sb.Append(".*");
+                    else if (ch == '_') sb.Append('.');
+                    else if (ch == '[' && p.IndexOf(']', i + 1) > i + 1)
+                    {
+                        int e = p.IndexOf(']', i + 1); var set = p.Substring(i + 1, e - i - 1); bool neg = set.StartsWith("^"); if (neg) set = set.Substring(1);
+                        sb.Append('[').Append(neg ? "^" : "").Append(set.Replace("\\", "\\\\")).Append(']'); i = e;
+                    }
+                    else sb.Append(System.Text.RegularExpressions.Regex.Escape(ch.ToString()));
+                }
+                return new System.Text.RegularExpressions.Regex(sb.Append('$').ToString(), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline | System.Text.RegularExpressions.RegexOptions.CultureInvariant);
+            });
+            return re.IsMatch(value);
+        }
+
+        public static void Register(SqliteConnection c, Session s)
+        {
+            c.CreateCollation("NOCASE", (a, b) => string.Compare(a, b, StringComparison.OrdinalIgnoreCase));
+            c.CreateFunction("like", (object p, object v) => p == null || v == null ? (long?)null : Like(Values.Text(p), Values.Text(v), null) ? 1L : 0L, true);
+            c.CreateFunction("like", (object p, object v, string e) => p == null || v == null ? (long?)null : Like(Values.Text(p), Values.Text(v), e) ? 1L : 0L, true);
+            c.CreateFunction("getdate", () => DS(DateTime.Now), false);
+            c.CreateFunction("getutcdate", () => DS(DateTime.UtcNow), false);
+            c.CreateFunction("newid", () => Guid.NewGuid().ToString("D").ToUpperInvariant(), false);
+            c.CreateFunction("tsql_add", (object a, object b) => AddValues(a, b), true);
+            c.CreateFunction("tsql_cast", (object v, string t) => Cast(v, t), true);
+            c.CreateFunction("tsql_convert", (object[] a) => Cast(a[1], (string)a[0], a.Length > 2 && a[2] != null ? Convert.ToInt64(a[2]) : -1), true);
+            c.CreateFunction("tsql_len", (object v) => v == null ? (long?)null : Values.Text(v).TrimEnd(' ').Length, true);
+            c.CreateFunction("datalength", (object v) => v == null ? (long?)null : v is byte[] b ? b.Length : v is string st ? st.Length * 2 : 8, true);
+            c.CreateFunction("tsql_left", (string v, long n) => v == null ? null : v.Substring(0, (int)Math.Min(Math.Max(0, n), v.Length)), true);
+            c.CreateFunction("tsql_right", (string v, long n) => v == null ? null : v.Substring(v.Length - (int)Math.Min(Math.Max(0, n), v.Length)), true);
+            c.CreateFunction("charindex", (object[] a) => a[0] == null || a[1] == null ? (object)null : (long)(Values.Text(a[1]).IndexOf(Values.Text(a[0]), a.Length > 2 && a[2] != null ? (int)Math.Max(0, Convert.ToInt64(a[2]) - 1) : 0, StringComparison.OrdinalIgnoreCase) + 1), true);
+            c.CreateFunction("tsql_ceiling", (double? v) => v == null ? (double?)null : Math.Ceiling(v.Value), true);
+            c.CreateFunction("tsql_floor", (double? v) => v == null ? (double?)null : Math.Floor(v.Value), true);
+            c.CreateFunction("tsql_power", (double? a, double? b) => a == null || b == null ? (double?)null : Math.Pow(a.Value, b.Value), true);
+            c.CreateFunction("tsql_round", (object[] a) => a[0] == null ? (object)null : a.Length > 2 && a[2] != null && Convert.ToInt64(a[2]) != 0
+                ? Math.Truncate(Convert.ToDouble(a[0]) * Math.Pow(10, Convert.ToDouble(a[1]))) / Math.Pow(10, Convert.ToDouble(a[1]))
+                : a[0] is long l && Convert.ToInt64(a[1]) >= 0 ? l : (object)(double)Math.Round((decimal)Convert.ToDouble(a[0]), (int)Math.Max(0, Convert.ToInt64(a[1])), MidpointRounding.AwayFromZero), true);
+            c.CreateFunction("tsql_concat", (object[] a) => string.Concat(a.Select(Values.Text)), true);
+            c.CreateFunction("tsql_str", (object[] a) => a[0] == null ? null : Convert.ToDouble(a[0]).ToString("F" + (a.Length > 2 ? Convert.ToInt32(a[2]) : 0), Values.Inv).PadLeft(a.Length > 1 ? Convert.ToInt32(a[1]) : 10), true);
+            c.CreateFunction("replicate", (string v, long n) => v == null ? null : string.Concat(Enumerable.Repeat(v, (int)Math.Max(0, n))), true);
+            c.CreateFunction("space", (long n) => new string(' ', (int)Math.Max(0, n)), true);
+            c.CreateFunction("reverse", (string v) => v == null ? null : new string(v.Reverse().ToArray()), true);
+            c.CreateFunction("stuff", (string v, long st, long n, string ins) => v == null || st < 1 || st > v.Length ? null : v.Remove((int)st - 1, (int)Math.Min(n, v.Length - st + 1)).Insert((int)st - 1, ins ?? ""), true);
+            c.CreateFunction("isnumeric", (object v) => v is long || v is double ? 1L : v is string s2 && double.TryParse(s2, NumberStyles.Float, Values.Inv, out _) ? 1L : 0L, true);
+            c.CreateFunction("dateadd", (string p, object n, object d) => d == null || n == null ? null : DS(Add(p, Convert.ToInt64(Values.Num(n, true)), Values.Date(d).Value)), true);
+            c.CreateFunction("datediff", (string p, object a, object b) => a == null || b == null ? (long?)null : Diff(p, Values.Date(a).Value, Values.Date(b).Value), true);
+            c.CreateFunction("datepart", (string p, object d) => d == null ? (long?)null : Part(p, Values.Date(d).Value), true);
+            c.CreateFunction("datename", (string p, object d) => d == null ? null : p == "month" || p == "mm" || p == "m" ? Values.Date(d).Value.ToString("MMMM", Values.Inv) : p == "weekday" || p == "dw" ? Values.Date(d).Value.DayOfWeek.ToString() : Part(p, Values.Date(d).Value).ToString(), true);
+            c.CreateFunction("year", (object d) => d == null ? (long?)null : Values.Date(d).Value.Year, true);
+            c.CreateFunction("month", (object d) => d == null ? (long?)null : Values.Date(d).Value.Month, true);
+            c.CreateFunction("day", (object d) => d == null ? (long?)null : Values.Date(d).Value.Day, true);
+            c.CreateFunction("eomonth", (object d) => { if (d == null) return null; var x = Values.Date(d).Value; return DS(new DateTime(x.Year, x.Month, 1).AddMonths(1).AddDays(-1)); }, true);
+            c.CreateFunction("datefromparts", (long y, long m, long d) => DS(new DateTime((int)y, (int)m, (int)d)), true);
+            c.CreateFunction("format", (object[] a) => a[0] == null ? null : a[0] is string fs && LooksDate(fs) ? Values.Date(fs).Value.ToString((string)a[1], Values.Inv) : a[0] is long fl ? fl.ToString((string)a[1], Values.Inv) : Convert.ToDouble(a[0]).ToString((string)a[1], Values.Inv), true);
+            c.CreateFunction("tsql_user", () => s.User, false);
+            c.CreateFunction("host_name", () => Environment.MachineName, true);
+            c.CreateFunction("app_name", () => s.App, true);
+            c.CreateFunction("serverproperty", (string p) => p?.ToLowerInvariant() switch
+            {
+                "productversion" => "14.0.3100.1", "productlevel" => "RTM", "edition" => "Express Edition (64-bit)", "engineedition" => (object)4L,
+                "machinename" or "servername" => Environment.MachineName, "collation" => "Latin1_General_CI_AS", "isclustered" => 0L, "isintegratedsecurityonly" => 0L,
+                "productmajorversion" => "14", _ => null
+            }, true);
+            c.CreateFunction("db_id", (object[] a) => (long)(a.Length == 0 || a[0] == null ? s.Names().IndexOf(s.Db.Name) + 1 : s.Names().FindIndex(n => n.Equals(a[0].ToString(), StringComparison.OrdinalIgnoreCase)) + 1) is long i && i > 0 ? i : (object)null, false);
+            c.CreateFunction("db_name", (object[] a) => a.Length == 0 || a[0] == null ? s.Db.Name : Convert.ToInt32(a[0]) is int i && i >= 1 && i <= s.Names().Count ? s.Names()[i - 1] : null, false);
+            c.CreateFunction("object_id", (object[] a) => s.ObjectId(a[0] as string, a.Length > 1 ? a[1] as string : null), false);
+            c.CreateFunction("object_name", (object[] a) => a[0] == null ? null : s.Db.ObjectTypes.Keys.FirstOrDefault(k => Database.ObjectId(k) == Convert.ToInt32(a[0])), false);
+            c.CreateFunction("objid", (string n) => n == null ? (long?)null : Database.ObjectId(n), true);
+            c.CreateFunction("col_length", (string t, string col) => s.ColLength(t, col), false);
+            c.CreateFunction("ident_current", (string t) => s.IdentCurrent(t), false);
+            c.CreateFunction("tsql_error_message", () => s.LastError?.Message, false);
+            c.CreateFunction<long?>("error_number", () => (long?)s.LastError?.Number, false);
+            c.CreateFunction<long?>("error_severity", () => (long?)s.LastError?.Class, false);
+            c.CreateFunction<long?>("error_state", () => (long?)s.LastError?.State, false);
+            c.CreateFunction<long?>("error_line", () => s.LastError == null ? (long?)null : 1L, false);
+            c.CreateFunction<string>("error_procedure", () => (string)null, false);
+            c.CreateFunction("tsql_typeof", (string t) => t, true);
+        }
+
+        /// <summary>Catalog views (sys.*, INFORMATION_SCHEMA.*) as temporary views of the SQLite catalog.</summary>
+        public const string CatalogViews = @"
+CREATE TEMP VIEW IF NOT EXISTS __objects AS
+  SELECT name, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS type, CASE type WHEN 'table' THEN 'USER_TABLE' ELSE 'VIEW' END AS type_desc, sql AS definition
+  FROM main.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite\_%' ESCAPE '\' AND name NOT LIKE '\_\_%' ESCAPE '\'
+  UNION ALL SELECT name, type, CASE type WHEN 'P' THEN 'SQL_STORED_PROCEDURE' WHEN 'FN' THEN 'SQL_SCALAR_FUNCTION' WHEN 'IF' THEN 'SQL_INLINE_TABLE_VALUED_FUNCTION' ELSE 'SQL_TRIGGER' END, src FROM main.__procs;
+CREATE TEMP VIEW IF NOT EXISTS sys_objects AS SELECT name, objid(name) AS object_id, type, type_desc, 1 AS schema_id, 0 AS parent_object_id, 0 AS is_ms_shipped, '2000-01-01 00:00:00.000' AS create_date, '2000-01-01 00:00:00.000' AS modify_date FROM __objects;
+CREATE TEMP VIEW IF NOT EXISTS sys_all_objects AS SELECT * FROM sys_objects;
+CREATE TEMP VIEW IF NOT EXISTS sysobjects AS SELECT name, objid(name) AS id, type AS xtype, type, 1 AS uid, 0 AS parent_obj, '2000-01-01 00:00:00.000' AS crdate FROM __objects;
+CREATE TEMP VIEW IF NOT EXISTS sys_tables AS SELECT name, object_id, schema_id, type, type_desc, create_date, modify_date FROM sys_objects WHERE type = 'U';
+CREATE TEMP VIEW IF NOT EXISTS sys_views AS SELECT name, object_id, schema_id, type, type_desc FROM sys_objects WHERE type = 'V';
+CREATE TEMP VIEW IF NOT EXISTS sys_procedures AS SELECT name, object_id, schema_id, type, type_desc FROM sys_objects WHERE type = 'P';
+CREATE TEMP VIEW IF NOT EXISTS sys_schemas AS SELECT 'dbo' AS name, 1 AS schema_id, 1 AS principal_id;
+CREATE TEMP VIEW IF NOT EXISTS sys_sql_modules AS SELECT objid(name) AS object_id, src AS definition FROM main.__procs UNION ALL SELECT objid(name), sql FROM main.sqlite_master WHERE type = 'view';
+CREATE TEMP VIEW IF NOT EXISTS sys_columns AS SELECT objid(m.name) AS object_id, p.name AS name, p.cid + 1 AS column_id, CASE WHEN p.""notnull"" THEN 0 ELSE 1 END AS is_nullable,
+  CASE WHEN p.pk AND lower(p.type) = 'integer' OR i.col IS NOT NULL THEN 1 ELSE 0 END AS is_identity, p.type AS type_name, 0 AS is_computed, -1 AS max_length, 0 AS user_type_id, 0 AS system_type_id
+  FROM main.sqlite_master m JOIN pragma_table_info(m.name) p LEFT JOIN main.__identity i ON i.tbl = m.name AND i.col = p.name
+  WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\';
+CREATE TEMP VIEW IF NOT EXISTS syscolumns AS SELECT object_id AS id, name, column_id AS colid, is_nullable AS isnullable FROM sys_columns;
+CREATE TEMP VIEW IF NOT EXISTS sys_identity_columns AS SELECT * FROM sys_columns WHERE is_identity = 1;
+CREATE TEMP VIEW IF NOT EXISTS sys_parameters AS SELECT 0 AS object_id, '' AS name, 0 AS parameter_id, 0 AS is_output WHERE 0;
+CREATE TEMP VIEW IF NOT EXISTS sys_triggers AS SELECT name, objid(name) AS object_id, 0 AS parent_id, 0 AS is_disabled FROM main.__procs WHERE type = 'TR';
+CREATE TEMP VIEW IF NOT EXISTS sys_indexes AS SELECT objid(tbl_name) AS object_id, name, 0 AS index_id, 2 AS type, 0 AS is_primary_key, 0 AS is_unique FROM main.sqlite_master WHERE type = 'index';
+CREATE TEMP VIEW IF NOT EXISTS sys_index_columns AS SELECT 0 AS object_id, 0 AS index_id, 0 AS column_id WHERE 0;
+CREATE TEMP VIEW IF NOT EXISTS sys_types AS SELECT 'int' AS name, 56 AS system_type_id, 56 AS user_type_id UNION ALL SELECT 'nvarchar', 231, 231 UNION ALL SELECT 'datetime', 61, 61 UNION ALL SELECT 'decimal', 106, 106 UNION ALL SELECT 'bit', 104, 104;
+CREATE TEMP VIEW IF NOT EXISTS sys_sql_expression_dependencies AS SELECT 0 AS referencing_id, 0 AS referenced_id, '' AS referenced_entity_name WHERE 0;
+CREATE TEMP VIEW IF NOT EXISTS information_schema_tables AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, CASE type WHEN 'U' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE FROM __objects WHERE type IN ('U','V');
+CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION,
+  p.dflt_value AS COLUMN_DEFAULT, CASE WHEN p.""notnull"" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE,
+  lower(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END) AS DATA_TYPE,
+  CASE WHEN instr(p.type, '(') > 0 AND lower(p.type) LIKE '%char%' THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) END AS CHARACTER_MAXIMUM_LENGTH,
+  NULL AS NUMERIC_PRECISION, NULL AS NUMERIC_SCALE
+  FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\' AND m.name NOT LIKE 'sqlite\_%' ESCAPE '\';
+CREATE TEMP VIEW IF NOT EXISTS information_schema_routines AS SELECT name AS ROUTINE_NAME, 'dbo' AS ROUTINE_SCHEMA, CASE type WHEN 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS ROUTINE_TYPE, src AS ROUTINE_DEFINITION FROM main.__procs WHERE type IN ('P','FN','IF');
+CREATE TEMP VIEW IF NOT EXISTS information_schema_views AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, sql AS VIEW_DEFINITION FROM main.sqlite_master WHERE type = 'view';
+CREATE TEMP TABLE IF NOT EXISTS __databases(name TEXT COLLATE NOCASE, database_id INTEGER, dbid INTEGER, state_desc TEXT, state INTEGER, create_date TEXT, crdate TEXT, filename TEXT, compatibility_level INTEGER);
+CREATE TEMP VIEW IF NOT EXISTS sys_databases AS SELECT * FROM __databases;
+CREATE TEMP VIEW IF NOT EXISTS sysdatabases AS SELECT * FROM __databases;
+";
+    }
+}

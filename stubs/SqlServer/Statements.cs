@@ -1,0 +1,588 @@
+// Stand-in for Microsoft SQL Server: the T-SQL statements one by one (queries, DML, DECLARE/SET, EXEC of
+// procedures, DDL kept in SQLite or in the stand-in's catalog, server-level statements).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace SqlServerStandIn
+{
+    partial class Session
+    {
+        void Simple(SimpleS s, Frame f)
+        {
+            var t = s.T; if (t.Count == 0) return;
+            switch (t[0].U)
+            {
+                case "SELECT": Select(t, f); break;
+                case "WITH": case "INSERT": case "UPDATE": case "DELETE": Dml(t, f); break;
+                case "DECLARE": Declare(t, f); break;
+                case "SET": Set(t, f); break;
+                case "EXEC": case "EXECUTE": ExecProc(t, f); break;
+                case "RETURN": throw new ReturnSignal { Value = t.Count > 1 ? Scalar(t.GetRange(1, t.Count - 1), f) : null };
+                case "BREAK": throw new LoopSignal { Break = true };
+                case "CONTINUE": throw new LoopSignal();
+                case "PRINT": W.Message(false, 0, 0, Values.Text(Scalar(t.GetRange(1, t.Count - 1), f))); break;
+                case "RAISERROR": RaisError(t, f); break;
+                case "THROW":
+                    if (t.Count == 1) throw LastError ?? new SqlError(10704, "THROW without parameters must be inside a CATCH block.");
+                    {
+                        var a = TSql.SplitCommas(t, 1, t.Count);
+                        throw new SqlError(Convert.ToInt32(Scalar(a[0], f)), Values.Text(Scalar(a[1], f))) { State = (byte)Convert.ToInt32(Scalar(a[2], f)) };
+                    }
+                case "BEGIN": BeginTran(); break;
+                case "COMMIT": Commit(); break;
+                case "ROLLBACK": Rollback(t.Count > 2 ? t[2].V : t.Count == 2 && !t[1].Is("TRAN") && !t[1].Is("TRANSACTION") && !t[1].Is("WORK") ? t[1].V : null); break;
+                case "SAVE": { var n = t[t.Count - 1].V; Exec($"SAVEPOINT [{n}]"); savepoints.Add(n); break; }
+                case "CREATE": case "ALTER": Create(s, f); break;
+                case "DROP": Drop(t, f); break;
+                case "TRUNCATE":
+                    {
+                        var n = t[t.Count - 1].V; Exec($"DELETE FROM [{n}]");
+                        try { Exec($"DELETE FROM sqlite_sequence WHERE name = '{n.Replace("'", "''")}'"); } catch { }
+                        break;
+                    }
+                case "USE":
+                    {
+                        var n = t[1].V; if (!Srv.Exists(n)) throw new SqlError(911, $"Database '{n}' does not exist. Make sure that the name is entered correctly.");
+                        var old = Db.Name; Use(n); W.EnvChange(1, Db.Name, old); W.Message(false, 5701, 0, $"Changed database context to '{Db.Name}'."); break;
+                    }
+                case "BACKUP": Backup(t); break;
+                case "RESTORE": Restore(t); break;
+                case "GRANT": case "DENY": case "REVOKE": case "WAITFOR": case "DBCC": case "CHECKPOINT": case "GO": break;
+                case "MERGE": throw new SqlError(50000, "MERGE is not supported by the SQL Server stand-in.");
+                default: throw new SqlError(102, $"Incorrect syntax near '{t[0].V}'.", 15);
+            }
+        }
+
+        static int AfterTop(List<Tok> t, int j)
+        {
+            if (j < t.Count && (t[j].Is("DISTINCT") || t[j].Is("ALL"))) j++;
+            if (j < t.Count && t[j].Is("TOP")) { j++; j = t[j].Is("(") ? TSql.Close(t, j) : j + 1; if (j < t.Count && t[j].Is("PERCENT")) j++; }
+            return j;
+        }
+
+        static int ListEnd(List<Tok> t, int j)
+        {
+            int d = 0;
+            for (int i = j; i < t.Count; i++)
+            {
+                if (t[i].Is("(")) d++; else if (t[i].Is(")")) { if (d == 0) return i; d--; }
+                else if (d == 0 && t[i].K == TK.Word && (t[i].Is("FROM") || t[i].Is("INTO") || t[i].Is("WHERE") || t[i].Is("GROUP") || t[i].Is("ORDER") || t[i].Is("UNION") || t[i].Is("HAVING") || t[i].Is("OPTION") || t[i].Is("FOR"))) return i;
+            }
+            return t.Count;
+        }
+
+        void Select(List<Tok> t, Frame f)
+        {
+            int j = AfterTop(t, 1), le = ListEnd(t, j);
+            if (j + 1 < t.Count && t[j].K == TK.Var && (t[j + 1].Is("=") || t[j + 1].Is("+=") || t[j + 1].Is("-=")))
+            {
+                var items = TSql.SplitCommas(t, j, le);
+                var q = t.GetRange(0, j); var vars = new List<string>();
+                foreach (var it in items)
+                {
+                    if (q.Count > j) q.Add(Tok.O(","));
+                    vars.Add(it[0].V);
+                    if (it[1].Is("=")) q.AddRange(it.Skip(2));
+                    else { q.Add(it[0]); q.Add(Tok.O(it[1].V.Substring(0, 1))); q.Add(Tok.O("(")); q.AddRange(it.Skip(2)); q.Add(Tok.O(")")); }
+                }
+                q.AddRange(t.Skip(le));
+                var r = Query(q, f);
+                if (r.rows.Count > 0)
+                {
+                    var last = r.rows[r.rows.Count - 1];
+                    for (int i = 0; i < vars.Count; i++) Assign(f, vars[i], last[i]);
+                }
+                rowcount = r.rows.Count; return;
+            }
+            if (le < t.Count && t[le].Is("INTO") && le + 1 < t.Count && t[le + 1].K != TK.Var)
+            {
+                var name = t[le + 1]; bool temp = name.V.StartsWith("#");
+                var q = new List<Tok> { Tok.W("CREATE") }; if (temp) q.Add(Tok.W("TEMP"));
+                q.AddRange(new[] { Tok.W("TABLE"), new Tok(TK.Ident, name.V), Tok.W("AS") });
+                q.AddRange(t.Take(le)); q.AddRange(t.Skip(le + 2));
+                var r = Query(q, f); Affected(CountRows(name.V), f); return;
+            }
+            var res = Query(t, f);
+            Send(res.names, res.decls, res.rows, f);
+        }
+
+        int CountRows(string table) { using var c = Conn.CreateCommand(); c.CommandText = $"SELECT COUNT(*) FROM [{table}]"; return Convert.ToInt32(c.ExecuteScalar()); }
+
+        void Assign(Frame f, string name, object v)
+        {
+            if (!f.Vars.ContainsKey(name)) throw new SqlError(137, $"Must declare the scalar variable \"{name}\".", 15);
+            f.Types.TryGetValue(name, out var type);
+            f.Vars[name] = Values.Coerce(type, v);
+        }
+
+        /// <summary>INSERT/UPDATE/DELETE and WITH: T-SQL forms (OUTPUT, UPDATE ... FROM, DELETE a FROM ...) into SQLite ones.</summary>
+        void Dml(List<Tok> t0, Frame f)
+        {
+            var t = Prep(t0, f);
+            string verb = t[0].U;
+            if (verb == "INSERT" && !t[1].Is("INTO")) t.Insert(1, Tok.W("INTO"));
+            if (verb == "DELETE" && !t[1].Is("FROM")) t.Insert(1, Tok.W("FROM"));
+            // OUTPUT inserted.x  ->  RETURNING x
+            int o = DepthIndex(t, x => x.Is("OUTPUT"));
+            if (o > 0)
+            {
+                int e = o + 1; while (e < t.Count && !(t[e].Is("VALUES") || t[e].Is("SELECT") || t[e].Is("DEFAULT") || t[e].Is("FROM") || t[e].Is("WHERE") || t[e].Is("INTO"))) e++;
+                if (e < t.Count && t[e].Is("INTO")) throw new SqlError(50000, "OUTPUT ... INTO is not supported by the SQL Server stand-in.");
+                var items = t.GetRange(o + 1, e - o - 1).Where((x, i) => true).ToList();
+                var ret = new List<Tok> { Tok.W("RETURNING") };
+                for (int i = 0; i < items.Count; i++)
+                {
+                    if ((items[i].Is("INSERTED") || items[i].Is("DELETED")) && i + 1 < items.Count && items[i + 1].Is(".")) { i++; continue; }
+                    ret.Add(items[i]);
+                }
+                t.RemoveRange(o, e - o); t.AddRange(ret);
+            }
+            if (verb == "UPDATE" || verb == "DELETE") t = JoinedDml(t, verb);
+            var r = Query(t, f, true);
+            if (verb == "INSERT" && r.affected > 0)
+            {
+                int at = 2; var table = t[at].V;
+                if (Db.Identity.TryGetValue(table, out var col))
+                {
+                    using var c = Conn.CreateCommand(); c.CommandText = $"SELECT [{col}] FROM [{table}] WHERE rowid = last_insert_rowid()";
+                    identity = c.ExecuteScalar();
+                }
+            }
+            if (r.names.Count > 0) Send(r.names, r.decls, r.rows, f);
+            else Affected(r.affected, f, verb);
+        }
+
+        static int DepthIndex(List<Tok> t, Func<Tok, bool> p, int from = 0)
+        {
+            int d = 0;
+            for (int i = from; i < t.Count; i++) { if (t[i].Is("(")) d++; else if (t[i].Is(")")) d--; else if (d == 0 && p(t[i])) return i; }
+            return -1;
+        }
+
+        /// <summary>UPDATE x SET ... FROM tbl x JOIN ... / DELETE x FROM tbl x JOIN ...: joined through rowid.</summary>
+        List<Tok> JoinedDml(List<Tok> t, string verb)
+        {
+            int target = verb == "UPDATE" ? 1 : 2;
+            int from = DepthIndex(t, x => x.Is("FROM"), verb == "UPDATE" ? DepthIndex(t, x => x.Is("SET")) : target + 1);
+            if (from < 0) return t;
+            int where = DepthIndex(t, x => x.Is("WHERE"), from);
+            int end = DepthIndex(t, x => x.Is("RETURNING"), from); if (end < 0) end = t.Count;
+            var fromClause = t.GetRange(from + 1, (where > 0 ? where : end) - from - 1);
+            var cond = where > 0 ? t.GetRange(where + 1, end - where - 1) : new List<Tok>();
+            var alias = t[target].V; string real = alias;
+            for (int i = 0; i < fromClause.Count; i++)
+            {
+                if (!fromClause[i].IsName) continue;
+                int a = i + 1; if (a < fromClause.Count && fromClause[a].Is("AS")) a++;
+                if (a < fromClause.Count && fromClause[a].IsName && fromClause[a].V.Equals(alias, StringComparison.OrdinalIgnoreCase) && !(i > 0 && fromClause[i - 1].Is("."))) { real = fromClause[i].V; break; }
+            }
+            var r = new List<Tok>();
+            if (verb == "UPDATE")
+            {
+                int set = DepthIndex(t, x => x.Is("SET"));
+                var sets = t.GetRange(set + 1, from - set - 1);
+                for (int i = 0; i + 2 < sets.Count; i++) if (sets[i].IsName && sets[i + 1].Is(".") && (i == 0 || sets[i - 1].Is(",")) && sets[i + 3 < sets.Count ? i + 3 : i].Is("=")) { sets.RemoveRange(i, 2); }
+                r.AddRange(new[] { Tok.W("UPDATE"), new Tok(TK.Ident, real), Tok.W("AS"), Tok.W("__u"), Tok.W("SET") });
+                r.AddRange(sets); r.Add(Tok.W("FROM")); r.AddRange(fromClause);
+                r.AddRange(new[] { Tok.W("WHERE"), new Tok(TK.Ident, alias), Tok.O("."), Tok.W("rowid"), Tok.O("="), Tok.W("__u"), Tok.O("."), Tok.W("rowid") });
+                if (cond.Count > 0) { r.Add(Tok.W("AND")); r.Add(Tok.O("(")); r.AddRange(cond); r.Add(Tok.O(")")); }
+            }
+            else
+            {
+                r.AddRange(new[] { Tok.W("DELETE"), Tok.W("FROM"), new Tok(TK.Ident, real), Tok.W("WHERE"), Tok.W("rowid"), Tok.W("IN"), Tok.O("("), Tok.W("SELECT"), new Tok(TK.Ident, alias), Tok.O("."), Tok.W("rowid"), Tok.W("FROM") });
+                r.AddRange(fromClause);
+                if (cond.Count > 0) { r.Add(Tok.W("WHERE")); r.AddRange(cond); }
+                r.Add(Tok.O(")"));
+            }
+            r.AddRange(t.Skip(end));
+            return r;
+        }
+
+        void Declare(List<Tok> t, Frame f)
+        {
+            foreach (var it in TSql.SplitCommas(t, 1, t.Count))
+            {
+                if (it.Count < 2 || it[0].K != TK.Var) throw new SqlError(102, "Incorrect syntax near 'DECLARE'.", 15);
+                var name = it[0].V; int i = 1; if (it[i].Is("AS")) i++;
+                if (it[i].Is("CURSOR")) throw new SqlError(50000, "Cursors are not supported by the SQL Server stand-in.");
+                if (it[i].Is("TABLE"))
+                {
+                    var ct = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), new Tok(TK.Ident, name) }; ct.AddRange(it.Skip(i + 1));
+                    var (sql, _, _, _) = TSql.CreateTable(ct, 4);
+                    Exec($"DROP TABLE IF EXISTS temp.[{name}]");
+                    Exec(TSql.Join(TSql.Rewrite(sql)));
+                    f.TableVars.Add(name); continue;
+                }
+                int eq = it.FindIndex(x => x.Is("="));
+                var type = TSql.Join(it.GetRange(i, (eq < 0 ? it.Count : eq) - i));
+                f.Types[name] = type;
+                f.Vars[name] = eq < 0 ? null : Values.Coerce(type, Scalar(it.GetRange(eq + 1, it.Count - eq - 1), f));
+            }
+        }
+
+        void Set(List<Tok> t, Frame f)
+        {
+            if (t.Count > 2 && t[1].K == TK.Var)
+            {
+                var name = t[1].V; var op = t[2].V; var expr = t.GetRange(3, t.Count - 3);
+                if (op != "=")
+                {
+                    var e = new List<Tok> { t[1], Tok.O(op.Substring(0, 1)), Tok.O("(") }; e.AddRange(expr); e.Add(Tok.O(")")); expr = e;
+                }
+                Assign(f, name, Scalar(expr, f)); return;
+            }
+            if (t.Count > 2 && t[1].Is("NOCOUNT")) { nocount = t[2].Is("ON"); return; }
+            // SET ANSI_NULLS, QUOTED_IDENTIFIER, XACT_ABORT, DATEFORMAT, TRANSACTION ISOLATION LEVEL, IDENTITY_INSERT ...: nothing to do here
+        }
+
+        void RaisError(List<Tok> t, Frame f)
+        {
+            int open = t.FindIndex(x => x.Is("(")); var a = TSql.SplitCommas(t, open + 1, TSql.Close(t, open) - 1);
+            var msg = Values.Text(Scalar(a[0], f)) ?? ""; int sev = Convert.ToInt32(Scalar(a[1], f)); int state = a.Count > 2 ? Convert.ToInt32(Scalar(a[2], f)) : 1;
+            var args = a.Skip(3).Select(x => Scalar(x, f)).ToList(); int k = 0;
+            msg = Regex.Replace(msg, "%[-+ 0#]*\\d*(?:\\.\\d+)?(?:I64|h|l)?[sdiuxXoS]", m => k < args.Count ? Values.Text(args[k++]) : m.Value);
+            if (sev > 10) throw new SqlError(50000, msg, (byte)Math.Min(sev, 18)) { State = (byte)state };
+            W.Message(false, 50000, (byte)sev, msg);
+        }
+
+        // ---------------- procedures and functions ----------------
+
+        void ExecProc(List<Tok> t, Frame f)
+        {
+            int i = 1; string retVar = null;
+            if (i + 1 < t.Count && t[i].K == TK.Var && t[i + 1].Is("=")) { retVar = t[i].V; i += 2; }
+            if (t[i].Is("("))
+            {
+                var sql = Values.Text(Scalar(t.GetRange(i + 1, TSql.Close(t, i) - i - 2), f));
+                var inner = new Frame { InProc = f.InProc, Depth = f.Depth + 1 };
+                try { foreach (var s in Parser.Batch(sql)) ExecStmt(s, inner); } catch (ReturnSignal) { }
+                return;
+            }
+            string name;
+            if (t[i].K == TK.Var) { name = Values.Text(f.Vars[t[i].V]); i++; }
+            else { name = t[i].V; i++; while (i + 1 < t.Count && t[i].Is(".")) { name = t[i + 1].V; i += 2; } }
+            var args = new List<Arg>();
+            foreach (var it in TSql.SplitCommas(t, i, t.Count))
+            {
+                if (it.Count == 0) continue;
+                var a = new Arg(); int s = 0;
+                if (it.Count > 2 && it[0].K == TK.Var && it[1].Is("=")) { a.Name = it[0].V; s = 2; }
+                int e = it.Count;
+                if (it[e - 1].Is("OUTPUT") || it[e - 1].Is("OUT")) { a.Output = true; e--; }
+                var v = it.GetRange(s, e - s);
+                if (v.Count == 1 && v[0].Is("DEFAULT")) a.Default = true;
+                else if (v.Count == 1 && v[0].K == TK.Var) { if (!f.Vars.TryGetValue(v[0].V, out a.Value)) throw new SqlError(137, $"Must declare the scalar variable \"{v[0].V}\".", 15); if (a.Output) a.OutVar = v[0].V; }
+                else a.Value = Scalar(v, f);
+                args.Add(a);
+            }
+            var r = CallProc(name, args, f);
+            foreach (var a in args.Where(x => x.OutVar != null))
+            {
+                if (r.outs.TryGetValue(a.Name ?? "", out var ov) || r.outsByPos.TryGetValue(args.IndexOf(a), out ov)) Assign(f, a.OutVar, ov);
+            }
+            if (retVar != null) Assign(f, retVar, (long)r.ret);
+        }
+
+        (int ret, Dictionary<string, object> outs, Dictionary<int, object> outsByPos) CallProc(string name, List<Arg> args, Frame caller)
+        {
+            var outs = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase); var byPos = new Dictionary<int, object>();
+            string A(string pname, int pos) { var a = args.FirstOrDefault(x => pname.Equals(x.Name, StringComparison.OrdinalIgnoreCase)) ?? (pos < args.Count && args[pos].Name == null ? args[pos] : null); return a == null || a.Default ? null : Values.Text(a.Value); }
+            switch (name.ToLowerInvariant())
+            {
+                case "sp_executesql":
+                    {
+                        var f = new Frame { InProc = true, Depth = caller.Depth + 1 };
+                        var rest = args.Skip(2).ToList();
+                        var decl = args.Count > 1 ? Values.Text(args[1].Value) : null;
+                        RunSql(Values.Text(args[0].Value), decl, rest, f, outs);
+                        for (int i = 0; i < rest.Count; i++) if (rest[i].Name != null && outs.TryGetValue(rest[i].Name, out var v)) byPos[i + 2] = v;
+                        if (decl != null) { var defs = Parser.Params(TSql.Tokenize(decl), 0, TSql.Tokenize(decl).Count); for (int i = 0; i < defs.Count && i < rest.Count; i++) if (rest[i].Name == null && outs.TryGetValue(defs[i].Name, out var v)) byPos[i + 2] = v; }
+                        return (0, outs, byPos);
+                    }
+                case "sp_getapplock":
+                    {
+                        var owner = A("@LockOwner", 2) ?? "Transaction"; bool tran = owner.Equals("Transaction", StringComparison.OrdinalIgnoreCase);
+                        if (tran && tranCount == 0) { W.Message(true, 1223, 16, "Cannot obtain a lock on resource because the lock owner is 'Transaction' and there is no open transaction."); return (-999, outs, byPos); }
+                        var to = A("@LockTimeout", 3);
+                        return (Srv.GetAppLock(this, A("@Resource", 0), tran, to == null ? -1 : int.Parse(to)), outs, byPos);
+                    }
+                case "sp_releaseapplock": return (Srv.ReleaseAppLock(this, A("@Resource", 0)), outs, byPos);
+                case "sp_rename":
+                    {
+                        var old = A("@objname", 0); var nn = A("@newname", 1); var type = A("@objtype", 2);
+                        if (type != null && type.Equals("COLUMN", StringComparison.OrdinalIgnoreCase)) { var p = old.Split('.'); Exec($"ALTER TABLE [{p[p.Length - 2]}] RENAME COLUMN [{p[p.Length - 1]}] TO [{nn}]"); }
+                        else Exec($"ALTER TABLE [{old.Split('.').Last()}] RENAME TO [{nn}]");
+                        Db.Reload(Conn); return (0, outs, byPos);
+                    }
+            }
+            if (!Db.Modules.TryGetValue(name, out var m) || m.Type != "P") throw new SqlError(2812, $"Could not find stored procedure '{name}'.");
+            Parser.Module(m);
+            if (caller.Depth > 30) throw new SqlError(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).");
+            var fr = new Frame { InProc = true, Depth = caller.Depth + 1 };
+            for (int i = 0; i < m.Params.Count; i++)
+            {
+                var d = m.Params[i];
+                var a = args.FirstOrDefault(x => d.Name.Equals(x.Name, StringComparison.OrdinalIgnoreCase)) ?? (i < args.Count && args[i].Name == null ? args[i] : null);
+                fr.Types[d.Name] = d.Type;
+                if (a == null || a.Default)
+                {
+                    if (d.Default == null && !d.Output) throw new SqlError(201, $"Procedure or function '{m.Name}' expects parameter '{d.Name}', which was not supplied.");
+                    fr.Vars[d.Name] = d.Default == null ? null : Values.Coerce(d.Type, Scalar(d.Default, fr));
+                }
+                else fr.Vars[d.Name] = Values.Coerce(d.Type, a.Value);
+            }
+            var unknown = args.FirstOrDefault(a => a.Name != null && !m.Params.Any(d => d.Name.Equals(a.Name, StringComparison.OrdinalIgnoreCase)));
+            if (unknown != null) throw new SqlError(8145, $"{unknown.Name} is not a parameter for procedure {m.Name}.");
+            int ret = 0; bool savedNocount = nocount; // SET options of a procedure end with it
+            try { foreach (var s in m.Body) ExecStmt(s, fr); }
+            catch (ReturnSignal rs) { ret = rs.Value == null ? 0 : Convert.ToInt32(Values.Num(rs.Value, true)); }
+            finally { nocount = savedNocount; }
+            for (int i = 0; i < m.Params.Count; i++)
+                if (m.Params[i].Output) { outs[m.Params[i].Name] = fr.Vars[m.Params[i].Name]; byPos[i] = fr.Vars[m.Params[i].Name]; }
+            return (ret, outs, byPos);
+        }
+
+        object CallScalar(Module m, object[] args)
+        {
+            Parser.Module(m);
+            var fr = new Frame { InProc = true, Depth = 1 };
+            for (int i = 0; i < m.Params.Count; i++)
+            {
+                var d = m.Params[i]; fr.Types[d.Name] = d.Type;
+                fr.Vars[d.Name] = i < args.Length ? Values.Coerce(d.Type, args[i]) : d.Default == null ? null : Scalar(d.Default, fr);
+            }
+            var saved = W; W = new TokenWriter();
+            try { foreach (var s in m.Body) ExecStmt(s, fr); }
+            catch (ReturnSignal rs) { return Values.Coerce(m.ReturnType, rs.Value); }
+            finally { W = saved; }
+            return null;
+        }
+
+        // ---------------- DDL ----------------
+
+        static string LastName(List<Tok> t, ref int i) { string n = t[i].V; i++; while (i + 1 < t.Count && t[i].Is(".")) { n = t[i + 1].V; i += 2; } return n; }
+
+        void Create(SimpleS s, Frame f)
+        {
+            var t = s.T; bool alter = t[0].Is("ALTER"); int i = 1;
+            if (t[i].Is("OR") && t[i + 1].Is("ALTER")) { alter = true; i += 2; }
+            var kind = t[i].U; i++;
+            if (kind == "UNIQUE" || kind == "CLUSTERED" || kind == "NONCLUSTERED")
+            {
+                bool unique = kind == "UNIQUE"; while (!t[i].Is("INDEX")) i++;
+                i++; var ix = t[i].V; i += 2; var tbl = LastName(t, ref i);
+                CreateIndex(unique, ix, tbl, t, i); return;
+            }
+            switch (kind)
+            {
+                case "TABLE":
+                    {
+                        if (alter) { AlterTable(t, f); return; }
+                        var nameTok = t[i]; var name = LastName(t, ref i);
+                        bool temp = name.StartsWith("#");
+                        var (sql, ident, identType, rowid) = TSql.CreateTable(t, i);
+                        var q = TSql.Rewrite(sql);
+                        if (temp) q.Insert(1, Tok.W("TEMP"));
+                        if (temp) { int ni = q.FindIndex(x => x.V == name); if (ni >= 0) q[ni] = new Tok(TK.Ident, name); }
+                        Exec(TSql.Join(q));
+                        if (ident != null)
+                        {
+                            using (var c = Conn.CreateCommand()) { c.CommandText = "INSERT OR REPLACE INTO __identity VALUES (@t, @c)"; c.Parameters.AddWithValue("@t", name); c.Parameters.AddWithValue("@c", ident); c.ExecuteNonQuery(); }
+                            if (!rowid) Exec($"CREATE {(temp ? "TEMP " : "")}TRIGGER [__ident_{name}] AFTER INSERT ON [{name}] FOR EACH ROW WHEN NEW.[{ident}] IS NULL BEGIN UPDATE [{name}] SET [{ident}] = (SELECT IFNULL(MAX([{ident}]), 0) + 1 FROM [{name}]) WHERE rowid = NEW.rowid; END");
+                        }
+                        Changed(); return;
+                    }
+                case "INDEX": { var ix = t[i].V; i += 2; var tbl = LastName(t, ref i); CreateIndex(false, ix, tbl, t, i); return; }
+                case "VIEW":
+                    {
+                        var name = LastName(t, ref i);
+                        while (!t[i].Is("AS")) i++;
+                        var body = Prep(t.GetRange(i + 1, t.Count - i - 1), f);
+                        if (alter) Exec($"DROP VIEW IF EXISTS [{name}]");
+                        else if (Db.ObjectTypes.ContainsKey(name)) throw new SqlError(2714, $"There is already an object named '{name}' in the database.");
+                        Exec($"CREATE VIEW [{name}] AS " + TSql.Join(body));
+                        Changed(); return;
+                    }
+                case "PROCEDURE": case "PROC": case "FUNCTION": case "TRIGGER":
+                    {
+                        var name = LastName(t, ref i);
+                        string type = kind == "TRIGGER" ? "TR" : kind == "FUNCTION" ? (t.Any(x => x.Is("RETURNS")) && t[t.FindIndex(x => x.Is("RETURNS")) + 1].Is("TABLE") ? "IF" : "FN") : "P";
+                        if (!alter && Db.Modules.ContainsKey(name)) throw new SqlError(2714, $"There is already an object named '{name}' in the database.");
+                        var src = s.Src ?? TSql.Join(t);
+                        var m = new Module { Name = name, Type = type, Source = src };
+                        if (type != "TR") Parser.Module(m); // syntax check now, as SQL Server does
+                        using (var c = Conn.CreateCommand()) { c.CommandText = "INSERT OR REPLACE INTO __procs VALUES (@n, @t, @s)"; c.Parameters.AddWithValue("@n", name); c.Parameters.AddWithValue("@t", type); c.Parameters.AddWithValue("@s", src); c.ExecuteNonQuery(); }
+                        if (type == "TR") W.Message(false, 0, 0, $"Trigger '{name}' is kept but not run by the SQL Server stand-in.");
+                        Changed(); return;
+                    }
+                case "DATABASE":
+                    {
+                        if (alter) return;
+                        var name = t[i].V;
+                        if (Srv.Exists(name)) throw new SqlError(1801, $"Database '{name}' already exists. Choose a different database name.");
+                        Srv.Get(name); return;
+                    }
+                default: return; // SCHEMA, TYPE, USER, LOGIN, ROLE, STATISTICS, SYNONYM: nothing to keep
+            }
+        }
+
+        void CreateIndex(bool unique, string ix, string tbl, List<Tok> t, int i)
+        {
+            int e = TSql.Close(t, i);
+            var cols = t.GetRange(i, e - i);
+            var q = new List<Tok> { Tok.W("CREATE") }; if (unique) q.Add(Tok.W("UNIQUE"));
+            q.AddRange(new[] { Tok.W("INDEX"), Tok.W("IF"), Tok.W("NOT"), Tok.W("EXISTS"), new Tok(TK.Ident, tbl + "__" + ix), Tok.W("ON"), new Tok(TK.Ident, tbl) });
+            q.AddRange(cols);
+            int w = t.FindIndex(e, x => x.Is("WHERE"));
+            if (w > 0) { int we = w + 1; while (we < t.Count && !t[we].Is("WITH") && !t[we].Is("ON")) we++; q.AddRange(t.GetRange(w, we - w)); }
+            Exec(TSql.Join(TSql.Rewrite(q))); Changed();
+        }
+
+        void AlterTable(List<Tok> t, Frame f)
+        {
+            int i = 2; var name = LastName(t, ref i);
+            if (i >= t.Count) return;
+            if (t[i].Is("WITH") || t[i].Is("NOCHECK") || t[i].Is("CHECK")) return;
+            if (t[i].Is("ADD"))
+            {
+                foreach (var def in TSql.SplitCommas(t, i + 1, t.Count))
+                {
+                    if (def.Count == 0 || def[0].Is("CONSTRAINT") || def[0].Is("PRIMARY") || def[0].Is("FOREIGN") || def[0].Is("UNIQUE") || def[0].Is("CHECK")) continue;
+                    var ct = new List<Tok> { Tok.W("CREATE"), Tok.W("TABLE"), Tok.W("x"), Tok.O("(") }; ct.AddRange(def); ct.Add(Tok.O(")"));
+                    var (sql, ident, _, _) = TSql.CreateTable(ct, 3);
+                    var col = TSql.Rewrite(sql.GetRange(4, sql.Count - 5));
+                    int d = col.FindIndex(x => x.Is("DEFAULT"));
+                    if (d >= 0 && d + 1 < col.Count && col[d + 1].Is("(") && col.Skip(d + 2).Any(x => x.K == TK.Word && !x.Is("NULL")))
+                    {
+                        int de = TSql.Close(col, d + 1);
+                        var dv = Scalar(col.GetRange(d + 2, de - d - 3), f);
+                        col.RemoveRange(d + 1, de - d - 1); col.Insert(d + 1, dv == null ? Tok.W("NULL") : dv is string ds ? Tok.S(ds) : new Tok(TK.Num, Values.Text(dv)));
+                    }
+                    if (ident != null) { int nn = col.FindIndex(x => x.Is("NOT")); if (nn >= 0) col.RemoveRange(nn, 2); }
+                    Exec($"ALTER TABLE [{name}] ADD COLUMN " + TSql.Join(col));
+                    if (ident != null)
+                    {
+                        Exec($"UPDATE [{name}] SET [{ident}] = rowid");
+                        using (var c = Conn.CreateCommand()) { c.CommandText = "INSERT OR REPLACE INTO __identity VALUES (@t, @c)"; c.Parameters.AddWithValue("@t", name); c.Parameters.AddWithValue("@c", ident); c.ExecuteNonQuery(); }
+                        Exec($"CREATE TRIGGER IF NOT EXISTS [__ident_{name}] AFTER INSERT ON [{name}] FOR EACH ROW WHEN NEW.[{ident}] IS NULL BEGIN UPDATE [{name}] SET [{ident}] = (SELECT IFNULL(MAX([{ident}]), 0) + 1 FROM [{name}]) WHERE rowid = NEW.rowid; END");
+                    }
+                }
+                Changed(); return;
+            }
+            if (t[i].Is("DROP") && t[i + 1].Is("COLUMN"))
+            {
+                foreach (var c in TSql.SplitCommas(t, i + 2, t.Count)) Exec($"ALTER TABLE [{name}] DROP COLUMN [{c[c.Count - 1].V}]");
+                Changed(); return;
+            }
+            // ALTER COLUMN (SQLite keeps any value in any column), DROP CONSTRAINT, ENABLE/DISABLE TRIGGER: nothing to do
+        }
+
+        void Drop(List<Tok> t, Frame f)
+        {
+            var kind = t[1].U; int i = 2; bool ifExists = false;
+            if (i + 1 < t.Count && t[i].Is("IF") && t[i + 1].Is("EXISTS")) { ifExists = true; i += 2; }
+            var names = new List<(string name, string table)>();
+            foreach (var it in TSql.SplitCommas(t, i, t.Count))
+            {
+                int k = 0; var n = LastName(it, ref k); string tbl = null;
+                if (kind == "INDEX")
+                {
+                    if (k < it.Count && it[k].Is("ON")) { k++; tbl = LastName(it, ref k); }
+                    else if (it.Count >= 3 && it[it.Count - 2].Is(".")) { tbl = it[it.Count - 3].V; }
+                }
+                names.Add((n, tbl));
+            }
+            foreach (var (n, tbl) in names)
+            {
+                switch (kind)
+                {
+                    case "TABLE":
+                        if (!ifExists && !Exists("table", n)) throw new SqlError(3701, $"Cannot drop the table '{n}', because it does not exist or you do not have permission.");
+                        Exec($"DROP TABLE IF EXISTS [{n}]"); Exec($"DELETE FROM __identity WHERE tbl = '{n.Replace("'", "''")}'"); break;
+                    case "VIEW":
+                        if (!ifExists && !Exists("view", n)) throw new SqlError(3701, $"Cannot drop the view '{n}', because it does not exist or you do not have permission.");
+                        Exec($"DROP VIEW IF EXISTS [{n}]"); break;
+                    case "PROCEDURE": case "PROC": case "FUNCTION": case "TRIGGER":
+                        if (!ifExists && !Db.Modules.ContainsKey(n)) throw new SqlError(3701, $"Cannot drop the {kind.ToLowerInvariant()} '{n}', because it does not exist or you do not have permission.");
+                        using (var c = Conn.CreateCommand()) { c.CommandText = "DELETE FROM __procs WHERE name = @n"; c.Parameters.AddWithValue("@n", n); c.ExecuteNonQuery(); }
+                        break;
+                    case "INDEX": Exec($"DROP INDEX IF EXISTS [{tbl}__{n}]"); break;
+                    case "DATABASE":
+                        if (!Srv.Exists(n)) { if (ifExists) break; throw new SqlError(3701, $"Cannot drop the database '{n}', because it does not exist or you do not have permission."); }
+                        if (n.Equals(Db.Name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3702, $"Cannot drop database \"{n}\" because it is currently in use.");
+                        if (conns.TryGetValue(n, out var cc)) { cc.c.Dispose(); conns.Remove(n); }
+                        Srv.Drop(n); break;
+                }
+            }
+            Changed();
+        }
+
+        bool Exists(string type, string name)
+        {
+            using var c = Conn.CreateCommand();
+            c.CommandText = "SELECT COUNT(*) FROM sqlite_master WHERE type = @t AND name = @n COLLATE NOCASE UNION ALL SELECT COUNT(*) FROM temp.sqlite_master WHERE type = @t AND name = @n COLLATE NOCASE";
+            c.Parameters.AddWithValue("@t", type); c.Parameters.AddWithValue("@n", name);
+            using var r = c.ExecuteReader(); long n = 0; while (r.Read()) n += r.GetInt64(0); return n > 0;
+        }
+
+        void Changed() { Db.Reload(Conn); EnsureUdfs(); }
+
+        void Backup(List<Tok> t)
+        {
+            var db = t[2].V; var path = t.FirstOrDefault(x => x.K == TK.Str)?.V;
+            if (path == null) throw new SqlError(3201, "BACKUP needs TO DISK = 'path'.");
+            if (File.Exists(path)) File.Delete(path);
+            var old = Db.Name; Use(db);
+            try { using var c = Conn.CreateCommand(); c.CommandText = "VACUUM INTO @p"; c.Parameters.AddWithValue("@p", path); c.ExecuteNonQuery(); }
+            catch (Exception ex) { throw new SqlError(3201, $"Cannot open backup device '{path}'. {ex.Message}"); }
+            finally { Use(old); }
+            W.Message(false, 3014, 0, $"BACKUP DATABASE successfully processed.");
+        }
+
+        void Restore(List<Tok> t)
+        {
+            var db = t[2].V; var path = t.FirstOrDefault(x => x.K == TK.Str)?.V;
+            if (path == null || !File.Exists(path)) throw new SqlError(3201, $"Cannot open backup device '{path}'. Operating system error 2(The system cannot find the file specified.).");
+            if (db.Equals(Db.Name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3101, "Exclusive access could not be obtained because the database is in use.");
+            if (conns.TryGetValue(db, out var cc)) { cc.c.Dispose(); conns.Remove(db); }
+            Srv.Drop(db); File.Copy(path, Srv.FileOf(db)); Srv.Get(db);
+            W.Message(false, 3014, 0, "RESTORE DATABASE successfully processed.");
+        }
+
+        // ---------------- functions of the SQLite connection that read the session ----------------
+
+        public object ObjectId(string name, string type)
+        {
+            if (name == null) return null;
+            var n = name.Replace("[", "").Replace("]", "");
+            if (n.StartsWith("tempdb..") || n.StartsWith("tempdb.dbo.")) { n = n.Substring(n.LastIndexOf('.') + 1); return Exists("table", n) ? (object)(long)Database.ObjectId(n) : null; }
+            n = n.Split('.').Last();
+            if (!Db.ObjectTypes.TryGetValue(n, out var ot)) return null;
+            if (type != null && !type.Trim().Equals(ot, StringComparison.OrdinalIgnoreCase) && !(type.Trim() == "P" && ot == "P")) return null;
+            return (long)Database.ObjectId(n);
+        }
+
+        public object ColLength(string table, string col)
+        {
+            if (table == null || col == null) return null;
+            var tn = table.Replace("[", "").Replace("]", "").Split('.').Last();
+            using var c = Conn.CreateCommand(); c.CommandText = "SELECT type FROM pragma_table_info(@t) WHERE name = @c COLLATE NOCASE";
+            c.Parameters.AddWithValue("@t", tn); c.Parameters.AddWithValue("@c", col);
+            var type = c.ExecuteScalar() as string;
+            if (type == null) return null;
+            var ci = Values.FromDecl("", type);
+            if (ci == null) return 8L;
+            return ci.T switch { WT.Int => 4L, WT.BigInt => 8L, WT.Bit => 1L, WT.SmallInt => 2L, WT.TinyInt => 1L, WT.Guid => 16L, WT.DateTime => 8L, WT.Decimal => 9L, WT.Float => 8L, _ => ci.Max ? -1L : (long)(TSql.TypeBase(type).StartsWith("n") ? ci.Prec * 2 : ci.Prec) };
+        }
+
+        public object IdentCurrent(string table)
+        {
+            var tn = table?.Replace("[", "").Replace("]", "").Split('.').Last();
+            if (tn == null || !Db.Identity.TryGetValue(tn, out var col)) return null;
+            using var c = Conn.CreateCommand(); c.CommandText = $"SELECT MAX([{col}]) FROM [{tn}]"; return c.ExecuteScalar();
+        }
+    }
+}
