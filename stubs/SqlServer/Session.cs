@@ -29,7 +29,7 @@ namespace SqlServerStandIn
         public Database Db; public SqliteConnection Conn; public string User = "sa", App = "";
         public SqlError LastError;
         readonly Dictionary<string, (SqliteConnection c, int ver)> conns = new Dictionary<string, (SqliteConnection, int)>(StringComparer.OrdinalIgnoreCase);
-        int tranCount; long tranId; object identity; long rowcount; bool nocount; string loginDb;
+        int tranCount; long tranId; object identity; long rowcount; bool nocount, browse, fmtOnly; string loginDb;
         TokenWriter W = new TokenWriter();
         readonly Dictionary<int, (string decl, string sql)> prepared = new Dictionary<int, (string, string)>();
         int nextHandle = 1;
@@ -101,7 +101,7 @@ namespace SqlServerStandIn
         void Reset()
         {
             if (tranCount > 0) { try { Exec("ROLLBACK"); } catch { } tranCount = 0; }
-            Srv.ReleaseAll(this, false); nocount = false; LastError = null;
+            Srv.ReleaseAll(this, false); nocount = browse = fmtOnly = false; LastError = null;
             if (!Db.Name.Equals(loginDb, StringComparison.OrdinalIgnoreCase)) Use(loginDb);
             try { Exec("SELECT 1"); foreach (var n in TempTables()) Exec($"DROP TABLE temp.[{n}]"); } catch { }
         }
@@ -393,6 +393,8 @@ namespace SqlServerStandIn
             }
         }
 
+        List<(string table, string column, bool key, bool identity, bool nullable)> lastSchema;
+
         (List<string> names, List<string> decls, List<object[]> rows, int affected) Query(List<Tok> src, Frame f, bool prepped = false)
         {
             var t = prepped ? src : Prep(src, f);
@@ -400,6 +402,22 @@ namespace SqlServerStandIn
             using var r = cmd.ExecuteReader();
             var rows = new List<object[]>(); var names = new List<string>(); var decls = new List<string>();
             int n = r.FieldCount;
+            lastSchema = null;
+            if (browse && n > 0)
+            {
+                try
+                {
+                    lastSchema = new List<(string, string, bool, bool, bool)>();
+                    foreach (System.Data.DataRow sr in r.GetSchemaTable().Rows)
+                    {
+                        string tbl = sr["BaseTableName"] as string, col = sr["BaseColumnName"] as string;
+                        bool key = sr["IsKey"] is bool k && k, nul = !(sr["AllowDBNull"] is bool an) || an;
+                        bool ident = tbl != null && col != null && Db.Identity.TryGetValue(tbl, out var ic) && ic.Equals(col, StringComparison.OrdinalIgnoreCase);
+                        lastSchema.Add((tbl, col, key, ident, nul)); Log($"  schema {tbl}.{col} key={key} ident={ident} null={nul}");
+                    }
+                }
+                catch (Exception ex) { Log("schema: " + ex.Message); lastSchema = null; }
+            }
             for (int i = 0; i < n; i++) names.Add(r.GetName(i));
             while (r.Read())
             {
@@ -421,7 +439,17 @@ namespace SqlServerStandIn
         void Send(List<string> names, List<string> decls, List<object[]> rows, Frame f)
         {
             var cols = names.Select((n, i) => Values.Column(n, decls[i], rows, i)).ToList();
+            var schema = lastSchema;
+            if (schema != null && schema.Count == cols.Count)
+                for (int i = 0; i < cols.Count; i++)
+                {
+                    var sc = schema[i]; var c = cols[i];
+                    c.BaseTable = sc.table; c.BaseColumn = sc.column; c.Key = sc.key;
+                    c.Flags = (ushort)(sc.identity ? 0x10 : (sc.nullable ? 0x01 : 0) | (sc.table != null ? 0x08 : 0));
+                }
             W.ColMetadata(cols);
+            if (browse && schema != null && schema.Count == cols.Count) W.BrowseInfo(cols);
+            if (fmtOnly) rows = new List<object[]>();
             foreach (var row in rows) W.Row(cols, row);
             W.Done(DoneToken(f), (ushort)(TokenWriter.More | (nocount ? 0 : TokenWriter.Count)), rows.Count);
             rowcount = rows.Count;

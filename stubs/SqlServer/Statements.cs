@@ -121,6 +121,7 @@ namespace SqlServerStandIn
         /// <summary>INSERT/UPDATE/DELETE and WITH: T-SQL forms (OUTPUT, UPDATE ... FROM, DELETE a FROM ...) into SQLite ones.</summary>
         void Dml(List<Tok> t0, Frame f)
         {
+            if (fmtOnly) { Affected(0, f); return; }
             var t = Prep(t0, f);
             string verb = t[0].U;
             if (verb == "INSERT" && !t[1].Is("INTO")) t.Insert(1, Tok.W("INTO"));
@@ -235,6 +236,8 @@ namespace SqlServerStandIn
                 Assign(f, name, Scalar(expr, f)); return;
             }
             if (t.Count > 2 && t[1].Is("NOCOUNT")) { nocount = t[2].Is("ON"); return; }
+            if (t.Count > 2 && t[1].Is("NO_BROWSETABLE")) { browse = t[2].Is("ON"); return; }
+            if (t.Count > 2 && t[1].Is("FMTONLY")) { fmtOnly = t[2].Is("ON"); return; }
             // SET ANSI_NULLS, QUOTED_IDENTIFIER, XACT_ABORT, DATEFORMAT, TRANSACTION ISOLATION LEVEL, IDENTITY_INSERT ...: nothing to do here
         }
 

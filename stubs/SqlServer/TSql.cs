@@ -122,7 +122,7 @@ namespace SqlServerStandIn
 
         static readonly Dictionary<string, string> Renames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
             { "ISNULL", "IFNULL" }, { "LEN", "tsql_len" }, { "LEFT", "tsql_left" }, { "RIGHT", "tsql_right" }, { "GETUTCDATE", "getutcdate" },
-            { "SYSDATETIME", "getdate" }, { "CURRENT_TIMESTAMP", "getdate()" }, { "CEILING", "tsql_ceiling" }, { "FLOOR", "tsql_floor" }, {"POWER","tsql_power"},
+            { "SYSDATETIME", "getdate" }, { "SYSUTCDATETIME", "getutcdate" }, { "CURRENT_TIMESTAMP", "getdate()" }, { "CEILING", "tsql_ceiling" }, { "FLOOR", "tsql_floor" }, {"POWER","tsql_power"},
             { "SUSER_SNAME", "tsql_user" }, { "SUSER_NAME", "tsql_user" }, { "USER_NAME", "tsql_user" }, {"ROUND","tsql_round"}, {"CONCAT","tsql_concat"}, {"STR", "tsql_str"}, {"ERROR_MESSAGE", "tsql_error_message"} };
 
         /// <summary>Plain rewrite of one T-SQL statement into SQLite SQL.</summary>
@@ -192,6 +192,20 @@ namespace SqlServerStandIn
                         sub.Add(Tok.O(")"));
                         t.RemoveRange(i, e - i); t.InsertRange(i, Rewrite(sub, inlineFunction)); i += sub.Count - 1; continue;
                     }
+                }
+            }
+            // (VALUES (..), (..)) AS x(a, b)  ->  (SELECT column1 AS a, column2 AS b FROM (VALUES ...)) AS x
+            for (int i = 0; i + 1 < t.Count; i++)
+            {
+                if (!(t[i].Is("(") && t[i + 1].Is("VALUES"))) continue;
+                int e = Close(t, i);
+                if (e + 2 < t.Count && t[e].Is("AS") && t[e + 1].IsName && t[e + 2].Is("("))
+                {
+                    int ce = Close(t, e + 2); var names = SplitCommas(t, e + 3, ce - 1);
+                    var sel = new List<Tok> { Tok.O("("), Tok.W("SELECT") };
+                    for (int k = 0; k < names.Count; k++) { if (k > 0) sel.Add(Tok.O(",")); sel.AddRange(new[] { Tok.W("column" + (k + 1)), Tok.W("AS"), names[k][0] }); }
+                    sel.Add(Tok.W("FROM")); sel.AddRange(t.GetRange(i, e - i)); sel.Add(Tok.O(")"));
+                    t.RemoveRange(e + 2, ce - e - 2); t.RemoveRange(i, e - i); t.InsertRange(i, sel);
                 }
             }
             // SELECT lists: TOP n, alias = expr

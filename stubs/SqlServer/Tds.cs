@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Numerics;
 using System.Text;
 
@@ -15,6 +16,7 @@ namespace SqlServerStandIn
     class ColInfo
     {
         public string Name; public WT T; public byte Prec = 38, Scale; public bool Max;
+        public ushort Flags = 0x0009; public string BaseTable, BaseColumn; public bool Key; // browse mode
         public ColInfo(string name, WT t) { Name = name; T = t; }
     }
 
@@ -327,7 +329,25 @@ namespace SqlServerStandIn
         public void ColMetadata(IList<ColInfo> cols)
         {
             w.Write((byte)0x81); w.Write((ushort)cols.Count);
-            foreach (var c in cols) { w.Write(0); w.Write((ushort)0x0009); TypeInfo(c); BVar(c.Name); }
+            foreach (var c in cols) { w.Write(0); w.Write(c.Flags); TypeInfo(c); BVar(c.Name); }
+        }
+
+        /// <summary>Browse mode (SET NO_BROWSETABLE ON): base tables and key columns, for SqlCommandBuilder.</summary>
+        public void BrowseInfo(IList<ColInfo> cols)
+        {
+            var tables = cols.Where(c => !string.IsNullOrEmpty(c.BaseTable)).Select(c => c.BaseTable).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            var tb = new MemoryStream(); var tw = new BinaryWriter(tb);
+            foreach (var t in tables) { tw.Write((byte)1); tw.Write((ushort)t.Length); tw.Write(Encoding.Unicode.GetBytes(t)); }
+            w.Write((byte)0xA4); w.Write((ushort)tb.Length); w.Write(tb.ToArray());
+            var cb = new MemoryStream(); var cw = new BinaryWriter(cb);
+            for (int i = 0; i < cols.Count; i++)
+            {
+                var c = cols[i]; int tn = string.IsNullOrEmpty(c.BaseTable) ? 0 : tables.FindIndex(t => t.Equals(c.BaseTable, StringComparison.OrdinalIgnoreCase)) + 1;
+                bool diff = tn > 0 && !string.IsNullOrEmpty(c.BaseColumn) && c.BaseColumn != c.Name;
+                cw.Write((byte)(i + 1)); cw.Write((byte)tn); cw.Write((byte)((tn == 0 ? 0x04 : 0) | (c.Key ? 0x08 : 0) | (diff ? 0x20 : 0)));
+                if (diff) { cw.Write((byte)c.BaseColumn.Length); cw.Write(Encoding.Unicode.GetBytes(c.BaseColumn)); }
+            }
+            w.Write((byte)0xA5); w.Write((ushort)cb.Length); w.Write(cb.ToArray());
         }
 
         public void Row(IList<ColInfo> cols, object[] vals)
