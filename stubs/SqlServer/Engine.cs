@@ -31,7 +31,8 @@ namespace SqlServerStandIn
             if (m.Contains("NOT NULL constraint failed")) return new SqlError(515, $"Cannot insert the value NULL into column '{Tail("failed:")}'; column does not allow nulls. INSERT fails.");
             if (m.Contains("FOREIGN KEY constraint failed")) return new SqlError(547, "The statement conflicted with a FOREIGN KEY constraint.");
             if (m.Contains("syntax error") || m.Contains("incomplete input")) return new SqlError(102, "Incorrect syntax: " + m, 15);
-            if (m.Contains("already exists")) return new SqlError(2714, "There is already an object named " + m);
+            var ae = System.Text.RegularExpressions.Regex.Match(m, @"(?:table|view|index|trigger) (\S+) already exists");
+            if (ae.Success) return new SqlError(2714, $"There is already an object named '{ae.Groups[1].Value.Trim('\"', '[', ']')}' in the database.");
             return new SqlError(50000, m);
         }
     }
@@ -41,13 +42,21 @@ namespace SqlServerStandIn
         public static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
         public const string DateFormat = "yyyy-MM-dd HH:mm:ss.fff";
 
+        /// <summary>A date and time at the precision of SQL Server's datetime (1/300 s), as text.</summary>
+        public static string DateText(DateTime d)
+        {
+            var t300 = Math.Round(d.TimeOfDay.Ticks / 10000.0 * 0.3);
+            var r = d.Date.AddTicks((long)Math.Round(t300 / 0.3 * 10000));
+            return r.ToString(DateFormat, Inv);
+        }
+
         /// <summary>A value of the client or of T-SQL into what SQLite stores.</summary>
         public static object ToSqlite(object v) => v switch
         {
             null => null,
             DBNull _ => null,
             bool b => b ? 1L : 0L,
-            DateTime d => d.ToString(DateFormat, Inv),
+            DateTime d => DateText(d),
             Guid g => g.ToString("D").ToUpperInvariant(),
             decimal m => (double)m,
             float f => (double)f,
@@ -205,7 +214,7 @@ namespace SqlServerStandIn
                 case WT.Bit: return Convert.ToDouble(Num(v, false)) != 0 ? 1L : 0L;
                 case WT.Float: return Convert.ToDouble(Num(v, false));
                 case WT.Decimal: { var d = Convert.ToDouble(Num(v, false)); return c.Scale < 38 && TSql.TypeBase(type) != "decimal" || type.Contains(',') ? Math.Round(d, c.Scale) : d; }
-                case WT.DateTime: return Date(v)?.ToString(DateFormat, Inv);
+                case WT.DateTime: return Date(v) is DateTime dtv ? DateText(dtv) : null;
                 case WT.Guid: return v is byte[] b ? new Guid(b).ToString("D").ToUpperInvariant() : v.ToString().ToUpperInvariant();
                 case WT.NVarChar:
                     {
@@ -357,7 +366,7 @@ namespace SqlServerStandIn
     /// <summary>T-SQL built-in functions as SQLite functions.</summary>
     static class Builtins
     {
-        static string DS(DateTime d) => d.ToString(Values.DateFormat, Values.Inv);
+        static string DS(DateTime d) => Values.DateText(d);
 
         static DateTime Add(string part, long n, DateTime d) => part switch
         {

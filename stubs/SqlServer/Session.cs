@@ -427,9 +427,36 @@ namespace SqlServerStandIn
                 rows.Add(row);
             }
             if (decls.Count == 0) for (int i = 0; i < n; i++) decls.Add(SafeDecl(r, i));
+            var hints = TypeHints(t);
+            for (int i = 0; i < n && i < hints.Count; i++)
+                if (hints[i] != null && (decls[i] == "" || decls[i] == "INTEGER" || decls[i] == "REAL" || decls[i] == "TEXT" || decls[i] == "BLOB")) decls[i] = hints[i];
             int affected = r.RecordsAffected;
             r.Close();
             return (names, decls, rows, n > 0 ? rows.Count : affected);
+        }
+
+        /// <summary>Types of select items that are a CAST or CONVERT (SQLite keeps no type for expressions).</summary>
+        static List<string> TypeHints(List<Tok> t)
+        {
+            var l = new List<string>();
+            int j = 0, d0 = 0;
+            for (; j < t.Count; j++) { if (t[j].Is("(")) d0++; else if (t[j].Is(")")) d0--; else if (d0 == 0 && t[j].Is("SELECT")) break; }
+            if (j >= t.Count) return l;
+            j++; if (j < t.Count && (t[j].Is("DISTINCT") || t[j].Is("ALL"))) j++;
+            int d = 0, e = j;
+            for (; e < t.Count; e++) { if (t[e].Is("(")) d++; else if (t[e].Is(")")) d--; else if (d == 0 && (t[e].Is("FROM") || t[e].Is("WHERE") || t[e].Is("UNION") || t[e].Is("ORDER") || t[e].Is("GROUP") || t[e].Is("LIMIT"))) break; }
+            foreach (var it0 in TSql.SplitCommas(t, j, e))
+            {
+                var it = it0; if (it.Count > 2 && it[it.Count - 2].Is("AS")) it = it.GetRange(0, it.Count - 2);
+                string h = null;
+                if (it.Count > 3 && it[1].Is("(") && TSql.Close(it, 1) == it.Count)
+                {
+                    if (it[0].Is("tsql_convert") && it[2].K == TK.Str) h = it[2].V;
+                    else if (it[0].Is("tsql_cast") && it[it.Count - 2].K == TK.Str) h = it[it.Count - 2].V;
+                }
+                l.Add(h);
+            }
+            return l;
         }
 
         static string SafeDecl(SqliteDataReader r, int i) { try { return r.GetDataTypeName(i); } catch { return ""; } }
