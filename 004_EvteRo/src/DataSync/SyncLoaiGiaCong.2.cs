@@ -19,7 +19,7 @@ namespace EvteRo.DataSync
         public double DonGiaGC { get; set; }
 
     }
-    public class SyncLoaiGiaCong : SyncAllAdapter<LoaiGiaCongItem>
+    public partial class SyncLoaiGiaCong : SyncAllAdapter<LoaiGiaCongItem>
     {
         public static new SyncLoaiGiaCong Self => (SyncLoaiGiaCong)self;
         public SyncLoaiGiaCong() : base("S00T_LoaiGC", "MaGC") { }

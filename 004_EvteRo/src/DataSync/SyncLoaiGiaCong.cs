@@ -4,7 +4,7 @@ using static EvteRo.DataSync.SyncHangHoa;
 
 namespace EvteRo.DataSync
 {
-	public class SyncLoaiGiaCong
+	public partial class SyncLoaiGiaCong
 	{
 		/// <summary>
 		/// Tìm kiếm loại gia công theo mã
