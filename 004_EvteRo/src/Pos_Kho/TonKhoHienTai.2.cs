@@ -29,6 +29,8 @@ namespace EvteRo.Pos_Kho
 
         private readonly HashMap<TonKhoHienTaiRow> _Cache = new HashMap<TonKhoHienTaiRow>();
 
+        public static readonly TonKhoHienTai Shared = new TonKhoHienTai();
+
         public TonKhoHienTai()
         {
             // With no UI context present, the base SynchronizationContext posts to the thread
