@@ -114,7 +114,7 @@ namespace EvteRo.Pos_Kho
         /// <summary>
         /// Hàm fetch string hiển thị (Dùng làm OnFetchStock Delegate)
         /// </summary>
-        private string FetchStockFromDb(string maBienThe, string maKho)
+        public string FetchStockFromDb(string maBienThe, string maKho)
         {
             try
             {

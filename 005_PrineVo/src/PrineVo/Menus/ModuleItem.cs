@@ -117,6 +117,10 @@ namespace PrineVo.Menus
         public ModuleItem BangKeBottom(Type type) { return AddMenu(type, MenuItemPosition.Bottom); }
         public ModuleItem BangKeTop(Type type) { return AddMenu(type, MenuItemPosition.Top); }
         public ModuleItem RightItem(Type type) { return AddMenu(type, MenuItemPosition.Right); }   
+        public ModuleItem TopItem<T>() { return TopItem(typeof(T)); }
+        public ModuleItem BottomItem<T>() { return BottomItem(typeof(T)); }
+        public ModuleItem BangKeBottom<T>() { return BangKeBottom(typeof(T)); }
+        public ModuleItem RightItem<T>() { return RightItem(typeof(T)); }
         /// <summary>
         /// The type must carry MenuFormAttribute, otherwise ArgumentException. The form name
         /// defaults to the class name. The title falls back from the attribute title to the
