@@ -176,6 +176,23 @@ namespace PrineVo
 
 		public bool UseCustomBackColor { get; set; }
 
+		/// <summary>
+		/// When set, a new item and a cleared form leave the editor empty (MinDate) instead of
+		/// putting the current time in it.
+		/// </summary>
+		public bool SkipInitValue { get; set; }
+
+		/// <summary>The picker's lower bound, which the editor also uses as its empty value.</summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public DateTime MinDate => datePicker.MinDate;
+
+		/// <summary>Empties the editor: the picker goes to MinDate, which IsEmpty reports as empty.</summary>
+		public void Clear()
+		{
+			SetValue(null);
+		}
+
 		[Browsable(true)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		public DateTimePicker Picker => datePicker;
@@ -377,8 +394,9 @@ namespace PrineVo
 		public override void OnNewItem(FormEntityEventArgs e)
 		{
 			EnableControl(edit: true);
-			// A new item defaults to now when empty. A non-DBNull field value then overrides that.
-			if (IsEmpty)
+			// A new item defaults to now when empty (unless SkipInitValue). A non-DBNull field value then
+			// overrides that.
+			if (IsEmpty && !SkipInitValue)
 			{
 				Value = DateTime.Now;
 			}
