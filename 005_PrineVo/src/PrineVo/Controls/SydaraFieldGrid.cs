@@ -15,7 +15,7 @@ namespace PrineVo.Controls
     /// the top above a divider line, and ShowCard draws the rounded card behind everything.
     /// With AutoHeight the card's height follows its content.
     /// </summary>
-    public class SydaraFieldGrid : Panel
+    public class SydaraFieldGrid : System.Windows.Forms.Panel
     {
         private const int CardRadius = 8;
         private const int TitleSpacing = 8;

@@ -11,7 +11,7 @@ namespace PrineVo.Controls
     /// too narrow. The stack's height always follows its content, so a host panel can scroll it
     /// (SizeChanged tells the host).
     /// </summary>
-    public class SydaraFieldStack : Panel
+    public class SydaraFieldStack : System.Windows.Forms.Panel
     {
         private int gap = 8;
         private int columns = 1;
