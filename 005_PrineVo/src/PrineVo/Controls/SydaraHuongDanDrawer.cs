@@ -16,11 +16,11 @@ namespace PrineVo.Controls
     {
         private const int DefaultWidth = 420;
 
-        private readonly Panel header;
+        private readonly System.Windows.Forms.Panel header;
         private readonly Label lblTieuDe;
         private readonly Label lblMoTa;
         private readonly Button btnDong;
-        private readonly Panel body;
+        private readonly System.Windows.Forms.Panel body;
         private readonly SydaraHuongDanView view;
 
         public SydaraHuongDanDrawer()
@@ -29,7 +29,7 @@ namespace PrineVo.Controls
             Padding = new Padding(1, 0, 0, 0);
             Size = new Size(DefaultWidth, 600);
 
-            header = new Panel { Dock = DockStyle.Top, Height = 78, BackColor = Color.FromArgb(240, 249, 255), Padding = new Padding(14, 10, 8, 8) };
+            header = new System.Windows.Forms.Panel { Dock = DockStyle.Top, Height = 78, BackColor = Color.FromArgb(240, 249, 255), Padding = new Padding(14, 10, 8, 8) };
             btnDong = new Button
             {
                 Dock = DockStyle.Right,
@@ -59,7 +59,7 @@ namespace PrineVo.Controls
             header.Controls.Add(lblTieuDe);
             header.Controls.Add(btnDong);
 
-            body = new Panel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = Color.White };
+            body = new System.Windows.Forms.Panel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = Color.White };
             view = new SydaraHuongDanView { Dock = DockStyle.Top };
             body.Controls.Add(view);
 

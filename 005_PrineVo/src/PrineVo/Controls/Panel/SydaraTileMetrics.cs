@@ -66,9 +66,6 @@ namespace PrineVo.Controls.Panel
                 Tag = item,
                 FlatStyle = FlatStyle.Flat,
                 Cursor = Cursors.Hand,
-                Image = item.Image,
-                ImageAlign = ContentAlignment.MiddleLeft,
-                TextImageRelation = item.Image != null ? TextImageRelation.ImageBeforeText : TextImageRelation.Overlay,
                 UseVisualStyleBackColor = false
             };
             btn.FlatAppearance.BorderColor = Accent;

@@ -99,7 +99,7 @@ namespace PrineVo.Controls.Panels
                 .ToList();
             if (allowed.Count == 0) return;
 
-            var column = new Panel { Width = ColumnWidth, Margin = new Padding(0, 0, 8, 0) };
+            var column = new System.Windows.Forms.Panel { Width = ColumnWidth, Margin = new Padding(0, 0, 8, 0) };
             var header = new Label
             {
                 Text = title ?? string.Empty,
