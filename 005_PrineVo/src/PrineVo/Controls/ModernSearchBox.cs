@@ -20,7 +20,7 @@ namespace PrineVo.Controls
         private readonly TextBox textBox;
         private readonly Label placeholder;
         private int borderRadius = 8;
-        private int borderThickness = 1;
+        private float borderThickness = 1f;
         private Color borderColor = Color.FromArgb(203, 213, 225);
         private Color focusBorderColor = Color.FromArgb(14, 165, 233);
         private Color iconColor = Color.FromArgb(100, 116, 139);
@@ -87,8 +87,8 @@ namespace PrineVo.Controls
         [DefaultValue(8)]
         public int BorderRadius { get => borderRadius; set { borderRadius = Math.Max(0, value); Invalidate(); } }
 
-        [DefaultValue(1)]
-        public int BorderThickness { get => borderThickness; set { borderThickness = Math.Max(0, value); LayoutInner(); Invalidate(); } }
+        [DefaultValue(1f)]
+        public float BorderThickness { get => borderThickness; set { borderThickness = Math.Max(0f, value); LayoutInner(); Invalidate(); } }
 
         public Color BorderColor { get => borderColor; set { borderColor = value; Invalidate(); } }
 
@@ -139,8 +139,9 @@ namespace PrineVo.Controls
         private void LayoutInner()
         {
             if (textBox == null) return;
-            int left = Padding.Left + IconSize + 8 + borderThickness;
-            int right = Padding.Right + borderThickness;
+            int t = (int)Math.Ceiling(borderThickness);
+            int left = Padding.Left + IconSize + 8 + t;
+            int right = Padding.Right + t;
             int w = Math.Max(10, ClientSize.Width - left - right);
             int h = textBox.PreferredHeight;
             int top = Math.Max(0, (ClientSize.Height - h) / 2);
@@ -156,7 +157,7 @@ namespace PrineVo.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            int t = borderThickness;
+            int t = (int)Math.Ceiling(borderThickness);
             var rect = new Rectangle(t / 2, t / 2, Width - 1 - t, Height - 1 - t);
             Color border = textBox.Focused && !focusBorderColor.IsEmpty ? focusBorderColor : borderColor;
             UiPaint.DrawCard(e.Graphics, rect, borderRadius, BackColor, border, t);

@@ -9,7 +9,7 @@ namespace PrineVo.Panels
     /// One status column of a KanbanBoardPanel: a header with the status title, the number of
     /// cards and a "+" button (BoardColumnItem.AddNew), above a scrolling top-down list of
     /// KanbanBoardCell cards. Cards are added and removed through AddCellItem / RemoveCell, which
-    /// keep BoardColumnItem.Items in step; a card's copy button reaches CopyClicked with its row id.
+    /// keep BoardColumnItem.Items in step, or rebuilt from Items by Render; a card's copy button reaches CopyClicked with its row id.
     /// </summary>
     public class KanbanBoardColumn : UserControl
     {
@@ -97,7 +97,31 @@ namespace PrineVo.Panels
 
         public int CellCount => body.Controls.OfType<KanbanBoardCell>().Count();
 
-        public KanbanBoardCell AddCellItem(BoardCellItem cellItem)
+        /// <summary>Rebuilds the cards from BoardColumnItem.Items, in list order.</summary>
+        public void Render()
+        {
+            body.SuspendLayout();
+            try
+            {
+                foreach (var cell in body.Controls.OfType<KanbanBoardCell>().ToList())
+                {
+                    body.Controls.Remove(cell);
+                    cell.Dispose();
+                }
+                if (boardColumn?.Items != null)
+                {
+                    foreach (var item in boardColumn.Items.ToList())
+                        CreateCell(item);
+                }
+            }
+            finally
+            {
+                body.ResumeLayout(true);
+            }
+            UpdateCount();
+        }
+
+        private KanbanBoardCell CreateCell(BoardCellItem cellItem)
         {
             var cell = new KanbanBoardCell
             {
@@ -108,6 +132,12 @@ namespace PrineVo.Panels
             cell.CellItem = cellItem;
             cell.CopyClick = item => CopyClicked?.Invoke(item?.RowID ?? 0, cell);
             body.Controls.Add(cell);
+            return cell;
+        }
+
+        public KanbanBoardCell AddCellItem(BoardCellItem cellItem)
+        {
+            var cell = CreateCell(cellItem);
             if (boardColumn != null && cellItem != null)
             {
                 if (boardColumn.Items == null) boardColumn.Items = new System.Collections.Generic.List<BoardCellItem>();
