@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using MetroFramework.Drawing.Html;
-using PrineVo.Controls.Panel.Model;
 
 namespace PrineVo.Controls.Panel
 {
@@ -26,7 +25,7 @@ namespace PrineVo.Controls.Panel
             return Math.Max(40, totalWidth / Math.Max(1, col) - TileSpacing);
         }
 
-        public static Control BuildTile(ActionItem item, int totalWidth, int col = 3)
+        public static Control BuildTile(Model.ActionItem item, int totalWidth, int col = 3)
         {
             if (item == null) throw new ArgumentNullException(nameof(item));
             var btn = NewButton(item);
@@ -40,7 +39,7 @@ namespace PrineVo.Controls.Panel
             return btn;
         }
 
-        public static Control BuildMenuRightItem(ActionItem item, HtmlToolTip tooltip, int totalWidth)
+        public static Control BuildMenuRightItem(Model.ActionItem item, HtmlToolTip tooltip, int totalWidth)
         {
             if (item == null) throw new ArgumentNullException(nameof(item));
             var btn = NewButton(item);
@@ -57,7 +56,7 @@ namespace PrineVo.Controls.Panel
             return btn;
         }
 
-        private static Button NewButton(ActionItem item)
+        private static Button NewButton(Model.ActionItem item)
         {
             var btn = new Button
             {
@@ -73,7 +72,7 @@ namespace PrineVo.Controls.Panel
             return btn;
         }
 
-        private static void Run(ActionItem item)
+        private static void Run(Model.ActionItem item)
         {
             if (item.OnClick != null)
             {
