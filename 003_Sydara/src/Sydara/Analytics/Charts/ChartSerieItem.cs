@@ -71,7 +71,7 @@ public class ChartSerieItem
     public void OnRow(DataRow row)
     {
         // The GroupBy column value of the row is the grouping key for both label and value series.
-        var groupbyValue = GetString(GroupBy, row);
+        var groupbyValue = GroupBy.GetString(row);
 
         if (XAxis)
         {
@@ -89,7 +89,7 @@ public class ChartSerieItem
             // 1, otherwise the cell value is summed.
             if (row[Column] != System.DBNull.Value)
             {
-                value = Aggregate == AggregateEnum.Count ? 1 : GetDouble(Column, row);
+                value = Aggregate == AggregateEnum.Count ? 1 : Column.GetDouble(row);
             }
 
             // Tính tổng
