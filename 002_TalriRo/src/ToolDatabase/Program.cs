@@ -1,4 +1,4 @@
-using Sydara.Forms;
+using Sydara.Tabs;
 using TalriRo.Setting;
 using PrineVo;
 using System;
@@ -14,10 +14,11 @@ namespace ToolDatabase
             Application.EnableVisualStyles();
             // Must run before any window exists, so it comes before creating the forms below.
             Application.SetCompatibleTextRenderingDefault(false);
-            SydaraTabs.SetDpiAware();
+            TalriRo.MainUI.SetDpiAware();
 
             // The script tab is added by invoking on the container's thread.
-            System.Windows.Forms.ApplicationContext context = SydaraTabs.NewAppContext(new FrmDbManager(), container => container.Invoke(new Action(() => TalriRo.MainUI.AddTabForm.Invoke(new FrmRunScript(true)))));
+            TitleBarTabsApplicationContext context = new TitleBarTabsApplicationContext();
+            context.Start(SydaraTabs.NewAppContext(new FrmDbManager(), container => (DialogResult)container.Invoke(new Func<DialogResult>(() => TalriRo.MainUI.AddTabForm.Invoke(new FrmRunScript(true))))));
             System.Windows.Forms.Application.Run(context);
         }
     }

@@ -9,6 +9,7 @@ using System.Net.NetworkInformation;
 using System.ServiceProcess;
 using Microsoft.SqlServer.Management.Smo;
 using TalriRo;
+using static TalriRo.Check.ToolDatabase;
 
 namespace ToolDatabase
 {
