@@ -12,7 +12,7 @@ namespace RalnoDex
     /// <summary>
     /// Tray form. Closing always just hides it; it ends only through the tray Exit item.
     /// </summary>
-    public class SchedulerManager : MetroFramework.Forms.MetroForm
+    public partial class SchedulerManager : MetroFramework.Forms.MetroForm
     {
         /// <summary>
         /// Set in the constructor, so it refers to the most recently created instance.

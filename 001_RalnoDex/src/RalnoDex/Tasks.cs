@@ -56,7 +56,8 @@ namespace RalnoDex
         private static bool IsSharedSchedule(string name)
         {
             return string.Equals(name, "SeedSharedJobSchedules", StringComparison.OrdinalIgnoreCase)
-                || PrineVo.JobDefinitions.All.Any(definition => string.Equals(definition.Name, name, StringComparison.OrdinalIgnoreCase));
+                || PrineVo.JobDefinitions.All.Any(definition => string.Equals(definition.Name, name, StringComparison.OrdinalIgnoreCase))
+                || PrineVo.SharedJobPlugins.All.Any(plugin => string.Equals(plugin.Definition.Name, name, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 using System.Windows.Forms;
-using TalriRo.Json;
 using static PrineVo.Views;
 using PrineVo;
 using RalnoDex.Cron;

@@ -83,7 +83,7 @@ namespace RalnoDex.AutoEmailReport
             numEmailPort.Value = (config.email.Port < numEmailPort.Minimum || config.email.Port > numEmailPort.Maximum) ? 587 : config.email.Port;
 
             radEmailProtocolSSL.Checked = config.email.Protocol == MailProtocol.SSL;
-            radEmailProtocolNone.Checked = config.email.Protocol == MailProtocol.None;
+            radEmailProtocolNone.Checked = config.email.Protocol == MailProtocol.NONE;
             radEmailProtocolTLS.Checked = config.email.Protocol == MailProtocol.TLS;
 
             // A Protocol value matching none of the three buttons would leave all unchecked, and
@@ -118,7 +118,7 @@ namespace RalnoDex.AutoEmailReport
             {
                 // Either the POS or the BILL type is accepted, so a config saved under the other
                 // app type still loads; the first match wins.
-                var banHang = config.reports.FirstOrDefault(p => p.Type == ReportEmailType.BAN_HANG || p.Type == ReportEmailType.BILL_BAN_HANG);
+                var banHang = config.reports.FirstOrDefault(p => p.Type == ReportEmailType.POS_BAN_HANG || p.Type == ReportEmailType.BILL_BAN_HANG);
                 chkBanHang.Checked = banHang != null && banHang.SendMail;
 
                 var tonKho = config.reports.FirstOrDefault(p => p.Type == ReportEmailType.POS_TON_KHO || p.Type == ReportEmailType.BILL_TON_KHO);
@@ -159,7 +159,7 @@ namespace RalnoDex.AutoEmailReport
                     Host = txtEmailHost.Text,
                     Port = (int)numEmailPort.Value,
                     Protocol = radEmailProtocolTLS.Checked ? MailProtocol.TLS :
-                              (radEmailProtocolSSL.Checked ? MailProtocol.SSL : MailProtocol.None),
+                              (radEmailProtocolSSL.Checked ? MailProtocol.SSL : MailProtocol.NONE),
                     From = txtEmailFromAddress.Text,
                     FromName = txtEmailFromName.Text,
                     Username = txtEmailUsername.Text,
@@ -177,7 +177,7 @@ namespace RalnoDex.AutoEmailReport
             var reports = new System.Collections.Generic.List<ReportSetting>();
             reports.Add(new ReportSetting
             {
-                Type = AppTypes.IsPos ? ReportEmailType.BAN_HANG : ReportEmailType.BILL_BAN_HANG,
+                Type = AppTypes.IsPos ? ReportEmailType.POS_BAN_HANG : ReportEmailType.BILL_BAN_HANG,
                 SendMail = chkBanHang.Checked
             });
             reports.Add(new ReportSetting

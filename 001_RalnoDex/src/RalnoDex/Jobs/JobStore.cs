@@ -31,12 +31,15 @@ namespace RalnoDex.Jobs
         /// </summary>
         private static readonly HashSet<string> locallyScheduled = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private static bool seeded;
+        private static int seededPlugins;
 
         internal enum RunLimitKind
         {
             None = 0,
             Daily = 1,
-            Yearly = 2
+            Yearly = 2,
+            // No period limit: the job may run whenever it is due (same meaning as None).
+            AlwaysAvailable = None
         }
 
         private sealed class SharedJobDispatcher : IJob
@@ -157,6 +160,11 @@ WHERE IsEnabled = 1 AND (NextRunUtc IS NULL OR NextRunUtc <= SYSUTCDATETIME())",
                 if (string.Equals(registration.Definition.Key, jobKey, StringComparison.OrdinalIgnoreCase))
                     return registration;
             }
+            foreach (SharedJobPlugin plugin in SharedJobPlugins.All)
+            {
+                if (string.Equals(plugin.Definition.Key, jobKey, StringComparison.OrdinalIgnoreCase))
+                    return new JobRegistration { Definition = plugin.Definition, CreateJob = () => new PluginLockedJob(plugin), CanRunHere = plugin.CanRunHere };
+            }
             return null;
         }
 
@@ -191,11 +199,14 @@ WHERE IsEnabled = 1 AND (NextRunUtc IS NULL OR NextRunUtc <= SYSUTCDATETIME())",
             {
                 // seeded is set only after SeedMissing succeeds, so a failure leaves it false and
                 // the next call retries.
-                if (seeded) return;
+                // Plugins registered after the first seeding get their rows on the next poll.
+                int pluginCount = SharedJobPlugins.All.Count;
+                if (seeded && seededPlugins == pluginCount) return;
                 try
                 {
                     SeedMissing();
                     seeded = true;
+                    seededPlugins = pluginCount;
                 }
                 catch (Exception ex)
                 {
@@ -225,6 +236,11 @@ WHERE IsEnabled = 1 AND (NextRunUtc IS NULL OR NextRunUtc <= SYSUTCDATETIME())",
                 {
                     if (!existing.Contains(definition.Key))
                         missing.Add(definition);
+                }
+                foreach (SharedJobPlugin plugin in SharedJobPlugins.All)
+                {
+                    if (!existing.Contains(plugin.Definition.Key))
+                        missing.Add(plugin.Definition);
                 }
 
                 if (missing.Count > 0) SeedMissingBatch(connection, missing);

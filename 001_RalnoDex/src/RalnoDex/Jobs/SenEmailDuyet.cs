@@ -1,6 +1,5 @@
 using TalriRo;
 using PrineVo;
-using PrineVo.Module.YCPhanDoi;
 using FluentScheduler;
 using System.Net.Mail;
 using System.Net.Mime;

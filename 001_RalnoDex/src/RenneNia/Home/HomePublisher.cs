@@ -24,7 +24,7 @@ namespace RenneNia.Home
     }
 
 
-    public class HomeRequest : ReportRequest
+    public class HomeRequest : Events.ReportRequest
     {
 
         /// <summary>

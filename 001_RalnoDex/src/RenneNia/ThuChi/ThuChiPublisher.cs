@@ -22,7 +22,7 @@ namespace RenneNia.ThuChi
     }
 
 
-    public class ThuChiRequest : ReportRequest
+    public class ThuChiRequest : Events.ReportRequest
     {
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace RenneNia.TonKho
     }
 
 
-    public class TonKhoRequest : ReportRequest
+    public class TonKhoRequest : Events.ReportRequest
     {
 
         /// <summary>

@@ -1,0 +1,17 @@
+// Stand-in for UnixDateTimeHelper, which nothing in the code defines; written from its caller
+// (RenneNia.Events.ReportRequest, whose dates arrive as Unix timestamps).
+using System;
+
+namespace TalriRo
+{
+    public static class UnixDateTimeHelper
+    {
+        private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>Seconds since 1970-01-01 UTC, as local time. Out-of-range values throw.</summary>
+        public static DateTime FromUnixTime(long unixTime)
+        {
+            return Epoch.AddSeconds(unixTime).ToLocalTime();
+        }
+    }
+}
