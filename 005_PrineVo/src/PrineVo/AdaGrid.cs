@@ -399,12 +399,36 @@ namespace PrineVo
                 }
                 else Expr.WithExprs(view, new List<ColView>());
                 foreach (var h in Options.ColsToHide) { int c = Cols.IndexOf(h); if (c >= 0) Cols[c].Visible = false; }
+                ApplyAutoFormats();
                 try { ViewProvider.Instance?.SetupGrid(this); }
                 catch (Exception ex) { log.Warn("SetupGrid {0}: {1}", view, ex.Message); }
                 LoadSubTotals();
                 RowBinder?.ResolveColumns();
             }
             finally { Redraw = true; }
+        }
+
+        private static readonly Regex MonthCol = new Regex(@"^(T|Thang)0?([1-9]|1[0-2])$", RegexOptions.IgnoreCase);
+
+        private void ApplyAutoFormats()
+        {
+            var dt = Table;
+            for (int c = Cols.Fixed; c < Cols.Count; c++)
+            {
+                var col = Cols[c];
+                var type = col.DataType ?? (dt != null && col.Name != null && dt.Columns.Contains(col.Name) ? dt.Columns[col.Name].DataType : null);
+                if (Options.AutoFormatNumCol && type != null && string.IsNullOrEmpty(col.Format) && !colViewMap.ContainsKey(col.Name ?? "")
+                    && (type == typeof(decimal) || type == typeof(double) || type == typeof(float) || type == typeof(long) || type == typeof(int)))
+                {
+                    col.Format = "#,##0.##";
+                    col.TextAlign = TextAlignEnum.RightCenter;
+                }
+                if (Options.AutoFormatMonthCol && col.Name != null)
+                {
+                    var m = MonthCol.Match(col.Name);
+                    if (m.Success) col.Caption = "Tháng " + m.Groups[2].Value;
+                }
+            }
         }
 
         /// <summary>Applies column definitions: caption, width, visibility, editing, format, order, subtotal, group, not-null.</summary>
@@ -840,6 +864,12 @@ namespace PrineVo
         public FlatGridComboEditor RegisterComboGridSelect(string colName, Action<FlatGridComboEditor> action, Action<DataRow> onSelect)
             => RegisterComboGrid(colName, action, null, onSelect);
 
+        /// <summary>Action run on a combo column's editor each time editing of that column starts.</summary>
+        public AdaGrid WithStartAction(string col, Action<FlatGridComboEditor> action) { Lookups.SetStartAction(col, action); return this; }
+
+        public SydaraComboBox FindFormCombo(string cboName) => GridDataExtensions.FindFormCombo(this, cboName);
+        public AdaCheckBox FindFormCheckbox(string chkName) => GridDataExtensions.FindFormCheckbox(this, chkName);
+
         public FlatGridComboEditor WithEditor(string colName, Action<FlatGridComboEditor> action) => RegisterComboGrid(colName, action);
 
         internal FlatGridComboEditor ComboEditorOf(string colName) => colName != null && comboEditors.TryGetValue(colName, out var e) && !e.IsDisposed ? e : null;
@@ -978,6 +1008,12 @@ namespace PrineVo
         public string OrderBy { get; set; }
         public GridSortOrder SortOrder { get; set; } = GridSortOrder.Asc;
         public bool MergeAllCell { get; set; }
+        /// <summary>Layout read afresh on every SetFormatGrid (GridDefDb reads the database each time, so this is always so here).</summary>
+        public bool DisableCache { get; set; }
+        /// <summary>Numeric columns without a format get a thousands format (#,##0.##), right aligned.</summary>
+        public bool AutoFormatNumCol { get; set; }
+        /// <summary>Month columns (T1..T12, Thang1..Thang12) get the caption "Tháng n".</summary>
+        public bool AutoFormatMonthCol { get; set; }
         public string ColColor { get; set; }
         internal string TreeCol { get; set; }
         public Dictionary<string, AggregateEnum> AggCols { get; } = new Dictionary<string, AggregateEnum>(StringComparer.OrdinalIgnoreCase);
@@ -1072,8 +1108,9 @@ namespace PrineVo
         public bool IsVisible => Col != null && Col.Visible;
         public AdaColumnChain Caption(string title) { if (Col != null) Col.Caption = title; return this; }
         public AdaColumnChain Width(int width) { if (Col != null && width > 0) Col.Width = width; return this; }
-        public AdaColumnChain Display(bool visible) { if (Col != null) Col.Visible = visible; return this; }
-        public AdaColumnChain Visible(bool visible) => Display(visible);
+        public bool IsAllowEdit => Col != null && Col.AllowEditing;
+        public AdaColumnChain Display(bool visible = true) { if (Col != null) Col.Visible = visible; return this; }
+        public AdaColumnChain Visible(bool visible = true) => Display(visible);
         public AdaColumnChain AllowEdit(bool allow = true) { if (Col != null) Col.AllowEditing = allow; return this; }
         public AdaColumnChain Format(string format) { if (Col != null) Col.Format = format; return this; }
         public string Format() => Col?.Format ?? "";

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace Sydara.Lookups
 {
-    public abstract class LookupDefinition
+    public class LookupDefinition
     {
         /// <summary>Caption of the lookup (combo label, report parameter label).</summary>
         public string Label { get; set; }

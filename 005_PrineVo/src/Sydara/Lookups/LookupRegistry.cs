@@ -43,7 +43,7 @@ namespace Sydara.Lookups
 
         private static bool IsLookupType(Type t)
             => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters
-               && (typeof(LookupDefinition).IsAssignableFrom(t) || (typeof(SydaraLookup).IsAssignableFrom(t) && t != typeof(SydaraLookup)));
+               && ((typeof(LookupDefinition).IsAssignableFrom(t) && t != typeof(LookupDefinition)) || (typeof(SydaraLookup).IsAssignableFrom(t) && t != typeof(SydaraLookup)));
 
         /// <summary>Registers (or replaces) a lookup class under a key.</summary>
         public static void Register(string key, Type type)
