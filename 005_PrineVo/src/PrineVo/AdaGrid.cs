@@ -646,7 +646,6 @@ namespace PrineVo
             BeginUpdate();
             try
             {
-                if (!string.IsNullOrEmpty(Options.OrderBy) && Cols.IndexOf(Options.OrderBy) < 0) Options.OrderBy = null;
                 for (int i = groups.Count - 1; i >= 0; i--) Sort(SortFlags.Ascending, groups[i]);
                 for (int level = 0; level < groups.Count; level++)
                 {
