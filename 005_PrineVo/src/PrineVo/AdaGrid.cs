@@ -400,7 +400,7 @@ namespace PrineVo
                 else Expr.WithExprs(view, new List<ColView>());
                 foreach (var h in Options.ColsToHide) { int c = Cols.IndexOf(h); if (c >= 0) Cols[c].Visible = false; }
                 ApplyAutoFormats();
-                try { ViewProvider.Instance?.SetupGrid(this); }
+                try { PrineVo.Forms.ViewProvider.Instance?.SetupGrid(this); }
                 catch (Exception ex) { log.Warn("SetupGrid {0}: {1}", view, ex.Message); }
                 LoadSubTotals();
                 RowBinder?.ResolveColumns();
@@ -721,11 +721,22 @@ namespace PrineVo
         public void EvalAll(Row row, string col) { Eval(row, col); EvalOn(row, col); }
         public void EvalAll(int row, string col) { Eval(row, col); EvalOn(row, col); }
 
+        /// <summary>Breadth-first: the columns depending on col are computed, then those depending on them; each once.</summary>
         private void EvalOnCore(IRowAccess row, string col)
         {
-            var seeds = Expr.GetExprCols(row.Context, col);
-            var order = ColExpression.PlanEvaluation(Expr.ExpressionCache.Entries, col, seeds);
-            foreach (var c in order) if (!string.Equals(c, col, StringComparison.OrdinalIgnoreCase)) EvalCore(row, c);
+            var done = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { col };
+            var queue = new Queue<string>();
+            queue.Enqueue(col);
+            while (queue.Count > 0)
+            {
+                string changed = queue.Dequeue();
+                foreach (var c in Expr.GetExprCols(row.Context, changed))
+                {
+                    if (!done.Add(c)) continue;
+                    EvalCore(row, c);
+                    queue.Enqueue(c);
+                }
+            }
         }
 
         private void EvalCore(IRowAccess row, string col)
@@ -850,7 +861,7 @@ namespace PrineVo
             }
             if (!Options.ComboEditors.TryGetValue(colName, out var item)) Options.ComboEditors[colName] = item = new GridCombo();
             var ed0 = editor;
-            editor.OnSelectedItem = dr => EditorText = CoreCols.GetString(ed0.ValueField, dr);
+            editor.OnSelectedItem = dr => EditorText = TalriRo.CoreCols.GetString(ed0.ValueField, dr);
             action?.Invoke(editor);
             if (onSelect != null) editor.OnSelectedItem = onSelect;
             comboOnSelect[colName] = onSelect;
@@ -941,7 +952,7 @@ namespace PrineVo
         {
             if (loadingLabel == null)
             {
-                loadingLabel = new Label { AutoSize = false, TextAlign = ContentAlignment.MiddleCenter, BackColor = Color.FromArgb(240, 240, 240), BorderStyle = BorderStyle.FixedSingle };
+                loadingLabel = new Label { AutoSize = false, TextAlign = ContentAlignment.MiddleCenter, BackColor = Color.FromArgb(240, 240, 240), BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
                 Controls.Add(loadingLabel);
             }
             loadingLabel.Text = text ?? string.Empty;
