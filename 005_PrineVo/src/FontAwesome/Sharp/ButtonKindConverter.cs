@@ -38,6 +38,38 @@ namespace FontAwesome.Sharp
                 // Shares the Edit icon with BtnF2, so the two buttons look the same.
                 case ButtonKind.BtnDeleteRow:
                     return IconChar.Edit;
+                // Action kinds carry the icon of the matching toolbar key; style kinds
+                // (Normal, Default, Primary ...) fall to default and keep the button's icon.
+                case ButtonKind.Close:
+                    return IconChar.ArrowLeft;
+                case ButtonKind.Cancel:
+                    return IconChar.Xmark;
+                case ButtonKind.Yes:
+                case ButtonKind.Accept:
+                case ButtonKind.Save:
+                    return IconChar.Check;
+                case ButtonKind.Search:
+                case ButtonKind.Load:
+                case ButtonKind.LoadData:
+                    return IconChar.MagnifyingGlass;
+                case ButtonKind.Filter:
+                    return IconChar.Filter;
+                case ButtonKind.Refresh:
+                case ButtonKind.Update:
+                    return IconChar.Rotate;
+                case ButtonKind.Add:
+                case ButtonKind.New:
+                    return IconChar.Plus;
+                case ButtonKind.Edit:
+                    return IconChar.Edit;
+                case ButtonKind.Delete:
+                    return IconChar.TrashAlt;
+                case ButtonKind.Import:
+                    return IconChar.Upload;
+                case ButtonKind.Export:
+                    return IconChar.Download;
+                case ButtonKind.Print:
+                    return IconChar.Print;
                 default:
                     return IconChar.None;
             }

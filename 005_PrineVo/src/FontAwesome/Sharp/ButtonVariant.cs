@@ -15,6 +15,26 @@ namespace FontAwesome.Sharp
         Outline,
         Neutral,
         Danger,
-        Ghost
+        Ghost,
+        Secondary,
+        Tertiary,
+        Plain,
+        Subtle,
+        Borderless,
+        Chip,
+        Outlined,
+        DangerOutline,
+        BorderedCopy,
+        Normal,
+        Default,
+        Solid,
+        TonalFilled,
+        Soft,
+        Light,
+        Mint,
+        Info,
+        Success,
+        Warning,
+        WarnSoft
     }
 }

@@ -219,6 +219,52 @@ namespace FontAwesome.Sharp
                 case ButtonVariant.Ghost:
                     SetColors(Color.Transparent, ForeColor, accent, Color.Transparent);
                     break;
+                case ButtonVariant.Solid:
+                    SetColors(accent, Color.White, Color.White, accent);
+                    break;
+                case ButtonVariant.Outlined:
+                    SetColors(Color.White, SydaraTheme.ReadableOnWhite(accent), accent, accent);
+                    break;
+                case ButtonVariant.Secondary:
+                case ButtonVariant.Normal:
+                case ButtonVariant.Default:
+                case ButtonVariant.BorderedCopy:
+                    SetColors(Color.White, Color.FromArgb(51, 65, 85), Color.FromArgb(71, 85, 105), Color.FromArgb(203, 213, 225));
+                    break;
+                case ButtonVariant.Tertiary:
+                case ButtonVariant.Borderless:
+                    SetColors(Color.Transparent, SydaraTheme.ReadableOnWhite(accent), accent, Color.Transparent);
+                    break;
+                case ButtonVariant.Plain:
+                    SetColors(Color.Transparent, Color.FromArgb(51, 65, 85), Color.FromArgb(71, 85, 105), Color.Transparent);
+                    break;
+                case ButtonVariant.Subtle:
+                    SetColors(SydaraTheme.LightHoverBg, Color.FromArgb(51, 65, 85), Color.FromArgb(71, 85, 105), SydaraTheme.LightHoverBg);
+                    break;
+                case ButtonVariant.Chip:
+                case ButtonVariant.Soft:
+                case ButtonVariant.TonalFilled:
+                case ButtonVariant.Light:
+                    SetColors(SydaraTheme.Tint(accent, 0.12), SydaraTheme.ReadableOnWhite(accent), accent, SydaraTheme.Tint(accent, 0.45));
+                    break;
+                case ButtonVariant.Mint:
+                    SetColors(SydaraTheme.Tint(SydaraTheme.Success, 0.12), SydaraTheme.ReadableOnWhite(SydaraTheme.Success), SydaraTheme.Success, SydaraTheme.Tint(SydaraTheme.Success, 0.45));
+                    break;
+                case ButtonVariant.WarnSoft:
+                    SetColors(SydaraTheme.Tint(SydaraTheme.Warning, 0.12), SydaraTheme.ReadableOnWhite(SydaraTheme.Warning), SydaraTheme.Warning, SydaraTheme.Tint(SydaraTheme.Warning, 0.45));
+                    break;
+                case ButtonVariant.DangerOutline:
+                    SetColors(Color.White, SydaraTheme.Danger, SydaraTheme.Danger, SydaraTheme.Danger);
+                    break;
+                case ButtonVariant.Info:
+                    SetColors(SydaraTheme.Info, Color.White, Color.White, SydaraTheme.Info);
+                    break;
+                case ButtonVariant.Success:
+                    SetColors(SydaraTheme.Success, Color.White, Color.White, SydaraTheme.Success);
+                    break;
+                case ButtonVariant.Warning:
+                    SetColors(SydaraTheme.Warning, Color.White, Color.White, SydaraTheme.Warning);
+                    break;
                 default:
                     // Classic keeps the button's own colours; the theme only recolours the icon
                     // and the border.
