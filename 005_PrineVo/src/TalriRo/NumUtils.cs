@@ -37,6 +37,24 @@ namespace TalriRo
         }
 
         /// <summary>
+        /// A number with thousand separators of the current culture, keeping up to two decimals:
+        /// 2.5 gives "2.5", 1234567 gives "1,234,567" (under an English culture).
+        /// </summary>
+        public static string FormatNumber(double value)
+        {
+            return value.ToString("#,##0.##");
+        }
+
+        /// <summary>
+        /// A number in the given .NET format (e.g. "N0", "#,##0.00"); with no format, FormatNumber.
+        /// </summary>
+        public static string ToString(double value, string format)
+        {
+            if (string.IsNullOrWhiteSpace(format)) return FormatNumber(value);
+            return value.ToString(format);
+        }
+
+        /// <summary>
         /// Roman numeral for 1..3999 (section numbers of printed documents: 1 gives I, 14 gives XIV).
         /// Other values come back as decimal digits.
         /// </summary>

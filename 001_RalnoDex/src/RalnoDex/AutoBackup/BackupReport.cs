@@ -6,7 +6,7 @@ using NLog;
 
 namespace RalnoDex.AutoBackup
 {
-    public enum BackupStatus { Running, Success, Error, Paused, Failed }
+    public enum BackupStatus { Running, Success, Error, Paused, Failed, Interrupted, TimedOut }
 
     public static class BackupReport
     {
@@ -141,6 +141,8 @@ namespace RalnoDex.AutoBackup
                 case BackupStatus.Error: return "Lỗi";
                 case BackupStatus.Paused: return "Tạm dừng / Bỏ qua";
                 case BackupStatus.Failed: return "Thất bại";
+                case BackupStatus.Interrupted: return "Bị gián đoạn";
+                case BackupStatus.TimedOut: return "Quá thời gian";
                 // Covers integer values outside the enum.
                 default: return status.ToString();
             }

@@ -5,12 +5,70 @@ using NLog;
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 
 namespace RalnoDex.AutoBackup
 {
     public class BackupService
     {
         private static readonly Logger log = LogManager.GetCurrentClassLogger();
+
+        /// <summary>1 while a backup started by RunInBackground runs.</summary>
+        private static int backgroundRunning;
+
+        /// <summary>
+        /// Raised on the worker thread when a backup started by RunInBackground ends, with the
+        /// time it was started and the argument it was given ("-manual" for a manual run).
+        /// </summary>
+        public static event Action<DateTime, string> BackgroundBackupCompleted;
+
+        public static bool IsBackupRunning()
+        {
+            return Volatile.Read(ref backgroundRunning) == 1;
+        }
+
+        /// <summary>
+        /// Runs a backup on a worker thread and records it in BackupReport (Running, then
+        /// Success or Error). Does nothing while another background backup runs.
+        /// </summary>
+        public static void RunInBackground(string argument)
+        {
+            if (Interlocked.Exchange(ref backgroundRunning, 1) == 1)
+            {
+                return;
+            }
+            var since = DateTime.Now;
+            var trigger = string.Equals(argument, "-manual", StringComparison.OrdinalIgnoreCase)
+                ? BackupReport.TriggerManual : BackupReport.TriggerSchedule;
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                BackupHistoryItem item = null;
+                try
+                {
+                    item = BackupReport.Start(trigger);
+                    var file = DoBackup();
+                    BackupReport.Complete(item, BackupStatus.Success, "", file);
+                    DeleteOldFile(new BackupConfig().LoadConfig());
+                }
+                catch (Exception ex)
+                {
+                    log.Error("Error while background backup database:{0}", ex.Message);
+                    BackupReport.Complete(item, BackupStatus.Error, ex.Message);
+                }
+                finally
+                {
+                    Interlocked.Exchange(ref backgroundRunning, 0);
+                    try
+                    {
+                        BackgroundBackupCompleted?.Invoke(since, argument);
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Warn("BackgroundBackupCompleted handler error: {0}", ex.Message);
+                    }
+                }
+            });
+        }
 
         /// <summary>
         /// Never throws. Any failure is logged and reported as false, with a warning dialog only
@@ -122,7 +180,7 @@ namespace RalnoDex.AutoBackup
             DeleteOldFile(Config);
         }
 
-        private static void DoBackup(string backupName = "")
+        private static string DoBackup(string backupName = "")
         {
             var saveBackup = GetBackupFolder();
             var db_name = DbConfig.Database;
@@ -146,6 +204,7 @@ namespace RalnoDex.AutoBackup
             // file is left behind.
             ZipUtils.ZipFile(zipFile, localCacheFile);
             File.Delete(localCacheFile);
+            return zipFile;
         }
 
         private static String GetBackupFolder()

@@ -329,6 +329,13 @@ namespace RalnoDex.AutoBackup
         WEEKLY,
         MONTHLY,
         DAYSOFWEEK,
-        HOUR
+        HOUR,
+        // The same values under the names TalriRo.HeThong.FrmAutoBackup uses (the config
+        // file stores the number).
+        Daily = DAILY,
+        Weekly = WEEKLY,
+        Monthly = MONTHLY,
+        DaysOfWeek = DAYSOFWEEK,
+        Hours = HOUR
     }
 }

@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using TalriRo.CSql;
-using TalriRo.UI;
 using PrivoLix;
 
 namespace TalriRo.Check
