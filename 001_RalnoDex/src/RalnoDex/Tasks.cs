@@ -37,6 +37,9 @@ namespace RalnoDex
                     Jobs.EmailJob.Schedule(registry);
                     Jobs.AutoBackupJob.Schedule(registry);
                     Jobs.DownloadImageJob.Schedule(registry);
+                    // The scheduler runs in its own process, where the main window's view
+                    // provider (PosViewProvider) never registers its plugin jobs.
+                    EvteRo.EInvoice.EInvoiceSyncJob.Register();
                     Jobs.JobStore.SeedAndRegister(registry);
                     // Deletes logins older than 30 days before now. Errors are ignored so they
                     // can't skip Initialize.
