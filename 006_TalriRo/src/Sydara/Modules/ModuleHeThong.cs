@@ -38,7 +38,7 @@ namespace Sydara.Modules
             .BottomItem(typeof(HeThong.frmKetChuyenSoDu))
             .RightItem(typeof(BackupDL))
             .RightItem(typeof(FrmAutoBackup))
-            .RightItem(typeof(FrmEmailReportConfig))
+            .RightItem(typeof(RalnoDex.AutoEmailReport.FrmEmailReportConfig))
             .WithTopTitle("Tiện ích")
             .WithBottomTitle("Thông tin công ty", false)
             .WithRightTitle("Tiện ích hệ thống")
