@@ -135,17 +135,17 @@ namespace TalriRo.HeThong
             var entries = new List<Tuple<string, string>>();
             var displayedTypes = new List<EntityTableType>
             {
-                EntityTableType.EmployeeInfo,           // 102
-                EntityTableType.CustomerInfo,           // 107
-                EntityTableType.SupplierInfo,           // 108
-                EntityTableType.ProductInfo,            // 201
-                EntityTableType.SupplierPurchaseOrder,  // 301
-                EntityTableType.SupplierPurchaseInvoice, // 302
-                EntityTableType.SupplierPurchaseReturn, // 303
-                EntityTableType.CustomerPurchaseOrder,  // 401
-                EntityTableType.CustomerSalesInvoice,   // 402
-                EntityTableType.SalesReturn,            // 404
-                EntityTableType.CashTransaction,        // 501
+                EntityTableType.S00T_DMGiaBan_Info,           // 102
+                EntityTableType.S00T_HangHoa,           // 107
+                EntityTableType.S00T_KhachHang,           // 108
+                EntityTableType.S01T_PhieuNXCKho_INFO,            // 201
+                EntityTableType.S03T_DonDatHangMua_INFO,  // 301
+                EntityTableType.S03T_HoaDonMua_INFO, // 302
+                EntityTableType.S03T_PhieuTraHangNCC_INFO, // 303
+                EntityTableType.S04T_DonDatHangBan_Info,  // 401
+                EntityTableType.S04T_HOADONBAN_INFO,   // 402
+                EntityTableType.S04T_PhieuTraHangKH_INFO,            // 404
+                EntityTableType.S05T_ThuChiTien,        // 501
             };
 
             foreach (var entityTable in displayedTypes)
@@ -153,7 +153,7 @@ namespace TalriRo.HeThong
                 // Cash transactions become three rows. GetSelectedEntityTypeAndThuChi splits
                 // "501:Thu" and "501:Chi" back into (501, "Thu") or (501, "Chi"); plain "501"
                 // covers both.
-                if (entityTable == EntityTableType.CashTransaction)
+                if (entityTable == EntityTableType.S05T_ThuChiTien)
                 {
                     // Tách riêng Phiếu thu / Phiếu chi như _3.11
                     entries.Add(Tuple.Create("501:Thu", "Phiếu thu"));
@@ -883,12 +883,12 @@ namespace TalriRo.HeThong
                 bool success = false;
 
                 // 1. Danh mục hàng hóa / khách hàng
-                if (entityType == (int)EntityTableType.CustomerInfo)
+                if (entityType == (int)EntityTableType.S00T_HangHoa)
                 {
                     // A null ViewProvider.Instance counts as not opened.
                     success = ViewProvider.Instance?.ShowGlobalEntity("HangHoa", id1) ?? false;
                 }
-                else if (entityType == (int)EntityTableType.SupplierInfo)
+                else if (entityType == (int)EntityTableType.S00T_KhachHang)
                 {
                     success = ViewProvider.Instance?.ShowGlobalEntity("KhachHang", id1) ?? false;
                 }
@@ -944,21 +944,21 @@ namespace TalriRo.HeThong
 
             switch ((EntityTableType)entityType)
             {
-                case EntityTableType.CustomerSalesInvoice:
+                case EntityTableType.S04T_HOADONBAN_INFO:
                     // ID prefixes HDL or HDBL select HDBLe. Every other sales invoice opens as
                     // HDBH.
                     if (docId.StartsWith("HDL", StringComparison.OrdinalIgnoreCase) || docId.StartsWith("HDBL", StringComparison.OrdinalIgnoreCase))
                         return "HDBLe";
                     return "HDBH";
 
-                case EntityTableType.CustomerPurchaseOrder:  return "DHB";
-                case EntityTableType.SalesReturn:            return "KHTraHang";
+                case EntityTableType.S04T_DonDatHangBan_Info:  return "DHB";
+                case EntityTableType.S04T_PhieuTraHangKH_INFO:            return "KHTraHang";
 
-                case EntityTableType.SupplierPurchaseInvoice: return "HDMH";
-                case EntityTableType.SupplierPurchaseOrder:   return "DHM";
-                case EntityTableType.SupplierPurchaseReturn:  return "TraHangNCC";
+                case EntityTableType.S03T_HoaDonMua_INFO: return "HDMH";
+                case EntityTableType.S03T_DonDatHangMua_INFO:   return "DHM";
+                case EntityTableType.S03T_PhieuTraHangNCC_INFO:  return "TraHangNCC";
 
-                case EntityTableType.ProductInfo:
+                case EntityTableType.S01T_PhieuNXCKho_INFO:
                     // The prefix decides: PXK or XK → PXK, PCK or CK → PCK, anything else → PNK.
                     if (docId.StartsWith("PXK", StringComparison.OrdinalIgnoreCase) || docId.StartsWith("XK", StringComparison.OrdinalIgnoreCase))
                         return "PXK";
@@ -966,7 +966,7 @@ namespace TalriRo.HeThong
                         return "PCK";
                     return "PNK"; // Mặc định PNK
 
-                case EntityTableType.CashTransaction:
+                case EntityTableType.S05T_ThuChiTien:
                     // The ThuChi column decides first. The prefix test below runs only when it is
                     // neither Thu nor Chi.
                     string thuChi = g.Cols.Contains("ThuChi") ? CoreCols.GetString("ThuChi", g) : null;
@@ -1042,7 +1042,7 @@ namespace TalriRo.HeThong
 
             // Only a double click on a data cell opens the history; double clicks on headers and
             // empty space are ignored.
-            C1.Win.C1FlexGrid.HitTestInfo hti = g.HitTest(e.Location);
+            var hti = g.HitTest(e.Location);
 
 
             // Đảm bảo click vào đúng dòng dữ liệu

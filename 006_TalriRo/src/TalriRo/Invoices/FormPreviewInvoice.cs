@@ -19,67 +19,67 @@ namespace TalriRo.Invoices
     {
         private FlowLayoutPanel flpLeft;
 
-        [FieldTLeft("MaKH", Label = "Mã K.hàng", Editable = true, Width = FieldWidth.Half)]
+        [FieldTLeft("MaKH", Label = "Mã K.hàng", Editable = true, Width = FieldWidth.half)]
         public TextEditor txtMaKH { get; set; }
 
-        [FieldTLeft("MST", Label = "Mã số thuế", Editable = true, Width = FieldWidth.Half)]
+        [FieldTLeft("MST", Label = "Mã số thuế", Editable = true, Width = FieldWidth.half)]
         public TextEditor txtMST { get; set; }
 
-        [FieldTLeft("TenKH", Label = "Khách hàng", Editable = true, Width = FieldWidth.Half)]
+        [FieldTLeft("TenKH", Label = "Khách hàng", Editable = true, Width = FieldWidth.half)]
         public TextEditor txtTenKH { get; set; }
 
-        [FieldTLeft("DiaChi", Label = "Địa chỉ", Editable = true, Width = FieldWidth.Half)]
+        [FieldTLeft("DiaChi", Label = "Địa chỉ", Editable = true, Width = FieldWidth.half)]
         public TextEditor txtDiaChi { get; set; }
 
-        [FieldTLeft("DienThoai", Label = "Điện thoại", Editable = true, Width = FieldWidth.Half)]
+        [FieldTLeft("DienThoai", Label = "Điện thoại", Editable = true, Width = FieldWidth.half)]
         public TextEditor txtDienThoai { get; set; }
 
-        [FieldTLeft("Email", Label = "Email", Editable = true, Width = FieldWidth.Half)]
+        [FieldTLeft("Email", Label = "Email", Editable = true, Width = FieldWidth.half)]
         public TextEditor txtEmail { get; set; }
 
-        [FieldTLeft("ID2", Label = "Số phiếu", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("ID2", Label = "Số phiếu", Editable = false, Width = FieldWidth.oneThird)]
         public TextEditor txtID2 { get; set; }
 
-        [FieldTLeft("NgayLap", Label = "Ngày hóa đơn", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("NgayLap", Label = "Ngày hóa đơn", Editable = false, Width = FieldWidth.oneThird)]
         public DateEditor dtpNgayLap { get; set; }
 
-        [FieldTLeft("TienHang", Label = "Tiền hàng", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("TienHang", Label = "Tiền hàng", Editable = false, Width = FieldWidth.oneThird)]
         public SydaraNumber txtTienHang { get; set; }
 
-        [FieldTLeft("CK", Label = "Chiết khấu", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("CK", Label = "Chiết khấu", Editable = false, Width = FieldWidth.oneThird)]
         public SydaraNumber txtCK { get; set; }
 
-        [FieldTLeft("TienCK", Label = "Tiền C.khấu", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("TienCK", Label = "Tiền C.khấu", Editable = false, Width = FieldWidth.oneThird)]
         public SydaraNumber txtTienCK { get; set; }
 
-        [FieldTLeft("ThueSuat", Label = "Thuế suất", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("ThueSuat", Label = "Thuế suất", Editable = false, Width = FieldWidth.oneThird)]
         public SydaraNumber txtThueSuat { get; set; }
 
-        [FieldTLeft("TienThue", Label = "Tiền thuế", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("TienThue", Label = "Tiền thuế", Editable = false, Width = FieldWidth.oneThird)]
         public SydaraNumber txtTienThue { get; set; }
 
-        [FieldTLeft("TongTien", Label = "Tổng tiền", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("TongTien", Label = "Tổng tiền", Editable = false, Width = FieldWidth.oneThird)]
         public SydaraNumber txtTongTien { get; set; }
 
-        [FieldTLeft("ThanhToan", Label = "Thanh toán", Editable = true, Width = FieldWidth.OneThird)]
+        [FieldTLeft("ThanhToan", Label = "Thanh toán", Editable = true, Width = FieldWidth.oneThird)]
         public SydaraComboBox cboThanhToan { get; set; }
 
-        [FieldTLeft("NganHang", Label = "Ngân hàng", Editable = true, Width = FieldWidth.Half)]
+        [FieldTLeft("NganHang", Label = "Ngân hàng", Editable = true, Width = FieldWidth.half)]
         public TextEditor txtNganHang { get; set; }
 
-        [FieldTLeft("SoTaiKhoan", Label = "Số tài khoản", Editable = true, Width = FieldWidth.Half)]
+        [FieldTLeft("SoTaiKhoan", Label = "Số tài khoản", Editable = true, Width = FieldWidth.half)]
         public TextEditor txtSoTaiKhoan { get; set; }
 
-        [FieldTLeft("IDHoaDon", Label = "ID hóa đơn", Editable = false, Width = FieldWidth.Half)]
+        [FieldTLeft("IDHoaDon", Label = "ID hóa đơn", Editable = false, Width = FieldWidth.half)]
         public TextEditor txtIDHoaDon { get; set; }
 
-        [FieldTLeft("SoSeri", Label = "Số seri", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("SoSeri", Label = "Số seri", Editable = false, Width = FieldWidth.oneThird)]
         public TextEditor txtSoSeri { get; set; }
 
-        [FieldTLeft("SoHoaDon", Label = "Số hóa đơn", Editable = false, Width = FieldWidth.OneThird)]
+        [FieldTLeft("SoHoaDon", Label = "Số hóa đơn", Editable = false, Width = FieldWidth.oneThird)]
         public TextEditor txtSoHoaDon { get; set; }
 
-        [FieldTLeft("NgayHoaDon", Label = "Ngày hóa đơn", Editable = false, Width = FieldWidth.Half)]
+        [FieldTLeft("NgayHoaDon", Label = "Ngày hóa đơn", Editable = false, Width = FieldWidth.half)]
         public DateEditor dtpNgayHoaDon { get; set; }
 
         private AdaGrid g;
@@ -97,10 +97,10 @@ namespace TalriRo.Invoices
 
         private void  FormPreviewInvoice_Load(object sender, EventArgs e)
         {
-            renderer.RenderForm(new FieldRenderContext(FieldCategory.Left, this) { LabelWidth = 130 },
-                                new Dictionary<FieldCategory, Control> { { FieldCategory.Left, flpLeft } });
+            renderer.RenderForm(new FieldRenderContext(FieldCategory.topLeft, this) { LabelWidth = 130 },
+                                new Dictionary<FieldCategory, Control> { { FieldCategory.topLeft, flpLeft } });
             var drInfo = dtInfo.Rows[0];
-            renderer.OnFormAction(flpLeft, new FormEntityEventArgs { Mode = FormEntityMode.View, drInfo = drInfo });
+            renderer.OnFormAction(flpLeft, new FormEntityEventArgs { Mode = PrineVo.FormEntityMode.ViewItem, drInfo = drInfo });
 
             g.DataSource = dtItem;
             g.SetFormatGrid("");
