@@ -23,7 +23,7 @@ namespace ValvaTix
         /// </summary>
         public void Save(XlsxPageSize pageSize)
         {
-            if (pageSize != XlsxPageSize.Unknown)
+            if (pageSize != XlsxPageSize.None)
             {
                 Worksheet.PrinterSettings.PaperSize = pageSize == XlsxPageSize.A4 ? ePaperSize.A4 : ePaperSize.Letter;
                 Worksheet.PrinterSettings.FitToPage = true;

@@ -147,7 +147,7 @@ namespace TalriRo.AutoUpdate
 
         private void Exit(bool success)
         {
-            state = success ? DownloadState.SUCCEED : DownloadState.ERROR;
+            state = success ? DownloadState.FINISHED : DownloadState.ERROR;
         }
 
         private void OnCancel(Object sender, EventArgs e)

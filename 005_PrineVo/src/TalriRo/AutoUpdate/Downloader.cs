@@ -166,7 +166,7 @@ namespace TalriRo.AutoUpdate
         private delegate void ExitCallBack(bool success);
         private void Exit(bool success)
         {
-            state = success ? DownloadState.SUCCESS : DownloadState.ERROR;
+            state = success ? DownloadState.FINISHED : DownloadState.ERROR;
         }
 
         private delegate void SetProcessBarCallBack(int current, int total);

@@ -165,7 +165,7 @@ namespace PrineVo.AutoUpdate
 
         private void Exit(Boolean success)
         {
-            this.state = success ? DownloadState.COMPLETED : DownloadState.ERROR;
+            this.state = success ? DownloadState.FINISHED : DownloadState.ERROR;
         }
 
         private void OnCancel(object sender, EventArgs e)
