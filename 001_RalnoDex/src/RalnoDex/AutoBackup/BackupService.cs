@@ -72,20 +72,24 @@ namespace RalnoDex.AutoBackup
 
         /// <summary>
         /// Never throws. Any failure is logged and reported as false, with a warning dialog only
-        /// when showError is set.
+        /// when showError is set. With a trigger (BackupReport.TriggerManual …) the run is recorded
+        /// in BackupReport.
         /// </summary>
-        public static bool BackupDatabase(bool showError = false, string backupName = "")
+        public static bool BackupDatabase(bool showError = false, string backupName = "", string trigger = null)
         {
             log.Info("Running backup database");
+            var item = trigger == null ? null : BackupReport.Start(trigger);
             try
             {
-                DoBackup(backupName);
+                var file = DoBackup(backupName);
+                BackupReport.Complete(item, BackupStatus.Success, "", file);
                 log.Info("Done auto backup database");
                 return true;
             }
             catch (Exception ex)
             {
                 log.Error("Error while backup database:{0}", ex.Message);
+                BackupReport.Complete(item, BackupStatus.Error, ex.Message);
                 if (showError)
                 {
                     PrineVo.Views.Msg.Warning("Không thể tạo file backup, vui lòng kiểm tra lại đường dẫn sao lưu. Lỗi: \r\n" + ex.Message);
