@@ -225,6 +225,12 @@ namespace TalriRo
             return row == null ? 0 : row.ToRowInt(col, def);
         }
 
+        /// <summary>The same read called on the row: row.GetInt("Nam").</summary>
+        public static int GetInt(this DataRow row, string col)
+        {
+            return col.GetInt(row);
+        }
+
         public static bool GetBool(this string col, DataRow row, bool def = false)
         {
             return row != null && row.ToRowBool(col, def);
