@@ -41,8 +41,8 @@ namespace TalriRo
             int width = Math.Min(480, workingArea.Width - 32);
             int height = Math.Min(320, workingArea.Height - 32);
             Size = new Size(width, height);
-            FloatingTrialForm trialForm = Application.OpenForms
-                .OfType<FloatingTrialForm>()
+            PrineVo.Forms.FloatingTrialForm trialForm = Application.OpenForms
+                .OfType<PrineVo.Forms.FloatingTrialForm>()
                 .FirstOrDefault(f => f != null && ReferenceEquals(f.Owner, owner) && f.Visible);
             // Stack 12 px above a visible trial notice of the same owner, or else 16 px above the
             // working-area bottom. E.g. bottom 1040, height 320: y = 704; with trial top 900: y =

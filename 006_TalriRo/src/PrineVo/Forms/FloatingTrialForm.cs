@@ -55,7 +55,7 @@ namespace PrineVo.Forms
             // Only a visible notification panel with the same owner counts. Its Top decides where
             // this notice stacks.
             var notificationTray = Application.OpenForms
-                .OfType<FloatingNotificationForm>()
+                .OfType<TalriRo.FloatingNotificationForm>()
                 .FirstOrDefault(f => f != null
                                   && f.Owner == owner
                                   && f.Visible);
