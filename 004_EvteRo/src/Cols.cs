@@ -289,5 +289,25 @@ namespace EvteRo
         public static readonly string MaMau = "MaMau";
 
         public static readonly string MaSize = "MaSize";
+
+        public static readonly string DonGiaNet = "DonGiaNet";
+
+        public static readonly string GiaBanSi = "GiaBanSi";
+
+        public static readonly string GiaTruoc = "GiaTruoc";
+
+        public static readonly string KhongApLaiGiaVon = "KhongApLaiGiaVon";
+
+        public static readonly string MoTa = "MoTa";
+
+        public static readonly string QuiCach = "QuiCach";
+
+        public static readonly string STTien = "STTien";
+
+        public static readonly string TenQuyCach = "TenQuyCach";
+
+        public static readonly string ThanhTienCP = "ThanhTienCP";
+
+        public static readonly string ThanhTienDV = "ThanhTienDV";
     }
 }

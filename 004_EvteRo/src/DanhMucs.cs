@@ -12,7 +12,7 @@ using PrineVo.ExcelGrid;
 
 namespace EvteRo
 {
-    public class DanhMucs
+    public partial class DanhMucs
     {
         public static DataTable GetCodeName_LGChiPhi(string LoaiCP = "0000000000")
         {

@@ -132,9 +132,9 @@ namespace EvteRo
             // quantity, 3 uses area quantity, and anything else uses the plain quantity.
             int mh = CoreCols.GetInt("MoHinhGia", g);
             if (mh == 2)
-                colsetdk = PosCols.SoLuongCW;
+                colsetdk = Cols.SoLuongCW;
             else if (mh == 3)
-                colsetdk = PosCols.SoLuongM2;
+                colsetdk = Cols.SoLuongM2;
             else
                 colsetdk = Cols.SoLuong;
 
@@ -178,12 +178,12 @@ namespace EvteRo
                 CoreCols.SetValue(Cols.CK2, newRow, CK2);
                 CoreCols.SetValue(Cols.TyLeVAT, newRow, Fields.ToDouble(TyLeVAT));
                 CoreCols.SetValue(Cols.SoLuong, newRow, SoLuong);
-                double donGia = Fields.ToDouble(src[PosCols.GiaBanSi]);
+                double donGia = Fields.ToDouble(src[Cols.GiaBanSi]);
                 if (isAR)
                 {
                     CoreCols.SetValue(Cols.GiaBan, newRow, donGia);
-                    CoreCols.SetValue(Cols.TenQuyCach, newRow, CoreCols.GetString(PosCols.QuiCach, src));
-                    CoreCols.SetValue(Cols.GhiChu, newRow, CoreCols.GetString(PosCols.MoTa, src));
+                    CoreCols.SetValue(Cols.TenQuyCach, newRow, CoreCols.GetString(Cols.QuiCach, src));
+                    CoreCols.SetValue(Cols.GhiChu, newRow, CoreCols.GetString(Cols.MoTa, src));
                 }
                 else
                 {
@@ -204,7 +204,7 @@ namespace EvteRo
                         if (CoreCols.GetDouble("HSQDCW", src) <= 0)
                             if (!string.IsNullOrEmpty(CoreCols.GetString("MaDVTCW", src)))
                             {
-                                string strcongthuc0 = Fields.ToText(src[PosCols.CongThuc]);
+                                string strcongthuc0 = Fields.ToText(src[Cols.CongThuc]);
                                 CoreCols.SetValue(Cols.CongThuc, newRow, CoreCols.GetString(Cols.CongThuc, src));
                                 PosCongThuc.BindCongThucMacDinh(newRow, strcongthuc0);
                             }
@@ -213,7 +213,7 @@ namespace EvteRo
                 // 10,000, VAT 8,000 taken on the undiscounted amount, line total 98,000.
                 double tienHang = NumUtils.RoundSoTien(SoLuong * donGia);
                 // The row is new, so TienCK holds only the column default here.
-                double ck = CoreCols.GetDouble(PosCols.TienCK, newRow);
+                double ck = CoreCols.GetDouble(Cols.TienCK, newRow);
                 double ck2 = NumUtils.RoundSoTien((tienHang - ck) * CK2 / 100);
                 double vat = NumUtils.RoundSoTien(SoLuong * donGia * Fields.ToDouble(TyLeVAT) / 100);
                 CoreCols.SetValue(Cols.TienCK2, newRow, ck2);
@@ -236,15 +236,15 @@ namespace EvteRo
             g.EditorText = barcode;
             CoreCols.SetValue(Cols.MaBienThe, g, barcode);
             CoreCols.SetValue(Cols.TenHang, g, CoreCols.GetString(Cols.Name, dr));
-            CoreCols.SetValue(PosCols.TenHang2, g, CoreCols.GetString(Cols.Name, dr));
+            CoreCols.SetValue(Cols.TenHang2, g, CoreCols.GetString(Cols.Name, dr));
             CoreCols.SetValue(Cols.MaHang, g, CoreCols.GetString(Cols.MaHang, dr));
             CoreCols.SetValue(Cols.MaHang2, g, CoreCols.GetString(Cols.MaBarCode, dr));
-            CoreCols.SetValue(Cols.TenQuyCach, g, CoreCols.GetString(PosCols.QuiCach, dr));
-            CoreCols.SetValue(Cols.GhiChu, g, CoreCols.GetString(PosCols.MoTa, dr));
-            CoreCols.SetValue(PosCols.ViTriKho, g, CoreCols.GetString(PosCols.ViTriKho, dr));
+            CoreCols.SetValue(Cols.TenQuyCach, g, CoreCols.GetString(Cols.QuiCach, dr));
+            CoreCols.SetValue(Cols.GhiChu, g, CoreCols.GetString(Cols.MoTa, dr));
+            CoreCols.SetValue(Cols.ViTriKho, g, CoreCols.GetString(Cols.ViTriKho, dr));
             // Clearing the catch-weight quantity before binding keeps the previous item's weight
             // from staying on the reused row.
-            CoreCols.SetValue(PosCols.SoLuongCW, g, 0);
+            CoreCols.SetValue(Cols.SoLuongCW, g, 0);
             SetDvt(dr, g);
             if (PosThietLap.IsQLSizeItem)
             {
@@ -255,7 +255,7 @@ namespace EvteRo
                 CoreCols.SetValue(Cols.TenMau, g, CoreCols.GetString(Cols.TenMau, dr));
             }
             g.BindDVTCWMua(g.Row, dr);
-            double donGiaNet = CoreCols.GetDouble(PosCols.GiaBanSi, dr);
+            double donGiaNet = CoreCols.GetDouble(Cols.GiaBanSi, dr);
             // A zero or missing wholesale price leaves quantity, price and totals as they were.
             if (donGiaNet > 0)
                 g.SetEval_AfterSfBarCode(colGia, donGiaNet);
@@ -283,9 +283,9 @@ namespace EvteRo
             CoreCols.SetValue(Cols.MaBienThe, g, barcode);
             CoreCols.SetValue(Cols.TenHang, g, CoreCols.GetString(Cols.Name, dr));
             CoreCols.SetValue(Cols.MaHang, g, maHangGoc);
-            CoreCols.SetValue(Cols.TenQuyCach, g, CoreCols.GetString(PosCols.QuiCach, dr));
-            CoreCols.SetValue(Cols.GhiChu, g, CoreCols.GetString(PosCols.MoTa, dr));
-            CoreCols.SetValue(PosCols.SoLuongCW, g, 0);
+            CoreCols.SetValue(Cols.TenQuyCach, g, CoreCols.GetString(Cols.QuiCach, dr));
+            CoreCols.SetValue(Cols.GhiChu, g, CoreCols.GetString(Cols.MoTa, dr));
+            CoreCols.SetValue(Cols.SoLuongCW, g, 0);
             SetDvt(dr, g);
             if (PosThietLap.IsQLSizeItem)
             {
@@ -296,11 +296,11 @@ namespace EvteRo
                 CoreCols.SetValue(Cols.TenMau, g, CoreCols.GetString(Cols.TenMau, dr));
             }
             g.BindDVTCWBan(g.Row, dr);
-            double donGiaNet = CoreCols.GetDouble(PosCols.GiaBanSi, dr);
+            double donGiaNet = CoreCols.GetDouble(Cols.GiaBanSi, dr);
             // GiaTruoc and DonGiaNet are written even when the price is zero, unlike the price
             // column below.
-            CoreCols.SetValue(PosCols.GiaTruoc, g, donGiaNet);
-            CoreCols.SetValue(PosCols.DonGiaNet, g, donGiaNet);
+            CoreCols.SetValue(Cols.GiaTruoc, g, donGiaNet);
+            CoreCols.SetValue(Cols.DonGiaNet, g, donGiaNet);
             if (donGiaNet > 0)
                 g.SetEval_AfterSfBarCode(colGia, donGiaNet);
 
@@ -456,7 +456,7 @@ namespace EvteRo
         /// </summary>
         public static bool gAfterEdit(this IGridData g)
         {
-            string ma_hang = CoreCols.GetString(PosCols.MaHang, g);
+            string ma_hang = CoreCols.GetString(Cols.MaHang, g);
             if (string.IsNullOrEmpty(ma_hang)) return false;
 
             // === Xác định kiểu dữ liệu cột hiện tại ===
@@ -827,7 +827,7 @@ namespace EvteRo
             // DoDai and DoRong that is still zero or less. Once both are filled it goes back to
             // field.
             if (PosThietLap.IsQLM2 && !string.IsNullOrEmpty(CoreCols.GetString(Cols.CongThuc, g))
-                && CoreCols.GetDouble(PosCols.HSQDCW, g) <= 0)
+                && CoreCols.GetDouble(Cols.HSQDCW, g) <= 0)
             {
                 fStart = "DoDai";
                 if (CoreCols.GetDouble(fStart, g) > 0)
@@ -964,7 +964,7 @@ namespace EvteRo
             var data = (IGridData)g;
             string fStart = field;
             if (PosThietLap.IsQLM2 && !string.IsNullOrEmpty(CoreCols.GetString(Cols.CongThuc, data))
-                && CoreCols.GetDouble(PosCols.HSQDCW, data) <= 0)
+                && CoreCols.GetDouble(Cols.HSQDCW, data) <= 0)
             {
                 fStart = "DoDai";
                 if (CoreCols.GetDouble(fStart, data) > 0)
@@ -1010,7 +1010,7 @@ namespace EvteRo
 
             string dvt = CoreCols.GetString(colSrc, rowSrc);
             if (string.IsNullOrEmpty(dvt))
-                dvt = CoreCols.GetString(PosCols.MaDVT, rowSrc);
+                dvt = CoreCols.GetString(Cols.MaDVT, rowSrc);
 
             CoreCols.SetValue(Cols.MaDVT, g, dvt);
             CoreCols.SetValue(Cols.TenDVT, g, GetTenDvt(dvt, rowSrc));
@@ -1023,7 +1023,7 @@ namespace EvteRo
             {
                 string dvt = CoreCols.GetString(colSrc, rowSrc);
                 if (StringUtils.IsNullOrEmpty(dvt))
-                    dvt = CoreCols.GetString(PosCols.MaDVT, rowSrc);
+                    dvt = CoreCols.GetString(Cols.MaDVT, rowSrc);
 
                 CoreCols.SetValue(Cols.MaDVT, rowDest, dvt);
                 CoreCols.SetValue(Cols.TenDVT, rowDest, GetTenDvt(dvt, rowSrc));
@@ -1074,17 +1074,17 @@ namespace EvteRo
                 return;
             try
             {
-                g.SetValue(row, PosCols.MaDVTCW, dr[PosCols.MaDVTCW]);
-                g.SetValue(row, PosCols.HSQDCW, dr[PosCols.HSQDCW]);
-                g.SetValue(row, PosCols.DoDai, dr[PosCols.DoDai]);
-                g.SetValue(row, PosCols.DoRong, dr[PosCols.DoRong]);
-                g.SetValue(row, PosCols.MoHinhGia, PosMoHinhGia.FromRow(dr, mua));
-                if (isM2 && !g.HasExpression(PosCols.SoLuong))
-                    if (CoreCols.GetDouble(PosCols.HSQDCW, dr) <= 0)
-                        if (!string.IsNullOrEmpty(CoreCols.GetString(PosCols.MaDVTCW, dr)))
+                g.SetValue(row, Cols.MaDVTCW, dr[Cols.MaDVTCW]);
+                g.SetValue(row, Cols.HSQDCW, dr[Cols.HSQDCW]);
+                g.SetValue(row, Cols.DoDai, dr[Cols.DoDai]);
+                g.SetValue(row, Cols.DoRong, dr[Cols.DoRong]);
+                g.SetValue(row, Cols.MoHinhGia, PosMoHinhGia.FromRow(dr, mua));
+                if (isM2 && !g.HasExpression(Cols.SoLuong))
+                    if (CoreCols.GetDouble(Cols.HSQDCW, dr) <= 0)
+                        if (!string.IsNullOrEmpty(CoreCols.GetString(Cols.MaDVTCW, dr)))
                         {
-                            string strcongthuc0 = Fields.ToText(dr[PosCols.CongThuc]);
-                            g.SetValue(row, PosCols.CongThuc, strcongthuc0);
+                            string strcongthuc0 = Fields.ToText(dr[Cols.CongThuc]);
+                            g.SetValue(row, Cols.CongThuc, strcongthuc0);
                             PosCongThuc.BindCongThucMacDinh(g, strcongthuc0);
                         }
             }
@@ -1094,7 +1094,7 @@ namespace EvteRo
         /// Rows whose cost is below 1 or above 100,000,000,000 are refilled with the estimated cost
         /// up to DenNgay, and others are kept. KhongApLaiGiaVon is set only on refilled rows.
         /// </summary>
-        public static void BindGiaVonTamTinh(IGridData g, DateTime DenNgay, string FieldSet = PosCols.GiaVon, bool KhongApLaiGiaVon = false)
+        public static void BindGiaVonTamTinh(IGridData g, DateTime DenNgay, string FieldSet = Cols.GiaVon, bool KhongApLaiGiaVon = false)
         {
             if (g == null || g.RowCount <= 0)
                 return;
@@ -1121,9 +1121,9 @@ namespace EvteRo
                     if (giaVon < 1 || giaVon > 100000000000)
                     {
                         // Apostrophes are doubled for the DataTable filter, so A'B becomes A''B.
-                        double val = DataUtil.SelectOneReturnFloat(dtH, "MaHang='" + art_code?.Replace("'", "''") + "'", PosCols.GiaVon);
+                        double val = DataUtil.SelectOneReturnFloat(dtH, "MaHang='" + art_code?.Replace("'", "''") + "'", Cols.GiaVon);
                         CoreCols.SetValue(FieldSet, i, g, val);
-                        CoreCols.SetValue(PosCols.KhongApLaiGiaVon, i, g, KhongApLaiGiaVon);
+                        CoreCols.SetValue(Cols.KhongApLaiGiaVon, i, g, KhongApLaiGiaVon);
                     }
                     i++;
                 }
@@ -1170,9 +1170,9 @@ namespace EvteRo
                         double giaTriApVAT = CoreCols.GetDouble(Cols.TienHang, g, i)
                             - CoreCols.GetDouble(Cols.TienCK, g, i)
                             - CoreCols.GetDouble(Cols.TienCK2, g, i)
-                            + CoreCols.GetDouble(PosCols.ThanhTienGC, g, i)
-                            + CoreCols.GetDouble(PosCols.ThanhTienCP, g, i)
-                            + CoreCols.GetDouble(PosCols.ThanhTienDV, g, i);
+                            + CoreCols.GetDouble(Cols.ThanhTienGC, g, i)
+                            + CoreCols.GetDouble(Cols.ThanhTienCP, g, i)
+                            + CoreCols.GetDouble(Cols.ThanhTienDV, g, i);
                         if (giaTriApVAT > 0)
                         {
                             CoreCols.SetValue(Cols.TyLeVAT, i, g, ThueSuat);
@@ -1191,9 +1191,9 @@ namespace EvteRo
                         double giaTriApVAT = CoreCols.GetDouble(Cols.TienHang, g, i)
                             - CoreCols.GetDouble(Cols.TienCK, g, i)
                             - CoreCols.GetDouble(Cols.TienCK2, g, i)
-                            + CoreCols.GetDouble(PosCols.ThanhTienGC, g, i)
-                            + CoreCols.GetDouble(PosCols.ThanhTienCP, g, i)
-                            + CoreCols.GetDouble(PosCols.ThanhTienDV, g, i);
+                            + CoreCols.GetDouble(Cols.ThanhTienGC, g, i)
+                            + CoreCols.GetDouble(Cols.ThanhTienCP, g, i)
+                            + CoreCols.GetDouble(Cols.ThanhTienDV, g, i);
                         if (giaTriApVAT > 0)
                         {
                             CoreCols.SetValue(Cols.TyLeVAT, i, g, ThueSuat);

@@ -1,8 +1,8 @@
-using Adaline.Lookups;
+using Sydara.Lookups;
 using TalriRo;
 using PrineVo;
 using EvteRo.DataSync;
-using EvteRo.Pro;
+using EvteRo;
 using System.Data;
 using System.Dynamic;
 

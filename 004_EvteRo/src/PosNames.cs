@@ -1,0 +1,59 @@
+// ColNames, ValColumns, TableNames, MenuKey: name-constant classes of the POS screens. Nothing in
+// the first commit defines them; written from their callers (document forms, lookup handlers): each
+// value is the literal column, table or menu name, so `nameof(MenuKey.X)` and `MenuKey.X` agree.
+namespace EvteRo
+{
+    /// <summary>
+    /// Column names of the document grids and tables (the literal column name).
+    /// </summary>
+    public static class ColNames
+    {
+        public const string ChiPhi = "ChiPhi";
+        public const string DonGia = "DonGia";
+        public const string ID = "ID";
+        public const string ID1 = "ID1";
+        public const string KhuyenMai = "KhuyenMai";
+        public const string MaDVT = "MaDVT";
+        public const string MaKho = "MaKho";
+        public const string STCK = "STCK";
+        public const string STTien = "STTien";
+        public const string SoLuong = "SoLuong";
+        public const string SoLuongCW = "SoLuongCW";
+        public const string TenKho = "TenKho";
+        public const string ThanhTien = "ThanhTien";
+        public const string TienCK = "TienCK";
+        public const string TienCK2 = "TienCK2";
+        public const string TienHang = "TienHang";
+        public const string TienVAT = "TienVAT";
+    }
+
+    /// <summary>
+    /// The free value columns Field1..Field5 of the catalog and document rows.
+    /// </summary>
+    public static class ValColumns
+    {
+        public const string Field1 = "Field1";
+        public const string Field2 = "Field2";
+        public const string Field3 = "Field3";
+        public const string Field4 = "Field4";
+        public const string Field5 = "Field5";
+    }
+
+    /// <summary>
+    /// Names of the document tables.
+    /// </summary>
+    public static class TableNames
+    {
+        public const string S03T_HoaDonMua_INFO = "S03T_HoaDonMua_INFO";
+        public const string S03T_HoaDonMua_ITEM = "S03T_HoaDonMua_ITEM";
+    }
+
+    /// <summary>
+    /// Menu keys of the catalog screens (as in the MenuForm attributes), for lookups that open a list.
+    /// </summary>
+    public static class MenuKey
+    {
+        public const string lblS008_DMThueSuat = "lblS008_DMThueSuat";
+        public const string lblS009_DMIVChung = "lblS009_DMIVChung";
+    }
+}
