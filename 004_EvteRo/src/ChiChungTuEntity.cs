@@ -1,4 +1,4 @@
-using Sydara.Base;
+using Sydara;
 using TalriRo;
 using PrineVo;
 

@@ -1,6 +1,7 @@
 // Members of DanhMucs that callers use and only the older copy 004_EvteRo/src/PosDanhMuc.cs
 // (class PosDanhMuc, left out of the build as list (b)) defines; copied from that file unchanged.
 using TalriRo;
+using WelteRex;
 using PrineVo;
 using System.Data;
 

@@ -4,11 +4,11 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using TalriRo;
-using TalriRo.Base;
+using TalriRo;
 using WelteRex;
 using PrineVo;
 using static PrineVo.Views;
-using PrineVo.ExcelGrid;
+using PrineVo;
 
 namespace EvteRo
 {

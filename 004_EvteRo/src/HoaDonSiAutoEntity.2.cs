@@ -6,7 +6,7 @@ using PrineVo;
 using PrineVo.ImportExport;
 using static PrineVo.Views;
 using WGSystem.S00.S01Tiendo;
-using PrineVo.FormFactory.Interfaces;
+using PrineVo;
 using PrineVo.FormExtensions;
 
 namespace EvteRo

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using WelteRex;
 using PrineVo;
-using PrineVo.Core.Sys;
-using TalriRo.FormExtensions;
+using PrineVo.Core;
+using TalriRo;
 using PrineVo.FormExtensions;
 using TalriRo;
 using EvteRo.Crm;
 using System.Security.Principal;
-using EvteRo.DynamicDal.S00MB;
+using EvteRo;
 namespace EvteRo
 {
     public class PhanCongVienEntity : FormChungTuEntity

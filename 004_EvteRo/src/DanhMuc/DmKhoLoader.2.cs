@@ -1,6 +1,6 @@
 using TalriRo;
 using TalriRo.Dynamics;
-using TalriRo.Lookup.LookupMetaAttribute;
+using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
 using System;

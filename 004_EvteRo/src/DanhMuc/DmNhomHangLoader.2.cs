@@ -10,7 +10,7 @@ using PrineVo.Core;
 using TalriRo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Controls;
-using TalriRo.Lookup.LookupMetaAttribute;
+using TalriRo;
 
 namespace EvteRo.DanhMuc
 {

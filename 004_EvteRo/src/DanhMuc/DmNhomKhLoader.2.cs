@@ -1,5 +1,5 @@
 using TalriRo.Dynamics;
-using TalriRo.Lookup.LookupMetaAttribute;
+using TalriRo;
 using PrineVo;
 using PrineVo.Core;
 using PrineVo.Core.DataFuncs;

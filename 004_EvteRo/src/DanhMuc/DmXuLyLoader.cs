@@ -7,7 +7,7 @@ using ValvaTix;
 using EvteRo;
 using EvteRo.CongNo;
 using EvteRo.Pos_DanhMuc;
-using EvteRo.Pos_KeToan;
+using EvteRo;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;

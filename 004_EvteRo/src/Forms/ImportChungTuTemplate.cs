@@ -5,7 +5,7 @@ using static TalriRo.CoreCols;
 using static TalriRo.Cols;
 using System.Linq;
 using PrineVo;
-using TalriRoPos;
+using EvteRo;
 using static PrineVo.BaseEditor;
 using static PrineVo.Views;
 using System;
@@ -13,7 +13,7 @@ using PrineVo.Core;
 using static TalriRo.CoreKeys;
 using PrineVo.Reports;
 using PrineVo.ImportExport;
-using TalriRoPos.Views;
+using EvteRo;
 using TalriRo.Expressions;
 
 namespace EvteRo.Forms {

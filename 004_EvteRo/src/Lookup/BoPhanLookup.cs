@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using System.Data;
 using System.Text;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 using TalriRo;
 
 namespace EvteRo.Lookup

@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using C1.Win.C1FlexGrid;
-using Sydara.Lookup.Internal;
+using Sydara.Lookup;
 using TalriRo;
 using PrineVo;
 using Sydara.Lookup;

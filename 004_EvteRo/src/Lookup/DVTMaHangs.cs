@@ -9,6 +9,8 @@ using EvteRo.Pos_Kho;
 using EvteRo.Pos_MuaHang;
 using EvteRo.Pos_VanChuyen;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 
 namespace EvteRo.Lookup
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using Sydara.Lookup;
 using C1.Win.C1FlexGrid;
-using Sydara.Lookup.Internal;
+using Sydara.Lookup;
 using TalriRo;
 
 namespace EvteRo.Lookup

@@ -3,8 +3,8 @@ using PrineVo;
 using C1.Win.C1FlexGrid;
 using PrineVo.Controls;
 using PrineVo.Core.DataFuncs;
-using TalriRoPos;
-using PrineVo.Core.TaiLieu;
+using EvteRo;
+using PrineVo.Core;
 using TalriRo;
 
 namespace EvteRo.Lookup

@@ -8,6 +8,8 @@ using EvteRo.BanHang;
 using EvteRo.DataSync;
 using EvteRo.Pos_DanhMuc;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 
 namespace EvteRo.Lookup
 {

@@ -1,6 +1,6 @@
 using TalriRo;
 using PrineVo;
-using Sydara.Base;
+using Sydara;
 using Sydara.Lookup;
 using EvteRo.DataSync;
 using System;

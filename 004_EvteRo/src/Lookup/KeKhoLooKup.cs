@@ -1,5 +1,5 @@
 using Sydara.Lookup;
-using Sydara.Lookup.Internal;
+using Sydara.Lookup;
 using TalriRo;
 
 namespace EvteRo.Lookup

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 using TalriRo;
 using PrineVo;
 using EvteRo.Pos_BanHang;

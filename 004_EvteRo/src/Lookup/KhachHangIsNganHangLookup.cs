@@ -5,6 +5,8 @@ using TalriRo;
 using PrineVo;
 using EvteRo.Pos_DanhMuc;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 
 namespace EvteRo.Lookup
 {

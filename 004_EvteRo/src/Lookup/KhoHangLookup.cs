@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 using Sydara.Lookup.Internal;
 
 using TalriRo;

@@ -3,11 +3,13 @@ using System.Windows.Forms;
 
 using TalriRo;
 using PrineVo;
-using TalriRoPos;
-using TalriRoPos.Core;
-using TalriRoPos.TT99;
+using EvteRo;
+using EvteRo;
+using EvteRo;
 
 using Sydara.Lookup;
+using LookupAttribute = Sydara.Lookup.LookupAttribute;
+using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using C1.Win.C1FlexGrid;
 using EvteRo.Pos_DanhMuc;
 using PrineVo.Script;

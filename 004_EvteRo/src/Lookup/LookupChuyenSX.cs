@@ -1,4 +1,6 @@
 using Sydara.Lookup;
+using LookupAttribute = Sydara.Lookup.LookupAttribute;
+using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using PrineVo;
 using PrineVo.Core;
 using C1.Win.C1FlexGrid;

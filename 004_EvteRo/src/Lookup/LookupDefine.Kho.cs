@@ -1,4 +1,6 @@
 using Sydara.Lookup;
+using LookupAttribute = Sydara.Lookup.LookupAttribute;
+using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using Sydara.LookupTable;
 using TalriRo;
 using PrineVo;

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Text;
 using Sydara.Lookup;
+using LookupAttribute = Sydara.Lookup.LookupAttribute;
+using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using PrineVo;
 using C1.Win.C1FlexGrid;
 using PrineVo.Core;

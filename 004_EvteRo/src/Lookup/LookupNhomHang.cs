@@ -1,17 +1,19 @@
 using System.Linq;
 using Sydara.Lookup;
+using LookupAttribute = Sydara.Lookup.LookupAttribute;
+using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using PrineVo;
 using C1.Win.C1FlexGrid;
 
 using TalriRo;
-using TalriRoPos.Core;
+using EvteRo;
 using TalriRoPos.TT99;
-using TalriRoPos;
+using EvteRo;
 using EvteRo.Pos_DanhMuc;
 using PrineVo.Script;
 using PrineVo.Sync;
 using EvteRo.DataSync;
-using PrineVo.Core.TaiLieu;
+using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Core.DataView.RichText;
 using PrineVo.Controls;

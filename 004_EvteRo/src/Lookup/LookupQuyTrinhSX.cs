@@ -1,9 +1,9 @@
 using Sydara.Lookup;
-using TalriRoPos;
+using EvteRo;
 using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
-using PrineVo.Core.StackRows;
-using PrineVo.Script;
+using PrineVo.Core;
+using PrineVo;
 using C1.Win.C1FlexGrid;
 using System.Data;
 

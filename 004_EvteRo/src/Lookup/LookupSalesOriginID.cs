@@ -1,5 +1,7 @@
 using System.Linq;
 using Sydara.Lookup;
+using LookupAttribute = Sydara.Lookup.LookupAttribute;
+using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using PrineVo;
 using PrineVo.Core;
 using System.Windows.Forms;

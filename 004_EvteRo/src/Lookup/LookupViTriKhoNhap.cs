@@ -1,11 +1,13 @@
 using TalriRo;
-using TalriRo.Framework.Rows.WarehouseRows;
+using TalriRo;
 using PrineVo.Core;
-using PrineVo.Script;
+using PrineVo;
 using C1.Win.C1FlexGrid;
 using System.Linq;
 using System.Text;
 using Sydara.Lookup;
+using LookupAttribute = Sydara.Lookup.LookupAttribute;
+using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using PrineVo;
 using PrineVo.Controls;
 using System.Windows.Forms;

@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using System.Data;
 using System.Text;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 using EvteRo.DanhMuc;
 
 namespace EvteRo.Lookup

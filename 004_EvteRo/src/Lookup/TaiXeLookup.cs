@@ -1,5 +1,7 @@
 using System.Data;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 using PrineVo;
 
 namespace EvteRo.Lookup

@@ -1,4 +1,6 @@
 using Sydara.Lookup;
+using LookupAttribute = Sydara.Lookup.LookupAttribute;
+using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using TalriRo;
 using PrineVo;
 using System.Windows.Forms;

@@ -3,6 +3,8 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 using Sydara.Lookup.Internal;
 using TalriRo;
 using PrineVo;

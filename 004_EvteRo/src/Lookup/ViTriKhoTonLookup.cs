@@ -4,6 +4,8 @@ using System.Linq;
 using System.Text;
 using C1.Win.C1FlexGrid;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 using PrineVo;
 using TalriRo;
 

@@ -9,9 +9,9 @@ using PrineVo;
 using WelteRex;
 using TalriRo.Dynamics;
 using PrineVo.Core.DataFuncs;
-using TalriRo.Analytics.Models;
-using TalriRo.Analytics.Widgets;
-using TalriRo.Analytics.Definitions;
+using TalriRo;
+using TalriRo;
+using TalriRo;
 using PrineVo.Forms;
 using PrineVo.Reports;
 

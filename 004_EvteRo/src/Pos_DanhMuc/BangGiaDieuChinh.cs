@@ -2,7 +2,7 @@ using EvteRo.Lookup.Handlers;
 using WelteRex;
 using PrineVo;
 using PrineVo.AuditLog;
-using PrineVo.SearchAdapter;
+using PrineVo;
 using NLog;
 using System;
 using System.Windows.Forms;

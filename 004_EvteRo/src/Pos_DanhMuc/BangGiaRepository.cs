@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using NLog;
 using TalriRo;
 using WelteRex;
-using WelteRex.MSSql;
+using WelteRex;
 using PrineVo;
 using PrineVo.Sync;
 using PrineVo.FormExtensions;

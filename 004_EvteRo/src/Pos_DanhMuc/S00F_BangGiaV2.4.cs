@@ -1,11 +1,11 @@
 using SydaraBase;
 using TalriRo;
-using TalriRo.Code.Controls;
+using TalriRo;
 using PrineVo;
-using PrineVo.Dialogs;
+using PrineVo;
 using PrineVo.Controls;
 using static PrineVo.Views;
-using EvteRo.ThaoTac;
+using EvteRo;
 using FontAwesome.Sharp;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

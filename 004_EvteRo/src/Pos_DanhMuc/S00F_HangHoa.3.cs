@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls;
-using EvteRo.Core;
+using EvteRo;
 
 namespace EvteRo.Pos_DanhMuc
 {

@@ -11,7 +11,7 @@ using TalriRo;
 using PrineVo;
 using static PrineVo.Views;
 using PrineVo.ImportExport;
-using PrineVo.Constants;
+using PrineVo;
 using OfficeOpenXml;
 using Sydara.PosDanhMuc;
 using EvteRo.Lookup.Handlers;

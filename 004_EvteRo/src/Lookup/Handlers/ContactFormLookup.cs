@@ -1,6 +1,6 @@
 using TalriRo;
 using PrineVo;
-using PrineVo.Core.Env;
+using PrineVo.Core;
 
 namespace EvteRo.Lookup.Handlers
 {

@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 
 using Sydara.Lookups;
 using TalriRo;
-using TalriRo.DTO;
+using TalriRo;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using EvteRo;

@@ -1,7 +1,7 @@
 using System.Data;
 using TalriRo;
 using PrineVo;
-using PrineVo.Core.Env;
+using PrineVo.Core;
 
 namespace EvteRo.Lookup.Handlers
 {

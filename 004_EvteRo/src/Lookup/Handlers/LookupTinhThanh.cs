@@ -1,5 +1,7 @@
 using C1.Win.C1FlexGrid;
 using Sydara.Lookup;
+using LookupAttribute = PrineVo.LookupAttribute;
+using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
 using TalriRo;
 using PrineVo;
 using System;

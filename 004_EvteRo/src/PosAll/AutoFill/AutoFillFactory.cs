@@ -1,5 +1,5 @@
 using TalriRo;
-using EvteRo.PosAll.Controls;
+using EvteRo.PosAll;
 using PrineVo;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ using EvteRo;
 using EvteRo.Lookup;
 using PrineVo;
 using TalriRo;
-using TalriRo.Core.DataFuncs;
+using TalriRo;
 using PrineVo.Core.DataFuncs;
 using C1.Win.C1FlexGrid;
 using System.Data;
