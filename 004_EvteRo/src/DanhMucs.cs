@@ -4,15 +4,15 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using TalriRo;
-using TalriRo.Base;
+using TalriRo;
 using WelteRex;
 using PrineVo;
 using static PrineVo.Views;
-using PrineVo.ExcelGrid;
+using PrineVo;
 
 namespace EvteRo
 {
-    public class DanhMucs
+    public partial class DanhMucs
     {
         public static DataTable GetCodeName_LGChiPhi(string LoaiCP = "0000000000")
         {
