@@ -1870,8 +1870,8 @@ namespace PrineVo.Controls
             DataGridViewCellStyle itemsCellStyle = new DataGridViewCellStyle();
             DataGridViewCellStyle paymentsHeaderStyle = new DataGridViewCellStyle();
             DataGridViewCellStyle paymentsCellStyle = new DataGridViewCellStyle();
-            this.pnlHeader = new Panel();
-            this.pnlIcon = new Panel();
+            this.pnlHeader = new System.Windows.Forms.Panel();
+            this.pnlIcon = new System.Windows.Forms.Panel();
             this.lblVoucherNo = new Label();
             this.lblStatusBadge = new Label();
             this.lblSubInfo = new Label();
@@ -1879,7 +1879,7 @@ namespace PrineVo.Controls
             this.btnPrintF9 = new IconButton();
             this.btnExportXlsx = new IconButton();
             this.btnClose = new IconButton();
-            this.pnlMasterSummary = new Panel();
+            this.pnlMasterSummary = new System.Windows.Forms.Panel();
             this.tblMasterInfo = new TableLayoutPanel();
             this.lblCapKH = new Label();
             this.lblValKH = new Label();
@@ -1893,7 +1893,7 @@ namespace PrineVo.Controls
             this.lblValNote = new Label();
             this.lblCapExtra = new Label();
             this.lblValExtra = new Label();
-            this.pnlFinanceCard = new Panel();
+            this.pnlFinanceCard = new System.Windows.Forms.Panel();
             this.tblFinance = new TableLayoutPanel();
             this.lblCapTienHang = new Label();
             this.lblValTienHang = new Label();
@@ -1921,7 +1921,7 @@ namespace PrineVo.Controls
             this.colPaySoCTGoc = new DataGridViewTextBoxColumn();
             this.colPayHinhThuc = new DataGridViewTextBoxColumn();
             this.colPaySoTien = new DataGridViewTextBoxColumn();
-            this.pnlFooter = new Panel();
+            this.pnlFooter = new System.Windows.Forms.Panel();
             this.lblDataSource = new Label();
             this.lblHint = new Label();
             this.pnlHeader.SuspendLayout();
@@ -2714,8 +2714,8 @@ namespace PrineVo.Controls
         }
 
         private System.ComponentModel.IContainer components = null;
-        private Panel pnlHeader;
-        private Panel pnlIcon;
+        private System.Windows.Forms.Panel pnlHeader;
+        private System.Windows.Forms.Panel pnlIcon;
         private Label lblVoucherNo;
         private Label lblStatusBadge;
         private Label lblSubInfo;
@@ -2723,7 +2723,7 @@ namespace PrineVo.Controls
         private IconButton btnPrintF9;
         private IconButton btnExportXlsx;
         private IconButton btnClose;
-        private Panel pnlMasterSummary;
+        private System.Windows.Forms.Panel pnlMasterSummary;
         private TableLayoutPanel tblMasterInfo;
         private Label lblCapKH;
         private Label lblValKH;
@@ -2737,7 +2737,7 @@ namespace PrineVo.Controls
         private Label lblValNote;
         private Label lblCapExtra;
         private Label lblValExtra;
-        private Panel pnlFinanceCard;
+        private System.Windows.Forms.Panel pnlFinanceCard;
         private TableLayoutPanel tblFinance;
         private Label lblCapTienHang;
         private Label lblValTienHang;
@@ -2752,7 +2752,7 @@ namespace PrineVo.Controls
         private TabPage tabThanhToan;
         private DataGridView gridItems;
         private DataGridView gridPayments;
-        private Panel pnlFooter;
+        private System.Windows.Forms.Panel pnlFooter;
         private Label lblDataSource;
         private Label lblHint;
         private DataGridViewTextBoxColumn colItemSTT;

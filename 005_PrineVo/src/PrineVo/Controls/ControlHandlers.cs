@@ -90,7 +90,7 @@ namespace PrineVo.Controls
             /// </summary>
             protected void EnableControl(Control ctrl, bool enable)
             {
-                if (ctrl is GroupBox || ctrl is Panel)
+                if (ctrl is GroupBox || ctrl is System.Windows.Forms.Panel)
                     return;
                 var button = ctrl as FontAwesome.Sharp.NormalButton;
                 if (button != null && button.Kind != FontAwesome.Sharp.ButtonKind.Normal)

@@ -8,7 +8,7 @@ namespace PrineVo.Controls
 	/// <summary>
 	/// Panel that paints a translucent colour overlay and a border over its background image.
 	/// </summary>
-	public class FlatImagePanel : Panel
+	public class FlatImagePanel : System.Windows.Forms.Panel
 	{
 		private int flatOpacity;
 		private int flatAlpha;

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace PrineVo.Controls
 {
-    public class FlatPanel : Panel
+    public class FlatPanel : System.Windows.Forms.Panel
     {
         private bool customizeable = false;
         private int flatBorderRadius = 0;

@@ -31,14 +31,14 @@ namespace PrineVo.Controls
 
         private static readonly Logger log = LogManager.GetCurrentClassLogger();
 
-        private Panel pnlBar;
+        private System.Windows.Forms.Panel pnlBar;
         private SydaraSearch search;
         private FlowLayoutPanel flpRight;
         private Label lblFilter;
         private OverviewSegmentedFilter segFilter;
         private FlatButton btnExport;
         private Label lblCaption;
-        private Panel pnlSummary;
+        private System.Windows.Forms.Panel pnlSummary;
         private OverviewSummaryStrip summary;
         private FlatGrid grid;
         private IContainer components = null;
@@ -369,14 +369,14 @@ namespace PrineVo.Controls
         /// </summary>
         private void InitializeComponent()
         {
-            pnlBar = new Panel();
+            pnlBar = new System.Windows.Forms.Panel();
             search = new SydaraSearch();
             flpRight = new FlowLayoutPanel();
             lblFilter = new Label();
             segFilter = new OverviewSegmentedFilter();
             btnExport = new FlatButton();
             lblCaption = new Label();
-            pnlSummary = new Panel();
+            pnlSummary = new System.Windows.Forms.Panel();
             summary = new OverviewSummaryStrip();
             grid = new FlatGrid();
             pnlBar.SuspendLayout();

@@ -9,7 +9,7 @@ namespace PrineVo.Controls
     /// Panel with a painted header strip. The top padding equals the header height, so docked
     /// children start below the title.
     /// </summary>
-    public class OverviewSection : Panel
+    public class OverviewSection : System.Windows.Forms.Panel
     {
         private static readonly Font TitleFont = new Font("Segoe UI", 9.75f, FontStyle.Bold);
         private static readonly Font HintFont = new Font("Segoe UI", 8.25f);

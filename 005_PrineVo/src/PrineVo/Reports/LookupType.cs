@@ -7,5 +7,6 @@ namespace PrineVo.Reports
     {
         NhanVien, NhaCC, DoiTuong, BoPhan, KhachHang, Kho
         , NhomHang, HangHoa, DuAn, HopDong
+        , VanChuyen, NhaCungCap = NhaCC
     }
 }

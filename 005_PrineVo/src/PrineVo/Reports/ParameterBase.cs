@@ -1,5 +1,5 @@
 using Dapper;
-using PrineVo.AppCode;
+using PrineVo;
 using TalriRo;
 using PrineVo.Forms;
 using Sydara.Lookups;
@@ -153,7 +153,7 @@ namespace PrineVo.Reports
         {
             // IsNoneParam is set. Nothing else is configured besides the label and the source
             // delegate.
-            Add(new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null) { IsNoneParam = true, GetSource = action });
+            Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null) { IsNoneParam = true, GetSource = action });
             return (T)this;
 
         }
@@ -162,7 +162,7 @@ namespace PrineVo.Reports
         {
             // The rows come from the named stored procedure. value is stored as the preselected
             // Value.
-            Add(new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null) { StoreName = storeName, HasLangParam = hasLangParam, Value = value });
+            Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null) { StoreName = storeName, HasLangParam = hasLangParam, Value = value });
             return (T)this;
         }
         /// <summary>
@@ -177,7 +177,7 @@ namespace PrineVo.Reports
         {
             // This variant inserts a blank row (InsertRowNull true). AddComboInt and AddComboText
             // insert none.
-            Add(new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null) { DbType = dbType, GetSource = GetSource, InsertRowNull = true });
+            Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null) { DbType = dbType, GetSource = GetSource, InsertRowNull = true });
             return (T)this;
         }
 
@@ -189,7 +189,7 @@ namespace PrineVo.Reports
         {
             // The defaults are assigned before configure runs, so configure can override DbType
             // and InsertRowNull.
-            var cbo = new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null)
+            var cbo = new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null)
             {
                 DbType = SqlDbType.NVarChar,
                 InsertRowNull = true
@@ -211,7 +211,7 @@ namespace PrineVo.Reports
             // With no ViewProvider.Instance both are null and LookupKey ends up null.
             var vpType = ViewProvider.Instance?.Lookup.GetLookupKey(lkType);
             Type keyType = vpType ?? ViewProvider.Instance?.Lookup.GetLookupType(lkType);
-            Add(new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null)
+            Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -228,7 +228,7 @@ namespace PrineVo.Reports
         {
             // def can be null for an unregistered key. In that case a blank label stays null.
             var def = Sydara.Lookups.LookupRegistry.GetDefinition(lookupKey);
-            Add(new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null)
+            Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = lookupKey,
@@ -251,7 +251,7 @@ namespace PrineVo.Reports
         /// <returns></returns>
         public T AddMultiCombo(string paramName, string label, Func<DataTable> GetSource)
         {
-            Add(new ReportParamMultiComboBox(name: paramName, label: label, visible: true) { GetSource = GetSource });
+            Add(new ReportParamMultiComboBox(name: paramName, label: label, insertRowNull: true) { GetSource = GetSource });
             return (T)this;
         }
         /// <summary>
@@ -267,7 +267,7 @@ namespace PrineVo.Reports
         {
             // No blank row is inserted. defaultValue, which is an int, is stored as the
             // preselected Value.
-            Add(new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null) { DbType = dbType, GetSource = GetSource, InsertRowNull = false, Value = defaultValue });
+            Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null) { DbType = dbType, GetSource = GetSource, InsertRowNull = false, Value = defaultValue });
             return (T)this;
         }
         /// <summary>
@@ -327,7 +327,7 @@ namespace PrineVo.Reports
         {
             // The defaults are the same as the other AddComboInt, and configure is applied after
             // them.
-            var cbo = new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null)
+            var cbo = new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null)
             {
                 DbType = dbType,
                 GetSource = GetSource,
@@ -350,7 +350,7 @@ namespace PrineVo.Reports
         /// <returns></returns>
         public T AddComboInt(string paramName, string label, Func<DataTable> GetSource, SqlDbType dbType = SqlDbType.Int)
         {
-            Add(new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null) { DbType = dbType, GetSource = GetSource, InsertRowNull = false });
+            Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null) { DbType = dbType, GetSource = GetSource, InsertRowNull = false });
             return (T)this;
         }
         /// <summary>
@@ -363,7 +363,7 @@ namespace PrineVo.Reports
         /// <returns></returns>
         public T AddComboText(string paramName, string label, Func<DataTable> GetSource, SqlDbType dbType = SqlDbType.NVarChar)
         {
-            Add(new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null) { DbType = dbType, GetSource = GetSource, InsertRowNull = false });
+            Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null) { DbType = dbType, GetSource = GetSource, InsertRowNull = false });
             return (T)this;
         }
 
@@ -371,7 +371,7 @@ namespace PrineVo.Reports
         {
             // HasLangParam is always true here. argName, argDbType and argValue are attached to
             // the combo as an extra argument for storeName.
-            Add(new ReportParamComboBox(name: paramName, label: label, visible: true, parentControl: null) { StoreName = storeName, HasLangParam = true }.AddParam(argName, argDbType, argValue));
+            Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: null) { StoreName = storeName, HasLangParam = true }.AddParam(argName, argDbType, argValue));
             return (T)this;
         }
 
@@ -457,7 +457,7 @@ namespace PrineVo.Reports
             // This uses GetLookupType only, unlike AddLookup, which tries GetLookupKey first.
             // value and lazyLoad do not affect the combo built here.
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.Kho);
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -484,7 +484,7 @@ namespace PrineVo.Reports
         public T ComboMaHang(string paramName = "MaHang", string label = "Mã hàng", string value = "", bool lazyLoad = true)
         {
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.HangHoa);
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -576,7 +576,7 @@ namespace PrineVo.Reports
         public T ComboNhomHang(string paramName = "NhomHang", string label = "Nhóm hàng", string value = "", bool lazyLoad = true)
         {
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.NhomHang);
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -612,7 +612,7 @@ namespace PrineVo.Reports
         public T ComboMaKH(string paramName = "MaKH", string label = "Khách hàng", string value = "", bool lazyLoad = true)
         {
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.KhachHang);
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -632,9 +632,9 @@ namespace PrineVo.Reports
         {
             // IsQLVanChuyen is read once, when the builder runs, and switches the lookup from
             // suppliers to vehicles.
-            LookupType lkType = (PrineVo.AppCode.ThamSoHeThong.IsQLVanChuyen) ? LookupType.VanChuyen : LookupType.NhaCungCap;
+            LookupType lkType = (ThamSoHeThong.IsQLVanChuyen) ? LookupType.VanChuyen : LookupType.NhaCungCap;
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(lkType);
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -655,7 +655,7 @@ namespace PrineVo.Reports
             // The lookup type is DoiTuong, but the default name and label are the same as
             // ComboMaKH's.
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.DoiTuong);
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -675,7 +675,7 @@ namespace PrineVo.Reports
         {
             // No LookupKey is set. The rows come from GetSource, with the language read at load
             // time.
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 GetSource = () => Db.FetchTable($"S00S_GetCodeNhame_NhomKH '{CurrentUser.Language}'"),
@@ -694,7 +694,7 @@ namespace PrineVo.Reports
         public T ComboLotDate(string paramName = "IdLot", string label = "Số Lot", string value = "", bool lazyLoad = true)
         {
             // Lot rows come from GetSource, with the language read at load time.
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 GetSource = () => Db.FetchTable($"S00S_GetCodeNhame_LotDate '{CurrentUser.Language}'"),
@@ -739,7 +739,7 @@ namespace PrineVo.Reports
         /// <returns></returns>
         public T ComboMauSac(string paramName = "MaMau", string label = "Màu sắc", string value = "", bool lazyLoad = true)
         {
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 GetSource = () => Db.FetchTable("S00S_GetCodeName_MauSac "),
@@ -757,7 +757,7 @@ namespace PrineVo.Reports
         /// <returns></returns>
         public T ComboSize(string paramName = "MaSize", string label = "Size", string value = "", bool lazyLoad = true)
         {
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 GetSource = () => Db.FetchTable("S00S_GetCodeName_Size "),
@@ -776,7 +776,7 @@ namespace PrineVo.Reports
         public T ComboNhanVien(string paramName = "MaNV", string label = "Nhân viên", string value = "", bool lazyLoad = true)
         {
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.NhanVien);
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -796,7 +796,7 @@ namespace PrineVo.Reports
         {
             // Same NhanVien lookup as ComboNhanVien. Only the parameter name and label differ.
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.NhanVien);
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -816,7 +816,7 @@ namespace PrineVo.Reports
         {
             // Same NhanVien lookup as ComboNhanVien. Only the parameter name and label differ.
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.NhanVien);
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 LookupKey = keyType,
@@ -834,7 +834,7 @@ namespace PrineVo.Reports
         /// <returns></returns>
         public T ComboDVT(string paramName = "MaDVT", string label = "Đơn vị tính", string value = "", bool lazyLoad = true)
         {
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 GetSource = () => Db.FetchTable($"S00S_GetCodeName_DVT"),
@@ -852,7 +852,7 @@ namespace PrineVo.Reports
         /// <returns></returns>
         public T ComboChiPhi(string paramName = "MaPhi", string label = "Mã phí", string value = "", bool lazyLoad = true)
         {
-            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, visible: true)
+            ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {
                 DbType = SqlDbType.NVarChar,
                 GetSource = () => Db.FetchTable($"S00S_GetCodeNhame_ChiPhi '{CurrentUser.Language}'"),

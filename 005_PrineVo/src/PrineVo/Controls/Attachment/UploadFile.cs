@@ -26,14 +26,14 @@ namespace PrineVo.Controls.Attachment
 
         private readonly Label lblTitle;
         private readonly IconButton btnChooseFile;
-        private readonly Panel pnlDropZone;
+        private readonly System.Windows.Forms.Panel pnlDropZone;
         private readonly IconPictureBox picUpload;
         private readonly Label lblDropText;
         private readonly LinkLabel lnkChooseFile;
         private readonly Label lblSupport;
-        private readonly Panel pnlList;
+        private readonly System.Windows.Forms.Panel pnlList;
         private readonly TableLayoutPanel tblHeader;
-        private readonly Panel pnlRows;
+        private readonly System.Windows.Forms.Panel pnlRows;
         private readonly Label lblEmptyIcon;
         private readonly Label lblEmptyText;
         private readonly Color borderColor = Color.FromArgb(218, 223, 232);
@@ -88,7 +88,7 @@ namespace PrineVo.Controls.Attachment
             btnChooseFile.FlatAppearance.BorderColor = borderColor;
             btnChooseFile.Click += ChooseFile_Click;
 
-            pnlDropZone = new Panel
+            pnlDropZone = new System.Windows.Forms.Panel
             {
                 Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right,
                 AllowDrop = true,
@@ -146,7 +146,7 @@ namespace PrineVo.Controls.Attachment
             pnlDropZone.Controls.Add(lnkChooseFile);
             pnlDropZone.Controls.Add(lblSupport);
 
-            pnlList = new Panel
+            pnlList = new System.Windows.Forms.Panel
             {
                 Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right,
                 BackColor = Color.White,
@@ -173,7 +173,7 @@ namespace PrineVo.Controls.Attachment
             AddHeader("Ngày tải lên", 2);
             AddHeader("Thao tác", 3);
 
-            pnlRows = new Panel
+            pnlRows = new System.Windows.Forms.Panel
             {
                 Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right,
                 AutoScroll = true,

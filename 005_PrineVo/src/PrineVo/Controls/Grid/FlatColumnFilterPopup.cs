@@ -13,18 +13,18 @@ namespace PrineVo.Controls.Grid
         private readonly DataGridViewColumn column;
         private readonly string colName;
 
-        private Panel pnlHeader;
+        private System.Windows.Forms.Panel pnlHeader;
         private Label lblTitle;
 
         // Sorting & Quick Filter elements
-        private Panel pnlQuickActions;
+        private System.Windows.Forms.Panel pnlQuickActions;
         private Button btnSortAsc;
         private Button btnSortDesc;
         private Label lblQuickFilter;
         private ComboBox cboQuickFilter;
 
         private TextBox txtSearch;
-        private Panel pnlMiddle;
+        private System.Windows.Forms.Panel pnlMiddle;
         private CheckBox chkSelectAll;
 
         private sealed class FilterValueList : CheckedListBox
@@ -74,7 +74,7 @@ namespace PrineVo.Controls.Grid
 
         private FilterValueList clbValues;
         private LinkLabel lnkAdvancedFilter;
-        private Panel pnlButtons;
+        private System.Windows.Forms.Panel pnlButtons;
         private Button btnApply;
         private Button btnClear;
         private Button btnCancel;
@@ -169,7 +169,7 @@ namespace PrineVo.Controls.Grid
             Color themeColor = grid != null ? grid.ThemeColor : Color.FromArgb(0, 122, 204);
 
             // 1. Header
-            pnlHeader = new Panel { Dock = DockStyle.Top, Height = 36, BackColor = Color.FromArgb(248, 250, 252), Padding = new Padding(10, 8, 10, 4) };
+            pnlHeader = new System.Windows.Forms.Panel { Dock = DockStyle.Top, Height = 36, BackColor = Color.FromArgb(248, 250, 252), Padding = new Padding(10, 8, 10, 4) };
             lblTitle = new Label
             {
                 Text = $"Lọc: {column.HeaderText}",
@@ -181,7 +181,7 @@ namespace PrineVo.Controls.Grid
             pnlHeader.Controls.Add(lblTitle);
 
             // 2. Quick Actions (Sorting & Smart Quick Filters)
-            pnlQuickActions = new Panel { Dock = DockStyle.Top, Height = 100, BackColor = Color.FromArgb(250, 250, 252), Padding = new Padding(8, 4, 8, 6) };
+            pnlQuickActions = new System.Windows.Forms.Panel { Dock = DockStyle.Top, Height = 100, BackColor = Color.FromArgb(250, 250, 252), Padding = new Padding(8, 4, 8, 6) };
 
             btnSortAsc = new Button
             {
@@ -251,7 +251,7 @@ namespace PrineVo.Controls.Grid
             pnlQuickActions.Controls.Add(cboQuickFilter);
 
             // 3. Middle (Search & Select All)
-            pnlMiddle = new Panel { Dock = DockStyle.Top, Height = 60, BackColor = Color.FromArgb(241, 245, 249), Padding = new Padding(8, 6, 8, 4) };
+            pnlMiddle = new System.Windows.Forms.Panel { Dock = DockStyle.Top, Height = 60, BackColor = Color.FromArgb(241, 245, 249), Padding = new Padding(8, 6, 8, 4) };
 
             txtSearch = new TextBox
             {
@@ -277,7 +277,7 @@ namespace PrineVo.Controls.Grid
             pnlMiddle.Controls.Add(txtSearch);
 
             // 4. Buttons
-            pnlButtons = new Panel { Dock = DockStyle.Bottom, Height = 68, BackColor = Color.FromArgb(248, 250, 252), Padding = new Padding(8, 4, 8, 6) };
+            pnlButtons = new System.Windows.Forms.Panel { Dock = DockStyle.Bottom, Height = 68, BackColor = Color.FromArgb(248, 250, 252), Padding = new Padding(8, 4, 8, 6) };
 
             lnkAdvancedFilter = new LinkLabel
             {
@@ -292,7 +292,7 @@ namespace PrineVo.Controls.Grid
             };
             lnkAdvancedFilter.LinkClicked += LnkAdvancedFilter_LinkClicked;
 
-            Panel pnlActionButtons = new Panel { Dock = DockStyle.Bottom, Height = 32 };
+            System.Windows.Forms.Panel pnlActionButtons = new System.Windows.Forms.Panel { Dock = DockStyle.Bottom, Height = 32 };
 
             btnApply = new Button
             {

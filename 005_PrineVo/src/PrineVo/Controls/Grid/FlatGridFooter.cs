@@ -11,7 +11,7 @@ namespace PrineVo.Controls.Grid
     /// Lớp vẽ Footer tổng hợp (SUM/AVG/...), nằm dưới cùng FlatGrid.
     /// Tự đồng bộ scroll ngang và độ rộng cột với FlatGrid gắn kèm.
     /// </summary>
-    public class FlatGridFooter : Panel
+    public class FlatGridFooter : System.Windows.Forms.Panel
     {
         /// <summary>
         /// Null until Attach is called and again after Detach; every handler and OnPaint depend on

@@ -15,36 +15,36 @@ namespace PrineVo.Controls.Grid
         private readonly FlatGrid grid;
 
         // Controls khởi tạo thủ công
-        private Panel pnlTop;
+        private System.Windows.Forms.Panel pnlTop;
         private Label lblTitle;
         private Label lblSubtitle;
 
-        private Panel pnlMain;
-        private Panel pnlLeft;
+        private System.Windows.Forms.Panel pnlMain;
+        private System.Windows.Forms.Panel pnlLeft;
         private Label lblAvailable;
         private TextBox txtSearch;
         private ListBox lstAvailable;
 
-        private Panel pnlCenter;
+        private System.Windows.Forms.Panel pnlCenter;
         private Button btnAddAll;
         private Button btnAdd;
         private Button btnRemove;
         private Button btnClearAll;
 
-        private Panel pnlRight;
+        private System.Windows.Forms.Panel pnlRight;
         private Label lblGrouped;
         private ListBox lstGrouped;
-        private Panel pnlRightButtons;
+        private System.Windows.Forms.Panel pnlRightButtons;
         private Button btnMoveUp;
         private Button btnMoveDown;
 
-        private Panel pnlOptions;
+        private System.Windows.Forms.Panel pnlOptions;
         private CheckBox chkHideGroupCols;
         private CheckBox chkShowTreeLines;
         private Label lblSubtotalPos;
         private ComboBox cboSubtotalPosition;
 
-        private Panel pnlBottom;
+        private System.Windows.Forms.Panel pnlBottom;
         private Button btnClear;
         /// <summary>
         /// Cancel has no click handler; its DialogResult just closes the form, and nothing is
@@ -475,31 +475,31 @@ namespace PrineVo.Controls.Grid
 
         private void InitializeComponent()
         {
-            this.pnlTop = new Panel();
+            this.pnlTop = new System.Windows.Forms.Panel();
             this.lblTitle = new Label();
             this.lblSubtitle = new Label();
-            this.pnlMain = new Panel();
-            this.pnlRight = new Panel();
+            this.pnlMain = new System.Windows.Forms.Panel();
+            this.pnlRight = new System.Windows.Forms.Panel();
             this.lstGrouped = new ListBox();
-            this.pnlRightButtons = new Panel();
+            this.pnlRightButtons = new System.Windows.Forms.Panel();
             this.btnMoveUp = new Button();
             this.btnMoveDown = new Button();
             this.lblGrouped = new Label();
-            this.pnlCenter = new Panel();
+            this.pnlCenter = new System.Windows.Forms.Panel();
             this.btnAddAll = new Button();
             this.btnAdd = new Button();
             this.btnRemove = new Button();
             this.btnClearAll = new Button();
-            this.pnlLeft = new Panel();
+            this.pnlLeft = new System.Windows.Forms.Panel();
             this.lstAvailable = new ListBox();
             this.txtSearch = new TextBox();
             this.lblAvailable = new Label();
-            this.pnlOptions = new Panel();
+            this.pnlOptions = new System.Windows.Forms.Panel();
             this.lblSubtotalPos = new Label();
             this.cboSubtotalPosition = new ComboBox();
             this.chkShowTreeLines = new CheckBox();
             this.chkHideGroupCols = new CheckBox();
-            this.pnlBottom = new Panel();
+            this.pnlBottom = new System.Windows.Forms.Panel();
             this.btnClear = new Button();
             this.btnCancel = new Button();
             this.btnApply = new Button();

@@ -17,8 +17,8 @@ namespace PrineVo.Controls.Grid
         private AdaGrid g;
         private FlatGrid fg;
         private FlowLayoutPanel flpColumns;
-        private Panel pnlHeader;
-        private Panel pnlSearch;
+        private System.Windows.Forms.Panel pnlHeader;
+        private System.Windows.Forms.Panel pnlSearch;
         private FlatLabel lblColCode;
         private FlatLabel flatLabel1;
         private FlatLabel flatLabel2;
@@ -95,7 +95,7 @@ namespace PrineVo.Controls.Grid
 
             foreach (var col in cols)
             {
-                var row = new Panel
+                var row = new System.Windows.Forms.Panel
                 {
                     Margin = new Padding(0),
                     Size = new Size(rowWidth, rowHeight),
@@ -308,12 +308,12 @@ namespace PrineVo.Controls.Grid
         private void InitializeComponent()
         {
             this.flpColumns = new FlowLayoutPanel();
-            this.pnlHeader = new Panel();
+            this.pnlHeader = new System.Windows.Forms.Panel();
             this.lblColCode = new FlatLabel();
             this.flatLabel1 = new FlatLabel();
             this.flatLabel2 = new FlatLabel();
             this.flatLabel3 = new FlatLabel();
-            this.pnlSearch = new Panel();
+            this.pnlSearch = new System.Windows.Forms.Panel();
             this.txtSearch = new ModernSearchBox();
             this.pnlHeader.SuspendLayout();
             this.pnlSearch.SuspendLayout();
@@ -434,7 +434,7 @@ namespace PrineVo.Controls.Grid
         private sealed class ColumnRow
         {
             public string SearchText;
-            public Panel Row;
+            public System.Windows.Forms.Panel Row;
             public Control Code;
             public Control Title;
             public Control ToggleVisible;
