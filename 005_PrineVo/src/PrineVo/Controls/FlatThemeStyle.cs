@@ -1,7 +1,7 @@
 namespace PrineVo.Controls
 {
     /// <summary>
-    /// Nineteen implicit values, 0 to 18; Black (0) is the default.
+    /// Twenty implicit values, 0 to 19; Black (0) is the default.
     /// </summary>
     public enum FlatThemeStyle
     {
@@ -23,6 +23,7 @@ namespace PrineVo.Controls
         Petunia,
         Sky,
         Spinel,
-        Supernova
+        Supernova,
+        Ruby
     }
 }

@@ -7,12 +7,12 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using TalriRo;
 using WelteRex;
-using TalriRoModel.Views;
+using static PrineVo.Views;
 
 
 namespace PrineVo.DbAudit
 {
-    public partial class AuditLogView : Forms.SydaraForm
+    public partial class AuditLogView : SydaraForm
     {
 
         private System.Windows.Forms.Form currentForm;
@@ -413,7 +413,7 @@ namespace PrineVo.DbAudit
                 // own GridName takes priority over the form's when it is set.
                 var p = currentForm as Forms.SydaraFormChungTu;
                 if (p != null)
-                    AdaGridView.SetFormatGrid(gItemDetail, string.IsNullOrEmpty(p.g.Options.GridName) ? p.GridName : p.g.Options.GridName, 0);
+                    gItemDetail.SetFormatGrid(string.IsNullOrEmpty(p.g.Options.GridName) ? p.GridName : p.g.Options.GridName, 0);
 
             }
             catch (Exception ex)

@@ -46,7 +46,7 @@ namespace PrineVo.Forms
             if (!isFounded)
                 isFounded = dicControlInputType.TryGetValue(property.PropertyType.BaseType, out input);
             
-            return isFounded ? input : FieldInputType.unknow;
+            return isFounded ? input : FieldInputType.na;
         }
 
         /// <summary>

@@ -39,6 +39,18 @@ namespace PrineVo.Forms
             this.Label = attribute.Label;
             this.Editable = attribute.Editable;
             this.EditorType = attribute.EditorType;
+            this.Order = attribute.Order;
+            this.Required = attribute.Required;
+            this.BeginRow = attribute.BeginRow;
+            this.MinWidth = attribute.MinWidth;
+            this.CustomWidth = attribute.CustomWidth;
+            this.AutoFocus = attribute.AutoFocus;
+            this.LabelColor = attribute.LabelColor;
+            this.ValueColor = attribute.ValueColor;
+            this.BackColor = attribute.BackColor;
+            this.ControlTag = attribute.ControlTag;
+            this.Hidden = attribute.Hidden;
+            this.FooterStyle = attribute.FooterStyle;
         }
         public string Name { get; set; }
         public string Column { get; set; }
@@ -55,13 +67,41 @@ namespace PrineVo.Forms
         public FieldCategory Category { get; set; } = FieldCategory.topLeft;
         public FieldWidth Width { get; set; } = FieldWidth.half;
         /// <summary>
+        /// int.MaxValue marks "no explicit order".
+        /// </summary>
+        public int Order { get; set; } = int.MaxValue;
+        public FooterStyle FooterStyle { get; set; } = FooterStyle.Input;
+        // Declaration order, used when no explicit Order is given.
+        public int DeclarationOrder { get; set; }
+        /// <summary>
+        /// Declaration indexes 0, 1 and 2 become 10, 20 and 30, so an explicit Order such as 15
+        /// slots between the first two declared fields.
+        /// </summary>
+        public int EffectiveOrder => Order == int.MaxValue ? (DeclarationOrder + 1) * 10 : Order;
+        public bool Required { get; set; }
+        public bool BeginRow { get; set; }
+        public int MinWidth { get; set; }
+        public int CustomWidth { get; set; }
+        public bool AutoFocus { get; set; }
+        public string LabelColor { get; set; }
+        public string ValueColor { get; set; }
+        public string BackColor { get; set; }
+        public string ControlTag { get; set; }
+        public bool Hidden { get; set; }
+        public RowFieldSetting Setting { get; set; }
+        /// <summary>
         /// Only values that are set override the declaration: Kind, Category or Width other than
         /// undefined, and Input other than na. Name, Column, Label, Editable and Query never change
         /// here.
         /// </summary>
         public void Merge(RowFieldSetting setting)
         {
-            if(setting.Kind != FieldKind.undefined)
+            // Footer fields keep their attribute values.
+            if (Category == FieldCategory.footer || Category == FieldCategory.footerLeft)
+                return;
+            if (setting.Pos > 0)
+                this.Order = setting.Pos;
+            if(setting.Kind != FieldKind.na)
             {
                 this.Kind = setting.Kind;
             }
@@ -69,11 +109,11 @@ namespace PrineVo.Forms
             {
                 this.Input = setting.Input;
             }
-            if (setting.Category != FieldCategory.undefined)
+            if (setting.Category != FieldCategory.na)
             {
                 this.Category = setting.Category;
             }
-            if (setting.Width != FieldWidth.undefined)
+            if (setting.Width != FieldWidth.na)
             {
                 this.Width = setting.Width;
             }
@@ -236,6 +276,23 @@ namespace PrineVo.Forms
         public FieldKind Kind { get; set; } = FieldKind.text;
 
         public bool Editable { get; set; } = true;//default editable is true
+
+        /// <summary>
+        /// int.MaxValue means no explicit order: the field keeps its declaration order.
+        /// </summary>
+        public int Order { get; set; } = int.MaxValue;
+        public bool Required { get; set; }
+        public bool BeginRow { get; set; }
+        public int MinWidth { get; set; }
+        public int CustomWidth { get; set; }
+        public bool AutoFocus { get; set; }
+        // Colours as text ("#RRGGBB" or a colour name); empty keeps the builder's colour.
+        public string LabelColor { get; set; }
+        public string ValueColor { get; set; }
+        public string BackColor { get; set; }
+        public string ControlTag { get; set; }
+        public bool Hidden { get; set; }
+        public FooterStyle FooterStyle { get; set; } = FooterStyle.Input;
     }
 
     /// top left

@@ -1881,6 +1881,7 @@ namespace PrineVo.Forms
         public virtual bool IsCopy { get => Entity.IsCopy; set => Entity.IsCopy = value; }
         public bool IsNewForm { get => Entity.IsNewMode; }
         public string lg { get { return CurrentUser.Language; } }
+        public string GridName => this.Name + "." + this.g.Name;
         public string strID1 { get => Entity.ID1; set => Entity.ID1 = value; }
         protected Status_Form Mode
         {
