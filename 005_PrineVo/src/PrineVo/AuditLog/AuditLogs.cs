@@ -1,4 +1,3 @@
-using TalriRo.Web;
 using Dapper;
 using MetroFramework;
 using Newtonsoft.Json;

@@ -1,7 +1,6 @@
 using Dapper;
 using MetroFramework;
 using Newtonsoft.Json;
-using Neptune;
 using NLog;
 using System;
 using System.Collections.Generic;

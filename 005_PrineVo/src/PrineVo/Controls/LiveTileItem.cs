@@ -1,7 +1,6 @@
 using static PrineVo.Views;
 using PrineVo.Properties;
 using TalriRo;
-using GlobalEnv;
 using MetroSet_UI.Enums;
 using System;
 using System.ComponentModel;

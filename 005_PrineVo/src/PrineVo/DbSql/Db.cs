@@ -1,11 +1,6 @@
 using TalriRo;
-using TalriRoCore;
 using WelteRex;
 using PrineVo.Controls;
-using PrineVo.Core.CoreControler;
-using PrineVo.DbExtensions;
-using PrineVo.ExportExcel;
-using PrineVo.Warehouse;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 using Dapper;

@@ -3,7 +3,6 @@ using WelteRex;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.ImportExport;
-using PrineVo.VR;
 using FastReport.Data;
 using FastReport.DevComponents.DotNetBar.Controls;
 using NLog;
@@ -18,7 +17,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Win32;
 using static TalriRo.ImageData;
 
 

@@ -1,5 +1,3 @@
-using PrineVo.CoreUI.Controls;
-using PrineVo.Data;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,6 +1,5 @@
 using PrineVo.Forms;
 using PrineVo.Sync;
-using PrineVo.Utils;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
-using PrineVo.Events;
-using PrineVo.Utils;
 using C1.Win.C1FlexGrid;
 using Dapper;
 

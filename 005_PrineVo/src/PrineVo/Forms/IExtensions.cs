@@ -1,6 +1,4 @@
-using Sydara.Controls.MenuElements;
 using PrineVo.Controls;
-using PrineVo.Controls.Bars;
 using PrineVo.Forms;
 using System;
 using System.Windows.Forms;

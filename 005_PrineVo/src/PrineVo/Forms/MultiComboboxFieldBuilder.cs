@@ -1,5 +1,4 @@
 using PrineVo.Controls;
-using PrineVo.CoreUI.Controls;
 using MetroFramework.Controls;
 using Newtonsoft.Json;
 using System;

@@ -1,7 +1,6 @@
 using TalriRo;
 using TalriRo.Check;
 using PrineVo.Controls.Grid;
-using PrineVo.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

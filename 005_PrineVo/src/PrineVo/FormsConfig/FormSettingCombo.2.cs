@@ -1,6 +1,5 @@
 using PrineVo.Controls;
 using PrineVo.Controls.Grid;
-using PrineVo.LocalDb;
 using C1.Win.C1FlexGrid;
 using FontAwesome.Sharp;
 using System;

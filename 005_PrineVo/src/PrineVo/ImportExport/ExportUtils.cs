@@ -1,12 +1,8 @@
 using static TalriRo.Utils;
 
-using EvteRo.Utils;
 using ValvaTix;
 
-using SydaraGrid.Grid;
-using SydaraGrid.Grid.EventArg;
 
-using I18n;
 
 using NLog;
 
@@ -24,7 +20,6 @@ using System.Windows.Forms;
 using PrineVo.ImportExport;
 using static PrineVo.Views;
 using PrineVo.Reports;
-using TalriRo.DataModels;
 using File = System.IO.File;
 
 namespace PrineVo.ImportExport

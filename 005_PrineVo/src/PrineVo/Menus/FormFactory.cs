@@ -1,10 +1,5 @@
-using TalriRo.Models;
 using PrineVo.Controls;
-using PrineVo.Controls.Browser;
-using PrineVo.Controls.Containers;
 using PrineVo.Controls.Panels;
-using PrineVo.Documents.Documents;
-using PrineVo.Extends;
 using static PrineVo.Views;
 using FastReport.Data;
 using FontAwesome.Sharp;

@@ -1,5 +1,3 @@
-using BriroNo;
-using BriroNo.CoreUI;
 using TalriRo;
 using PrineVo.Menus;
 using PrineVo.Sync;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using FontAwesome.Sharp;
 using PrineVo.Controls;
 using TalriRo;
-using TalriRo.Models;
 using NLog;
 
 namespace PrineVo.Panels {

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using PrineVo.FlatControls;
 using C1.Win.C1FlexGrid;
 
 namespace PrineVo.Reports

@@ -14,7 +14,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using TalriRo;
-using WelteRex.Config;
 using ValvaTix;
 using System.Drawing;
 using System.Diagnostics;

@@ -2,7 +2,6 @@ using ValvaTix;
 using Transitions;
 using PrineVo;
 using PrineVo.Forms;
-using WelteRex.Reports;
 using C1.Win.C1FlexGrid;
 using FastReport;
 using FastReport.Data;
@@ -20,7 +19,6 @@ using System.Windows.Forms;
 using PrineVo.Module.Reports;
 using PrineVo.ImportExport;
 using PrineVo.Module;
-using PrineVo.Module.Global;
 using static PrineVo.Module.ButtonUtils;
 using System.ComponentModel;
 

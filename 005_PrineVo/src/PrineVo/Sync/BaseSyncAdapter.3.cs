@@ -1,5 +1,4 @@
 using TalriRo;
-using TalriRo.SqlMapper;
 using NLog;
 using System;
 using System.Collections.Generic;

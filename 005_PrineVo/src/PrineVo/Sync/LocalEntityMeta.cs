@@ -1,6 +1,4 @@
-using Sydara.Data;
 using TalriRo;
-using TalriRo.Data;
 using LiteDB;
 using System;
 using System.Linq;

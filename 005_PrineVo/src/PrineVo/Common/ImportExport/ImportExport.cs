@@ -1,9 +1,4 @@
 using TalriRo;
-using TalriRo.Collections;
-using TalriRo.Cryptography;
-using TalriRo.Extensions;
-using PrineVo.Common.Common;
-using PrineVo.Common.Facade;
 using static PrineVo.Views;
 using ValvaTix;
 using C1.Win.C1FlexGrid;

@@ -1,10 +1,5 @@
-using AdalineAPI;
 using TalriRo;
-using TalriRo.DynamicTable;
 using TalriRo.Permission;
-using TalriRo.Store;
-using TalriRo.WinAssist;
-using PrineVo.Language.Service;
 using PrineVo.Controls;
 using MetroFramework.Controls;
 using MetroFramework.Drawing.Html;

@@ -1,5 +1,4 @@
 using TalriRo;
-using PrineVo.Controls.Grids;
 using PrineVo.Menus;
 using static PrineVo.Views;
 using FontAwesome.Sharp;

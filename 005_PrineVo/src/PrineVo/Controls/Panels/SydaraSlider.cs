@@ -1,4 +1,3 @@
-using PrineVo.Extensions;
 using FontAwesome.Sharp;
 using MetroFramework.Controls;
 using System;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using Core.Data;
 using TalriRo;
 using WelteRex;
 using FontAwesome.Sharp;

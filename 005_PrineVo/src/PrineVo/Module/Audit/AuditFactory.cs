@@ -1,5 +1,4 @@
 using TalriRo;
-using TalriRo.Extensions;
 using TalriRo.Message;
 using static PrineVo.Views;
 using FluentScheduler;

@@ -1,8 +1,5 @@
 using TalriRo;
-using TalriRo.Collections;
-using TalriRo.Extensions;
 using TalriRo.Message;
-using PrineVo.Common.Common;
 using PrineVo.Module.Message;
 using static PrineVo.Views;
 using LiteDB;

@@ -6,12 +6,10 @@ using System.Linq;
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo.Menus;
-using PrineVo.Utils;
 using C1.Win.C1FlexGrid;
 using MetroFramework.Forms;
 using PrineVo;
 using PrineVo.Controls;
-using WinFormUI.Extensions;
 
 namespace PrineVo.Module.Settings {
     /// <summary>

@@ -1,6 +1,5 @@
 using TalriRo;
 using TalriRo.Modules;
-using TalriRo.Modules.Data;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using System;
