@@ -40,8 +40,8 @@ namespace PrineVo.Forms {
         /// </summary>
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
-            this.cboSheet = new PrineVo.Forms.SydaraComboBox();
-            this.txtDuongDan = new PrineVo.Forms.SydaraTextBox();
+            this.cboSheet = new PrineVo.SydaraComboBox();
+            this.txtDuongDan = new PrineVo.SydaraTextBox();
             this.btnOpenFile = new FontAwesome.Sharp.NormalButton();
             this.grpColsMapping = new MetroFramework.Controls.MetroGroupBox();
             this.SuspendLayout();
@@ -84,7 +84,7 @@ namespace PrineVo.Forms {
             this.txtDuongDan.Size = new System.Drawing.Size(664, 25);
             this.txtDuongDan.TabIndex = 1506;
             this.txtDuongDan.Tag = "N";
-            this.txtDuongDan.aaTextChanged += new PrineVo.Forms.aaTextChangedEventHandler(this.txtDuongDan_aaTextChanged);
+            this.txtDuongDan.aaTextChanged += new PrineVo.aaTextChangedEventHandler(this.txtDuongDan_aaTextChanged);
             // 
             // btnOpenFile
             // 

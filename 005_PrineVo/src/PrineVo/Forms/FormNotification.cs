@@ -52,7 +52,7 @@ namespace PrineVo.Forms
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormNotification));
-            this.g = new PrineVo.Forms.AdaGrid();
+            this.g = new PrineVo.AdaGrid();
             this.dtpDate = new PrineVo.SydaraDateRangePickerEditor();
             this.txtSearch = new PrineVo.SydaraSearch();
             ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();

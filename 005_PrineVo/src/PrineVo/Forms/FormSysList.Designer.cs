@@ -32,10 +32,10 @@ namespace PrineVo.Forms
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormSysList));
-            this.gColor = new PrineVo.Forms.AdaGrid();
+            this.gColor = new PrineVo.AdaGrid();
             this.btnSave = new FontAwesome.Sharp.NormalButton();
-            this.g = new PrineVo.Forms.AdaGrid();
-            this.cboListType = new PrineVo.Forms.SydaraComboBox();
+            this.g = new PrineVo.AdaGrid();
+            this.cboListType = new PrineVo.SydaraComboBox();
             ((System.ComponentModel.ISupportInitialize)(this.gColor)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();
             this.SuspendLayout();
