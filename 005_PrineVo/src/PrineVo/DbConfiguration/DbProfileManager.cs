@@ -115,7 +115,7 @@ namespace PrineVo.DbConfiguration
                 string plainText = null;
                 try
                 {
-                    string rawEntry = Controls.WelteRex.DbConfig.ReadRawSettingFromFile(Controls.WelteRex.DbConfig.ConfigFilePath);
+                    string rawEntry = WelteRex.DbConfig.ReadRawSettingFromFile(WelteRex.DbConfig.ConfigFilePath);
                     if (!string.IsNullOrEmpty(rawEntry))
                     {
                         // The raw entry is used only if it decrypts to a plain connection string.
@@ -134,7 +134,7 @@ namespace PrineVo.DbConfiguration
 
                 if (string.IsNullOrWhiteSpace(plainText) || !DbCrypto.IsPlainTextConnectionString(plainText))
                 {
-                    plainText = Controls.WelteRex.DbConfig.ConnectionString;
+                    plainText = WelteRex.DbConfig.ConnectionString;
                     if (!string.IsNullOrEmpty(plainText))
                     {
                         plainText = DbCrypto.SmartDecrypt(plainText);
@@ -522,7 +522,7 @@ namespace PrineVo.DbConfiguration
             {
                 try
                 {
-                    string rawEntry = Controls.WelteRex.DbConfig.ReadRawSettingFromFile(filePath);
+                    string rawEntry = WelteRex.DbConfig.ReadRawSettingFromFile(filePath);
                     if (!string.IsNullOrEmpty(rawEntry))
                     {
                         string decrypted = DbCrypto.SmartDecrypt(rawEntry);
@@ -569,7 +569,7 @@ namespace PrineVo.DbConfiguration
         /// </summary>
         public static DbProfile ReloadFromSettingConfig(string profileName = "Default")
         {
-            string path = Controls.WelteRex.DbConfig.ConfigFilePath;
+            string path = WelteRex.DbConfig.ConfigFilePath;
             if (!File.Exists(path))
                 throw new FileNotFoundException("Không tìm thấy file Setting.config.", path);
 

@@ -245,7 +245,7 @@ namespace PrineVo.FormExtensions
             AuditLogs.Instance.AddAuditEvent(new AuditTable()
             {
                 EntityType = EntityType,
-                Action = IsNewMode ? AuditAction.Insert : AuditAction.Update,
+                Action = IsNewMode ? AuditAction.Create : AuditAction.Update,
                 MaCounter = Counter?.MaCounter,
                 Info = info,
                 Item = item,

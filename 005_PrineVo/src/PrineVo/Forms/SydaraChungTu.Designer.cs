@@ -20,7 +20,7 @@ namespace PrineVo.Forms
         private System.Windows.Forms.Label lblLoading;
         private FontAwesome.Sharp.IconButton btnMoRong;
         protected FontAwesome.Sharp.IconButton btnSearch;
-        public PrineVo.Controls.Grid.FlatGrid g;
+        public PrineVo.FlatGrid g;
         public PrineVo.Controls.Grid.FlatGridFooter gFooter;
         private FontAwesome.Sharp.SecondaryButton btnESC;
         private FontAwesome.Sharp.NormalButton btnRefresh;
@@ -33,7 +33,7 @@ namespace PrineVo.Forms
         private FontAwesome.Sharp.IconMenuItem btnF7;
         private System.Windows.Forms.ToolStripSeparator tlsDeleteSeparator;
         private PrineVo.Controls.CustomFlowLayoutPanel pnlBtnMore;
-        protected PrineVo.Controls.FlatSettingMenuStrip ctmFrmTemplate;
+        protected PrineVo.FlatSettingMenuStrip ctmFrmTemplate;
         public PrineVo.Controls.CustomFlowLayoutPanel pnTop;
         public PrineVo.Controls.CustomFlowLayoutPanel pnMore;
         public PrineVo.Controls.SydaraFieldGrid flpBottomLeft;

@@ -798,7 +798,7 @@ namespace PrineVo.Forms
         /// Form chỉ ấn hiển thị và không tham gia xử lý data-source
         /// </summary>
         /// <param name="ds_"></param>
-        protected void ShowReportWithMeta(System.Windows.Forms.Form f, System.Data.DataSet ds_, string LoaiBaoCao_, PrineVo.Reports.ReportRequest reportMeta)
+        protected void ShowReportWithMeta(System.Windows.Forms.Form f, System.Data.DataSet ds_, string LoaiBaoCao_, PrineVo.ReportRequest reportMeta)
         {
             frmReport.ShowReportWithMeta(f, ds_, LoaiBaoCao_, reportMeta);
         }
@@ -1091,7 +1091,7 @@ namespace PrineVo.Forms
 
         private static bool EnsureNotTrial()
         {
-            if (TalriRo.CurrentUser.NeedUpgrade)
+            if (PrineVo.CurrentUser.NeedUpgrade)
             {
                 Views.Msg.NeedUpgrade();
                 return false;
@@ -1713,7 +1713,7 @@ namespace PrineVo.Forms
             this.tabFormInfo = new PrineVo.Controls.FlatTabControl();
             this.tabPageInfo = new MetroFramework.Controls.MetroTabPage();
             this.lblLoading = new System.Windows.Forms.Label();
-            this.g = new PrineVo.Controls.Grid.FlatGrid();
+            this.g = new PrineVo.FlatGrid();
             this.gFooter = new PrineVo.Controls.Grid.FlatGridFooter();
             this.tabPageMore = new MetroFramework.Controls.MetroTabPage();
             this.flpBottomLeft = new PrineVo.Controls.SydaraFieldGrid();
@@ -1725,7 +1725,7 @@ namespace PrineVo.Forms
             this.pnlBtnMore = new PrineVo.Controls.CustomFlowLayoutPanel();
             this.btnDeleteRow = new FontAwesome.Sharp.IconButton();
             this.btnSearch = new FontAwesome.Sharp.IconButton();
-            this.ctmFrmTemplate = new PrineVo.Controls.FlatSettingMenuStrip(this.components);
+            this.ctmFrmTemplate = new PrineVo.FlatSettingMenuStrip(this.components);
             this.flpTopLeft = new PrineVo.Controls.SydaraFieldGrid();
             this.flpTopRight = new PrineVo.Controls.SydaraFieldGrid();
             this.pnTop.SuspendLayout();
@@ -2142,7 +2142,7 @@ namespace PrineVo.Forms
             // g
             // 
             this.g.aaColNotNull = null;
-            this.g.AllowMerging = PrineVo.Controls.Grid.FlatMergeMode.None;
+            this.g.AllowMerging = PrineVo.FlatMergeMode.None;
             this.g.AllowUserToOrderColumns = true;
             this.g.AllowUserToResizeRows = false;
             this.g.AlternateRowBackColor = System.Drawing.Color.White;
@@ -2213,7 +2213,7 @@ namespace PrineVo.Forms
             this.g.ShowGroupSubtotalRow = false;
             this.g.ShowTreeLines = true;
             this.g.Size = new System.Drawing.Size(1201, 318);
-            this.g.SubtotalPosition = PrineVo.Controls.Grid.FlatSubtotalPosition.AboveData;
+            this.g.SubtotalPosition = PrineVo.FlatSubtotalPosition.AboveData;
             this.g.TabIndex = 1517;
             this.g.ThemeColor = System.Drawing.Color.FromArgb(14, 165, 233);
             this.g.TreeColumn = null;

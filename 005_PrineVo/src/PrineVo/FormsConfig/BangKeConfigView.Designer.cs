@@ -30,8 +30,8 @@ namespace PrineVo.FormsConfig
         {
             this.components = new System.ComponentModel.Container();
             this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
-            this.textEditor1 = new PrineVo.Controls.TextEditor();
-            this.textEditor3 = new PrineVo.Controls.TextEditor();
+            this.textEditor1 = new PrineVo.TextEditor();
+            this.textEditor3 = new PrineVo.TextEditor();
             this.tabSections = new MetroFramework.Controls.MetroTabControl();
             this.pageSQL = new MetroFramework.Controls.MetroTabPage();
             this.metroTabPage2 = new MetroFramework.Controls.MetroTabPage();
@@ -157,8 +157,8 @@ namespace PrineVo.FormsConfig
         #endregion
 
         private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
-        private PrineVo.Controls.TextEditor textEditor1;
-        private PrineVo.Controls.TextEditor textEditor3;
+        private PrineVo.TextEditor textEditor1;
+        private PrineVo.TextEditor textEditor3;
         private MetroFramework.Controls.MetroTabControl tabSections;
         private MetroFramework.Controls.MetroTabPage pageSQL;
         private ICSharpCode.TextEditor.TextEditorControl ActiveEditor;
