@@ -1018,7 +1018,7 @@ namespace PrineVo.Controls
             // The label goes only into a string column, preferring a Fill column over a Default
             // one; writing text into a numeric column would fail.
             PreviewColumn labelColumn = def.Columns
-                .Where(c => (c.Kind == PreviewColumnKind.Fill || c.Kind == PreviewColumnKind.Default)
+                .Where(c => (c.Kind == PreviewColumnKind.Fill || c.Kind == PreviewColumnKind.Text)
                             && dt.Columns.Contains(c.Name)
                             && dt.Columns[c.Name].DataType == typeof(string))
                 .OrderBy(c => c.Kind == PreviewColumnKind.Fill ? 0 : 1)

@@ -93,7 +93,7 @@ namespace PrineVo.Controls
                 if (ctrl is GroupBox || ctrl is System.Windows.Forms.Panel)
                     return;
                 var button = ctrl as FontAwesome.Sharp.NormalButton;
-                if (button != null && button.Kind != FontAwesome.Sharp.ButtonKind.Normal)
+                if (button != null && button.Kind != FontAwesome.Sharp.ButtonKind.None)
                 {
                     return;
                 }
