@@ -5,6 +5,17 @@ namespace PrineVo.Controls
 {
     public class ControlHandlers
     {
+        /// <summary>
+        /// What a control does when its form enters the new, view or edit mode (DefaultHandler,
+        /// LabelHandler).
+        /// </summary>
+        public interface ControlHandler
+        {
+            void OnNewItem(Control c, FormEntityEventArgs e);
+            void OnViewItem(Control c, FormEntityEventArgs e);
+            void OnEditItem(Control c, FormEntityEventArgs e);
+        }
+
         private static readonly NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
         private static readonly LabelHandler lblHandler = new LabelHandler();
         private static readonly DefaultHandler defaultHandler = new DefaultHandler();

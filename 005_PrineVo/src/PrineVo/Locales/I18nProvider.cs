@@ -7,13 +7,7 @@ using System.Linq;
 
 namespace PrineVo.Locales
 {
-    /// <summary>
-    /// Locale for i18n
-    /// </summary>
-    public enum I18nLocale
-    {
-        vi, en
-    }
+    // I18nLocale (vi, en) is PrineVo.I18nLocale.
 
     /// <summary>
     /// Provide translate

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using PrineVo.Forms;
 
 namespace PrineVo.Plugins
 {
