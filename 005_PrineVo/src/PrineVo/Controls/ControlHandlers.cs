@@ -5,6 +5,17 @@ namespace PrineVo.Controls
 {
     public class ControlHandlers
     {
+        /// <summary>
+        /// What a control does when its form enters the new, view or edit mode (DefaultHandler,
+        /// LabelHandler).
+        /// </summary>
+        public interface ControlHandler
+        {
+            void OnNewItem(Control c, FormEntityEventArgs e);
+            void OnViewItem(Control c, FormEntityEventArgs e);
+            void OnEditItem(Control c, FormEntityEventArgs e);
+        }
+
         private static readonly NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
         private static readonly LabelHandler lblHandler = new LabelHandler();
         private static readonly DefaultHandler defaultHandler = new DefaultHandler();
@@ -90,10 +101,10 @@ namespace PrineVo.Controls
             /// </summary>
             protected void EnableControl(Control ctrl, bool enable)
             {
-                if (ctrl is GroupBox || ctrl is Panel)
+                if (ctrl is GroupBox || ctrl is System.Windows.Forms.Panel)
                     return;
                 var button = ctrl as FontAwesome.Sharp.NormalButton;
-                if (button != null && button.Kind != FontAwesome.Sharp.ButtonKind.Normal)
+                if (button != null && button.Kind != FontAwesome.Sharp.ButtonKind.None)
                 {
                     return;
                 }
