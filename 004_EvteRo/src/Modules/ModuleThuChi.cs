@@ -35,6 +35,7 @@ namespace EvteRo.Modules
                 .BangKeBottom(typeof(BkCTuTienLoader))
 
                 .BottomItem(typeof(DmDkTienLoader))
+                .BottomItem(typeof(Pos_ThuChi.S05F_KhauHaoTaiSan))
                 .BangKeBottom(typeof(BkChiPhiTraTruocLoader))
                 .RightItem(typeof(BcSoQuyTienMatLoader))
                 .RightItem(typeof(BcSoQuyNganHangLoader))

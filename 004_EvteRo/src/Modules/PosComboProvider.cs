@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Adaline.Lookups;
+using Sydara.Lookups;
 using TalriRo;
 using NLog;
 using System.Reflection;
