@@ -2,7 +2,6 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Panels;
-using PrineVo.Prints;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.Pos_Common;

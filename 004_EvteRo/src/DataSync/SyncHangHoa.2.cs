@@ -6,7 +6,6 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Reports;
 using PrineVo.Sync;
-using EvteRo.PosInvoice;
 using LiteDB;
 
 

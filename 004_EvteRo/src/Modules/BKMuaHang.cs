@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
 using TalriRo.DataFuncs;
+using LoadRefs = TalriRo.DataFuncs.LoadRefs;
 using EvteRo.DataSync;
 using PrineVo.Reports;
 using static PrineVo.Views;

@@ -9,6 +9,7 @@ using static PrineVo.Views;
 using System;
 using System.Data;
 using TalriRo.DataFuncs;
+using LoadRefs = TalriRo.DataFuncs.LoadRefs;
 using TalriRo.Dynamics;
 using PrineVo.Forms;
 using PrineVo.Reports;

@@ -1,15 +1,8 @@
 using PrineVo;
-using PrineVo.Analytics;
-using PrineVo.Grids;
 using PrineVo.Reports;
-using EvteRo.Models.LiteDB;
-using EvteRo.POS.Models.LiteDB;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
-using LitePOS.Model.LiteDB;
 using NLog;
-using Pos_Modules.DAL;
-using LitePOS.Model;
 using System;
 using System.Data;
 using System.Linq;
@@ -17,11 +10,8 @@ using System.Windows.Forms;
 using static PrineVo.MenuForms;
 using TalriRo;
 using MetroFramework.Forms;
-using static LitePOS.Model.LitePOSDB;
-using PrineVo.CustomControls;
 using PrineVo.Common;
 using static FontAwesome.Sharp.IconChar;
-using static LitePOS.Modules.POS.Barcode.KetQuaTimKiem;
 
 namespace EvteRo.Modules
 {

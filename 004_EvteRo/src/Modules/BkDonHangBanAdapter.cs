@@ -1,6 +1,5 @@
 using TalriRo;
 using TalriRo.DataFuncs;
-using TalriRo.GridView;
 using PrineVo;
 using PrineVo.Reports;
 using static PrineVo.Views;

@@ -4,7 +4,6 @@ using PrineVo;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.Pos_DanhMuc;
-using EvteRo.Pos_Report;
 using System;
 using System.Data;
 using System.Dynamic;

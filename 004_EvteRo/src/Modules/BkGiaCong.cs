@@ -9,7 +9,7 @@ namespace EvteRo.Modules {
   using EvteRo.Pos_GiaCong;
   using EvteRo.Pos_Kho;
   using static System.Data.SqlDbType;
-  using static TalriRo.DataFuncs.LoadRefs;
+  using TalriRo.DataFuncs.LoadRefs;
   using static PrineVo.Db;
   using static PrineVo.MenuForms;
 

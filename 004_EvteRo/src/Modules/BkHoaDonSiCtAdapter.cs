@@ -5,7 +5,6 @@ using PrineVo;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.BanHang;
-using EvteRo.Pos_Sales;
 using TalriRo.DataFuncs;
 
 namespace EvteRo.Modules

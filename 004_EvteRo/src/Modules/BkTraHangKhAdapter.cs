@@ -1,5 +1,4 @@
 using TalriRo;
-using TalriRo.GridView;
 using PrineVo;
 using PrineVo.Reports;
 using EvteRo.DataSync;

@@ -313,14 +313,14 @@ namespace EvteRo.Modules
             var hsqdcw = row["HSQDCW"].ToDouble();
             // Only the column that was edited drives the conversion, so the two quantities never
             // rewrite each other in a loop.
-            if (Is(Cols.SoLuong, colName) && PosThietLap.IsQLCatchWeight && PosThietLap.NhapSLQuyRaSLCW)
+            if (Cols.SoLuong.Is(colName) && PosThietLap.IsQLCatchWeight && PosThietLap.NhapSLQuyRaSLCW)
             {
                 // 1. Nếu bật cấu hình nhập số lượng quy đổi ra số lượng catchweight
                 // Thì tự động tính giá trị số lượng catchweight dựa vào số lượng quy đổi
                 row[Cols.SoLuongCW] = (hsqdcw * row["SoLuong"].ToDouble());
                 modified.Add(Cols.SoLuongCW);
             }
-            else if (Is(Cols.SoLuongCW, colName) && PosThietLap.IsQLCatchWeight && !PosThietLap.NhapSLQuyRaSLCW)
+            else if (Cols.SoLuongCW.Is(colName) && PosThietLap.IsQLCatchWeight && !PosThietLap.NhapSLQuyRaSLCW)
             {
                 // 2. Nếu tắt cấu hình nhập số lượng quy đổi ra số lượng catchweight
                 // Thì nhập giá trị số lượng catchweight, tính toán lại số lượng quy đổi
@@ -365,7 +365,7 @@ namespace EvteRo.Modules
             var hsqdcw = dr["HSQDCW"].ToDouble();
             if (PosThietLap.IsQLCatchWeight)
             {
-                if (Is(Cols.SoLuong, colName) && PosThietLap.NhapSLQuyRaSLCW)
+                if (Cols.SoLuong.Is(colName) && PosThietLap.NhapSLQuyRaSLCW)
                 {
                     //1. Nếu bật cấu hình nhập số lượng quy đổi ra số lượng catchweight
                     //    Thì tự động tính giá trị số lượng catchweight dựa vào số lượng quy đổi
@@ -373,7 +373,7 @@ namespace EvteRo.Modules
                     dr[Cols.SoLuongCW] = (hsqdcw * soLuong);
                     modified.Add(Cols.SoLuongCW);
                 }
-                else if (Is(Cols.SoLuongCW, colName) && !PosThietLap.NhapSLQuyRaSLCW)
+                else if (Cols.SoLuongCW.Is(colName) && !PosThietLap.NhapSLQuyRaSLCW)
                 {
                     //2. Nếu tắt cấu hình nhập số lượng quy đổi ra số lượng catchweight
                     //    Thì nhập giá trị số lượng catchweight, tính toán lại số lượng quy đổi

@@ -3,7 +3,6 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Tasks.Views;
 
 namespace EvteRo.Crm.NhanSu
 {

@@ -5,7 +5,6 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Tasks.Views;
 using static PrineVo.Views;
 using EvteRo.Crm;
 using EvteRo.Lookup.Handlers;

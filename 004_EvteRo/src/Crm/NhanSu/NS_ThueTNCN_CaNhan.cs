@@ -2,7 +2,6 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Reports;
-using PrineVo.Tasks.Views;
 using EvteRo.Crm;
 
 namespace EvteRo.Crm.NhanSu

@@ -11,7 +11,6 @@ using PrineVo.ImportExport;
 using PrineVo.Controls;
 using static PrineVo.Views;
 using FontAwesome.Sharp;
-using static TalriRo.UBase;
 
 namespace EvteRo.Crm.NhanSu
 {

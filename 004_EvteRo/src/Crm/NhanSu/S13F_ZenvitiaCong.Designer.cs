@@ -1,6 +1,5 @@
 using TalriRo;
 using PrineVo;
-using PrineVo.Base;
 using PrineVo.Controls;
 using FontAwesome.Sharp;
 using System.Drawing;

@@ -1,7 +1,6 @@
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Base;
 using PrineVo.Controls;
 using PrineVo.ImportExport;
 using static PrineVo.Views;

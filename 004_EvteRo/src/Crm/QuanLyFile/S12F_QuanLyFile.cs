@@ -1,4 +1,3 @@
-using Sydara.Base;
 using EvteRo.Crm.QuanLyFile.GoogleDrive;
 using PrineVo;
 using PrineVo.Controls;
