@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
 using PrineVo.Reports;
+using static PrineVo.Views;
 using EvteRo.Pos_BaoCao;
 using EvteRo.Pos_Kho;
 

@@ -31,7 +31,7 @@ namespace EvteRo.BanHang
         {
             ID1 = id1;
             IsCopy = copy;
-            Mode = string.IsNullOrEmpty(id1) || copy ? Status_Form.New : Status_Form.View;
+            Mode = string.IsNullOrEmpty(id1) || copy ? Status_Form.NewForm : Status_Form.ReadOnlyForm;
             Counter = counter;
             ID2ByCreateDate = true;
             TableInfo = table + "_INFO";
@@ -87,9 +87,9 @@ namespace EvteRo.BanHang
         public SydaraComboBox cboMaNVLap { get; set; }
 
         protected override List<FieldCategory> GetPanels() => new List<FieldCategory> {
-            FieldCategory.InfoTLeft,
-            FieldCategory.InfoTRight,
-            FieldCategory.InfoBRight
+            FieldCategory.topLeft,
+            FieldCategory.topRight,
+            FieldCategory.bottomRight
         };
 
         protected override void Setupform()
@@ -290,7 +290,7 @@ namespace EvteRo.BanHang
             CoreCols.SetValue("MaTP", info, CoreCols.GetString(Cols.MaHang, line));
             CoreCols.SetValue("SoLuong", info, CoreCols.GetDouble(Cols.SoLuong, line));
             cboMaTP.SelectedValue = CoreCols.GetString(Cols.MaHang, line);
-            txtSoLuong.Value = CoreCols.GetDouble(Cols.SoLuong, line);
+            txtSoLuong.NumValue = CoreCols.GetDouble(Cols.SoLuong, line);
             txtGhiChu.Text = "Tạo từ đơn hàng bán " + ID2DHB;
         }
     }

@@ -56,7 +56,7 @@ WHERE d.MaHang = @MaHang AND ISNULL(d.CoBan, 0) = 0",
         /// </summary>
         public void BindDvtQuyDoi(FlatGrid g)
         {
-            if (!PosThietLap.IV_BinDVTQuyDoi_TenQuyCach || g == null || g.Row < g.Rows.Fixed) return;
+            if (!PosThietLap.IV_BinDVTQuyDoi_TenQuyCach || g == null || g.Row < 0) return;
             string maHang = Convert.ToString(g[g.Row, Cols.MaHang]);
             double soLuong = Fields.ToDouble(g[g.Row, Cols.SoLuong]);
             if (string.IsNullOrEmpty(maHang) || soLuong <= 0) return;
@@ -73,7 +73,7 @@ WHERE d.MaHang = @MaHang AND ISNULL(d.CoBan, 0) = 0",
                 conLai -= n * unit.HeSoQD;
             }
             if (conLai > 0) parts.Add(conLai.ToString("#,##0.###"));
-            g[g.Row, Cols.TenQuyCach] = string.Join(" + ", parts);
+            g[g.Row, "TenQuyCach"] = string.Join(" + ", parts);
         }
     }
 }

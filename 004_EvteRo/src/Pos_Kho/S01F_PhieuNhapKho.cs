@@ -64,6 +64,7 @@ namespace EvteRo.Pos_Kho
 
         private string _loaiCT = "PNK";
         private MaHangQuyCachStore quyCachStore = new MaHangQuyCachStore();
+        public S01F_PhieuNhapKho(string ID1, DataTable dtInput, string LoaiCT, bool IsNewForm = true) : this(ID1, LoaiCT, false) { if (dtInput != null) this.dtInput = dtInput.Copy(); }
         public S01F_PhieuNhapKho(string ID1 = "", string LoaiCT = "PNK", bool copy = false)
         {
             InitializeComponent();

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
+using WelteRex;
 
 namespace EvteRo.Pos_Kho
 {
