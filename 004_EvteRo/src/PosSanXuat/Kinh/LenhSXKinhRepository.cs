@@ -12,7 +12,7 @@ namespace EvteRo.PosSanXuat.Kinh
     /// <summary>
     /// Đọc/ghi lệnh SX kính.
     /// </summary>
-    public static class LenhSXKinhRepository
+    public static partial class LenhSXKinhRepository
     {
         private static readonly ILogger log = LogManager.GetCurrentClassLogger();
 
