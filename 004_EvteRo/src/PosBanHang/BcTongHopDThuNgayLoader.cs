@@ -1,6 +1,5 @@
 using PrineVo;
 using PrineVo.Reports;
-using CoreCtls;
 
 namespace EvteRo.PosBanHang
 {

@@ -1,4 +1,3 @@
-using EvteRo.BanHang.BanLeV2.Controls;
 
 using TalriRo;
 using WelteRex;
@@ -103,7 +102,7 @@ namespace EvteRo.BanHang.BanLeV2
         public double TongTien { get; set; }
         public double SoLuong { get; set; }
         public DataTable Items { get; set; }
-        public System.Collections.Generic.List<Controls.GiamGiaDon> Nguon { get; set; } // nguồn giảm giá đơn (không khởi tạo mặc định)
+        public System.Collections.Generic.List<GiamGiaDon> Nguon { get; set; } // nguồn giảm giá đơn (không khởi tạo mặc định)
     }
 
     // Lưu trữ: thư mục %LOCALAPPDATA%\Sydara\BanLeHeld\<DB>\, mỗi đơn một file JSON.
