@@ -21,6 +21,7 @@ namespace EvteRo.BanHang
     using System.Data;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using FormExtensions = PrineVo.FormExtensions;
 
     public partial class S04F_HoaDonBanLe : MetroForm, IFormAddTap, FormExtensions.IFormEdit
     {

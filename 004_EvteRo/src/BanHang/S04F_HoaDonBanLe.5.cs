@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using PrineVo;
 using Newtonsoft.Json;
 using NLog;
+using FormExtensions = PrineVo.FormExtensions;
 
 namespace EvteRo.BanHang
 {

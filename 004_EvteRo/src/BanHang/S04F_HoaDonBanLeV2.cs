@@ -14,6 +14,7 @@ using FontAwesome.Sharp;
 using FastReport.Data;
 using Microsoft.VisualBasic;
 using Msg = PrineVo.Views.Msg;
+using FormExtensions = PrineVo.FormExtensions;
 
 namespace EvteRo.BanHang
 {

@@ -25,6 +25,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using FormExtensions = PrineVo.FormExtensions;
 
 namespace EvteRo.BanHang
 {

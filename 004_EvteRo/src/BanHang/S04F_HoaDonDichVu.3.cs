@@ -16,6 +16,7 @@ using EvteRo.Pos_Kho;
 using EvteRo.DataSync;
 using EvteRo.Lookup.Handlers;
 using static TalriRo.CoreCols;
+using FormExtensions = PrineVo.FormExtensions;
 
 namespace EvteRo.BanHang
 {

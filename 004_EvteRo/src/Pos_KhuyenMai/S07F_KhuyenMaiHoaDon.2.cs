@@ -10,6 +10,7 @@ using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
+using FormExtensions = PrineVo.FormExtensions;
 
 namespace EvteRo.Pos_KhuyenMai
 {

@@ -10,6 +10,7 @@ using PrineVo.Controls;
 using static PrineVo.Views;
 using C1.Win.C1FlexGrid;
 using FontAwesome.Sharp;
+using FormExtensions = PrineVo.FormExtensions;
 
 namespace EvteRo.BanHang.BanLeV2
 {
@@ -259,7 +260,7 @@ namespace EvteRo.BanHang.BanLeV2
             Body.Controls.Add(lblSoTien);
             Body.Controls.Add(lblTaiKhoan);
             BtnOk.Text = "Đã nhận tiền";
-            PrineVo.Text = "Hủy";
+            BtnCancel.Text = "Hủy";
             picQr.BackColor = Color.White;
             picQr.Dock = DockStyle.Fill;
             picQr.Name = "picQr";
@@ -446,7 +447,7 @@ namespace EvteRo.BanHang.BanLeV2
             Footer.Controls.Add(btnChiTiet);
             BtnOk.IconChar = IconChar.Check;
             BtnOk.Text = "Đóng";
-            PrineVo.Visible = false;
+            BtnCancel.Visible = false;
             lblPhieu.Dock = DockStyle.Top;
             lblPhieu.Font = new Font("Segoe UI", 9.75f, FontStyle.Bold);
             lblPhieu.Name = "lblPhieu";
