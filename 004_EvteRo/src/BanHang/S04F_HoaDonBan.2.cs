@@ -1,14 +1,7 @@
-using SydaraBase;
 using TalriRo;
-using TalriRoBis;
 using WelteRex;
 using PrineVo;
-using PrineVo.Interfaces;
-using PrineVo.Logging;
-using PrineVo.Scanner;
 using static PrineVo.Views;
-using SydaraProLib.Class;
-using SydaraProLib.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using Newtonsoft.Json;
@@ -19,12 +12,7 @@ using System.Drawing;
 using System.Linq;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using EvteRoCore;
-using SydaraRestaurant;
-using PrineVo.Domain;
-using EvteRoPro;
 using C1.Win.C1FlexGrid;
-using PrineVo.Extensions;
 
 namespace EvteRo.BanHang
 {

@@ -12,7 +12,6 @@ using PrineVo;
 using C1.Win.C1FlexGrid;
 using Microsoft.VisualBasic.CompilerServices;
 using NLog;
-using EvteRoDataAccess;
 namespace EvteRo.BanHang
 {
     public partial class S04F_HoaDonBan : Form

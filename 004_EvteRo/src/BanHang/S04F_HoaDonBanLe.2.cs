@@ -4,7 +4,6 @@ using PrineVo;
 using PrineVo.BankQr;
 using PrineVo.Controls;
 using PrineVo.FormExtensions;
-using PrineVo.Kb;
 using static PrineVo.Views;
 using EvteRo;
 using EvteRo.DataSync;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using TalriRo.Reports;
 using PrineVo;
 using PrineVo.FormExtensions;
 using WelteRex;

@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using TalriRo;
-using TalriRo.Labels;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.FormExtensions;

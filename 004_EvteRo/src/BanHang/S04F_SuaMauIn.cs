@@ -1,6 +1,5 @@
 using TalriRo;
 using PrineVo;
-using PrineVo.Data;
 using static PrineVo.Views;
 using FastReport;
 using System;

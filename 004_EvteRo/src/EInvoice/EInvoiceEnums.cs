@@ -18,7 +18,9 @@ namespace EvteRo.EInvoice
         DaPhatHanh = 2,
         LoiGui = 3,
         DaXoaNhap = 4,
-        DaXoaBo = 5
+        DaXoaBo = 5,
+        /// <summary>The draft is gone from the portal; its slips are released to be issued again.</summary>
+        PhieuXuatLai = 6
     }
 
     /// <summary>

@@ -169,7 +169,7 @@ order by LogID desc",
 
         // ===== Phiếu chờ xuất / đã xuất =====
 
-        public DataTable GetChoXuat(DateTime tuNgay, DateTime denNgay, string loaiCT, string maKH, string maCNBP, string search)
+        public DataTable GetChoXuat(DateTime tuNgay, DateTime denNgay, string loaiCT, string maKH = null, string maCNBP = null, string search = null)
         {
             return Db.FetchTable("S04S_EInvoice_GetChoXuat",
                 "@TuNgay", SqlDbType.DateTime, tuNgay,
@@ -180,7 +180,7 @@ order by LogID desc",
                 "@Search", SqlDbType.NVarChar, search ?? (object)DBNull.Value);
         }
 
-        public DataTable GetDaXuat(DateTime tuNgay, DateTime denNgay, short? publishStatus, string maKH, string search)
+        public DataTable GetDaXuat(DateTime tuNgay, DateTime denNgay, short? publishStatus = null, string maKH = null, string search = null)
         {
             return Db.FetchTable("S04S_EInvoice_GetDaXuat",
                 "@TuNgay", SqlDbType.DateTime, tuNgay,

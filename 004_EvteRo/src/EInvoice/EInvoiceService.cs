@@ -218,6 +218,8 @@ namespace EvteRo.EInvoice
 
         // ------------------------------------------------------------------ xuat hoa don
 
+        public List<EInvoiceOperationResult> Export(IList<EInvoiceInfoDto> invoices) => Export(invoices, null, CancellationToken.None);
+
         /// <summary>
         /// Luu CSDL roi gui nhap / phat hanh, theo tung ky hieu.
         /// </summary>

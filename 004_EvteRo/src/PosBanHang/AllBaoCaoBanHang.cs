@@ -1,6 +1,5 @@
 #region BcTrichXuatCaTay
 using PrineVo;
-using PrineVo.Grids;
 using System.Data;
 using PrineVo.Reports;
 

@@ -1,9 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Forms;
-using PrineVo.Lookups;
 using PrineVo.Reports;
-using EvteRo.Base;
 using EvteRo.Pos_KhuyenMai;
 using System.Data;
 

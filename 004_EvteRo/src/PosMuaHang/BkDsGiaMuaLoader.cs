@@ -1,5 +1,4 @@
 using TalriRo;
-using TalriRo.Ribbon;
 using PrineVo;
 using PrineVo.Reports;
 using EvteRo.Modules;

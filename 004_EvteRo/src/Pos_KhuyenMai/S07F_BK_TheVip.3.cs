@@ -5,14 +5,11 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using SydaraBase;
 using TalriRo;
 using WelteRex;
 using PrineVo;
 using static PrineVo.Views;
 using ValvaTix;
-using SydaraFast;
-using PrineVo.Attributes;
 using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.Pos_KhuyenMai

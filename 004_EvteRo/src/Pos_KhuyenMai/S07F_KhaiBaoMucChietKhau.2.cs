@@ -5,7 +5,6 @@ using C1.Win.C1FlexGrid;
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Ex;
 using static PrineVo.Views;
 
 namespace EvteRo.Pos_KhuyenMai

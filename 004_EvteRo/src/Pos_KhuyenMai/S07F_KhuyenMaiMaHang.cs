@@ -6,7 +6,6 @@ using System.Text;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.Core.DataFuncs;
-using PrineVo.Editors;
 using static PrineVo.Views;
 using WelteRex;
 using TalriRo;

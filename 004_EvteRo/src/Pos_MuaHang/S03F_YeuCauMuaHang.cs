@@ -16,12 +16,10 @@ using PrineVo.Core.DataFuncs;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using PrineVo.Reports;
-using PrineVo.Icons;
 using static PrineVo.Views;
 
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_Common;
-using EvteRo.Product.Import.Handlers;
 using EvteRo.LotDate;
 using EvteRo.BanHang;
 

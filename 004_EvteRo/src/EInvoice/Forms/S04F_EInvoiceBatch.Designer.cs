@@ -1,8 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Sydara.Base;
-using Sydara.Base.Data;
-using Sydara.Base.Utilities;
 using PrineVo;
 using PrineVo.Controls;
 using static PrineVo.Views;

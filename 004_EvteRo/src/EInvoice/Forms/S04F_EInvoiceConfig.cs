@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TalriRo.Lib;
 using PrineVo;
 using PrineVo.Controls;
 using static PrineVo.Views;

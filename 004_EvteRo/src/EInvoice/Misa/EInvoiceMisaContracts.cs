@@ -6,7 +6,9 @@ namespace EvteRo.EInvoice.Misa
     public enum MisaApiGroup
     {
         Publish,
-        Web
+        Web,
+        /// <summary>Same group as Publish, under the name EInvoiceRepository uses.</summary>
+        Publishing = Publish
     }
 
     public interface IEInvoiceClientStore

@@ -36,7 +36,7 @@ namespace EvteRo.EInvoice.Vnpt
 
         /// <summary>Gọi 1 method. Tham số truyền theo thứ tự đã sắp trong parameters.</summary>
         public string Call(string service, string op, IList<KeyValuePair<string, string>> parameters,
-                            long? eInvoiceId = null, bool largeResponse = false)
+                            long? eInvoiceId = null, bool largeResponse = false, bool idempotent = false)
         {
             // Fails before any request is built when no base URL is configured.
             if (string.IsNullOrEmpty(BaseUrl))
@@ -134,6 +134,8 @@ namespace EvteRo.EInvoice.Vnpt
                 // step.
                 errorCode = "NetworkError";
                 errorMessage = ex.Message;
+                // A call that changes nothing on the portal is sent once more before giving up.
+                if (idempotent) return Call(service, op, parameters, eInvoiceId, largeResponse, false);
                 throw new EInvoiceProviderException("NetworkError", "Không kết nối được VNPT: " + ex.Message);
             }
             catch (XmlException ex)
