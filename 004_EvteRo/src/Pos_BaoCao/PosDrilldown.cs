@@ -1,6 +1,6 @@
 using TalriRo;
 using PrineVo;
-using PrineVo.MenuSystem;
+using PrineVo.Menus;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.BanHang;
@@ -54,7 +54,7 @@ namespace EvteRo.Pos_BaoCao
                 MainUI.ShowChungTu(new S04F_DonDatHangBan(ID1, false), null);
                 return true;
             }
-            else if (CoreCols.Is(VCTypes.HoaDonSi, LoaiCT) || CoreCols.Is(ModCounter.HDBanSi.MaCounter, LoaiCT))
+            else if (CoreCols.Is(VCTypes.HoaDonSi, LoaiCT) || CoreCols.Is(ModCounter.HDBanSi().MaCounter, LoaiCT))
             {
                 MainUI.ShowChungTu(PosForm.BanHang_HDBanSi(ID1, false), null);
                 return true;
