@@ -19,7 +19,7 @@ namespace EvteRo.CongNo.CongNoKhachHangOverview
         private Label lblTitle;
         private ComboBox cboFilter;
         private PrineVo.SydaraSearch txtSearch;
-        private TimelineListBox lstTimeline;
+        private PrineVo.Controls.TimelineListBox lstTimeline;
         private Label lblEmpty;
         private CongNoVoucherDetailPanel detailPanel;
         private ContextMenuStrip menuItem;
@@ -106,7 +106,7 @@ namespace EvteRo.CongNo.CongNoKhachHangOverview
             var searchPanel = new Panel { Dock = DockStyle.Top, Height = 38, Padding = new Padding(0, 0, 0, 8) };
             searchPanel.Controls.Add(txtSearch);
 
-            lstTimeline = new TimelineListBox
+            lstTimeline = new PrineVo.Controls.TimelineListBox
             {
                 Dock = DockStyle.Fill,
                 ShowMoreButton = true,

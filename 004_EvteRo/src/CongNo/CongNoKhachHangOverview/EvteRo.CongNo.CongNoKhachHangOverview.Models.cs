@@ -21,7 +21,12 @@ namespace EvteRo.CongNo.CongNoKhachHangOverview
         DaThuDu,
         ConNo,
         QuaHan,
-        ChuaGhiSo
+        ChuaGhiSo,
+        // Names the overview code also uses for the same states: overdue for payment, still to
+        // collect, and no status.
+        QuaHanTT = QuaHan,
+        ChuaThu = ConNo,
+        KhongApDung = None
     }
 
     public enum CongNoVoucherKind
@@ -30,6 +35,9 @@ namespace EvteRo.CongNo.CongNoKhachHangOverview
         PhieuThu,
         PhieuChi,
         GiamTru,
-        TangKhac
+        TangKhac,
+        // Other names used for the same kinds: an upward adjustment, and a debt document (invoice).
+        DieuChinhTang = TangKhac,
+        ChungTuNo = HoaDon
     }
 }
