@@ -7,7 +7,6 @@ using Sydara.Lookups;
 using NLog;
 using TalriRo;
 using static TalriRo.Utils;
-using TalriRo.Components;
 using PrineVo.Menus;
 using static PrineVo.Views;
 
@@ -37,6 +36,14 @@ namespace PrineVo
         public SydaraLookup(LookupDefinition definition)
         {
             this.definition = definition ?? throw new ArgumentNullException(nameof(definition));
+        }
+
+        /// <summary>
+        /// For subclasses that override the virtual members instead of reading a definition;
+        /// every default member then answers as for an empty definition.
+        /// </summary>
+        protected SydaraLookup()
+        {
         }
 
         // ── Static helpers (giữ nguyên compat) ──
@@ -152,17 +159,17 @@ namespace PrineVo
             catch { return null; }
         }
 
-        protected Sydara.UIComponents.Editor.TextEditor FindText(Form form, string name)
+        protected TextEditor FindText(Form form, string name)
         {
             // Shares the "txt" prefix with FindNumber; a control of the other type under the same
             // name gives null.
-            try { return (Sydara.UIComponents.Editor.TextEditor)form.Controls.Find("txt" + name, true).FirstOrDefault(); }
+            try { return (TextEditor)form.Controls.Find("txt" + name, true).FirstOrDefault(); }
             catch { return null; }
         }
 
-        protected Sydara.UIComponents.SydaraNumber FindNumber(Form form, string name)
+        protected SydaraNumber FindNumber(Form form, string name)
         {
-            try { return (Sydara.UIComponents.SydaraNumber)form.Controls.Find("txt" + name, true).FirstOrDefault(); }
+            try { return (SydaraNumber)form.Controls.Find("txt" + name, true).FirstOrDefault(); }
             catch { return null; }
         }
 

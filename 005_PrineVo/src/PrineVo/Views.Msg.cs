@@ -3,7 +3,6 @@ using PrineVo.Controls;
 using PrineVo.Controls.ToastNotification;
 using PrineVo.Custom.SydaraDropdown;
 using PrineVo.Exceptions;
-using PasswordBoxControl;
 using System;
 using System.Data.SqlClient;
 using System.Diagnostics;
@@ -310,6 +309,93 @@ namespace PrineVo
             public static DialogResult NeedUpgrade()
             {
                 return Warning("Bạn cần nâng cấp phiên bản thương mại để sử dụng chức năng này");
+            }
+
+            /// <summary>
+            /// Modal box with the given buttons and icon; buttonTexts, when given, relabel the
+            /// buttons in order (first text on the first button).
+            /// </summary>
+            public static DialogResult Ask(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, params string[] buttonTexts)
+            {
+                string message = text;
+                try { message = I18n.Translate(text, text); } catch { }
+                string title = string.IsNullOrEmpty(caption) ? AppTypes.AppFullTitle : caption;
+                var box = new FlatMessageBox(message, title, buttons, icon, MessageBoxDefaultButton.Button1);
+                if (buttonTexts != null && buttonTexts.Length > 0)
+                {
+                    var labelled = new System.Collections.Generic.List<Control>();
+                    CollectButtons(box, labelled);
+                    for (int i = 0; i < labelled.Count && i < buttonTexts.Length; i++)
+                    {
+                        if (!string.IsNullOrEmpty(buttonTexts[i])) labelled[i].Text = buttonTexts[i];
+                    }
+                }
+                if (MainUI.FrmMain != null && MainUI.FrmMain.WindowState != FormWindowState.Minimized)
+                {
+                    box.Owner = MainUI.FrmMain;
+                }
+                return box.ShowDialog();
+            }
+
+            // The box fills its button row last to first (a right-to-left flow), so reading the
+            // row backwards gives the buttons in the order shown.
+            private static void CollectButtons(Control parent, System.Collections.Generic.List<Control> found)
+            {
+                foreach (Control c in parent.Controls)
+                {
+                    if (c is FlowLayoutPanel flow)
+                    {
+                        for (int i = flow.Controls.Count - 1; i >= 0; i--)
+                            if (flow.Controls[i] is IButtonControl) found.Add(flow.Controls[i]);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// Error raised by an action: logged with its stack trace and shown with the reason
+            /// taken from the exception (the procedure's text for SqlException).
+            /// </summary>
+            public static DialogResult CommonError(Exception ex)
+            {
+                if (ex == null) return DialogResult.None;
+                log.Error("CommonError {0} {1}", ex.Message, ex.StackTrace);
+                return Verbose(GetProcErrMessage(ex), "", AlertType.Error);
+            }
+
+            /// <summary>
+            /// Logs the exception with its stack trace through NLog and shows its message as an
+            /// error toast.
+            /// </summary>
+            public static void LogError(Exception ex)
+            {
+                if (ex == null) return;
+                log.Error(ex, "{0} {1}", ex.Message, ex.StackTrace);
+                Verbose(ex.Message, "", AlertType.Error);
+            }
+
+            /// <summary>
+            /// Writes the text to the log only; nothing is shown.
+            /// </summary>
+            public static void LogError(string message, params object[] args)
+            {
+                if (args == null || args.Length == 0) log.Error(message);
+                else log.Error(message, args);
+            }
+
+            public static void LogInfo(string message, params object[] args)
+            {
+                if (args == null || args.Length == 0) log.Info(message);
+                else log.Info(message, args);
+            }
+
+            /// <summary>
+            /// Writes a warning to the log only, with the exception's message and stack trace when
+            /// given.
+            /// </summary>
+            public static void LogWarning(string message, Exception ex = null)
+            {
+                if (ex == null) log.Warn(message);
+                else log.Warn(ex, message + ". {0} {1}", ex.Message, ex.StackTrace);
             }
         }
 
