@@ -73,5 +73,16 @@ namespace PrineVo
         /// </summary>
         AboveData = 0,
         BelowData = 1,
+        /// <summary>No subtotal row; group rows carry only their caption.</summary>
+        None = 2,
+        /// <summary>Subtotal values are shown on the group header row itself.</summary>
+        Top = 3,
+        /// <summary>Subtotal values are drawn at the left of the group header row.</summary>
+        Left = 4,
+        TopOfGroup = Top,
+        Above = AboveData,
+        Below = BelowData,
+        Bottom = BelowData,
+        AfterData = BelowData,
     }
 }

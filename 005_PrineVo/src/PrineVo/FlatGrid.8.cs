@@ -301,7 +301,7 @@ namespace PrineVo
 
             var col = Columns[colIndex];
             if (col.ReadOnly || ReadOnly) return;
-            if (!RaiseBeginEditEvents(rowIndex, col.Name, editMode: false)) return;
+            if (!RaiseBeginEditEvents(rowIndex, col.Name, raiseStartEdit: false)) return;
 
             FlatGridComboEditor editor;
             // A column with a key-down hook always opens in clear-on-show mode, even when the
@@ -938,7 +938,7 @@ namespace PrineVo
             // With a real current row, that row is copied. Otherwise a blank data row is appended
             // and AfterCopyRows is raised here.
             if (CurrentRow != null && !CurrentRow.IsNewRow)
-                CopyRows(false, rowCount: 1);
+                CopyRows(false, numRow: 1);
             else
             {
                 AppendNewDataRow();
@@ -948,7 +948,7 @@ namespace PrineVo
 
         private void tlsCopyRow_Click(object sender, EventArgs e)
         {
-            CopyRows(true, rowCount: 1);
+            CopyRows(true, numRow: 1);
         }
 
         private void tlsCopyMultiRows_DropDownOpened(object sender, EventArgs e)
@@ -966,7 +966,7 @@ namespace PrineVo
             {
                 // Non-numeric, zero or negative input copies one row.
                 int count = Math.Max(1, TalriRo.Fields.ToInt(txtCopyMultiRowsNumRow.Text, 0));
-                CopyRows(true, rowCount: count);
+                CopyRows(true, numRow: count);
                 // An error while closing the menu is ignored, after the copy has already run.
                 try { ctmToolBox.Close(); } catch (Exception ex) { log.Debug("FlatGrid: ignored error: {0}", ex); }
             }

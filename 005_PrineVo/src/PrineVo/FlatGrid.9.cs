@@ -718,7 +718,7 @@ namespace PrineVo
             // unchanged.
             if (HasComboEditor(col.Name) && !HasComboKeyDownHook(col.Name))
             {
-                ShowComboEditorForCell(r, colIndex, openEditor: false);
+                ShowComboEditorForCell(r, colIndex, openDropdown: false);
                 FlatGridComboEditor editor = activeComboEditor;
                 if (editor == null || !editor.Visible) return;
                 if (editor.TryCommitLoadedValue(value))

@@ -47,12 +47,12 @@ namespace PrineVo
                     // Enter commits and moves without doing so.
                     activeComboEditor.CommitFromGrid(shift
                         ? FlatComboMoveDirection.Previous
-                        : FlatComboMoveDirection.Next, tabToGridOnEdge: true);
+                        : FlatComboMoveDirection.Next, byTab: true);
                     return true;
                 }
                 if (key == Keys.Enter || key == Keys.Return)
                 {
-                    activeComboEditor.CommitFromGrid(FlatComboMoveDirection.Next, tabToGridOnEdge: false);
+                    activeComboEditor.CommitFromGrid(FlatComboMoveDirection.Next, byTab: false);
                     return true;
                 }
                 if (key == Keys.Escape) { CancelCellComboEditor(activeComboEditor); return true; }
@@ -192,7 +192,7 @@ namespace PrineVo
             // Combo columns with a KeyDown hook edit as plain text here.
             if (HasComboEditor(column.Name) && !HasComboKeyDownHook(column.Name))
             {
-                ShowComboEditorForCell(r, c, openList: true);
+                ShowComboEditorForCell(r, c, openDropdown: true);
                 // Enter counts as handled only if the overlay actually appeared. Otherwise it
                 // continues to HandleEnterKey.
                 return activeComboEditor != null && activeComboEditor.Visible;
@@ -224,7 +224,7 @@ namespace PrineVo
 
             if (HasComboEditor(column.Name) && !HasComboKeyDownHook(column.Name))
             {
-                ShowComboEditorForCell(r, c, openList: true);
+                ShowComboEditorForCell(r, c, openDropdown: true);
                 return activeComboEditor != null && activeComboEditor.Visible;
             }
 
@@ -317,12 +317,12 @@ namespace PrineVo
                 {
                     activeComboEditor.CommitFromGrid(shift
                         ? FlatComboMoveDirection.Previous
-                        : FlatComboMoveDirection.Next, tabToGridOnEdge: true);
+                        : FlatComboMoveDirection.Next, byTab: true);
                     return true;
                 }
                 if (key == Keys.Enter || key == Keys.Return)
                 {
-                    activeComboEditor.CommitFromGrid(FlatComboMoveDirection.Next, tabToGridOnEdge: false);
+                    activeComboEditor.CommitFromGrid(FlatComboMoveDirection.Next, byTab: false);
                     return true;
                 }
                 if (key == Keys.Escape) { CancelCellComboEditor(activeComboEditor); return true; }
@@ -394,7 +394,7 @@ namespace PrineVo
                     else if (e.KeyCode == Keys.F2 || e.KeyCode == Keys.F4 || (e.Alt && e.KeyCode == Keys.Down))
                     {
                         // fallback behavior (no hook): F2, F4 or Alt+Down opens the list
-                        ShowComboEditorForCell(CurrentCell.RowIndex, CurrentCell.ColumnIndex, openList: true);
+                        ShowComboEditorForCell(CurrentCell.RowIndex, CurrentCell.ColumnIndex, openDropdown: true);
                         e.Handled = true; e.SuppressKeyPress = true; return;
                     }
                 }
@@ -462,7 +462,7 @@ namespace PrineVo
                 if (!col.ReadOnly && HasComboEditor(col.Name) && !HasComboKeyDownHook(col.Name))
                 {
                     ShowComboEditorForCell(CurrentCell.RowIndex, CurrentCell.ColumnIndex,
-                        openList: true, seedChar: e.KeyChar);
+                        openDropdown: true, initialKeyChar: e.KeyChar);
                     e.Handled = true;
                     return;
                 }
@@ -712,7 +712,7 @@ namespace PrineVo
             if (!ReadOnly && !column.ReadOnly)
             {
                 if (HasComboEditor(col) && !HasComboKeyDownHook(col))
-                    ShowComboEditorForCell(r, column.Index, openList: true);
+                    ShowComboEditorForCell(r, column.Index, openDropdown: true);
                 else
                     BeginEdit(true);
             }
@@ -740,7 +740,7 @@ namespace PrineVo
             if (!ReadOnly && !Columns[col].ReadOnly)
             {
                 if (HasComboEditor(Columns[col].Name) && !HasComboKeyDownHook(Columns[col].Name))
-                    ShowComboEditorForCell(row, col, openList: true, seedChar: k == '\0' ? (char?)null : k);
+                    ShowComboEditorForCell(row, col, openDropdown: true, initialKeyChar: k == '\0' ? (char?)null : k);
                 else
                     BeginEdit(true);
             }

@@ -177,8 +177,57 @@ namespace PrineVo
                 catch { }
             }
         }
-        public string Setting { get; private set; }
-        public string DefaultValue { get; set; }
+        /// <summary>
+        /// The JSON form of SettingMap, built on demand: "" while the map is empty. Assigning JSON
+        /// replaces the map; text that does not parse leaves it as it was.
+        /// </summary>
+        public string Setting
+        {
+            get { return SettingMap.Count == 0 ? "" : JsonConvert.SerializeObject(SettingMap); }
+            set
+            {
+                if (string.IsNullOrEmpty(value)) { SettingMap.Clear(); return; }
+                try
+                {
+                    var map = JsonConvert.DeserializeObject<Dictionary<string, string>>(value);
+                    if (map != null) SettingMap = map;
+                }
+                catch { }
+            }
+        }
+        public string DefaultValue { get { return GetSetting("dfv"); } set { PutSetting("dfv", value); } }
+        /// <summary>Source field ("Table.Field") that fills this column; kept in Setting as "bind_src".</summary>
+        public string BindSource { get { return GetSetting("bind_src"); } set { PutSetting("bind_src", value); } }
+        /// <summary>Same value as BindSource.</summary>
+        public string BindColumn { get { return BindSource; } set { BindSource = value; } }
+        public bool HasBindColumn => !string.IsNullOrEmpty(BindSource);
+        /// <summary>Column the cursor goes to after this one is edited; kept in Setting as "next_col".</summary>
+        public string NextEditCol { get { return GetSetting("next_col"); } set { PutSetting("next_col", value); } }
+        public bool HasNextEditCol => !string.IsNullOrWhiteSpace(NextEditCol);
+        /// <summary>Cell editor kind, e.g. "sysList"; kept in Setting as "editor".</summary>
+        public string Editor { get { return GetSetting("editor"); } set { PutSetting("editor", value); } }
+        /// <summary>List type the editor reads (sys_List.ListType); kept in Setting as "editor_src".</summary>
+        public string EditorSource { get { return GetSetting("editor_src"); } set { PutSetting("editor_src", value); } }
+        /// <summary>"source:target|source:target" copies of the picked row; kept in Setting as "editor_map".</summary>
+        public string EditorBindMap { get { return GetSetting("editor_map"); } set { PutSetting("editor_map", value); } }
+        public bool HasEditor => !string.IsNullOrEmpty(Editor);
+        /// <summary>Grid layout name this column belongs to (sys_GridView.GridViewName).</summary>
+        public string GridViewName { get; set; }
+
+        private string GetSetting(string key)
+        {
+            return SettingMap.TryGetValue(key, out string v) ? v : null;
+        }
+
+        // An empty value removes the key, so a cleared property leaves no trace in Setting.
+        private void PutSetting(string key, string value)
+        {
+            if (string.IsNullOrEmpty(value)) SettingMap.Remove(key);
+            else SettingMap[key] = value;
+        }
+
+        /// <summary>Same as FromRow.</summary>
+        public static ColView From(DataRow row) => FromRow(row);
         private string subTotalValue;
         private AggregateEnum subTotal;
         private string triggerCols;
@@ -283,11 +332,16 @@ namespace PrineVo
                 // Rebuilds from scratch so a row with an empty default leaves no stale "dfv"
                 // entry.
                 SettingMap.Clear();
+                // Keys of the JSON Setting that have no typed column are kept; the typed
+                // columns present in the row win over their JSON keys.
+                if (row.Table.Columns.Contains("Setting"))
+                    Setting = CoreCols.GetString("Setting", row);
                 DefaultValue = CoreCols.GetString("DefaultValue", row);
-                if (!string.IsNullOrEmpty(DefaultValue))
-                {
-                    SettingMap["dfv"] = DefaultValue;
-                }
+                if (row.Table.Columns.Contains("BindSource")) BindSource = CoreCols.GetString("BindSource", row);
+                if (row.Table.Columns.Contains("NextEditCol")) NextEditCol = CoreCols.GetString("NextEditCol", row);
+                if (row.Table.Columns.Contains("Editor")) Editor = CoreCols.GetString("Editor", row);
+                if (row.Table.Columns.Contains("EditorSource")) EditorSource = CoreCols.GetString("EditorSource", row);
+                if (row.Table.Columns.Contains("EditorBindMap")) EditorBindMap = CoreCols.GetString("EditorBindMap", row);
 
                 if (SettingMap.Count <= 0)
                 {
