@@ -10,6 +10,7 @@ using System.Text;
 using System.Windows.Forms;
 using PrineVo.Controls.Grid;
 using NLog;
+using PrineVo.GridDatePicker;
 
 namespace PrineVo {
     public partial class FlatGrid : DataGridView, ISupportInitialize, IGridData {

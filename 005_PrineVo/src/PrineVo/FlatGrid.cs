@@ -14,6 +14,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using PrineVo.Controls.Grid;
 using PrineVo.Custom.SydaraDropdown;
+using PrineVo.GridDatePicker;
 using PrineVo.Home.Services;
 using C1.Win.C1FlexGrid;
 using Dapper;
