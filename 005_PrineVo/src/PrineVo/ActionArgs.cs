@@ -34,6 +34,18 @@ namespace PrineVo
             ctx.Owner = form;
             return this;
         }
+        /// <summary>Grid of the older list forms (SydaraFormBangKe and forms on AdaGrid).</summary>
+        public BKeArgsBuilder g(AdaGrid g)
+        {
+            ctx.g = g;
+            return this;
+        }
+        public BKeArgsBuilder form(SydaraFormBangKe form)
+        {
+            ctx.FormBKe = form;
+            ctx.Owner = form;
+            return this;
+        }
 
 
 
@@ -50,6 +62,17 @@ namespace PrineVo
             ctx.FlatGrid = form?.Grid as FlatGrid;
             return this;
         }
+        /// <summary>Report form of the older kind (SydaraFormBaoCao, on AdaGrid).</summary>
+        public BCArgsBuilder form(SydaraFormBaoCao form)
+        {
+            ctx.FormBC = form;
+            return this;
+        }
+        public BCArgsBuilder g(AdaGrid g)
+        {
+            ctx.g = g;
+            return this;
+        }
 
     }
     public class ActionArgs
@@ -58,11 +81,15 @@ namespace PrineVo
         /// The ID values are read from the grid on every access and are null when no grid is
         /// attached.
         /// </summary>
-        public string ID1 => FlatGrid?.ID1;
-        public string ID2 => FlatGrid?.ID2;
-        public string ID => FlatGrid?.ID;
-        public string ID1List => FlatGrid?.ID1List;
-        public string ID2List => FlatGrid?.ID2List;
+        public string ID1 => FlatGrid != null ? FlatGrid.ID1 : g?.ID1;
+        public string ID2 => FlatGrid != null ? FlatGrid.ID2 : g?.ID2;
+        public string ID => FlatGrid != null ? FlatGrid.ID : g?.ID;
+        public string ID1List => FlatGrid != null ? FlatGrid.ID1List : g?.ID1List;
+        public string ID2List => FlatGrid != null ? FlatGrid.ID2List : g?.ID2List;
+        /// <summary>Grid of the older list forms, which run on AdaGrid.</summary>
+        public AdaGrid g { get; set; }
+        /// <summary>The older list form (SydaraFormBangKe) that raised the action.</summary>
+        public SydaraFormBangKe FormBKe { get; set; }
         public FlatGrid FlatGrid { get; set; }
         public IGridData Grid { get => FlatGrid; }
 
@@ -83,6 +110,8 @@ namespace PrineVo
             // and Owner is an IBaoCaoForm; otherwise nothing happens.
             if (FormBangKe != null)
                 FormBangKe.BtnF6Click();
+            else if (FormBKe != null)
+                FormBKe.BtnF6Click();
             else
                 (Owner as IBaoCaoForm)?.ReloadData();
 
@@ -124,6 +153,8 @@ namespace PrineVo
         // ── Factory method ─────────────────────────────────────
         public static BKeArgsBuilder Form(SydaraBangKe form) => new BKeArgsBuilder().form(form).flatGrid(form.g);
         public static BKeArgsBuilder grid(FlatGrid g) => new BKeArgsBuilder().flatGrid(g);
+        public static BKeArgsBuilder Form(SydaraFormBangKe form) => new BKeArgsBuilder().form(form).g(form.g);
+        public static BKeArgsBuilder grid(AdaGrid g) => new BKeArgsBuilder().g(g);
     }
 
     /// <summary>
@@ -155,6 +186,11 @@ namespace PrineVo
         public IBaoCaoForm FormBaoCao { get; set; }
         public Form OwnerForm => FormBaoCao as Form;
         public static BCArgsBuilder Form(IBaoCaoForm form) => new BCArgsBuilder().form(form);
+        /// <summary>Grid of the older report form (SydaraFormBaoCao).</summary>
+        public AdaGrid g { get; set; }
+        public SydaraFormBaoCao FormBC { get; set; }
+        public static BCArgsBuilder Form(SydaraFormBaoCao form) => new BCArgsBuilder().form(form).g(form.g);
+        public static BCArgsBuilder grid(AdaGrid g) => new BCArgsBuilder().g(g);
 
 
     }

@@ -1,7 +1,6 @@
 using PrineVo.Core;
 using PrineVo.Forms;
 using PrineVo.Menus;
-using PrineVo.Templates;
 using System;
 using System.Reflection;
 using System.Windows.Forms;

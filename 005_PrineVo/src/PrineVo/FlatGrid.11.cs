@@ -11,12 +11,11 @@ using TalriRo;
 using PrineVo.Controls ;
 using PrineVo.Controls.Grid;
 using PrineVo.Forms;
-using PrineVo.Utils;
 using NLog;
 
 namespace PrineVo
 {
-    public partial class FlatGrid : DataGridView, System.ComponentModel.ISupportInitialize, PrineVo.Utils.IGridData
+    public partial class FlatGrid : DataGridView, System.ComponentModel.ISupportInitialize, IGridData
     {
         /// <summary>Khoá hàng: ReadOnly + màu chữ (Col.Rows[r].Style.ForeColor).</summary>
         /// <param name="BackColor">Optional background color; "" = keep existing BackColor.</param>

@@ -1,6 +1,4 @@
-using PrineVo.Controls.Component;
 using PrineVo.Controls.Grid;
-using PrineVo.Controls.Grid.FlatGridStyle;
 using MetroFramework.Controls;
 using NLog;
 using System;

@@ -1,7 +1,6 @@
 namespace PrineVo {
 
     using TalriRo;
-    using PrineVo.Extensions;
     using Sydara.Lookups;
     using C1.Win.C1FlexGrid;
     using NLog;

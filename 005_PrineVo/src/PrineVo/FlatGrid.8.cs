@@ -1,10 +1,7 @@
 using TalriRo;
-using PrineVo.Controls.Dialog;
 using PrineVo.Controls.Grid;
 using PrineVo.Custom;
 using PrineVo.Custom.SydaraDropdown;
-using PrineVo.Extensions;
-using PrineVo.FlatMessage;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
 using FontAwesome.Sharp;
@@ -21,7 +18,6 @@ using Microsoft.VisualBasic.FileIO;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.ComponentModel.Design;
-using PrineVo.Controls.Timekeep;
 using Sydara.Lookups;
 
 namespace PrineVo

@@ -1,4 +1,3 @@
-using PrineVo.Classes;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

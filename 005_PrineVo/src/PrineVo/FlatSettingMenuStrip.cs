@@ -1,6 +1,5 @@
 using TalriRo;
 using PrineVo.FormsConfig;
-using PrineVo.FormsConfig.Sydara.Menus;
 using PrineVo.Module.Settings;
 using FontAwesome.Sharp;
 using System;

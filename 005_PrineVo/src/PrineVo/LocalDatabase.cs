@@ -1,5 +1,3 @@
-using Sydara.Data;
-using TalriRo.Config;
 using LiteDB;
 using NLog;
 using System;

@@ -1,4 +1,3 @@
-using Sydara.Resources;
 using LiteDB;
 using System;
 using System.Collections.Generic;

@@ -15,7 +15,6 @@ using FastReport.Utils;
 using System.IO;
 using PrineVo.Forms;
 using System.Management;
-using PrineVo.Forms.Report;
 using NLog;
 using PrineVo.Module.Reports;
 using PrineVo.Reports;

@@ -1,7 +1,5 @@
-using Sydara.EntityData;
 using Sydara.Lookups;
 using TalriRo;
-using TalriRo.Custom;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Controls.Dropdown;

@@ -180,9 +180,9 @@ namespace PrineVo
 
         #region Private variables
         private System.ComponentModel.IContainer components = null;
-        private Label lblLine;
-        private FontAwesome.Sharp.NormalButton btnF4;
-        private FontAwesome.Sharp.SecondaryButton btnESC;
+        protected Label lblLine;
+        protected FontAwesome.Sharp.NormalButton btnF4;
+        protected FontAwesome.Sharp.SecondaryButton btnESC;
         private FlatSettingMenuStrip ctmSettingActions;
         public FlowLayoutPanel flpButtons;
         /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using TalriRo.Filters;
 using PrineVo.FormExtensions;
 using System.Text;
 using TalriRo;

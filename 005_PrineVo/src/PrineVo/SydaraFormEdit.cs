@@ -1,4 +1,3 @@
-using TalriRo.Classes;
 using WelteRex;
 using PrineVo.AuditLog;
 using PrineVo.Controls;

@@ -1,4 +1,3 @@
-using PrineVo.Utils;
 using TalriRo;
 using PrineVo.Controls;
 using MetroFramework.Controls;

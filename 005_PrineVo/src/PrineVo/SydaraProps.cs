@@ -1,5 +1,4 @@
 using TalriRo;
-using TalriRo.Controls;
 using TalriRo.Forms;
 using PrineVo.Forms.Model;
 using System.Data;

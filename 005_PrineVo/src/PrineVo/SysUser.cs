@@ -1,4 +1,3 @@
-using Sydara.Resources;
 
 namespace PrineVo
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using TalriRo;
-using TalriRo.Models;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.Sync;

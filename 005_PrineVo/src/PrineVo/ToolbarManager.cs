@@ -4,7 +4,6 @@ using System.Linq;
 using TalriRo;
 using PrineVo;
 using PrineVo.Controls.Panels;
-using PrineVo.Utils;
 
 namespace PrineVo {
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using TalriRo;
-using TalriRo.General;
 using static Org.BouncyCastle.Math.EC.ECCurve;
 using WelteRex;
 using PrineVo.Forms;

@@ -4,7 +4,6 @@ using System.Resources;
 using System.ComponentModel.Design;
 using TalriRo;
 using WelteRex;
-using TalriRo.General;
 using PrineVo.Forms;
 using static Org.BouncyCastle.Math.EC.ECCurve;
 using System.Drawing.Imaging;
