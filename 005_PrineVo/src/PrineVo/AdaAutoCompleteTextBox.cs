@@ -11,6 +11,10 @@ namespace PrineVo
 {
     public partial class AdaAutoCompleteTextBox : BaseEditor
     {
+        /// <summary>Older name of Label (the caption beside the editor).</summary>
+        [System.ComponentModel.Browsable(false)]
+        public string aaLabel { get { return Label; } set { Label = value; } }
+
         #region "Class Variable"
         private TextBox txt;
         private Timer Timer1;

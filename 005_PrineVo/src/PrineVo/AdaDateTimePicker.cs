@@ -16,6 +16,10 @@ namespace PrineVo
     [ToolboxItem(false), DefaultEvent("aaDateChanged")]
     public class AdaDateTimePicker : BaseEditor
     {
+        /// <summary>Older name of Label (the caption beside the editor).</summary>
+        [System.ComponentModel.Browsable(false)]
+        public string aaLabel { get { return Label; } set { Label = value; } }
+
         public delegate void aaDateChangedHandler(object sender, DateRangeEventArgs e);
 
         public event aaDateChangedHandler aaDateChanged;

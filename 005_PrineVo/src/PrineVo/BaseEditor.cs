@@ -244,6 +244,13 @@ namespace PrineVo
         public bool AllowEdit { get { return allowEdit; } set { allowEdit = value; OnSetAllowEdit(value) ; } }
 
         /// <summary>
+        /// The opposite of AllowEdit, for callers that lock editors through ReadOnly.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool ReadOnly { get { return !AllowEdit; } set { AllowEdit = !value; } }
+
+        /// <summary>
         /// Nhãn bên trái true thường false nhãn nằm dưới cái này chỉ làm DataColumn với nhãn
         /// </summary>
         [DefaultValue(false)]
@@ -432,6 +439,43 @@ namespace PrineVo
         {
             if (useCustomFont) return Font;
             return FlatGlobalLayout.DefaultLabelFont;
+        }
+
+        /// <summary>Height of one caption line in the label font, plus 2 px.</summary>
+        protected int AutoSizeLabelHeight => TextRenderer.MeasureText("Ag", GetLabelFont()).Height + 2;
+
+        /// <summary>
+        /// Caption box starting at <paramref name="location"/>: the whole width when the caption
+        /// sits above the editor, the label column otherwise.
+        /// </summary>
+        protected Rectangle GetAutoSizeLabelBounds(Point location)
+        {
+            int right = LabelHorizontal ? Width : Math.Min(Width, _aaLabelWidth);
+            return new Rectangle(location.X, location.Y, Math.Max(0, right - location.X), AutoSizeLabelHeight);
+        }
+
+        /// <summary>
+        /// Draws the caption in <paramref name="bounds"/>. Empty colours and a null font take the
+        /// editor's own (the custom fore colour when UseCustomForeColor, grey when disabled);
+        /// <paramref name="indent"/> moves the text right.
+        /// </summary>
+        protected void DrawEditorLabel(Graphics g, Rectangle bounds, TextFormatFlags flags = TextFormatFlags.Default,
+            Color backColor = default(Color), Font font = null, Color foreColor = default(Color), int indent = 0)
+        {
+            if (g == null || bounds.Width <= 0 || bounds.Height <= 0) return;
+            if (!backColor.IsEmpty)
+            {
+                using (var brush = new SolidBrush(backColor))
+                    g.FillRectangle(brush, bounds);
+            }
+            if (string.IsNullOrEmpty(label)) return;
+            Color color = !foreColor.IsEmpty ? foreColor
+                : !Enabled ? SystemColors.GrayText
+                : useCustomForeColor ? ForeColor
+                : FlatGlobalLayout.TextColor;
+            var textBounds = new Rectangle(bounds.X + indent, bounds.Y, Math.Max(0, bounds.Width - indent), bounds.Height);
+            TextRenderer.DrawText(g, label, font ?? GetLabelFont(), textBounds, color,
+                flags | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine);
         }
 
         internal void SetNextControl(Control ctrl)

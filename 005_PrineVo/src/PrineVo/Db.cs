@@ -71,6 +71,8 @@ namespace PrineVo
         public static IDbConnection NewConnection() => new SqlConnection(DbConfig.ConnectionString);
 
         public static DbExecutor Executor() => new DbExecutor();
+        /// <summary>Same as Executor: a new executor on the application connection.</summary>
+        public static DbExecutor NewExecutor() => Executor();
         public static bool IsColumnExists(string table, string column)
         {
             string sql = "SELECT 1 COLUMN_NAME FROM INFORMATION_SCHEMA.COLUMNS \r\nWHERE COLUMN_NAME = @Column AND TABLE_NAME = @Table";

@@ -60,9 +60,9 @@ namespace PrineVo
             InitializeComponent();
         }
 
-        private GalviBex _g;
+        private AdaGrid _g;
         [DefaultValue(null)]
-        public GalviBex g { get => _g; set => _g = value; }
+        public AdaGrid g { get => _g; set => _g = value; }
 
         /// <summary>
         /// Dùng khi form menu đang mở <see cref="FlatGrid"/>.

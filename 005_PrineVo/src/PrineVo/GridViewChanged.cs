@@ -472,6 +472,8 @@ namespace PrineVo
             col.AllowEdit = allowEdit;
             return this;
         }
+        /// <summary>0 = read-only, any other value = editable.</summary>
+        public ColBuilder Allow(int allowEdit) => Allow(allowEdit != 0);
         public ColBuilder Format(string format)
         {
             col.Format = format;

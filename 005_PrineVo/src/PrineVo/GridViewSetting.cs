@@ -414,8 +414,8 @@ order by DisplayIndex";
                     var column = g.Cols[coname];
                     column.Caption = co.Title;
                     column.Width = coSize;
-                    column.Visible = co.Visible == 1;
-                    column.AllowEditing = co.AllowEdit == 1;
+                    column.Visible = co.Visible;
+                    column.AllowEditing = co.AllowEdit;
                     var format = co.Format;
                     // An empty stored format keeps the grid's existing format rather than clearing
                     // it.
@@ -479,8 +479,8 @@ order by DisplayIndex";
                     var column = g.Cols[coname];
                     column.Caption = co.Title;
                     column.Width = coSize;
-                    column.Visible = co.Visible == 1;
-                    column.AllowEditing = co.AllowEdit == 1;
+                    column.Visible = co.Visible;
+                    column.AllowEditing = co.AllowEdit;
                     var format = co.Format;
                     if (!string.IsNullOrEmpty(format))
                         column.Format = format;

@@ -318,6 +318,16 @@ namespace PrineVo
         /// Returns the committed item's value while the box still shows it (case-insensitive),
         /// otherwise the raw typed text.
         /// </summary>
+        /// <summary>Older name of SelectedValue (the code of the chosen item).</summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string aaValueCode { get { return SelectedValue; } set { SelectedValue = value; } }
+
+        /// <summary>Older name of DataSource.</summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public DataTable aaDataSource { get { return DataSource; } set { DataSource = value; } }
+
         [DefaultValue("")]
         public string SelectedValue
         {

@@ -230,7 +230,7 @@ namespace PrineVo
             return dicts;
         }
 
-        public static IEnumerable<AdaGrid> GetGrids(Control form)
+        public static IEnumerable<AdaGrid> GetGrids(this Control form)
         {
             // This reads fields, not the Controls tree, so only grids held in a field are found.
             // GetFields does not return private fields of base classes. The fields are read when
@@ -242,7 +242,7 @@ namespace PrineVo
                 .Select(a => a.component);
         }
 
-        public static IEnumerable<FlatGrid> GetFlatGrids(Control form)
+        public static IEnumerable<FlatGrid> GetFlatGrids(this Control form)
         {
             return form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public)
                 .Where(field => typeof(FlatGrid).IsAssignableFrom(field.FieldType))

@@ -312,7 +312,7 @@ namespace PrineVo
         /// </summary>
         /// <param name="isSoLuong">false: thành tiền</param>
         /// <param name="ctrls"></param>
-        public static void SetFormatNumTxt(bool isSoLuong, params AdaTextBox[] ctrls)
+        public static void SetFormatNumTxt(bool isSoLuong, params SydaraTextBox[] ctrls)
         {
             try
             {
@@ -346,7 +346,7 @@ namespace PrineVo
             {
                 if (matchName)
                 {
-                    if (ctrl is AdaTextBox ada)
+                    if (ctrl is SydaraTextBox ada)
                         ada.aaLabel = defaultLange ? defaultCaption : caption;
                     else if (ctrl is SydaraComboBox cbb)
                         cbb.aaLabel = defaultLange ? defaultCaption : caption;
@@ -467,7 +467,7 @@ namespace PrineVo
             {
                 link.Enabled = isEdit;
             }
-            else if (ctrl is AdaTextBox ada && matchName)
+            else if (ctrl is SydaraTextBox ada && matchName)
             {
                 ada.Visible = isEdit;
             }
@@ -649,7 +649,7 @@ namespace PrineVo
                 {
                     if (ctrl is ISydaraControl)
                     {
-                        if (ctrl is AdaTextBox ada)
+                        if (ctrl is SydaraTextBox ada)
                         {
                             // A text box marked aaReadOnly stays read-only even when Enable is
                             // true.
@@ -704,7 +704,7 @@ namespace PrineVo
             {
                 if (ctrl is ISydaraControl)
                 {
-                    if (ctrl is AdaTextBox txt)
+                    if (ctrl is SydaraTextBox txt)
                     {
                         txt.Text = txt.aaOnlyNumber ? "0" : "";
                     }
@@ -757,7 +757,7 @@ namespace PrineVo
                 if (ctrl is ISydaraControl && !isControl)
                 {
                     string key = ColName;
-                    if (ctrl is AdaTextBox ada)
+                    if (ctrl is SydaraTextBox ada)
                     {
                         bool isNumber = (typeof(double) == dr.Table.Columns[key].DataType || typeof(float) == dr.Table.Columns[key].DataType)
                             || typeof(Int32) == dr.Table.Columns[key].DataType;
@@ -857,7 +857,7 @@ namespace PrineVo
                     var isNull = DBNull.Value.Equals(dr[key]);
                     if (ctrl is ISydaraControl)
                     {
-                        if (ctrl is AdaTextBox ada)
+                        if (ctrl is SydaraTextBox ada)
                         {
                             // A null numeric value shows "0", and a null text value shows "".
                             ada.Text = ada.aaOnlyNumber ? (isNull ? $"{0}" : Convert.ToString(dr[key])) : (isNull ? "" : Convert.ToString(dr[key]));
@@ -928,7 +928,7 @@ namespace PrineVo
                 var isNull = string.IsNullOrEmpty(value);
                 if (ctrl is ISydaraControl)
                 {
-                    if (ctrl is AdaTextBox ada)
+                    if (ctrl is SydaraTextBox ada)
                     {
                         ada.Text = value;
                     }
