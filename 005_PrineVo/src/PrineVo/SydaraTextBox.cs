@@ -153,6 +153,66 @@ namespace PrineVo
             }
         }
 
+        /// <summary>Older name of Label (the caption beside the box).</summary>
+        [Browsable(false)]
+        public string aaLabel { get { return Label; } set { Label = value; } }
+
+        private bool aaReadOnlyValue;
+
+        /// <summary>Always read-only, whatever the form mode: setting it locks the box.</summary>
+        [Category("Behavior")]
+        [DefaultValue(false)]
+        public bool aaReadOnly
+        {
+            get { return aaReadOnlyValue; }
+            set { aaReadOnlyValue = value; if (value) ReadOnly = true; }
+        }
+
+        private bool aaOnlyNumberValue;
+        private bool onlyNumberHooked;
+
+        /// <summary>Only a number can be typed (digits, one sign, separators).</summary>
+        [Category("Behavior")]
+        [DefaultValue(false)]
+        public bool aaOnlyNumber
+        {
+            get { return aaOnlyNumberValue; }
+            set
+            {
+                aaOnlyNumberValue = value;
+                if (value && !onlyNumberHooked && txtText != null)
+                {
+                    onlyNumberHooked = true;
+                    txtText.KeyPress += OnlyNumber_KeyPress;
+                    txtText.Leave += OnlyNumber_Leave;
+                }
+            }
+        }
+
+        /// <summary>Number format (e.g. "N0", "#,##0.00") applied to a number box when it is left.</summary>
+        [Category("Behavior")]
+        [DefaultValue(null)]
+        public string aaCustomFormat { get; set; }
+
+        private void OnlyNumber_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (!aaOnlyNumberValue || char.IsControl(e.KeyChar) || char.IsDigit(e.KeyChar)) return;
+            var culture = System.Globalization.CultureInfo.CurrentCulture.NumberFormat;
+            string ch = e.KeyChar.ToString();
+            if (ch == culture.NumberDecimalSeparator || ch == culture.NumberGroupSeparator || ch == "-" || ch == "." || ch == ",") return;
+            e.Handled = true;
+        }
+
+        private void OnlyNumber_Leave(object sender, EventArgs e)
+        {
+            if (!aaOnlyNumberValue || string.IsNullOrEmpty(aaCustomFormat) || string.IsNullOrWhiteSpace(txtText.Text)) return;
+            if (double.TryParse(txtText.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out double number))
+            {
+                try { txtText.Text = number.ToString(aaCustomFormat, System.Globalization.CultureInfo.CurrentCulture); }
+                catch (FormatException) { }
+            }
+        }
+
         public bool IsEmpty => string.IsNullOrEmpty(this.Text);
 
         /// <summary>
