@@ -1,6 +1,5 @@
 using TalriRo;
 using PrineVo.FormsConfig;
-using PrineVo.FormsConfig.Sydara.Menus;
 using PrineVo.Module.Settings;
 using FontAwesome.Sharp;
 using System;
@@ -61,9 +60,9 @@ namespace PrineVo
             InitializeComponent();
         }
 
-        private GalviBex _g;
+        private AdaGrid _g;
         [DefaultValue(null)]
-        public GalviBex g { get => _g; set => _g = value; }
+        public AdaGrid g { get => _g; set => _g = value; }
 
         /// <summary>
         /// Dùng khi form menu đang mở <see cref="FlatGrid"/>.
