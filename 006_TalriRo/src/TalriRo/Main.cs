@@ -52,7 +52,6 @@ namespace TalriRo
                 bottomStripLoaded = true;
             }
 
-            pageHome.Controls.Clear();
             tabMain.SelectedTab = pageHome;
             ViewProvider.Instance?.ShowHome();
         }
