@@ -390,6 +390,52 @@ namespace EvteRo.Pos_BanHang
             return string.Join(", ", list);
         }
 
+        /// <summary>
+        /// Document kinds of S00S_CapNhat_TongTienInfo's @type, as the listings pass them (1 sales
+        /// invoices, 2 purchase invoices, 3 sales orders, 4 purchase orders).
+        /// </summary>
+        public static class PosWhichMaster
+        {
+            public const int HoaDonMua = 2;
+            public const int DonDatHangMua = 4;
+        }
+
+        /// <summary>
+        /// Posts one voucher through sys_GhiSo (LoaiGS 0 posts, 1 takes the posting back). Does
+        /// nothing and shows no message when store-based posting is off.
+        /// </summary>
+        public static void GhiSo(string ID1, string MaNVu, string LoaiCT, int LoaiGS = 0)
+        {
+            if (!ThamSoHeThong.GhiSoStore) return;
+            GhiSoMot(ID1, MaNVu, LoaiCT, LoaiGS);
+            Msg.Info("Ghi sổ thành công");
+        }
+
+        /// <summary>
+        /// GhiSo for every voucher of a listing's ';'-separated ID1 list, with one message at the
+        /// end.
+        /// </summary>
+        public static void GhiSoBangKe(string ID1List, string MaNVu, string LoaiCT, int LoaiGS = 0)
+        {
+            if (!ThamSoHeThong.GhiSoStore) return;
+            foreach (string ID1 in DataUtil.StringtoArray(ID1List ?? "", ";"))
+            {
+                if (string.IsNullOrEmpty(ID1)) continue;
+                GhiSoMot(ID1, MaNVu, LoaiCT, LoaiGS);
+            }
+            Msg.Info(LoaiGS == 0 ? "Ghi sổ thành công" : "Khôi phục sổ thành công");
+        }
+
+        private static void GhiSoMot(string ID1, string MaNVu, string LoaiCT, int LoaiGS)
+        {
+            Db.ProcReturnTable("sys_GhiSo",
+                "@sID1", SqlDbType.NVarChar, ID1,
+                "@MaNVu", SqlDbType.NVarChar, MaNVu,
+                "@LoaiCT", SqlDbType.NVarChar, LoaiCT,
+                "@User", SqlDbType.NVarChar, user,
+                "@LoaiGS", SqlDbType.NVarChar, LoaiGS);
+        }
+
         public static void UpdateTongTien_Info(int type = 0, string ID1 = "")
         {
             Db.FetchTable("S00S_CapNhat_TongTienInfo", new object[]
