@@ -36,6 +36,7 @@ namespace EvteRo.BanHang
     public partial class S04F_HoaDonBanSi : SydaraFormChungTu
     {
         protected override int? DynamicHeaderHeightOverride => 160;
+        private bool IsViewMode => Entity.IsViewMode;
 
 
         #region properity

@@ -1638,7 +1638,7 @@ namespace EvteRo.BanHang
             if (string.IsNullOrEmpty(Entity.ID1) || Entity.IsNewMode)
                 return;
             var refItem = Refs
-                .RefItem("Danh sách phiếu thu", "S05F_BK_PhieuThuTien_TM.g", LoadRefs.LoaiCT.None)
+                .RefItem("Danh sách phiếu thu", "S05F_BK_PhieuThuTien_TM.g", TalriRo.DataFuncs.LoadRefs.LoaiCT.None)
                 .WithGetData(RefDataService.GetPhieuThuTien)
                 .WithClickRow((id, grid) =>
                 {

@@ -48,9 +48,9 @@ namespace EvteRo.BanHang
                 ds.Tables.Add(dt);
             }
 
-            cboMayIn.DataSource = SydaraSetting.LayDSMayIn();
+            cboMayIn.DataSource = PrinterSetting.GetListPrinter();
 
-            PrinterSetting setting = SydaraSetting.LoadPrinter();
+            PrinterSetting setting = PrinterSetting.LoadPrinter();
             cboMayIn.Text = setting.MayInBanLe;
             // NumericUpDown throws for a value outside its 1 to 10 range. The catch then keeps the
             // designer default of 1.

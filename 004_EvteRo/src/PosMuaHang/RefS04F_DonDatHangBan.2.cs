@@ -21,7 +21,7 @@ namespace EvteRo.PosMuaHang
                                 .WithOnTitle(g => I18n.GetFormCaption("S04F_BK_DonDatHang"))
                                 .WithRefs(
 
-                                             Refs.RefItem("Đơn hàng bán", "S04F_BK_DonDatHang.g", LoadRefs.LoaiCT.DHB)
+                                             Refs.RefItem("Đơn hàng bán", "S04F_BK_DonDatHang.g", TalriRo.DataFuncs.LoadRefs.LoaiCT.DHB)
                                                  .WithGetData(id => Db.QueryReturnTable("SELECT * FROM dbo.S04T_DonDatHangBan_INFO WHERE ID1 IN (SELECT * FROM dbo.S00F_XuLyCatChuoi(@ID1,';')) and isnull(huy,0) = 0", "@ID1", SqlDbType.NVarChar, id))
                                           );
     }

@@ -277,7 +277,7 @@ namespace EvteRo.PosSanXuat
         => new RefInfo().WithOnTitle(g => I18n.GetFormCaption("S01F_BK_PhieuXuatKho.g"))
                 .WithRefs
                 (
-                    Refs.RefItem("Danh sách phiếu xuất kho", "S01F_BK_PhieuXuatKho.g", LoadRefs.LoaiCT.XNVL)
+                    Refs.RefItem("Danh sách phiếu xuất kho", "S01F_BK_PhieuXuatKho.g", TalriRo.DataFuncs.LoadRefs.LoaiCT.XNVL)
                         .WithGetData(id => Db.QueryReturnTable(
                              @"SELECT  a.* FROM dbo.S01T_PhieuNXCKho_INFO a WITH(NOLOCK) WHERE ID1Ref = @ID1 and isnull(a.huy,0) = 0", 
                                 "@ID1", SqlDbType.NVarChar, id))

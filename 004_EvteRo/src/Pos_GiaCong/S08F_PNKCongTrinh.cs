@@ -295,7 +295,7 @@ namespace EvteRo.Pos_GiaCong
         protected override void NewMode()
         {
             cboMaNVLap.SelectedValue = CurrentUser.EmpID;
-            DataFuncs.SysList.Populate(this);
+            PrineVo.Core.DataFuncs.SysList.Populate(this);
             if (OnLoadLGC != null)
             {
                 OnLoadLGC(this);

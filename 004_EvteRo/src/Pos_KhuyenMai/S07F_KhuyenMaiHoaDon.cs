@@ -106,7 +106,7 @@ namespace EvteRo.Pos_KhuyenMai
      
         protected override void Setupform()
         {
-            cboApDungKM.WithFetchTable(() => DataFuncs.SysList.GetList_ApDungKM());
+            cboApDungKM.WithFetchTable(() => PrineVo.Core.DataFuncs.SysList.GetList_ApDungKM());
             cboApDungKM.aaInsertRowNull = true;
         }
 
