@@ -8,8 +8,6 @@ using EvteRo.Modules;
 using EvteRo.Pos_KhuyenMai;
 using System;
 using System.Windows.Forms;
-using static TalriRo.Ada;
-using static PrineVo.Ada;
 
 namespace EvteRo.KhuyenMai
 {

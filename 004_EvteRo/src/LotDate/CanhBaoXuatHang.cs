@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using TalriRo;
-using static PrineVo.PrineVoHelper.SydaraHelper;
 using PrineVo;
 namespace EvteRo.LotDate
 {

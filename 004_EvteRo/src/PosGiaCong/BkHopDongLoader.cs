@@ -1,13 +1,5 @@
 using TalriRo;
 using TalriRo.DataFuncs;
-using TalriRo.Excel;
-using TalriRo.FileNames;
-using TalriRo.OData;
-using TalriRo.ULog;
-using TalriRoSale.BaoHanhs;
-using TalriRoSale.S08;
-using TalriRoSale.Secss;
-using TalriRoSale.XuatXu;
 using PrineVo;
 using PrineVo.Reports;
 using static PrineVo.Views;
@@ -15,11 +7,6 @@ using EvteRo.Pos_GiaCong;
 using System;
 using System.Data;
 using System.Windows.Forms;
-using static EvteRo.S04.S041F_PhieuCMTT07;
-using EvteRo.Pos_PXBT;
-using EvteRo.Pos_PNK2;
-using EvteRo.Pos_3S;
-using EvteRo.QLBH;
 
 namespace EvteRo.PosGiaCong
 {

@@ -2,7 +2,6 @@ using TalriRo;
 using TalriRo.DataFuncs;
 using TalriRo.DataFuncs.LoadRefs;
 using PrineVo;
-using EvteRo.S04;
 using System.Data;
 using System.Windows.Forms;
 

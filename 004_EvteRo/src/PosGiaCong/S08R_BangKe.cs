@@ -1,5 +1,4 @@
 using PrineVo;
-using PrineVo.Commands;
 using PrineVo.Reports;
 using System;
 using System.Data;
@@ -7,7 +6,6 @@ using System.Windows.Forms;
 using TalriRo;
 using System.Text;
 using EvteRo.Pos_GiaCong;
-using PrineVo.Commons;
 using PrineVo.Controls;
 
 

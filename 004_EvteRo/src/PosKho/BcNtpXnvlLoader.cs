@@ -1,9 +1,7 @@
 using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
-using PrineVo.Models;
 using PrineVo.Reports;
-using EvteRo.LoaiHang.Forms;
 using EvteRo.Lookup;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_Kho;

@@ -1,27 +1,16 @@
-using TalriRo.Taxes;
 using PrineVo;
-using PrineVo.ModParameters;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.DanhMuc;
 using EvteRo.Lookup.Handlers;
-using EvteRo.Pos_Report.Handlers;
 using System;
 using System.Linq;
-using PrineVo.Core.Modules;
-using EvteRo.Pos_System.Modules;
-using Sydara.Base;
-using Sydara.Analytics.Models;
-using Sydara.Base.Dynamics;
 using C1.Win.C1FlexGrid;
 using TalriRo.Dynamics;
 using System.Windows.Forms;
 using TalriRo;
-using EvteRo.Bases;
-using EvteRo.Pos_System.DmLoaderBase;
 using EvteRo.BanHang;
 using EvteRo.Pos_BanHang;
-using EvteRo.Pos_Report.DmLoaderBase;
 
 namespace EvteRo.PosSanXuat
 {

@@ -1,7 +1,5 @@
-using SydaraBase;
 using TalriRo;
 using PrineVo;
-using SydaraData;
 using ValvaTix;
 using OfficeOpenXml;
 using System;

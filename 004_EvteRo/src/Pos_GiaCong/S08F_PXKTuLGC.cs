@@ -6,9 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using TalriRo;
 using TalriRo.Forms;
-using TalriRo.Module.BarcodeScan;
 using PrineVo;
-using PrineVo.BaseForm;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
 using static PrineVo.Views;
@@ -18,7 +16,6 @@ using System.Collections;
 using static System.Windows.Forms.ListView;
 using PrineVo.Controls;
 using C1.Win.C1FlexGrid;
-using Sydara.ExtUtils;
 using Sydara.Lookup;
 using EvteRo.Pos_Common;
 
@@ -27,10 +24,6 @@ using PrineVo.Controls.Attachment;
 using PrineVo.Core;
 using PrineVo.Module.Reports;
 using PrineVo.Reports;
-using EvteRo.Controls;
-using EvteRo.Pos_Adm;
-using EvteRo.Pos_QuanLy;
-using EvteRo.Pos_Sales;
 using OfficeOpenXml;
 
 

@@ -17,9 +17,7 @@ using EvteRo.Pos_BanHang;
 using PrineVo.Core;
 using OfficeOpenXml;
 using static PrineVo.Views;
-using PrineVo.Controls.EmployFilter;
 using PrineVo.Controls.Attachment;
-using PrineVo.Controls.Middle;
 using EvteRo.Pos_ThuChi;
 
 namespace EvteRo.Pos_GiaCong

@@ -7,12 +7,10 @@ namespace EvteRo.Pos_Kho
     using PrineVo.Core.DataFuncs;
     using PrineVo.FormExtensions;
     using PrineVo.Forms;
-    using PrineVo.Utils;
     using static PrineVo.Views;
     using ValvaTix;
     using EvteRo.BanHang;
     using EvteRo.BanHang.BanLeV2;
-    using EvteRo.CrmModule;
     using EvteRo.Lookup.Handlers;
     using EvteRo.LotDate;
     using EvteRo.Pos_BanHang;
@@ -22,7 +20,6 @@ namespace EvteRo.Pos_Kho
     using System.Data;
     using System.Linq;
     using System.Windows.Forms;
-    using static PrineVo.AdaUI;
 
     [MenuForm("lblS01_DeNghiNK", Title = "Kế hoạch nhập kho")]
     public class S01F_PhieuDeNghiNK : SydaraChungTu

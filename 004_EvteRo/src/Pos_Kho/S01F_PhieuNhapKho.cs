@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using TalriRo;
 using WelteRex;
 using PrineVo;
-using PrineVo.Core.Utils;
 using PrineVo.FormExtensions;
 using static PrineVo.Views;
 using ValvaTix;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using TalriRo;
-using TalriRo.ORM;
 using PrineVo;
 using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;

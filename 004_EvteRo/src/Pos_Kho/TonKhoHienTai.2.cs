@@ -1,15 +1,7 @@
 using TalriRo;
-using EvteRo.Base;
-using EvteRo.Base.BaseForm;
-using EvteRo.Base.CommonForm;
 using EvteRo.DataSync;
-using EvteRo.QuaroTo.Base.Lib;
 using PrineVo;
-using PrineVo.Configuration;
-using PrineVo.Configuration.Format;
 using PrineVo.Controls;
-using PrineVo.ReportData;
-using PrineVo.Rows;
 using C1.Win.C1FlexGrid;
 using NLog;
 using System;

@@ -5,7 +5,6 @@ using TalriRo;
 using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Controls.CellValue;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;

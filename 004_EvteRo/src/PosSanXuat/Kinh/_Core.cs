@@ -6,7 +6,6 @@ using TalriRo;
 using PrineVo;
 using PrineVo.Common;
 using PrineVo.Controls;
-using PrineVo.Controls.CellValue;
 using WelteRex;
 
 // ---------------------------------------------------------------

@@ -15,7 +15,8 @@ namespace EvteRo.Pos_GiaCong.ParseCols
         protected IDictionary<string, Tuple<string,string,string>> hangHoas = new Dictionary<string, Tuple<string,string,string>>();
         protected IDictionary<string, string> listDVT = new Dictionary<string, string>();
         public string SubTotalCol { get; set; }
-        public Sydara.Lookup.LookupItem Kho = new Sydara.Lookup.LookupItem();
+        protected static bool Is(string col, string toCheck) => CoreCols.Is(col, toCheck);
+        public PrineVo.LookupItem Kho = new PrineVo.LookupItem();
 
         public string GetSubTotal(int gi, int index, string colSubTotal = "")
         {
