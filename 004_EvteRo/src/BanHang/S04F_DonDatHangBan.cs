@@ -876,8 +876,8 @@ namespace EvteRo.BanHang
         protected override void Save(DbExecutor db)
         {
             GetDataForSave();
-            db.ExecUpdate(Tbl.S04T_DonDatHangBan_INFO, Cols.ID1, dtInfo);
-            db.ExecUpdate(Tbl.S04T_DonDatHangBan_ITEM, "ID", dtItem);
+            db.ExecUpdate(TableNames.S04T_DonDatHangBan_INFO, Cols.ID1, dtInfo);
+            db.ExecUpdate(TableNames.S04T_DonDatHangBan_ITEM, "ID", dtItem);
 
             EvteRo.Pos_BanHang.PosBanHangs.CapNhatTrangThaiMH_DonHangBan(db, entity.ID1);
         }
@@ -1060,7 +1060,7 @@ namespace EvteRo.BanHang
         {
             // A purchase order is found through its ID1Ref pointing at this sales order.
             // Continuing creates an additional purchase order from the same sales order.
-            var ma2lst = DataUtil.getDataColFrmOneField(Tbl.S03T_DonDatHangMua_ITEM, Cols.ID1Ref, entity.ID1, Cols.ID1);
+            var ma2lst = DataUtil.getDataColFrmOneField(TableNames.S03T_DonDatHangMua_ITEM, Cols.ID1Ref, entity.ID1, Cols.ID1);
             if (!string.IsNullOrEmpty(ma2lst))
             {
                 if (Msg.Question("Đơn hàng bán đã tạo ra 1 đơn hàng mua rồi , bạn có muốn tiếp tục tạo từ đơn này không ? ") == DialogResult.No)

@@ -243,7 +243,7 @@ namespace EvteRo.BanHang
             cboNVChonMon.AddParams("@lang", SqlDbType.NVarChar, Lang);
             cboMaNVLap.AddStore("S00S_GetCodeNhame_NhanVien");
             cboMaNVLap.SelectedValue = PrineVo.CurrentUser.User;
-            EvteRoDataAccess.PosEditor.ComboMaster_HTTTTienMat(cboLoaiThanhToan);
+            PosEditor.ComboMaster_HTTTTienMat(cboLoaiThanhToan);
             // TM is selected only when the payment-type list has rows, so an empty list leaves no
             // selection.
             if (cboLoaiThanhToan.DataSource.Rows.Count > 0)

@@ -397,7 +397,7 @@ namespace EvteRo.BanHang
                     giaBanSi = giaBanLe;
                 // If binding left no price, the fallback price is written to GiaTruoc, DonGiaNet
                 // and GiaBan, and the line totals are recomputed. A price already bound is kept.
-                if (g.GetDouble(Col.GiaBan, row) <= 0 && giaBanSi > 0)
+                if (g.GetDouble(Cols.GiaBan, row) <= 0 && giaBanSi > 0)
                 {
                     log.Warn("[cbBarcode] GiaBan chưa được bind cho {0}, gán lại {1}", dr.GetString(Cols.Code), giaBanSi);
                     g[row, "GiaTruoc"] = giaBanSi;
@@ -1371,21 +1371,21 @@ namespace EvteRo.BanHang
                 g.Redraw = false;
                 var colName = e.ColName;
                 g.CW_GridAfterEdit(colName);
-                if (Col.SoLuongCW.Is(colName) || Col.SoLuong.Is(colName) || Col.DoDai.Is(colName) ||
-                    Col.DoRong.Is(colName) || Col.TenDVT.Is(colName) || Col.SoLuongM2.Is(colName) ||
-                    Col.MoHinhgia.Is(colName))
+                if (Cols.SoLuongCW.Is(colName) || Cols.SoLuong.Is(colName) || Cols.DoDai.Is(colName) ||
+                    Cols.DoRong.Is(colName) || Cols.TenDVT.Is(colName) || Cols.SoLuongM2.Is(colName) ||
+                    Cols.MoHinhGia.Is(colName))
                 {
                     PosUIHelper.CapNhatGia(g, cboMaKH.SelectedValue, "GiaBan", "SoLuong");
                 }
 
-                if (Col.SoLuongCW.Is(colName))
+                if (Cols.SoLuongCW.Is(colName))
                 {
                     PosUIHelper.StartEditAfterGia(g, "GiaBan");
                     if (PosThietLap.IsQLM2)
                         PosUIHelper.CapNhatThanhTienGC(g);
                 }
-                else if (Col.DoDai.Is(colName) || Col.DoRong.Is(colName) || Col.SoLuongCW.Is(colName) ||
-                         Col.DonGiaGC.Is(colName) || Col.SoLuongGC.Is(colName))
+                else if (Cols.DoDai.Is(colName) || Cols.DoRong.Is(colName) || Cols.SoLuongCW.Is(colName) ||
+                         Cols.DonGiaGC.Is(colName) || Cols.SoLuongGC.Is(colName))
                 {
                     PosUIHelper.CapNhatThanhTienGC(g);
                     var drv = g.Rows[g.Row];

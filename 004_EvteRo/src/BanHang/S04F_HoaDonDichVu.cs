@@ -344,7 +344,7 @@ namespace EvteRo.BanHang
             // Another save may already have taken this ID1 after the form opened. In that case a
             // fresh ID is loaded, and every accessible detail row is pointed at it before either
             // table is written. Otherwise the lines would be stored under the other invoice.
-            if (entity.IsNewMode && db.IsExists(Tables.S04T_HOADONBAN_INFO, Cols.ID1, entity.ID1))
+            if (entity.IsNewMode && db.IsExists(TableNames.S04T_HOADONBAN_INFO, Cols.ID1, entity.ID1))
             {
                 var oid1 = entity.ID1;
                 entity.LoadIDs();
@@ -356,8 +356,8 @@ namespace EvteRo.BanHang
                 log.Info("[{0}] Newmode but exists, increased {1}", oid1, entity.ID1);
             }
 
-            db.ExecUpdate(Tables.S04T_HOADONBAN_INFO, Cols.ID1, dtInfo);
-            db.ExecUpdate(Tables.S04T_HOADONBAN_ITEM, Cols.ID, dtItem);
+            db.ExecUpdate(TableNames.S04T_HOADONBAN_INFO, Cols.ID1, dtInfo);
+            db.ExecUpdate(TableNames.S04T_HOADONBAN_ITEM, Cols.ID, dtItem);
 
             // Posting runs last, on the same DbExecutor, after both the header and the item rows
             // have been written.

@@ -1,6 +1,7 @@
 using PrineVo;
 using PrineVo.Reports;
 using System.Data;
+using C1.Win.C1FlexGrid;
 
 namespace EvteRo.MuaHang
 {

@@ -90,7 +90,7 @@ namespace EvteRo.Pos_BanHang
                 focus = dtpNgayHT;
             }
 
-            if (cboMaBG.IsEmpty && Is(VCTypes.HoaDonSi, LoaiCT))
+            if (cboMaBG.IsEmpty && CoreCols.Is(VCTypes.HoaDonSi, LoaiCT))
             {
                 warning += "Chưa chọn bảng giá bán.\r\n";
                 focus = cboMaBG;
@@ -103,7 +103,7 @@ namespace EvteRo.Pos_BanHang
                 // Rows that fail CanAccess are skipped.
                 if (!row.CanAccess()) { continue; }
                 // Every row needs a warehouse except on sales orders.
-                if (string.IsNullOrEmpty(TalriRo.Fields.ToText(row["MaKho"], "")) && !Is(VCTypes.DonHangBan, LoaiCT))
+                if (string.IsNullOrEmpty(TalriRo.Fields.ToText(row["MaKho"], "")) && !CoreCols.Is(VCTypes.DonHangBan, LoaiCT))
                 {
                     warning += "Lưới dữ liệu chưa nhập kho hàng.";
                     return warning;
@@ -114,7 +114,7 @@ namespace EvteRo.Pos_BanHang
                     return warning;
                 }
                 // Cost price is required only on customer returns while FIFO costing is on.
-                if (Is(VCTypes.KHTraHang, LoaiCT) && string.IsNullOrEmpty(TalriRo.Fields.ToText(row[Cols.GiaVon], "")) && PosThietLap.TinhGiaVonFiFo)
+                if (CoreCols.Is(VCTypes.KHTraHang, LoaiCT) && string.IsNullOrEmpty(TalriRo.Fields.ToText(row[Cols.GiaVon], "")) && PosThietLap.TinhGiaVonFiFo)
                 {
                     warning += "Lưới dữ liệu chưa nhập giá vốn.";
                     return warning;
@@ -207,7 +207,7 @@ namespace EvteRo.Pos_BanHang
             try
             {
                 var dtTon = GetDataTonKhoByBarCode(MaHang, MaKho);
-                return GetInt("SLDK", dtTon.FirstRow(), 0);
+                return CoreCols.GetInt("SLDK", dtTon.FirstRow(), 0);
             }
             catch
             {
@@ -422,7 +422,7 @@ namespace EvteRo.Pos_BanHang
             var lstID1 = ID1List.Split(';').ToList();
             foreach (var ID1 in lstID1)
             {
-                var pairPT = PosThuChi.GetPhieuThuOfDonHang(ID1);
+                var pairPT = Pos_ThuChi.PosThuChi.GetPhieuThuOfDonHang(ID1);
                 if (!string.IsNullOrEmpty(pairPT.ID1))
                 {
                     Msg.Warning($"Đã tạo phiếu thu tiền cọc cho đơn hàng này, không được phép xóa.\nPhiếu thu: {pairPT.ID2}");
@@ -484,8 +484,8 @@ WHERE MaKH = @MaKH",
             {
                 return false;
             }
-            double hanMuc = GetDouble("DebtLimitAmt", dtHanMuc.Rows[0]);
-            bool checkHanMuc = GetBool("CheckDebtLimit", dtHanMuc.Rows[0], false);
+            double hanMuc = CoreCols.GetDouble("DebtLimitAmt", dtHanMuc.Rows[0]);
+            bool checkHanMuc = CoreCols.GetBool("CheckDebtLimit", dtHanMuc.Rows[0], false);
             if (hanMuc <= 0)
             {
                 return false;

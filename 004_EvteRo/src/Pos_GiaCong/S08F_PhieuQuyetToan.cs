@@ -22,6 +22,7 @@ using C1.Win.C1FlexGrid;
 using FontAwesome.Sharp;
 using MetroFramework.Controls;
 using static TalriRo.CoreCols;
+using static EvteRo.Cols;
 
 namespace EvteRo.Pos_GiaCong
 {

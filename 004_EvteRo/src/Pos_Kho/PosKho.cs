@@ -3,6 +3,7 @@ using System.Data;
 using TalriRo;
 using WelteRex;
 using PrineVo;
+using FormExtensions = PrineVo.FormExtensions;
 using System.Windows.Forms;
 using System.Linq;
 using static PrineVo.Views;

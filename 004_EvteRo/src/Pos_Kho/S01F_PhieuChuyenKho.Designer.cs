@@ -15,7 +15,7 @@ namespace EvteRo.Pos_Kho
             this.InitializeComponent();
             g.AfterEdit += g_AfterEdit;
             g.AfterAddRow += g_AfterAddRow;
-            entity = new EvteRo.Pos_Kho.ChuyenKhoEntity(id, false);
+            entity = new EvteRo.ChuyenKhoEntity(id, false);
         }
         /// <summary>
         /// Clean up any resources being used.

@@ -4,6 +4,8 @@ using PrineVo;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using PrineVo.Reports;
+using PrineVo.Controls;
+using static PrineVo.Views;
 using EvteRo.BanHang;
 using EvteRo.BanHang.BanLeV2;
 using EvteRo.Lookup.Handlers;

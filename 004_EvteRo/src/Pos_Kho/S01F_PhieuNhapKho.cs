@@ -159,7 +159,7 @@ namespace EvteRo.Pos_Kho
                 DataRow r1 = entity.dtItem.NewRow();
 
                 DataUtil.CopyRow(r, r1, cols);
-                string DVTBanLe = PosUIHelper.SetDvt(r, r1, ThuocTinhCot.DVT);
+                string DVTBanLe = PosUIHelper.SetDvt(r, r1, Cols.DVT);
                 CoreCols.SetValue(Cols.GiaVon, r1, CoreCols.GetDouble(Cols.DonGia, r));
                 // Line amount is unit price × quantity, for example 12,000 × 5 = 60,000, and it is
                 // written to both TienHang and ThanhTien.
@@ -244,7 +244,7 @@ namespace EvteRo.Pos_Kho
                 DataRow r1 = entity.dtItem.NewRow();
 
                 DataUtil.CopyRow(r, r1, cols);
-                string DVTBanLe = PosUIHelper.SetDvt(r, r1, ThuocTinhCot.DVT);
+                string DVTBanLe = PosUIHelper.SetDvt(r, r1, Cols.DVT);
 
                 CoreCols.SetValue(Cols.MaKhoN, r1, CoreCols.GetString(Cols.MaKho, r));
                 CoreCols.SetValue(Cols.TrongLuong, r1, CoreCols.GetInt(Cols.SoLuong, r, 0));
@@ -727,7 +727,7 @@ namespace EvteRo.Pos_Kho
             {
                 DataRow r1 = entity.dtItem.NewRow();
                 DataUtil.CopyRow(dr, r1, cols);
-                string DVTBanLe = PosUIHelper.SetDvt(dr, r1, ThuocTinhCot.DVT);
+                string DVTBanLe = PosUIHelper.SetDvt(dr, r1, Cols.DVT);
                 r1[Cols.DVT] = DVTBanLe;
 
                 // A warehouse given in the source row is kept. Otherwise the header warehouse is
@@ -775,7 +775,7 @@ namespace EvteRo.Pos_Kho
             {
                 DataRow r1 = entity.dtItem.NewRow();
                 DataUtil.CopyRow(dr, r1, cols);
-                string DVTBanLe = PosUIHelper.SetDvt(dr, r1, ThuocTinhCot.DVT);
+                string DVTBanLe = PosUIHelper.SetDvt(dr, r1, Cols.DVT);
                 r1[Cols.DVT] = DVTBanLe;
 
                 if (!string.IsNullOrEmpty(dr[Cols.MaKho].ToText(""))) //Nếu kho hàng đã được input vào bên báo cáo tồn thì load

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using TalriRo;
 using WelteRex;
 using PrineVo;
+using FormExtensions = PrineVo.FormExtensions;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Forms;
 using PrineVo.Reports;
