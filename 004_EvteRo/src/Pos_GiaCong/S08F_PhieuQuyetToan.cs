@@ -5,16 +5,13 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using AdalineAnalytics;
 using TalriRo;
 using TalriRo.DataFuncs;
 using WelteRex;
 using PrineVo;
-using PrineVo.Core.AdoNet;
 using PrineVo.Core.DataFuncs;
 using PrineVo.FormExtensions;
 using PrineVo.Forms;
-using PrineVo.Pickers;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.LotDate;
@@ -25,6 +22,7 @@ using C1.Win.C1FlexGrid;
 using FontAwesome.Sharp;
 using MetroFramework.Controls;
 using static TalriRo.CoreCols;
+using static EvteRo.Cols;
 
 namespace EvteRo.Pos_GiaCong
 {
