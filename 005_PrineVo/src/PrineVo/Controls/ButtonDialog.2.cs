@@ -8,6 +8,8 @@ namespace PrineVo.Controls
         Normal, IconButton,
         Metro,
         Confirm, Cancel, Delete,
-        Custom, Tile
+        Custom, Tile,
+        // None: a button with no dialog role, the same as Normal
+        None = Normal, Success
     }
 }

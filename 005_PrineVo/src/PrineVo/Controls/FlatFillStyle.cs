@@ -6,6 +6,9 @@ namespace PrineVo.Controls
     public enum FlatFillStyle
     {
         Glass,
-        Solid
+        Solid,
+        Outline,
+        Light,
+        Hollow
     }
 }

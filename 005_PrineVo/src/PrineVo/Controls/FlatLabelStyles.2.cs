@@ -39,6 +39,10 @@ namespace PrineVo.Controls
         /// <summary>
         /// Custom sits last at 7; members added before it shift its value.
         /// </summary>
-        Custom
+        Custom,
+        /// <summary>
+        /// Default is the same as Normal.
+        /// </summary>
+        Default = Normal
     }
 }

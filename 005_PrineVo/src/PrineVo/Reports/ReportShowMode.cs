@@ -5,6 +5,6 @@ namespace PrineVo.Reports
         /// <summary>
         /// Gridview is 0, so the default mode is Gridview, not Hide.
         /// </summary>
-        Gridview, Hide, PrintPreview
+        Gridview, Hide, PrintPreview, Tab
     }
 }

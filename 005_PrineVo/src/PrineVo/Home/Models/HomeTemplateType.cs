@@ -10,6 +10,8 @@ namespace PrineVo.Home.Models
         Sale,
         Kho,
         CongNo,
-        ThuChi
+        ThuChi,
+        // names the widget definitions use for the templates above
+        Sales = Sale, Warehouse = Kho, Accounting = CongNo
     }
 }

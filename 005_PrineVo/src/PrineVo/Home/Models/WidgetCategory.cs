@@ -13,6 +13,9 @@ namespace PrineVo.Home.Models
         TongQuan,
         MuaHang,
         KhuyenMai,
-        Crm
+        Crm,
+        // names the widgets use
+        Sales = BanHang, TonKho = KhoHang, Finance = ThuChi,
+        Admin, KinhDoanh, CommerceStats, CongViec, FinanceReporting, Operations, PosModule
     }
 }

@@ -7,6 +7,9 @@ namespace PrineVo.Home.Models
     {
         Grid,
         List,
-        KpiCards
+        KpiCards,
+        // Table and DataGrid load a DataTable like Grid; Summary loads items like List
+        Table = Grid, DataGrid = Grid,
+        Summary
     }
 }
