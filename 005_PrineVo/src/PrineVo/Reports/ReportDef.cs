@@ -400,6 +400,60 @@ namespace PrineVo.Reports
             return this;
         }
 
+        /// <summary>
+        /// The local cache (sync adapter) that can serve this list; unset means none.
+        /// </summary>
+        private EntityTableType? entityType;
+        public Type SyncAdapterType { get; private set; }
+        public EntityTableType EntityType
+        {
+            get { return entityType ?? (Adapter?.EntityType ?? default(EntityTableType)); }
+            set { entityType = value; }
+        }
+        public ReportDef WithSyncAdapter(EntityTableType entityTableType) { entityType = entityTableType; return this; }
+        public ReportDef WithSyncAdapter(Type adapterType) { SyncAdapterType = adapterType; return this; }
+
+        /// <summary>
+        /// The registered adapter of this report: by the adapter class when given, else by the
+        /// entity type; null when none is registered.
+        /// </summary>
+        public PrineVo.Sync.ISyncAdapter Adapter
+        {
+            get
+            {
+                if (SyncAdapterType != null)
+                    return PrineVo.Sync.SyncManager.AdapterByEntity.Values.FirstOrDefault(a => a.GetType() == SyncAdapterType);
+                if (entityType.HasValue && PrineVo.Sync.SyncManager.AdapterByEntity.TryGetValue(entityType.Value, out var adapter))
+                    return adapter;
+                return null;
+            }
+        }
+
+        public string StoreCount { get; private set; }
+        public ReportDef WithStoreCount(string storeName = "sp_GetList_Detail_Count") { StoreCount = storeName; return this; }
+        public bool Paging => RemotePaging;
+
+        public Action<AdaGrid, DataTable> OnDataLoaded { get; private set; }
+        public ReportDef WithOnDataLoaded(Action<AdaGrid, DataTable> action)
+        {
+            OnDataLoaded = action;
+            return this;
+        }
+
+        /// <summary>
+        /// Menu entries of the report; the same text again replaces the earlier entry.
+        /// </summary>
+        public IDictionary<string, ButtonEvent> Events { get; } = new Dictionary<string, ButtonEvent>();
+        public ReportDef Event(string name, Action<ActionArgs> action)
+        {
+            Events[name] = new ButtonEvent() {
+                Name = name.RemoveVietnamese().Replace(" ", ""),
+                Text = name,
+                Action = action
+            };
+            return this;
+        }
+
         public Action<Form, DataSet> OnPrintDataSet { get; private set; }
 
         /// <summary>

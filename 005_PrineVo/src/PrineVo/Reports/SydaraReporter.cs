@@ -440,7 +440,7 @@ namespace PrineVo.Reports
 						data = PrineVo.Sync.SyncManager.LoadGridData(report.Adapter, PrineVo.Sync.LoadGridContext.FromArgs(p));
 					}
 					catch (Exception exRpt) {
-						log.Error("[{0}] Load grid error: {1}", report.Adapter.Name, exRpt.Message);
+						log.Error("[{0}] Load grid error: {1}", report.Adapter.EntityType, exRpt.Message);
 					}
 				}
 				if(data == null) {

@@ -51,6 +51,10 @@ namespace PrineVo.Sync
 
         public static readonly Dictionary<EntityTableType, ISyncAdapter> AdapterByEntity = new Dictionary<EntityTableType, ISyncAdapter>();
         public static SyncDataProcessor Data = new SyncDataProcessor();
+        /// <summary>
+        /// Grid data of the adapter's entity from the local cache; null when the cache cannot serve it.
+        /// </summary>
+        public static System.Data.DataTable LoadGridData(ISyncAdapter adapter, LoadGridContext ctx) => Data.LoadGridData(adapter.EntityType, ctx);
         public static SyncProcessor Processor { get; } = new SyncProcessor();
 
         public static bool AllowSyncAdapter

@@ -19,6 +19,22 @@ namespace Sydara.Lookup
         {
             ID = id;
         }
+
+        /// <summary>
+        /// key is the lookup's cache ID (its code column), title its caption.
+        /// </summary>
+        public LookupAttribute(string key, string title)
+        {
+            ID = key;
+            Title = title;
+        }
+
+        public string Title { get; set; }
+
+        /// <summary>
+        /// Menu key of the list form that manages the lookup's data (LookupEditor.MenuFormList).
+        /// </summary>
+        public string MenuList { get; set; }
     }
 
     /// <summary>

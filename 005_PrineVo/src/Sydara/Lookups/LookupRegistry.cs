@@ -52,6 +52,17 @@ namespace Sydara.Lookups
             lock (sync) { Types[key] = type; }
         }
 
+        /// <summary>
+        /// Registers a lookup class under its class name. lazy: keep only the type, and create the
+        /// shared definition on first use; otherwise create it now.
+        /// </summary>
+        public static void Register(Type type, bool lazy)
+        {
+            if (type == null) return;
+            Register(type.Name, type);
+            if (!lazy) GetDefinition(type);
+        }
+
         public static Type Resolve(string key) => !string.IsNullOrEmpty(key) && Types.TryGetValue(key, out var t) ? t : null;
 
         /// <summary>The (shared) definition of a lookup class; null when the type is not a LookupDefinition.</summary>
