@@ -231,6 +231,14 @@ namespace TalriRo
             return col.GetInt(row);
         }
 
+        /// <summary>The same reads and write called on the row: row.GetString("MaKH"), row.SetValue("SoLuong", 1).</summary>
+        public static string GetString(this DataRow row, string col) => col.GetString(row);
+        public static double GetDouble(this DataRow row, string col) => col.GetDouble(row);
+        public static long GetLong(this DataRow row, string col) => col.GetLong(row);
+        public static bool GetBool(this DataRow row, string col, bool def = false) => col.GetBool(row, def);
+        public static DateTime GetDateTime(this DataRow row, string col) => col.GetDateTime(row);
+        public static void SetValue(this DataRow row, string col, object value) => col.SetValue(row, value);
+
         public static bool GetBool(this string col, DataRow row, bool def = false)
         {
             return row != null && row.ToRowBool(col, def);

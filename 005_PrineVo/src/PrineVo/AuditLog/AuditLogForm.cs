@@ -9,7 +9,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using static TalriRo.CoreCols;
-using static TalriRo.Db;
+using static PrineVo.Db;
 using FontAwesome.Sharp;
 using PrineVo.Controls;
 using PrineVo.ImportExport;
@@ -210,7 +210,7 @@ namespace PrineVo.AuditLog
         private void GInfo_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0 || gInfo.Columns == null) return;
-            var field = GetString("Field", gInfo, e.RowIndex);
+            var field = CoreCols.GetString("Field", gInfo, e.RowIndex);
             bool isChanged = !string.IsNullOrEmpty(field) && changedFields.Contains(field);
 
             string colName = e.ColumnIndex < gInfo.Columns.Count ? gInfo.Columns[e.ColumnIndex].Name : "";

@@ -565,6 +565,37 @@ namespace PrineVo.Sync
         }
 
         /// <summary>
+        /// A binding whose reference type is not named at the call site (Reference(row => row.MaKH,
+        /// (row, reference) => row.RefKhachHang = reference)); EnrichReferencesById gives it the
+        /// type of the reference collection.
+        /// </summary>
+        protected sealed class ReferenceBinding
+        {
+            internal ReferenceBinding(Func<T, string> foreignKey, Action<T, dynamic> assign)
+            {
+                ForeignKey = foreignKey;
+                Assign = assign;
+            }
+
+            internal Func<T, string> ForeignKey { get; }
+            internal Action<T, dynamic> Assign { get; }
+        }
+
+        protected static ReferenceBinding Reference(Func<T, string> foreignKey, Action<T, dynamic> assign)
+        {
+            return new ReferenceBinding(foreignKey, assign);
+        }
+
+        protected IEnumerable<T> EnrichReferencesById<TReference>(IEnumerable<T> rows,
+            ILiteCollection<TReference> references,
+            Func<TReference, string> referenceKey,
+            params ReferenceBinding[] bindings)
+        {
+            return EnrichReferencesById(rows, references, referenceKey,
+                bindings.Select(b => new ReferenceBinding<TReference>(b.ForeignKey, (row, reference) => b.Assign(row, reference))).ToArray());
+        }
+
+        /// <summary>
         /// Converts a complete reference result into a key lookup while retaining
         /// the same distinct-key and duplicate-key rules used by EnrichReferencesById.
         /// </summary>

@@ -84,7 +84,7 @@ namespace PrineVo.Controls.Dropdown
             // Any click in the grid toggles Select on the current row, as long as that column is
             // shown.
             if (g.Column("Select").IsVisible)
-                SetValue("Select", g, !GetBool("Select", g));
+                CoreCols.SetValue("Select", g, !CoreCols.GetBool("Select", g));
         }
 
         private void BtnSelectAll_Click(object sender, EventArgs e)
@@ -285,7 +285,7 @@ namespace PrineVo.Controls.Dropdown
         {
             // Only data rows can be toggled.
             if (g.Row >= g.Rows.Fixed && g.Row < g.Rows.Count)
-                SetValue("Select", g, !GetBool("Select", g));
+                CoreCols.SetValue("Select", g, !CoreCols.GetBool("Select", g));
         }
     }
 }
