@@ -137,10 +137,10 @@ namespace ValvaTix
       /// sheetNo counts visible sheets only. On any failure the package is disposed before the
       /// wrapped exception is thrown, so no half-open package is kept.
       /// </summary>
-      public XlsxExporter(string fileName, int sheetNo = 1)
+      public XlsxExporter(string fileName, int sheetNo = 1, bool keepFileName = false)
       {
          int numSheet = sheetNo;
-         string exportFileName = ExportUtils.ResolveXlsxFileName(fileName, sheetNo, false);
+         string exportFileName = ExportUtils.ResolveXlsxFileName(fileName, sheetNo, keepFileName);
          ExcelFileName = exportFileName;
          try
          {
@@ -156,6 +156,49 @@ namespace ValvaTix
             }
             throw new InvalidDataException($"Không thể đọc mẫu Excel '{fileName}' từ file xuất '{ExcelFileName}'.", ex);
          }
+      }
+
+      /// <summary>
+      /// The copy of the template is written as targetFileName in targetFolder; a null or blank
+      /// part keeps the folder or name of the usual copy in the data folder.
+      /// </summary>
+      public XlsxExporter(string fileName, int sheetNo, string targetFolder, string targetFileName)
+         : this(CopyTo(ExportUtils.ResolveXlsxFileName(fileName, sheetNo, false), targetFolder, targetFileName), sheetNo, true)
+      {
+      }
+
+      private static string CopyTo(string file, string targetFolder, string targetFileName)
+      {
+         if (string.IsNullOrWhiteSpace(targetFolder) && string.IsNullOrWhiteSpace(targetFileName)) return file;
+         string folder = string.IsNullOrWhiteSpace(targetFolder) ? Path.GetDirectoryName(file) : targetFolder;
+         string dest = Path.GetFullPath(Path.Combine(folder, string.IsNullOrWhiteSpace(targetFileName) ? Path.GetFileName(file) : targetFileName));
+         if (string.Equals(dest, Path.GetFullPath(file), StringComparison.OrdinalIgnoreCase)) return file;
+         Directory.CreateDirectory(folder);
+         File.Copy(file, dest, true);
+         try { File.Delete(file); } catch { }
+         return dest;
+      }
+
+      /// <summary>Paper size used by Save(bool) and Print().</summary>
+      public XlsxPageSize PageSize { get; set; } = XlsxPageSize.A4;
+
+      /// <summary>A reader over the same workbook, on the sheet being written.</summary>
+      public XlsxReader Reader => new XlsxReader(this);
+
+      /// <summary>Writes to another visible sheet from now on (1-based).</summary>
+      public void SelectSheet(int sheetNo)
+      {
+         SheetWriter = GetSheetWriter(sheetNo);
+      }
+
+      public static void FillNgayThangNam(DataTable dt, int rowIndex = 0, bool export = true)
+      {
+         ExportTableBuilder.FillNgayThangNam(dt, rowIndex, export);
+      }
+
+      public static void FillTienBangChu(DataTable dt, object tongtien)
+      {
+         ExportTableBuilder.FillTienBangChu(dt, tongtien);
       }
 
       public static XlsxExporter WithFile(string fileName)
@@ -257,9 +300,9 @@ namespace ValvaTix
          foreach (ExcelCellAddress cellAddress in tagCells)
          {
             ExcelRange cell = SheetWriter.Worksheet.Cells[cellAddress.Address];
-            Type colType = dt.Columns[cellAddress.FieldName].DataType;
+            Type colType = dt.Columns[cellAddress.FieldName()].DataType;
             this.SetCellStyle(cell, colType);
-            cell.Value = dr[cellAddress.FieldName];
+            cell.Value = dr[cellAddress.FieldName()];
          }
          if (dtKhachHang != null && dtKhachHang.Rows.Count > 0)
          {
@@ -269,9 +312,9 @@ namespace ValvaTix
                ExcelRange cell = SheetWriter.Worksheet.Cells[cellAddress.Address];
                if (cell.Value == null || string.IsNullOrEmpty(cell.Value.ToString()))
                {
-                  Type colType = dtKhachHang.Columns[cellAddress.FieldName].DataType;
+                  Type colType = dtKhachHang.Columns[cellAddress.FieldName()].DataType;
                   this.SetCellStyle(cell, colType);
-                  cell.Value = dtKhachHang.Rows[0][cellAddress.FieldName];
+                  cell.Value = dtKhachHang.Rows[0][cellAddress.FieldName()];
                }
             }
          }
@@ -440,11 +483,20 @@ namespace ValvaTix
       /// Hàm xuất danh sách sản phẩm
       /// </summary>
       /// <param name="dtItem"></param>
-      public void ExportItems(DataTable dtItem, Action<DataTable, int> cloneRowsAction, Action<int, int> onProgress)
+      /// <summary>
+      /// fillIndex: number the rows in an STT column; onRow runs after each item row is written,
+      /// with the sheet's cells, the sheet row and the item.
+      /// </summary>
+      public void ExportItems(DataTable dtItem, bool fillIndex, Action<ExcelRange, int, DataRow> onRow = null)
+      {
+         ExportItems(dtItem, CloneRows, null, fillIndex, onRow);
+      }
+
+      public void ExportItems(DataTable dtItem, Action<DataTable, int> cloneRowsAction, Action<int, int> onProgress, bool fillIndex = true, Action<ExcelRange, int, DataRow> onRow = null)
       {
          if (dtItem == null || dtItem.Rows.Count <= 0) return;
          // Must run before FindCells so the STT column exists when the [STT] tag is matched.
-         this.FillIndex(dtItem);
+         if (fillIndex) this.FillIndex(dtItem);
 
          int beginRow = SheetWriter.FindBeginTemplateRow("[STT]", true).Row;
          var ws = SheetWriter.Worksheet;
@@ -495,7 +547,7 @@ namespace ValvaTix
                /// Ghi cột bình thường
                foreach (ExcelCellAddress cellAddr in tagCells)
                {
-                  ws.Cells[rowIndex, cellAddr.Column].Value = dr[cellAddr.FieldName];
+                  ws.Cells[rowIndex, cellAddr.Column].Value = dr[cellAddr.FieldName()];
                }
                /// Cột MapField
                foreach (var field in rowInfo.MapField)
@@ -509,6 +561,7 @@ namespace ValvaTix
                   }
                   ws.Cells[rowIndex, field.Value.Item2.Column].Value = Smart.Format(field.Key, values);
                }
+               onRow?.Invoke(ws.Cells, rowIndex, dr);
                ++rowIndex;
                done++;
                // Progress is reported every 25 rows and on the last one. For 60 rows: 25, 50, 60.
@@ -522,8 +575,9 @@ namespace ValvaTix
             {
                foreach (ExcelCellAddress cellAddr in tagCells)
                {
-                  ws.Cells[rowIndex, cellAddr.Column].Value = dr[cellAddr.FieldName];
+                  ws.Cells[rowIndex, cellAddr.Column].Value = dr[cellAddr.FieldName()];
                }
+               onRow?.Invoke(ws.Cells, rowIndex, dr);
                ++rowIndex;
                done++;
                if (onProgress != null && (done % 25 == 0 || done == total))
@@ -539,14 +593,25 @@ namespace ValvaTix
       /// </summary>
       /// <param name="pageSize"></param>
       /// <param name="open"></param>
-      public void Save(XlsxPageSize pageSize = XlsxPageSize.A4, bool open = true)
+      public void Save(bool autoOpenFile)
+      {
+         Save(PageSize, autoOpenFile);
+      }
+
+      /// <summary>Saves with PageSize and prints (or previews) the file.</summary>
+      public void Print()
+      {
+         Reader.Print(PageSize);
+      }
+
+      public void Save(XlsxPageSize pageSize = XlsxPageSize.A4, bool autoOpenFile = true)
       {
          // Page settings are written into the package before it is saved. Otherwise they would not
          // reach the file.
          SheetWriter.Save(pageSize);
          Excel.Save();
          // The file opens with its associated application only after it exists on disk.
-         if (open && !string.IsNullOrEmpty(ExcelFileName) && File.Exists(ExcelFileName))
+         if (autoOpenFile && !string.IsNullOrEmpty(ExcelFileName) && File.Exists(ExcelFileName))
          {
             Process.Start(ExcelFileName);   
          }

@@ -48,6 +48,58 @@ namespace ValvaTix
          SheetNames = Excel.Workbook.Worksheets.Select(sh => sh.Name).ToList();
       }
 
+      /// <summary>
+      /// A reader over an exporter's workbook, on the sheet it writes; disposing the exporter
+      /// closes the workbook.
+      /// </summary>
+      internal XlsxReader(XlsxExporter exporter)
+      {
+         ExcelFileName = exporter.ExcelFileName;
+         Excel = exporter.Excel;
+         SheetNames = Excel.Workbook.Worksheets.Select(sh => sh.Name).ToList();
+         Sheet = exporter.SheetWriter;
+      }
+
+      private XlsxSheetReader sheet;
+      /// <summary>The sheet read by Worksheet, FindCell and GetRows: the first sheet until Read selects another.</summary>
+      public XlsxSheetReader Sheet
+      {
+         get { return sheet ?? (sheet = SheetReader(1)); }
+         private set { sheet = value; }
+      }
+
+      /// <summary>Selects the sheet to read (1-based).</summary>
+      public XlsxSheetReader Read(int sheetNo = 1)
+      {
+         Sheet = SheetReader(sheetNo);
+         return Sheet;
+      }
+
+      public ExcelWorksheet Worksheet => Sheet.Worksheet;
+
+      public ExcelCellAddress FindCell(string value) => Sheet.FindCell(value);
+
+      /// <summary>
+      /// The used rows of the sheet, top to bottom, each as the range of its used columns; empty
+      /// for an empty sheet.
+      /// </summary>
+      public Queue<ExcelRange> GetRows()
+      {
+         var rows = new Queue<ExcelRange>();
+         var ws = Worksheet;
+         if (ws.Dimension == null) return rows;
+         for (int r = ws.Dimension.Start.Row; r <= ws.Dimension.End.Row; r++)
+         {
+            rows.Enqueue(ws.Cells[r, ws.Dimension.Start.Column, r, ws.Dimension.End.Column]);
+         }
+         return rows;
+      }
+
+      public void SaveTemplate(string fileName)
+      {
+         Excel.SaveAs(new FileInfo(fileName));
+      }
+
       public static XlsxReader WithTemplate(string templateFileName,
          int sheetNo = 1, bool keepFileName = false)
       {

@@ -25,7 +25,9 @@ namespace ValvaTix
         {
             if (pageSize != XlsxPageSize.None)
             {
-                Worksheet.PrinterSettings.PaperSize = pageSize == XlsxPageSize.A4 ? ePaperSize.A4 : ePaperSize.Letter;
+                Worksheet.PrinterSettings.PaperSize = pageSize == XlsxPageSize.A4 || pageSize == XlsxPageSize.A4L ? ePaperSize.A4 : pageSize == XlsxPageSize.A5Landscape ? ePaperSize.A5 : ePaperSize.Letter;
+                if (pageSize == XlsxPageSize.A4L || pageSize == XlsxPageSize.A5Landscape)
+                    Worksheet.PrinterSettings.Orientation = eOrientation.Landscape;
                 Worksheet.PrinterSettings.FitToPage = true;
             }
         }

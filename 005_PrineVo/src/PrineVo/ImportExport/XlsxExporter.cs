@@ -56,14 +56,14 @@ namespace PrineVo.ImportExport
             var allowedColumns = DataUtil.GetColumns(dt);
             if (Rows.ContainsKey(rowIndex))
             {
-                var rowCells = Rows[rowIndex].Cells.FindAll(c => dt.Columns.Contains(c.FieldName));
+                var rowCells = Rows[rowIndex].Cells.FindAll(c => dt.Columns.Contains(c.FieldName()));
                 cells.AddRange(rowCells);
             }
             else
             {
                 foreach (var row in Rows.Values)
                 {
-                    var rowCells = row.Cells.FindAll(c => dt.Columns.Contains(c.FieldName));
+                    var rowCells = row.Cells.FindAll(c => dt.Columns.Contains(c.FieldName()));
                     cells.AddRange(rowCells);
                 }
             }
@@ -128,21 +128,21 @@ namespace PrineVo.ImportExport
                         fields[i] = fields[i].Replace("[", "").Replace("]", "");
                     }
 
-                    addr.FieldName = val.ToString();
-                    MapField[addr.FieldName] = new Tuple<List<string>, ExcelCellAddress>(fields, addr);
+                    addr.SetFieldName(val.ToString());
+                    MapField[addr.FieldName()] = new Tuple<List<string>, ExcelCellAddress>(fields, addr);
                 }
                 else
                 {
-                    addr.FieldName = field.Replace("[", "").Replace("]", "");
+                    addr.SetFieldName(field.Replace("[", "").Replace("]", ""));
                 }
             }
             else
             {
-                addr.FieldName = field;
+                addr.SetFieldName(field);
             }
-            if (addr.FieldName == null)
+            if (addr.FieldName() == null)
             {
-                addr.FieldName = "";
+                addr.SetFieldName("");
             }
             Cells.Add(addr);
         }

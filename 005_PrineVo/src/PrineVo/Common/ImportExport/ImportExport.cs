@@ -413,13 +413,13 @@ namespace PrineVo.Common.ImportExport {
 
 			// tìm theo hàng
 			if (Rows.ContainsKey(rowIndex)) {
-				var matchedRow = Rows[rowIndex].Cells.FindAll(c => dt.Columns.Contains(c.FieldName));
+				var matchedRow = Rows[rowIndex].Cells.FindAll(c => dt.Columns.Contains(c.FieldName()));
 				result.AddRange(matchedRow);
 			} else {
 				// tìm trong tất cả bảng
 				var allRows = Rows.Values;
 				foreach (var r in allRows) {
-					var matchedRow = r.Cells.FindAll(c => dt.Columns.Contains(c.FieldName));
+					var matchedRow = r.Cells.FindAll(c => dt.Columns.Contains(c.FieldName()));
 					result.AddRange(matchedRow);
 				}
 			}
@@ -463,17 +463,17 @@ namespace PrineVo.Common.ImportExport {
 						matches[i] = matches[i].Replace("[", "").Replace("]", "");
 					}
 
-					addr.FieldName = builder.ToString();
-					MapField[addr.FieldName] = new Tuple<List<string>, ExcelCellAddress>(matches, addr);
+					addr.SetFieldName(builder.ToString());
+					MapField[addr.FieldName()] = new Tuple<List<string>, ExcelCellAddress>(matches, addr);
 				} else {
-					addr.FieldName = field.Replace("[", "").Replace("]", "");
+					addr.SetFieldName(field.Replace("[", "").Replace("]", ""));
 				}
 			} else {
-				addr.FieldName = field;
+				addr.SetFieldName(field);
 			}
 
-			if (addr.FieldName == null) {
-				addr.FieldName = "";
+			if (addr.FieldName() == null) {
+				addr.SetFieldName("");
 			}
 
 			Cells.Add(addr);

@@ -37,15 +37,15 @@ namespace PrineVo.Common.ImportExports {
                         addf.Replace(f[i], "{" + i.ToString() + "}");
                         f[i] = f[i].Replace("[", "").Replace("]", "");
                     }
-                    addr.FieldName = addf.ToString();
-                    MapField[addr.FieldName] = new System.Tuple<List<string>, ExcelCellAddress>(f, addr);
+                    addr.SetFieldName(addf.ToString());
+                    MapField[addr.FieldName()] = new System.Tuple<List<string>, ExcelCellAddress>(f, addr);
                 } else {
-                    addr.FieldName = field.Replace("[", "").Replace("]", "");
+                    addr.SetFieldName(field.Replace("[", "").Replace("]", ""));
                 }
             } else
-                addr.FieldName = field;
-            if (addr.FieldName == null)
-                addr.FieldName = "";
+                addr.SetFieldName(field);
+            if (addr.FieldName() == null)
+                addr.SetFieldName("");
             Cells.Add(addr);
         }
         public static XlsxRowInfo Empty = new XlsxRowInfo(-1);

@@ -55,14 +55,14 @@ namespace PrineVo.Common.ImportExports
       List<string> columns = DataUtil.GetColumns(dt);
       if (this.Rows.ContainsKey(rowIndex))
       {
-        List<ExcelCellAddress> collection = this.Rows[rowIndex].Cells.FindAll((Predicate<ExcelCellAddress>) (c => dt.Columns.Contains(c.FieldName)));
+        List<ExcelCellAddress> collection = this.Rows[rowIndex].Cells.FindAll((Predicate<ExcelCellAddress>) (c => dt.Columns.Contains(c.FieldName())));
         excelCellAddressList.AddRange((IEnumerable<ExcelCellAddress>) collection);
       }
       else
       {
         foreach (XlsxRowInfo xlsxRowInfo in (IEnumerable<XlsxRowInfo>) this.Rows.Values)
         {
-          List<ExcelCellAddress> collection = xlsxRowInfo.Cells.FindAll((Predicate<ExcelCellAddress>) (c => dt.Columns.Contains(c.FieldName)));
+          List<ExcelCellAddress> collection = xlsxRowInfo.Cells.FindAll((Predicate<ExcelCellAddress>) (c => dt.Columns.Contains(c.FieldName())));
           excelCellAddressList.AddRange((IEnumerable<ExcelCellAddress>) collection);
         }
       }
