@@ -379,7 +379,13 @@ namespace ValvaTix
          this.ExportInfo(DbFuncs.GetCompanyInfo());
       }
 
-      public void ExportCompany(DateTime dTuNgay, DateTime dDenNgay, int rowIndex, Action<DataTable> action)
+      /// <summary>Fills the sheet from a company table already read.</summary>
+      public void ExportCompany(DataTable companyInfo)
+      {
+         this.ExportInfo(companyInfo);
+      }
+
+      public void ExportCompany(DateTime dTuNgay, DateTime dDenNgay, int rowIndex = 0, Action<DataTable> action = null)
       {
          var dt = ExportTableBuilder
             .WithCompanyInfo()

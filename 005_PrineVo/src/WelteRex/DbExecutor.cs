@@ -479,7 +479,7 @@ namespace WelteRex
         public bool IsDisposed => _disposed;
 
         /// <summary>Executed with the current transaction (if any). params is anonymous object or DynamicParameters.</summary>
-        public int Execute(string sql, object data)
+        public int Execute(string sql, object data = null)
         {
             // CommandTimeout and CommandCancellation are not applied here. A null timeout leaves
             // the provider default.

@@ -29,7 +29,7 @@ namespace PrineVo.Controls
 
         /// <summary>Thêm thẻ với khóa định danh và tiêu đề vào cuối lưới và dựng lại bố trí.
         /// Khi <paramref name="accent" /> rỗng thì thẻ bám theo màu nhấn của theme.</summary>
-        public OverviewMetricCard AddCard(string key, string title, System.Drawing.Color accent)
+        public OverviewMetricCard AddCard(string key, string title, System.Drawing.Color accent = default(System.Drawing.Color))
         {
             // Duplicate keys are not rejected; lookups by key find only the first card.
             OverviewMetricCard card = new OverviewMetricCard
