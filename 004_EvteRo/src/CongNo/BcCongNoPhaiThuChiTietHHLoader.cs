@@ -1,16 +1,10 @@
 using TalriRo;
 using TalriRo.Dynamics;
-using TalriRo.Dynamics.Grid;
-using TalriRo.Loggers;
-using TalriRo.Models;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.Java;
 using PrineVo.Reports;
-using PrineVo.Utils;
 using static PrineVo.Views;
 using EvteRo.Pos_BanHang;
-using EvteRo.Pos_ThuChi.NgungTheoDoi;
 using FastReport;
 using FontAwesome.Sharp;
 using MetroFramework.Forms;

@@ -3,9 +3,7 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
 using EvteRo;
-using EvteRo.Core;
 using System.Windows.Forms;
-using static PrineVo.ApiResult;
 
 namespace EvteRo.CongNo
 {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using EvteRo.Core;
 using PrineVo;
 using PrineVo.Reports;
 using System;

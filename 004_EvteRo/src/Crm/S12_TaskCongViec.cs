@@ -1,6 +1,7 @@
 using TalriRo;
 using WelteRex;
 using PrineVo;
+using DataFuncs = PrineVo.Core.DataFuncs;
 using PrineVo.Controls;
 using PrineVo.Core;
 using PrineVo.Reports;

@@ -118,12 +118,12 @@ namespace EvteRo.Modules
             if (!PosThietLap.IsQLM2)
                 lst.Add(nameof(S04F_InTemNhomKinh));
             if (!PosThietLap.ExportDataCNC)
-                lst.Add(nameof(S04F_ExportGiaCong));
+                lst.Add("S04F_ExportGiaCong");
             // Both CRM work reports on sales invoices are hidden together.
             if (!PosThietLap.QuanLyCRM)
             {
-                lst.Add(nameof(S04R_ThongKeCV_HDBH));
-                lst.Add(nameof(S04R_ChiTietCV_HDBH));
+                lst.Add("S04R_ThongKeCV_HDBH");
+                lst.Add("S04R_ChiTietCV_HDBH");
             }
 
             return lst;

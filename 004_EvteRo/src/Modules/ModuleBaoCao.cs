@@ -1,17 +1,13 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Menus;
-using PrineVo.viewGrid;
 using EvteRo.BaoCao;
 using EvteRo.CongNo;
 using EvteRo.DanhMuc;
-using EvteRo.HanMuc;
-using EvteRo.HSCN;
 using EvteRo.MuaHang;
 using EvteRo.PosBanHang;
 using EvteRo.PosKho;
 using EvteRo.PosThuChi;
-using EvteRo.Vnpt.BaoCao;
 
 namespace EvteRo.Modules
 {

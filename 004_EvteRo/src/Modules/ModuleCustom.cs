@@ -1,12 +1,10 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.Menus;
-using PrineVo.viewGrid;
 using EvteRo.Crm;
 using EvteRo.Crm.NhanSu;
 using EvteRo.Crm.QuanLyFile;
 using EvteRo.DanhMuc;
-using EvteRo.Vnpt._5.TichHop;
 using System.Collections.Generic;
 
 namespace EvteRo.Modules
@@ -99,12 +97,12 @@ namespace EvteRo.Modules
             nameof(NS_ThueTNCN_CaNhan),
             nameof(NS_ThueTNCN_TongHop),
 
-            nameof(S13F_KyHieuCong),
+            "S13F_KyHieuCong",
             nameof(S13F_NgayLe),
-            nameof(S13F_KhoanLuong),
-            nameof(S13F_LoaiHopDong),
-            nameof(S13F_LoaiQuyetDinh),
-            nameof(S13F_BieuThueTNCN),
+            "S13F_KhoanLuong",
+            "S13F_LoaiHopDong",
+            "S13F_LoaiQuyetDinh",
+            "S13F_BieuThueTNCN",
             nameof(S13F_ThamSoNhanSu),
 
         };

@@ -1,5 +1,5 @@
 using TalriRo;
-using TalriRoSale.Modules;
+using EvteRo.Modules;
 using PrineVo;
 using PrineVo.Menus;
 using PrineVo.Views.MThues;

@@ -1,6 +1,5 @@
 using TalriRo;
 using PrineVo.Menus;
-using EvteRo.PosVanChuyen;
 using EvteRo.VanChuyen;
 
 namespace EvteRo.Modules

@@ -11,7 +11,6 @@ using EvteRo.PosKho;
 using EvteRo.PosThuChi;
 using EvteRo.Pos_DanhMuc;
 using EvteRo.Pos_VanChuyen;
-using EvteRo.Setting;
 using EvteRo.VanChuyen;
 using PrineVo;
 using PrineVo.FormExtensions;

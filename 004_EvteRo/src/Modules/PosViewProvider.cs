@@ -24,7 +24,6 @@ using EvteRo.CongNo;
 using EvteRo.PosKho;
 using EvteRo.PosSanXuat.ExportGiaCong;
 using EvteRo.PosThuChi;
-using EvteRo.Setting;
 using EvteRo.EInvoice;
 using System;
 using System.Collections.Generic;

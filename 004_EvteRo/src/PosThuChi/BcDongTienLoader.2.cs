@@ -6,8 +6,7 @@ namespace EvteRo.PosThuChi
     using PrineVo;
     using WelteRex;
     using PrineVo.Reports;
-    using TalriRoPos;
-    using WelteRex.Adapter;
+    using EvteRo;
 
     [MenuForm("S05R_BaoCaoDongTien", "S05R_BaoCaoDongTien")]
     public class BcDongTienLoader : BaoCaoLoader

@@ -1,14 +1,12 @@
 using System;
 using System.Windows.Forms;
 using TalriRo;
-using TalriRo.Models;
 using WelteRex;
 using PrineVo;
 using EvteRo.Lookup.Handlers;
 using FastReport;
 using PrineVo.Core;
 using PrineVo.Controls;
-using PrineVo.Controls.AdaGridNs;
 
 
 namespace EvteRo.PosThuChi

@@ -2,14 +2,12 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using TalriRo;
-using TalriRo.Class;
 using PrineVo;
 using EvteRo.Pos_ThuChi;
 using static PrineVo.Views;
 using MetroFramework;
 using ValvaTix;
 using PrineVo.Reports;
-using PrineVo.BaseClasses;
 using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.Pos_BaoCao

@@ -6,8 +6,8 @@ using System.Text;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using PrineVo;
+using Reports = PrineVo.Reports;
 using TalriRo;
-using static PrineVo.Ex;
 using static TalriRo.Cols;
 using static PrineVo.UIForms;
 

@@ -3,6 +3,7 @@ using System.Data;
 using TalriRo;
 using ValvaTix;
 using PrineVo;
+using Reports = PrineVo.Reports;
 using static PrineVo.Views;
 using MetroFramework.Controls;
 using EvteRo.Lookup.Handlers;

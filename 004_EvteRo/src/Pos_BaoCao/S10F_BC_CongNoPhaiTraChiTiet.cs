@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using TalriRo;
-using TalriRo.Class;
 using EvteRo.Lookup.Handlers;
 using PrineVo;
 using static PrineVo.Views;

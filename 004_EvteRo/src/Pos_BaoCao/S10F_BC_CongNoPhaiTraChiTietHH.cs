@@ -9,16 +9,10 @@ using PrineVo;
 using C1.Win.C1FlexGrid;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Security;
 using static PrineVo.Views;
-using PrineVo.Controls.Searching;
-using PrineVo.Lookup;
-using PrineVo.Lookup.Support;
 using EvteRo;
 using EvteRo.Lookup.Handlers;
 
-using TalriRoAPI.BUS.SearchPol;
-using PrineVo.Data;
 namespace EvteRo.Pos_BaoCao
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using PrineVo;
+using Reports = PrineVo.Reports;
 using static PrineVo.Views;
 using System;
 using System.ComponentModel;

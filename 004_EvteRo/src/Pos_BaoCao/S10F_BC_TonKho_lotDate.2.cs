@@ -9,7 +9,6 @@ using static PrineVo.Views;
 using EvteRo.Lookup.Handlers;
 
 
-using EvteRo.PosClass;
 
 namespace EvteRo.Pos_BaoCao
 {

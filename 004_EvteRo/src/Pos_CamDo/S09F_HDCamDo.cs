@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using PrineVo;
+using DataFuncs = PrineVo.Core.DataFuncs;
 using PrineVo.Core;
 using PrineVo.Forms;
 using static PrineVo.Views;

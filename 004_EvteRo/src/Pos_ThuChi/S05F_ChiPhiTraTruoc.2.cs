@@ -1,19 +1,13 @@
-using TalriRo.Runtime.CustomFields;
-using EvteRo.DataSet;
 using PrineVo;
 using TalriRo;
 using static PrineVo.Views;
-using EvteRo.Models;
 using System;
 using System.Data;
 using System.Windows.Forms;
 using EvteRo.Lookup.Handlers;
-using TalriRo.Runtime.Registry;
 using System.Data.SqlClient;
 using WelteRex;
-using PrineVo.Controls.BaseControls;
 using System.Linq;
-using SydaraAnalytics.Dal;
 
 namespace EvteRo.Pos_ThuChi
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Ada.Dynamic;
 using TalriRo;
 using WelteRex;
 using PrineVo;

@@ -427,7 +427,7 @@ namespace EvteRo.Pos_ThuChi
             this.cboMaKH.SelectedValue = CoreCols.GetString("TaiXe", drRefInfo);
 
             // Links this voucher to the dispatch order it came from.
-            this.Entity.IDRefs.Add(new FormExtensions.IDRefItem
+            this.Entity.IDRefs.Add(new PrineVo.FormExtensions.IDRefItem
             {
                 FromID1 = CoreCols.GetString(Cols.ID1, drRefInfo),
                 FromID2 = CoreCols.GetString(Cols.ID2, drRefInfo),
@@ -502,7 +502,7 @@ namespace EvteRo.Pos_ThuChi
             this.cboMaKH.Focus();
             this.cboMaNVLap.SelectedValue = CurrentUser.EmpID;
             this.txtMaCNBP.Text = CurrentUser.MaCNBP;
-            Core.DataFuncs.SysList.Populate(this);
+            PrineVo.Core.DataFuncs.SysList.Populate(this);
 
             this.dtpNgayLap.Value = DateTime.Now;
             this.dtpNgayHT.Value = DateTime.Now;

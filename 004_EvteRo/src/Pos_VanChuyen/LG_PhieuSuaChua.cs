@@ -1,5 +1,4 @@
 using TalriRo;
-using TalriRoComponent;
 using WelteRex;
 using PrineVo;
 using PrineVo.Core.DataFuncs;
@@ -7,7 +6,6 @@ using PrineVo.Forms;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.Pos_Kho;
-using EvteRo.Pos_Sales_manager;
 using EvteRo.Pos_VanChuyen;
 using System;
 using System.Collections.Generic;

@@ -1,17 +1,9 @@
-using TalriRo.Taxes;
 using PrineVo;
-using PrineVo.ModParameters;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.DanhMuc;
 using EvteRo.Lookup.Handlers;
-using EvteRo.Pos_Report.Handlers;
 using PrineVo.Core.DataFuncs;
-using EvteRo.Bases;
-using EvteRo.Pos_System.Modules;
-using Sydara.Base;
-using Sydara.Analytics.Models;
-using Sydara.Base.Dynamics;
 
 namespace EvteRo.TaiChinh
 {

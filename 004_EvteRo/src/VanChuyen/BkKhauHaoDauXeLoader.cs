@@ -113,7 +113,7 @@ ELSE
             DataTable dt = Db.QueryReturnTable(sql);
             var def = DynamicViewDefinition.New("RunKhauHao", "Chạy khấu hao")
                 .WithData(dt)
-                .AddCombo("KyKH", "Kỳ tài chính", () => PosDanhMuc.GetCodeName_KyTaiChinh(), SqlDbType.NVarChar)
+                .AddCombo("KyKH", "Kỳ tài chính", () => DanhMucs.GetCodeName_KyTaiChinh(), SqlDbType.NVarChar)
                 .AddCheckbox("AutoGhiSo", "Tự động ghi sổ", 0, SqlDbType.Int)
                 .WithOnSave((parameters, data) =>
                 {

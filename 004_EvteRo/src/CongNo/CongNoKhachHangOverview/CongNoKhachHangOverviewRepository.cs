@@ -1,12 +1,8 @@
-using EvteRo.DanhMuc.DMHangHoa.NhomHang;
-using EvteRo.DanhMuc.DMKhachHang;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
-using System_Api;
-using System_DataHelper;
 namespace EvteRo.CongNo.CongNoKhachHangOverview
 {
     public class CongNoKhachHangOverviewRepository

@@ -369,7 +369,7 @@ namespace EvteRo.CongNo.CongNoKhachHangOverview
             // Shown only for sales invoices that still have a positive ConNo. A DBNull or
             // non-decimal ConNo fails the pattern and hides the button.
             btnTaoPhieuThu.Visible = row != null
-                && CongNoLoaiCT.Classify(CoreCols.GetString("LoaiCT", row), isHoaDon: true) == CongNoLoaiCTKind.Ban
+                && CongNoLoaiCT.Classify(CoreCols.GetString("LoaiCT", row), isTang: true) == CongNoVoucherKind.HoaDon
                 && row["ConNo"] is decimal conNo && conNo > 0;
         }
 

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using TalriRo;
 using WelteRex;
 using PrineVo;
+using DataFuncs = PrineVo.Core.DataFuncs;
 using PrineVo.Controls;
 using PrineVo.Core;
 using PrineVo.Reports;
