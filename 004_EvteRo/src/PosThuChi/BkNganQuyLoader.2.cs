@@ -19,7 +19,7 @@ namespace EvteRo.PosThuChi
 			report.WithStore("S05S_GetList_NganQuy")
 				.WithSystemParam(true, true, false, false)
 				.AddHidden("MaPhieu", SqlDbType.NVarChar)
-				.AddLookupKey("HinhThuc", "Ngân quỹ", typeof(LookupHinhThucTT));
+				.AddLookupKey("HinhThuc", "Ngân quỹ", typeof(EvteRo.Lookup.Handlers.LookupHinhThucTT));
 		}
 
 		/// <summary>

@@ -136,6 +136,17 @@ namespace EvteRo.Pos_ThuChi
             return r;
         }
 
+        /// <summary>
+        /// Hình thức thanh toán lưu trên phiếu ID1; khi chưa có phiếu (ID1 rỗng hoặc không tìm
+        /// thấy) thì trả hinhThuc truyền vào.
+        /// </summary>
+        public static string GetHTTTForID1(string hinhThuc, string ID1)
+        {
+            if (string.IsNullOrEmpty(ID1)) return hinhThuc;
+            DataTable dt = Db.QueryReturnTable("SELECT top 1 HinhThuc FROM S05T_ThuChiTien where ID1 = @ID1", "@ID1", SqlDbType.NVarChar, ID1);
+            return dt.Rows.Count > 0 ? CoreCols.GetString("HinhThuc", dt.Rows[0]) : hinhThuc;
+        }
+
         public static bool PhieuThuDaCanTru(string ID1)
         {
             object val = Db.QueryScalar("SELECT count(*)  FROM dbo.S05T_ThuChiTien_CTDC WHERE TrangThai = 0 AND ID1PT = @ID1", "@ID1", SqlDbType.NVarChar, ID1);

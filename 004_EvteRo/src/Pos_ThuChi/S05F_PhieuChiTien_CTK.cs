@@ -341,7 +341,8 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 			if (num == 0)
 				num = 2;
 		}
-		if (!txtID2.IsValidNhapMa(out var msgMa))
+		string msgMa = "";
+		if (!txtID2.IsValidNhapMa(ref msgMa))
 		{
 			text = text + "Mã phiếu " + msgMa + "\r\n";
 			if (num == 0)

@@ -291,8 +291,8 @@ namespace EvteRo.Pos_ThuChi
             entity.SqlGetItem = "S05S_GetData_ThuTien_KH";
             // Any method that is not cash is normalised to "NH". Counter then picks the numbering
             // series for new IDs.
-            strHinhThuc = (strHTTT.IsTienMat()) ? "TM" : "NH";
-            if (strHinhThuc.IsTienMat())
+            strHinhThuc = (DbFuncs.IsTienMat(strHTTT)) ? "TM" : "NH";
+            if (DbFuncs.IsTienMat(strHinhThuc))
             {
                 Counter = ModCounter.PhieuThuTien;
             }
@@ -411,7 +411,7 @@ namespace EvteRo.Pos_ThuChi
             cboLoaiPhieu.LookupKey = typeof(LookupLoaiPhieuThu);
             cboMaHopDong.aaItemChanged += cboMaHopDong_aaItemChanged_1;
             LookupNhanVien.ComboMaster_MaNV(cboNVKD);
-            if (strHinhThuc.IsTienMat())
+            if (DbFuncs.IsTienMat(strHinhThuc))
             {
                 cboHinhThuc.SelectedValue = strHinhThuc;
             }
@@ -465,7 +465,7 @@ namespace EvteRo.Pos_ThuChi
             txtTienNo.AllowEdit = false;
             txtTongThanhToan.AllowEdit = false;
             // The print template follows the payment method, as in PrintBC.
-            ctmFrmTemplate.FormMauIn = cboHinhThuc.SelectedValue.IsTienMat() ? "S05F_PhieuThuTien_Mat" : "S05F_PhieuThuTien_NH";
+            ctmFrmTemplate.FormMauIn = DbFuncs.IsTienMat(cboHinhThuc.SelectedValue) ? "S05F_PhieuThuTien_Mat" : "S05F_PhieuThuTien_NH";
         }
 
         private string CheckDataBeforeSave()
@@ -641,7 +641,7 @@ namespace EvteRo.Pos_ThuChi
             ds.Tables.Add(dtInfoRe);
             ds.Tables.Add(dtItemRe);
 
-            if (cboHinhThuc.SelectedValue.IsTienMat())
+            if (DbFuncs.IsTienMat(cboHinhThuc.SelectedValue))
             {
                 frmReport.ShowReport(this, ds, "S05F_PhieuThuTien_Mat");
             }
@@ -698,7 +698,7 @@ namespace EvteRo.Pos_ThuChi
             txtID2.AllowEdit = false;
             dtpNgayLap.Focus();
             // The customer can be changed on edit only for cash receipts.
-            if (strHinhThuc.IsTienMat())
+            if (DbFuncs.IsTienMat(strHinhThuc))
             {
                 cboMaKH.Enabled = true;
             }
@@ -881,8 +881,8 @@ namespace EvteRo.Pos_ThuChi
             {
                 // For a new receipt, the method picks the series and a fresh number is loaded from
                 // it.
-                strHinhThuc = cboHinhThuc.SelectedValue.IsTienMat() ? "TM" : "NH";
-                if (strHinhThuc.IsTienMat())
+                strHinhThuc = DbFuncs.IsTienMat(cboHinhThuc.SelectedValue) ? "TM" : "NH";
+                if (DbFuncs.IsTienMat(strHinhThuc))
                 {
                     Counter = ModCounter.PhieuThuTien;
                 }

@@ -265,7 +265,7 @@ namespace EvteRo.Pos_ThuChi
         private void GetDataForSave()
         {
             // Du lieu nhap vao form
-            this.GetDataFromControl(Entity.drInfo);
+            UIForms.GetDataFromControl(this, Entity.drInfo);
 
             // dong mac dinh
             foreach (DataRow dr in dtItem.Rows)

@@ -189,7 +189,7 @@ public partial class S05F_TamUng : SydaraFormEdit{
 		// read the cash book and other funds the bank book, both limited to the single day Ngay.
 		var dbl = LayTienDK(Ngay, HinhThuc);
 		DataTable dtSql;
-		if (HinhThuc.IsTienMat()){
+		if (DbFuncs.IsTienMat(HinhThuc)){
 			dtSql = Db.FetchTable("S10S_SoQuyTienMat", "@TuNgay", SqlDbType.NVarChar, Ngay.SqlValue(), "@DenNgay", SqlDbType.NVarChar, Ngay.SqlValue(), "@HinhThuc", SqlDbType.NVarChar, HinhThuc, "@lang", SqlDbType.NVarChar, lg);
 		} else{
 			dtSql = Db.FetchTable("S10S_SoQuyTienNH", "@TuNgay", SqlDbType.NVarChar, Ngay.SqlValue(), "@DenNgay", SqlDbType.NVarChar, Ngay.SqlValue(), "@HinhThuc", SqlDbType.NVarChar, HinhThuc, "@lang", SqlDbType.NVarChar, lg);

@@ -172,7 +172,7 @@ ORDER BY k.MaBoPhan, l.MaNV", "@Nam", SqlDbType.Int, nam, "@Thang", SqlDbType.In
         /// Nhân viên còn làm tại ngày đã cho (đã vào làm và chưa nghỉ việc trước ngày đó).
         /// Ngày không nhập thì trả toàn bộ.
         /// </summary>
-        public static DataTable NhanVienDangLam(DateTime? ngay)
+        public static DataTable NhanVienDangLam(DateTime? ngay = null)
         {
             return Db.QueryReturnTable(@"SELECT h.MaNV, TenNV = k.TenKH_V, TenBoPhan = bp.TenBoPhan_V, h.MaSoThueCN
 FROM dbo.S13T_HoSoNhanSu h

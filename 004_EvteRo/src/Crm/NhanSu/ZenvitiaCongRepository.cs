@@ -272,7 +272,7 @@ ELSE
         /// <summary>Đọc bảng chi tiết công theo NV (maNV rỗng = tất cả). db khác null thì đọc
         /// với UPDLOCK trên giao dịch đó.</summary>
         public static System.Collections.Generic.Dictionary<string, CongThang> LoadChiTiet(DbExecutor db,
-            int nam, int thang, string maNV)
+            int nam, int thang, string maNV = "")
         {
             var args = new object[] { "@Nam", SqlDbType.Int, nam, "@Thang", SqlDbType.Int, thang,
                 "@MaNV", SqlDbType.NVarChar, maNV ?? "" };
