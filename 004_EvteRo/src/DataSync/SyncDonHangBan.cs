@@ -66,9 +66,9 @@ FROM S04T_DonDatHangBan_Info a WITH(NOLOCK)
                 rows,
                 SyncKhachHang.Self.Collection,
                 reference => reference.MaKH,
-                Reference(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
-                Reference(row => row.MaNVKD, (row, reference) => row.RefNVKD = reference),
-                Reference(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference)).ToList();
+                Reference<RowKhachHang>(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
+                Reference<RowKhachHang>(row => row.MaNVKD, (row, reference) => row.RefNVKD = reference),
+                Reference<RowKhachHang>(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference)).ToList();
 
             // Status captions come from system list entries of type cboTrangThaiCT in the
             // sales-order group, keyed by ListCode.

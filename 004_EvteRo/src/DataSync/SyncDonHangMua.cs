@@ -26,9 +26,9 @@ namespace EvteRo.DataSync
                 rows,
                 SyncKhachHang.Self.Collection,
                 reference => reference.MaKH,
-                Reference(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
-                Reference(row => row.Buyer, (row, reference) => row.RefBuyer = reference),
-                Reference(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference));
+                Reference<RowKhachHang>(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
+                Reference<RowKhachHang>(row => row.Buyer, (row, reference) => row.RefBuyer = reference),
+                Reference<RowKhachHang>(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference));
         }
     }
 }

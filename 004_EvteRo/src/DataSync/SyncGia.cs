@@ -133,7 +133,7 @@ namespace EvteRo.DataSync
             // products exist.
             if (dicGiaItems != null && dicGiaItems.Count>0 && giads != null && giads.Count > 0)
             {
-                var dt = giads.ToDataTable("RowID", "MaBG");//field ko append vô tt
+                var dt = DataUtil.ToDataTable(giads, "RowID", "MaBG");//field ko append vô tt
                 return dt;
             }
 

@@ -32,9 +32,9 @@ FROM S03T_HoaDonMua_INFO a WITH(NOLOCK)
                 rows,
                 SyncKhachHang.Self.Collection,
                 reference => reference.MaKH,
-                Reference(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
-                Reference(row => row.Buyer, (row, reference) => row.RefBuyer = reference),
-                Reference(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference));
+                Reference<RowKhachHang>(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
+                Reference<RowKhachHang>(row => row.Buyer, (row, reference) => row.RefBuyer = reference),
+                Reference<RowKhachHang>(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference));
         }
     }
 }

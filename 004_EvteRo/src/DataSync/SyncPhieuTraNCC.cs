@@ -25,8 +25,8 @@ INNER JOIN " + SyncTableName + " s on a.ID1=s.PID " + GetSqlOffset(ctx);
                 rows,
                 SyncKhachHang.Self.Collection,
                 reference => reference.MaKH,
-                Reference(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
-                Reference(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference));
+                Reference<RowKhachHang>(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
+                Reference<RowKhachHang>(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference));
         }
     }
 }

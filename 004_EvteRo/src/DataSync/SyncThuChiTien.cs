@@ -40,10 +40,10 @@ FROM S05T_ThuChiTien a WITH(NOLOCK)";
                 rows,
                 SyncKhachHang.Self.Collection,
                 reference => reference.MaKH,
-                Reference(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
-                Reference(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference),
-                Reference(row => row.NVKD, (row, reference) => row.RefNVKD = reference),
-                Reference(row => row.MaNV, (row, reference) => row.RefNV = reference));
+                Reference<RowKhachHang>(row => row.MaKH, (row, reference) => row.RefKhachHang = reference),
+                Reference<RowKhachHang>(row => row.MaNVLap, (row, reference) => row.RefNVLap = reference),
+                Reference<RowKhachHang>(row => row.NVKD, (row, reference) => row.RefNVKD = reference),
+                Reference<RowKhachHang>(row => row.MaNV, (row, reference) => row.RefNV = reference));
         }
     }
 }
