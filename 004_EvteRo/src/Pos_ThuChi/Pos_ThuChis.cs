@@ -203,7 +203,10 @@ namespace EvteRo.Pos_ThuChi
         #region Hàng hóa se agrid
 
 
-        public static void TaoPTTienMat_Click(AdaGrid g, SydaraComboBox cboMaKH)
+        public static void TaoPTTienMat_Click(AdaGrid g, SydaraComboBox cboMaKH) => TaoPTTienMat_Click(g, cboMaKH.SelectedValue);
+
+        /// <summary>maKH: khách hàng của hóa đơn HDBH (bộ lọc MaKH của báo cáo).</summary>
+        public static void TaoPTTienMat_Click(AdaGrid g, string maKH)
         {
             string SoPhieuNhap = CoreCols.GetString("SoPhieuNhap", g);
             string loaiCT = CoreCols.GetString("LoaiCT", g);
@@ -212,7 +215,7 @@ namespace EvteRo.Pos_ThuChi
             // the grid row.
             if (CoreCols.Is("HDBH", loaiCT))
             {
-                string MaKH = cboMaKH.SelectedValue;
+                string MaKH = maKH;
                 string SoCT = CoreCols.GetString("SoCT", g);
                 var f = S05F_PhieuThuTien_TCN.FromHDSiThuTM(MaKH, SoCT);
                 TalriRo.MainUI.OpenForm(f);
@@ -231,14 +234,17 @@ namespace EvteRo.Pos_ThuChi
                 }
             }
         }
-        public static void TaoPTNganHang_Click(AdaGrid g, SydaraComboBox cboMaKH)
+        public static void TaoPTNganHang_Click(AdaGrid g, SydaraComboBox cboMaKH) => TaoPTNganHang_Click(g, cboMaKH.SelectedValue);
+
+        /// <summary>maKH: khách hàng của hóa đơn HDBH (bộ lọc MaKH của báo cáo).</summary>
+        public static void TaoPTNganHang_Click(AdaGrid g, string maKH)
         {
             string SoPhieuNhap = CoreCols.GetString("SoPhieuNhap", g);
             string loaiCT = CoreCols.GetString("LoaiCT", g);
             // This uses the same branching as the cash version but opens the bank-receipt form.
             if (CoreCols.Is("HDBH", loaiCT))
             {
-                string MaKH = cboMaKH.SelectedValue;
+                string MaKH = maKH;
                 string SoCT = CoreCols.GetString("SoCT", g);
                 var f = S05F_PhieuThuTien_TCN.FromHDSiThuNH(MaKH, SoCT);
                 TalriRo.MainUI.OpenForm(f);

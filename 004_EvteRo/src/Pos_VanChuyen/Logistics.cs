@@ -398,6 +398,30 @@ namespace EvteRo.Pos_VanChuyen
 
         }
 
+        /// <summary>
+        /// The same checks for a voucher whose code box is a TextEditor.
+        /// </summary>
+        public static string CheckBeforeSave(TextEditor txtID2, SydaraComboBox cboMaKH,
+            SydaraComboBox cboMaKho, DataTable dtItem, DateEditor dtpNgayHT, SydaraComboBox cboMaBG, string LoaiCT = "")
+        {
+            string notify = "";
+            Control ctr = cboMaKH;
+            if (txtID2.IsEmpty)
+                notify += "Chưa nhập mã phiếu.\r\n";
+            string mail = "";
+            if (!txtID2.IsValidNhapMa(ref mail))
+                notify += "Mã phiếu " + mail + "\r\n";
+            if (dtItem.Rows.Count <= 0)
+                notify += "Lưới dữ liệu không có chi tiết.";
+            if (dtpNgayHT.IsEmpty)
+            {
+                notify += "Ngày HT không được để trống.";
+                ctr = dtpNgayHT;
+            }
+            ctr.Focus();
+            return notify;
+        }
+
 
 
         public static DataTable GetCodeName_LenhDieuXe() {
