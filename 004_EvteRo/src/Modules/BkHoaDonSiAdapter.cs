@@ -6,7 +6,6 @@ using TalriRo;
 using TalriRo.DataFuncs;
 using TalriRo.Dynamics;
 using PrineVo;
-using PrineVo.Db;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using EvteRo.BanHang;

@@ -2,7 +2,6 @@ using TalriRo;
 using EvteRo.Modules;
 using PrineVo;
 using PrineVo.Menus;
-using PrineVo.Views.MThues;
 using EvteRo.Pos_GiaCong;
 using EvteRo.PosGiaCong;
 
