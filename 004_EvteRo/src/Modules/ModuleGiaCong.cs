@@ -1,8 +1,7 @@
 using TalriRo;
-using TalriRoSale.Modules;
+using EvteRo.Modules;
 using PrineVo;
 using PrineVo.Menus;
-using PrineVo.Views.MThues;
 using EvteRo.Pos_GiaCong;
 using EvteRo.PosGiaCong;
 

@@ -136,6 +136,17 @@ namespace EvteRo.Pos_ThuChi
             return r;
         }
 
+        /// <summary>
+        /// Hình thức thanh toán lưu trên phiếu ID1; khi chưa có phiếu (ID1 rỗng hoặc không tìm
+        /// thấy) thì trả hinhThuc truyền vào.
+        /// </summary>
+        public static string GetHTTTForID1(string hinhThuc, string ID1)
+        {
+            if (string.IsNullOrEmpty(ID1)) return hinhThuc;
+            DataTable dt = Db.QueryReturnTable("SELECT top 1 HinhThuc FROM S05T_ThuChiTien where ID1 = @ID1", "@ID1", SqlDbType.NVarChar, ID1);
+            return dt.Rows.Count > 0 ? CoreCols.GetString("HinhThuc", dt.Rows[0]) : hinhThuc;
+        }
+
         public static bool PhieuThuDaCanTru(string ID1)
         {
             object val = Db.QueryScalar("SELECT count(*)  FROM dbo.S05T_ThuChiTien_CTDC WHERE TrangThai = 0 AND ID1PT = @ID1", "@ID1", SqlDbType.NVarChar, ID1);
@@ -192,7 +203,10 @@ namespace EvteRo.Pos_ThuChi
         #region Hàng hóa se agrid
 
 
-        public static void TaoPTTienMat_Click(AdaGrid g, SydaraComboBox cboMaKH)
+        public static void TaoPTTienMat_Click(AdaGrid g, SydaraComboBox cboMaKH) => TaoPTTienMat_Click(g, cboMaKH.SelectedValue);
+
+        /// <summary>maKH: khách hàng của hóa đơn HDBH (bộ lọc MaKH của báo cáo).</summary>
+        public static void TaoPTTienMat_Click(AdaGrid g, string maKH)
         {
             string SoPhieuNhap = CoreCols.GetString("SoPhieuNhap", g);
             string loaiCT = CoreCols.GetString("LoaiCT", g);
@@ -201,7 +215,7 @@ namespace EvteRo.Pos_ThuChi
             // the grid row.
             if (CoreCols.Is("HDBH", loaiCT))
             {
-                string MaKH = cboMaKH.SelectedValue;
+                string MaKH = maKH;
                 string SoCT = CoreCols.GetString("SoCT", g);
                 var f = S05F_PhieuThuTien_TCN.FromHDSiThuTM(MaKH, SoCT);
                 TalriRo.MainUI.OpenForm(f);
@@ -220,14 +234,17 @@ namespace EvteRo.Pos_ThuChi
                 }
             }
         }
-        public static void TaoPTNganHang_Click(AdaGrid g, SydaraComboBox cboMaKH)
+        public static void TaoPTNganHang_Click(AdaGrid g, SydaraComboBox cboMaKH) => TaoPTNganHang_Click(g, cboMaKH.SelectedValue);
+
+        /// <summary>maKH: khách hàng của hóa đơn HDBH (bộ lọc MaKH của báo cáo).</summary>
+        public static void TaoPTNganHang_Click(AdaGrid g, string maKH)
         {
             string SoPhieuNhap = CoreCols.GetString("SoPhieuNhap", g);
             string loaiCT = CoreCols.GetString("LoaiCT", g);
             // This uses the same branching as the cash version but opens the bank-receipt form.
             if (CoreCols.Is("HDBH", loaiCT))
             {
-                string MaKH = cboMaKH.SelectedValue;
+                string MaKH = maKH;
                 string SoCT = CoreCols.GetString("SoCT", g);
                 var f = S05F_PhieuThuTien_TCN.FromHDSiThuNH(MaKH, SoCT);
                 TalriRo.MainUI.OpenForm(f);

@@ -3,14 +3,11 @@ using System.Data;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using TalriRo;
-using TalriRo.DataSets;
 using static TalriRo.Utils;
 using WelteRex;
 using PrineVo;
-using PrineVo.Context;
 using PrineVo.Controls;
 using PrineVo.Core.DataFuncs;
-using PrineVo.Core.Ops;
 using PrineVo.Forms;
 using PrineVo.Reports;
 using static PrineVo.Views;
@@ -344,7 +341,8 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 			if (num == 0)
 				num = 2;
 		}
-		if (!txtID2.IsValidNhapMa(out var msgMa))
+		string msgMa = "";
+		if (!txtID2.IsValidNhapMa(ref msgMa))
 		{
 			text = text + "Mã phiếu " + msgMa + "\r\n";
 			if (num == 0)
