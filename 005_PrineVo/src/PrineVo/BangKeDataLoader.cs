@@ -38,6 +38,11 @@ namespace PrineVo
         public const int StreamingThreshold = 50000;
 
         /// <summary>
+        /// Most rows a list keeps in its grid; past it the user is pointed to Excel export.
+        /// </summary>
+        public const int MaxLocalRows = StreamingThreshold;
+
+        /// <summary>
         /// Changes the caller's list in place, and the returned plan keeps that same list. Page
         /// parameters are removed here because Load adds them per request.
         /// </summary>

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 
-using WinFormUI.Common;
 
 namespace PrineVo {
 	public static class GlobalEnv {

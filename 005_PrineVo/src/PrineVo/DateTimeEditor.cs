@@ -5,13 +5,10 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using SydaraAdo;
-using SydaraAdo.Commons;
-using SydaraAdo.Tuples;
+using SydaraDropdown = PrineVo.Custom.SydaraDropdown;
 using TalriRo;
 using PrineVo.Controls;
 using PrineVo.Custom;
-using SydaraForm;
 using FontAwesome.Sharp;
 
 namespace PrineVo

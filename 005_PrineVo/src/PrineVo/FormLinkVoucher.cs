@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using static TalriRo.DataUtil;
+using static PrineVo.DataUtil;
 
 
 namespace PrineVo
@@ -161,11 +161,11 @@ namespace PrineVo
 
             if (Multiple)
             {
-                AddColumn(dtItem, "Chon", typeof(bool)).SetOrdinal(0);
+                dtItem.AddColumn("Chon", typeof(bool)).SetOrdinal(0);
             }
-            AddColumn(dtItem, "FID1", typeof(string));
-            AddColumn(dtItem, "FID2", typeof(string));
-            AddColumn(dtItem, "FLOAI", typeof(string));
+            dtItem.AddColumn("FID1", typeof(string));
+            dtItem.AddColumn("FID2", typeof(string));
+            dtItem.AddColumn("FLOAI", typeof(string));
             // Every row carries the same source ids and type so Apply can copy them into each link
             // row.
             foreach (DataRow dr in dtItem.Rows)

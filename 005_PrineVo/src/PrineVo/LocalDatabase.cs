@@ -115,7 +115,7 @@ namespace PrineVo
                     {
                         log.Error("Failed to load cache file {0}, {1}", CacheFile, e.Message);
                         //Delete broken file
-                        LocalDbs.DeleteFile();
+                        LocalDbs.DeleteFile(CacheFile);
                     }
 
                     // This runs on both paths, reopening the rebuilt file or creating a fresh one

@@ -71,5 +71,13 @@ namespace PrineVo
         {
             TalriRo.Utils.File.DeleteFolder(Path.Combine(CacheDir, DbConfig.Database));
         }
+
+        /// <summary>
+        /// Deletes one cache file, e.g. a broken one, so the next open starts a fresh file.
+        /// </summary>
+        public static void DeleteFile(string file)
+        {
+            if (!string.IsNullOrEmpty(file)) TalriRo.Utils.File.Delete(file);
+        }
     }
 }

@@ -20,9 +20,14 @@ namespace PrineVo
         /// <summary>
         /// Intentionally does nothing for this adapter.
         /// </summary>
-        public override void Sync(SyncContext ctx)
+        protected override void DoSync()
         {
 
+        }
+
+        public override string GetSyncSql(SyncContext ctx)
+        {
+            return "";
         }
     }
 
@@ -55,6 +60,13 @@ namespace PrineVo
             Format = attr.Format;
             ColSize = attr.Size;
             Visible = attr.Visible;
+        }
+        /// <summary>
+        /// As above; a column whose attribute names none takes the property's name.
+        /// </summary>
+        public LookupColumnItem(System.Reflection.PropertyInfo prop, LookupColumnAttribute attr) : this(attr)
+        {
+            if (string.IsNullOrEmpty(ColName)) ColName = prop?.Name;
         }
         public int DisplayIndex { get; set; }
         public string ColName { get; set; }

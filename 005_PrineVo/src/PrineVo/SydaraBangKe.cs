@@ -527,7 +527,7 @@ namespace PrineVo
             pluginHost.Attach(
                 this,
                 ctmMenuMore,
-                () => ViewProvider.Instance?.Plugin?.LoadBangKePlugins(),
+                () => ViewProvider.Instance?.Plugin?.LoadBangKePlugins().AsFormPlugins(),
                 ActionArgs.Form(this).Build(),
                 () => ActionArgs.Form(this).Build(),
                 null,

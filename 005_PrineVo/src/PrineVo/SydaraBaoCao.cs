@@ -466,7 +466,7 @@ namespace PrineVo
                     _filterManager?.RefreshFilterButtonVisibility();
                     btnPreview.Visible = ShowMode == ReportShowMode.PrintPreview;
                     DoSetPramValue();
-                    IDictionary<string, Models.ButtonEvent> events = formLoader?.Events;
+                    IDictionary<string, ButtonEvent> events = formLoader?.Events;
                     if (events != null && events.Count > 0)
                     {
                         UIBuilder.LoadMenuMore(this, ctmMenuMore, events.Values, BuildActionArgs);
@@ -523,7 +523,7 @@ namespace PrineVo
             pluginHost.Attach(
                 this,
                 ctmMenuMore,
-                () => Forms.ViewProvider.Instance?.Plugin?.LoadBaoCaoPlugins(),
+                () => Forms.ViewProvider.Instance?.Plugin?.LoadBaoCaoPlugins().AsFormPlugins(),
                 FormBaoCaoArgs.Form(this).Build(),
                 () => FormBaoCaoArgs.Form(this).Build());
         }

@@ -2,7 +2,6 @@ using TalriRo;
 using PrineVo.Controls.Dropdown;
 using PrineVo.Custom.SydaraDropdown;
 using PrineVo.Forms;
-using AutoCompleteTextBox.Editors;
 using FontAwesome.Sharp;
 using MetroFramework.Controls;
 using NLog;
