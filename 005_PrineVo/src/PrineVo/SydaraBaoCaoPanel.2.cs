@@ -14,6 +14,7 @@ namespace PrineVo
 {
     public partial class SydaraBaoCaoPanel : SydaraPanel, IModuleScreen
     {
+        private static readonly NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
         Control activeBtn;
         /// <summary>
         /// Keyword checks run in order and the first match wins, so a title containing both "chi
