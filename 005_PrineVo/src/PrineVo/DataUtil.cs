@@ -652,6 +652,14 @@ namespace PrineVo
 			return list;
 		}
 
+		/// <summary>
+		/// The cell as text, read as CoreCols.GetString does: "" for a null row or empty cell.
+		/// </summary>
+		public static string GetString(this DataRow row, string col)
+		{
+			return CoreCols.GetString(col, row);
+		}
+
 		public static DataColumn AddColumn(this DataTable dt, string colName, Type t = null)
 		{
 			DataColumn res;

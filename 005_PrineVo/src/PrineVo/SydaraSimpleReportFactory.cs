@@ -45,9 +45,9 @@ namespace PrineVo
         }
 
         public static ScreenItem Register(SydaraModType mod,
-            List<ActionItem> topItems = null,
-            List<ActionItem> bottomItems = null,
-            List<ActionItem> rightItems = null)
+            List<Controls.Panel.Model.ActionItem> topItems = null,
+            List<Controls.Panel.Model.ActionItem> bottomItems = null,
+            List<Controls.Panel.Model.ActionItem> rightItems = null)
         {
             var name = mod.ToString();
             var item = new ScreenItem(name, topItems, bottomItems, rightItems);
@@ -66,11 +66,11 @@ namespace PrineVo
 
     public static class BaoCao
     {
-        public static ActionItem Item(string name)
+        public static Controls.Panel.Model.ActionItem Item(string name)
         {
             // The form is created lazily each time the action runs, so every click opens a new
             // report instance.
-            return ActionItem.Of(name, () => Of(name));
+            return Controls.Panel.Model.ActionItem.Of(name, () => Of(name));
         }
 
         public static SydaraFormBaoCao Of(string name)
