@@ -31,7 +31,7 @@ namespace PrineVo
             return PrineVo.Forms.FlatGridForms.CreateBaoCao(this);
         }
 
-        public System.Windows.Forms.Form CreateForm(Action<FormSetParam> setParamValue)
+        public System.Windows.Forms.Form CreateForm(Action<PrineVo.Forms.FormSetParam> setParamValue)
         {
             return PrineVo.Forms.FlatGridForms.CreateBaoCao(this, setParamValue);
         }

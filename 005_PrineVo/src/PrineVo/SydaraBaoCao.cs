@@ -48,7 +48,7 @@ namespace PrineVo
         private Task _activeLoadTask = Task.CompletedTask;
         private FlowLayoutPanel pnlSummaryBlocks;
         private readonly List<SydaraCardTitle> summaryCards = new List<SydaraCardTitle>();
-        public Action<FormSetParam> SetParamValue;
+        public Action<PrineVo.Forms.FormSetParam> SetParamValue;
         private readonly Dictionary<string, object> _initialParameterValues = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private bool _initialParametersCaptured;
         public SydaraDateRangeEditorStartValue dtpTuNgay { get; set; }
@@ -234,7 +234,7 @@ namespace PrineVo
                 txtTimKiem, dtpNgay, pnlFilter, true);
             ExportTaskManager.Instance.AttachExportContextMenu(btnShowExportProgress);
         }
-        public SydaraBaoCao(BaoCaoLoader loader, Action<FormSetParam> setParamValue = null)
+        public SydaraBaoCao(BaoCaoLoader loader, Action<PrineVo.Forms.FormSetParam> setParamValue = null)
             : this()
         {
             formLoader = loader;
@@ -261,7 +261,7 @@ namespace PrineVo
 
             try
             {
-                SetParamValue(new FormSetParam((field, value) =>
+                SetParamValue(new PrineVo.Forms.FormSetParam((field, value) =>
                 {
                     if (string.IsNullOrWhiteSpace(field)) return;
 

@@ -43,7 +43,7 @@ public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm
     #endregion
 
     // Events
-    public Action<FormSetParam> SetParamValue;
+    public Action<PrineVo.Forms.FormSetParam> SetParamValue;
 
     #region Constructors
     public SydaraFormBaoCao()
@@ -149,7 +149,7 @@ public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm
         Name = formLoader.FormName;
     }
 
-    public SydaraFormBaoCao(BaoCaoLoader loader, Action<FormSetParam> setParamValue) : this(loader)
+    public SydaraFormBaoCao(BaoCaoLoader loader, Action<PrineVo.Forms.FormSetParam> setParamValue) : this(loader)
     {
         SetParamValue = setParamValue;
         CaptureInitialParameterValues();
