@@ -19,7 +19,7 @@ namespace PrineVo;
 /// Advanced Report Form with configuration-driven design
 /// Features: Filtering, Sorting, Summary Cards, Export, Print, Drill-down
 /// </summary>
-public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm
+public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm, IBaoCaoForm
 {
     protected void LogError(Exception ex)
     {
@@ -30,6 +30,27 @@ public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm
     public SydaraDateRangeEditorStartValue dtpTuNgay { get; set; }
     public SydaraDateRangeEditorEndValue dtpDenNgay { get; set; }
     public ReportFilterManager FilterManager => _filterManager;
+    IGridData IBaoCaoForm.Grid => g;
+    DateTime IBaoCaoForm.TuNgay => dtpTuNgay.Value;
+    DateTime IBaoCaoForm.DenNgay => dtpDenNgay.Value;
+
+    /// <summary>
+    /// Looks among the form's own controls first, then in the filter panels.
+    /// </summary>
+    public Control FindControl(string controlName)
+    {
+        if (string.IsNullOrEmpty(controlName)) return null;
+        Control control = Controls.Find(controlName, true).FirstOrDefault();
+        return control ?? _filterManager?.FindControl(controlName);
+    }
+
+    /// <summary>
+    /// Runs the filter button again, so the report reloads with the current filters.
+    /// </summary>
+    public void ReloadData()
+    {
+        if (btnF6.Enabled) btnF6.PerformClick();
+    }
 
     #region PROPERTIES
     // Report configuration
@@ -71,7 +92,7 @@ public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm
             txtTimKiem,
             dtpNgay,
             pnlFilter,
-            showDateRange: true);
+            true);
     }
 
     public void EnsureFilterPanelReady()
@@ -187,7 +208,7 @@ public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm
                     txtTimKiem,
                     dtpNgay,
                     pnlFilter,
-                    showDateRange: true);
+                    true);
             }
 
             if (Report != null)
@@ -747,9 +768,9 @@ public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm
                     previousBatchMilliseconds = streamStopwatch.Elapsed.TotalMilliseconds;
                     executor.StreamTable(
                         report.StoreName,
-                        batchSize: 200,
-                        commandTimeout: 1000,
-                        batchAction: batch =>
+                        200,
+                        1000,
+                        batch =>
                         {
                             cancellationToken.ThrowIfCancellationRequested();
                             // Throwing from the batch callback ends the stream once a newer
