@@ -98,7 +98,7 @@ namespace PrineVo
             flpTRight?.SuspendLayout();
             try
             {
-                Entity.SetView(this);
+                Entity.SetView(this, null);
 
                 ctmSettingActions.OnAudit = () =>
                 {

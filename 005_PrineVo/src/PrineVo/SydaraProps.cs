@@ -25,7 +25,7 @@ namespace PrineVo
         {
             // Copies the grid and F6 button from the form into the builder, so the args point at
             // the same controls as the form.
-            return new BKeArgsBuilder().form(form).g(form.g).btnF6(form.btnF6);
+            return new BKeArgsBuilder().form(form).g(form.g);
         }
     }
 

@@ -19,7 +19,7 @@ namespace PrineVo
 
         public static void ClearCache()
         {
-            SyncConfig.ClearCache();
+            SyncConfig.Self.ClearCache();
         }
 
         public static string GetValue(string MaThamSo, string def = "")

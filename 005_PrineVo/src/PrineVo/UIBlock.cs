@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PrineVo.Controls.Loading;
+using PrineVo.Controls;
 using static PrineVo.Views;
 using PrineVo.Properties;
 using TalriRo;
