@@ -251,6 +251,14 @@ namespace PrineVo
         public bool ReadOnly { get { return !AllowEdit; } set { AllowEdit = !value; } }
 
         /// <summary>
+        /// True keeps the editor out of the form's view/edit switching (UIForms.IsIgnore), so it
+        /// stays as it is set, e.g. a filter box on a read-only form.
+        /// </summary>
+        [DefaultValue(false)]
+        [Category("Behavior")]
+        public bool IgnoreFormMode { get; set; }
+
+        /// <summary>
         /// Nhãn bên trái true thường false nhãn nằm dưới cái này chỉ làm DataColumn với nhãn
         /// </summary>
         [DefaultValue(false)]

@@ -20,6 +20,11 @@ namespace PrineVo
             return new ButtonEventContext() { Sender = btn };
         }
 
+        /// <summary>
+        /// For handlers run from a menu item rather than a button: Sender stays null.
+        /// </summary>
+        public static ButtonEventContext Context() => Context(null);
+
 
         /// <summary>
         /// Name is taken as given here, unlike the overloads that build it from the caption.

@@ -41,6 +41,21 @@ namespace PrineVo {
 		/// Captured once when the type loads, so attaching a debugger later does not change it.
 		/// </summary>
 		public static bool Debug = System.Diagnostics.Debugger.IsAttached;
+
+		/// <summary>
+		/// The interface languages: which one the designer captions are written in.
+		/// </summary>
+		public static readonly LanguageSet Languages = new LanguageSet();
+	}
+
+	public class LanguageSet {
+		/// <summary>
+		/// True for the language of the designer captions (GlobalRequest.DefaultLange, "v"),
+		/// ignoring case; an empty code counts as that language.
+		/// </summary>
+		public bool IsDefaultLang(string lang) {
+			return string.IsNullOrEmpty(lang) || string.Equals(lang, GlobalRequest.Request.DefaultLange, System.StringComparison.OrdinalIgnoreCase);
+		}
 	}
 	public class CurrentSetting {
 	}

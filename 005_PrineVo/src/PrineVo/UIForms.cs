@@ -1048,7 +1048,7 @@ where FormID = @FormID", "@FormID", SqlDbType.BigInt, formId);
         public static void DoEnableControl(Control ctrl, bool enable)
         {
             // Buttons with an icon are never disabled here.
-            if (ctrl is NormalButton && ((NormalButton)ctrl).Kind != IconChar.None)
+            if (ctrl is NormalButton && ((NormalButton)ctrl).Kind != ButtonKind.None)
                 return; //explicitly allow button with icon
 
             var tag = ctrl.Tag == null ? "" : ctrl.Tag.ToString().ToLower();
