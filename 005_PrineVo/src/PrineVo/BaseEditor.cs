@@ -259,6 +259,17 @@ namespace PrineVo
         public bool IgnoreFormMode { get; set; }
 
         /// <summary>
+        /// Code and caption a copy of this editor's value takes; false when there is nothing to
+        /// copy. Here both are the value as text; lookup editors give their code and name.
+        /// </summary>
+        protected internal virtual bool TryGetCopyValues(out string code, out string name)
+        {
+            code = System.Convert.ToString(GetValue()) ?? "";
+            name = code;
+            return code.Length > 0;
+        }
+
+        /// <summary>
         /// Nhãn bên trái true thường false nhãn nằm dưới cái này chỉ làm DataColumn với nhãn
         /// </summary>
         [DefaultValue(false)]
