@@ -251,6 +251,25 @@ namespace PrineVo
         public bool ReadOnly { get { return !AllowEdit; } set { AllowEdit = !value; } }
 
         /// <summary>
+        /// True keeps the editor out of the form's view/edit switching (UIForms.IsIgnore), so it
+        /// stays as it is set, e.g. a filter box on a read-only form.
+        /// </summary>
+        [DefaultValue(false)]
+        [Category("Behavior")]
+        public bool IgnoreFormMode { get; set; }
+
+        /// <summary>
+        /// Code and caption a copy of this editor's value takes; false when there is nothing to
+        /// copy. Here both are the value as text; lookup editors give their code and name.
+        /// </summary>
+        protected internal virtual bool TryGetCopyValues(out string code, out string name)
+        {
+            code = System.Convert.ToString(GetValue()) ?? "";
+            name = code;
+            return code.Length > 0;
+        }
+
+        /// <summary>
         /// Nhãn bên trái true thường false nhãn nằm dưới cái này chỉ làm DataColumn với nhãn
         /// </summary>
         [DefaultValue(false)]

@@ -48,7 +48,7 @@ namespace PrineVo
         private Task _activeLoadTask = Task.CompletedTask;
         private FlowLayoutPanel pnlSummaryBlocks;
         private readonly List<SydaraCardTitle> summaryCards = new List<SydaraCardTitle>();
-        public Action<FormSetParam> SetParamValue;
+        public Action<PrineVo.Forms.FormSetParam> SetParamValue;
         private readonly Dictionary<string, object> _initialParameterValues = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private bool _initialParametersCaptured;
         public SydaraDateRangeEditorStartValue dtpTuNgay { get; set; }
@@ -234,7 +234,7 @@ namespace PrineVo
                 txtTimKiem, dtpNgay, pnlFilter, true);
             ExportTaskManager.Instance.AttachExportContextMenu(btnShowExportProgress);
         }
-        public SydaraBaoCao(BaoCaoLoader loader, Action<FormSetParam> setParamValue = null)
+        public SydaraBaoCao(BaoCaoLoader loader, Action<PrineVo.Forms.FormSetParam> setParamValue = null)
             : this()
         {
             formLoader = loader;
@@ -261,7 +261,7 @@ namespace PrineVo
 
             try
             {
-                SetParamValue(new FormSetParam((field, value) =>
+                SetParamValue(new PrineVo.Forms.FormSetParam((field, value) =>
                 {
                     if (string.IsNullOrWhiteSpace(field)) return;
 
@@ -466,7 +466,7 @@ namespace PrineVo
                     _filterManager?.RefreshFilterButtonVisibility();
                     btnPreview.Visible = ShowMode == ReportShowMode.PrintPreview;
                     DoSetPramValue();
-                    IDictionary<string, Models.ButtonEvent> events = formLoader?.Events;
+                    IDictionary<string, ButtonEvent> events = formLoader?.Events;
                     if (events != null && events.Count > 0)
                     {
                         UIBuilder.LoadMenuMore(this, ctmMenuMore, events.Values, BuildActionArgs);
@@ -523,7 +523,7 @@ namespace PrineVo
             pluginHost.Attach(
                 this,
                 ctmMenuMore,
-                () => Forms.ViewProvider.Instance?.Plugin?.LoadBaoCaoPlugins(),
+                () => Forms.ViewProvider.Instance?.Plugin?.LoadBaoCaoPlugins().AsFormPlugins(),
                 FormBaoCaoArgs.Form(this).Build(),
                 () => FormBaoCaoArgs.Form(this).Build());
         }
