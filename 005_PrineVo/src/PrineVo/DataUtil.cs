@@ -529,7 +529,7 @@ namespace PrineVo
 
 
 
-		public static List<object> GetColumnValues(DataTable dt, string columnName)
+		public static List<object> GetColumnValues(this DataTable dt, string columnName)
 		{
 			List<object> list = new List<object>();
 			if (dt == null)

@@ -1,6 +1,6 @@
 using PrineVo;
 using PrineVo.DbSql;
-using PrineVo.I18n;
+using static PrineVo.I18n;
 using Dapper;
 using NLog;
 using System;
@@ -909,7 +909,7 @@ namespace WelteRex
             SELECT {columns} FROM @data";
             // dbo.{tableName} is the table type CreateTableType builds. The timeout defaults to
             // 300 s.
-            PrineVo.DbSql.SqlMapper.Execute(Connection, sql, new { data = dataTable.AsTableValuedParameter("dbo." + tableName) }, Transaction, CommandTimeout ?? 300);
+            Dapper.SqlMapper.Execute(Connection, sql, new { data = dataTable.AsTableValuedParameter("dbo." + tableName) }, Transaction, CommandTimeout ?? 300);
         }
 
         public void Update(string tableName, string idField, DataTable table)
@@ -945,7 +945,7 @@ namespace WelteRex
 FROM {tableName} t
 JOIN @data s ON t.{idField} = s.[{idField}]";
 
-            PrineVo.DbSql.SqlMapper.Execute(Connection, sql, new { data = dataTable.AsTableValuedParameter("dbo." + tableName) }, Transaction, CommandTimeout ?? 300);
+            Dapper.SqlMapper.Execute(Connection, sql, new { data = dataTable.AsTableValuedParameter("dbo." + tableName) }, Transaction, CommandTimeout ?? 300);
         }
 
         public void Merge(string tableName, string idField, DataTable table)
@@ -1000,7 +1000,7 @@ VALUES
 (
 {src}
 );";
-            PrineVo.DbSql.SqlMapper.Execute(Connection,
+            Dapper.SqlMapper.Execute(Connection,
             sql, new { data = dataTable.AsTableValuedParameter("dbo." + tableName) }, Transaction, CommandTimeout ?? 300);
         }
 
