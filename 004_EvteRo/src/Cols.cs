@@ -5,7 +5,7 @@ namespace EvteRo
     /// looked up in DataTables, so for an Excel import it must also equal the sheet's header text.
     /// Changing a value turns lookups into silent misses rather than compile errors.
     /// </summary>
-    public static class Cols
+    public static partial class Cols
     {
         public static readonly string TrangThaiCT = "TrangThaiCT";
 
@@ -309,5 +309,171 @@ namespace EvteRo
         public static readonly string ThanhTienCP = "ThanhTienCP";
 
         public static readonly string ThanhTienDV = "ThanhTienDV";
+
+        public static readonly string CKGiaBan = "CKGiaBan";
+
+        public static readonly string Cao = "Cao";
+
+        public static readonly string ChiPhi = "ChiPhi";
+
+        public static readonly string Dai = "Dai";
+
+        public static readonly string DienGiai = "DienGiai";
+
+        public static readonly string DonGiaGC = "DonGiaGC";
+
+        public static readonly string DonGiaTX = "DonGiaTX";
+
+        public static readonly string Field1 = "Field1";
+
+        public static readonly string Field2 = "Field2";
+
+        public static readonly string Field4 = "Field4";
+
+        public static readonly string GiaBanLe = "GiaBanLe";
+
+        public static readonly string HSDVTCB = "HSDVTCB";
+
+        public static readonly string ID1Reft = "ID1Reft";
+
+        public static readonly string ID2Reft = "ID2Reft";
+
+        public static readonly string KhoNhap = "KhoNhap";
+
+        public static readonly string KhoiLuongM = "KhoiLuongM";
+
+        public static readonly string KhoiLuongM2 = "KhoiLuongM2";
+
+        public static readonly string KhoiLuongM3 = "KhoiLuongM3";
+
+        public static readonly string LSCLai = "LSCLai";
+
+        public static readonly string MaCNBP = "MaCNBP";
+
+        public static readonly string MaKhoN = "MaKhoN";
+
+        public static readonly string MaKhoX = "MaKhoX";
+
+        public static readonly string MaNVLap = "MaNVLap";
+
+        public static readonly string MaPhieu2 = "MaPhieu2";
+
+        public static readonly string MaTien = "MaTien";
+
+        public static readonly string MaXe = "MaXe";
+
+        public static readonly string NVKD = "NVKD";
+
+        public static readonly string NVLP = "NVLP";
+
+        public static readonly string NgayGiao = "NgayGiao";
+
+        public static readonly string NgayXuatKho = "NgayXuatKho";
+
+        public static readonly string NgayXuatXuong = "NgayXuatXuong";
+
+        public static readonly string Nhom = "Nhom";
+
+        public static readonly string NoiDungGiayTo = "NoiDungGiayTo";
+
+        public static readonly string Num1 = "Num1";
+
+        public static readonly string Num2 = "Num2";
+
+        public static readonly string Num3 = "Num3";
+
+        public static readonly string Num4 = "Num4";
+
+        public static readonly string Num5 = "Num5";
+
+        public static readonly string QuyCach = "QuyCach";
+
+        public static readonly string QuyTrinhSX = "QuyTrinhSX";
+
+        public static readonly string SLN = "SLN";
+
+        public static readonly string SLX = "SLX";
+
+        public static readonly string SalesChannelID = "SalesChannelID";
+
+        public static readonly string SalesOriginID = "SalesOriginID";
+
+        public static readonly string SalesSegmentID = "SalesSegmentID";
+
+        public static readonly string SalesSupervisorID = "SalesSupervisorID";
+
+        public static readonly string SoCauKien = "SoCauKien";
+
+        public static readonly string SoLuongCG = "SoLuongCG";
+
+        public static readonly string SoLuongDaSX = "SoLuongDaSX";
+
+        public static readonly string SoLuongGC = "SoLuongGC";
+
+        public static readonly string SoNgayTT = "SoNgayTT";
+
+        public static readonly string TenHD = "TenHD";
+
+        public static readonly string TenKH_V = "TenKH_V";
+
+        public static readonly string TenNVGH = "TenNVGH";
+
+        public static readonly string TenNVKD = "TenNVKD";
+
+        public static readonly string TenNVLap = "TenNVLap";
+
+        public static readonly string TienBangChu = "TienBangChu";
+
+        public static readonly string TienCKInfo = "TienCKInfo";
+
+        public static readonly string TienCKMaster = "TienCKMaster";
+
+        public static readonly string TienPhaiThu = "TienPhaiThu";
+
+        public static readonly string TienPhaiThuBangChu = "TienPhaiThuBangChu";
+
+        public static readonly string TienPhaiTra2BangChu = "TienPhaiTra2BangChu";
+
+        public static readonly string TienThue = "TienThue";
+
+        public static readonly string TongTien = "TongTien";
+
+        public static readonly string TongTienBangChu = "TongTienBangChu";
+
+        public static readonly string TongTienCoNoCu = "TongTienCoNoCu";
+
+        public static readonly string TongTienCoNoCuBangChu = "TongTienCoNoCuBangChu";
+
+        public static readonly string TongTienPhaiTra = "TongTienPhaiTra";
+
+        public static readonly string TongTienPhaiTra2 = "TongTienPhaiTra2";
+
+        public static readonly string TyGia = "TyGia";
+
+        public static readonly string TyleThue = "TyleThue";
+
+        public static readonly string MoHinhgia = "MoHinhGia";
+
+        /// <summary>
+        /// Id, Id1 and Id2 spell the key columns ID, ID1 and ID2 (DataTable column lookups ignore
+        /// case).
+        /// </summary>
+        public static readonly string Id = "ID";
+
+        public static readonly string Id1 = "ID1";
+
+        public static readonly string Id2 = "ID2";
+
+        /// <summary>
+        /// Header texts of the quotation / settlement sheets (compared with Is, which ignores case
+        /// and surrounding spaces).
+        /// </summary>
+        public static readonly string ĐộDai = "Độ Dài";
+
+        public static readonly string ĐộRong = "Độ Rộng";
+
+        public static readonly string ĐộDay = "Độ Dày";
+
+        public static readonly string ĐơnViTính = "Đơn Vị Tính";
     }
 }

@@ -600,6 +600,22 @@ namespace EvteRo
         /// Sử dụng cách sửa của phân hệ ERP cho HDSi
         /// </summary>
         public static bool BKHDSiBulkUpdateHoaDon { get { return ThamSoHeThong.GetBool("BKHDSiBulkUpdateHoaDon", false); } }
+        /// <summary>
+        /// Sản xuất kính: the production menus show the glass entries instead of the general ones
+        /// </summary>
+        public static bool SXKinh { get { return ThamSoHeThong.GetBool("SXKinh", false); } }
+        /// <summary>
+        /// Quản lý nhân sự (HRM menus)
+        /// </summary>
+        public static bool HRM { get { return ThamSoHeThong.GetBool("HRM", false); } }
+        /// <summary>
+        /// Xuất dữ liệu gia công CNC
+        /// </summary>
+        public static bool ExportDataCNC { get { return ThamSoHeThong.GetBool("ExportDataCNC", false); } }
+        /// <summary>
+        /// Mã hàng mang theo các cột mô tả khi chọn vào chứng từ
+        /// </summary>
+        public static bool BindItems { get { return ThamSoHeThong.GetBool("BindItems", false); } }
 
 
 
