@@ -1,6 +1,11 @@
 // ColNames, ValColumns, TableNames, MenuKey: name-constant classes of the POS screens. Nothing in
 // the first commit defines them; written from their callers (document forms, lookup handlers): each
 // value is the literal column, table or menu name, so `nameof(MenuKey.X)` and `MenuKey.X` agree.
+// Col, Tbl and Tables are the short names some screens use for Cols and TableNames.
+global using Col = EvteRo.Cols;
+global using Tbl = EvteRo.TableNames;
+global using Tables = EvteRo.TableNames;
+
 namespace EvteRo
 {
     /// <summary>
@@ -46,6 +51,14 @@ namespace EvteRo
     {
         public const string S03T_HoaDonMua_INFO = "S03T_HoaDonMua_INFO";
         public const string S03T_HoaDonMua_ITEM = "S03T_HoaDonMua_ITEM";
+        public const string S03T_DonDatHangMua_ITEM = "S03T_DonDatHangMua_ITEM";
+        public const string S04T_DonDatHangBan_INFO = "S04T_DonDatHangBan_INFO";
+        public const string S04T_DonDatHangBan_ITEM = "S04T_DonDatHangBan_ITEM";
+        public const string S04T_HOADONBAN_INFO = "S04T_HOADONBAN_INFO";
+        public const string S04T_HOADONBAN_ITEM = "S04T_HOADONBAN_ITEM";
+        public const string S10T_SoHangHoa = "S10T_SoHangHoa";
+        public const string S00T_MauSac = "S00T_MauSac";
+        public const string S00T_Size = "S00T_Size";
     }
 
     /// <summary>
