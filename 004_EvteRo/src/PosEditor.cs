@@ -4,6 +4,8 @@
 // that holds the list (EvteRo.Lookup.Handlers), or forwards to the helper that already does it.
 using System;
 using System.Data;
+using System.Windows.Forms;
+using TalriRo;
 using PrineVo;
 using EvteRo.DataSync;
 using EvteRo.Lookup.Handlers;
@@ -56,7 +58,74 @@ namespace EvteRo
         public static void ComboGrid_MaHangGiaBan(FlatGrid g, Action<DataRow> onSelectedRow)
             => g.RegisterComboEditor(Cols.MaBienThe, nameof(LookupGridHangHoaBan), null, onSelectedRow);
 
+        /// <summary>
+        /// The lot column (SoLot) of a processing voucher lists the lots of the item in the
+        /// processing warehouse (GC_KHONL); onStartEdit sets the row's item and warehouse each time
+        /// the cell opens. A contract combo, when given, also filters the lots and reloads them when
+        /// the contract changes. Picking a lot fills its id, expiry, cost and dimensions.
+        /// </summary>
+        public static void ComboGrid_LotDateFromLenh(AdaGrid g, Action<FlatGridComboEditor> onStartEdit, SydaraComboBox cboMaHopDong = null)
+        {
+            FlatGridComboEditor editor = null;
+            editor = g.RegisterComboGrid(Cols.SoLot, ed =>
+            {
+                ed.AddStore("S08S_GetLotDateMaHang");
+                ed.AddParams("@MaKho", SqlDbType.NVarChar, PosThietLap.GC_KHONL)
+                  .AddParams("@MaHang", SqlDbType.NVarChar, "");
+                if (cboMaHopDong != null)
+                    ed.AddParams("@MaHopDong", SqlDbType.NVarChar, cboMaHopDong);
+                ed.ValueColumnName = Cols.IdLot;
+                ed.DisplayColumnName = Cols.SoLot;
+                ed.aaInsertRowNull = true;
+            }, onStartEdit, dr =>
+            {
+                if (dr == null)
+                {
+                    g.EditorText = "";
+                    return;
+                }
+                g.EditorText = CoreCols.GetString(Cols.SoLot, dr);
+                CoreCols.SetValue(Cols.IdLot, g, dr[Cols.IdLot]);
+                CoreCols.SetValue(Cols.HanDung, g, dr[Cols.HanDung]);
+                // The lot's unit price is the row's cost.
+                CoreCols.SetValue(Cols.GiaVon, g, CoreCols.GetDouble(Cols.DonGia, dr));
+                CoreCols.SetValue(Cols.DoDai, g, dr[Cols.DoDai]);
+                CoreCols.SetValue(Cols.DoDay, g, dr[Cols.DoDay]);
+                CoreCols.SetValue(Cols.DoRong, g, dr[Cols.DoRong]);
+            });
+        }
+
+        /// <summary>
+        /// A column listing the processing orders (lệnh gia công) that are not cancelled: Code is
+        /// the order number (ID2), Name its contract; each row also carries ID1, the project and
+        /// the order date for onSelect.
+        /// </summary>
+        public static void ComboGrid_LenhGiaCong(AdaGrid g, string colName, Action<DataRow> onSelect)
+        {
+            g.RegisterComboGrid(colName, ed =>
+            {
+                ed.AddSQL(@"select Code = a.ID2, Name = a.TenHD, a.ID1, a.MaDA, TenDA = ct.TenCT, a.NgayLap
+from dbo.S08T_LenhGiaCong_INFO a LEFT JOIN dbo.S00T_DMCongTrinh ct ON a.MaDA = ct.MaCT
+where ISNULL(a.Huy, 0) = 0
+order by a.NgayLap desc");
+                ed.WithColumns("Code|Name|MaDA|TenDA|NgayLap", "Số lệnh|Hợp đồng|Mã DA|Tên dự án|Ngày lập", "120|200|80|200|90");
+            }, null, onSelect);
+        }
+
         // ── Other ──
+
+        /// <summary>
+        /// Opens the multi-pick list of goods; the rows ticked there go to onSelected. The item
+        /// combo tells which prices the list shows: a purchase lookup lists purchase prices, any
+        /// other (or none) sale prices.
+        /// </summary>
+        public static void ShowChonMaHang(Form form, SydaraComboBox cboMaHang, Action<DataRow[]> onSelected)
+        {
+            if (cboMaHang != null && cboMaHang.LookupKey == typeof(LookupGridHangHoaMua))
+                BanHang.FormSearchMaHang.ShowChonMaHangMua(form, onSelected);
+            else
+                BanHang.FormSearchMaHang.ShowChonMaHangBan(form, onSelected);
+        }
 
         public static string GetBangGiaMacDinh(LoaiBangGia loaiBangGia) => SyncGiaInfo.GetBangGiaMacDinh(loaiBangGia);
 
