@@ -526,7 +526,7 @@ namespace EvteRo.Pos_DanhMuc
         /// <summary>Toàn bộ danh mục ĐVT trừ mã đơn vị tính cơ bản hiện tại.</summary>
         private static DataTable LoadDVTKhongCoBan(string maDVTCoBan)
         {
-            var table = LookupDVT.LoadTable();
+            var table = EvteRo.Lookup.Handlers.LookupDVT.LoadTable();
             if (string.IsNullOrEmpty(maDVTCoBan)) return table;
 
             // Walks backwards so RemoveAt does not skip the row after each removal. The match

@@ -97,11 +97,11 @@ namespace EvteRo.Pos_DanhMuc
 
         protected override void Setupform()
         {
-            LookupNhanVien.ComboMaster_MaNV(cboSalesSupervisorID);
+            EvteRo.Lookup.Handlers.LookupNhanVien.ComboMaster_MaNV(cboSalesSupervisorID);
 
             cboNhomKH.aaInsertRowNull = true;
-            cboNhomKH.LookupKey = typeof(LookupNhomKhachHang);
-            cboMaBoPhan.LookupKey = typeof(LookupBoPhan);
+            cboNhomKH.LookupKey = typeof(EvteRo.Lookup.Handlers.LookupNhomKhachHang);
+            cboMaBoPhan.LookupKey = typeof(EvteRo.Lookup.Handlers.LookupBoPhan);
             cboSoXe.LookupKey = typeof(LookupGridDauXe);
         }
 

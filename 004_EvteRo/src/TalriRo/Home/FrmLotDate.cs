@@ -35,7 +35,7 @@ namespace TalriRo.Home
         private void FrmLotDate_Load(object sender, EventArgs e)
         {
             cboNhomHang.aaInsertRowNull = true;
-            this.cboNhomHang.LookupKey = typeof(LookupNhomHang);
+            this.cboNhomHang.LookupKey = typeof(EvteRo.Lookup.Handlers.LookupNhomHang);
             this.cbView.DataSource = SysList.GetCodeName_ValueList("L00002");
             this.cbView.ValueMember = "Code";
             this.cbView.DisplayMember = "Name";
