@@ -1,5 +1,4 @@
 using TalriRo;
-using TalriRoBase;
 using PrineVo;
 using EvteRo.DataSync;
 using EvteRo.Lookup.Handlers;

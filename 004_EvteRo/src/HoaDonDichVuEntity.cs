@@ -5,7 +5,6 @@ using WelteRex;
 using PrineVo;
 using PrineVo.ImportExport;
 using static PrineVo.Views;
-using WGSystem.S00.S01Tiendo;
 using PrineVo;
 using PrineVo.FormExtensions;
 

@@ -12,13 +12,10 @@ using LookupAttribute = Sydara.Lookup.LookupAttribute;
 using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using C1.Win.C1FlexGrid;
 using EvteRo.Pos_DanhMuc;
-using PrineVo.Script;
 using PrineVo.Sync;
 using EvteRo.DataSync;
-using PrineVo.Core.TaiLieu;
 using PrineVo.Core.DataFuncs;
 using System.Data;
-using PrineVo.Core.DataView.RichText;
 using PrineVo.Controls;
 
 namespace EvteRo.Lookup

@@ -1,7 +1,6 @@
 using Sydara.Lookup;
 using LookupAttribute = Sydara.Lookup.LookupAttribute;
 using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
-using Sydara.LookupTable;
 using TalriRo;
 using PrineVo;
 using System;
@@ -11,12 +10,10 @@ using System.Data;
 using System.Windows.Forms;
 
 using Sydara.Lookup;
-using Sydara.LookupTable;
 using PrineVo;
 using PrineVo.Sync;
 using EvteRo;
 using Sydara.Analytics;
-using TalriRo.UI;
 using EvteRo.DataSync;
 using System.Diagnostics;
 using EvteRo;

@@ -6,7 +6,6 @@ using PrineVo;
 using C1.Win.C1FlexGrid;
 using TalriRo;
 using EvteRo.Pos_DanhMuc;
-using PrineVo.Script;
 using PrineVo.Sync;
 using EvteRo.DataSync;
 using PrineVo.Core;
@@ -18,13 +17,9 @@ using PrineVo;
 using EvteRo;
 using EvteRo;
 using EvteRo;
-using TalriRo.Framework.QueryHelpers;
-using TalriRoPos.Core;
 using PrineVo.Controls;
 using System.Windows.Forms;
 using System.Data;
-using PrineVo.Script.Macros;
-using PrineVo.Core.Frm;
 
 namespace EvteRo.Lookup
 {

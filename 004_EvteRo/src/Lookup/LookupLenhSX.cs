@@ -7,14 +7,11 @@ using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using PrineVo;
 using C1.Win.C1FlexGrid;
 using PrineVo.Core;
-using PrineVo.Script;
-using PrineVo.Core.TaiLieu;
 using PrineVo.Core.DataFuncs;
 using System.Data;
 using System.Windows.Forms;
 using TalriRo;
-using TalriRoPos;
-using TalriRoPos.Core;
+using EvteRo;
 using PrineVo.Controls;
 
 namespace EvteRo.Lookup

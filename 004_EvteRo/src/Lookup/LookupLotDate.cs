@@ -5,10 +5,9 @@ using Sydara.Lookup;
 using LookupAttribute = Sydara.Lookup.LookupAttribute;
 using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using TalriRo;
-using TalriRoPos;
+using EvteRo;
 using PrineVo;
 using PrineVo.Sync;
-using PrineVo.Core.DataView.RichText;
 using EvteRo.Pos_Kho;
 using PrineVo.Controls;
 

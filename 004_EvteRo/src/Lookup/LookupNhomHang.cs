@@ -7,15 +7,12 @@ using C1.Win.C1FlexGrid;
 
 using TalriRo;
 using EvteRo;
-using TalriRoPos.TT99;
 using EvteRo;
 using EvteRo.Pos_DanhMuc;
-using PrineVo.Script;
 using PrineVo.Sync;
 using EvteRo.DataSync;
 using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
-using PrineVo.Core.DataView.RichText;
 using PrineVo.Controls;
 
 namespace EvteRo.Lookup

@@ -8,7 +8,6 @@ using EvteRo;
 using TalriRo;
 using TalriRo;
 using PrineVo;
-using TalriRo.Framework.Rows.WarehouseRows;
 using EvteRo;
 using C1.Win.C1FlexGrid;
 using PrineVo;
@@ -20,14 +19,11 @@ using PrineVo.Core;
 using PrineVo;
 using EvteRo;
 using EvteRo;
-using TalriRoPos.Core.SearchForm;
-using EvteRo.Pos_QLSanXuat;
 using PrineVo.Core.DataFuncs;
 using PrineVo.Controls;
 using PrineVo.Core;
 using TalriRo;
 using System.Reflection.Emit;
-using TalriRo.Framework.Tables;
 
 namespace EvteRo.Lookup
 {

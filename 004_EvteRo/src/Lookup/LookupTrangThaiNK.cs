@@ -3,13 +3,11 @@ using LookupAttribute = Sydara.Lookup.LookupAttribute;
 using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using EvteRo;
 using TalriRo;
-using TalriRo.Framework.Rows;
 using TalriRo;
 using PrineVo;
 using EvteRo;
 using C1.Win.C1FlexGrid;
 using PrineVo;
-using EvteRo.Pos_QL_BanHang;
 using PrineVo.Core;
 using PrineVo.Core.DataFuncs;
 using PrineVo;
@@ -18,12 +16,9 @@ using PrineVo.Core;
 using PrineVo;
 using EvteRo;
 using EvteRo;
-using TalriRoPos.Core.SearchForm;
-using EvteRo.Pos_QLSanXuat;
 using PrineVo.Controls;
 using PrineVo.Core;
 using static System.Windows.Forms.AxHost;
-using TalriRo.Framework.QueryHelpers;
 
 using System.Linq;
 

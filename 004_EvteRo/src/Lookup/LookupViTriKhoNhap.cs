@@ -11,7 +11,6 @@ using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using PrineVo;
 using PrineVo.Controls;
 using System.Windows.Forms;
-using TalriRo.Framework.QueryHelpers;
 using PrineVo.Core.DataFuncs;
 
 namespace EvteRo.Lookup

@@ -6,8 +6,6 @@ using PrineVo;
 using C1.Win.C1FlexGrid;
 using System.Data;
 using PrineVo.Core;
-using PrineVo.Script;
-using PrineVo.Core.TaiLieu;
 
 namespace EvteRo.Lookup
 {

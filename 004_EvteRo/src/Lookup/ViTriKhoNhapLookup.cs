@@ -5,7 +5,6 @@ using System.Text;
 using Sydara.Lookup;
 using LookupAttribute = PrineVo.LookupAttribute;
 using LookupColumnAttribute = PrineVo.LookupColumnAttribute;
-using Sydara.Lookup.Internal;
 using TalriRo;
 using PrineVo;
 

@@ -1,4 +1,3 @@
-using SydaraBase;
 using TalriRo;
 using TalriRo;
 using PrineVo;

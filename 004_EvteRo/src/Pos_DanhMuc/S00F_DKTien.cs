@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using TalriRo;
-using AdalineDanhMuc;
 using EvteRo.Lookup.Handlers;
 using static PrineVo.Views;
 using C1.Win.C1FlexGrid;

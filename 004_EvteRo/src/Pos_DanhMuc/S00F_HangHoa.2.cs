@@ -1,5 +1,3 @@
-using AdalineAPI;
-using AdalineAPI.Model;
 using TalriRo;
 using WelteRex;
 using PrineVo;
@@ -11,7 +9,6 @@ using static PrineVo.Views;
 using PrineVo.Sync;
 using PrineVo.Controls.Attachment;
 using PrineVo;
-using AdalineModel;
 using FastReport;
 using Microsoft.VisualBasic.ApplicationServices;
 using EvteRo;
@@ -25,7 +22,6 @@ using System.Data;
 using System.Data.SqlTypes;
 using System.Linq;
 using System.Windows.Forms;
-using EvteRoReport;
 using System.Drawing;
 
 namespace EvteRo.Pos_DanhMuc

@@ -1,6 +1,5 @@
 using TalriRo;
 using WelteRex;
-using TalriRoIO;
 using PrineVo;
 using PrineVo;
 using PrineVo.Controls;

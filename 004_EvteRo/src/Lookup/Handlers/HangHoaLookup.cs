@@ -6,7 +6,7 @@ using System.Text;
 using PrineVo;
 using Sydara.Lookup;
 using PrineVo.Controls;
-using TalriRo; using EvteRo.DataSync; using EvteRo.Reports;
+using TalriRo; using EvteRo.DataSync;
 
 namespace EvteRo.Lookup.Handlers
 {
