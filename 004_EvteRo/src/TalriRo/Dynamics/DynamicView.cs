@@ -22,6 +22,16 @@ namespace TalriRo.Dynamics
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Shows the view modal over owner, or over the main window when there is none.
+        /// </summary>
+        public static void ShowView(Form owner, DynamicViewDefinition def)
+        {
+            var frm = new DynamicView() { Definition = def };
+            if (owner == null) MainUI.ShowDialog(frm);
+            else MainUI.ShowDialog(owner, frm);
+        }
+
         private void Form1_Load(object sender, EventArgs e)
         {
             // A non-empty SqlSelect takes precedence and Data is ignored. With no SqlSelect, Data
