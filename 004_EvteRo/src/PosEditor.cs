@@ -6,6 +6,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using TalriRo;
+using PrineVo.Core.DataFuncs;
 using PrineVo;
 using EvteRo.DataSync;
 using EvteRo.Lookup.Handlers;
@@ -110,6 +111,98 @@ where ISNULL(a.Huy, 0) = 0
 order by a.NgayLap desc");
                 ed.WithColumns("Code|Name|MaDA|TenDA|NgayLap", "Số lệnh|Hợp đồng|Mã DA|Tên dự án|Ngày lập", "120|200|80|200|90");
             }, null, onSelect);
+        }
+
+        // ── Combo editors of the catalog grids (DMChung ….WithCombo(col, cbo => …)) ──
+
+        public static void ComboGrid_VungMien(FlatGridComboEditor cbo)
+        {
+            cbo.WithFetchTable(SysList.GetListVungMien);
+            LookupTinhThanh.ComboGrid_VungMien(cbo);
+        }
+
+        public static void ComboGrid_TinhThanh(FlatGridComboEditor cbo) => Definition(cbo, new LookupTinhThanh());
+
+        /// <summary>
+        /// Districts; they follow the province combo when one is given (otherwise the caller sets
+        /// @MaTinh from the row).
+        /// </summary>
+        public static void ComboGrid_QuanHuyen(FlatGridComboEditor cbo, SydaraComboBox cboTinhThanh)
+        {
+            LookupTinhThanh.ComboGrid_QuanHuyen(cbo);
+            if (cboTinhThanh != null) cbo.AddParams("@MaTinh", SqlDbType.NVarChar, cboTinhThanh);
+        }
+
+        /// <summary>
+        /// Wards; they follow the district combo when one is given (otherwise the caller sets
+        /// @MaTinh/@MaHuyen from the row).
+        /// </summary>
+        public static void ComboGrid_XaPhuong(FlatGridComboEditor cbo, SydaraComboBox cboQuanHuyen)
+        {
+            LookupTinhThanh.ComboGrid_XaPhuong(cbo);
+            if (cboQuanHuyen != null) cbo.AddParams("@MaHuyen", SqlDbType.NVarChar, cboQuanHuyen);
+        }
+
+        public static void ComboGrid_CucHQ(FlatGridComboEditor cbo) => VanChuyen.DmChungLGLoader.ComboGrid_CucHQ(cbo);
+
+        public static void ComboGrid_PhanLoaiPT(FlatGridComboEditor cbo, string colCode, string colName)
+        {
+            cbo.WithHeaderWidth("Phân loại|Tên phân loại", "200|450");
+            CodeName(cbo, SysList.GetListPhanLoaiPT, colCode, colName);
+        }
+
+        /// <summary>
+        /// Cost codes of one cost group (loaiCP); a pick fills the code, name and amount columns.
+        /// </summary>
+        public static void ComboGrid_LGMaPhi(FlatGridComboEditor cbo, string loaiCP, string colCode, string colName, string colTien)
+            => LookupChiPhiVC.Configure(cbo, loaiCP, colCode, colName, colTien);
+
+        /// <summary>
+        /// The transport-order types (document types of LG_DonHangVC_INFO).
+        /// </summary>
+        public static void ComboGrid_LGLoaiDHVC(FlatGridComboEditor cbo, string colCode, string colName)
+            => CodeName(cbo, () => SysList.GetListLoaiChungTu("LG", "LG_DonHangVC_INFO"), colCode, colName);
+
+        public static void ComboGrid_LGLoaiNhienLieu(FlatGridComboEditor cbo, string colCode, string colName)
+            => CodeName(cbo, SysList.GetListLoaiNhienLieu, colCode, colName);
+
+        public static void ComboGrid_LGLoaiDuongDi(FlatGridComboEditor cbo, string colCode, string colName)
+            => CodeName(cbo, SysList.GetListLoaiDuongDi, colCode, colName);
+
+        public static void ComboGrid_LGLoaiGiayTo(FlatGridComboEditor cbo, string colCode, string colName)
+            => CodeName(cbo, SysList.GetListLoaiGiayTo, colCode, colName);
+
+        public static void ComboGrid_SalesSegment(FlatGridComboEditor cbo) => Definition(cbo, new LookupSalesSegment());
+
+        public static void ComboGrid_AppRule(FlatGridComboEditor cbo) => Definition(cbo, new LookupApprovalRuleLoader());
+
+        public static void ComboGrid_User(FlatGridComboEditor cbo) => Definition(cbo, new LookupApproverUserLoader());
+
+        public static void ComboGrid_LoaiTienTe(FlatGridComboEditor cbo) => Definition(cbo, new LoaiTienTeLookup());
+
+        public static void ComboGrid_LoaiCongNo(FlatGridComboEditor cbo) => Definition(cbo, new LookupLoaiCongNo());
+
+        private static void Definition(FlatGridComboEditor cbo, Sydara.Lookups.LookupDefinition definition)
+        {
+            if (cbo != null) cbo.Lookup = new SydaraLookup(definition);
+        }
+
+        /// <summary>
+        /// A Code/Name list: a pick puts the code in the cell and in colCode, and the name in
+        /// colName when one is named.
+        /// </summary>
+        private static void CodeName(FlatGridComboEditor cbo, Func<DataTable> fetch, string colCode, string colName)
+        {
+            cbo.WithFetchTable(fetch);
+            cbo.OnSelectedItem = dr =>
+            {
+                IGridData gd = cbo.CurrentGridData;
+                if (gd == null) return;
+                string code = dr == null ? "" : CoreCols.GetString("Code", dr);
+                gd.EditorText = code;
+                if (!string.IsNullOrEmpty(colCode)) CoreCols.SetValue(colCode, gd, code);
+                if (!string.IsNullOrEmpty(colName)) CoreCols.SetValue(colName, gd, dr == null ? "" : CoreCols.GetString("Name", dr));
+            };
         }
 
         // ── Other ──
