@@ -21,6 +21,11 @@ namespace EvteRo
         /// Approval handling is turned on or off by a system setting.
         /// </summary>
         public static bool IsApprover { get => ThamSoHeThong.QLXetDuyet; }
+
+        // Combo editors of the approval catalogs (S00F_NghiepVu, S00F_KhaiBaoDuyet, sys_Approvers).
+        public static void ComboGrid_TableName(FlatGridComboEditor cbo) => cbo.Lookup = new SydaraLookup(new Lookup.Handlers.LookupApprovalTableName());
+        public static void ComboGrid_NghiepVu(FlatGridComboEditor cbo) => cbo.Lookup = new SydaraLookup(new Lookup.Handlers.LookupApprovalNghiepVu());
+        public static void ComboGrid_ApproverGroup(FlatGridComboEditor cbo) => cbo.Lookup = new SydaraLookup(new Lookup.Handlers.LookupApproverGroup());
         static string user { get => CurrentUser.User; }
 
         /// <summary>
