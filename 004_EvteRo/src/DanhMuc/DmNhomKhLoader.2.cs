@@ -10,6 +10,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using static TalriRo.CoreCols;
+using static EvteRo.Cols;
 using EvteRo.Lookup.Handlers;
 
 namespace EvteRo.DanhMuc

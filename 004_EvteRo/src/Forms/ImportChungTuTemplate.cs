@@ -2,7 +2,7 @@ using TalriRo;
 using System.Data;
 using System.Windows.Forms;
 using static TalriRo.CoreCols;
-using static TalriRo.Cols;
+using static EvteRo.Cols;
 using System.Linq;
 using PrineVo;
 using EvteRo;

@@ -5,6 +5,7 @@ using Sydara.Lookup;
 using PrineVo;
 using PrineVo.Sync;
 using static TalriRo.CoreCols;
+using static EvteRo.Cols;
 
 namespace EvteRo.Lookup.Handlers;
 class NhomKhachHang : SydaraLookup

@@ -22,6 +22,7 @@ using MetroFramework.Drawing;
 using EvteRo.Pos_BanHang;
 using EvteRo.Pos_ThuChi;
 using static PrineVo.Db;
+using static EvteRo.Cols;
 using static EvteRo.Pos_BanHang.DanhMucs;
 using static PrineVo.DataUtil;
 using static PrineVo.AdalineConvert;

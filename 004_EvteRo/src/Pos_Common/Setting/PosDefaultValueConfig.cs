@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using static TalriRo.CoreCols;
+using static EvteRo.Cols;
 using static System.Windows.Forms.AutoSizeMode;
 using static System.Windows.Forms.AnchorStyles;
 using static C1.Win.C1FlexGrid.ClearFlags;
