@@ -106,6 +106,12 @@ namespace EvteRo.Pos_DanhMuc
         private DateEditor dtpNgayTao;
 
 
+        /// <summary>
+        /// The customer / supplier card that the lookups open for "add new" (an empty code opens a
+        /// blank record).
+        /// </summary>
+        public static Form NewKhachHang(string MaKH = "") => new S00F_KhachHang(DoiTuong.KhachHang, MaKH);
+        public static Form NewNhaCC(string MaKH = "") => new S00F_KhachHang(DoiTuong.NhaCungCap, MaKH);
         public S00F_KhachHang() : this(DoiTuong.KhachHang | DoiTuong.NhaCungCap | DoiTuong.NhanVien, "") { }
         public S00F_KhachHang(DoiTuong dt = DoiTuong.KhachHang | DoiTuong.NhaCungCap | DoiTuong.NhanVien, string MaKH = "")
         {

@@ -21,6 +21,11 @@ namespace EvteRo.Pos_DanhMuc
     {
         private int LoaiKH = 1;
 
+        /// <summary>
+        /// The staff card that the lookups open for "add new" (an empty code opens a blank record).
+        /// </summary>
+        public static Form NewNhanVien(string MaNV = "") => new S00F_NhanVien(MaNV);
+
         public S00F_NhanVien()
             : this("") { }
 
