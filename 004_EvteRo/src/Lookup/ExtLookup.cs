@@ -19,6 +19,7 @@ using Sydara.Lookup;
 using LookupAttribute = Sydara.Lookup.LookupAttribute;
 using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using C1.Win.C1FlexGrid;
+using DataFuncs = PrineVo.Core.DataFuncs;
 using static PrineVo.Core.ComboBoxSupport;
 
 

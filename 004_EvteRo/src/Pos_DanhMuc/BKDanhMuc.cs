@@ -14,6 +14,7 @@ using TalriRo;
 using TalriRo;
 using PrineVo.Forms;
 using PrineVo.Reports;
+using DataFuncs = PrineVo.Core.DataFuncs;
 
 namespace EvteRo.Pos_DanhMuc
 {

@@ -1,5 +1,6 @@
 using PrineVo.Core;
 using Sydara.Lookups;
+using DataFuncs = PrineVo.Core.DataFuncs;
 
 namespace EvteRo.Lookup.Handlers
 {

@@ -1,6 +1,7 @@
 using PrineVo.Core;
 using Sydara.Lookups;
 using PrineVo;
+using DataFuncs = PrineVo.Core.DataFuncs;
 
 namespace EvteRo.Lookup.Handlers
 {

@@ -2,6 +2,7 @@ using System.Data;
 using TalriRo;
 using PrineVo;
 using PrineVo.Core;
+using DataFuncs = PrineVo.Core.DataFuncs;
 
 namespace EvteRo.Lookup.Handlers
 {

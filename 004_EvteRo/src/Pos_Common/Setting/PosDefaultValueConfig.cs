@@ -28,6 +28,7 @@ using PrineVo;
 using PrineVo.Core;
 using static PrineVo.Views;
 using PrineVo.Controls.Panels;
+using DataFuncs = PrineVo.Core.DataFuncs;
 
 namespace EvteRo.Pos_Common.Setting
 {
