@@ -145,4 +145,17 @@ namespace TalriRo
         public const string Table = "S00T_ThueSuat";
         public const string MaThue = "MaThue";
     }
+
+    /// <summary>
+    /// The shared value lists (one ListType per list).
+    /// </summary>
+    public static class sys_List
+    {
+        public const string Table = "sys_List";
+        public const string RowID = "RowID";
+        public const string ListType = "ListType";
+        public const string ListCode = "ListCode";
+        public const string ListName = "ListName";
+        public const string ListName2 = "ListName2";
+    }
 }
