@@ -13,6 +13,7 @@ using ValvaTix;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_DanhMuc;
 using static PrineVo.Views;
+using static PrineVo.DmSingleLoader;
 using System.Windows.Forms;
 
 namespace EvteRo.DanhMuc
