@@ -256,8 +256,8 @@ namespace EvteRo.Pos_DanhMuc
             //Đẩy thôn tin chi tiết hàng
             if (QlMauSize)
             {
-                vsgrdMauSize.aaDeleteRowNull();
-                foreach (DataRow r in (vsgrdMauSize.Table.Rows))
+                g.aaDeleteRowNull();
+                foreach (DataRow r in (g.Table.Rows))
                 {
                     if (!r.CanAccess()) continue;
 
@@ -302,7 +302,7 @@ namespace EvteRo.Pos_DanhMuc
             db.UpdateTable("select * from S00T_HangHoa", dtInfo);
 
             if (QlMauSize)
-                db.UpdateTable("select * from S00T_HangHoa_Detail", vsgrdMauSize.Table);
+                db.UpdateTable("select * from S00T_HangHoa_Detail", g.Table);
 
             // In edit mode the stored base-unit row is switched to the current base unit before
             // dtDVT is written.
@@ -814,7 +814,7 @@ namespace EvteRo.Pos_DanhMuc
         private HashSet<string> ToHopDaCo()
         {
             var da = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            var dt = vsgrdMauSize.Table;
+            var dt = g.Table;
             // Without the colour or size column the set is empty, so every chosen combination
             // counts as new.
             if (dt == null || !dt.Columns.Contains("MauSac") || !dt.Columns.Contains("Size"))
@@ -870,8 +870,8 @@ namespace EvteRo.Pos_DanhMuc
         /// <summary>Đưa cột mã biến thể lên đầu lưới.</summary>
         private void CotBienTheDauTien()
         {
-            if (!vsgrdMauSize.Columns.Contains("MaBienThe")) return;
-            var col = vsgrdMauSize.Columns["MaBienThe"];
+            if (!g.Columns.Contains("MaBienThe")) return;
+            var col = g.Columns["MaBienThe"];
             col.Visible = true;
             col.DisplayIndex = 0;
             // The header is renamed only while it still shows the raw column name. A narrow column
