@@ -9,7 +9,7 @@ namespace EvteRo
         /// Converts the stored MoHinhGia code into the buy or sell model, "1" or "2"; unknown codes
         /// give "1".
         /// </summary>
-        public static string FromRow(DataRow row, bool mua)
+        public static string FromRow(DataRow row, bool mua = true)
         {
             var minh = CoreCols.GetString("MoHinhGia", row);
             switch (minh)
