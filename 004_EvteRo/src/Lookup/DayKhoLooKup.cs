@@ -7,7 +7,7 @@ namespace EvteRo.Lookup
     /// <summary>
     /// Row picker; a pick writes the code into both the edited cell and the ViTriKho column.
     /// </summary>
-    class DayKhoLooKup : SydaraLookup
+    class DayKhoLooKup : PrineVo.SydaraLookup
     {
        
         public override System.Action<PrineVo.SydaraComboBox> ConfigureCombo

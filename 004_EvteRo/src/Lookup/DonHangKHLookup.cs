@@ -9,7 +9,7 @@ using TalriRo;
 
 namespace EvteRo.Lookup
 {
-    public class DonHangKHLookup : SydaraLookup
+    public class DonHangKHLookup : PrineVo.SydaraLookup
     {
         public bool aaInsertRowNull { get; set; }
         /// <summary>

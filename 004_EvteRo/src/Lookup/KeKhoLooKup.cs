@@ -7,7 +7,7 @@ namespace EvteRo.Lookup
     /// <summary>
     /// Shelf picker; a pick writes the code into both the edited cell and the ViTriKho column.
     /// </summary>
-    class KeKhoLooKup : SydaraLookup
+    class KeKhoLooKup : PrineVo.SydaraLookup
     {
        
         public override System.Action<PrineVo.SydaraComboBox> ConfigureCombo

@@ -11,7 +11,7 @@ namespace EvteRo.Lookup
     /// <summary>
     /// Item group picker. Its rows come through the shared sync adapter, not a direct query.
     /// </summary>
-    class NhomHangLookup : SydaraLookup
+    class NhomHangLookup : PrineVo.SydaraLookup
     {
         protected override string MenuFormList
         {

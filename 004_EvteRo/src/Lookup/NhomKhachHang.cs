@@ -11,7 +11,7 @@ namespace EvteRo.Lookup
     /// <summary>
     /// Customer group picker. Its rows come through the shared sync adapter, not a direct query.
     /// </summary>
-    class NhomKhachHang : SydaraLookup
+    class NhomKhachHang : PrineVo.SydaraLookup
     {
         protected override string MenuFormList
         {

@@ -7,7 +7,7 @@ namespace EvteRo.Lookup
     /// <summary>
     /// Level picker; a pick writes the code into both the edited cell and the ViTriKho column.
     /// </summary>
-    class TangKhoLooKup : SydaraLookup
+    class TangKhoLooKup : PrineVo.SydaraLookup
     {
        
         public override System.Action<PrineVo.SydaraComboBox> ConfigureCombo

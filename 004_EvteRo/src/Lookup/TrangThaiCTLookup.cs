@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace EvteRo.Lookup
 {
-    class TrangThaiCTLookup : SydaraLookup
+    class TrangThaiCTLookup : PrineVo.SydaraLookup
     {
         public override Action<PrineVo.SydaraComboBox> ConfigureCombo
         {

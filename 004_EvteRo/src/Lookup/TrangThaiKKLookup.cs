@@ -8,7 +8,7 @@ namespace EvteRo.Lookup
     /// <summary>
     /// Stock count status picker that only fills the edited cell with the status code.
     /// </summary>
-    class TrangThaiKKLookup : SydaraLookup
+    class TrangThaiKKLookup : PrineVo.SydaraLookup
     {
 
         public override System.Action<PrineVo.SydaraComboBox> ConfigureCombo

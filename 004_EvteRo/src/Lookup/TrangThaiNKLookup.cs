@@ -8,7 +8,7 @@ namespace EvteRo.Lookup
     /// <summary>
     /// Import status picker; it is visible only when status tracking is turned on.
     /// </summary>
-    class TrangThaiNKLookup : SydaraLookup
+    class TrangThaiNKLookup : PrineVo.SydaraLookup
     {
 
         public override System.Action<PrineVo.SydaraComboBox> ConfigureCombo

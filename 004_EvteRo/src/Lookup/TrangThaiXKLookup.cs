@@ -8,7 +8,7 @@ namespace EvteRo.Lookup
     /// <summary>
     /// Export status picker; it is visible only when status tracking is turned on.
     /// </summary>
-    class TrangThaiXKLookup : SydaraLookup
+    class TrangThaiXKLookup : PrineVo.SydaraLookup
     {
 
         public override System.Action<PrineVo.SydaraComboBox> ConfigureCombo

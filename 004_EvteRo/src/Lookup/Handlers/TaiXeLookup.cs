@@ -7,7 +7,7 @@ namespace EvteRo.Lookup.Handlers
     /// Lists only customers flagged as drivers and marked in use; a null SuDung counts as not in
     /// use, so such rows never appear.
     /// </summary>
-    class TaiXeLookup : Sydara.Lookup.SydaraLookup
+    class TaiXeLookup : PrineVo.SydaraLookup
     {
         public static System.Data.DataTable GetCodeName_TaiXe()
         {

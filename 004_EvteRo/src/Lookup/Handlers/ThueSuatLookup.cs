@@ -3,7 +3,7 @@ using PrineVo;
 
 namespace EvteRo.Lookup.Handlers
 {
-     class ThueSuatLookup : Sydara.Lookup.SydaraLookup
+     class ThueSuatLookup : PrineVo.SydaraLookup
     {
         public static System.Data.DataTable GetCodeName_ThueSuat() {
             // Single quotes in lg are doubled before the value is spliced into the SQL text, so a

@@ -5,7 +5,7 @@ using System.Data;
 
 namespace EvteRo.Lookup.Handlers
 {
-    class TuyenGiaoHangGiaVCLookup : Sydara.Lookup.SydaraLookup
+    class TuyenGiaoHangGiaVCLookup : PrineVo.SydaraLookup
     {
 
         protected override string MenuFormList

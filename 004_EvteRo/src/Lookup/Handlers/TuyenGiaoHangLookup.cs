@@ -3,7 +3,7 @@ using PrineVo;
 
 namespace EvteRo.Lookup.Handlers
 {
-    class TuyenGiaoHangLookup : Sydara.Lookup.SydaraLookup
+    class TuyenGiaoHangLookup : PrineVo.SydaraLookup
     {
         public static System.Data.DataTable GetCodeName_TuyenGH()
         {

@@ -4,7 +4,7 @@ using System.Data;
 
 namespace EvteRo.Lookup.Handlers
 {
-    class TyGiaLookup : Sydara.Lookup.SydaraLookup
+    class TyGiaLookup : PrineVo.SydaraLookup
     {
      
 

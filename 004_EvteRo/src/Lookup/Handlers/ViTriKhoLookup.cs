@@ -4,7 +4,7 @@ using System.Data;
 
 namespace EvteRo.Lookup.Handlers
 {
-     class ViTriKhoLookup : Sydara.Lookup.SydaraLookup
+     class ViTriKhoLookup : PrineVo.SydaraLookup
     {
         public override System.Action<PrineVo.SydaraComboBox> OnStartEdit
         {
