@@ -66,7 +66,9 @@ namespace EvteRo
     /// </summary>
     public static class MenuKey
     {
+        public const string lblS007_DMKho = "lblS007_DMKho";
         public const string lblS008_DMThueSuat = "lblS008_DMThueSuat";
         public const string lblS009_DMIVChung = "lblS009_DMIVChung";
+        public const string lblS009_DMViTriKho = "lblS009_DMViTriKho";
     }
 }

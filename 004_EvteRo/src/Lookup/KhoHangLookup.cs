@@ -27,7 +27,7 @@ namespace EvteRo.Lookup
         [LookupColumn(nameof(Name), "Tên", 280)]
         public string ColName { get; set; }
 
-        protected override string MenuFormList => nameof(Forms.lblS007_DMKho);
+        protected override string MenuFormList => nameof(MenuKey.lblS007_DMKho);
 
         public override void Setup()
         {

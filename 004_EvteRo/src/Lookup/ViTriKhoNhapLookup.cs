@@ -32,7 +32,7 @@ namespace EvteRo.Lookup
             cbo.UpdateParam("@MaKho", kho);
         };
 
-        protected override string MenuFormList => nameof(Forms.lblS009_DMViTriKho);
+        protected override string MenuFormList => nameof(MenuKey.lblS009_DMViTriKho);
 
         public override System.Action<PrineVo.SydaraComboBox> ConfigureCombo => cbo => {
 
@@ -93,7 +93,7 @@ namespace EvteRo.Lookup
             [LookupColumn("Kệ", 100)]
             public string MaKe { get; set; }
 
-            protected override string MenuFormList => nameof(Forms.lblS009_DMViTriKho);
+            protected override string MenuFormList => nameof(MenuKey.lblS009_DMViTriKho);
 
             public override System.Action<PrineVo.SydaraComboBox> OnStartEdit => cbo => {
                 // With location tracking off, the parameters are left as they are and the picker
@@ -217,7 +217,7 @@ namespace EvteRo.Lookup
             cbo.AddParams("@Type", SqlDbType.Int, 0);
             cbo.AddParams("@SoLot", SqlDbType.NVarChar, CoreCols.GetString("SoLot", grd));
         };
-        protected override string MenuFormList => nameof(Forms.lblS009_DMViTriKho);
+        protected override string MenuFormList => nameof(MenuKey.lblS009_DMViTriKho);
 
         public override System.Action<PrineVo.SydaraComboBox> ConfigureCombo
         {

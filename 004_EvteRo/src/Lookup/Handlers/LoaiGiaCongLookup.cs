@@ -23,7 +23,7 @@ namespace EvteRo.Lookup.Handlers
         {
             // The combo is registered only when IsQLM2 is set. Otherwise LoaiGC keeps whatever
             // editor the grid already has.
-            if (EvteRo.Helper.PosThietLap.IsQLM2)
+            if (PosThietLap.IsQLM2)
             {
                 g.RegisterComboEditor("LoaiGC",
                     "LoaiGiaCongLookup",
@@ -36,7 +36,7 @@ namespace EvteRo.Lookup.Handlers
 
         public static void ComboGrid_LoaiGiaCong(FlatGrid g)
         {
-            if (EvteRo.Helper.PosThietLap.IsQLM2)
+            if (PosThietLap.IsQLM2)
             {
                 g.RegisterComboEditor("LoaiGC",
                     "LoaiGiaCongLookup",
