@@ -29,7 +29,7 @@ namespace EvteRo
         /// On import, SoLuong is overwritten whenever a CongThuc formula exists, so a quantity
         /// typed in the sheet survives only for rows without one.
         /// </summary>
-        public static readonly string SoLuong = "SoLuong";
+        public const string SoLuong = "SoLuong";
 
         public static readonly string TrongLuong = "TrongLuong";
 
@@ -94,9 +94,9 @@ namespace EvteRo
         /// Import writes one price into GiaVon, DonGia and GiaBan alike. It is read from DonGia,
         /// else GiaBan, else GiaVon, depending on which of these columns the grid table has.
         /// </summary>
-        public static readonly string GiaVon = "GiaVon";
+        public const string GiaVon = "GiaVon";
 
-        public static readonly string DonGia = "DonGia";
+        public const string DonGia = "DonGia";
 
         public static readonly string DonGiaDa = "DonGiaDa";
 
@@ -122,7 +122,7 @@ namespace EvteRo
         /// DVT and TenDVT are also named literally in the catalogue filter in FormImport. On import
         /// both receive the same unit display name.
         /// </summary>
-        public static readonly string DVT = "DVT";
+        public const string DVT = "DVT";
 
         public static readonly string MaNhom = "MaNhom";
 
@@ -179,7 +179,7 @@ namespace EvteRo
 
         public static readonly string KhuyenMai = "KhuyenMai";
 
-        public static readonly string GiaBan = "GiaBan";
+        public const string GiaBan = "GiaBan";
 
         public static readonly string UpdateCK = "UpdateCK";
 
