@@ -221,6 +221,15 @@ namespace EvteRo
             }
         }
 
+        /// <summary>Bind công thức mặc định vào dòng hiện tại (any grid: its current row)</summary>
+        public static void BindCongThucMacDinh(IGridData g, string CongThuc = "")
+        {
+            if (!string.IsNullOrEmpty(CongThucMacDinh) && CoreCols.GetString("CongThuc", g).IsNullOrEmpty())
+            {
+                CoreCols.SetValue("CongThuc", g, CongThucMacDinh);
+            }
+        }
+
         /// <summary>Bind công thức mặc định vào dòng hiện tại</summary>
         public static void BindCongThucMacDinh(DataRow row, string CongThuc = "")
         {

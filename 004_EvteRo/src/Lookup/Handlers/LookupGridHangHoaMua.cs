@@ -28,12 +28,12 @@ namespace EvteRo.Lookup.Handlers
 
         public static void ComboGrid_MaHangGiaMua(PrineVo.AdaGrid grid, System.Action<DataRow> onSelectedRow)
         {
-            grid.RegisterComboEditor(Cols.MaBienThe, "LookupGridHangHoaMua", onSelectedRow: onSelectedRow);
+            grid.RegisterComboEditor(Cols.MaBienThe, "LookupGridHangHoaMua", onSelect: onSelectedRow);
         }
 
         public static void ComboGrid_MaHangGiaMua(PrineVo.FlatGrid grid, System.Action<DataRow> onSelectedRow)
         {
-            grid.RegisterComboEditor(Cols.MaBienThe, "LookupGridHangHoaMua", onSelectedRow: onSelectedRow);
+            grid.RegisterComboEditor(Cols.MaBienThe, "LookupGridHangHoaMua", onSelect: onSelectedRow);
         }
     }
 }
