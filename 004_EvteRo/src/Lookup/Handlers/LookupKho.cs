@@ -112,7 +112,7 @@ namespace EvteRo.Lookup.Handlers
                 RowHangHoa rowHH = null;
                 // A product lookup that throws is treated as no product, so the remaining sources
                 // are tried.
-                try { rowHH = SyncHangHoa.FindById(maBienThe); } catch { }
+                try { rowHH = SyncHangHoa.Self.FindById(maBienThe); } catch { }
 
                 if (rowHH != null && !string.IsNullOrEmpty(rowHH.WarehouseID))
                 {
@@ -142,7 +142,7 @@ namespace EvteRo.Lookup.Handlers
         public static void SetMaKho(DataRow dr, string maBienThe, SydaraComboBox cbo = null)
         {
             RowHangHoa rowHH = null;
-            try { rowHH = SyncHangHoa.FindById(maBienThe); } catch { }
+            try { rowHH = SyncHangHoa.Self.FindById(maBienThe); } catch { }
 
             if (rowHH != null && !string.IsNullOrEmpty(rowHH.WarehouseID))
             {
