@@ -232,7 +232,7 @@ namespace EvteRo.Pos_DanhMuc
         protected override void Save(DbExecutor db)
         {
             //Đẩy từ control vào datarow
-            this.GetDataFromControl(Entity.drInfo);
+            UIForms.GetDataFromControl(this, Entity.drInfo);
 
             // Cặp mô hình giá đã chọn ghi ngược về MoHinhGia.
             Entity.drInfo["MoHinhGia"] = PosMoHinhGia.ToRow(cboMoHinhGiaMua.SelectedValue, cboMoHinhGiaBan.SelectedValue);
