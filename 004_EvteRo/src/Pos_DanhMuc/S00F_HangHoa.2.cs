@@ -1,5 +1,3 @@
-using AdalineAPI;
-using AdalineAPI.Model;
 using TalriRo;
 using WelteRex;
 using PrineVo;
@@ -11,7 +9,6 @@ using static PrineVo.Views;
 using PrineVo.Sync;
 using PrineVo.Controls.Attachment;
 using PrineVo;
-using AdalineModel;
 using FastReport;
 using Microsoft.VisualBasic.ApplicationServices;
 using EvteRo;
@@ -25,7 +22,6 @@ using System.Data;
 using System.Data.SqlTypes;
 using System.Linq;
 using System.Windows.Forms;
-using EvteRoReport;
 using System.Drawing;
 
 namespace EvteRo.Pos_DanhMuc
@@ -236,7 +232,7 @@ namespace EvteRo.Pos_DanhMuc
         protected override void Save(DbExecutor db)
         {
             //Đẩy từ control vào datarow
-            this.GetDataFromControl(Entity.drInfo);
+            UIForms.GetDataFromControl(this, Entity.drInfo);
 
             // Cặp mô hình giá đã chọn ghi ngược về MoHinhGia.
             Entity.drInfo["MoHinhGia"] = PosMoHinhGia.ToRow(cboMoHinhGiaMua.SelectedValue, cboMoHinhGiaBan.SelectedValue);
@@ -260,8 +256,8 @@ namespace EvteRo.Pos_DanhMuc
             //Đẩy thôn tin chi tiết hàng
             if (QlMauSize)
             {
-                vsgrdMauSize.aaDeleteRowNull();
-                foreach (DataRow r in (vsgrdMauSize.Table.Rows))
+                g.aaDeleteRowNull();
+                foreach (DataRow r in (g.Table.Rows))
                 {
                     if (!r.CanAccess()) continue;
 
@@ -306,7 +302,7 @@ namespace EvteRo.Pos_DanhMuc
             db.UpdateTable("select * from S00T_HangHoa", dtInfo);
 
             if (QlMauSize)
-                db.UpdateTable("select * from S00T_HangHoa_Detail", vsgrdMauSize.Table);
+                db.UpdateTable("select * from S00T_HangHoa_Detail", g.Table);
 
             // In edit mode the stored base-unit row is switched to the current base unit before
             // dtDVT is written.
@@ -526,7 +522,7 @@ namespace EvteRo.Pos_DanhMuc
         /// <summary>Toàn bộ danh mục ĐVT trừ mã đơn vị tính cơ bản hiện tại.</summary>
         private static DataTable LoadDVTKhongCoBan(string maDVTCoBan)
         {
-            var table = LookupDVT.LoadTable();
+            var table = EvteRo.Lookup.Handlers.LookupDVT.LoadTable();
             if (string.IsNullOrEmpty(maDVTCoBan)) return table;
 
             // Walks backwards so RemoveAt does not skip the row after each removal. The match
@@ -818,7 +814,7 @@ namespace EvteRo.Pos_DanhMuc
         private HashSet<string> ToHopDaCo()
         {
             var da = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            var dt = vsgrdMauSize.Table;
+            var dt = g.Table;
             // Without the colour or size column the set is empty, so every chosen combination
             // counts as new.
             if (dt == null || !dt.Columns.Contains("MauSac") || !dt.Columns.Contains("Size"))
@@ -874,8 +870,8 @@ namespace EvteRo.Pos_DanhMuc
         /// <summary>Đưa cột mã biến thể lên đầu lưới.</summary>
         private void CotBienTheDauTien()
         {
-            if (!vsgrdMauSize.Columns.Contains("MaBienThe")) return;
-            var col = vsgrdMauSize.Columns["MaBienThe"];
+            if (!g.Columns.Contains("MaBienThe")) return;
+            var col = g.Columns["MaBienThe"];
             col.Visible = true;
             col.DisplayIndex = 0;
             // The header is renamed only while it still shows the raw column name. A narrow column

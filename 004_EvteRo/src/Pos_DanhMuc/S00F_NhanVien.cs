@@ -21,6 +21,11 @@ namespace EvteRo.Pos_DanhMuc
     {
         private int LoaiKH = 1;
 
+        /// <summary>
+        /// The staff card that the lookups open for "add new" (an empty code opens a blank record).
+        /// </summary>
+        public static Form NewNhanVien(string MaNV = "") => new S00F_NhanVien(MaNV);
+
         public S00F_NhanVien()
             : this("") { }
 
@@ -97,11 +102,11 @@ namespace EvteRo.Pos_DanhMuc
 
         protected override void Setupform()
         {
-            LookupNhanVien.ComboMaster_MaNV(cboSalesSupervisorID);
+            EvteRo.Lookup.Handlers.LookupNhanVien.ComboMaster_MaNV(cboSalesSupervisorID);
 
             cboNhomKH.aaInsertRowNull = true;
-            cboNhomKH.LookupKey = typeof(LookupNhomKhachHang);
-            cboMaBoPhan.LookupKey = typeof(LookupBoPhan);
+            cboNhomKH.LookupKey = typeof(EvteRo.Lookup.Handlers.LookupNhomKhachHang);
+            cboMaBoPhan.LookupKey = typeof(EvteRo.Lookup.Handlers.LookupBoPhan);
             cboSoXe.LookupKey = typeof(LookupGridDauXe);
         }
 

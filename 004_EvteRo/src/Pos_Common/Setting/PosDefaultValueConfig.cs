@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using static TalriRo.CoreCols;
+using static EvteRo.Cols;
 using static System.Windows.Forms.AutoSizeMode;
 using static System.Windows.Forms.AnchorStyles;
 using static C1.Win.C1FlexGrid.ClearFlags;
@@ -27,6 +28,7 @@ using PrineVo;
 using PrineVo.Core;
 using static PrineVo.Views;
 using PrineVo.Controls.Panels;
+using DataFuncs = PrineVo.Core.DataFuncs;
 
 namespace EvteRo.Pos_Common.Setting
 {
