@@ -22,7 +22,7 @@ namespace EvteRo.Modules
     class ModuleBanHang : ModuleItem
     {
         internal ModuleBanHang()
-            : base(ModuleType.BanHang)
+            : base(ModuleType.lblCN5BanHang)
         {
         }
 

@@ -17,7 +17,7 @@ namespace EvteRo.Modules
     class ModuleBaoCao : ModuleItem
     {
         internal ModuleBaoCao()
-            : base(ModuleType.BaoCao)
+            : base(ModuleType.lblCN8QuanTri)
         {
         }
         /// <summary>

@@ -13,7 +13,7 @@ namespace EvteRo.Modules
     class ModuleCamDo : ModuleItem
     {
         internal ModuleCamDo()
-            : base(ModuleType.CamDo)
+            : base(ModuleType.lblCN12CamDo)
         {
         }
         public override void Load()

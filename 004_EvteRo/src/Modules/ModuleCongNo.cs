@@ -18,7 +18,7 @@ namespace EvteRo.Modules
     class ModuleCongNo : ModuleItem
     {
         internal ModuleCongNo()
-            : base(ModuleType.CongNo)
+            : base(ModuleType.lblCN9CongNo)
         {
         }
         public override void Load()

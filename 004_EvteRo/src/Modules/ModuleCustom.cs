@@ -15,7 +15,7 @@ namespace EvteRo.Modules
     class ModuleCustom : ModuleItem
     {
         internal ModuleCustom()
-            : base(ModuleType.Custom)
+            : base(ModuleType.lblCNCustom)
         {
         }
         /// <summary>

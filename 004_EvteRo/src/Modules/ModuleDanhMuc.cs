@@ -15,7 +15,7 @@ namespace EvteRo.Modules
     class ModuleDanhMuc : ModuleItem
     {
         internal ModuleDanhMuc()
-            : base(ModuleType.DanhMuc)
+            : base(ModuleType.lblCN2DanhMuc)
         {
         }
         /// <summary>

@@ -9,7 +9,7 @@ namespace EvteRo.Modules
 {
     class ModuleGiaCong : ModuleItem
     {
-        internal ModuleGiaCong() : base(ModuleType.ModuleGiaCong) { }
+        internal ModuleGiaCong() : base(ModuleType.lblCN10GiaCong) { }
 
         /// <summary>
         /// Both conditions must hold: the app is a POS build, and the job-processing system

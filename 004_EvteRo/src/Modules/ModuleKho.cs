@@ -13,7 +13,7 @@ namespace EvteRo.Modules
     class ModuleKho : ModuleItem
     {
         internal ModuleKho()
-            : base(ModuleType.Kho)
+            : base(ModuleType.lblCN7Kho)
         {
         }
         /// <summary>

@@ -12,7 +12,7 @@ namespace EvteRo.Modules
     /// </summary>
     class ModuleKhuyenMai : ModuleItem
     {
-        internal ModuleKhuyenMai() : base(ModuleType.KhuyenMai)
+        internal ModuleKhuyenMai() : base(ModuleType.lblCN3KhuyenMai)
         {
         }
 

@@ -11,7 +11,7 @@ namespace EvteRo.Modules
     /// </summary>
     class ModuleMuaHang : ModuleItem
     {
-        internal ModuleMuaHang() : base(ModuleType.MuaHang)
+        internal ModuleMuaHang() : base(ModuleType.lblCN6MuaHang)
         {
         }
 

@@ -10,7 +10,7 @@ namespace EvteRo.Modules
     /// </summary>
     class ModuleThuChi : ModuleItem
     {
-        internal ModuleThuChi() : base(ModuleType.ThuChi)
+        internal ModuleThuChi() : base(ModuleType.lblCN4ThuChiTien)
         {
         }
 

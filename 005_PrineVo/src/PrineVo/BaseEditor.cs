@@ -17,7 +17,7 @@ namespace PrineVo
     /// Base for labelled input controls. It holds field metadata, label sizing, fonts and
     /// permissions, and offers a Rename/Hide context menu. Subclasses override the virtual hooks.
     /// </summary>
-    public class BaseEditor : UserControl, ITextEditor
+    public partial class BaseEditor : UserControl, ITextEditor
     {
         protected void LogError(Exception ex)
         {

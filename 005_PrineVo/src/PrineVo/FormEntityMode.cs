@@ -45,6 +45,9 @@ namespace PrineVo
         /// <summary>
         /// NotUserAction: set permission on form
         /// </summary>
-        SetPermission = 6
+        SetPermission = 6,
+
+        // Other names the forms use for the user modes.
+        New = NewItem, Create = NewItem, Insert = NewItem, View = ViewItem, Edit = EditItem
     }
 }

@@ -22,7 +22,19 @@ namespace PrineVo
     public enum Status_Form
     {
         None = 0, NewForm = 1, LoadForm = 2, UpdateForm = 3, SaveForm = 4,
-        ReadOnlyForm = 5, InputForm = 6, CopyForm = 7
+        ReadOnlyForm = 5, InputForm = 6, CopyForm = 7,
+        // Other names the forms use for the same modes.
+        Add = NewForm, New = NewForm, NewMode = NewForm, AddNew = NewForm, Insert = NewForm, FormAdd = NewForm,
+        inNew = NewForm, eInsert = NewForm, THEM_MOI = NewForm, frmAdd = NewForm, NewObject = NewForm,
+        NewEntry = NewForm, CreateNew = NewForm, AddNewMode = NewForm, ADD = NewForm, Normal = NewForm,
+        Edit = UpdateForm, EditMode = UpdateForm, Update = UpdateForm, frmEdit = UpdateForm, FormEdit = UpdateForm,
+        SUA = UpdateForm, Modify = UpdateForm, EditForm = UpdateForm, EditAgain = UpdateForm, EDIT = UpdateForm,
+        EditNew = UpdateForm,
+        View = ReadOnlyForm, ReadOnly = ReadOnlyForm, ReadOnlyMode = ReadOnlyForm, FormView = ReadOnlyForm,
+        Browse = ReadOnlyForm, eReadOnly = ReadOnlyForm, ViewOnly = ReadOnlyForm, Review = ReadOnlyForm,
+        OpenFromGrid = ReadOnlyForm, Data = ReadOnlyForm,
+        Copy = CopyForm, Duplicate = CopyForm,
+        ProcessingData = LoadForm
     }
 
     public delegate bool DoAction();
@@ -40,6 +52,17 @@ namespace PrineVo
         BGLe = 1,
         BGMua = 2,
         BGVC = 4,
+        // Other names the forms use for the same lists.
+        Si = BGSi, BanSi = BGSi, GiaSi = BGSi, GiaBanSi = BGSi, BangGiaChuanSi = BGSi, BanBuon = BGSi,
+        DaiLy = BGSi, Ban = BGSi, Black = BGSi, White = BGSi, B1 = BGSi, Default = BGSi,
+        Le = BGLe, BanLe = BGLe, GiaLe = BGLe, GiaBanLe = BGLe, Gray = BGLe,
+        Mua = BGMua, GiaMua = BGMua, MuaHang = BGMua, BangGiaMua = BGMua, NhapHang = BGMua, Nhap = BGMua,
+        HangNhap = BGMua, GiaNhap = BGMua, Th_MuaHang = BGMua,
+        BGVc = BGVC, VanChuyen = BGVC, BangGiaVanChuyen = BGVC,
+        /// <summary>Base list, not edited through F3/F5.</summary>
+        BangGiaGoc = 5,
+        /// <summary>List type whose stored default list always opens.</summary>
+        Mac = 6,
     }
     /// <summary>
     /// Values combine as bits: NhanVien 1, NhaCungCap 2 and KhachHang 4 together give All, 1 | 2 |
@@ -50,7 +73,8 @@ namespace PrineVo
         All = 7,
         NhanVien = 1,
         NhaCungCap = 2,
-        KhachHang = 4
+        KhachHang = 4,
+        DOITUONG = All, KHACHHANG = KhachHang, NHACUNGCAP = NhaCungCap, NHANVIEN = NhanVien
     }
 
     public enum ComboFrameStyle

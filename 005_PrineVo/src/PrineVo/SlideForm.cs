@@ -10,7 +10,8 @@ namespace PrineVo
 
     public enum SlideDirection
     {
-        RightToLeft = 0, LeftToRight = 1, Up = 2, Down = 3, Center = 4
+        RightToLeft = 0, LeftToRight = 1, Up = 2, Down = 3, Center = 4,
+        TopDown = Down
     }
 
     /// <summary>

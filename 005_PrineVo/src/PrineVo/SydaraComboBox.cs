@@ -3833,12 +3833,14 @@ namespace PrineVo
         {
             EnableControl(true);
             Lookup?.OnNewItem(this, e);
+            OnFormNewModeAction?.Invoke(e);
         }
         public override void OnViewItem(FormEntityEventArgs e)
         {
             EnableControl(false);
             var val = TalriRo.Fields.ToText(Field.GetValue(e), "");
             LoadByValue(val, e);
+            OnFormViewModeAction?.Invoke(e);
         }
 
         /// <summary>

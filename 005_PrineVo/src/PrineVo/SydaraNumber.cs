@@ -11,7 +11,7 @@ using System.Windows.Forms;
 namespace PrineVo
 {
     [DefaultEvent("aaTextChanged")]
-    public class SydaraNumber : BaseEditor
+    public partial class SydaraNumber : BaseEditor
     {
         private bool _hideLabel;
         private AdaTxtFormat _FormatType = AdaTxtFormat.SoLuong;

@@ -6,6 +6,7 @@ namespace PrineVo
     public enum SydaraPictureBoxBorderType
     {
         Normal = 0,
-        Rounded = 1
+        Rounded = 1,
+        Round = Rounded
     }
 }

@@ -13,7 +13,7 @@ using System.Windows.Forms;
 namespace PrineVo
 {
     [DefaultEvent("aaTextChanged")]
-    public class SydaraTextBox : BaseEditor
+    public partial class SydaraTextBox : BaseEditor
     {
         #region Private Fields
 

@@ -16,7 +16,7 @@ namespace PrineVo
     /// It support bind value to entity (form binding).
     /// </summary>
     [DefaultEvent("aaTextChanged")]
-    public class TextEditor : BaseEditor
+    public partial class TextEditor : BaseEditor
     {
         /// <summary>
         /// Set while entry should not keep the default text selection; cleared on the first mouse

@@ -12,7 +12,14 @@ namespace PrineVo
         /// <summary>
         /// #,#0.#
         /// </summary>
-        SoLuong = 0, Tien = 1, Custom = 2
+        SoLuong = 0, Tien = 1, Custom = 2,
+        // Other names the forms use: number and quantity boxes, money boxes, and whole numbers
+        // (month, year) that take CustomFormat like Custom.
+        Number = SoLuong, Numeric = SoLuong, NumberType = SoLuong, NormalNumber = SoLuong, FormatNumber = SoLuong,
+        Value = SoLuong, Decimal = SoLuong, SoThapPhan = SoLuong, _Double = SoLuong, NoMoneyForeign = SoLuong,
+        Currency = Tien, Money = Tien, Money0 = Tien, SoTien = Tien, MoneyVnd = Tien, VinMoney = Tien,
+        ThanhTien = Tien, AmtVND = Tien, MoneyForeign = Tien,
+        Int = Custom, Integer = Custom, Int32 = Custom, SoNguyen = Custom
     }
 
     public enum AttachmentKind

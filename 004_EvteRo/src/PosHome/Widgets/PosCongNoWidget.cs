@@ -72,7 +72,7 @@ ORDER BY a.TienConNo DESC, a.NgayLap ASC";
         public override WidgetDefinition CreateDefinition() {
             return new WidgetDefinition {
                 Id = WIDGET_ID,
-                IsAvailable = WidgetAccess.Module(ModuleType.TongHop),
+                IsAvailable = WidgetAccess.Module(ModuleType.lblCN9CongNo),
                 Category = WidgetCategory.CongNo,
                 Kind = WidgetKind.Table,
                 Title = "Công nợ cần xử lý",

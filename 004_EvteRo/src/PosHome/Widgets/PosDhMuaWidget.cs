@@ -83,7 +83,7 @@ ORDER BY a.NgayLap DESC, a.ID1 DESC";
             return new WidgetDefinition
             {
                 Id = "widget_don_hang_mua",
-                IsAvailable = WidgetAccess.Module(ModuleType.Purchasing),
+                IsAvailable = WidgetAccess.Module(ModuleType.lblCN6MuaHang),
                 Category = WidgetCategory.PosModule,
                 Kind = WidgetKind.Table,
                 Title = "Đơn mua hàng gần đây",

@@ -103,7 +103,7 @@ ORDER BY a.NgayLap DESC, a.ID1 DESC";
                 IsAvailable = () =>
                 {
                     // Offered only when the trade module is accessible and order management is on.
-                    return ModuleRegistry.IsModuleAccessible(ModuleType.ThuongMai) && PosThietLap.IsQLDonHang;
+                    return ModuleRegistry.IsModuleAccessible(ModuleType.lblCN5BanHang) && PosThietLap.IsQLDonHang;
                 },
                 Category = WidgetCategory.KinhDoanh,
                 Kind = WidgetKind.Table,

@@ -98,7 +98,7 @@ ORDER BY a.NgayLap DESC, a.ID1 DESC";
             return new WidgetDefinition
             {
                 Id = WIDGET_ID,
-                IsAvailable = WidgetAccess.Module(ModuleType.HangHoa),
+                IsAvailable = WidgetAccess.Module(ModuleType.lblCN7Kho),
                 Category = WidgetCategory.TonKho,
                 Kind = WidgetKind.Table,
                 Title = "Phiếu nhập/xuất",

@@ -57,7 +57,7 @@ ORDER BY NgayKetThuc ASC, ID1 DESC";
             return new WidgetDefinition
             {
                 Id = "widget_khuyen_mai",
-                IsAvailable = WidgetAccess.Module(ModuleType.Promotion),
+                IsAvailable = WidgetAccess.Module(ModuleType.lblCN3KhuyenMai),
                 Category = WidgetCategory.Sales,
                 Kind = WidgetKind.Table,
                 Title = "Chương trình khuyến mãi",

@@ -78,7 +78,7 @@ ORDER BY Ma";
             return new WidgetDefinition
             {
                 Id = "widget_quy_tien_mat",
-                IsAvailable = WidgetAccess.Module(ModuleType.Accounting),
+                IsAvailable = WidgetAccess.Module(ModuleType.lblCN4ThuChiTien),
                 Category = WidgetCategory.Finance,
                 Kind = WidgetKind.List,
                 Title = "Tiền quỹ theo hình thức",

@@ -59,16 +59,16 @@ namespace EvteRo.PosHome.Widgets {
                     List<WidgetSummaryItemConfig> items = new List<WidgetSummaryItemConfig>();
                     // Both order lines need the BanHang module and PosThietLap.IsQLDonHang.
                     items.Add(new WidgetSummaryItemConfig("Đơn hàng chờ duyệt", Sql_DonHangChoDuyet, Color.FromArgb(239, 68, 68), "lblS205_BKDonDatHang", "{0:N0}") {
-                        IsAvailable = () => ModuleRegistry.IsModuleAccessible(ModuleType.BanHang) && PosThietLap.IsQLDonHang
+                        IsAvailable = () => ModuleRegistry.IsModuleAccessible(ModuleType.lblCN5BanHang) && PosThietLap.IsQLDonHang
                     });
                     items.Add(new WidgetSummaryItemConfig("Đơn hàng chưa giao", Sql_DonHangChuaGiao, Color.FromArgb(245, 158, 11), "lblS205_BKDonDatHang", "{0:N0}") {
-                        IsAvailable = () => ModuleRegistry.IsModuleAccessible(ModuleType.BanHang) && PosThietLap.IsQLDonHang
+                        IsAvailable = () => ModuleRegistry.IsModuleAccessible(ModuleType.lblCN5BanHang) && PosThietLap.IsQLDonHang
                     });
                     items.Add(new WidgetSummaryItemConfig("Công nợ khách hàng quá hạn", Sql_CongNoQuaHanCount, Color.FromArgb(239, 68, 68), "lblS220_BCCongNoPhaiThuKH", "{0:N0}") {
-                        IsAvailable = WidgetAccess.Module(ModuleType.TongHop)
+                        IsAvailable = WidgetAccess.Module(ModuleType.lblCN9CongNo)
                     });
                     items.Add(new WidgetSummaryItemConfig("Công nợ phải trả Nhà cung cấp", Sql_CongNoPhaiTraNccCount, Color.FromArgb(245, 158, 11), "lblS320_BCCongNoPhaiTraChoNCC", "{0:N0}") {
-                        IsAvailable = WidgetAccess.Module(ModuleType.TongHop)
+                        IsAvailable = WidgetAccess.Module(ModuleType.lblCN9CongNo)
                     });
                     // Shown only when PosThietLap.QuanLyCRM is set, which is a separate condition
                     // from the table check inside the SQL.

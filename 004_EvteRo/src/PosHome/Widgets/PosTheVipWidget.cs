@@ -68,7 +68,7 @@ FROM dbo.S07T_TheVip v WITH (NOLOCK)
             return new WidgetDefinition
             {
                 Id = WIDGET_ID,
-                IsAvailable = PrineVo.Home.Services.WidgetAccess.Module(ModuleType.CRM),
+                IsAvailable = PrineVo.Home.Services.WidgetAccess.Module(ModuleType.lblCNCustom),
                 Category = WidgetCategory.CommerceStats,
                 Kind = WidgetKind.DataGrid,
                 Title = "Khách hàng VIP & Sinh nhật",

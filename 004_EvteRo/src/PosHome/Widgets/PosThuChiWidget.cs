@@ -87,7 +87,7 @@ ORDER BY a.NgayLap DESC, a.ID1 DESC";
             // amount.
             return new WidgetDefinition {
                 Id = WIDGET_ID,
-                IsAvailable = WidgetAccess.Module(ModuleType.NganHang),
+                IsAvailable = WidgetAccess.Module(ModuleType.lblCN4ThuChiTien),
                 Category = WidgetCategory.ThuChi,
                 Kind = WidgetKind.Table,
                 Title = "Phiếu thu/chi cần xử lý",

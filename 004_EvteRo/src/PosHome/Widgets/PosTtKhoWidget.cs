@@ -94,7 +94,7 @@ WHERE ISNULL(hh.SuDung, 0) = 1
         public override WidgetDefinition CreateDefinition() {
             return new WidgetDefinition {
                 Id = WIDGET_ID,
-                IsAvailable = WidgetAccess.Module(ModuleType.TonKho),
+                IsAvailable = WidgetAccess.Module(ModuleType.lblCN7Kho),
                 Category = WidgetCategory.KhoHang,
                 Kind = WidgetKind.Summary,
                 Title = "Tình trạng kho",

@@ -7,6 +7,10 @@ namespace PrineVo.Forms
     {
         Auto = 0,
         Designer = 1,
-        DeclaredPanels = 2
+        DeclaredPanels = 2,
+        /// <summary>Fields declared on the two top sides (FieldTLeft / FieldTRight).</summary>
+        TwoSides = DeclaredPanels,
+        /// <summary>Designer layout in the office style; handled like Auto.</summary>
+        Office1 = 3
     }
 }

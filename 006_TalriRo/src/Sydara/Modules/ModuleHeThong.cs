@@ -14,7 +14,7 @@ namespace Sydara.Modules
     public class ModuleHeThong : ModuleItem
     {
         private Action<ModuleHeThong> RegisterTop;
-        public ModuleHeThong(Action<ModuleHeThong> RegisterTop) : base(ModuleType.WithFormChild)
+        public ModuleHeThong(Action<ModuleHeThong> RegisterTop) : base(ModuleType.lblCN1HeThong)
         {
             this.RegisterTop = RegisterTop;
         }
