@@ -92,6 +92,8 @@ namespace PrineVo
         public SydaraFormBangKe FormBKe { get; set; }
         public FlatGrid FlatGrid { get; set; }
         public IGridData Grid { get => FlatGrid; }
+        /// <summary>The grid at its current (selected) row: read a field with GetValue or CoreCols.GetString(col, SelectedRow).</summary>
+        public IGridData SelectedRow => FlatGrid != null ? (IGridData)FlatGrid : g;
 
         public List<DataRow> SelectedRows
         {

@@ -75,6 +75,9 @@ namespace PrineVo
         // ── Builder ──────────────────────────────────────────────────────────────
         public ActionDMItem WithComboEditor(string colName, string lookupKey) { ComboEditors[colName] = lookupKey; return this; }
         public ActionDMItem WithComboMultil(string col, Action<SydaraMultiComboBox> action) { ComboMultilList[col] = action; return this; }
+        /// <summary>Column editors set up in place (data source, store, filters) instead of through a lookup key.</summary>
+        public IDictionary<string, Action<FlatGridComboEditor>> ComboList { get; } = new Dictionary<string, Action<FlatGridComboEditor>>();
+        public ActionDMItem WithCombo(string colName, Action<FlatGridComboEditor> setup) { ComboList[colName] = setup; return this; }
         /// <summary>
         /// Takes alternating column/value pairs: ("A","1","B","2") sets A=1 and B=2. A trailing
         /// name without a value is ignored, and a repeated name keeps its last value.

@@ -145,6 +145,17 @@ namespace PrineVo
                 }
             }
         }
+        /// <summary>Same as ExecNonQuery (one statement in its own transaction).</summary>
+        public static int QueryNonQuery(string query, params object[] args) => ExecNonQuery(query, args);
+
+        /// <summary>Runs the statements of <paramref name="action"/> on one connection, outside any transaction.</summary>
+        public static void ExeNoTran(Action<DbExecutor> action)
+        {
+            using (var ex = Executor())
+            {
+                action(ex);
+            }
+        }
         public static object QueryScalar(string query, params object[] args)
         {
             using (var ex = Executor())

@@ -140,6 +140,10 @@ namespace PrineVo.Forms
             {
                 g.RegisterComboEditor(item.Key, item.Value);
             }
+            foreach (var item in act.ComboList)
+            {
+                g.RegisterComboGrid(item.Key, item.Value);
+            }
             LoadData();
         }
         private void LoadData()

@@ -120,6 +120,7 @@ namespace PrineVo.Menus
         public ModuleItem TopItem<T>() { return TopItem(typeof(T)); }
         public ModuleItem BottomItem<T>() { return BottomItem(typeof(T)); }
         public ModuleItem BangKeBottom<T>() { return BangKeBottom(typeof(T)); }
+        public ModuleItem BangKeTop<T>() { return BangKeTop(typeof(T)); }
         public ModuleItem RightItem<T>() { return RightItem(typeof(T)); }
         /// <summary>
         /// The type must carry MenuFormAttribute, otherwise ArgumentException. The form name

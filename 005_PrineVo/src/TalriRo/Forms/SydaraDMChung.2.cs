@@ -189,6 +189,10 @@ namespace TalriRo.Forms
             {
                 g.RegisterComboEditor(pair.Key, pair.Value);
             }
+            foreach (var pair in actionItem.ComboList)
+            {
+                g.RegisterComboGrid(pair.Key, pair.Value);
+            }
 
             // Drawing is turned off while the source and format are replaced. The finally block
             // turns it back on even if formatting throws.

@@ -71,6 +71,10 @@ namespace TalriRo.Forms
             {
                 g.RegisterComboEditor(kvp.Key, kvp.Value);
             }
+            foreach (var kvp in this.act.ComboList)
+            {
+                g.RegisterComboGrid(kvp.Key, kvp.Value);
+            }
             this.EnableButton(true, true, false, true);
             this.HideControl(this.act.VisibleCtr);
             SetupEditPanel();
