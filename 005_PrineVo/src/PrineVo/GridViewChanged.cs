@@ -457,6 +457,12 @@ namespace PrineVo
             col.Title = title;
             return this;
         }
+        /// <summary>Source field ("Table.Field") that fills the column (ColView.BindSource).</summary>
+        public ColBuilder Bind(string source)
+        {
+            col.BindSource = source;
+            return this;
+        }
         public ColBuilder Size(int colSize)
         {
             col.ColSize = colSize;

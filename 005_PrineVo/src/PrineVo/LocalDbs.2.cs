@@ -65,6 +65,26 @@ namespace PrineVo
         }
 
         /// <summary>
+        /// The shared cache file of sync bookkeeping (entity metadata, offsets), opened as
+        /// "sys_data" like the other caches of the current company database.
+        /// </summary>
+        public static LocalDataStore Data => new LocalDataStore(GetDatabase("sys_data"));
+
+        /// <summary>A local cache file with a repository over it.</summary>
+        public sealed class LocalDataStore
+        {
+            public LocalDataStore(LiteDatabase database)
+            {
+                Database = database;
+                Repo = new LiteRepository(database);
+            }
+
+            public LiteDatabase Database { get; }
+
+            public LiteRepository Repo { get; }
+        }
+
+        /// <summary>
         /// Deletes the local cache folder of the current database
         /// </summary>
         public static void Cleanup()

@@ -233,6 +233,7 @@ namespace TalriRo
 
         /// <summary>The same reads and write called on the row: row.GetString("MaKH"), row.SetValue("SoLuong", 1).</summary>
         public static string GetString(this DataRow row, string col) => col.GetString(row);
+        public static int GetInt(this DataRow row, string col, int def = 0) => col.GetInt(row, def);
         public static double GetDouble(this DataRow row, string col) => col.GetDouble(row);
         public static long GetLong(this DataRow row, string col) => col.GetLong(row);
         public static bool GetBool(this DataRow row, string col, bool def = false) => col.GetBool(row, def);

@@ -333,8 +333,8 @@ namespace TalriRo {
             Msg.SaveOk();
         }
         public static void OpenWebsite() {
-            OpenApp(GlobalEnv.Info.WebEvvoLor);
-            OpenApp(GlobalEnv.Info.WebSydara);
+            OpenApp(CurrentUser.Info.WebEvvoLor);
+            OpenApp(CurrentUser.Info.WebSydara);
         }
         /// <summary>
         /// Accepts a path or a URL. A failure is only logged.
@@ -363,7 +363,7 @@ namespace TalriRo {
             // The SHOW_TAWK_URL setting opens chat in the external browser. Otherwise an in-app
             // window is used.
             if (ThamSoHeThong.GetBool("SHOW_TAWK_URL")) {
-                OpenApp(GlobalEnv.Info.Tawk);
+                OpenApp(CurrentUser.Info.Tawk);
             } else {
                 WebBrowser wb = null;
                 // The chat window is built once and reused until disposed. wb is set only when it
@@ -382,7 +382,7 @@ namespace TalriRo {
                     wb.Visible = true;
                     wb.Location = new Point(0, 0);
                     FormChat.Controls.Add(wb);
-                    wb.Navigate(GlobalEnv.Info.Tawk);
+                    wb.Navigate(CurrentUser.Info.Tawk);
                 }
                 FormChat.Show();
                 FormChat.Activate();

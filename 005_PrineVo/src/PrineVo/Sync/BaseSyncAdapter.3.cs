@@ -872,6 +872,48 @@ namespace PrineVo.Sync
         {
             return null;
         }
+
+        /// <summary>
+        /// Rows of the local cache for a combo list. Each entry of <paramref name="pars"/>
+        /// ("@IsKH" = false ...) keeps the rows whose field of that name equals the value; empty
+        /// and "ALL" values, and names the row has no field for, are skipped, as in the grid loader.
+        /// A non-empty <paramref name="filter"/> keeps the rows where some text field contains it
+        /// (case-insensitive).
+        /// </summary>
+        public virtual DataTable LoadComboData(string filter = null, IDictionary<string, object> pars = null)
+        {
+            IEnumerable<T> rows = Collection.FindAll();
+            if (pars != null)
+            {
+                foreach (var entry in pars)
+                {
+                    var want = entry.Value;
+                    if (want == null || want == DBNull.Value) continue;
+                    var wantText = Convert.ToString(want, System.Globalization.CultureInfo.InvariantCulture);
+                    if (string.IsNullOrWhiteSpace(wantText) || "ALL".Equals(wantText, StringComparison.OrdinalIgnoreCase)) continue;
+                    var prop = typeof(T).GetProperty(entry.Key.TrimStart('@'), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                    if (prop == null || !prop.CanRead || prop.GetIndexParameters().Length > 0) continue;
+                    var type = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
+                    if (type == typeof(bool))
+                    {
+                        bool wantBool = want.ToBool();
+                        rows = rows.Where(r => prop.GetValue(r).ToBool() == wantBool);
+                    }
+                    else
+                    {
+                        rows = rows.Where(r => string.Equals(Convert.ToString(prop.GetValue(r), System.Globalization.CultureInfo.InvariantCulture), wantText, StringComparison.OrdinalIgnoreCase));
+                    }
+                }
+            }
+            if (!string.IsNullOrWhiteSpace(filter))
+            {
+                var text = filter.Trim();
+                var textProps = typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(p => p.PropertyType == typeof(string) && p.CanRead && p.GetIndexParameters().Length == 0).ToArray();
+                rows = rows.Where(r => textProps.Any(p => ((string)p.GetValue(r))?.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0));
+            }
+            return DataUtil.ToDataTable(rows.ToList());
+        }
         #endregion
         public virtual void Upsert(IEnumerable<T> items)
         {

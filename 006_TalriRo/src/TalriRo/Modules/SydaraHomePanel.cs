@@ -51,10 +51,10 @@ namespace TalriRo.Modules
             AddBottomLink("Xem video hướng dẫn", GlobalEnv.Video.TutorialLink);
             // Facebook is opened through an external app rather than in the embedded browser, so
             // it passes an action and an empty url.
-            AddBottomLink("Facebook", "", () => MainUtil.OpenApp(GlobalEnv.Info.Facebook));
-            AddBottomLink("Youtube", GlobalEnv.Info.Youtube);
-            AddBottomLink("Hướng dẫn sử dụng", GlobalEnv.Info.WebHelp);
-            AddBottomLink(GlobalEnv.Info.WebMail, GlobalEnv.Info.WebSydara);
+            AddBottomLink("Facebook", "", () => MainUtil.OpenApp(CurrentUser.Info.Facebook));
+            AddBottomLink("Youtube", CurrentUser.Info.Youtube);
+            AddBottomLink("Hướng dẫn sử dụng", CurrentUser.Info.WebHelp);
+            AddBottomLink(CurrentUser.Info.WebMail, CurrentUser.Info.WebSydara);
         }
         private void AddBottomLink(string text, string url, Action action = null)
         {
