@@ -7,5 +7,8 @@ namespace PrineVo
 
         /// <summary>Whether <paramref name="row"/> shows a data row (not a new-row, group or total line).</summary>
         public bool IsDataRow(int row) => ((IGridData)this).IsDataRow(row);
+
+        /// <summary>Name of the column of the current cell (empty when no cell is current).</summary>
+        public string CurrentColName => ((IGridData)this).CurrentColName;
     }
 }

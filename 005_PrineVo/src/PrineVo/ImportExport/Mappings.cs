@@ -14,6 +14,8 @@ namespace PrineVo.ImportExport
         public string PrimaryColumn { get; set; }
         public Dictionary<string, string> MasterMappings { get; set; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         public Dictionary<string, string> DetailMappings { get; set; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Per sheet column, the conversion applied to its values on import ("None" for none).</summary>
+        public Dictionary<string, string> TransformMappings { get; set; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     }
 
     public static class ImportMappingStorage
