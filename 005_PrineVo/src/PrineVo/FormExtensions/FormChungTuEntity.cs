@@ -17,7 +17,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static TalriRo.ImageData;
 
 
 namespace PrineVo.FormExtensions
