@@ -479,4 +479,22 @@ namespace PrineVo.FormsConfig
 
         #endregion
     }
+
+    /// <summary>
+    /// "Mẫu in" panel of the settings screen (FormSetting): the report/Excel template list of
+    /// <see cref="FormName"/>, that is the settings dialog above shown inside the panel.
+    /// </summary>
+    [ToolboxItem(false)]
+    public class FormSettinReportFile : UserControl
+    {
+        public string FormName { get; set; }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            var view = new FormSettingReportDialog(FormName ?? string.Empty) { TopLevel = false, FormBorderStyle = FormBorderStyle.None, Dock = DockStyle.Fill };
+            Controls.Add(view);
+            view.Show();
+        }
+    }
 }
