@@ -42,6 +42,22 @@ namespace PrineVo.Module.Settings
             radReportFiles.Checked = true;
         }
 
+        /// <summary>
+        /// The panel now shown, by its radio.
+        /// </summary>
+        public LoadType SelectedLoad => radReportFiles.Checked ? LoadType.MauIn : radComboGrids.Checked ? LoadType.Grid : radControls.Checked ? LoadType.Form : LoadType.NA;
+
+        /// <summary>
+        /// Sets the menu and form, then shows the given panel (the controls panel for Form or NA).
+        /// </summary>
+        public void WithMenu(Form form, string menuName, string formName, LoadType load)
+        {
+            WithMenu(form, menuName, formName);
+            if (load == LoadType.MauIn) radReportFiles.Checked = true;
+            else if (load == LoadType.Grid) radComboGrids.Checked = true;
+            else radControls.Checked = true;
+        }
+
         private void WithMenu(Form form, string menuName, string formName)
         {
             this.MenuName = menuName;
@@ -211,6 +227,43 @@ FROM sys_ModuleMenu m WHERE m.FormName=@FormName";
         private void radComboGrids_CheckedChanged(object sender, EventArgs e)
         {
             OnSelectMenu(pnlComboGrids);
+        }
+    }
+
+    /// <summary>
+    /// Window form of the settings panel <see cref="FormSetting"/>, as ModuleMenu embeds it: each
+    /// menu chosen gets a fresh panel, opened on the tab the user had open before.
+    /// </summary>
+    public class MenuForm : Form
+    {
+        private FormSetting setting;
+
+        /// <param name="embedded">Shown inside another window: no border of its own.</param>
+        public MenuForm(bool embedded)
+        {
+            if (embedded) FormBorderStyle = FormBorderStyle.None;
+        }
+
+        /// <summary>
+        /// The tab open now (Form until a menu is shown).
+        /// </summary>
+        public FormSetting.LoadType SelectTabForm => setting == null ? FormSetting.LoadType.Form : setting.SelectedLoad;
+
+        public void WithMenu(Form form, string menuName, string formName, FormSetting.LoadType load)
+        {
+            SuspendLayout();
+            try
+            {
+                if (setting != null)
+                {
+                    Controls.Remove(setting);
+                    setting.Dispose();
+                }
+                setting = new FormSetting { Dock = DockStyle.Fill };
+                Controls.Add(setting);
+                setting.WithMenu(form, menuName, formName, load);
+            }
+            finally { ResumeLayout(); }
         }
     }
 }
