@@ -55,6 +55,12 @@ namespace PrineVo.Controls
                 Renderer = new FlatToolsStripeRenderer(flatMenuButtonOwner);
             }
         }
+        /// <summary>
+        /// Designer flag that the forms' designer code sets (true on the dropdown editor's menu); it
+        /// is only kept, nothing here reads it.
+        /// </summary>
+        [Browsable(false)]
+        public bool gh { get; set; }
         [Browsable(false)]
         public bool KeepItemForeColor
         {
