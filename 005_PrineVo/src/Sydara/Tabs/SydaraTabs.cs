@@ -3,7 +3,6 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Controls.Panels;
 using PrineVo.Forms;
-using PrineVo.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
