@@ -1050,6 +1050,30 @@ namespace Sydara.Tabs
         }
 
         /// <summary>
+        /// Where a WM_NCHITTEST point falls: the resize borders (not when maximized), the strip of
+        /// height NonClientAreaHeight at the top as the caption (so the window drags from it),
+        /// otherwise the client area.
+        /// </summary>
+        private HT HitTest(Message m)
+        {
+            const int HTCLIENT = 1, HTCAPTION = 2, HTLEFT = 10, HTRIGHT = 11, HTTOP = 12, HTTOPLEFT = 13,
+                HTTOPRIGHT = 14, HTBOTTOM = 15, HTBOTTOMLEFT = 16, HTBOTTOMRIGHT = 17;
+            long lp = m.LParam.ToInt64();
+            Point p = PointToClient(new Point((short)(lp & 0xFFFF), (short)((lp >> 16) & 0xFFFF)));
+            if (WindowState != FormWindowState.Maximized)
+            {
+                int border = SystemInformation.FrameBorderSize.Width;
+                bool left = p.X < border, right = p.X >= ClientSize.Width - border;
+                bool top = p.Y < border, bottom = p.Y >= ClientSize.Height - border;
+                if (top) return (HT)(left ? HTTOPLEFT : right ? HTTOPRIGHT : HTTOP);
+                if (bottom) return (HT)(left ? HTBOTTOMLEFT : right ? HTBOTTOMRIGHT : HTBOTTOM);
+                if (left) return (HT)HTLEFT;
+                if (right) return (HT)HTRIGHT;
+            }
+            return (HT)(p.Y < _nonClientAreaHeight ? HTCAPTION : HTCLIENT);
+        }
+
+        /// <summary>
         /// Messages are only handled at run time. Hit-testing is partly taken over, and the tab
         /// contents are resized when the window gains focus.
         /// </summary>
