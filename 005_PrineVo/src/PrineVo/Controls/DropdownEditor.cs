@@ -595,7 +595,7 @@ namespace PrineVo.Controls
             this.ctmOptions.BackColor = Color.White;
             this.ctmOptions.FlatMenuButtonOwner = false;
             this.ctmOptions.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.ctmOptions.gh = true;
+            this.ctmOptions.UseCustomStyle = true;
             this.ctmOptions.ImageScalingSize = new System.Drawing.Size(24, 24);
             this.ctmOptions.Name = "ctmOptions";
             this.ctmOptions.ShowImageMargin = false;

@@ -56,11 +56,11 @@ namespace PrineVo.Controls
             }
         }
         /// <summary>
-        /// Designer flag that the forms' designer code sets (true on the dropdown editor's menu); it
-        /// is only kept, nothing here reads it.
+        /// Whether the menu ignores the sydara global style: its items then keep their own text
+        /// colours when it is shown.
         /// </summary>
-        [Browsable(false)]
-        public bool gh { get; set; }
+        [Category("Sydara")]
+        public bool UseCustomStyle { get; set; }
         [Browsable(false)]
         public bool KeepItemForeColor
         {
@@ -112,14 +112,14 @@ namespace PrineVo.Controls
                         
                         // The dark theme and side-menu ownership both use the dark text colour.
                         // KeepItemForeColor leaves every item's colour as it is, in either branch.
-                        if (KeepItemForeColor == false)
+                        if (KeepItemForeColor == false && !UseCustomStyle)
                         {
                             menuItem.ForeColor = FlatColors.DarkTextColor;
                         }
                     }
                     else
                     {
-                        if (KeepItemForeColor == false)
+                        if (KeepItemForeColor == false && !UseCustomStyle)
                         {
                             menuItem.ForeColor = FlatColors.LightTextColor;
                         }

@@ -1751,7 +1751,7 @@ namespace PrineVo.Reports
             //
             this.ctmSave.FlatMenuButtonOwner = false;
             this.ctmSave.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.ctmSave.gh = false;
+            this.ctmSave.UseCustomStyle = false;
             this.ctmSave.Items.AddRange(new ToolStripItem[] {
                 this.mnuSavePdf,
                 this.mnuSaveExcel,
@@ -1796,7 +1796,7 @@ namespace PrineVo.Reports
             //
             this.ctmPageSetup.FlatMenuButtonOwner = false;
             this.ctmPageSetup.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.ctmPageSetup.gh = false;
+            this.ctmPageSetup.UseCustomStyle = false;
             this.ctmPageSetup.Items.AddRange(new ToolStripItem[] {
                 this.mnuPaperA4,
                 this.mnuPaperA5,
@@ -1847,7 +1847,7 @@ namespace PrineVo.Reports
             //
             this.ctmWatermark.FlatMenuButtonOwner = false;
             this.ctmWatermark.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.ctmWatermark.gh = false;
+            this.ctmWatermark.UseCustomStyle = false;
             this.ctmWatermark.Items.AddRange(new ToolStripItem[] {
                 this.mnuWmNone,
                 this.mnuWmDraft,
@@ -1901,7 +1901,7 @@ namespace PrineVo.Reports
             //
             this.ctmZoom.FlatMenuButtonOwner = false;
             this.ctmZoom.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.ctmZoom.gh = false;
+            this.ctmZoom.UseCustomStyle = false;
             this.ctmZoom.Items.AddRange(new ToolStripItem[] {
                 this.mnuZoom50,
                 this.mnuZoom75,

@@ -1645,7 +1645,7 @@ namespace PrineVo.Reports
             // 
             this.ctmMore.FlatMenuButtonOwner = false;
             this.ctmMore.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.ctmMore.gh = false;
+            this.ctmMore.UseCustomStyle = false;
             this.ctmMore.Items.AddRange(new ToolStripItem[] {
             this.tlsDefaultTemplate,
             this.tlsSuaMauIn,

@@ -210,7 +210,7 @@ namespace Sydara.Tabs
             // 
             dmUserOptions.FlatMenuButtonOwner = false;
             dmUserOptions.Font = new Font("Microsoft Sans Serif", 10F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            dmUserOptions.gh = false;
+            dmUserOptions.UseCustomStyle = false;
             dmUserOptions.ImageScalingSize = new Size(20, 20);
             dmUserOptions.Items.AddRange(new ToolStripItem[] { miMyProfile, miSettings, miDatabase, miJobStatus, miHelp, miLogout, miExit });
             dmUserOptions.Name = "dmUserOptions";

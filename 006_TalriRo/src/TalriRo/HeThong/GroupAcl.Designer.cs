@@ -1388,7 +1388,7 @@ namespace TalriRo.HeThong
             // 
             ctmGrid.FlatMenuButtonOwner = false;
             ctmGrid.Font = new System.Drawing.Font("Segoe UI", 11.25F);
-            ctmGrid.gh = false;
+            ctmGrid.UseCustomStyle = false;
             ctmGrid.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             tlsSetting,
             tlsSaveGrid});
@@ -1545,7 +1545,7 @@ namespace TalriRo.HeThong
             // 
             ctmAddRole.FlatMenuButtonOwner = false;
             ctmAddRole.Font = new System.Drawing.Font("Segoe UI", 11.25F);
-            ctmAddRole.gh = false;
+            ctmAddRole.UseCustomStyle = false;
             ctmAddRole.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             tlsEditRole,
             tlsAddFromRole,
