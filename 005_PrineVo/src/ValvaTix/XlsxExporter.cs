@@ -460,7 +460,7 @@ namespace ValvaTix
          this.ExportItems(dtItem, cloneRowsAction);
       }
 
-      public void ExportItems(FormExtensions.FormEntity entity)
+      public void ExportItems(PrineVo.FormExtensions.FormEntity entity)
       {
          var dtItem = entity.dtItem.Copy();
          this.ExportItems(dtItem, CloneRows);

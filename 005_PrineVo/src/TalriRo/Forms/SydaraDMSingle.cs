@@ -14,7 +14,6 @@ using PrineVo.Forms;
 using PrineVo.ImportExport;
 using PrineVo.Reports;
 using static PrineVo.Views;
-using PrineVo.v2.ui.imp;
 
 namespace TalriRo.Forms
 {
@@ -617,7 +616,7 @@ namespace TalriRo.Forms
             }
         }
 
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
         {
             if (HasEditPanel && pnlEdit.Visible && pnlEdit.ContainsFocus)
             {
