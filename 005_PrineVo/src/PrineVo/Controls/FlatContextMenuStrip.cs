@@ -55,6 +55,12 @@ namespace PrineVo.Controls
                 Renderer = new FlatToolsStripeRenderer(flatMenuButtonOwner);
             }
         }
+        /// <summary>
+        /// Whether the menu ignores the sydara global style: its items then keep their own text
+        /// colours when it is shown.
+        /// </summary>
+        [Category("Sydara")]
+        public bool UseCustomStyle { get; set; }
         [Browsable(false)]
         public bool KeepItemForeColor
         {
@@ -106,14 +112,14 @@ namespace PrineVo.Controls
                         
                         // The dark theme and side-menu ownership both use the dark text colour.
                         // KeepItemForeColor leaves every item's colour as it is, in either branch.
-                        if (KeepItemForeColor == false)
+                        if (KeepItemForeColor == false && !UseCustomStyle)
                         {
                             menuItem.ForeColor = FlatColors.DarkTextColor;
                         }
                     }
                     else
                     {
-                        if (KeepItemForeColor == false)
+                        if (KeepItemForeColor == false && !UseCustomStyle)
                         {
                             menuItem.ForeColor = FlatColors.LightTextColor;
                         }

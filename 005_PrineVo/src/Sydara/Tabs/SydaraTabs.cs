@@ -3,7 +3,6 @@ using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Controls.Panels;
 using PrineVo.Forms;
-using PrineVo.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -1048,6 +1047,30 @@ namespace Sydara.Tabs
             }
             _previousWindowState = WindowState;
             base.OnSizeChanged(e);
+        }
+
+        /// <summary>
+        /// Where a WM_NCHITTEST point falls: the resize borders (not when maximized), the strip of
+        /// height NonClientAreaHeight at the top as the caption (so the window drags from it),
+        /// otherwise the client area.
+        /// </summary>
+        private HT HitTest(Message m)
+        {
+            const int HTCLIENT = 1, HTCAPTION = 2, HTLEFT = 10, HTRIGHT = 11, HTTOP = 12, HTTOPLEFT = 13,
+                HTTOPRIGHT = 14, HTBOTTOM = 15, HTBOTTOMLEFT = 16, HTBOTTOMRIGHT = 17;
+            long lp = m.LParam.ToInt64();
+            Point p = PointToClient(new Point((short)(lp & 0xFFFF), (short)((lp >> 16) & 0xFFFF)));
+            if (WindowState != FormWindowState.Maximized)
+            {
+                int border = SystemInformation.FrameBorderSize.Width;
+                bool left = p.X < border, right = p.X >= ClientSize.Width - border;
+                bool top = p.Y < border, bottom = p.Y >= ClientSize.Height - border;
+                if (top) return (HT)(left ? HTTOPLEFT : right ? HTTOPRIGHT : HTTOP);
+                if (bottom) return (HT)(left ? HTBOTTOMLEFT : right ? HTBOTTOMRIGHT : HTBOTTOM);
+                if (left) return (HT)HTLEFT;
+                if (right) return (HT)HTRIGHT;
+            }
+            return (HT)(p.Y < _nonClientAreaHeight ? HTCAPTION : HTCLIENT);
         }
 
         /// <summary>
