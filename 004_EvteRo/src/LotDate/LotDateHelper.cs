@@ -19,7 +19,7 @@ namespace EvteRo.LotDate
         /// <summary>
         /// Xử lý sự kiện sau khi kết thúc chỉnh nhập liệu lưới.
         /// </summary>
-        public static void AfterEditNhap(IGridData g, string colName, bool isHDM, bool isPNK)
+        public static void AfterEditNhap(IGridData g, string colName, bool isHDM = false, bool isPNK = false)
         {
         }
 

@@ -28,14 +28,14 @@ public class BkPhieuChuyenKhoChuyenMaAdapter : BangKeAdapter {
   /// Copy passes no ID, so it opens an empty new form like OnNewForm.
   /// </summary>
   protected override Form OnCopyForm(ActionArgs ctx)
-    => S01F_PhieuCKhoCMa.Build(S01F_PhieuCKhoCMaType.CKCM, isCopy: false);
+    => S01F_PhieuCKhoCMa.Build(S01F_PhieuCKhoCMaType.CKCM, copy: false);
 
   /// <summary>
   /// Only edit passes the focused ID1 to load an existing voucher.
   /// </summary>
   protected override Form OnEditForm(ActionArgs ctx)
-    => S01F_PhieuCKhoCMa.Build(S01F_PhieuCKhoCMaType.CKCM, ctx.ID1, isCopy: false);
+    => S01F_PhieuCKhoCMa.Build(S01F_PhieuCKhoCMaType.CKCM, ctx.ID1, copy: false);
 
   protected override Form OnNewForm(ActionArgs ctx)
-    => S01F_PhieuCKhoCMa.Build(S01F_PhieuCKhoCMaType.CKCM, isCopy: false);
+    => S01F_PhieuCKhoCMa.Build(S01F_PhieuCKhoCMaType.CKCM, copy: false);
 }

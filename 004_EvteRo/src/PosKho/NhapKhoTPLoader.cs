@@ -11,6 +11,6 @@ public class NhapKhoTPLoader : BaseFormLoader
 {
 	public override Form CreateForm()
 	{
-		return Pos_Kho.S01F_PhieuNhapKho.NhapThanhPham();
+		return Pos_Kho.S01F_PhieuNhapKho.NhapThanhPham("");
 	}
 }

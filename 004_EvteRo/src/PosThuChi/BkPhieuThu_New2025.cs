@@ -19,7 +19,7 @@ namespace EvteRo.PosThuChi
             // Lists receipt vouchers. Sync and cache keys let cached rows be reused by date range
             // and by matching MaPhieu/ThuChi.
             report
-                .WithSyncAdapter(PrineVo.EntityTableType.S05T_ThuChiTien_CTT)
+                .WithSyncAdapter(PrineVo.EntityTableType.S05T_ThuChiTien)
                 // 1. Khai báo cache keys: Thêm ThuChi, TuNgay, DenNgay và NgayLap
                 .WithCacheDateRange("TuNgay", "DenNgay", "NgayLap")
                 .WithCacheEquals("MaPhieu", "ThuChi")
@@ -73,7 +73,7 @@ namespace EvteRo.PosThuChi
         protected override void ReportDef(PrineVo.Reports.ReportDef report)
         {
             report
-                .WithSyncAdapter(PrineVo.EntityTableType.S05T_ThuChiTien_CTT)
+                .WithSyncAdapter(PrineVo.EntityTableType.S05T_ThuChiTien)
                 // 1. Khai báo cache keys: Thêm ThuChi, TuNgay, DenNgay và NgayLap
                 .WithCacheDateRange("TuNgay", "DenNgay", "NgayLap")
                 .WithCacheEquals("MaPhieu", "ThuChi")

@@ -18,6 +18,8 @@ namespace EvteRo.Pos_GiaCong {
         public string ColSubTotalThanhTien;
         public string ColSubTotalTongThanhTien;
         public int RowGroupBo = 0;
+        // Item-table group columns (Group1..Group4) that ProcessGroup fills; named through nameof.
+        public int Group1, Group2, Group3, Group4;
         public ColHopDong() {
             MaHang = 2;
             TenHang = 3;

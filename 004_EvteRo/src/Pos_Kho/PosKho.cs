@@ -7,7 +7,6 @@ using FormExtensions = PrineVo.FormExtensions;
 using System.Windows.Forms;
 using System.Linq;
 using static PrineVo.Views;
-using PrineVo.Views.Forms;
 using EvteRo.LotDate;
 using EvteRo.Pos_Kho;
 using C1.Win.C1FlexGrid;
@@ -401,7 +400,7 @@ namespace EvteRo.Pos_Kho
             if (msgResult != DialogResult.Yes) return;
 
             DataUtil.DeleteVoucher("S01T_PhieuNXCKho_INFO", "S01T_PhieuNXCKho_ITEM", ID1, onOk);
-            FormExtensions.FormEntity.DispatchDelete(EntityTableType.Ent201, ID1);
+            FormExtensions.FormEntity.DispatchDelete(EntityTableType.S01T_PhieuNXCKho_INFO, ID1);
         }
 
         public static void DeletePhieuCKCMa(string ID1)
@@ -427,7 +426,7 @@ namespace EvteRo.Pos_Kho
                     DataUtil.DeleteVoucher("S01T_PhieuNXCKho_INFO", "S01T_PhieuNXCKho_ITEM", ID1PN);
                     DataUtil.DeleteVoucher("S01T_PhieuNXCKho_INFO", "S01T_PhieuNXCKho_ITEM", ID1PX);
 
-                    FormExtensions.FormEntity.DispatchDelete(EntityTableType.Ent201, ID1);
+                    FormExtensions.FormEntity.DispatchDelete(EntityTableType.S01T_PhieuNXCKho_INFO, ID1);
 
                 }
             });
@@ -470,7 +469,7 @@ namespace EvteRo.Pos_Kho
                     // voucher itself.
                     DataUtil.DeleteSoSach(ID1, "S10T_SoHangHoa", "S10T_SoTongHop");
                     DataUtil.DeleteVoucher("S01T_PhieuKiemKe_INFO", "S01T_PhieuKiemKe_Item", ID1, action);
-                    FormExtensions.FormEntity.DispatchDelete(EntityTableType.Ent202, ID1);
+                    FormExtensions.FormEntity.DispatchDelete(EntityTableType.S02T_PhieuDongGoi_INFO, ID1);
                 }
                 catch (Exception ex)
                 {
@@ -500,7 +499,7 @@ namespace EvteRo.Pos_Kho
                     // about the delete.
                     DataUtil.DeleteSoSach(ID1, "S10T_SoHangHoa", "S10T_SoTongHop");
                     DataUtil.DeleteVoucher("S01T_PhieuNXCKho_INFO", "S01T_PhieuNXCKho_ITEM", ID1, action);
-                    FormExtensions.FormEntity.DispatchDelete(EntityTableType.Ent201, ID1);
+                    FormExtensions.FormEntity.DispatchDelete(EntityTableType.S01T_PhieuNXCKho_INFO, ID1);
                 }
                 catch (Exception ex)
                 {
@@ -552,7 +551,7 @@ namespace EvteRo.Pos_Kho
                 {
                     DataUtil.DeleteSoSach(ID1, "S10T_SoHangHoa", "S10T_SoTongHop");
                     DataUtil.DeleteVoucher("S01T_PhieuNXCKho_INFO", "S01T_PhieuNXCKho_Item", ID1, action);
-                    FormExtensions.FormEntity.DispatchDelete(EntityTableType.Ent201, ID1); 
+                    FormExtensions.FormEntity.DispatchDelete(EntityTableType.S01T_PhieuNXCKho_INFO, ID1); 
                 }
                 catch (Exception ex)
                 {

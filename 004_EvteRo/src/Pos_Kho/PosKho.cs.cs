@@ -111,7 +111,7 @@ namespace EvteRo.Pos_Kho
             }
             else
             {
-                S01F_PhieuXuatKho _phieuxuat = new S01F_PhieuXuatKho("", null, IsNewForm: false);
+                S01F_PhieuXuatKho _phieuxuat = new S01F_PhieuXuatKho("", null, copy: false);
                 _phieuxuat.OnLoadPXK = f => f.FromPNK(dtb);
                 MainUI.ShowChungTu(_phieuxuat, null);
             }

@@ -252,7 +252,7 @@ namespace EvteRo.Pos_Kho
                     // Each item name is looked up once per MaHang. A code that is not found is
                     // stored as an empty name, so it is not looked up again.
                     if (!dicTenHang.ContainsKey(mh))
-                        dicTenHang[mh] = SyncHangHoa.FindById(mh)?.TenHang_V ?? "";
+                        dicTenHang[mh] = SyncHangHoa.Self.FindById(mh)?.TenHang_V ?? "";
 
                     // The looked-up name is used only when the copied row has no TenHang.
                     if (string.IsNullOrEmpty( TalriRo.CoreCols.GetString("TenHang", dataRow)) && dicTenHang.ContainsKey(mh))

@@ -387,7 +387,7 @@ namespace EvteRo.Pos_Kho
                     // Lookups are cached per code, including misses stored as "", so each code
                     // hits the product list at most once.
                     if (!tenHang.TryGetValue(ma, out string tenHangV))
-                        tenHangV = (tenHang[ma] = SyncHangHoa.FindById(ma)?.TenHang_V ?? "");
+                        tenHangV = (tenHang[ma] = SyncHangHoa.Self.FindById(ma)?.TenHang_V ?? "");
                     nr["TenHang"] = tenHangV;
                 }
                 nr["MaBienThe"] = row["MaBienThe"];

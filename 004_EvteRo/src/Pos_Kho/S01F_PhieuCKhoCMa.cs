@@ -86,7 +86,7 @@ namespace EvteRo.Pos_Kho
 			base.Entity.ID2ByCreateDate = true;
 			this.entity.SqlGetInfo = "S01S_GetDataInfo_PhieuCKhoCMa";
 			this.entity.SqlGetItem = "S01S_GetDataItem_PhieuCKhoCMa";
-			this.entity.EntityType = EntityTableType.TTPN;
+			this.entity.EntityType = EntityTableType.S01T_PhieuNXCKho_INFO;
 		}
 
 		// Token: 0x060009E0 RID: 2528 RVA: 0x00003D55 File Offset: 0x00001F55
@@ -309,8 +309,8 @@ namespace EvteRo.Pos_Kho
 					focusIndex = 1;
 				}
 			}
-			string error;
-			if (!this.txtID2.IsValidNhapMa(out error))
+			string error = "";
+			if (!this.txtID2.IsValidNhapMa(ref error))
 			{
 				message = message + "Mã phiếu " + error + "\r\n";
 				if (focusIndex == 0)

@@ -218,7 +218,7 @@ namespace EvteRo.Pos_Kho
             {
                 if (PosThietLap.IsQLCatchWeight)
                 {
-                    DanhMucs.UpdateHSQDCW(g.colList("MaBienThe"), DateTime.Now, VCTypes.PhieuDeNghiNK);
+                    DanhMucs.UpdateHSQDCW(g.colList("MaBienThe"), DateTime.Now, VCTypes.PhieuDeNghiNK, 0);
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace EvteRo.Pos_Kho
                 focus = 1;
             }
             string messages = "";
-            if (!txtID2.IsValidNhapMa(out messages))
+            if (!txtID2.IsValidNhapMa(ref messages))
             {
                 message = $"{message}Mã phiếu {messages}\r\n";
                 if (focus == 0) focus = 1;
@@ -555,7 +555,7 @@ namespace EvteRo.Pos_Kho
                 () => cboMaBG?.SelectedValue, 
                 () => cboMaKho?.SelectedValue, 
                 LoaiBangGia.Default, 
-                warnMissingPrice: true);
+                true);
             scanBox.ItemSelected += cbBarcode_aaItemSelected;
             scanBox.CodeEntered += ScanBox_CodeEntered;
         }

@@ -96,6 +96,8 @@ namespace EvteRo.Pos_Kho
         /// The parameterless constructor forwards to the defaults: no ID1, type "PKK", not a copy.
         /// </summary>
         public S01F_PhieuKiemKe() : this("", "PKK", false) { }
+        /// <summary>The (ID1, copy) form the drill-down opens: type "PKK".</summary>
+        public S01F_PhieuKiemKe(string ID1, bool copy) : this(ID1, "PKK", copy) { }
         public S01F_PhieuKiemKe(string ID1 = "", string LoaiCT = "PKK", bool copy = false)
         {
             this.InitializeComponent();
@@ -633,7 +635,7 @@ GROUP BY a.IdLot,a.MaBienThe";
                 // Only the text before the first '|' is looked up, so "ABC|5" searches "ABC". A
                 // null code becomes an empty string.
                 code = (code ?? string.Empty).Split('|')[0].Trim();
-                var dt = PosBanHangs.GetDataHangHoaByBarCode(code, lg);
+                var dt = PosBanHangs.GetDataHangHoaByBarCode(code, lg, 1);
                 // If the first lookup finds nothing, it is retried with the extra argument 0
                 // before falling back to suggestions.
                 if (dt.Rows.Count == 0) { dt = PosBanHangs.GetDataHangHoaByBarCode(code, lg, 0); }

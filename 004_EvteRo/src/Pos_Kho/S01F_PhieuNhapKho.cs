@@ -323,7 +323,7 @@ namespace EvteRo.Pos_Kho
             // The catch-weight factor update runs only when both settings are on, and covers every
             // MaBienThe in the grid.
             if (PosThietLap.UpdateHSQDCW && PosThietLap.IsQLCatchWeight)
-                Utils.Run(() => { DanhMucs.UpdateHSQDCW(g.colList(Cols.MaBienThe), Convert.ToDateTime(DateTime.Now), VCTypes.PhieuNhapKho); });
+                Utils.Run(() => { DanhMucs.UpdateHSQDCW(g.colList(Cols.MaBienThe), Convert.ToDateTime(DateTime.Now), VCTypes.PhieuNhapKho, 0); });
 
             //CẬP NHẬT GIÁ BÁN SAU KHI LƯU
             if (PosThietLap.UpdateGiaFromNhapKho) Utils.Run(() =>
@@ -365,7 +365,7 @@ namespace EvteRo.Pos_Kho
             dtbInfoKH.TableName = "InfoKH";
             var set = new DataSet { Tables = { dtbInfo, dtbItem, dtbInfoKH } };
 
-            ShowReportWithMeta(this, set, Name, request: new ReportRequest { TableCompany = "Company" });
+            ShowReportWithMeta(this, set, Name, reportMeta: new ReportRequest { TableCompany = "Company" });
         }
         #endregion
 
@@ -922,10 +922,10 @@ GROUP BY a.IdLot,a.MaBienThe";
         void SetupScanBox()
         {
             scanBox.UseProductSource(
-                duocGiaTien: GetSelectedMaBG,
-                tuKhoHang: GetSelectedKhoNhap,
-                loai: LoaiBangGia.Th_MuaHang,
-                isKhoaKho: true);
+                GetSelectedMaBG,
+                GetSelectedKhoNhap,
+                LoaiBangGia.Th_MuaHang,
+                true);
             scanBox.ItemSelected += cbBarcode_aaItemSelected;
             scanBox.CodeEntered += ScanBox_CodeEntered;
         }

@@ -874,6 +874,8 @@ namespace EvteRo.Pos_Kho
                 this.Entity.dtItem.Rows.Add(drNew);
             }
         }
+        /// <summary>Issue lines taken from a goods receipt (PNK).</summary>
+        public void FromPNK(DataTable dtbInput) => FromReftVoucher(dtbInput, VCTypes.PhieuNhapKho);
         public void FromReftVoucher(DataTable dtbInput, string VcTypeReft="", string GhiChu="")
         {
             if (dtbInput == null)
@@ -1113,7 +1115,7 @@ namespace EvteRo.Pos_Kho
             frm.MaHH = CoreCols.GetString("MaHang", g);
             frm.Mahangs = g.colList("MaHang", "|", false);
             frm.aaItemSelected += new S10F_Onhand.aaItemSelectedEventHandler(this.FrmOnhand_aaItemSelected);
-            frm.AfterClose += new AfterCloseEventHandler(this.Frm_AfterClose);
+            frm.AfterClose += new SydaraForm.AfterCloseEventHandler(this.Frm_AfterClose);
             MainUI.ShowDialog(frm);
         }
 

@@ -255,7 +255,7 @@ namespace EvteRo.Pos_Kho
             // re-enables it and closes the wait form on every path.
             cboMaKho.Enabled = false;
 
-            PrineVo.Controls.Loading.WaitForm wait = new PrineVo.Controls.Loading.WaitForm();
+            PrineVo.Controls.WaitForm wait = new PrineVo.Controls.WaitForm();
             wait.Show(this);
             wait.BringToFront();
 

@@ -36,7 +36,7 @@ namespace EvteRo.Pos_ThuChi
                 db.ExecNonQuery(" UPDATE dbo.S00T_LinkChungTu SET Huy = 1 where TID1=@ID1", "@ID1", SqlDbType.NVarChar, ID1);
                 // The delete notification is sent from inside the transaction body, before the
                 // commit result is known.
-                FormEntity.DispatchDelete(EntityTableType.PhieuTien, ID1);
+                FormEntity.DispatchDelete(EntityTableType.S05T_ThuChiTien, ID1);
             }, ex => Msg.DeleteError(ex), () =>
             {
                 Msg.DeleteOk();
@@ -87,7 +87,7 @@ namespace EvteRo.Pos_ThuChi
                 // time and user. The detail tables get only the Huy flag.
                 db.ExecNonQuery(@"Update S05T_ThuChiTien set Huy = 1,NgayHuy = @NgayHuy,UserHuy = @UserHuy where ID1=@ID1 and ThuChi = 'Thu'", "@ID1", SqlDbType.NVarChar, ID1, "@NgayHuy", SqlDbType.NVarChar, DateUtils.SqlValueTime(System.DateTime.Now), "@UserHuy", SqlDbType.NVarChar, CurrentUser.User);
                 db.ExecNonQuery(" UPDATE dbo.S00T_LinkChungTu SET Huy = 1 where TID1=@ID1", "@ID1", SqlDbType.NVarChar, ID1);
-                FormEntity.DispatchDelete(EntityTableType.PhieuTien, ID1);
+                FormEntity.DispatchDelete(EntityTableType.S05T_ThuChiTien, ID1);
             }, ex => Msg.DeleteError(ex), () =>
             {
                 Msg.DeleteOk();
