@@ -15,7 +15,7 @@ namespace EvteRo.CongNo
 			report
 				.WithStore("S10S_BC_CongNoPhaiThu_HopDong")
 				.WithSubTotalCols("DuDK", "PSTang", "PSGiam", "DuCK")
-				.WithSystemParam(addForm: true, addStatusbar: true, addCloseESC: true)
+				.WithSystemParam()
 				.WithDoubleClick(AllBaoCaoCongNoLoaders.OnShowCongNoPhaiThuChiTietDA)
 				.ComboDoiTuong("MaKH", "Khách hàng")
 				.ComboHopDong("MaHopDong", "Hợp đồng", "")

@@ -16,7 +16,7 @@ namespace EvteRo.CongNo
                 .WithGroupBy("MaNhom")
                 .WithSubTotalCols("DuDK", "PSTang", "PSGiam", "DuCK") //chỉ ra những cột nào được tổng cộng cuối grid
                 .WithShowOnGroup("TenKH", "TenNhom", 1)
-                .WithSystemParam(branch: true, currency: true, createdUser: true, visibleDate: false)
+                .WithSystemParam(true, true)
                 .WithGridDoubleClick(AllBaoCaoCongNoLoaders.OnShowCongNoPhaiThuChiTiet)
                 .ComboMaKH("MaKH", "Khách hàng", "", true)
                 .ComboNhomKH("NhomKH", "Nhóm khách hàng", "", true);

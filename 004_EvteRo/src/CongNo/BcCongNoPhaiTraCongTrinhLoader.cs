@@ -16,7 +16,7 @@ namespace EvteRo.CongNo
                 .WithSubTotalCols("TienNo")
                 .WithVisibleFromDate(false)
                 .WithVisibleToDate(false)
-                .WithSystemParam(branch: false, currency: false, createdUser: false, visibleDate: false)
+                .WithSystemParam(false, false, false, false)
                 .ComboMaKH("MaKH", "Khách hàng", "", true)
                 .ComboDuAn("MaDA", "Dự án");
         }

@@ -24,7 +24,7 @@ namespace EvteRo.PosSanXuat
         protected override void ReportDef(ReportDef report)
         {
             report.WithStore("S06S_GetList_LenhSX")
-                .WithSystemParam(hasSysID: true, hasLag: true, hasFromDate: true, hasToDate: true)
+                .WithSystemParam(hasFromDate: true, hasToDate: true, hasLang: true, hasUser: true)
                 .WithSubTotalCols("SoLuong", "SoLuongDaSX")
                 .AddCombo("LoaiCT", "Chọn loại xem", () => SysList.GetListLoaiLenhSX(), dbType: System.Data.SqlDbType.NVarChar)
                 .AddLookupKey("MaDMSX", "Định mức sản xuất", typeof(EvteRo.Lookup.Handlers.LookupDinhMucSX))
@@ -106,7 +106,7 @@ namespace EvteRo.PosSanXuat
         protected override void ReportDef(ReportDef report)
         {
             report.WithStore("S06_GetList_MRP")
-                .WithSystemParam(hasSysID: true, hasLag: true, hasFromDate: true, hasToDate: true)
+                .WithSystemParam(hasFromDate: true, hasToDate: true, hasLang: true, hasUser: true)
                 .AddLookupKey("LoaiCT", "Chọn loại xem", typeof(EvteRo.Lookup.Handlers.LookupLoaiSX))
                 .AddHidden("TrangThaiCT", SqlDbType.NVarChar, "")
                 .AddLookupKey("ID1LSX", "Lệnh sản xuất", typeof(EvteRo.Lookup.Handlers.LenhSXLookup))
@@ -262,7 +262,7 @@ namespace EvteRo.PosSanXuat
             // The filters below must match the parameters that AR_TopKhachHang expects; "top" is
             // passed as an integer row limit of 15 to 100.
             report.WithStore("AR_TopKhachHang")
-                .WithSystemParam(hasSysID: true, hasLag: true, hasFromDate: true, hasToDate: false)
+                .WithSystemParam(hasFromDate: true, hasToDate: false, hasLang: true, hasUser: true)
                 .ComboKhoHang("MaKho", "Kho hàng", "", true)
                 .ComboMaHang("MaHang", "Mã hàng", "", true)
                 .ComboNhomHang("NhomHang", "Nhóm hàng", "", true)

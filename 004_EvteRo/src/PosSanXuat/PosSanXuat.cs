@@ -43,7 +43,7 @@ namespace EvteRo.PosSanXuat
         {
             grid.RegisterComboGridSelect(colfield, cbo =>
             {
-                cbo.LookupKey = "MaBienTheLookup";
+                cbo.LookupKey = typeof(EvteRo.Lookup.Handlers.MaBienTheLookup);
             }, onSelectedRow);
         }
 
@@ -51,14 +51,14 @@ namespace EvteRo.PosSanXuat
         {
             grid.RegisterComboGridSelect(fieldSet, cbo =>
             {
-                cbo.LookupKey = "CongDoanSXLookup"; 
+                cbo.LookupKey = typeof(EvteRo.Lookup.CongDoanSXLookup); 
             }, null);
         }
 
         /// <summary>
         /// Combo set MaDM
         /// </summary>
-        public static void ComboMaster_DinhMucSX(this SydaraComboBox cbo) => cbo.LookupKey = "DinhMucSXLookup";
+        public static void ComboMaster_DinhMucSX(this SydaraComboBox cbo) => cbo.LookupKey = typeof(EvteRo.Lookup.DinhMucSXLookup);
 
         public static DataTable GetCodeName_CongDoanSX()
         {

@@ -68,12 +68,12 @@ namespace EvteRo.Pos_BaoCao
         }
         void LoadData()
         {
-            cboMaKho.LookupKey = "KhoLookup";
+            cboMaKho.LookupKey = typeof(EvteRo.Lookup.Handlers.KhoLookup);
             cboMaKho.SelectedValue = PosThietLap.GC_KHONL;
 
-            cboMaHang.LookupKey = "HangHoaLookup";
+            cboMaHang.LookupKey = typeof(EvteRo.Lookup.Handlers.HangHoaLookup);
 
-            cboLotDate.LookupKey = "LotDateLookup";
+            cboLotDate.LookupKey = typeof(EvteRo.Lookup.Handlers.LotDateLookup);
         }
         /// <summary>
         /// Stock is taken as of the end date only. The start date is not sent here; it is used only

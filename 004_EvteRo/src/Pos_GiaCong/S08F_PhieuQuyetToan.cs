@@ -270,7 +270,7 @@ namespace EvteRo.Pos_GiaCong
                             catch { }
                         }
                     }
-                    DataTable dtNoCu = PosBanHangs.S10S_BC_CongNoPhaiThuChoKH(cboMaKH.SelectedValue, ngay);
+                    DataTable dtNoCu = Pos_BanHang.PosBanHang.S10S_BC_CongNoPhaiThuChoKH(cboMaKH.SelectedValue, ngay);
                     if (dtNoCu.Rows.Count > 0)
                     {
                         txtNoCu.NumValue = dtNoCu.Rows[0]["DuCK"].ToDouble();
@@ -1201,7 +1201,7 @@ where lct.TLoai=@TLoai and lct.TID1=@TID1",
                 }
             }
             cboMaDA.SelectedValue = DanhMucs.GetMaDaFromHopDong(cboMaHopDong.SelectedValue);
-            DataTable dtNoCu = PosBanHangs.S10S_BC_CongNoPhaiThu_HopDong(cboMaKH.SelectedValue, cboMaHopDong.SelectedValue, ngay);
+            DataTable dtNoCu = Pos_BanHang.PosBanHang.S10S_BC_CongNoPhaiThu_HopDong(cboMaKH.SelectedValue, cboMaHopDong.SelectedValue, ngay);
             if (dtNoCu.Rows.Count > 0)
             {
                 txtNoCu.NumValue = dtNoCu.Rows[0]["DuCK"].ToDouble();

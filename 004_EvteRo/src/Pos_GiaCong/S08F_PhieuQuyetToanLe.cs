@@ -156,7 +156,7 @@ namespace EvteRo.Pos_GiaCong
 						}
 					}
 
-					DataTable dtCongNo = Pos_BanHang.PosBanHangs.S10S_BC_CongNoPhaiThuChoKH(cboMaKH.SelectedValue, today);
+					DataTable dtCongNo = Pos_BanHang.PosBanHang.S10S_BC_CongNoPhaiThuChoKH(cboMaKH.SelectedValue, today);
 
 					if (dtCongNo.Rows.Count > 0)
 					{
