@@ -18,7 +18,18 @@ namespace EvteRo.PosKho
     }
 
     [MenuForm("lblS407_TinhXuatNVL", "BKS06_TinhDinhLuong")]
-    public class BkTinhDinhLuongLoader : BangKeMenuLoader { }
+    public class BkTinhDinhLuongLoader : BangKeMenuLoader
+    {
+        /// <summary>
+        /// The detail lines of the selected calculation (ID1), in the shared S06T_TinhDinhLuong_ITEM
+        /// view. WithSQL takes only a text, so the ID goes in as a quoted literal.
+        /// </summary>
+        public static void ShowDsTinhDinhLuong(ActionArgs ctx)
+        {
+            DMChung.GetSingle("S06T_TinhDinhLuong_ITEM")?.WithSQL("select * from S06T_TinhDinhLuong_ITEM where ID1=N'" + (ctx.ID1 ?? "").Replace("'", "''") + "'");
+            ctx.ShowForm(DMChung.Show("S06T_TinhDinhLuong_ITEM"));
+        }
+    }
 
     [MenuForm("lbl01BK_DeNghiNK", "S01BK_DeNghiNK")]
     public class BkDeNghiNkLoader : BangKeMenuLoader { }

@@ -100,7 +100,7 @@ namespace EvteRo.Pos_ThuChi
             this.SetDeleteRowButtonVisible(false);
             this.entity.SqlGetInfo = "S05S_GetDataInfo_ChiTien";
             this.entity.SqlGetItem = "S05S_GetData_ChiTien_KH";
-            this.Entity.EntityType = PrineVo.EntityTableType.SalesChiTien;
+            this.Entity.EntityType = PrineVo.EntityTableType.S05T_ThuChiTien;
             this.entity.RetryDeadlockOnSave = true;
         }
 

@@ -207,7 +207,7 @@ namespace EvteRo.Pos_ThuChi
 
             entity.SqlGetInfo = "S05S_GetDataInfo_ThuTien";
             entity.SqlGetItem = "S05S_GetData_ThuTien_CN";
-            entity.EntityType = EntityTableType.ThuTienTCN;
+            entity.EntityType = EntityTableType.S05T_ThuChiTien;
             // Saves of this voucher are retried on a database deadlock.
             entity.RetryDeadlockOnSave = true;
         }

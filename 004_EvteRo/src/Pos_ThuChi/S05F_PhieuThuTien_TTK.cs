@@ -75,7 +75,7 @@ namespace EvteRo.Pos_ThuChi
             g.aaColNotNull = "MaPhi";
             entity.SqlGetInfo = "S05S_GetDataInfo_ThuTien";
             entity.SqlGetItem = "S05S_GetData_ThuTien_TM";
-            entity.EntityType = EntityTableType.PhieuThuTienMat;
+            entity.EntityType = EntityTableType.S05T_ThuChiTien;
         }
         #endregion
 

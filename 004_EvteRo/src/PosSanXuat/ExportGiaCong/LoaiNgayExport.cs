@@ -7,6 +7,9 @@ namespace EvteRo.PosSanXuat.ExportGiaCong
     {
         NgayLap,
 
-        NgayHoaDon
+        NgayHoaDon,
+
+        /// <summary>The delivery date the form shows is the invoice date (NgayHoaDon AS NgayGiao).</summary>
+        NgayGiao = NgayHoaDon
     }
 }

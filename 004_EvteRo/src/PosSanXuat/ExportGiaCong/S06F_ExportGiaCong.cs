@@ -114,7 +114,7 @@ namespace EvteRo.PosSanXuat.ExportGiaCong
                 _ = NapAsync();
             };
 
-            cboMaHang.LookupKey = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.PlaHang);
+            cboMaHang.LookupKey = ViewProvider.Instance?.Lookup.GetLookupType(LookupType.HangHoa);
 
             txtSearch.TextChangedEvent += (s, e) => ApDungTim();
 
@@ -625,13 +625,13 @@ namespace EvteRo.PosSanXuat.ExportGiaCong
 
         private void btnExport_Click(object sender, EventArgs e) => _ = ExportAsync();
 
-        protected override void AdalineForm_KeyDown(object sender, KeyEventArgs e)
+        protected override void SydaraForm_KeyDown(object sender, KeyEventArgs e)
         {
             // F8 khớp nhãn trên nút, F6 nạp lại, F3 lưu thay đổi sửa nhanh.
             if (e.KeyCode == Keys.F8) { e.Handled = true; _ = ExportAsync(); return; }
             if (e.KeyCode == Keys.F6) { e.Handled = true; _ = NapAsync(); return; }
             if (e.KeyCode == Keys.F3) { e.Handled = true; LuuThayDoi(true); return; }
-            base.AdalineForm_KeyDown(sender, e);
+            base.SydaraForm_KeyDown(sender, e);
         }
 
         protected override void Dispose(bool disposing)

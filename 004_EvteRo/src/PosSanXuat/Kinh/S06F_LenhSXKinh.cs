@@ -439,7 +439,7 @@ namespace EvteRo.PosSanXuat.Kinh
 
             // An invoice may have only one order. If one exists, the combo goes back to the stored
             // invoice and nothing is loaded.
-            string soLenh = LenhSXKinhRepository.LenhCuaHoaDon(id1HD);
+            string soLenh = LenhSXKinhRepository.LenhCuaHoaDon(id1HD, IdLenh);
             if (!string.IsNullOrEmpty(soLenh))
             {
                 PrineVo.Views.Msg.Warning("Hóa đơn này đã có lệnh sản xuất " + soLenh

@@ -485,7 +485,7 @@ namespace EvteRo.PosSanXuat.Kinh
             this.tabFormInfo.SuspendLayout();
             this.tabPageInfo.SuspendLayout();
             this.tabPageMore.SuspendLayout();
-            this.g.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();
             this.flpQuet.SuspendLayout();
             this.SuspendLayout();
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
@@ -593,7 +593,7 @@ namespace EvteRo.PosSanXuat.Kinh
             this.tabFormInfo.ResumeLayout(false);
             this.tabPageInfo.ResumeLayout(false);
             this.tabPageMore.ResumeLayout(false);
-            this.g.EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.g)).EndInit();
             this.flpQuet.ResumeLayout(false);
             this.flpQuet.PerformLayout();
             this.ResumeLayout(false);

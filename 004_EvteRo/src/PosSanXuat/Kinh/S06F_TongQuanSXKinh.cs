@@ -269,7 +269,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 Cursor = Cursors.WaitCursor;
                 // Placeholders only on an explicit load; a silent refresh keeps the old numbers
                 // until new ones arrive.
-                foreach (OverviewMetricCard card in metrics.Cards) { card.SetValue("…"); }
+                foreach (OverviewMetricCard card in metrics.Cards) { card.SetValue("…", ""); }
             }
             try
             {
@@ -522,8 +522,8 @@ namespace EvteRo.PosSanXuat.Kinh
             }
             lstVo.SetGroups(new[]
             {
-                new OverviewGroup("Theo công đoạn phát hiện"),
-                new OverviewGroup("Nguyên nhân hay gặp")
+                new OverviewGroup("Theo công đoạn phát hiện", ""),
+                new OverviewGroup("Nguyên nhân hay gặp", "")
             });
             lstVo.SetItems(items);
         }
@@ -635,7 +635,7 @@ namespace EvteRo.PosSanXuat.Kinh
                     ValueColor = OverviewColors.Slate500
                 });
             }
-            lstNhatKy.SetGroups(new[] { new OverviewGroup("Lượt xác nhận") });
+            lstNhatKy.SetGroups(new[] { new OverviewGroup("Lượt xác nhận", "") });
             lstNhatKy.SetItems(items);
         }
 
@@ -715,7 +715,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 NgayGiao = ngayGiao == DBNull.Value ? string.Empty : Convert.ToDateTime(ngayGiao).ToString("dd/MM"),
                 NhanHan = ngayCon < 0 ? "Quá " + (-ngayCon) + " ngày"
                     : ngayCon == 0 ? "Giao hôm nay" : "Còn " + ngayCon + " ngày",
-                MucHan = ngayCon < 0 ? SxkHanGiao.QuaHan : SxkHanGiao.SapGiao,
+                MucHan = ngayCon < 0 ? SxkHanGiao.QuaHan : SxkHanGiao.SapDen,
                 SoTam = (int)OverviewRow.Num(r, "SoTam"),
                 M2Text = M2(OverviewRow.Num(r, "M2")),
                 TyLe = OverviewRow.Num(r, "TyLe"),

@@ -446,7 +446,7 @@ namespace EvteRo.PosSanXuat.Kinh
             lblKetQuaQuet.ForeColor = mau;
         }
 
-        protected override void AdalineForm_KeyDown(object sender, KeyEventArgs e)
+        protected override void SydaraForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.F9)
             {
@@ -454,7 +454,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 XacNhanDaChon(!CheDoDaXong);
                 return;
             }
-            base.AdalineForm_KeyDown(sender, e);
+            base.SydaraForm_KeyDown(sender, e);
         }
     }
 }
