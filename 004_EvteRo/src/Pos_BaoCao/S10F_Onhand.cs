@@ -798,7 +798,7 @@ namespace EvteRo.Pos_BaoCao
             if (!((DataGridView)grid).Columns.Contains("TenTrangThai"))
                 return;
 
-            grid.Column("TenTrangThai").Caption("Trạng thái").Width(130).Display();
+            grid.Column("TenTrangThai").Caption("Trạng thái").Width(130).Display(true);
             SetColumnVisible(grid, "TrangThaiCT", false);
             SetColumnVisible(grid, "TrangThaiCTColor", false);
 

@@ -43,7 +43,7 @@ namespace EvteRo.Pos_BaoCao
                 // grid repaints once instead of for each step.
                 gPXK.Redraw = false;
                 gPXK.DataSource = db.ExecQuery_ReturnTable(sql);
-                gPXK.SetFormatGrid(mACNang: "S01F_BK_PhieuXuatKhoCT.g", mHtml: 3);
+                gPXK.SetFormatGrid("S01F_BK_PhieuXuatKhoCT.g");
                 gPXK.Redraw = true;
             }
         }
@@ -61,7 +61,7 @@ namespace EvteRo.Pos_BaoCao
                     ";
                 gPNK.Redraw = false;
                 gPNK.DataSource = db.ExecQuery_ReturnTable(sql);
-                gPNK.SetFormatGrid(mACNang: "S01F_BK_PhieuNhapKhoCT.g", mHtml: 3);
+                gPNK.SetFormatGrid("S01F_BK_PhieuNhapKhoCT.g");
                 gPNK.Redraw = true;
             }
         }

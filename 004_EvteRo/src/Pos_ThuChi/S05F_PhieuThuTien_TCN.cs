@@ -93,13 +93,13 @@ namespace EvteRo.Pos_ThuChi
         [FieldTLeft("MaKH", typeof(LookupDoiTuong), Label = "Mã khách", Width = FieldWidth.Normal)]
         public SydaraComboBox cboMaKH { get; set; }
 
-        [FieldTLeft("", Label = "Lấy tất cả hóa đơn", Width = FieldWidth.Double, Input = FieldInputType.FunctionLink)]
+        [FieldTLeft("", Label = "Lấy tất cả hóa đơn", Width = FieldWidth.Double, Input = FieldInputType.button)]
         public FontAwesome.Sharp.NormalButton btnChonTatCaHoaDon { get; set; }
 
         [FieldTLeft("TienPhanBo", Label = "Tiền phân bổ", Width = FieldWidth.Normal)]
         public SydaraNumber txtTienPhanBo { get; set; }
 
-        [FieldTLeft("", Label = "Phân bổ tiền", Width = FieldWidth.Normal, Input = FieldInputType.FunctionLink)]
+        [FieldTLeft("", Label = "Phân bổ tiền", Width = FieldWidth.Normal, Input = FieldInputType.button)]
         public FontAwesome.Sharp.NormalButton btnPhanBoTien { get; set; }
 
         [FieldTLeft("DienThoai", Label = "Điện thoại", Width = FieldWidth.Normal)]

@@ -117,7 +117,7 @@ namespace EvteRo.Pos_ThuChi
 
                 // Callers are told to reload before the form closes, so lists showing this voucher
                 // drop or mark it.
-                OnReload(reloadData: true, reloadStructure: false, Entity.ID1);
+                OnReload(true, false, Entity.ID1);
                 this.Close();
             }
             catch (Exception ex)
@@ -221,7 +221,7 @@ namespace EvteRo.Pos_ThuChi
         private void GetDataForSave()
         {
             // Tab Master
-            Entity.drInfo.Set("Huy", 0);
+            Entity.drInfo.SetValue("Huy", 0);
         }
    
         protected override void Save(DbExecutor db)

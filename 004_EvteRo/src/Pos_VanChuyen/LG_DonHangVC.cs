@@ -110,9 +110,9 @@ namespace EvteRo.Pos_VanChuyen
         {
             var lst =  base.GetToolbarButtons();
             lst.Add(ButtonEvent.WithClick(
-                name: "btnThuCoc", 
-                label: "Thu tiền cọc",
-                clickHandler: btnThuCoc_Click));
+                "btnThuCoc", 
+                "Thu tiền cọc",
+                btnThuCoc_Click));
 
             return lst;
         }

@@ -27,6 +27,9 @@ namespace PrineVo
         /// <summary>A cell value as a number: 0 when empty or not a number.</summary>
         public static double GetDouble(this object value) => Fields.ToDouble(value);
 
+        /// <summary>An amount read out in words, as DataUtil.TranslateToText.</summary>
+        public static string TranslateToText(this object num) => DataUtil.TranslateToText(num);
+
         /// <summary>True for a null or empty text.</summary>
         public static bool IsEmpty(this string value) => string.IsNullOrEmpty(value);
 
