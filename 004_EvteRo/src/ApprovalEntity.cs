@@ -20,7 +20,7 @@ namespace EvteRo
             Counter = ModCounter.DeNghiNK;
             ID1 = id1;
             IsCopy = copy;
-            this.EntityType = EntityTableType._113_SD_DE_NGHI_NHAP_KHO;
+            this.EntityType = EntityTableType.sys_ApprovalPolicies;
             // Document numbers for policies are not derived from the creation date.
             ID2ByCreateDate = false;
             Mode = string.IsNullOrEmpty(ID1) || IsCopy ? Status_Form.Add : Status_Form.Edit;

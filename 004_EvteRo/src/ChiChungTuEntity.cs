@@ -26,7 +26,7 @@ namespace EvteRo
             SqlGetInfo = "S05S_GetDataInfo_ChiTien"; 
             SqlGetItem = "S05S_GetData_ChiTien_CN";
 
-            EntityType = EntityTableType.PhieuChi;
+            EntityType = EntityTableType.S05T_ThuChiTien;
         }
     }
 }

@@ -404,7 +404,7 @@ where SuDung = 1 and " + where, parameters.ToArray());
             Db.ExecTran(db =>
             {
                 db.ExecNonQuery(@"update S00T_KhachHang set SuDung = 0,NgayHuy = @NgayHuy,UserHuy = @UserHuy where MaKH=@MaKH", "@MaKH", SqlDbType.NVarChar, MaKH,"@NgayHuy",SqlDbType.NVarChar, DateUtils.SqlValueTime(DateTime.Now),"@UserHuy",SqlDbType.NVarChar, CurrentUser.User);
-                PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.SmartPOS_KhachHang, MaKH);
+                PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.S00T_KhachHang, MaKH);
             });
         }
 
@@ -426,7 +426,7 @@ where SuDung = 1 and " + where, parameters.ToArray());
                 db.Commit();
                 // The delete event is sent only after the commit, so listeners see the product
                 // already deactivated.
-                PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.SmartPOS_HangHoa, MaHang);
+                PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.S00T_HangHoa, MaHang);
             }
         }
 

@@ -15,7 +15,7 @@ namespace EvteRo
             this.ID1 = id1;
             this.IsCopy = copy;
             this.ID2ByCreateDate = true;
-            this.EntityType = EntityTableType.DonHang_Ban;
+            this.EntityType = EntityTableType.S04T_DonDatHangBan_Info;
             this.Mode = string.IsNullOrEmpty(ID1) && IsCopy == false ? Status_Form.Add : Status_Form.Copy;
             HasLangParam = false;
             // Raises a notification when a new order is created.

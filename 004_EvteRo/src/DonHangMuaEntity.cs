@@ -17,7 +17,7 @@ namespace EvteRo
             ID2ByCreateDate = true;
             SqlGetInfo = "S03S_GetDataInfo_DonDatHangMua";
             SqlGetItem = "S03S_GetDataItem_DonDatHangMua";
-            EntityType = EntityTableType.HoaDonBanSi;
+            EntityType = EntityTableType.S03T_DonDatHangMua_INFO;
             Counter = ModCounter.DonDatHangMua;
         }
     }

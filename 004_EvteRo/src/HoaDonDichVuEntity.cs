@@ -21,7 +21,7 @@ namespace EvteRo
             Counter = ModCounter.HDDichVu;
             ID1 = id1;
             IsCopy = copy;
-            this.EntityType = EntityTableType._402_SD_HOA_DON_BAN_SI;
+            this.EntityType = EntityTableType.S04T_HOADONBAN_INFO;
             ID2ByCreateDate = true;
             Mode = string.IsNullOrEmpty(ID1) || IsCopy ? Status_Form.Add : Status_Form.Edit;
             HasLangParam = false;

@@ -19,7 +19,7 @@ namespace EvteRo
             ID2ByCreateDate = true;
             SqlGetInfo = "S03S_GetDataInfo_HoaDonMuaHang";
             SqlGetItem = "S03S_GetDataItem_HoaDonMuaHang";
-            EntityType = EntityTableType.HoaDonMuaHang;
+            EntityType = EntityTableType.S03T_HoaDonMua_INFO;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace EvteRo
             ID1 = id1;
             IsCopy = copy;
             ID2ByCreateDate = true;
-            this.EntityType = EntityTableType._402_SD_HOA_DON_BAN_SI;
+            this.EntityType = EntityTableType.S04T_HOADONBAN_INFO;
             Counter = ModCounter.HDBanSi();
             // A copy opens in Add mode, so saving creates a new document instead of overwriting
             // the source.

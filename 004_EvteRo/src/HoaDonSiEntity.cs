@@ -14,7 +14,7 @@ namespace EvteRo
             Counter = ModCounter.HDBanSi();
             this.ID1 = id1;
             this.IsCopy = copy;
-            EntityType = EntityTableType.HoaDon_BanSi;
+            EntityType = EntityTableType.S04T_HOADONBAN_INFO;
             this.ID2ByCreateDate = true;
             this.Mode = string.IsNullOrEmpty(ID1) && IsCopy == false ? Status_Form.Add : Status_Form.Copy;
             HasLangParam = false;

@@ -22,7 +22,7 @@ namespace EvteRo
             ID2ByCreateDate = true;
             SqlGetInfo = "SELECT * FROM S01T_PhieuKiemKe_INFO WHERE ID1 = @ID1 and LoaiCT = 'PKK'";
             SqlGetItem = "SELECT * FROM dbo.S01T_PhieuKiemKe_Item WHERE ID1 = @ID1";
-            EntityType = EntityTableType.KhoHang;
+            EntityType = EntityTableType.S01T_PhieuNXCKho_INFO;
         }
     }
 }

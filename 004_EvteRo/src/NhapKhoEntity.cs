@@ -24,7 +24,7 @@ namespace EvteRo
             ID2ByCreateDate = true;
             SqlGetInfo = "S01S_GetDataInfo_PhieuNhapKho";
             SqlGetItem = "S01S_GetDataItem_PhieuNhapKho";
-            EntityType = EntityTableType.KhoHang;
+            EntityType = EntityTableType.S01T_PhieuNXCKho_INFO;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace EvteRo
         {
             ID1 = id1;
             IsCopy = copy;
-            this.EntityType = EntityTableType._404_SD_KHACH_TRA_HANG;
+            this.EntityType = EntityTableType.S04T_PhieuTraHangKH_INFO;
             Counter = ModCounter.TraHangKH;
             // Only an empty ID opens in Add mode; a copy with an ID opens in Edit mode.
             Mode = string.IsNullOrEmpty(ID1) ? Status_Form.Add : Status_Form.Edit;

@@ -19,7 +19,7 @@ namespace EvteRo
             ID2ByCreateDate = true;
             SqlGetInfo = "S03S_GetDataInfo_PhieuTraHangNCC";
             SqlGetItem = "S03S_GetDataItem_PhieuTraHangNCC";
-            EntityType = EntityTableType.TraHangNhaCungCap;
+            EntityType = EntityTableType.S03T_PhieuTraHangNCC_INFO;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace EvteRo
             ID2ByCreateDate = true;
             SqlGetInfo = "S01S_GetDataInfo_PhieuXuatKho";
             SqlGetItem = "S01S_GetDataItem_PhieuXuatKho";
-            EntityType = EntityTableType.KhoHang;
+            EntityType = EntityTableType.S01T_PhieuNXCKho_INFO;
         }
     }
 }

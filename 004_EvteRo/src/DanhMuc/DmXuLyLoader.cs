@@ -174,7 +174,7 @@ namespace EvteRo.DanhMuc
         public static ReportDef GetReportKH(ReportDef report)
         {
             return report
-             .WithSyncAdapter(EntityTableType.Tb108_KhachHang)
+             .WithSyncAdapter(EntityTableType.S00T_KhachHang)
             .WithoutCacheFilter("LoaiKH")
             .WithStore("S00S_GetList_KhachHang")
             .WithSystemParam(true, true, true, false)

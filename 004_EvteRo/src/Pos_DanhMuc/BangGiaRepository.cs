@@ -170,7 +170,7 @@ ORDER BY a.MaHang, CoBan DESC, a.MaDVT";
             // Sync is queued only when a row actually changed.
             if (rows > 0 && SyncManager.AllowSyncAdapter)
             {
-                SyncManager.Processor.AddSync(EntityTableType.DMGiaBan_Item);
+                SyncManager.Processor.AddSync(EntityTableType.S00T_DMGiaBan_Item);
             }
             return rows;
         }
@@ -370,7 +370,7 @@ WHERE NOT EXISTS (
 
                 if (SyncManager.AllowSyncAdapter)
                 {
-                    SyncManager.Processor.AddSync(EntityTableType.DMGiaBan_Item);
+                    SyncManager.Processor.AddSync(EntityTableType.S00T_DMGiaBan_Item);
                 }
 
                 // Drop the temp table once the merge has succeeded
@@ -418,7 +418,7 @@ WHERE NOT EXISTS (
                     string id = Fields.ToText(mostNew);
                     db.ExecNonQuery(@"Update S00T_DMGiaBan_Info set Huy = 0,SuDung = 1,MaBGMacDinh = 1 where MaBG=@MaBG",
                         "@MaBG", SqlDbType.NVarChar, id);
-                    FormEntity.DispatchDelete(EntityTableType.DMGiaBan_Info, id);
+                    FormEntity.DispatchDelete(EntityTableType.S00T_DMGiaBan_Info, id);
                 });
         }
 

@@ -44,7 +44,7 @@ namespace EvteRo.Pos_DanhMuc
         public S00F_BangGia(LoaiBangGia loaiBg, string maBangGia = "")
         {
             Entity.Counter = ModCounter.BangGia;
-            Entity.EntityType = EntityTableType.PriceList;
+            Entity.EntityType = EntityTableType.S00T_DMGiaBan_Info;
             InitializeComponent();
             this.audit = new BangGiaAuditBatcher(() =>
                 string.IsNullOrEmpty(txtMaBG.Text.Trim()) ? base.strID1 : txtMaBG.Text.Trim());

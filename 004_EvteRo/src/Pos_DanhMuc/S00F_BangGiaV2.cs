@@ -185,7 +185,7 @@ namespace EvteRo.Pos_DanhMuc
             this.components = null;
 
             Entity.Counter = ModCounter.BangGia;
-            Entity.EntityType = EntityTableType.PriceList;
+            Entity.EntityType = EntityTableType.S00T_DMGiaBan_Info;
             InitializeComponent();
             Name = "S00F_BangGia";
             // The code is read each time the batcher asks for it, so once a code is typed or

@@ -363,7 +363,7 @@ namespace EvteRo.Pos_DanhMuc
                 });
 
             //Đẩy quy đổi về bên pos
-            SyncManager.Processor.AddSync(EntityTableType.PosSync_HangHoa);
+            SyncManager.Processor.AddSync(EntityTableType.S00T_HangHoa);
         }
 
         /// <summary>

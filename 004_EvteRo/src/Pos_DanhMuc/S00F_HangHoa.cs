@@ -205,7 +205,7 @@ namespace EvteRo.Pos_DanhMuc
 			chipSize = new List<SydaraChip>();
 
 			Entity.Counter = ModCounter.HangHoa;
-			Entity.EntityType = EntityTableType.HangHoa;
+			Entity.EntityType = EntityTableType.S00T_HangHoa;
 			Entity.GetCustomAuditItems = GetPriceAuditItems;
 
             InitializeComponent();

@@ -1642,7 +1642,7 @@ INNER JOIN #TempUpdateGia src
 
                     // Queued once after all chunks whenever at least one row was valid, whether or
                     // not some chunks failed.
-                    SyncManager.Processor.AddSync(EntityTableType.DMGiaBan);
+                    SyncManager.Processor.AddSync(EntityTableType.S00T_DMGiaBan_Item);
                 }
 
                 pgrImport.Value = totalRows;

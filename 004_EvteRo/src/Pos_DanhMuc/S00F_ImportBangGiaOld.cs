@@ -160,7 +160,7 @@ namespace EvteRo.Pos_DanhMuc
                     g.DataSource = dtItem;
                     FormatGrid();
 
-                    SyncManager.Processor.AddSync(EntityTableType.S00T_DMGiaBan);
+                    SyncManager.Processor.AddSync(EntityTableType.S00T_DMGiaBan_Item);
                     return;
 
                 }
@@ -198,7 +198,7 @@ namespace EvteRo.Pos_DanhMuc
                 g.DataSource = dtItem;
                 FormatGrid();
                 g.Redraw = true;
-                SyncManager.Processor.AddSync(EntityTableType.S00T_DMGiaBan);
+                SyncManager.Processor.AddSync(EntityTableType.S00T_DMGiaBan_Item);
             }
             catch (Exception ex)
             {

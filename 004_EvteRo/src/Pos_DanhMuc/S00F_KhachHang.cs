@@ -116,7 +116,7 @@ namespace EvteRo.Pos_DanhMuc
         public S00F_KhachHang(DoiTuong dt = DoiTuong.KhachHang | DoiTuong.NhaCungCap | DoiTuong.NhanVien, string MaKH = "")
         {
             Entity.Counter = TalriRo.ModCounter.DoiTac;
-            Entity.EntityType = PrineVo.EntityTableType.KhachHang;
+            Entity.EntityType = PrineVo.EntityTableType.S00T_KhachHang;
             InitializeComponent();
 
             strID1 = MaKH;

@@ -175,7 +175,7 @@ namespace Sydara.PosDanhMuc
             }
 
             // Sync is queued whenever at least one row had a code, even if no price changed.
-            SyncManager.Processor.AddSync(PrineVo.EntityTableType.ITEM);
+            SyncManager.Processor.AddSync(PrineVo.EntityTableType.S00T_DMGiaBan_Item);
         }
     }
 }
