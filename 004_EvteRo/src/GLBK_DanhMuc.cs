@@ -31,7 +31,7 @@ namespace EvteRo
         {
             // MaTaiKhoan is the row key. The existence check covers MaTaiKhoan, MaTKNo and MaTKCo.
             // NguoiTao defaults to the user read when this runs.
-            DMChung.Single("GL_TaiKhoan", "GL_TaiKhoan")
+            DMChung.Single("GL_TaiKhoan", "GL_TaiKhoan", "DM Tài khoản")
                 .WithColID("MaTaiKhoan")
                 .WithColCheckExists("MaTaiKhoan;MaTKNo;MaTKCo")
                 .WithDfValue("NguoiTao", user)
@@ -43,7 +43,7 @@ namespace EvteRo
             // Receivables setup requires MaTaiKhoan. It adds lookups for object type, goods type,
             // warehouse, branch or department, and object code.
             DMChung.GL("GL_TaiKhoan_AR", "GL_TaiKhoan_AR", "Tài khoản tiền/ phải thu")
-                .WithColID()
+                .WithColID("ID")
                 .WithDfValue("NguoiTao", user)
                 .WithColNotNull("MaTaiKhoan")
                 .WithCombo("MaTaiKhoan", cbo =>
@@ -52,11 +52,11 @@ namespace EvteRo
                 })
                 .WithCombo("LoaiDoiTuong", cbo =>
                 {
-                    cbo.DataSource = Core.DataFuncs.SysList.GL_LoaiDoiTuong_KH();
+                    cbo.DataSource = PrineVo.Core.DataFuncs.SysList.GL_LoaiDoiTuong_KH();
                 })
                 .WithCombo("LoaiHangHoa", cbo =>
                 {
-                    cbo.DataSource = Core.DataFuncs.SysList.GL_LoaiDoiTuong_HH();
+                    cbo.DataSource = PrineVo.Core.DataFuncs.SysList.GL_LoaiDoiTuong_HH();
                 })
                 .WithComboEditor("MaKho", "KhoLookup")
                 .WithComboEditor("MaCNBP", "BoPhanLookup")
@@ -74,11 +74,11 @@ namespace EvteRo
                 });
             ;
             DMChung.GL("GL_TaiKhoan_AP", "GL_TaiKhoan_AP", "Tài khoản tiền/ phải trả")
-                .WithColID()
+                .WithColID("ID")
                 .WithDfValue("NguoiTao", user)
                 ;
             DMChung.GL("GL_TaiKhoan_IV", "GL_TaiKhoan_IV", "Tài khoản hàng tồn kho")
-                .WithColID()
+                .WithColID("ID")
                 .WithDfValue("NguoiTao", user)
                 ;
         }

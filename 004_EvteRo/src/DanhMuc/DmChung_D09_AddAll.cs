@@ -8,6 +8,9 @@ namespace EvteRo.DanhMuc
     [MenuForm("lblS009_DMChung", "SydaraDMChung")]
     public class AllDmChungLoader: DmChungLoader
     {
+		// Callers name the first argument frmID; forwards to the base Of(name, tableName, title).
+		protected new ActionDMItem Of(string frmID, string tableName, string title) => base.Of(frmID, tableName, title);
+
 		protected override void WithItems()
 		{
 			if (PosThietLap.BindItems)

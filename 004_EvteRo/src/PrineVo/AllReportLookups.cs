@@ -12,6 +12,20 @@ namespace PrineVo
     public static class AllReportLookups
     {
 
+        /// <summary>
+        /// Lookup combo with its data type and preset value (the form the helpers below call).
+        /// </summary>
+        public static ReportDef AddLookup(this ReportDef report, string paramName, string label, Type lookupKey, object value, SqlDbType dbType)
+        {
+            return report.Add(new ReportParamComboBox(name: paramName, label: label, insertRowNull: true, lookupkey: lookupKey)
+            {
+                DbType = dbType,
+                LookupKey = lookupKey,
+                Value = value,
+                InsertRowNull = true
+            });
+        }
+
         #region __ Bộ công cụ (Tham số báo cáo) ___
 
         /// <summary>
