@@ -15,7 +15,7 @@ namespace EvteRo.Lookup
     /// </summary>
     public class BarcodeMuaLookup : SydaraLookup
     {
-        protected override Form FormAddNew => new S00F_HangHoa();
+        protected override Form FormAddNew() => new S00F_HangHoa();
 
         protected override string MenuFormList => "lblS009_DSHangHoa";
 

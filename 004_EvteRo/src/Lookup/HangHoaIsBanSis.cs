@@ -20,7 +20,7 @@ namespace EvteRo.Lookup
     [Lookup]
     public class HangHoaBanLookup : SydaraLookup
     {
-        protected override Form FormAddNew { get { return new S00F_HangHoa(); } }
+        protected override Form FormAddNew() { return new S00F_HangHoa(); }
         protected override string MenuFormList { get { return "lblS009_DSHangHoa"; } }
 
         [LookupColumn("Mã hàng", 150)]
@@ -115,7 +115,7 @@ namespace EvteRo.Lookup
     [Lookup("HangHoaMuaLookup")]
     public class HangHoaMuaLookup : SydaraLookup
     {
-        protected override Form FormAddNew { get { return new S00F_HangHoa(); } }
+        protected override Form FormAddNew() { return new S00F_HangHoa(); }
         protected override string MenuFormList { get { return "lblS009_DSHangHoa"; } }
 
         [LookupColumn("Mã hàng", 150)]

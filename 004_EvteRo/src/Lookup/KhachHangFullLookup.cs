@@ -20,7 +20,7 @@ namespace EvteRo.Lookup
         public string Code { get; set; }
         [LookupColumn("Tên", 280)]
         public string Name { get; set; }
-        protected override Form FormAddNew => S00F_KhachHang.NewKhachHang();
+        protected override Form FormAddNew() => S00F_KhachHang.NewKhachHang();
 
         [LookupColumn("Địa chỉ", 140)]
         public string DiaChi { get; set; }

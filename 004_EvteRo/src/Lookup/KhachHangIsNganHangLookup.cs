@@ -16,7 +16,7 @@ namespace EvteRo.Lookup
     [Lookup]
     public class KhachHangIsNganHangLookup : SydaraLookup
     {
-        protected override Form FormAddNew { get { return S00F_KhachHang.NewKhachHang(""); } }
+        protected override Form FormAddNew() { return S00F_KhachHang.NewKhachHang(""); }
         protected override string MenuFormList { get { return "lblS010_DSDoiTac"; } }
 
         [LookupColumn("Mã", 200)]

@@ -11,7 +11,7 @@ namespace EvteRo.Lookup
     public class NhaCungCapLookup : SydaraLookup
     {
         public bool aaInsertRowNull { get; set; } = false;
-        protected override Form FormAddNew => S00F_KhachHang.NewNhaCC();
+        protected override Form FormAddNew() => S00F_KhachHang.NewNhaCC();
         protected override string MenuFormList => "lblS010_2DSNhaCungCap";
 
         /// <summary>

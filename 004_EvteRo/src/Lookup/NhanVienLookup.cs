@@ -18,7 +18,7 @@ namespace EvteRo.Lookup
     /// </summary>
     public class NhanVienLookup : SydaraLookup
     {
-        protected override Form FormAddNew { get { return S00F_NhanVien.NewNhanVien(""); } }
+        protected override Form FormAddNew() { return S00F_NhanVien.NewNhanVien(""); }
         protected override string MenuFormList { get { return "lblS010_1DSNhanVien"; } }
 
         public static DataTable GetCodeName_NhanVien()

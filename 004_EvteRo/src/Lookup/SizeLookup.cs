@@ -29,12 +29,9 @@ namespace EvteRo.Lookup
                 return "lblS009_DMIVChung";
             }
         }
-        protected override Form FormAddNew
+        protected override Form FormAddNew()
         {
-            get
-            {
                 return PrineVo.MenuProcessor.GetDmChung(typeof(DmChungIVLoader));
-            }
         }
         public override Action<SydaraComboBox> ConfigureCombo
         {

@@ -40,7 +40,7 @@ namespace EvteRo.Lookup.Handlers
 
         public override bool VisibleAddNew => true;
 
-        protected override Form? FormAddNew => new S00F_HangHoa();
+        protected override Form? FormAddNew() => new S00F_HangHoa();
 
         protected override string MenuFormList => "lblS009_DSHangHoa";
         public override Action<SydaraComboBox>? ConfigureCombo => (cbo) =>

@@ -33,12 +33,9 @@ namespace EvteRo.Lookup.Handlers
 			get { return true; }
 		}
 
-		protected override Form FormAddNew
+		protected override Form FormAddNew()
 		{
-			get
-			{
 				return new S00F_HangHoa();
-			}
 		}
 		protected override string MenuFormList
 		{
@@ -93,9 +90,9 @@ namespace EvteRo.Lookup.Handlers
 		}
 
         public bool aaInsertRowNull { get; set; }
-		protected override Form FormAddNew
+		protected override Form FormAddNew()
 		{
-			get { return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewKhachHang(); }
+			return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewKhachHang();
 		}
 		protected override string MenuFormList
 		{
@@ -229,9 +226,9 @@ namespace EvteRo.Lookup.Handlers
 			get { return true; }
 		}
 
-		protected override Form FormAddNew
+		protected override Form FormAddNew()
 		{
-			get { return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewKhachHang(); }
+			return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewKhachHang();
 		}
 		protected override string MenuFormList
 		{

@@ -21,9 +21,9 @@ namespace EvteRo.Lookup.Handlers
 
 		public bool aaInsertRowNull { get; set; }
 
-		protected override Form FormAddNew
+		protected override Form FormAddNew()
 		{
-			get { return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewKhachHang(); }
+			return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewKhachHang();
 		}
 		protected override string MenuFormList
 		{

@@ -26,9 +26,9 @@ namespace EvteRo.Lookup.Handlers
             get { return true; }
         }
 
-        protected override Form FormAddNew
+        protected override Form FormAddNew()
         {
-            get { return S00F_NhanVien.NewNhanVien(); }
+            return S00F_NhanVien.NewNhanVien();
         }
         protected override string MenuFormList
         {
@@ -102,9 +102,9 @@ namespace EvteRo.Lookup.Handlers
             get { return true; }
         }
 
-        protected override Form FormAddNew
+        protected override Form FormAddNew()
         {
-            get { return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewNhaCC(); }
+            return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewNhaCC();
         }
         protected override string MenuFormList
         {
