@@ -1,4 +1,5 @@
 using System;
+using EvteRo.BanHang;
 
 namespace EvteRo
 {

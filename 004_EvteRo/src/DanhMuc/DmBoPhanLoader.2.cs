@@ -38,7 +38,7 @@ namespace EvteRo.DanhMuc
                         })
                         .WithTreeCountChild((g) => DanhMucs.CountNhomBoPhan(CoreCols.GetString("MaBoPhan",g))) //MaBoPhan
                         .WithComboEditor("BPCha", "LookupBoPhan")
-                        .WithComboEditor("BranchID", nameof(LookupChiNhanh))
+                        .WithComboEditor("BranchID", nameof(EvteRo.Lookup.Handlers.LookupChiNhanh))
                         ;
             }
         }

@@ -31,7 +31,7 @@ namespace EvteRo.DanhMuc
                         .WithTreeCols("MaNhomCha", "MaNhom", "TenNhom_V")
                         .WithTreeCountChild((g) => DanhMucs.CountNhomHang(CoreCols.GetString("MaNhom",g))) //MaNhom
                        .WithComboEditor("MaNhomCha", "LookupNhomHang")
-                        .WithComboEditor("MoHinhGia", nameof(LookupMoHinhGiaLoader))
+                        .WithComboEditor("MoHinhGia", nameof(EvteRo.Lookup.Handlers.LookupMoHinhGia))
                         .WithComboEditor("WarehouseID", "LookupKho");
             }
         }

@@ -10,7 +10,6 @@ using static PrineVo.BaseEditor;
 using static PrineVo.Views;
 using System;
 using PrineVo.Core;
-using static TalriRo.CoreKeys;
 using PrineVo.Reports;
 using PrineVo.ImportExport;
 using EvteRo;

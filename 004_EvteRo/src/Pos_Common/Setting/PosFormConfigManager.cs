@@ -7,9 +7,6 @@ using PrineVo;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using MetroFramework.Controls;
-using static TalriRo.Keys;
-using static PrineVo.Core.GlobalKeys;
-using static TalriRo.CoreKeys;
 using PrineVo.Core;
 
 namespace EvteRo.Pos_Common.Setting {
