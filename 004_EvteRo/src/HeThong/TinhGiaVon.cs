@@ -412,7 +412,7 @@ namespace PrineVo
 
         private static void Init()
         {
-            Sydara.Lookup.LookupForms.AddLookup(
+            foreach (var t in new Type[] {
                 typeof(HangHoaMuaLookup),
                 typeof(HangHoaBanLookup),
                 typeof(HangHoaLookup),
@@ -445,7 +445,7 @@ namespace PrineVo
                 typeof(MaBienTheLookup),
                 typeof(MaNVLLookup), typeof(MaTPLookup), typeof(MaHangLookup),
                 typeof(EvteRo.Lookup.DinhMucSXLookup), typeof(EvteRo.Lookup.CongDoanSXLookup), typeof(LenhSXLookup)
-            );
+            }) Sydara.Lookups.LookupRegistry.Register(t, true);
         }
 
         public static void TruyVanDMClick(PrineVo.SydaraComboBox cbo, string ModeDMChung = "IV")
@@ -454,7 +454,7 @@ namespace PrineVo
             // the menu twice per click.
             cbo.TruyVanDMClick += (s, e) =>
             {
-                MainUI.OpenMenu(cbo.FindForm(), () => new SydaraDMChung(ModeDMChung), false);
+                MainUI.OpenMenu(cbo.FindForm(), () => new SydaraDMChung(DMChung.Group(ModeDMChung)), false);
             };
         }
     }
