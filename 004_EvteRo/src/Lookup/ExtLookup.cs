@@ -20,7 +20,6 @@ using LookupAttribute = Sydara.Lookup.LookupAttribute;
 using LookupColumnAttribute = Sydara.Lookup.LookupColumnAttribute;
 using C1.Win.C1FlexGrid;
 using DataFuncs = PrineVo.Core.DataFuncs;
-using static PrineVo.Core.ComboBoxSupport;
 
 
 namespace EvteRo.Lookup
@@ -41,12 +40,12 @@ namespace EvteRo.Lookup
         {
             cbo.WithFetchTable(delegate
             {
-                if (ThamSoHeThong.SyncDataEnabled)
+                if (PrineVo.Sync.SyncManager.AllowSyncAdapter)
                 {
                     // Only synced goods with SuDung equal to 1 are offered. An empty result falls
                     // through to the database query below, so an empty list never reaches the
                     // combo.
-                    var items = (from x in SyncHangHoa.Self.SelectAll().Where((q) => q.SuDung == 1)
+                    var items = (from x in SyncHangHoa.Self.Collection.FindAll().Where((q) => q.SuDung == 1)
                                  select new CodeNameItem() { Code = x.MaHang, Name = x.TenHang_V })
                                 .ToList();
 
@@ -334,7 +333,7 @@ FROM dbo.S00T_XaPhuong WHERE ISNULL(Huy,0) = 0 and (MaTinh = @MaTinh or @MaTinh 
         {
             // This reads the LG document types for the LG_DonHangVC_INFO flag rather than a list
             // of administrative unit types.
-            cbo.WithFetchTable(() => DataFuncs.SysList.GetListLoaiChungTu("LG", nameof(PosFlags.LG_DonHangVC_INFO)));
+            cbo.WithFetchTable(() => DataFuncs.SysList.GetListLoaiChungTu("LG", nameof(DbTable.LG_DonHangVC_INFO)));
             PosEditor.TruyVanDMClick(cbo, typeof(DmChungLGLoader));
         }
     }

@@ -17,7 +17,7 @@ namespace EvteRo.Lookup
         {
             // Only items with SuDung == 1 are taken from the synced list, keeping just the code
             // and the Vietnamese name.
-            var dvt = SyncHangHoa.Self.SelectAll().Where(q=>q.SuDung == 1).Select(x=> new CodeNameItem{ Code = x.MaHang, Name = x.TenHang_V});
+            var dvt = SyncHangHoa.Self.Collection.FindAll().Where(q=>q.SuDung == 1).Select(x=> new CodeNameItem{ Code = x.MaHang, Name = x.TenHang_V});
             var ix = dvt.ToList(); 
             // When the synced list yields nothing, the list is read from the database in the
             // current language.

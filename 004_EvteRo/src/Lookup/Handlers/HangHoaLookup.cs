@@ -21,7 +21,7 @@ namespace EvteRo.Lookup.Handlers
         {
 
             // 👉 Check trên RAM trước
-            var list = SyncHangHoa.Self.SelectAll()
+            var list = SyncHangHoa.Self.Collection.FindAll()
                 .Where(q => q.SuDung == 1)
                 .Select(x => new CodeNameItem
                 {
