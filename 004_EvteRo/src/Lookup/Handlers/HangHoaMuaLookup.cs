@@ -22,9 +22,9 @@ namespace EvteRo.Lookup.Handlers
 		{
 			// Registers the column layout once per type under the same key that ConfigureCombo
 			// passes to WithComboKey, so the two strings must stay identical.
-			ComboGridProvider.Names(tableName: "HangHoaMuaLookup",
-                headers: "Code|Name|TenDVT|GiaBanSi",
-           fields: "Mã hàng|Tên hàng|ĐVT|Giá",
+			ComboGridProvider.Names(comboKey: "HangHoaMuaLookup",
+                colNames: "Code|Name|TenDVT|GiaBanSi",
+           headers: "Mã hàng|Tên hàng|ĐVT|Giá",
            widths: "150|400|70|80");
 		}
 
@@ -106,9 +106,9 @@ namespace EvteRo.Lookup.Handlers
 				return cbo =>
 				{
 					cbo.WithColumns(
-						headers: "Code|Name|DiaChi|DienThoai",
-						fields: "Mã|Tên|Địa chỉ|Điện thoại",
-						widths: "200|500|500|200"
+						colNames: "Code|Name|DiaChi|DienThoai",
+						colHeaders: "Mã|Tên|Địa chỉ|Điện thoại",
+						colWidths: "200|500|500|200"
 					);
 
 

@@ -37,9 +37,9 @@ namespace EvteRo.Lookup.Handlers
 				return cbo =>
 				{
 					cbo.WithColumns(
-						headers: "Code|Name|DiaChi|DienThoai",
-						fields: "Mã khách hàng|Tên khách hàng|Địa chỉ|Điện thoại",
-						widths: "200|500|500|200"
+						colNames: "Code|Name|DiaChi|DienThoai",
+						colHeaders: "Mã khách hàng|Tên khách hàng|Địa chỉ|Điện thoại",
+						colWidths: "200|500|500|200"
 					);
 					var sql = @"SELECT Code=MaKH,Name=TenKH_V,DiaChi,DienThoai
 FROM dbo.S00T_KhachHang where SuDung = 1 and (LoaiKH=4 or IsKH = 1)";
