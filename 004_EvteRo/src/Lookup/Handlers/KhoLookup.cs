@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using PrineVo;
 using Sydara.Lookup;
-using PrineVo.Controls; using TalriRo; using EvteRo.DataSync; using PrineVo.Views;
+using PrineVo.Controls; using TalriRo; using EvteRo.DataSync; using static PrineVo.Views;
 
 namespace EvteRo.Lookup.Handlers
 {

@@ -15,8 +15,8 @@ namespace EvteRo.Lookup.Handlers
             // unit price, then call CapNhatThanhTienGC so the amount is recomputed from the new
             // price. A handler is attached only if CurrentGridData exists when the combo is
             // configured.
-            ConfigureForm = cbo => { if (cbo.CurrentGridData != null) cbo.OnSelectedItem = row => { var data = cbo.CurrentGridData; data.EditorText = TalriRo.CoreCols.GetString("Code", row); TalriRo.CoreCols.SetValue("LoaiGC", data, TalriRo.CoreCols.GetString("Code", row)); TalriRo.CoreCols.SetValue("DonGiaGC", data, TalriRo.CoreCols.GetDouble("DonGiaGC", row)); EvteRo.Helper.PosUIHelper.CapNhatThanhTienGC(data); }; };
-            ConfigureFlatGridCombo = cbo => { if (cbo.CurrentGridData != null) cbo.OnSelectedItem = row => { var data = cbo.CurrentGridData; data.EditorText = TalriRo.CoreCols.GetString("Code", row); TalriRo.CoreCols.SetValue("LoaiGC", data, TalriRo.CoreCols.GetString("Code", row)); TalriRo.CoreCols.SetValue("DonGiaGC", data, TalriRo.CoreCols.GetDouble("DonGiaGC", row)); EvteRo.Helper.PosUIHelper.CapNhatThanhTienGC(data); }; };
+            ConfigureForm = cbo => { if (cbo.CurrentGridData != null) cbo.OnSelectedItem = row => { var data = cbo.CurrentGridData; data.EditorText = TalriRo.CoreCols.GetString("Code", row); TalriRo.CoreCols.SetValue("LoaiGC", data, TalriRo.CoreCols.GetString("Code", row)); TalriRo.CoreCols.SetValue("DonGiaGC", data, TalriRo.CoreCols.GetDouble("DonGiaGC", row)); EvteRo.PosUIHelper.CapNhatThanhTienGC(data); }; };
+            ConfigureFlatGridCombo = cbo => { if (cbo.CurrentGridData != null) cbo.OnSelectedItem = row => { var data = cbo.CurrentGridData; data.EditorText = TalriRo.CoreCols.GetString("Code", row); TalriRo.CoreCols.SetValue("LoaiGC", data, TalriRo.CoreCols.GetString("Code", row)); TalriRo.CoreCols.SetValue("DonGiaGC", data, TalriRo.CoreCols.GetDouble("DonGiaGC", row)); EvteRo.PosUIHelper.CapNhatThanhTienGC(data); }; };
         }
 
         public static void ComboGrid_LoaiGiaCong(AdaGrid g)
