@@ -31,7 +31,7 @@ namespace EvteRo.Lookup
         public override void Setup()
         {
             // A blank row lets the status stay unset.
-            cbo.WithFetchTable(() => SysList.CboTrangThaiCT_KiemKho());
+            cbo.WithFetchTable(() => EvteRo.Lookup.Handlers.LookupTrangThaiKK.CboTrangThaiCT_KiemKho());
             cbo.aaInsertRowNull = true;
         }
     }

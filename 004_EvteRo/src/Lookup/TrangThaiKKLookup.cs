@@ -14,7 +14,7 @@ namespace EvteRo.Lookup
         public override System.Action<PrineVo.SydaraComboBox> ConfigureCombo
         {
             get => cbo => {
-                cbo.WithFetchTable(() => PrineVo.Core.DataFuncs.SysList.CboTrangThaiCT_KiemKho());
+                cbo.WithFetchTable(() => EvteRo.Lookup.Handlers.LookupTrangThaiKK.CboTrangThaiCT_KiemKho());
                 if (cbo.CurrentGrid != null)
                 {
                     cbo.OnSelectedItem = dr =>

@@ -22,6 +22,15 @@ internal static class BanHangLookupDefinitions
         if (cbo.CurrentGrid != null) cbo.OnSelectedItem = row => cbo.CurrentGrid.EditorText = Cols.GetString(Cols.Code, row);
         else cbo.aaInsertRowNull = true;
     }
+
+    /// <summary>
+    /// The same for the flat-grid combo editor.
+    /// </summary>
+    internal static void ConfigureGridOrNull(FlatGridComboEditor cbo)
+    {
+        if (cbo.CurrentGridData != null) cbo.OnSelectedItem = row => cbo.CurrentGridData.EditorText = Cols.GetString(Cols.Code, row);
+        else cbo.aaInsertRowNull = true;
+    }
 }
 
 public sealed class LookupColApDungGiaTri : LookupDefinition

@@ -19,7 +19,7 @@ namespace EvteRo.Lookup.Handlers
 
             VisibleAddNew = true;
             FormAddNew = () =>
-                new DanhMuc.S00F_KhachHang(DoiTuong.KHACHHANG, "");
+                new Pos_DanhMuc.S00F_KhachHang(DoiTuong.KHACHHANG, "");
 
             SQL =
                 @"SELECT Code=MaKH,Name=TenKH_V,DiaChi,DienThoai,MaBG,DebtLimitDay,SinhNhat,MaTien,MaKHTT
