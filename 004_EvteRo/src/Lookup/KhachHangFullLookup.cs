@@ -10,7 +10,7 @@ using TalriRo;
 using PrineVo;
 using EvteRo.Pos_BanHang;
 using EvteRo.Pos_DanhMuc;
-using static EvteRo.Lookup.DanhMucs;
+using static EvteRo.DanhMucs;
 namespace EvteRo.Lookup
 {
     [Lookup]

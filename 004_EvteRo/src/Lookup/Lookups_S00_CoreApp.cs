@@ -541,7 +541,7 @@ WHERE Huy = 0";
                     }
                     // The combo's current filter text is passed so the synced data is narrowed as
                     // the user types.
-                    var dt = DataSync.SyncKhachHang.Self.LoadComboData(this.cbo.sqlParams.Filter, keys);
+                    var dt = DataSync.SyncKhachHang.Self.LoadComboData(Convert.ToString(this.cbo.sqlParams.ParamValue(this.cbo.aaParaNameFilter ?? "@strFilter")), keys);
                     return dt;
                 });
             }
