@@ -12,7 +12,7 @@ namespace EvteRo.Lookup
     /// <summary>
     /// Production process picker filtered by the finished product chosen in cboMaTP.
     /// </summary>
-    [LookupAttribute]
+    [Sydara.Lookup.LookupAttribute]
     public class LookupQuyTrinhSX : LookupEditor
     {
         public override void GridStartEdit()

@@ -140,7 +140,7 @@ namespace EvteRo.Pos_Common
                     if (g != null)
                         g.Redraw = false;
 
-                    DataTable table = reader.ToDataTable(true, 0);
+                    DataTable table = reader.Sheet.ToDataTable(0);
 
                     DataTable table2 = DanhMucs.GetCodeName_DVT();
 

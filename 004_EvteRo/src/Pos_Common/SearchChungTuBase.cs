@@ -89,7 +89,7 @@ namespace EvteRo.Pos_Common
             {
                 if (control.Name.EndsWith(field))
                 {
-                    control.SetFieldToControl(value);
+                    UIForms.SetFieldToControl(control, value);
                     break;
                 }
             }

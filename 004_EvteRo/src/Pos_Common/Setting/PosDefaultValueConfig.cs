@@ -15,7 +15,7 @@ using static C1.Win.C1FlexGrid.KeyActionEnum;
 using static C1.Win.C1FlexGrid.ScrollFlags;
 using static C1.Win.C1FlexGrid.SelectionModeEnum;
 using static C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum;
-using static System.ComponentModel.AttributeTargets;
+using static System.AttributeTargets;
 using static System.Drawing.Color;
 using static System.Drawing.ContentAlignment;
 using static System.Drawing.SystemIcons;
@@ -180,7 +180,7 @@ namespace EvteRo.Pos_Common.Setting
             gConfig.aaColNotNull = "";
             gConfig.AllowAddNew = true;
             gConfig.AllowDelete = true;
-            gConfig.Anchor = Top | Bottom | Left | Right;
+            gConfig.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             gConfig.AutoClipboard = true;
             gConfig.BackColor = White;
             gConfig.BorderStyle = Light3D;
@@ -195,7 +195,7 @@ namespace EvteRo.Pos_Common.Setting
             gConfig.Name = "gConfig";
             gConfig.Rows.DefaultSize = 24;
             gConfig.ScrollOptions = DelayedScroll | ShowScrollTips;
-            gConfig.SelectionMode = CellRange;
+            gConfig.SelectionMode = SelectionModeEnum.CellRange;
             gConfig.ShowCellLabels = true;
             gConfig.Size = new System.Drawing.Size(690, 421);
             gConfig.TabIndex = 105;
@@ -204,7 +204,7 @@ namespace EvteRo.Pos_Common.Setting
             // 
             // btnF4
             // 
-            btnF4.Anchor = Top | Right;
+            btnF4.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             btnF4.Image = ((global::System.Drawing.Image)(resources.GetObject("btnF4.Image")));
             btnF4.ImageAlign = MiddleLeft;
             btnF4.ImageSize = 32;
@@ -224,7 +224,7 @@ namespace EvteRo.Pos_Common.Setting
             cboForm.aaCodeWidth = 200;
             cboForm.aaLabel = "";
             cboForm.aaLabelWidth = 100;
-            cboForm.Anchor = Top | Left | Right;
+            cboForm.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             cboForm.AutoSizeMode = GrowAndShrink;
             cboForm.BackColor = White;
             cboForm.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));

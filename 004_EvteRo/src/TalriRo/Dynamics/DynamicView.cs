@@ -86,7 +86,7 @@ namespace TalriRo.Dynamics
             }
             else
             {
-                UIForms.SetDataToControl(pnlProps, dt.Rows[0]);
+                UISetting.SetDataToControl(dt.Rows[0], pnlProps);
             }
 
             Text = Definition.Title;
