@@ -68,6 +68,8 @@ namespace EvteRo.DanhMuc
     [MenuForm("lblS009_DMSaleChung", "SydaraDMChung_AR")]
     public class DmChungARLoader : DmChungLoader
     {
+        protected new ActionDMItem Of(string frmID, string tableName, string title) => base.Of(frmID, tableName, title);
+
         protected override void WithItems()
         {
             // These lists give new rows a fixed Loai code (pmt, Origin, Channel, Segment) and the
@@ -86,6 +88,8 @@ namespace EvteRo.DanhMuc
     [MenuForm("lblS009_DMIVChung", "SydaraDMChung_IV")]
     public class DmChungIVLoader : DmChungLoader
     {
+		protected new ActionDMItem Of(string frmID, string tableName, string title) => base.Of(frmID, tableName, title);
+
 		protected override void WithItems()
 		{
 			Of(frmID: "S00T_HangHoa_DVT", tableName: S00T_HangHoa_DVT.Table, "Hàng hóa - ĐVT").WithColID(S00T_HangHoa_DVT.ID).WithColNotNull(S00T_HangHoa_DVT.MaHang).HideControl(false);

@@ -50,7 +50,7 @@ namespace EvteRo.Lookup
                                 .ToList();
 
                     if (items.Count > 0)
-                        return items.ToDataTable();
+                        return DataUtil.ToDataTable(items);
                 }
 
                 // Fallback path: used when sync is off or the synced list has no active rows. The

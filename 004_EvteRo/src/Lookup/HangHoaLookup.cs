@@ -22,7 +22,7 @@ namespace EvteRo.Lookup
             // When the synced list yields nothing, the list is read from the database in the
             // current language.
             if(ix.Count > 0){
-                return ix.ToDataTable();
+                return DataUtil.ToDataTable(ix);
             }else return Db.QueryReturnTable("S00S_GetCodeName_HangHoa '" + (SydaraLookup.lg ?? "").Replace("'", "''") + "'"); 
         }
 

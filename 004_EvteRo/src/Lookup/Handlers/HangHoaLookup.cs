@@ -35,7 +35,7 @@ namespace EvteRo.Lookup.Handlers
             {
                 // Rows built from the cache carry only Code and Name, so MaDVT, MaDVTCW and HSQDCW
                 // read on pick come from server rows only.
-                return list.ToDataTable();
+                return DataUtil.ToDataTable(list);
             }
 
 

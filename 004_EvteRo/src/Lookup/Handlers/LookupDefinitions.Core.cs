@@ -301,7 +301,7 @@ public sealed class LookupThueSuat : LookupDefinition
 
 			// Tax equals ThanhTienVC times the numeric Code, e.g. 200000 × 0.1 = 20000, and is
 			// written to both TienThue and TienVAT.
-			double tien = g[Cols.ThanhTienVC].GetDouble() * row.GetDouble(Cols.Code);
+			double tien = g[Cols.ThanhTienVC].ToDouble() * row.GetDouble(Cols.Code);
 			g[Cols.TienThue] = tien;
 			g[Cols.TienVAT] = tien;
 		};
