@@ -112,8 +112,8 @@ namespace EvteRo.Pos_DanhMuc
                 var queueItem = new AuditQueueItem
                 {
                     UserName = CurrentUser.User,
-                    Action = AuditAction.EDIT,
-                    EntityType = AuditEntityType.B_A7_05_CP01_SINH_GIA_RIENG,
+                    Action = (int)AuditAction.Update,
+                    EntityType = (int)EntityTableType.S00T_DMGiaBan_Info,
                     Id1 = maBG,
                     Changes = new AuditRow().ToChanges(data),
                     ChangeTime = DateTime.Now,

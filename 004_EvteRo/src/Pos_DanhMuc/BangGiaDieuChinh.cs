@@ -29,7 +29,7 @@ namespace EvteRo.Pos_DanhMuc
             return LamTron(moi, lamTron);
         }
 
-        public static double LamTron(double gia, double lamTron)
+        public static double LamTron(double gia, double lamTron = 0)
         {
             // A negative result, such as a reduction larger than the price, becomes 0.
             if (gia < 0) gia = 0;

@@ -212,7 +212,7 @@ ORDER BY a.MaHang, CoBan DESC, a.MaDVT";
                 "@MaBG", SqlDbType.NVarChar, mabg);
             string id = Fields.ToText(maBGValue);
 
-            return IsEqual(mabg, id);
+            return StringUtils.IsEqual(mabg, id);
         }
 
         public static void SaveMacDinh(DbExecutor db, LoaiBangGia loaiBG, string maBG, bool macDinh)

@@ -19,14 +19,14 @@ public class LogisBKDanhMuc {
   static void LoadDMChung() {
     // The Loai combo gets its items from the system list key cboTypeLoaiXe.
     DMChung.Of("S00T_LoaiXe", "Loại xe")
-      .WithCombo("Loai", cbo => cbo.DataSource = DataFuncs.SysList.GetList("cboTypeLoaiXe"))
+      .WithCombo("Loai", cbo => cbo.DataSource = PrineVo.Core.DataFuncs.SysList.GetList("cboTypeLoaiXe"))
       ;
   }
 
   static void LoadHangHoa() {
     // One handler serves both new and edit; ID1 is empty for a new entry. The form opens modeless.
     void NewEdit(ActionArgs ctx) {
-      var f = new S00F_DMDauXe(ctx.ID1);
+      var f = new EvteRo.Pos_VanChuyen.S00F_DMDauXe(ctx.ID1);
       MainUI.Show(f, isDialog: false);
     }
 

@@ -8,8 +8,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static PrineVo.ChucNangHotKey;
-using static PrineVo.CoreLanguages;
 
 namespace EvteRo.Pos_DanhMuc
 {

@@ -321,7 +321,7 @@ namespace EvteRo.Pos_DanhMuc
                 List<KeyValuePair<string, string>> keys = DanhSachMaDvt();
                 if (keys.Count == 0) return;
                 // Declining switches back to percentage mode.
-                if (string.Format(T("hoiGiaGanNhat", "Lấy giá gần nhất cần đọc toàn bộ lịch sử chứng từ để tìm giá cho {0:N0} dòng giá (mã hàng + ĐVT); có thể mất vài phút.\r\nTrong lúc chờ vẫn dùng được các phần khác. Tiếp tục?"), keys.Count).Question("") != DialogResult.Yes) { radKieuPT.Checked = true; return; }
+                if (Msg.Question(string.Format(T("hoiGiaGanNhat", "Lấy giá gần nhất cần đọc toàn bộ lịch sử chứng từ để tìm giá cho {0:N0} dòng giá (mã hàng + ĐVT); có thể mất vài phút.\r\nTrong lúc chờ vẫn dùng được các phần khác. Tiếp tục?"), keys.Count), "") != DialogResult.Yes) { radKieuPT.Checked = true; return; }
                 StartLayGiaGanNhat(keys);
             }
         }
