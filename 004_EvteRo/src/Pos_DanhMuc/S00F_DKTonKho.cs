@@ -127,7 +127,7 @@ namespace EvteRo.Pos_DanhMuc
         {
             Db.ExecTran((DbExecutor db) =>
             {
-                db.UpdateTable(sqlSelect: "SELECT * FROM S00T_DKTonKho", dataSource: dtInfo);
+                db.UpdateTable(query: "SELECT * FROM S00T_DKTonKho", table: dtInfo);
             });
 
         }

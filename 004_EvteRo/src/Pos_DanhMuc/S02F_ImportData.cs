@@ -122,9 +122,9 @@ namespace EvteRo.Pos_DanhMuc
             this.cboBGSi.AddSQL("select Code=MaBG,Name=TenBG_V,MoTa from S00T_DMGiaBan_INFO where SuDung=1 and LoaiBG=" + ((int)LoaiBangGia.Si).ToString());
             this.cboBGMua.AddSQL("select Code=MaBG,Name=TenBG_V,MoTa from S00T_DMGiaBan_INFO where SuDung=1 and LoaiBG=" + ((int)LoaiBangGia.Mua).ToString());
             // Results are not cached, so price lists created on this screen appear on reload.
-            this.cboBGLe.LoadData(cacheResult: false);
-            this.cboBGSi.LoadData(cacheResult: false);
-            this.cboBGMua.LoadData(cacheResult: false);
+            this.cboBGLe.LoadData(force: true);
+            this.cboBGSi.LoadData(force: true);
+            this.cboBGMua.LoadData(force: true);
             this.cboBGLe.Refresh();
             this.cboBGLe.SelectFirstItem();
             this.cboBGSi.SelectFirstItem();
