@@ -21,7 +21,7 @@ namespace EvteRo.Lookup.Handlers
         {
 
             // 👉 Check trên RAM trước
-            var list = SyncHangHoa.Self.SelectAll()
+            var list = SyncHangHoa.Self.Collection.FindAll()
                 .Where(q => q.SuDung == 1)
                 .Select(x => new CodeNameItem
                 {
@@ -35,7 +35,7 @@ namespace EvteRo.Lookup.Handlers
             {
                 // Rows built from the cache carry only Code and Name, so MaDVT, MaDVTCW and HSQDCW
                 // read on pick come from server rows only.
-                return list.ToDataTable();
+                return DataUtil.ToDataTable(list);
             }
 
 

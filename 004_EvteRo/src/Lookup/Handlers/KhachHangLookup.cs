@@ -21,9 +21,9 @@ namespace EvteRo.Lookup.Handlers
 
 		public bool aaInsertRowNull { get; set; }
 
-		protected override Form FormAddNew
+		protected override Form FormAddNew()
 		{
-			get { return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewKhachHang(); }
+			return EvteRo.Pos_DanhMuc.S00F_KhachHang.NewKhachHang();
 		}
 		protected override string MenuFormList
 		{
@@ -37,9 +37,9 @@ namespace EvteRo.Lookup.Handlers
 				return cbo =>
 				{
 					cbo.WithColumns(
-						headers: "Code|Name|DiaChi|DienThoai",
-						fields: "Mã khách hàng|Tên khách hàng|Địa chỉ|Điện thoại",
-						widths: "200|500|500|200"
+						colNames: "Code|Name|DiaChi|DienThoai",
+						colHeaders: "Mã khách hàng|Tên khách hàng|Địa chỉ|Điện thoại",
+						colWidths: "200|500|500|200"
 					);
 					var sql = @"SELECT Code=MaKH,Name=TenKH_V,DiaChi,DienThoai
 FROM dbo.S00T_KhachHang where SuDung = 1 and (LoaiKH=4 or IsKH = 1)";

@@ -22,6 +22,15 @@ internal static class BanHangLookupDefinitions
         if (cbo.CurrentGrid != null) cbo.OnSelectedItem = row => cbo.CurrentGrid.EditorText = Cols.GetString(Cols.Code, row);
         else cbo.aaInsertRowNull = true;
     }
+
+    /// <summary>
+    /// The same for the flat-grid combo editor.
+    /// </summary>
+    internal static void ConfigureGridOrNull(FlatGridComboEditor cbo)
+    {
+        if (cbo.CurrentGridData != null) cbo.OnSelectedItem = row => cbo.CurrentGridData.EditorText = Cols.GetString(Cols.Code, row);
+        else cbo.aaInsertRowNull = true;
+    }
 }
 
 public sealed class LookupColApDungGiaTri : LookupDefinition
@@ -292,7 +301,7 @@ public sealed class LookupThueSuat : LookupDefinition
 
 			// Tax equals ThanhTienVC times the numeric Code, e.g. 200000 × 0.1 = 20000, and is
 			// written to both TienThue and TienVAT.
-			double tien = g[Cols.ThanhTienVC].GetDouble() * row.GetDouble(Cols.Code);
+			double tien = g[Cols.ThanhTienVC].ToDouble() * row.GetDouble(Cols.Code);
 			g[Cols.TienThue] = tien;
 			g[Cols.TienVAT] = tien;
 		};
