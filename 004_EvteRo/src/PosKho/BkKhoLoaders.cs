@@ -22,11 +22,12 @@ namespace EvteRo.PosKho
     {
         /// <summary>
         /// The detail lines of the selected calculation (ID1), in the shared S06T_TinhDinhLuong_ITEM
-        /// view. WithSQL takes only a text, so the ID goes in as a quoted literal.
+        /// view; the ID is passed as a parameter (a second call replaces it).
         /// </summary>
         public static void ShowDsTinhDinhLuong(ActionArgs ctx)
         {
-            DMChung.GetSingle("S06T_TinhDinhLuong_ITEM")?.WithSQL("select * from S06T_TinhDinhLuong_ITEM where ID1=N'" + (ctx.ID1 ?? "").Replace("'", "''") + "'");
+            DMChung.GetSingle("S06T_TinhDinhLuong_ITEM")?.WithSQL("select * from S06T_TinhDinhLuong_ITEM where ID1=@ID1")
+                .AddParam("@ID1", System.Data.SqlDbType.NVarChar, ctx.ID1 ?? "");
             ctx.ShowForm(DMChung.Show("S06T_TinhDinhLuong_ITEM"));
         }
     }
