@@ -55,7 +55,7 @@ WHERE a.ID1 IN (SELECT * FROM dbo.S00F_XuLyCatChuoi(@ID1List,';'))", "@ID1List",
                     Msg.Info("Chưa chọn dữ liệu , vui lòng kiểm tra lại", "");
                     return;
                 }
-                var f = new S03F_HoaDonMuaHang("");
+                var f = new S03F_HoaDonMuaHang("", false);
                 // The lines are filled in through OnLoadHDMH, so they are applied when the form
                 // loads rather than before it is shown.
                 f.OnLoadHDMH = delegate (S03F_HoaDonMuaHang form)

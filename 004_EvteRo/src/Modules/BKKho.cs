@@ -41,7 +41,7 @@ namespace EvteRo.Modules
             MenuForms.Of("S01BK_DeNghiNK").
                 Report(new ReportDef().
                 WithStore("sp_GetList_PhieuDeNghi").
-                    WithSystemParam(pi2: true, pi3: true, pi4: true, pi5: true).
+                    WithSystemParam(true, true, true, true).
                     WithSubTotalCols(new string[] { "TongSL", "TongTien" }).
                     ComboDoiTuong("MaKH").ComboNhomKH("NhomKH").ComboKhoHang("MaKho", "Kho nhập").ComboNhanVien("NVLP").ComboNhanVien("NVKD").ComboChiNhanh().ComboBoPhan().CheckboxHuy().
                     AddHidden("Type", SqlDbType.Int, (int)PosBKMasterType.NhapKho).
@@ -58,7 +58,7 @@ namespace EvteRo.Modules
             MenuForms.Of("S01BK_DeNghiXK").
                 Report(new ReportDef().
                 WithStore("sp_GetList_PhieuDeNghi").
-                    WithSystemParam(pi2: true, pi3: true, pi4: true, pi5: true).
+                    WithSystemParam(true, true, true, true).
                     WithSubTotalCols(new string[] { "TongSL", "TongTien" }).
                     ComboDoiTuong("MaKH").ComboNhomKH("NhomKH").ComboKhoHang("MaKho", "Kho nhập").ComboNhanVien("NVLP").ComboNhanVien("NVKD").ComboChiNhanh().ComboBoPhan().CheckboxHuy().
                     AddHidden("Type", SqlDbType.Int, (int)PosBKMasterType.NhapKho).
@@ -74,7 +74,7 @@ namespace EvteRo.Modules
                 MainUI.Show(new S06F_KBDinhLuong(ctx.ID1));
             });
             MenuForms.Of("S06F_BK_KBDinhLuong")
-                .Report(new ReportDef().WithStore("S06S_GetList_KBDinhLuong").WithSystemParam(pi2: false, pi3: false, pi4: true, pi5: false))
+                .Report(new ReportDef().WithStore("S06S_GetList_KBDinhLuong").WithSystemParam(false, false, true, false))
                 .OnNewEdit(ctx_1)
                 .GridOptions(g => { g.Options.ColID = "MaMon"; g.Options.ColID2 = "MaMon"; })
                 .Event("Import định lượng từ excel", ctx => new S06F_ImportDinhLuong().Show());
@@ -153,7 +153,7 @@ namespace EvteRo.Modules
                 Msg.SaveOk();
             });
             MenuForms.Of("BKS06_TinhDinhLuong")
-                .Report(new ReportDef().WithStore("S06_GetList_TinhDinhMuc").WithSystemParam(pi2: true, pi3: true, pi4: true, pi5: false))
+                .Report(new ReportDef().WithStore("S06_GetList_TinhDinhMuc").WithSystemParam(true, true, true, false))
                 .OnNewEdit(ctx_1)
                 .OnDelete(ctx_7)
                 .GridOptions(g => { g.Options.ColID = "ID1"; g.Options.ColID = "ID1"; g.Options.ColID2 = "ID2"; })

@@ -185,7 +185,7 @@ namespace EvteRo.Modules
             MenuForms.Of("S07F_BK_KhuyenMai")
                 .Report(new PrineVo.Reports.ReportDef()
                     .WithStore("S07S_GetListKhuyenMai")
-                    .WithSystemParam(systemCN: true, systemNgay: true, systemNhom: true)
+                    .WithSystemParam(true, true, true)
                     .AddHidden("MaKM", SqlDbType.NVarChar, "")
                     .AddHidden("TenKM", SqlDbType.NVarChar, "")
                     .AddCheckbox("CKHoaDon", "CK hóa đơn", 1)

@@ -242,7 +242,7 @@ WHERE FID1  = '{SqlText(ctx.g.ID)}'");
                  .Report(
                     new ReportDef()
                     .WithStore("S06S_GetList_DinhMucSX")
-                    .WithSystemParam(unit: true)
+                    .WithSystemParam(true)
                      .WithSubTotalCols("SoLuong", "SoLuongCW")
                     .AddCombo("LoaiCT", "Chọn loại xem", () => PosSanXuats.Cbo_LoaiSX(), SqlDbType.NVarChar)
                     .ComboMaTP()
@@ -288,7 +288,7 @@ WHERE FID1  = '{SqlText(ctx.g.ID)}'");
                  .Report(
                     new ReportDef()
                     .WithStore("S06S_GetList_LenhLapRapTD")
-                    .WithSystemParam(unit: true)
+                    .WithSystemParam(true)
                      .WithSubTotalCols("SoLuong")
                     .AddCombo("LoaiCT", "Chọn loại xem", () => SysList.GetLapRapTD_LoaiCT(), SqlDbType.NVarChar)
                     .ComboMaTP()
@@ -439,7 +439,7 @@ WHERE FID1  = '{SqlText(ctx.g.ID)}'");
                  .Report(
                     new ReportDef()
                     .WithStore("S06S_GetList_LenhSX")
-                    .WithSystemParam(unit: true)
+                    .WithSystemParam(true)
                     .WithSubTotalCols( "SoLuong", "SoLuongDaSX")
                     .AddCombo("LoaiCT", "Chọn loại xem", () => SysList.GetListLoaiLenhSX(), SqlDbType.NVarChar)
                     .AddLookup("MaDMSX", "Định mức sản xuất", "DinhMucSXLookup", null, SqlDbType.NVarChar)
@@ -472,7 +472,7 @@ WHERE FID1  = '{SqlText(ctx.g.ID)}'");
                             .AddCustomDate("DenNgay", "Đến ngày", DateTime.Now)
                             .AddLookup("ID1", "Lệnh sản xuất", "LenhSXLookup", null, SqlDbType.NVarChar)
                             .ComboMaTP("MaTP", "Mã TP", "")
-                            .AddNumber("SLSanXuat", "Số lượng sx", SqlDbType.Int, "")
+                            .AddNumber("SLSanXuat", "Số lượng sx", SqlDbType.Int, defaultValue: "")
                             .WithOnSave((parameters, dt) =>
                             {
                                 // @ID1 is always empty here, so the run is driven by the date

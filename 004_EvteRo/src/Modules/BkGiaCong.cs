@@ -52,8 +52,8 @@ namespace EvteRo.Modules {
     }
 
     private static void LoadPXGC() {
-      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S08F_PXKTuLGC(ctx.ID1, doCopy: true));
-      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S08F_PXKTuLGC(ctx.ID1, doCopy: false));
+      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S08F_PXKTuLGC(ctx.ID1, copy: true));
+      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S08F_PXKTuLGC(ctx.ID1, copy: false));
       // Delete takes both ID1 and ID2 of the selected row. The same pair is passed by every delete
       // in this class.
       Action<ActionArgs> onDelete = ctx => PosGiaCongs.DeletePXK(ctx.ID1, ctx.ID2);
@@ -97,8 +97,8 @@ namespace EvteRo.Modules {
     }
 
     private static void LoadLenhGiaCong() {
-      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S08F_LenhGiaCong(ctx.ID1, doCopy: true));
-      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S08F_LenhGiaCong(ctx.ID1, doCopy: false));
+      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S08F_LenhGiaCong(ctx.ID1, copy: true));
+      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S08F_LenhGiaCong(ctx.ID1, copy: false));
       Action<ActionArgs> onDelete = ctx => PosGiaCongs.DeleteLenhGiaCong(ctx.ID1, ctx.ID2);
       Of("S08F_BKLenhGiaCong").Report(new ReportDef()
         .WithStore("S08S_GetList_LenhGiaCong")
@@ -149,8 +149,8 @@ namespace EvteRo.Modules {
     }
 
     private static void LoadPQT() {
-      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S08F_PhieuQuyetToan(ctx.ID1, doCopy: false));
-      Action<ActionArgs> onEditLe = ctx => ctx.ShowForm(new S08F_PhieuQuyetToanLe(ctx.ID1, doCopy: false));
+      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S08F_PhieuQuyetToan(ctx.ID1, copy: false));
+      Action<ActionArgs> onEditLe = ctx => ctx.ShowForm(new S08F_PhieuQuyetToanLe(ctx.ID1, copy: false));
       Action<ActionArgs> onDelete = ctx => PosGiaCongs.DeletePQT(ctx.ID1, ctx.ID2);
       Of("S08F_BKPhieuQuyetToan").Report(new ReportDef()
         .WithStore("S08S_GetList_PQT")
@@ -243,8 +243,8 @@ namespace EvteRo.Modules {
     }
 
     private static void LoadPNK() {
-      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S08F_PNKCongTrinh(ctx.ID1, doCopy: true));
-      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S08F_PNKCongTrinh(ctx.ID1, doCopy: false));
+      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S08F_PNKCongTrinh(ctx.ID1, copy: true));
+      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S08F_PNKCongTrinh(ctx.ID1, copy: false));
       Action<ActionArgs> onDelete = ctx => PosGiaCongs.DeletePNK(ctx.ID1, ctx.ID2);
       // The NGC document type keeps works receipts apart from XGC issue notes in the shared store.
       Of("S08F_BKPNKCongTrinh").Report(new ReportDef()
@@ -283,8 +283,8 @@ namespace EvteRo.Modules {
     }
 
     private static void LoadHopDong() {
-      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S09F_PhieuHopDong(ctx.ID1, doCopy: true));
-      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S09F_PhieuHopDong(ctx.ID1, doCopy: false));
+      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S09F_PhieuHopDong(ctx.ID1, copy: true));
+      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S09F_PhieuHopDong(ctx.ID1, copy: false));
       Action<ActionArgs> onDelete = ctx => PosHopDong.DeleteHopDong(ctx.ID1, ctx.ID2);
       // Contracts and quotations share one store. LoaiCT PHD or PBG picks the document kind, and
       // Type picks summary or detail.
@@ -333,8 +333,8 @@ namespace EvteRo.Modules {
     }
 
     private static void LoadBaoGia() {
-      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S09F_PhieuBaoGia(ctx.ID1, doCopy: true));
-      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S09F_PhieuBaoGia(ctx.ID1, doCopy: false));
+      Action<ActionArgs> onCopy = ctx => ctx.ShowForm(new S09F_PhieuBaoGia(ctx.ID1, copy: true));
+      Action<ActionArgs> onEdit = ctx => ctx.ShowForm(new S09F_PhieuBaoGia(ctx.ID1, copy: false));
       Action<ActionArgs> onDelete = ctx => PosHopDong.DeleteBaoGia(ctx.ID1, ctx.ID2);
       Of("S09F_BKBaoGia").Report(new ReportDef()
         .WithStore("S09S_GetList_HopDongBaoGia")
@@ -357,7 +357,7 @@ namespace EvteRo.Modules {
          var id1HopDong = PosHopDong.GetID1HopDongOfBaoGia(id1Report);
          if (!string.IsNullOrEmpty(id1HopDong)) {
            Msg.Warning("Đã tạo hợp đồng cho phiếu báo giá này.");
-           ctx.ShowForm(new S09F_PhieuHopDong(id1HopDong, doCopy: false));
+           ctx.ShowForm(new S09F_PhieuHopDong(id1HopDong, copy: false));
            return;
          }
          // The form opens with an empty ID and doCopy false, so a new contract is saved. OnLoadRef

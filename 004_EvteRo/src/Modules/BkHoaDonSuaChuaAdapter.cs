@@ -21,7 +21,7 @@ namespace EvteRo.Modules
         /// </summary>
         public override PrineVo.Reports.ReportDef ReportDef => new PrineVo.Reports.ReportDef()
             .WithStore("sp_GetList_Master")
-            .WithSystemParam(systemNgay: true, systemOption: true, systemCN: true, systemNhom: true)
+            .WithSystemParam(true, true, true, true)
             .WithSubTotalCols(new string[] { "SoLuong", "TienHang", "TienThue", "TienCK", "TongTien", "ThanhTien" })
             .AddLookup("TrangThaiCT", "Tình trạng", "TrangThaiCTLookup")
             .ComboMaKH("MaKH", "Khách hàng")

@@ -21,7 +21,7 @@ namespace EvteRo.PosKhuyenMai
         protected override void ReportDef(ReportDef report)
         {
             report.WithStore("S07S_BCDoanhSoTheVip")
-                .WithSystemParam(onlyOnOffice: false)
+                .WithSystemParam(false)
                 .WithSubTotalCols("TongTien")
                 .AddCombo("MaTheVip", "Thẻ VIP", () => PosKhuyenMais.GetCodeName_TheVip(), SqlDbType.NVarChar)
                 .AddHidden("TenKH", SqlDbType.NVarChar, "")
@@ -59,7 +59,7 @@ namespace EvteRo.PosKhuyenMai
             // The detail report hides the from-date filter and shows the selected card in the
             // filter summary.
             report.WithStore("S07S_BCDoanhSoTheVipChiTiet")
-                .WithSystemParam(onlyOnOffice: false)
+                .WithSystemParam(false)
                 .WithVisibleFromDate(false)
                 .WithSubTotalCols("TienHang", "TienThue", "TienCK", "TongTien")
                 .AddCombo("MaTheVip", "Thẻ VIP", () => PosKhuyenMais.GetCodeName_TheVip(), SqlDbType.NVarChar).WithSelectedFilterSummary("MaTheVip")
