@@ -67,25 +67,25 @@ namespace EvteRo.BanHang
         [FieldTLeft("MaNVKD", typeof(LookupNhanVien), Label = "NV kinh doanh", Width = FieldWidth.W1)]
         public SydaraComboBox cboMaNVKD { get; set; }
 
-        [FieldTLeft(TalriRo.Cols.GhiChu, Label = "Diễn giải", Width = FieldWidth.W2)]
+        [FieldTLeft("GhiChu", Label = "Diễn giải", Width = FieldWidth.W2)]
         public TextEditor txtGhiChu { get; set; }
 
-        [FieldTRight(TalriRo.Cols.ID2, Label = "Mã phiếu", Width = FieldWidth.W2)]
+        [FieldTRight("ID2", Label = "Mã phiếu", Width = FieldWidth.W2)]
         public TextEditor txtID2 { get; set; }
 
-        [FieldTRight(TalriRo.Cols.NgayLap, Label = "Ngày lập", Width = FieldWidth.W2)]
+        [FieldTRight("NgayLap", Label = "Ngày lập", Width = FieldWidth.W2)]
         public DateTimeEditor dtpNgayLap { get; set; }
 
-        [FieldTRight(TalriRo.Cols.CK, Label = "% CK", Width = FieldWidth.W1)]
+        [FieldTRight("CK", Label = "% CK", Width = FieldWidth.W1)]
         public SydaraNumber txtCK { get; set; }
 
-        [FieldTRight(TalriRo.Cols.TienCKMaster, Label = "Tiền CK", Width = FieldWidth.W1)]
+        [FieldTRight("TienCKMaster", Label = "Tiền CK", Width = FieldWidth.W1)]
         public SydaraNumber txtTienCKMaster { get; set; }
 
-        [FieldTRight(TalriRo.Cols.ThueSuat, typeof(LookupThueSuat), Width = FieldWidth.W1)]
+        [FieldTRight("ThueSuat", typeof(LookupThueSuat), Width = FieldWidth.W1)]
         public SydaraComboBox cboThueSuat { get; set; }
 
-        [FieldTRight(TalriRo.Cols.TienThue, Label = "Tiền thuế", Width = FieldWidth.W1, Editable = false)]
+        [FieldTRight("TienThue", Label = "Tiền thuế", Width = FieldWidth.W1, Editable = false)]
         public SydaraNumber txtTienThue { get; set; }
 
         [FieldTRight("TrangThaiCT", Label = "T.Trạng", Width = FieldWidth.W2)]
@@ -112,22 +112,22 @@ namespace EvteRo.BanHang
         [FieldBLeft("Field5", Label = "Field5", Width = FieldWidth.W2)]
         public TextEditor txtField5 { get; set; }
 
-        [FieldBRight(TalriRo.Cols.NgayHT, Label = "Ngày HT", Width = FieldWidth.W2)]
+        [FieldBRight("NgayHT", Label = "Ngày HT", Width = FieldWidth.W2)]
         public DateEditor dtpNgayHT { get; set; }
 
-        [FieldBRight(TalriRo.Cols.MaTien, typeof(LookupTyGia), Label = "Tỷ giá", Width = FieldWidth.W2)]
+        [FieldBRight("MaTien", typeof(LookupTyGia), Label = "Tỷ giá", Width = FieldWidth.W2)]
         public SydaraComboBox cboMaTien { get; set; }
 
-        [FieldBRight(TalriRo.Cols.MaNVLap, typeof(LookupNhanVien), Label = "NV lập phiếu", Width = FieldWidth.W2)]
+        [FieldBRight("MaNVLap", typeof(LookupNhanVien), Label = "NV lập phiếu", Width = FieldWidth.W2)]
         public SydaraComboBox cboMaNVLap { get; set; }
 
-        [FieldBRight(TalriRo.Cols.ApprovalRule, Label = "Xét duyệt", Width = FieldWidth.W2)]
+        [FieldBRight("ApprovalRule", Label = "Xét duyệt", Width = FieldWidth.W2)]
         public SydaraComboBox cboApprovalRule { get; set; }
 
-        [FieldBRightReadOnly(TalriRo.Cols.MaCNBP, Label = "CNBP", Width = FieldWidth.W2)]
+        [FieldBRightReadOnly("MaCNBP", Label = "CNBP", Width = FieldWidth.W2)]
         public TextEditor txtMaCNBP { get; set; }
 
-        [FieldBRight(TalriRo.Cols.KhoaSo, Label = "Khóa sổ chứng từ", Width = FieldWidth.W2)]
+        [FieldBRight("KhoaSo", Label = "Khóa sổ chứng từ", Width = FieldWidth.W2)]
         public AdaCheckBox chkKhoaSo { get; set; }
         //----------------------
 
@@ -318,7 +318,7 @@ namespace EvteRo.BanHang
             {
                 txtDiaChi.Text = Convert.ToString(dr["DiaChi"]);
                 txtDienThoai.Text = Convert.ToString(dr["DienThoai"]);
-                cboMaTien.SelectedValue =  Fields.ToText(dr[TalriRo.Cols.MaTien], "");
+                cboMaTien.SelectedValue =  Fields.ToText(dr[Cols.MaTien], "");
 
                 string mbg = Fields.ToText(dr[TalriRo.Cols.MaBG]);
                 // The price list is replaced only when the customer has one, so a list chosen by
@@ -539,7 +539,7 @@ namespace EvteRo.BanHang
                 if (CoreCols.Is(Cols.SoLuongCW, colName) || CoreCols.Is(Cols.SoLuong, colName)
                     || CoreCols.Is(Cols.DoDai, colName) || CoreCols.Is(Cols.DoRong, colName)
                     || CoreCols.Is(Cols.TenDVT, colName) || CoreCols.Is(TalriRo.Cols.SoLuongM2, colName)
-                    || CoreCols.Is(TalriRo.Cols.MoHinhgia, colName))
+                    || CoreCols.Is(Cols.MoHinhgia, colName))
                 {
                     PosUIHelper.CapNhatGia(g, cboMaKH.SelectedValue, Cols.DonGia, Cols.SoLuong);
                 }

@@ -1334,7 +1334,7 @@ namespace EvteRo.BanHang
             // A remainder of 0.5 or less is treated as rounding and adds no source.
             if (conLai > 0.5)
             {
-                double tienHang = DataUtil.SumGrid(g, "TienHang");
+                double tienHang = g.SumGrid("TienHang");
                 // Shown as a percentage only when there is no redemption and goods × CK / 100 is
                 // within 1 of TienCKMaster. Example: 500,000 at CK 10 gives 50,000, which matches
                 // a stored 50,000, so it shows as 10%.
@@ -2142,7 +2142,7 @@ namespace EvteRo.BanHang
             string loaiKM = Fields.ToText(dr["LoaiKMai"], "");
             if (StringUtils.IsEqual("KMHoaDon", loaiKM))
             {
-                double tienHang = DataUtil.SumGrid(g, "TienHang");
+                double tienHang = g.SumGrid("TienHang");
                 GiamGiaDon km = TinhKhuyenMaiHoaDon(Fields.ToText(dr["ID1"], ""), CoreCols.GetString("TenKM", dr), tienHang);
                 if (km == null)
                 {
@@ -2192,7 +2192,7 @@ namespace EvteRo.BanHang
             GiamGiaDon km = totals.Get(GiamGiaNguon.KhuyenMai);
             if (km == null || Entity.IsViewMode) return;
 
-            double tienHang = DataUtil.SumGrid(g, "TienHang");
+            double tienHang = g.SumGrid("TienHang");
             if (Math.Abs(tienHang - kmTienHangDaTinh) < 0.5)
                 return;
             kmTienHangDaTinh = tienHang;

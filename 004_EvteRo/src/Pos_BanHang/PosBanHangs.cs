@@ -456,6 +456,8 @@ namespace EvteRo.Pos_BanHang
             Msg.Info("Đóng đơn hàng thành công");
         }
 
+        public static void CapNhatTrangThaiMH_DonHangBan(DbExecutor db, string dhbID1) => CapNhatTrangThaiMH_DonHangBan(db, new[] { dhbID1 });
+
         public static void CapNhatTrangThaiMH_DonHangBan(DbExecutor db, IEnumerable<string> dhbID1s)
         {
             // Blank IDs are dropped, the rest trimmed and deduplicated without regard to case,

@@ -78,7 +78,7 @@ namespace EvteRo.Pos_KhuyenMai
         /// <summary>
         /// Áp giá bán / chiết khấu khuyến mãi theo mã hàng cho các dòng của dtItem.
         /// </summary>
-        public static void KhuyenMaiMaHang(AdaGrid g, DataRow dr,
+        public static void KhuyenMaiMaHang(IGridData g, DataRow dr,
             DataTable dtItem, string colset = "GiaBan")
         {
             // One query fetches promotion rows for every item at once. They are then matched to
@@ -141,18 +141,18 @@ namespace EvteRo.Pos_KhuyenMai
                                 // always starts from GiaBan, whatever column colset names.
                                 CoreCols.SetValue(colset, drItem, CoreCols.GetDouble(Cols.GiaBan, drKM));
                                 drItem["Field3"] = Fields.ToText(drKM["ID2"], "");
-                                g.EvalOn(drItem, "GiaBan");
-                                g.Eval(drItem, "TienHang");
-                                g.Eval(drItem, "ThanhTien");
+                                g.EvalOnDataRow(drItem, "GiaBan");
+                                g.EvalDataRow(drItem, "TienHang");
+                                g.EvalDataRow(drItem, "ThanhTien");
                             }
                         }
                         else
                         {
                             CoreCols.SetValue(colset, drItem, CoreCols.GetDouble(Cols.GiaBan, drKM));
                             drItem["Field3"] = Fields.ToText(drKM["ID2"], "");
-                            g.EvalOn(drItem, "GiaBan");
-                            g.Eval(drItem, "TienHang");
-                            g.Eval(drItem, "ThanhTien");
+                            g.EvalOnDataRow(drItem, "GiaBan");
+                            g.EvalDataRow(drItem, "TienHang");
+                            g.EvalDataRow(drItem, "ThanhTien");
                         }
                     }
 
@@ -184,13 +184,13 @@ namespace EvteRo.Pos_KhuyenMai
                     {
                         drItem["STCK"] = false;
                         CoreCols.SetValue(Cols.CK, drItem, ck);
-                        g.EvalOn(drItem, "CK");
+                        g.EvalOnDataRow(drItem, "CK");
                     }
                     else if (tienck > 0)
                     {
                         drItem["STCK"] = true;
                         CoreCols.SetValue(Cols.TienCK, drItem, tienck);
-                        g.EvalOn(drItem, "TienCK");
+                        g.EvalOnDataRow(drItem, "TienCK");
                     }
                 }
             }
@@ -214,7 +214,7 @@ namespace EvteRo.Pos_KhuyenMai
         /// <summary>
         /// Áp khuyến mãi tặng hàng cho dtItem.
         /// </summary>
-        public static void KhuyenMaiTangHang(AdaGrid g, DataRow dr, DataTable dtItem, string MaKho)
+        public static void KhuyenMaiTangHang(IGridData g, DataRow dr, DataTable dtItem, string MaKho)
         {
             var dtKhuyenMaiTangHang = KhoiTaoTableKhuyenMaiTangHang();
             var dtItemTemp          = dtItem.Clone();
@@ -310,7 +310,7 @@ namespace EvteRo.Pos_KhuyenMai
         /// stop, so B totals 2. The tally is modified, so quantities consumed here are no longer
         /// available to groups evaluated later.
         /// </summary>
-        public static void TinhToanKhuyenMaiTangHang(AdaGrid g,
+        public static void TinhToanKhuyenMaiTangHang(IGridData g,
             ref DataTable dtItemTemp, DataTable dtNhomKM, DataTable dtHangKM,
             int NhomKM, DataTable dtKhuyenMaiTangHang)
         {

@@ -101,9 +101,9 @@ namespace EvteRo.BanHang.BanLeV2
         public void Recalculate(FlatGrid g, bool readOnly)
         {
             if (g == null || g.Cols == null || !g.Cols.Contains("TienHang")) return;
-            TienHang = DataUtil.SumGrid(g, "TienHang");
-            TienCKLine = DataUtil.SumGrid(g, "TienCK");
-            TongSoLuong = DataUtil.SumGrid(g, "SoLuong");
+            TienHang = g.SumGrid("TienHang");
+            TienCKLine = g.SumGrid("TienCK");
+            TongSoLuong = g.SumGrid("SoLuong");
             SoDong = 0;
             for (int i = 0; i < g.Rows.Count; i++)
             {
@@ -151,7 +151,7 @@ namespace EvteRo.BanHang.BanLeV2
             // Tax is computed on the ThanhTien sum, read after the discount has been spread. With
             // TienHang 500000, line discounts 10000, master discount 70000 and no tax, TongTien is
             // 420000.
-            double thanhTien = DataUtil.SumGrid(g, "ThanhTien");
+            double thanhTien = g.SumGrid("ThanhTien");
             TienThue = ThueSuat > 0 ? thanhTien * ThueSuat / 100.0 : 0;
             TongTien = TienHang + TienThue - TienCKMaster - TienCKLine;
         }

@@ -107,7 +107,7 @@ namespace EvteRo.BanHang.BanLeV2
         private readonly Timer debounce = new Timer { Interval = 250 };
         private LoaiBangGia bangGiaMacDinh = LoaiBangGia.B1;
 
-        public void UseProductSource(Func<string> maBG, Func<string> maKho, LoaiBangGia macDinh, bool exactBySource = true)
+        public void UseProductSource(Func<string> maBG, Func<string> maKho, LoaiBangGia macDinh = LoaiBangGia.B1, bool exactBySource = true)
         {
             bangGiaMacDinh = macDinh;
             maBGSource = maBG;
