@@ -1,4 +1,4 @@
-namespace EvteRo.BanHang
+namespace EvteRo
 {
     /// <summary>
     /// Left is 0, so an unset value aligns the bars to the left.

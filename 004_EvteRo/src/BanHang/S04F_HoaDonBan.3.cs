@@ -397,7 +397,7 @@ namespace EvteRo.BanHang
                 // iStatus is 0 here, so a valid Field3 in the target bill's info sets the pricing
                 // time, and the current time is used only when it is missing or invalid.
                 int iStatus = 0;
-                this.GetData_SaleInvoice_Temp(Convert.ToString(this.cboBanChuyen.SelectedValue), Convert.ToString(this.cboKhuVucChuyen.SelectedValue), this.Lang, ref this.dtInfo, ref this.dtItem, ref this.dtReturnInfo, ref this.dtReturnItem);
+                GetData_SaleInvoice_Temp(Convert.ToString(this.cboBanChuyen.SelectedValue), Convert.ToString(this.cboKhuVucChuyen.SelectedValue), this.Lang, ref this.dtInfo, ref this.dtItem, ref this.dtReturnInfo, ref this.dtReturnItem);
                 bool isNotEqual = false;
                 // Only the moved items in dtTableValue are compared and repriced, and TienGio rows
                 // are not skipped here. The target's own items keep their prices.
@@ -495,7 +495,7 @@ namespace EvteRo.BanHang
             {
                 DataTable dtTableValue = this.dtItem.Copy();
                 DataTable dtTableItemValue = this.dtReturnItem.Copy();
-                this.GetData_SaleInvoice_Temp(Convert.ToString(this.cboBanChuyen.SelectedValue), Convert.ToString(this.cboKhuVucChuyen.SelectedValue), this.Lang, ref this.dtInfo, ref this.dtItem, ref this.dtReturnInfo, ref this.dtReturnItem);
+                GetData_SaleInvoice_Temp(Convert.ToString(this.cboBanChuyen.SelectedValue), Convert.ToString(this.cboKhuVucChuyen.SelectedValue), this.Lang, ref this.dtInfo, ref this.dtItem, ref this.dtReturnInfo, ref this.dtReturnItem);
                 this.SetDataControl();
                 this.MergeTable(ref this.dtItem, dtTableValue);
                 this.MergeTable(ref this.dtReturnItem, dtTableItemValue);
@@ -515,7 +515,7 @@ namespace EvteRo.BanHang
             // and table labels. Its rows now live in the target bill.
             Delete_SaleInvoiceTemp(this.lblKhuVucChon.Text, this.lblBanChon.Text);
             // Each merge is logged with both bill IDs and the old and new table and area.
-            this.GhiLogChuyenGopBan(this.txtID1.Text, this.txtID2.Text, oldTableId, oldAreaId, newTableId, newAreaId, "GopBan", null);
+            GhiLogChuyenGopBan(this.txtID1.Text, this.txtID2.Text, oldTableId, oldAreaId, newTableId, newAreaId, "GopBan", null);
             this.SetColorTable(this.iTableRow, this.iTableCol, -1);
             int fixedRows = this.gTable.Rows.Fixed;
             int num = this.gTable.Rows.Count - 1;

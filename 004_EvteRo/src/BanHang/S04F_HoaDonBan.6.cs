@@ -400,16 +400,16 @@ namespace EvteRo.BanHang
 
 
 
-        public bool WriteXML_PhieuCheBien(bool EditPhieu)
+        public bool WriteXML_PhieuCheBien(bool EditPhieu = false)
         {
 
             return true;
         }
-        public void WriteXML_PhieuTraMon(bool EditPhieu)
+        public void WriteXML_PhieuTraMon(bool EditPhieu = false)
         {
         }
 
-        public bool WriteXML_PhieuThanhToan(bool EditPhieu)
+        public bool WriteXML_PhieuThanhToan(bool EditPhieu = false)
         {
             
             return true;

@@ -42,7 +42,7 @@ namespace EvteRo.BanHang
                         // Combo components are always priced at the current clock time. Plain
                         // dishes below may instead be priced at the invoice's stored time from
                         // dtInfo.
-                        GiaBan = TalriRo.Fields.ToDouble(this.GetPrice(drGMN_MaMon, this.txtMaKV.Text,
+                        GiaBan = TalriRo.Fields.ToDouble(GetPrice(drGMN_MaMon, this.txtMaKV.Text,
                                            DateTime.Now.Hour, DateTime.Now.Minute));
 
                         // A line merges only when the dish, the status (0) and the unit price all
@@ -152,11 +152,11 @@ namespace EvteRo.BanHang
                     GiaBan = dtInfo.Rows.Count > 0 ?
 
                                                         (Information.IsDate(dtInfo.Rows[0]["Field3"]) ?
-                                                        TalriRo.Fields.ToDouble(this.GetPrice(MaHang, this.txtMaKV.Text,
+                                                        TalriRo.Fields.ToDouble(GetPrice(MaHang, this.txtMaKV.Text,
                                                         Convert.ToDateTime(dtInfo.Rows[0]["Field3"]).Hour,
                                                         Convert.ToDateTime(dtInfo.Rows[0]["Field3"]).Minute))
                                                             :
-                                                        TalriRo.Fields.ToDouble(this.GetPrice(MaHang, this.txtMaKV.Text,
+                                                        TalriRo.Fields.ToDouble(GetPrice(MaHang, this.txtMaKV.Text,
                                                         DateTime.Now.Hour,
                                                         DateTime.Now.Minute))
                                                         )
@@ -164,7 +164,7 @@ namespace EvteRo.BanHang
 
                                         :
 
-                                                      TalriRo.Fields.ToDouble(this.GetPrice(MaHang, this.txtMaKV.Text,
+                                                      TalriRo.Fields.ToDouble(GetPrice(MaHang, this.txtMaKV.Text,
                                                       DateTime.Now.Hour, DateTime.Now.Minute));
 
                     // The price is placed into the filter text through ToString(), which follows

@@ -330,7 +330,7 @@ namespace EvteRo.BanHang
             if (!String.IsNullOrEmpty(strPmt))
                 tableInfo.Rows[0]["ThanhToanOnline"] = strPmt + ": " + this.txtTongTien.Text;
             var drInfo = tableInfo.Rows[0];
-            CoreCols.SetValue("TienBangChu", drInfo, tableInfo.Rows[0]["TongTien"].TranslateToText());
+            CoreCols.SetValue("TienBangChu", drInfo, DataUtil.TranslateToText(tableInfo.Rows[0]["TongTien"]));
             // The printed discount is the sum of line discounts plus the header discount from the
             // form, not from the stored header.
             var clk = (tableItem.Sum_Col("TienCK", "") + this.txtTienCKMaster.Text.ToDouble(0));

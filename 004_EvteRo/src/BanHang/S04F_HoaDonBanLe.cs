@@ -120,7 +120,7 @@ namespace EvteRo.BanHang
         private string mabg = "";
         private readonly FormChungTuEntity entity = new FormChungTuEntity
         {
-            EntityType = EntityTableType.S04T_HoaDonBanSi
+            EntityType = EntityTableType.S04T_HOADONBAN_INFO
         };
         EvteRo.Pos_Kho.TonKhoHienTai tonKhoNow = new EvteRo.Pos_Kho.TonKhoHienTai();
         private IContainer components = null;
@@ -166,9 +166,9 @@ namespace EvteRo.BanHang
             };
             // The default price list is the first price list in use of type 1, with the one
             // flagged as default ordered first. An empty string is used when none exists.
-            mabg = (Db.QueryScalar(@"SELECT TOP(1) MaBG FROM dbo.S00T_DMGiaBan_Info WITH(NOLOCK)
+            mabg = TalriRo.Fields.ToText(Db.QueryScalar(@"SELECT TOP(1) MaBG FROM dbo.S00T_DMGiaBan_Info WITH(NOLOCK)
 WHERE SuDung = 1 AND LoaiBG = 1
-ORDER BY MaBGMacDinh DESC")).ToText("");
+ORDER BY MaBGMacDinh DESC"), "");
             Entity.SaveAction = Save;
             // The view, Init and the state subscription are set before the first
             // DispatchDataLoading, so the initial load's state changes reach OnFormState.
@@ -176,7 +176,7 @@ ORDER BY MaBGMacDinh DESC")).ToText("");
             Entity.Init();
             Entity.Subscribe((state) => OnFormState(state));
             Setupform();
-            Entity.Processor?.Register(this);
+            Entity.Processor?.Register(this, null);
             
             Entity.DispatchDataLoading(new DataLoadingAction() { State = Entity.IsNewMode ? FormEntityState.DataLoadBegin : FormEntityState.FormViewBegin });
             
@@ -451,7 +451,7 @@ ORDER BY MaBGMacDinh DESC")).ToText("");
         {
             // The posting runs after every save, and then the form drops back to view mode and
             // reloads.
-            entity.GhiSo(VCTypes.HoaDonSi, VCTypes.HoaDonSi);
+            entity.GhiSoIDs(entity.ID1, VCTypes.HoaDonSi, VCTypes.HoaDonSi);
             Mode = Status_Form.FormView;
             Entity.DispatchDataLoading(new DataLoadingAction() { State = FormEntityState.FormViewBegin });
         }
@@ -674,7 +674,7 @@ ORDER BY MaBGMacDinh DESC")).ToText("");
                         EvteRo.Lookup.Handlers.LookupKho.SetMaKho(g, maBienThe, cboMaKho);
                         // When SetMaKho leaves the row without a warehouse, the warehouse chosen
                         // in the header combo is used.
-                        if (TalriRo.Fields.ToText(nrow["MaKho"],"").IsEmpty())
+                        if (StringUtils.IsNullOrEmpty(TalriRo.Fields.ToText(nrow["MaKho"],"")))
                         {
                             nrow["MaKho"] = cboMaKho.SelectedValue;
                             nrow["TenKho"] = cboMaKho.aaValueName;

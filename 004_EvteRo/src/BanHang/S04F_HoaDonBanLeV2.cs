@@ -24,7 +24,7 @@ namespace EvteRo.BanHang
         #region Properties
 
         protected readonly NLog.Logger log = NLog.LogManager.GetLogger(nameof(S04F_HoaDonBanLeV2));
-        readonly FormExtensions.FormChungTuEntity entity = new FormExtensions.FormChungTuEntity() { EntityType = EntityTableType.HDS };
+        readonly FormExtensions.FormChungTuEntity entity = new FormExtensions.FormChungTuEntity() { EntityType = EntityTableType.S04T_HOADONBAN_INFO };
         public FormExtensions.FormEntity Entity => entity;
         public event ReloadEventHandler aaReload;
 

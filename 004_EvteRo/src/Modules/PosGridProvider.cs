@@ -71,6 +71,48 @@ namespace EvteRo.Modules
             }
         }
 
+        /// <summary>
+        /// The same per-grid rules for a FlatGrid, whose rows reach the quantity expression as DataRows.
+        /// </summary>
+        public void SetupGrid(FlatGrid g)
+        {
+            var gridName = g.Options.GridName;
+
+            if (IsAllowAddCW(gridName))
+            {
+                g.SystemExpression("SoLuong", (row, colName) =>
+                {
+                    if (!IsSoLuongTriggerOnCol(colName))
+                    {
+                        return new HashSet<string>();
+                    }
+                    return CalculateSoLuong(row as DataRow, colName);
+                });
+            }
+
+            if (IsAllowEditCk(gridName))
+            {
+                var allowEdit = PosThietLap.EditTienCK2;
+                g.Column("ThanhTien").AllowEdit(allowEdit);
+                g.Column("TienCK2").AllowEdit(allowEdit);
+                g.Column("CK2").AllowEdit(allowEdit);
+                g.Column("TienVAT").AllowEdit(false);
+            }
+
+            if (IsAllowEditDvt(gridName))
+            {
+                var disAllow = PosThietLap.DMQuanLyMultiDVT;
+                g.Column("DVT").AllowEdit(!disAllow);
+                g.Column("MaDVT").AllowEdit(!disAllow);
+                g.Column("MaDVTCW").AllowEdit(!PosThietLap.IsQLCatchWeight);
+            }
+
+            if (IsDisableLotDate(gridName))
+            {
+                g.Column(Cols.HanDung).AllowEdit(false);
+            }
+        }
+
         #endregion
 
         #region private functions

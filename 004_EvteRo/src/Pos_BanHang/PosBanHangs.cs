@@ -294,7 +294,7 @@ namespace EvteRo.Pos_BanHang
                                 "S07T_TheVip_GiaoDich"
                             });
                             DataUtil.DeleteVoucher("S04T_HOADONBAN_INFO", "S04T_HOADONBAN_ITEM", ID1, onOk, null);
-                            FormEntity.DispatchDelete(EntityTableType.SALE_INVOICE, ID1);
+                            FormEntity.DispatchDelete(EntityTableType.S04T_HOADONBAN_INFO, ID1);
                            
                             // Queued only after the ledger rows and voucher rows are deleted.
                             HoaDonSiGhiSoQueue.Enqueue(ID1);
@@ -340,7 +340,7 @@ namespace EvteRo.Pos_BanHang
                         onOK?.Invoke();
                     }, null);
 
-                FormEntity.DispatchDelete(EntityTableType.SALE_RETURN, ID1);
+                FormEntity.DispatchDelete(EntityTableType.S04T_PhieuTraHangKH_INFO, ID1);
             }
         }
 
@@ -515,7 +515,7 @@ namespace EvteRo.Pos_BanHang
                 }
                 DataUtil.DeleteVoucher("S04T_DonDatHangBan_Info", "S04T_DonDatHangBan_ITEM", ID, onOk);
 
-                FormEntity.DispatchDelete(EntityTableType.SALE_ORDER, ID);
+                FormEntity.DispatchDelete(EntityTableType.S04T_DonDatHangBan_Info, ID);
             }
         }
 

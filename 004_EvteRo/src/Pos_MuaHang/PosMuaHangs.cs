@@ -110,7 +110,7 @@ public class PosMuaHangs
 				foreach (string item in list)
 				{
 					DataUtil.DeleteVoucher("S03T_DonDatHangMua_INFO", "S03T_DonDatHangMua_ITEM", item, onOk);
-					PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.TableDonDatHangMua, item);
+					PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.S03T_DonDatHangMua_INFO, item);
 				}
 				return;
 			}
@@ -215,7 +215,7 @@ public class PosMuaHangs
 							// DbExecutor.
 							PosBanHangs.CapNhatTrangThaiMH_DonHangBan(db, GetDonHangBanOfHoaDonMua(db, id1));
 						});
-						PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.TableHoaDonMua, item);
+						PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.S03T_HoaDonMua_INFO, item);
 					}
 					else
 					{
@@ -254,7 +254,7 @@ public class PosMuaHangs
 				foreach (string item in list)
 				{
 					DataUtil.DeleteVoucher("S03T_PhieuTraHangNCC_INFO", "S03T_PhieuTraHangNCC_ITEM", item, onOk);
-					PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.TablePhieuTraHangNCC, item);
+					PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.S03T_PhieuTraHangNCC_INFO, item);
 				}
 				return;
 			}
