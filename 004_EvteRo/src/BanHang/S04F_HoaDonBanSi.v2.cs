@@ -560,7 +560,7 @@ namespace EvteRo.BanHang
             if (PosThietLap.IsCanhBao)
             {
                 var canhBao =
-                    LotDateHelper.ValidateLotDateXuat(g, Entity.ID1).Merge(
+                    DataUtil.Merge(LotDateHelper.ValidateLotDateXuat(g, Entity.ID1),
                         LotDateHelper.ValidateTaoDonHang(g, Entity.ID1, VCTypes.HoaDonSi, dtItemOld));
                 if (canhBao != null)
                 {
@@ -1446,7 +1446,7 @@ namespace EvteRo.BanHang
         {
             // A promotion line is zeroed. Unticking it restores GiaBan from GiaTruoc, which is why
             // every add path fills GiaTruoc.
-            var isKM = ColNames.KhuyenMai.ToBool(g[row, "KhuyenMai"]);
+            var isKM = TalriRo.Fields.ToBool(g[row, "KhuyenMai"]);
             if (isKM)
             {
                 g[row, "GiaBan"] = 0;
@@ -1564,7 +1564,7 @@ namespace EvteRo.BanHang
                 // Only the part before the first '|' is looked up. For example, "ABC123|5" is
                 // searched as "ABC123". Null input becomes an empty code.
                 code = (code ?? string.Empty).Split('|')[0].Trim();
-                var dt = PosBanHangs.GetDataHangHoaByBarCode(code, lg);
+                var dt = PosBanHangs.GetDataHangHoaByBarCode(code, lg, 1);
 
                 // A second lookup with the extra argument 0 is tried only when the first finds
                 // nothing.
@@ -1678,7 +1678,7 @@ namespace EvteRo.BanHang
             if (!string.IsNullOrEmpty(Entity.ID1) && g.Table != null && g.Table.Rows.Count > 0)
             {
                 var canhBao =
-                    LotDateHelper.ValidateLotDateXuat(g, Entity.ID1).Merge(
+                    DataUtil.Merge(LotDateHelper.ValidateLotDateXuat(g, Entity.ID1),
                         LotDateHelper.ValidateTaoDonHang(g, Entity.ID1, VCTypes.HoaDonSi, dtItemOld));
                 if (canhBao != null)
                 {
@@ -1909,7 +1909,7 @@ namespace EvteRo.BanHang
                     if (dt.Rows.Count != 1) return;
                     // The STCK flag decides whether the promotion gives a fixed amount (TienCK) or
                     // a percentage (CK).
-                    var laySTCK = ColNames.STCK.ToBool(dt.Rows[0]["STCK"], false);
+                    var laySTCK = TalriRo.Fields.ToBool(dt.Rows[0]["STCK"], false);
                     if (!laySTCK)
                     {
                         txtCK.Text = Convert.ToString(dt.Rows[0]["CK"]);

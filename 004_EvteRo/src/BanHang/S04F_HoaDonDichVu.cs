@@ -779,7 +779,7 @@ namespace EvteRo.BanHang
         public void sfBarcode_aaItemSelected(DataRow dr)
         {
             var mahang = CoreCols.GetString(Cols.Code, dr);
-            List<HangHoaMaBoItem> dsMaBo = SyncMaBo.FindByMa(mahang);
+            List<DataSync.HangHoaMaBoItem> dsMaBo = SyncMaBo.FindByMa(mahang);
             g.EditorText = mahang;
             PosUIHelper.Binding_AfterSfBarCodeBan(g, dr, Cols.GiaBan);
             LookupKho.SetMaKho(g, mahang, cboMaKho);

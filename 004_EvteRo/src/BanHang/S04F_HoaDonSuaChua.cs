@@ -888,7 +888,7 @@ namespace EvteRo.BanHang
             var qrData = BankQrFactory.GetDynamicQr(CoreCols.GetString(Cols.ID2, entity.drInfo), txtTongTien.NumValue);
             var exportInfoBuilder = ExportTableBuilder.WithInfo(entity.dtInfo)
                 .WithNgayThangNam()
-                .WithTienBangChu(FcSoNhanMa: 0, tienCol: Cols.TongTien)
+                .WithTienBangChu(0, Cols.TongTien)
                 .WithSetValue(Cols.NgayHT, CoreCols.GetDateTime(Cols.NgayHT, entity.drInfo))
                 .WithSetValue(Cols.NoCu, txtNoCu.NumValue)
                 .WithAddColumn("TienCKInfo", typeof(double), entity.drInfo[Cols.TienCKMaster])

@@ -75,7 +75,7 @@ namespace EvteRo.BanHang
                 rpt.GetDataSource(ds.Tables[i].TableName).Enabled = true;
             }
 
-            string s = ReportUtils.GetReportFile("rptHoaDonBanLe.frx");
+            string s = PrineVo.Reports.ReportFiles.GetReportFile("rptHoaDonBanLe.frx");
             rpt.Load(s);
             rpt.Design();
         }

@@ -164,7 +164,7 @@ namespace EvteRo.Modules
                              "fKey", "ID1",
                              "CapDuyet", "1",
                              "NgayHT", DateTime.Now.ToString("yyyy-MM-dd HH:tt:ss"));
-                ctx.ShowForm(DMChung.Show(frm)).WithTitle("Khai báo quy trình duyệt email");
+                frm.WithTenDM("Khai báo quy trình duyệt email"); ctx.ShowForm(DMChung.Show("S00F_KhaiBaoDuyet"));
             });
             var createFromYCMH = new System.Action<ActionArgs>(ctx =>
              {

@@ -46,7 +46,7 @@ namespace EvteRo.Modules
                     g.Options.ColID2 = "MaTaiKhoan";
                 }
 
-                ).Events(ctx =>
+                ).OnEdit(ctx =>
                 {
                     // Nothing is opened when no row is picked, so the item list never loads
                     // unfiltered.

@@ -29,9 +29,9 @@ namespace EvteRo.Modules
                 .AddComboInt("SuDung", "Hiệu lực", 1, () => DbFuncs.DtCodeName("1", "Còn hiệu lực", "0", "Hết hiệu lực"), System.Data.SqlDbType.Int)
                 .AddComboInt("Huy", "Xem bảng giá", 0, () => DbFuncs.DtCodeName("0", "Đang sử dụng", "1", "Đã xóa"), System.Data.SqlDbType.Int);
         }
-        protected override Form OnCopyForm(ActionArgs ctx) => new S00F_BangGia();
+        protected override Form OnCopyForm(ActionArgs ctx) => new S00F_BangGia(LoaiBangGia.BanSi);
         protected override Form OnEditForm(ActionArgs ctx) => new S00F_BangGia(LoaiBangGia.BanSi, ctx.ID1);
-        protected override Form OnNewForm(ActionArgs ctx) => new S00F_BangGia();
+        protected override Form OnNewForm(ActionArgs ctx) => new S00F_BangGia(LoaiBangGia.BanSi);
         public override void OnGridOptions(AdaGrid g)
         {
             g.Options.ColID = "MaBG";

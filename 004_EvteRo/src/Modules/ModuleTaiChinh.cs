@@ -16,7 +16,7 @@ namespace EvteRo.Modules
             }
         }
 
-        internal ModuleTaiChinh() : base(ModuleType.TaiChinh)
+        internal ModuleTaiChinh() : base(ModuleType.lblCN13TaiChinh)
         {
         }
 

@@ -15,7 +15,7 @@ namespace EvteRo.Modules
             }
         }
 
-        internal ModuleVanTai() : base(ModuleType.VanTai)
+        internal ModuleVanTai() : base(ModuleType.lblCN11VanTai)
         {
         }
 

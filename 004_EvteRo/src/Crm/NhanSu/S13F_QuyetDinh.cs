@@ -1596,7 +1596,7 @@ namespace EvteRo.Crm.NhanSu
             btnApTyLe.Click += btnApTyLe_Click;
             // ---- Lưới nhân viên (dòng phụ) ----
             gNhanVien.aaColNotNull = null;
-            gNhanVien.AllowMerging = FlatMergeMode.Off;
+            gNhanVien.AllowMerging = FlatMergeMode.None;
             gNhanVien.AllowUserToResizeRows = false;
             gNhanVien.AlternateRowBackColor = Color.White;
             gNhanVien.AutoGenerateColumns = false;
@@ -1709,7 +1709,7 @@ namespace EvteRo.Crm.NhanSu
             btnThemKhoan.Variant = FontAwesome.Sharp.ButtonVariant.Ghost;
             btnThemKhoan.Click += btnThemKhoan_Click;
             gKhoanLuong.aaColNotNull = null;
-            gKhoanLuong.AllowMerging = FlatMergeMode.Off;
+            gKhoanLuong.AllowMerging = FlatMergeMode.None;
             gKhoanLuong.AllowUserToResizeRows = false;
             gKhoanLuong.AlternateRowBackColor = Color.White;
             gKhoanLuong.AutoGenerateColumns = false;

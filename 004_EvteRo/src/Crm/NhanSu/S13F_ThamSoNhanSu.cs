@@ -185,7 +185,7 @@ namespace EvteRo.Crm.NhanSu
                     GhiThamSo(db, "NS_KyKhaiTNCN", cboKyKhaiTNCN.SelectedValue == "T" ? "T" : "Q");
                 });
                 // Reached only when ExecTran returns without throwing.
-                SyncConfig.ClearCache();
+                SyncConfig.Self.ClearCache();
                 Msg.SaveOk();
             }
             catch (Exception ex)

@@ -217,7 +217,7 @@ namespace EvteRo.Crm.NhanSu
                     MoViec(panelViec.Grid.Rows[e.RowIndex], hoSo: false);
             };
 
-            panelViec.AddButton("Mở", IconChar.ArrowUpRightFromSquare, (s, e) => MoViec(panelViec.Grid.CurrentRow, hoSo: false), primary: true);
+            panelViec.AddButton("Mở", IconChar.ArrowUpRightFromSquare, (s, e) => MoViec(panelViec.Grid.CurrentRow, hoSo: false), accent: true);
             panelViec.AddButton("Tổng quan NV", IconChar.IdBadge, (s, e) => MoViec(panelViec.Grid.CurrentRow, hoSo: true));
 
             // The filter buttons exist before the first load, each showing a count of 0.
@@ -316,7 +316,7 @@ namespace EvteRo.Crm.NhanSu
             // Cards show a placeholder while fetching, so old numbers are never read as the new
             // period's.
             foreach (OverviewMetricCard card in metrics.Cards)
-                card.SetValue("…");
+                card.ValueText = "…";
 
             try
             {
@@ -542,8 +542,8 @@ namespace EvteRo.Crm.NhanSu
 
             lstThamNien.SetGroups(new[]
             {
-                new OverviewGroup("Thâm niên"),
-                new OverviewGroup("Giới tính"),
+                new OverviewGroup("Thâm niên", string.Empty),
+                new OverviewGroup("Giới tính", string.Empty),
             });
             lstThamNien.SetItems(items);
         }
@@ -643,7 +643,7 @@ namespace EvteRo.Crm.NhanSu
             {
                 new OverviewGroup("Hồ sơ cần bổ sung",
                     So(thieuHoSo) + " NV · " + So(chuaHoSo + soMst + soBhxh + soStk) + " mục", tim),
-                new OverviewGroup("Nhắc việc"),
+                new OverviewGroup("Nhắc việc", string.Empty),
             });
             lstCanhBao.SetItems(new[]
             {

@@ -1,14 +1,16 @@
+using PrineVo.Reports;
 using Sydara.Lookups;
 using System;
 using System.Data;
 using System.Linq;
 
-namespace PrineVo.Reports
+namespace PrineVo
 {
     /// <summary>
     /// The lookup forms that report definitions call besides AddLookup(name, label, LookupType):
     /// the lookup given by its class (typeof) or by its registered key, with a start value and
-    /// the parameter's SQL type.
+    /// the parameter's SQL type. In namespace PrineVo so that report definitions without
+    /// using PrineVo.Reports see them too.
     /// </summary>
     public static class ParameterBaseLookupForms
     {
