@@ -24,7 +24,7 @@ namespace EvteRo.Modules
             }
         }
 
-        internal ModuleSanXuat() : base(ModuleType.lblCN14SanXuat)
+        internal ModuleSanXuat() : base(PrineVo.ModuleType.lblCN14SanXuat)
         {
         }
 

@@ -16,7 +16,7 @@ namespace EvteRo.Modules
             }
         }
 
-        internal ModuleTaiChinh() : base(ModuleType.lblCN13TaiChinh)
+        internal ModuleTaiChinh() : base(PrineVo.ModuleType.lblCN13TaiChinh)
         {
         }
 

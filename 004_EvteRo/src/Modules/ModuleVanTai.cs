@@ -15,7 +15,7 @@ namespace EvteRo.Modules
             }
         }
 
-        internal ModuleVanTai() : base(ModuleType.lblCN11VanTai)
+        internal ModuleVanTai() : base(PrineVo.ModuleType.lblCN11VanTai)
         {
         }
 

@@ -186,7 +186,7 @@ public class S07F_KhuyenMaiHangTangHang : SydaraFormEdit
 		// Merging is turned on for every non-fixed column, so adjacent cells with equal values,
 		// such as repeated group numbers, show as one block.
 		g.AllowMerging = AllowMergingEnum.RestrictCols;
-		ColCollection cols = g.Cols;
+		ColumnCollection cols = g.Cols;
 		int num = cols.Fixed;
 		int count = cols.Count;
 		for (int i = num; i <= checked(count - 1); i = checked(i + 1))

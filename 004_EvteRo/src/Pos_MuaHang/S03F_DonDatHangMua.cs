@@ -634,7 +634,7 @@ namespace EvteRo.Pos_MuaHang
 					PosUIHelper.StartEditAfterGia(this.g, Cols.DonGia, -1);
 					return;
 				}
-                LotDate.LotDateHelper.AfterEditNhap(this.g, colName, false);                
+                LotDate.LotDateHelper.AfterEditNhap(this.g, colName, false, false);                
             }
 			finally
 			{
@@ -725,7 +725,7 @@ namespace EvteRo.Pos_MuaHang
         {
             FormSearchMaHang.ShowChonMaHangMua(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, this.Entity.dtItem, rows, strID1, MaKho: null, cboThueSuat.aaValueName, this.txtCK.NumValue, false);
+                PosUIHelper.ChonMaHang_Muiltil(g, this.Entity.dtItem, rows, strID1, cboMaKho: null, cboThueSuat.aaValueName, this.txtCK.NumValue, false);
                 TinhTongTien();
             });
         }
@@ -735,7 +735,7 @@ namespace EvteRo.Pos_MuaHang
             // theoCKDong is false when the amount was entered and true when the percent was.
             // SetEnableControl leaves only one of the two editable.
             PosUIHelper.CalculateTienCK(
-                theoCKDong: false,
+                suaCK: false,
                 txtCK,
                 txtTienCKMaster,
                 txtTienHang,
@@ -747,7 +747,7 @@ namespace EvteRo.Pos_MuaHang
         private void txtCK_Validated(object sender, EventArgs e)
         {
             PosUIHelper.CalculateTienCK(
-                theoCKDong: true,
+                suaCK: true,
                 txtCK,
                 txtTienCKMaster,
                 txtTienHang,

@@ -988,12 +988,12 @@ namespace EvteRo.Pos_MuaHang
                     }
                     return maKHs.Count == 1;
                 },
-                SetParam =(FormSetParam setParam)=>
+                SetParam =(Action<string, object> setParam)=>
                 {
                     // The order search starts filtered to the supplier already on the form.
                     setParam.Invoke ("MaKH", cboMaKH.SelectedValue);  
                 },
-                GetDetail = (FormGetParam getParam, string ID1)=>
+                GetDetail = (PrineVo.FormGetParam getParam, string ID1)=>
                 {
                     return Db.FetchTable("S03S_GetData_DonDatHangMua", "@ID1", SqlDbType.NVarChar, ID1, "@lang", SqlDbType.NVarChar, CurrentUser.Language);
                 }
@@ -1266,11 +1266,11 @@ SELECT * FROM [dbo].[S04F_SL_DonHangBan]('','', @ID1)
                 {
                     return true;
                 },
-                SetParam = (FormSetParam setParam) =>
+                SetParam = (Action<string, object> setParam) =>
                 {
                     setParam.Invoke("MaKH", cboMaKH.SelectedValue);
                 },
-                GetDetail = (FormGetParam getParam, string ID1) =>
+                GetDetail = (PrineVo.FormGetParam getParam, string ID1) =>
                 {
                     return Db.FetchTable(sqlDetail, "@ID1", SqlDbType.NVarChar, ID1);
                 }

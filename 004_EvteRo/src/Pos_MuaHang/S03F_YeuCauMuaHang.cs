@@ -693,7 +693,7 @@ namespace EvteRo.Pos_MuaHang
         protected override void btnF8_Click(object sender, EventArgs e)
         {
             // The export carries the header plus date parts and TongTien written out in words.
-            DataTable dt = ExportTableBuilder.WithInfo(entity.dtInfo).WithNgayThangNam().WithTienBangChu("TongTien").Build();
+            DataTable dt = ExportTableBuilder.WithInfo(entity.dtInfo).WithNgayThangNam().WithTienBangChu(0, "TongTien").Build();
             ShowExport(dt);
         }
 
@@ -706,7 +706,7 @@ namespace EvteRo.Pos_MuaHang
         {
             FormSearchMaHang.ShowChonMaHangMua(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, entity.dtItem, rows, strID1);
+                PosUIHelper.ChonMaHang_Muiltil(g, entity.dtItem, rows, strID1, null, null);
                 TinhTongTien();
             });
         }

@@ -13,9 +13,9 @@ namespace EvteRo.BanHang.BanLeV2
   {
     public static BanLeGridCol Col(string name, string caption, int width,
       string format = null, TextAlignEnum align = TextAlignEnum.LeftCenter,
-      bool fill = false, bool editable = false)
+      bool fill = false, bool editable = false, bool bold = false)
     {
-      return new BanLeGridCol { Name = name, Caption = caption, Width = width, Format = format, Align = align, Fill = fill, Editable = editable };
+      return new BanLeGridCol { Name = name, Caption = caption, Width = width, Format = format, Align = align, Fill = fill, Editable = editable, Bold = bold };
     }
 
     public static void Style(FlatGrid g)
@@ -98,6 +98,7 @@ namespace EvteRo.BanHang.BanLeV2
           col.TextAlign = cfg.Align;
           col.Format = cfg.Format ?? string.Empty;
           col.AllowEditing = cfg.Editable;
+          if (cfg.Bold && col.Column != null) col.Column.DefaultCellStyle.Font = BanLeTheme.Bold;
           col.Visible = true;
           // FitColumns reads Fill and the unscaled Width back from UserData.
           col.UserData = cfg;

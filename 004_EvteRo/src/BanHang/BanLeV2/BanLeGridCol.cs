@@ -13,6 +13,7 @@ namespace EvteRo.BanHang.BanLeV2
         public string Format;
         public bool Fill;
         public bool Editable;
+        public bool Bold;
         public TextAlignEnum Align = TextAlignEnum.LeftCenter;
     }
 }

@@ -136,7 +136,7 @@ namespace EvteRo.BanHang.BanLeV2
             }
             BanLeGrid.Bind(gridLines, lines,
                 BanLeGrid.Col("MaBienThe", "Mã hàng", 100, align: TextAlignEnum.LeftCenter),
-                BanLeGrid.Col("TenHang", "Tên hàng", 110, align: TextAlignEnum.LeftCenter, readOnly: true),
+                BanLeGrid.Col("TenHang", "Tên hàng", 110, align: TextAlignEnum.LeftCenter, editable: false),
                 BanLeGrid.Col("TienHang", "Tiền hàng", 90, "#,##0", TextAlignEnum.RightCenter),
                 BanLeGrid.Col("TienCK", "Giảm (đ)", 90, "#,##0", TextAlignEnum.RightCenter, editable: true));
             gridLines.Cols["TienCK"].StyleNew.BackColor = BanLeTheme.PrimarySoft;

@@ -104,7 +104,7 @@ namespace EvteRo.PosBanHang.InTem
 
             g.WithCheckColumn("Chon");
             g.GroupBy("NhomCT")
-                .Subtotal(FlatAggregate.Count, 0, "NhomCT", "NhomCT", fmt: "{0}")
+                .Subtotal(FlatAggregate.Count, 0, "NhomCT", "NhomCT", caption: "{0}")
                 .WithSubtotalPosition(FlatSubtotalPosition.TopOfGroup);
             g.WithSubTotalCols("SoLuongCW", "SoLuong");
 
@@ -429,7 +429,7 @@ namespace EvteRo.PosBanHang.InTem
 
         private void g_AfterEdit(object sender, FlatEditEventArgs e)
         {
-            if (IsEqual(e.ColName, "SLTem"))
+            if (StringUtils.IsEqual(e.ColName, "SLTem"))
             {
                 DataRow r = g.GetDataRow(e.Row);
                 if (r != null)
@@ -448,7 +448,7 @@ namespace EvteRo.PosBanHang.InTem
                 }
                 OnSelectionChanged();
             }
-            else if (IsEqual(e.ColName, "GhiChuTem"))
+            else if (StringUtils.IsEqual(e.ColName, "GhiChuTem"))
             {
                 SchedulePreview();
             }

@@ -11,11 +11,11 @@ using FontAwesome.Sharp;
 namespace EvteRo.PosHome.Widgets
 {
     [HomeWidget(ID,
-        name: "Tiền quỹ",
+        title: "Tiền quỹ",
         description: "Số dư tiền quỹ",
         icon: IconChar.MoneyBillWave,
         category: WidgetCategory.Finance,
-        order: 1)]
+        columnSpan: 1)]
     public class PosNganQuyWidget : BaseWidget
     {
         public const string WIDGET_ID = "widget_quy_tien_mat";

@@ -8,11 +8,11 @@ using FontAwesome.Sharp;
 namespace EvteRo.PosHome.Widgets
 {
     [HomeWidget(ID,
-        name: "Tổng quan hệ thống",
+        title: "Tổng quan hệ thống",
         description: "Các chỉ số KPI người dùng, khách hàng, sản phẩm, doanh thu",
         icon: IconChar.ChartPie,
         category: WidgetCategory.Admin,
-        order: 1)]
+        columnSpan: 1)]
     public class PosOverviewWidget : BaseWidget
     {
         public const string WIDGET_ID = "widget_tong_quan_admin";

@@ -89,9 +89,9 @@ FROM dbo.S07T_TheVip v WITH (NOLOCK)
                     new WidgetColumnConfig("MaThe", "Mã thẻ", 90),
                     new WidgetColumnConfig("TenKH", "Khách hàng", 130, fill: true),
                     new WidgetColumnConfig("DienThoai", "Điện thoại", 95),
-                    new WidgetColumnConfig("LoaiThe", "Hạng thẻ", 80, alignment: DataGridViewContentAlignment.MiddleCenter),
-                    new WidgetColumnConfig("DiemTichLuy", "Điểm", 80, format: "N0", alignment: DataGridViewContentAlignment.MiddleRight),
-                    new WidgetColumnConfig("NgaySinhStr", "Ngày sinh", 80, alignment: DataGridViewContentAlignment.MiddleCenter, foreColor: Color.FromArgb(236, 72, 153))
+                    new WidgetColumnConfig("LoaiThe", "Hạng thẻ", 80, align: DataGridViewContentAlignment.MiddleCenter),
+                    new WidgetColumnConfig("DiemTichLuy", "Điểm", 80, format: "N0", align: DataGridViewContentAlignment.MiddleRight),
+                    new WidgetColumnConfig("NgaySinhStr", "Ngày sinh", 80, align: DataGridViewContentAlignment.MiddleCenter, textColor: Color.FromArgb(236, 72, 153))
                 },
 
                 OnRowOpen = (row, sender) =>
