@@ -114,7 +114,7 @@ namespace EvteRo.BanHang
                 S07F_TheVip f = new S07F_TheVip("");
                 // Only the search list is reloaded after the creation form closes, and a failed
                 // reload is ignored.
-                f.AfterClose += new AfterCloseEventHandler(() =>
+                f.AfterClose += new PrineVo.AfterCloseEventHandler(() =>
                 {
                     try
                     {

@@ -206,5 +206,7 @@ WHERE LoaiKH IN ('4','7') AND ISNULL(NhomKH,'') <> '' and NhomKH not in (select 
 
     public class DmLoaiTheVipLoader : DmSingleLoader
     {
+        // The VIP card type catalogue as BKDanhMuc registers it: table S07T_LoaiTheVip keyed by MaLoaiThe.
+        protected override ActionDMItem Item => Single("S07F_LoaiTheVip", "S07T_LoaiTheVip", "").WithColID("MaLoaiThe");
     }
 }

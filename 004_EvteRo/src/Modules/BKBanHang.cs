@@ -238,7 +238,7 @@ WHERE a.ID1 IN (SELECT * FROM dbo.S00F_XuLyCatChuoi(@ID1List,';'))", "@ID1List",
             {
                 // Tasks are built from a fresh run of the master procedure with the listing's
                 // current filters and date range, not from the grid selection.
-                S12F_Task.ShowFormTask(ctx, VCTypes.HoaDonSi, () => Db.FetchTable("sp_GetList_Master", ctx.FormBKe.reportDef.GetParams(ctx.FormBKe, ctx.FormBKe.dtpTuNgay, ctx.FormBKe.dtpDenNgay).ToArray()));
+                S12F_Task.ShowFormTask(ctx, VCTypes.HoaDonSi, () => Db.FetchTable("sp_GetList_Master", PrineVo.Reports.ReportProcessor.GetParams(ctx.FormBKe.Report, ctx.FormBKe).ToArray()));
             }).Event("Danh sách công việc", createTask);
 
 

@@ -178,7 +178,7 @@ WHERE a.ID1 IN (SELECT * FROM dbo.S00F_XuLyCatChuoi(@ID1List,';'))",
                 // screen's filters and date range, so it can fetch the same rows itself.
                 Crm.S12F_Task.ShowFormTask(ctx, VCTypes.HoaDonSi,
                         () => Db.FetchTable("sp_GetList_Master",
-                        SydaraReporter.GetParams(ctx.FormBKe.reportDef, ctx.FormBKe, ctx.FormBKe.dtpTuNgay, ctx.FormBKe.dtpDenNgay).ToArray()));
+                        PrineVo.Reports.ReportProcessor.GetParams(ctx.FormBKe.Report, ctx.FormBKe).ToArray()));
             }
             void ListPhanCongViec(ActionArgs ctx)
             {
