@@ -113,6 +113,16 @@ namespace FastReport
         internal int PageIndex, PageTotal;
 
         public string Name { get; set; } = "";
+
+        /// <summary>The texts drawn on this prepared page, top to bottom (the preview's search).</summary>
+        public IEnumerable<string> Texts
+        {
+            get
+            {
+                foreach (RenderItem item in Items)
+                    if (!string.IsNullOrEmpty(item.Text)) yield return item.Text;
+            }
+        }
         public bool Landscape { get; set; }
         public int RawPaperSize { get; set; }
         public float PaperWidth { get; set; } = 210f;
