@@ -186,7 +186,7 @@ namespace EvteRo.BanHang
             this.txtMaTheVip1.aaForeColor = System.Drawing.SystemColors.WindowText;
             this.txtMaTheVip1.aaForeColorLabel = System.Drawing.Color.Black;
             this.txtMaTheVip1.aaLabelWidth = 90;
-            this.txtMaTheVip1.aaListColWidth = "100";
+            this.txtMaTheVip1.aaListColWidth = new System.Collections.Generic.List<string>() { "100" };
             this.txtMaTheVip1.aaNameWidth = 0;
             this.txtMaTheVip1.aaParaNameFilter = null;
             this.txtMaTheVip1.aaSelectAllFocus = true;

@@ -206,6 +206,66 @@ namespace PrineVo
         }
         public bool aaAutoFilter { get; set; }
         public string aaField3 { get; protected set; }
+        // Older designer properties (aa* names): label colour, select-on-entry, a fresh query for
+        // every change of the text, and the extra columns 3 to 5 of the list.
+        private bool selectAllFocus;
+        private bool selectAllHooked;
+        private readonly bool[] showFields = { true, true, true };
+
+        [Category("Behavior")]
+        public Color aaForeColorLabel
+        {
+            get { return lblLabel.ForeColor; }
+            set { lblLabel.ForeColor = value; }
+        }
+
+        /// <summary>Entering the box selects its whole text.</summary>
+        [Category("Behavior")]
+        [DefaultValue(false)]
+        public bool aaSelectAllFocus
+        {
+            get { return selectAllFocus; }
+            set
+            {
+                selectAllFocus = value;
+                if (value && !selectAllHooked)
+                {
+                    selectAllHooked = true;
+                    // Deferred, so the mouse click that gave the focus does not undo the selection.
+                    txt.Enter += (s, e) => { if (selectAllFocus && IsHandleCreated) BeginInvoke((MethodInvoker)txt.SelectAll); };
+                }
+            }
+        }
+
+        /// <summary>
+        /// On: every change of the text while the list is open asks the stored procedure again
+        /// (aaParaNameFilter carries the text); off: the rows fetched first are filtered.
+        /// </summary>
+        [Category("aaSync")]
+        [DefaultValue(false)]
+        public bool aaFilterSync { get; set; }
+
+        /// <summary>Shows the third column of the list (the value read as aaField3).</summary>
+        [Category("Behavior")]
+        [DefaultValue(true)]
+        public bool aaShowField3 { get { return showFields[0]; } set { showFields[0] = value; } }
+
+        [Category("Behavior")]
+        [DefaultValue(true)]
+        public bool aaShowField4 { get { return showFields[1]; } set { showFields[1] = value; } }
+
+        [Category("Behavior")]
+        [DefaultValue(true)]
+        public bool aaShowField5 { get { return showFields[2]; } set { showFields[2] = value; } }
+
+        /// <summary>Hides the columns 3 to 5 of the list that aaShowField3/4/5 turn off.</summary>
+        private void ApplyShowFields()
+        {
+            for (int i = 0; i < showFields.Length; i++)
+            {
+                if (g.Columns.Count > i + 2) g.Columns[i + 2].Visible = showFields[i];
+            }
+        }
         #endregion
 
         #region "MethodParent" 
@@ -380,6 +440,7 @@ namespace PrineVo
                 g.ScrollBars = ScrollBars.Vertical;
                 g.RowHeadersVisible = false;
                 g.ColumnHeadersVisible = false;
+                ApplyShowFields();
             }
             catch (Exception ex)
             {
@@ -490,6 +551,7 @@ namespace PrineVo
                 if (string.IsNullOrEmpty(txt.Text)) g.Visible = false;
                 else
                 {
+                    if (aaFilterSync) GetSourceSync();
                     if (!(aaLoadData.Rows.Count > 0)) return;
                     this.drTemp = aaLoadData.Select("Code like '" + DbFuncs.ParseQryString(txt.Text).Trim() + "%' or Name like '%" + DbFuncs.ParseQryString(txt.Text).Trim() + "%'");
 

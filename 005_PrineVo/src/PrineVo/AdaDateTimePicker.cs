@@ -68,6 +68,24 @@ namespace PrineVo
             }
         }
 
+        private Color _aaForeColorLabel = Color.Empty;
+        private bool _aaBorderLine = true;
+
+        /// <summary>Colour of the caption; empty keeps the theme colour.</summary>
+        public Color aaForeColorLabel
+        {
+            get => _aaForeColorLabel;
+            set { _aaForeColorLabel = value; Invalidate(); }
+        }
+
+        /// <summary>Draws the frame around the date box.</summary>
+        [DefaultValue(true)]
+        public bool aaBorderLine
+        {
+            get => _aaBorderLine;
+            set { _aaBorderLine = value; Invalidate(); }
+        }
+
         public SelectionRange aaSeSelectionRange
         {
             get { return dropdown.dtp.SelectionRange; }
@@ -380,9 +398,9 @@ namespace PrineVo
             // The 5 px margin widens the white band that clears the area behind the label text.
             int labelWidth = TextRenderer.MeasureText(label ?? string.Empty, GetLabelFont()).Width + 5;
             e.Graphics.FillRectangle(Brushes.White, new Rectangle(LabelLocation.X, LabelLocation.Y, labelWidth, labelHeight));
-            DrawEditorLabel(e.Graphics, GetAutoSizeLabelBounds(LabelLocation));
+            DrawEditorLabel(e.Graphics, GetAutoSizeLabelBounds(LabelLocation), foreColor: _aaForeColorLabel);
 
-            if (aaVisibleText)
+            if (aaVisibleText && _aaBorderLine)
             {
                 // A horizontal label sits above the box. Otherwise the label takes _aaLabelWidth
                 // on the left and the frame starts after it.

@@ -616,6 +616,49 @@ namespace PrineVo
 
 
 
+		/// <summary>
+		/// The select list of a table to write back: the key, then every column not named in
+		/// exclude (",Col1,Col2," as the callers write it), comma-joined.
+		/// </summary>
+		public static string GetColsInfo(DataTable dt, string exclude, string key)
+		{
+			return string.Join(",", ColsToWrite(dt, exclude, key, false));
+		}
+
+		/// <summary>
+		/// As GetColsInfo, but only the columns that a changed row alters: a value in an added row,
+		/// a value differing from the original in a modified row. The key is always listed.
+		/// </summary>
+		public static string GetColChanges(DataTable dt, string exclude, string key)
+		{
+			return string.Join(",", ColsToWrite(dt, exclude, key, true));
+		}
+
+		static List<string> ColsToWrite(DataTable dt, string exclude, string key, bool changedOnly)
+		{
+			List<string> cols = new List<string>();
+			if (!string.IsNullOrEmpty(key)) cols.Add(key);
+			if (dt == null) return cols;
+			string skip = "," + (exclude ?? "").Trim(',').ToLower() + ",";
+			foreach (DataColumn col in dt.Columns)
+			{
+				if (StringUtils.IsEqual(col.ColumnName, key) || skip.Contains("," + col.ColumnName.ToLower() + ",")) continue;
+				if (changedOnly && !IsColChanged(dt, col)) continue;
+				cols.Add(col.ColumnName);
+			}
+			return cols;
+		}
+
+		static bool IsColChanged(DataTable dt, DataColumn col)
+		{
+			foreach (DataRow row in dt.Rows)
+			{
+				if (row.RowState == DataRowState.Added && row[col] != DBNull.Value) return true;
+				if (row.RowState == DataRowState.Modified && !Equals(row[col, DataRowVersion.Original], row[col, DataRowVersion.Current])) return true;
+			}
+			return false;
+		}
+
 		public static List<string> GetFilterColumns(this DataTable dt)
 		{
 			if (dt == null)
@@ -650,14 +693,6 @@ namespace PrineVo
 				}
 			}
 			return list;
-		}
-
-		/// <summary>
-		/// The cell as text, read as CoreCols.GetString does: "" for a null row or empty cell.
-		/// </summary>
-		public static string GetString(this DataRow row, string col)
-		{
-			return CoreCols.GetString(col, row);
 		}
 
 		public static DataColumn AddColumn(this DataTable dt, string colName, Type t = null)
@@ -893,7 +928,7 @@ namespace PrineVo
 		/// <param name="tblInfo"></param>
 		/// <param name="tblItem"></param>
 		/// <param name="ID1"></param>
-		public static void DeleteVoucher(string tblInfo, string tblItem, string ID1, Action onOk = null)
+		public static void DeleteVoucher(string tblInfo, string tblItem, string ID1, Action onOk = null, Action<DbExecutor> inTran = null)
 		{
 			if (string.IsNullOrEmpty(tblInfo) || string.IsNullOrEmpty(tblItem) || string.IsNullOrEmpty(ID1)) return;
 			Db.ExecTran(
@@ -909,6 +944,7 @@ namespace PrineVo
 					 //Huỷ chứng từ bị xuất hiện trong link chứng từ
 					 string str = " UPDATE dbo.S00T_LinkChungTu SET Huy = 1 where TID1=@ID1";
 					 db.ExecNonQuery(str, "@ID1", SqlDbType.NVarChar, ID1);
+					 inTran?.Invoke(db);
 				 }, (Exception ex) => { Msg.DeleteError(ex); }, () =>
 				 {
 					 Msg.DeleteOk(ID1);

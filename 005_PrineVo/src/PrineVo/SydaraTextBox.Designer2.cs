@@ -26,6 +26,14 @@ namespace PrineVo
             set { lblLabel.ForeColor = value; }
         }
 
+        /// <summary>Draws a single line around the text part; off leaves it without a frame.</summary>
+        [Category("Behavior")]
+        public bool aaBorderLine
+        {
+            get { return txtText.BorderStyle != BorderStyle.None; }
+            set { txtText.BorderStyle = value ? BorderStyle.FixedSingle : BorderStyle.None; }
+        }
+
         [Category("Behavior")]
         public Font aaFontText
         {

@@ -431,6 +431,62 @@ namespace PrineVo.Reports
 
         public string StoreCount { get; private set; }
         public ReportDef WithStoreCount(string storeName = "sp_GetList_Detail_Count") { StoreCount = storeName; return this; }
+
+        /// <summary>The filters a cached (LiteDB) load applies, built by the WithCache* calls below.</summary>
+        public PrineVo.Sync.CacheQueryDefinition CacheQuery { get; } = new PrineVo.Sync.CacheQueryDefinition();
+        public ReportDef WithCacheEquals(string parameterName, string fieldName)
+        {
+            CacheQuery.Filters.Add(new PrineVo.Sync.CacheFilterDefinition
+            {
+                ParameterName = parameterName,
+                FieldName = fieldName,
+                Operator = PrineVo.Sync.CacheFilterOperator.Equal
+            });
+            return this;
+        }
+        public ReportDef WithCacheConstant(string fieldName, object value)
+        {
+            CacheQuery.Filters.Add(new PrineVo.Sync.CacheFilterDefinition
+            {
+                FieldName = fieldName,
+                IsConstant = true,
+                ConstantValue = value,
+                Operator = PrineVo.Sync.CacheFilterOperator.Equal
+            });
+            return this;
+        }
+        public ReportDef WithoutCacheFilter(string parameterName)
+        {
+            // Names are stored without the leading "@", so "@TuNgay" and "TuNgay" ignore the same
+            // parameter.
+            CacheQuery.IgnoredParameters.Add(parameterName.TrimStart('@'));
+            return this;
+        }
+        /// <summary>
+        /// Adds two filters on one field, from &lt;= field &lt;= to, so both ends are inclusive.
+        /// </summary>
+        public ReportDef WithCacheDateRange(string fromParameter, string toParameter, string fieldName)
+        {
+            CacheQuery.Filters.Add(new PrineVo.Sync.CacheFilterDefinition
+            {
+                ParameterName = fromParameter,
+                FieldName = fieldName,
+                Operator = PrineVo.Sync.CacheFilterOperator.GreaterThanOrEqual
+            });
+            CacheQuery.Filters.Add(new PrineVo.Sync.CacheFilterDefinition
+            {
+                ParameterName = toParameter,
+                FieldName = fieldName,
+                Operator = PrineVo.Sync.CacheFilterOperator.LessThanOrEqual
+            });
+            return this;
+        }
+        public ReportDef WithCacheOrderByDescending(string fieldName)
+        {
+            CacheQuery.OrderByField = fieldName;
+            CacheQuery.OrderDescending = true;
+            return this;
+        }
         public bool Paging => RemotePaging;
 
         public Action<AdaGrid, DataTable> OnDataLoaded { get; private set; }

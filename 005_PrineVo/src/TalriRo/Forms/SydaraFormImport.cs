@@ -1,7 +1,4 @@
 using TalriRo;
-using TalriRo.Events;
-using TalriRo.Models;
-using TalriRo.Response;
 using PrineVo.ImportExport;
 using LiteDB;
 using C1.Win.C1FlexGrid;
@@ -42,7 +39,7 @@ namespace TalriRo.Forms
            _findRow = SelectRow;
         }
         public event ReadXlsxEventHandler OnReader;
-        public delegate void ReadXlsxEventHandler(XlsxSheetReader reader);
+        public delegate void ReadXlsxEventHandler(XlsxReader reader);
         public ImportEntityTemplate Template { get; set; }
 
         // Config จาก grid ที่เรียก (FindRow, OnDone)
@@ -548,7 +545,7 @@ namespace TalriRo.Forms
 
         private void btnBrowse_Click(object sender, EventArgs e)
         {
-            string file = Msg.OpenExcelFileDialog();
+            string file = Views.OpenExcelFileDialog();
             if (!string.IsNullOrEmpty(file))
             {
                 txtDuongDan.Text = file;
@@ -596,10 +593,10 @@ namespace TalriRo.Forms
             // processing and OnDone are then bypassed and the form closes.
             using (var xr = new XlsxReader(txtDuongDan.Text))
             {
-                var reader = xr.SheetReader(cboSheet.SelectedIndex + 1);
+                xr.Read(cboSheet.SelectedIndex + 1);
                 if (OnReader != null)
                 {
-                    OnReader(reader);
+                    OnReader(xr);
                     OnAfterClose();
                     Close();
                     return;
