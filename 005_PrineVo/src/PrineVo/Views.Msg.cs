@@ -19,6 +19,14 @@ namespace PrineVo
         /// </summary>
         public static class Msg
         {
+            private static Form frmMain;
+            /// <summary>Owner of the message boxes and dialogs; MainUI's main form until the host sets one.</summary>
+            public static Form FrmMain
+            {
+                get { return frmMain ?? MainUI.FrmMain; }
+                set { frmMain = value; }
+            }
+
             public static void Notify(string message, string caption)
             {
                 // Shown for five seconds at the bottom right; unlike Verbose this toast is not

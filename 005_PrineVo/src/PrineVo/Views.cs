@@ -26,6 +26,12 @@ namespace PrineVo
             });
         }
 
+        /// <summary>
+        /// The help page of a form, by its Name; the host sets it (MainUtil.Init). Unset, the
+        /// built-in address below is used.
+        /// </summary>
+        public static Func<string, string> GetHelpUrl;
+
         private static string OnGetHelpUrl(string form)
         {
             // The help page path is built from the application type and the form's Name, so
@@ -38,7 +44,7 @@ namespace PrineVo
             if (f == null) return;
             try
             {
-                string url = OnGetHelpUrl((string)f.Name);
+                string url = GetHelpUrl != null ? GetHelpUrl((string)f.Name) : OnGetHelpUrl((string)f.Name);
                 ProcessStartInfo sInfo = new ProcessStartInfo(url);
                 // Opening the URL with the shell's default handler shows the page in the default
                 // browser; failures are logged only.

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using WelteRex;
 using PrineVo;
 using PrineVo.Controls;
-using PrineVo.I18n;
+using static PrineVo.I18n;
 using FluentScheduler;
 using MetroFramework;
 using MetroFramework.Controls;
@@ -438,9 +438,9 @@ namespace TalriRo {
 
         public static class Menu {
             public static void ShowRename(Control tile) {
-                var frm = new SydaraTileMenuEdit();
-                frm.TileMenu = tile;
-                PrineVo.Views.Forms.ShowDialog(frm);
+                var frm = new RenameControlLabel();
+                frm.CurrentControl = tile;
+                frm.ShowDialog(Msg.FrmMain);
             }
             public static void ShowPhanQuyen(Control tile) {
             }

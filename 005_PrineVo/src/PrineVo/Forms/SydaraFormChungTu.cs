@@ -1692,6 +1692,16 @@ namespace PrineVo.Forms
         public Action<BKEditSavedAction> ReloadBangKeAction { get; set; }
         public System.Func<BangKeNavContext, BangKeNavContext> BangKeNavAction { get; set; }
 
+        /// <summary>
+        /// Ties this voucher to the list it was opened from: a save marks the list stale, and
+        /// next/previous walk the list's rows.
+        /// </summary>
+        public void Subscribe(SydaraFormBangKe fbk)
+        {
+            ReloadBangKeAction = fbk.OnItemSaved;
+            BangKeNavAction = fbk.OnNavContext;
+        }
+
         private void SendMail()
         {
             DataTable dt = DbFuncs.GetDataCounter(Counter.MaCounter);
