@@ -516,7 +516,7 @@ namespace PrineVo.Forms
             activePlugins = pluginHost.Attach(
                 this,
                 ctmMenuMore,
-                () => ViewProvider.Instance?.Plugin?.LoadChungTuPlugins(),
+                () => ChungTuMenuPluginAdapter.Wrap(ViewProvider.Instance?.Plugin?.LoadChungTuPlugins()),
                 ChungTuPluginContext.New(this, g),
                 () => ChungTuPluginContext.New(this, g),
                 EnsureNotTrial,

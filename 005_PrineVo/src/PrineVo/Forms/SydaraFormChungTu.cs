@@ -681,7 +681,7 @@ namespace PrineVo.Forms
         private void LoadPlugins()
         {
             activePlugins = pluginHost.Attach(this, ctmMenuMore,
-                () => ViewProvider.Instance?.Plugin?.LoadChungTuPlugins(),
+                () => ChungTuMenuPluginAdapter.Wrap(ViewProvider.Instance?.Plugin?.LoadChungTuPlugins()),
                 ChungTuPluginContext.New(this, g),
                 () => ChungTuPluginContext.New(this, g),
                 EnsureNotTrial, tlsDeleteSeparator);
