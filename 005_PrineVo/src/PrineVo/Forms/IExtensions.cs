@@ -41,40 +41,6 @@ namespace PrineVo.Forms
         void OnEvent(FormBaoCaoArgs ctx);
     }
 
-    /// <summary>
-    /// Lets a voucher-menu plugin of the older shape (IFChungTuMenuMorePlugin) run in the plugin
-    /// host of the voucher forms: its button text is the menu text, AttachChungTu decides whether
-    /// it shows and OnChungTuEvent runs on click.
-    /// </summary>
-    public sealed class ChungTuMenuPluginAdapter : IFormPlugin<ChungTuPluginContext>
-    {
-        private readonly IFChungTuMenuMorePlugin plugin;
-
-        public ChungTuMenuPluginAdapter(IFChungTuMenuMorePlugin plugin)
-        {
-            this.plugin = plugin;
-        }
-
-        public string Id => plugin.GetType().FullName;
-        public string Text => plugin.ButtonText;
-        public bool CanAttach(ChungTuPluginContext context) => plugin.AttachChungTu(Args(context));
-        public void Execute(ChungTuPluginContext context) => plugin.OnChungTuEvent(Args(context));
-
-        private static FormChungTuArgs Args(ChungTuPluginContext context) => FormChungTuArgs.New(context.Form, context.Grid as AdaGrid);
-
-        /// <summary>The plugins wrapped for the host; null stays null (no plugins).</summary>
-        public static System.Collections.Generic.IEnumerable<IFormPlugin<ChungTuPluginContext>> Wrap(System.Collections.Generic.IEnumerable<IFChungTuMenuMorePlugin> plugins)
-        {
-            if (plugins == null) return null;
-            var list = new System.Collections.Generic.List<IFormPlugin<ChungTuPluginContext>>();
-            foreach (var p in plugins)
-            {
-                if (p != null) list.Add(new ChungTuMenuPluginAdapter(p));
-            }
-            return list;
-        }
-    }
-
     public interface IFChungTuMenuMorePlugin
     {
         String ButtonText { get; }

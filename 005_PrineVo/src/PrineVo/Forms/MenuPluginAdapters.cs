@@ -5,7 +5,7 @@ using System.Linq;
 namespace PrineVo.Forms
 {
     /// <summary>
-    /// Lets the menu plugins (IBKeMenuPlugin, IFBCMenuPlugin) run in a PluginHost: the button
+    /// Lets the menu plugins (IBKeMenuPlugin, IFBCMenuPlugin, IFChungTuMenuMorePlugin) run in a PluginHost: the button
     /// text is the menu text, AttachtButton decides CanAttach and OnEvent is the action. The id is
     /// the plugin's type name, so one plugin class gives one menu item.
     /// </summary>
@@ -21,6 +21,17 @@ namespace PrineVo.Forms
         {
             return plugins?.Where(p => p != null)
                 .Select(p => (IFormPlugin<FormBaoCaoArgs>)new MenuPlugin<FormBaoCaoArgs>(p.GetType().FullName, () => p.ButtonText, p.AttachtButton, p.OnEvent));
+        }
+
+        /// <summary>
+        /// Voucher-menu plugins: AttachChungTu decides CanAttach and OnChungTuEvent is the action,
+        /// both given the voucher form and its grid.
+        /// </summary>
+        public static IEnumerable<IFormPlugin<ChungTuPluginContext>> AsFormPlugins(this IEnumerable<IFChungTuMenuMorePlugin> plugins)
+        {
+            return plugins?.Where(p => p != null)
+                .Select(p => (IFormPlugin<ChungTuPluginContext>)new MenuPlugin<ChungTuPluginContext>(p.GetType().FullName, () => p.ButtonText,
+                    c => p.AttachChungTu(FormChungTuArgs.New(c.Form, c.Grid as AdaGrid)), c => p.OnChungTuEvent(FormChungTuArgs.New(c.Form, c.Grid as AdaGrid))));
         }
 
         private sealed class MenuPlugin<TContext> : IFormPlugin<TContext>

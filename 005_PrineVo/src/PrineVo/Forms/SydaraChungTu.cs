@@ -516,7 +516,7 @@ namespace PrineVo.Forms
             activePlugins = pluginHost.Attach(
                 this,
                 ctmMenuMore,
-                () => ChungTuMenuPluginAdapter.Wrap(ViewProvider.Instance?.Plugin?.LoadChungTuPlugins()),
+                () => ViewProvider.Instance?.Plugin?.LoadChungTuPlugins().AsFormPlugins(),
                 ChungTuPluginContext.New(this, g),
                 () => ChungTuPluginContext.New(this, g),
                 EnsureNotTrial,

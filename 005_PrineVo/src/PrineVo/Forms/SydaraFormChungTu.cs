@@ -681,7 +681,7 @@ namespace PrineVo.Forms
         private void LoadPlugins()
         {
             activePlugins = pluginHost.Attach(this, ctmMenuMore,
-                () => ChungTuMenuPluginAdapter.Wrap(ViewProvider.Instance?.Plugin?.LoadChungTuPlugins()),
+                () => ViewProvider.Instance?.Plugin?.LoadChungTuPlugins().AsFormPlugins(),
                 ChungTuPluginContext.New(this, g),
                 () => ChungTuPluginContext.New(this, g),
                 EnsureNotTrial, tlsDeleteSeparator);
