@@ -36,6 +36,8 @@ namespace PrineVo
         public bool BanLeHienHinhHang { get; set; } = true;//hiển thị hình trong form bán lẻ
         public bool XemBCTheoNVLapPhieu { get; set; } = true;
         public bool NhanThongBao { get; set; } = true;
+        /// <summary>Menu opened when the program starts.</summary>
+        public string OpenAtStart { get; set; } = "lblCN2DanhMuc";
         /// <summary>Global local-cache row limit; see <see cref="GetMaxLocalRows"/>.</summary>
         public int MaxLocalRows { get; set; } = DefaultMaxLocalRows;
         public int PageSizeServer { get; set; } = 1000;

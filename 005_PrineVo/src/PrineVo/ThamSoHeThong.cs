@@ -376,6 +376,7 @@ WHERE ColName = @ColName and GridViewName = @GridViewName";
         public static string FormatNumThanhTien => GetString("FormatNumThanhTien", "#,##0.####");
         public static string FormatNumHSQD => GetString("FormatNumHSQD", "#,##0.####");
         public static string FormatNumTyLe => GetString("FormatNumTyLe", "#,##0.####");
+        public static string BangKeSortAsc => GetString("BangKeSortAsc", "");
         public static string BangKeSortAscTheoUser
         {
             get

@@ -390,6 +390,13 @@ namespace PrineVo
                 else log.Error(message, args);
             }
 
+            /// <summary>An error worth logging only while debugging: written at Debug level, nothing is shown.</summary>
+            public static void LogDebugError(string message, params object[] args)
+            {
+                if (args == null || args.Length == 0) log.Debug(message);
+                else log.Debug(message, args);
+            }
+
             public static void LogInfo(string message, params object[] args)
             {
                 if (args == null || args.Length == 0) log.Info(message);

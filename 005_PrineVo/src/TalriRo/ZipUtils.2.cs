@@ -5,6 +5,8 @@ using System.Text;
 
 using SharpCompress.Archives;
 using SharpCompress.Common;
+using SharpCompress.Readers;
+using SharpCompress.Writers;
 using System.Linq;
 
 namespace TalriRo

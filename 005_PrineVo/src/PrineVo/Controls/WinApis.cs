@@ -23,6 +23,8 @@ namespace PrineVo.Controls
         static extern bool ShowWindow(IntPtr handle, int nCmdShow);
 
         private const int WM_SETREDRAW = 0x000B;
+        /// <summary>Sent with HTCAPTION after ReleaseCapture, a mouse-down drags the window by its body.</summary>
+        public const int WM_NCLBUTTONDOWN = 0x00A1, HTCAPTION = 0x2;
         private const uint RDW_INVALIDATE = 0x0001, RDW_ERASE = 0x0004, RDW_ALLCHILDREN = 0x0080, RDW_FRAME = 0x0400;
         /// <summary>
         /// Shared, unsynchronized state: call only from the UI thread.

@@ -9,6 +9,8 @@ using System.Data;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PrineVo.AuditLog;
+using AuditLogs = PrineVo.AuditLog.AuditLogs;
+using AuditTable = PrineVo.AuditLog.AuditTable;
 
 namespace PrineVo.FormExtensions
 {

@@ -203,10 +203,10 @@ namespace PrineVo.Reports
                 // The user setting overrides SortOrder only for IBangKeForm forms. Any value other
                 // than "ASC" means descending.
                 if (form is IBangKeForm && !string.IsNullOrEmpty(setting))
-                    defaultAsc = TalriRo.CoreCols.Is("ASC", setting) ? GridSortOrder.Ascending : GridSortOrder.Descending;
+                    defaultAsc = TalriRo.CoreCols.Is("ASC", setting) ? GridSortOrder.Asc : GridSortOrder.Desc;
 
                 g.SortByColumn(sortCol,
-                    defaultAsc == GridSortOrder.Ascending
+                    defaultAsc == GridSortOrder.Asc
                         ? System.ComponentModel.ListSortDirection.Ascending
                         : System.ComponentModel.ListSortDirection.Descending);
             }

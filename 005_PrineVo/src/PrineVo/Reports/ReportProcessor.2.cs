@@ -364,7 +364,7 @@ namespace PrineVo.Reports{
 		/// <summary>
 		/// Same column count, and the same name and type at each position. Order matters.
 		/// </summary>
-		private static bool HaveSameColumns(DataTable current, DataTable incoming)
+		internal static bool HaveSameColumns(DataTable current, DataTable incoming)
 		{
 			if (current == null || incoming == null || current.Columns.Count != incoming.Columns.Count) return false;
 			for (int i = 0; i < current.Columns.Count; i++)
@@ -481,7 +481,7 @@ namespace PrineVo.Reports{
 		/// Runs on a worker thread. The page size comes from the user setting, at least 1, and only
 		/// for procedures that declare paging parameters.
 		/// </summary>
-		private static object LoadBangKeData(ReportDef report, PageContext page, List<object> paramList)
+		internal static object LoadBangKeData(ReportDef report, PageContext page, List<object> paramList)
 		{
 			if (page != null && StoreSupportsPaging(report.StoreName))
 			{
@@ -1118,7 +1118,7 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName";
 					}
 				});
 			}
-			var cms = form.AttachContextMenu(components, "", items);
+			var cms = PrineVo.Forms.UIBuilder.AttachContextMenu(form, components, "", items);
 			UIForms.ShowContextMenu(btn, cms);
 		}
 		private static DataTable GetTableKH(DataTable dtInfo)

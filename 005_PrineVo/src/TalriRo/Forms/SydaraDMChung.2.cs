@@ -269,7 +269,7 @@ namespace TalriRo.Forms
                         var keyValue = CoreCols.GetString(actionItem.ColID, r);
                         // The first invalid code stops the whole save and shows ValidateID's
                         // message. Nothing is written.
-                        if (!keyValue.ValidateID(ref mess))
+                        if (!DataUtil.ValidateID(keyValue, ref mess))
                         {
                             Msg.Warning(mess);
                             return;
@@ -439,7 +439,7 @@ namespace TalriRo.Forms
             {
                 listMenu.AddRange(actionItem.ButtonEvents);
             }
-            var ctm = this.AttachContextMenu(components, "ctm_" + btnMoRong.Name, listMenu);
+            var ctm = PrineVo.Forms.UIBuilder.AttachContextMenu(this, components, "ctm_" + btnMoRong.Name, listMenu);
             UIForms.ShowContextMenu(btnMoRong, ctm);
         }
 

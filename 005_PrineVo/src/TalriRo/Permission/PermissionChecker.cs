@@ -36,10 +36,10 @@ namespace TalriRo.Permission
             // Clone copies only the schema of the existing rows, and the added columns complete
             // the layout that the insert statement selects.
             var missingRecords = rows.Clone();
-            AddColumn(missingRecords, "ModuleID", typeof(long));
-            AddColumn(missingRecords, "ParentID", typeof(string));
-            AddColumn(missingRecords, "FormName", typeof(string));
-            AddColumn(missingRecords, "ControlCaption", typeof(string));
+            DataUtil.AddColumn(missingRecords, "ModuleID", typeof(long));
+            DataUtil.AddColumn(missingRecords, "ParentID", typeof(string));
+            DataUtil.AddColumn(missingRecords, "FormName", typeof(string));
+            DataUtil.AddColumn(missingRecords, "ControlCaption", typeof(string));
 
             foreach (var item in Items)
             {
@@ -57,7 +57,7 @@ namespace TalriRo.Permission
                 row["ControlName"] = controlName;
                 // Captions are localized at insert time, so stored captions follow the language
                 // active when the row was first created.
-                row["ControlCaption"] = GlobalEnv.I18n.GetTileText(controlName, caption);
+                row["ControlCaption"] = I18n.GetTileText(controlName, caption);
                 row["ParentID"] = parentId;
             }
 

@@ -344,7 +344,7 @@ namespace PrineVo.Common.ImportExports
       string fullTemplateFile = ExportUtils.GetFullTemplateFile(templateFileName);
       if (!File.Exists(fullTemplateFile))
       {
-        Msg.Warning(I18n.Msg.MsgNotExist + ": " + templateFileName + "\r\n" + fullTemplateFile, (Form) null);
+        Msg.Warning(I18n.Msg.MsgNotExist + ": " + templateFileName + "\r\n" + fullTemplateFile);
       }
       else
       {

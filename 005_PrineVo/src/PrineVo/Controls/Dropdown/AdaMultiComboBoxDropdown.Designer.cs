@@ -39,7 +39,7 @@ namespace PrineVo.Controls.Dropdown
             this.btnSelectAll = new MetroFramework.Controls.MetroButton();
             this.lblTenDM = new System.Windows.Forms.Label();
             this.btnClearAll = new MetroFramework.Controls.MetroButton();
-            this.g = new PrineVo.Controls.Grid.AdaGrid();
+            this.g = new PrineVo.AdaGrid();
             ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();
             this.SuspendLayout();
             // 

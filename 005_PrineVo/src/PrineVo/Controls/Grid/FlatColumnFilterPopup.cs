@@ -818,7 +818,7 @@ namespace PrineVo.Controls.Grid
                 // Every value ticked means no filter, so the column filter is removed.
                 if (currentSelectedValues.Count == allDistinctValues.Count)
                 {
-                    grid.SetColumnFilter(colName, null);
+                    grid.SetColumnFilter(colName, (List<string>)null);
                 }
                 else
                 {
@@ -831,7 +831,7 @@ namespace PrineVo.Controls.Grid
 
         private void BtnClear_Click(object sender, EventArgs e)
         {
-            grid.SetColumnFilter(colName, null);
+            grid.SetColumnFilter(colName, (List<string>)null);
             Close();
         }
     }
