@@ -19,6 +19,14 @@ namespace PrineVo
         /// </summary>
         public static class Msg
         {
+            private static Form frmMain;
+            /// <summary>Owner of the message boxes and dialogs; MainUI's main form until the host sets one.</summary>
+            public static Form FrmMain
+            {
+                get { return frmMain ?? MainUI.FrmMain; }
+                set { frmMain = value; }
+            }
+
             public static void Notify(string message, string caption)
             {
                 // Shown for five seconds at the bottom right; unlike Verbose this toast is not
@@ -380,6 +388,13 @@ namespace PrineVo
             {
                 if (args == null || args.Length == 0) log.Error(message);
                 else log.Error(message, args);
+            }
+
+            /// <summary>An error worth logging only while debugging: written at Debug level, nothing is shown.</summary>
+            public static void LogDebugError(string message, params object[] args)
+            {
+                if (args == null || args.Length == 0) log.Debug(message);
+                else log.Debug(message, args);
             }
 
             public static void LogInfo(string message, params object[] args)

@@ -681,7 +681,7 @@ namespace PrineVo.Forms
         private void LoadPlugins()
         {
             activePlugins = pluginHost.Attach(this, ctmMenuMore,
-                () => ViewProvider.Instance?.Plugin?.LoadChungTuPlugins(),
+                () => ViewProvider.Instance?.Plugin?.LoadChungTuPlugins().AsFormPlugins(),
                 ChungTuPluginContext.New(this, g),
                 () => ChungTuPluginContext.New(this, g),
                 EnsureNotTrial, tlsDeleteSeparator);
@@ -1691,6 +1691,16 @@ namespace PrineVo.Forms
 
         public Action<BKEditSavedAction> ReloadBangKeAction { get; set; }
         public System.Func<BangKeNavContext, BangKeNavContext> BangKeNavAction { get; set; }
+
+        /// <summary>
+        /// Ties this voucher to the list it was opened from: a save marks the list stale, and
+        /// next/previous walk the list's rows.
+        /// </summary>
+        public void Subscribe(SydaraFormBangKe fbk)
+        {
+            ReloadBangKeAction = fbk.OnItemSaved;
+            BangKeNavAction = fbk.OnNavContext;
+        }
 
         private void SendMail()
         {
