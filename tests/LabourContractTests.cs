@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using EvteRo.Crm.NhanSu;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // HR: the labour-contract rules the contract screen checks before saving.
+    public class LabourContractTests
+    {
+        static readonly LoaiHopDongInfo XacDinh = new LoaiHopDongInfo { MaLoai = HopDongService.MaXacDinhThoiHan, TenLoai = "XDTH", LaHDLD = true, CoThoiHan = true, DonViThoiHan = "T", ThoiHanMacDinh = 12, ThoiHanToiDa = 36 };
+
+        static HopDongInfo Hd(long id, string so, DateTime tu, DateTime? den, string loai = HopDongService.MaXacDinhThoiHan) =>
+            new HopDongInfo { ID = id, SoHopDong = so, MaNV = "NV1", MaLoai = loai, NgayHieuLuc = tu, NgayHetHan = den, TrangThai = HopDongService.HieuLuc };
+
+        [Fact]
+        public void AFollowOnContractReplacesTheOneInForce()
+        {
+            var cu = Hd(1, "HD1", new DateTime(2025, 1, 1), new DateTime(2025, 12, 31));
+            var moi = Hd(2, "HD2", new DateTime(2025, 7, 1), new DateTime(2026, 6, 30));
+            var kq = HopDongService.KiemTra(moi, XacDinh, new[] { cu });
+            Assert.True(kq.HopLe);
+            Assert.Same(cu, kq.HopDongBiThayThe);
+            Assert.Contains("30/06/2025", kq.CanhBao[0]);
+        }
+
+        [Fact]
+        public void OverlapsAndOverlongTermsAreErrors()
+        {
+            var sau = Hd(1, "HD9", new DateTime(2025, 12, 31), null);
+            var kq = HopDongService.KiemTra(Hd(2, "HD2", new DateTime(2025, 1, 1), new DateTime(2025, 12, 31)), XacDinh, new[] { sau });
+            Assert.Contains(kq.Loi, l => l.Contains("HD9"));
+            Assert.False(HopDongService.KiemTra(Hd(3, "HD3", new DateTime(2025, 1, 1), new DateTime(2028, 1, 1)), XacDinh, null).HopLe);
+            Assert.False(HopDongService.KiemTra(Hd(4, "HD4", new DateTime(2025, 1, 1), null), XacDinh, null).HopLe);
+        }
+
+        [Fact]
+        public void AThirdFixedTermContractMustBeOpenEnded()
+        {
+            var ds = new List<HopDongInfo>
+            {
+                Hd(1, "HD1", new DateTime(2022, 1, 1), new DateTime(2022, 12, 31)),
+                Hd(2, "TV", new DateTime(2023, 1, 1), new DateTime(2023, 1, 31), HopDongService.MaThuViec),
+                Hd(3, "HD2", new DateTime(2023, 2, 1), new DateTime(2024, 1, 31)),
+            };
+            Assert.Equal(HopDongService.MaKhongXacDinhThoiHan, HopDongService.GoiYLoaiTaiKy(ds[2], ds));
+            var kq = HopDongService.KiemTra(Hd(4, "HD3", new DateTime(2024, 2, 1), new DateTime(2025, 1, 31)), XacDinh, ds);
+            Assert.True(kq.HopLe);
+            Assert.Contains(kq.CanhBao, c => c.Contains("2 hợp đồng"));
+        }
+
+        [Fact]
+        public void TermsNoticeAndTheContractThatPays()
+        {
+            Assert.Equal(new DateTime(2026, 8, 20), HopDongService.GoiYNgayHetHan(XacDinh, new DateTime(2025, 8, 21)));
+            Assert.Equal("12 tháng", HopDongService.ThoiHanText(new DateTime(2025, 1, 1), new DateTime(2025, 12, 31)));
+            Assert.Equal("15 ngày", HopDongService.ThoiHanText(new DateTime(2025, 1, 1), new DateTime(2025, 1, 15)));
+            Assert.Equal(30, HopDongService.SoNgayBaoTruoc(XacDinh, Hd(1, "A", new DateTime(2025, 1, 1), new DateTime(2025, 12, 31))));
+            Assert.Equal(3, HopDongService.SoNgayBaoTruoc(XacDinh, Hd(1, "A", new DateTime(2025, 1, 1), new DateTime(2025, 12, 30))));
+            Assert.Equal(45, HopDongService.SoNgayBaoTruoc(XacDinh, Hd(1, "A", new DateTime(2025, 1, 1), null)));
+
+            var het = Hd(1, "A", new DateTime(2025, 1, 1), new DateTime(2025, 6, 30));
+            Assert.Same(het, HopDongService.ChonHienHanh(new[] { het }, new DateTime(2025, 7, 2)));
+            Assert.Null(HopDongService.TaiNgay(new[] { het }, new DateTime(2025, 7, 2)));
+        }
+    }
+}
