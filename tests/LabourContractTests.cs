@@ -65,3 +65,31 @@ namespace AppManager.Tests
         }
     }
 }
+
+namespace AppManager.Tests
+{
+    // Payroll: which salary applies on a day, from contracts and salary decisions.
+    public class SalaryOnADayTests
+    {
+        [Fact]
+        public void ALaterDecisionOverridesTheContractAnEarlierOneDoesNot()
+        {
+            var hd = new HopDongInfo { ID = 1, MaNV = "NV1", NgayHieuLuc = new DateTime(2025, 1, 1), TrangThai = HopDongService.HieuLuc, LuongCoBan = 10, LuongDongBH = 8 };
+            var tang = new QuyetDinhSuKien { ID = 7, DoiLuong = true, NgayHieuLuc = new DateTime(2025, 6, 1), LuongCoBanCu = 10, LuongCoBanMoi = 12 };
+            var cu = new QuyetDinhSuKien { ID = 3, DoiLuong = true, NgayHieuLuc = new DateTime(2024, 6, 1), LuongCoBanMoi = 9 };
+
+            var truoc = QuyetDinhService.LuongTaiNgay(new[] { hd }, new[] { tang, cu }, new DateTime(2025, 3, 1), 5, 5);
+            Assert.Equal("HD:1", truoc.Nguon);
+            Assert.Equal(10, truoc.LuongCoBan);
+
+            var sau = QuyetDinhService.LuongTaiNgay(new[] { hd }, new[] { tang, cu }, new DateTime(2025, 7, 1), 5, 5);
+            Assert.Equal("QD:7", sau.Nguon);
+            Assert.Equal(12, sau.LuongCoBan);
+            Assert.Equal(8, sau.LuongDongBH);
+
+            var khongHd = QuyetDinhService.LuongTaiNgay(null, new[] { tang }, new DateTime(2025, 3, 1), 5, 4);
+            Assert.Equal("QC:7", khongHd.Nguon);
+            Assert.Equal(10, khongHd.LuongCoBan);
+        }
+    }
+}
