@@ -128,7 +128,8 @@ namespace PrineVo
             {
                 ClosePrint = true,
                 SoLanIn = 1,
-                SoLanInBanLe = 1
+                SoLanInBanLe = 1,
+                PreviewZoom = 100
             };
 
             // Any read error is swallowed, and the fields filled so far are returned.
@@ -181,6 +182,16 @@ namespace PrineVo
                         setting.ClosePrint = row["ClosePrint"].ToBool();
                     }
 
+                    if (tb.Columns.Contains("ReportLayoutMode"))
+                    {
+                        setting.ReportLayoutMode = CoreCols.GetInt("ReportLayoutMode", row, 0);
+                    }
+
+                    if (tb.Columns.Contains("PreviewZoom"))
+                    {
+                        setting.PreviewZoom = CoreCols.GetInt("PreviewZoom", row, 100);
+                    }
+
                     // Neu chua chon may in ban le thi dung chung may in hoa don
                     if (string.IsNullOrEmpty(setting.MayInBanLe))
                     {
@@ -231,6 +242,26 @@ namespace PrineVo
         }
 
         /// <summary>
+        /// Luu kieu bo cuc man hinh in (ReportLayoutMode)
+        /// </summary>
+        public static void SaveLayoutMode(int layoutMode)
+        {
+            PrinterSetting setting = LoadPrinter();
+            setting.ReportLayoutMode = layoutMode;
+            SaveAllPrinter(setting);
+        }
+
+        /// <summary>
+        /// Luu muc phong to cua man hinh xem truoc (-1 = vua chieu rong)
+        /// </summary>
+        public static void SavePreviewZoom(int previewZoom)
+        {
+            PrinterSetting setting = LoadPrinter();
+            setting.PreviewZoom = previewZoom;
+            SaveAllPrinter(setting);
+        }
+
+        /// <summary>
         /// Always writes the default file and then deletes the per-machine file, so the next
         /// LoadPrinter reads what was saved here.
         /// </summary>
@@ -242,6 +273,8 @@ namespace PrineVo
             tb.AddColumn("SoLanIn", typeof(int));
             tb.AddColumn("SoLanInBanLe", typeof(int));
             tb.AddColumn("ClosePrint", typeof(bool));
+            tb.AddColumn("ReportLayoutMode", typeof(int));
+            tb.AddColumn("PreviewZoom", typeof(int));
 
             DataRow dr = tb.NewRow();
 
@@ -254,6 +287,8 @@ namespace PrineVo
             dr["SoLanIn"] = setting.SoLanIn <= 0 ? 1 : setting.SoLanIn;
             dr["SoLanInBanLe"] = setting.SoLanInBanLe <= 0 ? 1 : setting.SoLanInBanLe;
             dr["ClosePrint"] = setting.ClosePrint;
+            dr["ReportLayoutMode"] = setting.ReportLayoutMode;
+            dr["PreviewZoom"] = setting.PreviewZoom;
             tb.Rows.Add(dr);
 
             tb.TableName = "MayInMacDinh";
@@ -315,6 +350,16 @@ namespace PrineVo
         /// Tu dong tat man hinh in sau khi in xong
         /// </summary>
         public bool ClosePrint { get; set; }
+
+        /// <summary>
+        /// Bo cuc man hinh in (gia tri cua ReportLayoutMode)
+        /// </summary>
+        public int ReportLayoutMode { get; set; }
+
+        /// <summary>
+        /// Muc phong to man hinh xem truoc
+        /// </summary>
+        public int PreviewZoom { get; set; }
 
         public bool IsValid()
         {
