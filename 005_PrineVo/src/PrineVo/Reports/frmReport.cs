@@ -766,7 +766,7 @@ namespace PrineVo.Reports
         private void LoadReportItems()
         {
             // Lấy danh sách từ database
-            var reportItems = Module.Reports.ReportUtils.GetReportItems(Meta.LoaiBaoCao);
+            var reportItems = PrineVo.ReportUtils.GetReportItems(Meta.LoaiBaoCao);
             // A null or empty list counts as missing. If the template file exists, it is
             // registered with STT 0, and the saved list is bound instead.
             bool hasItems = reportItems != null && reportItems.Count > 0;
@@ -784,7 +784,7 @@ namespace PrineVo.Reports
                         LoaiBaoCao = Meta.LoaiBaoCao,
                         STT = 0
                     };
-                    reportItems = Module.Reports.ReportUtils.SaveReportItem(newItem);
+                    reportItems = PrineVo.ReportUtils.SaveReportItem(newItem);
                     hasItems = true;
                 }
             }
@@ -1246,7 +1246,7 @@ namespace PrineVo.Reports
                 return;
             string file = cboDSReport.SelectedValue.ToString();
             string loaiBaoCao = Meta.LoaiBaoCao;
-            Module.Reports.ReportUtils.SetDefaultReport(file, loaiBaoCao);
+            PrineVo.ReportUtils.SetDefaultReport(file, loaiBaoCao);
             Msg.Info("Đã đặt [" + cboDSReport.Text + "] làm mẫu in mặc định.");
         }
 
