@@ -1179,7 +1179,7 @@ namespace PrineVo
 			double tien = Fields.ToDouble(num, 0);
 			if (ThamSoHeThong.DongTienNguyenTe == "USD")
 			{
-				string sqlDocSo = string.Format("SELECT dbo.fuDocSoThanhChu({0},'USD')", tien.RoundSoTien());
+				string sqlDocSo = string.Format("SELECT dbo.fuDocSoThanhChu({0},'USD')", NumUtils.RoundSoTien(tien));
 				return Db.QueryScalar(sqlDocSo).ToString();
 			}
 			else
