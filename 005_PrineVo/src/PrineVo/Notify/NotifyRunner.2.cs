@@ -57,9 +57,22 @@ namespace PrineVo.Notify
 
 
         /// <summary>
+        /// Offset row of sys_Notify (TopicID, LastOffset = highest ID), read by SyncProcessor in
+        /// the same query as the table offsets and handed back through Poll(offset).
+        /// </summary>
+        public static string OffsetSql => $"select TopicID={(int)EntityTableType.sys_Notify}, LastOffset=isnull(max(ID), 0) from sys_Notify WITH (NOLOCK)";
+
+        /// <summary>
+        /// False while a poll runs or when notices are off globally or for this user; Poll then
+        /// does nothing.
+        /// </summary>
+        public bool CanPoll => pendingSync == 0 && ThamSoHeThong.NotifyEnabled && UserSetting.Instance.NhanThongBao;
+
+        /// <summary>
         /// Xử lý thông báo 
         /// </summary>
-        public void Poll()
+        /// <param name="knownOffset">Remote max(ID) already read by the caller; read here when null.</param>
+        public void Poll(long? knownOffset = null)
         {
             // Returns before the increment, so a poll that overlaps a running one, or runs while
             // notices are off globally or for this user, does nothing.
@@ -72,7 +85,7 @@ namespace PrineVo.Notify
 
                 // On an empty table max(ID) is null and reads as 0, which equals a fresh local
                 // offset of 0, so the poll ends here.
-                long remoteOffset = Fields.ToLong(Db.QueryScalar("select max(ID) from sys_Notify"), 0);
+                long remoteOffset = knownOffset ?? Fields.ToLong(Db.QueryScalar("select max(ID) from sys_Notify"), 0);
                 var offset = GetLocal();
                 if (offset == remoteOffset)
                     return;
@@ -165,6 +178,14 @@ END";
 
         public static void InsertEvent(AuditTable e)
         {
+            InsertEvent(e, null);
+        }
+
+        /// <summary>
+        /// Same insert; with db given it runs on that executor, inside the caller's transaction.
+        /// </summary>
+        public static void InsertEvent(AuditTable e, WelteRex.DbExecutor db)
+        {
             // Audit entries without NotifyData never produce a notice.
             if (e.NotifyData == null)
                 return;
@@ -174,7 +195,7 @@ END";
 
             // Title is stored empty, so every reader builds the text in GetFullTitle. CreatedUser
             // is the local user, which is what Poll compares against.
-            Db.ExecNonQuery(sql,
+            object[] args = {
                 "@Topic", SqlDbType.BigInt, (long)e.EntityType,
                 "@ID1", SqlDbType.NVarChar, e.ID1,
                 "@ID2", SqlDbType.NVarChar, e.ID2,
@@ -183,7 +204,11 @@ END";
                 "@CreatedUser", SqlDbType.NVarChar, CurrentUser.User,
                 "@CreatedTime", SqlDbType.DateTime, e.CreatedDate,
                 "@EventData", SqlDbType.Text, Newtonsoft.Json.JsonConvert.SerializeObject(e.NotifyData)
-                );
+                };
+            if (db != null)
+                db.ExecNonQuery(sql, args);
+            else
+                Db.ExecNonQuery(sql, args);
 
         }
     }
