@@ -52,7 +52,7 @@ namespace PrineVo.Notify
             // example, end 10 Jan 00:00 keeps rows up to 11 Jan 00:00. Rows are returned newest ID
             // first.
             var list = col.Find(x => x.CreatedTime <= end.AddDays(1) && x.CreatedTime >= start).OrderByDescending(x => x.ID).Select(x => new { x.ID, x.ID2, x.CreatedUser, x.CreatedTime, Title = x.GetFullTitle() }).ToList();
-            return list.ToDataTable();
+            return DataUtil.ToDataTable(list);
         }
 
 
