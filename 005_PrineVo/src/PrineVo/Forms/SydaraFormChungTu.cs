@@ -78,6 +78,13 @@ namespace PrineVo.Forms
         }
         protected bool BtnF4Enabled { get => btnF4.Enabled; }
         public string MenuName { get; set; }
+        /// <summary>
+        /// Caption of the form's tab (FrmMdiTabs): for a saved voucher its ID in front of the menu
+        /// title, as the form's own caption is set on load; otherwise the caption.
+        /// </summary>
+        public string FullText => Entity != null && !string.IsNullOrEmpty(strID1) && !IsNewForm
+            ? strID1 + " - " + I18n.GetTileText(string.IsNullOrEmpty(MenuName) ? Name : MenuName)
+            : Text;
         protected virtual bool ShowExtraInfoTab { get => false; }
         protected virtual bool UseDynamicFooter { get => true; }
         protected virtual int? DynamicHeaderHeightOverride { get => null; }

@@ -105,7 +105,7 @@ namespace TalriRo.Modules.DataCache
                 {
                     // Filters all stored metadata by this region; a store error yields an empty
                     // list rather than throwing.
-                    var table = LiteDB.Query.Where("Region", region => Region.Equals(((string) region)));
+                    var table = LiteDB.Query.EQ("Region", Region);
                     var result = LocalDbFactory.Repo.Fetch<CacheMeta>(table);
                     return result;
                 }
