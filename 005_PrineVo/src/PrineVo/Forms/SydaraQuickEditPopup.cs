@@ -93,7 +93,7 @@ namespace PrineVo.Forms
             {
                 // field is null when the form comes from the parameterless constructor, which the
                 // designer uses. In that case this falls back to txtNew.
-                switch (field?.Type)
+                switch (this.@field?.Type)
                 {
                     case QuickEditType.Number: return numNew;
                     case QuickEditType.Date: return dtpNew;
