@@ -17,7 +17,7 @@ namespace PrineVo.Controls.Dropdown
     [global::System.ComponentModel.ToolboxItem(false)]
     public class SydaraComboDropdown : global::System.Windows.Forms.UserControl
     {
-        public SydaraComboBox Combo;
+        public IComboSettingProvider Combo;
         public bool aaVisibleAddNew { get; set; }
         public bool aaVisibleTruyVan { get; set; }
         //UserControl overrides dispose to clean up the component list.
@@ -26,13 +26,14 @@ namespace PrineVo.Controls.Dropdown
         public MetroButton btnAddNew;
         internal MetroGrid g;
         public MetroButton btnSetting;
+        public MetroButton btnClose;
         private Label lblResultCount;
         public SydaraComboDropdown()
         {
             this.InitializeComponent();
             Setup();
         }
-        public SydaraComboDropdown(SydaraComboBox cbo)
+        public SydaraComboDropdown(IComboSettingProvider cbo)
         {
             this.InitializeComponent();
             Combo = cbo;
@@ -148,6 +149,7 @@ namespace PrineVo.Controls.Dropdown
             this.btnAddNew = new MetroFramework.Controls.MetroButton();
             this.g = new MetroFramework.Controls.MetroGrid();
             this.btnSetting = new MetroFramework.Controls.MetroButton();
+            this.btnClose = new MetroFramework.Controls.MetroButton();
             this.lblResultCount = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();
             this.SuspendLayout();
@@ -242,6 +244,17 @@ namespace PrineVo.Controls.Dropdown
             this.btnSetting.UseSelectable = true;
             this.btnSetting.Click += new System.EventHandler(this.btnSetting_Click);
             // 
+            // btnClose
+            // 
+            this.btnClose.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
+            this.btnClose.Location = new System.Drawing.Point(423, 245);
+            this.btnClose.Name = "btnClose";
+            this.btnClose.Size = new System.Drawing.Size(61, 26);
+            this.btnClose.Style = MetroFramework.MetroColorStyle.Silver;
+            this.btnClose.TabIndex = 10;
+            this.btnClose.Text = "Đóng";
+            this.btnClose.UseSelectable = true;
+            // 
             // lblResultCount
             // 
             this.lblResultCount.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
@@ -259,6 +272,7 @@ namespace PrineVo.Controls.Dropdown
             this.BackColor = System.Drawing.Color.White;
             this.Controls.Add(this.lblResultCount);
             this.Controls.Add(this.btnSetting);
+            this.Controls.Add(this.btnClose);
             this.Controls.Add(this.g);
             this.Controls.Add(this.btnAddNew);
             this.Controls.Add(this.btnTruyVanDanhMuc);

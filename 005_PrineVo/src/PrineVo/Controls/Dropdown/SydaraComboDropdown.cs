@@ -32,6 +32,8 @@ namespace PrineVo.Controls.Dropdown
         public ComboFetchMode FetchMode { get; set; }
         public bool IsSelectedRowNull { get; set; }
         public string ControlName { get; set; }
+        /// <summary>Cancelled when a newer fetch replaces this one; the loader stops before its queries.</summary>
+        public System.Threading.CancellationToken Cancellation { get; set; }
     }
 
     sealed class SydaraComboLoadResult
@@ -52,6 +54,7 @@ namespace PrineVo.Controls.Dropdown
         public SydaraComboLoadResult Load(SydaraComboLoadRequest request)
         {
             if (request == null) throw new ArgumentNullException(nameof(request));
+            request.Cancellation.ThrowIfCancellationRequested();
 
             var fetchMode = request.FetchMode;
             // Lookup loading comes first; the SqlParams path runs only when the lookup gives no
