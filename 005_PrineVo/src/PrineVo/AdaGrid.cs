@@ -1004,6 +1004,28 @@ namespace PrineVo
         int IGridData.ColumnsVersion => colViewMap.Count;
         IEnumerable<ColView> IGridData.GetColSettings() => colViewMap.Values.ToList();
         #endregion
+
+        /// <summary>
+        /// Same as FlatGrid.ExportTemplate: an existing template file is reused and one is
+        /// generated from the grid's columns only when missing; then it is opened.
+        /// </summary>
+        public string ExportTemplate(string template = "Import.xlsx", string title = "Import")
+        {
+            string dest = ImportExport.ExportUtils.GetDestFile(template);
+            if (!System.IO.File.Exists(dest))
+            {
+                dest = ImportExport.ExportUtils.GenerateTemplate(this, template, title);
+            }
+            try
+            {
+                System.Diagnostics.Process.Start(dest);
+            }
+            catch (Exception ex)
+            {
+                log.Error("ExportTemplate error: {0}", ex.Message);
+            }
+            return dest;
+        }
     }
 
     /// <summary>Settings of an AdaGrid: identity columns, layout name, grouping, totals, order, colours, combo editors.</summary>
