@@ -46,6 +46,21 @@ namespace PrineVo {
 		/// The interface languages: which one the designer captions are written in.
 		/// </summary>
 		public static readonly LanguageSet Languages = new LanguageSet();
+
+		/// <summary>
+		/// Colour palettes shared by the controls.
+		/// </summary>
+		public static readonly ColorSet Colors = new ColorSet();
+	}
+
+	public class ColorSet {
+		/// <summary>
+		/// Tile colours, taken in turn by the live tiles (LiveTileItem counts through them).
+		/// </summary>
+		public readonly System.Collections.Generic.List<System.Drawing.Color> MapColor = new System.Collections.Generic.List<System.Drawing.Color> {
+			Controls.FlatColors.Blue, Controls.FlatColors.Teal, Controls.FlatColors.Orange, Controls.FlatColors.Purple,
+			Controls.FlatColors.Mint, Controls.FlatColors.FireOpal, Controls.FlatColors.Indigo, Controls.FlatColors.Sky
+		};
 	}
 
 	public class LanguageSet {
