@@ -246,6 +246,12 @@ namespace PrineVo
             public static string API_CHECK = "/api/soft/check";
             public static string API_TRACK      = "/api/soft/track";
 
+            // Copied from CurrentUser.cs (a copy out of the build): the licence check calls the V2 endpoints.
+            public static string BASE_API_FALLBACK = "https://api.vendor.example";
+            public static string API_REGISTER_V2 = "/api/soft/register-v2";
+            public static string API_CHECK_V2 = "/api/soft/check-v2";
+            public static string API_TRACK_V2 = "/api/soft/track-v2";
+
             public static string BaseDownloadUrl = @"http://download.vendor.example";
         }
     }
