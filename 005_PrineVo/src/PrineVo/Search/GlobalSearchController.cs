@@ -179,8 +179,8 @@ namespace PrineVo.Search
 
                 IReadOnlyList<GlobalSearchResult> results=await this.repository.SearchAsync(query
                  ,progress
-                 ,offset:0
-                 ,pageSize:this.pageSize
+                 ,skip:0
+                 ,take:this.pageSize
                  ,cts.Token);
 
                 if(this.isDisposed||cts.IsCancellationRequested||version!=this.searchVersion)
