@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using PrineVo = TalriRo.Sydara.Services.UI;
+using PrineVo;
 using NLog;
 
 namespace TalriRo
