@@ -23,10 +23,8 @@ using EvteRo.Pos_BanHang;
 using EvteRo.Pos_ThuChi;
 using static PrineVo.Db;
 using static EvteRo.Cols;
-using static EvteRo.Pos_BanHang.DanhMucs;
+using static EvteRo.DanhMucs;
 using static PrineVo.DataUtil;
-using static PrineVo.AdalineConvert;
-using static EvteRo.Lookup.LookupDatas;
 using System.ComponentModel;
 
 namespace EvteRo.PosAll.AutoFill

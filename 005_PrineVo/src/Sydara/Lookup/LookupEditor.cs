@@ -1,6 +1,5 @@
 using PrineVo;
 using static PrineVo.Views;
-using PrineVo.Services;
 using NLog;
 using System;
 using System.Data;

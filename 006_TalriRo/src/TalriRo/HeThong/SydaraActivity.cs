@@ -10,7 +10,6 @@ using C1.Win.C1FlexGrid;
 using TalriRo.Properties;
 using PrineVo;
 using PrineVo.AuditLog;
-using PrineVo.EntityViews;
 using PrineVo.Forms;
 using PrineVo.Notifications;
 using static PrineVo.Views;
