@@ -476,6 +476,9 @@ namespace PrineVo
             return null;
         }
 
+        /// <summary>Text of a field in the current row ("" when empty).</summary>
+        public string GetString(string field) => GetValueString(field, "");
+
         /// <summary>
         /// Read a cell value as a NULL-safe string (no exceptions, defValue when missing/empty).
         /// </summary>

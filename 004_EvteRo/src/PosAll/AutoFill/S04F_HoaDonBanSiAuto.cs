@@ -177,6 +177,14 @@ namespace EvteRo.PosAll.AutoFill
             txtTienKhachDua.Visible = !PosThietLap.HDSiHideTienCoc;
         }
 
+        // Grid layout key shared with the wholesale invoice form (S04F_HoaDonBanSi) this form fills.
+        private const string try_CauHinhLuoiHDSi = "S04F_HoaDonBanSi.g";
+        // One-argument forms read the current row of the line grid g; the DataRow forms stay as in Cols.
+        private string GetString(string col) => CoreCols.GetString(col, g);
+        private double GetDouble(string col) => CoreCols.GetDouble(col, g);
+        private static string GetString(string col, DataRow dr) => CoreCols.GetString(col, dr);
+        private static double GetDouble(string col, DataRow dr) => CoreCols.GetDouble(col, dr);
+
         protected override void FormatGrid()
         {
             g.SetFormatGrid(try_CauHinhLuoiHDSi, 0);
@@ -731,7 +739,7 @@ namespace EvteRo.PosAll.AutoFill
             string MaKH = cboMaKH.SelectedValue;
             string ID2 = txtID2.Text;
             var f = S05F_PhieuThuTien_TCN.FromHDSiThuTM(MaKH, ID2);
-            MainUI.OpenForm(f, isDialog: false);
+            MainUI.OpenForm(f, showDialog: false);
         }
 
         private void tlsTaoPTNganHang_Click(object sender, EventArgs e)
@@ -739,7 +747,7 @@ namespace EvteRo.PosAll.AutoFill
             string MaKH = cboMaKH.SelectedValue;
             string ID2 = txtID2.Text;
             var f = S05F_PhieuThuTien_TCN.FromHDSiThuNH(MaKH, ID2);
-            MainUI.OpenForm(f, isDialog: false);
+            MainUI.OpenForm(f, showDialog: false);
         }
 
         private void btnMenuBottom_Click(object sender, EventArgs e)
