@@ -1,7 +1,7 @@
 // Stand-in for LiveCharts.WinForms: CartesianChart and PieChart as WinForms controls that draw
 // their series with System.Drawing (lines, steps, columns, rows, stacked bars and areas, pie
 // slices), the axes with their labels and titles, data labels and the legend. No animation,
-// zooming or tooltips.
+// zooming or tooltips. Series and axis colours are read from System.Drawing brushes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -106,6 +106,19 @@ namespace LiveCharts.WinForms
         internal static Color ColorOf(int index)
         {
             return Palette[index % Palette.Length];
+        }
+
+        /// <summary>The colour of a solid brush, else the fallback.</summary>
+        internal static Color ColorOf(Brush brush, Color fallback)
+        {
+            var solid = brush as SolidBrush;
+            return solid != null ? solid.Color : fallback;
+        }
+
+        /// <summary>The series' own stroke colour, else its palette colour.</summary>
+        internal static Color ColorOf(Series s, int index)
+        {
+            return ColorOf(s.Stroke, ColorOf(index));
         }
 
         /// <summary>Draws the legend on its side of the area and returns what is left of the area.</summary>
@@ -269,12 +282,14 @@ namespace LiveCharts.WinForms
             Func<int, string> catText = i => catAxis.Labels != null ? (i < catAxis.Labels.Count ? catAxis.Labels[i] ?? "" : "") : i.ToString();
 
             Rectangle area = Rectangle.Inflate(ClientRectangle, -8, -8);
-            area = DrawLegend(g, area, series.Select((s, k) => new KeyValuePair<string, Color>(s.Title, ColorOf(k))).ToList());
+            area = DrawLegend(g, area, series.Select((s, k) => new KeyValuePair<string, Color>(s.Title, ColorOf(s, k))).ToList());
+            using var valFont = AxisFont(valAxis);
+            using var catFont = AxisFont(catAxis);
 
             // Margins for labels and titles.
             float lineH = g.MeasureString("Ag", Font).Height;
-            float valLabelW = ticks.Count == 0 ? 0 : ticks.Max(t => g.MeasureString(valueText(t), Font).Width);
-            var catSizes = Enumerable.Range(0, n).Select(i => g.MeasureString(catText(i), Font)).ToList();
+            float valLabelW = ticks.Count == 0 ? 0 : ticks.Max(t => g.MeasureString(valueText(t), valFont).Width);
+            var catSizes = Enumerable.Range(0, n).Select(i => g.MeasureString(catText(i), catFont)).ToList();
             double rot = horizontal ? 0 : catAxis.LabelsRotation % 360;
             double rad = Math.Abs(rot) * Math.PI / 180;
             float catLabelH = catSizes.Max(s => (float)(s.Width * Math.Sin(rad) + s.Height * Math.Cos(rad)));
@@ -307,9 +322,12 @@ namespace LiveCharts.WinForms
                 ? new RectangleF(Math.Min(v0, v1), c0, Math.Abs(v1 - v0), c1 - c0)
                 : new RectangleF(c0, Math.Min(v0, v1), c1 - c0, Math.Abs(v1 - v0));
 
-            using (var grid = new Pen(Color.FromArgb(225, 225, 225)))
+            using (var grid = new Pen(ColorOf(valAxis.Separator?.Stroke, Color.FromArgb(225, 225, 225))))
+            using (var catGrid = new Pen(ColorOf(catAxis.Separator?.Stroke, Color.FromArgb(225, 225, 225))))
             using (var axisPen = new Pen(Color.FromArgb(160, 160, 160)))
             using (var text = new SolidBrush(ForeColor))
+            using (var valText = new SolidBrush(ColorOf(valAxis.Foreground, ForeColor)))
+            using (var catTextBrush = new SolidBrush(ColorOf(catAxis.Foreground, ForeColor)))
             {
                 // Grid lines and value labels.
                 var right = new StringFormat { Alignment = StringAlignment.Far, LineAlignment = StringAlignment.Center };
@@ -320,9 +338,9 @@ namespace LiveCharts.WinForms
                     if (valAxis.Separator == null || valAxis.Separator.IsEnabled)
                         g.DrawLine(grid, pt(horizontal ? plot.Top : plot.Left, p), pt(horizontal ? plot.Bottom : plot.Right, p));
                     if (!horizontal)
-                        g.DrawString(valueText(t), Font, text, new RectangleF(plot.Left - valLabelW - 6, p - lineH / 2, valLabelW + 2, lineH), right);
+                        g.DrawString(valueText(t), valFont, valText, new RectangleF(plot.Left - valLabelW - 6, p - lineH / 2, valLabelW + 2, lineH), right);
                     else
-                        g.DrawString(valueText(t), Font, text, p, plot.Bottom + 3, centre);
+                        g.DrawString(valueText(t), valFont, valText, p, plot.Bottom + 3, centre);
                 }
 
                 // Category labels, every step-th one.
@@ -340,20 +358,20 @@ namespace LiveCharts.WinForms
                     if (catAxis.Separator == null || catAxis.Separator.IsEnabled)
                     {
                         float edge = c - band / 2;
-                        g.DrawLine(grid, pt(edge, horizontal ? plot.Left : plot.Top), pt(edge, horizontal ? plot.Right : plot.Bottom));
+                        g.DrawLine(catGrid, pt(edge, horizontal ? plot.Left : plot.Top), pt(edge, horizontal ? plot.Right : plot.Bottom));
                     }
                     if (i % labelStep != 0) continue;
                     string label = catText(i);
                     if (horizontal)
-                        g.DrawString(label, Font, text, new RectangleF(plot.Left - catLabelW - 6, c - lineH / 2, catLabelW + 2, lineH), right);
+                        g.DrawString(label, catFont, catTextBrush, new RectangleF(plot.Left - catLabelW - 6, c - lineH / 2, catLabelW + 2, lineH), right);
                     else if (rot == 0)
-                        g.DrawString(label, Font, text, c, plot.Bottom + 3, centre);
+                        g.DrawString(label, catFont, catTextBrush, c, plot.Bottom + 3, centre);
                     else
                     {
                         GraphicsState state = g.Save();
                         g.TranslateTransform(c, plot.Bottom + 3);
                         g.RotateTransform((float)rot);
-                        g.DrawString(label, Font, text, 0, 0);
+                        g.DrawString(label, catFont, catTextBrush, 0, 0);
                         g.Restore(state);
                     }
                 }
@@ -396,7 +414,7 @@ namespace LiveCharts.WinForms
             {
                 Series s = series[k];
                 List<double> vs = values[k];
-                Color color = ColorOf(k);
+                Color color = ColorOf(s, k);
                 Func<int, double, ChartPoint> point = (i, v) => new ChartPoint
                 {
                     Key = i, X = horizontal ? v : i, Y = horizontal ? i : v, SeriesView = s,
@@ -479,17 +497,42 @@ namespace LiveCharts.WinForms
                             points.Add(p);
                             if (s.DataLabels) labels.Add(Tuple.Create(p, labelOf(i, vs[i])));
                         }
-                        using (var pen = new Pen(color, 2))
+                        bool curve = s.LineSmoothness > 0 && s.Kind == SeriesKind.Line;
+                        if (s.Fill != null && points.Count > 1)
                         {
-                            if (points.Count > 1) g.DrawLines(pen, points.ToArray());
-                        }
-                        using (var b = new SolidBrush(color))
-                        {
-                            for (int i = 0; i < vs.Count; i++)
+                            // The fill runs from the line down (or across) to the zero line.
+                            using (var path = new GraphicsPath())
+                            using (var b = new SolidBrush(ColorOf(s.Fill, Color.FromArgb(60, color))))
                             {
-                                if (double.IsNaN(vs[i])) continue;
-                                PointF p = pt(cat(i), val(vs[i]));
-                                g.FillEllipse(b, p.X - 3, p.Y - 3, 6, 6);
+                                float zero = val(0);
+                                PointF first = points.First(), last = points.Last();
+                                path.AddLine(horizontal ? new PointF(zero, first.Y) : new PointF(first.X, zero), first);
+                                if (curve) path.AddCurve(points.ToArray(), (float)Math.Min(1, s.LineSmoothness));
+                                else path.AddLines(points.ToArray());
+                                path.AddLine(last, horizontal ? new PointF(zero, last.Y) : new PointF(last.X, zero));
+                                path.CloseFigure();
+                                g.FillPath(b, path);
+                            }
+                        }
+                        using (var pen = new Pen(color, double.IsNaN(s.StrokeThickness) ? 2 : (float)s.StrokeThickness))
+                        {
+                            if (points.Count > 1 && pen.Width > 0)
+                            {
+                                if (curve) g.DrawCurve(pen, points.ToArray(), (float)Math.Min(1, s.LineSmoothness));
+                                else g.DrawLines(pen, points.ToArray());
+                            }
+                        }
+                        float size = (float)s.PointGeometrySize;
+                        if (s.PointGeometry != PointShape.None && size > 0)
+                        {
+                            using (var b = new SolidBrush(ColorOf(s.PointForeground, color)))
+                            {
+                                for (int i = 0; i < vs.Count; i++)
+                                {
+                                    if (double.IsNaN(vs[i])) continue;
+                                    PointF p = pt(cat(i), val(vs[i]));
+                                    g.FillEllipse(b, p.X - size / 2, p.Y - size / 2, size, size);
+                                }
                             }
                         }
                         break;
@@ -512,6 +555,13 @@ namespace LiveCharts.WinForms
                     g.DrawString(label.Item2, Font, text, at, format);
                 }
             }
+        }
+
+        /// <summary>The font of an axis' labels: its FontSize in pixels, else the chart's font.</summary>
+        private Font AxisFont(Axis axis)
+        {
+            if (double.IsNaN(axis.FontSize) || axis.FontSize <= 0) return (Font)Font.Clone();
+            return new Font(Font.FontFamily, (float)axis.FontSize, Font.Style, GraphicsUnit.Pixel);
         }
 
         /// <summary>1, 2 or 5 times a power of ten, at least raw.</summary>

@@ -67,11 +67,11 @@ namespace EvteRo.Pos_DanhMuc.KhachHangOverview
                         : 0d);
             }
 
-            // The WPF chart needs System.Windows.Media colours, so the WinForms theme colour is
+            // The chart takes brushes of its own colour, so the WinForms theme colour is
             // copied channel by channel.
             System.Drawing.Color theme = HomeTheme.PrimaryColor;
-            System.Windows.Media.Color color =
-                System.Windows.Media.Color.FromRgb(
+            System.Drawing.Color color =
+                System.Drawing.Color.FromArgb(
                     theme.R,
                     theme.G,
                     theme.B);
@@ -82,9 +82,9 @@ namespace EvteRo.Pos_DanhMuc.KhachHangOverview
                 {
                     Title = "Doanh số",
                     Values = series,
-                    Stroke = new System.Windows.Media.SolidColorBrush(color),
-                    Fill = new System.Windows.Media.SolidColorBrush(
-                        System.Windows.Media.Color.FromArgb(
+                    Stroke = new System.Drawing.SolidBrush(color),
+                    Fill = new System.Drawing.SolidBrush(
+                        System.Drawing.Color.FromArgb(
                             35,
                             color.R,
                             color.G,
@@ -92,14 +92,14 @@ namespace EvteRo.Pos_DanhMuc.KhachHangOverview
                     StrokeThickness = 2,
                     PointGeometry = DefaultGeometries.Circle,
                     PointGeometrySize = series.Count > 24 ? 0 : 7,
-                    PointForeground = new System.Windows.Media.SolidColorBrush(color),
+                    PointForeground = new System.Drawing.SolidBrush(color),
                     LineSmoothness = 0.3,
                     LabelPoint = point => point.Y.ToString("N0") + " ₫"
                 }
             };
-            System.Windows.Media.SolidColorBrush axisForeground =
-                new System.Windows.Media.SolidColorBrush(
-                    System.Windows.Media.Color.FromRgb(100, 116, 139));
+            System.Drawing.SolidBrush axisForeground =
+                new System.Drawing.SolidBrush(
+                    System.Drawing.Color.FromArgb(100, 116, 139));
             this.chart.AxisX.Clear();
             this.chart.AxisY.Clear();
             this.chart.AxisX.Add(
@@ -126,8 +126,8 @@ namespace EvteRo.Pos_DanhMuc.KhachHangOverview
                         new Separator
                         {
                             Stroke =
-                                new System.Windows.Media.SolidColorBrush(
-                                    System.Windows.Media.Color.FromRgb(
+                                new System.Drawing.SolidBrush(
+                                    System.Drawing.Color.FromArgb(
                                         226,
                                         232,
                                         240))
