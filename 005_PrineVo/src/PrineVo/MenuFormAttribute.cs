@@ -16,10 +16,10 @@ namespace PrineVo
         /// </summary>
         public MenuItemPosition Position { get; set; } = MenuItemPosition.Bottom;
 
-        public MenuFormAttribute(string menuName, string formName)
+        public MenuFormAttribute(string caption, string name)
         {
-            this.MenuName = menuName;
-            this.FormName = formName;
+            this.MenuName = caption;
+            this.FormName = name;
         }
         /// <summary>
         /// FormName stays null here, so BaseFormLoader uses the class name.
