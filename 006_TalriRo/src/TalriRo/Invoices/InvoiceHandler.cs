@@ -1,7 +1,5 @@
 using PrineVo;
 using static PrineVo.Views;
-using AppScheduler.SydaraApi;
-using FastPin;
 using Newtonsoft.Json;
 using NLog;
 using RestSharp;
