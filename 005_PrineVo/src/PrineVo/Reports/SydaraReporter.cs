@@ -477,7 +477,7 @@ namespace PrineVo.Reports
 		{
 			List<object> result = new List<object>();
 			FormGetControl getList = null;
-            if (form is PrineVo.Forms.SydaraFormBaoCao frmBC)
+            if (form is SydaraFormBaoCao frmBC)
             {
 				getList = new FormGetControl(frmBC.GetParamControl);
             }
@@ -768,7 +768,7 @@ namespace PrineVo.Reports
                 }
 
 				var menus = PrineVo.Forms.UIBuilder.AttachContextMenu(form, components, "", buttons);
-				Forms.UIForms.ShowContextMenu(btn, menus);
+				UIForms.ShowContextMenu(btn, menus);
 			}		
 		}
 		/// <summary>
@@ -835,7 +835,7 @@ namespace PrineVo.Reports
 				}
 
 				var menus = PrineVo.Forms.UIBuilder.AttachContextMenu(form, components, "", buttons);
-				Forms.UIForms.ShowContextMenu(btn, menus);
+				UIForms.ShowContextMenu(btn, menus);
 			}
 		}
 
@@ -904,7 +904,7 @@ WHERE a.MaKH= @MaKH or @MaKH = '' ", "@MaKH", SqlDbType.NVarChar, MaKH);
 			ds.Tables.Add(dtFind);
 			// OnDtFind can adjust the date table before the report is shown.
 			report?.OnDtFind?.Invoke(form, dtFind);
-			Forms.frmReport.ShowReport(form, ds, report.FormName);
+			frmReport.ShowReport(form, ds, report.FormName);
 		}
 	}
 }
