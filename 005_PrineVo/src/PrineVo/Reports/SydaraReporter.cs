@@ -19,7 +19,6 @@ using System.Windows.Forms;
 using PrineVo.Module.Reports;
 using PrineVo.ImportExport;
 using PrineVo.Module;
-using static PrineVo.Module.ButtonUtils;
 using System.ComponentModel;
 
 
