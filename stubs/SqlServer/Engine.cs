@@ -305,6 +305,11 @@ namespace SqlServerStandIn
                     using var cmd = c.CreateCommand();
                     cmd.CommandText = "PRAGMA journal_mode=WAL; CREATE TABLE IF NOT EXISTS __procs(name TEXT PRIMARY KEY COLLATE NOCASE, type TEXT, src TEXT);" +
                                       "CREATE TABLE IF NOT EXISTS __identity(tbl TEXT PRIMARY KEY COLLATE NOCASE, col TEXT);";
+                    // A new database of the program comes from its template database, which holds
+                    // DbUp's journal table (the migration reads it before its first script runs).
+                    if (isNew && !name.Equals("master", StringComparison.OrdinalIgnoreCase) && !name.Equals("tempdb", StringComparison.OrdinalIgnoreCase))
+                        cmd.CommandText += "CREATE TABLE SchemaVersions([Id] INTEGER PRIMARY KEY, [ScriptName] nvarchar(255) NOT NULL, [Applied] datetime NOT NULL);" +
+                                           "INSERT INTO __identity VALUES ('SchemaVersions', 'Id');";
                     cmd.ExecuteNonQuery();
                     d.Reload(c);
                 }
