@@ -74,5 +74,17 @@ namespace PrineVo
         public string Format { get; set; }
         public int ColSize { get; set; }
         public bool Visible { get; set; }
+        /// <summary>
+        /// The same copy from a column declared on a lookup class (Sydara.Lookup.LookupColumnAttribute).
+        /// </summary>
+        public LookupColumnItem(Sydara.Lookup.LookupColumnAttribute attr)
+        {
+            DisplayIndex = attr.Index;
+            ColName = attr.Name;
+            Title = attr.Title;
+            Format = attr.Format;
+            ColSize = attr.Size;
+            Visible = attr.Visible;
+        }
     }
 }

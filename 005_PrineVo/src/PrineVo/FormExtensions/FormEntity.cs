@@ -467,5 +467,10 @@ namespace PrineVo.FormExtensions
         public virtual void WarnIfLockedByOther(string actionText = "lưu")
         {
         }
+
+        /// <summary>
+        /// Data sent with a notice: GetNotifyData when set, otherwise GetDefaultNotifyData (as in the save).
+        /// </summary>
+        public Dictionary<string, object> NotifyData => GetNotifyData != null ? GetNotifyData() : GetDefaultNotifyData();
     }
 }

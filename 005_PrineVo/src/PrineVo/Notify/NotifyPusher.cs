@@ -1,6 +1,7 @@
 using TalriRo;
 using PrineVo;
 using PrineVo.FormExtensions;
+using PrineVo.AuditLog;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -16,7 +17,7 @@ namespace PrineVo.Notify
         /// Publishes only when notifications are enabled or in debug mode. Otherwise the call does
         /// nothing.
         /// </summary>
-        public static void Dispatch(FormChungTuEntity entity, EntityEventType topic, ActionType action)
+        public static void Dispatch(FormChungTuEntity entity, EntityEventType topic, AuditType action)
         {
             if (ThamSoHeThong.NotifyEnabled || GlobalEnv.Debug)
             {
@@ -46,7 +47,7 @@ namespace PrineVo.Notify
         public string ID2 { get; set; }
         public string CreatedUser { get; set; }
         public DateTime CreatedDate { get; set; }
-        public ActionType Action { get; set; }
+        public AuditType Action { get; set; }
         public string Title { get; set; }
         /// <summary>
         /// Serialized to JSON when the event is stored. Null stores NULL.

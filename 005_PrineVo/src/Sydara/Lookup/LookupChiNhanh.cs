@@ -32,7 +32,7 @@ namespace Sydara.Lookup
             {
                 // Only Code is written back to the editor; the other listed columns are for
                 // display only.
-                cbo.SelectedItemAction = (dr) =>
+                cbo.OnSelectedItem = (dr) =>
                 {
                     // A null row, such as the blank entry, leaves the editor text unchanged.
                     if (dr != null)

@@ -24,7 +24,7 @@ namespace Sydara.Lookup
 
                 // The row handler is wired only when the box is hosted in a grid; standalone use
                 // just shows the list.
-                cbo.SelectedItemAction = (dr) =>
+                cbo.OnSelectedItem = (dr) =>
                 {
                     var cg = cbo.CurrentGrid;
                     if (dr == null) return;
