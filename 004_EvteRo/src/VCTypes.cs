@@ -62,5 +62,15 @@ namespace EvteRo
         public static readonly string LenhLapRap = "LLP";
         public static readonly string LenhThaoDo = "LTD";
 
+        // Gia công / hợp đồng / kiểm kê: the codes their screens write into LoaiCT.
+        public static readonly string NhapGiaCong = "NGC";
+        public static readonly string XuatGiaCong = "XGC";
+        public static readonly string PhieuQuyetToan = "PQT";
+        public static readonly string PhieuQuyetToanLe = "PQTL";
+        public static readonly string PhieuHopDong = "PHD";
+        public static readonly string PhieuBaoGia = "PBG";
+        public static readonly string LenhGiaCong = "LGC";
+        public static readonly string PhieuKiemKe = "PKK";
+
     }
 }

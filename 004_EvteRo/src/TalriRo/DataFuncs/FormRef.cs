@@ -416,5 +416,15 @@ namespace TalriRo.DataFuncs
             pageGrid.Controls.Add(grid);
             TCMain.Controls.Add(pageGrid);
         }
+
+        /// <summary>
+        /// Opens the RefInfo registered under key by Refs.Add; an unknown key gets the default
+        /// link set, as a null RefInfo does.
+        /// </summary>
+        public void Start(IGridData g, string key)
+        {
+            Refs.Registered.TryGetValue(key ?? "", out RefInfo refInfo);
+            Start(g, refInfo);
+        }
     }
 }

@@ -131,5 +131,21 @@ namespace TalriRo.DataFuncs
         }
 
         private static readonly NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
+
+        /// <summary>
+        /// Ref infos registered by key with Add; FormRef.Start(g, key) opens the one of that key.
+        /// </summary>
+        public static readonly System.Collections.Generic.Dictionary<string, RefInfo> Registered = new System.Collections.Generic.Dictionary<string, RefInfo>();
+
+        /// <summary>
+        /// Registers a new RefInfo under key (a later Add of the same key replaces it) and returns
+        /// it, to be filled with WithOnTitle / WithRefs.
+        /// </summary>
+        public static RefInfo Add(string key)
+        {
+            RefInfo info = new RefInfo { Key = key };
+            Registered[key] = info;
+            return info;
+        }
     }
 }
