@@ -283,10 +283,10 @@ namespace EvteRo
             .WithSystemParam(true, true)
             .WithSubTotalCols("SoLuong", "TienCK", "TienCK2", "CKHoaDon", "TienThue", "ThanhTien")
             .ComboMaKH("MaKH", "Khách hàng", "")
-            .WithOnExport(g =>
+            .WithGridExport(g =>
             {
                 // An empty grid yields null instead of a table, so nothing is exported.
-                if (g.IsEmpty) return null;
+                if (g.Table.IsEmpty()) return null;
                 // The export works on a copy, so blanking invoice numbers and dates below never
                 // changes the rows shown in the grid.
                 DataTable dt = g.Table.Copy();
@@ -363,18 +363,18 @@ namespace EvteRo
             AddReport("lblS226_BCDoanhThuNhomTheoNam", "S10F_BCDoanhThuNhomTheoNam").WithStore("S10S_BCDoanhThuNhomTheoNam")
                 .WithSystemParam(false, false, false)
                 .WithSubTotalCols("TienHang", "TienThue", "TienCK", "TongTien")
-                .AddParam("TuNam", System.Data.SqlDbType.Int, ((getControl) => ((AdaDateTimePicker)getControl("TuNgay")).Value.Year))
-                .AddParam("DenNam", System.Data.SqlDbType.Int, ((getControl) => ((AdaDateTimePicker)getControl("DenNgay")).Value.Year));
+                .AddParam("TuNam", System.Data.SqlDbType.Int, (r => r.getTuNgay().Year))
+                .AddParam("DenNam", System.Data.SqlDbType.Int, (r => r.getDenNgay().Year));
 
             // Month and year are taken separately from each picker. For example, 15/03/2023 passes
             // TuThang 3 and TuNam 2023, and the days are ignored.
             AddReport("lblS225_BCDoanhThuNhomTheoThang", "S10F_BCDoanhThuNhomTheoThang").WithStore("S10S_BCDoanhThuNhomTheoThang")
                 .WithSystemParam(false, false, false)
                 .WithSubTotalCols("TienHang", "TienThue", "TienCK", "TongTien")
-                .AddParam("TuThang", System.Data.SqlDbType.Int, ((getControl) => ((AdaDateTimePicker)getControl("TuNgay")).Value.Month))
-                .AddParam("TuNam", System.Data.SqlDbType.Int, ((getControl) => ((AdaDateTimePicker)getControl("TuNgay")).Value.Year))
-                .AddParam("DenThang", System.Data.SqlDbType.Int, ((getControl) => ((AdaDateTimePicker)getControl("DenNgay")).Value.Month))
-                .AddParam("DenNam", System.Data.SqlDbType.Int, ((getControl) => ((AdaDateTimePicker)getControl("DenNgay")).Value.Year));
+                .AddParam("TuThang", System.Data.SqlDbType.Int, (r => r.getTuNgay().Month))
+                .AddParam("TuNam", System.Data.SqlDbType.Int, (r => r.getTuNgay().Year))
+                .AddParam("DenThang", System.Data.SqlDbType.Int, (r => r.getDenNgay().Month))
+                .AddParam("DenNam", System.Data.SqlDbType.Int, (r => r.getDenNgay().Year));
         }
 
         static void BaoCaoMuaHang()

@@ -30,6 +30,16 @@ namespace EvteRo.Pos_BaoCao
             dTuNgay = f.dtpTuNgay.Value;
             dDenNgay = f.dtpDenNgay.Value;
         }
+        /// <summary>
+        /// Same as above with the date range given directly.
+        /// </summary>
+        public S10F_BC_CongNoPhaiTraChiTiet(string strMaKH_, DateTime tuNgay, DateTime denNgay)
+        {
+            InitializeComponent();
+            strMaKH = strMaKH_;
+            dTuNgay = tuNgay;
+            dDenNgay = denNgay;
+        }
 
         protected override void BuildFilterDefinition(PrineVo.Reports.ReportDef report)
         {

@@ -102,7 +102,7 @@ ORDER BY a.NgayLap DESC, a.ID1 DESC";
                 {
                     new WidgetColumnConfig { DataPropertyName = "ID1", Visible = false },
                     new WidgetColumnConfig("ID2", "Mã đơn", width: 120),
-                    new WidgetColumnConfig("TenNCC", "Nhà cung cấp", width: 140, isPrimary: true),
+                    new WidgetColumnConfig("TenNCC", "Nhà cung cấp", width: 140, fill: true),
                     new WidgetColumnConfig("NgayLap", "Ngày", width: 75, format: "dd/MM"),
                     new WidgetColumnConfig("TongTien", "Tổng tiền", width: 105, format: "N0", align: DataGridViewContentAlignment.MiddleRight) { CanView = WidgetAccess.AdminOnly() }
                 },

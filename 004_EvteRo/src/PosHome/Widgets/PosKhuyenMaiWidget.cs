@@ -70,7 +70,7 @@ ORDER BY NgayKetThuc ASC, ID1 DESC";
                 {
                     new WidgetColumnConfig { DataPropertyName = "ID1", Visible = false },
                     new WidgetColumnConfig("ID2", "Mã KM", width: 120),
-                    new WidgetColumnConfig("TenKM_V", "Tên chương trình", width: 150, isPrimary: true),
+                    new WidgetColumnConfig("TenKM_V", "Tên chương trình", width: 150, fill: true),
                     new WidgetColumnConfig("ApDungKM", "Áp dụng", width: 95),
                     new WidgetColumnConfig("NgayKetThuc", "Hạn chót", width: 80, format: "dd/MM/yyyy"),
                     new WidgetColumnConfig("ConLai", "Thời hạn", 90, false, null, DataGridViewContentAlignment.MiddleCenter, Color.FromArgb(16, 185, 129))

@@ -768,6 +768,14 @@ namespace PrineVo.Reports
             if (QuickEdit == null) QuickEdit = new QuickEditDef();
             return QuickEdit;
         }
+
+        /// <summary>
+        /// New with a title; an empty title keeps the title looked up by ReportKey.
+        /// </summary>
+        public static ReportDef New(string reportName, string title)
+        {
+            return New(reportName).WithTitle(title);
+        }
     }
 
     public class SummaryBlockDef
