@@ -22,40 +22,14 @@ namespace EvteRo.Pos_BaoCao
             this.cboMaKho = new PrineVo.SydaraComboBox();
             this.cboLotDate = new PrineVo.SydaraComboBox();
             this.btnViewDetail = new MetroFramework.Controls.MetroLink();
-            this.pnlToolbar.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();
             this.pnlFilter.SuspendLayout();
             this.SuspendLayout();
-            // 
-            // btnF9
-            // 
-            this.btnF9.Location = new System.Drawing.Point(1051, 8);
-            this.btnF9.Click += new System.EventHandler(this.btnF9_Click);
-            // 
-            // btnF8
-            // 
-            this.btnF8.Location = new System.Drawing.Point(933, 8);
-            this.btnF8.Click += new System.EventHandler(this.btnF8_Click);
-            // 
-            // btnMoRong
-            // 
-            this.btnMoRong.Location = new System.Drawing.Point(345, 7);
-            this.btnMoRong.Size = new System.Drawing.Size(223, 35);
-            this.btnMoRong.Text = "Tính giá trị lotdate cho HD bán lẻ";
-            this.btnMoRong.Click += new System.EventHandler(this.btnMoRong_Click);
             // 
             // g
             // 
             this.g.Rows.DefaultSize = 20;
             this.g.DoubleClick += new System.EventHandler(this.g_DoubleClick);
-            // 
-            // dtpDenNgay
-            // 
-            this.dtpDenNgay.aaSeSelectionRange = new System.Windows.Forms.SelectionRange(new System.DateTime(2015, 7, 19, 0, 0, 0, 0), new System.DateTime(2015, 7, 19, 0, 0, 0, 0));
-            // 
-            // dtpTuNgay
-            // 
-            this.dtpTuNgay.aaSeSelectionRange = new System.Windows.Forms.SelectionRange(new System.DateTime(2015, 7, 19, 0, 0, 0, 0), new System.DateTime(2015, 7, 19, 0, 0, 0, 0));
             // 
             // pnlFilter
             // 
@@ -63,10 +37,6 @@ namespace EvteRo.Pos_BaoCao
             this.pnlFilter.Controls.Add(this.cboLotDate);
             this.pnlFilter.Controls.Add(this.cboMaKho);
             this.pnlFilter.Location = new System.Drawing.Point(0, 100);
-            // 
-            // btnF6
-            // 
-            this.btnF6.Click += new System.EventHandler(this.btnF6_Click);
             // 
             // txtTimKiem
             // 
@@ -79,10 +49,6 @@ namespace EvteRo.Pos_BaoCao
             this.txtTimKiem.CustomButton.Theme = MetroFramework.MetroThemeStyle.Light;
             this.txtTimKiem.CustomButton.UseSelectable = true;
             this.txtTimKiem.Lines = new string[0];
-            // 
-            // btnPreview
-            // 
-            this.btnPreview.Location = new System.Drawing.Point(812, 8);
             // 
             // cboMaHang
             // 
@@ -118,9 +84,7 @@ namespace EvteRo.Pos_BaoCao
             this.cboLotDate.aaLabel = "Số Lot";
             this.cboLotDate.aaLabelWidth = 100;
             this.cboLotDate.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            this.cboLotDate.ColumnHeaders = "Mã|Tên|Dày|Rộng|Dài";
-            this.cboLotDate.ColumnNames = "IdLot|SoLot|DoDay|DoRong|DoDai";
-            this.cboLotDate.ColumnWidths = "200|200|140|140|140";
+            this.cboLotDate.WithColumns("IdLot|SoLot|DoDay|DoRong|DoDai", "Mã|Tên|Dày|Rộng|Dài", "200|200|140|140|140");
             this.cboLotDate.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
             this.cboLotDate.Label = "Số Lot";
             this.cboLotDate.Location = new System.Drawing.Point(54, 17);
@@ -158,18 +122,9 @@ namespace EvteRo.Pos_BaoCao
             this.Name = "S10F_BC_TonKho_HD";
             this.Text = "S10F_BC_TonKho";
             this.Load += new System.EventHandler(this.S10F_BC_TonKho_Load);
-            this.Controls.SetChildIndex(this.btnPreview, 0);
-            this.Controls.SetChildIndex(this.btnF9, 0);
             this.Controls.SetChildIndex(this.g, 0);
-            this.Controls.SetChildIndex(this.btnF8, 0);
-            this.Controls.SetChildIndex(this.btnESC, 0);
-            this.Controls.SetChildIndex(this.pnlToolbar, 0);
             this.Controls.SetChildIndex(this.pnlFilter, 0);
-            this.Controls.SetChildIndex(this.btnMoRong, 0);
-            this.Controls.SetChildIndex(this.lblHeaderLine, 0);
             this.Controls.SetChildIndex(this.btnViewDetail, 0);
-            this.pnlToolbar.ResumeLayout(false);
-            this.pnlToolbar.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.g)).EndInit();
             this.pnlFilter.ResumeLayout(false);
             this.ResumeLayout(false);

@@ -21,7 +21,7 @@ namespace EvteRo.Pos_BaoCao
             g.WithSubTotalCols(new string[] { "SLDK", "TienDK", "SoLuongCW", "TongThanhTien", "ChiPhiVC", "ChiPhi" });
             LoadData();
             // Shown only when retail management is enabled.
-            btnMoRong.Visible = PosThietLap.QuanLyBanLe;
+            BtnMoRongVisible = PosThietLap.QuanLyBanLe;
         }
         private void btnF8_Click(object sender, EventArgs e)
         {
@@ -32,7 +32,7 @@ namespace EvteRo.Pos_BaoCao
             DoExport();
         }
 
-        private void btnF9_Click(object sender, EventArgs e)
+        protected override void btnF9_Click(object sender, EventArgs e)
         {
             DoExport(true);
         }
@@ -57,7 +57,7 @@ namespace EvteRo.Pos_BaoCao
             else xcel.Save();
         }
 
-        private void btnF6_Click(object sender, EventArgs e)
+        protected override void btnF6_Click(object sender, EventArgs e)
         {
             // Painting stays off while the new table is bound and formatted, so the grid repaints
             // once.
