@@ -22,12 +22,12 @@ namespace PrineVo
         public string Label { get; set; }
         public List<MenuActionItem> Actions { get; set; } = new List<MenuActionItem>();
         public MenuActionItem() { }
-        public MenuActionItem(string name, string text, IconChar icon, Action<object> action)
+        public MenuActionItem(string key, string caption, IconChar icon, Action<object> click)
         {
-            Name = name;
-            Text = text;
+            Name = key;
+            Text = caption;
             Icon = icon;
-            OnClick = action;
+            OnClick = click;
         }
         /// <summary>
         /// Takes only the name from the MenuForm attribute; without the attribute Name stays null.

@@ -1,4 +1,3 @@
-using TalriRo.Logging;
 using TalriRo.Modules;
 using System.Windows.Forms;
 

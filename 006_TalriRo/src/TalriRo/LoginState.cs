@@ -1,4 +1,3 @@
-using Sydara.UI;
 using System;
 using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using PrineVo.Config;
 using System;
 using System.Windows.Forms; 
 
