@@ -395,5 +395,17 @@ namespace PrineVo
         {
             return false;
         }
+
+        #region aaSaveFormatGrids
+        /// <summary>
+        /// Lets a form save its grids' layouts under names of its own (e.g. one per view mode)
+        /// when OnSaveFormatGrids is called.
+        /// </summary>
+        public event EventHandler aaSaveFormatGrids;
+        protected virtual void OnSaveFormatGrids()
+        {
+            aaSaveFormatGrids?.Invoke(this, EventArgs.Empty);
+        }
+        #endregion
     }
 }

@@ -20,6 +20,14 @@ namespace CyreLia
         }
 
         /// <summary>
+        /// Opens with the given user's login already filled in.
+        /// </summary>
+        public FrmUserMatKhau(string userId) : this()
+        {
+            this.txtUserId.Text = userId;
+        }
+
+        /// <summary>
         /// Every failed check adds its own line to str, so one warning lists all problems; nothing
         /// is written unless str stays empty.
         /// </summary>
@@ -300,7 +308,6 @@ namespace CyreLia
         private MetroFramework.Controls.MetroLink btnF4;
         private MetroFramework.Controls.MetroLink btnESC;
         private MetroFramework.Controls.MetroLabel lblRestore;
-        private TalriRo.User.UserService userService = new TalriRo.User.UserService();
         private MetroFramework.Controls.MetroTextBox txtUserId;
         private MetroFramework.Controls.MetroLabel metroLabel2;
         private MetroFramework.Controls.MetroTextBox txtNewPassword;

@@ -306,7 +306,7 @@ where a.GroupID = @GroupID and a.FormName = @GridViewName";
             else
             {
                 frmUser frm = new frmUser("", CoreCols.GetInt("GroupID", gUser));
-                frm.aaLoadUser += new frmUser.aaLoadUserEventHandler(onLoadUser);
+                frm.AfterUpdateUser += new frmUser.AfterUpdateUserEventHandler(onLoadUser);
                 frm.Owner = this;
                 frm.Show();
             }

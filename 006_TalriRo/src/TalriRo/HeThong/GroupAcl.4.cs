@@ -1218,7 +1218,7 @@ WHERE g.ColName=@Grid",
         private void btnResetPwd_Click(object sender, EventArgs e)
         {
             var userId = CoreCols.GetString("UserID", gUser);
-            MainUI.LoadDialog(sender, () => new CyreLia.FrmDoiMatKhau(userId));
+            MainUI.LoadDialog(sender, () => new CyreLia.FrmUserMatKhau(userId));
         }
 
         private void gForm_MouseLeave(object sender, EventArgs e)
