@@ -932,13 +932,5 @@ namespace PrineVo {
             }
             return this;
         }
-
-        /// <summary>
-        /// Form with named hooks: reload runs on the editor each time editing of the column starts,
-        /// updateBeforeLoad runs on the editor before the setup action; either may be null.
-        /// </summary>
-        public FlatGridComboEditor RegisterComboGrid(string colName, Action<FlatGridComboEditor> action,
-                                                     Action<FlatGridComboEditor> reload, Action<FlatGridComboEditor> updateBeforeLoad)
-            => RegisterComboGrid(colName, ed => { updateBeforeLoad?.Invoke(ed); action?.Invoke(ed); }, reload);
     }
 }

@@ -67,7 +67,7 @@ namespace TalriRo.AutoUpdate
 
             try
             {
-                string url = PrineVo.GlobalEnv.Api.BaseDownloadUrl + "/excel/" + excelFile;
+                string url = PrineVo.CurrentUser.Api.BaseDownloadUrl + "/excel/" + excelFile;
                 Utils.File.CreateDirectory(dirFiles);
 
                 Download(url, zipFile);

@@ -44,9 +44,7 @@ namespace PrineVo.Forms
             // The MaMau combo and the reference grid on the right use the same colour table, so
             // both show the same choices.
             g.RegisterComboGrid("MaMau",
-                cbo => cbo.WithFetchTable(() => LoadCboMau()),
-                reload: null,
-                updateBeforeLoad: null);
+                cbo => cbo.WithFetchTable(() => LoadCboMau()));
             gColor.DataSource = LoadCboMau();
             gColor.Options.WithCols(new List<ColView>
             {

@@ -37,18 +37,18 @@ namespace TalriRo.Modules
                 {
                     Invoke(new MethodInvoker(() =>
                     {
-                        webHomeBrowser.Navigate(GlobalEnv.Video.TutorialLink);
+                        webHomeBrowser.Navigate(CurrentUser.Info.TutorialLink);
                     }));
                 }
                 else
                 {
-                    webHomeBrowser.Navigate(GlobalEnv.Video.TutorialLink);
+                    webHomeBrowser.Navigate(CurrentUser.Info.TutorialLink);
                 }
             });
         }
         void LoadBottomLinks()
         {
-            AddBottomLink("Xem video hướng dẫn", GlobalEnv.Video.TutorialLink);
+            AddBottomLink("Xem video hướng dẫn", CurrentUser.Info.TutorialLink);
             // Facebook is opened through an external app rather than in the embedded browser, so
             // it passes an action and an empty url.
             AddBottomLink("Facebook", "", () => MainUtil.OpenApp(CurrentUser.Info.Facebook));
