@@ -399,12 +399,13 @@ namespace PrineVo
         #region aaSaveFormatGrids
         /// <summary>
         /// Lets a form save its grids' layouts under names of its own (e.g. one per view mode)
-        /// when OnSaveFormatGrids is called.
+        /// when it closes.
         /// </summary>
         public event EventHandler aaSaveFormatGrids;
-        protected virtual void OnSaveFormatGrids()
+        protected override void OnFormClosed(FormClosedEventArgs e)
         {
             aaSaveFormatGrids?.Invoke(this, EventArgs.Empty);
+            base.OnFormClosed(e);
         }
         #endregion
     }
