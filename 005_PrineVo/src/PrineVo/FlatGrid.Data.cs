@@ -693,5 +693,7 @@ namespace PrineVo
             if (loadingLabel != null) loadingLabel.Visible = false;
             Cursor = Cursors.Default;
         }
+
+        public void WithSubTotals(IEnumerable<string> cols) => WithSubTotalCols(cols?.ToArray());
     }
 }

@@ -358,12 +358,12 @@ namespace TalriRo
             OpenForm(f);
         }
 
-        public static void Show(Form form, bool multiple = false)
+        public static void Show(Form form, bool isTranferFormOwner = false)
         {
             Form exists = null;
             string text = form.Text;
             //neu cho mo nhieu form tinh nang thi khong kiem tra form dang mo
-            if (!multiple)
+            if (!isTranferFormOwner)
             {
                 // The first open form whose Text matches, via CoreCols.Is, is reused. The passed
                 // form is then neither processed nor shown.
@@ -726,5 +726,7 @@ namespace TalriRo
                 this.AutoScaleMode = AutoScaleMode.None;
             }
         }
+
+        public static void Dispatch(ShowBoxEventArgs e) => MainHandler.Instance.ShowBox(e);
     }
 }

@@ -153,7 +153,7 @@ namespace FontAwesome.Sharp
         /// Tắt loading và trả lại trạng thái button.
         /// restoreEnabled = false nếu bạn muốn giữ disable (vd: sắp thoát form).
         /// </summary>
-        public void HideLoading(bool restoreEnabled = true)
+        public void HideLoading(bool restoreEnabled = true, bool restoreText = true)
         {
             if (!_isLoading) return;
 
@@ -171,7 +171,7 @@ namespace FontAwesome.Sharp
                 {
                     // Invoke waits for the UI thread, so the button is restored before HideLoading
                     // returns to the worker.
-                    Invoke(new Action(() => HideLoading(restoreEnabled)));
+                    Invoke(new Action(() => HideLoading(restoreEnabled, restoreText)));
                 }
                 return;
             }
@@ -185,7 +185,7 @@ namespace FontAwesome.Sharp
 
             IconChar = _loadingOrigIcon;
             Rotation = _loadingOrigRotation;
-            Text = _loadingOrigText;
+            if (restoreText) Text = _loadingOrigText;
 
             // With false, the button stays disabled after loading ends.
             if (restoreEnabled)

@@ -1047,8 +1047,11 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName";
 		/// onEmpty receives that template's code.
 		/// </summary>
 		public static void DoExportVoucher(this Form form, System.ComponentModel.IContainer components, AdaGrid g, Button btn, DataTable dtMaster, string fileName="",Action<string> onEmpty=null)
+			=> DoExportVoucher(form, components, g.Table, (f, t) => ExportUtils.PrepareTemplate(g, f, t), btn, dtMaster, fileName, onEmpty);
+		public static void DoExportVoucher(this Form form, System.ComponentModel.IContainer components, FlatGrid g, Button btn, DataTable dtMaster, string fileName="",Action<string> onEmpty=null)
+			=> DoExportVoucher(form, components, g.Table, (f, t) => ExportUtils.PrepareTemplate(g, f, t), btn, dtMaster, fileName, onEmpty);
+		private static void DoExportVoucher(Form form, System.ComponentModel.IContainer components, DataTable dtItem, Func<string, string, string> prepareTemplate, Button btn, DataTable dtMaster, string fileName, Action<string> onEmpty)
 		{
-			DataTable dtItem = g.Table;
 			DataTable dtkhachhang = new DataTable();
 			string newFileName = fileName;
 			if (string.IsNullOrEmpty(newFileName))
@@ -1063,7 +1066,7 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName";
 					onEmpty?.Invoke(newFileName);
 					return;
 				}
-				string fileNameNew = ExportUtils.PrepareTemplate(g, newFileName, form.Text);
+				string fileNameNew = prepareTemplate(newFileName, form.Text);
 				XlsxExporter exp = new XlsxExporter(fileNameNew, 1);
 				exp.Export(new ExportRequest(){HasNgayThangNam=true});
 				if (dtMaster != null)
@@ -1098,7 +1101,7 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName";
 							onEmpty.Invoke(entry.Code);
 							return;
 						}
-						string fileNameNew = ExportUtils.PrepareTemplate(g, entry.Code,entry.Name);
+						string fileNameNew = prepareTemplate(entry.Code,entry.Name);
 						XlsxExporter exp = new XlsxExporter(fileNameNew, 1);
 						exp.Export(new ExportRequest(){HasNgayThangNam=true});
 						if (dtMaster != null)
