@@ -25,7 +25,7 @@ namespace PrineVo
             }
         }
 
-        public ReportDef Report
+        public virtual ReportDef Report
         {
             get
             {

@@ -39,7 +39,7 @@ namespace PrineVo
         /// <summary>
         /// Tên của menu để xuất hiện ở left command bar
         /// </summary>
-        public string FormName { get; }
+        public virtual string FormName { get; }
 
         public abstract Form CreateForm();
 

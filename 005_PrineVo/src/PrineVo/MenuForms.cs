@@ -257,6 +257,71 @@ namespace PrineVo
     }
 
     /// <summary>
+    /// Lets a list form, which runs a BangKeLoader, run a BangKeAdapter: report, form name,
+    /// buttons and actions all come from the adapter.
+    /// </summary>
+    public class BangKeAdapterLoader : BangKeLoader
+    {
+        readonly BangKeAdapter adapter;
+        ReportDef report;
+
+        public BangKeAdapterLoader(BangKeAdapter adapter)
+        {
+            this.adapter = adapter;
+        }
+
+        public override string FormName => adapter.FormName;
+
+        /// <summary>
+        /// Read from the adapter once, since an adapter may build a new ReportDef on each read. As
+        /// with BangKeLoader, a report without a form name takes the adapter's.
+        /// </summary>
+        public override ReportDef Report
+        {
+            get
+            {
+                if (report == null)
+                {
+                    report = adapter.ReportDef;
+                    if (report != null && string.IsNullOrEmpty(report.FormName))
+                    {
+                        report.WithForm(FormName);
+                    }
+                }
+                return report;
+            }
+        }
+
+        protected override void ReportDef(ReportDef report) { }
+
+        protected override Form OnNewForm(ActionArgs ctx) => null;
+
+        protected override Form OnEditForm(ActionArgs ctx) => null;
+
+        protected override Form OnCopyForm(ActionArgs ctx) => null;
+
+        public override void OnNew(ActionArgs ctx) => adapter.OnNew(ctx);
+
+        public override void OnEdit(ActionArgs ctx) => adapter.OnEdit(ctx);
+
+        public override void OnCopy(ActionArgs ctx) => adapter.OnCopy(ctx);
+
+        public override void OnDelete(ActionArgs ctx) => adapter.OnDelete(ctx);
+
+        public override void OnGridOptions(AdaGrid g) => adapter.OnGridOptions(g);
+
+        public override void OnExport(ActionArgs ctx) => adapter.OnExport(ctx);
+
+        public override void WithEvents()
+        {
+            foreach (var item in adapter.Events)
+            {
+                events[item.Key] = item.Value;
+            }
+        }
+    }
+
+    /// <summary>
     /// Registries keyed by name: StoreMenu maps a menu to a form name, StoreAdapter maps a menu to
     /// an adapter type, and Store holds options registered through Of.
     /// </summary>
@@ -390,11 +455,11 @@ namespace PrineVo
             // name; the adapter type needs a public parameterless constructor.
             if (adapterType != null)
             {
-                formBangKe.LoadConfig((BangKeAdapter)Activator.CreateInstance(adapterType));
+                formBangKe.LoadConfig(new BangKeAdapterLoader((BangKeAdapter)Activator.CreateInstance(adapterType)));
             }
             else if (Store.ContainsKey(name))
             {
-                formBangKe.LoadConfig(new BangKeOptionAdapter(menu, Store[name]));
+                formBangKe.LoadConfig(new BangKeAdapterLoader(new BangKeOptionAdapter(menu, Store[name])));
             }
             return formBangKe;
         }

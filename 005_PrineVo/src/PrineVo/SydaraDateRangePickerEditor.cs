@@ -824,6 +824,16 @@ namespace PrineVo
         {
             get { return TalriRo.DateUtils.SqlValue(Editor.Start); }
         }
+
+        /// <summary>
+        /// False hides this end of the range (the editor has no call to show it again, so true
+        /// leaves it as it is).
+        /// </summary>
+        public bool Visible
+        {
+            get { return Editor.Visible; }
+            set { if (!value) Editor.HideStart(); }
+        }
     }
 
     public class SydaraDateRangeEditorEndValue
@@ -853,6 +863,16 @@ namespace PrineVo
         public string SqlValue
         {
             get { return TalriRo.DateUtils.SqlValue(Editor.End); }
+        }
+
+        /// <summary>
+        /// False hides this end of the range (the editor has no call to show it again, so true
+        /// leaves it as it is).
+        /// </summary>
+        public bool Visible
+        {
+            get { return Editor.Visible; }
+            set { if (!value) Editor.HideEnd(); }
         }
     }
 }

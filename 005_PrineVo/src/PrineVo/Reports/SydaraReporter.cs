@@ -414,7 +414,7 @@ namespace PrineVo.Reports
 		/// Loads the report into the grid and always restores drawing and logs the elapsed time,
 		/// even if loading fails.
 		/// </summary>
-		public static void LoadData(this ReportDef report, Form form, AdaGrid g, AdaDateTimePicker dtpTuNgay, AdaDateTimePicker dtpDenNgay)
+		public static void LoadData(this ReportDef report, Form form, AdaGrid g, SydaraDateRangeEditorStartValue dtpTuNgay, SydaraDateRangeEditorEndValue dtpDenNgay)
 		{
 			if (report == null) return;
 
@@ -472,13 +472,13 @@ namespace PrineVo.Reports
 		/// <summary>
 		/// Builds a flat list of name, type and value triples for the database call.
 		/// </summary>
-		public static List<object> GetParams(this ReportDef report, Form form, AdaDateTimePicker dtpTuNgay, AdaDateTimePicker dtpDenNgay)
+		public static List<object> GetParams(this ReportDef report, Form form, SydaraDateRangeEditorStartValue dtpTuNgay, SydaraDateRangeEditorEndValue dtpDenNgay)
 		{
 			List<object> result = new List<object>();
 			FormGetControl getList = null;
             if (form is SydaraFormBaoCao frmBC)
             {
-				getList = new FormGetControl(frmBC.GetParamControl);
+				getList = new FormGetControl(frmBC.GetFilterControl);
             }
 			foreach (var item in report.Parameters)
 			{
@@ -523,7 +523,7 @@ namespace PrineVo.Reports
                         if (item is ReportParam ctr3 && ctr3.GetControl != null) {
 							result.Add(BuildParamName(item.Name));
 							result.Add(item.DbType);
-							result.Add(ctr3.GetControl(getList));
+							result.Add(ctr3.GetControl(report));
 							continue;
 						}
 					}
@@ -555,7 +555,7 @@ namespace PrineVo.Reports
 		/// List forms with paging first get a total count, then fetch a single page; otherwise the
 		/// whole result is fetched in one call.
 		/// </summary>
-		public static object FetchData(this ReportDef report, Form form, AdaDateTimePicker dtpTuNgay, AdaDateTimePicker dtpDenNgay) {
+		public static object FetchData(this ReportDef report, Form form, SydaraDateRangeEditorStartValue dtpTuNgay, SydaraDateRangeEditorEndValue dtpDenNgay) {
 			var result = report.GetParams(form, dtpTuNgay, dtpDenNgay);
             if(form is SydaraFormBangKe frm) {
 				var page = frm.Page;
@@ -697,7 +697,7 @@ namespace PrineVo.Reports
 		/// <param name="dtpTuNgay">DateTime</param>
 		/// <param name="dtpDenNgay">DateTime</param>
 		/// <param name="dtMaster">DataTable chứa thông tin chung: KHCode, KHName, ..</param>
-		public static void DoExport(string formName, Form form, IContainer components, AdaDateTimePicker dtpTuNgay, AdaDateTimePicker dtpDenNgay, Button btn, AdaGrid g, System.Data.DataTable dtMaster = null)
+		public static void DoExport(string formName, Form form, IContainer components, SydaraDateRangeEditorStartValue dtpTuNgay, SydaraDateRangeEditorEndValue dtpDenNgay, Button btn, AdaGrid g, System.Data.DataTable dtMaster = null)
 		{
 			// Without pickers the export covers the last month up to tomorrow.
 			DateTime TuNgay = DateTime.Now.AddMonths(-1);
