@@ -188,7 +188,7 @@ namespace PrineVo
             // catalog form in the given mode.
             cbo.TruyVanDMClick += (s, e) =>
             {
-                MainUtil.Load(cbo.FindForm(), () => new SydaraDMChung(ModeDMChung), false);
+                MainUtil.Load(cbo.FindForm(), () => new SydaraDMChung(DMChung.Group(ModeDMChung)), false);
             };
         }
     }

@@ -129,7 +129,7 @@ namespace PrineVo.Controls
             }
 
             //Load in database
-            cols = GridDefDb.GetComboGrid(cbo.GridName);
+            cols = GridDefDb.GetComboGrid(cbo.GridName)?.Select(c => new ComboColView { DisplayIndex = c.DisplayIndex, ColName = c.ColName, Title = c.Title, Format = c.Format, ColSize = c.ColSize, Visible = c.Visible }).ToList();
 
             if (cols == null || cols.Count <= 0)
             {

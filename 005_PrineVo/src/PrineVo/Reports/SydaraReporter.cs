@@ -406,6 +406,21 @@ namespace PrineVo.Reports
             return Name.StartsWith("@") ? Name : $"@{Name}";
         }
 
+		/// <summary>
+		/// The custom reports of a module (report headers in sys_Param shown as a list), report
+		/// code to title; a code listed twice keeps its last title.
+		/// </summary>
+		public static IDictionary<string, string> GetButtonItems(SydaraModType module)
+		{
+			var items = new Dictionary<string, string>();
+			foreach (var item in Db.Query<CodeNameItem>(@"select distinct Code=ParamName,Name=ParamTitle from sys_Param 
+where ParamType=1 and ShowMode<>1 and ModuleName=@ModuleName", "@ModuleName", SqlDbType.NVarChar, module.ToString()))
+			{
+				items[item.Code] = item.Name;
+			}
+			return items;
+		}
+
 		public static void LoadData(ReportDef report, SydaraFormBaoCao form, AdaGrid g)
 		{
 			report.LoadData(form, g, form.dtpTuNgay, form.dtpDenNgay);

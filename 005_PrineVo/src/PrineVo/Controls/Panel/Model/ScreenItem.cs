@@ -349,7 +349,7 @@ namespace PrineVo.Controls.Panel.Model
                         {
                             Name = item.Key,
                             Text = item.Value,
-                            OnClick = (s) => MainUtil.Load(item.Key, () => new Views.SydaraFormBaoCao("") { ReportName = item.Key, Text = (s as System.Windows.Forms.Button)?.Text ?? s.ToString() }, false)
+                            OnClick = (s) => MainUtil.Load(item.Key, () => new SydaraFormBaoCao(item.Key) { Text = (s as System.Windows.Forms.Button)?.Text ?? s.ToString() }, false)
                         });
                     }
                 }
