@@ -490,6 +490,7 @@ namespace PrineVo
             col.DisplayIndex = displayIndex;
             return this;
         }
+        public ColBuilder Show() => Show(true);
     }
     #region Group Grid
     [Serializable]

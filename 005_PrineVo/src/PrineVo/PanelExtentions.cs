@@ -107,5 +107,11 @@ namespace PrineVo
             IsCollapsed = !IsCollapsed;
             return IsCollapsed;
         }
+
+        /// <summary>
+        /// One button per action in the panel; a click runs the action with the list form and grid.
+        /// </summary>
+        public static void SliderRegisterEvents(this Control panel, SydaraFormBangKe fbk, AdaGrid g, params ButtonEvent[] actions)
+            => Forms.UIBuilder.LoadToolbarButtons(panel, actions, () => ActionArgs.Form(fbk).g(g).Build());
     }
 }

@@ -10,6 +10,7 @@ using Transitions;
 
 namespace PrineVo.Controls.Panel
 {
+  using ActionItem = PrineVo.Controls.Panel.Model.ActionItem;
   [Designer(typeof(System.Windows.Forms.Design.ParentControlDesigner))]
   public partial class SydaraSidebar : MetroUserControl
   {
@@ -207,7 +208,7 @@ namespace PrineVo.Controls.Panel
           {
             // Text is fetched again through I18n rather than cached, so a language change shows up
             // on the next expand.
-            elem.Text = GlobalEnv.I18n.GetTileText(item.Name, item.Text);
+            elem.Text = I18n.GetTileText(item.Name, item.Text);
             elem.Width = writeWidth;
           }
         }
@@ -295,7 +296,7 @@ namespace PrineVo.Controls.Panel
       btn.Size = new Size(width, height);
 
       btn.Name = item.Name;
-      var text = GlobalEnv.I18n.GetTileText(item.Name, item.Text);
+      var text = I18n.GetTileText(item.Name, item.Text);
       btn.Text = text;
       btn.Tag = item;
       if (item.Image != null)
