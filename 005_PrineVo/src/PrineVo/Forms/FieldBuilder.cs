@@ -114,6 +114,7 @@ namespace PrineVo.Forms
 			return field.Setting;
 		}
 
+		public Control BuildControl(FieldRenderContext context, FieldItem field) => BuildControl(context, field, field.Property);
 	}
 
 	public class FormExtraField

@@ -177,6 +177,15 @@ namespace PrineVo.Forms
             }
             return accessor[this.Column];
         }
+
+        /// <summary>The declaring property, for the older FormItem renderer.</summary>
+        [field: NonSerialized]
+        public PropertyInfo Property { get; set; }
+
+        /// <summary>The field's panel under the older FormItem renderer's name: the Category.</summary>
+        public FieldGroup Group { get => Category; set => Category = value; }
+
+        public static FieldItem FromProperty(PropertyInfo property, FieldAttribute attribute) => new FieldItem(property, attribute) { Property = property };
     }
 
     /// <summary>
@@ -293,6 +302,9 @@ namespace PrineVo.Forms
         public string ControlTag { get; set; }
         public bool Hidden { get; set; }
         public FooterStyle FooterStyle { get; set; } = FooterStyle.Input;
+
+        /// <summary>The panel under the older FormItem renderer's name: the Category.</summary>
+        public FieldGroup Group { get => Category; set => Category = value; }
     }
 
     /// top left

@@ -35,7 +35,7 @@ namespace PrineVo.Forms
             var menuForm = MenuProcessor.GetMenuFormAttr(type);
             if (menuForm != null)
             {
-                var settings = FormFieldProvider.GetFields(menuForm.MenuName, form.Name);
+                var settings = FormFieldProvider.GetFields(form, menuForm.MenuName);
                 item.MergeSetting(settings);
             }
 
@@ -59,13 +59,13 @@ namespace PrineVo.Forms
             fi.Column = attribute.Column;
             fi.Width = attribute.Width;
             // A missing Kind falls back to the enum's default value.
-            fi.Kind = (FieldKind)(attribute.Kind ?? default);
+            fi.Kind = attribute.Kind;
 
             // An explicit Input on the attribute wins; otherwise the input is derived from the
             // property.
-            if (attribute.Input.HasValue)
+            if (attribute.Input != FieldInputType.na)
             {
-                fi.Input = attribute.Input.Value;
+                fi.Input = attribute.Input;
             }
             else
             {

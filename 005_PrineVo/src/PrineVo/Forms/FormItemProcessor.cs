@@ -38,7 +38,7 @@ namespace PrineVo.Forms
             var af = MenuProcessor.GetMenuFormAttr(type);
             if (af != null)
             {
-                var fields = FormFieldProvider.GetFields(af.MenuName, form.Name);
+                var fields = FormFieldProvider.GetFields(form, af.MenuName);
                 foreach (FieldItem field in formItem.Fields.Values)
                 {
                     // A field with no stored setting keeps whatever setting it already had.
