@@ -3,7 +3,6 @@ using TalriRo.Dynamics;
 using PrineVo;
 using PrineVo.Controls;
 using PrineVo.Reports;
-using PrineVo.Utils;
 using FontAwesome.Sharp;
 using System;
 using System.Data;

@@ -381,10 +381,10 @@ namespace PrineVo.Reports
         public Func<IGridData, DataTable> OnGridExport { get; private set; }
         public Action<System.Windows.Forms.Form, DataTable> OnExportHeader { get; private set; }
 
-        public ReportDef WithGridExport(Func<IGridData, DataTable> action, Action<System.Windows.Forms.Form, DataTable> headerAction = null)
+        public ReportDef WithGridExport(Func<IGridData, DataTable> action, Action<System.Windows.Forms.Form, DataTable> onDtExport = null)
         {
             OnGridExport = action;
-            OnExportHeader = headerAction;
+            OnExportHeader = onDtExport;
             return this;
         }
 
@@ -768,6 +768,10 @@ namespace PrineVo.Reports
             if (QuickEdit == null) QuickEdit = new QuickEditDef();
             return QuickEdit;
         }
+
+        // N0: true shows the value as grouped whole numbers (format "N0"); false leaves it unformatted.
+        public ReportDef WithSummaryBlock(string title, string color, Func<IBaoCaoForm, object> getValue, bool N0, IconChar icon = IconChar.None)
+            => WithSummaryBlock(title, color, getValue, N0 ? "N0" : "", icon);
     }
 
     public class SummaryBlockDef
