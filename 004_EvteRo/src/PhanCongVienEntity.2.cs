@@ -175,7 +175,7 @@ namespace EvteRo
         /// <summary>
         /// Computes the revenue part on the grid row, then the overload below finishes the row.
         /// </summary>
-        public void TinhDiemRow(AdaGrid g, int tongLuotLap, string ID1, int index)
+        public void TinhDiemRow(IGridData g, int tongLuotLap, string ID1, int index)
         {
             double tongTien = CoreCols.GetDouble("TongTien", g, index);
             string loaiCv = CoreCols.GetString("LoaiCV", g, index);
@@ -194,7 +194,7 @@ namespace EvteRo
         /// <summary>
         /// Uses diemCoBan1Luot as given, without recomputing it from NoiDiemLap.
         /// </summary>
-        public void TinhDiemRow(AdaGrid g, int tongLuotLap, double diemCoBan1Luot, string ID1, int index)
+        public void TinhDiemRow(IGridData g, int tongLuotLap, double diemCoBan1Luot, string ID1, int index)
         {
             string caLV = CoreCols.GetString("CaLV", g, index);
             string loaiCv = CoreCols.GetString("LoaiCV", g, index);

@@ -42,7 +42,7 @@ namespace TalriRo.Dynamics
             }
             else
             {
-                dt = Db.QueryReturnTable(Definition.SqlSelect);
+                dt = Db.QueryReturnTable(Definition.SqlSelect, Definition.SqlSelectArgs);
             }
 
             // An empty result closes the dialog during Load, so nothing is shown.
@@ -130,7 +130,7 @@ namespace TalriRo.Dynamics
                 }
                 else
                 {
-                    Db.QueryUpdateTable(Definition.SqlSelect, dt);
+                    Db.QueryUpdateTable(Definition.SqlSelect, dt, Definition.SqlSelectArgs);
                 }
             }
 

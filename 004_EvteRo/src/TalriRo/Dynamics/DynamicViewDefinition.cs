@@ -22,6 +22,8 @@ namespace TalriRo.Dynamics
         public string    Name      { get; set; }
         public string    Title     { get; set; }
         public string    SqlSelect { get; set; }
+        /// <summary>Parameters of SqlSelect, as Db takes them: name, SqlDbType, value.</summary>
+        public object[]  SqlSelectArgs { get; set; } = new object[0];
         public DataTable Data      { get; set; }
 
         /// <summary>
@@ -38,9 +40,10 @@ namespace TalriRo.Dynamics
             return this;
         }
 
-        public DynamicViewDefinition WitthSqlSelect(string sql)
+        public DynamicViewDefinition WitthSqlSelect(string sql, params object[] args)
         {
             SqlSelect = sql;
+            SqlSelectArgs = args ?? new object[0];
             return this;
         }
         public DynamicViewDefinition WithOnSave(Action<DynamicViewDefinition,DataTable> action)
