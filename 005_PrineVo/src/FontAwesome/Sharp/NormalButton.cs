@@ -25,5 +25,36 @@ namespace FontAwesome.Sharp
             TextAlign = ContentAlignment.MiddleRight;
             Padding = new Padding(1);
         }
+
+        private Image noFocusImage, focusImage;
+        private bool swapsImage;
+
+        /// <summary>
+        /// The rest image of the older link buttons: shown while the mouse is off the button and it
+        /// has no focus; the Image set before comes back on hover or focus. Null shows Image always.
+        /// </summary>
+        public Image NoFocusImage
+        {
+            get { return noFocusImage; }
+            set
+            {
+                if (!swapsImage)
+                {
+                    swapsImage = true;
+                    focusImage = Image;
+                    MouseEnter += delegate { ShowImage(true); };
+                    GotFocus += delegate { ShowImage(true); };
+                    MouseLeave += delegate { ShowImage(Focused); };
+                    LostFocus += delegate { ShowImage(false); };
+                }
+                noFocusImage = value;
+                ShowImage(Focused);
+            }
+        }
+
+        private void ShowImage(bool active)
+        {
+            Image = active || noFocusImage == null ? focusImage : noFocusImage;
+        }
     }
 }
