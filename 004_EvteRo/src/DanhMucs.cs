@@ -565,6 +565,30 @@ where SuDung = 1 and " + where, parameters.ToArray());
             });
         }
 
+        /// <summary>Sales channels (S00T_SalesChannels), named in the user's language.</summary>
+        public static DataTable GetCodeName_SalesChannel()
+        {
+            return CacheFactory.FetchTable(Topic.People, "select Code=Ma,[Name]=case when @lang = 'v' then Ten_V else Ten_E end from dbo.S00T_SalesChannels",
+                "@lang", SqlDbType.NVarChar, GlobalRequest.Request.Language);
+        }
+
+        /// <summary>Sales segments (S00T_SalesSegments), named in the user's language.</summary>
+        public static DataTable GetCodeName_SalesSegment()
+        {
+            return CacheFactory.FetchTable(Topic.People, "select Code=Ma,[Name]=case when @lang = 'v' then Ten_V else Ten_E end from dbo.S00T_SalesSegments",
+                "@lang", SqlDbType.NVarChar, GlobalRequest.Request.Language);
+        }
+
+        /// <summary>
+        /// Salespeople: the staff records of S00T_KhachHang in use, each with the supervisor that a
+        /// pick copies into SalesSupervisorID (the list LookupSalesPerson shows).
+        /// </summary>
+        public static DataTable GetCodeName_Salesperson()
+        {
+            return CacheFactory.FetchTable(Topic.People, @"select Code=MaKH, [Name]=TenKH_V,SalespersonID as SalesSupervisorID
+from dbo.S00T_KhachHang where dbo.f_ktThuocTinh(LoaiKH,1)=1 and SuDung=1");
+        }
+
 
     }
 

@@ -182,6 +182,23 @@ order by a.NgayLap desc");
 
         public static void ComboGrid_LoaiCongNo(FlatGridComboEditor cbo) => Definition(cbo, new LookupLoaiCongNo());
 
+        /// <summary>
+        /// Packaging catalog: the item column lists the goods that carry a container (CheckMaVo),
+        /// the container column the container goods (LoaiHH 4); insertRowNull adds the blank row
+        /// that clears the cell.
+        /// </summary>
+        public static void ComboMaster_HangHoaQLVo(FlatGridComboEditor cbo, bool insertRowNull)
+        {
+            Definition(cbo, new LookupHangHoaCoMaVo());
+            if (cbo != null) cbo.aaInsertRowNull = insertRowNull;
+        }
+
+        public static void ComboMaster_HangHoaMaVo(FlatGridComboEditor cbo, bool insertRowNull)
+        {
+            Definition(cbo, new LookupHangHoaLoaiVo());
+            if (cbo != null) cbo.aaInsertRowNull = insertRowNull;
+        }
+
         private static void Definition(FlatGridComboEditor cbo, Sydara.Lookups.LookupDefinition definition)
         {
             if (cbo != null) cbo.Lookup = new SydaraLookup(definition);
