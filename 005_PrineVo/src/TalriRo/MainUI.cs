@@ -726,5 +726,12 @@ namespace TalriRo
                 this.AutoScaleMode = AutoScaleMode.None;
             }
         }
+
+        /// <summary>isDialog: true opens the form modal (ShowDialog), false as Show(form, multiple) does.</summary>
+        public static void Show(Form form, bool isDialog, bool multiple = false)
+        {
+            if (isDialog) ShowDialog(form);
+            else Show(form, multiple);
+        }
     }
 }
