@@ -1026,6 +1026,9 @@ namespace PrineVo
             }
             return dest;
         }
+
+        /// <summary>The row filter of the bound table's view; empty without a filter.</summary>
+        public string FilterDefinition => Table?.DefaultView.RowFilter ?? string.Empty;
     }
 
     /// <summary>Settings of an AdaGrid: identity columns, layout name, grouping, totals, order, colours, combo editors.</summary>

@@ -515,5 +515,8 @@ namespace PrineVo
                     | TextFormatFlags.PreserveGraphicsClipping);
             }
         }
+
+        /// <summary>Every filter stage of the grid as one row filter expression; empty without a filter.</summary>
+        public string FilterDefinition => Table == null ? string.Empty : BuildGridFilter(Table)?.ToExpression() ?? string.Empty;
     }
 }

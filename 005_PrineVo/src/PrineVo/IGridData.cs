@@ -135,5 +135,11 @@ namespace PrineVo
         void BindDVTCW(int row, DataRow dr, bool mua);
         void BindGiaVonTamTinh(DateTime denNgay, string fieldSet = "GiaVon", bool khongApLaiGiaVon = false);
         void BindHangHoaItemFields(DataRow drHangHoa, DataRow drItem = null);
+
+        /// <summary>
+        /// The row filter now applied to the grid's rows, as a DataView expression; empty when no
+        /// filter is set.
+        /// </summary>
+        string FilterDefinition { get; }
     }
 }

@@ -622,5 +622,11 @@ namespace ValvaTix
             Process.Start(ExcelFileName);   
          }
       }
+
+      /// <summary>Any grid (FlatGrid included): exports a copy of its table, as ExportItems(AdaGrid, …) does.</summary>
+      public void ExportItems(PrineVo.IGridData g, Action<DataTable, int> cloneRowsAction)
+      {
+         this.ExportItems(g.Table.Copy(), cloneRowsAction);
+      }
    }
 }
