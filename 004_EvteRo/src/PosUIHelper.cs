@@ -1329,5 +1329,15 @@ namespace EvteRo
             }
             return true;
         }
+
+        /// <summary>
+        /// A combo that edits a grid column: its pick goes into that column of the current row, as
+        /// the combo's value when it is bound, else as the text shown.
+        /// </summary>
+        public static void CboOnGridSelectedIndexChange(IGridData g, System.Windows.Forms.ComboBox cbo, string colName)
+        {
+            if (g == null || cbo == null || cbo.SelectedIndex < 0 || !g.IsDataRow(g.Row)) return;
+            g.SetValue(g.Row, colName, cbo.SelectedValue ?? cbo.Text);
+        }
     }
 }

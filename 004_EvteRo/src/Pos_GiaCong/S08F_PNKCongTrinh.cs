@@ -442,7 +442,7 @@ namespace EvteRo.Pos_GiaCong
             EvteRo.Pos_Common.SearchRequest searchRequest = new EvteRo.Pos_Common.SearchRequest();
             searchRequest.ReportMaster = reportMaster;
             searchRequest.GridDetailName = "S08F_LenhGiaCong.g";
-            searchRequest.GetDetail = delegate(FormGetParam getParam, string ID1)
+            searchRequest.GetDetail = delegate(PrineVo.FormGetParam getParam, string ID1)
             {
                 DataTable result = Db.FetchTable("S08S_GetLenhGiaCongItem", "@ID1", SqlDbType.NVarChar, ID1, "@lang", SqlDbType.NVarChar, base.lg);
                 return result;
