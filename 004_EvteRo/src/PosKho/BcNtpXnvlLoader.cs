@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using TalriRo;
 using PrineVo;
 using PrineVo.Reports;
-using EvteRo.Lookup;
 using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_Kho;
 

@@ -3,7 +3,7 @@ using PrineVo;
 
 namespace EvteRo.PosSanXuat
 {
-    [LookupAttribute]
+    [Sydara.Lookup.LookupAttribute]
     public class LookupLoaiSanXuat : LookupEditor
     {
         public override void Setup()
