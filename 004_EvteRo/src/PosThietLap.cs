@@ -377,6 +377,12 @@ namespace EvteRo
         public static bool QuanLyTheVip { get { return ThamSoHeThong.GetBool("QuanLyTheVip", true); } }
 
         /// <summary>
+        /// Deleting a sales invoice also takes back the loyalty points it earned the card (off when
+        /// the setting is absent); the points it spent are always refunded.
+        /// </summary>
+        public static bool XoaHDGoDiemTichLuy { get { return ThamSoHeThong.GetBool("XoaHDGoDiemTichLuy", false); } }
+
+        /// <summary>
         /// Cho phép sử dụng quản lý gia công (dịch vụ)
         /// </summary>
         public static bool QuanLyNhanGiaCong { get { return ThamSoHeThong.GetBool("QuanLyNhanGiaCong", false); } }
