@@ -51,7 +51,7 @@ namespace EvteRo.Pos_DanhMuc
             }
         }
 
-        public Sydara.Lookup.LookupItem Kho = new Sydara.Lookup.LookupItem();
+        public PrineVo.LookupItem Kho = new PrineVo.LookupItem();
 
         public virtual bool IsHeader(ExcelRange row, int index)
         {
