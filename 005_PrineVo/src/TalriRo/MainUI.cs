@@ -728,5 +728,12 @@ namespace TalriRo
         }
 
         public static void Dispatch(ShowBoxEventArgs e) => MainHandler.Instance.ShowBox(e);
+
+        /// <summary>isDialog: true opens the form modal (ShowDialog), false as Show(form, multiple) does.</summary>
+        public static void Show(Form form, bool isDialog, bool multiple = false)
+        {
+            if (isDialog) ShowDialog(form);
+            else Show(form, multiple);
+        }
     }
 }
