@@ -45,8 +45,13 @@ namespace AppManager.Tests
         }
     }
 
+    // One stand-in for the test classes that use the database: the connection setting is global.
+    [CollectionDefinition("StandIn")]
+    public class StandInCollection : ICollectionFixture<StandInServer> { }
+
     // The program's own database calls (PrineVo.Db over WelteRex.DbExecutor) against the stand-in.
-    public class DbOverStandInTests : IClassFixture<StandInServer>
+    [Collection("StandIn")]
+    public class DbOverStandInTests
     {
         [Fact]
         public void ParameterisedQueriesProceduresAndRollback()

@@ -10,7 +10,8 @@ namespace AppManager.Tests
 {
     // The login's job: the migration runs the shipped schema scripts on a new database, then the
     // first start's admin account signs in.
-    public class LoginOverStandInTests : IClassFixture<StandInServer>
+    [Collection("StandIn")]
+    public class LoginOverStandInTests
     {
         private sealed class Reporter : MigrateReporter
         {
@@ -25,6 +26,8 @@ namespace AppManager.Tests
         {
             // The program runs from its own folder, where its Scripts folder is.
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            // The migration's mark of the last version it ran (a new database needs the run).
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
             var reporter = new Reporter();
             DbMigrate.DbUpdate(reporter);
             Assert.True(reporter.Done);

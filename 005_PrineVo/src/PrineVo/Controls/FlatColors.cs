@@ -61,7 +61,7 @@ namespace PrineVo.Controls
             { "Bronze", Bronze }, { "Mint", Mint }, { "Axolotl", Axolotl }, { "FireOpal", FireOpal },
             { "Forest", Forest }, { "Lisianthus", Lisianthus }, { "Neptune", Neptune },
             { "Petunia", Petunia }, { "Sky", Sky }, { "Spinel", Spinel }, { "Supernova", Supernova },
-            { "Ruby", Ruby },
+            { "Ruby", Ruby }, { "White", Color.White },
         };
 
         /// <summary>

@@ -1,7 +1,7 @@
 namespace PrineVo.Controls
 {
     /// <summary>
-    /// Twenty implicit values, 0 to 19; Black (0) is the default.
+    /// Implicit values from 0; Black (0) is the default.
     /// </summary>
     public enum FlatThemeStyle
     {
@@ -24,6 +24,7 @@ namespace PrineVo.Controls
         Sky,
         Spinel,
         Supernova,
-        Ruby
+        Ruby,
+        White
     }
 }

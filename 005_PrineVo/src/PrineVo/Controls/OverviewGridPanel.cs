@@ -290,6 +290,19 @@ namespace PrineVo.Controls
             return button;
         }
 
+        /// <summary>linkStyle: the button shows as a link (no background or border).</summary>
+        public FlatButton AddButton(string text, IconChar icon, EventHandler onClick, bool linkStyle, bool accent = false)
+        {
+            FlatButton button = AddButton(text, icon, onClick, accent);
+            if (linkStyle)
+            {
+                button.BackColor = Color.Transparent;
+                button.BorderSize = 0;
+                button.ForeColor = SydaraTheme.Primary;
+            }
+            return button;
+        }
+
         /// <summary>Thêm nút thao tác mở <paramref name="menu"/> ngay dưới nút.</summary>
         public FlatButton AddMenuButton(string text, IconChar icon, ContextMenuStrip menu)
         {

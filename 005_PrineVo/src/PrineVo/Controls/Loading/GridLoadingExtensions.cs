@@ -1,44 +1,62 @@
-// Written for the build: DataGridView.ShowLoading / HideLoading, which BangKePreviewControl calls
-// on its detail grids and nothing defined.
+// Written for the build: ShowLoading / HideLoading, which BangKePreviewControl calls on its detail
+// grids and the retail sale form on its root panel, and the overlay control that they show; nothing
+// defined them.
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace PrineVo.Controls.Loading
 {
     /// <summary>
-    /// A "loading" overlay over a grid: a label that covers the grid until HideLoading.
+    /// A "loading" overlay: a panel with a message, placed in the target's form over the target.
     /// </summary>
+    public class GridLoadingOverlay : System.Windows.Forms.Panel
+    {
+        internal Control Target;
+        internal readonly Label Message = new Label
+        {
+            Dock = DockStyle.Fill,
+            AutoSize = false,
+            TextAlign = ContentAlignment.MiddleCenter,
+            ForeColor = Color.DimGray
+        };
+
+        public GridLoadingOverlay()
+        {
+            BackColor = Color.White;
+            Controls.Add(Message);
+        }
+    }
+
     public static class GridLoadingExtensions
     {
-        private const string OverlayName = "__gridLoadingOverlay";
-
-        public static void ShowLoading(this DataGridView grid, string text)
+        public static void ShowLoading(this Control target, string text)
         {
-            if (grid == null || grid.IsDisposed) return;
-            var overlay = grid.Controls[OverlayName] as Label;
+            if (target == null || target.IsDisposed) return;
+            Control host = (Control)target.FindForm() ?? target.Parent ?? target;
+            var overlay = Find(host, target);
             if (overlay == null)
             {
-                overlay = new Label
-                {
-                    Name = OverlayName,
-                    Dock = DockStyle.Fill,
-                    AutoSize = false,
-                    TextAlign = ContentAlignment.MiddleCenter,
-                    BackColor = Color.White,
-                    ForeColor = Color.DimGray
-                };
-                grid.Controls.Add(overlay);
+                overlay = new GridLoadingOverlay { Target = target };
+                host.Controls.Add(overlay);
             }
-            overlay.Text = text;
+            overlay.Bounds = host == target ? target.ClientRectangle : host.RectangleToClient(target.RectangleToScreen(target.ClientRectangle));
+            overlay.Message.Text = text;
             overlay.Visible = true;
             overlay.BringToFront();
         }
 
-        public static void HideLoading(this DataGridView grid)
+        public static void HideLoading(this Control target)
         {
-            if (grid == null || grid.IsDisposed) return;
-            var overlay = grid.Controls[OverlayName] as Label;
+            if (target == null || target.IsDisposed) return;
+            var overlay = Find((Control)target.FindForm() ?? target.Parent ?? target, target);
             if (overlay != null) overlay.Visible = false;
+        }
+
+        private static GridLoadingOverlay Find(Control host, Control target)
+        {
+            foreach (Control c in host.Controls)
+                if (c is GridLoadingOverlay o && o.Target == target) return o;
+            return null;
         }
     }
 }
