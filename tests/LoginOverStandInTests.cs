@@ -32,7 +32,7 @@ namespace AppManager.Tests
             DbMigrate.DbUpdate(reporter);
             Assert.True(reporter.Done);
             Assert.Null(reporter.Error);
-            Assert.Equal(5, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM SchemaVersions")));
+            Assert.Equal(Directory.GetFiles("Scripts", "*.sql").Length, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM SchemaVersions")));
 
             Assert.Equal(DialogResult.Abort, LoginProcessor.DoLogin("admin", "sai"));
             Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));

@@ -87,6 +87,15 @@ namespace TalriRo.User
             SetBusy(true);
             try
             {
+                // The migration comes first: a new database gets its tables (CompanyInfo, which the
+                // connection check reads, among them) from it.
+                var reporter = new StatusReporter(this);
+                await Task.Run(() => DbMigrate.DbUpdate(reporter));
+                if (reporter.Error != null)
+                {
+                    Msg.Warning("Cập nhật dữ liệu không thành công: " + reporter.Error.Message, reporter.Error);
+                }
+
                 Report("Kiểm tra kết nối dữ liệu...");
                 var connect = await Task.Run(() => Checker.CanConnectToDatabase);
                 if (!connect.Success || connect.NotConfigured)
@@ -94,13 +103,6 @@ namespace TalriRo.User
                     Report(connect.Message);
                     Msg.Warning(connect.Message);
                     return;
-                }
-
-                var reporter = new StatusReporter(this);
-                await Task.Run(() => DbMigrate.DbUpdate(reporter));
-                if (reporter.Error != null)
-                {
-                    Msg.Warning("Cập nhật dữ liệu không thành công: " + reporter.Error.Message, reporter.Error);
                 }
 
                 Report("Đăng nhập...");
