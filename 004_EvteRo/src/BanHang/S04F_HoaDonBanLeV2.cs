@@ -547,7 +547,7 @@ namespace EvteRo.BanHang
             Entity.DispatchDataLoading(new DataLoadingAction { State = Entity.IsNewMode ? FormEntityState.LoadNew : FormEntityState.LoadView });
 
             // 180 px at 96 DPI, scaled: 270 at 144 DPI.
-            int minProducts = (int)(180 * DeviceDpi / 96f);
+            int minProducts = (int)(180 * this.GetDeviceDpi() / 96f);
             // About 75% of the height for the cart, leaving minProducts for the products and never
             // less than 200. Example: height 736, splitter 10, 96 DPI gives min(552, 546) = 546.
             splitLeft.SplitterDistance = Math.Max(200, Math.Min((int)(splitLeft.Height * 0.75), splitLeft.Height - splitLeft.SplitterWidth - minProducts));

@@ -733,7 +733,7 @@ namespace PrineVo
             // When the cell shows the combo key-down hint, the left margin is widened so typed
             // text does not run under the hint.
             if (CurrentCell != null && ShouldShowComboKeyDownIndicator(CurrentCell.RowIndex, CurrentCell.ColumnIndex))
-                leftMargin = Math.Max(leftMargin, ComboKeyHint.TextMargin(DeviceDpi));
+                leftMargin = Math.Max(leftMargin, ComboKeyHint.TextMargin(this.GetDeviceDpi()));
 
             // EC_LEFTMARGIN | EC_RIGHTMARGIN
             SendMessage(editBox.Handle, EM_SETMARGINS, (IntPtr)3, (IntPtr)((rightMargin << 16) | leftMargin));

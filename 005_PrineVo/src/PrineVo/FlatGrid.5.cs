@@ -799,7 +799,7 @@ namespace PrineVo
                 e.Paint(e.ClipBounds, e.PaintParts);
                 e.Handled = true;
             }
-            ComboKeyHint.Draw(e.Graphics, e.CellBounds, DeviceDpi, ComboKeyHintFont);
+            ComboKeyHint.Draw(e.Graphics, e.CellBounds, this.GetDeviceDpi(), ComboKeyHintFont);
         }
 
         private void InvalidateComboKeyHintRows(int previousRow, int currentRow)
@@ -862,7 +862,7 @@ namespace PrineVo
             }
             // The overlay is placed from the editor's bounds in host coordinates and scaled for
             // the grid DPI.
-            comboKeyDownIndicatorOverlay.Bounds = ComboKeyHint.Bounds(editingControl.Bounds, DeviceDpi);
+            comboKeyDownIndicatorOverlay.Bounds = ComboKeyHint.Bounds(editingControl.Bounds, this.GetDeviceDpi());
             comboKeyDownIndicatorOverlay.Visible = true;
             comboKeyDownIndicatorOverlay.BringToFront();
         }

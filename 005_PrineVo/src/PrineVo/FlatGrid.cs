@@ -764,7 +764,7 @@ namespace PrineVo
         /// <summary>
         /// The scale factor is 1.0 at 96 DPI and 1.5 at 144 DPI.
         /// </summary>
-        float Dpi => DeviceDpi / 96f;
+        float Dpi => this.GetDeviceDpi() / 96f;
 
         /// <summary>
         /// Cơ sở màu sắc chủ đạo cho toàn bộ lưới Sydara (ThemeColor). Viền focus,

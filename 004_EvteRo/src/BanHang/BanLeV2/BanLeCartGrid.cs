@@ -81,7 +81,7 @@ namespace EvteRo.BanHang.BanLeV2
         /// <summary>
         /// Scale factor against 96 dpi, e.g. 144 dpi gives 1.5, so a 40 px width becomes 60.
         /// </summary>
-        private float Dpi => g.DeviceDpi / 96f;
+        private float Dpi => g.GetDeviceDpi() / 96f;
 
         // Cột tên giãn theo phần còn lại của lưới: tên hàng nhiều thì tự
         // co/giãn theo khung rộng để chữ luôn đọc được.

@@ -21,7 +21,7 @@ namespace EvteRo.BanHang.BanLeV2
     public static void Style(FlatGrid g)
     {
       // DPI scale against a 96 DPI baseline. At 144 DPI s is 1.5, so the 34 px row becomes 51 px.
-      var s = g.DeviceDpi / 96f;
+      var s = g.GetDeviceDpi() / 96f;
       g.BorderStyle = System.Windows.Forms.BorderStyle.None;
       g.AllowAddNew = false;
       g.AllowDelete = false;
@@ -81,7 +81,7 @@ namespace EvteRo.BanHang.BanLeV2
         g.DataSource = table ?? new DataTable();
         g.AllowEditing = cols.Any(c => c.Editable);
 
-        var scale = g.DeviceDpi / 96f;
+        var scale = g.GetDeviceDpi() / 96f;
         var names = new HashSet<string>(cols.Select(c => c.Name), StringComparer.OrdinalIgnoreCase);
         // Any column not named in cols is hidden. Name matching ignores case.
         for (var i = 0; i < g.Cols.Count; i++)
@@ -139,7 +139,7 @@ namespace EvteRo.BanHang.BanLeV2
       if (fill == null) return;
 
       // The natural width is the configured width scaled by DPI, e.g. 200 at 120 DPI gives 250 px.
-      var natural = (int)(((BanLeGridCol)fill.UserData).Width * g.DeviceDpi / 96f);
+      var natural = (int)(((BanLeGridCol)fill.UserData).Width * g.GetDeviceDpi() / 96f);
       var rowHeight = g.RowTemplate.Height > 0 ? g.RowTemplate.Height : 34;
       // Whether the scrollbar shows is estimated from row count times the template height, not
       // from actual row heights.

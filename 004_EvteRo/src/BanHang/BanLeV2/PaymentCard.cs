@@ -177,7 +177,7 @@ namespace EvteRo.BanHang.BanLeV2
         /// The icon size 22 is scaled by DPI, e.g. 33 px at 144 DPI, plus the font height and 16 px
         /// of padding.
         /// </summary>
-        private int TileHeight { get { return (int)(22 * DeviceDpi / 96f) + BanLeTheme.Small.Height + 16; } }
+        private int TileHeight { get { return (int)(22 * PrineVo.ControlDpi.GetDeviceDpi(this) / 96f) + BanLeTheme.Small.Height + 16; } }
 
         protected override void OnLayout(LayoutEventArgs e)
         {

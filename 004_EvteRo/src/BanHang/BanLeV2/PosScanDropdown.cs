@@ -105,7 +105,7 @@ namespace EvteRo.BanHang.BanLeV2
             int visibleRows = Math.Max(1, Math.Min(Math.Min(MaxVisibleRows, fitRows), rows.Count));
 
             // The minimum width is given at 96 DPI and scaled, so 640 becomes 960 at 144 DPI.
-            int minWidth = (int)(MinWidth96 * owner.DeviceDpi / 96f);
+            int minWidth = (int)(MinWidth96 * PrineVo.ControlDpi.GetDeviceDpi(owner) / 96f);
             // The width is at least the owner's width and the scaled minimum, and at most the
             // screen width less 20.
             int width = Math.Min(Math.Max(owner.Width, minWidth), screen.Width - 20);
@@ -303,7 +303,7 @@ namespace EvteRo.BanHang.BanLeV2
             /// <summary>
             /// 8 px at 96 DPI, scaled with DPI, never below 6.
             /// </summary>
-            private int ScrollWidth => Math.Max(6, (int)(8 * DeviceDpi / 96f));
+            private int ScrollWidth => Math.Max(6, (int)(8 * PrineVo.ControlDpi.GetDeviceDpi(this) / 96f));
 
             public int SelectedIndex
             {

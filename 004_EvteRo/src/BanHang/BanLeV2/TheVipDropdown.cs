@@ -70,7 +70,7 @@ namespace EvteRo.BanHang.BanLeV2
             int visibleRows = Math.Max(1, Math.Min(Math.Min(MaxVisibleRows, maxRows), rows.Count));
             // At least as wide as the field and at least 320 logical px (480 px at 144 DPI), but
             // never wider than the screen minus 20 px.
-            int width = Math.Min(Math.Max(owner.Width, (int)(320 * owner.DeviceDpi / 96f)), screen.Width - 20);
+            int width = Math.Min(Math.Max(owner.Width, (int)(320 * PrineVo.ControlDpi.GetDeviceDpi(owner) / 96f)), screen.Width - 20);
             // The extra 2 px is the 1 px border on each side, which RowsArea removes again.
             var size = new Size(width, (rows.Count == 0 ? EmptyHeight : visibleRows * RowHeight) + 2);
             // The list, host and dropdown are resized together because the host has AutoSize off.

@@ -49,7 +49,7 @@ namespace EvteRo.EInvoice.Forms
                 g.DataSource = null;
                 g.DataSource = table;
                 // Widths are given at 96 DPI and scaled: width 100 at 144 DPI becomes 150.
-                float scale = g.DeviceDpi / 96f;
+                float scale = g.GetDeviceDpi() / 96f;
                 // Names match case-insensitively. Every bound column not listed is hidden, except
                 // the check column.
                 var keep = new HashSet<string>(cols.Select(c => c.Name), StringComparer.OrdinalIgnoreCase);

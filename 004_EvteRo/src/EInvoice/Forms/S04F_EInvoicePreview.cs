@@ -325,7 +325,7 @@ namespace EvteRo.EInvoice.Forms
                 .OrderBy(g => RateOrder(g.Key)).ThenBy(g => g.Key).ToList();
             // Row height is scaled from the 96 DPI design value. At 120 DPI s = 1.25, so a row is
             // (int)(26 * 1.25) = 32 px.
-            float s = DeviceDpi / 96f;
+            float s = this.GetDeviceDpi() / 96f;
             int rowHeight = (int)(26 * s);
 
             tblTax.SuspendLayout();

@@ -385,7 +385,7 @@ namespace EvteRo.PosBanHang.InTem
 
                 // Widths are given for 96 DPI and scaled to the grid's DPI. For example, at 144
                 // DPI a width of 110 becomes 165.
-                float scale = g.DeviceDpi / 96f;
+                float scale = g.GetDeviceDpi() / 96f;
                 for (int i = 0; i < cols.Length; i++)
                 {
                     GridCol c = cols[i];

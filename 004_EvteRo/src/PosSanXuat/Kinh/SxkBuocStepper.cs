@@ -88,7 +88,7 @@ namespace EvteRo.PosSanXuat.Kinh
         /// <summary>
         /// Converts 96-DPI pixels to the control's DPI. At 144 DPI, 64 becomes 96.
         /// </summary>
-        private int S(int value) { return (int)Math.Round(value * DeviceDpi / 96f); }
+        private int S(int value) { return (int)Math.Round(value * this.GetDeviceDpi() / 96f); }
         private int ItemHeight { get => S(64); }
 
         private int IndexAt(Point p)

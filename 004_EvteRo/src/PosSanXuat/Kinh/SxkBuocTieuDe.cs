@@ -38,7 +38,7 @@ namespace EvteRo.PosSanXuat.Kinh
         private int S(int value)
         {
             // Converts 96-DPI pixels to device pixels. For example, at 144 DPI S(10) = 15.
-            return (int)System.Math.Round(value * DeviceDpi / 96f);
+            return (int)System.Math.Round(value * this.GetDeviceDpi() / 96f);
         }
 
         protected override void OnSizeChanged(EventArgs e)

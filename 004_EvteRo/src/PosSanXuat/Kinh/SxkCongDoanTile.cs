@@ -305,7 +305,7 @@ namespace EvteRo.PosSanXuat.Kinh
         {
             // Converts 96-DPI design pixels to this control's DPI. For example, at 144 DPI, S(14)
             // = 21.
-            return (int)Math.Round(value * DeviceDpi / 96f);
+            return (int)Math.Round(value * this.GetDeviceDpi() / 96f);
         }
 
         /// <summary>

@@ -211,7 +211,7 @@ namespace EvteRo.PosSanXuat.Kinh
 
         private int S(int value)
         {
-            return (int)Math.Round(value * DeviceDpi / 96f);
+            return (int)Math.Round(value * this.GetDeviceDpi() / 96f);
         }
 
         /// <summary>Hình thanh có hai góc trên bo tròn.</summary>

@@ -87,7 +87,7 @@ namespace EvteRo.PosSanXuat.Kinh
         /// <summary>
         /// Converts 96-dpi logical pixels to device pixels, e.g. 50 at 144 dpi gives 75.
         /// </summary>
-        private int S(int value) => (int)Math.Round(value * DeviceDpi / 96f);
+        private int S(int value) => (int)Math.Round(value * this.GetDeviceDpi() / 96f);
         private int HeaderHeight => S(34);
         private int RowHeight => S(50);
 

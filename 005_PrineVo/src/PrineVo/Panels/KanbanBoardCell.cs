@@ -87,7 +87,7 @@ namespace PrineVo.Panels {
         }
 
         // Giãn tỷ lệ theo màn hình, chuẩn là 96 DPI.
-        private float Scale96 => DeviceDpi / 96f;
+        private float Scale96 => this.GetDeviceDpi() / 96f;
         /// <summary>
         /// Values are in 96-DPI pixels. At 144 DPI, Px(14) = 21.
         /// </summary>
