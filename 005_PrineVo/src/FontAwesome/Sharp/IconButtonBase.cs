@@ -287,7 +287,9 @@ namespace FontAwesome.Sharp
             BackColor = back;
             ForeColor = fore;
             IconColor = icon;
-            FlatAppearance.BorderColor = border;
+            // A flat border cannot be transparent (Windows Forms refuses it): no border then.
+            if (border.A == 0) FlatAppearance.BorderSize = 0;
+            else FlatAppearance.BorderColor = border;
         }
 
         protected override void OnHandleCreated(EventArgs e)
