@@ -9,6 +9,9 @@ using PrineVo;
 using WelteRex;
 using Xunit;
 
+// Mono crashes now and then when test classes run side by side: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace AppManager.Tests
 {
     /// <summary>
