@@ -106,7 +106,8 @@ namespace EvteRo.Pos_Kho
             this.g.ValidateEdit += g_ValidateEdit;
             this.g.AfterAddRow += g_AfterAddRow;
             this.g.Click += g_Click;
-            this.txtLoaiCT.Text = LoaiCT;
+            // The declared fields are rendered when the form loads (SydaraChungTu_Load runs first).
+            this.Load += (s, e) => this.txtLoaiCT.Text = LoaiCT;
             this.entity = new KiemKeKhoEntity(ID1, copy);
         }
         #region Override
