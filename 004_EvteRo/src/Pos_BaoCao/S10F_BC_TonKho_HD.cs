@@ -23,7 +23,7 @@ namespace EvteRo.Pos_BaoCao
             // Shown only when retail management is enabled.
             BtnMoRongVisible = PosThietLap.QuanLyBanLe;
         }
-        private void btnF8_Click(object sender, EventArgs e)
+        protected override void btnF8_Click(object sender, EventArgs e)
         {
         }
 
@@ -90,7 +90,7 @@ namespace EvteRo.Pos_BaoCao
             );
         }
         #region PhuThu
-        private void btnMoRong_Click(object sender, EventArgs e)
+        protected override void btnMoRong_Click(object sender, EventArgs e)
         {
         }
         #endregion

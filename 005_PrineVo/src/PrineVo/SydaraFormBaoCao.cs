@@ -566,7 +566,7 @@ public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm, IBaoCaoF
     /// <summary>
     /// To Override for child windows
     /// </summary>
-    protected virtual bool BtnMoRongVisible { get => btnMoRong.Visible; set => btnMoRong.Visible = false; }
+    protected virtual bool BtnMoRongVisible { get => btnMoRong.Visible; set => btnMoRong.Visible = value; }
 
     /// <summary>
     /// To override for child windows

@@ -358,12 +358,12 @@ namespace TalriRo
             OpenForm(f);
         }
 
-        public static void Show(Form form, bool isTranferFormOwner = false)
+        public static void Show(Form form, bool multiple = false)
         {
             Form exists = null;
             string text = form.Text;
             //neu cho mo nhieu form tinh nang thi khong kiem tra form dang mo
-            if (!isTranferFormOwner)
+            if (!multiple)
             {
                 // The first open form whose Text matches, via CoreCols.Is, is reused. The passed
                 // form is then neither processed nor shown.

@@ -378,7 +378,7 @@ namespace PrineVo.Forms
             ctmFrmTemplate.OnOutputHistory = () =>
             {
                 if (Entity.IsNewMode || string.IsNullOrEmpty(Entity.ID1)) return;
-                MainUI.Show(new ReportHistoryForm(Entity.ID1, Entity.ID2) { Owner = this }, isTranferFormOwner: true);
+                MainUI.Show(new ReportHistoryForm(Entity.ID1, Entity.ID2) { Owner = this }, multiple: true);
             };
             ctmFrmTemplate.OnAudit = () =>
             {

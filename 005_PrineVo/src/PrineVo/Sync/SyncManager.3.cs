@@ -12,14 +12,14 @@ namespace PrineVo.Sync
         public static readonly Logger log = LogManager.GetLogger("SyncMng");
 
         /// <summary>
-        /// With notification (of a configuration change), deleting DbUp.last forces the upgrade step to run again; every
+        /// With configChange, deleting DbUp.last forces the upgrade step to run again; every
         /// adapter is then cleaned and resynced even if an earlier one fails.
         /// </summary>
-        public static void Cleanup(bool notification = false, Action done = null)
+        public static void Cleanup(bool configChange = false, Action action = null)
         {
             try
             {
-                if (notification) Utils.File.Delete(Path.Combine(TypeLoader.AppPath, "DbUp.last"));
+                if (configChange) Utils.File.Delete(Path.Combine(TypeLoader.AppPath, "DbUp.last"));
             }
             catch (Exception ex)
             {
@@ -33,7 +33,7 @@ namespace PrineVo.Sync
                 catch (Exception ex) { log.Error("Error while Resync {0}", ex.Message); }
             }
 
-            done?.Invoke();
+            action?.Invoke();
         }
 
         public static void StartAsync()

@@ -78,7 +78,7 @@ namespace Sydara.Modules
                 new MenuActionItem(key: "btnUltraView", caption: "Ultra", icon: FontAwesome.Sharp.IconChar.LaptopCode, click: (s) => MainUI.OpenUltra()),
                 new MenuActionItem(key: "btnWeb", caption: "Web", icon: (FontAwesome.Sharp.IconChar)0xE007, click: (s) => MainUI.OpenWebsite()),
                 new MenuActionItem(key: "bntupdate", caption: "Update", icon: FontAwesome.Sharp.IconChar.ArrowUp19, click: (s) => AutoUpdateService.CheckUpdate(Form.ActiveForm, AutoUpdateService.AutoUpdater.Check(), false)),
-                new MenuActionItem(key: "btnDeleteCache", caption: "Xoá cache", icon: FontAwesome.Sharp.IconChar.FloppyDisk, click: (s) => SyncManager.Cleanup(notification: false, done: () => Msg.Info("Xóa cache thành công", ""))),
+                new MenuActionItem(key: "btnDeleteCache", caption: "Xoá cache", icon: FontAwesome.Sharp.IconChar.FloppyDisk, click: (s) => SyncManager.Cleanup(false, () => Msg.Info("Xóa cache thành công", ""))),
                 new MenuActionItem(key: "btnDangKyBQ", caption: "Bản quyền", icon: FontAwesome.Sharp.IconChar.Key, click: (s) => MainUI.ShowDialog(new FrmCheckLicense())),
             };
         }
