@@ -315,13 +315,13 @@ namespace EvteRo.BanHang
                 return;
             }
             DataRow dr = dt.Rows[0];
-            txtField2.Text = CoreCols.GetString("Field2", dr);
-            txtField1.Text = CoreCols.GetString("Field1", dr);
-            txtField3.Text = CoreCols.GetString("Field3", dr);
-            txtField4.Text = CoreCols.GetString("Field4", dr);
-            txtDcGiaoHang.Text = CoreCols.GetString("DcGiaoHang", dr);
-            cboSalesOriginID.SelectedValue = CoreCols.GetString("SalesOriginID", dr);
-            cboMaKH.SelectedValue = CoreCols.GetString("MaKH", dr);
+            txtField2.Text = Cols.GetString("Field2", dr);
+            txtField1.Text = Cols.GetString("Field1", dr);
+            txtField3.Text = Cols.GetString("Field3", dr);
+            txtField4.Text = Cols.GetString("Field4", dr);
+            txtDcGiaoHang.Text = Cols.GetString("DcGiaoHang", dr);
+            cboSalesOriginID.SelectedValue = Cols.GetString("SalesOriginID", dr);
+            cboMaKH.SelectedValue = Cols.GetString("MaKH", dr);
         }
 
         private void btnTransaction_Click(object sender, EventArgs e)
@@ -433,8 +433,8 @@ namespace EvteRo.BanHang
             cboMaKH.SelectedValue = "";
             cboMaKH.Focus();
             Utils.Run(() => SysList.Populate(this));
-            CoreCols.SetValue(Cols.NoCu, entity.drInfo, 0);
-            CoreCols.SetValue(Cols.MaHopDong, entity.drInfo, DBNull.Value);
+            Cols.SetValue(Cols.NoCu, entity.drInfo, 0);
+            Cols.SetValue(Cols.MaHopDong, entity.drInfo, DBNull.Value);
             QuickButtonVisible("btnMenuBottom", false);
         }
         protected override void ReadOnlyMode()
@@ -476,11 +476,11 @@ namespace EvteRo.BanHang
                                              "@TienCKMaster", SqlDbType.Float, txtTienCKMaster.NumValue,
                                              "@ID1", SqlDbType.NVarChar, entity.ID1);
                     }
-                    CoreCols.SetValue(Cols.TienHang, entity.drInfo, txtTienHang.NumValue);
-                    CoreCols.SetValue(Cols.TongTien, entity.drInfo, txtTongTien.NumValue);
-                    CoreCols.SetValue(Cols.TienThue, entity.drInfo, txtTienThue.NumValue);
-                    CoreCols.SetValue(Cols.TienCK, entity.drInfo, txtTienCK.NumValue);
-                    CoreCols.SetValue(Cols.TienCKMaster, entity.drInfo, txtTienCKMaster.NumValue);
+                    Cols.SetValue(Cols.TienHang, entity.drInfo, txtTienHang.NumValue);
+                    Cols.SetValue(Cols.TongTien, entity.drInfo, txtTongTien.NumValue);
+                    Cols.SetValue(Cols.TienThue, entity.drInfo, txtTienThue.NumValue);
+                    Cols.SetValue(Cols.TienCK, entity.drInfo, txtTienCK.NumValue);
+                    Cols.SetValue(Cols.TienCKMaster, entity.drInfo, txtTienCKMaster.NumValue);
                 }
                 else
                 {
@@ -540,9 +540,9 @@ namespace EvteRo.BanHang
                 }
                 // Once money has been received, the invoice may not move to a status whose GhiSo
                 // flag is false.
-                if (PosThietLap.AR_QuanLyTinhTrang_HDS && TienDaTra > 0 && !cboTrangThaiCT.IsEmpty && cboTrangThaiCT.SelectedRow != null && !CoreCols.GetBool("GhiSo", cboTrangThaiCT.SelectedRow))
+                if (PosThietLap.AR_QuanLyTinhTrang_HDS && TienDaTra > 0 && !cboTrangThaiCT.IsEmpty && cboTrangThaiCT.SelectedRow != null && !Cols.GetBool("GhiSo", cboTrangThaiCT.SelectedRow))
                 {
-                    Msg.Warning("Đã tạo phiếu thu, không được phép chuyển trạng thái về " + CoreCols.GetString("Name", cboTrangThaiCT.SelectedRow));
+                    Msg.Warning("Đã tạo phiếu thu, không được phép chuyển trạng thái về " + Cols.GetString("Name", cboTrangThaiCT.SelectedRow));
                     return false;
                 }
             }
@@ -553,7 +553,7 @@ namespace EvteRo.BanHang
             // Posting to the ledger is on by default. It is off only when status tracking is
             // enabled, a status is chosen, and that status row has GhiSo false. Save and AfterSave
             // both read this flag, so it must be set here before Save runs.
-            ghiSoOnSave = !(PosThietLap.AR_QuanLyTinhTrang_HDS && !cboTrangThaiCT.IsEmpty && cboTrangThaiCT.SelectedRow != null) || CoreCols.GetBool("GhiSo", cboTrangThaiCT.SelectedRow);
+            ghiSoOnSave = !(PosThietLap.AR_QuanLyTinhTrang_HDS && !cboTrangThaiCT.IsEmpty && cboTrangThaiCT.SelectedRow != null) || Cols.GetBool("GhiSo", cboTrangThaiCT.SelectedRow);
 
             return true;
         }
@@ -636,9 +636,9 @@ namespace EvteRo.BanHang
                     if (string.IsNullOrEmpty(Fields.ToText(dr[Cols.MaKho], "")))
                         dr[Cols.MaKho] = maKho;
                     // TenHang2 mirrors TenHang. The warranty lookup reads the name from TenHang2.
-                    CoreCols.SetValue(Cols.TenHang2, dr, CoreCols.GetString(Cols.TenHang, dr));
-                    tienHang += CoreCols.GetDouble(Cols.TienHang, dr);
-                    tienChieKhau += CoreCols.GetDouble(Cols.ThanhTien, dr);
+                    Cols.SetValue(Cols.TenHang2, dr, Cols.GetString(Cols.TenHang, dr));
+                    tienHang += Cols.GetDouble(Cols.TienHang, dr);
+                    tienChieKhau += Cols.GetDouble(Cols.ThanhTien, dr);
                 }
             }
             // The header totals are taken from the row sums only when they are 0. For example,
@@ -656,7 +656,7 @@ namespace EvteRo.BanHang
             // Giá vốn tạm tính (cấu hình `AR_ApGiaVonTamTinh_HDS`)
             if (PosThietLap.AR_ApGiaVonTamTinh_HDS)
             {
-                PosUIHelper.BindGiaVonTamTinh(g, CoreCols.GetDateTime("NgayLap", dtInfo.Rows[0]));
+                PosUIHelper.BindGiaVonTamTinh(g, Cols.GetDateTime("NgayLap", dtInfo.Rows[0]));
             }
         }
 
@@ -843,7 +843,7 @@ namespace EvteRo.BanHang
             {
                 var trangThai = true;
 
-                if (PosThietLap.AR_QuanLyTinhTrang_HDS && (cboTrangThaiCT.IsEmpty || !CoreCols.GetBool("GhiSo", cboTrangThaiCT.SelectedRow)))
+                if (PosThietLap.AR_QuanLyTinhTrang_HDS && (cboTrangThaiCT.IsEmpty || !Cols.GetBool("GhiSo", cboTrangThaiCT.SelectedRow)))
                 {
                     trangThai = false;
                 }
@@ -876,7 +876,7 @@ namespace EvteRo.BanHang
             // using the stored MaNVLap.
             if (cboMaNVLap == null || StringUtils.IsNullOrEmpty(cboMaNVLap.aaValueName))
             {
-                tenNvLap = DataUtil.getDataColFrmOneField("s00t_khachhang", "MaKH", CoreCols.GetString(Cols.MaNVLap, entity.drInfo), "TenKH_V");
+                tenNvLap = DataUtil.getDataColFrmOneField("s00t_khachhang", "MaKH", Cols.GetString(Cols.MaNVLap, entity.drInfo), "TenKH_V");
             }
             // Three printed amounts, using total 1,000,000, deposit 200,000, discount 50,000 and
             // old debt 300,000. TongTienPhaiTra2 is 800,000. TienPhaiThu is 750,000.
@@ -885,11 +885,11 @@ namespace EvteRo.BanHang
             var tienThanhToan = txtTongTien.NumValue - txtTienCK.NumValue - txtTienKhachDua.NumValue;
             var tongTienPhaiTra = txtTongTien.NumValue + txtNoCu.NumValue - txtTienKhachDua.NumValue;
             // VietQR
-            var qrData = BankQrFactory.GetDynamicQr(CoreCols.GetString(Cols.ID2, entity.drInfo), txtTongTien.NumValue);
+            var qrData = BankQrFactory.GetDynamicQr(Cols.GetString(Cols.ID2, entity.drInfo), txtTongTien.NumValue);
             var exportInfoBuilder = ExportTableBuilder.WithInfo(entity.dtInfo)
                 .WithNgayThangNam()
                 .WithTienBangChu(0, Cols.TongTien)
-                .WithSetValue(Cols.NgayHT, CoreCols.GetDateTime(Cols.NgayHT, entity.drInfo))
+                .WithSetValue(Cols.NgayHT, Cols.GetDateTime(Cols.NgayHT, entity.drInfo))
                 .WithSetValue(Cols.NoCu, txtNoCu.NumValue)
                 .WithAddColumn("TienCKInfo", typeof(double), entity.drInfo[Cols.TienCKMaster])
                 .WithAddColumn("UrlVietQR", typeof(string))
@@ -968,22 +968,22 @@ namespace EvteRo.BanHang
                 {
                     PosUIHelper.CapNhatGia(g, cboMaKH.SelectedValue);
                 }
-                if (CoreCols.Is(Cols.SoLuongCW, colIndex))
+                if (Cols.Is(Cols.SoLuongCW, colIndex))
                 {
                     PosUIHelper.StartEditAfterGia(g, Cols.GiaBan);
                     if (PosThietLap.IsQLM2) PosUIHelper.CapNhatThanhTienGC(g);
                 }
-                else if (CoreCols.Is(Cols.DoDai, colIndex) || CoreCols.Is(Cols.DoRong, colIndex) || CoreCols.Is(Cols.SoLuongCW, colIndex) || CoreCols.Is(Cols.DonGiaGC, colIndex) || CoreCols.Is(Cols.SoLuongGC, colIndex))
+                else if (Cols.Is(Cols.DoDai, colIndex) || Cols.Is(Cols.DoRong, colIndex) || Cols.Is(Cols.SoLuongCW, colIndex) || Cols.Is(Cols.DonGiaGC, colIndex) || Cols.Is(Cols.SoLuongGC, colIndex))
                 {
                     PosUIHelper.CapNhatThanhTienGC(g);
                     var row = g.Rows[g.Row];
                     g.Eval(row, Cols.ThanhTien);
                     g.Eval(row, Cols.SoLuong);
                 }
-                else if (CoreCols.Is(Cols.Num5, colIndex))
+                else if (Cols.Is(Cols.Num5, colIndex))
                 {
-                    int soNgayHan = CoreCols.GetInt(Cols.Num5, g);
-                    CoreCols.SetValue(Cols.HanDung, g, dtpNgayLap.Value.AddDays(soNgayHan));
+                    int soNgayHan = Cols.GetInt(Cols.Num5, g);
+                    Cols.SetValue(Cols.HanDung, g, dtpNgayLap.Value.AddDays(soNgayHan));
                 }
                 LotDateHelper.AfterEditXuat(g, colIndex);
             }
@@ -1017,15 +1017,15 @@ namespace EvteRo.BanHang
         public void sfBarcode_aaItemSelected(DataRow dr)
         {
 
-            string code = CoreCols.GetString(Cols.Code, dr);
+            string code = Cols.GetString(Cols.Code, dr);
             g.EditorText = code;
 
             // 1. Bind thông tin hàng hóa vào dòng hiện tại.
             PosUIHelper.Binding_AfterSfBarCodeBan(g, dr, Cols.GiaBan);
 
             // Hạn dùng: tính từ ngày lập + số ngày bảo hành (Num5) của dòng.
-            int soNgayBH = CoreCols.GetInt(Cols.Num5, g);
-            CoreCols.SetValue(Cols.HanDung, g, dtpNgayLap.Value.AddDays(soNgayBH));
+            int soNgayBH = Cols.GetInt(Cols.Num5, g);
+            Cols.SetValue(Cols.HanDung, g, dtpNgayLap.Value.AddDays(soNgayBH));
 
             // 2. Bind Kho từ header (cboMaKho dropdown).
             LookupKho.SetMaKho(g, code, cboMaKho);
@@ -1053,18 +1053,18 @@ namespace EvteRo.BanHang
                     var row = rowsHeader[0];
                     txtID1Ref.Text = ctx.ID1;
                     txtID2Ref.Text = ctx.ID2;
-                    cboMaKH.SelectedValue = CoreCols.GetString(Cols.MaKH, row);
-                    cboMaKho.SelectedValue = CoreCols.GetString(Cols.MaKho, row);
-                    txtCK.NumValue = CoreCols.GetDouble(Cols.CK, row);
+                    cboMaKH.SelectedValue = Cols.GetString(Cols.MaKH, row);
+                    cboMaKho.SelectedValue = Cols.GetString(Cols.MaKho, row);
+                    txtCK.NumValue = Cols.GetDouble(Cols.CK, row);
                     txtTenKH.Text = Convert.ToString(cboMaKH.aaValueName);
-                    txtDiaChi.Text = CoreCols.GetString(Cols.DiaChi, row);
-                    txtDienThoai.Text = CoreCols.GetString(Cols.DienThoai, row);
-                    cboThueSuat.SelectedValue = CoreCols.GetString(Cols.ThueSuat, row);
-                    cboMaNVKD.SelectedValue = CoreCols.GetString(Cols.MaNVKD, row);
-                    txtTienKhachDua.NumValue = CoreCols.GetDouble(Cols.TienCoc, row);
-                    txtGhiChu.Text = CoreCols.GetString(Cols.GhiChu, row);
-                    txtDcGiaoHang.Text = CoreCols.GetString(Cols.DcGiaoHang, row);
-                    tenHopDong = CoreCols.GetString(Cols.TenHD, row);
+                    txtDiaChi.Text = Cols.GetString(Cols.DiaChi, row);
+                    txtDienThoai.Text = Cols.GetString(Cols.DienThoai, row);
+                    cboThueSuat.SelectedValue = Cols.GetString(Cols.ThueSuat, row);
+                    cboMaNVKD.SelectedValue = Cols.GetString(Cols.MaNVKD, row);
+                    txtTienKhachDua.NumValue = Cols.GetDouble(Cols.TienCoc, row);
+                    txtGhiChu.Text = Cols.GetString(Cols.GhiChu, row);
+                    txtDcGiaoHang.Text = Cols.GetString(Cols.DcGiaoHang, row);
+                    tenHopDong = Cols.GetString(Cols.TenHD, row);
                     txtMaHopDong.Text = tenHopDong;
                 }
                 List<string> columns = DataUtil.GetColumns(ctx.dtItem);
@@ -1074,12 +1074,12 @@ namespace EvteRo.BanHang
                     DataUtil.CopyRow(itemDDH, newRow, columns);
                     // The order's quantity column is SoLuongCG and its unit column is DVT. They
                     // map to SoLuong and MaDVT here.
-                    newRow[Cols.SoLuong] = CoreCols.GetDouble(Cols.SoLuongCG, itemDDH);
-                    newRow[Cols.MaDVT] = CoreCols.GetString(Cols.DVT, itemDDH);
+                    newRow[Cols.SoLuong] = Cols.GetDouble(Cols.SoLuongCG, itemDDH);
+                    newRow[Cols.MaDVT] = Cols.GetString(Cols.DVT, itemDDH);
                     newRow[Cols.MaKho] = cboMaKho.SelectedValue;
                     newRow[Cols.TenKho] = cboMaKho.SelectedName;
-                    newRow["Field4"] = CoreCols.GetString(Cols.TenHD, itemDDH);
-                    double giaban = CoreCols.GetDouble(Cols.GiaBan, itemDDH);
+                    newRow["Field4"] = Cols.GetString(Cols.TenHD, itemDDH);
+                    double giaban = Cols.GetDouble(Cols.GiaBan, itemDDH);
                     newRow[Cols.GiaBan] = giaban;
                     // GiaTruoc is set to the order price so that unticking KhuyenMai later has a
                     // price to restore.
@@ -1099,8 +1099,8 @@ namespace EvteRo.BanHang
                     // order, comma-joined.
                     entity.IDRefs.Add(new IDRefItem
                     {
-                        FromID1 = CoreCols.GetString(Cols.ID1Ref, newRow),
-                        FromID2 = CoreCols.GetString(Cols.ID2Ref, newRow),
+                        FromID1 = Cols.GetString(Cols.ID1Ref, newRow),
+                        FromID2 = Cols.GetString(Cols.ID2Ref, newRow),
                         FromLoai = VCTypes.DonHangBan,
                         GhiChu = DataUtil.GetValueList(ctx.dtItem, Cols.IDItemReft, ",")
                     });
@@ -1334,7 +1334,7 @@ namespace EvteRo.BanHang
                 frmSearch.aaItemSelected += sfCTKM_aaItemSelected;
                 frmSearch.WithOption("Chọn CTKM", "Ưu tiên|ID1|Mã KM|Tên KM|Ngày BD|Đến hết ngày|Loại KM|Tên loại KM", "70|0|100|150|100|100|0|250", "ID1|ID2|TenKM|TenLoaiKM")
                         .WithTable(dt)
-                        .WithFilter(dt.Rows.Count == 1 ? CoreCols.GetString(Cols.ID1, dt.Rows[0]) : "");
+                        .WithFilter(dt.Rows.Count == 1 ? Cols.GetString(Cols.ID1, dt.Rows[0]) : "");
 
                 MainUI.ShowDialog(frmSearch);
             }
@@ -1347,7 +1347,7 @@ namespace EvteRo.BanHang
         private void TlsTheVip_Click(object sender, EventArgs e)
         {
             var drTV = entity.dtInfo.Rows[0];
-            string maTV = CoreCols.GetString(Cols.MaTheVip, drTV);
+            string maTV = Cols.GetString(Cols.MaTheVip, drTV);
             S07F_TheVip frm = new S07F_TheVip(maTV);
             frm.Show(this);
         }
@@ -1422,7 +1422,7 @@ namespace EvteRo.BanHang
             {
                 return;
             }
-            if (CoreCols.Is(CoreCols.GetString(Cols.MaKho, entity.dtInfo.Rows[0]), cboMaKho.SelectedValue))
+            if (Cols.Is(Cols.GetString(Cols.MaKho, entity.dtInfo.Rows[0]), cboMaKho.SelectedValue))
             {
                 return;
             }
@@ -1452,7 +1452,7 @@ namespace EvteRo.BanHang
                     dtpNgayLap.Value = ngayLap.Add(gio1);
                 }
             }
-            CoreCols.SetValue(Cols.NgayLap, dtInfo.Rows[0], dtpNgayLap.Value);
+            Cols.SetValue(Cols.NgayLap, dtInfo.Rows[0], dtpNgayLap.Value);
         }
         private void g_AfterSelChange(object sender, EventArgs e)
         {
@@ -1497,7 +1497,7 @@ namespace EvteRo.BanHang
             var row = cboTrangThaiCT.SelectedRow;
             if (row == null) { return; }
             bool trangThai = true;
-            if (PosThietLap.AR_QuanLyTinhTrang_HDS && !cboTrangThaiCT.IsEmpty && cboTrangThaiCT.SelectedRow != null && !CoreCols.GetBool("GhiSo", cboTrangThaiCT.SelectedRow))
+            if (PosThietLap.AR_QuanLyTinhTrang_HDS && !cboTrangThaiCT.IsEmpty && cboTrangThaiCT.SelectedRow != null && !Cols.GetBool("GhiSo", cboTrangThaiCT.SelectedRow))
             {
                 trangThai = false;
             }
@@ -1525,7 +1525,7 @@ namespace EvteRo.BanHang
             var row = cboSalesOriginID.SelectedRow;
             if (row != null)
             {
-                var nhom = CoreCols.GetString(Cols.Nhom, row);
+                var nhom = Cols.GetString(Cols.Nhom, row);
                 cboSalesSegmentID.SelectedValue = nhom;
             }
         }

@@ -30,11 +30,11 @@ namespace EvteRo.LotDate
         public static int FillIdLotIfEmpty(this DataRow row, int index,
             DataTable dtHangHoa, string prefix, Dictionary<string, string> dicSoLot = null)
         {
-            string idLot = CoreCols.GetString(Cols.IdLot, row);
-            string soLot = CoreCols.GetString(Cols.SoLot, row);
-            string maHang = CoreCols.GetString(Cols.MaHang, row);
-            string soLuong = CoreCols.GetString(Cols.SoLuong, row);
-            string maKho = CoreCols.GetString(Cols.MaKho, row);
+            string idLot = Cols.GetString(Cols.IdLot, row);
+            string soLot = Cols.GetString(Cols.SoLot, row);
+            string maHang = Cols.GetString(Cols.MaHang, row);
+            string soLuong = Cols.GetString(Cols.SoLuong, row);
+            string maKho = Cols.GetString(Cols.MaKho, row);
 
             string key = soLot;
             if (string.IsNullOrEmpty(soLot))
@@ -47,7 +47,7 @@ namespace EvteRo.LotDate
                 {
                     key = prefix ?? "";
                 }
-                CoreCols.SetValue(Cols.SoLot, row, key);
+                Cols.SetValue(Cols.SoLot, row, key);
             }
 
             // When lots are split per document, an IdLot is generated only if the row has none.
@@ -64,14 +64,14 @@ namespace EvteRo.LotDate
                     {
                         dicSoLot[key] = idLot;
                     }
-                    CoreCols.SetValue(Cols.IdLot, row, idLot);
+                    Cols.SetValue(Cols.IdLot, row, idLot);
                 }
             }
             else
             {
                 // Otherwise IdLot is always overwritten with the lot key, so the same lot number
                 // in the same item shares one IdLot across documents.
-                CoreCols.SetValue(Cols.IdLot, row, key);
+                Cols.SetValue(Cols.IdLot, row, key);
             }
 
             // The index is returned unchanged; advancing it is left to the caller.
@@ -123,13 +123,13 @@ namespace EvteRo.LotDate
         private static bool ShouldCancelLotDateNhap(IGridData g, string colName, string editorText)
         {
             // Thay cột làm thay đổi Số Lot hoặc Hạn Dùng
-            if (!CoreCols.Is(Cols.SoLot, colName) && !CoreCols.Is(Cols.HanDung, colName)) return false;
+            if (!Cols.Is(Cols.SoLot, colName) && !Cols.Is(Cols.HanDung, colName)) return false;
 
             // Không chạy QLLot thì vẫn cho thay đổi thoải mái
             if (!PosThietLap.IsQLLotDate) return false;
 
             // Dòng không chạy QLLot thì id lot rỗng, vẫn cho thay đổi thoải mái
-            string idlot = CoreCols.GetString(Cols.IdLot, g);
+            string idlot = Cols.GetString(Cols.IdLot, g);
             // Rows without an IdLot are not guarded, whatever the lot-management setting.
             if (string.IsNullOrEmpty(idlot)) return false;
 
@@ -138,7 +138,7 @@ namespace EvteRo.LotDate
             string text;
 
             // Xử lý thay đổi số lot
-            if (CoreCols.Is(Cols.SoLot, colName))
+            if (Cols.Is(Cols.SoLot, colName))
             {
                 // An edit is allowed when no export row exists for this IdLot. Only the first
                 // export row found is compared.
@@ -155,7 +155,7 @@ namespace EvteRo.LotDate
             }
 
             // Xử lý thay đổi Hạn dùng
-            if (string.IsNullOrEmpty(CoreCols.GetString(Cols.SoLot, g)))
+            if (string.IsNullOrEmpty(Cols.GetString(Cols.SoLot, g)))
             {
                 // Chưa có số lot thì không được sửa hạn dùng.
                 return true;
@@ -209,11 +209,11 @@ namespace EvteRo.LotDate
         public static void AfterEditXuat(IGridData g, string colName)
         {
             if (!PosThietLap.IsQLLotDate) return;
-            if (CoreCols.Is(Cols.MaBienThe, colName))
+            if (Cols.Is(Cols.MaBienThe, colName))
             {
-                string idlot = CoreCols.GetString(Cols.IdLot, g);
-                string soLot = CoreCols.GetString(Cols.SoLot, g);
-                string maBienThe = CoreCols.GetString(Cols.MaBienThe, g);
+                string idlot = Cols.GetString(Cols.IdLot, g);
+                string soLot = Cols.GetString(Cols.SoLot, g);
+                string maBienThe = Cols.GetString(Cols.MaBienThe, g);
 
                 if (!string.IsNullOrEmpty(idlot))
                 {
@@ -225,9 +225,9 @@ namespace EvteRo.LotDate
                     // three lot fields are cleared so a lot from another variant is not kept.
                     if (Fields.ToInt(val, 0) <= 0)
                     {
-                        CoreCols.SetValue(Cols.IdLot, g, DBNull.Value);
-                        CoreCols.SetValue(Cols.SoLot, g, DBNull.Value);
-                        CoreCols.SetValue(Cols.HanDung, g, DBNull.Value);
+                        Cols.SetValue(Cols.IdLot, g, DBNull.Value);
+                        Cols.SetValue(Cols.SoLot, g, DBNull.Value);
+                        Cols.SetValue(Cols.HanDung, g, DBNull.Value);
                     }
                 }
             }
@@ -284,19 +284,19 @@ namespace EvteRo.LotDate
             foreach (DataRow row in dtCurrent.Rows)
             {
                 if (!DataUtil.CanAccess(row)) { continue; }
-                string maBienThe = CoreCols.GetString(Cols.MaBienThe, row);
-                string maKho = CoreCols.GetString(Cols.MaKho, row);
-                string tenHang = CoreCols.GetString(Cols.TenHang, row);
+                string maBienThe = Cols.GetString(Cols.MaBienThe, row);
+                string maKho = Cols.GetString(Cols.MaKho, row);
+                string tenHang = Cols.GetString(Cols.TenHang, row);
 
                 string key = maBienThe + "|" + maKho;
-                long id = CoreCols.GetLong(Cols.ID, row);
+                long id = Cols.GetLong(Cols.ID, row);
 
                 if (string.IsNullOrEmpty(maBienThe))
                 {
                     continue;
                 }
 
-                double value = CoreCols.GetDouble(Cols.SoLuong, row); //số lượng mới
+                double value = Cols.GetDouble(Cols.SoLuong, row); //số lượng mới
                 double valueOld = 0;
 
                 // The old quantity is matched by row position, so dtitemold must list rows in the
@@ -375,14 +375,14 @@ namespace EvteRo.LotDate
             foreach (DataRow row in dtCurrent.Rows)
             {
                 if (!DataUtil.CanAccess(row)) continue;
-                string mahang = CoreCols.GetString(Cols.MaBienThe, row);
-                long id = CoreCols.GetLong(Cols.ID, row);
-                string idlot = CoreCols.GetString(Cols.IdLot, row);
-                string maKho = CoreCols.GetString(Cols.MaKho, row);
+                string mahang = Cols.GetString(Cols.MaBienThe, row);
+                long id = Cols.GetLong(Cols.ID, row);
+                string idlot = Cols.GetString(Cols.IdLot, row);
+                string maKho = Cols.GetString(Cols.MaKho, row);
 
-                string maDVTCW = CoreCols.GetString(Cols.MaDVTCW, row);
-                string maDVTCB = CoreCols.GetString(Cols.MaDVT, row);
-                string tenHang = CoreCols.GetString(Cols.TenHang, row);
+                string maDVTCW = Cols.GetString(Cols.MaDVTCW, row);
+                string maDVTCB = Cols.GetString(Cols.MaDVT, row);
+                string tenHang = Cols.GetString(Cols.TenHang, row);
 
                 if (string.IsNullOrEmpty(mahang))
                 {
@@ -415,10 +415,10 @@ namespace EvteRo.LotDate
                     rdXuatOlds = DataUtil.SelectOne(dtSoLuongDaXuat, string.Format("ID={0} AND MaBienThe='{1}' and MaKho = '{2}'", id, mahang, maKho));
                 }
 
-                double sumXuatOld = rdXuatOlds == null ? 0 : CoreCols.GetDouble(Cols.SLXuat, rdXuatOlds);
-                double sumXuatOldCW = rdXuatOlds == null ? 0 : CoreCols.GetDouble(Cols.SoLuongCW, rdXuatOlds);
-                double sumXuatNew = CoreCols.GetDouble(Cols.SoLuong, row);
-                double valueNewCW = CoreCols.GetDouble(Cols.SoLuongCW, row);
+                double sumXuatOld = rdXuatOlds == null ? 0 : Cols.GetDouble(Cols.SLXuat, rdXuatOlds);
+                double sumXuatOldCW = rdXuatOlds == null ? 0 : Cols.GetDouble(Cols.SoLuongCW, rdXuatOlds);
+                double sumXuatNew = Cols.GetDouble(Cols.SoLuong, row);
+                double valueNewCW = Cols.GetDouble(Cols.SoLuongCW, row);
 
                 // Nếu số lượng không đổi so với trước thì bỏ qua
                 if (sumXuatNew == sumXuatOld)
@@ -429,15 +429,15 @@ namespace EvteRo.LotDate
                 DateTime curDate = DateTime.Now;
 
                 // Gán số lượng còn lại đầu tiên
-                double kLai = rdXuatNews == null ? 0 : CoreCols.GetDouble("SLDK", rdXuatNews);
-                double kLaiCW = rdXuatNews == null ? 0 : CoreCols.GetDouble("SoLuongCW", rdXuatNews);
+                double kLai = rdXuatNews == null ? 0 : Cols.GetDouble("SLDK", rdXuatNews);
+                double kLaiCW = rdXuatNews == null ? 0 : Cols.GetDouble("SoLuongCW", rdXuatNews);
 
                 // Xử lý số lượng dưới mức tối thiểu
                 if (checkSLMin)
                 {
                     // The minimum comes from the stock procedure's row, not from
                     // GetSLMinByMaHangs.
-                    double min = CoreCols.GetDouble(Cols.SLTonToiThieu, rdXuatNews);
+                    double min = Cols.GetDouble(Cols.SLTonToiThieu, rdXuatNews);
 
                     if (newMins.ContainsKey(mahang))
                     {
@@ -596,7 +596,7 @@ namespace EvteRo.LotDate
                 {
                     // The remainder is looked up by item only, summed over all linked orders.
                     DataRow dhRow = DataUtil.SelectOne(dtDonHangConLai, "MaBienThe='" + mahang + "'");
-                    double dhValue = dhRow == null ? 0 : CoreCols.GetDouble(Cols.SLCLai, dhRow);
+                    double dhValue = dhRow == null ? 0 : Cols.GetDouble(Cols.SLCLai, dhRow);
                     if (id <= 0)
                     {
                         // New rows warn only when the order still has quantity left. Edited rows
@@ -615,12 +615,12 @@ namespace EvteRo.LotDate
                     }
                 }
 
-                string soLot = CoreCols.GetString(Cols.SoLot, row);
+                string soLot = Cols.GetString(Cols.SoLot, row);
 
                 // Nếu có sử dụng LotDate thì kiểm tra như sau
                 if (isQLLot && !string.IsNullOrEmpty(soLot))
                 {
-                    DateTime han = CoreCols.GetDateTime(Cols.HanDung, row);
+                    DateTime han = Cols.GetDateTime(Cols.HanDung, row);
                     // Phiếu mới
                     if (id <= 0)
                     {
@@ -721,7 +721,7 @@ namespace EvteRo.LotDate
             foreach (DataRow dr in dtitemold.Rows)
             {
                 int i = dtitemold.Rows.IndexOf(dr);
-                dic[i] = CoreCols.GetDouble("SoLuong", dr);
+                dic[i] = Cols.GetDouble("SoLuong", dr);
             }
             return dic;
         }
@@ -737,7 +737,7 @@ namespace EvteRo.LotDate
             foreach (DataRow row in dtCLai.Rows)
             {
                 // If the result holds several rows for one item, the last one is kept.
-                dic[CoreCols.GetString("MaBienThe", row)] = CoreCols.GetDouble("SoLuongKhaDung", row);
+                dic[Cols.GetString("MaBienThe", row)] = Cols.GetDouble("SoLuongKhaDung", row);
             }
 
             return dic;
@@ -759,7 +759,7 @@ namespace EvteRo.LotDate
 
             foreach (DataRow row in dt.Rows)
             {
-                dic[CoreCols.GetString("MaHang", row)] = CoreCols.GetDouble("SLToiThieu", row);
+                dic[Cols.GetString("MaHang", row)] = Cols.GetDouble("SLToiThieu", row);
             }
 
             return dic;
