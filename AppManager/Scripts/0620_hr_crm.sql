@@ -990,9 +990,9 @@ BEGIN
         UNION ALL
         SELECT N'HS', NULL, 4, n.MaNV,
             CASE WHEN n.CoHoSo = 0 THEN N'Chưa có hồ sơ nhân sự' ELSE N'Hồ sơ thiếu:'
-                + CASE WHEN n.ThieuMST = 1 THEN N' MST' ELSE N'' END
-                + CASE WHEN n.ThieuBHXH = 1 THEN N' BHXH' ELSE N'' END
-                + CASE WHEN n.ThieuSTK = 1 THEN N' STK' ELSE N'' END END,
+                + (CASE WHEN n.ThieuMST = 1 THEN N' MST' ELSE N'' END)
+                + (CASE WHEN n.ThieuBHXH = 1 THEN N' BHXH' ELSE N'' END)
+                + (CASE WHEN n.ThieuSTK = 1 THEN N' STK' ELSE N'' END) END,
             NULL, NULL
         FROM @NV n WHERE (n.NgayNghi IS NULL OR n.NgayNghi > @HomNay)
             AND (n.CoHoSo = 0 OR n.ThieuMST = 1 OR n.ThieuBHXH = 1 OR n.ThieuSTK = 1)
