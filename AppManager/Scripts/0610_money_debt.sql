@@ -691,3 +691,229 @@ BEGIN
     ORDER BY a.NgayLap DESC, a.ID2 DESC;
 END
 GO
+
+-- Receivables per customer over a period (lblS220_BCCongNoPhaiThuKH): DuDK opening balance
+-- (opening debts of S00T_DKCongNoCT + movements before @TuNgay), PSTang debts raised (ledger rows
+-- other than 'Giam'), PSGiam receipts and 'Giam' rows, DuCK closing. @type = 2: only customers
+-- with movements in the period.
+IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiThuChoKH]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiThuChoKH];
+GO
+CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiThuChoKH]
+    @TuNgay nvarchar(50) = NULL,
+    @DenNgay nvarchar(50) = NULL,
+    @lang nvarchar(10) = NULL,
+    @User nvarchar(50) = NULL,
+    @MaKH nvarchar(50) = NULL,
+    @MaBP nvarchar(50) = NULL,
+    @type int = 0
+AS
+BEGIN
+    DECLARE @Tu datetime = CAST(ISNULL(NULLIF(@TuNgay, ''), '1900-01-01') AS datetime);
+    DECLARE @Den datetime = DATEADD(day, 1, CAST(ISNULL(NULLIF(@DenNgay, ''), '2999-12-31') AS datetime));
+    SELECT t.MaKH, TenKH = MAX(k.TenKH_V),
+        DuDK = SUM(t.DuDK), PSTang = SUM(t.PSTang), PSGiam = SUM(t.PSGiam),
+        DuCK = SUM(t.DuDK) + SUM(t.PSTang) - SUM(t.PSGiam)
+    FROM (
+        SELECT d.MaKH, DuDK = ISNULL(d.SoTien, 0), PSTang = 0, PSGiam = 0
+        FROM dbo.S00T_DKCongNoCT d WHERE ISNULL(d.LoaiCN, 'PhaiThu') = 'PhaiThu'
+        UNION ALL
+        SELECT c.MaKH,
+            DuDK = CASE WHEN c.NgayLap < @Tu THEN (CASE WHEN ISNULL(c.ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END) * ISNULL(c.TongThanhToan, 0) ELSE 0 END,
+            PSTang = CASE WHEN c.NgayLap >= @Tu AND c.NgayLap < @Den AND ISNULL(c.ThuocTinh, '') <> 'Giam' THEN ISNULL(c.TongThanhToan, 0) ELSE 0 END,
+            PSGiam = CASE WHEN c.NgayLap >= @Tu AND c.NgayLap < @Den AND ISNULL(c.ThuocTinh, '') = 'Giam' THEN ISNULL(c.TongThanhToan, 0) ELSE 0 END
+        FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.NgayLap < @Den
+        UNION ALL
+        SELECT p.MaKH,
+            DuDK = CASE WHEN p.NgayLap < @Tu THEN -ISNULL(p.TongTien, 0) ELSE 0 END,
+            PSTang = 0,
+            PSGiam = CASE WHEN p.NgayLap >= @Tu THEN ISNULL(p.TongTien, 0) ELSE 0 END
+        FROM dbo.S05T_ThuChiTien p
+        WHERE p.ThuChi = 'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, '') <> ''
+    ) t
+    LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
+    WHERE (ISNULL(@MaKH, '') = '' OR t.MaKH = @MaKH)
+    GROUP BY t.MaKH
+    HAVING (ISNULL(@type, 0) <> 2 OR SUM(t.PSTang) <> 0 OR SUM(t.PSGiam) <> 0)
+    ORDER BY t.MaKH;
+END
+GO
+
+-- Payables per supplier over a period (lblS320_BCCongNoPhaiTraChoNCC), same columns, from the
+-- payable ledger, payments ('Chi') and the 'PhaiTra' opening debts.
+IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiTraChoNCC]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC];
+GO
+CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC]
+    @TuNgay nvarchar(50) = NULL,
+    @DenNgay nvarchar(50) = NULL,
+    @lang nvarchar(10) = NULL,
+    @MaKH nvarchar(50) = NULL
+AS
+BEGIN
+    DECLARE @Tu datetime = CAST(ISNULL(NULLIF(@TuNgay, ''), '1900-01-01') AS datetime);
+    DECLARE @Den datetime = DATEADD(day, 1, CAST(ISNULL(NULLIF(@DenNgay, ''), '2999-12-31') AS datetime));
+    SELECT t.MaKH, TenKH = MAX(k.TenKH_V),
+        DuDK = SUM(t.DuDK), PSTang = SUM(t.PSTang), PSGiam = SUM(t.PSGiam),
+        DuCK = SUM(t.DuDK) + SUM(t.PSTang) - SUM(t.PSGiam)
+    FROM (
+        SELECT d.MaKH, DuDK = ISNULL(d.SoTien, 0), PSTang = 0, PSGiam = 0
+        FROM dbo.S00T_DKCongNoCT d WHERE d.LoaiCN = 'PhaiTra'
+        UNION ALL
+        SELECT c.MaKH,
+            DuDK = CASE WHEN c.NgayLap < @Tu THEN (CASE WHEN ISNULL(c.ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END) * ISNULL(c.TongThanhToan, 0) ELSE 0 END,
+            PSTang = CASE WHEN c.NgayLap >= @Tu AND c.NgayLap < @Den AND ISNULL(c.ThuocTinh, '') <> 'Giam' THEN ISNULL(c.TongThanhToan, 0) ELSE 0 END,
+            PSGiam = CASE WHEN c.NgayLap >= @Tu AND c.NgayLap < @Den AND ISNULL(c.ThuocTinh, '') = 'Giam' THEN ISNULL(c.TongThanhToan, 0) ELSE 0 END
+        FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.NgayLap < @Den
+        UNION ALL
+        SELECT p.MaKH,
+            DuDK = CASE WHEN p.NgayLap < @Tu THEN -ISNULL(p.TongTien, 0) ELSE 0 END,
+            PSTang = 0,
+            PSGiam = CASE WHEN p.NgayLap >= @Tu THEN ISNULL(p.TongTien, 0) ELSE 0 END
+        FROM dbo.S05T_ThuChiTien p
+        WHERE p.ThuChi = 'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, '') <> ''
+    ) t
+    LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
+    WHERE (ISNULL(@MaKH, '') = '' OR t.MaKH = @MaKH)
+    GROUP BY t.MaKH
+    ORDER BY t.MaKH;
+END
+GO
+
+-- Receivable documents (S10S_BC_CongNoPhaiThu_TheoChungTu): amount, paid and still owed per
+-- document raised in the period. @HienthiHDdaTT = 1: only documents paid in full.
+IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiThu_TheoChungTu]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiThu_TheoChungTu];
+GO
+CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiThu_TheoChungTu]
+    @TuNgay nvarchar(50) = NULL,
+    @DenNgay nvarchar(50) = NULL,
+    @lang nvarchar(10) = NULL,
+    @User nvarchar(50) = NULL,
+    @MaKH nvarchar(50) = NULL,
+    @NhomKH nvarchar(50) = NULL,
+    @MaBP nvarchar(50) = NULL,
+    @SoPhieuNhap nvarchar(50) = NULL,
+    @SoHoaDon nvarchar(50) = NULL,
+    @HienthiHDdaTT int = 0,
+    @TypeBC int = 0
+AS
+BEGIN
+    SELECT c.ID1, c.ID2, c.LoaiCT, c.NgayLap, c.NgayTT, c.MaKH, TenKH = k.TenKH_V, c.DienGiai,
+        SoTienHD = ISNULL(c.TongThanhToan, 0), DaThanhToan = ISNULL(c.TienDaTra, 0), ConLai = ISNULL(c.TienConNo, 0)
+    FROM dbo.S10T_CongNoCT_PhaiThu c
+    LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = c.MaKH
+    WHERE (ISNULL(@TuNgay, '') = '' OR c.NgayLap >= CAST(@TuNgay AS datetime))
+      AND (ISNULL(@DenNgay, '') = '' OR c.NgayLap < DATEADD(day, 1, CAST(@DenNgay AS datetime)))
+      AND (ISNULL(@MaKH, '') = '' OR c.MaKH = @MaKH)
+      AND (ISNULL(@SoPhieuNhap, '') = '' OR c.ID2 LIKE N'%' + @SoPhieuNhap + N'%')
+      AND (ISNULL(@SoHoaDon, '') = '' OR c.ID2Ref LIKE N'%' + @SoHoaDon + N'%')
+      AND (ISNULL(@HienthiHDdaTT, 0) = 0 OR ISNULL(c.TienConNo, 0) = 0)
+    ORDER BY c.NgayLap, c.ID2;
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiTra_TheoChungTu]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiTra_TheoChungTu];
+GO
+CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiTra_TheoChungTu]
+    @TuNgay nvarchar(50) = NULL,
+    @DenNgay nvarchar(50) = NULL,
+    @lang nvarchar(10) = NULL,
+    @MaKH nvarchar(50) = NULL,
+    @SoPhieuNhap nvarchar(50) = NULL,
+    @SoHoaDon nvarchar(50) = NULL,
+    @HienthiHDdaTT int = 0,
+    @TypeBC int = 0
+AS
+BEGIN
+    SELECT c.ID1, c.ID2, c.LoaiCT, c.NgayLap, c.NgayTT, c.MaKH, TenKH = k.TenKH_V, c.DienGiai,
+        SoTienHD = ISNULL(c.TongThanhToan, 0), DaThanhToan = ISNULL(c.TienDaTra, 0), ConLai = ISNULL(c.TienConNo, 0)
+    FROM dbo.S10T_CongNoCT_PhaiTra c
+    LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = c.MaKH
+    WHERE (ISNULL(@TuNgay, '') = '' OR c.NgayLap >= CAST(@TuNgay AS datetime))
+      AND (ISNULL(@DenNgay, '') = '' OR c.NgayLap < DATEADD(day, 1, CAST(@DenNgay AS datetime)))
+      AND (ISNULL(@MaKH, '') = '' OR c.MaKH = @MaKH)
+      AND (ISNULL(@SoPhieuNhap, '') = '' OR c.ID2 LIKE N'%' + @SoPhieuNhap + N'%')
+      AND (ISNULL(@SoHoaDon, '') = '' OR c.ID2Ref LIKE N'%' + @SoHoaDon + N'%')
+      AND (ISNULL(@HienthiHDdaTT, 0) = 0 OR ISNULL(c.TienConNo, 0) = 0)
+    ORDER BY c.NgayLap, c.ID2;
+END
+GO
+
+-- Debt ageing of receivable / payable documents still owed at @DenNgay (S10F_BC_TuoiNo_*):
+-- SoNgay = days since the document (LoaiNgay 0) or since its due date NgayTT (LoaiNgay 1).
+-- Type '1' = one row per partner; '3' = documents past their due date; otherwise per document.
+IF OBJECT_ID(N'[dbo].[S10S_BaoCaoTuoiNoPhaiThu]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BaoCaoTuoiNoPhaiThu];
+GO
+CREATE PROCEDURE [dbo].[S10S_BaoCaoTuoiNoPhaiThu]
+    @TuNgay nvarchar(50) = NULL,
+    @DenNgay nvarchar(50) = NULL,
+    @lang nvarchar(10) = NULL,
+    @MaKH nvarchar(50) = NULL,
+    @Type nvarchar(10) = '0',
+    @LoaiNgay nvarchar(10) = '0'
+AS
+BEGIN
+    DECLARE @Den datetime = CAST(ISNULL(NULLIF(@DenNgay, ''), CONVERT(nvarchar(10), GETDATE(), 120)) AS datetime);
+    SELECT c.MaKH, TenKH = k.TenKH_V, c.ID1, c.ID2, c.LoaiCT, c.NgayLap, c.NgayTT,
+        TongThanhToan = ISNULL(c.TongThanhToan, 0), TienDaTra = ISNULL(c.TienDaTra, 0), TienConNo = ISNULL(c.TienConNo, 0),
+        SoNgay = DATEDIFF(day, CASE WHEN @LoaiNgay = '1' THEN ISNULL(c.NgayTT, c.NgayLap) ELSE c.NgayLap END, @Den)
+    INTO #TuoiNo
+    FROM dbo.S10T_CongNoCT_PhaiThu c
+    LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = c.MaKH
+    WHERE ISNULL(c.TienConNo, 0) <> 0 AND c.NgayLap < DATEADD(day, 1, @Den)
+      AND (ISNULL(@MaKH, '') = '' OR c.MaKH = @MaKH)
+      AND (@Type <> '3' OR c.NgayTT < @Den);
+    IF @Type = '1'
+        SELECT MaKH, TenKH = MAX(TenKH), TienConNo = SUM(TienConNo),
+            Tu0Den30 = SUM(CASE WHEN SoNgay <= 30 THEN TienConNo ELSE 0 END),
+            Tu31Den60 = SUM(CASE WHEN SoNgay BETWEEN 31 AND 60 THEN TienConNo ELSE 0 END),
+            Tu61Den90 = SUM(CASE WHEN SoNgay BETWEEN 61 AND 90 THEN TienConNo ELSE 0 END),
+            Tren90 = SUM(CASE WHEN SoNgay > 90 THEN TienConNo ELSE 0 END)
+        FROM #TuoiNo GROUP BY MaKH ORDER BY MaKH;
+    ELSE
+        SELECT *,
+            Tu0Den30 = CASE WHEN SoNgay <= 30 THEN TienConNo ELSE 0 END,
+            Tu31Den60 = CASE WHEN SoNgay BETWEEN 31 AND 60 THEN TienConNo ELSE 0 END,
+            Tu61Den90 = CASE WHEN SoNgay BETWEEN 61 AND 90 THEN TienConNo ELSE 0 END,
+            Tren90 = CASE WHEN SoNgay > 90 THEN TienConNo ELSE 0 END
+        FROM #TuoiNo ORDER BY MaKH, NgayLap;
+    DROP TABLE #TuoiNo;
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[S10S_BaoCaoTuoiNoPhaiTra]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BaoCaoTuoiNoPhaiTra];
+GO
+CREATE PROCEDURE [dbo].[S10S_BaoCaoTuoiNoPhaiTra]
+    @TuNgay nvarchar(50) = NULL,
+    @DenNgay nvarchar(50) = NULL,
+    @lang nvarchar(10) = NULL,
+    @MaKH nvarchar(50) = NULL,
+    @Type nvarchar(10) = '0',
+    @LoaiNgay nvarchar(10) = '0'
+AS
+BEGIN
+    DECLARE @Den datetime = CAST(ISNULL(NULLIF(@DenNgay, ''), CONVERT(nvarchar(10), GETDATE(), 120)) AS datetime);
+    SELECT c.MaKH, TenKH = k.TenKH_V, c.ID1, c.ID2, c.LoaiCT, c.NgayLap, c.NgayTT,
+        TongThanhToan = ISNULL(c.TongThanhToan, 0), TienDaTra = ISNULL(c.TienDaTra, 0), TienConNo = ISNULL(c.TienConNo, 0),
+        SoNgay = DATEDIFF(day, CASE WHEN @LoaiNgay = '1' THEN ISNULL(c.NgayTT, c.NgayLap) ELSE c.NgayLap END, @Den)
+    INTO #TuoiNo
+    FROM dbo.S10T_CongNoCT_PhaiTra c
+    LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = c.MaKH
+    WHERE ISNULL(c.TienConNo, 0) <> 0 AND c.NgayLap < DATEADD(day, 1, @Den)
+      AND (ISNULL(@MaKH, '') = '' OR c.MaKH = @MaKH)
+      AND (@Type <> '3' OR c.NgayTT < @Den);
+    IF @Type = '1'
+        SELECT MaKH, TenKH = MAX(TenKH), TienConNo = SUM(TienConNo),
+            Tu0Den30 = SUM(CASE WHEN SoNgay <= 30 THEN TienConNo ELSE 0 END),
+            Tu31Den60 = SUM(CASE WHEN SoNgay BETWEEN 31 AND 60 THEN TienConNo ELSE 0 END),
+            Tu61Den90 = SUM(CASE WHEN SoNgay BETWEEN 61 AND 90 THEN TienConNo ELSE 0 END),
+            Tren90 = SUM(CASE WHEN SoNgay > 90 THEN TienConNo ELSE 0 END)
+        FROM #TuoiNo GROUP BY MaKH ORDER BY MaKH;
+    ELSE
+        SELECT *,
+            Tu0Den30 = CASE WHEN SoNgay <= 30 THEN TienConNo ELSE 0 END,
+            Tu31Den60 = CASE WHEN SoNgay BETWEEN 31 AND 60 THEN TienConNo ELSE 0 END,
+            Tu61Den90 = CASE WHEN SoNgay BETWEEN 61 AND 90 THEN TienConNo ELSE 0 END,
+            Tren90 = CASE WHEN SoNgay > 90 THEN TienConNo ELSE 0 END
+        FROM #TuoiNo ORDER BY MaKH, NgayLap;
+    DROP TABLE #TuoiNo;
+END
+GO
