@@ -1,0 +1,290 @@
+-- Catalog / master tables (S00T_*) read by the catalog screens (module CN2DanhMuc: BKDanhMuc,
+-- DanhMuc/Dm*Loader, Pos_DanhMuc/S00F_*), by the lookups (Lookup/Handlers/*), by the data sync
+-- (DataSync/Row*, Sync*), by the goods import (Sydara/PosDanhMuc/Import*Template) and by the
+-- document screens that join them. Columns come from the program's own SQL and row reads
+-- (TalriRo/PosTables.cs, the S00F_* cards, the Row* classes, the loaders' WithColID/WithDfValue).
+
+-- Partners: customers, suppliers, staff and banks in one table. LoaiKH is a bit set (LoaiKH.cs):
+-- staff 1, supplier 2, customer 4; IsKH/IsNCC/IsNV/IsNH are the same kinds as flags.
+IF OBJECT_ID(N'[dbo].[S00T_KhachHang]') IS NULL
+CREATE TABLE [dbo].[S00T_KhachHang] (
+    [MaKH] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenKH_V] nvarchar(250) NULL,
+    [TenKH_E] nvarchar(250) NULL,
+    [LoaiKH] int NULL,
+    [NhomKH] nvarchar(50) NULL,
+    [MaBoPhan] nvarchar(50) NULL,
+    [DiaChi] nvarchar(500) NULL,
+    [DienThoai] nvarchar(100) NULL,
+    [Mobile] nvarchar(100) NULL,
+    [Fax] nvarchar(100) NULL,
+    [Email] nvarchar(250) NULL,
+    [WebPage] nvarchar(250) NULL,
+    [MST] nvarchar(50) NULL,
+    [MoTa] nvarchar(max) NULL,
+    [Note] nvarchar(max) NULL,
+    [SinhNhat] datetime NULL,
+    [SoCMND] nvarchar(50) NULL,
+    [NgayCap] datetime NULL,
+    [NoiCap] nvarchar(250) NULL,
+    [ChiTieuDoanhSo] decimal(18,4) NULL,
+    [MaBG] nvarchar(50) NULL,
+    [MaTien] nvarchar(50) NULL,
+    [MaKHTT] nvarchar(50) NULL,
+    [CheckDebtLimit] bit NULL,
+    [DebtLimitAmt] decimal(18,4) NULL,
+    [DebtLimitDay] int NULL,
+    [OrderDeadline] int NULL,
+    [PmtMethodID] nvarchar(50) NULL,
+    [SalesChannelID] nvarchar(50) NULL,
+    [SalesSegmentID] nvarchar(50) NULL,
+    [SalesOriginID] nvarchar(50) NULL,
+    [SalespersonID] nvarchar(50) NULL,
+    [SalesSupervisorID] nvarchar(50) NULL,
+    [ContactID] nvarchar(50) NULL,
+    [ContactName] nvarchar(250) NULL,
+    [PhoneContact] nvarchar(100) NULL,
+    [JobTitleContact] nvarchar(250) NULL,
+    [TheoCong] bit NOT NULL DEFAULT ((0)),
+    [ChiuThue] bit NOT NULL DEFAULT ((0)),
+    [Field1] nvarchar(250) NULL,
+    [Field2] nvarchar(250) NULL,
+    [Field3] nvarchar(250) NULL,
+    [Field4] nvarchar(250) NULL,
+    [Field5] nvarchar(250) NULL,
+    [Field6] nvarchar(250) NULL,
+    [Field7] nvarchar(250) NULL,
+    [Text1] nvarchar(250) NULL,
+    [Text2] nvarchar(250) NULL,
+    [Text3] nvarchar(250) NULL,
+    [Num1] decimal(18,4) NULL,
+    [Num2] decimal(18,4) NULL,
+    [Num3] decimal(18,4) NULL,
+    [Date1] datetime NULL,
+    [Date2] datetime NULL,
+    [Date3] datetime NULL,
+    [ImagePath] nvarchar(500) NULL,
+    [SoXe] nvarchar(50) NULL,
+    [IsKH] bit NOT NULL DEFAULT ((0)),
+    [IsNCC] bit NOT NULL DEFAULT ((0)),
+    [IsNV] bit NOT NULL DEFAULT ((0)),
+    [IsNVBH] bit NOT NULL DEFAULT ((0)),
+    [IsNH] bit NOT NULL DEFAULT ((0)),
+    [IsQLBanHang] bit NOT NULL DEFAULT ((0)),
+    [IsTaiXe] bit NOT NULL DEFAULT ((0)),
+    [IsNhaXe] bit NOT NULL DEFAULT ((0)),
+    [SuDung] bit NOT NULL DEFAULT ((1)),
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [NgayHuy] datetime NULL,
+    [UserHuy] nvarchar(50) NULL,
+    [NguoiTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL
+);
+GO
+
+-- Goods. LoaiHH is a bit set (PosLoaiHangHoa: supplies / raw material / container); MoHinhGia is
+-- the purchase/sale price model pair (PosMoHinhGia); DVT is the base unit, MaDVTCW/HSQDCW the
+-- catch-weight unit and its factor.
+IF OBJECT_ID(N'[dbo].[S00T_HangHoa]') IS NULL
+CREATE TABLE [dbo].[S00T_HangHoa] (
+    [MaHang] nvarchar(50) NOT NULL PRIMARY KEY,
+    [MaHang2] nvarchar(100) NULL,
+    [TenHang_V] nvarchar(250) NULL,
+    [TenHang_E] nvarchar(250) NULL,
+    [DVT] nvarchar(50) NULL,
+    [NhomHang] nvarchar(50) NULL,
+    [LoaiHH] int NULL,
+    [MoTa] nvarchar(max) NULL,
+    [MaNCC] nvarchar(50) NULL,
+    [WarehouseID] nvarchar(50) NULL,
+    [ViTriKho] nvarchar(50) NULL,
+    [MaDVTCW] nvarchar(50) NULL,
+    [HSQDCW] decimal(18,4) NULL,
+    [MoHinhGia] int NULL,
+    [CongThuc] nvarchar(250) NULL,
+    [CachTinhGiaVon] nvarchar(50) NULL,
+    [SoNgayBH] int NULL,
+    [ChieuDai] decimal(18,4) NULL,
+    [ChieuRong] decimal(18,4) NULL,
+    [ChieuDay] decimal(18,4) NULL,
+    [KichThuoc] decimal(18,4) NULL,
+    [TrongLuong] decimal(18,4) NULL,
+    [SLTonToiDa] decimal(18,4) NULL,
+    [SLTonToiThieu] decimal(18,4) NULL,
+    [QuiCach] nvarchar(250) NULL,
+    [Model] nvarchar(250) NULL,
+    [MauSac] nvarchar(250) NULL,
+    [Label] nvarchar(250) NULL,
+    [Origin] nvarchar(250) NULL,
+    [NamSX] nvarchar(50) NULL,
+    [Text1] nvarchar(250) NULL,
+    [Text2] nvarchar(250) NULL,
+    [MaVo] nvarchar(50) NULL,
+    [MaBo] bit NOT NULL DEFAULT ((0)),
+    [IsTP] bit NOT NULL DEFAULT ((0)),
+    [IsDV] bit NOT NULL DEFAULT ((0)),
+    [IsAutoLot] bit NULL,
+    [CheckMaVo] bit NOT NULL DEFAULT ((0)),
+    [CheckViTriKho] bit NOT NULL DEFAULT ((0)),
+    [Purchase] bit NOT NULL DEFAULT ((1)),
+    [Sales] bit NOT NULL DEFAULT ((1)),
+    [TinhTonKho] bit NOT NULL DEFAULT ((1)),
+    [SuDung] bit NOT NULL DEFAULT ((1)),
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [NgayHuy] datetime NULL,
+    [UserHuy] nvarchar(50) NULL,
+    [NguoiTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL
+);
+GO
+
+-- Warehouses (tree by MaKhoCha; KhoMacDinh = the default warehouse, SyncKho).
+IF OBJECT_ID(N'[dbo].[S00T_DMKho]') IS NULL
+CREATE TABLE [dbo].[S00T_DMKho] (
+    [MaKho] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenKho_V] nvarchar(250) NULL,
+    [TenKho_E] nvarchar(250) NULL,
+    [MaKhoCha] nvarchar(50) NULL,
+    [MaCNBP] nvarchar(50) NULL,
+    [KhoMacDinh] bit NOT NULL DEFAULT ((0)),
+    [Stop] bit NOT NULL DEFAULT ((0)),
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [NguoiTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL
+);
+GO
+
+-- Units (RowDvt).
+IF OBJECT_ID(N'[dbo].[S00T_DonViTinh]') IS NULL
+CREATE TABLE [dbo].[S00T_DonViTinh] (
+    [MaDVT] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenDVT] nvarchar(250) NULL,
+    [DienGiai] nvarchar(250) NULL,
+    [MaCNBP] nvarchar(50) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [NgayHuy] datetime NULL,
+    [UserHuy] nvarchar(50) NULL,
+    [NguoiTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL
+);
+GO
+
+-- Goods groups (tree by MaNhomCha); MoHinhGia, WarehouseID, CongThuc, IsAutoLot, MinQty are the
+-- group defaults that a goods row without its own value takes.
+IF OBJECT_ID(N'[dbo].[S00T_NhomHang]') IS NULL
+CREATE TABLE [dbo].[S00T_NhomHang] (
+    [MaNhom] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenNhom_V] nvarchar(250) NULL,
+    [MaNhomCha] nvarchar(50) NULL,
+    [MoHinhGia] int NULL,
+    [WarehouseID] nvarchar(50) NULL,
+    [CongThuc] nvarchar(250) NULL,
+    [IsAutoLot] bit NULL,
+    [MinQty] decimal(18,4) NULL,
+    [MoTa] nvarchar(250) NULL,
+    [Stop] bit NOT NULL DEFAULT ((0)),
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [NguoiTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL
+);
+GO
+
+-- Customer groups (tree by MaNhomCha): the sales and credit defaults of their customers.
+IF OBJECT_ID(N'[dbo].[S00T_NhomKH]') IS NULL
+CREATE TABLE [dbo].[S00T_NhomKH] (
+    [MaNhom] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenNhom_V] nvarchar(250) NULL,
+    [MaNhomCha] nvarchar(50) NULL,
+    [Note] nvarchar(max) NULL,
+    [MaTien] nvarchar(50) NULL,
+    [MaKHTT] nvarchar(50) NULL,
+    [CheckDebtLimit] bit NULL,
+    [DebtLimitAmt] decimal(18,4) NULL,
+    [DebtLimitDay] int NULL,
+    [OrderDeadline] int NULL,
+    [PmtMethodID] nvarchar(50) NULL,
+    [SalesChannelID] nvarchar(50) NULL,
+    [SalesSegmentID] nvarchar(50) NULL,
+    [SalesOriginID] nvarchar(50) NULL,
+    [SalespersonID] nvarchar(50) NULL,
+    [SalesSupervisorID] nvarchar(50) NULL,
+    [Stop] bit NOT NULL DEFAULT ((0)),
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [NgayHuy] datetime NULL,
+    [UserHuy] nvarchar(50) NULL,
+    [NguoiTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL
+);
+GO
+
+-- Departments (tree by BPCha; IsParent is recomputed on save, DmBoPhanLoader).
+IF OBJECT_ID(N'[dbo].[S00T_BoPhan]') IS NULL
+CREATE TABLE [dbo].[S00T_BoPhan] (
+    [MaBoPhan] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenBoPhan_V] nvarchar(250) NULL,
+    [TenBoPhan_E] nvarchar(250) NULL,
+    [BPCha] nvarchar(50) NULL,
+    [BranchID] nvarchar(50) NULL,
+    [IsParent] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+-- Branches (the company data printed on documents, S04F_HoaDonBanSiAuto.GetInfoBranch).
+IF OBJECT_ID(N'[dbo].[S00T_ChiNhanh]') IS NULL
+CREATE TABLE [dbo].[S00T_ChiNhanh] (
+    [BranchID] nvarchar(50) NOT NULL PRIMARY KEY,
+    [BranchName_V] nvarchar(250) NULL,
+    [BranchName_E] nvarchar(250) NULL,
+    [Address] nvarchar(500) NULL,
+    [Email] nvarchar(250) NULL,
+    [Tel] nvarchar(100) NULL,
+    [MST] nvarchar(50) NULL,
+    [SoTKNH] nvarchar(100) NULL,
+    [TenNganHang] nvarchar(250) NULL,
+    [DonViKinhDoanh] nvarchar(250) NULL
+);
+GO
+
+-- Payment forms / cash and bank funds: Loai 'TM' = cash, 'NH' = bank; SoDuQuy is refreshed from
+-- dbo.S10F_TonTien_SoQuy before the list loads (DmNganHangLoader).
+IF OBJECT_ID(N'[dbo].[S00T_HinhThucTT]') IS NULL
+CREATE TABLE [dbo].[S00T_HinhThucTT] (
+    [Ma] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Ten_V] nvarchar(250) NULL,
+    [Ten_E] nvarchar(250) NULL,
+    [Loai] nvarchar(50) NULL,
+    [SoDuQuy] decimal(18,4) NULL
+);
+GO
+
+-- Shared small lists told apart by PhanLoai ('Pallet', 'HSDoanhThu', ...); TuDoanhSo/DenDoanhSo/
+-- HeSo are the revenue bands of 'HSDoanhThu' (PhanCongVienEntity).
+IF OBJECT_ID(N'[dbo].[S00T_DMChung]') IS NULL
+CREATE TABLE [dbo].[S00T_DMChung] (
+    [PhanLoai] nvarchar(50) NOT NULL,
+    [Ma] nvarchar(50) NOT NULL,
+    [Ten_V] nvarchar(250) NULL,
+    [Ten_E] nvarchar(250) NULL,
+    [Loai] nvarchar(50) NULL,
+    [Nhom] nvarchar(50) NULL,
+    [GhiChu] nvarchar(max) NULL,
+    [TuDoanhSo] decimal(18,4) NULL,
+    [DenDoanhSo] decimal(18,4) NULL,
+    [HeSo] decimal(18,4) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    PRIMARY KEY ([PhanLoai], [Ma])
+);
+GO
+
+-- Bit test on a partner kind (S00T_KhachHang.LoaiKH): 1 when every bit of @Bit is set in @Loai.
+IF OBJECT_ID(N'[dbo].[f_ktThuocTinh]') IS NOT NULL DROP FUNCTION [dbo].[f_ktThuocTinh];
+GO
+CREATE FUNCTION [dbo].[f_ktThuocTinh] (@Loai int, @Bit int)
+RETURNS int
+AS
+BEGIN
+    IF @Loai IS NULL OR @Bit IS NULL RETURN 0;
+    IF (@Loai & @Bit) = @Bit RETURN 1;
+    RETURN 0;
+END
+GO
