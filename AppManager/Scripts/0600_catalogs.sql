@@ -288,3 +288,185 @@ BEGIN
     RETURN 0;
 END
 GO
+
+-- Cost items (tree by NhomPhi; LoaiPhi defaults to 1 on save, DmPhiLoader; KHKyTruoc = charged to
+-- the previous period, S05F_PhieuChiTien_CTK).
+IF OBJECT_ID(N'[dbo].[S00T_ChiPhi]') IS NULL
+CREATE TABLE [dbo].[S00T_ChiPhi] (
+    [MaPhi] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenPhi_V] nvarchar(250) NULL,
+    [NhomPhi] nvarchar(50) NULL,
+    [LoaiPhi] int NULL,
+    [KHKyTruoc] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+-- VAT rates (GiaTri = the rate, joined by PosGiaCong).
+IF OBJECT_ID(N'[dbo].[S00T_ThueSuat]') IS NULL
+CREATE TABLE [dbo].[S00T_ThueSuat] (
+    [MaThue] nvarchar(50) NOT NULL PRIMARY KEY,
+    [GiaTri] decimal(18,4) NULL
+);
+GO
+
+-- Exchange rates: several dated rows per currency (Exrates.TyGia).
+IF OBJECT_ID(N'[dbo].[S00T_TyGia]') IS NULL
+CREATE TABLE [dbo].[S00T_TyGia] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [LoaiTienTe] nvarchar(50) NOT NULL,
+    [NgayTyGia] datetime NULL,
+    [TyGiaMua] decimal(18,4) NULL,
+    [TyGiaChuyen] decimal(18,4) NULL,
+    [TyGiaBan] decimal(18,4) NULL,
+    [TuDongCapNhat] bit NOT NULL DEFAULT ((0)),
+    [LoaiTyGia] smallint NULL,
+    [MacDinh] bit NOT NULL DEFAULT ((0)),
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [GhiChu] nvarchar(250) NULL,
+    [NgayHT] datetime NULL,
+    [MaNVLap] nvarchar(50) NULL
+);
+GO
+
+-- Business operations (document kinds) and their approval rule (QLXetDuyet) and tables.
+IF OBJECT_ID(N'[dbo].[S00T_NghiepVu]') IS NULL
+CREATE TABLE [dbo].[S00T_NghiepVu] (
+    [MaNVu] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Ten_V] nvarchar(250) NULL,
+    [Ten_E] nvarchar(250) NULL,
+    [TableInfo] nvarchar(100) NULL,
+    [TableItem] nvarchar(100) NULL,
+    [QLXetDuyet] smallint NULL,
+    [MaCNBP] nvarchar(50) NULL,
+    [UserTao] nvarchar(50) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+-- Payment terms: LoaiKHTT 'DM' = the catalog of terms (ID = MaKHTT, S00F_DieuKhoanTT), other
+-- LoaiKHTT = the instalments of a document (ID = its ID1, DotTT = instalment number,
+-- S09F_PhieuHopDong).
+IF OBJECT_ID(N'[dbo].[S00T_KeHoacTT]') IS NULL
+CREATE TABLE [dbo].[S00T_KeHoacTT] (
+    [RowID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [ID] nvarchar(50) NULL,
+    [LoaiKHTT] nvarchar(50) NULL,
+    [MaKHTT] nvarchar(50) NULL,
+    [TenKHTT_V] nvarchar(250) NULL,
+    [TenKHTT_E] nvarchar(250) NULL,
+    [DotTT] int NULL,
+    [SoNgayTT] int NULL,
+    [TyLeTT] decimal(18,4) NULL,
+    [SoTienTT] decimal(18,4) NULL,
+    [MaNVLap] nvarchar(50) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+-- Approval declarations per document type: LoaiCT, its header table and key column, the level.
+IF OBJECT_ID(N'[dbo].[S00T_KhaiBaoDuyet]') IS NULL
+CREATE TABLE [dbo].[S00T_KhaiBaoDuyet] (
+    [RowID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [LoaiCT] nvarchar(50) NOT NULL,
+    [tblInfo] nvarchar(100) NULL,
+    [fKey] nvarchar(50) NULL,
+    [CapDuyet] int NULL,
+    [NgayHT] datetime NULL
+);
+GO
+
+-- Production / processing stages (CM_Dai, CM_Ngan: cut lengths, LookupGridCongDoanSX).
+IF OBJECT_ID(N'[dbo].[S00T_CongDoanSX]') IS NULL
+CREATE TABLE [dbo].[S00T_CongDoanSX] (
+    [Ma] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Ten_V] nvarchar(250) NULL,
+    [CM_Dai] decimal(18,4) NULL,
+    [CM_Ngan] decimal(18,4) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+-- Works / projects (tree by NhomCT).
+IF OBJECT_ID(N'[dbo].[S00T_DMCongTrinh]') IS NULL
+CREATE TABLE [dbo].[S00T_DMCongTrinh] (
+    [MaCT] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenCT] nvarchar(250) NULL,
+    [NhomCT] nvarchar(50) NULL,
+    [DiaChiCT] nvarchar(500) NULL,
+    [SuDung] bit NOT NULL DEFAULT ((1))
+);
+GO
+
+-- Sales channels / segments / origins (also vehicle makes, Loai 'HANGXE', and vehicle types,
+-- Loai 'LOAIXE'; Nhom = the parent segment).
+IF OBJECT_ID(N'[dbo].[S00T_SalesChannels]') IS NULL
+CREATE TABLE [dbo].[S00T_SalesChannels] (
+    [Ma] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Ten_V] nvarchar(250) NULL,
+    [Ten_E] nvarchar(250) NULL,
+    [Loai] nvarchar(50) NULL,
+    [Nhom] nvarchar(50) NULL,
+    [MaNVLap] nvarchar(50) NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[S00T_SalesSegments]') IS NULL
+CREATE TABLE [dbo].[S00T_SalesSegments] (
+    [Ma] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Ten_V] nvarchar(250) NULL,
+    [Ten_E] nvarchar(250) NULL,
+    [Loai] nvarchar(50) NULL,
+    [Nhom] nvarchar(50) NULL,
+    [MaNVLap] nvarchar(50) NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[S00T_SalesOrigins]') IS NULL
+CREATE TABLE [dbo].[S00T_SalesOrigins] (
+    [Ma] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Ten_V] nvarchar(250) NULL,
+    [Ten_E] nvarchar(250) NULL,
+    [Loai] nvarchar(50) NULL,
+    [Nhom] nvarchar(50) NULL,
+    [MaNVLap] nvarchar(50) NULL
+);
+GO
+
+-- Safety-stock model per warehouse and item variant, with its unit and location
+-- (DmMoHinhTonKhoAnToanLoader); the minimum / maximum under the goods' names for them.
+IF OBJECT_ID(N'[dbo].[S00T_HangHoa_MHKho]') IS NULL
+CREATE TABLE [dbo].[S00T_HangHoa_MHKho] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [MaKho] nvarchar(50) NOT NULL,
+    [MaBienThe] nvarchar(50) NULL,
+    [MaDVT] nvarchar(50) NULL,
+    [MaViTri] nvarchar(50) NULL,
+    [SLTonToiThieu] decimal(18,4) NULL,
+    [SLTonToiDa] decimal(18,4) NULL,
+    [NguoiTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL
+);
+GO
+
+-- Processing types: unit price and formula (LoaiGiaCongLookup, SyncLoaiGiaCong).
+IF OBJECT_ID(N'[dbo].[S00T_LoaiGC]') IS NULL
+CREATE TABLE [dbo].[S00T_LoaiGC] (
+    [MaGC] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenGC_V] nvarchar(250) NULL,
+    [DonGiaGC] decimal(18,4) NULL,
+    [CongThuc] nvarchar(250) NULL,
+    [GhiChu] nvarchar(250) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+-- Warehouses a user may pick (LookupKho: INNER JOIN S00F_GetListPQKho(@User,@Type) ON MaKho = Item).
+-- @Type 0 = warehouses managed, 1 = warehouses for goods in/out. sys_User keeps no per-user
+-- warehouse list yet, so every warehouse is open to every user.
+IF OBJECT_ID(N'[dbo].[S00F_GetListPQKho]') IS NOT NULL DROP FUNCTION [dbo].[S00F_GetListPQKho];
+GO
+CREATE FUNCTION [dbo].[S00F_GetListPQKho] (@User nvarchar(50), @Type smallint)
+RETURNS TABLE
+AS
+RETURN (SELECT Item = k.MaKho FROM dbo.S00T_DMKho k);
+GO
