@@ -468,5 +468,72 @@ GO
 CREATE FUNCTION [dbo].[S00F_GetListPQKho] (@User nvarchar(50), @Type smallint)
 RETURNS TABLE
 AS
-RETURN (SELECT Item = k.MaKho FROM dbo.S00T_DMKho k);
+RETURN (SELECT Item = k.MaKho FROM dbo.S00T_DMKho k)
+GO
+
+-- Warehouse locations (S00F_ViTriKho, keyed by RowID; MaViTri within a warehouse by row MaDay,
+-- level MaTang and shelf MaKe; SLTon / SLCWTon / SLTonToiDa drive the warehouse map,
+-- S00F_ViTriKho_DayKho).
+IF OBJECT_ID(N'[dbo].[S00T_DMViTriKho]') IS NULL
+CREATE TABLE [dbo].[S00T_DMViTriKho] (
+    [RowID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [MaViTri] nvarchar(50) NULL,
+    [TenViTri_V] nvarchar(250) NULL,
+    [MaKho] nvarchar(50) NULL,
+    [MaDay] nvarchar(50) NULL,
+    [MaTang] nvarchar(50) NULL,
+    [MaKe] nvarchar(50) NULL,
+    [SLTon] decimal(18,4) NULL,
+    [SLCWTon] decimal(18,4) NULL,
+    [SLTonToiDa] decimal(18,4) NULL,
+    [GhiChu] nvarchar(250) NULL,
+    [MaCNBP] nvarchar(50) NULL,
+    [MaNVLap] nvarchar(50) NULL,
+    [NgayHT] datetime NULL,
+    [NguoiTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL,
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [NgayHuy] datetime NULL,
+    [UserHuy] nvarchar(50) NULL
+);
+GO
+
+-- Warehouse rows / levels / shelves (Loai 'D' / 'T' / 'K', AllDmChungLoader; STT = display order).
+IF OBJECT_ID(N'[dbo].[S00T_DMDayKho]') IS NULL
+CREATE TABLE [dbo].[S00T_DMDayKho] (
+    [Ma] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Ten_V] nvarchar(250) NULL,
+    [GhiChu] nvarchar(250) NULL,
+    [Loai] nvarchar(50) NULL,
+    [Nhom] nvarchar(50) NULL,
+    [STT] int NULL,
+    [MaNVLap] nvarchar(50) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[S00T_DMTangKho]') IS NULL
+CREATE TABLE [dbo].[S00T_DMTangKho] (
+    [Ma] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Ten_V] nvarchar(250) NULL,
+    [GhiChu] nvarchar(250) NULL,
+    [Loai] nvarchar(50) NULL,
+    [Nhom] nvarchar(50) NULL,
+    [STT] int NULL,
+    [MaNVLap] nvarchar(50) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[S00T_DMKeKho]') IS NULL
+CREATE TABLE [dbo].[S00T_DMKeKho] (
+    [Ma] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Ten_V] nvarchar(250) NULL,
+    [GhiChu] nvarchar(250) NULL,
+    [Loai] nvarchar(50) NULL,
+    [Nhom] nvarchar(50) NULL,
+    [STT] int NULL,
+    [MaNVLap] nvarchar(50) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
 GO
