@@ -537,3 +537,82 @@ CREATE TABLE [dbo].[S00T_DMKeKho] (
     [Huy] bit NOT NULL DEFAULT ((0))
 );
 GO
+
+-- Units of a goods item: CoBan = the base unit, HeSoQD = factor to the base unit, Ban / Mua =
+-- used for sales / purchases (PosTables S00T_HangHoa_DVT, PosDanhMuc.SaveHangHoa).
+IF OBJECT_ID(N'[dbo].[S00T_HangHoa_DVT]') IS NULL
+CREATE TABLE [dbo].[S00T_HangHoa_DVT] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [MaHang] nvarchar(50) NOT NULL,
+    [MaDVT] nvarchar(50) NOT NULL,
+    [HeSoQD] decimal(18,4) NULL,
+    [CoBan] bit NOT NULL DEFAULT ((0)),
+    [Ban] bit NOT NULL DEFAULT ((1)),
+    [Mua] bit NOT NULL DEFAULT ((1)),
+    [DienGiai] nvarchar(250) NULL
+);
+GO
+
+-- Item variants (colour / size) of a goods item, keyed by MaBienThe.
+IF OBJECT_ID(N'[dbo].[S00T_HangHoa_Detail]') IS NULL
+CREATE TABLE [dbo].[S00T_HangHoa_Detail] (
+    [MaBienThe] nvarchar(50) NOT NULL PRIMARY KEY,
+    [MaHang] nvarchar(50) NOT NULL,
+    [MauSac] nvarchar(50) NULL,
+    [Size] nvarchar(50) NULL,
+    [CongThuc] nvarchar(250) NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[S00T_MauSac]') IS NULL
+CREATE TABLE [dbo].[S00T_MauSac] (
+    [MaMau] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenMau] nvarchar(250) NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[S00T_Size]') IS NULL
+CREATE TABLE [dbo].[S00T_Size] (
+    [MaSize] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenSize] nvarchar(250) NULL
+);
+GO
+
+-- Bundles: the component items (MaHang) of a bundle item (MaHangCha).
+IF OBJECT_ID(N'[dbo].[S00T_HangHoa_MaBo]') IS NULL
+CREATE TABLE [dbo].[S00T_HangHoa_MaBo] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [MaHangCha] nvarchar(50) NOT NULL,
+    [MaHang] nvarchar(50) NOT NULL,
+    [SoLuong] decimal(18,4) NULL
+);
+GO
+
+-- Currencies (the exchange-rate screen lists rates per LoaiTienTe).
+IF OBJECT_ID(N'[dbo].[S00T_LoaiTienTe]') IS NULL
+CREATE TABLE [dbo].[S00T_LoaiTienTe] (
+    [LoaiTienTe] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenTienTe_V] nvarchar(250) NULL,
+    [TenTienTe_E] nvarchar(250) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+-- Links between documents: from (FID1/FID2/FLoai) to (TID1/TID2/TLoai); Huy = 1 drops a link
+-- (TalriRo/DataFuncs/LinkChungTu, FormChungTuLQ).
+IF OBJECT_ID(N'[dbo].[S00T_LinkChungTu]') IS NULL
+CREATE TABLE [dbo].[S00T_LinkChungTu] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [FID1] nvarchar(50) NULL,
+    [FID2] nvarchar(50) NULL,
+    [FLoai] nvarchar(50) NULL,
+    [TID1] nvarchar(50) NULL,
+    [TID2] nvarchar(50) NULL,
+    [TLoai] nvarchar(50) NULL,
+    [NgayHT] datetime NULL,
+    [GhiChu] nvarchar(250) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [NgayHuy] datetime NULL,
+    [UserHuy] nvarchar(50) NULL
+);
+GO
