@@ -23,7 +23,10 @@ CREATE TABLE [dbo].[sys_User] (
     [GroupID] int NOT NULL,
     [MaCNBP] nvarchar(50) NULL,
     [QLBoPhan] nvarchar(500) NULL,
-    [LaQuanLy] bit NOT NULL DEFAULT ((0))
+    [LaQuanLy] bit NOT NULL DEFAULT ((0)),
+    [PQKho] bit NOT NULL DEFAULT ((0)),
+    [KhoQL] nvarchar(max) NULL,
+    [KhoNX] nvarchar(max) NULL
 );
 GO
 

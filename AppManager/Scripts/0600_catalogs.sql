@@ -461,14 +461,17 @@ CREATE TABLE [dbo].[S00T_LoaiGC] (
 GO
 
 -- Warehouses a user may pick (LookupKho: INNER JOIN S00F_GetListPQKho(@User,@Type) ON MaKho = Item).
--- @Type 0 = warehouses managed, 1 = warehouses for goods in/out. sys_User keeps no per-user
--- warehouse list yet, so every warehouse is open to every user.
+-- @Type 0 = warehouses managed (sys_User.KhoQL), 1 = warehouses for goods in/out (KhoNX); both
+-- are '|'-separated lists that frmUser writes. Only a user with PQKho set is limited to the list.
 IF OBJECT_ID(N'[dbo].[S00F_GetListPQKho]') IS NOT NULL DROP FUNCTION [dbo].[S00F_GetListPQKho];
 GO
 CREATE FUNCTION [dbo].[S00F_GetListPQKho] (@User nvarchar(50), @Type smallint)
 RETURNS TABLE
 AS
-RETURN (SELECT Item = k.MaKho FROM dbo.S00T_DMKho k)
+RETURN (SELECT Item = k.MaKho FROM dbo.S00T_DMKho k
+    WHERE NOT EXISTS (SELECT 1 FROM dbo.sys_User u WHERE u.UserID = @User AND u.PQKho = 1)
+       OR EXISTS (SELECT 1 FROM dbo.sys_User u WHERE u.UserID = @User
+            AND N'|' + ISNULL(CASE WHEN @Type = 0 THEN u.KhoQL ELSE u.KhoNX END, N'') + N'|' LIKE N'%|' + k.MaKho + N'|%'))
 GO
 
 -- Warehouse locations (S00F_ViTriKho, keyed by RowID; MaViTri within a warehouse by row MaDay,

@@ -188,7 +188,7 @@ FROM S00T_DMViTriKho WHERE MaDay=@MaDay AND MaKho=@MaKho and MaTang=@MaTang and 
 
             // The stock column depends on the IV_SodokhoTheoSoLuongCW setting. The select aliases
             // it to Ton so ViTriKhoRow maps either way.
-            var sql = PosThietLap.IV_SodokhoTheoSoLuongCW ? "SELECT Id=MaViTri,Row=MaTang,Col=MaKe,Ton=SLTonCW,TonMax=SLTonToiDa FROM S00T_DMViTriKho WHERE maday=@MaDay AND MaKho=@MaKho"
+            var sql = PosThietLap.IV_SodokhoTheoSoLuongCW ? "SELECT Id=MaViTri,Row=MaTang,Col=MaKe,Ton=SLCWTon,TonMax=SLTonToiDa FROM S00T_DMViTriKho WHERE maday=@MaDay AND MaKho=@MaKho"
                                                           : "SELECT Id=MaViTri,Row=MaTang,Col=MaKe,Ton=SLTon,TonMax=SLTonToiDa FROM S00T_DMViTriKho WHERE maday=@MaDay AND MaKho=@MaKho";
 
             var ssrow = Db.Query<ViTriKhoRow>(sql, "@MaDay", SqlDbType.NVarChar, DayKho.Code
