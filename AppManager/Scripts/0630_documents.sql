@@ -795,3 +795,76 @@ BEGIN
     ORDER BY n.MaNhom;
 END
 GO
+
+-- S04F_InTemNhomKinh: sales orders (DDH) and wholesale invoices (HDB) of the period, for label
+-- printing. @LoaiCT 'ALL' = both kinds.
+IF OBJECT_ID(N'[dbo].[S04S_InTem_GetChungTu]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_InTem_GetChungTu];
+GO
+CREATE PROCEDURE [dbo].[S04S_InTem_GetChungTu]
+    @LoaiCT varchar(50) = 'ALL',
+    @TuNgay datetime,
+    @DenNgay datetime
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT LoaiCT = 'DDH', d.ID1, SoCT = d.ID2, NgayCT = d.NgayLap, NgayGiao = d.NgayGiaoHang,
+           d.MaKH, TenKH = COALESCE(NULLIF(d.TenKH, N''), kh.TenKH_V), d.DcGiaoHang, GhiChuCT = d.GhiChu
+    FROM dbo.S04T_DonDatHangBan_INFO d
+    LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = d.MaKH
+    WHERE d.Huy = 0 AND @LoaiCT IN ('ALL', 'DDH')
+      AND d.NgayLap >= CAST(@TuNgay AS date) AND d.NgayLap < DATEADD(day, 1, CAST(@DenNgay AS date))
+    UNION ALL
+    SELECT 'HDB', h.ID1, h.ID2, h.NgayLap, h.NgayGiaoHang,
+           h.MaKH, COALESCE(NULLIF(h.TenKH, N''), kh.TenKH_V), h.DcGiaoHang, h.GhiChu
+    FROM dbo.S04T_HOADONBAN_INFO h
+    LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = h.MaKH
+    WHERE h.Huy = 0 AND h.SiLe = 0 AND @LoaiCT IN ('ALL', 'HDB')
+      AND h.NgayLap >= CAST(@TuNgay AS date) AND h.NgayLap < DATEADD(day, 1, CAST(@DenNgay AS date))
+    ORDER BY 4, 3;
+END
+GO
+
+-- S04F_InTemNhomKinh: the lines of those documents (optionally of one customer or document),
+-- with the labels already printed for each line (DaIn, from S04T_InTem_Log).
+IF OBJECT_ID(N'[dbo].[S04S_InTem_GetItems]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_InTem_GetItems];
+GO
+CREATE PROCEDURE [dbo].[S04S_InTem_GetItems]
+    @LoaiCT varchar(50) = 'ALL',
+    @TuNgay datetime,
+    @DenNgay datetime,
+    @MaKH nvarchar(50) = N'',
+    @ID1 nvarchar(50) = N''
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT c.*,
+           DaIn = ISNULL((SELECT SUM(l.SoTem) FROM dbo.S04T_InTem_Log l
+                          WHERE l.LoaiCT = c.LoaiCT AND l.ID1 = c.ID1 AND l.IDItem = c.IDItem), 0)
+    FROM (
+        SELECT LoaiCT = 'DDH', d.ID1, SoCT = d.ID2, NgayCT = d.NgayLap, NgayGiao = d.NgayGiaoHang,
+               d.MaKH, TenKH = COALESCE(NULLIF(d.TenKH, N''), kh.TenKH_V), d.DcGiaoHang, GhiChuCT = d.GhiChu,
+               IDItem = i.ID, i.MaHang, TenHang = COALESCE(NULLIF(i.TenHang2, N''), hh.TenHang_V), DVT = ISNULL(i.MaDVT, hh.DVT),
+               DoDai = hh.ChieuDai, DoRong = hh.ChieuRong, DoDay = hh.ChieuDay, i.SoLuong, i.SoLuongCW, i.GhiChu
+        FROM dbo.S04T_DonDatHangBan_INFO d
+        JOIN dbo.S04T_DonDatHangBan_ITEM i ON i.ID1 = d.ID1 AND i.Huy = 0
+        LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = d.MaKH
+        LEFT JOIN dbo.S00T_HangHoa hh ON hh.MaHang = i.MaHang
+        WHERE d.Huy = 0 AND @LoaiCT IN ('ALL', 'DDH')
+          AND d.NgayLap >= CAST(@TuNgay AS date) AND d.NgayLap < DATEADD(day, 1, CAST(@DenNgay AS date))
+        UNION ALL
+        SELECT 'HDB', h.ID1, h.ID2, h.NgayLap, h.NgayGiaoHang,
+               h.MaKH, COALESCE(NULLIF(h.TenKH, N''), kh.TenKH_V), h.DcGiaoHang, h.GhiChu,
+               i.ID, i.MaHang, COALESCE(NULLIF(i.TenHang2, N''), hh.TenHang_V), ISNULL(i.MaDVT, hh.DVT),
+               i.DoDai, i.DoRong, i.DoDay, i.SoLuong, i.SoLuongCW, i.GhiChu
+        FROM dbo.S04T_HOADONBAN_INFO h
+        JOIN dbo.S04T_HOADONBAN_ITEM i ON i.ID1 = h.ID1 AND i.Huy = 0
+        LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = h.MaKH
+        LEFT JOIN dbo.S00T_HangHoa hh ON hh.MaHang = i.MaHang
+        WHERE h.Huy = 0 AND h.SiLe = 0 AND @LoaiCT IN ('ALL', 'HDB')
+          AND h.NgayLap >= CAST(@TuNgay AS date) AND h.NgayLap < DATEADD(day, 1, CAST(@DenNgay AS date))
+    ) c
+    WHERE (ISNULL(@MaKH, N'') = N'' OR c.MaKH = @MaKH)
+      AND (ISNULL(@ID1, N'') = N'' OR c.ID1 = @ID1)
+    ORDER BY c.NgayCT, c.SoCT, c.IDItem;
+END
+GO
