@@ -332,7 +332,7 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [ID1] nvarchar(50) NULL,
     [RowOrder] int NULL,
-    [LineType] int NULL,
+    [LineType] nvarchar(10) NULL,
     [MaHang] nvarchar(50) NULL,
     [MaBienThe] nvarchar(50) NULL,
     [TenHang2] nvarchar(500) NULL,
