@@ -231,21 +231,6 @@ BEGIN
 END
 GO
 
--- Warehouses a user may use (LookupKho, LookupHH, S00F_ViTriKho join it on Item). The shipped
--- sys_User carries no per-user warehouse rights (no PQKho / KhoQL / KhoNX columns), so every
--- warehouse that is not cancelled is allowed; @Type 1 also lists stopped warehouses.
-IF OBJECT_ID(N'[dbo].[S00F_GetListPQKho]') IS NOT NULL DROP FUNCTION [dbo].[S00F_GetListPQKho];
-GO
-CREATE FUNCTION [dbo].[S00F_GetListPQKho] (@User nvarchar(50), @Type int)
-RETURNS TABLE
-AS
-RETURN (
-    SELECT Item = k.MaKho
-    FROM dbo.S00T_DMKho k
-    WHERE k.Huy = 0 AND (@Type = 1 OR k.Stop = 0)
-)
-GO
-
 -- Sales invoices, header (S04T_HOADONBAN_INFO): wholesale (SiLe 0), retail (SiLe 1), service and
 -- repair invoices, told apart by LoaiCT (HDBH, HDBLe, HDDV, HDSC). Columns from HoaDonSiEntity,
 -- S04F_HoaDonBanSi / S04F_HoaDonBanLe (bound fields and header totals), EInvoiceRepository and the
