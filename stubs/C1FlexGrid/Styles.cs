@@ -101,7 +101,8 @@ namespace C1.Win.C1FlexGrid
 
         public void Clear() { _back = _fore = null; _font = null; _format = null; _align = null; _wrap = null; _type = null; _combo = null; _map = null; _mask = null; _image = null; _editor = null; Changed(); }
 
-        internal CellStyle Copy(CellStyle baseStyle) { var c = new CellStyle(Owner, Name, baseStyle); c.MergeWith(this); return c; }
+        /// <summary>A painting copy: merged before it gets its owner, so making it does not repaint the grid.</summary>
+        internal CellStyle Copy(CellStyle baseStyle) { var c = new CellStyle(null, Name, baseStyle); c.MergeWith(this); c.Owner = Owner; return c; }
 
         /// <summary>Formats a value the way this style shows it.</summary>
         public string GetDisplayText(object value)
