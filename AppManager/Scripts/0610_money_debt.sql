@@ -917,3 +917,31 @@ BEGIN
     DROP TABLE #TuoiNo;
 END
 GO
+
+-- Price-list lists (BkDsGiaSiLoader, BkGiaSiLoader, BkDsGiaMuaLoader, BKDanhMuc's S00F_BK_BangGia_*):
+-- the lists of one type (LoaiBG 0 wholesale, 1 retail, 2 purchase) in force (SuDung) or deleted (Huy)
+-- whose validity meets the date range; @MaBG = '' lists them all.
+IF OBJECT_ID(N'[dbo].[S00S_GetList_BangGia]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_GetList_BangGia];
+GO
+CREATE PROCEDURE [dbo].[S00S_GetList_BangGia]
+    @TuNgay datetime = NULL,
+    @DenNgay datetime = NULL,
+    @lang nvarchar(5) = N'v',
+    @MaBG nvarchar(50) = N'',
+    @LoaiBG int = 0,
+    @SuDung int = 1,
+    @Huy int = 0
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT a.*
+    FROM dbo.S00T_DMGiaBan_Info a
+    WHERE a.LoaiBG = CAST(@LoaiBG AS nvarchar(50))
+        AND (ISNULL(@MaBG, N'') = N'' OR a.MaBG = @MaBG)
+        AND a.SuDung = ISNULL(@SuDung, a.SuDung)
+        AND a.Huy = ISNULL(@Huy, 0)
+        AND (@DenNgay IS NULL OR a.TuNgay IS NULL OR a.TuNgay <= @DenNgay)
+        AND (@TuNgay IS NULL OR a.DenNgay IS NULL OR a.DenNgay >= @TuNgay)
+    ORDER BY a.TuNgay DESC, a.MaBG;
+END
+GO
