@@ -729,3 +729,115 @@ BEGIN
     ORDER BY a.NgayHT DESC, a.ID2 DESC;
 END
 GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Glass production orders (LenhSXKinhRepository): the order (S06T_LSXKinh, from a sales invoice
+-- ID1HD; TrangThai 0 new ... 9 cancelled), its lines (_Dong: one glass size per line, SoTam
+-- panes of M2Tam m2 each, and the stages it needs), its panes (_Tam: one row per pane with the
+-- state of each stage TT_* 0 waiting, 1/2 in progress/done, 9 skipped; DaVo = broken) and the
+-- stage change log (_NhatKy).
+-- ---------------------------------------------------------------------------------------------
+
+IF OBJECT_ID(N'[dbo].[S06T_LSXKinh]') IS NULL
+CREATE TABLE [dbo].[S06T_LSXKinh] (
+    [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [SoLenh] nvarchar(50) NULL,
+    [NgayLenh] datetime NULL,
+    [ID1HD] nvarchar(50) NULL,
+    [SoHD] nvarchar(50) NULL,
+    [MaKH] nvarchar(50) NULL,
+    [CongTrinh] nvarchar(250) NULL,
+    [NgayGiao] datetime NULL,
+    [UuTien] tinyint NULL,
+    [TrangThai] tinyint NOT NULL DEFAULT ((0)),
+    [GhiChu] nvarchar(max) NULL,
+    [NguoiTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL,
+    [NguoiSua] nvarchar(50) NULL,
+    [NgaySua] datetime NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[S06T_LSXKinh_Dong]') IS NULL
+CREATE TABLE [dbo].[S06T_LSXKinh_Dong] (
+    [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [LenhID] bigint NOT NULL,
+    [STT] int NULL,
+    [IDItemHD] bigint NULL,
+    [MaHang] nvarchar(50) NULL,
+    [TenHang] nvarchar(250) NULL,
+    [DoDai] float NULL,
+    [DoRong] float NULL,
+    [DoDay] float NULL,
+    [SoTam] int NULL,
+    [M2Tam] float NULL,
+    [LoaiGC] nvarchar(50) NULL,
+    [CongDoanSX] nvarchar(250) NULL,
+    [CanMai] bit NULL,
+    [CanKhoan] bit NULL,
+    [CanToi] bit NULL,
+    [ViTriLap] nvarchar(250) NULL,
+    [GhiChu] nvarchar(250) NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[S06T_LSXKinh_Tam]') IS NULL
+CREATE TABLE [dbo].[S06T_LSXKinh_Tam] (
+    [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [MaTam] nvarchar(50) NULL,
+    [LenhID] bigint NOT NULL,
+    [DongID] bigint NOT NULL,
+    [STT] int NULL,
+    [MaHang] nvarchar(50) NULL,
+    [DoDai] float NULL,
+    [DoRong] float NULL,
+    [M2] float NULL,
+    [TT_Cat] tinyint NOT NULL DEFAULT ((0)),
+    [TT_Mai] tinyint NOT NULL DEFAULT ((0)),
+    [TT_Khoan] tinyint NOT NULL DEFAULT ((0)),
+    [TT_Toi] tinyint NOT NULL DEFAULT ((0)),
+    [TT_DongKien] tinyint NOT NULL DEFAULT ((0)),
+    [SoPhieuCat] nvarchar(50) NULL,
+    [SoLanInTem] int NOT NULL DEFAULT ((0)),
+    [NgayInTem] datetime NULL,
+    [DaVo] bit NOT NULL DEFAULT ((0)),
+    [PhieuVo] nvarchar(50) NULL,
+    [GhiChu] nvarchar(250) NULL,
+    [NgayTao] datetime NULL
+);
+GO
+
+-- Nguon 'TAY' = set by hand on the order screen.
+IF OBJECT_ID(N'[dbo].[S06T_LSXKinh_NhatKy]') IS NULL
+CREATE TABLE [dbo].[S06T_LSXKinh_NhatKy] (
+    [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [TamID] bigint NULL,
+    [MaCD] varchar(50) NULL,
+    [TrangThaiCu] tinyint NULL,
+    [TrangThaiMoi] tinyint NULL,
+    [Nguon] nvarchar(50) NULL,
+    [NguoiDung] nvarchar(50) NULL,
+    [ThoiGian] datetime NOT NULL DEFAULT (getdate())
+);
+GO
+
+-- Discount rate per VIP card type (S07F_KhaiBaoMucChietKhau; one row per MaLoaiThe).
+IF OBJECT_ID(N'[dbo].[S07T_KhaiBaoMucChietKhau]') IS NULL
+CREATE TABLE [dbo].[S07T_KhaiBaoMucChietKhau] (
+    [MaLoaiThe] nvarchar(50) NOT NULL PRIMARY KEY,
+    [TenLoaiThe] nvarchar(250) NULL,
+    [ChietKhau] decimal(18,4) NULL
+);
+GO
+
+-- Fiscal periods (BkKyTaiChinhLoader, AD_KyTaiChinh): the months of S10T_KhoaSoCT, newest first.
+IF OBJECT_ID(N'[dbo].[AD_GetList_KyTaiChinh]') IS NOT NULL DROP PROCEDURE [dbo].[AD_GetList_KyTaiChinh];
+GO
+CREATE PROCEDURE [dbo].[AD_GetList_KyTaiChinh]
+AS
+BEGIN
+    SELECT a.ID, a.Nam, a.Thang, a.MaKy, a.LoaiKy, a.TuNgay, a.DenNgay, a.KhoaSo, a.NgayLap
+    FROM dbo.S10T_KhoaSoCT a
+    ORDER BY a.Nam DESC, a.Thang DESC;
+END
+GO
