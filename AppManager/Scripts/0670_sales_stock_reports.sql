@@ -465,7 +465,7 @@ BEGIN
 END
 GO
 
--- Delivery journal (S10S_NhatKyGiaoHang): invoices of the period with their delivery data. @Type 1 lists
+-- Delivery journal (S10S_NhatKyGiaoHang): invoices of the period with their delivery data. @Type '1' lists
 -- the sales orders instead (with the deposit TienCoc); on invoices TienCoc = what was already paid.
 IF OBJECT_ID(N'[dbo].[S10S_NhatKyGiaoHang]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_NhatKyGiaoHang];
 GO
@@ -479,7 +479,7 @@ CREATE PROCEDURE [dbo].[S10S_NhatKyGiaoHang]
     @NVKD nvarchar(50) = N'',
     @NVLP nvarchar(50) = N'',
     @NVGiaoHang nvarchar(50) = N'',
-    @Type int = 0
+    @Type nvarchar(10) = N'0'
 AS
 BEGIN
     SET NOCOUNT ON;
@@ -492,12 +492,12 @@ BEGIN
         SELECT a.ID1, a.ID2, a.NgayLap, a.NgayGiaoHang, a.MaKH, a.TenKH, a.DienThoai, a.DcGiaoHang, a.MaKho, a.MaNVKD, a.MaNVLap, a.NVGiaoHang,
                TongTien = ISNULL(a.TongTien, 0), TienCoc = ISNULL(a.TienDaTra, 0), a.GhiChu
         FROM dbo.S04T_HOADONBAN_INFO a
-        WHERE ISNULL(@Type, 0) <> 1 AND a.Huy = 0 AND a.NgayLap >= @TuNgay AND a.NgayLap < DATEADD(day, 1, @DenNgay)
+        WHERE ISNULL(@Type, N'') <> N'1' AND a.Huy = 0 AND a.NgayLap >= @TuNgay AND a.NgayLap < DATEADD(day, 1, @DenNgay)
         UNION ALL
         SELECT o.ID1, o.ID2, o.NgayLap, o.NgayGiaoHang, o.MaKH, o.TenKH, o.DienThoai, o.DcGiaoHang, o.MaKho, o.MaNVKD, o.MaNVLap, o.NVGiaoHang,
                ISNULL(o.TongTien, 0), ISNULL(o.TienCoc, 0), o.GhiChu
         FROM dbo.S04T_DonDatHangBan_INFO o
-        WHERE @Type = 1 AND o.Huy = 0 AND o.NgayLap >= @TuNgay AND o.NgayLap < DATEADD(day, 1, @DenNgay)
+        WHERE @Type = N'1' AND o.Huy = 0 AND o.NgayLap >= @TuNgay AND o.NgayLap < DATEADD(day, 1, @DenNgay)
     ) x
     LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = x.MaKH
     LEFT JOIN dbo.S00T_KhachHang nk ON nk.MaKH = x.MaNVKD
