@@ -690,3 +690,64 @@ BEGIN
     ORDER BY MAX(n.ThoiGian) DESC;
 END
 GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Transport: the vehicle repair slip (LG_PhieuSuaChua) is kept as a purchase invoice
+-- (S03T_HoaDonMua_INFO / _ITEM, LoaiCT 'HDSC', MaXe = the vehicle), loaded like one
+-- (HoaDonMuaEntity: S03S_GetDataInfo_HoaDonMuaHang / S03S_GetDataItem_HoaDonMuaHang).
+-- ---------------------------------------------------------------------------------------------
+IF OBJECT_ID(N'[dbo].[S03S_GetDataInfo_HoaDonMuaHang]') IS NOT NULL DROP PROCEDURE [dbo].[S03S_GetDataInfo_HoaDonMuaHang];
+GO
+CREATE PROCEDURE [dbo].[S03S_GetDataInfo_HoaDonMuaHang]
+    @ID1 nvarchar(50), @lang nvarchar(10) = NULL
+AS
+BEGIN
+    SELECT a.*, TenKH = kh.TenKH_V
+    FROM dbo.S03T_HoaDonMua_INFO a
+    LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = a.MaKH
+    WHERE a.ID1 = @ID1;
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[S03S_GetDataItem_HoaDonMuaHang]') IS NOT NULL DROP PROCEDURE [dbo].[S03S_GetDataItem_HoaDonMuaHang];
+GO
+CREATE PROCEDURE [dbo].[S03S_GetDataItem_HoaDonMuaHang]
+    @ID1 nvarchar(50), @lang nvarchar(10) = NULL
+AS
+BEGIN
+    SELECT i.*, TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
+        DVT = i.MaDVT
+    FROM dbo.S03T_HoaDonMua_ITEM i
+    LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    WHERE i.ID1 = @ID1 AND i.Huy = 0
+    ORDER BY ISNULL(i.RowOrder, 0), i.ID;
+END
+GO
+
+-- Repair slip list (BKVanChuyen / BkChungTuVcLoaders): the 'HDSC' purchase invoices in the range.
+IF OBJECT_ID(N'[dbo].[LG_GetList_PhieuSuaChua]') IS NOT NULL DROP PROCEDURE [dbo].[LG_GetList_PhieuSuaChua];
+GO
+CREATE PROCEDURE [dbo].[LG_GetList_PhieuSuaChua]
+    @TuNgay nvarchar(50) = NULL, @DenNgay nvarchar(50) = NULL, @lang nvarchar(10) = NULL, @User nvarchar(50) = NULL,
+    @MaKH nvarchar(50) = NULL, @NVKD nvarchar(50) = NULL, @MaXe nvarchar(50) = NULL, @NhomKH nvarchar(50) = NULL,
+    @MaKho nvarchar(50) = NULL, @MaNV nvarchar(50) = NULL, @MaCN nvarchar(50) = NULL, @MaBP nvarchar(50) = NULL,
+    @Huy nvarchar(10) = NULL, @Type int = 0, @LoaiCT nvarchar(50) = N'HDSC'
+AS
+BEGIN
+    SELECT a.*, TenKH = kh.TenKH_V
+    FROM dbo.S03T_HoaDonMua_INFO a
+    LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = a.MaKH
+    WHERE a.LoaiCT = ISNULL(NULLIF(@LoaiCT, ''), N'HDSC')
+      AND ISNULL(a.Huy, 0) = CASE WHEN ISNULL(@Huy, '') IN ('1', 'true', 'True') THEN 1 ELSE 0 END
+      AND (ISNULL(@TuNgay, '') = '' OR a.NgayHT >= CAST(@TuNgay AS datetime))
+      AND (ISNULL(@DenNgay, '') = '' OR a.NgayHT < DATEADD(day, 1, CAST(@DenNgay AS datetime)))
+      AND (ISNULL(@MaKH, '') = '' OR a.MaKH = @MaKH)
+      AND (ISNULL(@NhomKH, '') = '' OR kh.NhomKH = @NhomKH)
+      AND (ISNULL(@MaXe, '') = '' OR a.MaXe = @MaXe)
+      AND (ISNULL(@MaKho, '') = '' OR a.MaKho = @MaKho)
+      AND (ISNULL(@MaNV, '') = '' OR a.MaNVLap = @MaNV)
+      AND (ISNULL(@MaCN, '') = '' OR a.MaCNBP = @MaCN)
+      AND (ISNULL(@MaBP, '') = '' OR a.MaCNBP = @MaBP)
+    ORDER BY a.NgayHT DESC, a.ID2 DESC;
+END
+GO
