@@ -667,6 +667,8 @@ CREATE TABLE [dbo].[S07T_TheVip] (
     [Field4] nvarchar(250) NULL,
     [Field5] nvarchar(250) NULL,
     [SuDung] bit NOT NULL DEFAULT ((1)),
+    [SoDiemMacDinh] decimal(18,4) NULL,
+    [HeSoQuyDoiDiem] decimal(18,4) NULL,
     [NgayTao] datetime NULL
 );
 GO

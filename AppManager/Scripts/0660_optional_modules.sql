@@ -797,6 +797,7 @@ CREATE TABLE [dbo].[S06T_LSXKinh_Tam] (
     [TT_Khoan] tinyint NOT NULL DEFAULT ((0)),
     [TT_Toi] tinyint NOT NULL DEFAULT ((0)),
     [TT_DongKien] tinyint NOT NULL DEFAULT ((0)),
+    [TamGocID] bigint NULL,
     [SoPhieuCat] nvarchar(50) NULL,
     [SoLanInTem] int NOT NULL DEFAULT ((0)),
     [NgayInTem] datetime NULL,
@@ -840,4 +841,29 @@ BEGIN
     FROM dbo.S10T_KhoaSoCT a
     ORDER BY a.Nam DESC, a.Thang DESC;
 END
+GO
+
+-- Freight price lists (LG_BangGiaVC over LG_DmRecordView; Logistics.DeleteBangGia sets Huy) and their
+-- lines (the S00T_SalesPoliciesLines catalog opened from the list, keyed by PolicyID; route, vehicle
+-- type and the customers it applies to). FrmSalesPolicy edits both tables.
+IF OBJECT_ID(N'[dbo].[S00T_SalesPolicies]') IS NULL
+CREATE TABLE [dbo].[S00T_SalesPolicies] (
+    [PolicyID] nvarchar(50) NOT NULL PRIMARY KEY,
+    [PolicyName] nvarchar(250) NULL,
+    [FromDate] datetime NULL,
+    [ToDate] datetime NULL,
+    [GhiChu] nvarchar(500) NULL,
+    [MaNVLap] nvarchar(50) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[S00T_SalesPoliciesLines]') IS NULL
+CREATE TABLE [dbo].[S00T_SalesPoliciesLines] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [PolicyID] nvarchar(50) NULL,
+    [MaTuyenGH] nvarchar(50) NULL,
+    [MaLoaiXe] nvarchar(50) NULL,
+    [CustSelect] nvarchar(max) NULL
+);
 GO

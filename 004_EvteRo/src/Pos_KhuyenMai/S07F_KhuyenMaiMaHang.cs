@@ -391,7 +391,8 @@ namespace EvteRo.Pos_KhuyenMai
 
         private void cboColApDungGT_aaItemChanged(object sender, EventArgs e)
         {
-            if (Mode == Status_Form.View)
+            // Setupform picks the first value before the lines are loaded: no rows to set yet.
+            if (Mode == Status_Form.View || g.Table == null)
                 return;
             // The chosen value is read once, so every accessible row gets the same value.
             var ColApDungGT = Fields.ToText(cboColApDungGT.SelectedValue);
