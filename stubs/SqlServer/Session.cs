@@ -348,7 +348,7 @@ namespace SqlServerStandIn
                 if (x.K == TK.Var && f.TableVars.Contains(x.V)) { t.Add(new Tok(TK.Ident, x.V)); continue; }
                 t.Add(x);
             }
-            return TSql.Rewrite(t, InlineFunction);
+            return Pivots(TSql.Rewrite(t, InlineFunction), f);
         }
 
         Tok[] InlineFunction(string name)

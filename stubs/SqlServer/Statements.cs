@@ -109,6 +109,63 @@ namespace SqlServerStandIn
             Send(res.names, res.decls, res.rows, f);
         }
 
+        /// <summary>src [AS] a PIVOT (agg(v) FOR c IN ([x], [y])) AS p  ->  (SELECT rest, agg(CASE WHEN c = 'x' THEN v END) AS [x], ...
+        /// FROM src AS a GROUP BY rest) AS p, where rest = the source's other columns (read from SQLite).</summary>
+        List<Tok> Pivots(List<Tok> t, Frame f)
+        {
+            for (int p = 1; p + 1 < t.Count; p++)
+            {
+                if (!(t[p].K == TK.Word && t[p].Is("PIVOT") && t[p + 1].Is("("))) continue;
+                int k = p - 1; Tok alias = null;
+                if (t[k].IsName && k > 0 && (t[k - 1].Is(")") || t[k - 1].Is("AS") || t[k - 1].IsName && !TSql.Keywords.Contains(t[k - 1].V))) { alias = t[k]; k--; if (t[k].Is("AS")) k--; }
+                int st = k;
+                if (t[k].Is(")")) { for (int d = 0; st >= 0; st--) { if (t[st].Is(")")) d++; else if (t[st].Is("(") && --d == 0) break; } }
+                var src = t.GetRange(st, k + 1 - st);
+                int close = TSql.Close(t, p + 1), forAt = DepthIndex(t, x => x.Is("FOR"), p + 2);
+                int inAt = DepthIndex(t, x => x.Is("IN"), forAt);
+                if (forAt < 0 || forAt > close || inAt < 0 || inAt > close || !t[inAt + 1].Is("(")) throw new SqlError(102, "Incorrect syntax near 'PIVOT'.", 15);
+                var agg = t.GetRange(p + 2, forAt - p - 2); int ao = agg.FindIndex(x => x.Is("("));
+                var val = agg.GetRange(ao + 1, agg.Count - ao - 2); var pcol = t.GetRange(forAt + 1, inAt - forAt - 1);
+                var items = TSql.SplitCommas(t, inAt + 2, TSql.Close(t, inAt + 1) - 1);
+                int end = close; Tok palias = Tok.W("__pivot");
+                if (end < t.Count && t[end].Is("AS")) end++;
+                if (end < t.Count && t[end].IsName && !TSql.Keywords.Contains(t[end].V)) palias = t[end++];
+                // the source's columns: a WITH statement's earlier common table expressions stay in front
+                var probe = new List<Tok>();
+                if (t[0].Is("WITH"))
+                {
+                    int i = 1, last = 1; if (t[i].Is("RECURSIVE")) i++;
+                    while (i < st)
+                    {
+                        int a = DepthIndex(t, x => x.Is("AS"), i); if (a < 0 || a + 1 >= t.Count || !t[a + 1].Is("(")) break;
+                        int e = TSql.Close(t, a + 1); if (e > st) break;
+                        last = e; i = e < t.Count && t[e].Is(",") ? e + 1 : e; if (i == e) break;
+                    }
+                    if (last > 1) probe.AddRange(t.GetRange(0, last));
+                }
+                probe.AddRange(new[] { Tok.W("SELECT"), Tok.O("*"), Tok.W("FROM") }); probe.AddRange(src); probe.AddRange(new[] { Tok.W("AS"), Tok.W("__src"), Tok.W("LIMIT"), new Tok(TK.Num, "0") });
+                var cols = new List<string>();
+                using (var cmd = Command(probe, f)) using (var r = cmd.ExecuteReader()) for (int i = 0; i < r.FieldCount; i++) cols.Add(r.GetName(i));
+                var used = new HashSet<string>(val.Concat(pcol).Where(x => x.IsName).Select(x => x.V), StringComparer.OrdinalIgnoreCase);
+                var rest = cols.Where(c => !used.Contains(c)).Select(c => new Tok(TK.Ident, c)).ToList();
+                var q = new List<Tok> { Tok.O("("), Tok.W("SELECT") };
+                foreach (var c in rest) { q.Add(c); q.Add(Tok.O(",")); }
+                for (int i = 0; i < items.Count; i++)
+                {
+                    var v = items[i][0]; bool num = double.TryParse(v.V, System.Globalization.NumberStyles.Float, Values.Inv, out _);
+                    if (i > 0) q.Add(Tok.O(","));
+                    q.AddRange(agg.Take(ao + 1)); q.AddRange(new[] { Tok.W("CASE"), Tok.W("WHEN") }); q.AddRange(pcol); q.Add(Tok.O("="));
+                    q.Add(num ? new Tok(TK.Num, v.V) : Tok.S(v.V)); if (!num) q.AddRange(new[] { Tok.W("COLLATE"), Tok.W("NOCASE") });
+                    q.Add(Tok.W("THEN")); q.AddRange(val); q.AddRange(new[] { Tok.W("END"), Tok.O(")"), Tok.W("AS"), new Tok(TK.Ident, v.V) });
+                }
+                q.Add(Tok.W("FROM")); q.AddRange(src); q.Add(Tok.W("AS")); q.Add(alias ?? Tok.W("__src"));
+                if (rest.Count > 0) { q.AddRange(new[] { Tok.W("GROUP"), Tok.W("BY") }); for (int i = 0; i < rest.Count; i++) { if (i > 0) q.Add(Tok.O(",")); q.Add(rest[i]); } }
+                q.AddRange(new[] { Tok.O(")"), Tok.W("AS"), palias });
+                t.RemoveRange(st, end - st); t.InsertRange(st, q); p = st;
+            }
+            return t;
+        }
+
         int CountRows(string table) { using var c = Conn.CreateCommand(); c.CommandText = $"SELECT COUNT(*) FROM [{table}]"; return Convert.ToInt32(c.ExecuteScalar()); }
 
         void Assign(Frame f, string name, object v)
