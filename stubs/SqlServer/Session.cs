@@ -348,7 +348,7 @@ namespace SqlServerStandIn
                 if (x.K == TK.Var && f.TableVars.Contains(x.V)) { t.Add(new Tok(TK.Ident, x.V)); continue; }
                 t.Add(x);
             }
-            return Pivots(TSql.Rewrite(t, InlineFunction), f);
+            return Applies(Pivots(TSql.Rewrite(t, InlineFunction), f), f);
         }
 
         Tok[] InlineFunction(string name)

@@ -130,22 +130,7 @@ namespace SqlServerStandIn
                 int end = close; Tok palias = Tok.W("__pivot");
                 if (end < t.Count && t[end].Is("AS")) end++;
                 if (end < t.Count && t[end].IsName && !TSql.Keywords.Contains(t[end].V)) palias = t[end++];
-                // the source's columns: a WITH statement's earlier common table expressions stay in front
-                var probe = new List<Tok>();
-                if (t[0].Is("WITH"))
-                {
-                    int i = 1, last = 1; if (t[i].Is("RECURSIVE")) i++;
-                    while (i < st)
-                    {
-                        int a = DepthIndex(t, x => x.Is("AS"), i); if (a < 0 || a + 1 >= t.Count || !t[a + 1].Is("(")) break;
-                        int e = TSql.Close(t, a + 1); if (e > st) break;
-                        last = e; i = e < t.Count && t[e].Is(",") ? e + 1 : e; if (i == e) break;
-                    }
-                    if (last > 1) probe.AddRange(t.GetRange(0, last));
-                }
-                probe.AddRange(new[] { Tok.W("SELECT"), Tok.O("*"), Tok.W("FROM") }); probe.AddRange(src); probe.AddRange(new[] { Tok.W("AS"), Tok.W("__src"), Tok.W("LIMIT"), new Tok(TK.Num, "0") });
-                var cols = new List<string>();
-                using (var cmd = Command(probe, f)) using (var r = cmd.ExecuteReader()) for (int i = 0; i < r.FieldCount; i++) cols.Add(r.GetName(i));
+                var cols = Columns(t, st, src, f);
                 var used = new HashSet<string>(val.Concat(pcol).Where(x => x.IsName).Select(x => x.V), StringComparer.OrdinalIgnoreCase);
                 var rest = cols.Where(c => !used.Contains(c)).Select(c => new Tok(TK.Ident, c)).ToList();
                 var q = new List<Tok> { Tok.O("("), Tok.W("SELECT") };
@@ -165,6 +150,88 @@ namespace SqlServerStandIn
             }
             return t;
         }
+
+        /// <summary>The columns of a table source at t[st..] (a WITH statement's earlier common table expressions stay in front).</summary>
+        List<string> Columns(List<Tok> t, int st, List<Tok> src, Frame f)
+        {
+            var probe = new List<Tok>();
+            if (t[0].Is("WITH"))
+            {
+                int i = 1, last = 1; if (t[i].Is("RECURSIVE")) i++;
+                while (i < st)
+                {
+                    int a = DepthIndex(t, x => x.Is("AS"), i); if (a < 0 || a + 1 >= t.Count || !t[a + 1].Is("(")) break;
+                    int e = TSql.Close(t, a + 1); if (e > st) break;
+                    last = e; i = e < t.Count && t[e].Is(",") ? e + 1 : e; if (i == e) break;
+                }
+                if (last > 1) probe.AddRange(t.GetRange(0, last));
+            }
+            probe.AddRange(new[] { Tok.W("SELECT"), Tok.O("*"), Tok.W("FROM") }); probe.AddRange(src); probe.AddRange(new[] { Tok.W("AS"), Tok.W("__src"), Tok.W("LIMIT"), new Tok(TK.Num, "0") });
+            var cols = new List<string>();
+            using (var cmd = Command(probe, f)) using (var r = cmd.ExecuteReader()) for (int i = 0; i < r.FieldCount; i++) cols.Add(r.GetName(i));
+            return cols;
+        }
+
+        /// <summary>CROSS/OUTER APPLY (subquery) a: a subquery that stands alone becomes a join ON 1; one that reads the
+        /// outer row (one row: TOP 1 or an aggregate) is read per row, each a.col as (SELECT col FROM (subquery) LIMIT 1).</summary>
+        List<Tok> Applies(List<Tok> t, Frame f)
+        {
+            for (int p = 1; p + 2 < t.Count; p++)
+            {
+                if (!((t[p].Is("CROSS") || t[p].Is("OUTER")) && t[p + 1].Is("APPLY") && t[p + 2].Is("("))) continue;
+                bool outer = t[p].Is("OUTER"); int se = TSql.Close(t, p + 2), end = se;
+                var sub = t.GetRange(p + 2, se - p - 2);
+                if (end < t.Count && t[end].Is("AS")) end++;
+                Tok alias = end < t.Count && t[end].IsName && !TSql.Keywords.Contains(t[end].V) ? t[end++] : Tok.W("__apply");
+                List<string> cols = null;
+                try { cols = Columns(t, p, sub, f); }
+                catch (Microsoft.Data.Sqlite.SqliteException ex) when (ex.Message.Contains("no such column")) { }
+                catch (Microsoft.Data.Sqlite.SqliteException) { cols = new List<string>(); }
+                if (cols != null)
+                {
+                    var j = new List<Tok>(); if (outer) j.Add(Tok.W("LEFT")); j.Add(Tok.W("JOIN")); j.AddRange(sub); j.AddRange(new[] { Tok.W("AS"), alias, Tok.W("ON"), new Tok(TK.Num, "1") });
+                    t.RemoveRange(p, end - p); t.InsertRange(p, j); p += j.Count - 1; continue;
+                }
+                // the subquery reads the outer row
+                int open = p, d = 0;
+                for (; open >= 0; open--) { if (t[open].Is(")")) d++; else if (t[open].Is("(")) { if (d == 0) break; d--; } }
+                int close = open < 0 ? t.Count : TSql.Close(t, open) - 1;
+                int body = 2; if (sub[body].Is("DISTINCT")) body++;
+                var names = TSql.SplitCommas(sub, body, ListEndOf(sub, body)).Select(it => it.Count > 0 && it[it.Count - 1].IsName ? it[it.Count - 1].V : null).ToList();
+                bool oneRow = DepthIndex(sub, x => x.Is("LIMIT"), 1) > 0 && DepthIndex(sub, x => x.Is("GROUP"), 1) < 0
+                    || DepthIndex(sub, x => x.Is("GROUP"), 1) < 0 && sub.Skip(body).Take(ListEndOf(sub, body) - body).Any(x => x.K == TK.Word && Aggregates.Contains(x.V));
+                if (!oneRow || names.Any(n => n == null)) throw new SqlError(50000, $"{(outer ? "OUTER" : "CROSS")} APPLY of a subquery that reads the outer row and may give several rows is not supported by the SQL Server stand-in.");
+                t.RemoveRange(p, end - p); close -= end - p;
+                if (!outer && DepthIndex(sub, x => x.Is("LIMIT"), 1) > 0)
+                {
+                    var ex = new List<Tok> { Tok.W("EXISTS") }; ex.AddRange(sub);
+                    int w = -1; d = 0;
+                    for (int i = p; i < close; i++) { if (t[i].Is("(")) d++; else if (t[i].Is(")")) d--; else if (d == 0 && (t[i].Is("WHERE") || t[i].Is("GROUP") || t[i].Is("ORDER") || t[i].Is("LIMIT") || t[i].Is("UNION") || t[i].Is("HAVING") || t[i].Is(";"))) { w = i; break; } }
+                    if (w >= 0 && t[w].Is("WHERE")) { ex.Add(Tok.W("AND")); t.InsertRange(w + 1, ex); }
+                    else { ex.Insert(0, Tok.W("WHERE")); t.InsertRange(w < 0 ? close : w, ex); }
+                    close += ex.Count;
+                }
+                int sel = DepthIndex(t, x => x.Is("SELECT"), open + 1), selEnd = sel < 0 ? -1 : ListEnd(t, AfterTop(t, sel + 1));
+                for (int i = Math.Max(0, open); i + 2 < close; i++)
+                {
+                    if (!(t[i].V.Equals(alias.V, StringComparison.OrdinalIgnoreCase) && t[i].IsName && t[i + 1].Is(".") && t[i + 2].IsName) || i > 0 && t[i - 1].Is(".")) continue;
+                    int k = names.FindIndex(n => n.Equals(t[i + 2].V, StringComparison.OrdinalIgnoreCase));
+                    if (k < 0) continue;
+                    var v = new List<Tok> { Tok.O("("), Tok.W("SELECT"), new Tok(TK.Ident, names[k]), Tok.W("FROM") }; v.AddRange(sub); v.AddRange(new[] { Tok.W("AS"), alias, Tok.W("LIMIT"), new Tok(TK.Num, "1"), Tok.O(")") });
+                    // a whole select item keeps the column's name
+                    if (i > sel && i < selEnd && (t[i - 1].Is(",") || t[i - 1].Is("SELECT") || t[i - 1].Is("DISTINCT")) && (i + 3 == selEnd || t[i + 3].Is(",")))
+                    { v.Add(Tok.W("AS")); v.Add(new Tok(TK.Ident, names[k])); selEnd += v.Count - 3; }
+                    else if (i < selEnd) selEnd += v.Count - 3;
+                    t.RemoveRange(i, 3); t.InsertRange(i, v); i += v.Count - 1; close += v.Count - 3;
+                }
+                p--;
+            }
+            return t;
+        }
+
+        static readonly HashSet<string> Aggregates = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "SUM", "COUNT", "MAX", "MIN", "AVG", "TOTAL", "group_concat" };
+
+        static int ListEndOf(List<Tok> t, int j) => ListEnd(t, j) is int e && e < t.Count ? e : t.Count - 1;
 
         int CountRows(string table) { using var c = Conn.CreateCommand(); c.CommandText = $"SELECT COUNT(*) FROM [{table}]"; return Convert.ToInt32(c.ExecuteScalar()); }
 

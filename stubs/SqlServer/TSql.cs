@@ -123,7 +123,8 @@ namespace SqlServerStandIn
         static readonly Dictionary<string, string> Renames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
             { "ISNULL", "IFNULL" }, { "LEN", "tsql_len" }, { "LEFT", "tsql_left" }, { "RIGHT", "tsql_right" }, { "GETUTCDATE", "getutcdate" },
             { "SYSDATETIME", "getdate" }, { "SYSUTCDATETIME", "getutcdate" }, { "CURRENT_TIMESTAMP", "getdate()" }, { "CEILING", "tsql_ceiling" }, { "FLOOR", "tsql_floor" }, {"POWER","tsql_power"},
-            { "SUSER_SNAME", "tsql_user" }, { "SUSER_NAME", "tsql_user" }, { "USER_NAME", "tsql_user" }, {"ROUND","tsql_round"}, {"CONCAT","tsql_concat"}, {"STR", "tsql_str"}, {"ERROR_MESSAGE", "tsql_error_message"} };
+            { "SUSER_SNAME", "tsql_user" }, { "SUSER_NAME", "tsql_user" }, { "USER_NAME", "tsql_user" }, {"ROUND","tsql_round"}, {"CONCAT","tsql_concat"}, {"STR", "tsql_str"}, {"ERROR_MESSAGE", "tsql_error_message"},
+            { "COUNT_BIG", "count" }, { "JSON_VALUE", "json_extract" }, { "ISJSON", "json_valid" } };
 
         /// <summary>Plain rewrite of one T-SQL statement into SQLite SQL.</summary>
         public static List<Tok> Rewrite(List<Tok> src, Func<string, Tok[]> inlineFunction = null)
@@ -207,6 +208,42 @@ namespace SqlServerStandIn
                     sel.Add(Tok.W("FROM")); sel.AddRange(t.GetRange(i, e - i)); sel.Add(Tok.O(")"));
                     t.RemoveRange(e + 2, ce - e - 2); t.RemoveRange(i, e - i); t.InsertRange(i, sel);
                 }
+            }
+            // ORDER BY ... OFFSET n ROWS [FETCH NEXT m ROWS ONLY]  ->  LIMIT m OFFSET n
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("OFFSET") || i == 0 || t[i - 1].Is(".")) continue;
+                int r = i + 1, d = 0;
+                for (; r < t.Count; r++) { if (t[r].Is("(")) d++; else if (t[r].Is(")")) d--; else if (d == 0 && (t[r].Is("ROWS") || t[r].Is("ROW"))) break; }
+                if (r >= t.Count) continue;
+                var off = t.GetRange(i + 1, r - i - 1); var lim = new List<Tok> { new Tok(TK.Num, "-1") }; int e = r + 1;
+                if (e + 1 < t.Count && t[e].Is("FETCH") && (t[e + 1].Is("NEXT") || t[e + 1].Is("FIRST")))
+                {
+                    int q = e + 2; d = 0;
+                    for (; q < t.Count; q++) { if (t[q].Is("(")) d++; else if (t[q].Is(")")) d--; else if (d == 0 && (t[q].Is("ROWS") || t[q].Is("ROW"))) break; }
+                    lim = t.GetRange(e + 2, q - e - 2); e = q + 1; if (e < t.Count && t[e].Is("ONLY")) e++;
+                }
+                var rep = new List<Tok> { Tok.W("LIMIT"), Tok.O("(") }; rep.AddRange(lim); rep.AddRange(new[] { Tok.O(")"), Tok.W("OFFSET"), Tok.O("(") }); rep.AddRange(off); rep.Add(Tok.O(")"));
+                t.RemoveRange(i, e - i); t.InsertRange(i, rep); i += rep.Count - 1;
+            }
+            // (SELECT x FROM ... FOR XML PATH('')) -> (SELECT group_concat(x, '') FROM (SELECT x AS __x FROM ...)): the values joined
+            for (int i = 0; i + 4 < t.Count; i++)
+            {
+                if (!(t[i].Is("FOR") && t[i + 1].Is("XML") && t[i + 2].Is("PATH") && t[i + 3].Is("("))) continue;
+                int pe = Close(t, i + 3), d = 0, open = i - 1;
+                for (; open >= 0; open--) { if (t[open].Is(")")) d++; else if (t[open].Is("(")) { if (d == 0) break; d--; } }
+                if (open < 0 || !t[open + 1].Is("SELECT") || pe >= t.Count || !t[pe].Is(")")) continue;
+                int j = open + 2; if (t[j].Is("DISTINCT") || t[j].Is("ALL")) j++;
+                int le = ListEnd(t, j); var item = t.GetRange(j, le - j); string tag = null;
+                if (item.Count > 2 && item[item.Count - 2].Is("AS")) { tag = item[item.Count - 1].V; item.RemoveRange(item.Count - 2, 2); }
+                var x = new List<Tok> { Tok.W("replace"), Tok.O("("), Tok.W("replace"), Tok.O("("), Tok.W("replace"), Tok.O("(") }; x.AddRange(item);
+                x.AddRange(new[] { Tok.O(","), Tok.S("&"), Tok.O(","), Tok.S("&amp;"), Tok.O(")"), Tok.O(","), Tok.S("<"), Tok.O(","), Tok.S("&lt;"), Tok.O(")"), Tok.O(","), Tok.S(">"), Tok.O(","), Tok.S("&gt;"), Tok.O(")") });
+                if (!string.IsNullOrEmpty(tag) && !tag.EndsWith("()")) { x.Insert(0, Tok.O("||")); x.Insert(0, Tok.S("<" + tag + ">")); x.Add(Tok.O("||")); x.Add(Tok.S("</" + tag + ">")); }
+                var inner = new List<Tok> { Tok.W("SELECT") }; inner.AddRange(t.GetRange(open + 2, j - open - 2)); inner.AddRange(x); inner.AddRange(new[] { Tok.W("AS"), Tok.W("__x") });
+                inner.AddRange(t.GetRange(le, i - le));
+                var rep = new List<Tok> { Tok.W("SELECT"), Tok.W("group_concat"), Tok.O("("), Tok.W("__x"), Tok.O(","), Tok.S(""), Tok.O(")"), Tok.W("FROM"), Tok.O("(") };
+                rep.AddRange(inner); rep.Add(Tok.O(")"));
+                t.RemoveRange(open + 1, pe - open - 1); t.InsertRange(open + 1, rep); i = open;
             }
             // SELECT lists: TOP n, alias = expr
             for (int i = t.Count - 1; i >= 0; i--)
