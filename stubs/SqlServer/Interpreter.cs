@@ -18,7 +18,17 @@ namespace SqlServerStandIn
         readonly List<Tok> t; readonly string src; int p;
         public Parser(List<Tok> toks, string source) { t = toks; src = source; }
 
-        public static List<Stmt> Batch(string sql) => new Parser(TSql.Tokenize(sql), sql).All();
+        /// <summary>A batch; a procedure's name as its first word runs the procedure (as EXEC does).</summary>
+        public static List<Stmt> Batch(string sql)
+        {
+            var l = new Parser(TSql.Tokenize(sql), sql).All();
+            if (l.Count > 0 && l[0] is SimpleS s && s.T.Count > 0 && s.T[0].IsName && !s.T[0].V.StartsWith("@") && !Starters.Contains(s.T[0].V) && !Verbs.Contains(s.T[0].V))
+                s.T.Insert(0, Tok.W("EXEC"));
+            return l;
+        }
+
+        static readonly HashSet<string> Verbs = new HashSet<string>(StringComparer.OrdinalIgnoreCase) {
+            "WITH","SAVE","BACKUP","RESTORE","DENY","REVOKE","DBCC","CHECKPOINT","OPEN","FETCH","CLOSE","DEALLOCATE","KILL","SHUTDOWN","RECONFIGURE" };
         public static List<Stmt> Batch(List<Tok> toks, string sql) => new Parser(toks, sql).All();
 
         List<Stmt> All()

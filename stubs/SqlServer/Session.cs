@@ -197,7 +197,7 @@ namespace SqlServerStandIn
                             }
                     }
                 }
-                catch (Exception ex) { err = true; ReportError(ex, name); }
+                catch (Exception ex) { err = true; ReportError(ex, name == "sp_executesql" && q.Params.Count > 0 ? Values.Text(q.Params[0].Value) : name); }
                 if (!err)
                 {
                     W.ReturnStatus(ret);
