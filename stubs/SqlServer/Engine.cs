@@ -576,7 +576,7 @@ CREATE TEMP VIEW IF NOT EXISTS sys_procedures AS SELECT name, object_id, schema_
 CREATE TEMP VIEW IF NOT EXISTS sys_schemas AS SELECT 'dbo' AS name, 1 AS schema_id, 1 AS principal_id;
 CREATE TEMP VIEW IF NOT EXISTS sys_sql_modules AS SELECT objid(name) AS object_id, src AS definition FROM main.__procs UNION ALL SELECT objid(name), sql FROM main.sqlite_master WHERE type = 'view';
 CREATE TEMP VIEW IF NOT EXISTS sys_columns AS SELECT objid(m.name) AS object_id, p.name AS name, p.cid + 1 AS column_id, CASE WHEN p.""notnull"" THEN 0 ELSE 1 END AS is_nullable,
-  CASE WHEN p.pk AND lower(p.type) = 'integer' OR i.col IS NOT NULL THEN 1 ELSE 0 END AS is_identity, p.type AS type_name, 0 AS is_computed, -1 AS max_length, 0 AS user_type_id, 0 AS system_type_id
+  CASE WHEN p.pk AND lower(p.type) = 'integer' OR i.col IS NOT NULL THEN 1 ELSE 0 END AS is_identity, replace(p.type, ' real', '') AS type_name, 0 AS is_computed, -1 AS max_length, 0 AS user_type_id, 0 AS system_type_id
   FROM main.sqlite_master m JOIN pragma_table_info(m.name) p LEFT JOIN main.__identity i ON i.tbl = m.name AND i.col = p.name
   WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\';
 CREATE TEMP VIEW IF NOT EXISTS syscolumns AS SELECT object_id AS id, name, column_id AS colid, is_nullable AS isnullable FROM sys_columns;
@@ -590,7 +590,7 @@ CREATE TEMP VIEW IF NOT EXISTS sys_sql_expression_dependencies AS SELECT 0 AS re
 CREATE TEMP VIEW IF NOT EXISTS information_schema_tables AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, CASE type WHEN 'U' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE FROM __objects WHERE type IN ('U','V');
 CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION,
   p.dflt_value AS COLUMN_DEFAULT, CASE WHEN p.""notnull"" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE,
-  lower(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END) AS DATA_TYPE,
+  lower(replace(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END, ' real', '')) AS DATA_TYPE,
   CASE WHEN instr(p.type, '(') > 0 AND lower(p.type) LIKE '%char%' THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) END AS CHARACTER_MAXIMUM_LENGTH,
   NULL AS NUMERIC_PRECISION, NULL AS NUMERIC_SCALE
   FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\' AND m.name NOT LIKE 'sqlite\_%' ESCAPE '\';

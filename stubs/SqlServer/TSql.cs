@@ -353,8 +353,11 @@ namespace SqlServerStandIn
         {
             if (type == null) return "";
             int p = type.IndexOf('('); var b = (p >= 0 ? type.Substring(0, p) : type).Trim().ToLowerInvariant();
+            if (b.EndsWith(" real") && b != "real") b = b.Substring(0, b.Length - 5).TrimEnd();
             return b.Trim('[', ']', '"');
         }
+
+        static readonly HashSet<string> DecimalTypes = new HashSet<string> { "decimal", "numeric", "money", "smallmoney" };
 
         public static readonly HashSet<string> TextTypes = new HashSet<string> { "nvarchar", "varchar", "char", "nchar", "text", "ntext", "sysname", "xml" };
 
@@ -402,6 +405,9 @@ namespace SqlServerStandIn
                 }
                 if (d.FindIndex(x => x.Is("PRIMARY")) >= 0) pkCol = pkCol == null ? first.V : "*";
                 int typeEnd = 2; if (typeEnd < d.Count && d[typeEnd].Is("(")) typeEnd = Close(d, typeEnd);
+                // decimal and money columns keep their values as SQLite REAL (type name "decimal real"), so that
+                // expressions over them (SUM, MAX, CASE) come back as numbers with a fraction, as decimal does
+                if (DecimalTypes.Contains(TypeBase(type))) d[1] = Tok.W(TypeBase(type) + " real");
                 int col = d.FindIndex(x => x.Is("COLLATE"));
                 if (col >= 0) d.RemoveRange(col, 2);
                 if (TextTypes.Contains(TypeBase(type))) d.InsertRange(typeEnd, new[] { Tok.W("COLLATE"), Tok.W("NOCASE") });
