@@ -249,17 +249,27 @@ namespace SqlServerStandIn
             for (int i = t.Count - 1; i >= 0; i--)
             {
                 if (!t[i].Is("SELECT")) continue;
-                int j = i + 1;
+                int j = i + 1; List<Tok> ties = null;
                 if (j < t.Count && (t[j].Is("DISTINCT") || t[j].Is("ALL"))) j++;
                 if (j < t.Count && t[j].Is("TOP"))
                 {
                     int e = j + 1; List<Tok> n;
                     if (t[e].Is("(")) { int c = Close(t, e); n = t.GetRange(e, c - e); e = c; } else { n = new List<Tok> { t[e] }; e++; }
                     if (e < t.Count && t[e].Is("PERCENT")) e++;
-                    if (e + 1 < t.Count && t[e].Is("WITH") && t[e + 1].Is("TIES")) e += 2;
+                    if (e + 1 < t.Count && t[e].Is("WITH") && t[e + 1].Is("TIES")) { e += 2; if (j == i + 1) ties = n; }
                     t.RemoveRange(j, e - j);
                     int end = ScopeEnd(t, j);
-                    t.InsertRange(end, new[] { Tok.W("LIMIT") }.Concat(n));
+                    bool member = i > 0 && (t[i - 1].Is("UNION") || t[i - 1].Is("ALL") || t[i - 1].Is("EXCEPT") || t[i - 1].Is("INTERSECT"));
+                    bool first = end < t.Count && (t[end].Is("UNION") || t[end].Is("EXCEPT") || t[end].Is("INTERSECT"));
+                    if (member || first)
+                    {
+                        // a member of UNION keeps its own LIMIT inside SELECT * FROM (...); the last one leaves the ORDER BY to the whole
+                        ties = null; int d = 0;
+                        if (!first) for (int k = j; k < end; k++) { if (t[k].Is("(")) d++; else if (t[k].Is(")")) d--; else if (d == 0 && t[k].Is("ORDER") && k + 1 < end && t[k + 1].Is("BY")) { end = k; break; } }
+                        t.InsertRange(end, new[] { Tok.W("LIMIT") }.Concat(n)); end += n.Count + 1;
+                        t.Insert(end, Tok.O(")")); t.InsertRange(i, new[] { Tok.W("SELECT"), Tok.O("*"), Tok.W("FROM"), Tok.O("(") }); j += 4;
+                    }
+                    else if (ties == null) t.InsertRange(end, new[] { Tok.W("LIMIT") }.Concat(n));
                 }
                 int le = ListEnd(t, j);
                 var items = SplitCommas(t, j, le);
@@ -273,8 +283,26 @@ namespace SqlServerStandIn
                     else outl.AddRange(it);
                 }
                 if (changed) { t.RemoveRange(j, le - j); t.InsertRange(j, outl); }
+                if (ties != null) WithTies(t, i, ties);
             }
             return Plus(t);
+        }
+
+        /// <summary>SELECT TOP (n) WITH TIES items ... ORDER BY o  ->  SELECT names FROM (SELECT items, RANK() OVER (ORDER BY o) AS __rank ...)
+        /// WHERE __rank &lt;= n ORDER BY __rank: the rows that tie with the last one stay.</summary>
+        static void WithTies(List<Tok> t, int i, List<Tok> n)
+        {
+            int j = i + 1, le = ListEnd(t, j), end = ScopeEnd(t, j), ob = -1, d = 0;
+            for (int k = le; k < end; k++) { if (t[k].Is("(")) d++; else if (t[k].Is(")")) d--; else if (d == 0 && t[k].Is("ORDER") && k + 1 < end && t[k + 1].Is("BY")) ob = k; }
+            var names = SplitCommas(t, j, le).Select(it => it.Count > 0 && it[it.Count - 1].IsName && !it[it.Count - 1].Is("*") ? it[it.Count - 1] : null).ToList();
+            if (ob < 0 || names.Any(x => x == null)) { t.InsertRange(end, new[] { Tok.W("LIMIT") }.Concat(n)); return; }
+            var q = new List<Tok> { Tok.W("SELECT") };
+            for (int k = 0; k < names.Count; k++) { if (k > 0) q.Add(Tok.O(",")); q.Add(new Tok(TK.Ident, names[k].V)); }
+            q.AddRange(new[] { Tok.W("FROM"), Tok.O("(") }); q.AddRange(t.GetRange(i, le - i));
+            q.AddRange(new[] { Tok.O(","), Tok.W("RANK"), Tok.O("("), Tok.O(")"), Tok.W("OVER"), Tok.O("(") }); q.AddRange(t.GetRange(ob, end - ob));
+            q.AddRange(new[] { Tok.O(")"), Tok.W("AS"), Tok.W("__rank") }); q.AddRange(t.GetRange(le, ob - le));
+            q.AddRange(new[] { Tok.O(")"), Tok.W("WHERE"), Tok.W("__rank"), Tok.O("<=") }); q.AddRange(n); q.AddRange(new[] { Tok.W("ORDER"), Tok.W("BY"), Tok.W("__rank") });
+            t.RemoveRange(i, end - i); t.InsertRange(i, q);
         }
 
         static readonly HashSet<string> ListEnders = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "FROM", "INTO", "WHERE", "GROUP", "ORDER", "UNION", "EXCEPT", "INTERSECT", "HAVING", "LIMIT", "OPTION", "FOR" };
@@ -296,7 +324,7 @@ namespace SqlServerStandIn
             for (int i = j; i < t.Count; i++)
             {
                 if (t[i].Is("(")) d++; else if (t[i].Is(")")) { if (d == 0) return i; d--; }
-                else if (d == 0 && (t[i].Is("UNION") || t[i].Is(";"))) return i;
+                else if (d == 0 && (t[i].Is("UNION") || t[i].Is("EXCEPT") || t[i].Is("INTERSECT") || t[i].Is(";"))) return i;
             }
             return t.Count;
         }
