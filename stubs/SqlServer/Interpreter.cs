@@ -191,6 +191,7 @@ namespace SqlServerStandIn
                 while (!t[i].Is("RETURN")) i++;
                 i++;
                 var body = t.GetRange(i, t.Count - i);
+                while (body.Count > 0 && body[body.Count - 1].Is(";")) body.RemoveAt(body.Count - 1);
                 if (body.Count > 1 && body[0].Is("(") && TSql.Close(body, 0) == body.Count) body = body.GetRange(1, body.Count - 2);
                 // parameters become @0, @1, ... for the rewrite of the caller
                 m.Inline = body.Select(x => x.K == TK.Var && m.Params.FindIndex(pp => pp.Name.Equals(x.V, StringComparison.OrdinalIgnoreCase)) is int k && k >= 0 ? new Tok(TK.Var, "@" + k) : x).ToList();
