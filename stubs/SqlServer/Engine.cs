@@ -521,6 +521,8 @@ namespace SqlServerStandIn
                 : a[0] is long l && Convert.ToInt64(a[1]) >= 0 ? l : (object)(double)Math.Round((decimal)Convert.ToDouble(a[0]), (int)Math.Max(0, Convert.ToInt64(a[1])), MidpointRounding.AwayFromZero), true);
             c.CreateFunction("tsql_concat", (object[] a) => string.Concat(a.Select(Values.Text)), true);
             c.CreateFunction("tsql_str", (object[] a) => a[0] == null ? null : Convert.ToDouble(a[0]).ToString("F" + (a.Length > 2 ? Convert.ToInt32(a[2]) : 0), Values.Inv).PadLeft(a.Length > 1 ? Convert.ToInt32(a[1]) : 10), true);
+            c.CreateFunction("tsql_setvar", (string n, object v) => s.SetVar(n, v), false);
+            c.CreateFunction("tsql_getvar", (string n) => s.GetVar(n), false);
             c.CreateFunction("nchar", (long? n) => n == null ? null : char.ConvertFromUtf32((int)n.Value), true);
             c.CreateFunction("upper", (string v) => v?.ToUpperInvariant(), true);
             c.CreateFunction("lower", (string v) => v?.ToLowerInvariant(), true);

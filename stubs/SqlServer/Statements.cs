@@ -81,21 +81,33 @@ namespace SqlServerStandIn
             {
                 var items = TSql.SplitCommas(t, j, le);
                 var q = t.GetRange(0, j); var vars = new List<string>();
+                // each row assigns in turn (SELECT @s = @s + x FROM t joins all rows): tsql_setvar / tsql_getvar
+                var assigned = new HashSet<string>(items.Select(it => it[0].V), StringComparer.OrdinalIgnoreCase);
+                List<Tok> Read(IEnumerable<Tok> e) => e.SelectMany(x => x.K == TK.Var && assigned.Contains(x.V) ? new[] { Tok.W("tsql_getvar"), Tok.O("("), Tok.S(x.V), Tok.O(")") } : new[] { x }).ToList();
                 foreach (var it in items)
                 {
                     if (q.Count > j) q.Add(Tok.O(","));
                     vars.Add(it[0].V);
-                    if (it[1].Is("=")) q.AddRange(it.Skip(2));
-                    else { q.Add(it[0]); q.Add(Tok.O(it[1].V.Substring(0, 1))); q.Add(Tok.O("(")); q.AddRange(it.Skip(2)); q.Add(Tok.O(")")); }
+                    if (!f.Vars.ContainsKey(it[0].V)) throw new SqlError(137, $"Must declare the scalar variable \"{it[0].V}\".", 15);
+                    q.AddRange(new[] { Tok.W("tsql_setvar"), Tok.O("("), Tok.S(it[0].V), Tok.O(",") });
+                    if (it[1].Is("=")) q.AddRange(Read(it.Skip(2)));
+                    else { q.AddRange(Read(new[] { it[0] })); q.Add(Tok.O(it[1].V.Substring(0, 1))); q.Add(Tok.O("(")); q.AddRange(Read(it.Skip(2))); q.Add(Tok.O(")")); }
+                    q.Add(Tok.O(")"));
                 }
                 q.AddRange(t.Skip(le));
-                var r = Query(q, f);
-                if (r.rows.Count > 0)
+                if (!items.Any(it => !it[1].Is("=") || it.Skip(2).Any(x => x.K == TK.Var && assigned.Contains(x.V))))
                 {
-                    var last = r.rows[r.rows.Count - 1];
-                    for (int i = 0; i < vars.Count; i++) Assign(f, vars[i], last[i]);
+                    // no item reads an assigned variable: the last row (after ORDER BY and TOP) gives the values
+                    q = t.GetRange(0, j); foreach (var it in items) { if (q.Count > j) q.Add(Tok.O(",")); q.AddRange(it.Skip(2)); }
+                    q.AddRange(t.Skip(le));
+                    var r = Query(q, f);
+                    if (r.rows.Count > 0) { var last = r.rows[r.rows.Count - 1]; for (int i = 0; i < vars.Count; i++) Assign(f, vars[i], last[i]); }
+                    rowcount = r.rows.Count; return;
                 }
-                rowcount = r.rows.Count; return;
+                var saved = varFrame; varFrame = f;
+                try { var r = Query(q, f); rowcount = r.rows.Count; }
+                finally { varFrame = saved; }
+                return;
             }
             if (le < t.Count && t[le].Is("INTO") && le + 1 < t.Count && t[le + 1].K != TK.Var)
             {
@@ -232,6 +244,10 @@ namespace SqlServerStandIn
         static readonly HashSet<string> Aggregates = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "SUM", "COUNT", "MAX", "MIN", "AVG", "TOTAL", "group_concat" };
 
         static int ListEndOf(List<Tok> t, int j) => ListEnd(t, j) is int e && e < t.Count ? e : t.Count - 1;
+
+        Frame varFrame;
+        public object SetVar(string name, object v) { Assign(varFrame, name, v); return varFrame.Vars[name]; }
+        public object GetVar(string name) => varFrame.Vars.TryGetValue(name, out var v) ? v : null;
 
         int CountRows(string table) { using var c = Conn.CreateCommand(); c.CommandText = $"SELECT COUNT(*) FROM [{table}]"; return Convert.ToInt32(c.ExecuteScalar()); }
 
