@@ -30,6 +30,8 @@ namespace SqlServerStandIn
             if (m.Contains("UNIQUE constraint failed")) return new SqlError(2627, $"Violation of PRIMARY KEY or UNIQUE KEY constraint. Cannot insert duplicate key ({Tail("failed:")}).", 14);
             if (m.Contains("NOT NULL constraint failed")) return new SqlError(515, $"Cannot insert the value NULL into column '{Tail("failed:")}'; column does not allow nulls. INSERT fails.");
             if (m.Contains("FOREIGN KEY constraint failed")) return new SqlError(547, "The statement conflicted with a FOREIGN KEY constraint.");
+            if (m.StartsWith("Conversion failed when converting date")) return new SqlError(241, m);
+            if (m.StartsWith("Conversion failed")) return new SqlError(245, m);
             if (m.Contains("syntax error") || m.Contains("incomplete input")) return new SqlError(102, "Incorrect syntax: " + m, 15);
             var ae = System.Text.RegularExpressions.Regex.Match(m, @"(?:table|view|index|trigger) (\S+) already exists");
             if (ae.Success) return new SqlError(2714, $"There is already an object named '{ae.Groups[1].Value.Trim('\"', '[', ']')}' in the database.");
