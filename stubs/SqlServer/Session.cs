@@ -418,7 +418,8 @@ namespace SqlServerStandIn
                 }
                 catch (Exception ex) { Log("schema: " + ex.Message); lastSchema = null; }
             }
-            for (int i = 0; i < n; i++) names.Add(r.GetName(i));
+            var unnamed = Unnamed(t);
+            for (int i = 0; i < n; i++) names.Add(unnamed != null && i < unnamed.Count && unnamed[i] ? "" : r.GetName(i));
             while (r.Read())
             {
                 var row = new object[n];
@@ -455,6 +456,28 @@ namespace SqlServerStandIn
                     else if (it[0].Is("tsql_cast") && it[it.Count - 2].K == TK.Str) h = it[it.Count - 2].V;
                 }
                 l.Add(h);
+            }
+            return l;
+        }
+
+        /// <summary>Select items with no name of their own (expressions without AS, literals, variables): SQL Server
+        /// sends them with an empty name, where SQLite names them by their text. Null when the list has a *.</summary>
+        static List<bool> Unnamed(List<Tok> t)
+        {
+            int j = 0, d0 = 0;
+            for (; j < t.Count; j++) { if (t[j].Is("(")) d0++; else if (t[j].Is(")")) d0--; else if (d0 == 0 && t[j].Is("SELECT")) break; }
+            if (j >= t.Count) return null;
+            j++; if (j < t.Count && (t[j].Is("DISTINCT") || t[j].Is("ALL"))) j++;
+            int d = 0, e = j;
+            for (; e < t.Count; e++) { if (t[e].Is("(")) d++; else if (t[e].Is(")")) { if (d == 0) break; d--; } else if (d == 0 && (t[e].Is("FROM") || t[e].Is("WHERE") || t[e].Is("UNION") || t[e].Is("ORDER") || t[e].Is("GROUP") || t[e].Is("LIMIT") || t[e].Is(";"))) break; }
+            var l = new List<bool>();
+            foreach (var it in TSql.SplitCommas(t, j, e))
+            {
+                if (it.Count == 0 || it[it.Count - 1].Is("*")) return null;
+                bool named = it.Count >= 2 && it[it.Count - 2].Is("AS") || it.Count == 1 && it[0].IsName || it.Count == 3 && it[0].IsName && it[1].Is(".") && it[2].IsName
+                    || it.Count >= 2 && it[it.Count - 1].IsName && !TSql.Keywords.Contains(it[it.Count - 1].V) && !it[it.Count - 1].Is("NULL")
+                       && !(it[it.Count - 2].K == TK.Op && !it[it.Count - 2].Is(")"));
+                l.Add(!named);
             }
             return l;
         }

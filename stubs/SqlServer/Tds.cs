@@ -329,7 +329,7 @@ namespace SqlServerStandIn
         public void ColMetadata(IList<ColInfo> cols)
         {
             w.Write((byte)0x81); w.Write((ushort)cols.Count);
-            foreach (var c in cols) { w.Write(0); w.Write(c.Flags); TypeInfo(c); BVar(c.Name); }
+            foreach (var c in cols) { w.Write(0); w.Write(c.Flags); TypeInfo(c); BVar(c.Name != null && c.Name.Length > 128 ? c.Name.Substring(0, 128) : c.Name); }
         }
 
         /// <summary>Browse mode (SET NO_BROWSETABLE ON): base tables and key columns, for SqlCommandBuilder.</summary>
