@@ -349,6 +349,11 @@ namespace SqlServerStandIn
             }
         }
 
+        public string AppLockMode(Session s, string resource)
+        {
+            lock (locks) return locks.TryGetValue(s.Db.Name + ":" + resource, out var l) && l.owner == s ? "Exclusive" : "NoLock";
+        }
+
         public int ReleaseAppLock(Session s, string resource)
         {
             var key = s.Db.Name + ":" + resource;
@@ -542,7 +547,9 @@ namespace SqlServerStandIn
             c.CreateFunction("month", (object d) => d == null ? (long?)null : Values.Date(d).Value.Month, true);
             c.CreateFunction("day", (object d) => d == null ? (long?)null : Values.Date(d).Value.Day, true);
             c.CreateFunction("eomonth", (object d) => { if (d == null) return null; var x = Values.Date(d).Value; return DS(new DateTime(x.Year, x.Month, 1).AddMonths(1).AddDays(-1)); }, true);
-            c.CreateFunction("datefromparts", (long y, long m, long d) => DS(new DateTime((int)y, (int)m, (int)d)), true);
+            c.CreateFunction("datefromparts", (long? y, long? m, long? d) => y == null || m == null || d == null ? null : DS(new DateTime((int)y, (int)m, (int)d)), true);
+            c.CreateFunction("object_schema_name", (object id) => id == null ? null : "dbo", true);
+            c.CreateFunction("applock_mode", (string p, string r, string o) => s.AppLockMode(r), false);
             c.CreateFunction("format", (object[] a) => a[0] == null ? null : a[0] is string fs && LooksDate(fs) ? Values.Date(fs).Value.ToString((string)a[1], Values.Inv) : a[0] is long fl ? fl.ToString((string)a[1], Values.Inv) : Convert.ToDouble(a[0]).ToString((string)a[1], Values.Inv), true);
             c.CreateFunction("tsql_user", () => s.User, false);
             c.CreateFunction("host_name", () => Environment.MachineName, true);

@@ -133,6 +133,7 @@ namespace SqlServerStandIn
                         if (u == "SET") setSeen = true;
                         if (u == "SELECT" || u == "EXEC" || u == "EXECUTE" || u == "INSERT" || u == "UPDATE" || u == "DELETE") bodySeen = true;
                         if (u == "UPDATE" && verb == "WITH") verb = "WITH";
+                        if (u == "INSERT" && verb == "WITH") { verb = "INSERT"; bodySeen = false; } // WITH ... INSERT INTO x SELECT ...
                     }
                     else if (x.Is("VALUES")) bodySeen = true;
                 }

@@ -262,7 +262,12 @@ namespace SqlServerStandIn
         void Dml(List<Tok> t0, Frame f)
         {
             if (fmtOnly) { Affected(0, f); return; }
-            var t = Prep(t0, f);
+            var all = Prep(t0, f);
+            // WITH cte AS (...) UPDATE/DELETE/INSERT ...: the statement after the common table expressions is rewritten, the WITH part stays in front
+            int k = 0;
+            if (all[0].Is("WITH")) k = DepthIndex(all, x => x.Is("SELECT") || x.Is("INSERT") || x.Is("UPDATE") || x.Is("DELETE"), 1);
+            if (k < 0) k = 0;
+            var prefix = all.GetRange(0, k); var t = all.GetRange(k, all.Count - k);
             string verb = t[0].U;
             if (verb == "INSERT" && !t[1].Is("INTO")) t.Insert(1, Tok.W("INTO"));
             if (verb == "DELETE" && !t[1].Is("FROM")) t.Insert(1, Tok.W("FROM"));
@@ -282,7 +287,7 @@ namespace SqlServerStandIn
                 t.RemoveRange(o, e - o); t.AddRange(ret);
             }
             if (verb == "UPDATE" || verb == "DELETE") t = JoinedDml(t, verb);
-            var r = Query(t, f, true);
+            var r = Query(prefix.Concat(t).ToList(), f, true);
             if (verb == "INSERT" && r.affected > 0)
             {
                 int at = 2; var table = t[at].V;
@@ -720,6 +725,8 @@ namespace SqlServerStandIn
             if (ci == null) return 8L;
             return ci.T switch { WT.Int => 4L, WT.BigInt => 8L, WT.Bit => 1L, WT.SmallInt => 2L, WT.TinyInt => 1L, WT.Guid => 16L, WT.DateTime => 8L, WT.Decimal => 9L, WT.Float => 8L, _ => ci.Max ? -1L : (long)(TSql.TypeBase(type).StartsWith("n") ? ci.Prec * 2 : ci.Prec) };
         }
+
+        public string AppLockMode(string resource) => resource == null ? null : Srv.AppLockMode(this, resource);
 
         public object IdentCurrent(string table)
         {

@@ -147,6 +147,8 @@ namespace SqlServerStandIn
             for (int i = 0; i < t.Count; i++)
             {
                 var k = t[i];
+                // names that SQLite reads as its own words (a column NotNull, Using, Limit)
+                if (k.K == TK.Word && SqliteWords.Contains(k.V) && !(i + 1 < t.Count && t[i + 1].Is("("))) { t[i] = new Tok(TK.Ident, k.V); continue; }
                 // table hints
                 if (k.Is("WITH") && i + 2 < t.Count && t[i + 1].Is("(") && Hints.Contains(t[i + 2].V)) { t.RemoveRange(i, Close(t, i + 1) - i); i--; continue; }
                 if (k.Is("(") && i + 1 < t.Count && Hints.Contains(t[i + 1].V) && i > 0 && t[i - 1].IsName) { t.RemoveRange(i, Close(t, i) - i); i--; continue; }
@@ -345,6 +347,15 @@ namespace SqlServerStandIn
                     var g = new List<Tok> { t[i] }; g.AddRange(inner); if (e - 1 > i && t[e - 1].Is(")")) g.Add(t[e - 1]);
                     items.Add(g); i = e;
                 }
+                else if (t[i].Is("CASE"))
+                {
+                    // CASE ... END is one operand of +; its parts are rewritten inside
+                    int e = i + 1, d = 0, c = 1;
+                    for (; e < t.Count; e++) { if (t[e].Is("(")) d++; else if (t[e].Is(")")) d--; else if (d == 0 && t[e].Is("CASE")) c++; else if (d == 0 && t[e].Is("END") && --c == 0) break; }
+                    if (e >= t.Count) { items.Add(new List<Tok> { t[i] }); i++; continue; }
+                    var g = new List<Tok> { t[i] }; g.AddRange(Plus(t.GetRange(i + 1, e - i - 1))); g.Add(t[e]);
+                    items.Add(g); i = e + 1;
+                }
                 else { items.Add(new List<Tok> { t[i] }); i++; }
             }
             if (!t.Any(x => x.Is("+"))) return items.SelectMany(x => x).ToList();
@@ -384,6 +395,8 @@ namespace SqlServerStandIn
             if (b.EndsWith(" real") && b != "real") b = b.Substring(0, b.Length - 5).TrimEnd();
             return b.Trim('[', ']', '"');
         }
+
+        static readonly HashSet<string> SqliteWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "NOTNULL", "NOTHING", "DEFERRABLE", "RAISE", "USING", "RETURNING", "LIMIT", "GLOB", "REGEXP", "MATCH" };
 
         static readonly HashSet<string> DecimalTypes = new HashSet<string> { "decimal", "numeric", "money", "smallmoney" };
 
