@@ -210,7 +210,8 @@ namespace SqlServerStandIn
                 int close = open < 0 ? t.Count : TSql.Close(t, open) - 1;
                 int body = 2; if (sub[body].Is("DISTINCT")) body++;
                 var names = TSql.SplitCommas(sub, body, ListEndOf(sub, body)).Select(it => it.Count > 0 && it[it.Count - 1].IsName ? it[it.Count - 1].V : null).ToList();
-                bool oneRow = DepthIndex(sub, x => x.Is("LIMIT"), 1) > 0 && DepthIndex(sub, x => x.Is("GROUP"), 1) < 0
+                bool oneRow = DepthIndex(sub, x => x.Is("FROM"), 1) < 0
+                    || DepthIndex(sub, x => x.Is("LIMIT"), 1) > 0 && DepthIndex(sub, x => x.Is("GROUP"), 1) < 0
                     || DepthIndex(sub, x => x.Is("GROUP"), 1) < 0 && sub.Skip(body).Take(ListEndOf(sub, body) - body).Any(x => x.K == TK.Word && Aggregates.Contains(x.V));
                 if (!oneRow || names.Any(n => n == null)) throw new SqlError(50000, $"{(outer ? "OUTER" : "CROSS")} APPLY of a subquery that reads the outer row and may give several rows is not supported by the SQL Server stand-in.");
                 t.RemoveRange(p, end - p); close -= end - p;
@@ -224,14 +225,15 @@ namespace SqlServerStandIn
                     close += ex.Count;
                 }
                 int sel = DepthIndex(t, x => x.Is("SELECT"), open + 1), selEnd = sel < 0 ? -1 : ListEnd(t, AfterTop(t, sel + 1));
-                for (int i = Math.Max(0, open); i + 2 < close; i++)
+                for (int i = Math.Max(0, open), depth = open < 0 ? 0 : -1; i + 2 < close; i++)
                 {
+                    if (t[i].Is("(")) depth++; else if (t[i].Is(")")) depth--;
                     if (!(t[i].V.Equals(alias.V, StringComparison.OrdinalIgnoreCase) && t[i].IsName && t[i + 1].Is(".") && t[i + 2].IsName) || i > 0 && t[i - 1].Is(".")) continue;
                     int k = names.FindIndex(n => n.Equals(t[i + 2].V, StringComparison.OrdinalIgnoreCase));
                     if (k < 0) continue;
                     var v = new List<Tok> { Tok.O("("), Tok.W("SELECT"), new Tok(TK.Ident, names[k]), Tok.W("FROM") }; v.AddRange(sub); v.AddRange(new[] { Tok.W("AS"), alias, Tok.W("LIMIT"), new Tok(TK.Num, "1"), Tok.O(")") });
                     // a whole select item keeps the column's name
-                    if (i > sel && i < selEnd && (t[i - 1].Is(",") || t[i - 1].Is("SELECT") || t[i - 1].Is("DISTINCT")) && (i + 3 == selEnd || t[i + 3].Is(",")))
+                    if (depth == 0 && i > sel && i < selEnd && (t[i - 1].Is(",") || t[i - 1].Is("SELECT") || t[i - 1].Is("DISTINCT")) && (i + 3 == selEnd || t[i + 3].Is(",")))
                     { v.Add(Tok.W("AS")); v.Add(new Tok(TK.Ident, names[k])); selEnd += v.Count - 3; }
                     else if (i < selEnd) selEnd += v.Count - 3;
                     t.RemoveRange(i, 3); t.InsertRange(i, v); i += v.Count - 1; close += v.Count - 3;
@@ -271,6 +273,17 @@ namespace SqlServerStandIn
             string verb = t[0].U;
             if (verb == "INSERT" && !t[1].Is("INTO")) t.Insert(1, Tok.W("INTO"));
             if (verb == "DELETE" && !t[1].Is("FROM")) t.Insert(1, Tok.W("FROM"));
+            // INSERT INTO x VALUES (...) / SELECT without a column list: the identity column takes no value
+            if (verb == "INSERT" && t.Count > 3 && (t[3].Is("VALUES") || t[3].Is("SELECT")) && Db.Identity.TryGetValue(t[2].V, out var idc))
+            {
+                var cols = new List<Tok>();
+                using (var c = Conn.CreateCommand())
+                {
+                    c.CommandText = "SELECT name FROM pragma_table_info(@t) WHERE name <> @c COLLATE NOCASE ORDER BY cid"; c.Parameters.AddWithValue("@t", t[2].V); c.Parameters.AddWithValue("@c", idc);
+                    using var cr = c.ExecuteReader(); while (cr.Read()) { if (cols.Count > 0) cols.Add(Tok.O(",")); cols.Add(new Tok(TK.Ident, cr.GetString(0))); }
+                }
+                cols.Insert(0, Tok.O("(")); cols.Add(Tok.O(")")); t.InsertRange(3, cols);
+            }
             // OUTPUT inserted.x  ->  RETURNING x
             int o = DepthIndex(t, x => x.Is("OUTPUT"));
             if (o > 0)
