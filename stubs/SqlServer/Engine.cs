@@ -270,6 +270,7 @@ namespace SqlServerStandIn
     {
         public string Name, Type, Source;
         public List<ParamDef> Params; public List<Stmt> Body; public List<Tok> Inline; public string ReturnType;
+        public List<Tok> ReturnTable; // RETURNS @t TABLE (...): the columns of @t
     }
 
     class ParamDef { public string Name, Type; public List<Tok> Default; public bool Output; }
@@ -581,7 +582,7 @@ namespace SqlServerStandIn
 CREATE TEMP VIEW IF NOT EXISTS __objects AS
   SELECT name, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS type, CASE type WHEN 'table' THEN 'USER_TABLE' ELSE 'VIEW' END AS type_desc, sql AS definition
   FROM main.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite\_%' ESCAPE '\' AND name NOT LIKE '\_\_%' ESCAPE '\'
-  UNION ALL SELECT name, type, CASE type WHEN 'P' THEN 'SQL_STORED_PROCEDURE' WHEN 'FN' THEN 'SQL_SCALAR_FUNCTION' WHEN 'IF' THEN 'SQL_INLINE_TABLE_VALUED_FUNCTION' ELSE 'SQL_TRIGGER' END, src FROM main.__procs;
+  UNION ALL SELECT name, type, CASE type WHEN 'P' THEN 'SQL_STORED_PROCEDURE' WHEN 'FN' THEN 'SQL_SCALAR_FUNCTION' WHEN 'IF' THEN 'SQL_INLINE_TABLE_VALUED_FUNCTION' WHEN 'TF' THEN 'SQL_TABLE_VALUED_FUNCTION' ELSE 'SQL_TRIGGER' END, src FROM main.__procs;
 CREATE TEMP VIEW IF NOT EXISTS sys_objects AS SELECT name, objid(name) AS object_id, type, type_desc, 1 AS schema_id, 0 AS parent_object_id, 0 AS is_ms_shipped, '2000-01-01 00:00:00.000' AS create_date, '2000-01-01 00:00:00.000' AS modify_date FROM __objects;
 CREATE TEMP VIEW IF NOT EXISTS sys_all_objects AS SELECT * FROM sys_objects;
 CREATE TEMP VIEW IF NOT EXISTS sysobjects AS SELECT name, objid(name) AS id, type AS xtype, type, 1 AS uid, 0 AS parent_obj, '2000-01-01 00:00:00.000' AS crdate FROM __objects;
@@ -609,7 +610,7 @@ CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS SELECT NULL AS TABL
   CASE WHEN instr(p.type, '(') > 0 AND lower(p.type) LIKE '%char%' THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) END AS CHARACTER_MAXIMUM_LENGTH,
   NULL AS NUMERIC_PRECISION, NULL AS NUMERIC_SCALE
   FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\' AND m.name NOT LIKE 'sqlite\_%' ESCAPE '\';
-CREATE TEMP VIEW IF NOT EXISTS information_schema_routines AS SELECT name AS ROUTINE_NAME, 'dbo' AS ROUTINE_SCHEMA, CASE type WHEN 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS ROUTINE_TYPE, src AS ROUTINE_DEFINITION FROM main.__procs WHERE type IN ('P','FN','IF');
+CREATE TEMP VIEW IF NOT EXISTS information_schema_routines AS SELECT name AS ROUTINE_NAME, 'dbo' AS ROUTINE_SCHEMA, CASE type WHEN 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS ROUTINE_TYPE, src AS ROUTINE_DEFINITION FROM main.__procs WHERE type IN ('P','FN','IF','TF');
 CREATE TEMP VIEW IF NOT EXISTS information_schema_views AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, sql AS VIEW_DEFINITION FROM main.sqlite_master WHERE type = 'view';
 CREATE TEMP TABLE IF NOT EXISTS __databases(name TEXT COLLATE NOCASE, database_id INTEGER, dbid INTEGER, state_desc TEXT, state INTEGER, create_date TEXT, crdate TEXT, filename TEXT, compatibility_level INTEGER);
 CREATE TEMP VIEW IF NOT EXISTS sys_databases AS SELECT * FROM __databases;

@@ -198,6 +198,14 @@ namespace SqlServerStandIn
                 m.Inline = body.Select(x => x.K == TK.Var && m.Params.FindIndex(pp => pp.Name.Equals(x.V, StringComparison.OrdinalIgnoreCase)) is int k && k >= 0 ? new Tok(TK.Var, "@" + k) : x).ToList();
                 return;
             }
+            if (t[i].K == TK.Var && t[i + 1].Is("TABLE"))
+            {
+                // RETURNS @t TABLE (...) AS BEGIN ... RETURN END
+                m.ReturnType = t[i].V; int ce = TSql.Close(t, i + 2); m.ReturnTable = t.GetRange(i + 2, ce - i - 2); i = ce;
+                while (i < t.Count && !t[i].Is("BEGIN")) i++;
+                m.Body = Batch(t.GetRange(i, t.Count - i), m.Source);
+                return;
+            }
             int ts = i; i++; if (i < t.Count && t[i].Is("(")) i = TSql.Close(t, i);
             m.ReturnType = TSql.Join(t.GetRange(ts, i - ts));
             while (i < t.Count && !t[i].Is("BEGIN") && !t[i].Is("RETURN")) i++;

@@ -149,6 +149,7 @@ namespace SqlServerStandIn
         void Batch(string sql)
         {
             Log("batch: " + sql);
+            DropTableFunctions();
             var f = new Frame(); bool err = false;
             try { foreach (var s in Parser.Batch(sql)) ExecStmt(s, f); }
             catch (ReturnSignal) { }
@@ -168,6 +169,7 @@ namespace SqlServerStandIn
 
         void Rpc(List<RpcRequest> reqs)
         {
+            DropTableFunctions();
             for (int k = 0; k < reqs.Count; k++)
             {
                 if (k > 0) W.MoreAfterLast();
@@ -321,6 +323,7 @@ namespace SqlServerStandIn
         /// <summary>Tokens ready for SQLite: server variables, table variables, then the T-SQL rewrite.</summary>
         List<Tok> Prep(List<Tok> src, Frame f)
         {
+            src = TableFunctions(new List<Tok>(src), f);
             var t = new List<Tok>(src.Count);
             for (int i = 0; i < src.Count; i++)
             {

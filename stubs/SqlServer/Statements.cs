@@ -506,6 +506,49 @@ namespace SqlServerStandIn
             return (ret, outs, byPos);
         }
 
+        int tvfCount; readonly List<string> tvfTables = new List<string>();
+
+        /// <summary>FROM/JOIN f(args) of a function RETURNS @t TABLE: the function runs first (its arguments are values, not
+        /// columns of the outer row) and its rows are read from a temporary table.</summary>
+        List<Tok> TableFunctions(List<Tok> t, Frame f)
+        {
+            for (int i = 1; i + 1 < t.Count; i++)
+            {
+                if (!(t[i - 1].Is("FROM") || t[i - 1].Is("JOIN") || t[i - 1].Is("APPLY")) || !t[i].IsName) continue;
+                int n = i; while (n + 2 < t.Count && t[n + 1].Is(".") && t[n + 2].IsName) n += 2;
+                if (n + 1 >= t.Count || !t[n + 1].Is("(") || !Db.Modules.TryGetValue(t[n].V, out var m) || m.Type != "TF") continue;
+                Parser.Module(m);
+                int e = TSql.Close(t, n + 1);
+                var args = TSql.SplitCommas(t, n + 2, e - 1).Where(a => a.Count > 0).Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Scalar(a, f)).ToList();
+                if (f.Depth > 30) throw new SqlError(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).");
+                var fr = new Frame { InProc = true, Depth = f.Depth + 1 };
+                for (int k = 0; k < m.Params.Count; k++)
+                {
+                    var d = m.Params[k]; fr.Types[d.Name] = d.Type;
+                    fr.Vars[d.Name] = k < args.Count && args[k] != null ? Values.Coerce(d.Type, args[k]) : d.Default == null ? null : Values.Coerce(d.Type, Scalar(d.Default, fr));
+                }
+                var decl = new List<Tok> { Tok.W("DECLARE"), new Tok(TK.Var, m.ReturnType), Tok.W("TABLE") }; decl.AddRange(m.ReturnTable);
+                Declare(decl, fr);
+                var saved = W; W = new TokenWriter();
+                try { foreach (var st in m.Body) ExecStmt(st, fr); }
+                catch (ReturnSignal) { }
+                finally { W = saved; }
+                var name = "__tvf" + (++tvfCount);
+                var ct = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), new Tok(TK.Ident, name) }; ct.AddRange(m.ReturnTable);
+                Exec(TSql.Join(TSql.Rewrite(TSql.CreateTable(ct, 4).sql)));
+                Exec($"INSERT INTO temp.[{name}] SELECT * FROM temp.[{m.ReturnType}]; DROP TABLE temp.[{m.ReturnType}]");
+                tvfTables.Add(name);
+                t.RemoveRange(i, e - i); t.Insert(i, new Tok(TK.Ident, name));
+            }
+            return t;
+        }
+
+        void DropTableFunctions()
+        {
+            foreach (var n in tvfTables) { try { Exec($"DROP TABLE IF EXISTS temp.[{n}]"); } catch { } }
+            tvfTables.Clear();
+        }
+
         object CallScalar(Module m, object[] args)
         {
             Parser.Module(m);
@@ -570,7 +613,8 @@ namespace SqlServerStandIn
                 case "PROCEDURE": case "PROC": case "FUNCTION": case "TRIGGER":
                     {
                         var name = LastName(t, ref i);
-                        string type = kind == "TRIGGER" ? "TR" : kind == "FUNCTION" ? (t.Any(x => x.Is("RETURNS")) && t[t.FindIndex(x => x.Is("RETURNS")) + 1].Is("TABLE") ? "IF" : "FN") : "P";
+                        int rt = t.FindIndex(x => x.Is("RETURNS"));
+                        string type = kind == "TRIGGER" ? "TR" : kind == "FUNCTION" ? (rt > 0 && t[rt + 1].Is("TABLE") ? "IF" : rt > 0 && t[rt + 1].K == TK.Var && t[rt + 2].Is("TABLE") ? "TF" : "FN") : "P";
                         if (!alter && Db.Modules.ContainsKey(name)) throw new SqlError(2714, $"There is already an object named '{name}' in the database.");
                         var src = s.Src ?? TSql.Join(t);
                         var m = new Module { Name = name, Type = type, Source = src };
