@@ -591,17 +591,28 @@ CREATE TEMP VIEW IF NOT EXISTS sys_views AS SELECT name, object_id, schema_id, t
 CREATE TEMP VIEW IF NOT EXISTS sys_procedures AS SELECT name, object_id, schema_id, type, type_desc FROM sys_objects WHERE type = 'P';
 CREATE TEMP VIEW IF NOT EXISTS sys_schemas AS SELECT 'dbo' AS name, 1 AS schema_id, 1 AS principal_id;
 CREATE TEMP VIEW IF NOT EXISTS sys_sql_modules AS SELECT objid(name) AS object_id, src AS definition FROM main.__procs UNION ALL SELECT objid(name), sql FROM main.sqlite_master WHERE type = 'view';
+CREATE TEMP VIEW IF NOT EXISTS sys_types AS SELECT column1 AS name, column2 AS system_type_id, column3 AS user_type_id, column4 AS prec, column5 AS max_length FROM (VALUES
+  ('int', 56, 56, 10, 4), ('integer', 56, 56, 10, 4), ('bigint', 127, 127, 19, 8), ('smallint', 52, 52, 5, 2), ('tinyint', 48, 48, 3, 1), ('bit', 104, 104, 1, 1),
+  ('decimal', 106, 106, 18, 9), ('numeric', 108, 108, 18, 9), ('money', 60, 60, 19, 8), ('float', 62, 62, 53, 8), ('real', 59, 59, 24, 4), ('datetime', 61, 61, 23, 8),
+  ('date', 40, 40, 10, 3), ('datetime2', 42, 42, 27, 8), ('smalldatetime', 58, 58, 16, 4), ('time', 41, 41, 16, 5), ('uniqueidentifier', 36, 36, 0, 16),
+  ('nvarchar', 231, 231, 0, 8000), ('varchar', 167, 167, 0, 8000), ('nchar', 239, 239, 0, 8000), ('char', 175, 175, 0, 8000), ('ntext', 99, 99, 0, 16),
+  ('text', 35, 35, 0, 16), ('varbinary', 165, 165, 0, 8000), ('binary', 173, 173, 0, 8000), ('image', 34, 34, 0, 16), ('xml', 241, 241, 0, -1), ('sysname', 231, 256, 0, 256));
 CREATE TEMP VIEW IF NOT EXISTS sys_columns AS SELECT objid(m.name) AS object_id, p.name AS name, p.cid + 1 AS column_id, CASE WHEN p.""notnull"" THEN 0 ELSE 1 END AS is_nullable,
-  CASE WHEN p.pk AND lower(p.type) = 'integer' OR i.col IS NOT NULL THEN 1 ELSE 0 END AS is_identity, replace(p.type, ' real', '') AS type_name, 0 AS is_computed, -1 AS max_length, 0 AS user_type_id, 0 AS system_type_id
-  FROM main.sqlite_master m JOIN pragma_table_info(m.name) p LEFT JOIN main.__identity i ON i.tbl = m.name AND i.col = p.name
+  CASE WHEN p.pk AND lower(p.type) = 'integer' OR i.col IS NOT NULL THEN 1 ELSE 0 END AS is_identity, replace(p.type, ' real', '') AS type_name, 0 AS is_computed,
+  CASE WHEN lower(p.type) LIKE '%(max)%' OR p.type LIKE '%(-1)%' THEN -1 WHEN ty.system_type_id IN (231, 239) AND instr(p.type, '(') > 0 THEN 2 * CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER)
+    WHEN ty.system_type_id IN (167, 175, 165, 173) AND instr(p.type, '(') > 0 THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) ELSE IFNULL(ty.max_length, -1) END AS max_length,
+  IFNULL(ty.user_type_id, 0) AS user_type_id, IFNULL(ty.system_type_id, 0) AS system_type_id,
+  CASE WHEN instr(p.type, ',') > 0 THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) ELSE IFNULL(ty.prec, 0) END AS precision,
+  CASE WHEN instr(p.type, ',') > 0 THEN CAST(substr(p.type, instr(p.type, ',') + 1) AS INTEGER) ELSE 0 END AS scale
+  FROM main.sqlite_master m JOIN pragma_table_info(m.name) p
+  LEFT JOIN sys_types ty ON ty.name = lower(trim(replace(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END, ' real', ''))) LEFT JOIN main.__identity i ON i.tbl = m.name AND i.col = p.name
   WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\';
 CREATE TEMP VIEW IF NOT EXISTS syscolumns AS SELECT object_id AS id, name, column_id AS colid, is_nullable AS isnullable FROM sys_columns;
 CREATE TEMP VIEW IF NOT EXISTS sys_identity_columns AS SELECT * FROM sys_columns WHERE is_identity = 1;
 CREATE TEMP VIEW IF NOT EXISTS sys_parameters AS SELECT 0 AS object_id, '' AS name, 0 AS parameter_id, 0 AS is_output WHERE 0;
-CREATE TEMP VIEW IF NOT EXISTS sys_triggers AS SELECT name, objid(name) AS object_id, 0 AS parent_id, 0 AS is_disabled FROM main.__procs WHERE type = 'TR';
+CREATE TEMP VIEW IF NOT EXISTS sys_triggers AS SELECT name, objid(name) AS object_id, 0 AS parent_id, 1 AS parent_class, 0 AS is_disabled FROM main.__procs WHERE type = 'TR';
 CREATE TEMP VIEW IF NOT EXISTS sys_indexes AS SELECT objid(tbl_name) AS object_id, name, 0 AS index_id, 2 AS type, 0 AS is_primary_key, 0 AS is_unique FROM main.sqlite_master WHERE type = 'index';
-CREATE TEMP VIEW IF NOT EXISTS sys_index_columns AS SELECT 0 AS object_id, 0 AS index_id, 0 AS column_id WHERE 0;
-CREATE TEMP VIEW IF NOT EXISTS sys_types AS SELECT 'int' AS name, 56 AS system_type_id, 56 AS user_type_id UNION ALL SELECT 'nvarchar', 231, 231 UNION ALL SELECT 'datetime', 61, 61 UNION ALL SELECT 'decimal', 106, 106 UNION ALL SELECT 'bit', 104, 104;
+CREATE TEMP VIEW IF NOT EXISTS sys_index_columns AS SELECT 0 AS object_id, 0 AS index_id, 0 AS column_id, 0 AS index_column_id, 0 AS key_ordinal, 0 AS is_included_column, 0 AS is_descending_key WHERE 0;
 CREATE TEMP VIEW IF NOT EXISTS sys_sql_expression_dependencies AS SELECT 0 AS referencing_id, 0 AS referenced_id, '' AS referenced_entity_name WHERE 0;
 CREATE TEMP VIEW IF NOT EXISTS information_schema_tables AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, CASE type WHEN 'U' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE FROM __objects WHERE type IN ('U','V');
 CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION,

@@ -331,12 +331,20 @@ namespace SqlServerStandIn
             int end = DepthIndex(t, x => x.Is("RETURNING"), from); if (end < 0) end = t.Count;
             var fromClause = t.GetRange(from + 1, (where > 0 ? where : end) - from - 1);
             var cond = where > 0 ? t.GetRange(where + 1, end - where - 1) : new List<Tok>();
-            var alias = t[target].V; string real = alias;
+            var alias = t[target].V; string real = alias; bool found = false;
             for (int i = 0; i < fromClause.Count; i++)
             {
                 if (!fromClause[i].IsName) continue;
                 int a = i + 1; if (a < fromClause.Count && fromClause[a].Is("AS")) a++;
-                if (a < fromClause.Count && fromClause[a].IsName && fromClause[a].V.Equals(alias, StringComparison.OrdinalIgnoreCase) && !(i > 0 && fromClause[i - 1].Is("."))) { real = fromClause[i].V; break; }
+                if (a < fromClause.Count && fromClause[a].IsName && fromClause[a].V.Equals(alias, StringComparison.OrdinalIgnoreCase) && !(i > 0 && fromClause[i - 1].Is("."))) { real = fromClause[i].V; found = true; break; }
+            }
+            // UPDATE tbl SET ... FROM tbl x JOIN ...: the target is the table's one instance in FROM, under its alias
+            for (int i = 0; i < fromClause.Count && !found; i++)
+            {
+                if (!fromClause[i].IsName || !fromClause[i].V.Equals(alias, StringComparison.OrdinalIgnoreCase) || i > 0 && fromClause[i - 1].Is(".")) continue;
+                int a = i + 1; if (a < fromClause.Count && fromClause[a].Is("AS")) a++;
+                if (a < fromClause.Count && fromClause[a].IsName && !TSql.Keywords.Contains(fromClause[a].V)) { alias = fromClause[a].V; found = true; }
+                else break;
             }
             var r = new List<Tok>();
             if (verb == "UPDATE")
