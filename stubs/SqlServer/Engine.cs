@@ -565,6 +565,7 @@ namespace SqlServerStandIn
             c.CreateFunction("db_name", (object[] a) => a.Length == 0 || a[0] == null ? s.Db.Name : Convert.ToInt32(a[0]) is int i && i >= 1 && i <= s.Names().Count ? s.Names()[i - 1] : null, false);
             c.CreateFunction("object_id", (object[] a) => s.ObjectId(a[0] as string, a.Length > 1 ? a[1] as string : null), false);
             c.CreateFunction("object_name", (object[] a) => a[0] == null ? null : s.Db.ObjectTypes.Keys.FirstOrDefault(k => Database.ObjectId(k) == Convert.ToInt32(a[0])), false);
+            c.CreateFunction("col_name", (object id, object col) => s.ColName(id, col), false);
             c.CreateFunction("objid", (string n) => n == null ? (long?)null : Database.ObjectId(n), true);
             c.CreateFunction("col_length", (string t, string col) => s.ColLength(t, col), false);
             c.CreateFunction("ident_current", (string t) => s.IdentCurrent(t), false);

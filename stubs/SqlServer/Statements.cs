@@ -793,6 +793,15 @@ namespace SqlServerStandIn
 
         public string AppLockMode(string resource) => resource == null ? null : Srv.AppLockMode(this, resource);
 
+        public object ColName(object id, object col)
+        {
+            if (id == null || col == null) return null;
+            var tn = Db.ObjectTypes.Keys.FirstOrDefault(k => Database.ObjectId(k) == Convert.ToInt32(id));
+            if (tn == null) return null;
+            using var c = Conn.CreateCommand(); c.CommandText = "SELECT name FROM pragma_table_info(@t) WHERE cid = @c - 1";
+            c.Parameters.AddWithValue("@t", tn); c.Parameters.AddWithValue("@c", Convert.ToInt64(col)); return c.ExecuteScalar();
+        }
+
         public object IdentCurrent(string table)
         {
             var tn = table?.Replace("[", "").Replace("]", "").Split('.').Last();
