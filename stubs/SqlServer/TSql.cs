@@ -149,6 +149,8 @@ namespace SqlServerStandIn
                 var k = t[i];
                 // names that SQLite reads as its own words (a column NotNull, Using, Limit)
                 if (k.K == TK.Word && SqliteWords.Contains(k.V) && !(i + 1 < t.Count && t[i + 1].Is("("))) { t[i] = new Tok(TK.Ident, k.V); continue; }
+                // query hints: OPTION (RECOMPILE, MAXDOP 1)
+                if (k.Is("OPTION") && i + 1 < t.Count && t[i + 1].Is("(") && i > 0) { t.RemoveRange(i, Close(t, i + 1) - i); i--; continue; }
                 // table hints
                 if (k.Is("WITH") && i + 2 < t.Count && t[i + 1].Is("(") && Hints.Contains(t[i + 2].V)) { t.RemoveRange(i, Close(t, i + 1) - i); i--; continue; }
                 if (k.Is("(") && i + 1 < t.Count && Hints.Contains(t[i + 1].V) && i > 0 && t[i - 1].IsName) { t.RemoveRange(i, Close(t, i) - i); i--; continue; }
