@@ -332,6 +332,12 @@ namespace SqlServerStandIn
             var fromClause = t.GetRange(from + 1, (where > 0 ? where : end) - from - 1);
             var cond = where > 0 ? t.GetRange(where + 1, end - where - 1) : new List<Tok>();
             var alias = t[target].V; string real = alias; bool found = false;
+            // UPDATE t SET ... FROM t WHERE ...: the FROM names the target alone
+            if (fromClause.Count == 1 && fromClause[0].V.Equals(alias, StringComparison.OrdinalIgnoreCase))
+            {
+                var plain = new List<Tok>(t); plain.RemoveRange(from, (where > 0 ? where : end) - from);
+                return plain;
+            }
             for (int i = 0; i < fromClause.Count; i++)
             {
                 if (!fromClause[i].IsName) continue;
