@@ -342,7 +342,8 @@ namespace SqlServerStandIn
             {
                 if (!fromClause[i].IsName) continue;
                 int a = i + 1; if (a < fromClause.Count && fromClause[a].Is("AS")) a++;
-                if (a < fromClause.Count && fromClause[a].IsName && fromClause[a].V.Equals(alias, StringComparison.OrdinalIgnoreCase) && !(i > 0 && fromClause[i - 1].Is("."))) { real = fromClause[i].V; found = true; break; }
+                if (a < fromClause.Count && fromClause[a].IsName && fromClause[a].V.Equals(alias, StringComparison.OrdinalIgnoreCase) && !(i > 0 && fromClause[i - 1].Is("."))
+                    && !TSql.Keywords.Contains(fromClause[i].V) && !(a + 1 < fromClause.Count && fromClause[a + 1].Is("."))) { real = fromClause[i].V; found = true; break; }
             }
             // UPDATE tbl SET ... FROM tbl x JOIN ...: the target is the table's one instance in FROM, under its alias
             for (int i = 0; i < fromClause.Count && !found; i++)
@@ -358,8 +359,20 @@ namespace SqlServerStandIn
                 int set = DepthIndex(t, x => x.Is("SET"));
                 var sets = t.GetRange(set + 1, from - set - 1);
                 for (int i = 0; i + 2 < sets.Count; i++) if (sets[i].IsName && sets[i + 1].Is(".") && (i == 0 || sets[i - 1].Is(",")) && sets[i + 3 < sets.Count ? i + 3 : i].Is("=")) { sets.RemoveRange(i, 2); }
+                // the target's columns named alone are read from its instance in FROM (SQLite would find them twice)
+                var own = TableColumns(real); var others = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                for (int i = 0; i < fromClause.Count; i++)
+                    if (fromClause[i].IsName && !fromClause[i].V.Equals(real, StringComparison.OrdinalIgnoreCase) && (i == 0 || fromClause[i - 1].Is("JOIN") || fromClause[i - 1].Is(","))) others.UnionWith(TableColumns(fromClause[i].V));
+                own.ExceptWith(others);
+                var sq = new List<Tok>();
+                foreach (var it in TSql.SplitCommas(sets, 0, sets.Count))
+                {
+                    if (sq.Count > 0) sq.Add(Tok.O(","));
+                    int eq = it.FindIndex(x => x.Is("=") || x.Is("+=") || x.Is("-="));
+                    sq.AddRange(it.Take(eq + 1)); sq.AddRange(Qualify(it.Skip(eq + 1).ToList(), own, alias));
+                }
                 r.AddRange(new[] { Tok.W("UPDATE"), new Tok(TK.Ident, real), Tok.W("AS"), Tok.W("__u"), Tok.W("SET") });
-                r.AddRange(sets); r.Add(Tok.W("FROM")); r.AddRange(fromClause);
+                r.AddRange(sq); r.Add(Tok.W("FROM")); r.AddRange(Qualify(fromClause, own, alias)); cond = Qualify(cond, own, alias);
                 r.AddRange(new[] { Tok.W("WHERE"), new Tok(TK.Ident, alias), Tok.O("."), Tok.W("rowid"), Tok.O("="), Tok.W("__u"), Tok.O("."), Tok.W("rowid") });
                 if (cond.Count > 0) { r.Add(Tok.W("AND")); r.Add(Tok.O("(")); r.AddRange(cond); r.Add(Tok.O(")")); }
             }
@@ -371,6 +384,31 @@ namespace SqlServerStandIn
                 r.Add(Tok.O(")"));
             }
             r.AddRange(t.Skip(end));
+            return r;
+        }
+
+        HashSet<string> TableColumns(string table)
+        {
+            var l = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            using var c = Conn.CreateCommand(); c.CommandText = "SELECT name FROM pragma_table_info(@t)"; c.Parameters.AddWithValue("@t", table);
+            using var r = c.ExecuteReader(); while (r.Read()) l.Add(r.GetString(0));
+            return l;
+        }
+
+        /// <summary>Names in cols standing alone (not in a subquery) become alias.name.</summary>
+        static List<Tok> Qualify(List<Tok> t, HashSet<string> cols, string alias)
+        {
+            var r = new List<Tok>(); var sub = new Stack<bool>(); int inSub = 0;
+            for (int i = 0; i < t.Count; i++)
+            {
+                var x = t[i];
+                if (x.Is("(")) { bool s = i + 1 < t.Count && t[i + 1].Is("SELECT"); sub.Push(s); if (s) inSub++; }
+                else if (x.Is(")") && sub.Count > 0) { if (sub.Pop()) inSub--; }
+                else if (inSub == 0 && x.IsName && cols.Contains(x.V) && !TSql.Keywords.Contains(x.V) && !(i > 0 && (t[i - 1].Is(".") || t[i - 1].Is("AS")))
+                    && !(i + 1 < t.Count && (t[i + 1].Is(".") || t[i + 1].Is("("))))
+                { r.Add(new Tok(TK.Ident, alias)); r.Add(Tok.O(".")); r.Add(new Tok(TK.Ident, x.V)); continue; }
+                r.Add(x);
+            }
             return r;
         }
 
