@@ -452,11 +452,12 @@ namespace SqlServerStandIn
             foreach (var it0 in TSql.SplitCommas(t, j, e))
             {
                 var it = it0; if (it.Count > 2 && it[it.Count - 2].Is("AS")) it = it.GetRange(0, it.Count - 2);
+                else if (it.Count > 2 && it[it.Count - 1].IsName && it[it.Count - 2].Is(")")) it = it.GetRange(0, it.Count - 1);
                 string h = null;
                 if (it.Count > 3 && it[1].Is("(") && TSql.Close(it, 1) == it.Count)
                 {
-                    if (it[0].Is("tsql_convert") && it[2].K == TK.Str) h = it[2].V;
-                    else if (it[0].Is("tsql_cast") && it[it.Count - 2].K == TK.Str) h = it[it.Count - 2].V;
+                    if ((it[0].Is("tsql_convert") || it[0].Is("tsql_try_convert")) && it[2].K == TK.Str) h = it[2].V;
+                    else if ((it[0].Is("tsql_cast") || it[0].Is("tsql_try_cast")) && it[it.Count - 2].K == TK.Str) h = it[it.Count - 2].V;
                 }
                 l.Add(h);
             }

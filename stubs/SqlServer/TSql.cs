@@ -161,7 +161,7 @@ namespace SqlServerStandIn
                 // DATEADD(day, ...) and friends: the part name becomes a string
                 if ((k.Is("DATEADD") || k.Is("DATEDIFF") || k.Is("DATEPART") || k.Is("DATENAME")) && i + 2 < t.Count && t[i + 1].Is("(") && t[i + 2].K == TK.Word)
                 { t[i + 2] = Tok.S(t[i + 2].V.ToLowerInvariant()); continue; }
-                if (k.Is("CAST") && i + 1 < t.Count && t[i + 1].Is("("))
+                if ((k.Is("CAST") || k.Is("TRY_CAST")) && i + 1 < t.Count && t[i + 1].Is("("))
                 {
                     int e = Close(t, i + 1), d = 0, asAt = -1;
                     for (int j = i + 2; j < e - 1; j++) { if (t[j].Is("(")) d++; else if (t[j].Is(")")) d--; else if (d == 0 && t[j].Is("AS")) asAt = j; }
@@ -170,16 +170,16 @@ namespace SqlServerStandIn
                         var type = TSql.Join(t.GetRange(asAt + 1, e - 1 - asAt - 1));
                         t.RemoveRange(asAt, e - 1 - asAt);
                         t.Insert(asAt, Tok.O(",")); t.Insert(asAt + 1, Tok.S(type));
-                        t[i] = Tok.W("tsql_cast");
+                        t[i] = Tok.W(k.Is("TRY_CAST") ? "tsql_try_cast" : "tsql_cast");
                     }
                     continue;
                 }
-                if (k.Is("CONVERT") && i + 2 < t.Count && t[i + 1].Is("(") && t[i + 2].IsName)
+                if ((k.Is("CONVERT") || k.Is("TRY_CONVERT")) && i + 2 < t.Count && t[i + 1].Is("(") && t[i + 2].IsName)
                 {
                     int j = i + 3; if (j < t.Count && t[j].Is("(")) j = Close(t, j);
                     var type = TSql.Join(t.GetRange(i + 2, j - i - 2));
                     t.RemoveRange(i + 2, j - i - 2); t.Insert(i + 2, Tok.S(type));
-                    t[i] = Tok.W("tsql_convert"); continue;
+                    t[i] = Tok.W(k.Is("TRY_CONVERT") ? "tsql_try_convert" : "tsql_convert"); continue;
                 }
                 if (inlineFunction != null && k.IsName && i > 0 && (t[i - 1].Is("FROM") || t[i - 1].Is("JOIN") || t[i - 1].Is("APPLY")) && i + 1 < t.Count && t[i + 1].Is("("))
                 {
