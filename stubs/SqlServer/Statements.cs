@@ -571,7 +571,10 @@ namespace SqlServerStandIn
                 if (n + 1 >= t.Count || !t[n + 1].Is("(") || !Db.Modules.TryGetValue(t[n].V, out var m) || m.Type != "TF") continue;
                 Parser.Module(m);
                 int e = TSql.Close(t, n + 1);
-                var args = TSql.SplitCommas(t, n + 2, e - 1).Where(a => a.Count > 0).Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Scalar(a, f)).ToList();
+                List<object> args;
+                try { args = TSql.SplitCommas(t, n + 2, e - 1).Where(a => a.Count > 0).Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Scalar(a, f)).ToList(); }
+                catch (Microsoft.Data.Sqlite.SqliteException ex) when (t[i - 1].Is("APPLY") && ex.Message.Contains("no such column"))
+                { throw new SqlError(50000, $"APPLY of the table function {m.Name} over columns of the outer row is not supported by the SQL Server stand-in."); }
                 if (f.Depth > 30) throw new SqlError(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).");
                 var fr = new Frame { InProc = true, Depth = f.Depth + 1 };
                 for (int k = 0; k < m.Params.Count; k++)
