@@ -30,6 +30,8 @@ namespace SqlServerStandIn
             if (m.Contains("UNIQUE constraint failed")) return new SqlError(2627, $"Violation of PRIMARY KEY or UNIQUE KEY constraint. Cannot insert duplicate key ({Tail("failed:")}).", 14);
             if (m.Contains("NOT NULL constraint failed")) return new SqlError(515, $"Cannot insert the value NULL into column '{Tail("failed:")}'; column does not allow nulls. INSERT fails.");
             if (m.Contains("FOREIGN KEY constraint failed")) return new SqlError(547, "The statement conflicted with a FOREIGN KEY constraint.");
+            if (m.StartsWith("Conversion failed when converting date")) return new SqlError(241, m);
+            if (m.StartsWith("Conversion failed")) return new SqlError(245, m);
             if (m.Contains("syntax error") || m.Contains("incomplete input")) return new SqlError(102, "Incorrect syntax: " + m, 15);
             var ae = System.Text.RegularExpressions.Regex.Match(m, @"(?:table|view|index|trigger) (\S+) already exists");
             if (ae.Success) return new SqlError(2714, $"There is already an object named '{ae.Groups[1].Value.Trim('\"', '[', ']')}' in the database.");
@@ -268,6 +270,7 @@ namespace SqlServerStandIn
     {
         public string Name, Type, Source;
         public List<ParamDef> Params; public List<Stmt> Body; public List<Tok> Inline; public string ReturnType;
+        public List<Tok> ReturnTable; // RETURNS @t TABLE (...): the columns of @t
     }
 
     class ParamDef { public string Name, Type; public List<Tok> Default; public bool Output; }
@@ -345,6 +348,11 @@ namespace SqlServerStandIn
                 locks[key] = locks.TryGetValue(key, out var own) ? (s, own.count + 1, tran) : (s, 1, tran);
                 return waited ? 1 : 0;
             }
+        }
+
+        public string AppLockMode(Session s, string resource)
+        {
+            lock (locks) return locks.TryGetValue(s.Db.Name + ":" + resource, out var l) && l.owner == s ? "Exclusive" : "NoLock";
         }
 
         public int ReleaseAppLock(Session s, string resource)
@@ -508,6 +516,8 @@ namespace SqlServerStandIn
             c.CreateFunction("tsql_add", (object a, object b) => AddValues(a, b), true);
             c.CreateFunction("tsql_cast", (object v, string t) => Cast(v, t), true);
             c.CreateFunction("tsql_convert", (object[] a) => Cast(a[1], (string)a[0], a.Length > 2 && a[2] != null ? Convert.ToInt64(a[2]) : -1), true);
+            c.CreateFunction("tsql_try_cast", (object v, string t) => { try { return Cast(v, t); } catch (SqlError) { return null; } }, true);
+            c.CreateFunction("tsql_try_convert", (object[] a) => { try { return Cast(a[1], (string)a[0], a.Length > 2 && a[2] != null ? Convert.ToInt64(a[2]) : -1); } catch (SqlError) { return null; } }, true);
             c.CreateFunction("tsql_len", (object v) => v == null ? (long?)null : Values.Text(v).TrimEnd(' ').Length, true);
             c.CreateFunction("datalength", (object v) => v == null ? (long?)null : v is byte[] b ? b.Length : v is string st ? st.Length * 2 : 8, true);
             c.CreateFunction("tsql_left", (string v, long n) => v == null ? null : v.Substring(0, (int)Math.Min(Math.Max(0, n), v.Length)), true);
@@ -521,6 +531,12 @@ namespace SqlServerStandIn
                 : a[0] is long l && Convert.ToInt64(a[1]) >= 0 ? l : (object)(double)Math.Round((decimal)Convert.ToDouble(a[0]), (int)Math.Max(0, Convert.ToInt64(a[1])), MidpointRounding.AwayFromZero), true);
             c.CreateFunction("tsql_concat", (object[] a) => string.Concat(a.Select(Values.Text)), true);
             c.CreateFunction("tsql_str", (object[] a) => a[0] == null ? null : Convert.ToDouble(a[0]).ToString("F" + (a.Length > 2 ? Convert.ToInt32(a[2]) : 0), Values.Inv).PadLeft(a.Length > 1 ? Convert.ToInt32(a[1]) : 10), true);
+            c.CreateFunction("tsql_setvar", (string n, object v) => s.SetVar(n, v), false);
+            c.CreateFunction("tsql_getvar", (string n) => s.GetVar(n), false);
+            c.CreateFunction("nchar", (long? n) => n == null ? null : char.ConvertFromUtf32((int)n.Value), true);
+            c.CreateFunction("upper", (string v) => v?.ToUpperInvariant(), true);
+            c.CreateFunction("lower", (string v) => v?.ToLowerInvariant(), true);
+            c.CreateFunction("type_id", (string n) => n == null ? null : Values.FromDecl("", n.Replace("[", "").Replace("]", "").Split('.').Last()) == null ? (long?)null : Database.ObjectId(n.Split('.').Last().Trim('[', ']')), true);
             c.CreateFunction("replicate", (string v, long n) => v == null ? null : string.Concat(Enumerable.Repeat(v, (int)Math.Max(0, n))), true);
             c.CreateFunction("space", (long n) => new string(' ', (int)Math.Max(0, n)), true);
             c.CreateFunction("reverse", (string v) => v == null ? null : new string(v.Reverse().ToArray()), true);
@@ -534,7 +550,9 @@ namespace SqlServerStandIn
             c.CreateFunction("month", (object d) => d == null ? (long?)null : Values.Date(d).Value.Month, true);
             c.CreateFunction("day", (object d) => d == null ? (long?)null : Values.Date(d).Value.Day, true);
             c.CreateFunction("eomonth", (object d) => { if (d == null) return null; var x = Values.Date(d).Value; return DS(new DateTime(x.Year, x.Month, 1).AddMonths(1).AddDays(-1)); }, true);
-            c.CreateFunction("datefromparts", (long y, long m, long d) => DS(new DateTime((int)y, (int)m, (int)d)), true);
+            c.CreateFunction("datefromparts", (long? y, long? m, long? d) => y == null || m == null || d == null ? null : DS(new DateTime((int)y, (int)m, (int)d)), true);
+            c.CreateFunction("object_schema_name", (object id) => id == null ? null : "dbo", true);
+            c.CreateFunction("applock_mode", (string p, string r, string o) => s.AppLockMode(r), false);
             c.CreateFunction("format", (object[] a) => a[0] == null ? null : a[0] is string fs && LooksDate(fs) ? Values.Date(fs).Value.ToString((string)a[1], Values.Inv) : a[0] is long fl ? fl.ToString((string)a[1], Values.Inv) : Convert.ToDouble(a[0]).ToString((string)a[1], Values.Inv), true);
             c.CreateFunction("tsql_user", () => s.User, false);
             c.CreateFunction("host_name", () => Environment.MachineName, true);
@@ -549,6 +567,7 @@ namespace SqlServerStandIn
             c.CreateFunction("db_name", (object[] a) => a.Length == 0 || a[0] == null ? s.Db.Name : Convert.ToInt32(a[0]) is int i && i >= 1 && i <= s.Names().Count ? s.Names()[i - 1] : null, false);
             c.CreateFunction("object_id", (object[] a) => s.ObjectId(a[0] as string, a.Length > 1 ? a[1] as string : null), false);
             c.CreateFunction("object_name", (object[] a) => a[0] == null ? null : s.Db.ObjectTypes.Keys.FirstOrDefault(k => Database.ObjectId(k) == Convert.ToInt32(a[0])), false);
+            c.CreateFunction("col_name", (object id, object col) => s.ColName(id, col), false);
             c.CreateFunction("objid", (string n) => n == null ? (long?)null : Database.ObjectId(n), true);
             c.CreateFunction("col_length", (string t, string col) => s.ColLength(t, col), false);
             c.CreateFunction("ident_current", (string t) => s.IdentCurrent(t), false);
@@ -566,7 +585,7 @@ namespace SqlServerStandIn
 CREATE TEMP VIEW IF NOT EXISTS __objects AS
   SELECT name, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS type, CASE type WHEN 'table' THEN 'USER_TABLE' ELSE 'VIEW' END AS type_desc, sql AS definition
   FROM main.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite\_%' ESCAPE '\' AND name NOT LIKE '\_\_%' ESCAPE '\'
-  UNION ALL SELECT name, type, CASE type WHEN 'P' THEN 'SQL_STORED_PROCEDURE' WHEN 'FN' THEN 'SQL_SCALAR_FUNCTION' WHEN 'IF' THEN 'SQL_INLINE_TABLE_VALUED_FUNCTION' ELSE 'SQL_TRIGGER' END, src FROM main.__procs;
+  UNION ALL SELECT name, type, CASE type WHEN 'P' THEN 'SQL_STORED_PROCEDURE' WHEN 'FN' THEN 'SQL_SCALAR_FUNCTION' WHEN 'IF' THEN 'SQL_INLINE_TABLE_VALUED_FUNCTION' WHEN 'TF' THEN 'SQL_TABLE_VALUED_FUNCTION' ELSE 'SQL_TRIGGER' END, src FROM main.__procs;
 CREATE TEMP VIEW IF NOT EXISTS sys_objects AS SELECT name, objid(name) AS object_id, type, type_desc, 1 AS schema_id, 0 AS parent_object_id, 0 AS is_ms_shipped, '2000-01-01 00:00:00.000' AS create_date, '2000-01-01 00:00:00.000' AS modify_date FROM __objects;
 CREATE TEMP VIEW IF NOT EXISTS sys_all_objects AS SELECT * FROM sys_objects;
 CREATE TEMP VIEW IF NOT EXISTS sysobjects AS SELECT name, objid(name) AS id, type AS xtype, type, 1 AS uid, 0 AS parent_obj, '2000-01-01 00:00:00.000' AS crdate FROM __objects;
@@ -575,26 +594,37 @@ CREATE TEMP VIEW IF NOT EXISTS sys_views AS SELECT name, object_id, schema_id, t
 CREATE TEMP VIEW IF NOT EXISTS sys_procedures AS SELECT name, object_id, schema_id, type, type_desc FROM sys_objects WHERE type = 'P';
 CREATE TEMP VIEW IF NOT EXISTS sys_schemas AS SELECT 'dbo' AS name, 1 AS schema_id, 1 AS principal_id;
 CREATE TEMP VIEW IF NOT EXISTS sys_sql_modules AS SELECT objid(name) AS object_id, src AS definition FROM main.__procs UNION ALL SELECT objid(name), sql FROM main.sqlite_master WHERE type = 'view';
+CREATE TEMP VIEW IF NOT EXISTS sys_types AS SELECT column1 AS name, column2 AS system_type_id, column3 AS user_type_id, column4 AS prec, column5 AS max_length FROM (VALUES
+  ('int', 56, 56, 10, 4), ('integer', 56, 56, 10, 4), ('bigint', 127, 127, 19, 8), ('smallint', 52, 52, 5, 2), ('tinyint', 48, 48, 3, 1), ('bit', 104, 104, 1, 1),
+  ('decimal', 106, 106, 18, 9), ('numeric', 108, 108, 18, 9), ('money', 60, 60, 19, 8), ('float', 62, 62, 53, 8), ('real', 59, 59, 24, 4), ('datetime', 61, 61, 23, 8),
+  ('date', 40, 40, 10, 3), ('datetime2', 42, 42, 27, 8), ('smalldatetime', 58, 58, 16, 4), ('time', 41, 41, 16, 5), ('uniqueidentifier', 36, 36, 0, 16),
+  ('nvarchar', 231, 231, 0, 8000), ('varchar', 167, 167, 0, 8000), ('nchar', 239, 239, 0, 8000), ('char', 175, 175, 0, 8000), ('ntext', 99, 99, 0, 16),
+  ('text', 35, 35, 0, 16), ('varbinary', 165, 165, 0, 8000), ('binary', 173, 173, 0, 8000), ('image', 34, 34, 0, 16), ('xml', 241, 241, 0, -1), ('sysname', 231, 256, 0, 256));
 CREATE TEMP VIEW IF NOT EXISTS sys_columns AS SELECT objid(m.name) AS object_id, p.name AS name, p.cid + 1 AS column_id, CASE WHEN p.""notnull"" THEN 0 ELSE 1 END AS is_nullable,
-  CASE WHEN p.pk AND lower(p.type) = 'integer' OR i.col IS NOT NULL THEN 1 ELSE 0 END AS is_identity, p.type AS type_name, 0 AS is_computed, -1 AS max_length, 0 AS user_type_id, 0 AS system_type_id
-  FROM main.sqlite_master m JOIN pragma_table_info(m.name) p LEFT JOIN main.__identity i ON i.tbl = m.name AND i.col = p.name
+  CASE WHEN p.pk AND lower(p.type) = 'integer' OR i.col IS NOT NULL THEN 1 ELSE 0 END AS is_identity, replace(p.type, ' real', '') AS type_name, 0 AS is_computed,
+  CASE WHEN lower(p.type) LIKE '%(max)%' OR p.type LIKE '%(-1)%' THEN -1 WHEN ty.system_type_id IN (231, 239) AND instr(p.type, '(') > 0 THEN 2 * CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER)
+    WHEN ty.system_type_id IN (167, 175, 165, 173) AND instr(p.type, '(') > 0 THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) ELSE IFNULL(ty.max_length, -1) END AS max_length,
+  IFNULL(ty.user_type_id, 0) AS user_type_id, IFNULL(ty.system_type_id, 0) AS system_type_id,
+  CASE WHEN instr(p.type, ',') > 0 THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) ELSE IFNULL(ty.prec, 0) END AS precision,
+  CASE WHEN instr(p.type, ',') > 0 THEN CAST(substr(p.type, instr(p.type, ',') + 1) AS INTEGER) ELSE 0 END AS scale
+  FROM main.sqlite_master m JOIN pragma_table_info(m.name) p
+  LEFT JOIN sys_types ty ON ty.name = lower(trim(replace(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END, ' real', ''))) LEFT JOIN main.__identity i ON i.tbl = m.name AND i.col = p.name
   WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\';
 CREATE TEMP VIEW IF NOT EXISTS syscolumns AS SELECT object_id AS id, name, column_id AS colid, is_nullable AS isnullable FROM sys_columns;
 CREATE TEMP VIEW IF NOT EXISTS sys_identity_columns AS SELECT * FROM sys_columns WHERE is_identity = 1;
 CREATE TEMP VIEW IF NOT EXISTS sys_parameters AS SELECT 0 AS object_id, '' AS name, 0 AS parameter_id, 0 AS is_output WHERE 0;
-CREATE TEMP VIEW IF NOT EXISTS sys_triggers AS SELECT name, objid(name) AS object_id, 0 AS parent_id, 0 AS is_disabled FROM main.__procs WHERE type = 'TR';
+CREATE TEMP VIEW IF NOT EXISTS sys_triggers AS SELECT name, objid(name) AS object_id, 0 AS parent_id, 1 AS parent_class, 0 AS is_disabled FROM main.__procs WHERE type = 'TR';
 CREATE TEMP VIEW IF NOT EXISTS sys_indexes AS SELECT objid(tbl_name) AS object_id, name, 0 AS index_id, 2 AS type, 0 AS is_primary_key, 0 AS is_unique FROM main.sqlite_master WHERE type = 'index';
-CREATE TEMP VIEW IF NOT EXISTS sys_index_columns AS SELECT 0 AS object_id, 0 AS index_id, 0 AS column_id WHERE 0;
-CREATE TEMP VIEW IF NOT EXISTS sys_types AS SELECT 'int' AS name, 56 AS system_type_id, 56 AS user_type_id UNION ALL SELECT 'nvarchar', 231, 231 UNION ALL SELECT 'datetime', 61, 61 UNION ALL SELECT 'decimal', 106, 106 UNION ALL SELECT 'bit', 104, 104;
+CREATE TEMP VIEW IF NOT EXISTS sys_index_columns AS SELECT 0 AS object_id, 0 AS index_id, 0 AS column_id, 0 AS index_column_id, 0 AS key_ordinal, 0 AS is_included_column, 0 AS is_descending_key WHERE 0;
 CREATE TEMP VIEW IF NOT EXISTS sys_sql_expression_dependencies AS SELECT 0 AS referencing_id, 0 AS referenced_id, '' AS referenced_entity_name WHERE 0;
 CREATE TEMP VIEW IF NOT EXISTS information_schema_tables AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, CASE type WHEN 'U' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE FROM __objects WHERE type IN ('U','V');
 CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION,
   p.dflt_value AS COLUMN_DEFAULT, CASE WHEN p.""notnull"" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE,
-  lower(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END) AS DATA_TYPE,
+  lower(replace(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END, ' real', '')) AS DATA_TYPE,
   CASE WHEN instr(p.type, '(') > 0 AND lower(p.type) LIKE '%char%' THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) END AS CHARACTER_MAXIMUM_LENGTH,
   NULL AS NUMERIC_PRECISION, NULL AS NUMERIC_SCALE
   FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\' AND m.name NOT LIKE 'sqlite\_%' ESCAPE '\';
-CREATE TEMP VIEW IF NOT EXISTS information_schema_routines AS SELECT name AS ROUTINE_NAME, 'dbo' AS ROUTINE_SCHEMA, CASE type WHEN 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS ROUTINE_TYPE, src AS ROUTINE_DEFINITION FROM main.__procs WHERE type IN ('P','FN','IF');
+CREATE TEMP VIEW IF NOT EXISTS information_schema_routines AS SELECT name AS ROUTINE_NAME, 'dbo' AS ROUTINE_SCHEMA, CASE type WHEN 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS ROUTINE_TYPE, src AS ROUTINE_DEFINITION FROM main.__procs WHERE type IN ('P','FN','IF','TF');
 CREATE TEMP VIEW IF NOT EXISTS information_schema_views AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, sql AS VIEW_DEFINITION FROM main.sqlite_master WHERE type = 'view';
 CREATE TEMP TABLE IF NOT EXISTS __databases(name TEXT COLLATE NOCASE, database_id INTEGER, dbid INTEGER, state_desc TEXT, state INTEGER, create_date TEXT, crdate TEXT, filename TEXT, compatibility_level INTEGER);
 CREATE TEMP VIEW IF NOT EXISTS sys_databases AS SELECT * FROM __databases;

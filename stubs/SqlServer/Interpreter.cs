@@ -18,7 +18,17 @@ namespace SqlServerStandIn
         readonly List<Tok> t; readonly string src; int p;
         public Parser(List<Tok> toks, string source) { t = toks; src = source; }
 
-        public static List<Stmt> Batch(string sql) => new Parser(TSql.Tokenize(sql), sql).All();
+        /// <summary>A batch; a procedure's name as its first word runs the procedure (as EXEC does).</summary>
+        public static List<Stmt> Batch(string sql)
+        {
+            var l = new Parser(TSql.Tokenize(sql), sql).All();
+            if (l.Count > 0 && l[0] is SimpleS s && s.T.Count > 0 && s.T[0].IsName && !s.T[0].V.StartsWith("@") && !Starters.Contains(s.T[0].V) && !Verbs.Contains(s.T[0].V))
+                s.T.Insert(0, Tok.W("EXEC"));
+            return l;
+        }
+
+        static readonly HashSet<string> Verbs = new HashSet<string>(StringComparer.OrdinalIgnoreCase) {
+            "WITH","SAVE","BACKUP","RESTORE","DENY","REVOKE","DBCC","CHECKPOINT","OPEN","FETCH","CLOSE","DEALLOCATE","KILL","SHUTDOWN","RECONFIGURE" };
         public static List<Stmt> Batch(List<Tok> toks, string sql) => new Parser(toks, sql).All();
 
         List<Stmt> All()
@@ -123,6 +133,7 @@ namespace SqlServerStandIn
                         if (u == "SET") setSeen = true;
                         if (u == "SELECT" || u == "EXEC" || u == "EXECUTE" || u == "INSERT" || u == "UPDATE" || u == "DELETE") bodySeen = true;
                         if (u == "UPDATE" && verb == "WITH") verb = "WITH";
+                        if (u == "INSERT" && verb == "WITH") { verb = "INSERT"; bodySeen = false; } // WITH ... INSERT INTO x SELECT ...
                     }
                     else if (x.Is("VALUES")) bodySeen = true;
                 }
@@ -181,9 +192,18 @@ namespace SqlServerStandIn
                 while (!t[i].Is("RETURN")) i++;
                 i++;
                 var body = t.GetRange(i, t.Count - i);
+                while (body.Count > 0 && body[body.Count - 1].Is(";")) body.RemoveAt(body.Count - 1);
                 if (body.Count > 1 && body[0].Is("(") && TSql.Close(body, 0) == body.Count) body = body.GetRange(1, body.Count - 2);
                 // parameters become @0, @1, ... for the rewrite of the caller
                 m.Inline = body.Select(x => x.K == TK.Var && m.Params.FindIndex(pp => pp.Name.Equals(x.V, StringComparison.OrdinalIgnoreCase)) is int k && k >= 0 ? new Tok(TK.Var, "@" + k) : x).ToList();
+                return;
+            }
+            if (t[i].K == TK.Var && t[i + 1].Is("TABLE"))
+            {
+                // RETURNS @t TABLE (...) AS BEGIN ... RETURN END
+                m.ReturnType = t[i].V; int ce = TSql.Close(t, i + 2); m.ReturnTable = t.GetRange(i + 2, ce - i - 2); i = ce;
+                while (i < t.Count && !t[i].Is("BEGIN")) i++;
+                m.Body = Batch(t.GetRange(i, t.Count - i), m.Source);
                 return;
             }
             int ts = i; i++; if (i < t.Count && t[i].Is("(")) i = TSql.Close(t, i);

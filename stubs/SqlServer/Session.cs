@@ -149,6 +149,7 @@ namespace SqlServerStandIn
         void Batch(string sql)
         {
             Log("batch: " + sql);
+            DropTableFunctions();
             var f = new Frame(); bool err = false;
             try { foreach (var s in Parser.Batch(sql)) ExecStmt(s, f); }
             catch (ReturnSignal) { }
@@ -168,6 +169,7 @@ namespace SqlServerStandIn
 
         void Rpc(List<RpcRequest> reqs)
         {
+            DropTableFunctions();
             for (int k = 0; k < reqs.Count; k++)
             {
                 if (k > 0) W.MoreAfterLast();
@@ -197,7 +199,7 @@ namespace SqlServerStandIn
                             }
                     }
                 }
-                catch (Exception ex) { err = true; ReportError(ex, name); }
+                catch (Exception ex) { err = true; ReportError(ex, name == "sp_executesql" && q.Params.Count > 0 ? Values.Text(q.Params[0].Value) : name); }
                 if (!err)
                 {
                     W.ReturnStatus(ret);
@@ -321,6 +323,7 @@ namespace SqlServerStandIn
         /// <summary>Tokens ready for SQLite: server variables, table variables, then the T-SQL rewrite.</summary>
         List<Tok> Prep(List<Tok> src, Frame f)
         {
+            src = TableFunctions(new List<Tok>(src), f);
             var t = new List<Tok>(src.Count);
             for (int i = 0; i < src.Count; i++)
             {
@@ -348,7 +351,7 @@ namespace SqlServerStandIn
                 if (x.K == TK.Var && f.TableVars.Contains(x.V)) { t.Add(new Tok(TK.Ident, x.V)); continue; }
                 t.Add(x);
             }
-            return TSql.Rewrite(t, InlineFunction);
+            return Applies(Pivots(TSql.Rewrite(t, InlineFunction), f), f);
         }
 
         Tok[] InlineFunction(string name)
@@ -418,7 +421,8 @@ namespace SqlServerStandIn
                 }
                 catch (Exception ex) { Log("schema: " + ex.Message); lastSchema = null; }
             }
-            for (int i = 0; i < n; i++) names.Add(r.GetName(i));
+            var unnamed = Unnamed(t);
+            for (int i = 0; i < n; i++) names.Add(unnamed != null && i < unnamed.Count && unnamed[i] ? "" : r.GetName(i));
             while (r.Read())
             {
                 var row = new object[n];
@@ -448,13 +452,36 @@ namespace SqlServerStandIn
             foreach (var it0 in TSql.SplitCommas(t, j, e))
             {
                 var it = it0; if (it.Count > 2 && it[it.Count - 2].Is("AS")) it = it.GetRange(0, it.Count - 2);
+                else if (it.Count > 2 && it[it.Count - 1].IsName && it[it.Count - 2].Is(")")) it = it.GetRange(0, it.Count - 1);
                 string h = null;
                 if (it.Count > 3 && it[1].Is("(") && TSql.Close(it, 1) == it.Count)
                 {
-                    if (it[0].Is("tsql_convert") && it[2].K == TK.Str) h = it[2].V;
-                    else if (it[0].Is("tsql_cast") && it[it.Count - 2].K == TK.Str) h = it[it.Count - 2].V;
+                    if ((it[0].Is("tsql_convert") || it[0].Is("tsql_try_convert")) && it[2].K == TK.Str) h = it[2].V;
+                    else if ((it[0].Is("tsql_cast") || it[0].Is("tsql_try_cast")) && it[it.Count - 2].K == TK.Str) h = it[it.Count - 2].V;
                 }
                 l.Add(h);
+            }
+            return l;
+        }
+
+        /// <summary>Select items with no name of their own (expressions without AS, literals, variables): SQL Server
+        /// sends them with an empty name, where SQLite names them by their text. Null when the list has a *.</summary>
+        static List<bool> Unnamed(List<Tok> t)
+        {
+            int j = 0, d0 = 0;
+            for (; j < t.Count; j++) { if (t[j].Is("(")) d0++; else if (t[j].Is(")")) d0--; else if (d0 == 0 && t[j].Is("SELECT")) break; }
+            if (j >= t.Count) return null;
+            j++; if (j < t.Count && (t[j].Is("DISTINCT") || t[j].Is("ALL"))) j++;
+            int d = 0, e = j;
+            for (; e < t.Count; e++) { if (t[e].Is("(")) d++; else if (t[e].Is(")")) { if (d == 0) break; d--; } else if (d == 0 && (t[e].Is("FROM") || t[e].Is("WHERE") || t[e].Is("UNION") || t[e].Is("ORDER") || t[e].Is("GROUP") || t[e].Is("LIMIT") || t[e].Is(";"))) break; }
+            var l = new List<bool>();
+            foreach (var it in TSql.SplitCommas(t, j, e))
+            {
+                if (it.Count == 0 || it[it.Count - 1].Is("*")) return null;
+                bool named = it.Count >= 2 && it[it.Count - 2].Is("AS") || it.Count == 1 && it[0].IsName || it.Count == 3 && it[0].IsName && it[1].Is(".") && it[2].IsName
+                    || it.Count >= 2 && it[it.Count - 1].IsName && !TSql.Keywords.Contains(it[it.Count - 1].V) && !it[it.Count - 1].Is("NULL")
+                       && !(it[it.Count - 2].K == TK.Op && !it[it.Count - 2].Is(")"));
+                l.Add(!named);
             }
             return l;
         }

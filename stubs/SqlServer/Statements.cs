@@ -81,21 +81,33 @@ namespace SqlServerStandIn
             {
                 var items = TSql.SplitCommas(t, j, le);
                 var q = t.GetRange(0, j); var vars = new List<string>();
+                // each row assigns in turn (SELECT @s = @s + x FROM t joins all rows): tsql_setvar / tsql_getvar
+                var assigned = new HashSet<string>(items.Select(it => it[0].V), StringComparer.OrdinalIgnoreCase);
+                List<Tok> Read(IEnumerable<Tok> e) => e.SelectMany(x => x.K == TK.Var && assigned.Contains(x.V) ? new[] { Tok.W("tsql_getvar"), Tok.O("("), Tok.S(x.V), Tok.O(")") } : new[] { x }).ToList();
                 foreach (var it in items)
                 {
                     if (q.Count > j) q.Add(Tok.O(","));
                     vars.Add(it[0].V);
-                    if (it[1].Is("=")) q.AddRange(it.Skip(2));
-                    else { q.Add(it[0]); q.Add(Tok.O(it[1].V.Substring(0, 1))); q.Add(Tok.O("(")); q.AddRange(it.Skip(2)); q.Add(Tok.O(")")); }
+                    if (!f.Vars.ContainsKey(it[0].V)) throw new SqlError(137, $"Must declare the scalar variable \"{it[0].V}\".", 15);
+                    q.AddRange(new[] { Tok.W("tsql_setvar"), Tok.O("("), Tok.S(it[0].V), Tok.O(",") });
+                    if (it[1].Is("=")) q.AddRange(Read(it.Skip(2)));
+                    else { q.AddRange(Read(new[] { it[0] })); q.Add(Tok.O(it[1].V.Substring(0, 1))); q.Add(Tok.O("(")); q.AddRange(Read(it.Skip(2))); q.Add(Tok.O(")")); }
+                    q.Add(Tok.O(")"));
                 }
                 q.AddRange(t.Skip(le));
-                var r = Query(q, f);
-                if (r.rows.Count > 0)
+                if (!items.Any(it => !it[1].Is("=") || it.Skip(2).Any(x => x.K == TK.Var && assigned.Contains(x.V))))
                 {
-                    var last = r.rows[r.rows.Count - 1];
-                    for (int i = 0; i < vars.Count; i++) Assign(f, vars[i], last[i]);
+                    // no item reads an assigned variable: the last row (after ORDER BY and TOP) gives the values
+                    q = t.GetRange(0, j); foreach (var it in items) { if (q.Count > j) q.Add(Tok.O(",")); q.AddRange(it.Skip(2)); }
+                    q.AddRange(t.Skip(le));
+                    var r = Query(q, f);
+                    if (r.rows.Count > 0) { var last = r.rows[r.rows.Count - 1]; for (int i = 0; i < vars.Count; i++) Assign(f, vars[i], last[i]); }
+                    rowcount = r.rows.Count; return;
                 }
-                rowcount = r.rows.Count; return;
+                var saved = varFrame; varFrame = f;
+                try { var r = Query(q, f); rowcount = r.rows.Count; }
+                finally { varFrame = saved; }
+                return;
             }
             if (le < t.Count && t[le].Is("INTO") && le + 1 < t.Count && t[le + 1].K != TK.Var)
             {
@@ -108,6 +120,136 @@ namespace SqlServerStandIn
             var res = Query(t, f);
             Send(res.names, res.decls, res.rows, f);
         }
+
+        /// <summary>src [AS] a PIVOT (agg(v) FOR c IN ([x], [y])) AS p  ->  (SELECT rest, agg(CASE WHEN c = 'x' THEN v END) AS [x], ...
+        /// FROM src AS a GROUP BY rest) AS p, where rest = the source's other columns (read from SQLite).</summary>
+        List<Tok> Pivots(List<Tok> t, Frame f)
+        {
+            for (int p = 1; p + 1 < t.Count; p++)
+            {
+                if (!(t[p].K == TK.Word && t[p].Is("PIVOT") && t[p + 1].Is("("))) continue;
+                int k = p - 1; Tok alias = null;
+                if (t[k].IsName && k > 0 && (t[k - 1].Is(")") || t[k - 1].Is("AS") || t[k - 1].IsName && !TSql.Keywords.Contains(t[k - 1].V))) { alias = t[k]; k--; if (t[k].Is("AS")) k--; }
+                int st = k;
+                if (t[k].Is(")")) { for (int d = 0; st >= 0; st--) { if (t[st].Is(")")) d++; else if (t[st].Is("(") && --d == 0) break; } }
+                var src = t.GetRange(st, k + 1 - st);
+                int close = TSql.Close(t, p + 1), forAt = DepthIndex(t, x => x.Is("FOR"), p + 2);
+                int inAt = DepthIndex(t, x => x.Is("IN"), forAt);
+                if (forAt < 0 || forAt > close || inAt < 0 || inAt > close || !t[inAt + 1].Is("(")) throw new SqlError(102, "Incorrect syntax near 'PIVOT'.", 15);
+                var agg = t.GetRange(p + 2, forAt - p - 2); int ao = agg.FindIndex(x => x.Is("("));
+                var val = agg.GetRange(ao + 1, agg.Count - ao - 2); var pcol = t.GetRange(forAt + 1, inAt - forAt - 1);
+                var items = TSql.SplitCommas(t, inAt + 2, TSql.Close(t, inAt + 1) - 1);
+                int end = close; Tok palias = Tok.W("__pivot");
+                if (end < t.Count && t[end].Is("AS")) end++;
+                if (end < t.Count && t[end].IsName && !TSql.Keywords.Contains(t[end].V)) palias = t[end++];
+                var cols = Columns(t, st, src, f);
+                var used = new HashSet<string>(val.Concat(pcol).Where(x => x.IsName).Select(x => x.V), StringComparer.OrdinalIgnoreCase);
+                var rest = cols.Where(c => !used.Contains(c)).Select(c => new Tok(TK.Ident, c)).ToList();
+                var q = new List<Tok> { Tok.O("("), Tok.W("SELECT") };
+                foreach (var c in rest) { q.Add(c); q.Add(Tok.O(",")); }
+                for (int i = 0; i < items.Count; i++)
+                {
+                    var v = items[i][0]; bool num = double.TryParse(v.V, System.Globalization.NumberStyles.Float, Values.Inv, out _);
+                    if (i > 0) q.Add(Tok.O(","));
+                    q.AddRange(agg.Take(ao + 1)); q.AddRange(new[] { Tok.W("CASE"), Tok.W("WHEN") }); q.AddRange(pcol); q.Add(Tok.O("="));
+                    q.Add(num ? new Tok(TK.Num, v.V) : Tok.S(v.V)); if (!num) q.AddRange(new[] { Tok.W("COLLATE"), Tok.W("NOCASE") });
+                    q.Add(Tok.W("THEN")); q.AddRange(val); q.AddRange(new[] { Tok.W("END"), Tok.O(")"), Tok.W("AS"), new Tok(TK.Ident, v.V) });
+                }
+                q.Add(Tok.W("FROM")); q.AddRange(src); q.Add(Tok.W("AS")); q.Add(alias ?? Tok.W("__src"));
+                if (rest.Count > 0) { q.AddRange(new[] { Tok.W("GROUP"), Tok.W("BY") }); for (int i = 0; i < rest.Count; i++) { if (i > 0) q.Add(Tok.O(",")); q.Add(rest[i]); } }
+                q.AddRange(new[] { Tok.O(")"), Tok.W("AS"), palias });
+                t.RemoveRange(st, end - st); t.InsertRange(st, q); p = st;
+            }
+            return t;
+        }
+
+        /// <summary>The columns of a table source at t[st..] (a WITH statement's earlier common table expressions stay in front).</summary>
+        List<string> Columns(List<Tok> t, int st, List<Tok> src, Frame f)
+        {
+            var probe = new List<Tok>();
+            if (t[0].Is("WITH"))
+            {
+                int i = 1, last = 1; if (t[i].Is("RECURSIVE")) i++;
+                while (i < st)
+                {
+                    int a = DepthIndex(t, x => x.Is("AS"), i); if (a < 0 || a + 1 >= t.Count || !t[a + 1].Is("(")) break;
+                    int e = TSql.Close(t, a + 1); if (e > st) break;
+                    last = e; i = e < t.Count && t[e].Is(",") ? e + 1 : e; if (i == e) break;
+                }
+                if (last > 1) probe.AddRange(t.GetRange(0, last));
+            }
+            probe.AddRange(new[] { Tok.W("SELECT"), Tok.O("*"), Tok.W("FROM") }); probe.AddRange(src); probe.AddRange(new[] { Tok.W("AS"), Tok.W("__src"), Tok.W("LIMIT"), new Tok(TK.Num, "0") });
+            var cols = new List<string>();
+            using (var cmd = Command(probe, f)) using (var r = cmd.ExecuteReader()) for (int i = 0; i < r.FieldCount; i++) cols.Add(r.GetName(i));
+            return cols;
+        }
+
+        /// <summary>CROSS/OUTER APPLY (subquery) a: a subquery that stands alone becomes a join ON 1; one that reads the
+        /// outer row (one row: TOP 1 or an aggregate) is read per row, each a.col as (SELECT col FROM (subquery) LIMIT 1).</summary>
+        List<Tok> Applies(List<Tok> t, Frame f)
+        {
+            for (int p = 1; p + 2 < t.Count; p++)
+            {
+                if (!((t[p].Is("CROSS") || t[p].Is("OUTER")) && t[p + 1].Is("APPLY") && t[p + 2].Is("("))) continue;
+                bool outer = t[p].Is("OUTER"); int se = TSql.Close(t, p + 2), end = se;
+                var sub = t.GetRange(p + 2, se - p - 2);
+                if (end < t.Count && t[end].Is("AS")) end++;
+                Tok alias = end < t.Count && t[end].IsName && !TSql.Keywords.Contains(t[end].V) ? t[end++] : Tok.W("__apply");
+                List<string> cols = null;
+                try { cols = Columns(t, p, sub, f); }
+                catch (Microsoft.Data.Sqlite.SqliteException ex) when (ex.Message.Contains("no such column")) { }
+                catch (Microsoft.Data.Sqlite.SqliteException) { cols = new List<string>(); }
+                if (cols != null)
+                {
+                    var j = new List<Tok>(); if (outer) j.Add(Tok.W("LEFT")); j.Add(Tok.W("JOIN")); j.AddRange(sub); j.AddRange(new[] { Tok.W("AS"), alias, Tok.W("ON"), new Tok(TK.Num, "1") });
+                    t.RemoveRange(p, end - p); t.InsertRange(p, j); p += j.Count - 1; continue;
+                }
+                // the subquery reads the outer row
+                int open = p, d = 0;
+                for (; open >= 0; open--) { if (t[open].Is(")")) d++; else if (t[open].Is("(")) { if (d == 0) break; d--; } }
+                int close = open < 0 ? t.Count : TSql.Close(t, open) - 1;
+                int body = 2; if (sub[body].Is("DISTINCT")) body++;
+                var names = TSql.SplitCommas(sub, body, ListEndOf(sub, body)).Select(it => it.Count > 0 && it[it.Count - 1].IsName ? it[it.Count - 1].V : null).ToList();
+                bool oneRow = DepthIndex(sub, x => x.Is("FROM"), 1) < 0
+                    || DepthIndex(sub, x => x.Is("LIMIT"), 1) > 0 && DepthIndex(sub, x => x.Is("GROUP"), 1) < 0
+                    || DepthIndex(sub, x => x.Is("GROUP"), 1) < 0 && sub.Skip(body).Take(ListEndOf(sub, body) - body).Any(x => x.K == TK.Word && Aggregates.Contains(x.V));
+                if (!oneRow || names.Any(n => n == null)) throw new SqlError(50000, $"{(outer ? "OUTER" : "CROSS")} APPLY of a subquery that reads the outer row and may give several rows is not supported by the SQL Server stand-in.");
+                t.RemoveRange(p, end - p); close -= end - p;
+                if (!outer && DepthIndex(sub, x => x.Is("LIMIT"), 1) > 0)
+                {
+                    var ex = new List<Tok> { Tok.W("EXISTS") }; ex.AddRange(sub);
+                    int w = -1; d = 0;
+                    for (int i = p; i < close; i++) { if (t[i].Is("(")) d++; else if (t[i].Is(")")) d--; else if (d == 0 && (t[i].Is("WHERE") || t[i].Is("GROUP") || t[i].Is("ORDER") || t[i].Is("LIMIT") || t[i].Is("UNION") || t[i].Is("HAVING") || t[i].Is(";"))) { w = i; break; } }
+                    if (w >= 0 && t[w].Is("WHERE")) { ex.Add(Tok.W("AND")); t.InsertRange(w + 1, ex); }
+                    else { ex.Insert(0, Tok.W("WHERE")); t.InsertRange(w < 0 ? close : w, ex); }
+                    close += ex.Count;
+                }
+                int sel = DepthIndex(t, x => x.Is("SELECT"), open + 1), selEnd = sel < 0 ? -1 : ListEnd(t, AfterTop(t, sel + 1));
+                for (int i = Math.Max(0, open), depth = open < 0 ? 0 : -1; i + 2 < close; i++)
+                {
+                    if (t[i].Is("(")) depth++; else if (t[i].Is(")")) depth--;
+                    if (!(t[i].V.Equals(alias.V, StringComparison.OrdinalIgnoreCase) && t[i].IsName && t[i + 1].Is(".") && t[i + 2].IsName) || i > 0 && t[i - 1].Is(".")) continue;
+                    int k = names.FindIndex(n => n.Equals(t[i + 2].V, StringComparison.OrdinalIgnoreCase));
+                    if (k < 0) continue;
+                    var v = new List<Tok> { Tok.O("("), Tok.W("SELECT"), new Tok(TK.Ident, names[k]), Tok.W("FROM") }; v.AddRange(sub); v.AddRange(new[] { Tok.W("AS"), alias, Tok.W("LIMIT"), new Tok(TK.Num, "1"), Tok.O(")") });
+                    // a whole select item keeps the column's name
+                    if (depth == 0 && i > sel && i < selEnd && (t[i - 1].Is(",") || t[i - 1].Is("SELECT") || t[i - 1].Is("DISTINCT")) && (i + 3 == selEnd || t[i + 3].Is(",")))
+                    { v.Add(Tok.W("AS")); v.Add(new Tok(TK.Ident, names[k])); selEnd += v.Count - 3; }
+                    else if (i < selEnd) selEnd += v.Count - 3;
+                    t.RemoveRange(i, 3); t.InsertRange(i, v); i += v.Count - 1; close += v.Count - 3;
+                }
+                p--;
+            }
+            return t;
+        }
+
+        static readonly HashSet<string> Aggregates = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "SUM", "COUNT", "MAX", "MIN", "AVG", "TOTAL", "group_concat" };
+
+        static int ListEndOf(List<Tok> t, int j) => ListEnd(t, j) is int e && e < t.Count ? e : t.Count - 1;
+
+        Frame varFrame;
+        public object SetVar(string name, object v) { Assign(varFrame, name, v); return varFrame.Vars[name]; }
+        public object GetVar(string name) => varFrame.Vars.TryGetValue(name, out var v) ? v : null;
 
         int CountRows(string table) { using var c = Conn.CreateCommand(); c.CommandText = $"SELECT COUNT(*) FROM [{table}]"; return Convert.ToInt32(c.ExecuteScalar()); }
 
@@ -122,10 +264,26 @@ namespace SqlServerStandIn
         void Dml(List<Tok> t0, Frame f)
         {
             if (fmtOnly) { Affected(0, f); return; }
-            var t = Prep(t0, f);
+            var all = Prep(t0, f);
+            // WITH cte AS (...) UPDATE/DELETE/INSERT ...: the statement after the common table expressions is rewritten, the WITH part stays in front
+            int k = 0;
+            if (all[0].Is("WITH")) k = DepthIndex(all, x => x.Is("SELECT") || x.Is("INSERT") || x.Is("UPDATE") || x.Is("DELETE"), 1);
+            if (k < 0) k = 0;
+            var prefix = all.GetRange(0, k); var t = all.GetRange(k, all.Count - k);
             string verb = t[0].U;
             if (verb == "INSERT" && !t[1].Is("INTO")) t.Insert(1, Tok.W("INTO"));
             if (verb == "DELETE" && !t[1].Is("FROM")) t.Insert(1, Tok.W("FROM"));
+            // INSERT INTO x VALUES (...) / SELECT without a column list: the identity column takes no value
+            if (verb == "INSERT" && t.Count > 3 && (t[3].Is("VALUES") || t[3].Is("SELECT")) && Db.Identity.TryGetValue(t[2].V, out var idc))
+            {
+                var cols = new List<Tok>();
+                using (var c = Conn.CreateCommand())
+                {
+                    c.CommandText = "SELECT name FROM pragma_table_info(@t) WHERE name <> @c COLLATE NOCASE ORDER BY cid"; c.Parameters.AddWithValue("@t", t[2].V); c.Parameters.AddWithValue("@c", idc);
+                    using var cr = c.ExecuteReader(); while (cr.Read()) { if (cols.Count > 0) cols.Add(Tok.O(",")); cols.Add(new Tok(TK.Ident, cr.GetString(0))); }
+                }
+                cols.Insert(0, Tok.O("(")); cols.Add(Tok.O(")")); t.InsertRange(3, cols);
+            }
             // OUTPUT inserted.x  ->  RETURNING x
             int o = DepthIndex(t, x => x.Is("OUTPUT"));
             if (o > 0)
@@ -142,7 +300,7 @@ namespace SqlServerStandIn
                 t.RemoveRange(o, e - o); t.AddRange(ret);
             }
             if (verb == "UPDATE" || verb == "DELETE") t = JoinedDml(t, verb);
-            var r = Query(t, f, true);
+            var r = Query(prefix.Concat(t).ToList(), f, true);
             if (verb == "INSERT" && r.affected > 0)
             {
                 int at = 2; var table = t[at].V;
@@ -173,12 +331,27 @@ namespace SqlServerStandIn
             int end = DepthIndex(t, x => x.Is("RETURNING"), from); if (end < 0) end = t.Count;
             var fromClause = t.GetRange(from + 1, (where > 0 ? where : end) - from - 1);
             var cond = where > 0 ? t.GetRange(where + 1, end - where - 1) : new List<Tok>();
-            var alias = t[target].V; string real = alias;
+            var alias = t[target].V; string real = alias; bool found = false;
+            // UPDATE t SET ... FROM t WHERE ...: the FROM names the target alone
+            if (fromClause.Count == 1 && fromClause[0].V.Equals(alias, StringComparison.OrdinalIgnoreCase))
+            {
+                var plain = new List<Tok>(t); plain.RemoveRange(from, (where > 0 ? where : end) - from);
+                return plain;
+            }
             for (int i = 0; i < fromClause.Count; i++)
             {
                 if (!fromClause[i].IsName) continue;
                 int a = i + 1; if (a < fromClause.Count && fromClause[a].Is("AS")) a++;
-                if (a < fromClause.Count && fromClause[a].IsName && fromClause[a].V.Equals(alias, StringComparison.OrdinalIgnoreCase) && !(i > 0 && fromClause[i - 1].Is("."))) { real = fromClause[i].V; break; }
+                if (a < fromClause.Count && fromClause[a].IsName && fromClause[a].V.Equals(alias, StringComparison.OrdinalIgnoreCase) && !(i > 0 && fromClause[i - 1].Is("."))
+                    && !TSql.Keywords.Contains(fromClause[i].V) && !(a + 1 < fromClause.Count && fromClause[a + 1].Is("."))) { real = fromClause[i].V; found = true; break; }
+            }
+            // UPDATE tbl SET ... FROM tbl x JOIN ...: the target is the table's one instance in FROM, under its alias
+            for (int i = 0; i < fromClause.Count && !found; i++)
+            {
+                if (!fromClause[i].IsName || !fromClause[i].V.Equals(alias, StringComparison.OrdinalIgnoreCase) || i > 0 && fromClause[i - 1].Is(".")) continue;
+                int a = i + 1; if (a < fromClause.Count && fromClause[a].Is("AS")) a++;
+                if (a < fromClause.Count && fromClause[a].IsName && !TSql.Keywords.Contains(fromClause[a].V)) { alias = fromClause[a].V; found = true; }
+                else break;
             }
             var r = new List<Tok>();
             if (verb == "UPDATE")
@@ -186,8 +359,20 @@ namespace SqlServerStandIn
                 int set = DepthIndex(t, x => x.Is("SET"));
                 var sets = t.GetRange(set + 1, from - set - 1);
                 for (int i = 0; i + 2 < sets.Count; i++) if (sets[i].IsName && sets[i + 1].Is(".") && (i == 0 || sets[i - 1].Is(",")) && sets[i + 3 < sets.Count ? i + 3 : i].Is("=")) { sets.RemoveRange(i, 2); }
+                // the target's columns named alone are read from its instance in FROM (SQLite would find them twice)
+                var own = TableColumns(real); var others = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                for (int i = 0; i < fromClause.Count; i++)
+                    if (fromClause[i].IsName && !fromClause[i].V.Equals(real, StringComparison.OrdinalIgnoreCase) && (i == 0 || fromClause[i - 1].Is("JOIN") || fromClause[i - 1].Is(","))) others.UnionWith(TableColumns(fromClause[i].V));
+                own.ExceptWith(others);
+                var sq = new List<Tok>();
+                foreach (var it in TSql.SplitCommas(sets, 0, sets.Count))
+                {
+                    if (sq.Count > 0) sq.Add(Tok.O(","));
+                    int eq = it.FindIndex(x => x.Is("=") || x.Is("+=") || x.Is("-="));
+                    sq.AddRange(it.Take(eq + 1)); sq.AddRange(Qualify(it.Skip(eq + 1).ToList(), own, alias));
+                }
                 r.AddRange(new[] { Tok.W("UPDATE"), new Tok(TK.Ident, real), Tok.W("AS"), Tok.W("__u"), Tok.W("SET") });
-                r.AddRange(sets); r.Add(Tok.W("FROM")); r.AddRange(fromClause);
+                r.AddRange(sq); r.Add(Tok.W("FROM")); r.AddRange(Qualify(fromClause, own, alias)); cond = Qualify(cond, own, alias);
                 r.AddRange(new[] { Tok.W("WHERE"), new Tok(TK.Ident, alias), Tok.O("."), Tok.W("rowid"), Tok.O("="), Tok.W("__u"), Tok.O("."), Tok.W("rowid") });
                 if (cond.Count > 0) { r.Add(Tok.W("AND")); r.Add(Tok.O("(")); r.AddRange(cond); r.Add(Tok.O(")")); }
             }
@@ -199,6 +384,31 @@ namespace SqlServerStandIn
                 r.Add(Tok.O(")"));
             }
             r.AddRange(t.Skip(end));
+            return r;
+        }
+
+        HashSet<string> TableColumns(string table)
+        {
+            var l = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            using var c = Conn.CreateCommand(); c.CommandText = "SELECT name FROM pragma_table_info(@t)"; c.Parameters.AddWithValue("@t", table);
+            using var r = c.ExecuteReader(); while (r.Read()) l.Add(r.GetString(0));
+            return l;
+        }
+
+        /// <summary>Names in cols standing alone (not in a subquery) become alias.name.</summary>
+        static List<Tok> Qualify(List<Tok> t, HashSet<string> cols, string alias)
+        {
+            var r = new List<Tok>(); var sub = new Stack<bool>(); int inSub = 0;
+            for (int i = 0; i < t.Count; i++)
+            {
+                var x = t[i];
+                if (x.Is("(")) { bool s = i + 1 < t.Count && t[i + 1].Is("SELECT"); sub.Push(s); if (s) inSub++; }
+                else if (x.Is(")") && sub.Count > 0) { if (sub.Pop()) inSub--; }
+                else if (inSub == 0 && x.IsName && cols.Contains(x.V) && !TSql.Keywords.Contains(x.V) && !(i > 0 && (t[i - 1].Is(".") || t[i - 1].Is("AS")))
+                    && !(i + 1 < t.Count && (t[i + 1].Is(".") || t[i + 1].Is("("))))
+                { r.Add(new Tok(TK.Ident, alias)); r.Add(Tok.O(".")); r.Add(new Tok(TK.Ident, x.V)); continue; }
+                r.Add(x);
+            }
             return r;
         }
 
@@ -348,6 +558,52 @@ namespace SqlServerStandIn
             return (ret, outs, byPos);
         }
 
+        int tvfCount; readonly List<string> tvfTables = new List<string>();
+
+        /// <summary>FROM/JOIN f(args) of a function RETURNS @t TABLE: the function runs first (its arguments are values, not
+        /// columns of the outer row) and its rows are read from a temporary table.</summary>
+        List<Tok> TableFunctions(List<Tok> t, Frame f)
+        {
+            for (int i = 1; i + 1 < t.Count; i++)
+            {
+                if (!(t[i - 1].Is("FROM") || t[i - 1].Is("JOIN") || t[i - 1].Is("APPLY")) || !t[i].IsName) continue;
+                int n = i; while (n + 2 < t.Count && t[n + 1].Is(".") && t[n + 2].IsName) n += 2;
+                if (n + 1 >= t.Count || !t[n + 1].Is("(") || !Db.Modules.TryGetValue(t[n].V, out var m) || m.Type != "TF") continue;
+                Parser.Module(m);
+                int e = TSql.Close(t, n + 1);
+                List<object> args;
+                try { args = TSql.SplitCommas(t, n + 2, e - 1).Where(a => a.Count > 0).Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Scalar(a, f)).ToList(); }
+                catch (Microsoft.Data.Sqlite.SqliteException ex) when (t[i - 1].Is("APPLY") && ex.Message.Contains("no such column"))
+                { throw new SqlError(50000, $"APPLY of the table function {m.Name} over columns of the outer row is not supported by the SQL Server stand-in."); }
+                if (f.Depth > 30) throw new SqlError(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).");
+                var fr = new Frame { InProc = true, Depth = f.Depth + 1 };
+                for (int k = 0; k < m.Params.Count; k++)
+                {
+                    var d = m.Params[k]; fr.Types[d.Name] = d.Type;
+                    fr.Vars[d.Name] = k < args.Count && args[k] != null ? Values.Coerce(d.Type, args[k]) : d.Default == null ? null : Values.Coerce(d.Type, Scalar(d.Default, fr));
+                }
+                var decl = new List<Tok> { Tok.W("DECLARE"), new Tok(TK.Var, m.ReturnType), Tok.W("TABLE") }; decl.AddRange(m.ReturnTable);
+                Declare(decl, fr);
+                var saved = W; W = new TokenWriter();
+                try { foreach (var st in m.Body) ExecStmt(st, fr); }
+                catch (ReturnSignal) { }
+                finally { W = saved; }
+                var name = "__tvf" + (++tvfCount);
+                var ct = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), new Tok(TK.Ident, name) }; ct.AddRange(m.ReturnTable);
+                Exec(TSql.Join(TSql.Rewrite(TSql.CreateTable(ct, 4).sql)));
+                Exec($"INSERT INTO temp.[{name}] SELECT * FROM temp.[{m.ReturnType}]; DROP TABLE temp.[{m.ReturnType}]");
+                tvfTables.Add(name);
+                t.RemoveRange(i, e - i); t.Insert(i, new Tok(TK.Ident, name));
+            }
+            return t;
+        }
+
+        void DropTableFunctions()
+        {
+            foreach (var n in tvfTables) { try { Exec($"DROP TABLE IF EXISTS temp.[{n}]"); } catch { } }
+            tvfTables.Clear();
+        }
+
         object CallScalar(Module m, object[] args)
         {
             Parser.Module(m);
@@ -412,7 +668,8 @@ namespace SqlServerStandIn
                 case "PROCEDURE": case "PROC": case "FUNCTION": case "TRIGGER":
                     {
                         var name = LastName(t, ref i);
-                        string type = kind == "TRIGGER" ? "TR" : kind == "FUNCTION" ? (t.Any(x => x.Is("RETURNS")) && t[t.FindIndex(x => x.Is("RETURNS")) + 1].Is("TABLE") ? "IF" : "FN") : "P";
+                        int rt = t.FindIndex(x => x.Is("RETURNS"));
+                        string type = kind == "TRIGGER" ? "TR" : kind == "FUNCTION" ? (rt > 0 && t[rt + 1].Is("TABLE") ? "IF" : rt > 0 && t[rt + 1].K == TK.Var && t[rt + 2].Is("TABLE") ? "TF" : "FN") : "P";
                         if (!alter && Db.Modules.ContainsKey(name)) throw new SqlError(2714, $"There is already an object named '{name}' in the database.");
                         var src = s.Src ?? TSql.Join(t);
                         var m = new Module { Name = name, Type = type, Source = src };
@@ -579,6 +836,17 @@ namespace SqlServerStandIn
             var ci = Values.FromDecl("", type);
             if (ci == null) return 8L;
             return ci.T switch { WT.Int => 4L, WT.BigInt => 8L, WT.Bit => 1L, WT.SmallInt => 2L, WT.TinyInt => 1L, WT.Guid => 16L, WT.DateTime => 8L, WT.Decimal => 9L, WT.Float => 8L, _ => ci.Max ? -1L : (long)(TSql.TypeBase(type).StartsWith("n") ? ci.Prec * 2 : ci.Prec) };
+        }
+
+        public string AppLockMode(string resource) => resource == null ? null : Srv.AppLockMode(this, resource);
+
+        public object ColName(object id, object col)
+        {
+            if (id == null || col == null) return null;
+            var tn = Db.ObjectTypes.Keys.FirstOrDefault(k => Database.ObjectId(k) == Convert.ToInt32(id));
+            if (tn == null) return null;
+            using var c = Conn.CreateCommand(); c.CommandText = "SELECT name FROM pragma_table_info(@t) WHERE cid = @c - 1";
+            c.Parameters.AddWithValue("@t", tn); c.Parameters.AddWithValue("@c", Convert.ToInt64(col)); return c.ExecuteScalar();
         }
 
         public object IdentCurrent(string table)

@@ -123,7 +123,8 @@ namespace SqlServerStandIn
         static readonly Dictionary<string, string> Renames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
             { "ISNULL", "IFNULL" }, { "LEN", "tsql_len" }, { "LEFT", "tsql_left" }, { "RIGHT", "tsql_right" }, { "GETUTCDATE", "getutcdate" },
             { "SYSDATETIME", "getdate" }, { "SYSUTCDATETIME", "getutcdate" }, { "CURRENT_TIMESTAMP", "getdate()" }, { "CEILING", "tsql_ceiling" }, { "FLOOR", "tsql_floor" }, {"POWER","tsql_power"},
-            { "SUSER_SNAME", "tsql_user" }, { "SUSER_NAME", "tsql_user" }, { "USER_NAME", "tsql_user" }, {"ROUND","tsql_round"}, {"CONCAT","tsql_concat"}, {"STR", "tsql_str"}, {"ERROR_MESSAGE", "tsql_error_message"} };
+            { "SUSER_SNAME", "tsql_user" }, { "SUSER_NAME", "tsql_user" }, { "USER_NAME", "tsql_user" }, {"ROUND","tsql_round"}, {"CONCAT","tsql_concat"}, {"STR", "tsql_str"}, {"ERROR_MESSAGE", "tsql_error_message"},
+            { "COUNT_BIG", "count" }, { "JSON_VALUE", "json_extract" }, { "ISJSON", "json_valid" } };
 
         /// <summary>Plain rewrite of one T-SQL statement into SQLite SQL.</summary>
         public static List<Tok> Rewrite(List<Tok> src, Func<string, Tok[]> inlineFunction = null)
@@ -146,6 +147,10 @@ namespace SqlServerStandIn
             for (int i = 0; i < t.Count; i++)
             {
                 var k = t[i];
+                // names that SQLite reads as its own words (a column NotNull, Using, Limit)
+                if (k.K == TK.Word && SqliteWords.Contains(k.V) && !(i + 1 < t.Count && t[i + 1].Is("("))) { t[i] = new Tok(TK.Ident, k.V); continue; }
+                // query hints: OPTION (RECOMPILE, MAXDOP 1)
+                if (k.Is("OPTION") && i + 1 < t.Count && t[i + 1].Is("(") && i > 0) { t.RemoveRange(i, Close(t, i + 1) - i); i--; continue; }
                 // table hints
                 if (k.Is("WITH") && i + 2 < t.Count && t[i + 1].Is("(") && Hints.Contains(t[i + 2].V)) { t.RemoveRange(i, Close(t, i + 1) - i); i--; continue; }
                 if (k.Is("(") && i + 1 < t.Count && Hints.Contains(t[i + 1].V) && i > 0 && t[i - 1].IsName) { t.RemoveRange(i, Close(t, i) - i); i--; continue; }
@@ -156,7 +161,7 @@ namespace SqlServerStandIn
                 // DATEADD(day, ...) and friends: the part name becomes a string
                 if ((k.Is("DATEADD") || k.Is("DATEDIFF") || k.Is("DATEPART") || k.Is("DATENAME")) && i + 2 < t.Count && t[i + 1].Is("(") && t[i + 2].K == TK.Word)
                 { t[i + 2] = Tok.S(t[i + 2].V.ToLowerInvariant()); continue; }
-                if (k.Is("CAST") && i + 1 < t.Count && t[i + 1].Is("("))
+                if ((k.Is("CAST") || k.Is("TRY_CAST")) && i + 1 < t.Count && t[i + 1].Is("("))
                 {
                     int e = Close(t, i + 1), d = 0, asAt = -1;
                     for (int j = i + 2; j < e - 1; j++) { if (t[j].Is("(")) d++; else if (t[j].Is(")")) d--; else if (d == 0 && t[j].Is("AS")) asAt = j; }
@@ -165,16 +170,16 @@ namespace SqlServerStandIn
                         var type = TSql.Join(t.GetRange(asAt + 1, e - 1 - asAt - 1));
                         t.RemoveRange(asAt, e - 1 - asAt);
                         t.Insert(asAt, Tok.O(",")); t.Insert(asAt + 1, Tok.S(type));
-                        t[i] = Tok.W("tsql_cast");
+                        t[i] = Tok.W(k.Is("TRY_CAST") ? "tsql_try_cast" : "tsql_cast");
                     }
                     continue;
                 }
-                if (k.Is("CONVERT") && i + 2 < t.Count && t[i + 1].Is("(") && t[i + 2].IsName)
+                if ((k.Is("CONVERT") || k.Is("TRY_CONVERT")) && i + 2 < t.Count && t[i + 1].Is("(") && t[i + 2].IsName)
                 {
                     int j = i + 3; if (j < t.Count && t[j].Is("(")) j = Close(t, j);
                     var type = TSql.Join(t.GetRange(i + 2, j - i - 2));
                     t.RemoveRange(i + 2, j - i - 2); t.Insert(i + 2, Tok.S(type));
-                    t[i] = Tok.W("tsql_convert"); continue;
+                    t[i] = Tok.W(k.Is("TRY_CONVERT") ? "tsql_try_convert" : "tsql_convert"); continue;
                 }
                 if (inlineFunction != null && k.IsName && i > 0 && (t[i - 1].Is("FROM") || t[i - 1].Is("JOIN") || t[i - 1].Is("APPLY")) && i + 1 < t.Count && t[i + 1].Is("("))
                 {
@@ -208,21 +213,67 @@ namespace SqlServerStandIn
                     t.RemoveRange(e + 2, ce - e - 2); t.RemoveRange(i, e - i); t.InsertRange(i, sel);
                 }
             }
+            // ORDER BY ... OFFSET n ROWS [FETCH NEXT m ROWS ONLY]  ->  LIMIT m OFFSET n
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("OFFSET") || i == 0 || t[i - 1].Is(".")) continue;
+                int r = i + 1, d = 0;
+                for (; r < t.Count; r++) { if (t[r].Is("(")) d++; else if (t[r].Is(")")) d--; else if (d == 0 && (t[r].Is("ROWS") || t[r].Is("ROW"))) break; }
+                if (r >= t.Count) continue;
+                var off = t.GetRange(i + 1, r - i - 1); var lim = new List<Tok> { new Tok(TK.Num, "-1") }; int e = r + 1;
+                if (e + 1 < t.Count && t[e].Is("FETCH") && (t[e + 1].Is("NEXT") || t[e + 1].Is("FIRST")))
+                {
+                    int q = e + 2; d = 0;
+                    for (; q < t.Count; q++) { if (t[q].Is("(")) d++; else if (t[q].Is(")")) d--; else if (d == 0 && (t[q].Is("ROWS") || t[q].Is("ROW"))) break; }
+                    lim = t.GetRange(e + 2, q - e - 2); e = q + 1; if (e < t.Count && t[e].Is("ONLY")) e++;
+                }
+                var rep = new List<Tok> { Tok.W("LIMIT"), Tok.O("(") }; rep.AddRange(lim); rep.AddRange(new[] { Tok.O(")"), Tok.W("OFFSET"), Tok.O("(") }); rep.AddRange(off); rep.Add(Tok.O(")"));
+                t.RemoveRange(i, e - i); t.InsertRange(i, rep); i += rep.Count - 1;
+            }
+            // (SELECT x FROM ... FOR XML PATH('')) -> (SELECT group_concat(x, '') FROM (SELECT x AS __x FROM ...)): the values joined
+            for (int i = 0; i + 4 < t.Count; i++)
+            {
+                if (!(t[i].Is("FOR") && t[i + 1].Is("XML") && t[i + 2].Is("PATH") && t[i + 3].Is("("))) continue;
+                int pe = Close(t, i + 3), d = 0, open = i - 1;
+                for (; open >= 0; open--) { if (t[open].Is(")")) d++; else if (t[open].Is("(")) { if (d == 0) break; d--; } }
+                if (open < 0 || !t[open + 1].Is("SELECT") || pe >= t.Count || !t[pe].Is(")")) continue;
+                int j = open + 2; if (t[j].Is("DISTINCT") || t[j].Is("ALL")) j++;
+                int le = ListEnd(t, j); var item = t.GetRange(j, le - j); string tag = null;
+                if (item.Count > 2 && item[item.Count - 2].Is("AS")) { tag = item[item.Count - 1].V; item.RemoveRange(item.Count - 2, 2); }
+                var x = new List<Tok> { Tok.W("replace"), Tok.O("("), Tok.W("replace"), Tok.O("("), Tok.W("replace"), Tok.O("(") }; x.AddRange(item);
+                x.AddRange(new[] { Tok.O(","), Tok.S("&"), Tok.O(","), Tok.S("&amp;"), Tok.O(")"), Tok.O(","), Tok.S("<"), Tok.O(","), Tok.S("&lt;"), Tok.O(")"), Tok.O(","), Tok.S(">"), Tok.O(","), Tok.S("&gt;"), Tok.O(")") });
+                if (!string.IsNullOrEmpty(tag) && !tag.EndsWith("()")) { x.Insert(0, Tok.O("||")); x.Insert(0, Tok.S("<" + tag + ">")); x.Add(Tok.O("||")); x.Add(Tok.S("</" + tag + ">")); }
+                var inner = new List<Tok> { Tok.W("SELECT") }; inner.AddRange(t.GetRange(open + 2, j - open - 2)); inner.AddRange(x); inner.AddRange(new[] { Tok.W("AS"), Tok.W("__x") });
+                inner.AddRange(t.GetRange(le, i - le));
+                var rep = new List<Tok> { Tok.W("SELECT"), Tok.W("group_concat"), Tok.O("("), Tok.W("__x"), Tok.O(","), Tok.S(""), Tok.O(")"), Tok.W("FROM"), Tok.O("(") };
+                rep.AddRange(inner); rep.Add(Tok.O(")"));
+                t.RemoveRange(open + 1, pe - open - 1); t.InsertRange(open + 1, rep); i = open;
+            }
             // SELECT lists: TOP n, alias = expr
             for (int i = t.Count - 1; i >= 0; i--)
             {
                 if (!t[i].Is("SELECT")) continue;
-                int j = i + 1;
+                int j = i + 1; List<Tok> ties = null;
                 if (j < t.Count && (t[j].Is("DISTINCT") || t[j].Is("ALL"))) j++;
                 if (j < t.Count && t[j].Is("TOP"))
                 {
                     int e = j + 1; List<Tok> n;
                     if (t[e].Is("(")) { int c = Close(t, e); n = t.GetRange(e, c - e); e = c; } else { n = new List<Tok> { t[e] }; e++; }
                     if (e < t.Count && t[e].Is("PERCENT")) e++;
-                    if (e + 1 < t.Count && t[e].Is("WITH") && t[e + 1].Is("TIES")) e += 2;
+                    if (e + 1 < t.Count && t[e].Is("WITH") && t[e + 1].Is("TIES")) { e += 2; if (j == i + 1) ties = n; }
                     t.RemoveRange(j, e - j);
                     int end = ScopeEnd(t, j);
-                    t.InsertRange(end, new[] { Tok.W("LIMIT") }.Concat(n));
+                    bool member = i > 0 && (t[i - 1].Is("UNION") || t[i - 1].Is("ALL") || t[i - 1].Is("EXCEPT") || t[i - 1].Is("INTERSECT"));
+                    bool first = end < t.Count && (t[end].Is("UNION") || t[end].Is("EXCEPT") || t[end].Is("INTERSECT"));
+                    if (member || first)
+                    {
+                        // a member of UNION keeps its own LIMIT inside SELECT * FROM (...); the last one leaves the ORDER BY to the whole
+                        ties = null; int d = 0;
+                        if (!first) for (int k = j; k < end; k++) { if (t[k].Is("(")) d++; else if (t[k].Is(")")) d--; else if (d == 0 && t[k].Is("ORDER") && k + 1 < end && t[k + 1].Is("BY")) { end = k; break; } }
+                        t.InsertRange(end, new[] { Tok.W("LIMIT") }.Concat(n)); end += n.Count + 1;
+                        t.Insert(end, Tok.O(")")); t.InsertRange(i, new[] { Tok.W("SELECT"), Tok.O("*"), Tok.W("FROM"), Tok.O("(") }); j += 4;
+                    }
+                    else if (ties == null) t.InsertRange(end, new[] { Tok.W("LIMIT") }.Concat(n));
                 }
                 int le = ListEnd(t, j);
                 var items = SplitCommas(t, j, le);
@@ -236,8 +287,26 @@ namespace SqlServerStandIn
                     else outl.AddRange(it);
                 }
                 if (changed) { t.RemoveRange(j, le - j); t.InsertRange(j, outl); }
+                if (ties != null) WithTies(t, i, ties);
             }
             return Plus(t);
+        }
+
+        /// <summary>SELECT TOP (n) WITH TIES items ... ORDER BY o  ->  SELECT names FROM (SELECT items, RANK() OVER (ORDER BY o) AS __rank ...)
+        /// WHERE __rank &lt;= n ORDER BY __rank: the rows that tie with the last one stay.</summary>
+        static void WithTies(List<Tok> t, int i, List<Tok> n)
+        {
+            int j = i + 1, le = ListEnd(t, j), end = ScopeEnd(t, j), ob = -1, d = 0;
+            for (int k = le; k < end; k++) { if (t[k].Is("(")) d++; else if (t[k].Is(")")) d--; else if (d == 0 && t[k].Is("ORDER") && k + 1 < end && t[k + 1].Is("BY")) ob = k; }
+            var names = SplitCommas(t, j, le).Select(it => it.Count > 0 && it[it.Count - 1].IsName && !it[it.Count - 1].Is("*") ? it[it.Count - 1] : null).ToList();
+            if (ob < 0 || names.Any(x => x == null)) { t.InsertRange(end, new[] { Tok.W("LIMIT") }.Concat(n)); return; }
+            var q = new List<Tok> { Tok.W("SELECT") };
+            for (int k = 0; k < names.Count; k++) { if (k > 0) q.Add(Tok.O(",")); q.Add(new Tok(TK.Ident, names[k].V)); }
+            q.AddRange(new[] { Tok.W("FROM"), Tok.O("(") }); q.AddRange(t.GetRange(i, le - i));
+            q.AddRange(new[] { Tok.O(","), Tok.W("RANK"), Tok.O("("), Tok.O(")"), Tok.W("OVER"), Tok.O("(") }); q.AddRange(t.GetRange(ob, end - ob));
+            q.AddRange(new[] { Tok.O(")"), Tok.W("AS"), Tok.W("__rank") }); q.AddRange(t.GetRange(le, ob - le));
+            q.AddRange(new[] { Tok.O(")"), Tok.W("WHERE"), Tok.W("__rank"), Tok.O("<=") }); q.AddRange(n); q.AddRange(new[] { Tok.W("ORDER"), Tok.W("BY"), Tok.W("__rank") });
+            t.RemoveRange(i, end - i); t.InsertRange(i, q);
         }
 
         static readonly HashSet<string> ListEnders = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "FROM", "INTO", "WHERE", "GROUP", "ORDER", "UNION", "EXCEPT", "INTERSECT", "HAVING", "LIMIT", "OPTION", "FOR" };
@@ -259,7 +328,7 @@ namespace SqlServerStandIn
             for (int i = j; i < t.Count; i++)
             {
                 if (t[i].Is("(")) d++; else if (t[i].Is(")")) { if (d == 0) return i; d--; }
-                else if (d == 0 && (t[i].Is("UNION") || t[i].Is(";"))) return i;
+                else if (d == 0 && (t[i].Is("UNION") || t[i].Is("EXCEPT") || t[i].Is("INTERSECT") || t[i].Is(";"))) return i;
             }
             return t.Count;
         }
@@ -279,6 +348,15 @@ namespace SqlServerStandIn
                     var inner = Plus(t.GetRange(i + 1, Math.Max(0, e - i - 2)));
                     var g = new List<Tok> { t[i] }; g.AddRange(inner); if (e - 1 > i && t[e - 1].Is(")")) g.Add(t[e - 1]);
                     items.Add(g); i = e;
+                }
+                else if (t[i].Is("CASE"))
+                {
+                    // CASE ... END is one operand of +; its parts are rewritten inside
+                    int e = i + 1, d = 0, c = 1;
+                    for (; e < t.Count; e++) { if (t[e].Is("(")) d++; else if (t[e].Is(")")) d--; else if (d == 0 && t[e].Is("CASE")) c++; else if (d == 0 && t[e].Is("END") && --c == 0) break; }
+                    if (e >= t.Count) { items.Add(new List<Tok> { t[i] }); i++; continue; }
+                    var g = new List<Tok> { t[i] }; g.AddRange(Plus(t.GetRange(i + 1, e - i - 1))); g.Add(t[e]);
+                    items.Add(g); i = e + 1;
                 }
                 else { items.Add(new List<Tok> { t[i] }); i++; }
             }
@@ -316,8 +394,13 @@ namespace SqlServerStandIn
         {
             if (type == null) return "";
             int p = type.IndexOf('('); var b = (p >= 0 ? type.Substring(0, p) : type).Trim().ToLowerInvariant();
+            if (b.EndsWith(" real") && b != "real") b = b.Substring(0, b.Length - 5).TrimEnd();
             return b.Trim('[', ']', '"');
         }
+
+        static readonly HashSet<string> SqliteWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "NOTNULL", "NOTHING", "DEFERRABLE", "RAISE", "USING", "RETURNING", "LIMIT", "GLOB", "REGEXP", "MATCH" };
+
+        static readonly HashSet<string> DecimalTypes = new HashSet<string> { "decimal", "numeric", "money", "smallmoney" };
 
         public static readonly HashSet<string> TextTypes = new HashSet<string> { "nvarchar", "varchar", "char", "nchar", "text", "ntext", "sysname", "xml" };
 
@@ -365,6 +448,9 @@ namespace SqlServerStandIn
                 }
                 if (d.FindIndex(x => x.Is("PRIMARY")) >= 0) pkCol = pkCol == null ? first.V : "*";
                 int typeEnd = 2; if (typeEnd < d.Count && d[typeEnd].Is("(")) typeEnd = Close(d, typeEnd);
+                // decimal and money columns keep their values as SQLite REAL (type name "decimal real"), so that
+                // expressions over them (SUM, MAX, CASE) come back as numbers with a fraction, as decimal does
+                if (DecimalTypes.Contains(TypeBase(type))) d[1] = Tok.W(TypeBase(type) + " real");
                 int col = d.FindIndex(x => x.Is("COLLATE"));
                 if (col >= 0) d.RemoveRange(col, 2);
                 if (TextTypes.Contains(TypeBase(type))) d.InsertRange(typeEnd, new[] { Tok.W("COLLATE"), Tok.W("NOCASE") });
