@@ -8,6 +8,7 @@ IF OBJECT_ID(N'[dbo].[sys_GroupUser]') IS NULL
 CREATE TABLE [dbo].[sys_GroupUser] (
     [GroupID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [GroupName] nvarchar(100) NOT NULL,
+    [GroupNameE] nvarchar(100) NULL,
     [GroupType] int NOT NULL DEFAULT ((4))
 );
 GO
