@@ -34,9 +34,9 @@ namespace EvteRo.PosSanXuat
         protected override System.Windows.Forms.Form OnNewForm(ActionArgs ctx) => new S06F_LenhLapRapTD("");
 
         /// <summary>
-        /// Deletes through DeleteDMSX, using both the ID1 and ID2 key lists.
+        /// Deletes through DeleteLPTD, using both the ID1 and ID2 key lists.
         /// </summary>
-        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteDMSX(ctx.g.ID1List, ctx.g.ID2List, null);
+        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteLPTD(ctx.g.ID1List, ctx.g.ID2List, null);
         public override void WithEvents()
         {
             Event("Khai báo duyệt", KhaiBaoDuyet);

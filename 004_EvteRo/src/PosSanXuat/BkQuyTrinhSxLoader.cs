@@ -31,9 +31,9 @@ namespace EvteRo.PosSanXuat
         protected override System.Windows.Forms.Form OnEditForm(ActionArgs ctx) => new S06F_QuyTrinhSX(ctx.ID1, false);
         protected override System.Windows.Forms.Form OnNewForm(ActionArgs ctx) => new S06F_QuyTrinhSX("");
         /// <summary>
-        /// Deletes through DeleteDNSX, using the selected ID1 and ID2 lists.
+        /// Deletes through DeleteQTSX, using the selected ID1 and ID2 lists.
         /// </summary>
-        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteDNSX(ctx.g.ID1List, ctx.g.ID2List, null);
+        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteQTSX(ctx.g.ID1List, ctx.g.ID2List, null);
 
         public override void WithEvents()
         {
