@@ -88,3 +88,34 @@ CREATE TABLE [dbo].[sys_Client] (
     [PublicKey] nvarchar(max) NULL
 );
 GO
+
+-- Print and export log (ReportAuditQueueProcessor): one row per printed document, LanIn numbering
+-- the prints of a document; exported lines go to sys_ReportAuditItem, numbered per (ID1, ID).
+IF OBJECT_ID(N'[dbo].[sys_ReportAudit]') IS NULL
+CREATE TABLE [dbo].[sys_ReportAudit] (
+    [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [ID1] nvarchar(50) NULL,
+    [ID2] nvarchar(50) NULL,
+    [LoaiCT] nvarchar(50) NULL,
+    [ReportID] bigint NULL,
+    [ReportFile] nvarchar(250) NULL,
+    [OutputMode] int NULL,
+    [UserID] nvarchar(50) NULL,
+    [EmpID] nvarchar(50) NULL,
+    [NgayGio] datetime NULL,
+    [LanIn] int NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[sys_ReportAuditItem]') IS NULL
+CREATE TABLE [dbo].[sys_ReportAuditItem] (
+    [RowID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [ID1] nvarchar(50) NULL,
+    [ID] bigint NULL,
+    [ID2] nvarchar(50) NULL,
+    [UserID] nvarchar(50) NULL,
+    [EmpID] nvarchar(50) NULL,
+    [NgayGio] datetime NULL,
+    [LanIn] int NULL
+);
+GO
