@@ -91,12 +91,16 @@ GO
 -- Delivery routes and their default costs per vehicle type
 -- ---------------------------------------------------------------------------------------------
 
+-- Route from NoiNhan to NoiGiao (S00T_NoiGiaoNhan); SoKM = its distance, copied onto dispatch and
+-- settlement lines (LookupGridTuyenGiaoHangGiaVC).
+
 IF OBJECT_ID(N'[dbo].[LG_TuyenGH_INFO]') IS NULL
 CREATE TABLE [dbo].[LG_TuyenGH_INFO] (
     [MaTuyenGH] nvarchar(50) NOT NULL PRIMARY KEY,
     [TenTuyenGH_V] nvarchar(250) NULL,
     [NoiNhan] nvarchar(50) NULL,
     [NoiGiao] nvarchar(50) NULL,
+    [SoKM] decimal(18,4) NULL,
     [GhiChu] nvarchar(250) NULL,
     [MaNVLap] nvarchar(50) NULL,
     [Huy] bit NOT NULL DEFAULT ((0))
@@ -227,7 +231,7 @@ CREATE PROCEDURE [dbo].[GL_GetList_TuyenGH]
     @Huy nvarchar(10) = N'0'
 AS
 BEGIN
-    SELECT a.MaTuyenGH, a.TenTuyenGH_V, a.NoiNhan, TenNoiNhan = nn.TenGN_V, a.NoiGiao, TenNoiGiao = ng.TenGN_V,
+    SELECT a.MaTuyenGH, a.TenTuyenGH_V, a.NoiNhan, TenNoiNhan = nn.TenGN_V, a.NoiGiao, TenNoiGiao = ng.TenGN_V, a.SoKM,
         SoChiPhi = (SELECT COUNT(*) FROM dbo.LG_TuyenGH_ITEM i WHERE i.MaTuyenGH = a.MaTuyenGH AND ISNULL(i.Huy, 0) = 0),
         a.GhiChu, a.MaNVLap, a.Huy
     FROM dbo.LG_TuyenGH_INFO a
