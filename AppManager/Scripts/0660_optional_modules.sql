@@ -845,7 +845,8 @@ GO
 
 -- Freight price lists (LG_BangGiaVC over LG_DmRecordView; Logistics.DeleteBangGia sets Huy) and their
 -- lines (the S00T_SalesPoliciesLines catalog opened from the list, keyed by PolicyID; route, vehicle
--- type and the customers it applies to). FrmSalesPolicy edits both tables.
+-- type, the customers it applies to, and the freight, driver and loading prices that the order lines'
+-- DonGiaVC / DonGiaTX / DonGiaXN take). FrmSalesPolicy edits both tables.
 IF OBJECT_ID(N'[dbo].[S00T_SalesPolicies]') IS NULL
 CREATE TABLE [dbo].[S00T_SalesPolicies] (
     [PolicyID] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -864,6 +865,9 @@ CREATE TABLE [dbo].[S00T_SalesPoliciesLines] (
     [PolicyID] nvarchar(50) NULL,
     [MaTuyenGH] nvarchar(50) NULL,
     [MaLoaiXe] nvarchar(50) NULL,
-    [CustSelect] nvarchar(max) NULL
+    [CustSelect] nvarchar(max) NULL,
+    [DonGiaVC] decimal(18,4) NULL,
+    [DonGiaTX] decimal(18,4) NULL,
+    [DonGiaXN] decimal(18,4) NULL
 );
 GO
