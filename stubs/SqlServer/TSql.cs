@@ -199,11 +199,12 @@ namespace SqlServerStandIn
                     }
                 }
             }
-            // (VALUES (..), (..)) AS x(a, b)  ->  (SELECT column1 AS a, column2 AS b FROM (VALUES ...)) AS x
+            // (VALUES (..), (..)) [AS] x(a, b)  ->  (SELECT column1 AS a, column2 AS b FROM (VALUES ...)) AS x
             for (int i = 0; i + 1 < t.Count; i++)
             {
                 if (!(t[i].Is("(") && t[i + 1].Is("VALUES"))) continue;
                 int e = Close(t, i);
+                if (e + 1 < t.Count && t[e].IsName && !Keywords.Contains(t[e].V) && t[e + 1].Is("(")) t.Insert(e, Tok.W("AS"));
                 if (e + 2 < t.Count && t[e].Is("AS") && t[e + 1].IsName && t[e + 2].Is("("))
                 {
                     int ce = Close(t, e + 2); var names = SplitCommas(t, e + 3, ce - 1);
