@@ -381,11 +381,15 @@ namespace SqlServerStandIn
                 }
                 result.AddRange(acc); seg.Clear();
             }
-            foreach (var it in items)
+            for (int n = 0; n < items.Count; n++)
             {
-                var k = it[0];
+                var it = items[n]; var k = it[0];
                 bool bound = it.Count == 1 && ((k.K == TK.Op && PlusBounds.Contains(k.V)) || (k.K == TK.Word && Keywords.Contains(k.V)));
-                if (bound) { FlushSeg(); result.Add(k); } else seg.Add(it);
+                // a name right after an operand, not called and not qualified, is an alias without AS: "a + b ym"
+                var prev = seg.Count > 0 ? seg[seg.Count - 1] : null;
+                bool alias = !bound && it.Count == 1 && (k.IsName || k.K == TK.Str) && prev != null && (prev.Count > 1 || prev[0].K != TK.Op)
+                    && !(n + 1 < items.Count && (items[n + 1][0].Is("(") || items[n + 1][0].Is(".")));
+                if (bound || alias) { FlushSeg(); result.Add(k); } else seg.Add(it);
             }
             FlushSeg();
             return result;
