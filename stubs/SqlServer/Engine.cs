@@ -131,6 +131,13 @@ namespace SqlServerStandIn
             return (byte)Math.Min(s, 10);
         }
 
+        /// <summary>A date kept as text, in the form the stand-in keeps a datetime (text that is no date stays as it is).</summary>
+        public static string DateKey(string s)
+        {
+            if (s == null || s.Length == 23 && s[4] == '-' && s[10] == ' ' && s[19] == '.') return s;
+            try { return Date(s) is DateTime d ? DateText(d) : s; } catch (SqlError) { return s; }
+        }
+
         public static DateTime? Date(object v)
         {
             switch (v)
@@ -141,6 +148,7 @@ namespace SqlServerStandIn
                 case double dd: return new DateTime(1900, 1, 1).AddDays(dd);
                 case string s:
                     s = s.Trim();
+                    if (s.Length == 0) return new DateTime(1900, 1, 1);
                     if (s.Length == 8 && s.All(char.IsDigit)) return DateTime.ParseExact(s, "yyyyMMdd", Inv);
                     if (DateTime.TryParse(s, Inv, DateTimeStyles.AllowWhiteSpaces, out var r)) return r;
                     if (DateTime.TryParseExact(s, new[] { "dd/MM/yyyy", "dd/MM/yyyy HH:mm:ss", "d/M/yyyy" }, Inv, DateTimeStyles.None, out r)) return r;
@@ -508,6 +516,7 @@ namespace SqlServerStandIn
         public static void Register(SqliteConnection c, Session s)
         {
             c.CreateCollation("NOCASE", (a, b) => string.Compare(a, b, StringComparison.OrdinalIgnoreCase));
+            c.CreateCollation("TSQLDATE", (a, b) => string.CompareOrdinal(Values.DateKey(a), Values.DateKey(b)));
             c.CreateFunction("like", (object p, object v) => p == null || v == null ? (long?)null : Like(Values.Text(p), Values.Text(v), null) ? 1L : 0L, true);
             c.CreateFunction("like", (object p, object v, string e) => p == null || v == null ? (long?)null : Like(Values.Text(p), Values.Text(v), e) ? 1L : 0L, true);
             c.CreateFunction("getdate", () => DS(DateTime.Now), false);
@@ -601,14 +610,14 @@ CREATE TEMP VIEW IF NOT EXISTS sys_types AS SELECT column1 AS name, column2 AS s
   ('nvarchar', 231, 231, 0, 8000), ('varchar', 167, 167, 0, 8000), ('nchar', 239, 239, 0, 8000), ('char', 175, 175, 0, 8000), ('ntext', 99, 99, 0, 16),
   ('text', 35, 35, 0, 16), ('varbinary', 165, 165, 0, 8000), ('binary', 173, 173, 0, 8000), ('image', 34, 34, 0, 16), ('xml', 241, 241, 0, -1), ('sysname', 231, 256, 0, 256));
 CREATE TEMP VIEW IF NOT EXISTS sys_columns AS SELECT objid(m.name) AS object_id, p.name AS name, p.cid + 1 AS column_id, CASE WHEN p.""notnull"" THEN 0 ELSE 1 END AS is_nullable,
-  CASE WHEN p.pk AND lower(p.type) = 'integer' OR i.col IS NOT NULL THEN 1 ELSE 0 END AS is_identity, replace(p.type, ' real', '') AS type_name, 0 AS is_computed,
+  CASE WHEN p.pk AND lower(p.type) = 'integer' OR i.col IS NOT NULL THEN 1 ELSE 0 END AS is_identity, replace(replace(p.type, ' real', ''), ' text', '') AS type_name, 0 AS is_computed,
   CASE WHEN lower(p.type) LIKE '%(max)%' OR p.type LIKE '%(-1)%' THEN -1 WHEN ty.system_type_id IN (231, 239) AND instr(p.type, '(') > 0 THEN 2 * CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER)
     WHEN ty.system_type_id IN (167, 175, 165, 173) AND instr(p.type, '(') > 0 THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) ELSE IFNULL(ty.max_length, -1) END AS max_length,
   IFNULL(ty.user_type_id, 0) AS user_type_id, IFNULL(ty.system_type_id, 0) AS system_type_id,
   CASE WHEN instr(p.type, ',') > 0 THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) ELSE IFNULL(ty.prec, 0) END AS precision,
   CASE WHEN instr(p.type, ',') > 0 THEN CAST(substr(p.type, instr(p.type, ',') + 1) AS INTEGER) ELSE 0 END AS scale
   FROM main.sqlite_master m JOIN pragma_table_info(m.name) p
-  LEFT JOIN sys_types ty ON ty.name = lower(trim(replace(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END, ' real', ''))) LEFT JOIN main.__identity i ON i.tbl = m.name AND i.col = p.name
+  LEFT JOIN sys_types ty ON ty.name = lower(trim(replace(replace(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END, ' real', ''), ' text', ''))) LEFT JOIN main.__identity i ON i.tbl = m.name AND i.col = p.name
   WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\';
 CREATE TEMP VIEW IF NOT EXISTS syscolumns AS SELECT object_id AS id, name, column_id AS colid, is_nullable AS isnullable FROM sys_columns;
 CREATE TEMP VIEW IF NOT EXISTS sys_identity_columns AS SELECT * FROM sys_columns WHERE is_identity = 1;
@@ -620,7 +629,7 @@ CREATE TEMP VIEW IF NOT EXISTS sys_sql_expression_dependencies AS SELECT 0 AS re
 CREATE TEMP VIEW IF NOT EXISTS information_schema_tables AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, CASE type WHEN 'U' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE FROM __objects WHERE type IN ('U','V');
 CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION,
   p.dflt_value AS COLUMN_DEFAULT, CASE WHEN p.""notnull"" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE,
-  lower(replace(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END, ' real', '')) AS DATA_TYPE,
+  lower(replace(replace(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END, ' real', ''), ' text', '')) AS DATA_TYPE,
   CASE WHEN instr(p.type, '(') > 0 AND lower(p.type) LIKE '%char%' THEN CAST(substr(p.type, instr(p.type, '(') + 1) AS INTEGER) END AS CHARACTER_MAXIMUM_LENGTH,
   NULL AS NUMERIC_PRECISION, NULL AS NUMERIC_SCALE
   FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\' AND m.name NOT LIKE 'sqlite\_%' ESCAPE '\';

@@ -300,6 +300,7 @@ namespace SqlServerStandIn
                 t.RemoveRange(o, e - o); t.AddRange(ret);
             }
             if (verb == "UPDATE" || verb == "DELETE") t = JoinedDml(t, verb);
+            if (verb == "INSERT" || verb == "UPDATE") t = DateWrites(t, verb);
             var r = Query(prefix.Concat(t).ToList(), f, true);
             if (verb == "INSERT" && r.affected > 0)
             {
@@ -312,6 +313,65 @@ namespace SqlServerStandIn
             }
             if (r.names.Count > 0) Send(r.names, r.decls, r.rows, f);
             else Affected(r.affected, f, verb);
+        }
+
+        /// <summary>Values written to date and datetime columns are converted to the column's type, as SQL Server does
+        /// ('20250320', '2025-03-20T10:00:00' are kept as the stand-in keeps a datetime): tsql_cast(value, 'type').</summary>
+        List<Tok> DateWrites(List<Tok> t, string verb)
+        {
+            int at = verb == "INSERT" ? 2 : 1;
+            var dates = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase); var all = new List<string>();
+            using (var c = Conn.CreateCommand())
+            {
+                c.CommandText = "SELECT name, type FROM pragma_table_info(@t) ORDER BY cid"; c.Parameters.AddWithValue("@t", t[at].V);
+                using var r = c.ExecuteReader();
+                while (r.Read()) { all.Add(r.GetString(0)); var ty = r.IsDBNull(1) ? "" : r.GetString(1); if (Values.FromDecl("", ty)?.T == WT.DateTime) dates[r.GetString(0)] = TSql.TypeBase(ty); }
+            }
+            if (dates.Count == 0) return t;
+            List<Tok> Wrap(List<Tok> e, string col) => !dates.TryGetValue(col ?? "", out var ty) || e.Count == 0 || e.Count == 1 && (e[0].Is("NULL") || e[0].Is("DEFAULT")) ? e
+                : new[] { Tok.W("tsql_cast"), Tok.O("(") }.Concat(e).Concat(new[] { Tok.O(","), Tok.S(ty), Tok.O(")") }).ToList();
+            var r2 = new List<Tok>();
+            if (verb == "UPDATE")
+            {
+                int set = DepthIndex(t, x => x.Is("SET")); if (set < 0) return t;
+                int end = DepthIndex(t, x => x.Is("FROM") || x.Is("WHERE") || x.Is("RETURNING"), set + 1); if (end < 0) end = t.Count;
+                r2.AddRange(t.Take(set + 1));
+                foreach (var it in TSql.SplitCommas(t, set + 1, end))
+                {
+                    if (r2.Count > set + 1) r2.Add(Tok.O(","));
+                    int eq = it.FindIndex(x => x.Is("="));
+                    if (eq < 1 || it[0].K == TK.Var) { r2.AddRange(it); continue; }
+                    r2.AddRange(it.Take(eq + 1)); r2.AddRange(Wrap(it.Skip(eq + 1).ToList(), it[eq - 1].V));
+                }
+                r2.AddRange(t.Skip(end)); return r2;
+            }
+            int i = at + 1; var cols = all;
+            if (i < t.Count && t[i].Is("(")) { int ce = TSql.Close(t, i); cols = TSql.SplitCommas(t, i + 1, ce - 1).Select(c => c.Count > 0 ? c[c.Count - 1].V : null).ToList(); i = ce; }
+            if (i >= t.Count) return t;
+            r2.AddRange(t.Take(i + 1));
+            if (t[i].Is("VALUES"))
+            {
+                int j = i + 1;
+                for (; j < t.Count && t[j].Is("("); j++)
+                {
+                    int e = TSql.Close(t, j); var items = TSql.SplitCommas(t, j + 1, e - 1);
+                    r2.Add(Tok.O("("));
+                    for (int k = 0; k < items.Count; k++) { if (k > 0) r2.Add(Tok.O(",")); r2.AddRange(Wrap(items[k], k < cols.Count ? cols[k] : null)); }
+                    r2.Add(Tok.O(")")); j = e;
+                    if (j < t.Count && t[j].Is(",")) r2.Add(t[j]); else break;
+                }
+                r2.AddRange(t.Skip(j)); return r2;
+            }
+            if (!t[i].Is("SELECT")) return t;
+            // INSERT ... SELECT: WITH __ins(c0, c1, ..) AS (SELECT ...) SELECT c0, tsql_cast(c1, 'date'), .. FROM __ins
+            int se = DepthIndex(t, x => x.Is("RETURNING"), i); if (se < 0) se = t.Count;
+            r2.RemoveAt(r2.Count - 1);
+            r2.AddRange(new[] { Tok.W("WITH"), Tok.W("__ins"), Tok.O("(") });
+            for (int k = 0; k < cols.Count; k++) { if (k > 0) r2.Add(Tok.O(",")); r2.Add(Tok.W("c" + k)); }
+            r2.AddRange(new[] { Tok.O(")"), Tok.W("AS"), Tok.O("(") }); r2.AddRange(t.GetRange(i, se - i)); r2.AddRange(new[] { Tok.O(")"), Tok.W("SELECT") });
+            for (int k = 0; k < cols.Count; k++) { if (k > 0) r2.Add(Tok.O(",")); r2.AddRange(Wrap(new List<Tok> { Tok.W("c" + k) }, cols[k])); }
+            r2.AddRange(new[] { Tok.W("FROM"), Tok.W("__ins") }); r2.AddRange(t.Skip(se));
+            return r2;
         }
 
         static int DepthIndex(List<Tok> t, Func<Tok, bool> p, int from = 0)

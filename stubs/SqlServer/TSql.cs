@@ -399,13 +399,15 @@ namespace SqlServerStandIn
         {
             if (type == null) return "";
             int p = type.IndexOf('('); var b = (p >= 0 ? type.Substring(0, p) : type).Trim().ToLowerInvariant();
-            if (b.EndsWith(" real") && b != "real") b = b.Substring(0, b.Length - 5).TrimEnd();
+            if (b.EndsWith(" real") && b != "real" || b.EndsWith(" text") && b != "text") b = b.Substring(0, b.Length - 5).TrimEnd();
             return b.Trim('[', ']', '"');
         }
 
         static readonly HashSet<string> SqliteWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "NOTNULL", "NOTHING", "DEFERRABLE", "RAISE", "USING", "RETURNING", "LIMIT", "GLOB", "REGEXP", "MATCH" };
 
         static readonly HashSet<string> DecimalTypes = new HashSet<string> { "decimal", "numeric", "money", "smallmoney" };
+
+        static readonly HashSet<string> DateTypes = new HashSet<string> { "datetime", "date", "smalldatetime", "datetime2", "datetimeoffset" };
 
         public static readonly HashSet<string> TextTypes = new HashSet<string> { "nvarchar", "varchar", "char", "nchar", "text", "ntext", "sysname", "xml" };
 
@@ -459,6 +461,14 @@ namespace SqlServerStandIn
                 int col = d.FindIndex(x => x.Is("COLLATE"));
                 if (col >= 0) d.RemoveRange(col, 2);
                 if (TextTypes.Contains(TypeBase(type))) d.InsertRange(typeEnd, new[] { Tok.W("COLLATE"), Tok.W("NOCASE") });
+                // date and time columns keep text (type name "datetime text", so that '20240501' stays a string), compare
+                // by value (collation TSQLDATE) and take their default as the stand-in keeps a datetime
+                if (DateTypes.Contains(TypeBase(type)))
+                {
+                    d[1] = Tok.W(TypeBase(type) + " text"); d.InsertRange(typeEnd, new[] { Tok.W("COLLATE"), Tok.W("TSQLDATE") });
+                    int df = d.FindIndex(x => x.Is("DEFAULT")), dv = df + 1; while (dv > 0 && dv < d.Count && d[dv].Is("(")) dv++;
+                    if (df >= 0 && dv < d.Count && d[dv].K == TK.Str) try { d[dv] = Tok.S(Values.DateText(Values.Date(d[dv].V).Value)); } catch (SqlError) { }
+                }
                 for (int i = 0; i + 1 < d.Count; i++)
                     if (d[i].Is("DEFAULT") && !d[i + 1].Is("(") && i + 2 < d.Count && d[i + 2].Is("("))
                     { int e = Close(d, i + 2); d.Insert(e, Tok.O(")")); d.Insert(i + 1, Tok.O("(")); }
