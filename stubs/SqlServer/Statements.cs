@@ -307,7 +307,7 @@ namespace SqlServerStandIn
                 int at = 2; var table = t[at].V;
                 if (Db.Identity.TryGetValue(table, out var col))
                 {
-                    using var c = Conn.CreateCommand(); c.CommandText = $"SELECT [{col}] FROM [{table}] WHERE rowid = last_insert_rowid()";
+                    using var c = Conn.CreateCommand(); c.CommandText = $"SELECT [{col}] FROM [{table}] WHERE _rowid_ = last_insert_rowid()";
                     identity = c.ExecuteScalar();
                 }
             }
@@ -433,12 +433,12 @@ namespace SqlServerStandIn
                 }
                 r.AddRange(new[] { Tok.W("UPDATE"), new Tok(TK.Ident, real), Tok.W("AS"), Tok.W("__u"), Tok.W("SET") });
                 r.AddRange(sq); r.Add(Tok.W("FROM")); r.AddRange(Qualify(fromClause, own, alias)); cond = Qualify(cond, own, alias);
-                r.AddRange(new[] { Tok.W("WHERE"), new Tok(TK.Ident, alias), Tok.O("."), Tok.W("rowid"), Tok.O("="), Tok.W("__u"), Tok.O("."), Tok.W("rowid") });
+                r.AddRange(new[] { Tok.W("WHERE"), new Tok(TK.Ident, alias), Tok.O("."), Tok.W("_rowid_"), Tok.O("="), Tok.W("__u"), Tok.O("."), Tok.W("_rowid_") });
                 if (cond.Count > 0) { r.Add(Tok.W("AND")); r.Add(Tok.O("(")); r.AddRange(cond); r.Add(Tok.O(")")); }
             }
             else
             {
-                r.AddRange(new[] { Tok.W("DELETE"), Tok.W("FROM"), new Tok(TK.Ident, real), Tok.W("WHERE"), Tok.W("rowid"), Tok.W("IN"), Tok.O("("), Tok.W("SELECT"), new Tok(TK.Ident, alias), Tok.O("."), Tok.W("rowid"), Tok.W("FROM") });
+                r.AddRange(new[] { Tok.W("DELETE"), Tok.W("FROM"), new Tok(TK.Ident, real), Tok.W("WHERE"), Tok.W("_rowid_"), Tok.W("IN"), Tok.O("("), Tok.W("SELECT"), new Tok(TK.Ident, alias), Tok.O("."), Tok.W("_rowid_"), Tok.W("FROM") });
                 r.AddRange(fromClause);
                 if (cond.Count > 0) { r.Add(Tok.W("WHERE")); r.AddRange(cond); }
                 r.Add(Tok.O(")"));
@@ -710,7 +710,7 @@ namespace SqlServerStandIn
                         if (ident != null)
                         {
                             using (var c = Conn.CreateCommand()) { c.CommandText = "INSERT OR REPLACE INTO __identity VALUES (@t, @c)"; c.Parameters.AddWithValue("@t", name); c.Parameters.AddWithValue("@c", ident); c.ExecuteNonQuery(); }
-                            if (!rowid) Exec($"CREATE {(temp ? "TEMP " : "")}TRIGGER [__ident_{name}] AFTER INSERT ON [{name}] FOR EACH ROW WHEN NEW.[{ident}] IS NULL BEGIN UPDATE [{name}] SET [{ident}] = (SELECT IFNULL(MAX([{ident}]), 0) + 1 FROM [{name}]) WHERE rowid = NEW.rowid; END");
+                            if (!rowid) Exec($"CREATE {(temp ? "TEMP " : "")}TRIGGER [__ident_{name}] AFTER INSERT ON [{name}] FOR EACH ROW WHEN NEW.[{ident}] IS NULL BEGIN UPDATE [{name}] SET [{ident}] = (SELECT IFNULL(MAX([{ident}]), 0) + 1 FROM [{name}]) WHERE _rowid_ = NEW._rowid_; END");
                         }
                         Changed(); return;
                     }
@@ -781,13 +781,13 @@ namespace SqlServerStandIn
                         var dv = Scalar(col.GetRange(d + 2, de - d - 3), f);
                         col.RemoveRange(d + 1, de - d - 1); col.Insert(d + 1, dv == null ? Tok.W("NULL") : dv is string ds ? Tok.S(ds) : new Tok(TK.Num, Values.Text(dv)));
                     }
-                    if (ident != null) { int nn = col.FindIndex(x => x.Is("NOT")); if (nn >= 0) col.RemoveRange(nn, 2); }
+                    if (ident != null) { int nn = col.FindIndex(x => x.Is("NOT")); if (nn >= 0) col.RemoveRange(nn, 2); col.RemoveAll(x => x.Is("PRIMARY") || x.Is("KEY") || x.Is("AUTOINCREMENT")); }
                     Exec($"ALTER TABLE [{name}] ADD COLUMN " + TSql.Join(col));
                     if (ident != null)
                     {
-                        Exec($"UPDATE [{name}] SET [{ident}] = rowid");
+                        Exec($"UPDATE [{name}] SET [{ident}] = _rowid_");
                         using (var c = Conn.CreateCommand()) { c.CommandText = "INSERT OR REPLACE INTO __identity VALUES (@t, @c)"; c.Parameters.AddWithValue("@t", name); c.Parameters.AddWithValue("@c", ident); c.ExecuteNonQuery(); }
-                        Exec($"CREATE TRIGGER IF NOT EXISTS [__ident_{name}] AFTER INSERT ON [{name}] FOR EACH ROW WHEN NEW.[{ident}] IS NULL BEGIN UPDATE [{name}] SET [{ident}] = (SELECT IFNULL(MAX([{ident}]), 0) + 1 FROM [{name}]) WHERE rowid = NEW.rowid; END");
+                        Exec($"CREATE TRIGGER IF NOT EXISTS [__ident_{name}] AFTER INSERT ON [{name}] FOR EACH ROW WHEN NEW.[{ident}] IS NULL BEGIN UPDATE [{name}] SET [{ident}] = (SELECT IFNULL(MAX([{ident}]), 0) + 1 FROM [{name}]) WHERE _rowid_ = NEW._rowid_; END");
                     }
                 }
                 Changed(); return;
