@@ -13,6 +13,8 @@
 --  * Home_TongHop (FrmBCTongHop, the "Xem tất cả" of the home overview widget, no parameters),
 --    S00S_PurchaseSchemeByMonth (BcQuanTriLoaders / PosReportSources "S10F_BC_KHMuaHang"),
 --    S10S_BC_THChiPhiCuaDNTT (S10F_BC_THChiPhiCuaDNTT, BcTHChiPhiCuaDNTTLoader).
+--  * sys_ApprovalRules (SYSF_ApprovalPolicies), SYS_GetCodeName_PPTinhGiaVon (S00F_HangHoa),
+--    S00S_GetCodeName_HinhThucTT (payment-method lookups), S10S_LayTonKhoDauKy2 (stock card opening).
 -- Stock balances follow 0670: S00T_DKTonKho of the year + movements S10V_NhapXuatKho from 1 January.
 
 IF OBJECT_ID(N'[dbo].[S02T_PhieuTongHop_INFO]') IS NULL
@@ -320,5 +322,86 @@ BEGIN
     GROUP BY c.MaPhi
     ORDER BY c.MaPhi;
     DROP TABLE #CP;
+END
+GO
+
+-- Rules of an approval policy (SYSF_ApprovalPolicies grid, ApprovalEntity: select * ... where PolicyID;
+-- Approver cancels them with the policy): per row the business unit, the object kind and the objects
+-- chosen (ObjectType / ObjectSelect, ';'-separated), the amount threshold (BreakValue) and the approvers.
+IF OBJECT_ID(N'[dbo].[sys_ApprovalRules]') IS NULL
+CREATE TABLE [dbo].[sys_ApprovalRules] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [PolicyID] nvarchar(50) NULL,
+    [BusinessUnit] nvarchar(50) NULL,
+    [ObjectType] int NULL,
+    [ObjectSelect] nvarchar(max) NULL,
+    [BreakValue] decimal(18,4) NULL,
+    [Approvers] nvarchar(max) NULL,
+    [Huy] bit NOT NULL DEFAULT ((0)),
+    [NgayHuy] datetime NULL,
+    [UserHuy] nvarchar(50) NULL
+);
+GO
+
+-- Costing methods for the goods form (S00F_HangHoa CachTinhGiaVon, PosDanhMuc): TB weighted average,
+-- FIFO first in first out, DD specific lot (the codes the form and the goods import set).
+IF OBJECT_ID(N'[dbo].[SYS_GetCodeName_PPTinhGiaVon]') IS NOT NULL DROP PROCEDURE [dbo].[SYS_GetCodeName_PPTinhGiaVon];
+GO
+CREATE PROCEDURE [dbo].[SYS_GetCodeName_PPTinhGiaVon]
+    @lang nvarchar(10) = N'v'
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT Code = N'TB', Name = CASE WHEN @lang = 'e' THEN N'Weighted average' ELSE N'Bình quân' END
+    UNION ALL SELECT N'FIFO', CASE WHEN @lang = 'e' THEN N'First in first out' ELSE N'Nhập trước xuất trước' END
+    UNION ALL SELECT N'DD', CASE WHEN @lang = 'e' THEN N'Specific lot' ELSE N'Đích danh' END;
+END
+GO
+
+-- Payment methods / funds (LookupHinhThucTT, HinhThucTTLookup, AllReportLookups): S00T_HinhThucTT,
+-- @ht 'TM' cash / 'NH' bank narrows by kind (Loai) or code, '' = all. Callers pass (lang, ht) by position
+-- or by the names @lang, @ht.
+IF OBJECT_ID(N'[dbo].[S00S_GetCodeName_HinhThucTT]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_GetCodeName_HinhThucTT];
+GO
+CREATE PROCEDURE [dbo].[S00S_GetCodeName_HinhThucTT]
+    @lang nvarchar(10) = N'v',
+    @ht nvarchar(50) = N''
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT Code = h.Ma, Name = CASE WHEN @lang = 'e' THEN ISNULL(h.Ten_E, h.Ten_V) ELSE h.Ten_V END, h.Loai
+    FROM dbo.S00T_HinhThucTT h
+    WHERE ISNULL(@ht, '') = '' OR h.Loai = @ht OR h.Ma = @ht
+    ORDER BY h.Ma;
+END
+GO
+
+-- Opening balance of the stock card (S10F_BC_TheKho, BcTheKhoLoader): one row, the quantity (SLTon) and
+-- catch-weight quantity (SoLuongCW) of @MaHang in @MaKho (several codes with ',', '' = all) before the day
+-- @DenNgay: S00T_DKTonKho of that year + movements from 1 January. @Type is passed as 0 (quantities).
+IF OBJECT_ID(N'[dbo].[S10S_LayTonKhoDauKy2]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_LayTonKhoDauKy2];
+GO
+CREATE PROCEDURE [dbo].[S10S_LayTonKhoDauKy2]
+    @DenNgay nvarchar(50) = NULL,
+    @MaHang nvarchar(max) = NULL,
+    @MaKho nvarchar(max) = NULL,
+    @Type nvarchar(10) = N'0'
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @Den datetime = CAST(ISNULL(NULLIF(@DenNgay, ''), CONVERT(nvarchar(10), GETDATE(), 120)) AS datetime);
+    DECLARE @DauNam datetime = DATEADD(day, 1 - DATEPART(dayofyear, @Den), @Den);
+    DECLARE @Kho nvarchar(max) = ',' + REPLACE(ISNULL(@MaKho, ''), ' ', '') + ',';
+    DECLARE @Hang nvarchar(max) = ',' + REPLACE(ISNULL(@MaHang, ''), ' ', '') + ',';
+    SELECT SLTon = ISNULL(SUM(x.SL), 0), SoLuongCW = ISNULL(SUM(x.CW), 0)
+    FROM (
+        SELECT d.MaKho, d.MaHang, SL = ISNULL(d.SoLuong, 0), CW = CAST(0 AS decimal(18,4))
+        FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@Den)
+        UNION ALL
+        SELECT v.MaKho, v.MaHang, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
+    ) x
+    WHERE (@Kho = ',,' OR @Kho LIKE '%,' + x.MaKho + ',%')
+      AND (@Hang = ',,' OR @Hang LIKE '%,' + x.MaHang + ',%');
 END
 GO
