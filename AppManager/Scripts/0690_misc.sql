@@ -164,6 +164,8 @@ CREATE TABLE [dbo].[S10T_SoHangHoa] (
     [SoLot] nvarchar(50) NULL,
     [HanDung] datetime NULL,
     [DienGiai] nvarchar(500) NULL,
+    [MaKy] nvarchar(50) NULL,
+    [CK] decimal(18,4) NULL,
     [Huy] bit NOT NULL DEFAULT ((0))
 );
 GO
