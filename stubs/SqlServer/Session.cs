@@ -130,11 +130,11 @@ namespace SqlServerStandIn
             EnsureUdfs();
         }
 
-        /// <summary>Registers the scalar functions of the database on this connection when the catalog changed.</summary>
+        /// <summary>Registers the scalar functions of the database on this connection when the catalog changed,
+        /// also by another session: each batch and call checks first.</summary>
         void EnsureUdfs()
         {
-            var c = conns[Db.Name];
-            if (c.ver == Db.Version) return;
+            if (Db == null || !conns.TryGetValue(Db.Name, out var c) || c.ver == Db.Version) return;
             foreach (var m in Db.Modules.Values.Where(x => x.Type == "FN").ToList())
             {
                 var mod = m; Conn.CreateFunction(mod.Name, (object[] a) => CallScalar(mod, a), false);
@@ -149,7 +149,7 @@ namespace SqlServerStandIn
         void Batch(string sql)
         {
             Log("batch: " + sql);
-            DropTableFunctions();
+            DropTableFunctions(); EnsureUdfs();
             var f = new Frame(); bool err = false;
             try { foreach (var s in Parser.Batch(sql)) ExecStmt(s, f); }
             catch (ReturnSignal) { }
@@ -169,7 +169,7 @@ namespace SqlServerStandIn
 
         void Rpc(List<RpcRequest> reqs)
         {
-            DropTableFunctions();
+            DropTableFunctions(); EnsureUdfs();
             for (int k = 0; k < reqs.Count; k++)
             {
                 if (k > 0) W.MoreAfterLast();
