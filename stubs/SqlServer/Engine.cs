@@ -454,6 +454,7 @@ namespace SqlServerStandIn
                     };
                 }
                 else s = Values.Text(v);
+                if (b == "xml") return XmlMethods.Check(s);
                 int p = type.IndexOf('(');
                 if (p > 0 && int.TryParse(type.Substring(p + 1).TrimEnd(')', ' '), out int n) && n > 0 && s.Length > n) s = s.Substring(0, n);
                 return s;
@@ -527,6 +528,8 @@ namespace SqlServerStandIn
             c.CreateFunction("tsql_convert", (object[] a) => Cast(a[1], (string)a[0], a.Length > 2 && a[2] != null ? Convert.ToInt64(a[2]) : -1), true);
             c.CreateFunction("tsql_try_cast", (object v, string t) => { try { return Cast(v, t); } catch (SqlError) { return null; } }, true);
             c.CreateFunction("tsql_try_convert", (object[] a) => { try { return Cast(a[1], (string)a[0], a.Length > 2 && a[2] != null ? Convert.ToInt64(a[2]) : -1); } catch (SqlError) { return null; } }, true);
+            c.CreateFunction("tsql_xml_nodes", (object x, string p) => XmlMethods.Nodes(x, p), true);
+            c.CreateFunction("tsql_xml_value", (object x, string p, string t) => XmlMethods.Value(x, p, t), true);
             c.CreateFunction("tsql_len", (object v) => v == null ? (long?)null : Values.Text(v).TrimEnd(' ').Length, true);
             c.CreateFunction("datalength", (object v) => v == null ? (long?)null : v is byte[] b ? b.Length : v is string st ? st.Length * 2 : 8, true);
             c.CreateFunction("tsql_left", (string v, long n) => v == null ? null : v.Substring(0, (int)Math.Min(Math.Max(0, n), v.Length)), true);

@@ -129,7 +129,7 @@ namespace SqlServerStandIn
         /// <summary>Plain rewrite of one T-SQL statement into SQLite SQL.</summary>
         public static List<Tok> Rewrite(List<Tok> src, Func<string, Tok[]> inlineFunction = null)
         {
-            var t = new List<Tok>(src);
+            var t = XmlMethods.Rewrite(new List<Tok>(src));
             // names: db.dbo.x, db..x, dbo.x, sys.x, INFORMATION_SCHEMA.x
             for (int i = 0; i < t.Count; i++)
             {
