@@ -229,6 +229,7 @@ namespace SqlServerStandIn
                 case WT.NVarChar:
                     {
                         var s = Text(v);
+                        if (TSql.TypeBase(type) == "xml") return XmlMethods.Check(s);
                         int p = type.IndexOf('(');
                         if (p > 0 && int.TryParse(type.Substring(p + 1).TrimEnd(')', ' '), out int n) && n > 0 && s.Length > n) s = s.Substring(0, n);
                         return s;
