@@ -109,7 +109,7 @@ GO
 
 IF OBJECT_ID(N'[dbo].[sys_ReportAuditItem]') IS NULL
 CREATE TABLE [dbo].[sys_ReportAuditItem] (
-    [RowID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [AuditID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [ID1] nvarchar(50) NULL,
     [ID] bigint NULL,
     [ID2] nvarchar(50) NULL,
