@@ -1,7 +1,8 @@
 -- System tables read by the start, the login, the module and menu loading, the permissions and the
 -- system parameters. Columns come from the program's own SQL and the code that reads the rows
 -- (LoginProcessor, CurrentUser, ModuleRegistry, ModuleFactory, GroupAclData, ThamSoHeThong,
--- I18nProvider, DbFuncs, fCounter, JobStore, BaseLockedJob, NotifyExecutor).
+-- I18nProvider, DbFuncs, JobStore, BaseLockedJob, NotifyExecutor). The document counters are in
+-- 0500_counters.sql.
 
 -- Role groups. GroupType is a bit set: 1 = system group, 2 = administrators, 4 = users.
 IF OBJECT_ID(N'[dbo].[sys_GroupUser]') IS NULL
@@ -140,18 +141,6 @@ CREATE TABLE [dbo].[S00T_HeThong] (
     [TenTS] nvarchar(500) NULL,
     [GiaTri] nvarchar(max) NULL,
     [Field1] nvarchar(500) NULL
-);
-GO
-
--- Document number counters (fCounter, DbFuncs.GetDataCounter).
-IF OBJECT_ID(N'[dbo].[sys_Counter]') IS NULL
-CREATE TABLE [dbo].[sys_Counter] (
-    [MaCongTo] nvarchar(50) NOT NULL PRIMARY KEY,
-    [TenCongTo] nvarchar(250) NULL,
-    [DoiTuong] nvarchar(100) NULL,
-    [KyHieuThang] nvarchar(10) NULL,
-    [KyHieuNam] nvarchar(10) NULL,
-    [SenEmail] bit NOT NULL DEFAULT ((0))
 );
 GO
 

@@ -289,9 +289,9 @@ namespace EvteRo.Pos_ThuChi
 		}
 		private void S05F_KhauHaoTaiSan_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			// The prompt is skipped only when every row is still Unchanged (an empty list too). Any
-			// added, edited or deleted row makes the two counts differ.
-			if ((dtInfo.GetChanges(DataRowState.Unchanged)?.Rows.Count ?? 0) != dtInfo.Rows.Count && Msg.QuestionClose() == DialogResult.No)
+			// The prompt is skipped only when every row is still Unchanged. Any added, edited or
+			// deleted row makes the two counts differ.
+			if ((dtInfo.GetChanges(DataRowState.Unchanged) == null || dtInfo.GetChanges(DataRowState.Unchanged).Rows.Count != dtInfo.Rows.Count) && Msg.QuestionClose() == DialogResult.No)
 			{
 				e.Cancel = true;
 			}
