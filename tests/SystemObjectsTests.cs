@@ -53,5 +53,62 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, GiaBan, GiaVon, Th
             Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S10T_SoHangHoa WHERE ID1 = N'GS1'")));
             Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S10T_SoTongHop WHERE ID1 = N'GS1'")));
         }
+        // A grid layout saved from the column menu is read back for the user, and a column right of the
+        // user (sys_Acl) hides the column.
+        [Fact]
+        public void GridLayoutsFollowTheUsersColumnRights()
+        {
+            Migrate();
+            Assert.Equal(DialogResult.OK, TalriRo.User.LoginProcessor.DoLogin("admin", "admin"));
+            Assert.True(GridViewSetting.UpdateColumn(
+                new ColView { GridViewName = "S04F_Test.g", ColName = "MaHang", Title = "Mã hàng", ColSize = 90, Visible = true, AllowEdit = true, DisplayIndex = 1 },
+                new ColView { GridViewName = "S04F_Test.g", ColName = "GiaVon", Title = "Giá vốn", ColSize = 80, Visible = true, AllowEdit = true, DisplayIndex = 2 }));
+            Db.ExecNonQuery("INSERT INTO sys_Acl (GroupID, UserID, FormName, ControlName, IsEnabled, IsVisible) VALUES (1, @U, N'S04F_Test.g', N'GiaVon', 0, 0)",
+                "@U", SqlDbType.NVarChar, GlobalRequest.Request.User);
+            var dt = GridViewSetting.DoGetDtFormatInDb("S04F_Test.g", true);
+            Assert.Equal(2, dt.Rows.Count);
+            Assert.Equal("Mã hàng", dt.Rows[0]["TenViet"]);
+            Assert.False(Convert.ToBoolean(dt.Rows[1]["Visible"]));
+        }
+
+        // Changing a goods code and a customer code reaches every table that names it; a code in use is refused.
+        [Fact]
+        public void RenamingACodeReachesEveryTable()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'OLD', N'Hàng', N'Cai'), (N'USED', N'Khác', N'Cai');
+INSERT INTO S00T_KhachHang (MaKH, TenKH_V) VALUES (N'KH_OLD', N'Khách');
+INSERT INTO S04T_HOADONBAN_INFO (ID1, MaKH) VALUES (N'RN1', N'KH_OLD');
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT) VALUES (N'RN1', N'OLD', N'Cai');");
+            Db.ProcNonQuery("sys_DoiMaDanhMuc", "@strMaMoi", SqlDbType.NVarChar, "NEW", "@strMaCu", SqlDbType.NVarChar, "OLD", "@userid", SqlDbType.NVarChar, "admin");
+            Db.ProcNonQuery("sys_DoiMaDMKhachHang", "@strMaMoi", SqlDbType.NVarChar, "KH_NEW", "@strMaCu", SqlDbType.NVarChar, "KH_OLD", "@userid", SqlDbType.NVarChar, "admin");
+            Db.ProcNonQuery("sys_DoiMaDVT", "@strMaMoi", SqlDbType.NVarChar, "Hop", "@strMaCu", SqlDbType.NVarChar, "Cai", "@strMaHang", SqlDbType.NVarChar, "NEW");
+            Assert.Equal("NEW|Hop", Db.QueryScalar("SELECT MaHang + '|' + MaDVT FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'RN1'"));
+            Assert.Equal("Hop", Db.QueryScalar("SELECT DVT FROM S00T_HangHoa WHERE MaHang = N'NEW'"));
+            Assert.Equal("KH_NEW", Db.QueryScalar("SELECT MaKH FROM S04T_HOADONBAN_INFO WHERE ID1 = N'RN1'"));
+            Assert.ThrowsAny<System.Data.SqlClient.SqlException>(() =>
+                Db.ProcNonQuery("sys_DoiMaDanhMuc", "@strMaMoi", SqlDbType.NVarChar, "USED", "@strMaCu", SqlDbType.NVarChar, "NEW", "@userid", SqlDbType.NVarChar, "admin"));
+        }
+
+        // A bill of materials is submitted and approved by a declared approver; approving a draft and an
+        // approval by someone else are refused.
+        [Fact]
+        public void ApprovalsFollowTheVouchersState()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhaiBaoDuyet (LoaiCT, tblInfo, fKey, CapDuyet) VALUES (N'DMSX', N'S06T_DinhMuc_INFO', N'ID1', 1);
+INSERT INTO S06T_DinhMuc_INFO (ID1, ID2) VALUES (N'AP1', N'DM0001');
+INSERT INTO sys_Approvers (ApproverGroupID, Approver, ApprovalLevel) VALUES (N'G1', N'duyet', 1);");
+            void Run(string proc, string status, string user) => Db.ExecTran(db => db.ExecProc_NonQuery(proc, "@ID1", SqlDbType.NVarChar, "AP1",
+                "@LoaiCT", SqlDbType.NVarChar, "DMSX", proc == "sys_spRelease" ? "@type" : "@Status", SqlDbType.NVarChar, status,
+                "@User", SqlDbType.NVarChar, user, "@MaNV", SqlDbType.NVarChar, ""));
+            object State() => Db.QueryScalar("SELECT ApprovalStatus FROM S06T_DinhMuc_INFO WHERE ID1 = N'AP1'");
+            Assert.ThrowsAny<Exception>(() => Run("sys_spApproval", "97", "duyet"));
+            Run("sys_spRelease", "3", "admin");
+            Assert.Equal(3, Convert.ToInt32(State()));
+            Assert.ThrowsAny<Exception>(() => Run("sys_spApproval", "97", "admin"));
+            Run("sys_spApproval", "97", "duyet");
+            Assert.Equal(97, Convert.ToInt32(State()));
+        }
     }
 }

@@ -397,3 +397,328 @@ BEGIN
     SELECT * FROM dbo.S10T_SoTongHop WHERE ID1 = @ID1;
 END
 GO
+
+-- Renaming a catalog code everywhere it is used: every table (not view) with one of the code's columns gets
+-- the new code. The new code must not be in use yet.
+IF OBJECT_ID(N'[dbo].[sys_DoiMaCot]') IS NOT NULL DROP PROCEDURE [dbo].[sys_DoiMaCot];
+GO
+CREATE PROCEDURE [dbo].[sys_DoiMaCot]
+    @Cot nvarchar(128),
+    @strMaMoi nvarchar(50),
+    @strMaCu nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @t TABLE (TABLE_NAME nvarchar(128) PRIMARY KEY);
+    INSERT INTO @t (TABLE_NAME)
+    SELECT c.TABLE_NAME FROM INFORMATION_SCHEMA.COLUMNS c INNER JOIN INFORMATION_SCHEMA.TABLES t ON t.TABLE_NAME = c.TABLE_NAME
+    WHERE t.TABLE_TYPE = 'BASE TABLE' AND c.COLUMN_NAME = @Cot;
+    DECLARE @tbl nvarchar(128), @sql nvarchar(max);
+    WHILE EXISTS (SELECT 1 FROM @t)
+    BEGIN
+        SELECT TOP 1 @tbl = TABLE_NAME FROM @t ORDER BY TABLE_NAME;
+        SET @sql = N'UPDATE dbo.' + QUOTENAME(@tbl) + N' SET ' + QUOTENAME(@Cot) + N' = @Moi WHERE ' + QUOTENAME(@Cot) + N' = @Cu';
+        EXEC sp_executesql @sql, N'@Moi nvarchar(50), @Cu nvarchar(50)', @Moi = @strMaMoi, @Cu = @strMaCu;
+        DELETE FROM @t WHERE TABLE_NAME = @tbl;
+    END
+END
+GO
+
+-- Goods: MaHang, and the material / finished-goods codes of production.
+IF OBJECT_ID(N'[dbo].[sys_DoiMaDanhMuc]') IS NOT NULL DROP PROCEDURE [dbo].[sys_DoiMaDanhMuc];
+GO
+CREATE PROCEDURE [dbo].[sys_DoiMaDanhMuc]
+    @strMaMoi nvarchar(50),
+    @strMaCu nvarchar(50),
+    @userid nvarchar(50) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @strMaMoi = LTRIM(RTRIM(ISNULL(@strMaMoi, N'')));
+    IF @strMaMoi = N'' OR @strMaMoi = @strMaCu RETURN;
+    IF EXISTS (SELECT 1 FROM dbo.S00T_HangHoa WHERE MaHang = @strMaMoi)
+    BEGIN
+        RAISERROR(N'Mã hàng %s đã tồn tại.', 16, 1, @strMaMoi);
+        RETURN;
+    END
+    EXEC dbo.sys_DoiMaCot N'MaHang', @strMaMoi, @strMaCu;
+    EXEC dbo.sys_DoiMaCot N'MaNVL', @strMaMoi, @strMaCu;
+    EXEC dbo.sys_DoiMaCot N'MaTP', @strMaMoi, @strMaCu;
+END
+GO
+
+-- Customers, suppliers and staff (the same catalog S00T_KhachHang): the partner and staff code columns.
+IF OBJECT_ID(N'[dbo].[sys_DoiMaDMKhachHang]') IS NOT NULL DROP PROCEDURE [dbo].[sys_DoiMaDMKhachHang];
+GO
+CREATE PROCEDURE [dbo].[sys_DoiMaDMKhachHang]
+    @strMaMoi nvarchar(50),
+    @strMaCu nvarchar(50),
+    @userid nvarchar(50) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @strMaMoi = LTRIM(RTRIM(ISNULL(@strMaMoi, N'')));
+    IF @strMaMoi = N'' OR @strMaMoi = @strMaCu RETURN;
+    IF EXISTS (SELECT 1 FROM dbo.S00T_KhachHang WHERE MaKH = @strMaMoi)
+    BEGIN
+        RAISERROR(N'Mã %s đã tồn tại.', 16, 1, @strMaMoi);
+        RETURN;
+    END
+    EXEC dbo.sys_DoiMaCot N'MaKH', @strMaMoi, @strMaCu;
+    EXEC dbo.sys_DoiMaCot N'MaKH2', @strMaMoi, @strMaCu;
+    EXEC dbo.sys_DoiMaCot N'MaKHTT', @strMaMoi, @strMaCu;
+    EXEC dbo.sys_DoiMaCot N'MaNCC', @strMaMoi, @strMaCu;
+    EXEC dbo.sys_DoiMaCot N'MaNV', @strMaMoi, @strMaCu;
+    EXEC dbo.sys_DoiMaCot N'MaNVKD', @strMaMoi, @strMaCu;
+    EXEC dbo.sys_DoiMaCot N'MaNVLap', @strMaMoi, @strMaCu;
+END
+GO
+
+-- A unit of one goods item (all goods when @strMaHang is empty): its base unit and the unit of its lines.
+IF OBJECT_ID(N'[dbo].[sys_DoiMaDVT]') IS NOT NULL DROP PROCEDURE [dbo].[sys_DoiMaDVT];
+GO
+CREATE PROCEDURE [dbo].[sys_DoiMaDVT]
+    @strMaMoi nvarchar(50),
+    @strMaCu nvarchar(50),
+    @strMaHang nvarchar(50) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    IF ISNULL(@strMaMoi, N'') = N'' OR @strMaMoi = @strMaCu RETURN;
+    SET @strMaHang = ISNULL(@strMaHang, N'');
+    UPDATE dbo.S00T_HangHoa SET DVT = @strMaMoi WHERE DVT = @strMaCu AND (@strMaHang = N'' OR MaHang = @strMaHang);
+    DECLARE @t TABLE (TABLE_NAME nvarchar(128) PRIMARY KEY);
+    INSERT INTO @t (TABLE_NAME)
+    SELECT c.TABLE_NAME FROM INFORMATION_SCHEMA.COLUMNS c INNER JOIN INFORMATION_SCHEMA.TABLES t ON t.TABLE_NAME = c.TABLE_NAME
+    WHERE t.TABLE_TYPE = 'BASE TABLE' AND c.COLUMN_NAME = N'MaDVT'
+      AND EXISTS (SELECT 1 FROM INFORMATION_SCHEMA.COLUMNS h WHERE h.TABLE_NAME = c.TABLE_NAME AND h.COLUMN_NAME = N'MaHang');
+    DECLARE @tbl nvarchar(128), @sql nvarchar(max);
+    WHILE EXISTS (SELECT 1 FROM @t)
+    BEGIN
+        SELECT TOP 1 @tbl = TABLE_NAME FROM @t ORDER BY TABLE_NAME;
+        SET @sql = N'UPDATE dbo.' + QUOTENAME(@tbl) + N' SET MaDVT = @Moi WHERE MaDVT = @Cu AND (@MaHang = N'''' OR MaHang = @MaHang)';
+        EXEC sp_executesql @sql, N'@Moi nvarchar(50), @Cu nvarchar(50), @MaHang nvarchar(50)', @Moi = @strMaMoi, @Cu = @strMaCu, @MaHang = @strMaHang;
+        DELETE FROM @t WHERE TABLE_NAME = @tbl;
+    END
+END
+GO
+
+-- The goods ledger's lines without a unit take the goods' base unit.
+IF OBJECT_ID(N'[dbo].[sys_CheckDVTSoHangHoa]') IS NOT NULL DROP PROCEDURE [dbo].[sys_CheckDVTSoHangHoa];
+GO
+CREATE PROCEDURE [dbo].[sys_CheckDVTSoHangHoa]
+    @User nvarchar(50) = NULL,
+    @type int = 0
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE s SET MaDVT = h.DVT, DVT = h.DVT
+    FROM dbo.S10T_SoHangHoa s INNER JOIN dbo.S00T_HangHoa h ON h.MaHang = s.MaHang
+    WHERE ISNULL(s.MaDVT, N'') = N'' AND ISNULL(h.DVT, N'') <> N'';
+END
+GO
+
+-- Approvals. Groups of approvers and their members (the catalogs of BKDanhMuc); a voucher kind's table
+-- and key come from S00T_KhaiBaoDuyet. ApprovalStatus: 1 draft, 3 submitted, 97 approved.
+IF OBJECT_ID(N'[dbo].[sys_ApproverGroups]') IS NULL
+CREATE TABLE [dbo].[sys_ApproverGroups] (
+    [ApproverGroupID] nvarchar(50) NOT NULL PRIMARY KEY,
+    [Description] nvarchar(250) NULL,
+    [Description2] nvarchar(250) NULL,
+    [ApprovalRule] nvarchar(50) NULL,
+    [MaCNBP] nvarchar(50) NULL,
+    [UserTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL DEFAULT (getdate()),
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[sys_Approvers]') IS NULL
+CREATE TABLE [dbo].[sys_Approvers] (
+    [RecID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [ApproverGroupID] nvarchar(50) NULL,
+    [Approver] nvarchar(50) NULL,
+    [ApprovalLevel] int NULL,
+    [MaCNBP] nvarchar(50) NULL,
+    [UserTao] nvarchar(50) NULL,
+    [NgayTao] datetime NULL DEFAULT (getdate()),
+    [Huy] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+IF COL_LENGTH(N'dbo.S06T_DinhMuc_INFO', N'ApprovalStatus') IS NULL ALTER TABLE [dbo].[S06T_DinhMuc_INFO] ADD [ApprovalStatus] int NULL;
+GO
+IF COL_LENGTH(N'dbo.S06T_QuyTrinhSX_INFO', N'ApprovalStatus') IS NULL ALTER TABLE [dbo].[S06T_QuyTrinhSX_INFO] ADD [ApprovalStatus] int NULL;
+GO
+IF COL_LENGTH(N'dbo.S06T_DeNghiSX_INFO', N'ApprovalStatus') IS NULL ALTER TABLE [dbo].[S06T_DeNghiSX_INFO] ADD [ApprovalStatus] int NULL;
+GO
+IF COL_LENGTH(N'dbo.S03T_YCMuaHang_INFO', N'ApprovalStatus') IS NULL ALTER TABLE [dbo].[S03T_YCMuaHang_INFO] ADD [ApprovalStatus] int NULL;
+GO
+
+IF OBJECT_ID(N'[dbo].[sys_SetApprovalStatus]') IS NOT NULL DROP PROCEDURE [dbo].[sys_SetApprovalStatus];
+GO
+CREATE PROCEDURE [dbo].[sys_SetApprovalStatus]
+    @ID1 nvarchar(50),
+    @LoaiCT nvarchar(50),
+    @Tu int,
+    @Den int,
+    @Loi nvarchar(250)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @tbl nvarchar(128), @key nvarchar(128), @sql nvarchar(max), @n int;
+    SELECT TOP 1 @tbl = tblInfo, @key = ISNULL(NULLIF(fKey, N''), N'ID1') FROM dbo.S00T_KhaiBaoDuyet WHERE LoaiCT = @LoaiCT ORDER BY RowID;
+    IF @tbl IS NULL
+    BEGIN
+        RAISERROR(N'Chưa khai báo xét duyệt cho loại chứng từ %s.', 16, 1, @LoaiCT);
+        RETURN;
+    END
+    SET @sql = N'UPDATE dbo.' + QUOTENAME(@tbl) + N' SET ApprovalStatus = @Den WHERE ' + QUOTENAME(@key) + N' = @ID1'
+             + N' AND (@Tu IS NULL OR ISNULL(ApprovalStatus, 1) = @Tu); SET @n = @@ROWCOUNT;';
+    EXEC sp_executesql @sql, N'@ID1 nvarchar(50), @Tu int, @Den int, @n int OUTPUT', @ID1 = @ID1, @Tu = @Tu, @Den = @Den, @n = @n OUTPUT;
+    IF ISNULL(@n, 0) = 0 RAISERROR(@Loi, 16, 1);
+END
+GO
+
+-- Submitting (@type 3) a draft, or taking a submission back (@type 1).
+IF OBJECT_ID(N'[dbo].[sys_spRelease]') IS NOT NULL DROP PROCEDURE [dbo].[sys_spRelease];
+GO
+CREATE PROCEDURE [dbo].[sys_spRelease]
+    @ID1 nvarchar(50),
+    @LoaiCT nvarchar(50),
+    @type nvarchar(10),
+    @User nvarchar(50) = NULL,
+    @MaNV nvarchar(50) = NULL,
+    @MaCNBP nvarchar(50) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    IF @type = N'3'
+        EXEC dbo.sys_SetApprovalStatus @ID1, @LoaiCT, 1, 3, N'Chứng từ không ở trạng thái nháp.';
+    ELSE
+        EXEC dbo.sys_SetApprovalStatus @ID1, @LoaiCT, 3, 1, N'Chứng từ chưa đề nghị duyệt.';
+END
+GO
+
+-- Approving (@Status 97) a submitted voucher, or taking the approval back (99: submitted again). Where
+-- approvers are declared, only they may approve.
+IF OBJECT_ID(N'[dbo].[sys_spApproval]') IS NOT NULL DROP PROCEDURE [dbo].[sys_spApproval];
+GO
+CREATE PROCEDURE [dbo].[sys_spApproval]
+    @ID1 nvarchar(50),
+    @LoaiCT nvarchar(50),
+    @Status nvarchar(10),
+    @User nvarchar(50) = NULL,
+    @MaNV nvarchar(50) = NULL,
+    @lydo nvarchar(500) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    IF EXISTS (SELECT 1 FROM dbo.sys_Approvers WHERE ISNULL(Huy, 0) = 0)
+       AND NOT EXISTS (SELECT 1 FROM dbo.sys_Approvers WHERE ISNULL(Huy, 0) = 0 AND Approver IN (@User, @MaNV))
+    BEGIN
+        RAISERROR(N'Người dùng không có trong danh sách xét duyệt.', 16, 1);
+        RETURN;
+    END
+    IF @Status = N'97'
+        EXEC dbo.sys_SetApprovalStatus @ID1, @LoaiCT, 3, 97, N'Chứng từ chưa đề nghị duyệt.';
+    ELSE
+        EXEC dbo.sys_SetApprovalStatus @ID1, @LoaiCT, 97, 3, N'Chứng từ chưa được duyệt.';
+END
+GO
+
+-- Settings the system screens edit as tables: the voucher print template of the sales screen
+-- (DefaultFlg, BanSao: copy), report settings per report form (ReportID), default values and information
+-- (FrmTableEdit), the sales channels and their orders (OmniConfig, OmniManager, the channel factories).
+IF OBJECT_ID(N'[dbo].[sys_CauHinhPhieuThanhToan]') IS NULL
+CREATE TABLE [dbo].[sys_CauHinhPhieuThanhToan] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [TenMau] nvarchar(250) NULL,
+    [FileReport] nvarchar(250) NULL,
+    [DefaultFlg] bit NOT NULL DEFAULT ((0)),
+    [BanSao] bit NOT NULL DEFAULT ((0))
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[sys_ReportConfig]') IS NULL
+CREATE TABLE [dbo].[sys_ReportConfig] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [ReportID] nvarchar(250) NULL,
+    [TenBaoCao] nvarchar(250) NULL,
+    [FileReport] nvarchar(250) NULL,
+    [GhiChu] nvarchar(500) NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[sys_GiaTriMacDinh]') IS NULL
+CREATE TABLE [dbo].[sys_GiaTriMacDinh] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [TenBang] nvarchar(128) NULL,
+    [TenCot] nvarchar(128) NULL,
+    [GiaTri] nvarchar(500) NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[sys_Info]') IS NULL
+CREATE TABLE [dbo].[sys_Info] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [Ma] nvarchar(100) NULL,
+    [Ten] nvarchar(250) NULL,
+    [GiaTri] nvarchar(max) NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[sys_OmniConfig]') IS NULL
+CREATE TABLE [dbo].[sys_OmniConfig] (
+    [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [KenhBanHang] int NULL,
+    [Name] nvarchar(250) NULL,
+    [Enabled] bit NOT NULL DEFAULT ((0)),
+    [ConnectionStatus] bit NOT NULL DEFAULT ((0)),
+    [Data] nvarchar(max) NULL
+);
+GO
+
+IF OBJECT_ID(N'[dbo].[sys_OmniOrder]') IS NULL
+CREATE TABLE [dbo].[sys_OmniOrder] (
+    [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [OmniConfigID] bigint NULL,
+    [KenhBanHang] int NULL,
+    [NgayHT] datetime NULL,
+    [MaOrder] nvarchar(100) NULL,
+    [TenOrder] nvarchar(250) NULL,
+    [NgayTao] datetime NULL,
+    [NgaySua] datetime NULL,
+    [MaKH] nvarchar(50) NULL,
+    [TenKH] nvarchar(250) NULL,
+    [MaTrangThai] nvarchar(100) NULL,
+    [TrangThai] nvarchar(250) NULL,
+    [MaThanhToan] nvarchar(100) NULL,
+    [ThanhToan] nvarchar(250) NULL,
+    [TienCOD] nvarchar(50) NULL,
+    [TongTien] decimal(18,4) NULL,
+    [ExtData] nvarchar(max) NULL
+);
+GO
+
+-- A common setting switched on the settings panel (PanelCommonSetting): @type 7 shows the goods' second
+-- code (VisibleMaPhu).
+IF OBJECT_ID(N'[dbo].[sys_SettingHT]') IS NOT NULL DROP PROCEDURE [dbo].[sys_SettingHT];
+GO
+CREATE PROCEDURE [dbo].[sys_SettingHT]
+    @type nvarchar(10),
+    @update nvarchar(10)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @MaTS nvarchar(100) = CASE @type WHEN N'7' THEN N'VisibleMaPhu' END;
+    IF @MaTS IS NULL
+    BEGIN
+        RAISERROR(N'Thiết lập %s không có.', 16, 1, @type);
+        RETURN;
+    END
+    UPDATE dbo.S00T_HeThong SET GiaTri = @update WHERE MaTS = @MaTS;
+    IF @@ROWCOUNT = 0
+        INSERT INTO dbo.S00T_HeThong (MaTS, TenTS, GiaTri) VALUES (@MaTS, N'Hiện mã phụ', @update);
+END
+GO

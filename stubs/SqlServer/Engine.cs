@@ -533,6 +533,7 @@ namespace SqlServerStandIn
             c.CreateFunction("tsql_xml_value", (object x, string p, string t) => XmlMethods.Value(x, p, t), true);
             c.CreateFunction("tsql_len", (object v) => v == null ? (long?)null : Values.Text(v).TrimEnd(' ').Length, true);
             c.CreateFunction("datalength", (object v) => v == null ? (long?)null : v is byte[] b ? b.Length : v is string st ? st.Length * 2 : 8, true);
+            c.CreateFunction("quotename", (string v) => v == null ? null : "[" + v.Replace("]", "]]") + "]", true);
             c.CreateFunction("tsql_left", (string v, long n) => v == null ? null : v.Substring(0, (int)Math.Min(Math.Max(0, n), v.Length)), true);
             c.CreateFunction("tsql_right", (string v, long n) => v == null ? null : v.Substring(v.Length - (int)Math.Min(Math.Max(0, n), v.Length)), true);
             c.CreateFunction("charindex", (object[] a) => a[0] == null || a[1] == null ? (object)null : (long)(Values.Text(a[1]).IndexOf(Values.Text(a[0]), a.Length > 2 && a[2] != null ? (int)Math.Max(0, Convert.ToInt64(a[2]) - 1) : 0, StringComparison.OrdinalIgnoreCase) + 1), true);
