@@ -258,7 +258,9 @@ namespace SqlServerStandIn
 
         void BeginTran()
         {
-            if (tranCount == 0) { Exec("BEGIN"); tranId++; W.EnvChangeBytes(8, Descriptor, new byte[0]); }
+            // SQLite locks the whole file: a transaction takes the write lock at its start and waits for
+            // it, so two transactions that read and then write cannot dead-lock (SQL Server locks rows).
+            if (tranCount == 0) { Exec("BEGIN IMMEDIATE"); tranId++; W.EnvChangeBytes(8, Descriptor, new byte[0]); }
             tranCount++;
         }
 
