@@ -28,7 +28,8 @@ namespace AppManager.Tests
             ViewProvider.Instance.Load();
             var modules = ModuleRegistry.LoadModules();
 
-            Assert.Equal(13, ModuleRegistry.AllModules.Count);
+            Assert.Equal(14, ModuleRegistry.AllModules.Count);
+            Assert.Contains(ModuleRegistry.AllModules, m => m.ModuleType == ModuleType.lblCN10GiaCong);
             Assert.Contains(modules, m => m.ModuleType == ModuleType.lblCN5BanHang);
             Assert.Contains(modules, m => m.ModuleType == ModuleType.lblCN1HeThong);
             var menus = ModuleRegistry.GetAllMenus();

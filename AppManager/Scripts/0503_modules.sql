@@ -15,7 +15,8 @@ FROM (VALUES
     (9, N'lblCN8QuanTri', N'Quản Trị', 10),
     (11, N'lblCN13TaiChinh', N'Tài chính', 11),
     (12, N'lblCN14SanXuat', N'Sản xuất', 12),
-    (14, N'lblCN11VanTai', N'Vận Tải', 13)
+    (10, N'lblCN10GiaCong', N'Gia Công', 13),
+    (14, N'lblCN11VanTai', N'Vận Tải', 14)
 ) AS v (ModuleID, ModuleName, Title, ShowOrder)
 WHERE NOT EXISTS (SELECT 1 FROM dbo.sys_Module m WHERE m.ModuleID = v.ModuleID);
 GO

@@ -80,6 +80,7 @@ namespace EvteRo.Modules  {
       new ModuleBaoCao(),
       new ModuleTaiChinh(),
       new ModuleSanXuat(),
+      new ModuleGiaCong(),
       new ModuleVanTai()
     );
 

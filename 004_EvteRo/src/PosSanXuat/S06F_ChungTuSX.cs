@@ -52,6 +52,9 @@ namespace EvteRo.BanHang
         protected S06F_ChungTuSX(string ID1, bool copy, Counter counter, string table)
         {
             base.entity = new ChungTuSXEntity(ID1, copy, counter, table);
+            // The access check and the menu know the form by its class name, as the designer sets it
+            // on the other vouchers.
+            Name = GetType().Name;
         }
 
         protected ChungTuSXEntity EntitySX => (ChungTuSXEntity)base.entity;

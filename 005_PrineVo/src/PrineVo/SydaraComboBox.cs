@@ -1164,6 +1164,10 @@ namespace PrineVo
             bool retryForLatestText = e.Value == null || e.RetryForChangedText
                 ? !string.Equals(txtCode.Text, _lastFetchedText, StringComparison.Ordinal)
                 : false;
+            // A local lookup fetches every row whatever the text, so when nothing came back a new
+            // fetch would bring nothing again.
+            if (FilterLookupLocally && (e.Table == null || e.Table.Rows.Count == 0))
+                retryForLatestText = false;
             SetState(e.Action);
 
             if (e.Table != null)
