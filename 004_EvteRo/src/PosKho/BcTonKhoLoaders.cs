@@ -268,14 +268,14 @@ namespace EvteRo.PosKho
 
     /// <summary>
     /// Expected stock: stock on hand with the planned receipts and issues (SLKeHoachN/X) up to the
-    /// chosen date, from the same store as the available-stock report.
+    /// chosen date.
     /// </summary>
     [MenuForm("S07R_TonKhoDuKien", "S07R_TonKhoDuKien")]
     public class BcTonDuKienLoader : BaoCaoLoader
     {
         protected override void ReportDef(ReportDef report)
         {
-            report.WithStore("S10S_BC_TonKhoKhaDung")
+            report.WithStore("S07R_TonKhoDuKien")
                 .WithSystemParam(false, true, true)
                 .WithSubTotalCols("SLKeHoachN", "SLDK", "SLKeHoachX")
                 .WithDoubleClick(BcKhoActions.TheKho)

@@ -259,15 +259,10 @@ namespace EvteRo.PosSanXuat
     {
         protected override void ReportDef(ReportDef report)
         {
-            // The filters below must match the parameters that AR_TopKhachHang expects; "top" is
-            // passed as an integer row limit of 15 to 100.
-            report.WithStore("AR_TopKhachHang")
-                .WithSystemParam(hasFromDate: true, hasToDate: false, hasLang: true, hasUser: true)
-                .ComboKhoHang("MaKho", "Kho hàng", "", true)
-                .ComboMaHang("MaHang", "Mã hàng", "", true)
-                .ComboNhomHang("NhomHang", "Nhóm hàng", "", true)
-                .ComboNhomKH("NhomKH", "Nhóm khách hàng", "", true)
-                .AddComboInt("top", "Top khách hàng", () => DbFuncs.DtCodeName("15", "Top 15", "30", "Top 30", "45", "Top 45", "60", "Top 60", "100", "Toop 100"));
+            // The production orders' lines in the period, one goods item or all.
+            report.WithStore("S06R_ChiTietLSX")
+                .WithSystemParam(hasFromDate: true, hasToDate: true, hasLang: true, hasUser: true)
+                .ComboMaHang("MaHang", "Mã hàng", "", true);
         }
     }
 
