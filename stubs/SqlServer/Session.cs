@@ -80,6 +80,7 @@ namespace SqlServerStandIn
                             }
                         case 0x03: Rpc(SqlServerStandIn.Tds.ParseRpc(m.Data)); break;
                         case 0x0E: TransactionManager(m.Data); break;
+                        case 0x07: BulkLoad(m.Data); break;
                         case 0x06: W.Done(0xFD, TokenWriter.Attn, 0); Flush(); break;
                         default: W.Message(true, 50000, 16, $"Request type {m.Type} is not supported by the stand-in."); W.Done(0xFD, TokenWriter.Error, 0); Flush(); break;
                     }
@@ -148,6 +149,7 @@ namespace SqlServerStandIn
 
         void Batch(string sql)
         {
+            if (InsertBulk(sql)) return;
             Log("batch: " + sql);
             DropTableFunctions(); EnsureUdfs();
             var f = new Frame(); bool err = false;
@@ -405,9 +407,10 @@ namespace SqlServerStandIn
             using var r = cmd.ExecuteReader();
             var rows = new List<object[]>(); var names = new List<string>(); var decls = new List<string>();
             int n = r.FieldCount;
-            lastSchema = null;
-            if (browse && n > 0)
+            lastSchema = null; List<string> full = null;
+            if ((browse || fmtOnly) && n > 0) // identity and nullability: browse mode, and SqlBulkCopy's FMTONLY query
             {
+                try { full = FullDecls(r); } catch (Exception ex) { Log("decls: " + ex.Message); }
                 try
                 {
                     lastSchema = new List<(string, string, bool, bool, bool)>();
@@ -431,6 +434,7 @@ namespace SqlServerStandIn
                 rows.Add(row);
             }
             if (decls.Count == 0) for (int i = 0; i < n; i++) decls.Add(SafeDecl(r, i));
+            if (full != null) decls = full;
             var hints = TypeHints(t);
             for (int i = 0; i < n && i < hints.Count; i++)
                 if (hints[i] != null && (decls[i] == "" || decls[i] == "INTEGER" || decls[i] == "REAL" || decls[i] == "TEXT" || decls[i] == "BLOB")) decls[i] = hints[i];

@@ -111,11 +111,19 @@ namespace SqlServerStandIn
             }
             if (le < t.Count && t[le].Is("INTO") && le + 1 < t.Count && t[le + 1].K != TK.Var)
             {
+                // the new table's columns take the declared types of the selected ones (CREATE TABLE AS keeps only their affinity)
                 var name = t[le + 1]; bool temp = name.V.StartsWith("#");
-                var q = new List<Tok> { Tok.W("CREATE") }; if (temp) q.Add(Tok.W("TEMP"));
-                q.AddRange(new[] { Tok.W("TABLE"), new Tok(TK.Ident, name.V), Tok.W("AS") });
-                q.AddRange(t.Take(le)); q.AddRange(t.Skip(le + 2));
-                var r = Query(q, f); Affected(CountRows(name.V), f); return;
+                var sel = Prep(t.Take(le).Concat(t.Skip(le + 2)).ToList(), f); var cols = new List<string>();
+                using (var c = Command(sel, f)) using (var r = c.ExecuteReader(System.Data.CommandBehavior.SchemaOnly))
+                    foreach (var (d, k) in FullDecls(r).Select((d, k) => (d, k)))
+                    {
+                        var ci = Values.FromDecl("", d);
+                        cols.Add($"[{r.GetName(k).Replace("]", "]]")}] {d}" + (ci?.T == WT.DateTime ? " COLLATE TSQLDATE" : ci?.T == WT.NVarChar && TSql.TextTypes.Contains(TSql.TypeBase(d)) ? " COLLATE NOCASE" : ""));
+                    }
+                Exec($"CREATE {(temp ? "TEMP " : "")}TABLE [{name.V}] ({string.Join(", ", cols)})");
+                var ins = new List<Tok> { Tok.W("INSERT"), Tok.W("INTO"), new Tok(TK.Ident, name.V) }; ins.AddRange(sel);
+                using (var c = Command(ins, f)) c.ExecuteNonQuery();
+                Affected(CountRows(name.V), f); return;
             }
             var res = Query(t, f);
             Send(res.names, res.decls, res.rows, f);
@@ -536,7 +544,7 @@ namespace SqlServerStandIn
             }
             string name;
             if (t[i].K == TK.Var) { name = Values.Text(f.Vars[t[i].V]); i++; }
-            else { name = t[i].V; i++; while (i + 1 < t.Count && t[i].Is(".")) { name = t[i + 1].V; i += 2; } }
+            else { name = t[i].V; i++; while (i + 1 < t.Count && t[i].Is(".")) { if (t[i + 1].Is(".")) { i++; continue; } name = t[i + 1].V; i += 2; } }
             var args = new List<Arg>();
             foreach (var it in TSql.SplitCommas(t, i, t.Count))
             {
@@ -583,6 +591,7 @@ namespace SqlServerStandIn
                         return (Srv.GetAppLock(this, A("@Resource", 0), tran, to == null ? -1 : int.Parse(to)), outs, byPos);
                     }
                 case "sp_releaseapplock": return (Srv.ReleaseAppLock(this, A("@Resource", 0)), outs, byPos);
+                case "sp_tablecollations_100": TableCollations(A("@object", 0)); return (0, outs, byPos);
                 case "sp_rename":
                     {
                         var old = A("@objname", 0); var nn = A("@newname", 1); var type = A("@objtype", 2);

@@ -1,6 +1,6 @@
 // Stand-in for Microsoft SQL Server: the TDS protocol (MS-TDS, version 7.4) as far as the managed
 // System.Data.SqlClient of Mono uses it: packets, pre-login (no encryption), login7, SQL batch, RPC,
-// transaction manager requests, attention; and the response tokens.
+// bulk load, transaction manager requests, attention; and the response tokens.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +22,9 @@ namespace SqlServerStandIn
 
     /// <summary>One parameter of an RPC request.</summary>
     class RpcParam { public string Name; public bool Output, Default; public object Value; public string SqlType; }
+
+    /// <summary>TYPE_INFO as read: the wire type, its length, precision and scale, the T-SQL type's name.</summary>
+    class TypeInfo { public byte T; public int Max; public byte Prec, Scale; public string Name; }
 
     class RpcRequest { public string Proc; public int ProcId; public List<RpcParam> Params = new List<RpcParam>(); }
 
@@ -161,91 +164,166 @@ namespace SqlServerStandIn
         /// <summary>Reads TYPE_INFO and the value that follows (parameters of RPC calls).</summary>
         public static (object, string) ReadTypedValue(TdsReader r)
         {
-            byte t = r.U8();
+            var ti = ReadTypeInfo(r);
+            return (ReadValue(r, ti), ti.Name);
+        }
+
+        /// <summary>TYPE_INFO of a parameter or of a column of a bulk load.</summary>
+        public static TypeInfo ReadTypeInfo(TdsReader r)
+        {
+            var ti = new TypeInfo { T = r.U8() };
+            byte t = ti.T;
             switch (t)
             {
-                case 0x1F: return (null, "sql_variant");
-                case 0x30: return (r.U8(), "tinyint");
-                case 0x32: return (r.U8() != 0, "bit");
-                case 0x34: return ((short)r.U16(), "smallint");
-                case 0x38: return (r.I32(), "int");
-                case 0x7F: return (r.I64(), "bigint");
-                case 0x3E: { var v = BitConverter.ToDouble(r.B, r.P); r.P += 8; return (v, "float"); }
-                case 0x3B: { var v = BitConverter.ToSingle(r.B, r.P); r.P += 4; return ((double)v, "real"); }
-                case 0x3D: { int d = r.I32(); uint tk = r.U32(); return (Base1900.AddDays(d).AddMilliseconds(tk / 0.3), "datetime"); }
-                case 0x3C: { long hi = r.I32(); uint lo = r.U32(); return ((decimal)((hi << 32) | lo) / 10000m, "money"); }
-                case 0x7A: return ((decimal)r.I32() / 10000m, "smallmoney");
+                case 0x1F: ti.Name = "sql_variant"; break;
+                case 0x30: ti.Name = "tinyint"; break;
+                case 0x32: ti.Name = "bit"; break;
+                case 0x34: ti.Name = "smallint"; break;
+                case 0x38: ti.Name = "int"; break;
+                case 0x7F: ti.Name = "bigint"; break;
+                case 0x3E: ti.Name = "float"; break;
+                case 0x3B: ti.Name = "real"; break;
+                case 0x3D: ti.Name = "datetime"; break;
+                case 0x3A: ti.Name = "smalldatetime"; break;
+                case 0x3C: ti.Name = "money"; break;
+                case 0x7A: ti.Name = "smallmoney"; break;
                 case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24:
                     {
-                        r.U8(); int n = r.U8();
-                        string tn = t == 0x26 ? (n == 8 ? "bigint" : n == 2 ? "smallint" : n == 1 ? "tinyint" : "int") : t == 0x68 ? "bit" : t == 0x6D ? "float" : t == 0x6E ? "money" : t == 0x6F ? "datetime" : "uniqueidentifier";
-                        if (n == 0) return (null, tn);
+                        int n = r.U8(); ti.Max = n;
+                        ti.Name = t == 0x26 ? (n == 8 ? "bigint" : n == 2 ? "smallint" : n == 1 ? "tinyint" : "int") : t == 0x68 ? "bit" : t == 0x6D ? "float" : t == 0x6E ? "money" : t == 0x6F ? "datetime" : "uniqueidentifier";
+                        break;
+                    }
+                case 0x6A: case 0x6C: r.U8(); ti.Prec = r.U8(); ti.Scale = r.U8(); ti.Name = $"decimal({ti.Prec},{ti.Scale})"; break;
+                case 0x28: ti.Name = "date"; break;
+                case 0x29: case 0x2A: case 0x2B: ti.Scale = r.U8(); ti.Name = t == 0x29 ? "time" : t == 0x2A ? "datetime2" : "datetimeoffset"; break;
+                case 0xE7: case 0xA7: case 0xEF: case 0xAF:
+                    {
+                        int max = r.U16(); r.Bytes(5); ti.Max = max;
+                        bool uni = t == 0xE7 || t == 0xEF;
+                        ti.Name = (uni ? "nvarchar" : "varchar") + (max == 0xFFFF ? "(max)" : $"({(uni ? max / 2 : max)})");
+                        break;
+                    }
+                case 0xA5: case 0xAD: { int max = r.U16(); ti.Max = max; ti.Name = "varbinary" + (max == 0xFFFF ? "(max)" : $"({max})"); break; }
+                case 0x63: case 0x23: case 0x22: r.I32(); if (t != 0x22) r.Bytes(5); ti.Name = t == 0x22 ? "image" : "ntext"; break;
+                case 0xF1: if (r.U8() != 0) { r.BVarChar(); r.BVarChar(); r.UStr(r.U16()); } ti.Name = "xml"; break;
+                default: throw new NotSupportedException($"parameter type 0x{t:X2} is not supported by the stand-in");
+            }
+            return ti;
+        }
+
+        /// <summary>The value that follows a TYPE_INFO (TYPE_VARBYTE), as the .NET value that it carries.</summary>
+        public static object ReadValue(TdsReader r, TypeInfo ti)
+        {
+            byte t = ti.T;
+            switch (t)
+            {
+                case 0x1F: return null;
+                case 0x30: return r.U8();
+                case 0x32: return r.U8() != 0;
+                case 0x34: return (short)r.U16();
+                case 0x38: return r.I32();
+                case 0x7F: return r.I64();
+                case 0x3E: { var v = BitConverter.ToDouble(r.B, r.P); r.P += 8; return v; }
+                case 0x3B: { var v = BitConverter.ToSingle(r.B, r.P); r.P += 4; return (double)v; }
+                case 0x3D: { int d = r.I32(); uint tk = r.U32(); return Base1900.AddDays(d).AddMilliseconds(tk / 0.3); }
+                case 0x3A: { int d = r.U16(); int m = r.U16(); return Base1900.AddDays(d).AddMinutes(m); }
+                case 0x3C: { long hi = r.I32(); uint lo = r.U32(); return (decimal)((hi << 32) | lo) / 10000m; }
+                case 0x7A: return (decimal)r.I32() / 10000m;
+                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24:
+                    {
+                        int n = r.U8();
+                        if (n == 0) return null;
                         var b = r.Bytes(n);
                         switch (t)
                         {
-                            case 0x26: return (n == 1 ? b[0] : n == 2 ? BitConverter.ToInt16(b, 0) : n == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0), tn);
-                            case 0x68: return (b[0] != 0, tn);
-                            case 0x6D: return (n == 4 ? BitConverter.ToSingle(b, 0) : BitConverter.ToDouble(b, 0), tn);
-                            case 0x6E: return (n == 4 ? BitConverter.ToInt32(b, 0) / 10000m : (decimal)(((long)BitConverter.ToInt32(b, 0) << 32) | BitConverter.ToUInt32(b, 4)) / 10000m, tn);
-                            case 0x6F: return (n == 4 ? Base1900.AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2)) : Base1900.AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) / 0.3)), tn);
-                            default: return (new Guid(b), tn);
+                            case 0x26: return n == 1 ? b[0] : n == 2 ? BitConverter.ToInt16(b, 0) : n == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
+                            case 0x68: return b[0] != 0;
+                            case 0x6D: return n == 4 ? BitConverter.ToSingle(b, 0) : BitConverter.ToDouble(b, 0);
+                            case 0x6E: return n == 4 ? BitConverter.ToInt32(b, 0) / 10000m : (decimal)(((long)BitConverter.ToInt32(b, 0) << 32) | BitConverter.ToUInt32(b, 4)) / 10000m;
+                            case 0x6F: return n == 4 ? Base1900.AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2)) : Base1900.AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) / 0.3));
+                            default: return new Guid(b);
                         }
                     }
                 case 0x6A: case 0x6C:
                     {
-                        r.U8(); byte prec = r.U8(), scale = r.U8(); int n = r.U8();
-                        string tn = $"decimal({prec},{scale})";
-                        if (n == 0) return (null, tn);
+                        int n = r.U8();
+                        if (n == 0) return null;
                         byte sign = r.U8(); var mag = r.Bytes(n - 1);
                         var bi = new BigInteger(mag, isUnsigned: true, isBigEndian: false);
-                        decimal v = (decimal)bi / (decimal)BigInteger.Pow(10, scale);
-                        return (sign == 1 ? v : -v, tn);
+                        decimal v = (decimal)bi / (decimal)BigInteger.Pow(10, ti.Scale);
+                        return sign == 1 ? v : -v;
                     }
-                case 0x28: { int n = r.U8(); if (n == 0) return (null, "date"); return (FromDays((int)LE(r.Bytes(3), 0, 3), 0, 7), "date"); }
+                case 0x28: { int n = r.U8(); if (n == 0) return null; return FromDays((int)LE(r.Bytes(3), 0, 3), 0, 7); }
                 case 0x29: case 0x2A: case 0x2B:
                     {
-                        int scale = r.U8(); int n = r.U8();
-                        string tn = t == 0x29 ? "time" : t == 0x2A ? "datetime2" : "datetimeoffset";
-                        if (n == 0) return (null, tn);
+                        int scale = ti.Scale; int n = r.U8();
+                        if (n == 0) return null;
                         var b = r.Bytes(n); int tl = scale <= 2 ? 3 : scale <= 4 ? 4 : 5;
                         long units = LE(b, 0, tl);
-                        if (t == 0x29) return (new TimeSpan(units * (long)Math.Pow(10, 7 - scale)).ToString(), tn);
+                        if (t == 0x29) return new TimeSpan(units * (long)Math.Pow(10, 7 - scale)).ToString();
                         var dt = FromDays((int)LE(b, tl, 3), units, scale);
                         if (t == 0x2B) dt = dt.AddMinutes(BitConverter.ToInt16(b, tl + 3));
-                        return (dt, tn);
+                        return dt;
                     }
                 case 0xE7: case 0xA7: case 0xEF: case 0xAF:
                     {
-                        int max = r.U16(); r.Bytes(5);
                         bool uni = t == 0xE7 || t == 0xEF;
-                        string tn = (uni ? "nvarchar" : "varchar") + (max == 0xFFFF ? "(max)" : $"({(uni ? max / 2 : max)})");
                         byte[] b;
-                        if (max == 0xFFFF) b = ReadPlp(r);
+                        if (ti.Max == 0xFFFF) b = ReadPlp(r);
                         else { int n = r.U16(); b = n == 0xFFFF ? null : r.Bytes(n); }
-                        if (b == null) return (null, tn);
-                        return (uni ? Encoding.Unicode.GetString(b) : Encoding.Latin1.GetString(b), tn);
+                        if (b == null) return null;
+                        return uni ? Encoding.Unicode.GetString(b) : Encoding.Latin1.GetString(b);
                     }
                 case 0xA5: case 0xAD:
                     {
-                        int max = r.U16();
-                        string tn = "varbinary" + (max == 0xFFFF ? "(max)" : $"({max})");
-                        if (max == 0xFFFF) return (ReadPlp(r), tn);
-                        int n = r.U16(); return (n == 0xFFFF ? null : r.Bytes(n), tn);
+                        if (ti.Max == 0xFFFF) return ReadPlp(r);
+                        int n = r.U16(); return n == 0xFFFF ? null : r.Bytes(n);
                     }
                 case 0x63: case 0x23: case 0x22:
                     {
-                        r.I32(); if (t != 0x22) r.Bytes(5);
-                        int n = r.I32(); if (n == -1) return (null, "ntext");
+                        int n = r.I32(); if (n == -1) return null;
                         var b = r.Bytes(n);
-                        return (t == 0x22 ? b : t == 0x63 ? Encoding.Unicode.GetString(b) : (object)Encoding.Latin1.GetString(b), t == 0x22 ? "image" : "ntext");
+                        return t == 0x22 ? b : t == 0x63 ? Encoding.Unicode.GetString(b) : (object)Encoding.Latin1.GetString(b);
                     }
-                case 0xF1:
-                    {
-                        if (r.U8() != 0) { r.BVarChar(); r.BVarChar(); r.UStr(r.U16()); }
-                        var b = ReadPlp(r); return (b == null ? null : Encoding.Unicode.GetString(b), "xml");
-                    }
+                case 0xF1: { var b = ReadPlp(r); return b == null ? null : Encoding.Unicode.GetString(b); }
                 default: throw new NotSupportedException($"parameter type 0x{t:X2} is not supported by the stand-in");
             }
+        }
+
+        /// <summary>A bulk load (BulkLoadBCP): COLMETADATA, then a ROW token per row, then DONE.</summary>
+        public static (List<(string name, TypeInfo type)> cols, List<object[]> rows) ParseBulkLoad(byte[] b)
+        {
+            var r = new TdsReader(b); var cols = new List<(string, TypeInfo)>(); var rows = new List<object[]>();
+            while (!r.End)
+            {
+                byte tok = r.U8();
+                if (tok == 0x81)
+                {
+                    int n = r.U16(); if (n == 0xFFFF) n = 0;
+                    for (int i = 0; i < n; i++)
+                    {
+                        r.U32(); r.U16();
+                        var ti = ReadTypeInfo(r);
+                        if (ti.T == 0x63 || ti.T == 0x23 || ti.T == 0x22) r.UStr(r.U16()); // table name of a text column
+                        cols.Add((r.BVarChar(), ti));
+                    }
+                }
+                else if (tok == 0xD1)
+                {
+                    var row = new object[cols.Count];
+                    for (int i = 0; i < cols.Count; i++)
+                    {
+                        var ti = cols[i].Item2;
+                        // a text, ntext or image value comes with a text pointer and a time stamp (no pointer: null)
+                        if (ti.T == 0x63 || ti.T == 0x23 || ti.T == 0x22) { int pl = r.U8(); if (pl == 0) { row[i] = null; continue; } r.P += pl + 8; }
+                        row[i] = ReadValue(r, ti);
+                    }
+                    rows.Add(row);
+                }
+                else if (tok == 0xFD) break;
+                else throw new NotSupportedException($"bulk load token 0x{tok:X2} is not supported by the stand-in");
+            }
+            return (cols, rows);
         }
     }
 

@@ -1,0 +1,48 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EvteRo.Pos_DanhMuc;
+using PrineVo;
+using TalriRo.AutoUpdate;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // The price list's save: changed lines go by SqlBulkCopy into a #temp table of the same
+    // connection and transaction, then update the lines that exist and insert the others.
+    [Collection("StandIn")]
+    public class PriceListBulkSaveTests
+    {
+        [Fact]
+        public void PricesAreBulkCopiedThenUpdatedOrInserted()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Item WHERE MaBG = N'BGT'");
+
+            void Save(params (string ma, string dvt, decimal gia)[] lines)
+            {
+                var changed = new DataTable();
+                changed.Columns.Add("MaHang"); changed.Columns.Add("MaDVT"); changed.Columns.Add("Gia1", typeof(decimal));
+                foreach (var l in lines) changed.Rows.Add(l.ma, l.dvt, l.gia);
+                using (var db = Db.Executor())
+                {
+                    db.BeginTransaction();
+                    BangGiaRepository.BulkSaveItems(db, changed, "BGT", null);
+                    db.Commit();
+                }
+            }
+            string Prices() => string.Join(";", Db.QueryReturnTable("SELECT MaHang, MaDVT, Gia1, Huy FROM S00T_DMGiaBan_Item WHERE MaBG = N'BGT' ORDER BY MaHang").Rows
+                .Cast<DataRow>().Select(r => $"{r["MaHang"]}|{r["MaDVT"]}|{Convert.ToDecimal(r["Gia1"]):0.####}|{r["Huy"]}"));
+
+            Save(("H1", "CAI", 15000.5m), ("H2", "HOP", 20000m), ("H3", "", 7.25m));
+            Assert.Equal("H1|CAI|15000.5|False;H2|HOP|20000|False;H3||7.25|False", Prices());
+
+            Save(("H2", "HOP", 21000m), ("H4", "CAI", 3m));
+            Assert.Equal("H1|CAI|15000.5|False;H2|HOP|21000|False;H3||7.25|False;H4|CAI|3|False", Prices());
+        }
+    }
+}
