@@ -1,5 +1,6 @@
 // Stand-in for Microsoft SQL Server: the bulk load of SqlBulkCopy (the table's collations that it asks
-// for, INSERT BULK, then the rows of a bulk load request).
+// for, INSERT BULK, then the rows of a bulk load request), user-defined table types (CREATE TYPE … AS
+// TABLE, DECLARE @t <type>) and table-valued parameters, whose rows the procedure reads as a table.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -104,6 +105,106 @@ namespace SqlServerStandIn
                 TSql.TextTypes.Contains(TSql.TypeBase(c.Value)) ? "Latin1_General_CI_AS" : null }).ToList();
             lastSchema = null;
             Send(new List<string> { "colid", "name", "tds_collation_100", "collation_100" }, new List<string> { "int", "nvarchar(128)", "varbinary(5)", "nvarchar(128)" }, rows, new Frame { InProc = true });
+        }
+
+        // ---------------- table types and table-valued parameters ----------------
+
+        static string TypeName(string type) => type?.Replace("[", "").Replace("]", "").Split('.').Last().Trim();
+
+        /// <summary>CREATE TYPE name AS TABLE (columns) [WITH (...)]: kept with its column list; CREATE TYPE name FROM type
+        /// (an alias of a base type) keeps nothing.</summary>
+        void CreateType(List<Tok> t, int i)
+        {
+            var name = LastName(t, ref i);
+            if (!(i + 1 < t.Count && t[i].Is("AS") && t[i + 1].Is("TABLE"))) return;
+            if (TableTypeBody(name) != null) throw new SqlError(219, $"The type '{name}' already exists, or you do not have permission to create it.");
+            int open = i + 2, close = TSql.Close(t, open);
+            using (var c = Conn.CreateCommand())
+            {
+                c.CommandText = "INSERT INTO __types VALUES (@n, @s)";
+                c.Parameters.AddWithValue("@n", name); c.Parameters.AddWithValue("@s", TSql.Join(t.GetRange(open, close - open)));
+                c.ExecuteNonQuery();
+            }
+            Changed();
+        }
+
+        void DropType(string name, bool ifExists)
+        {
+            using var c = Conn.CreateCommand();
+            c.CommandText = "DELETE FROM __types WHERE name = @n"; c.Parameters.AddWithValue("@n", name);
+            if (c.ExecuteNonQuery() == 0 && !ifExists) throw new SqlError(218, $"Could not find the type '{name}'. Either it does not exist or you do not have the necessary permission.");
+        }
+
+        /// <summary>The column list "( … )" of a table type, or null when the name is no table type.</summary>
+        List<Tok> TableTypeBody(string type)
+        {
+            var n = TypeName(type);
+            if (string.IsNullOrEmpty(n) || n.StartsWith("@") || Values.FromDecl("", n) != null) return null;
+            using var c = Conn.CreateCommand();
+            c.CommandText = "SELECT src FROM main.__types WHERE name = @n"; c.Parameters.AddWithValue("@n", n);
+            return c.ExecuteScalar() is string src ? TSql.Tokenize(src) : null;
+        }
+
+        public object TypeId(string n)
+        {
+            if (n == null) return null;
+            var b = TypeName(n);
+            return Values.FromDecl("", b) != null || TableTypeBody(b) != null ? (long?)Database.ObjectId(b) : null;
+        }
+
+        /// <summary>A table variable: a temporary table of the given column list.</summary>
+        void CreateTableVar(string name, List<Tok> body)
+        {
+            var ct = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), new Tok(TK.Ident, name) }; ct.AddRange(body);
+            var (sql, _, _, _) = TSql.CreateTable(ct, 4);
+            Exec($"DROP TABLE IF EXISTS temp.[{name}]");
+            Exec(TSql.Join(TSql.Rewrite(sql)));
+        }
+
+        /// <summary>A parameter whose type is a table type becomes a table variable holding the rows passed (a
+        /// table-valued parameter from the client, or a table variable of the caller); none passed: an empty table.
+        /// False when the type is no table type.</summary>
+        bool BindTable(Frame f, string name, string type, object value)
+        {
+            var body = TableTypeBody(type);
+            if (body == null)
+            {
+                if (value is TableValue) throw new SqlError(206, $"Operand type clash: table type is incompatible with {type}.");
+                return false;
+            }
+            var tv = value as TableValue;
+            if (tv != null && tv.Type == null && name.Equals(tv.Source, StringComparison.OrdinalIgnoreCase)) { f.TableVars.Add(name); return true; }
+            CreateTableVar(name, body);
+            f.TableVars.Add(name);
+            if (tv == null || tv.Rows.Count == 0) return true;
+            var cols = new List<(string name, string type)>();
+            using (var c = Conn.CreateCommand())
+            {
+                c.CommandText = "SELECT name, type FROM pragma_table_info(@t, 'temp')"; c.Parameters.AddWithValue("@t", name);
+                using var r = c.ExecuteReader(); while (r.Read()) cols.Add((r.GetString(0), r.IsDBNull(1) ? "" : r.GetString(1)));
+            }
+            int width = tv.Rows[0].Length;
+            if (width != cols.Count) throw new SqlError(8047, $"The table-valued parameter {name} has {width} columns where its type {TypeName(type)} has {cols.Count}.");
+            var use = Enumerable.Range(0, width).Where(k => tv.Type == null || !tv.Type.Columns[k].Default).ToList();
+            using var cmd = Conn.CreateCommand();
+            cmd.CommandText = $"INSERT INTO temp.[{name}] ({string.Join(", ", use.Select(k => "[" + cols[k].name + "]"))}) VALUES ({string.Join(", ", use.Select(k => "@p" + k))})";
+            foreach (var row in tv.Rows)
+            {
+                cmd.Parameters.Clear();
+                foreach (var k in use) cmd.Parameters.AddWithValue("@p" + k, Values.Coerce(cols[k].type, row[k]) ?? DBNull.Value);
+                cmd.ExecuteNonQuery();
+            }
+            return true;
+        }
+
+        /// <summary>A table variable of the caller passed as an argument: its rows.</summary>
+        TableValue TableVarValue(string name)
+        {
+            var rows = new List<object[]>();
+            using var c = Conn.CreateCommand(); c.CommandText = $"SELECT * FROM temp.[{name}]";
+            using var r = c.ExecuteReader();
+            while (r.Read()) { var row = new object[r.FieldCount]; for (int i = 0; i < row.Length; i++) row[i] = r.IsDBNull(i) ? null : r.GetValue(i); rows.Add(row); }
+            return new TableValue { Rows = rows, Source = name };
         }
     }
 }

@@ -316,7 +316,8 @@ namespace SqlServerStandIn
                     c.Open();
                     using var cmd = c.CreateCommand();
                     cmd.CommandText = "PRAGMA journal_mode=WAL; CREATE TABLE IF NOT EXISTS __procs(name TEXT PRIMARY KEY COLLATE NOCASE, type TEXT, src TEXT);" +
-                                      "CREATE TABLE IF NOT EXISTS __identity(tbl TEXT PRIMARY KEY COLLATE NOCASE, col TEXT);";
+                                      "CREATE TABLE IF NOT EXISTS __identity(tbl TEXT PRIMARY KEY COLLATE NOCASE, col TEXT);" +
+                                      "CREATE TABLE IF NOT EXISTS __types(name TEXT PRIMARY KEY COLLATE NOCASE, src TEXT);";
                     // A new database of the program comes from its template database, which holds
                     // DbUp's journal table (the migration reads it before its first script runs).
                     if (isNew && !name.Equals("master", StringComparison.OrdinalIgnoreCase) && !name.Equals("tempdb", StringComparison.OrdinalIgnoreCase))
@@ -549,7 +550,7 @@ namespace SqlServerStandIn
             c.CreateFunction("nchar", (long? n) => n == null ? null : char.ConvertFromUtf32((int)n.Value), true);
             c.CreateFunction("upper", (string v) => v?.ToUpperInvariant(), true);
             c.CreateFunction("lower", (string v) => v?.ToLowerInvariant(), true);
-            c.CreateFunction("type_id", (string n) => n == null ? null : Values.FromDecl("", n.Replace("[", "").Replace("]", "").Split('.').Last()) == null ? (long?)null : Database.ObjectId(n.Split('.').Last().Trim('[', ']')), true);
+            c.CreateFunction("type_id", (string n) => s.TypeId(n), false);
             c.CreateFunction("replicate", (string v, long n) => v == null ? null : string.Concat(Enumerable.Repeat(v, (int)Math.Max(0, n))), true);
             c.CreateFunction("space", (long n) => new string(' ', (int)Math.Max(0, n)), true);
             c.CreateFunction("reverse", (string v) => v == null ? null : new string(v.Reverse().ToArray()), true);

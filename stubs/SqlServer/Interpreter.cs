@@ -151,7 +151,8 @@ namespace SqlServerStandIn
                 if (it.Count == 0 || it[0].K != TK.Var) continue;
                 var pd = new ParamDef { Name = it[0].V };
                 int i = 1; if (i < it.Count && it[i].Is("AS")) i++;
-                int ts = i; i++; if (i < it.Count && it[i].Is("(")) i = TSql.Close(it, i);
+                int ts = i; i++; while (i + 1 < it.Count && it[i].Is(".")) i += 2; // schema.type (a table type)
+                if (i < it.Count && it[i].Is("(")) i = TSql.Close(it, i);
                 pd.Type = TSql.Join(it.GetRange(ts, Math.Min(i, it.Count) - ts));
                 for (; i < it.Count; i++)
                 {

@@ -229,6 +229,7 @@ namespace SqlServerStandIn
                 var d = defs[i];
                 var a = args.FirstOrDefault(x => d.Name.Equals(x.Name, StringComparison.OrdinalIgnoreCase)) ?? (i < args.Count && args[i].Name == null ? args[i] : null);
                 f.Types[d.Name] = d.Type;
+                if (BindTable(f, d.Name, d.Type, a == null || a.Default ? null : a.Value)) continue;
                 f.Vars[d.Name] = a == null || a.Default ? (d.Default != null ? Scalar(d.Default, f) : null) : Values.Coerce(d.Type, a.Value);
             }
             try { foreach (var s in Parser.Batch(sql ?? "")) ExecStmt(s, f); }

@@ -495,6 +495,7 @@ namespace SqlServerStandIn
                     Exec(TSql.Join(TSql.Rewrite(sql)));
                     f.TableVars.Add(name); continue;
                 }
+                if (TableTypeBody(TSql.Join(it.Skip(i).TakeWhile(x => !x.Is("=")))) is List<Tok> tt) { CreateTableVar(name, tt); f.TableVars.Add(name); continue; }
                 int eq = it.FindIndex(x => x.Is("="));
                 var type = TSql.Join(it.GetRange(i, (eq < 0 ? it.Count : eq) - i));
                 f.Types[name] = type;
@@ -555,6 +556,7 @@ namespace SqlServerStandIn
                 if (it[e - 1].Is("OUTPUT") || it[e - 1].Is("OUT")) { a.Output = true; e--; }
                 var v = it.GetRange(s, e - s);
                 if (v.Count == 1 && v[0].Is("DEFAULT")) a.Default = true;
+                else if (v.Count == 1 && v[0].K == TK.Var && f.TableVars.Contains(v[0].V)) a.Value = TableVarValue(v[0].V);
                 else if (v.Count == 1 && v[0].K == TK.Var) { if (!f.Vars.TryGetValue(v[0].V, out a.Value)) throw new SqlError(137, $"Must declare the scalar variable \"{v[0].V}\".", 15); if (a.Output) a.OutVar = v[0].V; }
                 else a.Value = Scalar(v, f);
                 args.Add(a);
@@ -609,6 +611,7 @@ namespace SqlServerStandIn
                 var d = m.Params[i];
                 var a = args.FirstOrDefault(x => d.Name.Equals(x.Name, StringComparison.OrdinalIgnoreCase)) ?? (i < args.Count && args[i].Name == null ? args[i] : null);
                 fr.Types[d.Name] = d.Type;
+                if (BindTable(fr, d.Name, d.Type, a == null || a.Default ? null : a.Value)) continue;
                 if (a == null || a.Default)
                 {
                     if (d.Default == null && !d.Output) throw new SqlError(201, $"Procedure or function '{m.Name}' expects parameter '{d.Name}', which was not supplied.");
@@ -754,7 +757,8 @@ namespace SqlServerStandIn
                         if (Srv.Exists(name)) throw new SqlError(1801, $"Database '{name}' already exists. Choose a different database name.");
                         Srv.Get(name); return;
                     }
-                default: return; // SCHEMA, TYPE, USER, LOGIN, ROLE, STATISTICS, SYNONYM: nothing to keep
+                case "TYPE": CreateType(t, i); return;
+                default: return; // SCHEMA, USER, LOGIN, ROLE, STATISTICS, SYNONYM: nothing to keep
             }
         }
 
@@ -839,6 +843,7 @@ namespace SqlServerStandIn
                         using (var c = Conn.CreateCommand()) { c.CommandText = "DELETE FROM __procs WHERE name = @n"; c.Parameters.AddWithValue("@n", n); c.ExecuteNonQuery(); }
                         break;
                     case "INDEX": Exec($"DROP INDEX IF EXISTS [{tbl}__{n}]"); break;
+                    case "TYPE": DropType(n, ifExists); break;
                     case "DATABASE":
                         if (!Srv.Exists(n)) { if (ifExists) break; throw new SqlError(3701, $"Cannot drop the database '{n}', because it does not exist or you do not have permission."); }
                         if (n.Equals(Db.Name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3702, $"Cannot drop database \"{n}\" because it is currently in use.");

@@ -1,6 +1,6 @@
 // Stand-in for Microsoft SQL Server: the TDS protocol (MS-TDS, version 7.4) as far as the managed
-// System.Data.SqlClient of Mono uses it: packets, pre-login (no encryption), login7, SQL batch, RPC,
-// bulk load, transaction manager requests, attention; and the response tokens.
+// System.Data.SqlClient of Mono uses it: packets, pre-login (no encryption), login7, SQL batch, RPC
+// (table-valued parameters too), bulk load, transaction manager requests, attention; and the response tokens.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,8 +23,12 @@ namespace SqlServerStandIn
     /// <summary>One parameter of an RPC request.</summary>
     class RpcParam { public string Name; public bool Output, Default; public object Value; public string SqlType; }
 
-    /// <summary>TYPE_INFO as read: the wire type, its length, precision and scale, the T-SQL type's name.</summary>
-    class TypeInfo { public byte T; public int Max; public byte Prec, Scale; public string Name; }
+    /// <summary>TYPE_INFO as read: the wire type, its length, precision and scale, the T-SQL type's name; a table-valued
+    /// parameter's columns.</summary>
+    class TypeInfo { public byte T; public int Max; public byte Prec, Scale; public string Name; public bool Default; public List<TypeInfo> Columns; }
+
+    /// <summary>The value of a table-valued parameter: its type and its rows.</summary>
+    class TableValue { public TypeInfo Type; public List<object[]> Rows; public string Source; }
 
     class RpcRequest { public string Proc; public int ProcId; public List<RpcParam> Params = new List<RpcParam>(); }
 
@@ -168,7 +172,7 @@ namespace SqlServerStandIn
             return (ReadValue(r, ti), ti.Name);
         }
 
-        /// <summary>TYPE_INFO of a parameter or of a column of a bulk load.</summary>
+        /// <summary>TYPE_INFO of a parameter, of a column of a table-valued parameter or of a bulk load.</summary>
         public static TypeInfo ReadTypeInfo(TdsReader r)
         {
             var ti = new TypeInfo { T = r.U8() };
@@ -206,6 +210,27 @@ namespace SqlServerStandIn
                 case 0xA5: case 0xAD: { int max = r.U16(); ti.Max = max; ti.Name = "varbinary" + (max == 0xFFFF ? "(max)" : $"({max})"); break; }
                 case 0x63: case 0x23: case 0x22: r.I32(); if (t != 0x22) r.Bytes(5); ti.Name = t == 0x22 ? "image" : "ntext"; break;
                 case 0xF1: if (r.U8() != 0) { r.BVarChar(); r.BVarChar(); r.UStr(r.U16()); } ti.Name = "xml"; break;
+                case 0xF3:
+                    {
+                        // TVP_TYPE_INFO: the type's three-part name, the columns, optional ordering tokens
+                        var db = r.BVarChar(); var schema = r.BVarChar(); var name = r.BVarChar();
+                        ti.Name = string.Join(".", new[] { db, schema, name }.Where(x => x.Length > 0));
+                        ti.Columns = new List<TypeInfo>();
+                        int n = r.U16();
+                        if (n != 0xFFFF)
+                            for (int i = 0; i < n; i++)
+                            {
+                                r.U32(); ushort flags = r.U16();
+                                var c = ReadTypeInfo(r); c.Default = (flags & 0x0200) != 0; r.BVarChar();
+                                ti.Columns.Add(c);
+                            }
+                        for (byte k = r.U8(); k != 0; k = r.U8())
+                        {
+                            int cnt = r.U16();
+                            r.P += cnt * (k == 0x10 ? 3 : 2);
+                        }
+                        break;
+                    }
                 default: throw new NotSupportedException($"parameter type 0x{t:X2} is not supported by the stand-in");
             }
             return ti;
@@ -286,6 +311,14 @@ namespace SqlServerStandIn
                         return t == 0x22 ? b : t == 0x63 ? Encoding.Unicode.GetString(b) : (object)Encoding.Latin1.GetString(b);
                     }
                 case 0xF1: { var b = ReadPlp(r); return b == null ? null : Encoding.Unicode.GetString(b); }
+                case 0xF3:
+                    {
+                        // TVP rows: TVP_ROW_TOKEN and the columns' values (a column sent as default has none), up to TVP_END_TOKEN
+                        var rows = new List<object[]>();
+                        for (byte k = r.U8(); k == 0x01; k = r.U8())
+                            rows.Add(ti.Columns.Select(c => c.Default ? null : ReadValue(r, c)).ToArray());
+                        return new TableValue { Type = ti, Rows = rows };
+                    }
                 default: throw new NotSupportedException($"parameter type 0x{t:X2} is not supported by the stand-in");
             }
         }
