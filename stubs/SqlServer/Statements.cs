@@ -111,15 +111,20 @@ namespace SqlServerStandIn
             }
             if (le < t.Count && t[le].Is("INTO") && le + 1 < t.Count && t[le + 1].K != TK.Var)
             {
-                // the new table's columns take the declared types of the selected ones (CREATE TABLE AS keeps only their affinity)
+                // the new table's columns take the declared types of the selected ones (CREATE TABLE AS keeps only their affinity),
+                // and a selected column keeps its NOT NULL, as on SQL Server
                 var name = t[le + 1]; bool temp = name.V.StartsWith("#");
                 var sel = Prep(t.Take(le).Concat(t.Skip(le + 2)).ToList(), f); var cols = new List<string>();
                 using (var c = Command(sel, f)) using (var r = c.ExecuteReader(System.Data.CommandBehavior.SchemaOnly))
+                {
+                    var st = r.GetSchemaTable();
                     foreach (var (d, k) in FullDecls(r).Select((d, k) => (d, k)))
                     {
                         var ci = Values.FromDecl("", d);
-                        cols.Add($"[{r.GetName(k).Replace("]", "]]")}] {d}" + (ci?.T == WT.DateTime ? " COLLATE TSQLDATE" : ci?.T == WT.NVarChar && TSql.TextTypes.Contains(TSql.TypeBase(d)) ? " COLLATE NOCASE" : ""));
+                        bool notNull = st.Rows[k]["BaseColumnName"] is string && st.Rows[k]["AllowDBNull"] is bool an && !an;
+                        cols.Add($"[{r.GetName(k).Replace("]", "]]")}] {d}" + (ci?.T == WT.DateTime ? " COLLATE TSQLDATE" : ci?.T == WT.NVarChar && TSql.TextTypes.Contains(TSql.TypeBase(d)) ? " COLLATE NOCASE" : "") + (notNull ? " NOT NULL" : ""));
                     }
+                }
                 Exec($"CREATE {(temp ? "TEMP " : "")}TABLE [{name.V}] ({string.Join(", ", cols)})");
                 var ins = new List<Tok> { Tok.W("INSERT"), Tok.W("INTO"), new Tok(TK.Ident, name.V) }; ins.AddRange(sel);
                 using (var c = Command(ins, f)) c.ExecuteNonQuery();
