@@ -111,11 +111,24 @@ namespace SqlServerStandIn
             }
             if (le < t.Count && t[le].Is("INTO") && le + 1 < t.Count && t[le + 1].K != TK.Var)
             {
+                // the new table's columns take the declared types of the selected ones (CREATE TABLE AS keeps only their affinity),
+                // and a selected column keeps its NOT NULL, as on SQL Server
                 var name = t[le + 1]; bool temp = name.V.StartsWith("#");
-                var q = new List<Tok> { Tok.W("CREATE") }; if (temp) q.Add(Tok.W("TEMP"));
-                q.AddRange(new[] { Tok.W("TABLE"), new Tok(TK.Ident, name.V), Tok.W("AS") });
-                q.AddRange(t.Take(le)); q.AddRange(t.Skip(le + 2));
-                var r = Query(q, f); Affected(CountRows(name.V), f); return;
+                var sel = Prep(t.Take(le).Concat(t.Skip(le + 2)).ToList(), f); var cols = new List<string>();
+                using (var c = Command(sel, f)) using (var r = c.ExecuteReader(System.Data.CommandBehavior.SchemaOnly))
+                {
+                    var st = r.GetSchemaTable();
+                    foreach (var (d, k) in FullDecls(r).Select((d, k) => (d, k)))
+                    {
+                        var ci = Values.FromDecl("", d);
+                        bool notNull = st.Rows[k]["BaseColumnName"] is string && st.Rows[k]["AllowDBNull"] is bool an && !an;
+                        cols.Add($"[{r.GetName(k).Replace("]", "]]")}] {d}" + (ci?.T == WT.DateTime ? " COLLATE TSQLDATE" : ci?.T == WT.NVarChar && TSql.TextTypes.Contains(TSql.TypeBase(d)) ? " COLLATE NOCASE" : "") + (notNull ? " NOT NULL" : ""));
+                    }
+                }
+                Exec($"CREATE {(temp ? "TEMP " : "")}TABLE [{name.V}] ({string.Join(", ", cols)})");
+                var ins = new List<Tok> { Tok.W("INSERT"), Tok.W("INTO"), new Tok(TK.Ident, name.V) }; ins.AddRange(sel);
+                using (var c = Command(ins, f)) c.ExecuteNonQuery();
+                Affected(CountRows(name.V), f); return;
             }
             var res = Query(t, f);
             Send(res.names, res.decls, res.rows, f);
@@ -487,6 +500,7 @@ namespace SqlServerStandIn
                     Exec(TSql.Join(TSql.Rewrite(sql)));
                     f.TableVars.Add(name); continue;
                 }
+                if (TableTypeBody(TSql.Join(it.Skip(i).TakeWhile(x => !x.Is("=")))) is List<Tok> tt) { CreateTableVar(name, tt); f.TableVars.Add(name); continue; }
                 int eq = it.FindIndex(x => x.Is("="));
                 var type = TSql.Join(it.GetRange(i, (eq < 0 ? it.Count : eq) - i));
                 f.Types[name] = type;
@@ -536,7 +550,7 @@ namespace SqlServerStandIn
             }
             string name;
             if (t[i].K == TK.Var) { name = Values.Text(f.Vars[t[i].V]); i++; }
-            else { name = t[i].V; i++; while (i + 1 < t.Count && t[i].Is(".")) { name = t[i + 1].V; i += 2; } }
+            else { name = t[i].V; i++; while (i + 1 < t.Count && t[i].Is(".")) { if (t[i + 1].Is(".")) { i++; continue; } name = t[i + 1].V; i += 2; } }
             var args = new List<Arg>();
             foreach (var it in TSql.SplitCommas(t, i, t.Count))
             {
@@ -547,6 +561,7 @@ namespace SqlServerStandIn
                 if (it[e - 1].Is("OUTPUT") || it[e - 1].Is("OUT")) { a.Output = true; e--; }
                 var v = it.GetRange(s, e - s);
                 if (v.Count == 1 && v[0].Is("DEFAULT")) a.Default = true;
+                else if (v.Count == 1 && v[0].K == TK.Var && f.TableVars.Contains(v[0].V)) a.Value = TableVarValue(v[0].V);
                 else if (v.Count == 1 && v[0].K == TK.Var) { if (!f.Vars.TryGetValue(v[0].V, out a.Value)) throw new SqlError(137, $"Must declare the scalar variable \"{v[0].V}\".", 15); if (a.Output) a.OutVar = v[0].V; }
                 else a.Value = Scalar(v, f);
                 args.Add(a);
@@ -583,6 +598,7 @@ namespace SqlServerStandIn
                         return (Srv.GetAppLock(this, A("@Resource", 0), tran, to == null ? -1 : int.Parse(to)), outs, byPos);
                     }
                 case "sp_releaseapplock": return (Srv.ReleaseAppLock(this, A("@Resource", 0)), outs, byPos);
+                case "sp_tablecollations_100": TableCollations(A("@object", 0)); return (0, outs, byPos);
                 case "sp_rename":
                     {
                         var old = A("@objname", 0); var nn = A("@newname", 1); var type = A("@objtype", 2);
@@ -600,6 +616,7 @@ namespace SqlServerStandIn
                 var d = m.Params[i];
                 var a = args.FirstOrDefault(x => d.Name.Equals(x.Name, StringComparison.OrdinalIgnoreCase)) ?? (i < args.Count && args[i].Name == null ? args[i] : null);
                 fr.Types[d.Name] = d.Type;
+                if (BindTable(fr, d.Name, d.Type, a == null || a.Default ? null : a.Value)) continue;
                 if (a == null || a.Default)
                 {
                     if (d.Default == null && !d.Output) throw new SqlError(201, $"Procedure or function '{m.Name}' expects parameter '{d.Name}', which was not supplied.");
@@ -745,7 +762,8 @@ namespace SqlServerStandIn
                         if (Srv.Exists(name)) throw new SqlError(1801, $"Database '{name}' already exists. Choose a different database name.");
                         Srv.Get(name); return;
                     }
-                default: return; // SCHEMA, TYPE, USER, LOGIN, ROLE, STATISTICS, SYNONYM: nothing to keep
+                case "TYPE": CreateType(t, i); return;
+                default: return; // SCHEMA, USER, LOGIN, ROLE, STATISTICS, SYNONYM: nothing to keep
             }
         }
 
@@ -830,6 +848,7 @@ namespace SqlServerStandIn
                         using (var c = Conn.CreateCommand()) { c.CommandText = "DELETE FROM __procs WHERE name = @n"; c.Parameters.AddWithValue("@n", n); c.ExecuteNonQuery(); }
                         break;
                     case "INDEX": Exec($"DROP INDEX IF EXISTS [{tbl}__{n}]"); break;
+                    case "TYPE": DropType(n, ifExists); break;
                     case "DATABASE":
                         if (!Srv.Exists(n)) { if (ifExists) break; throw new SqlError(3701, $"Cannot drop the database '{n}', because it does not exist or you do not have permission."); }
                         if (n.Equals(Db.Name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3702, $"Cannot drop database \"{n}\" because it is currently in use.");
