@@ -162,7 +162,9 @@ namespace PrineVo
 
                 if (!DisableEntity)
                 {
-                    var state = IsNewForm ? FormEntityState.NewLoaded : FormEntityState.EditLoaded;
+                    // A Loading state: the entity loads the record and then raises the Loaded state
+                    // that runs NewMode/EditMode/ReadOnlyMode (a Loaded state loaded nothing).
+                    var state = IsNewForm ? FormEntityState.NewLoading : Entity.IsViewMode ? FormEntityState.ReadOnlyLoading : FormEntityState.EditLoading;
                     // The mode is taken from IsNewForm only while it is still None. A caller that
                     // set Mode before Load keeps its mode, but the loading dispatch below still
                     // runs either way.
