@@ -15,6 +15,7 @@ namespace ToolDatabase
             // Must run before any window exists, so it comes before creating the forms below.
             Application.SetCompatibleTextRenderingDefault(false);
             TalriRo.MainUI.SetDpiAware();
+            MonoSystemColors.Apply();
 
             // The script tab is added by invoking on the container's thread.
             TitleBarTabsApplicationContext context = new TitleBarTabsApplicationContext();
