@@ -150,6 +150,9 @@ namespace TalriRo
 
             tabMain.Controls.Add(pageHome);
             tabMain.Dock = DockStyle.Fill;
+            // The tab window's module bar selects the pages, so their headers take no room.
+            tabMain.SizeMode = TabSizeMode.Fixed;
+            tabMain.ItemSize = new Size(0, 1);
             tabMain.Name = "tabMain";
             tabMain.SelectedIndex = 0;
 

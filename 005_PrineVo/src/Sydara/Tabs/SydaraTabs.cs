@@ -67,12 +67,13 @@ namespace Sydara.Tabs
                 Name = "pnlTabContent"
             };
             // These BringToFront calls set the z-order, which decides how the Fill-docked content
-            // host and the Top-docked panel and line share the client area. Reordering them
-            // changes the layout.
+            // host and the Top-docked panel and line share the client area. Docking runs from the
+            // back of the z-order, so the content host comes to the front last and fills what the
+            // panel and line leave (at the back it filled the whole area, under the module bar).
             this.Controls.Add(_contentHost);
-            _contentHost.BringToFront();
             pnlTop.BringToFront();
             lblLine.BringToFront();
+            _contentHost.BringToFront();
 
             Icon = PrineVo.Properties.Resources.logo;
             Text = DefaultBrandText;
