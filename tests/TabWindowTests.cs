@@ -14,7 +14,8 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // The main tab window: a tab's form sits below the module bar.
+    // The main tab window: a tab's form sits below the module bar, and every tab stays on the
+    // strip however many are open.
     [Collection("StandIn")]
     public class TabWindowTests
     {
@@ -25,6 +26,22 @@ namespace AppManager.Tests
             {
                 window.PerformLayout();
                 Assert.True(window.ContentHost.Top >= window.Controls["pnlTop"].Bottom, "content under the module bar");
+            }
+        }
+
+        [Fact]
+        public void EveryTabStaysOnTheStrip()
+        {
+            using (var window = new SydaraTabs())
+            {
+                for (int i = 0; i < 40; i++)
+                    window.Tabs.Add(new TitleBarTab(window) { Content = new Form { Text = "Màn hình " + i } });
+                using (var bitmap = new Bitmap(1600, 32))
+                using (var g = Graphics.FromImage(bitmap))
+                    window.TabRenderer.Render(g, window.Tabs, new Rectangle(0, 0, 1600, 32));
+                var last = window.TabRenderer.GetTabArea(39);
+                Assert.True(last.Right <= 1600, "last tab ends at " + last.Right);
+                Assert.Equal(39, window.TabRenderer.GetTabIndexAt(new Point(last.Left + last.Width / 2, 16)));
             }
         }
     }

@@ -10,8 +10,8 @@ namespace Sydara.Tabs
     /// the strip into tab actions: a click selects a tab (and raises the window's TabClicked), the
     /// close glyph or a middle click closes the tab's form, the "+" button (ShowAddButton) adds a
     /// tab, and a press on empty strip space is passed to the window as a caption drag. Tab widths
-    /// shrink evenly between MinimumTabWidth and MaximumTabWidth to fit the strip. Subclasses give
-    /// the colours and the shape of a tab.
+    /// shrink evenly (at most MaximumTabWidth) so that every tab fits the strip; a tab too narrow
+    /// for its caption shows it as a tooltip. Subclasses give the colours and the shape of a tab.
     /// </summary>
     public abstract class BaseTabRenderer
     {
@@ -46,8 +46,6 @@ namespace Sydara.Tabs
 
         public bool ShowAddButton { get; set; } = true;
 
-        public int MinimumTabWidth { get; set; } = 80;
-
         public int MaximumTabWidth { get; set; } = 220;
 
         public int TabSpacing { get; set; } = 2;
@@ -66,6 +64,8 @@ namespace Sydara.Tabs
 
         protected virtual Rectangle CloseButtonArea(Rectangle tabArea)
         {
+            // A tab shrunk too narrow has none (a click on it selects it; a middle click closes it).
+            if (tabArea.Width < 2 * (CloseSize + 8)) return Rectangle.Empty;
             return new Rectangle(tabArea.Right - CloseSize - 8, tabArea.Top + (tabArea.Height - CloseSize) / 2, CloseSize, CloseSize);
         }
 
@@ -84,8 +84,12 @@ namespace Sydara.Tabs
             int left = area.Left + ParentWindow.GetTabsLeftInset(area.Location) + 4;
             int addWidth = ShowAddButton ? height + 4 : 0;
             int available = Math.Max(0, area.Right - left - addWidth - 4);
-            int width = tabs.Count == 0 ? MaximumTabWidth
-                : Math.Max(MinimumTabWidth, Math.Min(MaximumTabWidth, (available - (tabs.Count - 1) * TabSpacing) / tabs.Count));
+            // The home tab keeps its logo and brand width; the others share the rest evenly.
+            int homeWidth = 0, others = tabs.Count;
+            foreach (var tab in tabs)
+                if (ParentWindow.IsHomeTab(tab)) { homeWidth = HomeTabWidth(g, height) + TabSpacing; others--; }
+            int width = others == 0 ? MaximumTabWidth
+                : Math.Max(1, Math.Min(MaximumTabWidth, (available - homeWidth - (others - 1) * TabSpacing) / others));
 
             int x = left;
             for (int i = 0; i < tabs.Count; i++)

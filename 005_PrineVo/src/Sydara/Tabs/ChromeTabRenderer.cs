@@ -80,7 +80,7 @@ namespace Sydara.Tabs
                 return;
             }
 
-            if (HasCloseButton(tab))
+            if (HasCloseButton(tab) && !CloseButtonArea(area).IsEmpty)
             {
                 var close = CloseButtonArea(area);
                 if (hoverClose)
