@@ -14,8 +14,8 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // The main tab window: a tab's form sits below the module bar, and every tab stays on the
-    // strip however many are open.
+    // The main tab window: a tab's form sits below the module bar, every tab stays on the strip
+    // however many are open, and the promotion screens that the menu opens go into tabs.
     [Collection("StandIn")]
     public class TabWindowTests
     {
@@ -42,6 +42,24 @@ namespace AppManager.Tests
                 var last = window.TabRenderer.GetTabArea(39);
                 Assert.True(last.Right <= 1600, "last tab ends at " + last.Right);
                 Assert.Equal(39, window.TabRenderer.GetTabIndexAt(new Point(last.Left + last.Width / 2, 16)));
+            }
+        }
+
+        [Fact]
+        public void GiftPromotionAndPointRedemptionOpenInTabs()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+
+            using (var window = new SydaraTabs())
+            {
+                // As a menu entry opens its form once the access check has passed.
+                foreach (var type in new[] { typeof(S07F_KhuyenMaiHangTangHang), typeof(S07F_DoiDiem) })
+                    MainUI.OpenMenu(null, () => BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()));
+                Assert.Contains(window.Tabs, t => t.Content is S07F_KhuyenMaiHangTangHang);
+                Assert.Contains(window.Tabs, t => t.Content is S07F_DoiDiem);
             }
         }
     }

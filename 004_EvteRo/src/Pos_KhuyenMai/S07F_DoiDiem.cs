@@ -11,7 +11,7 @@ using System.Windows.Forms;
 namespace EvteRo.Pos_KhuyenMai
 {
     [MenuForm("lblS608_DoiDiem")]
-    public class S07F_DoiDiem : SydaraForm
+    public class S07F_DoiDiem : SydaraForm, IFormAddTap
 	{
 		private double SoDiemMacDinh;
 		private double DiemTichLuy;

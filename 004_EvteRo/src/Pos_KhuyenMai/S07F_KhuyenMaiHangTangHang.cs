@@ -20,7 +20,7 @@ using System.Windows.Forms;
 namespace EvteRo.Pos_KhuyenMai;
 
 [MenuForm("lblS603_KMTangHang")]
-public class S07F_KhuyenMaiHangTangHang : SydaraFormEdit
+public class S07F_KhuyenMaiHangTangHang : SydaraFormEdit, IFormAddTap
 {
 	private IContainer components = null;
 
