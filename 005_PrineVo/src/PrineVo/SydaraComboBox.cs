@@ -2631,6 +2631,9 @@ namespace PrineVo
         {
             try
             {
+                // A LookupKey set after the combo's own Load is resolved first, as SelectedValue's
+                // setter does (a form's Load that set it and loaded the list fetched nothing).
+                if (pendingInitLookup && !DesignMode && !InvokeRequired) SetupIfAny();
                 DataTable dataTable = DoLoadData(force);
                 if (dataTable != null)
                 {
