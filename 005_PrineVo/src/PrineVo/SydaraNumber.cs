@@ -172,7 +172,9 @@ namespace PrineVo
             {
                 try
                 {
-                    return this.txtText.Text;
+                    // Mono's Control constructor reads Text (CreateParams) before the inner box
+                    // exists.
+                    return this.txtText != null ? this.txtText.Text : base.Text;
                 }
                 catch (Exception exc)
                 {

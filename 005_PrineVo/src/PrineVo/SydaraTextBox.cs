@@ -238,7 +238,8 @@ namespace PrineVo
         {
             get
             {
-                return txtText.Text;
+                // Mono's Control constructor reads Text (CreateParams) before the inner box exists.
+                return txtText != null ? txtText.Text : base.Text;
             }
             set
             {

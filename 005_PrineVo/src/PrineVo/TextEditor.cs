@@ -177,7 +177,8 @@ namespace PrineVo
         public override string Text
         {
             set => this.txtText.Text = value;
-            get => this.txtText.Text;
+            // Mono's Control constructor reads Text (CreateParams) before the inner box exists.
+            get => this.txtText != null ? this.txtText.Text : base.Text;
         }
 
         /// <summary>
