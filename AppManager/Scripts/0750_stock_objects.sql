@@ -343,6 +343,10 @@ CREATE PROCEDURE [dbo].[S01S_KiemTra_XuatKho]
 AS
 BEGIN
     SET NOCOUNT ON;
+    IF OBJECT_ID(N'tempdb..#YC') IS NOT NULL DROP TABLE #YC;
+    IF OBJECT_ID(N'tempdb..#Xuat') IS NOT NULL DROP TABLE #Xuat;
+    IF OBJECT_ID(N'tempdb..#Ton') IS NOT NULL DROP TABLE #Ton;
+    IF OBJECT_ID(N'tempdb..#Lot') IS NOT NULL DROP TABLE #Lot;
     DECLARE @Nay datetime = GETDATE();
     DECLARE @DauNam datetime = DATEADD(day, 1 - DATEPART(dayofyear, @Nay), CAST(CONVERT(nvarchar(10), @Nay, 112) AS datetime));
 
@@ -434,6 +438,9 @@ CREATE PROCEDURE [dbo].[S01S_Break_LotFiFo]
 AS
 BEGIN
     SET NOCOUNT ON;
+    IF OBJECT_ID(N'tempdb..#YC') IS NOT NULL DROP TABLE #YC;
+    IF OBJECT_ID(N'tempdb..#Lo') IS NOT NULL DROP TABLE #Lo;
+    IF OBJECT_ID(N'tempdb..#Chia') IS NOT NULL DROP TABLE #Chia;
     DECLARE @Den datetime = DATEADD(day, 1, CAST(ISNULL(NULLIF(@DenNgay, N''), CONVERT(nvarchar(10), GETDATE(), 112)) AS datetime));
 
     SELECT Dong = ROW_NUMBER() OVER (ORDER BY (SELECT 1)), MaHang = ISNULL(bt.MaHang, t.MaHang), t.MaDVT,
