@@ -17,7 +17,7 @@
 -- (KhoaSo), and the hand-typed total flag of the supplier return lines, that the tables lacked.
 IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S03T_YCMuaHang_INFO') AND name = N'MaNVYeuCau')
     ALTER TABLE dbo.S03T_YCMuaHang_INFO ADD MaNVYeuCau nvarchar(50) NULL, MaBPYeuCau nvarchar(50) NULL,
-        MaNVMua nvarchar(50) NULL, LoaiYeuCau nvarchar(50) NULL, KhoaSo bit NULL, ApprovalStatus int NULL;
+        MaNVMua nvarchar(50) NULL, LoaiYeuCau nvarchar(50) NULL, KhoaSo bit NULL;
 GO
 IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S03T_DonDatHangMua_INFO') AND name = N'KhoaSo')
     ALTER TABLE dbo.S03T_DonDatHangMua_INFO ADD KhoaSo bit NULL;
