@@ -229,8 +229,10 @@ namespace SqlServerStandIn
                 f.Types[d.Name] = d.Type;
                 f.Vars[d.Name] = a == null || a.Default ? (d.Default != null ? Scalar(d.Default, f) : null) : Values.Coerce(d.Type, a.Value);
             }
+            var savedSet = (nocount, browse, fmtOnly); // SET options of the call end with it, as SQL Server's do
             try { foreach (var s in Parser.Batch(sql ?? "")) ExecStmt(s, f); }
             catch (ReturnSignal) { }
+            finally { (nocount, browse, fmtOnly) = savedSet; }
             foreach (var d in defs.Where(x => x.Output)) outs[d.Name] = f.Vars[d.Name];
         }
 
@@ -258,7 +260,9 @@ namespace SqlServerStandIn
 
         void BeginTran()
         {
-            if (tranCount == 0) { Exec("BEGIN"); tranId++; W.EnvChangeBytes(8, Descriptor, new byte[0]); }
+            // IMMEDIATE: the write lock from the start, so that a later write of the transaction does not fail because another
+            // session wrote after its first read (SQLite's snapshot; SQL Server reads committed data and only locks rows)
+            if (tranCount == 0) { Exec("BEGIN IMMEDIATE"); tranId++; W.EnvChangeBytes(8, Descriptor, new byte[0]); }
             tranCount++;
         }
 

@@ -609,10 +609,10 @@ namespace SqlServerStandIn
             }
             var unknown = args.FirstOrDefault(a => a.Name != null && !m.Params.Any(d => d.Name.Equals(a.Name, StringComparison.OrdinalIgnoreCase)));
             if (unknown != null) throw new SqlError(8145, $"{unknown.Name} is not a parameter for procedure {m.Name}.");
-            int ret = 0; bool savedNocount = nocount; // SET options of a procedure end with it
+            int ret = 0; var savedSet = (nocount, browse, fmtOnly); // SET options of a procedure end with it
             try { foreach (var s in m.Body) ExecStmt(s, fr); }
             catch (ReturnSignal rs) { ret = rs.Value == null ? 0 : Convert.ToInt32(Values.Num(rs.Value, true)); }
-            finally { nocount = savedNocount; }
+            finally { (nocount, browse, fmtOnly) = savedSet; }
             for (int i = 0; i < m.Params.Count; i++)
                 if (m.Params[i].Output) { outs[m.Params[i].Name] = fr.Vars[m.Params[i].Name]; byPos[i] = fr.Vars[m.Params[i].Name]; }
             return (ret, outs, byPos);
