@@ -620,8 +620,9 @@ namespace SqlServerStandIn
 
         int tvfCount; readonly List<string> tvfTables = new List<string>();
 
-        /// <summary>FROM/JOIN f(args) of a function RETURNS @t TABLE: the function runs first (its arguments are values, not
-        /// columns of the outer row) and its rows are read from a temporary table.</summary>
+        /// <summary>FROM/JOIN f(args) of a function RETURNS @t TABLE: the function runs first (its arguments are values) and
+        /// its rows are read from a temporary table. CROSS/OUTER APPLY f(args) a: the function runs once for each set of
+        /// arguments that the outer rows give, its rows are kept with those arguments and the APPLY becomes a [LEFT] JOIN on them.</summary>
         List<Tok> TableFunctions(List<Tok> t, Frame f)
         {
             for (int i = 1; i + 1 < t.Count; i++)
@@ -631,31 +632,90 @@ namespace SqlServerStandIn
                 if (n + 1 >= t.Count || !t[n + 1].Is("(") || !Db.Modules.TryGetValue(t[n].V, out var m) || m.Type != "TF") continue;
                 Parser.Module(m);
                 int e = TSql.Close(t, n + 1);
-                List<object> args;
-                try { args = TSql.SplitCommas(t, n + 2, e - 1).Where(a => a.Count > 0).Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Scalar(a, f)).ToList(); }
-                catch (Microsoft.Data.Sqlite.SqliteException ex) when (t[i - 1].Is("APPLY") && ex.Message.Contains("no such column"))
-                { throw new SqlError(50000, $"APPLY of the table function {m.Name} over columns of the outer row is not supported by the SQL Server stand-in."); }
+                bool apply = t[i - 1].Is("APPLY") && i >= 2;
+                var argx = TSql.SplitCommas(t, n + 2, e - 1).Where(a => a.Count > 0).Select(a => apply && a.Count == 1 && a[0].Is("DEFAULT") ? new List<Tok> { Tok.W("NULL") } : a).ToList();
+                int ae = e; if (apply && ae < t.Count && t[ae].Is("AS")) ae++;
+                var alias = apply && ae < t.Count && t[ae].IsName && !TSql.Keywords.Contains(t[ae].V) ? t[ae++] : new Tok(TK.Ident, m.Name);
+                var calls = apply ? ApplyArgs(t, i - 2, ae, alias.V, argx, f) : new List<object[]> { argx.Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Scalar(a, f)).ToArray() };
                 if (f.Depth > 30) throw new SqlError(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).");
-                var fr = new Frame { InProc = true, Depth = f.Depth + 1 };
-                for (int k = 0; k < m.Params.Count; k++)
-                {
-                    var d = m.Params[k]; fr.Types[d.Name] = d.Type;
-                    fr.Vars[d.Name] = k < args.Count && args[k] != null ? Values.Coerce(d.Type, args[k]) : d.Default == null ? null : Values.Coerce(d.Type, Scalar(d.Default, fr));
-                }
-                var decl = new List<Tok> { Tok.W("DECLARE"), new Tok(TK.Var, m.ReturnType), Tok.W("TABLE") }; decl.AddRange(m.ReturnTable);
-                Declare(decl, fr);
-                var saved = W; W = new TokenWriter();
-                try { foreach (var st in m.Body) ExecStmt(st, fr); }
-                catch (ReturnSignal) { }
-                finally { W = saved; }
                 var name = "__tvf" + (++tvfCount);
                 var ct = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), new Tok(TK.Ident, name) }; ct.AddRange(m.ReturnTable);
                 Exec(TSql.Join(TSql.Rewrite(TSql.CreateTable(ct, 4).sql)));
-                Exec($"INSERT INTO temp.[{name}] SELECT * FROM temp.[{m.ReturnType}]; DROP TABLE temp.[{m.ReturnType}]");
                 tvfTables.Add(name);
-                t.RemoveRange(i, e - i); t.Insert(i, new Tok(TK.Ident, name));
+                for (int k = 0; apply && k < argx.Count; k++) Exec($"ALTER TABLE temp.[{name}] ADD COLUMN __a{k}");
+                foreach (var args in calls)
+                {
+                    var fr = new Frame { InProc = true, Depth = f.Depth + 1 };
+                    for (int k = 0; k < m.Params.Count; k++)
+                    {
+                        var d = m.Params[k]; fr.Types[d.Name] = d.Type;
+                        fr.Vars[d.Name] = k < args.Length && args[k] != null ? Values.Coerce(d.Type, args[k]) : d.Default == null ? null : Values.Coerce(d.Type, Scalar(d.Default, fr));
+                    }
+                    var decl = new List<Tok> { Tok.W("DECLARE"), new Tok(TK.Var, m.ReturnType), Tok.W("TABLE") }; decl.AddRange(m.ReturnTable);
+                    Declare(decl, fr);
+                    var saved = W; W = new TokenWriter();
+                    try { foreach (var st in m.Body) ExecStmt(st, fr); }
+                    catch (ReturnSignal) { }
+                    finally { W = saved; }
+                    using (var ins = Conn.CreateCommand())
+                    {
+                        ins.CommandText = $"INSERT INTO temp.[{name}] SELECT *{string.Concat(Enumerable.Range(0, apply ? argx.Count : 0).Select(k => ", @__a" + k))} FROM temp.[{m.ReturnType}]";
+                        for (int k = 0; apply && k < argx.Count; k++) ins.Parameters.AddWithValue("@__a" + k, args[k] ?? DBNull.Value);
+                        ins.ExecuteNonQuery();
+                    }
+                    Exec($"DROP TABLE temp.[{m.ReturnType}]");
+                }
+                if (!apply) { t.RemoveRange(i, e - i); t.Insert(i, new Tok(TK.Ident, name)); continue; }
+                var j = new List<Tok>(); if (t[i - 2].Is("OUTER")) j.Add(Tok.W("LEFT"));
+                j.AddRange(new[] { Tok.W("JOIN"), new Tok(TK.Ident, name), Tok.W("AS"), alias, Tok.W("ON") });
+                if (argx.Count == 0) j.Add(new Tok(TK.Num, "1"));
+                for (int k = 0; k < argx.Count; k++)
+                {
+                    if (k > 0) j.Add(Tok.W("AND"));
+                    j.AddRange(new[] { alias, Tok.O("."), Tok.W("__a" + k), Tok.W("IS"), Tok.O("(") }); j.AddRange(argx[k]); j.Add(Tok.O(")"));
+                }
+                t.RemoveRange(i - 2, ae - i + 2); t.InsertRange(i - 2, j); i += j.Count - 3;
             }
             return t;
+        }
+
+        /// <summary>The distinct arguments of CROSS/OUTER APPLY f(args) (at p) over the rows of the FROM before it, narrowed by
+        /// the conditions of the WHERE that do not read the function's rows (when SQLite takes them so).</summary>
+        List<object[]> ApplyArgs(List<Tok> t, int p, int e, string alias, List<List<Tok>> argx, Frame f)
+        {
+            if (argx.Count == 0) return new List<object[]> { new object[0] };
+            int from = p - 1;
+            for (int d = 0; from >= 0; from--) { if (t[from].Is(")")) d++; else if (t[from].Is("(")) { if (--d < 0) break; } else if (d == 0 && t[from].Is("FROM")) break; }
+            if (from < 0 || !t[from].Is("FROM")) throw new SqlError(102, "Incorrect syntax near 'APPLY'.", 15);
+            var q = new List<Tok> { Tok.W("SELECT"), Tok.W("DISTINCT") };
+            for (int k = 0; k < argx.Count; k++) { if (k > 0) q.Add(Tok.O(",")); q.Add(Tok.O("(")); q.AddRange(argx[k]); q.Add(Tok.O(")")); }
+            q.Add(Tok.W("FROM")); q.AddRange(t.GetRange(from + 1, p - from - 1));
+            bool Stop(Tok x) => x.Is("GROUP") || x.Is("ORDER") || x.Is("UNION") || x.Is("EXCEPT") || x.Is("INTERSECT") || x.Is("OPTION") || x.Is(";") || x.Is("LIMIT");
+            int w = e;
+            for (int d = 0; w < t.Count; w++) { if (t[w].Is("(")) d++; else if (t[w].Is(")")) { if (--d < 0) break; } else if (d == 0 && (t[w].Is("WHERE") || Stop(t[w]))) break; }
+            var where = new List<Tok>();
+            if (w < t.Count && t[w].Is("WHERE"))
+            {
+                int we = w + 1;
+                for (int d = 0; we < t.Count; we++) { if (t[we].Is("(")) d++; else if (t[we].Is(")")) { if (--d < 0) break; } else if (d == 0 && Stop(t[we])) break; }
+                var all = t.GetRange(w + 1, we - w - 1);
+                var conj = new List<List<Tok>> { new List<Tok>() };
+                if (DepthIndex(all, x => x.Is("OR")) >= 0) conj[0] = all;
+                else for (int k = 0, d = 0, between = 0; k < all.Count; k++)
+                    {
+                        if (all[k].Is("(")) d++; else if (all[k].Is(")")) d--;
+                        else if (d == 0 && all[k].Is("BETWEEN")) between++;
+                        else if (d == 0 && all[k].Is("AND") && between > 0) between--;
+                        else if (d == 0 && all[k].Is("AND")) { conj.Add(new List<Tok>()); continue; }
+                        conj[conj.Count - 1].Add(all[k]);
+                    }
+                foreach (var c in conj.Where(c => c.Count > 0 && !c.Where((x, k) => x.V.Equals(alias, StringComparison.OrdinalIgnoreCase) && k + 1 < c.Count && c[k + 1].Is(".")).Any()))
+                { where.Add(Tok.W(where.Count == 0 ? "WHERE" : "AND")); where.Add(Tok.O("(")); where.AddRange(c); where.Add(Tok.O(")")); }
+            }
+            if (where.Count > 0)
+                try { return Query(q.Concat(where).ToList(), f).rows; }
+                catch (Microsoft.Data.Sqlite.SqliteException) { }
+            return Query(q, f).rows;
         }
 
         void DropTableFunctions()
