@@ -51,7 +51,7 @@ namespace SqlServerStandIn
                 case "BACKUP": Backup(t); break;
                 case "RESTORE": Restore(t); break;
                 case "GRANT": case "DENY": case "REVOKE": case "WAITFOR": case "DBCC": case "CHECKPOINT": case "GO": break;
-                case "MERGE": throw new SqlError(50000, "MERGE is not supported by the SQL Server stand-in.");
+                case "MERGE": Merge(t, f); break;
                 default: throw new SqlError(102, $"Incorrect syntax near '{t[0].V}'.", 15);
             }
         }
@@ -260,10 +260,11 @@ namespace SqlServerStandIn
             f.Vars[name] = Values.Coerce(type, v);
         }
 
-        /// <summary>INSERT/UPDATE/DELETE and WITH: T-SQL forms (OUTPUT, UPDATE ... FROM, DELETE a FROM ...) into SQLite ones.</summary>
-        void Dml(List<Tok> t0, Frame f)
+        /// <summary>INSERT/UPDATE/DELETE and WITH: T-SQL forms (OUTPUT, UPDATE ... FROM, DELETE a FROM ...) into SQLite ones.
+        /// alone: false for the statements that a MERGE runs (no DONE of their own); gives the rows affected.</summary>
+        int Dml(List<Tok> t0, Frame f, bool alone = true)
         {
-            if (fmtOnly) { Affected(0, f); return; }
+            if (fmtOnly) { Affected(0, f); return 0; }
             var all = Prep(t0, f);
             // WITH cte AS (...) UPDATE/DELETE/INSERT ...: the statement after the common table expressions is rewritten, the WITH part stays in front
             int k = 0;
@@ -311,8 +312,10 @@ namespace SqlServerStandIn
                     identity = c.ExecuteScalar();
                 }
             }
+            if (!alone) return r.affected;
             if (r.names.Count > 0) Send(r.names, r.decls, r.rows, f);
             else Affected(r.affected, f, verb);
+            return r.affected;
         }
 
         /// <summary>Values written to date and datetime columns are converted to the column's type, as SQL Server does
@@ -470,6 +473,109 @@ namespace SqlServerStandIn
                 r.Add(x);
             }
             return r;
+        }
+
+        /// <summary>MERGE: the source's rows (a derived table is read first into a temporary table) are paired with the
+        /// target's before any action; each pair takes the first WHEN MATCHED clause whose condition holds, each unpaired
+        /// target row the first WHEN NOT MATCHED BY SOURCE clause. Their UPDATE/DELETE run, then the INSERT of the unpaired
+        /// source rows, in one transaction, as SQL Server's MERGE.</summary>
+        void Merge(List<Tok> t, Frame f)
+        {
+            if (fmtOnly) { Affected(0, f); return; }
+            int i = 1; if (t[i].Is("INTO")) i++;
+            var target = LastName(t, ref i);
+            if (t[i].Is("WITH") && t[i + 1].Is("(")) i = TSql.Close(t, i + 1);
+            if (t[i].Is("AS")) i++;
+            var ta = t[i].Is("USING") ? target : t[i++].V;
+            if (!t[i].Is("USING")) throw new SqlError(102, $"Incorrect syntax near '{t[i].V}'.", 15);
+            int s0 = ++i; if (t[i].Is("(")) i = TSql.Close(t, i); else LastName(t, ref i);
+            var src = t.GetRange(s0, i - s0);
+            if (t[i].Is("AS")) i++;
+            var sa = t[i].Is("ON") ? src[src.Count - 1].V : t[i++].V;
+            if (!t[i].Is("ON")) throw new SqlError(102, $"Incorrect syntax near '{t[i].V}'.", 15);
+            // ON ... WHEN ... WHEN ...: split at the WHENs that are not in a CASE
+            var parts = new List<List<Tok>> { new List<Tok>() };
+            for (int j = i + 1, d = 0, cs = 0; j < t.Count; j++)
+            {
+                var x = t[j];
+                if (x.Is("(")) d++; else if (x.Is(")")) d--;
+                else if (d == 0 && x.Is("CASE")) cs++; else if (d == 0 && x.Is("END")) cs--;
+                else if (d == 0 && cs == 0 && x.Is("WHEN")) { parts.Add(new List<Tok>()); continue; }
+                else if (d == 0 && cs == 0 && x.Is("OUTPUT")) throw new SqlError(50000, "MERGE ... OUTPUT is not supported by the SQL Server stand-in.");
+                else if (d == 0 && cs == 0 && x.Is("OPTION")) break;
+                parts[parts.Count - 1].Add(x);
+            }
+            var matched = new List<(List<Tok> cond, List<Tok> act)>(); var bySource = new List<(List<Tok> cond, List<Tok> act)>(); (List<Tok> cond, List<Tok> act) insert = (null, null);
+            foreach (var c in parts.Skip(1))
+            {
+                int th = DepthIndex(c, x => x.Is("THEN")); int a = c[0].Is("NOT") ? 2 : 1;
+                bool source = c[0].Is("NOT") && c[a].Is("BY") && c[a + 1].Is("SOURCE");
+                if (c[a].Is("BY")) a += 2;
+                var cl = (a < th && c[a].Is("AND") ? c.GetRange(a + 1, th - a - 1) : null, c.GetRange(th + 1, c.Count - th - 1));
+                if (!c[0].Is("NOT")) matched.Add(cl); else if (source) bySource.Add(cl); else insert = cl;
+            }
+            Tok I(string n) => new Tok(TK.Ident, n);
+            List<Tok> Acts(List<(List<Tok> cond, List<Tok> act)> l)
+            {
+                var r = new List<Tok>(); if (l.Count == 0) { r.Add(new Tok(TK.Num, "0")); return r; }
+                r.Add(Tok.W("CASE"));
+                for (int k = 0; k < l.Count; k++) { r.Add(Tok.W("WHEN")); if (l[k].cond == null) r.Add(new Tok(TK.Num, "1")); else { r.Add(Tok.O("(")); r.AddRange(l[k].cond); r.Add(Tok.O(")")); } r.AddRange(new[] { Tok.W("THEN"), new Tok(TK.Num, (k + 1).ToString()) }); }
+                r.AddRange(new[] { Tok.W("ELSE"), new Tok(TK.Num, "0"), Tok.W("END") }); return r;
+            }
+            int Run(List<(List<Tok> cond, List<Tok> act)> l, string pairs, List<Tok> join)
+            {
+                int n = 0;
+                for (int k = 0; k < l.Count; k++)
+                {
+                    var act = l[k].act; var q = new List<Tok>();
+                    if (act[0].Is("DELETE")) q.AddRange(new[] { Tok.W("DELETE"), Tok.W("FROM"), I(target), Tok.W("WHERE"), Tok.W("_rowid_"), Tok.W("IN"), Tok.O("("), Tok.W("SELECT"), Tok.W("trow"), Tok.W("FROM"), I(pairs), Tok.W("WHERE"), Tok.W("act"), Tok.O("="), new Tok(TK.Num, (k + 1).ToString()), Tok.O(")") });
+                    else
+                    {
+                        q.AddRange(new[] { Tok.W("UPDATE"), I(ta) }); q.AddRange(act.Skip(1));
+                        q.AddRange(new[] { Tok.W("FROM"), I(target), Tok.W("AS"), I(ta), Tok.W("JOIN"), I(pairs), Tok.W("AS"), I("__m"), Tok.W("ON"), I("__m"), Tok.O("."), Tok.W("trow"), Tok.O("="), I(ta), Tok.O("."), Tok.W("_rowid_"), Tok.W("AND"), I("__m"), Tok.O("."), Tok.W("act"), Tok.O("="), new Tok(TK.Num, (k + 1).ToString()) });
+                        q.AddRange(join);
+                    }
+                    n += Dml(q, f, false);
+                }
+                return n;
+            }
+            bool tran = tranCount == 0; int total = 0;
+            Exec(tran ? "BEGIN IMMEDIATE" : "SAVEPOINT __merge");
+            try
+            {
+                Exec("DROP TABLE IF EXISTS temp.__ms; DROP TABLE IF EXISTS temp.__mm; DROP TABLE IF EXISTS temp.__mt");
+                var q = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), I("__ms"), Tok.W("AS"), Tok.W("SELECT"), Tok.O("*"), Tok.W("FROM") };
+                if (src[0].Is("(")) { q.AddRange(src); q.AddRange(new[] { Tok.W("AS"), I(sa) }); Query(q, f); src = new List<Tok> { I("__ms") }; }
+                q = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), I("__mm"), Tok.W("AS"), Tok.W("SELECT"), I(ta), Tok.O("."), Tok.W("_rowid_"), Tok.W("AS"), Tok.W("trow"), Tok.O(","), I(sa), Tok.O("."), Tok.W("_rowid_"), Tok.W("AS"), Tok.W("srow"), Tok.O(",") };
+                q.AddRange(Acts(matched)); q.AddRange(new[] { Tok.W("AS"), Tok.W("act"), Tok.W("FROM"), I(target), Tok.W("AS"), I(ta), Tok.W("JOIN") }); q.AddRange(src); q.AddRange(new[] { Tok.W("AS"), I(sa), Tok.W("ON") }); q.AddRange(parts[0]);
+                Query(q, f);
+                if (bySource.Count > 0)
+                {
+                    q = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), I("__mt"), Tok.W("AS"), Tok.W("SELECT"), I(ta), Tok.O("."), Tok.W("_rowid_"), Tok.W("AS"), Tok.W("trow"), Tok.O(",") };
+                    q.AddRange(Acts(bySource)); q.AddRange(new[] { Tok.W("AS"), Tok.W("act"), Tok.W("FROM"), I(target), Tok.W("AS"), I(ta), Tok.W("WHERE"), I(ta), Tok.O("."), Tok.W("_rowid_"), Tok.W("NOT"), Tok.W("IN"), Tok.O("("), Tok.W("SELECT"), Tok.W("trow"), Tok.W("FROM"), I("__mm"), Tok.O(")") });
+                    Query(q, f);
+                }
+                var bySrc = new List<Tok> { Tok.W("JOIN") }; bySrc.AddRange(src); bySrc.AddRange(new[] { Tok.W("AS"), I(sa), Tok.W("ON"), I(sa), Tok.O("."), Tok.W("_rowid_"), Tok.O("="), I("__m"), Tok.O("."), Tok.W("srow") });
+                total += Run(matched, "__mm", bySrc) + Run(bySource, "__mt", new List<Tok>());
+                if (insert.act != null)
+                {
+                    var act = insert.act; int v = DepthIndex(act, x => x.Is("VALUES"));
+                    if (v < 0) throw new SqlError(50000, "MERGE ... INSERT DEFAULT VALUES is not supported by the SQL Server stand-in.");
+                    q = new List<Tok> { Tok.W("INSERT"), Tok.W("INTO"), I(target) }; q.AddRange(act.GetRange(1, v - 1)); q.Add(Tok.W("SELECT"));
+                    q.AddRange(act.GetRange(v + 2, TSql.Close(act, v + 1) - v - 3)); q.Add(Tok.W("FROM")); q.AddRange(src);
+                    q.AddRange(new[] { Tok.W("AS"), I(sa), Tok.W("WHERE"), I(sa), Tok.O("."), Tok.W("_rowid_"), Tok.W("NOT"), Tok.W("IN"), Tok.O("("), Tok.W("SELECT"), Tok.W("srow"), Tok.W("FROM"), I("__mm"), Tok.O(")") });
+                    if (insert.cond != null) { q.AddRange(new[] { Tok.W("AND"), Tok.O("(") }); q.AddRange(insert.cond); q.Add(Tok.O(")")); }
+                    total += Dml(q, f, false);
+                }
+                Exec("DROP TABLE IF EXISTS temp.__ms; DROP TABLE IF EXISTS temp.__mm; DROP TABLE IF EXISTS temp.__mt");
+                Exec(tran ? "COMMIT" : "RELEASE __merge");
+            }
+            catch
+            {
+                try { Exec(tran ? "ROLLBACK" : "ROLLBACK TO __merge; RELEASE __merge"); } catch { }
+                throw;
+            }
+            Affected(total, f);
         }
 
         void Declare(List<Tok> t, Frame f)
