@@ -45,6 +45,10 @@ namespace AppManager.Tests
             try { process.Kill(); } catch (InvalidOperationException) { }
             process.Dispose();
             try { Directory.Delete(data, true); } catch (IOException) { }
+            // The marks that the program writes beside its start (the migration's version mark, the user settings)
+            // go with the run: under the test host that folder is the host's own, shared by every test run.
+            foreach (var mark in new[] { "DbUp.last", "Setting.xml" })
+                File.Delete(Path.Combine(System.Windows.Forms.Application.StartupPath, mark));
         }
     }
 
