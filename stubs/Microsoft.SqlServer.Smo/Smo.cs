@@ -12,7 +12,8 @@ using System.Linq;
 
 namespace Microsoft.SqlServer.Management.Smo
 {
-    /// <summary>A SQL Server instance, reached with Windows authentication like SMO's Server(name).</summary>
+    /// <summary>A SQL Server instance, reached with Windows authentication like SMO's Server(name): the Windows login is
+    /// this machine's user, sent as a SQL login (System.Data.SqlClient has no Kerberos here).</summary>
     public class Server
     {
         private readonly string connectionString;
@@ -23,7 +24,8 @@ namespace Microsoft.SqlServer.Management.Smo
             connectionString = new SqlConnectionStringBuilder
             {
                 DataSource = string.IsNullOrEmpty(name) ? "." : name,
-                IntegratedSecurity = true,
+                UserID = Environment.UserDomainName + "\\" + Environment.UserName,
+                Password = "",
                 InitialCatalog = "master",
             }.ConnectionString;
         }

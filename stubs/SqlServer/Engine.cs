@@ -290,14 +290,19 @@ namespace SqlServerStandIn
         readonly Dictionary<string, Database> dbs = new Dictionary<string, Database>(StringComparer.OrdinalIgnoreCase);
         public Server(string dataDir, bool autoCreate) { DataDir = dataDir; AutoCreate = autoCreate; Directory.CreateDirectory(dataDir); }
 
-        public string FileOf(string name) => System.IO.Path.Combine(DataDir, name.ToLowerInvariant() + ".db");
+        // The file's name keeps no path characters of the database's name (a database may be named by a file's path).
+        static string FileName(string name) => name.ToLowerInvariant().Replace("%", "%25").Replace("/", "%2f").Replace("\\", "%5c").Replace(":", "%3a");
+        static string NameOf(string file) => file.Replace("%3a", ":").Replace("%5c", "\\").Replace("%2f", "/").Replace("%25", "%");
+        public string FileOf(string name) => System.IO.Path.Combine(DataDir, FileName(name) + ".db");
+        /// <summary>The database's file: its file in the data folder, or the one that its link there points to.</summary>
+        public string PhysicalOf(string name) { var f = FileOf(name); return new FileInfo(f).LinkTarget ?? f; }
         public bool Exists(string name) => name.Equals("master", StringComparison.OrdinalIgnoreCase) || name.Equals("tempdb", StringComparison.OrdinalIgnoreCase) || File.Exists(FileOf(name));
         public List<string> Names()
         {
             var names = new List<string> { "master", "tempdb" };
             lock (dbs) foreach (var f in Directory.GetFiles(DataDir, "*.db"))
                 {
-                    var n = System.IO.Path.GetFileNameWithoutExtension(f);
+                    var n = NameOf(System.IO.Path.GetFileNameWithoutExtension(f));
                     if (n == "master" || n == "tempdb") continue;
                     names.Add(dbs.TryGetValue(n, out var d) ? d.Name : n);
                 }
@@ -323,6 +328,10 @@ namespace SqlServerStandIn
                         cmd.CommandText += "CREATE TABLE SchemaVersions([Id] INTEGER PRIMARY KEY, [ScriptName] nvarchar(255) NOT NULL, [Applied] datetime NOT NULL);" +
                                            "INSERT INTO __identity VALUES ('SchemaVersions', 'Id');";
                     cmd.ExecuteNonQuery();
+                    // the logical names of the database's files (sys.database_files, RESTORE FILELISTONLY, MODIFY FILE)
+                    cmd.CommandText = "CREATE TABLE IF NOT EXISTS __files(file_id INTEGER PRIMARY KEY, type INTEGER, name TEXT COLLATE NOCASE);" +
+                                      "INSERT INTO __files SELECT 1, 0, @n WHERE NOT EXISTS (SELECT 1 FROM __files); INSERT INTO __files SELECT 2, 1, @n || '_log' WHERE (SELECT COUNT(*) FROM __files) = 1;";
+                    cmd.Parameters.AddWithValue("@n", name); cmd.ExecuteNonQuery();
                     d.Reload(c);
                 }
                 dbs[name] = d;
@@ -335,8 +344,50 @@ namespace SqlServerStandIn
             lock (dbs)
             {
                 dbs.Remove(name); SqliteConnection.ClearAllPools();
-                foreach (var ext in new[] { "", "-wal", "-shm" }) { try { File.Delete(FileOf(name) + ext); } catch { } }
+                var target = new FileInfo(FileOf(name)).LinkTarget; // a linked file goes too, as SQL Server deletes the files
+                foreach (var f in target == null ? new[] { FileOf(name) } : new[] { FileOf(name), target })
+                    foreach (var ext in new[] { "", "-wal", "-shm" }) { try { File.Delete(f + ext); } catch { } }
             }
+        }
+
+        /// <summary>A database whose file lies elsewhere (attached, restored or created with a file name): its entry in the
+        /// data folder is a symbolic link to that file.</summary>
+        public void Attach(string name, string file)
+        {
+            lock (dbs) { dbs.Remove(name); File.CreateSymbolicLink(FileOf(name), System.IO.Path.GetFullPath(file)); }
+        }
+
+        /// <summary>Takes the database off the server and leaves its file with its data: a linked file where it is, a file
+        /// of the data folder there as name.mdf. Gives the file.</summary>
+        public string Detach(string name)
+        {
+            lock (dbs)
+            {
+                var f = FileOf(name); Checkpoint(f); dbs.Remove(name);
+                var target = new FileInfo(f).LinkTarget;
+                if (target != null) { File.Delete(f); return target; }
+                var mdf = System.IO.Path.ChangeExtension(f, ".mdf");
+                File.Move(f, mdf); Sides(f, null); return mdf;
+            }
+        }
+
+        /// <summary>ALTER DATABASE … MODIFY NAME: the file (or the link) takes the new name.</summary>
+        public void Rename(string name, string newName)
+        {
+            lock (dbs) { var f = FileOf(name); Checkpoint(f); dbs.Remove(name); File.Move(f, FileOf(newName)); Sides(f, FileOf(newName)); }
+        }
+
+        // the WAL written into the file, before the file is moved or left
+        static void Checkpoint(string f)
+        {
+            SqliteConnection.ClearAllPools();
+            using var c = new SqliteConnection("Data Source=" + f + ";Pooling=False"); c.Open();
+            using var cmd = c.CreateCommand(); cmd.CommandText = "PRAGMA wal_checkpoint(TRUNCATE)"; cmd.ExecuteNonQuery();
+        }
+
+        static void Sides(string f, string to)
+        {
+            foreach (var ext in new[] { "-wal", "-shm" }) if (File.Exists(f + ext)) { if (to == null) File.Delete(f + ext); else File.Move(f + ext, to + ext); }
         }
 
         // Application locks (sp_getapplock / sp_releaseapplock)
@@ -591,6 +642,18 @@ namespace SqlServerStandIn
             c.CreateFunction<long?>("error_line", () => s.LastError == null ? (long?)null : 1L, false);
             c.CreateFunction<string>("error_procedure", () => (string)null, false);
             c.CreateFunction("tsql_typeof", (string t) => t, true);
+            c.CreateFunction("quotename", (string v) => Quote(v, "["), true);
+            c.CreateFunction("quotename", (string v, string q) => Quote(v, q), true);
+        }
+
+        /// <summary>QUOTENAME: the name between the quote and its closing one, which is doubled inside; null for other quotes.</summary>
+        static string Quote(string v, string q)
+        {
+            if (v == null || string.IsNullOrEmpty(q)) return null;
+            string close = q[0] switch { '[' or ']' => "]", '(' or ')' => ")", '<' or '>' => ">", '{' or '}' => "}", '\'' => "'", '"' => "\"", '`' => "`", _ => null };
+            if (close == null) return null;
+            string open = close switch { "]" => "[", ")" => "(", ">" => "<", "}" => "{", _ => close };
+            return open + v.Replace(close, close + close) + close;
         }
 
         /// <summary>Catalog views (sys.*, INFORMATION_SCHEMA.*) as temporary views of the SQLite catalog.</summary>
@@ -640,6 +703,9 @@ CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS SELECT NULL AS TABL
 CREATE TEMP VIEW IF NOT EXISTS information_schema_routines AS SELECT name AS ROUTINE_NAME, 'dbo' AS ROUTINE_SCHEMA, CASE type WHEN 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS ROUTINE_TYPE, src AS ROUTINE_DEFINITION FROM main.__procs WHERE type IN ('P','FN','IF','TF');
 CREATE TEMP VIEW IF NOT EXISTS information_schema_views AS SELECT NULL AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, sql AS VIEW_DEFINITION FROM main.sqlite_master WHERE type = 'view';
 CREATE TEMP TABLE IF NOT EXISTS __databases(name TEXT COLLATE NOCASE, database_id INTEGER, dbid INTEGER, state_desc TEXT, state INTEGER, create_date TEXT, crdate TEXT, filename TEXT, compatibility_level INTEGER);
+CREATE TEMP VIEW IF NOT EXISTS sys_database_files AS SELECT file_id, type, CASE type WHEN 0 THEN 'ROWS' ELSE 'LOG' END AS type_desc, 1 - type AS data_space_id, name,
+  CASE type WHEN 0 THEN (SELECT file FROM pragma_database_list WHERE name = 'main') ELSE '' END AS physical_name, 'ONLINE' AS state_desc FROM main.__files;
+CREATE TEMP VIEW IF NOT EXISTS sys_filegroups AS SELECT 'PRIMARY' AS name, 1 AS data_space_id, 'FG' AS type, 'ROWS_FILEGROUP' AS type_desc, 1 AS is_default;
 CREATE TEMP VIEW IF NOT EXISTS sys_databases AS SELECT * FROM __databases;
 CREATE TEMP VIEW IF NOT EXISTS sysdatabases AS SELECT * FROM __databases;
 ";

@@ -42,7 +42,7 @@ namespace SqlServerStandIn
 
         static readonly HashSet<string> Starters = new HashSet<string>(StringComparer.OrdinalIgnoreCase) {
             "SELECT","INSERT","UPDATE","DELETE","SET","DECLARE","IF","ELSE","BEGIN","END","WHILE","RETURN","EXEC","EXECUTE","PRINT","CREATE",
-            "ALTER","DROP","TRUNCATE","USE","COMMIT","ROLLBACK","RAISERROR","THROW","MERGE","BREAK","CONTINUE","GRANT","WAITFOR","GO" };
+            "ALTER","DROP","TRUNCATE","USE","COMMIT","ROLLBACK","RAISERROR","THROW","MERGE","BREAK","CONTINUE","GRANT","WAITFOR","GO","BACKUP","RESTORE" };
 
         Stmt Statement()
         {
@@ -124,7 +124,8 @@ namespace SqlServerStandIn
                     else if (x.K == TK.Word && Starters.Contains(x.V))
                     {
                         var u = x.U; bool cont = false;
-                        if (u == "SELECT") cont = prev.Is("UNION") || prev.Is("ALL") || prev.Is("EXCEPT") || prev.Is("INTERSECT") || prev.Is("FOR") || ((verb == "INSERT" || verb == "WITH") && !bodySeen);
+                        if (verb == "ALTER" && t[s + 1].Is("DATABASE") && (u == "SET" || u == "ROLLBACK")) cont = true; // SET … WITH ROLLBACK IMMEDIATE
+                        else if (u == "SELECT") cont = prev.Is("UNION") || prev.Is("ALL") || prev.Is("EXCEPT") || prev.Is("INTERSECT") || prev.Is("FOR") || ((verb == "INSERT" || verb == "WITH") && !bodySeen);
                         else if (u == "INSERT" || u == "UPDATE" || u == "DELETE") cont = verb == "MERGE" || prev.Is("ON") || (verb == "WITH" && !bodySeen);
                         else if (u == "SET") cont = (verb == "UPDATE" || (verb == "WITH" && bodySeen)) && !setSeen || verb == "MERGE";
                         else if (u == "EXEC" || u == "EXECUTE") cont = verb == "INSERT" && !bodySeen;

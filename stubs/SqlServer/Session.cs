@@ -395,7 +395,7 @@ namespace SqlServerStandIn
             {
                 using var cmd = Conn.CreateCommand();
                 cmd.CommandText = "INSERT INTO temp.__databases VALUES (@n, @i, @i, 'ONLINE', 0, '2000-01-01 00:00:00.000', '2000-01-01 00:00:00.000', @p, 140)";
-                cmd.Parameters.AddWithValue("@n", names[i]); cmd.Parameters.AddWithValue("@i", i + 1); cmd.Parameters.AddWithValue("@p", Srv.FileOf(names[i]));
+                cmd.Parameters.AddWithValue("@n", names[i]); cmd.Parameters.AddWithValue("@i", i + 1); cmd.Parameters.AddWithValue("@p", Srv.PhysicalOf(names[i]));
                 cmd.ExecuteNonQuery();
             }
         }

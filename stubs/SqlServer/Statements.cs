@@ -48,8 +48,8 @@ namespace SqlServerStandIn
                         var n = t[1].V; if (!Srv.Exists(n)) throw new SqlError(911, $"Database '{n}' does not exist. Make sure that the name is entered correctly.");
                         var old = Db.Name; Use(n); W.EnvChange(1, Db.Name, old); W.Message(false, 5701, 0, $"Changed database context to '{Db.Name}'."); break;
                     }
-                case "BACKUP": Backup(t); break;
-                case "RESTORE": Restore(t); break;
+                case "BACKUP": Backup(t, f); break;
+                case "RESTORE": Restore(t, f); break;
                 case "GRANT": case "DENY": case "REVOKE": case "WAITFOR": case "DBCC": case "CHECKPOINT": case "GO": break;
                 case "MERGE": Merge(t, f); break;
                 default: throw new SqlError(102, $"Incorrect syntax near '{t[0].V}'.", 15);
@@ -696,6 +696,21 @@ namespace SqlServerStandIn
                         else Exec($"ALTER TABLE [{old.Split('.').Last()}] RENAME TO [{nn}]");
                         Db.Reload(Conn); return (0, outs, byPos);
                     }
+                case "sp_detach_db":
+                    {
+                        var n = A("@dbname", 0);
+                        if (n == null || !Srv.Exists(n) || n.Equals("master", StringComparison.OrdinalIgnoreCase) || n.Equals("tempdb", StringComparison.OrdinalIgnoreCase))
+                            throw new SqlError(15010, $"The database '{n}' does not exist. Supply a valid database name. To see available databases, use sys.databases.");
+                        if (n.Equals(Db.Name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3703, $"Cannot detach the database '{n}' because it is currently in use.");
+                        if (conns.TryGetValue(n, out var cc)) { cc.c.Dispose(); conns.Remove(n); }
+                        Srv.Detach(n); return (0, outs, byPos);
+                    }
+                case "sp_attach_single_file_db":
+                    {
+                        var n = A("@dbname", 0); var file = A("@physname", 1);
+                        if (string.IsNullOrEmpty(n)) throw new SqlError(15600, "An invalid parameter or option was specified for procedure 'sys.sp_attach_single_file_db'.");
+                        AttachFile(n, file); return (0, outs, byPos);
+                    }
             }
             if (!Db.Modules.TryGetValue(name, out var m) || m.Type != "P") throw new SqlError(2812, $"Could not find stored procedure '{name}'.");
             Parser.Module(m);
@@ -906,9 +921,10 @@ namespace SqlServerStandIn
                     }
                 case "DATABASE":
                     {
-                        if (alter) return;
+                        if (alter) { AlterDatabase(t, i, f); return; }
                         var name = t[i].V;
                         if (Srv.Exists(name)) throw new SqlError(1801, $"Database '{name}' already exists. Choose a different database name.");
+                        if (CreateDatabaseOn(t, name)) return;
                         Srv.Get(name); return;
                     }
                 default: return; // SCHEMA, TYPE, USER, LOGIN, ROLE, STATISTICS, SYNONYM: nothing to keep
@@ -1016,10 +1032,17 @@ namespace SqlServerStandIn
 
         void Changed() { Db.Reload(Conn); EnsureUdfs(); }
 
-        void Backup(List<Tok> t)
+        /// <summary>A name or path of BACKUP/RESTORE: a literal, a name or a variable.</summary>
+        static string Operand(Tok x, Frame f) => x.K != TK.Var ? x.V : f.Vars.TryGetValue(x.V, out var v) ? Values.Text(v) : throw new SqlError(137, $"Must declare the scalar variable \"{x.V}\".", 15);
+
+        /// <summary>The file after DISK = (the first device).</summary>
+        static string Disk(List<Tok> t, Frame f) { int i = t.FindIndex(x => x.Is("DISK")); return i > 0 && i + 2 < t.Count && t[i + 1].Is("=") ? Operand(t[i + 2], f) : null; }
+
+        void Backup(List<Tok> t, Frame f)
         {
-            var db = t[2].V; var path = t.FirstOrDefault(x => x.K == TK.Str)?.V;
+            var db = Operand(t[2], f); var path = Disk(t, f);
             if (path == null) throw new SqlError(3201, "BACKUP needs TO DISK = 'path'.");
+            if (!Srv.Exists(db)) throw new SqlError(911, $"Database '{db}' does not exist. Make sure that the name is entered correctly.");
             if (File.Exists(path)) File.Delete(path);
             var old = Db.Name; Use(db);
             try { using var c = Conn.CreateCommand(); c.CommandText = "VACUUM INTO @p"; c.Parameters.AddWithValue("@p", path); c.ExecuteNonQuery(); }
@@ -1028,14 +1051,103 @@ namespace SqlServerStandIn
             W.Message(false, 3014, 0, $"BACKUP DATABASE successfully processed.");
         }
 
-        void Restore(List<Tok> t)
+        /// <summary>RESTORE DATABASE x FROM DISK = … [WITH MOVE 'logical' TO 'file' …]: the backup becomes the database's file,
+        /// at the file that MOVE gives for its data file, else in the data folder. RESTORE FILELISTONLY: the backup's files.</summary>
+        void Restore(List<Tok> t, Frame f)
         {
-            var db = t[2].V; var path = t.FirstOrDefault(x => x.K == TK.Str)?.V;
+            var path = Disk(t, f);
             if (path == null || !File.Exists(path)) throw new SqlError(3201, $"Cannot open backup device '{path}'. Operating system error 2(The system cannot find the file specified.).");
+            var files = BackupFiles(path);
+            if (t[1].Is("FILELISTONLY"))
+            {
+                var rows = files.Select(x => new object[] { x.name, x.type == 0 ? path : "", x.type == 0 ? "D" : "L", x.type == 0 ? "PRIMARY" : null, x.type == 0 ? new FileInfo(path).Length : 0L, x.id }).ToList();
+                Send(new List<string> { "LogicalName", "PhysicalName", "Type", "FileGroupName", "Size", "FileId" },
+                    new List<string> { "nvarchar(128)", "nvarchar(260)", "char(1)", "nvarchar(128)", "bigint", "bigint" }, rows, f);
+                return;
+            }
+            var db = Operand(t[2], f); string target = null;
+            for (int i = 0; i + 3 < t.Count; i++)
+                if (t[i].Is("MOVE") && t[i + 2].Is("TO") && files.Any(x => x.type == 0 && x.name.Equals(Operand(t[i + 1], f), StringComparison.OrdinalIgnoreCase))) target = Operand(t[i + 3], f);
             if (db.Equals(Db.Name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3101, "Exclusive access could not be obtained because the database is in use.");
             if (conns.TryGetValue(db, out var cc)) { cc.c.Dispose(); conns.Remove(db); }
-            Srv.Drop(db); File.Copy(path, Srv.FileOf(db)); Srv.Get(db);
+            Srv.Drop(db);
+            if (target == null) File.Copy(path, Srv.FileOf(db));
+            else { File.Copy(path, target, true); Srv.Attach(db, target); }
+            Srv.Get(db);
             W.Message(false, 3014, 0, "RESTORE DATABASE successfully processed.");
+        }
+
+        /// <summary>The files of a backup (file_id, type 0 data / 1 log, logical name); a backup without them has the names
+        /// of its file.</summary>
+        static List<(long id, long type, string name)> BackupFiles(string path)
+        {
+            var l = new List<(long, long, string)>();
+            try
+            {
+                using var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + path + ";Mode=ReadOnly;Pooling=False"); c.Open();
+                using var cmd = c.CreateCommand(); cmd.CommandText = "SELECT file_id, type, name FROM __files ORDER BY file_id";
+                using var r = cmd.ExecuteReader(); while (r.Read()) l.Add((r.GetInt64(0), r.GetInt64(1), r.GetString(2)));
+            }
+            catch (Microsoft.Data.Sqlite.SqliteException ex) when (ex.SqliteErrorCode == 1) { }
+            catch (Microsoft.Data.Sqlite.SqliteException) { throw new SqlError(3241, $"The media family on device '{path}' is incorrectly formed. SQL Server cannot process this media family."); }
+            if (l.Count == 0) { var n = Path.GetFileNameWithoutExtension(path); l.Add((1, 0, n)); l.Add((2, 1, n + "_log")); }
+            return l;
+        }
+
+        /// <summary>sp_attach_single_file_db, CREATE DATABASE … FOR ATTACH: the database of an existing file, which stays where it is.</summary>
+        void AttachFile(string name, string file)
+        {
+            if (Srv.Exists(name)) throw new SqlError(1801, $"Database '{name}' already exists. Choose a different database name.");
+            if (string.IsNullOrEmpty(file) || !File.Exists(file)) throw new SqlError(5120, $"Unable to open the physical file \"{file}\". Operating system error 2: \"2(The system cannot find the file specified.)\".");
+            var head = new byte[16];
+            using (var fs = File.OpenRead(file)) fs.Read(head, 0, 16);
+            if (System.Text.Encoding.ASCII.GetString(head) != "SQLite format 3\0") throw new SqlError(5172, $"The header for file '{file}' is not a valid database file header.");
+            Srv.Attach(name, file); Srv.Get(name);
+        }
+
+        /// <summary>CREATE DATABASE x ON [PRIMARY] (… FILENAME = 'file' …) [FOR ATTACH]: the database's file is that file, a new one
+        /// or (FOR ATTACH) the existing one.</summary>
+        bool CreateDatabaseOn(List<Tok> t, string name)
+        {
+            int fn = t.FindIndex(x => x.Is("FILENAME"));
+            if (fn < 0 || fn + 2 >= t.Count || !t[fn + 1].Is("=") || t[fn + 2].K != TK.Str) return false;
+            var file = t[fn + 2].V;
+            if (t.Any(x => x.Is("ATTACH"))) { AttachFile(name, file); return true; }
+            if (File.Exists(file)) throw new SqlError(5170, $"Cannot create file '{file}' because it already exists. Change the file path or the file name, and retry the operation.");
+            File.WriteAllBytes(file, new byte[0]); Srv.Attach(name, file); Srv.Get(name);
+            return true;
+        }
+
+        /// <summary>ALTER DATABASE x MODIFY NAME = y, MODIFY FILE (NAME = a, NEWNAME = b); other options (SET …) change nothing here.</summary>
+        void AlterDatabase(List<Tok> t, int i, Frame f)
+        {
+            var name = Operand(t[i], f);
+            if (!Srv.Exists(name)) throw new SqlError(5011, $"User does not have permission to alter database '{name}', the database does not exist, or the database is not in a state that allows access checks.");
+            if (!(i + 2 < t.Count && t[i + 1].Is("MODIFY"))) return;
+            if (t[i + 2].Is("NAME") && i + 4 < t.Count)
+            {
+                var nn = Operand(t[i + 4], f);
+                if (Srv.Exists(nn)) throw new SqlError(1801, $"Database '{nn}' already exists. Choose a different database name.");
+                if (name.Equals(Db.Name, StringComparison.OrdinalIgnoreCase) || name.Equals("master", StringComparison.OrdinalIgnoreCase) || name.Equals("tempdb", StringComparison.OrdinalIgnoreCase))
+                    throw new SqlError(5030, "The database could not be exclusively locked to perform the operation.");
+                if (conns.TryGetValue(name, out var cc)) { cc.c.Dispose(); conns.Remove(name); }
+                Srv.Rename(name, nn); Srv.Get(nn);
+                W.Message(false, 5022, 0, $"The database name '{nn}' has been set.");
+                return;
+            }
+            if (!t[i + 2].Is("FILE")) return;
+            int o = t.FindIndex(x => x.Is("NAME")), nw = t.FindIndex(x => x.Is("NEWNAME"));
+            if (o < 0 || nw < 0) return;
+            string oldName = Operand(t[o + 2], f), newName = Operand(t[nw + 2], f), cur = Db.Name;
+            Use(name);
+            try
+            {
+                using var c = Conn.CreateCommand(); c.CommandText = "UPDATE __files SET name = @n WHERE name = @o";
+                c.Parameters.AddWithValue("@n", newName); c.Parameters.AddWithValue("@o", oldName);
+                if (c.ExecuteNonQuery() == 0) throw new SqlError(5041, $"MODIFY FILE failed. File '{oldName}' does not exist.");
+            }
+            finally { Use(cur); }
+            W.Message(false, 5021, 0, $"The file name '{newName}' has been set.");
         }
 
         // ---------------- functions of the SQLite connection that read the session ----------------

@@ -293,7 +293,9 @@ namespace ToolDatabase
             await RunJob("Rename " + mdf + " => " + name, () =>
             {
                 DbManager.Rename(conBuilder);
-                Report("Database renamed to " + name + ".");
+                // Rename reports no error of its own: the server's list tells whether it was renamed.
+                var databases = DbManager.RetrieveDatabases(DbManager.config);
+                Report(databases.Contains(name, StringComparer.OrdinalIgnoreCase) && !databases.Contains(mdf, StringComparer.OrdinalIgnoreCase) ? "Database renamed to " + name + "." : "Database " + mdf + " was not renamed to " + name + ".");
             });
             await ReloadDatabases();
         }

@@ -514,7 +514,7 @@ namespace ToolDatabase
 
             if (!File.Exists(mdf)) return;
 
-            // The script is passed to the database engine exactly as built here.
+            // GO is a client batch marker, so the batches between the GO lines are sent one by one.
             string query = @"USE master;  
 GO  
 ALTER DATABASE " + QuoteName(mdf) + @" SET SINGLE_USER WITH ROLLBACK IMMEDIATE
@@ -530,8 +530,11 @@ ALTER DATABASE " + QuoteName(dbName) + " SET MULTI_USER\r\nGO";
                     try
                     {
                         sqlCon.Open();
-                        command.CommandText = query;
-                        command.ExecuteNonQuery();
+                        foreach (var batch in new DbUp.Support.SqlServer.SqlCommandSplitter().SplitScriptIntoCommands(query))
+                        {
+                            command.CommandText = batch;
+                            command.ExecuteNonQuery();
+                        }
                     }
                     catch
                     {
