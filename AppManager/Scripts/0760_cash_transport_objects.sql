@@ -67,7 +67,7 @@ CREATE PROCEDURE [dbo].[S05S_GetData_HoaDonChoPhieuChi]
 AS
 BEGIN
     SET NOCOUNT ON;
-    DECLARE @Den datetime = DATEADD(day, 1, CAST(ISNULL(NULLIF(LEFT(@DenNgay, 10), N''), N'29991231') AS datetime));
+    DECLARE @Den datetime = DATEADD(day, 1, CAST(CONVERT(nvarchar(8), CAST(ISNULL(NULLIF(@DenNgay, N''), N'29991231') AS datetime), 112) AS datetime));
     SELECT c.LoaiCT, MaPhieu = c.ID1, MaPhieu2 = c.ID2, SoHoaDon = ISNULL(NULLIF(h.SoHoaDon, N''), c.ID2Ref),
            NgayHoaDon = c.NgayLap, c.NgayTT, c.MaKH, TenKH = k.TenKH_V, c.DienGiai,
            TienHD = ISNULL(c.TongThanhToan, 0), TienDaTT = ISNULL(c.TienDaTra, 0), TienCL = ISNULL(c.TienConNo, 0),
