@@ -7,7 +7,8 @@
 -- the detail reports S10F_BC_CongNoPhaiThuChiTiet(HH) / PhaiTraChiTiet(HH), CongNoKhachHangOverview.
 -- Sources follow 0610/0640: a partner's balance = the opening debts of S00T_DKCongNoCT + the debt
 -- ledger S10T_CongNoCT_PhaiThu / _PhaiTra ('Giam' rows decrease, the others increase) - the
--- receipts ('Thu') / payments ('Chi') of S05T_ThuChiTien that name the partner. Per document the
+-- receipts ('Thu') / payments ('Chi') of S05T_ThuChiTien that name the partner; a receipt or payment
+-- that is also on the ledger counts once, as the voucher (its ledger rows are left out). Per document the
 -- ledger keeps what is paid or offset (TienDaTra) and still owed (TienConNo, HetNo when nothing is).
 -- Deposit receipts (S05T_ThuChiTien.LaThuCoc, ID1Ref = the sales order) are offset against the
 -- invoices of their order; each offset is a row of S05T_ThuChiTien_CTDC (TrangThai 0 = in force).
@@ -48,7 +49,7 @@ BEGIN
     FROM dbo.S10T_CongNoCT_PhaiThu c
     LEFT JOIN dbo.S04T_HOADONBAN_INFO h ON h.ID1 = c.ID1
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = c.MaKH
-    WHERE ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0
+    WHERE ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0 AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
       AND (ISNULL(@MaKH, N'') = N'' OR c.MaKH = @MaKH)
       AND (ISNULL(@MaHopDong, N'') = N'' OR h.MaHopDong = @MaHopDong)
     ORDER BY c.NgayLap, c.ID2;
@@ -75,7 +76,7 @@ BEGIN
     FROM dbo.S10T_CongNoCT_PhaiTra c
     LEFT JOIN dbo.S03T_HoaDonMua_INFO h ON h.ID1 = c.ID1
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = c.MaKH
-    WHERE ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0
+    WHERE ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0 AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
       AND c.NgayLap < @Den
       AND (ISNULL(@MaKH, N'') = N'' OR c.MaKH = @MaKH)
     ORDER BY c.NgayLap, c.ID2;
@@ -106,7 +107,7 @@ BEGIN
         FROM dbo.S00T_DKCongNoCT d WHERE ISNULL(d.LoaiCN, N'PhaiThu') = N'PhaiThu'
         UNION ALL
         SELECT c.MaKH, CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN -1 ELSE 1 END * ISNULL(c.TongThanhToan, 0)
-        FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.NgayLap < @Den
+        FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.NgayLap < @Den AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
         UNION ALL
         SELECT p.MaKH, -ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
@@ -141,7 +142,7 @@ BEGIN
         UNION ALL
         SELECT CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN -1 ELSE 1 END * ISNULL(c.TongThanhToan, 0)
         FROM dbo.S10T_CongNoCT_PhaiThu c
-        WHERE c.MaKH = @MaKH AND c.NgayLap < @Den AND ISNULL(c.ID1, N'') <> ISNULL(@ID1, N'')
+        WHERE c.MaKH = @MaKH AND c.NgayLap < @Den AND ISNULL(c.ID1, N'') <> ISNULL(@ID1, N'') AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
         UNION ALL
         SELECT -ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
@@ -169,7 +170,7 @@ BEGIN
         FROM dbo.S00T_DKCongNoCT d WHERE d.LoaiCN = N'PhaiTra'
         UNION ALL
         SELECT c.MaKH, CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN -1 ELSE 1 END * ISNULL(c.TongThanhToan, 0)
-        FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.NgayLap < @Den
+        FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.NgayLap < @Den AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
         UNION ALL
         SELECT p.MaKH, -ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
@@ -298,7 +299,7 @@ BEGIN
           AND EXISTS (
               SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c
               LEFT JOIN dbo.S04T_HOADONBAN_INFO h ON h.ID1 = c.ID1
-              WHERE c.MaKH = a.MaKH AND ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0
+              WHERE c.MaKH = a.MaKH AND ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0 AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
                 AND (c.ID1Ref = a.ID1Ref OR N';' + REPLACE(ISNULL(h.ID1Ref, N''), N' ', N'') + N';' LIKE N'%;' + a.ID1Ref + N';%'
                      OR EXISTS (SELECT 1 FROM dbo.S04T_HOADONBAN_ITEM i WHERE i.ID1 = c.ID1 AND i.ID1Ref = a.ID1Ref AND ISNULL(i.Huy, 0) = 0)))
         ORDER BY a.NgayLap, a.ID2;
@@ -306,7 +307,7 @@ BEGIN
         SELECT TOP 1 @HD = c.ID1, @ConHD = ISNULL(c.TienConNo, 0)
         FROM dbo.S10T_CongNoCT_PhaiThu c
         LEFT JOIN dbo.S04T_HOADONBAN_INFO h ON h.ID1 = c.ID1
-        WHERE c.MaKH = @KH AND ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0
+        WHERE c.MaKH = @KH AND ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0 AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
           AND (c.ID1Ref = @DH OR N';' + REPLACE(ISNULL(h.ID1Ref, N''), N' ', N'') + N';' LIKE N'%;' + @DH + N';%'
                OR EXISTS (SELECT 1 FROM dbo.S04T_HOADONBAN_ITEM i WHERE i.ID1 = c.ID1 AND i.ID1Ref = @DH AND ISNULL(i.Huy, 0) = 0))
         ORDER BY c.NgayLap, c.ID2;
@@ -352,12 +353,12 @@ BEGIN
         INSERT INTO @pt (MaKH, ID1, ID2, LoaiCT, NgayLap, ConNo, ThuocTinh)
         SELECT c.MaKH, c.ID1, c.ID2, c.LoaiCT, c.NgayLap, ISNULL(c.TienConNo, 0), N'PhaiThu'
         FROM dbo.S10T_CongNoCT_PhaiThu c
-        WHERE ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0 AND c.NgayLap < DATEADD(day, 1, @Ngay)
+        WHERE ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0 AND c.NgayLap < DATEADD(day, 1, @Ngay) AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
           AND (ISNULL(@MaKH, N'') = N'' OR c.MaKH = @MaKH)
         UNION ALL
         SELECT c.MaKH, c.ID1, c.ID2, c.LoaiCT, c.NgayLap, ISNULL(c.TienConNo, 0), N'PhaiTra'
         FROM dbo.S10T_CongNoCT_PhaiTra c
-        WHERE ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0 AND c.NgayLap < DATEADD(day, 1, @Ngay)
+        WHERE ISNULL(c.ThuocTinh, N'') <> N'Giam' AND ISNULL(c.HetNo, 0) = 0 AND ISNULL(c.TienConNo, 0) > 0 AND c.NgayLap < DATEADD(day, 1, @Ngay) AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
           AND (ISNULL(@MaKH, N'') = N'' OR c.MaKH = @MaKH);
         DELETE p FROM @pt p
         WHERE EXISTS (SELECT 1 FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
@@ -453,7 +454,7 @@ BEGIN
     DECLARE @DK decimal(18,4) =
           ISNULL((SELECT SUM(ISNULL(d.SoTien, 0)) FROM dbo.S00T_DKCongNoCT d WHERE ISNULL(d.LoaiCN, N'PhaiThu') = N'PhaiThu' AND d.MaKH = @MaKH), 0)
         + ISNULL((SELECT SUM(CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN -1 ELSE 1 END * ISNULL(c.TongThanhToan, 0))
-                  FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.MaKH = @MaKH AND c.NgayLap < @TuNgay), 0)
+                  FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.MaKH = @MaKH AND c.NgayLap < @TuNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)), 0)
         - ISNULL((SELECT SUM(ISNULL(p.TongTien, 0)) FROM dbo.S05T_ThuChiTien p
                   WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0);
     SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, z.NgayTT, z.MaKH, z.TenKH, z.DienGiai, z.PSTang, z.PSGiam, SoDu = @DK + z.LuyKe
@@ -467,7 +468,7 @@ BEGIN
                PSGiam = CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN ISNULL(c.TongThanhToan, 0) END
         FROM dbo.S10T_CongNoCT_PhaiThu c
         LEFT JOIN dbo.S04T_HOADONBAN_INFO h ON h.ID1 = c.ID1
-        WHERE c.MaKH = @MaKH AND c.NgayLap >= @TuNgay AND c.NgayLap < @DenNgay
+        WHERE c.MaKH = @MaKH AND c.NgayLap >= @TuNgay AND c.NgayLap < @DenNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
           AND (ISNULL(@MaDa, N'') = N'' OR h.MaDa = @MaDa)
         UNION ALL
         SELECT p.ID1, p.ID2, NULL, ISNULL(NULLIF(p.LoaiPhieu, N''), p.LoaiCT), p.NgayLap, NULL, p.MaKH, ISNULL(p.LyDo, p.GhiChu), 1,
@@ -499,7 +500,7 @@ BEGIN
     DECLARE @DK decimal(18,4) =
           ISNULL((SELECT SUM(ISNULL(d.SoTien, 0)) FROM dbo.S00T_DKCongNoCT d WHERE d.LoaiCN = N'PhaiTra' AND d.MaKH = @MaKH), 0)
         + ISNULL((SELECT SUM(CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN -1 ELSE 1 END * ISNULL(c.TongThanhToan, 0))
-                  FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.MaKH = @MaKH AND c.NgayLap < @TuNgay), 0)
+                  FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.MaKH = @MaKH AND c.NgayLap < @TuNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)), 0)
         - ISNULL((SELECT SUM(ISNULL(p.TongTien, 0)) FROM dbo.S05T_ThuChiTien p
                   WHERE p.ThuChi = N'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0);
     SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, z.NgayTT, z.MaKH, z.TenKH, z.DienGiai, z.PSTang, z.PSGiam, SoDu = @DK + z.LuyKe
@@ -513,7 +514,7 @@ BEGIN
                PSGiam = CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN ISNULL(c.TongThanhToan, 0) END
         FROM dbo.S10T_CongNoCT_PhaiTra c
         LEFT JOIN dbo.S03T_HoaDonMua_INFO h ON h.ID1 = c.ID1
-        WHERE c.MaKH = @MaKH AND c.NgayLap >= @TuNgay AND c.NgayLap < @DenNgay
+        WHERE c.MaKH = @MaKH AND c.NgayLap >= @TuNgay AND c.NgayLap < @DenNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
           AND (ISNULL(@MaDa, N'') = N'' OR h.MaDA = @MaDa)
         UNION ALL
         SELECT p.ID1, p.ID2, NULL, ISNULL(NULLIF(p.LoaiPhieu, N''), p.LoaiCT), p.NgayLap, NULL, p.MaKH, ISNULL(p.LyDo, p.GhiChu), 1,
@@ -564,7 +565,7 @@ BEGIN
         LEFT JOIN dbo.S04T_HOADONBAN_INFO h ON h.ID1 = c.ID1 AND ISNULL(c.ThuocTinh, N'') <> N'Giam'
         LEFT JOIN (SELECT i.ID1, Tien = SUM(ISNULL(i.ThanhTien, 0)) FROM dbo.S04T_HOADONBAN_ITEM i WHERE ISNULL(i.Huy, 0) = 0 GROUP BY i.ID1) l
                ON l.ID1 = h.ID1
-        WHERE c.MaKH = @MaKH AND c.NgayLap >= @TuNgay AND c.NgayLap < @DenNgay
+        WHERE c.MaKH = @MaKH AND c.NgayLap >= @TuNgay AND c.NgayLap < @DenNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
           AND (ISNULL(c.ThuocTinh, N'') = N'Giam' OR ISNULL(c.TongThanhToan, 0) <> ISNULL(l.Tien, 0))
         UNION ALL
         SELECT p.ID1, p.ID2, NULL, ISNULL(NULLIF(p.LoaiPhieu, N''), p.LoaiCT), p.NgayLap, p.MaKH, 1, 0,
@@ -611,7 +612,7 @@ BEGIN
         LEFT JOIN dbo.S03T_HoaDonMua_INFO h ON h.ID1 = c.ID1 AND ISNULL(c.ThuocTinh, N'') <> N'Giam'
         LEFT JOIN (SELECT i.ID1, Tien = SUM(ISNULL(i.ThanhTien, 0)) FROM dbo.S03T_HoaDonMua_ITEM i WHERE ISNULL(i.Huy, 0) = 0 GROUP BY i.ID1) l
                ON l.ID1 = h.ID1
-        WHERE c.MaKH = @MaKH AND c.NgayLap >= @TuNgay AND c.NgayLap < @DenNgay
+        WHERE c.MaKH = @MaKH AND c.NgayLap >= @TuNgay AND c.NgayLap < @DenNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
           AND (ISNULL(c.ThuocTinh, N'') = N'Giam' OR ISNULL(c.TongThanhToan, 0) <> ISNULL(l.Tien, 0))
         UNION ALL
         SELECT p.ID1, p.ID2, NULL, ISNULL(NULLIF(p.LoaiPhieu, N''), p.LoaiCT), p.NgayLap, p.MaKH, 1, 0,
