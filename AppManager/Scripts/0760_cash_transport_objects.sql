@@ -43,7 +43,7 @@ AS
 BEGIN
     SET NOCOUNT ON;
     SELECT c.LoaiCT, MaPhieu = c.ID1, MaPhieu2 = c.ID2, SoHoaDon = ISNULL(NULLIF(h.SoHoaDon, N''), c.ID2Ref),
-           NgayHoaDon = c.NgayLap, c.NgayTT, c.MaKH, TenKH = k.TenKH_V, c.DienGiai,
+           NgayHoaDon = c.NgayLap, NgayTT = CAST(c.NgayTT AS datetime), c.MaKH, TenKH = k.TenKH_V, c.DienGiai,
            TienHD = ISNULL(c.TongThanhToan, 0), TienDaTT = ISNULL(c.TienDaTra, 0), TienCL = ISNULL(c.TienConNo, 0),
            MaDA = h.MaDa, MaHopDong = h.MaHopDong, MaTien = h.MaTien
     FROM dbo.S10T_CongNoCT_PhaiThu c
@@ -70,7 +70,7 @@ BEGIN
     SET NOCOUNT ON;
     DECLARE @Den datetime = DATEADD(day, 1, CAST(CONVERT(nvarchar(8), CAST(ISNULL(NULLIF(@DenNgay, N''), N'29991231') AS datetime), 112) AS datetime));
     SELECT c.LoaiCT, MaPhieu = c.ID1, MaPhieu2 = c.ID2, SoHoaDon = ISNULL(NULLIF(h.SoHoaDon, N''), c.ID2Ref),
-           NgayHoaDon = c.NgayLap, c.NgayTT, c.MaKH, TenKH = k.TenKH_V, c.DienGiai,
+           NgayHoaDon = c.NgayLap, NgayTT = CAST(c.NgayTT AS datetime), c.MaKH, TenKH = k.TenKH_V, c.DienGiai,
            TienHD = ISNULL(c.TongThanhToan, 0), TienDaTT = ISNULL(c.TienDaTra, 0), TienCL = ISNULL(c.TienConNo, 0),
            MaDA = h.MaDA, MaHopDong = h.MaHopDong, MaTien = h.MaTien
     FROM dbo.S10T_CongNoCT_PhaiTra c
@@ -457,7 +457,8 @@ BEGIN
                   FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.MaKH = @MaKH AND c.NgayLap < @TuNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)), 0)
         - ISNULL((SELECT SUM(ISNULL(p.TongTien, 0)) FROM dbo.S05T_ThuChiTien p
                   WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0);
-    SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, z.NgayTT, z.MaKH, z.TenKH, z.DienGiai, z.PSTang, z.PSGiam, SoDu = @DK + z.LuyKe
+    SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, NgayTT = CAST(z.NgayTT AS datetime), z.MaKH, z.TenKH, z.DienGiai,
+           PSTang = CAST(z.PSTang AS decimal(18,4)), PSGiam = CAST(z.PSGiam AS decimal(18,4)), SoDu = CAST(@DK + z.LuyKe AS decimal(18,4))
     FROM (
     SELECT x.ID1, x.SoCT, x.SoHoaDon, x.LoaiCT, x.NgayCT, x.NgayTT, x.MaKH, TenKH = k.TenKH_V, x.DienGiai, x.PSTang, x.PSGiam, x.Thu,
            LuyKe = SUM(ISNULL(x.PSTang, 0) - ISNULL(x.PSGiam, 0)) OVER (ORDER BY x.NgayCT, x.Thu, x.SoCT, x.ID1)
@@ -503,7 +504,8 @@ BEGIN
                   FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.MaKH = @MaKH AND c.NgayLap < @TuNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)), 0)
         - ISNULL((SELECT SUM(ISNULL(p.TongTien, 0)) FROM dbo.S05T_ThuChiTien p
                   WHERE p.ThuChi = N'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0);
-    SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, z.NgayTT, z.MaKH, z.TenKH, z.DienGiai, z.PSTang, z.PSGiam, SoDu = @DK + z.LuyKe
+    SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, NgayTT = CAST(z.NgayTT AS datetime), z.MaKH, z.TenKH, z.DienGiai,
+           PSTang = CAST(z.PSTang AS decimal(18,4)), PSGiam = CAST(z.PSGiam AS decimal(18,4)), SoDu = CAST(@DK + z.LuyKe AS decimal(18,4))
     FROM (
     SELECT x.ID1, x.SoCT, x.SoHoaDon, x.LoaiCT, x.NgayCT, x.NgayTT, x.MaKH, TenKH = k.TenKH_V, x.DienGiai, x.PSTang, x.PSGiam, x.Chi,
            LuyKe = SUM(ISNULL(x.PSTang, 0) - ISNULL(x.PSGiam, 0)) OVER (ORDER BY x.NgayCT, x.Chi, x.SoCT, x.ID1)
@@ -547,7 +549,8 @@ BEGIN
     SET @DenNgay = DATEADD(day, 1, CAST(CONVERT(nvarchar(8), ISNULL(@DenNgay, '29991231'), 112) AS datetime));
     SELECT x.ID1, x.SoCT, x.SoHoaDon, x.LoaiCT, x.NgayCT, x.MaKH, TenKH = k.TenKH_V, x.MaHang,
            TenHang = ISNULL(NULLIF(x.TenHang, N''), CASE WHEN @lang = N'e' THEN ISNULL(hh.TenHang_E, hh.TenHang_V) ELSE hh.TenHang_V END),
-           x.DVT, x.SoLuong, x.DonGia, x.DienGiai, x.PSTang, x.PSGiam
+           x.DVT, SoLuong = CAST(x.SoLuong AS decimal(18,4)), DonGia = CAST(x.DonGia AS decimal(18,4)), x.DienGiai,
+           PSTang = CAST(x.PSTang AS decimal(18,4)), PSGiam = CAST(x.PSGiam AS decimal(18,4))
     FROM (
         SELECT c.ID1, SoCT = c.ID2, SoHoaDon = ISNULL(NULLIF(h.SoHoaDon, N''), c.ID2Ref), c.LoaiCT, NgayCT = c.NgayLap, c.MaKH, Thu = 0, STT = i.ID,
                i.MaHang, TenHang = i.TenHang2, DVT = i.MaDVT, SoLuong = i.SoLuong, DonGia = i.GiaBan, DienGiai = i.GhiChu,
@@ -594,7 +597,8 @@ BEGIN
     SET @DenNgay = DATEADD(day, 1, CAST(CONVERT(nvarchar(8), ISNULL(@DenNgay, '29991231'), 112) AS datetime));
     SELECT x.ID1, x.SoCT, x.SoHoaDon, x.LoaiCT, x.NgayCT, x.MaKH, TenKH = k.TenKH_V, x.MaHang,
            TenHang = ISNULL(NULLIF(x.TenHang, N''), CASE WHEN @lang = N'e' THEN ISNULL(hh.TenHang_E, hh.TenHang_V) ELSE hh.TenHang_V END),
-           x.DVT, x.SoLuong, x.DonGia, x.DienGiai, x.PSTang, x.PSGiam
+           x.DVT, SoLuong = CAST(x.SoLuong AS decimal(18,4)), DonGia = CAST(x.DonGia AS decimal(18,4)), x.DienGiai,
+           PSTang = CAST(x.PSTang AS decimal(18,4)), PSGiam = CAST(x.PSGiam AS decimal(18,4))
     FROM (
         SELECT c.ID1, SoCT = c.ID2, SoHoaDon = ISNULL(NULLIF(h.SoHoaDon, N''), c.ID2Ref), c.LoaiCT, NgayCT = c.NgayLap, c.MaKH, Chi = 0, STT = i.ID,
                i.MaHang, TenHang = i.TenHang2, DVT = i.MaDVT, SoLuong = i.SoLuong, DonGia = i.DonGia, DienGiai = i.GhiChu,
@@ -672,8 +676,9 @@ BEGIN
     SELECT IDDonHang = d.ID1, SoDonHang = d.ID2, NgayDonHang = d.NgayLap, d.MaKH, TenKH = k.TenKH_V,
            y.ID1, y.SoCT, y.LoaiCT, y.NgayCT, y.MaHang,
            TenHang = ISNULL(NULLIF(y.TenHang, N''), CASE WHEN @lang = N'e' THEN ISNULL(hh.TenHang_E, hh.TenHang_V) ELSE hh.TenHang_V END),
-           y.DVT, y.SoLuong, y.DonGia, y.DienGiai, y.PSTang, y.PSGiam,
-           ConLai = CASE WHEN y.Cuoi = 1 THEN d.Tong - d.DaTra END,
+           y.DVT, SoLuong = CAST(y.SoLuong AS decimal(18,4)), DonGia = CAST(y.DonGia AS decimal(18,4)), y.DienGiai,
+           PSTang = CAST(y.PSTang AS decimal(18,4)), PSGiam = CAST(y.PSGiam AS decimal(18,4)),
+           ConLai = CAST(CASE WHEN y.Cuoi = 1 THEN d.Tong - d.DaTra END AS decimal(18,4)),
            Color = CASE WHEN d.Tong - d.DaTra > 0 THEN N'Red' ELSE N'Green' END
     FROM #dh d
     INNER JOIN (

@@ -95,7 +95,7 @@ BEGIN
     DECLARE @Kho nvarchar(max) = N',' + REPLACE(REPLACE(REPLACE(ISNULL(@MaKho, N''), N';', N','), N'|', N','), N' ', N'') + N',';
     DECLARE @Hang nvarchar(max) = N',' + REPLACE(REPLACE(REPLACE(ISNULL(@MaHang, N''), N';', N','), N'|', N','), N' ', N'') + N',';
     SELECT y.MaKho, y.MaHang, TenHang = h.TenHang_V, DVT = h.DVT, y.ViTriKho, TenViTri = vt.TenViTri_V, vt.MaDay, vt.MaTang, vt.MaKe,
-           y.IdLot, y.SoLot, y.HanDung, y.SLDK, y.TienDK, MaDVTCW = h.MaDVTCW, y.SoLuongCW
+           y.IdLot, y.SoLot, HanDung = CAST(y.HanDung AS datetime), y.SLDK, y.TienDK, MaDVTCW = h.MaDVTCW, y.SoLuongCW
     FROM (
         SELECT x.MaKho, x.MaHang, ViTriKho = ISNULL(x.ViTriKho, N''), IdLot = ISNULL(x.IdLot, N''), SoLot = ISNULL(x.SoLot, N''), HanDung = MAX(x.HanDung),
                SLDK = SUM(x.SL), TienDK = SUM(x.Tien), SoLuongCW = SUM(x.CW)
@@ -168,8 +168,8 @@ BEGIN
     UPDATE #dh SET SLDHB = CASE WHEN SLDHB < 0 THEN 0 ELSE SLDHB END, SLDHM = CASE WHEN SLDHM < 0 THEN 0 ELSE SLDHM END;
 
     SELECT y.MaKho, TenKho = k.TenKho_V, y.MaHang, MaBienThe = y.MaHang, TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
-           DVT = h.DVT, NhomHang = h.NhomHang, y.ViTriKho, y.IdLot, y.SoLot, y.HanDung, y.SLDK, y.TienDK,
-           MaDVTCW = CASE WHEN @chkDVTCW = 1 THEN h.MaDVTCW END, SoLuongCW = CASE WHEN @chkDVTCW = 1 THEN y.SoLuongCW END,
+           DVT = h.DVT, NhomHang = h.NhomHang, y.ViTriKho, y.IdLot, y.SoLot, HanDung = CAST(y.HanDung AS datetime), y.SLDK, y.TienDK,
+           MaDVTCW = CASE WHEN @chkDVTCW = 1 THEN h.MaDVTCW END, SoLuongCW = CAST(CASE WHEN @chkDVTCW = 1 THEN y.SoLuongCW END AS decimal(18,4)),
            SoLuongDHB = ISNULL(o.SLDHB, 0), SoLuongDHM = ISNULL(o.SLDHM, 0),
            SoLuongKhaDung = y.SLDK - CASE WHEN @aVariable = 1 THEN ISNULL(o.SLDHB, 0) ELSE 0 END
     FROM (
@@ -295,7 +295,7 @@ BEGIN
     DECLARE @Kho nvarchar(max) = N',' + REPLACE(REPLACE(REPLACE(ISNULL(@MaKho, N''), N';', N','), N'|', N','), N' ', N'') + N',';
     DECLARE @Hang nvarchar(max) = N',' + REPLACE(REPLACE(REPLACE(ISNULL(@MaHang, N''), N';', N','), N'|', N','), N' ', N'') + N',';
     SELECT y.MaKho, TenKho = k.TenKho_V, y.MaHang, TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
-           DVT = h.DVT, y.IdLot, y.SoLot, NgayHetHan = y.HanDung, SoNgayConLai = DATEDIFF(day, @Ngay, y.HanDung), y.SLTon, y.TienTon,
+           DVT = h.DVT, y.IdLot, y.SoLot, NgayHetHan = CAST(y.HanDung AS datetime), SoNgayConLai = CAST(DATEDIFF(day, @Ngay, y.HanDung) AS int), y.SLTon, y.TienTon,
            Color = CASE WHEN y.HanDung < @Ngay THEN N'Red' WHEN DATEDIFF(day, @Ngay, y.HanDung) <= 30 THEN N'Orange' END
     FROM (
         SELECT x.MaKho, x.MaHang, IdLot = ISNULL(x.IdLot, N''), SoLot = ISNULL(x.SoLot, N''), HanDung = MAX(x.HanDung),
@@ -447,7 +447,9 @@ BEGIN
 
     SELECT z.MaKho, TenKho = k.TenKho_V, z.MaHang, TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            DVT = h.DVT, z.NgayLap, z.ID1, z.ID2, z.LoaiCT, z.DienGiai, z.MaKH, TenKH = kh.TenKH_V,
-           z.SLDK, z.TienDK, z.SLNhap, z.TienNhap, z.SLXuat, z.TienXuat, z.SLLuyKe, z.SLTon, z.TienTon
+           SLDK = CAST(z.SLDK AS decimal(18,4)), TienDK = CAST(z.TienDK AS decimal(18,4)), SLNhap = CAST(z.SLNhap AS decimal(18,4)),
+           TienNhap = CAST(z.TienNhap AS decimal(18,4)), SLXuat = CAST(z.SLXuat AS decimal(18,4)), TienXuat = CAST(z.TienXuat AS decimal(18,4)),
+           SLLuyKe = CAST(z.SLLuyKe AS decimal(18,4)), SLTon = CAST(z.SLTon AS decimal(18,4)), TienTon = CAST(z.TienTon AS decimal(18,4))
     FROM (
         SELECT g.MaKho, g.MaHang, NgayLap = @TuNgay, ID1 = N'', ID2 = N'', LoaiCT = N'DK', DienGiai = N'Tồn đầu kỳ', MaKH = N'', Nhom = 0, Seq = CAST(0 AS bigint),
                SLDK = g.SLDK, TienDK = g.TienDK, SLNhap = CAST(NULL AS decimal(18,4)), TienNhap = CAST(NULL AS decimal(18,4)),
