@@ -321,7 +321,8 @@ namespace SqlServerStandIn
                     c.Open();
                     using var cmd = c.CreateCommand();
                     cmd.CommandText = "PRAGMA journal_mode=WAL; CREATE TABLE IF NOT EXISTS __procs(name TEXT PRIMARY KEY COLLATE NOCASE, type TEXT, src TEXT);" +
-                                      "CREATE TABLE IF NOT EXISTS __identity(tbl TEXT PRIMARY KEY COLLATE NOCASE, col TEXT);";
+                                      "CREATE TABLE IF NOT EXISTS __identity(tbl TEXT PRIMARY KEY COLLATE NOCASE, col TEXT);" +
+                                      "CREATE TABLE IF NOT EXISTS __types(name TEXT PRIMARY KEY COLLATE NOCASE, src TEXT);";
                     // A new database of the program comes from its template database, which holds
                     // DbUp's journal table (the migration reads it before its first script runs).
                     if (isNew && !name.Equals("master", StringComparison.OrdinalIgnoreCase) && !name.Equals("tempdb", StringComparison.OrdinalIgnoreCase))
@@ -584,6 +585,7 @@ namespace SqlServerStandIn
             c.CreateFunction("tsql_xml_value", (object x, string p, string t) => XmlMethods.Value(x, p, t), true);
             c.CreateFunction("tsql_len", (object v) => v == null ? (long?)null : Values.Text(v).TrimEnd(' ').Length, true);
             c.CreateFunction("datalength", (object v) => v == null ? (long?)null : v is byte[] b ? b.Length : v is string st ? st.Length * 2 : 8, true);
+            c.CreateFunction("quotename", (string v) => v == null ? null : "[" + v.Replace("]", "]]") + "]", true);
             c.CreateFunction("tsql_left", (string v, long n) => v == null ? null : v.Substring(0, (int)Math.Min(Math.Max(0, n), v.Length)), true);
             c.CreateFunction("tsql_right", (string v, long n) => v == null ? null : v.Substring(v.Length - (int)Math.Min(Math.Max(0, n), v.Length)), true);
             c.CreateFunction("charindex", (object[] a) => a[0] == null || a[1] == null ? (object)null : (long)(Values.Text(a[1]).IndexOf(Values.Text(a[0]), a.Length > 2 && a[2] != null ? (int)Math.Max(0, Convert.ToInt64(a[2]) - 1) : 0, StringComparison.OrdinalIgnoreCase) + 1), true);
@@ -600,7 +602,7 @@ namespace SqlServerStandIn
             c.CreateFunction("nchar", (long? n) => n == null ? null : char.ConvertFromUtf32((int)n.Value), true);
             c.CreateFunction("upper", (string v) => v?.ToUpperInvariant(), true);
             c.CreateFunction("lower", (string v) => v?.ToLowerInvariant(), true);
-            c.CreateFunction("type_id", (string n) => n == null ? null : Values.FromDecl("", n.Replace("[", "").Replace("]", "").Split('.').Last()) == null ? (long?)null : Database.ObjectId(n.Split('.').Last().Trim('[', ']')), true);
+            c.CreateFunction("type_id", (string n) => s.TypeId(n), false);
             c.CreateFunction("replicate", (string v, long n) => v == null ? null : string.Concat(Enumerable.Repeat(v, (int)Math.Max(0, n))), true);
             c.CreateFunction("space", (long n) => new string(' ', (int)Math.Max(0, n)), true);
             c.CreateFunction("reverse", (string v) => v == null ? null : new string(v.Reverse().ToArray()), true);
