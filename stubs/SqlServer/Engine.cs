@@ -644,7 +644,6 @@ namespace SqlServerStandIn
             c.CreateFunction<long?>("error_line", () => s.LastError == null ? (long?)null : 1L, false);
             c.CreateFunction<string>("error_procedure", () => (string)null, false);
             c.CreateFunction("tsql_typeof", (string t) => t, true);
-            c.CreateFunction("quotename", (string v) => Quote(v, "["), true);
             c.CreateFunction("quotename", (string v, string q) => Quote(v, q), true);
         }
 
