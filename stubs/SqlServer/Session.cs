@@ -216,7 +216,8 @@ namespace SqlServerStandIn
             Flush();
         }
 
-        static Arg ToArg(RpcParam p) => new Arg { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name, Value = Values.ToSqlite(p.Value), Default = p.Default, Output = p.Output };
+        // A parameter name matches as SQL Server compares names: trailing blanks ('@Ngay ') do not count.
+        static Arg ToArg(RpcParam p) => new Arg { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name.TrimEnd(), Value = Values.ToSqlite(p.Value), Default = p.Default, Output = p.Output };
 
         /// <summary>sp_executesql: the statement runs with the declared parameters as its variables.</summary>
         void RunSql(string sql, string decl, List<Arg> args, Frame f, Dictionary<string, object> outs)
