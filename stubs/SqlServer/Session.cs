@@ -491,8 +491,11 @@ namespace SqlServerStandIn
 
         byte DoneToken(Frame f) => (byte)(f.InProc ? 0xFF : 0xFD);
 
+        List<object[]> captured; // INSERT ... EXEC: the procedure's result rows go to the table, not to the client
+
         void Send(List<string> names, List<string> decls, List<object[]> rows, Frame f)
         {
+            if (captured != null) { captured.AddRange(rows); rowcount = rows.Count; return; }
             var cols = names.Select((n, i) => Values.Column(n, decls[i], rows, i)).ToList();
             var schema = lastSchema;
             if (schema != null && schema.Count == cols.Count)

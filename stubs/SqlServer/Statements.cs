@@ -264,6 +264,25 @@ namespace SqlServerStandIn
         void Dml(List<Tok> t0, Frame f)
         {
             if (fmtOnly) { Affected(0, f); return; }
+            // INSERT [INTO] t [(cols)] EXEC proc ...: the procedure runs, then each row it returns is inserted as VALUES
+            int ex = t0[0].Is("INSERT") ? t0.FindIndex(x => x.Is("EXEC") || x.Is("EXECUTE")) : -1;
+            if (ex > 0 && !t0.Take(ex).Any(x => x.Is("SELECT") || x.Is("VALUES")))
+            {
+                var saved = captured; var rows = captured = new List<object[]>();
+                try { ExecProc(t0.GetRange(ex, t0.Count - ex), f); } finally { captured = saved; }
+                var w = W; W = new TokenWriter();
+                try
+                {
+                    foreach (var row in rows)
+                    {
+                        var ins = t0.GetRange(0, ex); ins.Add(Tok.W("VALUES")); ins.Add(Tok.O("("));
+                        for (int i = 0; i < row.Length; i++) { var v = "@__ie" + i; f.Vars[v] = row[i]; if (i > 0) ins.Add(Tok.O(",")); ins.Add(new Tok(TK.Var, v)); }
+                        ins.Add(Tok.O(")")); Dml(ins, f);
+                    }
+                }
+                finally { W = w; }
+                Affected(rows.Count, f); return;
+            }
             var all = Prep(t0, f);
             // WITH cte AS (...) UPDATE/DELETE/INSERT ...: the statement after the common table expressions is rewritten, the WITH part stays in front
             int k = 0;
