@@ -218,7 +218,8 @@ namespace SqlServerStandIn
             Flush();
         }
 
-        static Arg ToArg(RpcParam p) => new Arg { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name, Value = Values.ToSqlite(p.Value), Default = p.Default, Output = p.Output };
+        // A parameter name matches as SQL Server compares names: trailing blanks ('@Ngay ') do not count.
+        static Arg ToArg(RpcParam p) => new Arg { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name.TrimEnd(), Value = Values.ToSqlite(p.Value), Default = p.Default, Output = p.Output };
 
         /// <summary>sp_executesql: the statement runs with the declared parameters as its variables.</summary>
         void RunSql(string sql, string decl, List<Arg> args, Frame f, Dictionary<string, object> outs)
@@ -497,8 +498,11 @@ namespace SqlServerStandIn
 
         byte DoneToken(Frame f) => (byte)(f.InProc ? 0xFF : 0xFD);
 
+        List<object[]> captured; // INSERT ... EXEC: the procedure's result rows go to the table, not to the client
+
         void Send(List<string> names, List<string> decls, List<object[]> rows, Frame f)
         {
+            if (captured != null) { captured.AddRange(rows); rowcount = rows.Count; return; }
             var cols = names.Select((n, i) => Values.Column(n, decls[i], rows, i)).ToList();
             var schema = lastSchema;
             if (schema != null && schema.Count == cols.Count)
