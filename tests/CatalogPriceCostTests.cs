@@ -89,7 +89,8 @@ INSERT INTO S07T_KhuyenMai_MaHang (ID1, MaHang, MaBienThe, MaDVT, GiaBan, Update
             Assert.Equal(85000.0, Gia(12));
 
             BangGiaRepository.InsertMissingItems("T19VIP", "v");
-            Assert.Equal("T19A,T19B", Codes(BangGiaRepository.LoadItemsForCopy("T19VIP", "v"), "MaHang"));
+            // Every goods item of the catalog joins the list; other tests' goods may be there too.
+            Assert.Equal("T19A,T19B", string.Join(",", Codes(BangGiaRepository.LoadItemsForCopy("T19VIP", "v"), "MaHang").Split(',').Where(c => c.StartsWith("T19"))));
         }
 
         // The monthly cost run, worked by hand: opening 10 at 1,000,000; March receipt 20 at
