@@ -39,21 +39,13 @@ namespace AppManager.Tests
         }
 
         // The wholesale posting queue lists an invoice's orders from its lines and from the header's
-        // ID1Ref split by S00F_XuLyCatChuoi, a table function applied to each invoice row.
+        // ID1Ref split by the shipped S00F_XuLyCatChuoi, a table function applied to each invoice row.
         [Fact]
         public void ThePostingQueueListsTheOrdersOfTheLinesAndOfTheHeaderRef()
         {
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
             DbMigrate.DbUpdate(new NoopMigrateReporter());
-            Db.ExecNonQuery(@"IF OBJECT_ID(N'dbo.S00F_XuLyCatChuoi') IS NULL EXEC(N'
-CREATE FUNCTION dbo.S00F_XuLyCatChuoi (@Chuoi nvarchar(max), @KyTu nvarchar(5)) RETURNS @t TABLE (Ma nvarchar(250)) AS
-BEGIN
-    DECLARE @p int = CHARINDEX(@KyTu, @Chuoi);
-    WHILE @p > 0 BEGIN INSERT INTO @t VALUES (LEFT(@Chuoi, @p - 1)); SET @Chuoi = SUBSTRING(@Chuoi, @p + 1, 4000); SET @p = CHARINDEX(@KyTu, @Chuoi); END
-    INSERT INTO @t VALUES (@Chuoi);
-    RETURN
-END')");
             Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID1Ref) VALUES (@a, @ra), (@b, @rb)",
                 "@a", SqlDbType.NVarChar, "HDS1", "@ra", SqlDbType.NVarChar, "DH1; DH2",
                 "@b", SqlDbType.NVarChar, "HDS2", "@rb", SqlDbType.NVarChar, "DH9");
