@@ -238,8 +238,9 @@ namespace WelteRex
                 string s = qry.ToLower();
                 // Text is forced when a procedure name contains a space or starts with select,
                 // update or delete, so ad-hoc SQL can go through the procedure methods. Leading
-                // whitespace is not trimmed before the check.
-                if (s.Contains(" ") || s.StartsWith("select") || s.StartsWith("update") || s.StartsWith("delete"))
+                // whitespace is not trimmed before the check. A name such as Delete_SaleInvoiceTemp
+                // (the six-letter word and '_') stays a procedure, so its parameters reach it.
+                if (s.Contains(" ") || ((s.StartsWith("select") || s.StartsWith("update") || s.StartsWith("delete")) && !(s.Length > 6 && s[6] == '_')))
                 {
                     type = CommandType.Text;
                 }
