@@ -315,6 +315,24 @@ IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S04T_
     ALTER TABLE dbo.S04T_PhieuTraHangKH_ITEM ADD MaHDBan nvarchar(50) NULL;
 GO
 
+-- The order line's catch-weight unit, sizes, area quantity, formula and specification, which the
+-- purchase invoice's search of sales orders reads (S03F_HoaDonMuaHang.btnTimDHB).
+IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S04T_DonDatHangBan_ITEM') AND name = N'MaDVTCW')
+    ALTER TABLE dbo.S04T_DonDatHangBan_ITEM ADD MaDVTCW nvarchar(50) NULL;
+IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S04T_DonDatHangBan_ITEM') AND name = N'HSQDCW')
+    ALTER TABLE dbo.S04T_DonDatHangBan_ITEM ADD HSQDCW decimal(18,4) NULL;
+IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S04T_DonDatHangBan_ITEM') AND name = N'DoDai')
+    ALTER TABLE dbo.S04T_DonDatHangBan_ITEM ADD DoDai decimal(18,4) NULL;
+IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S04T_DonDatHangBan_ITEM') AND name = N'DoRong')
+    ALTER TABLE dbo.S04T_DonDatHangBan_ITEM ADD DoRong decimal(18,4) NULL;
+IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S04T_DonDatHangBan_ITEM') AND name = N'SoLuongM2')
+    ALTER TABLE dbo.S04T_DonDatHangBan_ITEM ADD SoLuongM2 decimal(18,4) NULL;
+IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S04T_DonDatHangBan_ITEM') AND name = N'CongThuc')
+    ALTER TABLE dbo.S04T_DonDatHangBan_ITEM ADD CongThuc nvarchar(250) NULL;
+IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S04T_DonDatHangBan_ITEM') AND name = N'TenQuyCach')
+    ALTER TABLE dbo.S04T_DonDatHangBan_ITEM ADD TenQuyCach nvarchar(250) NULL;
+GO
+
 -- ---------------------------------------------------------------------------------------------
 -- Reloading a draft bill: by its number (S04F_HoaDonBan.GetData(ID1, GomNhom)) or by its table
 -- (GetData(MaKV, MaBan), GetData_SaleInvoice_Temp). Lines carry the goods name and unit and the
@@ -600,7 +618,7 @@ FROM (
     SELECT d.ID, d.ID1, o.ID2, o.MaKH,
            TenHD = ISNULL(o.ID2, N'') + N' - ' + ISNULL(NULLIF(o.TenKH, N''), ISNULL(kh.TenKH_V, N'')),
            d.MaHang, MaBienThe = ISNULL(NULLIF(d.MaBienThe, N''), d.MaHang),
-           SoLuong = ISNULL(d.SoLuong, 0), SoLuongCW = ISNULL(d.SoLuongCW, 0), SoLuongM2 = CAST(0 AS decimal(18,4)),
+           SoLuong = ISNULL(d.SoLuong, 0), SoLuongCW = ISNULL(d.SoLuongCW, 0), SoLuongM2 = ISNULL(d.SoLuongM2, 0),
            SoLuongHDB = ISNULL((SELECT SUM(b.SoLuong) FROM dbo.S04T_HOADONBAN_ITEM b INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = b.ID1
                                 WHERE a.Huy = 0 AND b.Huy = 0 AND ((b.IDItemReft = d.ID AND ISNULL(NULLIF(b.ID1Ref, N''), o.ID1) = o.ID1) OR (b.IDItemReft IS NULL AND b.MaHang = d.MaHang AND (b.ID1Ref = o.ID1 OR a.ID1Ref = o.ID1)))), 0),
            SoLuongCWHDB = ISNULL((SELECT SUM(b.SoLuongCW) FROM dbo.S04T_HOADONBAN_ITEM b INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = b.ID1

@@ -72,8 +72,9 @@ GO
 -- Lines of item promotion @MaKM for the goods or variants of the '|' list @MaHang (all when empty);
 -- @MaKM empty = the item promotions running today (S04F_HoaDonBan reads one row per goods). A line
 -- changes the price (UpdateGia: GiaBan) and / or the discount (UpdateCK: rate CK, or amount TienCK
--- when STCK), in bands TuGiaTri..DenGiaTri of quantity or amount (ColApDungGT 0 / 1) when the
--- promotion has ApDungPhanDoan. ID2 = the promotion's code, written into the sale line's Field3.
+-- when STCK), for the processing kind LoaiGC if set, in bands TuGiaTri..DenGiaTri of the line column
+-- ColApDungGT names (SoLuong, ThanhTien, SoLuongM2) when the promotion has ApDungPhanDoan.
+-- ID2 = the promotion's code, written into the sale line's Field3.
 IF OBJECT_ID(N'[dbo].[S07S_LayChietKhauHangHoa]') IS NOT NULL DROP PROCEDURE [dbo].[S07S_LayChietKhauHangHoa];
 GO
 CREATE PROCEDURE [dbo].[S07S_LayChietKhauHangHoa]
@@ -85,11 +86,11 @@ BEGIN
     DECLARE @List nvarchar(max) = N'|' + ISNULL(@MaHang, N'') + N'|';
     DECLARE @HomNay datetime = CAST(CONVERT(nvarchar(10), GETDATE(), 120) AS datetime);
     SELECT i.ID, i.ID1, ID2 = a.ID2, i.MaHang, i.MaBienThe, i.TenHang, i.NhomHang, i.DVT,
-           MaDVT = ISNULL(NULLIF(i.MaDVT, N''), i.DVT), i.LoaiGiaCong, i.SoLuong,
+           MaDVT = ISNULL(NULLIF(i.MaDVT, N''), i.DVT), i.LoaiGiaCong, LoaiGC = i.LoaiGiaCong, i.SoLuong,
            i.GiaBan, CK = ISNULL(i.CK, 0), TienCK = ISNULL(i.TienCK, 0), i.STCK,
            UpdateGia = CAST(CASE WHEN i.UpdateGia = 1 OR a.UpdateGia = 1 THEN 1 ELSE 0 END AS bit),
            UpdateCK = CAST(CASE WHEN i.UpdateCK = 1 OR a.UpdateCK = 1 THEN 1 ELSE 0 END AS bit),
-           a.ApDungPhanDoan, ColApDungGT = ISNULL(NULLIF(i.ColApDungGT, N''), ISNULL(a.ColApDungGT, N'0')),
+           a.ApDungPhanDoan, ColApDungGT = ISNULL(NULLIF(i.ColApDungGT, N''), ISNULL(NULLIF(a.ColApDungGT, N''), N'SoLuong')),
            TuGiaTri = ISNULL(i.TuGiaTri, 0), DenGiaTri = ISNULL(i.DenGiaTri, 0), a.TenKM_V, a.LoaiKMai
     FROM dbo.S07T_KhuyenMai_MaHang i
     INNER JOIN dbo.S07T_KhuyenMai a ON a.ID1 = i.ID1
@@ -126,8 +127,8 @@ GO
 -- Quick fill of an item promotion (S07F_KhuyenMaiMaHang.btnChonNhanh): the goods of group
 -- @NhomHang (and its sub-groups) in each unit they are sold in, priced from list @MaBG, with the
 -- rate @TyLeCK or the amount @TienCK (STCK). With @ApDungPhanDoan, @SoLanPhanDoan bands of width
--- @GiaTriPhanDoan of quantity or amount (@ColApDungGT 0 / 1) per goods, band k from (k-1) * width
--- to k * width with k times the discount.
+-- @GiaTriPhanDoan of the column @ColApDungGT names per goods, band k from (k-1) * width to k * width
+-- with k times the discount.
 IF OBJECT_ID(N'[dbo].[S07S_GetHangHoaByNhomHang]') IS NOT NULL DROP PROCEDURE [dbo].[S07S_GetHangHoaByNhomHang];
 GO
 CREATE PROCEDURE [dbo].[S07S_GetHangHoaByNhomHang]
@@ -137,7 +138,7 @@ CREATE PROCEDURE [dbo].[S07S_GetHangHoaByNhomHang]
     @ApDungPhanDoan bit = 0,
     @GiaTriPhanDoan float = 0,
     @SoLanPhanDoan int = 0,
-    @ColApDungGT nvarchar(50) = N'0',
+    @ColApDungGT nvarchar(50) = N'SoLuong',
     @TyLeCK float = 0,
     @TienCK float = 0,
     @MaBG nvarchar(50) = N'',
@@ -167,7 +168,7 @@ BEGIN
            CK = @TyLeCK * d.k, TienCK = @TienCK * d.k,
            STCK = CAST(CASE WHEN @TyLeCK = 0 AND @TienCK > 0 THEN 1 ELSE 0 END AS bit),
            UpdateGia = CAST(ISNULL(@UpdateGia, 0) AS bit), UpdateCK = CAST(ISNULL(@UpdateCK, 0) AS bit),
-           ColApDungGT = ISNULL(NULLIF(@ColApDungGT, N''), N'0'),
+           ColApDungGT = ISNULL(NULLIF(@ColApDungGT, N''), N'SoLuong'),
            TuGiaTri = CASE WHEN @n > 1 THEN (d.k - 1) * @GiaTriPhanDoan ELSE 0 END,
            DenGiaTri = CASE WHEN @n > 1 THEN d.k * @GiaTriPhanDoan ELSE 0 END
     FROM dbo.S00T_HangHoa g
