@@ -2,12 +2,15 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using EvteRo;
 using EvteRo.BanHang;
 using EvteRo.Pos_BanHang;
 using EvteRo.Pos_KhuyenMai;
 using PrineVo;
+using PrineVo.Menus;
 using TalriRo.AutoUpdate;
 using Xunit;
 
@@ -24,6 +27,11 @@ namespace AppManager.Tests
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
             DbMigrate.DbUpdate(new NoopMigrateReporter());
+            // Loading the modules (ModuleMenusTests) leaves their menu sync writing in the
+            // background; the writes below wait until it is done.
+            Task sync;
+            while ((sync = ModuleRegistry.SyncMissingMenusToDbAsync()) == Task.CompletedTask) Thread.Sleep(100);
+            sync.Wait();
             Db.ExecNonQuery("DELETE FROM S00T_HangHoa WHERE MaHang LIKE N'T20%'");
             Db.ExecNonQuery("INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, NhomHang) VALUES (N'T20A', N'Cà phê', N'Ly', N'T20N'), (N'T20B', N'Trà sữa', N'Ly', N'T20M')");
         }
