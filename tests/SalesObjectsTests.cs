@@ -40,8 +40,9 @@ namespace AppManager.Tests
         static DataTable Proc(string name, params object[] args) => Db.FetchTable(name, args);
 
         // The table-service screen saves a table's draft bill as it does (UpdateTable on the draft
-        // tables, key from IDENT_CURRENT), reloads it by number, grouped and by table, logs a table
-        // transfer, shows it on the booking calendar, and cancels the table's bill.
+        // tables, key from IDENT_CURRENT), reloads it by number, grouped and by table, shows it on
+        // the booking calendar, copies it into the invoice tables when paid, logs a table transfer
+        // and cancels the table's bill.
         [Fact]
         public void ATableDraftBillIsSavedReloadedGroupedAndCancelled()
         {
@@ -75,6 +76,14 @@ namespace AppManager.Tests
                 Assert.Equal(75000m, D(grouped.Rows[0]["ThanhTien"]));
                 Assert.Equal(3, Proc("CF01S_GetData_HoaDonBan_Item_Temp", "@TableID", SqlDbType.NVarChar, "T20B01", "@AreaID", SqlDbType.NVarChar, "T20KV", "@lang", SqlDbType.NVarChar, "v").Rows.Count);
                 Assert.Equal(id1, Proc("Calendar_DatPhong", "@DenNgay", TalriRo.DateUtils.SqlValue(new DateTime(2024, 5, 1))).Rows.Cast<DataRow>().Single(r => Equals(r["MaBan"], "T20B01"))["ID1"]);
+
+                // Paying copies the reloaded draft into the invoice tables as LuuHoaDon does.
+                var paid = Proc("S04S_GetData_HoaDonBan_Info_Tmp", "@ID1", SqlDbType.NVarChar, id1, "@lang", SqlDbType.NVarChar, "v");
+                paid.AcceptChanges(); paid.Rows[0].SetAdded();
+                lines.AcceptChanges(); foreach (DataRow r in lines.Rows) r.SetAdded();
+                db.UpdateTable("select * from S04T_HOADONBAN_INFO", paid);
+                db.UpdateTable("select * from S04T_HOADONBAN_ITEM", lines);
+                Assert.Equal(120000m, D(Db.QueryScalar("SELECT SUM(i.ThanhTien) FROM S04T_HOADONBAN_ITEM i INNER JOIN S04T_HOADONBAN_INFO h ON h.ID1 = i.ID1 WHERE h.ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
 
                 S04F_HoaDonBan.GhiLogChuyenGopBan(id1, "T20B1", "T20B01", "T20KV", "T20B02", "T20KV", "ChuyenBan");
                 Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S04T_LogChuyenGopBan WHERE ID1 = @ID1 AND MaBanMoi = N'T20B02'", "@ID1", SqlDbType.NVarChar, id1)));

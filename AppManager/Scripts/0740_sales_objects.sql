@@ -15,8 +15,8 @@
 -- ---------------------------------------------------------------------------------------------
 -- Draft bills of the table-service screen. A bill of a table (MaKV area, MaBan table) is kept
 -- here until it is paid (LuuHoaDon copies the rows into S04T_HOADONBAN_* / S04T_PhieuTraHangKH_*
--- and deletes them), so each draft table has every column of its final table plus the screen's
--- own. Header: IDTuTang is the identity the new draft's key "ID1_IDTuTang" is made from;
+-- by the final table's columns and deletes them), so each draft table has every column of its final
+-- table (also those that later scripts add, as TinhTrangGS of 0770) plus the screen's own. Header: IDTuTang is the identity the new draft's key "ID1_IDTuTang" is made from;
 -- TrangThai 0 open, 1 sent to the kitchen, 2 bill printed; Field3 = time opened, Field5 = its
 -- clock time; the other columns are the screen's fields (txt/cbo names less the prefix).
 -- ---------------------------------------------------------------------------------------------
@@ -91,6 +91,7 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_INFO_tmp] (
     [TienConNo] decimal(18,4) NULL,
     [NoCu] decimal(18,4) NULL,
     [TrangThaiCT] nvarchar(50) NULL,
+    [TinhTrangGS] int NULL,
     [ThanhToanOnline] bit NOT NULL DEFAULT ((0)),
     [GioInBill] datetime NULL,
     [GioLuuPhieu] datetime NULL,
@@ -275,9 +276,11 @@ CREATE TABLE [dbo].[S04T_PhieuTraHangKH_ITEM_tmp] (
     [ThanhTienCP] decimal(18,4) NULL,
     [ThanhTien] decimal(18,4) NULL,
     [KhuyenMai] bit NOT NULL DEFAULT ((0)),
+    [STTien] bit NOT NULL DEFAULT ((0)),
     [SoLot] nvarchar(50) NULL,
     [IdLot] nvarchar(50) NULL,
     [HanDung] datetime NULL,
+    [MaHDBan] nvarchar(50) NULL,
     [ID1Ref] nvarchar(50) NULL,
     [ID2Ref] nvarchar(50) NULL,
     [IDItemReft] bigint NULL,
