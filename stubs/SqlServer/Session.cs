@@ -80,6 +80,7 @@ namespace SqlServerStandIn
                             }
                         case 0x03: Rpc(SqlServerStandIn.Tds.ParseRpc(m.Data)); break;
                         case 0x0E: TransactionManager(m.Data); break;
+                        case 0x07: BulkLoad(m.Data); break;
                         case 0x06: W.Done(0xFD, TokenWriter.Attn, 0); Flush(); break;
                         default: W.Message(true, 50000, 16, $"Request type {m.Type} is not supported by the stand-in."); W.Done(0xFD, TokenWriter.Error, 0); Flush(); break;
                     }
@@ -148,6 +149,7 @@ namespace SqlServerStandIn
 
         void Batch(string sql)
         {
+            if (InsertBulk(sql)) return;
             Log("batch: " + sql);
             DropTableFunctions(); EnsureUdfs();
             var f = new Frame(); bool err = false;
@@ -216,7 +218,8 @@ namespace SqlServerStandIn
             Flush();
         }
 
-        static Arg ToArg(RpcParam p) => new Arg { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name, Value = Values.ToSqlite(p.Value), Default = p.Default, Output = p.Output };
+        // A parameter name matches as SQL Server compares names: trailing blanks ('@Ngay ') do not count.
+        static Arg ToArg(RpcParam p) => new Arg { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name.TrimEnd(), Value = Values.ToSqlite(p.Value), Default = p.Default, Output = p.Output };
 
         /// <summary>sp_executesql: the statement runs with the declared parameters as its variables.</summary>
         void RunSql(string sql, string decl, List<Arg> args, Frame f, Dictionary<string, object> outs)
@@ -227,10 +230,13 @@ namespace SqlServerStandIn
                 var d = defs[i];
                 var a = args.FirstOrDefault(x => d.Name.Equals(x.Name, StringComparison.OrdinalIgnoreCase)) ?? (i < args.Count && args[i].Name == null ? args[i] : null);
                 f.Types[d.Name] = d.Type;
+                if (BindTable(f, d.Name, d.Type, a == null || a.Default ? null : a.Value)) continue;
                 f.Vars[d.Name] = a == null || a.Default ? (d.Default != null ? Scalar(d.Default, f) : null) : Values.Coerce(d.Type, a.Value);
             }
+            var savedSet = (nocount, browse, fmtOnly); // SET options of the call end with it, as SQL Server's do
             try { foreach (var s in Parser.Batch(sql ?? "")) ExecStmt(s, f); }
             catch (ReturnSignal) { }
+            finally { (nocount, browse, fmtOnly) = savedSet; }
             foreach (var d in defs.Where(x => x.Output)) outs[d.Name] = f.Vars[d.Name];
         }
 
@@ -393,7 +399,7 @@ namespace SqlServerStandIn
             {
                 using var cmd = Conn.CreateCommand();
                 cmd.CommandText = "INSERT INTO temp.__databases VALUES (@n, @i, @i, 'ONLINE', 0, '2000-01-01 00:00:00.000', '2000-01-01 00:00:00.000', @p, 140)";
-                cmd.Parameters.AddWithValue("@n", names[i]); cmd.Parameters.AddWithValue("@i", i + 1); cmd.Parameters.AddWithValue("@p", Srv.FileOf(names[i]));
+                cmd.Parameters.AddWithValue("@n", names[i]); cmd.Parameters.AddWithValue("@i", i + 1); cmd.Parameters.AddWithValue("@p", Srv.PhysicalOf(names[i]));
                 cmd.ExecuteNonQuery();
             }
         }
@@ -407,9 +413,10 @@ namespace SqlServerStandIn
             using var r = cmd.ExecuteReader();
             var rows = new List<object[]>(); var names = new List<string>(); var decls = new List<string>();
             int n = r.FieldCount;
-            lastSchema = null;
-            if (browse && n > 0)
+            lastSchema = null; List<string> full = null;
+            if ((browse || fmtOnly) && n > 0) // identity and nullability: browse mode, and SqlBulkCopy's FMTONLY query
             {
+                try { full = FullDecls(r); } catch (Exception ex) { Log("decls: " + ex.Message); }
                 try
                 {
                     lastSchema = new List<(string, string, bool, bool, bool)>();
@@ -433,6 +440,7 @@ namespace SqlServerStandIn
                 rows.Add(row);
             }
             if (decls.Count == 0) for (int i = 0; i < n; i++) decls.Add(SafeDecl(r, i));
+            if (full != null) decls = full;
             var hints = TypeHints(t);
             for (int i = 0; i < n && i < hints.Count; i++)
                 if (hints[i] != null && (decls[i] == "" || decls[i] == "INTEGER" || decls[i] == "REAL" || decls[i] == "TEXT" || decls[i] == "BLOB")) decls[i] = hints[i];
@@ -492,8 +500,11 @@ namespace SqlServerStandIn
 
         byte DoneToken(Frame f) => (byte)(f.InProc ? 0xFF : 0xFD);
 
+        List<object[]> captured; // INSERT ... EXEC: the procedure's result rows go to the table, not to the client
+
         void Send(List<string> names, List<string> decls, List<object[]> rows, Frame f)
         {
+            if (captured != null) { captured.AddRange(rows); rowcount = rows.Count; return; }
             var cols = names.Select((n, i) => Values.Column(n, decls[i], rows, i)).ToList();
             var schema = lastSchema;
             if (schema != null && schema.Count == cols.Count)
