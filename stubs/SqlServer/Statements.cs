@@ -751,6 +751,7 @@ namespace SqlServerStandIn
             Parser.Module(m);
             if (caller.Depth > 30) throw new SqlError(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).");
             var fr = new Frame { InProc = true, Depth = caller.Depth + 1 };
+            var tempsBefore = new HashSet<string>(TempTables(), StringComparer.OrdinalIgnoreCase); // #tables made in the procedure end with it
             for (int i = 0; i < m.Params.Count; i++)
             {
                 var d = m.Params[i];
@@ -769,7 +770,11 @@ namespace SqlServerStandIn
             int ret = 0; var savedSet = (nocount, browse, fmtOnly); // SET options of a procedure end with it
             try { foreach (var s in m.Body) ExecStmt(s, fr); }
             catch (ReturnSignal rs) { ret = rs.Value == null ? 0 : Convert.ToInt32(Values.Num(rs.Value, true)); }
-            finally { (nocount, browse, fmtOnly) = savedSet; }
+            finally
+            {
+                (nocount, browse, fmtOnly) = savedSet;
+                foreach (var n in TempTables()) if (n.StartsWith("#") && !tempsBefore.Contains(n)) try { Exec($"DROP TABLE temp.[{n}]"); } catch { }
+            }
             for (int i = 0; i < m.Params.Count; i++)
                 if (m.Params[i].Output) { outs[m.Params[i].Name] = fr.Vars[m.Params[i].Name]; byPos[i] = fr.Vars[m.Params[i].Name]; }
             return (ret, outs, byPos);
