@@ -11,7 +11,9 @@ namespace AppManager.Tests
 {
     // The stock issue's check before saving: the voucher's lines go to S01S_KiemTra_XuatKho as a
     // table-valued parameter (columns by position, as the form copies them), which the procedure
-    // reads as a table; it returns the lines that the stock on hand does not cover.
+    // reads as a table; it returns the lines that the stock on hand does not cover. The lot FIFO
+    // split (S01S_Break_LotFiFo) takes the form's lines the same way. Both are the shipped ones
+    // (0750), over a receipt of this year: CKH1 10 in two lots, CKH2 5.
     [Collection("StandIn")]
     public class StockIssueCheckTests
     {
@@ -21,35 +23,37 @@ namespace AppManager.Tests
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
             DbMigrate.DbUpdate(new NoopMigrateReporter());
-            // The check and its table type as a test stands them in (the schema's own come from its scripts).
-            Db.ExecNonQuery("IF OBJECT_ID('S01S_KiemTra_XuatKho') IS NOT NULL DROP PROCEDURE S01S_KiemTra_XuatKho");
-            Db.ExecNonQuery("IF TYPE_ID('dbo.TestKiemTraXuat') IS NULL CREATE TYPE dbo.TestKiemTraXuat AS TABLE (MaHang nvarchar(50), MaDVT nvarchar(50), SoLuong decimal(18,4), "
-                + "SoLuongCW decimal(18,4), IdLot nvarchar(50), ViTriKho nvarchar(50), MaKho nvarchar(50), ID1 nvarchar(50), ID bigint)");
-            Db.ExecNonQuery("IF OBJECT_ID('TestTonKho') IS NULL CREATE TABLE TestTonKho (MaHang nvarchar(50), MaKho nvarchar(50), SoLuong decimal(18,4))");
-            Db.ExecNonQuery("DELETE FROM TestTonKho; INSERT INTO TestTonKho VALUES (N'H1', N'K1', 10), (N'H2', N'K1', 5)");
-            Db.ExecNonQuery(@"CREATE PROCEDURE S01S_KiemTra_XuatKho @TVP dbo.TestKiemTraXuat READONLY, @type int AS
-BEGIN
-    SELECT t.MaHang, t.MaKho, SUM(t.SoLuong) AS SoLuong, MAX(ISNULL(k.SoLuong, 0)) AS SoLuongTon
-    FROM @TVP t LEFT JOIN TestTonKho k ON k.MaHang = t.MaHang AND k.MaKho = t.MaKho
-    GROUP BY t.MaHang, t.MaKho HAVING SUM(t.SoLuong) > MAX(ISNULL(k.SoLuong, 0))
-END");
+            string today = DateTime.Now.ToString("yyyyMMdd");
+            Db.ExecNonQuery($@"DELETE FROM S01T_PhieuNXCKho_ITEM WHERE ID1 = N'CKPN1'; DELETE FROM S01T_PhieuNXCKho_INFO WHERE ID1 = N'CKPN1';
+                INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, KhoNhap, Huy) VALUES (N'CKPN1', N'CKPN1', N'PNK', 0, '{today}', N'CKK1', 0);
+                INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, IdLot, SoLot, HanDung, Huy) VALUES
+                    (N'CKPN1', N'CKH1', N'CAI', N'CKK1', 6, N'CKL2', N'LO-2', '29991231', 0), (N'CKPN1', N'CKH1', N'CAI', N'CKK1', 4, N'CKL1', N'LO-1', '29981231', 0),
+                    (N'CKPN1', N'CKH2', N'CAI', N'CKK1', 5, NULL, NULL, NULL, 0)");
             var dtItem = Db.QueryReturnTable("SELECT * FROM S01T_PhieuNXCKho_ITEM WHERE 1 = 0");
             void Line(string ma, decimal sl)
             {
                 var r = dtItem.NewRow();
-                r["ID1"] = "PX1"; r["MaHang"] = ma; r["MaDVT"] = "CAI"; r["MaKho"] = "K1"; r["SoLuong"] = sl; r["SoLuongCW"] = sl;
+                r["ID1"] = "PX1"; r["MaHang"] = ma; r["MaDVT"] = "CAI"; r["MaKho"] = "CKK1"; r["SoLuong"] = sl; r["SoLuongCW"] = 0;
                 dtItem.Rows.Add(r);
             }
             DataTable Check() => Db.FetchTable("S01S_KiemTra_XuatKho", "@TVP", SqlDbType.Structured,
                 DataUtil.CopyDataCol(dtItem, "MaHang", "MaDVT", "SoLuong", "SoLuongCW", "IdLot", "ViTriKho", "MaKho", "ID1", "ID"), "@type", SqlDbType.Int, 0);
 
-            Line("H1", 4); Line("H2", 5);
+            Line("CKH1", 4); Line("CKH2", 5);
             Assert.Empty(Check().Rows.Cast<DataRow>());
 
-            Line("H1", 6.5m);
+            Line("CKH1", 6.5m);
             var refused = Check().Rows.Cast<DataRow>().Single();
-            Assert.Equal("H1", refused["MaHang"]);
+            Assert.Equal("CKH1", refused["MaBienThe"]);
             Assert.Equal(10.5m, Convert.ToDecimal(refused["SoLuong"]));
+            Assert.Equal(-0.5m, Convert.ToDecimal(refused["SLCLai"]));
+            Assert.Equal(7, Convert.ToInt32(refused["Status"]));
+
+            // 10.5 of CKH1: the lot that expires first (CKL1, 4), then CKL2 (6), 0.5 left without a lot.
+            var fifo = Db.FetchTable("S01S_Break_LotFiFo", "@TVP", SqlDbType.Structured, DataUtil.CopyDataCol(dtItem, "MaHang", "MaDVT", "SoLuong"),
+                "@DenNgay", SqlDbType.NVarChar, today).Rows.Cast<DataRow>().Where(r => (string)r["MaHang"] == "CKH1").ToList();
+            Assert.Equal(new[] { "CKL1", "CKL2", "" }, fifo.Select(r => (string)r["IdLot"]));
+            Assert.Equal(new[] { 4m, 6m, 0.5m }, fifo.Select(r => Convert.ToDecimal(r["SoLuong"])));
         }
     }
 }
