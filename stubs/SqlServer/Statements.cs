@@ -767,9 +767,14 @@ namespace SqlServerStandIn
             var unknown = args.FirstOrDefault(a => a.Name != null && !m.Params.Any(d => d.Name.Equals(a.Name, StringComparison.OrdinalIgnoreCase)));
             if (unknown != null) throw new SqlError(8145, $"{unknown.Name} is not a parameter for procedure {m.Name}.");
             int ret = 0; var savedSet = (nocount, browse, fmtOnly); // SET options of a procedure end with it
+            var temps = TempTables(); // and so do the #temp tables that it creates
             try { foreach (var s in m.Body) ExecStmt(s, fr); }
             catch (ReturnSignal rs) { ret = rs.Value == null ? 0 : Convert.ToInt32(Values.Num(rs.Value, true)); }
-            finally { (nocount, browse, fmtOnly) = savedSet; }
+            finally
+            {
+                (nocount, browse, fmtOnly) = savedSet;
+                foreach (var n in TempTables().Where(n => n.StartsWith("#") && !temps.Contains(n))) Exec($"DROP TABLE temp.[{n}]");
+            }
             for (int i = 0; i < m.Params.Count; i++)
                 if (m.Params[i].Output) { outs[m.Params[i].Name] = fr.Vars[m.Params[i].Name]; byPos[i] = fr.Vars[m.Params[i].Name]; }
             return (ret, outs, byPos);
