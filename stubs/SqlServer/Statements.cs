@@ -751,7 +751,6 @@ namespace SqlServerStandIn
             Parser.Module(m);
             if (caller.Depth > 30) throw new SqlError(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).");
             var fr = new Frame { InProc = true, Depth = caller.Depth + 1 };
-            var tempsBefore = new HashSet<string>(TempTables(), StringComparer.OrdinalIgnoreCase); // #tables made in the procedure end with it
             for (int i = 0; i < m.Params.Count; i++)
             {
                 var d = m.Params[i];
@@ -768,12 +767,13 @@ namespace SqlServerStandIn
             var unknown = args.FirstOrDefault(a => a.Name != null && !m.Params.Any(d => d.Name.Equals(a.Name, StringComparison.OrdinalIgnoreCase)));
             if (unknown != null) throw new SqlError(8145, $"{unknown.Name} is not a parameter for procedure {m.Name}.");
             int ret = 0; var savedSet = (nocount, browse, fmtOnly); // SET options of a procedure end with it
+            var temps = TempTables(); // and so do the #temp tables that it creates
             try { foreach (var s in m.Body) ExecStmt(s, fr); }
             catch (ReturnSignal rs) { ret = rs.Value == null ? 0 : Convert.ToInt32(Values.Num(rs.Value, true)); }
             finally
             {
                 (nocount, browse, fmtOnly) = savedSet;
-                foreach (var n in TempTables()) if (n.StartsWith("#") && !tempsBefore.Contains(n)) try { Exec($"DROP TABLE temp.[{n}]"); } catch { }
+                foreach (var n in TempTables().Where(n => n.StartsWith("#") && !temps.Contains(n))) Exec($"DROP TABLE temp.[{n}]");
             }
             for (int i = 0; i < m.Params.Count; i++)
                 if (m.Params[i].Output) { outs[m.Params[i].Name] = fr.Vars[m.Params[i].Name]; byPos[i] = fr.Vars[m.Params[i].Name]; }
