@@ -87,7 +87,8 @@ namespace EvteRo.Pos_DanhMuc
                     // Đọc tham số URL từ cấu hình (nếu có), mặc định là Vietcombank
                     string url = ThamSoHeThong.GetString("URL_TYGIA_VCB", "https://portal.vietcombank.com.vn/Usercontrols/TVPortal.TyGia/pXML.aspx?b=1");
                     xdoc.Load(url);
-                    // Backup lại file dữ liệu
+                    // Backup lại file dữ liệu (conf/ may not exist yet on a new install)
+                    Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                     xdoc.Save(fileName);
                 }
                 catch (Exception ex)

@@ -200,13 +200,14 @@ namespace ValvaTix
             GC.WaitForPendingFinalizers();
 
             // Closed without saving, so changes made in Excel do not alter the file. The workbook
-            // is released before Quit and the application after it.
+            // is released before Quit and the application after it (COM objects only: an Excel
+            // that is not reached through COM has nothing to release).
             workbook.Close(false);
-            Marshal.FinalReleaseComObject(workbook);
+            if (Marshal.IsComObject(workbook)) Marshal.FinalReleaseComObject(workbook);
 
             // Excel dispatch a quit command
             excelApp.Quit();
-            Marshal.FinalReleaseComObject(excelApp);
+            if (Marshal.IsComObject(excelApp)) Marshal.FinalReleaseComObject(excelApp);
          }
          catch (Exception ex)
          {
