@@ -218,7 +218,8 @@ namespace SqlServerStandIn
             Flush();
         }
 
-        static Arg ToArg(RpcParam p) => new Arg { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name, Value = Values.ToSqlite(p.Value), Default = p.Default, Output = p.Output };
+        // A parameter name matches as SQL Server compares names: trailing blanks ('@Ngay ') do not count.
+        static Arg ToArg(RpcParam p) => new Arg { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name.TrimEnd(), Value = Values.ToSqlite(p.Value), Default = p.Default, Output = p.Output };
 
         /// <summary>sp_executesql: the statement runs with the declared parameters as its variables.</summary>
         void RunSql(string sql, string decl, List<Arg> args, Frame f, Dictionary<string, object> outs)
@@ -232,8 +233,10 @@ namespace SqlServerStandIn
                 if (BindTable(f, d.Name, d.Type, a == null || a.Default ? null : a.Value)) continue;
                 f.Vars[d.Name] = a == null || a.Default ? (d.Default != null ? Scalar(d.Default, f) : null) : Values.Coerce(d.Type, a.Value);
             }
+            var savedSet = (nocount, browse, fmtOnly); // SET options of the call end with it, as SQL Server's do
             try { foreach (var s in Parser.Batch(sql ?? "")) ExecStmt(s, f); }
             catch (ReturnSignal) { }
+            finally { (nocount, browse, fmtOnly) = savedSet; }
             foreach (var d in defs.Where(x => x.Output)) outs[d.Name] = f.Vars[d.Name];
         }
 
@@ -396,7 +399,7 @@ namespace SqlServerStandIn
             {
                 using var cmd = Conn.CreateCommand();
                 cmd.CommandText = "INSERT INTO temp.__databases VALUES (@n, @i, @i, 'ONLINE', 0, '2000-01-01 00:00:00.000', '2000-01-01 00:00:00.000', @p, 140)";
-                cmd.Parameters.AddWithValue("@n", names[i]); cmd.Parameters.AddWithValue("@i", i + 1); cmd.Parameters.AddWithValue("@p", Srv.FileOf(names[i]));
+                cmd.Parameters.AddWithValue("@n", names[i]); cmd.Parameters.AddWithValue("@i", i + 1); cmd.Parameters.AddWithValue("@p", Srv.PhysicalOf(names[i]));
                 cmd.ExecuteNonQuery();
             }
         }
@@ -497,8 +500,11 @@ namespace SqlServerStandIn
 
         byte DoneToken(Frame f) => (byte)(f.InProc ? 0xFF : 0xFD);
 
+        List<object[]> captured; // INSERT ... EXEC: the procedure's result rows go to the table, not to the client
+
         void Send(List<string> names, List<string> decls, List<object[]> rows, Frame f)
         {
+            if (captured != null) { captured.AddRange(rows); rowcount = rows.Count; return; }
             var cols = names.Select((n, i) => Values.Column(n, decls[i], rows, i)).ToList();
             var schema = lastSchema;
             if (schema != null && schema.Count == cols.Count)
