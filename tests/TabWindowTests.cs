@@ -19,11 +19,33 @@ namespace AppManager.Tests
     [Collection("StandIn")]
     public class TabWindowTests
     {
+        // A tab window sets MainUI's static hooks to itself: they are put back when it is gone, so
+        // later tests' forms open as without a window.
+        sealed class Window : IDisposable
+        {
+            readonly Func<Form, DialogResult> addTab = MainUI.AddTabForm, addReport = MainUI.AddTabReportForm;
+            readonly Func<string, bool> menuOpened = MainUI.MenuOpened;
+            readonly Func<string, IBangKeForm, bool> activate = MainUI.TryActivateDocument;
+            readonly Action<string> menuAction = MainUI.OnMenuOpenAction;
+            public readonly SydaraTabs Tabs = new SydaraTabs { ClientSize = new Size(1600, 900) };
+
+            public void Dispose()
+            {
+                Tabs.Dispose();
+                MainUI.AddTabForm = addTab;
+                MainUI.AddTabReportForm = addReport;
+                MainUI.MenuOpened = menuOpened;
+                MainUI.TryActivateDocument = activate;
+                MainUI.OnMenuOpenAction = menuAction;
+            }
+        }
+
         [Fact]
         public void TabsSitBelowTheModuleBar()
         {
-            using (var window = new SydaraTabs { ClientSize = new Size(1600, 900) })
+            using (var w = new Window())
             {
+                var window = w.Tabs;
                 window.PerformLayout();
                 Assert.True(window.ContentHost.Top >= window.Controls["pnlTop"].Bottom, "content under the module bar");
             }
@@ -32,8 +54,9 @@ namespace AppManager.Tests
         [Fact]
         public void EveryTabStaysOnTheStrip()
         {
-            using (var window = new SydaraTabs())
+            using (var w = new Window())
             {
+                var window = w.Tabs;
                 for (int i = 0; i < 40; i++)
                     window.Tabs.Add(new TitleBarTab(window) { Content = new Form { Text = "Màn hình " + i } });
                 using (var bitmap = new Bitmap(1600, 32))
@@ -53,8 +76,9 @@ namespace AppManager.Tests
             DbMigrate.DbUpdate(new NoopMigrateReporter());
             Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
 
-            using (var window = new SydaraTabs())
+            using (var w = new Window())
             {
+                var window = w.Tabs;
                 // As a menu entry opens its form once the access check has passed.
                 foreach (var type in new[] { typeof(S07F_KhuyenMaiHangTangHang), typeof(S07F_DoiDiem) })
                     MainUI.OpenMenu(null, () => BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()));
