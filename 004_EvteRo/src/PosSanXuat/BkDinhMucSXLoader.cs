@@ -29,13 +29,13 @@ namespace EvteRo.PosSanXuat
                     .AddComboInt("Type", "Chọn loại xem", () => DbFuncs.DtCodeName("0", "Mặc định"));
         }
 
-        protected override System.Windows.Forms.Form OnCopyForm(ActionArgs ctx) => new S06F_DinhMuc(ctx.g.ID1, true);
-        protected override System.Windows.Forms.Form OnEditForm(ActionArgs ctx) => new S06F_DinhMuc(ctx.g.ID1, false);
+        protected override System.Windows.Forms.Form OnCopyForm(ActionArgs ctx) => new S06F_DinhMuc(ctx.ID1, true);
+        protected override System.Windows.Forms.Form OnEditForm(ActionArgs ctx) => new S06F_DinhMuc(ctx.ID1, false);
         protected override System.Windows.Forms.Form OnNewForm(ActionArgs ctx) => new S06F_DinhMuc("");
         /// <summary>
         /// Deletes every selected row, using both the ID1 and ID2 key lists.
         /// </summary>
-        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteDMSX(ctx.g.ID1List,ctx.g.ID2List, null);
+        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteDMSX(ctx.ID1List,ctx.ID2List, null);
 
         /// <summary>
         /// The approval declaration action is always added; the four approval actions appear only
