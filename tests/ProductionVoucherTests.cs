@@ -24,9 +24,10 @@ namespace AppManager.Tests
                 Application.DoEvents();
         }
 
-        // A saved bill of materials opens again from its list (F2 / double-click).
+        // A saved bill of materials opens again from its list (F2 / double-click) and closes with
+        // its "Đóng".
         [Fact]
-        public void ABillOfMaterialsReopensFromItsList()
+        public void ABillOfMaterialsReopensFromItsListAndCloses()
         {
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
@@ -51,8 +52,8 @@ INSERT INTO S06T_DinhMuc_Item (ID1, ID2, MaNVL, SoLuong) VALUES (N'I30DM1', N'DM
                 var bom = Application.OpenForms.OfType<S06F_DinhMuc>().FirstOrDefault();
                 Assert.NotNull(bom);
                 WaitFor(() => bom.Text == "DM-I30-1");
-                Assert.Equal("DM-I30-1", bom.Text);
-                bom.Dispose();
+                ((Button)bom.Controls.Find("btnESC", true).Single()).PerformClick();
+                Assert.DoesNotContain(bom, Application.OpenForms.Cast<Form>());
             }
         }
     }

@@ -1419,6 +1419,13 @@ namespace PrineVo.Forms
             btnF9.ShowContextMenu(printMenu);
         }
 
+        /// <summary>
+        /// Written for the run under Mono: its Form validates every child control when it closes,
+        /// where .NET validates only the active one (Validate(true)); a read-only date editor, whose
+        /// picker cancels Validating, kept a saved voucher from closing.
+        /// </summary>
+        public override bool ValidateChildren() => Type.GetType("Mono.Runtime") != null ? Validate(true) : base.ValidateChildren();
+
         private void SydaraChungTu_FormClosing(object sender, FormClosingEventArgs e)
         {
             // A prompt appears only when the grid is visible, the voucher is being edited and the
