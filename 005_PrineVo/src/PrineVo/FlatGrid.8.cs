@@ -422,6 +422,39 @@ namespace PrineVo
             return newIndex;
         }
 
+        // The key of the UserAddedRow event in Mono's DataGridView; .NET's has no such field.
+        private static readonly object MonoUserAddedRowKey = typeof(DataGridView)
+            .GetField("UserAddedRowEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.GetValue(null);
+
+        /// <summary>
+        /// Under Mono the DataGridView's own new row undoes itself: it removes its new-row line and
+        /// calls AddNew while the current cell is still on that line, and the move off the removed
+        /// line cancels the new row and adds another (a blank row is committed, the typed one stays
+        /// pending, and deleting the blank row ends in a NullReferenceException in CancelEdit).
+        /// There, when the user has moved onto the new-row line, a row is added to the table, as
+        /// .NET's grid adds one, once the move is over (a move made by a removal or a rebinding adds
+        /// nothing).
+        /// </summary>
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            if (MonoUserAddedRowKey == null)
+                base.OnUserAddedRow(e);
+            else if (ContainsFocus)
+                BeginInvoke((MethodInvoker)AddRowOnNewRowLine);
+        }
+
+        private void AddRowOnNewRowLine()
+        {
+            DataTable table = Table;
+            if (table == null || CurrentCell == null || CurrentCell.RowIndex != NewRowIndex || PlainBoundView() == null) return;
+            int col = CurrentCell.ColumnIndex;
+            DataRow row = table.NewRow();
+            table.Rows.Add(row);
+            for (int i = 0; i < Rows.Count; i++)
+                if (ReferenceEquals(GetDataRow(i), row)) { CurrentCell = Rows[i].Cells[col]; break; }
+            (Events[MonoUserAddedRowKey] as DataGridViewRowEventHandler)?.Invoke(this, new DataGridViewRowEventArgs(Rows[NewRowIndex]));
+        }
+
         // Dòng mới đang chờ (AddNew) của CurrencyManager thuộc Table hiện tại, hoặc null.
         private DataRowView PendingNewRowView()
         {
