@@ -455,6 +455,19 @@ namespace PrineVo
             (Events[MonoUserAddedRowKey] as DataGridViewRowEventHandler)?.Invoke(this, new DataGridViewRowEventArgs(Rows[NewRowIndex]));
         }
 
+        /// <summary>
+        /// Leaving the grid commits the edited cell and its row to the data source, as .NET's
+        /// DataGridView does when it is validated; Mono's only ends the cell edit, so the row stayed
+        /// in edit and a save that followed found no change.
+        /// </summary>
+        protected override void OnValidating(CancelEventArgs e)
+        {
+            base.OnValidating(e);
+            if (e.Cancel || base.DataSource == null || BindingContext == null) return;
+            if (IsCurrentCellInEditMode) EndEdit();
+            BindingContext[base.DataSource, DataMember].EndCurrentEdit();
+        }
+
         // Dòng mới đang chờ (AddNew) của CurrencyManager thuộc Table hiện tại, hoặc null.
         private DataRowView PendingNewRowView()
         {
