@@ -16,6 +16,7 @@ namespace ToolDatabase
             Application.SetCompatibleTextRenderingDefault(false);
             TalriRo.MainUI.SetDpiAware();
             MonoSystemColors.Apply();
+            MonoClickFocus.Install();
 
             // The script tab is added by invoking on the container's thread.
             TitleBarTabsApplicationContext context = new TitleBarTabsApplicationContext();

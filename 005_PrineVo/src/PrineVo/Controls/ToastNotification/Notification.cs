@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace PrineVo.Controls.ToastNotification
@@ -49,6 +50,22 @@ namespace PrineVo.Controls.ToastNotification
         }
 
         protected override bool ShowWithoutActivation => true;
+
+        /// <summary>
+        /// Mono's Form gives the focus to every form it shows, whatever ShowWithoutActivation says,
+        /// and nothing has it once the toast closes; the control that had the focus gets it back,
+        /// so typing goes on where it was.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            Control focused = null;
+            foreach (Form form in Application.OpenForms)
+                if (value && form != this && form.ContainsFocus) focused = form;
+            while (focused != null && !focused.Focused)
+                focused = focused.Controls.Cast<Control>().FirstOrDefault(c => c.ContainsFocus);
+            base.SetVisibleCore(value);
+            focused?.Focus();
+        }
 
         protected override void OnLoad(EventArgs e)
         {
