@@ -1,0 +1,90 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using PrineVo;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Entering data on the screens under Mono: what a user types reaches the form's row and stays
+    // where it was typed.
+    [Collection("StandIn")]
+    public class ScreenEntryTests
+    {
+        private static void Pump(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        // The supplier card, made as its menu makes it, opens in its new mode: ticked as a supplier.
+        [Fact]
+        public void ANewSupplierCardOpensAsASupplier()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+
+            using (var form = (SydaraFormEdit)new EvteRo.DanhMuc.FormNccLoader().CreateForm())
+            {
+                form.Show();
+                Pump(() => form.Text == "Nhà Cung Cấp");
+                Assert.Equal("Nhà Cung Cấp", form.Text);
+                Assert.Equal(true, form.Entity.drInfo["IsNCC"]);
+            }
+        }
+
+        // A catalog grid: the new-row line gives one table row, and a value typed into a row is in
+        // the table, as a change to save, once the focus leaves the grid.
+        [Fact]
+        public void ARowTypedInIsInTheTableWhenTheGridIsLeft()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("MaDVT");
+            dt.Columns.Add("TenDVT");
+            dt.Rows.Add("CAI", "Cai");
+            dt.AcceptChanges();
+            using (var form = new Form())
+            {
+                var g = new FlatGrid { Dock = DockStyle.Fill };
+                var other = new TextBox { Dock = DockStyle.Top };
+                form.Controls.Add(g);
+                form.Controls.Add(other);
+                g.DataSource = dt;
+                form.Show();
+                g.Focus();
+                g.CurrentCell = g.Rows[0].Cells["TenDVT"];
+                g.BeginEdit(true);
+                g.EditingControl.Text = "Chiec";
+                other.Focus();
+                Assert.Equal(DataRowState.Modified, dt.Rows[0].RowState);
+                Assert.Equal("Chiec", dt.Rows[0]["TenDVT", DataRowVersion.Current]);
+
+                g.Focus();
+                g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaDVT"];
+                Pump(() => dt.Rows.Count > 1);
+                Assert.Equal(2, dt.Rows.Count);
+            }
+        }
+
+        // A toast shown while a field has the focus leaves the focus in the field.
+        [Fact]
+        public void AToastLeavesTheFocusWhereItWas()
+        {
+            using (var form = new Form())
+            {
+                var box = new TextBox();
+                form.Controls.Add(box);
+                form.Show();
+                box.Focus();
+                Views.Msg.Notify("Lưu thành công !", "");
+                Application.DoEvents();
+                Assert.True(box.Focused);
+            }
+        }
+    }
+}
