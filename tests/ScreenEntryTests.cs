@@ -71,6 +71,24 @@ namespace AppManager.Tests
             }
         }
 
+        // The grid's column menu opens (its spacing is scaled by the screen's DPI).
+        [Fact]
+        public void TheGridsColumnMenuOpens()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("MaDVT");
+            using (var form = new Form())
+            {
+                var g = new FlatGrid { Dock = DockStyle.Fill };
+                form.Controls.Add(g);
+                g.DataSource = dt;
+                form.Show();
+                g.ContextMenuStrip.Show(g, new System.Drawing.Point(10, 10));
+                Assert.True(g.ContextMenuStrip.Visible);
+                g.ContextMenuStrip.Close();
+            }
+        }
+
         // A toast shown while a field has the focus leaves the focus in the field.
         [Fact]
         public void AToastLeavesTheFocusWhereItWas()

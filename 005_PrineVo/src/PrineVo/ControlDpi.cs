@@ -1,6 +1,6 @@
-// Written for the run under Mono: Control.DeviceDpi (.NET Framework 4.7) is missing from Mono's
-// Windows Forms, and a call to it throws MissingMethodException there; the DPI of the screen is read
-// instead. On .NET Framework the control's own DeviceDpi is returned.
+// Written for the run under Mono: Control.DeviceDpi and Control.LogicalToDeviceUnits (.NET Framework
+// 4.7) are missing from Mono's Windows Forms, and a call to them throws MissingMethodException there;
+// the DPI of the screen is read instead. On .NET Framework the control's own members are used.
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -24,5 +24,20 @@ namespace PrineVo
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static int Read(Control control) => control.DeviceDpi;
+
+        public static int LogicalToDeviceUnits(this Control control, int value)
+        {
+            try
+            {
+                return ReadUnits(control, value);
+            }
+            catch (MissingMethodException)
+            {
+                return (int)Math.Round(value * GetDeviceDpi(control) / 96.0);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static int ReadUnits(Control control, int value) => control.LogicalToDeviceUnits(value);
     }
 }

@@ -876,7 +876,7 @@ namespace PrineVo
 
             contextMenuSpacingApplied = true;
             // Applied once. For example, 4 logical units become 6 pixels at 150% scaling.
-            int itemPadding = this.LogicalToDeviceUnits(4);
+            int itemPadding = ControlDpi.LogicalToDeviceUnits(this, 4);
             ApplyMenuItemPadding(ctmToolBox.Items, new Padding(0, itemPadding, 0, itemPadding));
         }
 

@@ -88,10 +88,10 @@ namespace PrineVo.Controls.Grid
 
             // Leaves room for the vertical scrollbar so rows never force horizontal scrolling.
             var rowWidth = flpColumns.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - 1;
-            var rowHeight = LogicalToDeviceUnits(30);
-            var hPadding = LogicalToDeviceUnits(6);
-            var togGap = LogicalToDeviceUnits(10);
-            var toggleSize = new Size(LogicalToDeviceUnits(40), LogicalToDeviceUnits(22));
+            var rowHeight = ControlDpi.LogicalToDeviceUnits(this, 30);
+            var hPadding = ControlDpi.LogicalToDeviceUnits(this, 6);
+            var togGap = ControlDpi.LogicalToDeviceUnits(this, 10);
+            var toggleSize = new Size(ControlDpi.LogicalToDeviceUnits(this, 40), ControlDpi.LogicalToDeviceUnits(this, 22));
 
             foreach (var col in cols)
             {
@@ -206,8 +206,8 @@ namespace PrineVo.Controls.Grid
                 var w = TextRenderer.MeasureText(c.ColName ?? string.Empty, font).Width;
                 if (w > longest) longest = w;
             }
-            var wanted = longest + LogicalToDeviceUnits(12);
-            return Math.Max(LogicalToDeviceUnits(60), Math.Min(wanted, textWidth / 2));
+            var wanted = longest + ControlDpi.LogicalToDeviceUnits(this, 12);
+            return Math.Max(ControlDpi.LogicalToDeviceUnits(this, 60), Math.Min(wanted, textWidth / 2));
         }
 
         /// <summary>
