@@ -38,6 +38,21 @@ namespace AppManager.Tests
             }
         }
 
+        // The company-information screen saves into the company's row, which a new database has.
+        [Fact]
+        public void TheCompanyInformationSavesOnANewDatabase()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+
+            DataTable dtCompany = Db.QueryReturnTable("select top 1 * from dbo.CompanyInfo");
+            Assert.Equal(1, dtCompany.Rows.Count);
+            dtCompany.Rows[0]["Company"] = "Công ty A";
+            Db.QueryUpdateTable("select * from CompanyInfo", dtCompany);
+            Assert.Equal("Công ty A", TalriRo.Check.Checker.GetCompany().Company);
+        }
+
         // A catalog grid: the new-row line gives one table row, and a value typed into a row is in
         // the table, as a change to save, once the focus leaves the grid.
         [Fact]

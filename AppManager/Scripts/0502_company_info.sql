@@ -11,3 +11,9 @@ CREATE TABLE [dbo].[CompanyInfo] (
     [Email] nvarchar(255) NULL
 );
 GO
+
+-- A new database's company row, which the first-run form's template database brings: the
+-- company-information screen and the print settings update this one row and insert none.
+IF NOT EXISTS (SELECT 1 FROM dbo.CompanyInfo)
+    INSERT INTO dbo.CompanyInfo (Company) VALUES (N'');
+GO
