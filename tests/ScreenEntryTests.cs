@@ -53,6 +53,27 @@ namespace AppManager.Tests
             Assert.Equal("Công ty A", TalriRo.Check.Checker.GetCompany().Company);
         }
 
+        // A wholesale invoice's header, as its form fills it before the save, is written to
+        // S04T_HOADONBAN_INFO.
+        [Fact]
+        public void AWholesaleInvoiceHeaderSavesAsItsFormFillsIt()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+
+            DataTable dtInfo = Db.FetchTable("S04S_GetHoaDonBanSiInfo", "@ID1", SqlDbType.NVarChar, "HDBS-T1");
+            DataRow row = dtInfo.NewRow();
+            row["ID1"] = "HDBS-T1";
+            row["isExport"] = false;
+            row["Huy"] = 0;
+            row["SiLe"] = 0;
+            row["LoaiCT"] = "HDBH";
+            dtInfo.Rows.Add(row);
+            Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_INFO", "ID1", dtInfo));
+            Assert.Equal("HDBH", Db.QueryScalar("SELECT LoaiCT FROM S04T_HOADONBAN_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "HDBS-T1"));
+        }
+
         // A catalog grid: the new-row line gives one table row, and a value typed into a row is in
         // the table, as a change to save, once the focus leaves the grid.
         [Fact]
