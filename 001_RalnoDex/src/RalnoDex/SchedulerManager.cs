@@ -107,8 +107,9 @@ namespace RalnoDex
             notAppTray.BalloonTipTitle = AppTypes.AppTitle + vers;
             notAppTray.BalloonTipText = notAppTray.BalloonTipTitle;
             btnInfo.Text = notAppTray.BalloonTipTitle;
-            // Application.Run makes the main form visible, so it is hidden again here.
-            ShowForm(false);
+            // Application.Run makes the main form visible after its Load, so it is hidden again
+            // once that is done (hidden here, it stayed shown over the main program's window).
+            BeginInvoke((MethodInvoker)(() => ShowForm(false)));
 
             // The tray menu items get their handlers here, so they do nothing until Load has run.
             tsmInfo.Click += new System.EventHandler(this.tsmInfo_Click);
