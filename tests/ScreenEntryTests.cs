@@ -1,8 +1,12 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using EvteRo.Pos_MuaHang;
 using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
 using TalriRo.AutoUpdate;
 using TalriRo.User;
 using Xunit;
@@ -35,6 +39,29 @@ namespace AppManager.Tests
                 Pump(() => form.Text == "Nhà Cung Cấp");
                 Assert.Equal("Nhà Cung Cấp", form.Text);
                 Assert.Equal(true, form.Entity.drInfo["IsNCC"]);
+            }
+        }
+
+        // A new purchase invoice numbered by its counter leaves the number box to the save: the
+        // box takes no typing and does not count as a missing voucher number.
+        [Fact]
+        public void ANewAutoNumberedVoucherIsNotMissingItsNumber()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+
+            var type = typeof(S03F_HoaDonMuaHang);
+            using (var form = (S03F_HoaDonMuaHang)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                Pump(() => form.g.Columns.Count > 0);
+                Assert.False(form.txtID2.AllowEdit);
+                Assert.False(form.txtID2.IsMissingID2);
             }
         }
 
