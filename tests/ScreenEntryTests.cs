@@ -152,6 +152,19 @@ namespace AppManager.Tests
             }
         }
 
+        // The tabs' content (voucher forms with their toolbar) sits below the module bar.
+        [Fact]
+        public void TabContentSitsBelowTheModuleBar()
+        {
+            using (var tabs = new Sydara.Tabs.SydaraTabs())
+            {
+                tabs.Size = new System.Drawing.Size(1200, 800);
+                tabs.PerformLayout();
+                Control bar = tabs.Controls["pnlTop"], content = tabs.Controls["pnlTabContent"];
+                Assert.True(content.Top >= bar.Bottom, content.Top + " < " + bar.Bottom);
+            }
+        }
+
         // A toast shown while a field has the focus leaves the focus in the field.
         [Fact]
         public void AToastLeavesTheFocusWhereItWas()

@@ -67,12 +67,13 @@ namespace Sydara.Tabs
                 Name = "pnlTabContent"
             };
             // These BringToFront calls set the z-order, which decides how the Fill-docked content
-            // host and the Top-docked panel and line share the client area. Reordering them
-            // changes the layout.
+            // host and the Top-docked panel and line share the client area: docking runs from the
+            // back, so the host comes to the front last and fills what the panel and line leave
+            // (docked first, it lay under the module bar). Reordering them changes the layout.
             this.Controls.Add(_contentHost);
-            _contentHost.BringToFront();
             pnlTop.BringToFront();
             lblLine.BringToFront();
+            _contentHost.BringToFront();
 
             Icon = PrineVo.Properties.Resources.logo;
             Text = DefaultBrandText;
