@@ -67,9 +67,9 @@ namespace Sydara.Tabs
                 Name = "pnlTabContent"
             };
             // These BringToFront calls set the z-order, which decides how the Fill-docked content
-            // host and the Top-docked panel and line share the client area. Docking runs from the
-            // back of the z-order, so the content host comes to the front last and fills what the
-            // panel and line leave (at the back it filled the whole area, under the module bar).
+            // host and the Top-docked panel and line share the client area: docking runs from the
+            // back, so the host comes to the front last and fills what the panel and line leave
+            // (docked first, it lay under the module bar). Reordering them changes the layout.
             this.Controls.Add(_contentHost);
             pnlTop.BringToFront();
             lblLine.BringToFront();
