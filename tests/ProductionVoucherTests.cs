@@ -56,5 +56,15 @@ INSERT INTO S06T_DinhMuc_Item (ID1, ID2, MaNVL, SoLuong) VALUES (N'I30DM1', N'DM
                 Assert.DoesNotContain(bom, Application.OpenForms.Cast<Form>());
             }
         }
+
+        // A new database's production orders take their numbers from their counter (LSX…).
+        [Fact]
+        public void AProductionOrderGetsItsNumber()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.StartsWith("LSX", S06F_LenhSanXuat.CounterLenhSX.GetID2());
+        }
     }
 }

@@ -250,6 +250,9 @@ IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'QTSX')
 IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'DMSX')
     INSERT INTO dbo.sys_Counter (MaCongTo, TenCongTo, KyHieu, KyHieuNam, KyHieuThang, DoDai, GiaTri, ResetNam, ResetThang, SenEmail)
     VALUES (N'DMSX', N'Định mức sản xuất', N'DMSX', N'yy', N'MM', 5, 0, 0, 1, 0);
+IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'LenhSX')
+    INSERT INTO dbo.sys_Counter (MaCongTo, TenCongTo, KyHieu, KyHieuNam, KyHieuThang, DoDai, GiaTri, ResetNam, ResetThang, SenEmail)
+    VALUES (N'LenhSX', N'Lệnh sản xuất', N'LSX', N'yy', N'MM', 5, 0, 0, 1, 0);
 IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'HDBanSi')
     INSERT INTO dbo.sys_Counter (MaCongTo, TenCongTo, KyHieu, KyHieuNam, KyHieuThang, DoDai, GiaTri, ResetNam, ResetThang, SenEmail)
     VALUES (N'HDBanSi', N'Hóa đơn bán sỉ', N'HDBH', N'yy', N'MM', 5, 0, 0, 1, 0);
