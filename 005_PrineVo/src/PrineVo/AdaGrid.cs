@@ -824,6 +824,7 @@ namespace PrineVo
         {
             if (!isEnable) FinishEditing(true);
             AllowEditing = isEnable;
+            AllowAddNew = isEnable;
             AllowDelete = isEnable;
         }
 

@@ -1,0 +1,66 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.Pos_GiaCong;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Issue 30: the outsourcing vouchers as the outsourcing menu makes them (codes I30*).
+    [Collection("StandIn")]
+    public class OutsourcingVoucherTests
+    {
+        static void Login()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            // The outsourcing module is on (its setting), so its vouchers pass the access check.
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'ModGiaCong') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'ModGiaCong', N'1')");
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        static Form Open(Type type)
+        {
+            var form = BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            var entity = ((SydaraFormChungTu)form).Entity;
+            WaitFor(() => form.IsDisposed || entity.dtInfo?.Rows.Count > 0);
+            return form;
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
+
+        // A new outsourcing order takes lines in its grid.
+        [Fact]
+        public void ANewOutsourcingOrderTakesLines()
+        {
+            Login();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH) VALUES (N'I30KH', N'Khách gia công', 4)");
+            Db.ExecNonQuery("INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'I30VT1', N'Gỗ', N'KG'), (N'I30VT2', N'Đinh', N'KG')");
+            using (var form = Open(typeof(S08F_LenhGiaCong)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                Assert.True(g.AllowAddNew, "the new order's grid takes new lines");
+            }
+        }
+    }
+}
