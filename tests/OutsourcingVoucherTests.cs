@@ -49,9 +49,9 @@ namespace AppManager.Tests
 
         static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
 
-        // A new outsourcing order takes lines in its grid.
+        // A new outsourcing order takes lines in its grid and saves with the counter's number.
         [Fact]
-        public void ANewOutsourcingOrderTakesLines()
+        public void AnOutsourcingOrderWithTwoLinesSaves()
         {
             Login();
             Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH) VALUES (N'I30KH', N'Khách gia công', 4)");
@@ -60,6 +60,19 @@ namespace AppManager.Tests
             {
                 var g = Find<AdaGrid>(form, "g");
                 Assert.True(g.AllowAddNew, "the new order's grid takes new lines");
+
+                Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I30KH";
+                foreach (var (hang, soLuong) in new[] { ("I30VT1", 3), ("I30VT2", 4) })
+                {
+                    var row = g.Table.NewRow();
+                    row["MaHang"] = hang;
+                    row["SoLuong"] = soLuong;
+                    g.Table.Rows.Add(row);
+                }
+                Find<Button>(form, "btnF4").PerformClick();
+                WaitFor(() => ((SydaraFormChungTu)form).Entity.IsViewMode);
+                Assert.StartsWith("LGC", Convert.ToString(Db.QueryScalar("SELECT ID2 FROM S08T_LenhGiaCong_INFO WHERE MaKH = N'I30KH'")));
+                Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S08T_LenhGiaCong_ITEM i JOIN S08T_LenhGiaCong_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I30KH'")));
             }
         }
     }

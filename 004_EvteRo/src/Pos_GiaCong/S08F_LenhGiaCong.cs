@@ -145,7 +145,7 @@ where a.ID1=@ID1 and a.Huy = 0";
 
             // Every failed check adds its message to one text, so the user sees all problems at
             // once.
-            if (txtID2.IsEmpty)
+            if (txtID2.IsEmpty && txtID2.AllowEdit) // an auto-numbered (read-only) box gets its number at the save
             {
                 result = "Chưa nhập mã phiếu.\r\n";
                 e = 1;

@@ -303,7 +303,7 @@ namespace EvteRo.Pos_GiaCong
         {
             string err = "";
             int focus = 0;
-            if (txtID2.IsEmpty)
+            if (txtID2.IsEmpty && txtID2.AllowEdit) // an auto-numbered (read-only) box gets its number at the save
             {
                 err += "Chưa nhập mã hợp đồng.\r\n";
                 // focus keeps the first failing field, so focus goes to the topmost problem. All

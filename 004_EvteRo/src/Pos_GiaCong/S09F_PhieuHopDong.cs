@@ -301,7 +301,7 @@ namespace EvteRo.Pos_GiaCong
             string strMessage = "";
             int eFocusIndex = 0;
 
-            if (txtID2.IsEmpty)
+            if (txtID2.IsEmpty && txtID2.AllowEdit) // an auto-numbered (read-only) box gets its number at the save
             {
                 strMessage += "Chưa nhập mã hợp đồng.\r\n";
                 if (eFocusIndex == 0) eFocusIndex = 1;
