@@ -49,9 +49,10 @@ namespace AppManager.Tests
 
         static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
 
-        // A new outsourcing order takes lines in its grid and saves with the counter's number.
+        // A new outsourcing order takes lines in its grid, saves with the counter's number and
+        // closes with its "Đóng".
         [Fact]
-        public void AnOutsourcingOrderWithTwoLinesSaves()
+        public void AnOutsourcingOrderWithTwoLinesSavesAndCloses()
         {
             Login();
             Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH) VALUES (N'I30KH', N'Khách gia công', 4)");
@@ -73,6 +74,9 @@ namespace AppManager.Tests
                 WaitFor(() => ((SydaraFormChungTu)form).Entity.IsViewMode);
                 Assert.StartsWith("LGC", Convert.ToString(Db.QueryScalar("SELECT ID2 FROM S08T_LenhGiaCong_INFO WHERE MaKH = N'I30KH'")));
                 Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S08T_LenhGiaCong_ITEM i JOIN S08T_LenhGiaCong_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I30KH'")));
+
+                Find<Button>(form, "btnESC").PerformClick();
+                Assert.DoesNotContain(form, Application.OpenForms.Cast<Form>());
             }
         }
     }

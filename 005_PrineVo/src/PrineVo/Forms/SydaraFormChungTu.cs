@@ -1849,6 +1849,13 @@ namespace PrineVo.Forms
             UIForms.ShowContextMenu(btnF9, ctm);
         }
         #endregion
+        /// <summary>
+        /// Written for the run under Mono: its Form validates every child control when it closes,
+        /// where .NET validates only the active one (Validate(true)); a read-only date editor, whose
+        /// picker cancels Validating, kept a saved voucher from closing.
+        /// </summary>
+        public override bool ValidateChildren() => Type.GetType("Mono.Runtime") != null ? Validate(true) : base.ValidateChildren();
+
         private void SydaraFormChungTu_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Only an edit-mode grid with rows asks. Any answer other than No closes the form and
