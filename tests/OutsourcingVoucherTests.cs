@@ -79,5 +79,17 @@ namespace AppManager.Tests
                 Assert.DoesNotContain(form, Application.OpenForms.Cast<Form>());
             }
         }
+
+        // A new contract opens in its new mode with a header row to fill, as the quotation does.
+        [Fact]
+        public void ANewContractOpensInItsNewMode()
+        {
+            Login();
+            using (var form = (SydaraFormChungTu)Open(typeof(S09F_PhieuHopDong)))
+            {
+                Assert.True(form.Entity.IsNewMode);
+                Assert.Equal(1, form.Entity.dtInfo.Rows.Count);
+            }
+        }
     }
 }

@@ -72,8 +72,8 @@ namespace EvteRo.Pos_GiaCong
             strID1 = ID1;
             IsCopy = copy;
             // A form opened with an existing ID starts read-only. A copy or a new contract starts
-            // editable.
-            this.Mode = (!string.IsNullOrEmpty(ID1) && !IsCopy ? Status_Form.ReadOnly : Status_Form.Edit);
+            // as a new one, like the quotation (Edit loaded no header row to fill).
+            this.Mode = (!string.IsNullOrEmpty(ID1) && !IsCopy ? Status_Form.ReadOnly : Status_Form.New);
             Counter = TalriRo.ModCounter.HopDong;
 
             entity.HasLangParam = false;
