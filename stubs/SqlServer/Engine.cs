@@ -442,6 +442,13 @@ namespace SqlServerStandIn
     {
         static string DS(DateTime d) => Values.DateText(d);
 
+        /// <summary>A module's parameters for sys.parameters, as JSON: [["@a", 0], ["@b", 1]] (name, is_output).</summary>
+        static string ParamsJson(Module m)
+        {
+            try { Parser.Module(m); } catch (Exception) { return "[]"; }
+            return "[" + string.Join(",", (m.Params ?? new List<ParamDef>()).Select(p => "[\"" + p.Name.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"," + (p.Output ? 1 : 0) + "]")) + "]";
+        }
+
         static DateTime Add(string part, long n, DateTime d) => part switch
         {
             "year" or "yy" or "yyyy" => d.AddYears((int)n),
@@ -635,6 +642,7 @@ namespace SqlServerStandIn
             c.CreateFunction("object_name", (object[] a) => a[0] == null ? null : s.Db.ObjectTypes.Keys.FirstOrDefault(k => Database.ObjectId(k) == Convert.ToInt32(a[0])), false);
             c.CreateFunction("col_name", (object id, object col) => s.ColName(id, col), false);
             c.CreateFunction("objid", (string n) => n == null ? (long?)null : Database.ObjectId(n), true);
+            c.CreateFunction("proc_params", (string n) => n != null && s.Db.Modules.TryGetValue(n, out var m) && m.Type != "TR" ? ParamsJson(m) : "[]", false);
             c.CreateFunction("col_length", (string t, string col) => s.ColLength(t, col), false);
             c.CreateFunction("ident_current", (string t) => s.IdentCurrent(t), false);
             c.CreateFunction("tsql_error_message", () => s.LastError?.Message, false);
@@ -689,7 +697,8 @@ CREATE TEMP VIEW IF NOT EXISTS sys_columns AS SELECT objid(m.name) AS object_id,
   WHERE m.type IN ('table','view') AND m.name NOT LIKE '\_\_%' ESCAPE '\';
 CREATE TEMP VIEW IF NOT EXISTS syscolumns AS SELECT object_id AS id, name, column_id AS colid, is_nullable AS isnullable FROM sys_columns;
 CREATE TEMP VIEW IF NOT EXISTS sys_identity_columns AS SELECT * FROM sys_columns WHERE is_identity = 1;
-CREATE TEMP VIEW IF NOT EXISTS sys_parameters AS SELECT 0 AS object_id, '' AS name, 0 AS parameter_id, 0 AS is_output WHERE 0;
+CREATE TEMP VIEW IF NOT EXISTS sys_parameters AS SELECT objid(p.name) AS object_id, json_extract(j.value, '$[0]') AS name, j.key + 1 AS parameter_id, json_extract(j.value, '$[1]') AS is_output
+  FROM main.__procs p, json_each(proc_params(p.name)) j;
 CREATE TEMP VIEW IF NOT EXISTS sys_triggers AS SELECT name, objid(name) AS object_id, 0 AS parent_id, 1 AS parent_class, 0 AS is_disabled FROM main.__procs WHERE type = 'TR';
 CREATE TEMP VIEW IF NOT EXISTS sys_indexes AS SELECT objid(tbl_name) AS object_id, name, 0 AS index_id, 2 AS type, 0 AS is_primary_key, 0 AS is_unique FROM main.sqlite_master WHERE type = 'index';
 CREATE TEMP VIEW IF NOT EXISTS sys_index_columns AS SELECT 0 AS object_id, 0 AS index_id, 0 AS column_id, 0 AS index_column_id, 0 AS key_ordinal, 0 AS is_included_column, 0 AS is_descending_key WHERE 0;

@@ -2,12 +2,9 @@ using WelteRex;
 using System;
 using System.Data;
 using System.Linq;
-using TalriRo.UI;
 using PrineVo;
 using System.Windows.Forms;
-using TalriRo.Views;
 using static PrineVo.Views;
-using TalriRo.Reports;
 using EvteRo.Pos_DanhMuc;
 using PrineVo.Reports;
 

@@ -1,4 +1,3 @@
-using TalriRo.UI;
 using PrineVo;
 using System.Windows.Forms;
 

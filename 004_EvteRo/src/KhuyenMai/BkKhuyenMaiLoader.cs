@@ -1,9 +1,7 @@
 using System;
 using TalriRo;
 using PrineVo;
-using PrineVo.Calendars;
 using PrineVo.Forms;
-using PrineVo.Hotkey;
 using PrineVo.Reports;
 using static PrineVo.Views;
 using C1.Win.C1FlexGrid;

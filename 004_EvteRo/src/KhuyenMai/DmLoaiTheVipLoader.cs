@@ -1,12 +1,8 @@
 using EvteRo.Pos_KhuyenMai;
 using TalriRo;
 using PrineVo;
-using PrineVo.Features;
 using PrineVo.Forms;
-using PrineVo.Lookups;
 using static PrineVo.Views;
-using EvteRo.Base;
-using EvteRo.BaseForms;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 
@@ -19,6 +15,8 @@ namespace EvteRo.KhuyenMai
     [MenuForm("lblLoaiTheVip", "S07F_LoaiTheVip") ]
     public class DmLoaiTheVipLoader : DmSingleLoader
     {
+        // The VIP card type catalogue as BKDanhMuc registers it: table S07T_LoaiTheVip keyed by MaLoaiThe.
+        protected override ActionDMItem Item => Single("S07F_LoaiTheVip", "S07T_LoaiTheVip", "").WithColID("MaLoaiThe");
     }
 
 }

@@ -1,5 +1,4 @@
 using TalriRo;
-using ValvaTix.Interop;
 using PrineVo;
 using PrineVo.Controls;
 using System;
@@ -11,10 +10,8 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.Runtime;
 using ValvaTix;
-using SydaraFilters.Dialogs;
 using Sydara.Analytics;
 using LiteDB;
-using PrineVo.Info;
 
 namespace EvteRo.Pos_BaoCao
 {

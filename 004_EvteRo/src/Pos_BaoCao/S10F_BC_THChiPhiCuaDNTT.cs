@@ -1,4 +1,5 @@
 using PrineVo;
+using Reports = PrineVo.Reports;
 using System;
 using System.ComponentModel;
 using MetroFramework;

@@ -1,5 +1,4 @@
 using TalriRo;
-using ValvaTix.Interop;
 using PrineVo;
 using PrineVo.Controls;
 using static PrineVo.Views;
@@ -11,12 +10,8 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.Runtime;
 using ValvaTix;
-using SydaraFilters.Dialogs;
 using Sydara.Analytics;
 using LiteDB;
-using PrineVo.Info;
-using pos.Pos_Kiemke;
-using AdalineData;
 using System.Diagnostics.Eventing.Reader;
 
 namespace EvteRo.Pos_BaoCao
@@ -79,7 +74,7 @@ namespace EvteRo.Pos_BaoCao
 
             exporter.ExportItems(table);
 
-            exporter.Save(XlsxPageSize.A4, isView: true);
+            exporter.Save(XlsxPageSize.A4, autoOpenFile: true);
 
         }
 

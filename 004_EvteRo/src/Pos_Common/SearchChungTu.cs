@@ -223,7 +223,7 @@ namespace EvteRo.Pos_Common
             this.dbclick = true;
             // A double-click unticks all documents and empties the detail, so only that one
             // document's items load.
-            this.g.MassChange("Chon", false, skipEll: true);
+            this.g.MassChange("Chon", false, changeAll: true);
 
             this.gChiTiet.Clear();
             this.RequestDetail();
@@ -314,7 +314,7 @@ namespace EvteRo.Pos_Common
                 return;
 
             this.gChiTiet.FinishEditing();
-            this.gChiTiet.MassChange("Chon", this.chkChonTatCaHang.Checked, skipEll: true);
+            this.gChiTiet.MassChange("Chon", this.chkChonTatCaHang.Checked, changeAll: true);
 
             this.UpdateSelection();
         }

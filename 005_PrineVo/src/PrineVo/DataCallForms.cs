@@ -33,6 +33,12 @@ namespace PrineVo
         /// <summary>True for a null or empty text.</summary>
         public static bool IsEmpty(this string value) => string.IsNullOrEmpty(value);
 
+        /// <summary>The delete question naming these codes, as Msg.ConfirmDelete.</summary>
+        public static System.Windows.Forms.DialogResult ConfirmDelete(this string id) => Views.Msg.ConfirmDelete(id);
+
+        /// <summary>The delete error message for this exception, as Msg.DeleteError.</summary>
+        public static void DeleteError(this System.Exception ex) => Views.Msg.DeleteError(ex);
+
         /// <summary>The FlatGrid's rows written as the item list, from a copy of its table.</summary>
         public static void ExportItems(this XlsxExporter exporter, FlatGrid g) => exporter.ExportItems(g.Table.Copy());
     }

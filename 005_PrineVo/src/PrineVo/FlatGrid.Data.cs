@@ -350,6 +350,9 @@ namespace PrineVo
             Footer?.Invalidate();
         }
 
+        /// <summary>One column's aggregate, as WithAggCols sets it.</summary>
+        public void WithAggCol(string col, FlatAggregate agg) => WithAggCols(new Dictionary<string, FlatAggregate> { [col] = agg });
+
         /// <summary>True when the column has a total (any aggregate other than None / Clear).</summary>
         public bool IsAggCol(string colName)
         {

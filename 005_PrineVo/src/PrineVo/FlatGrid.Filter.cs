@@ -97,6 +97,12 @@ namespace PrineVo
             return FlatRowFilter.ColumnExpr(field);
         }
 
+        /// <summary>Sets the columns the search looks in (FilterColumns); none means all data columns.</summary>
+        public void WithFilterColumns(params string[] cols)
+        {
+            searchColumns = new HashSet<string>((cols ?? new string[0]).Where(c => !string.IsNullOrEmpty(c)));
+        }
+
         /// <summary>Columns searched and offered to filters; empty means all data columns.</summary>
         public List<string> FilterColumns()
         {

@@ -14,6 +14,9 @@ namespace PrineVo
 
         public static DateTime GetDateTime(this IGridData g, string col) => g.GetValue(col).ToDateTime();
 
+        /// <summary>The current row's cell as text, as GetValueString reads it.</summary>
+        public static string GetString(this IGridData g, string col) => g.GetValueString(col);
+
         /// <summary>Sum of a column over the data rows (group/subtotal rows are not data rows).</summary>
         public static double SumGrid(this IGridData g, string colName)
         {

@@ -74,7 +74,8 @@ namespace PrineVo
         NhanVien = 1,
         NhaCungCap = 2,
         KhachHang = 4,
-        DOITUONG = All, KHACHHANG = KhachHang, NHACUNGCAP = NhaCungCap, NHANVIEN = NhanVien
+        DOITUONG = All, KHACHHANG = KhachHang, NHACUNGCAP = NhaCungCap, NHANVIEN = NhanVien,
+        KH = KhachHang, NCC = NhaCungCap
     }
 
     public enum ComboFrameStyle

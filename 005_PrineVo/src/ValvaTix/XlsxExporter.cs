@@ -628,5 +628,13 @@ namespace ValvaTix
       {
          this.ExportItems(g.Table.Copy(), cloneRowsAction);
       }
+
+      /// <summary>A flat list (SydaraBangKe): its date range in the header, then the rows of the grid given.</summary>
+      public void ExportBangKe(SydaraBangKe f, PrineVo.IGridData grid)
+      {
+         ExportCompany(f.dtpTuNgay.Value, f.dtpDenNgay.Value);
+         ExportItems(grid, CloneRows);
+         Save(XlsxPageSize.A4);
+      }
    }
 }

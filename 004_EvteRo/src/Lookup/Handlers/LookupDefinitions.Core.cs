@@ -164,25 +164,8 @@ public sealed class LookupSalesPerson : LookupDefinition
 		base.ConfigureCombo = (SydaraComboBox cbo) => cbo.aaInsertRowNull = true;
 	}
 }
-public sealed class LookupLichSuCk : LookupDefinition
+public sealed partial class LookupLichSuCk : LookupDefinition
 {
-	public LookupLichSuCk()
-	{
-		base.Label = "Lịch sử chiết khấu";
-		base.ValueField = Cols.MaHang;
-		base.DisplayField = Cols.TenHang;
-		base.ColumnNames = $"{Cols.MaHang}|{Cols.TenHang}|CK|ID2|ID1|{Cols.ID}";
-		base.ColumnHeaders = "Mã hàng|Tên hàng hóa|Chiết khấu|Hóa đơn|Mã phiếu|Ngày lập|ID";
-		// The widths list has seven entries for six columns; the width-0 entry keeps the Hóa đơn
-		// column hidden.
-		base.ColumnWidths = "100|180|80|0|110|90|20";
-		base.FilterParameterName = string.Empty;
-		base.ConfigureCombo = Configure;
-
-		base.OnKeyDown = HandleKeyDown;
-		base.OnSelect = Select;
-	}
-
 	private static void Configure(SydaraComboBox cbo)
 	{
 		cbo.AddStore("S10S_GetHistoryValField");
@@ -222,20 +205,8 @@ public sealed class LookupLichSuCk : LookupDefinition
 		return true;
 	}
 }
-public sealed class LookupLichSuGiaBan : LookupDefinition
+public sealed partial class LookupLichSuGiaBan : LookupDefinition
 {
-	public LookupLichSuGiaBan()
-	{
-		base.Label = "Lịch sử giá bán";
-		base.ValueField = "MaHang";
-		base.DisplayField = "TenHang";
-		base.FilterParameterName = string.Empty;
-		base.ConfigureCombo = Configure;
-
-		base.OnKeyDown = HandleKeyDown;
-		base.OnSelect = Select;
-	}
-
 	private static void Configure(SydaraComboBox cbo)
 	{
 		cbo.AddStore("S04S_GetDonGiaBanFormHDBan");

@@ -14,7 +14,7 @@ namespace EvteRo.Lookup.Handlers
     /// Discount history per customer and item. Picking a row writes its CK into the grid cell, not
     /// the MaHang value field.
     /// </summary>
-    public sealed class LookupLichSuCk : LookupDefinition
+    public sealed partial class LookupLichSuCk : LookupDefinition
     {
         public LookupLichSuCk()
         {

@@ -3,7 +3,6 @@
 using Sydara.Lookups;
 using TalriRo;
 using PrineVo;
-using SydaraUltilities;
 using System.Data;
 using System.Windows.Forms;
 
@@ -15,7 +14,7 @@ namespace EvteRo.Lookup.Handlers
     /// Selling-price history per customer and item. Picking a row writes a price into the grid
     /// cell.
     /// </summary>
-    public sealed class LookupLichSuGiaBan : LookupDefinition
+    public sealed partial class LookupLichSuGiaBan : LookupDefinition
     {
         public LookupLichSuGiaBan()
         {
@@ -34,7 +33,7 @@ namespace EvteRo.Lookup.Handlers
             cbo.AddParams("@MaKH", SqlDbType.NVarChar, "");
             cbo.AddParams("@MaHang", SqlDbType.NVarChar, "");
             cbo.AddParams("@lang", SqlDbType.NVarChar, CurrentUser.Language);
-            cbo.WithComboKey(nameof(LangKey.cboLichSuGiaBan));
+            cbo.WithComboKey("cboLichSuGiaBan");
             cbo.LogLoadTiming = true;
             // Loading waits for key G, which supplies the item and customer.
             cbo.FetchOnCascade = false;
