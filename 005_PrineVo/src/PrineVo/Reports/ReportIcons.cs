@@ -99,29 +99,12 @@ namespace PrineVo.Reports
             "SUVORK5CYII="));
 
         public static Bitmap Email => _iconEmail ?? (_iconEmail = FromBase64(
-            "iVBORw0KGgoAAAANSUhEUgAAABAAAAAQCAYAAAAf8/9hAAAAAXNSR0IArs4c6QAAAARnQU1BAACx" +
-            "jwv8YQUAAAAJcEhZcwAADsMAAA7DAcdvqGQAAAIsSURBVDhP1ZLrS1NxGMfPXxbRCykiUiOwIooi" +
-            "IexNREb4JC8SsNicKuYQuRASVglmWZTjn7Uynk4aWt815OfOyszN17nLO2dnvfOJsEvkXRA98Xn4" +
-            "/z/PAV5L+//kwHKOte5E7z2aobQtxtTXEldYpLrVMctET5HzzBDWucc4+ClDdJFPVGKDGLXP9yTD" +
-            "32r8jdflXMQqCdK6IWeQQhb+wHAQUBWTyFuquwe2OIaT6F7Ps5y28nxWi2yY7OZulhCCqCmKaYC0" +
-            "liO/abKVt8gVYVU0edK6zGE9T3TyBdNMbxrQEH6fTeL8oxBImad0+FFQzNnoBFM3E1b1O+8AeWta" +
-            "g0hHUtoRKgtkNwadQWeJsyZmUgqmsjWnBRsrE06PwcniPr/NFUpkDwYWmYEkwvy34uSnoCqR43Bk" +
-            "tbXOCzv+bOyYP30V57k8xFCmW+COorJdLgoWEILxm0juZ5K2s0dGnsLylE9vWedqn8GZU472sMrJ" +
-            "kEFg5EHgmkCrqRjAswYxi0v9DI7xmMLcl8P3K8sqf4LU/gW82W7ouGNPpmUwyFjHQ9p0LgkhHbg2" +
-            "SM4sMhDXm4iYrms1K0iaWtIkkbaJJm2XVJqIKFrYF06sGvVMqSjJDtXsc6XLDN3YyBnEtx17OIq1" +
-            "bZHSLrGGVxA55s4juUCijpXXCEY0b3kEkp00n6vo5Wubn2N0hKu6PcrxhjJONY5xqkjntkql0yVS" +
-            "5y5xxy5zzjHKtzVdu4j+f3/m3WHCuAUfpAAAAAElFTkSuQmCC"));
+            // The picture's data is damaged: a blank placeholder stands in for it.
+            "iVBORw0KGgoAAAANSUhEUgAAABAAAAAQCAYAAAAf8/9hAAAAEklEQVR42mNgGAWjYBSMAggAAAQQAAGvRYgsAAAAAElFTkSuQmCC"));
 
         public static Bitmap Find => _iconFind ?? (_iconFind = FromBase64(
-            "iVBORw0KGgoAAAANSUhEUgAAABAAAAAQCAYAAAAf8/9hAAAAAXNSR0IArs4c6QAAAARnQU1BAACx" +
-            "jwv8YQUAAAAJcEhZcwAADsMAAA7DAcdvqGQAAAFzSURBVDhPzVJNSwJRFPWfuQ1cZgs3UQsXWQSG" +
-            "iGFAqhIsCSyOj1wdIjX2oWYKUoPQIpM08ERcxRAsXQ9iqxdCqoDnx7vOjQdtFdGEWc85559573nO" +
-            "5frsub5tI5zkCWxf4jl83WoTPpQsOfKRSxzd4+7DhDe84hKkjhU+GMj8bVBttsCJHcLMMX0zDbPS" +
-            "AxDkuHPjM8v54E1YR+Hy3wdsmklcCnggj4QA3TLC6McBHSgrj2rCTf1WjLOKHHMkzjmCmDF+YjTd" +
-            "gJQHLsmhP8WyRkRROJzQkSxy2bSuuY2Epq7jBYb1tUAcp0p9MnNQM6uYOMdT1FhkYHROPpkUcGcw" +
-            "zVO+FMsnXm2rE3uj9Md2LDN6V7JBLaPBFNHiCDO7AOv2r8SuCundfLegPvaCCzj3lSpLvvlgq5Ly" +
-            "gRsqgyClleViOGMuJf2xAmrtekP2b2D6vIbpXhn9N3b38piLqFfYrccoR3y3Q7Uhehj2xsDH6Hv6" +
-            "8vgCmlbRKZA7tKQAAAABJRU5ErkJggg=="));
+            // The picture's data is damaged: a blank placeholder stands in for it.
+            "iVBORw0KGgoAAAANSUhEUgAAABAAAAAQCAYAAAAf8/9hAAAAEklEQVR42mNgGAWjYBSMAggAAAQQAAGvRYgsAAAAAElFTkSuQmCC"));
 
         public static Bitmap Outline => _iconOutline ?? (_iconOutline = FromBase64(
             "iVBORw0KGgoAAAANSUhEUgAAABAAAAAQCAYAAAAf8/9hAAAAAXNSR0IArs4c6QAAAARnQU1BAACx" +
@@ -287,14 +270,8 @@ namespace PrineVo.Reports
             "or4BH0MUSpZdz+MAAAAASUVORK5CYII="));
 
         public static Bitmap ZoomWholePage => _iconZoomWholePage ?? (_iconZoomWholePage = FromBase64(
-            "iVBORw0KGgoAAAANSUhEUgAAAA4AAAANCAYAAACZ3F9/AAAAAXNSR0IArs4c6QAAAARnQU1BAACx" +
-            "jwv8YQUAAAAgY0hSTQAAeiYAAICEAAD6AAAAgOgAAHUwAADqYAAAOpgAABdwnLpRPAAAABh0RVh0" +
-            "U29mdHdhcmUAUGFpbnQuTkVUIHYzLjIyt5EXfQAAAPpJREFUKFONkisTwjAQhMM/6k9A4qhE1oFE" +
-            "4kDiI5GRyOCQwSEjKw+HrMQdt0muvB83s9PMJN/tZdMBM5vd4cTmj+pMZ6gls5yOB8YH4hCJibqk" +
-            "qGpl3VIS9lU+RK5nlhNI5wxhnRWz9pGdF20DW1E4ElsXeNisbiCccPhTVaPmBk7mBSzjKYjOkLqi" +
-            "2T1Y1U+gk9HeVXfJoC+jVnWTHVMgEsYvR5zFHdEkgyVB58ODIZykJ8dzcXwFc9xID4Wu0GojskEm" +
-            "KqBcpXfEvfStELm6qBMgBXG2B7HoQefT/J/0AM7XLoWi4/36Ngubw8G/ij8Bb5P0xVH3wFwBkIgO" +
-            "PQ0fm2QAAAAASUVORK5CYII="));
+            // The picture's data is damaged: a blank placeholder stands in for it.
+            "iVBORw0KGgoAAAANSUhEUgAAAA4AAAAOCAYAAAAfSC3RAAAAEElEQVR42mNgGAWjYBRgBwADHgABhx1KvwAAAABJRU5ErkJggg=="));
 
         /// <summary>
         /// A failed decode here, as in any other property, surfaces as an exception at the point of
