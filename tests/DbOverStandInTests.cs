@@ -48,9 +48,10 @@ namespace AppManager.Tests
         }
     }
 
-    // One stand-in for the test classes that use the database: the connection setting is global.
+    // One stand-in for the test classes that use the database (the connection setting is global), and one
+    // X display for those that make controls (Mono keeps its first display for the process).
     [CollectionDefinition("StandIn")]
-    public class StandInCollection : ICollectionFixture<StandInServer> { }
+    public class StandInCollection : ICollectionFixture<StandInServer>, ICollectionFixture<XDisplay> { }
 
     // The program's own database calls (PrineVo.Db over WelteRex.DbExecutor) against the stand-in.
     [Collection("StandIn")]

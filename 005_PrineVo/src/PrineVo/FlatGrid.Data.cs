@@ -538,7 +538,7 @@ namespace PrineVo
             if (dc.DataType == typeof(bool))
                 col = new DataGridViewCheckBoxColumn { ThreeState = false };
             else
-                col = new DataGridViewTextBoxColumn();
+                col = new DataGridViewTextBoxColumn { CellTemplate = new ParsingCell() };
             col.Name = dc.ColumnName;
             col.DataPropertyName = dc.ColumnName;
             col.HeaderText = string.IsNullOrEmpty(dc.Caption) ? dc.ColumnName : dc.Caption;
