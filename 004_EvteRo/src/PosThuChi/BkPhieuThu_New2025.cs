@@ -44,16 +44,16 @@ namespace EvteRo.PosThuChi
             // The payment method comes from the selected grid row, and the last argument true
             // opens the voucher as a copy.
             return PosForm.ThuChi_PhieuThu(
-                ctx.ID1, CoreCols.GetString("HinhThuc", ctx.g), true);
+                ctx.ID1, CoreCols.GetString("HinhThuc", ctx.Grid), true);
         }
 
-        protected override Form OnEditForm(ActionArgs ctx) => PosForm.ThuChi_PhieuThu(ctx.ID1, CoreCols.GetString("HinhThuc", ctx.g), false);
+        protected override Form OnEditForm(ActionArgs ctx) => PosForm.ThuChi_PhieuThu(ctx.ID1, CoreCols.GetString("HinhThuc", ctx.Grid), false);
 
         /// <summary>
         /// A new voucher still takes the method from the current grid row, so it inherits the
         /// selected row's method.
         /// </summary>
-        protected override Form OnNewForm(ActionArgs ctx) => PosForm.ThuChi_PhieuThu("", CoreCols.GetString("HinhThuc", ctx.g), false);
+        protected override Form OnNewForm(ActionArgs ctx) => PosForm.ThuChi_PhieuThu("", CoreCols.GetString("HinhThuc", ctx.Grid), false);
 
         /// <summary>
         /// Deletion is passed both IDs of the selected row.
@@ -92,9 +92,9 @@ namespace EvteRo.PosThuChi
             ;
         }
 
-        protected override Form OnCopyForm(ActionArgs ctx) => PosForm.ThuChi_PhieuChi(ctx.ID1, CoreCols.GetString("HinhThuc", ctx.g), true);
-        protected override Form OnEditForm(ActionArgs ctx) => PosForm.ThuChi_PhieuChi(ctx.ID1, CoreCols.GetString("HinhThuc", ctx.g), false);
-        protected override Form OnNewForm(ActionArgs ctx) => PosForm.ThuChi_PhieuChi("", CoreCols.GetString("HinhThuc", ctx.g), false);
+        protected override Form OnCopyForm(ActionArgs ctx) => PosForm.ThuChi_PhieuChi(ctx.ID1, CoreCols.GetString("HinhThuc", ctx.Grid), true);
+        protected override Form OnEditForm(ActionArgs ctx) => PosForm.ThuChi_PhieuChi(ctx.ID1, CoreCols.GetString("HinhThuc", ctx.Grid), false);
+        protected override Form OnNewForm(ActionArgs ctx) => PosForm.ThuChi_PhieuChi("", CoreCols.GetString("HinhThuc", ctx.Grid), false);
         public override void OnDelete(ActionArgs ctx) => DeletePhieuChi(ctx.ID1, ctx.ID2);
 
 
@@ -134,8 +134,8 @@ namespace EvteRo.PosThuChi
         /// </summary>
         private Form GetForm(ActionArgs ctx, string id1, bool p)
         {
-            var hinhThuc = CoreCols.GetString("LoaiHT", ctx.g);
-            if (StringUtils.IsEqual("Chi", ctx.g.GetValue("ThuChi").ToText(""))) 
+            var hinhThuc = CoreCols.GetString("LoaiHT", ctx.Grid);
+            if (StringUtils.IsEqual("Chi", ctx.Grid.GetValue("ThuChi").ToText(""))) 
             {
                 return PosForm.ThuChi_PhieuChi(id1, hinhThuc, p);
             }
