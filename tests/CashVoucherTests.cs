@@ -4,10 +4,12 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using EvteRo.CongNo;
 using EvteRo.Pos_ThuChi;
 using EvteRo.PosThuChi;
 using PrineVo;
 using TalriRo.AutoUpdate;
+using TalriRo.Dynamics;
 using TalriRo.User;
 using Xunit;
 
@@ -31,6 +33,14 @@ namespace AppManager.Tests
                 Application.DoEvents();
         }
 
+        // The forms a test opened, the save's toast too, are closed before the display ends.
+        static void CloseForms()
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                form.Close();
+            Application.DoEvents();
+        }
+
         // A payment is opened again from its list (the list's F2 / double-click) in its voucher form.
         [Fact]
         public void APaymentReopensFromItsList()
@@ -47,8 +57,30 @@ namespace AppManager.Tests
                 list.BtnF2Click();
                 var voucher = Application.OpenForms.OfType<S05F_PhieuChiTien_CTK>().FirstOrDefault();
                 Assert.NotNull(voucher);
-                voucher.Close();
             }
+            CloseForms();
+        }
+
+        // The debt offset dialog of its list (F3) runs the offset on the day its date box shows.
+        [Fact]
+        public void ADebtOffsetIsMadeOnTheDayItsDialogShows()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J29B1', N'HD-J29-B1', N'HDBH', N'J29DT', DATEADD(day, -1, GETDATE()), N'Tang', 500, 0, 500, 0);
+INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J29M1', N'HM-J29-M1', N'HDMH', N'J29DT', DATEADD(day, -1, GETDATE()), N'Tang', 300, 0, 300, 0);");
+            var type = typeof(BkBuTruCongNoLoader);
+            using (var list = (SydaraBangKe)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                list.Show();
+                new BkBuTruCongNoLoader().OnNew(ActionArgs.Form(list).Build());
+                var dialog = Application.OpenForms.OfType<DynamicView>().Single();
+                WaitFor(() => dialog.Controls.Find("btnF4", true).FirstOrDefault()?.Visible == true);
+                ((Button)dialog.Controls.Find("btnF4", true).Single()).PerformClick();
+            }
+            CloseForms();
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(Db.QueryScalar("SELECT NgayLap FROM S02T_PhieuTongHop_INFO WHERE MaKH = N'J29DT'")).Date);
         }
     }
 }

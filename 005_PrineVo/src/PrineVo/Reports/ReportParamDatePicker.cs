@@ -81,6 +81,9 @@ namespace PrineVo.Reports
                 LabelHorizontal = horizontal,
                 AllowEdit = true
             };
+            // The date given with the parameter (AddCustomDate) is shown and sent; otherwise the
+            // editor showed its designer date while its value stayed empty (0001-01-01).
+            if (Value is DateTime date) dtp.Value = date;
             return dtp;
         }
 
