@@ -82,5 +82,27 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             CloseForms();
             Assert.Equal(DateTime.Today, Convert.ToDateTime(Db.QueryScalar("SELECT NgayLap FROM S02T_PhieuTongHop_INFO WHERE MaKH = N'J29DT'")).Date);
         }
+
+        // A saved advance, opened again from its list, closes with its "Đóng".
+        [Fact]
+        public void ASavedAdvanceClosesWithItsCloseButton()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, LoaiCT, LoaiPhieu, HinhThuc, NgayLap, NgayHT, MaKH, TongTien, TongThanhToan) VALUES
+ (N'J29TU1', N'PTU-J29-1', N'Chi', N'PTU', N'PTU', N'TM', GETDATE(), GETDATE(), N'J29NV', 100000, 100000)");
+            var type = typeof(BkChiTienLoader);
+            using (var list = (SydaraBangKe)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                list.Show();
+                list.BtnF6Click();
+                WaitFor(() => list.g.ID1 == "J29TU1");
+                list.BtnF2Click();
+                var advance = Application.OpenForms.OfType<S05F_TamUng>().Single();
+                WaitFor(() => advance.Text == "PTU-J29-1");
+                ((Button)advance.Controls.Find("btnESC", true).Single()).PerformClick();
+                Assert.DoesNotContain(advance, Application.OpenForms.Cast<Form>());
+            }
+            CloseForms();
+        }
     }
 }

@@ -604,6 +604,13 @@ namespace PrineVo
 
         public virtual bool SydaraFormCancelClose(object sender, FormClosingEventArgs e) { return false; }
 
+        /// <summary>
+        /// Written for the run under Mono: its Form validates every child control when it closes,
+        /// where .NET validates only the active one (Validate(true)); a read-only date editor, whose
+        /// picker cancels Validating, kept a saved record's dialog from closing.
+        /// </summary>
+        public override bool ValidateChildren() => Type.GetType("Mono.Runtime") != null ? Validate(true) : base.ValidateChildren();
+
         private void btnRefresh_Click(object sender, EventArgs e)
         {
             // Refresh only calls the ReadOnlyMode hook. It does not reload data or dispatch
