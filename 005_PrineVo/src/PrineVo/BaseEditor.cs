@@ -21,8 +21,8 @@ namespace PrineVo
     {
         protected void LogError(Exception ex)
         {
-            // The exception object is passed as an extra format argument after the message.
-            log.Error("[{0}] Error: {1}", this.Name, ex.Message, ex);
+            // The exception goes to NLog as the exception, so the log shows its stack.
+            log.Error(ex, "[{0}] Error: {1}", this.Name, ex.Message);
         }
         protected void LogError(string name, string error)
         {
