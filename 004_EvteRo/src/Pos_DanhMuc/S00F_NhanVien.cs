@@ -175,7 +175,7 @@ namespace EvteRo.Pos_DanhMuc
             txtMaKH.AllowEdit = true; // new record: mã NV is editable
             // A new record takes CurrentUser.NguoiTao, while EditMode fills a blank creator from
             // CurrentUser.User.
-            txtNguoiTao.Text = CurrentUser.NguoiTao;
+            CoreCols.SetValue("NguoiTao", Entity.drInfo, CurrentUser.NguoiTao);
             CoreCols.SetValue("IsNV", Entity.drInfo, true);
             CoreCols.SetValue("IsNVBH", Entity.drInfo, true);
             CoreCols.SetValue("IsQLBanHang", Entity.drInfo, true);
@@ -671,6 +671,7 @@ namespace EvteRo.Pos_DanhMuc
             this.dtpSinhNhat.Name = "dtpSinhNhat";
             this.dtpSinhNhat.Size = new System.Drawing.Size(199, 50);
             this.dtpSinhNhat.TabIndex = 1;
+            this.dtpSinhNhat.SkipInitValue = true;
             this.dtpSinhNhat.Value = new System.DateTime(1900, 1, 1, 0, 0, 0, 0);
             // 
             // txtTenKH_V
@@ -824,6 +825,7 @@ namespace EvteRo.Pos_DanhMuc
             this.dtpNgayCap.Name = "dtpNgayCap";
             this.dtpNgayCap.Size = new System.Drawing.Size(199, 50);
             this.dtpNgayCap.TabIndex = 8;
+            this.dtpNgayCap.SkipInitValue = true;
             this.dtpNgayCap.Value = new System.DateTime(1900, 1, 1, 0, 0, 0, 0);
             // 
             // txtNoiCap
