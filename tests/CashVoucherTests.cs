@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using EvteRo.CongNo;
+using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_ThuChi;
 using EvteRo.PosThuChi;
 using PrineVo;
@@ -103,6 +104,15 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
                 Assert.DoesNotContain(advance, Application.OpenForms.Cast<Form>());
             }
             CloseForms();
+        }
+
+        // A new database has the cash fund and the bank fund that the cash vouchers open with.
+        [Fact]
+        public void ANewDatabaseHasTheCashAndBankFunds()
+        {
+            Migrate();
+            Assert.Equal("TM", LookupHinhThucTT.GetSource("TM").Rows[0]["Code"]);
+            Assert.Equal("NH", LookupHinhThucTT.GetSourceNH().Rows[0]["Code"]);
         }
     }
 }
