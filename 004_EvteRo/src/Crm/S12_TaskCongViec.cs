@@ -1114,7 +1114,7 @@ namespace EvteRo.Crm
             this.ClientSize = new Size(940, 610);
             this.Controls.Add(this.pnlBackground);
             this.Name = "S12_TaskCongViec";
-            this.Text = "S12_TaskCongViec";
+            this.Text = "Tạo công việc";
             this.Controls.SetChildIndex(this.btnESC, 0);
             this.Controls.SetChildIndex(this.btnF4, 0);
             this.Controls.SetChildIndex(this.btnF5, 0);
