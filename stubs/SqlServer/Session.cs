@@ -233,8 +233,10 @@ namespace SqlServerStandIn
                 if (BindTable(f, d.Name, d.Type, a == null || a.Default ? null : a.Value)) continue;
                 f.Vars[d.Name] = a == null || a.Default ? (d.Default != null ? Scalar(d.Default, f) : null) : Values.Coerce(d.Type, a.Value);
             }
+            var savedSet = (nocount, browse, fmtOnly); // SET options of the call end with it, as SQL Server's do
             try { foreach (var s in Parser.Batch(sql ?? "")) ExecStmt(s, f); }
             catch (ReturnSignal) { }
+            finally { (nocount, browse, fmtOnly) = savedSet; }
             foreach (var d in defs.Where(x => x.Output)) outs[d.Name] = f.Vars[d.Name];
         }
 
@@ -397,7 +399,7 @@ namespace SqlServerStandIn
             {
                 using var cmd = Conn.CreateCommand();
                 cmd.CommandText = "INSERT INTO temp.__databases VALUES (@n, @i, @i, 'ONLINE', 0, '2000-01-01 00:00:00.000', '2000-01-01 00:00:00.000', @p, 140)";
-                cmd.Parameters.AddWithValue("@n", names[i]); cmd.Parameters.AddWithValue("@i", i + 1); cmd.Parameters.AddWithValue("@p", Srv.FileOf(names[i]));
+                cmd.Parameters.AddWithValue("@n", names[i]); cmd.Parameters.AddWithValue("@i", i + 1); cmd.Parameters.AddWithValue("@p", Srv.PhysicalOf(names[i]));
                 cmd.ExecuteNonQuery();
             }
         }

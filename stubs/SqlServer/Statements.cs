@@ -48,10 +48,10 @@ namespace SqlServerStandIn
                         var n = t[1].V; if (!Srv.Exists(n)) throw new SqlError(911, $"Database '{n}' does not exist. Make sure that the name is entered correctly.");
                         var old = Db.Name; Use(n); W.EnvChange(1, Db.Name, old); W.Message(false, 5701, 0, $"Changed database context to '{Db.Name}'."); break;
                     }
-                case "BACKUP": Backup(t); break;
-                case "RESTORE": Restore(t); break;
+                case "BACKUP": Backup(t, f); break;
+                case "RESTORE": Restore(t, f); break;
                 case "GRANT": case "DENY": case "REVOKE": case "WAITFOR": case "DBCC": case "CHECKPOINT": case "GO": break;
-                case "MERGE": throw new SqlError(50000, "MERGE is not supported by the SQL Server stand-in.");
+                case "MERGE": Merge(t, f); break;
                 default: throw new SqlError(102, $"Incorrect syntax near '{t[0].V}'.", 15);
             }
         }
@@ -273,10 +273,11 @@ namespace SqlServerStandIn
             f.Vars[name] = Values.Coerce(type, v);
         }
 
-        /// <summary>INSERT/UPDATE/DELETE and WITH: T-SQL forms (OUTPUT, UPDATE ... FROM, DELETE a FROM ...) into SQLite ones.</summary>
-        void Dml(List<Tok> t0, Frame f)
+        /// <summary>INSERT/UPDATE/DELETE and WITH: T-SQL forms (OUTPUT, UPDATE ... FROM, DELETE a FROM ...) into SQLite ones.
+        /// alone: false for the statements that a MERGE runs (no DONE of their own); gives the rows affected.</summary>
+        int Dml(List<Tok> t0, Frame f, bool alone = true)
         {
-            if (fmtOnly) { Affected(0, f); return; }
+            if (fmtOnly) { Affected(0, f); return 0; }
             // INSERT [INTO] t [(cols)] EXEC proc ...: the procedure runs, then each row it returns is inserted as VALUES
             int ex = t0[0].Is("INSERT") ? t0.FindIndex(x => x.Is("EXEC") || x.Is("EXECUTE")) : -1;
             if (ex > 0 && !t0.Take(ex).Any(x => x.Is("SELECT") || x.Is("VALUES")))
@@ -294,7 +295,7 @@ namespace SqlServerStandIn
                     }
                 }
                 finally { W = w; }
-                Affected(rows.Count, f); return;
+                Affected(rows.Count, f); return rows.Count;
             }
             var all = Prep(t0, f);
             // WITH cte AS (...) UPDATE/DELETE/INSERT ...: the statement after the common table expressions is rewritten, the WITH part stays in front
@@ -343,8 +344,10 @@ namespace SqlServerStandIn
                     identity = c.ExecuteScalar();
                 }
             }
+            if (!alone) return r.affected;
             if (r.names.Count > 0) Send(r.names, r.decls, r.rows, f);
             else Affected(r.affected, f, verb);
+            return r.affected;
         }
 
         /// <summary>Values written to date and datetime columns are converted to the column's type, as SQL Server does
@@ -504,6 +507,109 @@ namespace SqlServerStandIn
             return r;
         }
 
+        /// <summary>MERGE: the source's rows (a derived table is read first into a temporary table) are paired with the
+        /// target's before any action; each pair takes the first WHEN MATCHED clause whose condition holds, each unpaired
+        /// target row the first WHEN NOT MATCHED BY SOURCE clause. Their UPDATE/DELETE run, then the INSERT of the unpaired
+        /// source rows, in one transaction, as SQL Server's MERGE.</summary>
+        void Merge(List<Tok> t, Frame f)
+        {
+            if (fmtOnly) { Affected(0, f); return; }
+            int i = 1; if (t[i].Is("INTO")) i++;
+            var target = LastName(t, ref i);
+            if (t[i].Is("WITH") && t[i + 1].Is("(")) i = TSql.Close(t, i + 1);
+            if (t[i].Is("AS")) i++;
+            var ta = t[i].Is("USING") ? target : t[i++].V;
+            if (!t[i].Is("USING")) throw new SqlError(102, $"Incorrect syntax near '{t[i].V}'.", 15);
+            int s0 = ++i; if (t[i].Is("(")) i = TSql.Close(t, i); else LastName(t, ref i);
+            var src = t.GetRange(s0, i - s0);
+            if (t[i].Is("AS")) i++;
+            var sa = t[i].Is("ON") ? src[src.Count - 1].V : t[i++].V;
+            if (!t[i].Is("ON")) throw new SqlError(102, $"Incorrect syntax near '{t[i].V}'.", 15);
+            // ON ... WHEN ... WHEN ...: split at the WHENs that are not in a CASE
+            var parts = new List<List<Tok>> { new List<Tok>() };
+            for (int j = i + 1, d = 0, cs = 0; j < t.Count; j++)
+            {
+                var x = t[j];
+                if (x.Is("(")) d++; else if (x.Is(")")) d--;
+                else if (d == 0 && x.Is("CASE")) cs++; else if (d == 0 && x.Is("END")) cs--;
+                else if (d == 0 && cs == 0 && x.Is("WHEN")) { parts.Add(new List<Tok>()); continue; }
+                else if (d == 0 && cs == 0 && x.Is("OUTPUT")) throw new SqlError(50000, "MERGE ... OUTPUT is not supported by the SQL Server stand-in.");
+                else if (d == 0 && cs == 0 && x.Is("OPTION")) break;
+                parts[parts.Count - 1].Add(x);
+            }
+            var matched = new List<(List<Tok> cond, List<Tok> act)>(); var bySource = new List<(List<Tok> cond, List<Tok> act)>(); (List<Tok> cond, List<Tok> act) insert = (null, null);
+            foreach (var c in parts.Skip(1))
+            {
+                int th = DepthIndex(c, x => x.Is("THEN")); int a = c[0].Is("NOT") ? 2 : 1;
+                bool source = c[0].Is("NOT") && c[a].Is("BY") && c[a + 1].Is("SOURCE");
+                if (c[a].Is("BY")) a += 2;
+                var cl = (a < th && c[a].Is("AND") ? c.GetRange(a + 1, th - a - 1) : null, c.GetRange(th + 1, c.Count - th - 1));
+                if (!c[0].Is("NOT")) matched.Add(cl); else if (source) bySource.Add(cl); else insert = cl;
+            }
+            Tok I(string n) => new Tok(TK.Ident, n);
+            List<Tok> Acts(List<(List<Tok> cond, List<Tok> act)> l)
+            {
+                var r = new List<Tok>(); if (l.Count == 0) { r.Add(new Tok(TK.Num, "0")); return r; }
+                r.Add(Tok.W("CASE"));
+                for (int k = 0; k < l.Count; k++) { r.Add(Tok.W("WHEN")); if (l[k].cond == null) r.Add(new Tok(TK.Num, "1")); else { r.Add(Tok.O("(")); r.AddRange(l[k].cond); r.Add(Tok.O(")")); } r.AddRange(new[] { Tok.W("THEN"), new Tok(TK.Num, (k + 1).ToString()) }); }
+                r.AddRange(new[] { Tok.W("ELSE"), new Tok(TK.Num, "0"), Tok.W("END") }); return r;
+            }
+            int Run(List<(List<Tok> cond, List<Tok> act)> l, string pairs, List<Tok> join)
+            {
+                int n = 0;
+                for (int k = 0; k < l.Count; k++)
+                {
+                    var act = l[k].act; var q = new List<Tok>();
+                    if (act[0].Is("DELETE")) q.AddRange(new[] { Tok.W("DELETE"), Tok.W("FROM"), I(target), Tok.W("WHERE"), Tok.W("_rowid_"), Tok.W("IN"), Tok.O("("), Tok.W("SELECT"), Tok.W("trow"), Tok.W("FROM"), I(pairs), Tok.W("WHERE"), Tok.W("act"), Tok.O("="), new Tok(TK.Num, (k + 1).ToString()), Tok.O(")") });
+                    else
+                    {
+                        q.AddRange(new[] { Tok.W("UPDATE"), I(ta) }); q.AddRange(act.Skip(1));
+                        q.AddRange(new[] { Tok.W("FROM"), I(target), Tok.W("AS"), I(ta), Tok.W("JOIN"), I(pairs), Tok.W("AS"), I("__m"), Tok.W("ON"), I("__m"), Tok.O("."), Tok.W("trow"), Tok.O("="), I(ta), Tok.O("."), Tok.W("_rowid_"), Tok.W("AND"), I("__m"), Tok.O("."), Tok.W("act"), Tok.O("="), new Tok(TK.Num, (k + 1).ToString()) });
+                        q.AddRange(join);
+                    }
+                    n += Dml(q, f, false);
+                }
+                return n;
+            }
+            bool tran = tranCount == 0; int total = 0;
+            Exec(tran ? "BEGIN IMMEDIATE" : "SAVEPOINT __merge");
+            try
+            {
+                Exec("DROP TABLE IF EXISTS temp.__ms; DROP TABLE IF EXISTS temp.__mm; DROP TABLE IF EXISTS temp.__mt");
+                var q = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), I("__ms"), Tok.W("AS"), Tok.W("SELECT"), Tok.O("*"), Tok.W("FROM") };
+                if (src[0].Is("(")) { q.AddRange(src); q.AddRange(new[] { Tok.W("AS"), I(sa) }); Query(q, f); src = new List<Tok> { I("__ms") }; }
+                q = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), I("__mm"), Tok.W("AS"), Tok.W("SELECT"), I(ta), Tok.O("."), Tok.W("_rowid_"), Tok.W("AS"), Tok.W("trow"), Tok.O(","), I(sa), Tok.O("."), Tok.W("_rowid_"), Tok.W("AS"), Tok.W("srow"), Tok.O(",") };
+                q.AddRange(Acts(matched)); q.AddRange(new[] { Tok.W("AS"), Tok.W("act"), Tok.W("FROM"), I(target), Tok.W("AS"), I(ta), Tok.W("JOIN") }); q.AddRange(src); q.AddRange(new[] { Tok.W("AS"), I(sa), Tok.W("ON") }); q.AddRange(parts[0]);
+                Query(q, f);
+                if (bySource.Count > 0)
+                {
+                    q = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), I("__mt"), Tok.W("AS"), Tok.W("SELECT"), I(ta), Tok.O("."), Tok.W("_rowid_"), Tok.W("AS"), Tok.W("trow"), Tok.O(",") };
+                    q.AddRange(Acts(bySource)); q.AddRange(new[] { Tok.W("AS"), Tok.W("act"), Tok.W("FROM"), I(target), Tok.W("AS"), I(ta), Tok.W("WHERE"), I(ta), Tok.O("."), Tok.W("_rowid_"), Tok.W("NOT"), Tok.W("IN"), Tok.O("("), Tok.W("SELECT"), Tok.W("trow"), Tok.W("FROM"), I("__mm"), Tok.O(")") });
+                    Query(q, f);
+                }
+                var bySrc = new List<Tok> { Tok.W("JOIN") }; bySrc.AddRange(src); bySrc.AddRange(new[] { Tok.W("AS"), I(sa), Tok.W("ON"), I(sa), Tok.O("."), Tok.W("_rowid_"), Tok.O("="), I("__m"), Tok.O("."), Tok.W("srow") });
+                total += Run(matched, "__mm", bySrc) + Run(bySource, "__mt", new List<Tok>());
+                if (insert.act != null)
+                {
+                    var act = insert.act; int v = DepthIndex(act, x => x.Is("VALUES"));
+                    if (v < 0) throw new SqlError(50000, "MERGE ... INSERT DEFAULT VALUES is not supported by the SQL Server stand-in.");
+                    q = new List<Tok> { Tok.W("INSERT"), Tok.W("INTO"), I(target) }; q.AddRange(act.GetRange(1, v - 1)); q.Add(Tok.W("SELECT"));
+                    q.AddRange(act.GetRange(v + 2, TSql.Close(act, v + 1) - v - 3)); q.Add(Tok.W("FROM")); q.AddRange(src);
+                    q.AddRange(new[] { Tok.W("AS"), I(sa), Tok.W("WHERE"), I(sa), Tok.O("."), Tok.W("_rowid_"), Tok.W("NOT"), Tok.W("IN"), Tok.O("("), Tok.W("SELECT"), Tok.W("srow"), Tok.W("FROM"), I("__mm"), Tok.O(")") });
+                    if (insert.cond != null) { q.AddRange(new[] { Tok.W("AND"), Tok.O("(") }); q.AddRange(insert.cond); q.Add(Tok.O(")")); }
+                    total += Dml(q, f, false);
+                }
+                Exec("DROP TABLE IF EXISTS temp.__ms; DROP TABLE IF EXISTS temp.__mm; DROP TABLE IF EXISTS temp.__mt");
+                Exec(tran ? "COMMIT" : "RELEASE __merge");
+            }
+            catch
+            {
+                try { Exec(tran ? "ROLLBACK" : "ROLLBACK TO __merge; RELEASE __merge"); } catch { }
+                throw;
+            }
+            Affected(total, f);
+        }
+
         void Declare(List<Tok> t, Frame f)
         {
             foreach (var it in TSql.SplitCommas(t, 1, t.Count))
@@ -625,6 +731,21 @@ namespace SqlServerStandIn
                         else Exec($"ALTER TABLE [{old.Split('.').Last()}] RENAME TO [{nn}]");
                         Db.Reload(Conn); return (0, outs, byPos);
                     }
+                case "sp_detach_db":
+                    {
+                        var n = A("@dbname", 0);
+                        if (n == null || !Srv.Exists(n) || n.Equals("master", StringComparison.OrdinalIgnoreCase) || n.Equals("tempdb", StringComparison.OrdinalIgnoreCase))
+                            throw new SqlError(15010, $"The database '{n}' does not exist. Supply a valid database name. To see available databases, use sys.databases.");
+                        if (n.Equals(Db.Name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3703, $"Cannot detach the database '{n}' because it is currently in use.");
+                        if (conns.TryGetValue(n, out var cc)) { cc.c.Dispose(); conns.Remove(n); }
+                        Srv.Detach(n); return (0, outs, byPos);
+                    }
+                case "sp_attach_single_file_db":
+                    {
+                        var n = A("@dbname", 0); var file = A("@physname", 1);
+                        if (string.IsNullOrEmpty(n)) throw new SqlError(15600, "An invalid parameter or option was specified for procedure 'sys.sp_attach_single_file_db'.");
+                        AttachFile(n, file); return (0, outs, byPos);
+                    }
             }
             if (!Db.Modules.TryGetValue(name, out var m) || m.Type != "P") throw new SqlError(2812, $"Could not find stored procedure '{name}'.");
             Parser.Module(m);
@@ -645,10 +766,15 @@ namespace SqlServerStandIn
             }
             var unknown = args.FirstOrDefault(a => a.Name != null && !m.Params.Any(d => d.Name.Equals(a.Name, StringComparison.OrdinalIgnoreCase)));
             if (unknown != null) throw new SqlError(8145, $"{unknown.Name} is not a parameter for procedure {m.Name}.");
-            int ret = 0; bool savedNocount = nocount; // SET options of a procedure end with it
+            int ret = 0; var savedSet = (nocount, browse, fmtOnly); // SET options of a procedure end with it
+            var temps = TempTables(); // and so do the #temp tables that it creates
             try { foreach (var s in m.Body) ExecStmt(s, fr); }
             catch (ReturnSignal rs) { ret = rs.Value == null ? 0 : Convert.ToInt32(Values.Num(rs.Value, true)); }
-            finally { nocount = savedNocount; }
+            finally
+            {
+                (nocount, browse, fmtOnly) = savedSet;
+                foreach (var n in TempTables().Where(n => n.StartsWith("#") && !temps.Contains(n))) Exec($"DROP TABLE temp.[{n}]");
+            }
             for (int i = 0; i < m.Params.Count; i++)
                 if (m.Params[i].Output) { outs[m.Params[i].Name] = fr.Vars[m.Params[i].Name]; byPos[i] = fr.Vars[m.Params[i].Name]; }
             return (ret, outs, byPos);
@@ -656,8 +782,9 @@ namespace SqlServerStandIn
 
         int tvfCount; readonly List<string> tvfTables = new List<string>();
 
-        /// <summary>FROM/JOIN f(args) of a function RETURNS @t TABLE: the function runs first (its arguments are values, not
-        /// columns of the outer row) and its rows are read from a temporary table.</summary>
+        /// <summary>FROM/JOIN f(args) of a function RETURNS @t TABLE: the function runs first (its arguments are values) and
+        /// its rows are read from a temporary table. CROSS/OUTER APPLY f(args) a: the function runs once for each set of
+        /// arguments that the outer rows give, its rows are kept with those arguments and the APPLY becomes a [LEFT] JOIN on them.</summary>
         List<Tok> TableFunctions(List<Tok> t, Frame f)
         {
             for (int i = 1; i + 1 < t.Count; i++)
@@ -667,31 +794,90 @@ namespace SqlServerStandIn
                 if (n + 1 >= t.Count || !t[n + 1].Is("(") || !Db.Modules.TryGetValue(t[n].V, out var m) || m.Type != "TF") continue;
                 Parser.Module(m);
                 int e = TSql.Close(t, n + 1);
-                List<object> args;
-                try { args = TSql.SplitCommas(t, n + 2, e - 1).Where(a => a.Count > 0).Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Scalar(a, f)).ToList(); }
-                catch (Microsoft.Data.Sqlite.SqliteException ex) when (t[i - 1].Is("APPLY") && ex.Message.Contains("no such column"))
-                { throw new SqlError(50000, $"APPLY of the table function {m.Name} over columns of the outer row is not supported by the SQL Server stand-in."); }
+                bool apply = t[i - 1].Is("APPLY") && i >= 2;
+                var argx = TSql.SplitCommas(t, n + 2, e - 1).Where(a => a.Count > 0).Select(a => apply && a.Count == 1 && a[0].Is("DEFAULT") ? new List<Tok> { Tok.W("NULL") } : a).ToList();
+                int ae = e; if (apply && ae < t.Count && t[ae].Is("AS")) ae++;
+                var alias = apply && ae < t.Count && t[ae].IsName && !TSql.Keywords.Contains(t[ae].V) ? t[ae++] : new Tok(TK.Ident, m.Name);
+                var calls = apply ? ApplyArgs(t, i - 2, ae, alias.V, argx, f) : new List<object[]> { argx.Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Scalar(a, f)).ToArray() };
                 if (f.Depth > 30) throw new SqlError(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).");
-                var fr = new Frame { InProc = true, Depth = f.Depth + 1 };
-                for (int k = 0; k < m.Params.Count; k++)
-                {
-                    var d = m.Params[k]; fr.Types[d.Name] = d.Type;
-                    fr.Vars[d.Name] = k < args.Count && args[k] != null ? Values.Coerce(d.Type, args[k]) : d.Default == null ? null : Values.Coerce(d.Type, Scalar(d.Default, fr));
-                }
-                var decl = new List<Tok> { Tok.W("DECLARE"), new Tok(TK.Var, m.ReturnType), Tok.W("TABLE") }; decl.AddRange(m.ReturnTable);
-                Declare(decl, fr);
-                var saved = W; W = new TokenWriter();
-                try { foreach (var st in m.Body) ExecStmt(st, fr); }
-                catch (ReturnSignal) { }
-                finally { W = saved; }
                 var name = "__tvf" + (++tvfCount);
                 var ct = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), new Tok(TK.Ident, name) }; ct.AddRange(m.ReturnTable);
                 Exec(TSql.Join(TSql.Rewrite(TSql.CreateTable(ct, 4).sql)));
-                Exec($"INSERT INTO temp.[{name}] SELECT * FROM temp.[{m.ReturnType}]; DROP TABLE temp.[{m.ReturnType}]");
                 tvfTables.Add(name);
-                t.RemoveRange(i, e - i); t.Insert(i, new Tok(TK.Ident, name));
+                for (int k = 0; apply && k < argx.Count; k++) Exec($"ALTER TABLE temp.[{name}] ADD COLUMN __a{k}");
+                foreach (var args in calls)
+                {
+                    var fr = new Frame { InProc = true, Depth = f.Depth + 1 };
+                    for (int k = 0; k < m.Params.Count; k++)
+                    {
+                        var d = m.Params[k]; fr.Types[d.Name] = d.Type;
+                        fr.Vars[d.Name] = k < args.Length && args[k] != null ? Values.Coerce(d.Type, args[k]) : d.Default == null ? null : Values.Coerce(d.Type, Scalar(d.Default, fr));
+                    }
+                    var decl = new List<Tok> { Tok.W("DECLARE"), new Tok(TK.Var, m.ReturnType), Tok.W("TABLE") }; decl.AddRange(m.ReturnTable);
+                    Declare(decl, fr);
+                    var saved = W; W = new TokenWriter();
+                    try { foreach (var st in m.Body) ExecStmt(st, fr); }
+                    catch (ReturnSignal) { }
+                    finally { W = saved; }
+                    using (var ins = Conn.CreateCommand())
+                    {
+                        ins.CommandText = $"INSERT INTO temp.[{name}] SELECT *{string.Concat(Enumerable.Range(0, apply ? argx.Count : 0).Select(k => ", @__a" + k))} FROM temp.[{m.ReturnType}]";
+                        for (int k = 0; apply && k < argx.Count; k++) ins.Parameters.AddWithValue("@__a" + k, args[k] ?? DBNull.Value);
+                        ins.ExecuteNonQuery();
+                    }
+                    Exec($"DROP TABLE temp.[{m.ReturnType}]");
+                }
+                if (!apply) { t.RemoveRange(i, e - i); t.Insert(i, new Tok(TK.Ident, name)); continue; }
+                var j = new List<Tok>(); if (t[i - 2].Is("OUTER")) j.Add(Tok.W("LEFT"));
+                j.AddRange(new[] { Tok.W("JOIN"), new Tok(TK.Ident, name), Tok.W("AS"), alias, Tok.W("ON") });
+                if (argx.Count == 0) j.Add(new Tok(TK.Num, "1"));
+                for (int k = 0; k < argx.Count; k++)
+                {
+                    if (k > 0) j.Add(Tok.W("AND"));
+                    j.AddRange(new[] { alias, Tok.O("."), Tok.W("__a" + k), Tok.W("IS"), Tok.O("(") }); j.AddRange(argx[k]); j.Add(Tok.O(")"));
+                }
+                t.RemoveRange(i - 2, ae - i + 2); t.InsertRange(i - 2, j); i += j.Count - 3;
             }
             return t;
+        }
+
+        /// <summary>The distinct arguments of CROSS/OUTER APPLY f(args) (at p) over the rows of the FROM before it, narrowed by
+        /// the conditions of the WHERE that do not read the function's rows (when SQLite takes them so).</summary>
+        List<object[]> ApplyArgs(List<Tok> t, int p, int e, string alias, List<List<Tok>> argx, Frame f)
+        {
+            if (argx.Count == 0) return new List<object[]> { new object[0] };
+            int from = p - 1;
+            for (int d = 0; from >= 0; from--) { if (t[from].Is(")")) d++; else if (t[from].Is("(")) { if (--d < 0) break; } else if (d == 0 && t[from].Is("FROM")) break; }
+            if (from < 0 || !t[from].Is("FROM")) throw new SqlError(102, "Incorrect syntax near 'APPLY'.", 15);
+            var q = new List<Tok> { Tok.W("SELECT"), Tok.W("DISTINCT") };
+            for (int k = 0; k < argx.Count; k++) { if (k > 0) q.Add(Tok.O(",")); q.Add(Tok.O("(")); q.AddRange(argx[k]); q.Add(Tok.O(")")); }
+            q.Add(Tok.W("FROM")); q.AddRange(t.GetRange(from + 1, p - from - 1));
+            bool Stop(Tok x) => x.Is("GROUP") || x.Is("ORDER") || x.Is("UNION") || x.Is("EXCEPT") || x.Is("INTERSECT") || x.Is("OPTION") || x.Is(";") || x.Is("LIMIT");
+            int w = e;
+            for (int d = 0; w < t.Count; w++) { if (t[w].Is("(")) d++; else if (t[w].Is(")")) { if (--d < 0) break; } else if (d == 0 && (t[w].Is("WHERE") || Stop(t[w]))) break; }
+            var where = new List<Tok>();
+            if (w < t.Count && t[w].Is("WHERE"))
+            {
+                int we = w + 1;
+                for (int d = 0; we < t.Count; we++) { if (t[we].Is("(")) d++; else if (t[we].Is(")")) { if (--d < 0) break; } else if (d == 0 && Stop(t[we])) break; }
+                var all = t.GetRange(w + 1, we - w - 1);
+                var conj = new List<List<Tok>> { new List<Tok>() };
+                if (DepthIndex(all, x => x.Is("OR")) >= 0) conj[0] = all;
+                else for (int k = 0, d = 0, between = 0; k < all.Count; k++)
+                    {
+                        if (all[k].Is("(")) d++; else if (all[k].Is(")")) d--;
+                        else if (d == 0 && all[k].Is("BETWEEN")) between++;
+                        else if (d == 0 && all[k].Is("AND") && between > 0) between--;
+                        else if (d == 0 && all[k].Is("AND")) { conj.Add(new List<Tok>()); continue; }
+                        conj[conj.Count - 1].Add(all[k]);
+                    }
+                foreach (var c in conj.Where(c => c.Count > 0 && !c.Where((x, k) => x.V.Equals(alias, StringComparison.OrdinalIgnoreCase) && k + 1 < c.Count && c[k + 1].Is(".")).Any()))
+                { where.Add(Tok.W(where.Count == 0 ? "WHERE" : "AND")); where.Add(Tok.O("(")); where.AddRange(c); where.Add(Tok.O(")")); }
+            }
+            if (where.Count > 0)
+                try { return Query(q.Concat(where).ToList(), f).rows; }
+                catch (Microsoft.Data.Sqlite.SqliteException) { }
+            return Query(q, f).rows;
         }
 
         void DropTableFunctions()
@@ -776,9 +962,10 @@ namespace SqlServerStandIn
                     }
                 case "DATABASE":
                     {
-                        if (alter) return;
+                        if (alter) { AlterDatabase(t, i, f); return; }
                         var name = t[i].V;
                         if (Srv.Exists(name)) throw new SqlError(1801, $"Database '{name}' already exists. Choose a different database name.");
+                        if (CreateDatabaseOn(t, name)) return;
                         Srv.Get(name); return;
                     }
                 case "TYPE": CreateType(t, i); return;
@@ -888,10 +1075,17 @@ namespace SqlServerStandIn
 
         void Changed() { Db.Reload(Conn); EnsureUdfs(); }
 
-        void Backup(List<Tok> t)
+        /// <summary>A name or path of BACKUP/RESTORE: a literal, a name or a variable.</summary>
+        static string Operand(Tok x, Frame f) => x.K != TK.Var ? x.V : f.Vars.TryGetValue(x.V, out var v) ? Values.Text(v) : throw new SqlError(137, $"Must declare the scalar variable \"{x.V}\".", 15);
+
+        /// <summary>The file after DISK = (the first device).</summary>
+        static string Disk(List<Tok> t, Frame f) { int i = t.FindIndex(x => x.Is("DISK")); return i > 0 && i + 2 < t.Count && t[i + 1].Is("=") ? Operand(t[i + 2], f) : null; }
+
+        void Backup(List<Tok> t, Frame f)
         {
-            var db = t[2].V; var path = t.FirstOrDefault(x => x.K == TK.Str)?.V;
+            var db = Operand(t[2], f); var path = Disk(t, f);
             if (path == null) throw new SqlError(3201, "BACKUP needs TO DISK = 'path'.");
+            if (!Srv.Exists(db)) throw new SqlError(911, $"Database '{db}' does not exist. Make sure that the name is entered correctly.");
             if (File.Exists(path)) File.Delete(path);
             var old = Db.Name; Use(db);
             try { using var c = Conn.CreateCommand(); c.CommandText = "VACUUM INTO @p"; c.Parameters.AddWithValue("@p", path); c.ExecuteNonQuery(); }
@@ -900,14 +1094,103 @@ namespace SqlServerStandIn
             W.Message(false, 3014, 0, $"BACKUP DATABASE successfully processed.");
         }
 
-        void Restore(List<Tok> t)
+        /// <summary>RESTORE DATABASE x FROM DISK = … [WITH MOVE 'logical' TO 'file' …]: the backup becomes the database's file,
+        /// at the file that MOVE gives for its data file, else in the data folder. RESTORE FILELISTONLY: the backup's files.</summary>
+        void Restore(List<Tok> t, Frame f)
         {
-            var db = t[2].V; var path = t.FirstOrDefault(x => x.K == TK.Str)?.V;
+            var path = Disk(t, f);
             if (path == null || !File.Exists(path)) throw new SqlError(3201, $"Cannot open backup device '{path}'. Operating system error 2(The system cannot find the file specified.).");
+            var files = BackupFiles(path);
+            if (t[1].Is("FILELISTONLY"))
+            {
+                var rows = files.Select(x => new object[] { x.name, x.type == 0 ? path : "", x.type == 0 ? "D" : "L", x.type == 0 ? "PRIMARY" : null, x.type == 0 ? new FileInfo(path).Length : 0L, x.id }).ToList();
+                Send(new List<string> { "LogicalName", "PhysicalName", "Type", "FileGroupName", "Size", "FileId" },
+                    new List<string> { "nvarchar(128)", "nvarchar(260)", "char(1)", "nvarchar(128)", "bigint", "bigint" }, rows, f);
+                return;
+            }
+            var db = Operand(t[2], f); string target = null;
+            for (int i = 0; i + 3 < t.Count; i++)
+                if (t[i].Is("MOVE") && t[i + 2].Is("TO") && files.Any(x => x.type == 0 && x.name.Equals(Operand(t[i + 1], f), StringComparison.OrdinalIgnoreCase))) target = Operand(t[i + 3], f);
             if (db.Equals(Db.Name, StringComparison.OrdinalIgnoreCase)) throw new SqlError(3101, "Exclusive access could not be obtained because the database is in use.");
             if (conns.TryGetValue(db, out var cc)) { cc.c.Dispose(); conns.Remove(db); }
-            Srv.Drop(db); File.Copy(path, Srv.FileOf(db)); Srv.Get(db);
+            Srv.Drop(db);
+            if (target == null) File.Copy(path, Srv.FileOf(db));
+            else { File.Copy(path, target, true); Srv.Attach(db, target); }
+            Srv.Get(db);
             W.Message(false, 3014, 0, "RESTORE DATABASE successfully processed.");
+        }
+
+        /// <summary>The files of a backup (file_id, type 0 data / 1 log, logical name); a backup without them has the names
+        /// of its file.</summary>
+        static List<(long id, long type, string name)> BackupFiles(string path)
+        {
+            var l = new List<(long, long, string)>();
+            try
+            {
+                using var c = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + path + ";Mode=ReadOnly;Pooling=False"); c.Open();
+                using var cmd = c.CreateCommand(); cmd.CommandText = "SELECT file_id, type, name FROM __files ORDER BY file_id";
+                using var r = cmd.ExecuteReader(); while (r.Read()) l.Add((r.GetInt64(0), r.GetInt64(1), r.GetString(2)));
+            }
+            catch (Microsoft.Data.Sqlite.SqliteException ex) when (ex.SqliteErrorCode == 1) { }
+            catch (Microsoft.Data.Sqlite.SqliteException) { throw new SqlError(3241, $"The media family on device '{path}' is incorrectly formed. SQL Server cannot process this media family."); }
+            if (l.Count == 0) { var n = Path.GetFileNameWithoutExtension(path); l.Add((1, 0, n)); l.Add((2, 1, n + "_log")); }
+            return l;
+        }
+
+        /// <summary>sp_attach_single_file_db, CREATE DATABASE … FOR ATTACH: the database of an existing file, which stays where it is.</summary>
+        void AttachFile(string name, string file)
+        {
+            if (Srv.Exists(name)) throw new SqlError(1801, $"Database '{name}' already exists. Choose a different database name.");
+            if (string.IsNullOrEmpty(file) || !File.Exists(file)) throw new SqlError(5120, $"Unable to open the physical file \"{file}\". Operating system error 2: \"2(The system cannot find the file specified.)\".");
+            var head = new byte[16];
+            using (var fs = File.OpenRead(file)) fs.Read(head, 0, 16);
+            if (System.Text.Encoding.ASCII.GetString(head) != "SQLite format 3\0") throw new SqlError(5172, $"The header for file '{file}' is not a valid database file header.");
+            Srv.Attach(name, file); Srv.Get(name);
+        }
+
+        /// <summary>CREATE DATABASE x ON [PRIMARY] (… FILENAME = 'file' …) [FOR ATTACH]: the database's file is that file, a new one
+        /// or (FOR ATTACH) the existing one.</summary>
+        bool CreateDatabaseOn(List<Tok> t, string name)
+        {
+            int fn = t.FindIndex(x => x.Is("FILENAME"));
+            if (fn < 0 || fn + 2 >= t.Count || !t[fn + 1].Is("=") || t[fn + 2].K != TK.Str) return false;
+            var file = t[fn + 2].V;
+            if (t.Any(x => x.Is("ATTACH"))) { AttachFile(name, file); return true; }
+            if (File.Exists(file)) throw new SqlError(5170, $"Cannot create file '{file}' because it already exists. Change the file path or the file name, and retry the operation.");
+            File.WriteAllBytes(file, new byte[0]); Srv.Attach(name, file); Srv.Get(name);
+            return true;
+        }
+
+        /// <summary>ALTER DATABASE x MODIFY NAME = y, MODIFY FILE (NAME = a, NEWNAME = b); other options (SET …) change nothing here.</summary>
+        void AlterDatabase(List<Tok> t, int i, Frame f)
+        {
+            var name = Operand(t[i], f);
+            if (!Srv.Exists(name)) throw new SqlError(5011, $"User does not have permission to alter database '{name}', the database does not exist, or the database is not in a state that allows access checks.");
+            if (!(i + 2 < t.Count && t[i + 1].Is("MODIFY"))) return;
+            if (t[i + 2].Is("NAME") && i + 4 < t.Count)
+            {
+                var nn = Operand(t[i + 4], f);
+                if (Srv.Exists(nn)) throw new SqlError(1801, $"Database '{nn}' already exists. Choose a different database name.");
+                if (name.Equals(Db.Name, StringComparison.OrdinalIgnoreCase) || name.Equals("master", StringComparison.OrdinalIgnoreCase) || name.Equals("tempdb", StringComparison.OrdinalIgnoreCase))
+                    throw new SqlError(5030, "The database could not be exclusively locked to perform the operation.");
+                if (conns.TryGetValue(name, out var cc)) { cc.c.Dispose(); conns.Remove(name); }
+                Srv.Rename(name, nn); Srv.Get(nn);
+                W.Message(false, 5022, 0, $"The database name '{nn}' has been set.");
+                return;
+            }
+            if (!t[i + 2].Is("FILE")) return;
+            int o = t.FindIndex(x => x.Is("NAME")), nw = t.FindIndex(x => x.Is("NEWNAME"));
+            if (o < 0 || nw < 0) return;
+            string oldName = Operand(t[o + 2], f), newName = Operand(t[nw + 2], f), cur = Db.Name;
+            Use(name);
+            try
+            {
+                using var c = Conn.CreateCommand(); c.CommandText = "UPDATE __files SET name = @n WHERE name = @o";
+                c.Parameters.AddWithValue("@n", newName); c.Parameters.AddWithValue("@o", oldName);
+                if (c.ExecuteNonQuery() == 0) throw new SqlError(5041, $"MODIFY FILE failed. File '{oldName}' does not exist.");
+            }
+            finally { Use(cur); }
+            W.Message(false, 5021, 0, $"The file name '{newName}' has been set.");
         }
 
         // ---------------- functions of the SQLite connection that read the session ----------------
