@@ -9,6 +9,7 @@ using EvteRo.Lookup.Handlers;
 using EvteRo.Pos_ThuChi;
 using EvteRo.PosThuChi;
 using PrineVo;
+using PrineVo.Forms;
 using TalriRo.AutoUpdate;
 using TalriRo.Dynamics;
 using TalriRo.User;
@@ -113,6 +114,35 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Migrate();
             Assert.Equal("TM", LookupHinhThucTT.GetSource("TM").Rows[0]["Code"]);
             Assert.Equal("NH", LookupHinhThucTT.GetSourceNH().Rows[0]["Code"]);
+        }
+
+        // On an other-payment line, an expense typed by its code in the line's lookup, then left,
+        // is the line's MaPhi, with its name beside it.
+        [Fact]
+        public void AnExpenseTypedByItsCodeIsTheLinesMaPhi()
+        {
+            Migrate();
+            Db.ExecNonQuery("INSERT INTO S00T_ChiPhi (MaPhi, TenPhi_V, LoaiPhi) VALUES (N'J29P1', N'Phí J29 một', 1), (N'J29P2', N'Phí J29 hai', 1)");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var type = typeof(PhieuChiTien_CTKLoader);
+            using (var form = (S05F_PhieuChiTien_CTK)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var g = form.g;
+                WaitFor(() => g.Columns.Contains("MaPhi"));
+                g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaPhi"];
+                g.ShowComboEditorForCell(g.NewRowIndex, g.Columns["MaPhi"].Index, openDropdown: false);
+                FlatGridComboEditor editor = null;
+                WaitFor(() => (editor = form.Controls.Find("flat_cbo_MaPhi", true).OfType<FlatGridComboEditor>().FirstOrDefault(c => c.Visible)) != null);
+                editor.Controls.Find("txtCode", true).Single().Text = "J29P2";
+                editor.CommitPendingEdit();
+                var line = g.Table.Rows[0];
+                Assert.Equal("J29P2", line["MaPhi"]);
+                Assert.Equal("Phí J29 hai", line["TenPhi"]);
+            }
+            CloseForms();
         }
     }
 }

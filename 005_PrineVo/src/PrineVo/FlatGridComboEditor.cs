@@ -2167,8 +2167,10 @@ namespace PrineVo
                                 return;
                             // After the await the user may have moved to another cell or started a
                             // new edit session. The result is then dropped, and the editor is
-                            // hidden only if it still belongs to this session.
-                            if (EditWasLeft(session))
+                            // hidden only if it still belongs to this session. A found code was
+                            // checked before it was applied, and its selection handler may itself
+                            // move on (LookupChiPhi to BoPhan), so only a failed lookup is checked.
+                            if (!ok && EditWasLeft(session))
                             {
                                 log.Debug("FlatGridComboEditor: commit of [{0}] dropped, the cell was left during the lookup", typed);
                                 if (session == _editSession && Visible)
