@@ -144,5 +144,34 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             }
             CloseForms();
         }
+
+        // An other payment with two lines and no VAT rate picked is saved with its lines.
+        [Fact]
+        public void AnOtherPaymentWithTwoLinesIsSaved()
+        {
+            Migrate();
+            Db.ExecNonQuery("INSERT INTO S00T_ChiPhi (MaPhi, TenPhi_V, LoaiPhi) VALUES (N'J29Q1', N'Phí J29 ba', 1), (N'J29Q2', N'Phí J29 bốn', 1)");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var type = typeof(PhieuChiTien_CTKLoader);
+            string id1;
+            using (var form = (S05F_PhieuChiTien_CTK)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var g = form.g;
+                WaitFor(() => g.Table != null && g.Table.Columns.Contains("MaPhi"));
+                g.Table.Rows.Add(g.Table.NewRow().ItemArray);
+                g.Table.Rows.Add(g.Table.NewRow().ItemArray);
+                g.Table.Rows[0]["MaPhi"] = "J29Q1"; g.Table.Rows[0]["TongTien"] = 50000m;
+                g.Table.Rows[1]["MaPhi"] = "J29Q2"; g.Table.Rows[1]["TongTien"] = 120000m;
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                id1 = form.Entity.ID1;
+            }
+            CloseForms();
+            Assert.Equal(170000m, Convert.ToDecimal(Db.QueryScalar("SELECT TongTien FROM S05T_ThuChiTien WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
+            Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S05T_ThuChiTien_TM WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
+        }
     }
 }

@@ -8,7 +8,9 @@
 -- the period lock (KhoaSoChungTu, KhoaSoJob, FormEntity.CheckKhoaSo, BKDanhMuc kỳ tài chính);
 -- the cost runs (TinhGiaVon, TinhGiaVonData, BkHangHoaLoader).
 
--- Receipt / payment header. ThuChi = 'Thu' or 'Chi'; HinhThuc = payment method code ('TM' = cash).
+-- Receipt / payment header. ThuChi = 'Thu' or 'Chi'; HinhThuc = payment method code ('TM' = cash);
+-- ThueSuat = the VAT code of the voucher's rate box (S00T_ThueSuat.MaThue); LaThuCoc and KhoaSo may be
+-- NULL, as the voucher forms insert every column and set neither.
 IF OBJECT_ID(N'[dbo].[S05T_ThuChiTien]') IS NULL
 CREATE TABLE [dbo].[S05T_ThuChiTien] (
     [ID1] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -39,15 +41,15 @@ CREATE TABLE [dbo].[S05T_ThuChiTien] (
     [GhiChu] nvarchar(500) NULL,
     [MaTien] nvarchar(50) NULL,
     [TyGia] decimal(18,4) NULL,
-    [ThueSuat] decimal(18,4) NULL,
+    [ThueSuat] nvarchar(50) NULL,
     [TienThue] decimal(18,4) NULL,
     [TongTien] decimal(18,4) NULL,
     [TongThanhToan] decimal(18,4) NULL,
     [TienPhanBo] decimal(18,4) NULL,
     [TienNo] decimal(18,4) NULL,
-    [LaThuCoc] bit NOT NULL DEFAULT ((0)),
+    [LaThuCoc] bit NULL DEFAULT ((0)),
     [TrangThaiCT] nvarchar(50) NULL,
-    [KhoaSo] bit NOT NULL DEFAULT ((0)),
+    [KhoaSo] bit NULL DEFAULT ((0)),
     [Field1] nvarchar(250) NULL,
     [Field2] nvarchar(250) NULL,
     [Field3] nvarchar(250) NULL,
