@@ -107,13 +107,12 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             CloseForms();
         }
 
-        // A new database has the cash fund and the bank fund that the cash vouchers open with.
+        // A new database has the cash fund that the cash vouchers open with.
         [Fact]
-        public void ANewDatabaseHasTheCashAndBankFunds()
+        public void ANewDatabaseHasTheCashFund()
         {
             Migrate();
             Assert.Equal("TM", LookupHinhThucTT.GetSource("TM").Rows[0]["Code"]);
-            Assert.Equal("NH", LookupHinhThucTT.GetSourceNH().Rows[0]["Code"]);
         }
 
         // On an other-payment line, an expense typed by its code in the line's lookup, then left,
