@@ -53,8 +53,9 @@ namespace AppManager.Tests
     }
 
     // One stand-in for the test classes that use the database: the connection setting is global.
+    // Their forms share one X display.
     [CollectionDefinition("StandIn")]
-    public class StandInCollection : ICollectionFixture<StandInServer> { }
+    public class StandInCollection : ICollectionFixture<StandInServer>, ICollectionFixture<XDisplay> { }
 
     // The program's own database calls (PrineVo.Db over WelteRex.DbExecutor) against the stand-in.
     [Collection("StandIn")]

@@ -17,7 +17,8 @@ namespace AppManager.Tests
 {
     /// <summary>
     /// Mono's WinForms needs an X display: without DISPLAY, a virtual one (Xvfb) is started for
-    /// the test class and ended after it.
+    /// the "StandIn" collection and ended after it (Mono keeps its X connection for the process, so
+    /// the display must outlive every test class that shows a form).
     /// </summary>
     public sealed class XDisplay : IDisposable
     {
@@ -43,7 +44,7 @@ namespace AppManager.Tests
     // through FormRenderer (whose drawing scope ends in user32's RedrawWindow); its Shown then runs
     // the form's setup and the first data load, which gives the line grid its columns.
     [Collection("StandIn")]
-    public class VoucherFormLoadTests : IClassFixture<XDisplay>
+    public class VoucherFormLoadTests
     {
         [Fact]
         public void PurchaseInvoiceOpensWithItsSetupAndLineGrid()

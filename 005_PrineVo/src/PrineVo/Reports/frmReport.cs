@@ -443,9 +443,10 @@ namespace PrineVo.Reports
                 loading = false;
             }
 
-            // The recipient comes from the first CompanyInfo row, read after loading is cleared,
-            // and is then pushed into the FastReport e-mail settings.
-            txtEmailNhan.Text = Db.QueryScalar(@"select top(1) isnull(Email,'') from CompanyInfo  WITH(NOLOCK)").ToString();
+            // The recipient comes from the first CompanyInfo row (none yet on a new database gives
+            // an empty one), read after loading is cleared, and is then pushed into the FastReport
+            // e-mail settings.
+            txtEmailNhan.Text = Convert.ToString(Db.QueryScalar(@"select top(1) isnull(Email,'') from CompanyInfo  WITH(NOLOCK)"));
             setEmail();
         }
 

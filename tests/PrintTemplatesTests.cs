@@ -1,0 +1,175 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.Pos_MuaHang;
+using OfficeOpenXml;
+using PrineVo;
+using PrineVo.ImportExport;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using PrineVo.Reports;
+using RalnoDex.AutoEmailReport;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // The shipped print and export templates (BaoCao/Reports, BaoCao/Excels, the sys_Report rows of
+    // 0795) as the program loads them: a voucher's print preview, a report's preview and e-mailed
+    // export, the Excel exports from a generated and from a named template.
+    [Collection("StandIn")]
+    public class PrintTemplatesTests
+    {
+        private static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery(@"DELETE FROM S00T_HangHoa WHERE MaHang IN (N'P25A', N'P25B');
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, SuDung) VALUES (N'P25A', N'Bút bi xanh', N'Cai', 1), (N'P25B', N'Vở học sinh', N'Cai', 1);");
+        }
+
+        private static void Until(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        /// <summary>The report that an open print preview (frmReport) has prepared.</summary>
+        private static FastReport.Report PreviewOf(Func<frmReport> preview)
+        {
+            SydaraReportPreview control = null;
+            Until(() => (control = preview() == null ? null : (SydaraReportPreview)typeof(frmReport)
+                .GetField("rptPreview", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(preview())) != null && control.HasReport);
+            Assert.True(control != null && control.HasReport, "the preview prepared no report");
+            return control.Report;
+        }
+
+        private static frmReport OpenPreview() => Application.OpenForms.OfType<frmReport>().LastOrDefault();
+
+        [Fact]
+        public void APurchaseInvoicePrintsItsHeaderAndLinesAndExportsToPdf()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S03T_HoaDonMua_ITEM WHERE ID1 = N'P25-HD';
+DELETE FROM S03T_HoaDonMua_INFO WHERE ID1 = N'P25-HD';
+INSERT INTO S03T_HoaDonMua_INFO (ID1, ID2, LoaiCT, NgayLap, NgayHT, MaKH, TienHang, TongTien, Huy) VALUES (N'P25-HD', N'MH2501', N'HDMH', GETDATE(), GETDATE(), N'', 350000, 350000, 0);
+INSERT INTO S03T_HoaDonMua_ITEM (ID1, RowOrder, MaHang, MaBienThe, TenHang2, MaDVT, SoLuong, DonGia, ThanhTien, Huy) VALUES
+ (N'P25-HD', 1, N'P25A', N'P25A', N'Bút bi xanh', N'Cai', 10, 5000, 50000, 0), (N'P25-HD', 2, N'P25B', N'P25B', N'Vở học sinh', N'Cai', 20, 15000, 300000, 0);");
+
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            using (var form = new S03F_HoaDonMuaHang("P25-HD", false))
+            {
+                form.Show();
+                Until(() => form.g.Rows.Count >= 2);
+                // F9, as the form's key handler runs it: PrintBC hands the invoice to frmReport.
+                typeof(S03F_HoaDonMuaHang).GetMethod("btnF9_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                var report = PreviewOf(OpenPreview);
+                var texts = report.PreparedPages.GetPage(0).Texts.ToList();
+                Assert.Contains("MH2501", texts);
+                Assert.Contains("Bút bi xanh", texts);
+                Assert.Contains("Vở học sinh", texts);
+
+                var pdf = Path.Combine(Path.GetTempPath(), "p25-" + Guid.NewGuid().ToString("N") + ".pdf");
+                using (var stream = new FileStream(pdf, FileMode.Create))
+                using (var exporter = new FastReport.Export.Pdf.PDFExport())
+                    report.Export(exporter, stream);
+                Assert.StartsWith("%PDF", File.ReadAllText(pdf).Substring(0, 4));
+                OpenPreview()?.Close();
+            }
+        }
+
+        [Fact]
+        public void ASalesReportPreviewsAndExportsToExcelAndTheSchedulerMailsItsReports()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'P25-BH';
+DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'P25-BH';
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, NgayLap, NgayHT, MaKH, TongTien, Huy) VALUES (N'P25-BH', N'BH2501', N'HDBH', GETDATE(), GETDATE(), N'', 420000, 0);
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuong, GiaBan, TienHang, ThanhTien, Huy) VALUES
+ (N'P25-BH', 1, N'P25A', N'P25A', N'Cai', 6, 7000, 42000, 42000, 0), (N'P25-BH', 2, N'P25B', N'P25B', N'Cai', 18, 21000, 378000, 378000, 0);");
+
+            // The report's rows as the sales-profit report loads them, in its print preview.
+            var service = new ReportPosService { TempFolder = Path.Combine(Path.GetTempPath(), "p25-" + Guid.NewGuid().ToString("N")) };
+            Directory.CreateDirectory(service.TempFolder);
+            var rows = service.S10F_BC_ChiTietBanHangPTLaiLo("", "", "", 2, DateTime.Today, DateTime.Today.AddDays(1));
+            using (var caller = new Form())
+            {
+                frmReport.ShowReport(caller, service.S10F_BC_ChiTietBanHangPTLaiLo_GetDs(rows, DateTime.Today, DateTime.Today), "S10F_BC_ChiTietBanHangPTLaiLo");
+                var report = PreviewOf(OpenPreview);
+                var xlsx = Path.Combine(service.TempFolder, "report.xlsx");
+                using (var stream = new FileStream(xlsx, FileMode.Create))
+                using (var exporter = new FastReport.Export.OoXML.Excel2007Export())
+                    report.Export(exporter, stream);
+                using (var book = new ExcelPackage(new FileInfo(xlsx)))
+                {
+                    var cells = book.Workbook.Worksheets[1].Cells.Select(c => c.Text).ToList();
+                    Assert.Contains("Bút bi xanh", cells);
+                    Assert.Contains("Vở học sinh", cells);
+                }
+                OpenPreview()?.Close();
+            }
+
+            // The scheduler's e-mailed sales and stock reports: each a PDF of its shipped template.
+            var files = service.DoExport(null, new[] { ReportEmailType.POS_BAN_HANG, ReportEmailType.POS_TON_KHO }
+                .Select(t => new ReportSetting { Type = t, SendMail = true }).ToList());
+            Assert.Equal(2, files.Count);
+            Assert.All(files, f => Assert.True(File.Exists(f.FileName) && new FileInfo(f.FileName).Length > 1000, f.FileName));
+        }
+
+        [Fact]
+        public void ExcelExportsFillTheGeneratedAndTheNamedTemplates()
+        {
+            Start();
+            var table = new DataTable();
+            table.Columns.Add("MaKH");
+            table.Columns.Add("TenKH_V");
+            table.Rows.Add("KH25A", "Công ty An Bình");
+            table.Rows.Add("KH25B", "Cửa hàng Minh Châu");
+
+            // The SQL console's export of its query's rows: a grid without a template of its own, so
+            // Template.xlsx gives the generated one, which the background export fills.
+            Db.ExecNonQuery(@"DELETE FROM S00T_KhachHang WHERE MaKH IN (N'KH25A', N'KH25B');
+INSERT INTO S00T_KhachHang (MaKH, TenKH_V) VALUES (N'KH25A', N'Công ty An Bình'), (N'KH25B', N'Cửa hàng Minh Châu');");
+            using (var console = new TalriRo.Setting.FrmRunScript())
+            {
+                console.Show();
+                ((AdaGrid)typeof(TalriRo.Setting.FrmRunScript).GetField("g", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(console))
+                    .DataSource = Db.QueryReturnTable("SELECT MaKH, TenKH_V FROM S00T_KhachHang WHERE MaKH LIKE N'KH25%' ORDER BY MaKH");
+                string before = ExportTaskManager.Instance.LastExportedFile;
+                typeof(TalriRo.Setting.FrmRunScript).GetMethod("btnExportEx_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(console, new object[] { null, EventArgs.Empty });
+                Until(() => ExportTaskManager.Instance.LastExportedFile != before);
+                AssertRows(ExportTaskManager.Instance.LastExportedFile, 1);
+            }
+
+            // A list with a named template: the partner list's sheet of DanhMucBanHang.xlsx.
+            using (var exporter = new ValvaTix.XlsxExporter("DanhMucBanHang.xlsx", 2))
+            {
+                exporter.ExportCompany();
+                exporter.ExportItems(table.Copy());
+                exporter.Save(ValvaTix.XlsxPageSize.A4, false);
+                AssertRows(exporter.ExcelFileName, 2);
+            }
+        }
+
+        private static void AssertRows(string file, int sheet)
+        {
+            Assert.True(file != null && File.Exists(file), "no workbook written");
+            using (var book = new ExcelPackage(new FileInfo(file)))
+            {
+                var cells = book.Workbook.Worksheets[sheet].Cells.Select(c => c.Text).ToList();
+                Assert.Contains("KH25A", cells);
+                Assert.Contains("Cửa hàng Minh Châu", cells);
+            }
+        }
+    }
+}
