@@ -52,8 +52,8 @@ namespace AppManager.Tests
         }
     }
 
-    // One stand-in for the test classes that use the database: the connection setting is global.
-    // Their forms share one X display.
+    // One stand-in for the test classes that use the database (the connection setting is global), and one
+    // X display for those that make controls (Mono keeps its first display for the process).
     [CollectionDefinition("StandIn")]
     public class StandInCollection : ICollectionFixture<StandInServer>, ICollectionFixture<XDisplay> { }
 

@@ -15,6 +15,8 @@ namespace ToolDatabase
             // Must run before any window exists, so it comes before creating the forms below.
             Application.SetCompatibleTextRenderingDefault(false);
             TalriRo.MainUI.SetDpiAware();
+            MonoSystemColors.Apply();
+            MonoClickFocus.Install();
 
             // The script tab is added by invoking on the container's thread.
             TitleBarTabsApplicationContext context = new TitleBarTabsApplicationContext();

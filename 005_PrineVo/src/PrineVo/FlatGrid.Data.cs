@@ -350,6 +350,9 @@ namespace PrineVo
             Footer?.Invalidate();
         }
 
+        /// <summary>One column's aggregate, as WithAggCols sets it.</summary>
+        public void WithAggCol(string col, FlatAggregate agg) => WithAggCols(new Dictionary<string, FlatAggregate> { [col] = agg });
+
         /// <summary>True when the column has a total (any aggregate other than None / Clear).</summary>
         public bool IsAggCol(string colName)
         {
@@ -538,7 +541,7 @@ namespace PrineVo
             if (dc.DataType == typeof(bool))
                 col = new DataGridViewCheckBoxColumn { ThreeState = false };
             else
-                col = new DataGridViewTextBoxColumn();
+                col = new DataGridViewTextBoxColumn { CellTemplate = new ParsingCell() };
             col.Name = dc.ColumnName;
             col.DataPropertyName = dc.ColumnName;
             col.HeaderText = string.IsNullOrEmpty(dc.Caption) ? dc.ColumnName : dc.Caption;

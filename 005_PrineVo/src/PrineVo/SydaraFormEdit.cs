@@ -162,7 +162,9 @@ namespace PrineVo
 
                 if (!DisableEntity)
                 {
-                    var state = IsNewForm ? FormEntityState.NewLoaded : FormEntityState.EditLoaded;
+                    // A Loading state: the entity loads the record and then raises the Loaded state
+                    // that runs NewMode/EditMode/ReadOnlyMode (a Loaded state loaded nothing).
+                    var state = IsNewForm ? FormEntityState.NewLoading : Entity.IsViewMode ? FormEntityState.ReadOnlyLoading : FormEntityState.EditLoading;
                     // The mode is taken from IsNewForm only while it is still None. A caller that
                     // set Mode before Load keeps its mode, but the loading dispatch below still
                     // runs either way.
@@ -603,6 +605,13 @@ namespace PrineVo
         }
 
         public virtual bool SydaraFormCancelClose(object sender, FormClosingEventArgs e) { return false; }
+
+        /// <summary>
+        /// Written for the run under Mono: its Form validates every child control when it closes,
+        /// where .NET validates only the active one (Validate(true)); a read-only date editor, whose
+        /// picker cancels Validating, kept a saved record's dialog from closing.
+        /// </summary>
+        public override bool ValidateChildren() => Type.GetType("Mono.Runtime") != null ? Validate(true) : base.ValidateChildren();
 
         private void btnRefresh_Click(object sender, EventArgs e)
         {

@@ -1,0 +1,171 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.Pos_MuaHang;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Entering data on the screens under Mono: what a user types reaches the form's row and stays
+    // where it was typed.
+    [Collection("StandIn")]
+    public class ScreenEntryTests
+    {
+        private static void Pump(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        // The supplier card, made as its menu makes it, opens in its new mode: ticked as a supplier.
+        [Fact]
+        public void ANewSupplierCardOpensAsASupplier()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+
+            using (var form = (SydaraFormEdit)new EvteRo.DanhMuc.FormNccLoader().CreateForm())
+            {
+                form.Show();
+                Pump(() => form.Text == "Nhà Cung Cấp");
+                Assert.Equal("Nhà Cung Cấp", form.Text);
+                Assert.Equal(true, form.Entity.drInfo["IsNCC"]);
+            }
+        }
+
+        // A new purchase invoice numbered by its counter leaves the number box to the save: the
+        // box takes no typing and does not count as a missing voucher number.
+        [Fact]
+        public void ANewAutoNumberedVoucherIsNotMissingItsNumber()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+
+            var type = typeof(S03F_HoaDonMuaHang);
+            using (var form = (S03F_HoaDonMuaHang)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                Pump(() => form.g.Columns.Count > 0);
+                Assert.False(form.txtID2.AllowEdit);
+                Assert.False(form.txtID2.IsMissingID2);
+            }
+        }
+
+        // The company-information screen saves into the company's row, which a new database has.
+        [Fact]
+        public void TheCompanyInformationSavesOnANewDatabase()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+
+            DataTable dtCompany = Db.QueryReturnTable("select top 1 * from dbo.CompanyInfo");
+            Assert.Equal(1, dtCompany.Rows.Count);
+            dtCompany.Rows[0]["Company"] = "Công ty A";
+            Db.QueryUpdateTable("select * from CompanyInfo", dtCompany);
+            Assert.Equal("Công ty A", TalriRo.Check.Checker.GetCompany().Company);
+        }
+
+        // A wholesale invoice's header, as its form fills it before the save, is written to
+        // S04T_HOADONBAN_INFO.
+        [Fact]
+        public void AWholesaleInvoiceHeaderSavesAsItsFormFillsIt()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+
+            DataTable dtInfo = Db.FetchTable("S04S_GetHoaDonBanSiInfo", "@ID1", SqlDbType.NVarChar, "HDBS-T1");
+            DataRow row = dtInfo.NewRow();
+            row["ID1"] = "HDBS-T1";
+            row["isExport"] = false;
+            row["Huy"] = 0;
+            row["SiLe"] = 0;
+            row["LoaiCT"] = "HDBH";
+            dtInfo.Rows.Add(row);
+            Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_INFO", "ID1", dtInfo));
+            Assert.Equal("HDBH", Db.QueryScalar("SELECT LoaiCT FROM S04T_HOADONBAN_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "HDBS-T1"));
+        }
+
+        // A catalog grid: the new-row line gives one table row, and a value typed into a row is in
+        // the table, as a change to save, once the focus leaves the grid.
+        [Fact]
+        public void ARowTypedInIsInTheTableWhenTheGridIsLeft()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("MaDVT");
+            dt.Columns.Add("TenDVT");
+            dt.Rows.Add("CAI", "Cai");
+            dt.AcceptChanges();
+            using (var form = new Form())
+            {
+                var g = new FlatGrid { Dock = DockStyle.Fill };
+                var other = new TextBox { Dock = DockStyle.Top };
+                form.Controls.Add(g);
+                form.Controls.Add(other);
+                g.DataSource = dt;
+                form.Show();
+                g.Focus();
+                g.CurrentCell = g.Rows[0].Cells["TenDVT"];
+                g.BeginEdit(true);
+                g.EditingControl.Text = "Chiec";
+                other.Focus();
+                Assert.Equal(DataRowState.Modified, dt.Rows[0].RowState);
+                Assert.Equal("Chiec", dt.Rows[0]["TenDVT", DataRowVersion.Current]);
+
+                g.Focus();
+                g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaDVT"];
+                Pump(() => dt.Rows.Count > 1);
+                Assert.Equal(2, dt.Rows.Count);
+            }
+        }
+
+        // The grid's column menu opens (its spacing is scaled by the screen's DPI).
+        [Fact]
+        public void TheGridsColumnMenuOpens()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("MaDVT");
+            using (var form = new Form())
+            {
+                var g = new FlatGrid { Dock = DockStyle.Fill };
+                form.Controls.Add(g);
+                g.DataSource = dt;
+                form.Show();
+                g.ContextMenuStrip.Show(g, new System.Drawing.Point(10, 10));
+                Assert.True(g.ContextMenuStrip.Visible);
+                g.ContextMenuStrip.Close();
+            }
+        }
+
+        // A toast shown while a field has the focus leaves the focus in the field.
+        [Fact]
+        public void AToastLeavesTheFocusWhereItWas()
+        {
+            using (var form = new Form())
+            {
+                var box = new TextBox();
+                form.Controls.Add(box);
+                form.Show();
+                box.Focus();
+                Views.Msg.Notify("Lưu thành công !", "");
+                Application.DoEvents();
+                Assert.True(box.Focused);
+            }
+        }
+    }
+}
