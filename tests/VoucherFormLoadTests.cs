@@ -1,10 +1,12 @@
 using System;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using EvteRo.Lookup.Handlers;
+using EvteRo.Modules;
 using EvteRo.Pos_MuaHang;
 using PrineVo;
 using PrineVo.Forms;
@@ -64,6 +66,38 @@ namespace AppManager.Tests
                     Application.DoEvents();
                 Assert.Equal(typeof(LookupTyGia), form.cboMaTien?.LookupKey);
                 Assert.Contains("MaHang", form.g.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+            }
+        }
+
+        // The wholesale invoice list paints its rows (a formatted date column among them) without
+        // invalidating itself while it paints: a self-invalidating paint repaints for ever and holds
+        // the UI thread when a saved invoice is opened from the list.
+        [Fact]
+        public void TheInvoiceListPaintsItsRowsWithoutRepaintingItself()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "TP1");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, NgayLap, TongTien) VALUES (@ID1, @ID2, N'HDBH', 0, @Ngay, 30000)",
+                "@ID1", SqlDbType.NVarChar, "TP1", "@ID2", SqlDbType.NVarChar, "HDBH-TP1", "@Ngay", SqlDbType.DateTime, DateTime.Today);
+
+            var attr = typeof(BkHoaDonSiAdapter).GetCustomAttribute<MenuFormAttribute>();
+            using (var form = (SydaraFormBangKe)MenuForms.Get(attr.MenuName, attr.FormName))
+            {
+                int invalidated = 0;
+                // Stops a repaint loop (the message pump would not return), so that the test fails instead.
+                form.g.Invalidated += (s, e) => { if (++invalidated > 1000) form.g.Redraw = false; };
+                form.Show();
+                for (var until = DateTime.Now.AddSeconds(15); form.g.Rows.Count <= form.g.Rows.Fixed && DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.True(form.g.Rows.Count > form.g.Rows.Fixed);
+                Assert.True(form.g.Redraw, "the grid kept invalidating itself");
+                form.g.Invalidate();
+                invalidated = 0;
+                form.g.Update();
+                Assert.Equal(0, invalidated);
             }
         }
     }

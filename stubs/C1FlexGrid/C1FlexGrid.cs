@@ -250,14 +250,14 @@ namespace C1.Win.C1FlexGrid
             if (s == null) s = fixedCell ? Styles.Fixed : (row < Rows.Fixed + Rows.Frozen || col < Cols.Fixed + Cols.Frozen) && Rows.Frozen + Cols.Frozen > 0 ? Styles.Frozen : Styles.Normal;
             if (!fixedCell && (c.HasOwnAlign || !string.IsNullOrEmpty(c.Format)) && (s == Styles.Normal || s == Styles.Frozen))
             {
-                var t = new CellStyle(Styles, null, s);
+                var t = new CellStyle(null, null, s); // no owner: filling it in paint must not invalidate the grid
                 if (c.HasOwnAlign) t.TextAlign = c.TextAlign;
                 if (!string.IsNullOrEmpty(c.Format)) t.Format = c.Format;
                 s = t;
             }
             else if (fixedCell && row < Rows.Fixed && col >= Cols.Fixed && s == Styles.Fixed && c.TextAlignFixed != TextAlignEnum.CenterCenter)
             {
-                s = new CellStyle(Styles, null, s) { TextAlign = c.TextAlignFixed };
+                s = new CellStyle(null, null, s) { TextAlign = c.TextAlignFixed };
             }
             return s;
         }
