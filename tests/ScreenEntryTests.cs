@@ -43,7 +43,8 @@ namespace AppManager.Tests
         }
 
         // A new purchase invoice numbered by its counter leaves the number box to the save: the
-        // box takes no typing and does not count as a missing voucher number.
+        // box takes no typing and does not count as a missing voucher number. Opened from the
+        // menu its save is typed HDMH, the type its list (B.kê Hóa đơn mua) shows.
         [Fact]
         public void ANewAutoNumberedVoucherIsNotMissingItsNumber()
         {
@@ -62,6 +63,8 @@ namespace AppManager.Tests
                 Pump(() => form.g.Columns.Count > 0);
                 Assert.False(form.txtID2.AllowEdit);
                 Assert.False(form.txtID2.IsMissingID2);
+                typeof(SydaraChungTu).GetMethod("PrepareSaveData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                Assert.Equal("HDMH", form.Entity.dtInfo.Rows[0]["LoaiCT"]);
             }
         }
 

@@ -27,7 +27,7 @@ namespace EvteRo.Pos_MuaHang
     [MenuForm("lblS302_HoaDonMua")]
     public class S03F_HoaDonMuaHang : SydaraChungTu
     {
-        protected string LoaiCT = "";
+        protected string LoaiCT = "HDMH";
         public Action<S03F_HoaDonMuaHang> OnLoadHDMH;
         private DataTable saveDtHangHoa;
         public static Form HDMH(string ID1, bool copy)
@@ -607,6 +607,8 @@ namespace EvteRo.Pos_MuaHang
         private void GetDataForSave()
         {
             entity.dtInfo.Rows[0]["Huy"] = 0;
+            // A new voucher takes the form's type (HDMH, HDGC): the data load after Load clears txtLoaiCT.
+            if (string.IsNullOrEmpty(entity.dtInfo.Rows[0]["LoaiCT"]?.ToString())) entity.dtInfo.Rows[0]["LoaiCT"] = LoaiCT;
 
             //Nếu tiền tệ trống ép buộc phải để tiền tệ nguyên tệ.
             if (cboMaTien.IsEmpty)
