@@ -84,7 +84,7 @@ namespace AppManager.Tests
         }
 
         // A wholesale invoice's header, as its form fills it before the save, is written to
-        // S04T_HOADONBAN_INFO.
+        // S04T_HOADONBAN_INFO, and a line with the columns the form sets to S04T_HOADONBAN_ITEM.
         [Fact]
         public void AWholesaleInvoiceHeaderSavesAsItsFormFillsIt()
         {
@@ -102,6 +102,19 @@ namespace AppManager.Tests
             dtInfo.Rows.Add(row);
             Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_INFO", "ID1", dtInfo));
             Assert.Equal("HDBH", Db.QueryScalar("SELECT LoaiCT FROM S04T_HOADONBAN_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "HDBS-T1"));
+
+            // A new line gets KhuyenMai, STTien, STCK and GiaTruoc from the form (g_AfterAddRow, the order lines).
+            DataTable dtItem = Db.FetchTable("S04S_GetHoaDonBanSiItem", "@ID1", SqlDbType.NVarChar, "HDBS-T1");
+            DataRow line = dtItem.NewRow();
+            line["ID1"] = "HDBS-T1";
+            line["Huy"] = 0;
+            line["KhuyenMai"] = false;
+            line["STTien"] = false;
+            line["STCK"] = false;
+            line["GiaTruoc"] = 80000;
+            dtItem.Rows.Add(line);
+            Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_ITEM", "ID", dtItem));
+            Assert.Equal(80000m, Db.QueryScalar("SELECT GiaTruoc FROM S04T_HOADONBAN_ITEM WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "HDBS-T1"));
         }
 
         // A catalog grid: the new-row line gives one table row, and a value typed into a row is in
