@@ -103,7 +103,7 @@ namespace AppManager.Tests
             Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_INFO", "ID1", dtInfo));
             Assert.Equal("HDBH", Db.QueryScalar("SELECT LoaiCT FROM S04T_HOADONBAN_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "HDBS-T1"));
 
-            // A new line gets KhuyenMai, STTien, STCK and GiaTruoc from the form (g_AfterAddRow, the order lines).
+            // A new line gets KhuyenMai, STTien, STCK, GiaTruoc and TenKho from the form (g_AfterAddRow, the order lines).
             DataTable dtItem = Db.FetchTable("S04S_GetHoaDonBanSiItem", "@ID1", SqlDbType.NVarChar, "HDBS-T1");
             DataRow line = dtItem.NewRow();
             line["ID1"] = "HDBS-T1";
@@ -112,6 +112,7 @@ namespace AppManager.Tests
             line["STTien"] = false;
             line["STCK"] = false;
             line["GiaTruoc"] = 80000;
+            line["TenKho"] = "Kho chinh";
             dtItem.Rows.Add(line);
             Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_ITEM", "ID", dtItem));
             Assert.Equal(80000m, Db.QueryScalar("SELECT GiaTruoc FROM S04T_HOADONBAN_ITEM WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "HDBS-T1"));
