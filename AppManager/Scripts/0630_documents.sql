@@ -350,6 +350,9 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [Num5] decimal(18,4) NULL,
     [ThanhTien] decimal(18,4) NULL,
     [KhuyenMai] bit NOT NULL DEFAULT ((0)),
+    [GiaTruoc] decimal(18,4) NULL,
+    [STCK] bit NOT NULL DEFAULT ((0)),
+    [STTien] bit NOT NULL DEFAULT ((0)),
     [SoLot] nvarchar(50) NULL,
     [IdLot] nvarchar(50) NULL,
     [HanDung] datetime NULL,
@@ -648,9 +651,10 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT
+           DVT = h.DVT, TenKho = k.TenKho_V
     FROM dbo.S04T_HOADONBAN_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S00T_DMKho k ON k.MaKho = i.MaKho
     WHERE i.ID1 = @ID1 AND (@type <> 0 OR i.Huy = 0)
     ORDER BY ISNULL(i.RowOrder, 2147483647), i.ID;
 END
