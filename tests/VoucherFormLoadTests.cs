@@ -1,10 +1,12 @@
 using System;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using EvteRo.Lookup.Handlers;
+using EvteRo.Modules;
 using EvteRo.Pos_MuaHang;
 using PrineVo;
 using PrineVo.Forms;
@@ -17,7 +19,8 @@ namespace AppManager.Tests
 {
     /// <summary>
     /// Mono's WinForms needs an X display: without DISPLAY, a virtual one (Xvfb) is started for
-    /// the test class and ended after it.
+    /// the "StandIn" collection and ended after it (Mono keeps its X connection for the process, so
+    /// the display must outlive every test class that shows a form).
     /// </summary>
     public sealed class XDisplay : IDisposable
     {
@@ -43,7 +46,7 @@ namespace AppManager.Tests
     // through FormRenderer (whose drawing scope ends in user32's RedrawWindow); its Shown then runs
     // the form's setup and the first data load, which gives the line grid its columns.
     [Collection("StandIn")]
-    public class VoucherFormLoadTests : IClassFixture<XDisplay>
+    public class VoucherFormLoadTests
     {
         [Fact]
         public void PurchaseInvoiceOpensWithItsSetupAndLineGrid()
@@ -64,6 +67,38 @@ namespace AppManager.Tests
                     Application.DoEvents();
                 Assert.Equal(typeof(LookupTyGia), form.cboMaTien?.LookupKey);
                 Assert.Contains("MaHang", form.g.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+            }
+        }
+
+        // The wholesale invoice list paints its rows (a formatted date column among them) without
+        // invalidating itself while it paints: a self-invalidating paint repaints for ever and holds
+        // the UI thread when a saved invoice is opened from the list.
+        [Fact]
+        public void TheInvoiceListPaintsItsRowsWithoutRepaintingItself()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "TP1");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, NgayLap, TongTien) VALUES (@ID1, @ID2, N'HDBH', 0, @Ngay, 30000)",
+                "@ID1", SqlDbType.NVarChar, "TP1", "@ID2", SqlDbType.NVarChar, "HDBH-TP1", "@Ngay", SqlDbType.DateTime, DateTime.Today);
+
+            var attr = typeof(BkHoaDonSiAdapter).GetCustomAttribute<MenuFormAttribute>();
+            using (var form = (SydaraFormBangKe)MenuForms.Get(attr.MenuName, attr.FormName))
+            {
+                int invalidated = 0;
+                // Stops a repaint loop (the message pump would not return), so that the test fails instead.
+                form.g.Invalidated += (s, e) => { if (++invalidated > 1000) form.g.Redraw = false; };
+                form.Show();
+                for (var until = DateTime.Now.AddSeconds(15); form.g.Rows.Count <= form.g.Rows.Fixed && DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.True(form.g.Rows.Count > form.g.Rows.Fixed);
+                Assert.True(form.g.Redraw, "the grid kept invalidating itself");
+                form.g.Invalidate();
+                invalidated = 0;
+                form.g.Update();
+                Assert.Equal(0, invalidated);
             }
         }
     }
