@@ -33,6 +33,19 @@ namespace MetroFramework.Controls
         public bool UseCustomForeColor { get; set; }
         public bool UseStyleColors { get; set; }
 
+        // Under Mono a column keeps the field it was matched to when it was added: one added while
+        // its BindingSource had no list yet stays unbound after the list comes (the lookups'
+        // first rows showed blank), and its cells ask for their value. The value is read from the
+        // bound row by the column's DataPropertyName, as .NET's grid binds the column then.
+        protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
+        {
+            base.OnCellValueNeeded(e);
+            DataGridViewColumn column = Columns[e.ColumnIndex];
+            if (e.Value == null && !column.IsDataBound && !string.IsNullOrEmpty(column.DataPropertyName)
+                && e.RowIndex >= 0 && e.RowIndex < Rows.Count && Rows[e.RowIndex].DataBoundItem is object item)
+                e.Value = TypeDescriptor.GetProperties(item).Find(column.DataPropertyName, true)?.GetValue(item);
+        }
+
         private void ApplyStyle()
         {
             var t = MetroTheme.Resolve(theme);
