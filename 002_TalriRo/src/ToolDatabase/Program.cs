@@ -16,7 +16,7 @@ namespace ToolDatabase
             Application.SetCompatibleTextRenderingDefault(false);
             TalriRo.MainUI.SetDpiAware();
             MonoSystemColors.Apply();
-            MonoClickFocus.Install();
+            MonoFocus.Install();
 
             // The script tab is added by invoking on the container's thread.
             TitleBarTabsApplicationContext context = new TitleBarTabsApplicationContext();
