@@ -172,32 +172,5 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Assert.Equal(170000m, Convert.ToDecimal(Db.QueryScalar("SELECT TongTien FROM S05T_ThuChiTien WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
             Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S05T_ThuChiTien_TM WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
         }
-
-        // The line lookup's list, once open, leaves the keys to the lookup's text box: the
-        // application's keyboard capture (Mono's) is not the list's.
-        [Fact]
-        public void AnOpenLookupListLeavesTheKeysToItsTextBox()
-        {
-            Migrate();
-            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
-            ViewProvider.Instance.Load();
-            PrineVo.Menus.ModuleRegistry.LoadModules();
-            var type = typeof(PhieuChiTien_CTKLoader);
-            using (var form = (S05F_PhieuChiTien_CTK)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
-            {
-                form.Show();
-                var g = form.g;
-                WaitFor(() => g.Columns.Contains("MaPhi"));
-                g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaPhi"];
-                g.ShowComboEditorForCell(g.NewRowIndex, g.Columns["MaPhi"].Index);
-                FlatGridComboEditor editor = null;
-                WaitFor(() => (editor = form.Controls.Find("flat_cbo_MaPhi", true).OfType<FlatGridComboEditor>().FirstOrDefault(c => c.Visible)) != null);
-                editor.ShowDropdownPopup(true);
-                Application.DoEvents();
-                var capture = typeof(Application).GetProperty("KeyboardCapture", BindingFlags.NonPublic | BindingFlags.Static);
-                Assert.Null(capture?.GetValue(null));
-            }
-            CloseForms();
-        }
     }
 }

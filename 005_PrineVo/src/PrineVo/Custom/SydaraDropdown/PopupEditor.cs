@@ -114,20 +114,6 @@ namespace PrineVo.Custom.SydaraDropdown
 
         public event KeyEventHandler ForwardKeyDown;
 
-        // Written for the run under Mono: its ToolStripDropDown takes the keyboard when shown (the
-        // application's keyboard capture), drops the keys meant for other controls and keeps them
-        // after Close, so typing reached no field until Escape. A popup that its editor closes itself
-        // (AutoClose off) leaves the keys to the editor's text box, as on .NET.
-        private static readonly System.Reflection.PropertyInfo MonoKeyboardActive = Type.GetType("Mono.Runtime") == null ? null
-            : typeof(ToolStrip).GetProperty("KeyboardActive", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-
-        protected override void OnOpened(EventArgs e)
-        {
-            base.OnOpened(e);
-            if (MonoKeyboardActive != null && !AutoClose)
-                MonoKeyboardActive.SetValue(this, false);
-        }
-
         /// <summary>
         /// Subscribers see each command key first, and setting Handled stops the default
         /// processing.
