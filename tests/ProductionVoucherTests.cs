@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -65,6 +66,30 @@ INSERT INTO S06T_DinhMuc_Item (ID1, ID2, MaNVL, SoLuong) VALUES (N'I30DM1', N'DM
             File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
             DbMigrate.DbUpdate(new NoopMigrateReporter());
             Assert.StartsWith("LSX", S06F_LenhSanXuat.CounterLenhSX.GetID2());
+        }
+
+        // The production order detail and the expected stock read the open production orders: of
+        // 10 finished goods 4 are made, so 6 are still to receive and 6/10 of the 20 kg of material
+        // are still to issue (12).
+        [Fact]
+        public void TheProductionReportsReadTheOpenOrders()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery(@"INSERT INTO S06T_LenhSX_INFO (ID1, ID2, NgayLap, MaTP, MaKhoTP, SoLuong, SoLuongDaSX) VALUES (N'I30LSX1', N'LSX-I30-1', GETDATE(), N'I30TP', N'I30K', 10, 4);
+INSERT INTO S06T_LenhSX_Item (ID1, ID2, MaNVL, DVTNVL, SoLuong, KhoNVL) VALUES (N'I30LSX1', N'LSX-I30-1', N'I30NVL', N'kg', 20, N'I30K')");
+
+            var lines = Db.FetchTable("S06R_ChiTietLSX", "@TuNgay", SqlDbType.DateTime, DateTime.Today, "@DenNgay", SqlDbType.DateTime, DateTime.Today,
+                "@lang", SqlDbType.NVarChar, "v", "@User", SqlDbType.NVarChar, "admin", "@MaHang", SqlDbType.NVarChar, "I30NVL");
+            var line = lines.Rows.Cast<DataRow>().Single();
+            Assert.Equal(("LSX-I30-1", "I30TP", 6m, 20m), (line["ID2"], line["MaTP"], Convert.ToDecimal(line["SoLuongConLai"]), Convert.ToDecimal(line["SoLuong"])));
+
+            decimal Plan(string hang, string col) => Convert.ToDecimal(Db.FetchTable("S07R_TonKhoDuKien", "@DenNgay", SqlDbType.DateTime, DateTime.Today,
+                "@lang", SqlDbType.NVarChar, "v", "@MaHang", SqlDbType.NVarChar, hang, "@MaKho", SqlDbType.NVarChar, "I30K").Rows[0][col]);
+            Assert.Equal(6m, Plan("I30TP", "SLKeHoachN"));
+            Assert.Equal(12m, Plan("I30NVL", "SLKeHoachX"));
+            Assert.Equal(-12m, Plan("I30NVL", "SLDuKien"));
         }
     }
 }
