@@ -406,7 +406,7 @@ namespace EvteRo.Pos_VanChuyen
         {
             string notify = "";
             Control ctr = cboMaKH;
-            if (txtID2.IsEmpty)
+            if (txtID2.IsMissingID2)
                 notify += "Chưa nhập mã phiếu.\r\n";
             string mail = "";
             if (!txtID2.IsValidNhapMa(ref mail))
