@@ -688,7 +688,7 @@ GROUP BY a.IdLot,a.MaBienThe";
                 // The cost column is seeded from GiaBanSi of the selected item.
                 var gia = CoreCols.GetDouble(Cols.GiaBanSi, dr);
                 CoreCols.SetValue(Cols.GiaVon, row, gia);
-                LookupKho.SetMaKho(this.g, MaHang, this.cboMaKho);
+                LookupKho.SetMaKho(row, MaHang, this.cboMaKho);
                 if (string.IsNullOrEmpty(Fields.ToText(row[Cols.MaKho], "")))
                 {
                     row[Cols.MaKho] = this.cboMaKho.SelectedValue;
