@@ -312,7 +312,8 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_INFO] (
 );
 GO
 
--- Sales invoice lines. ID is read back (e-invoice source lines, print labels).
+-- Sales invoice lines. ID is read back (e-invoice source lines, print labels). GiaTruoc (the price
+-- before a promotion) and STTien are written by the sales screens, as on the draft lines.
 IF OBJECT_ID(N'[dbo].[S04T_HOADONBAN_ITEM]') IS NULL
 CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -334,9 +335,11 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [SoLuongM2] decimal(18,4) NULL,
     [KhoiLuong] decimal(18,4) NULL,
     [TrongLuong] decimal(18,4) NULL,
+    [GiaTruoc] decimal(18,4) NULL,
     [GiaBan] decimal(18,4) NULL,
     [GiaVon] decimal(18,4) NULL,
     [TienHang] decimal(18,4) NULL,
+    [STTien] bit NULL DEFAULT ((0)),
     [CK] decimal(18,4) NULL,
     [TienCK] decimal(18,4) NULL,
     [CK2] decimal(18,4) NULL,
@@ -636,7 +639,8 @@ BEGIN
 END
 GO
 
--- Invoice lines with goods name and unit. @type 0 = lines not cancelled, otherwise all lines.
+-- Invoice lines with goods name, unit and warehouse name. @type 0 = lines not cancelled, otherwise all
+-- lines. Field4 (the order's name that an invoice made from an order puts on a line) is not stored.
 IF OBJECT_ID(N'[dbo].[S04S_GetHoaDonBanSiItem]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem];
 GO
 CREATE PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem]
@@ -648,9 +652,11 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT
+           DVT = h.DVT, TenKho = CASE WHEN @lang = N'e' THEN ISNULL(k.TenKho_E, k.TenKho_V) ELSE k.TenKho_V END,
+           Field4 = CAST(NULL AS nvarchar(250))
     FROM dbo.S04T_HOADONBAN_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S00T_DMKho k ON k.MaKho = i.MaKho
     WHERE i.ID1 = @ID1 AND (@type <> 0 OR i.Huy = 0)
     ORDER BY ISNULL(i.RowOrder, 2147483647), i.ID;
 END
@@ -670,7 +676,9 @@ BEGIN
 END
 GO
 
--- Order lines; @type 1 (the order screen) lists every line, 0 only lines not cancelled.
+-- Order lines; @type 1 (the order screen) lists every line, 0 only lines not cancelled. SoLuongCG is
+-- what is still to invoice (S04V_SL_DonHangBan), the quantity an invoice made from the order takes;
+-- the order and its line in ID1Ref / ID2Ref / IDItemReft, the links that invoice keeps.
 IF OBJECT_ID(N'[dbo].[S04S_GetDonDatHangBanItem]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_GetDonDatHangBanItem];
 GO
 CREATE PROCEDURE [dbo].[S04S_GetDonDatHangBanItem]
@@ -682,9 +690,10 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT
+           DVT = h.DVT, SoLuongCG = v.SoLuongCL, v.TenHD, ID1Ref = i.ID1, ID2Ref = v.ID2, IDItemReft = i.ID
     FROM dbo.S04T_DonDatHangBan_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S04V_SL_DonHangBan v ON v.ID = i.ID
     WHERE i.ID1 = @ID1 AND (@type <> 0 OR i.Huy = 0)
     ORDER BY ISNULL(i.RowOrder, 2147483647), i.ID;
 END

@@ -1,0 +1,64 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.BanHang;
+using EvteRo.Pos_Common;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // The wholesale invoice made from a sales order ("Tìm đơn hàng" → "Chọn phiếu").
+    [Collection("StandIn")]
+    public class WholesaleInvoiceTests
+    {
+        // The order's lines come over with what is still to invoice (5 ordered, 2 already invoiced
+        // → 3), the warehouse's name, the price kept as the price before a promotion and the
+        // order's name, as the invoice screen takes them from the order's line query.
+        [Fact]
+        public void AnInvoiceTakesTheOrdersLinesWithWhatIsLeftToInvoice()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Db.ExecNonQuery("DELETE FROM S00T_DMKho WHERE MaKho = @K", "@K", SqlDbType.NVarChar, "TW1");
+            Db.ExecNonQuery("INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (@K, @T)", "@K", SqlDbType.NVarChar, "TW1", "@T", SqlDbType.NVarChar, "Kho TW");
+            Db.ExecNonQuery("INSERT INTO S04T_DonDatHangBan_INFO (ID1, ID2, MaKH, TenKH, MaKho, NgayLap) VALUES (@ID1, @ID2, N'TWKH', N'Khách TW', @K, @Ngay)",
+                "@ID1", SqlDbType.NVarChar, "TWDH1", "@ID2", SqlDbType.NVarChar, "DHB-TW1", "@K", SqlDbType.NVarChar, "TW1", "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_DonDatHangBan_ITEM (ID1, RowOrder, MaHang, MaDVT, SoLuong, GiaBan) VALUES (@ID1, 1, N'TWA', N'Cai', 5, 10000), (@ID1, 2, N'TWB', N'Cai', 3, 7000)",
+                "@ID1", SqlDbType.NVarChar, "TWDH1");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, ID1Ref) VALUES (N'TWHD0', N'HDBH-TW0', N'HDBH', @ID1)", "@ID1", SqlDbType.NVarChar, "TWDH1");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, ID1Ref, IDItemReft) SELECT N'TWHD0', MaHang, 2, ID1, ID FROM S04T_DonDatHangBan_ITEM WHERE ID1 = @ID1 AND MaHang = N'TWA'",
+                "@ID1", SqlDbType.NVarChar, "TWDH1");
+
+            using (var form = new S04F_HoaDonBanSi())
+            {
+                form.Show();
+                for (var until = DateTime.Now.AddSeconds(15); !(form.Entity?.dtItem?.Columns.Count > 0) && DateTime.Now < until;)
+                    Application.DoEvents();
+                var info = Db.FetchTable("S04S_GetDonDatHangBanInfo", "@ID1", SqlDbType.NVarChar, "TWDH1");
+                var items = Db.FetchTable("S04S_GetDonDatHangBanItem", "@ID1", SqlDbType.NVarChar, "TWDH1", "@lang", SqlDbType.NVarChar, "v", "@type", SqlDbType.Int, 0);
+                var ctx = new SearchContext { ID1 = "TWDH1", ID2 = "DHB-TW1", dtInfo = info, dtItem = items,
+                    rowsInfo = info.Rows.Cast<DataRow>().ToList(), rowsItem = items.Rows.Cast<DataRow>().ToList() };
+                typeof(S04F_HoaDonBanSi).GetMethod("frmDDH_SelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { ctx });
+
+                var lines = form.Entity.dtItem.Rows.Cast<DataRow>().OrderBy(r => r["MaHang"]).ToList();
+                Assert.Equal(new[] { 3m, 3m }, lines.Select(r => Convert.ToDecimal(r["SoLuong"])));
+                Assert.Equal("Kho TW", lines[0]["TenKho"]);
+                Assert.Equal(10000m, Convert.ToDecimal(lines[0]["GiaTruoc"]));
+                Assert.Equal("DHB-TW1 - Khách TW", lines[0]["Field4"]);
+            }
+        }
+    }
+}
