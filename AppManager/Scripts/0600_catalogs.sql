@@ -6,6 +6,7 @@
 
 -- Partners: customers, suppliers, staff and banks in one table. LoaiKH is a bit set (LoaiKH.cs):
 -- staff 1, supplier 2, customer 4; IsKH/IsNCC/IsNV/IsNH are the same kinds as flags.
+-- The flags that the Excel import leaves empty take NULL (its MERGE copies every column): read as 0.
 IF OBJECT_ID(N'[dbo].[S00T_KhachHang]') IS NULL
 CREATE TABLE [dbo].[S00T_KhachHang] (
     [MaKH] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -45,8 +46,8 @@ CREATE TABLE [dbo].[S00T_KhachHang] (
     [ContactName] nvarchar(250) NULL,
     [PhoneContact] nvarchar(100) NULL,
     [JobTitleContact] nvarchar(250) NULL,
-    [TheoCong] bit NOT NULL DEFAULT ((0)),
-    [ChiuThue] bit NOT NULL DEFAULT ((0)),
+    [TheoCong] bit NULL DEFAULT ((0)),
+    [ChiuThue] bit NULL DEFAULT ((0)),
     [Field1] nvarchar(250) NULL,
     [Field2] nvarchar(250) NULL,
     [Field3] nvarchar(250) NULL,
@@ -68,13 +69,13 @@ CREATE TABLE [dbo].[S00T_KhachHang] (
     [IsKH] bit NOT NULL DEFAULT ((0)),
     [IsNCC] bit NOT NULL DEFAULT ((0)),
     [IsNV] bit NOT NULL DEFAULT ((0)),
-    [IsNVBH] bit NOT NULL DEFAULT ((0)),
-    [IsNH] bit NOT NULL DEFAULT ((0)),
-    [IsQLBanHang] bit NOT NULL DEFAULT ((0)),
-    [IsTaiXe] bit NOT NULL DEFAULT ((0)),
-    [IsNhaXe] bit NOT NULL DEFAULT ((0)),
+    [IsNVBH] bit NULL DEFAULT ((0)),
+    [IsNH] bit NULL DEFAULT ((0)),
+    [IsQLBanHang] bit NULL DEFAULT ((0)),
+    [IsTaiXe] bit NULL DEFAULT ((0)),
+    [IsNhaXe] bit NULL DEFAULT ((0)),
     [SuDung] bit NOT NULL DEFAULT ((1)),
-    [Huy] bit NOT NULL DEFAULT ((0)),
+    [Huy] bit NULL DEFAULT ((0)),
     [NgayHuy] datetime NULL,
     [UserHuy] nvarchar(50) NULL,
     [NguoiTao] nvarchar(50) NULL,
@@ -85,6 +86,8 @@ GO
 -- Goods. LoaiHH is a bit set (PosLoaiHangHoa: supplies / raw material / container); MoHinhGia is
 -- the purchase/sale price model pair (PosMoHinhGia); DVT is the base unit, MaDVTCW/HSQDCW the
 -- catch-weight unit and its factor.
+-- The flags that the Excel import leaves empty take NULL, as for partners: Purchase and Sales read as
+-- 1, the others as 0.
 IF OBJECT_ID(N'[dbo].[S00T_HangHoa]') IS NULL
 CREATE TABLE [dbo].[S00T_HangHoa] (
     [MaHang] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -121,16 +124,16 @@ CREATE TABLE [dbo].[S00T_HangHoa] (
     [Text2] nvarchar(250) NULL,
     [MaVo] nvarchar(50) NULL,
     [MaBo] bit NOT NULL DEFAULT ((0)),
-    [IsTP] bit NOT NULL DEFAULT ((0)),
-    [IsDV] bit NOT NULL DEFAULT ((0)),
+    [IsTP] bit NULL DEFAULT ((0)),
+    [IsDV] bit NULL DEFAULT ((0)),
     [IsAutoLot] bit NULL,
-    [CheckMaVo] bit NOT NULL DEFAULT ((0)),
-    [CheckViTriKho] bit NOT NULL DEFAULT ((0)),
-    [Purchase] bit NOT NULL DEFAULT ((1)),
-    [Sales] bit NOT NULL DEFAULT ((1)),
+    [CheckMaVo] bit NULL DEFAULT ((0)),
+    [CheckViTriKho] bit NULL DEFAULT ((0)),
+    [Purchase] bit NULL DEFAULT ((1)),
+    [Sales] bit NULL DEFAULT ((1)),
     [TinhTonKho] bit NOT NULL DEFAULT ((1)),
     [SuDung] bit NOT NULL DEFAULT ((1)),
-    [Huy] bit NOT NULL DEFAULT ((0)),
+    [Huy] bit NULL DEFAULT ((0)),
     [NgayHuy] datetime NULL,
     [UserHuy] nvarchar(50) NULL,
     [NguoiTao] nvarchar(50) NULL,

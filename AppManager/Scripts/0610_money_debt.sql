@@ -269,13 +269,15 @@ CREATE TABLE [dbo].[S00T_DMGiaBan_Info] (
 );
 GO
 
--- Price list lines: one price per goods code and unit (Gia1 = the price; Gia2..Gia5 extra tiers).
+-- Price list lines: one price per goods code and unit (Gia1 = the price; Gia2..Gia5 extra tiers);
+-- TenHang = the name given by the price-list import.
 IF OBJECT_ID(N'[dbo].[S00T_DMGiaBan_Item]') IS NULL
 CREATE TABLE [dbo].[S00T_DMGiaBan_Item] (
     [RowID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [MaBG] nvarchar(50) NULL,
     [MaHang] nvarchar(50) NULL,
     [MaHangPrimary] nvarchar(50) NULL,
+    [TenHang] nvarchar(250) NULL,
     [MaDVT] nvarchar(50) NULL,
     [Gia1] decimal(18,4) NULL,
     [Gia2] decimal(18,4) NULL,

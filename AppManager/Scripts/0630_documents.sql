@@ -122,7 +122,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            h.DVT, h.NhomHang, TenSize = CAST(NULL AS nvarchar(250)), TenMau = h.MauSac
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND (@Type <> 0 OR h.SuDung = 1)
+    WHERE ISNULL(h.Huy, 0) = 0 AND (@Type <> 0 OR h.SuDung = 1)
       AND (ISNULL(@strFilter, N'') = N'' OR h.MaHang LIKE N'%' + @strFilter + N'%' OR h.TenHang_V LIKE N'%' + @strFilter + N'%')
     ORDER BY h.MaHang;
 END
@@ -139,7 +139,7 @@ BEGIN
     SET NOCOUNT ON;
     SELECT Code = h.MaHang, Name = h.TenHang_V, h.MaHang, h.DVT, MaDVT = h.DVT
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
       AND (ISNULL(@strFilter, N'') = N'' OR h.MaHang LIKE N'%' + @strFilter + N'%' OR h.TenHang_V LIKE N'%' + @strFilter + N'%')
     ORDER BY h.MaHang;
 END
@@ -186,7 +186,7 @@ BEGIN
                             WHERE i.MaBG = @MaBG AND i.MaHang = h.MaHang AND i.Huy = 0), 0),
            SoDong = 1
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
       AND (ISNULL(@MaHang, N'') = N'' OR h.MaHang = @MaHang)
       AND (ISNULL(@NhomHang, N'') = N'' OR h.NhomHang = @NhomHang)
       AND (@Type = 0 OR ISNULL(@MaHang, N'') <> N'' OR ISNULL(@NhomHang, N'') <> N''
@@ -226,7 +226,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            MaDVT = h.DVT, MaKho = h.WarehouseID, h.NhomHang
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
     ORDER BY h.MaHang;
 END
 GO

@@ -1515,7 +1515,7 @@ BEGIN
                                   AND p.NgayLap < DATEADD(day, 1, @DenNgay)
                                   AND (ISNULL(@MaKho, N'') = N'' OR i.MaKho = @MaKho)), 0)
         FROM dbo.S00T_HangHoa h
-        WHERE h.Huy = 0 AND h.SuDung = 1
+        WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
           AND (ISNULL(@MaHang, N'') = N'' OR h.MaHang = @MaHang)
           AND (ISNULL(@NhomHang, N'') = N'' OR h.NhomHang = @NhomHang)
     ) x
@@ -1576,7 +1576,7 @@ BEGIN
                                   AND (@Kho = N',,' OR CHARINDEX(N',' + i.MaKho + N',', @Kho) > 0)), 0)
         FROM dbo.S00T_HangHoa h
         LEFT JOIN dbo.S00T_NhomHang nh ON nh.MaNhom = h.NhomHang
-        WHERE h.Huy = 0 AND h.SuDung = 1
+        WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
           AND (ISNULL(@NhomHang, N'') = N'' OR h.NhomHang = @NhomHang)
     ) x
     WHERE ISNULL(@type, 0) <> 0 OR x.SLBan = 0

@@ -566,7 +566,7 @@ BEGIN
     SELECT k.MaKH, TenKH = k.TenKH_V, k.SinhNhat, NgaySinh = DAY(k.SinhNhat), ThangSinh = MONTH(k.SinhNhat),
            k.NhomKH, k.DienThoai, k.Mobile, k.Email, k.DiaChi
     FROM dbo.S00T_KhachHang k
-    WHERE k.Huy = 0 AND k.SinhNhat IS NOT NULL
+    WHERE ISNULL(k.Huy, 0) = 0 AND k.SinhNhat IS NOT NULL
       AND ((@Tu <= @Den AND MONTH(k.SinhNhat) * 100 + DAY(k.SinhNhat) BETWEEN @Tu AND @Den)
         OR (@Tu > @Den AND (MONTH(k.SinhNhat) * 100 + DAY(k.SinhNhat) >= @Tu OR MONTH(k.SinhNhat) * 100 + DAY(k.SinhNhat) <= @Den)))
     ORDER BY MONTH(k.SinhNhat), DAY(k.SinhNhat), k.MaKH;
@@ -1141,7 +1141,7 @@ BEGIN
         WHERE ISNULL(@MaKho, N'') = N'' OR x.MaKho = @MaKho
         GROUP BY x.MaHang
     ) t ON t.MaHang = h.MaHang
-    WHERE h.Huy = 0 AND (ISNULL(h.SLTonToiThieu, 0) <> 0 OR ISNULL(h.SLTonToiDa, 0) <> 0)
+    WHERE ISNULL(h.Huy, 0) = 0 AND (ISNULL(h.SLTonToiThieu, 0) <> 0 OR ISNULL(h.SLTonToiDa, 0) <> 0)
       AND (ISNULL(@MaHang, N'') = N'' OR h.MaHang = @MaHang)
       AND (ISNULL(@type, 0) = 0
         OR (@type = 1 AND ISNULL(t.SLTon, 0) < ISNULL(h.SLTonToiThieu, 0))

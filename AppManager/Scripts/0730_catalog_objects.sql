@@ -127,7 +127,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(a.TenKH_E, a.TenKH_V) ELSE a.TenKH_V END,
            a.DiaChi, a.DienThoai, a.Mobile, a.MST, a.Email, a.NhomKH, a.MaBG
     FROM dbo.S00T_KhachHang a
-    WHERE a.SuDung = 1 AND a.Huy = 0 AND (a.IsKH = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 4) = 1)
+    WHERE a.SuDung = 1 AND ISNULL(a.Huy, 0) = 0 AND (a.IsKH = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 4) = 1)
     ORDER BY a.MaKH;
 END
 GO
@@ -144,7 +144,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(a.TenKH_E, a.TenKH_V) ELSE a.TenKH_V END,
            a.DiaChi, a.DienThoai, a.MST, a.Email, a.MaTien, a.MaBG
     FROM dbo.S00T_KhachHang a
-    WHERE a.SuDung = 1 AND a.Huy = 0 AND (a.IsNCC = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 2) = 1)
+    WHERE a.SuDung = 1 AND ISNULL(a.Huy, 0) = 0 AND (a.IsNCC = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 2) = 1)
     ORDER BY a.MaKH;
 END
 GO
@@ -161,7 +161,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(a.TenKH_E, a.TenKH_V) ELSE a.TenKH_V END,
            a.MaBoPhan, a.DienThoai, a.Mobile, a.Email
     FROM dbo.S00T_KhachHang a
-    WHERE a.SuDung = 1 AND a.Huy = 0 AND (a.IsNV = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 1) = 1)
+    WHERE a.SuDung = 1 AND ISNULL(a.Huy, 0) = 0 AND (a.IsNV = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 1) = 1)
     ORDER BY a.MaKH;
 END
 GO
@@ -178,7 +178,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(a.TenKH_E, a.TenKH_V) ELSE a.TenKH_V END,
            a.DiaChi, a.DienThoai, a.MST
     FROM dbo.S00T_KhachHang a
-    WHERE a.SuDung = 1 AND a.Huy = 0 AND a.IsNH = 1
+    WHERE a.SuDung = 1 AND ISNULL(a.Huy, 0) = 0 AND a.IsNH = 1
     ORDER BY a.MaKH;
 END
 GO
@@ -217,7 +217,7 @@ BEGIN
     ELSE
         SELECT Code = a.MaKH, Name = CASE WHEN @lang = N'e' THEN ISNULL(a.TenKH_E, a.TenKH_V) ELSE a.TenKH_V END
         FROM dbo.S00T_KhachHang a
-        WHERE a.SuDung = 1 AND a.Huy = 0
+        WHERE a.SuDung = 1 AND ISNULL(a.Huy, 0) = 0
           AND ((@type = N'1' AND (a.IsNCC = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 2) = 1))
             OR (@type = N'4' AND (a.IsNV = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 1) = 1))
             OR (@type NOT IN (N'1', N'4') AND (a.IsKH = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 4) = 1)))
@@ -538,7 +538,7 @@ BEGIN
            Barcode = h.MaHang2, DVT = h.DVT, MaDVT = h.DVT, h.MaDVTCW, HSQDCW = ISNULL(h.HSQDCW, 0),
            MaKho = h.WarehouseID, h.NhomHang
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
     ORDER BY h.MaHang;
 END
 GO
@@ -555,7 +555,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            DVT = h.DVT, MaDVT = h.DVT
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1 AND h.MaBo = 0
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1 AND h.MaBo = 0
     ORDER BY h.MaHang;
 END
 GO
@@ -572,7 +572,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            DVT = h.DVT, h.NhomHang
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1 AND h.Sales = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1 AND ISNULL(h.Sales, 1) = 1
     ORDER BY h.MaHang;
 END
 GO
@@ -590,7 +590,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            MaDVT = h.DVT, DVT = h.DVT, MaKho = h.WarehouseID, h.NhomHang
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1 AND h.IsTP = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1 AND h.IsTP = 1
     ORDER BY h.MaHang;
 END
 GO
@@ -607,7 +607,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            MaDVT = h.DVT, DVT = h.DVT, MaKho = h.WarehouseID, h.NhomHang
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1 AND dbo.f_ktThuocTinh(h.LoaiHH, 2) = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1 AND dbo.f_ktThuocTinh(h.LoaiHH, 2) = 1
     ORDER BY h.MaHang;
 END
 GO

@@ -60,7 +60,7 @@ BEGIN
     LEFT JOIN dbo.S00T_DMGiaBan_Item g ON g.MaBG = @MaBG AND g.MaHang = x.Code AND g.MaDVT = h.DVT AND g.Huy = 0
     LEFT JOIN dbo.S00T_DMGiaBan_Item gp ON gp.MaBG = @MaBG AND gp.MaHang = x.MaHang AND gp.MaDVT = h.DVT AND gp.Huy = 0 AND x.Code <> x.MaHang
     LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = h.DVT
-    WHERE h.Huy = 0 AND h.SuDung = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
       AND (@strFilter = N'' OR x.Code = REPLACE(@strFilter, N'%', N'') OR x.Code LIKE @strFilter
            OR h.MaHang2 LIKE @strFilter OR h.TenHang_V LIKE @strFilter)
     ORDER BY CASE WHEN x.Code = REPLACE(@strFilter, N'%', N'') THEN 0 ELSE 1 END, x.Code;
@@ -82,8 +82,8 @@ BEGIN
     DECLARE @Ma nvarchar(100) = LTRIM(RTRIM(ISNULL(@MaHang, N'')));
     DECLARE @Code nvarchar(50) = NULL;
     IF @Type = 1
-        SELECT TOP 1 @Code = MaHang FROM dbo.S00T_HangHoa WHERE MaHang2 = @Ma AND @Ma <> N'' AND Huy = 0 AND SuDung = 1 ORDER BY MaHang;
-    ELSE IF EXISTS (SELECT 1 FROM dbo.S00T_HangHoa WHERE MaHang = @Ma AND Huy = 0 AND SuDung = 1)
+        SELECT TOP 1 @Code = MaHang FROM dbo.S00T_HangHoa WHERE MaHang2 = @Ma AND @Ma <> N'' AND ISNULL(Huy, 0) = 0 AND SuDung = 1 ORDER BY MaHang;
+    ELSE IF EXISTS (SELECT 1 FROM dbo.S00T_HangHoa WHERE MaHang = @Ma AND ISNULL(Huy, 0) = 0 AND SuDung = 1)
          OR EXISTS (SELECT 1 FROM dbo.S00T_HangHoa_Detail WHERE MaBienThe = @Ma)
         SET @Code = @Ma;
     IF ISNULL(@Code, N'') = N'' RETURN;
@@ -124,7 +124,7 @@ BEGIN
     ) x
     INNER JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang
     LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = h.DVT
-    WHERE (ISNULL(@Type, 0) <> 0 OR (h.Huy = 0 AND h.SuDung = 1))
+    WHERE (ISNULL(@Type, 0) <> 0 OR (ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1))
       AND (@strFilter = N'' OR x.Code = REPLACE(@strFilter, N'%', N'') OR x.Code LIKE @strFilter
            OR h.MaHang2 LIKE @strFilter OR h.TenHang_V LIKE @strFilter)
     ORDER BY x.Code;
@@ -190,7 +190,8 @@ GO
 
 -- Lines of price list @MaBG with the goods and unit names (the price-list form copies them into a
 -- new list and saves them back with SELECT * FROM S00T_DMGiaBan_Item; the price import upserts by
--- MaHang|MaDVT).
+-- MaHang|MaDVT). The goods name comes first as TenHang, the line's own name after it (TenHang1 in a
+-- DataTable), as the price-list form's own query reads them.
 IF OBJECT_ID(N'[dbo].[S0S_GetDataItem_BangGia]') IS NOT NULL DROP PROCEDURE [dbo].[S0S_GetDataItem_BangGia];
 GO
 CREATE PROCEDURE [dbo].[S0S_GetDataItem_BangGia]
@@ -199,9 +200,8 @@ CREATE PROCEDURE [dbo].[S0S_GetDataItem_BangGia]
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT i.*,
-           TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
-           TenDVT = ISNULL(d.TenDVT, i.MaDVT), h.NhomHang
+    SELECT TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
+           i.*, TenDVT = ISNULL(d.TenDVT, i.MaDVT), h.NhomHang
     FROM dbo.S00T_DMGiaBan_Item i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = ISNULL(NULLIF(i.MaHangPrimary, N''), i.MaHang)
     LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = i.MaDVT
@@ -231,7 +231,7 @@ BEGIN
         SELECT t.MaBienThe, t.MaHang FROM dbo.S00T_HangHoa_Detail t WHERE ISNULL(t.MaBienThe, N'') <> N'' AND t.MaBienThe <> t.MaHang
     ) x
     INNER JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang
-    WHERE h.Huy = 0 AND h.SuDung = 1 AND ISNULL(h.DVT, N'') <> N''
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1 AND ISNULL(h.DVT, N'') <> N''
       AND NOT EXISTS (SELECT 1 FROM dbo.S00T_DMGiaBan_Item g
                       WHERE g.MaBG = @MaBG AND g.MaHang = x.Code AND g.MaDVT = h.DVT AND g.Huy = 0)
     ORDER BY x.Code;

@@ -65,7 +65,7 @@ RETURN (SELECT MaBienThe = x.Code, h.MaHang,
               SELECT t.MaBienThe, t.MaHang, t.MauSac, t.[Size] FROM dbo.S00T_HangHoa_Detail t
               WHERE ISNULL(t.MaBienThe, N'') <> N'' AND t.MaBienThe <> t.MaHang) x
         INNER JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang
-        WHERE h.Huy = 0 AND h.SuDung = 1)
+        WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1)
 GO
 
 -- The same rows for the variant pickers (MaBienTheLookup, MaHangLookup, LookupMaBienThe), with the

@@ -198,7 +198,7 @@ BEGIN
            STTu = ROW_NUMBER() OVER (PARTITION BY h.NhomHang ORDER BY h.MaHang), MayIn = CAST(NULL AS nvarchar(250))
     FROM dbo.S00T_HangHoa h
     LEFT JOIN dbo.S00T_NhomHang n ON n.MaNhom = h.NhomHang
-    WHERE h.Huy = 0 AND h.SuDung = 1 AND h.Sales = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1 AND ISNULL(h.Sales, 1) = 1
     ORDER BY ISNULL(n.TenNhom_V, N''), h.MaHang;
 END
 GO
@@ -227,7 +227,7 @@ BEGIN
             + REPLACE(@Ma, N'''', N'''''') + N''' AND g.MaHang = h.MaHang AND g.Huy = 0)';
         SET @i = @i + 1;
     END
-    SET @Sql = @Sql + N' FROM dbo.S00T_HangHoa h WHERE h.Huy = 0 AND h.SuDung = 1 AND (N''' + REPLACE(ISNULL(@MaHang, N''), N'''', N'''''')
+    SET @Sql = @Sql + N' FROM dbo.S00T_HangHoa h WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1 AND (N''' + REPLACE(ISNULL(@MaHang, N''), N'''', N'''''')
         + N''' = N'''' OR h.MaHang = N''' + REPLACE(ISNULL(@MaHang, N''), N'''', N'''''') + N''') ORDER BY h.MaHang';
     EXEC (@Sql);
 END

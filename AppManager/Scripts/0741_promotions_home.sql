@@ -176,7 +176,7 @@ BEGIN
                 UNION
                 SELECT MaHang, MaDVT FROM dbo.S00T_HangHoa_DVT WHERE Ban = 1) u ON u.MaHang = g.MaHang
     CROSS JOIN #Doan d
-    WHERE g.Huy = 0 AND g.SuDung = 1 AND g.NhomHang IN (SELECT MaNhom FROM #Nhom)
+    WHERE ISNULL(g.Huy, 0) = 0 AND g.SuDung = 1 AND g.NhomHang IN (SELECT MaNhom FROM #Nhom)
     ORDER BY g.MaHang, u.MaDVT, d.k;
     DROP TABLE #Doan;
     DROP TABLE #Nhom;
