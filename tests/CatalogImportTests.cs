@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using EvteRo.Pos_DanhMuc;
 using PrineVo;
@@ -55,6 +56,29 @@ namespace AppManager.Tests
             var prices = BangGiaRepository.LoadItems("TIBG", "v").Rows.Cast<DataRow>().OrderBy(r => r["MaHang"])
                 .Select(r => Convert.ToDecimal(r["Gia1"])).ToArray();
             Assert.Equal(new[] { 5000m, 12000m }, prices);
+        }
+
+        // The wholesale price-list list (a FlatGrid list) gives its row's MaBG to F2 / double-click,
+        // which open that list in the editor (not an empty new one).
+        [Fact]
+        public void TheWholesalePriceListListOpensTheListOfItsRow()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, TalriRo.User.LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Info WHERE LoaiBG = N'0'");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung, TuNgay) VALUES (@MaBG, N'Giá sỉ', N'0', 1, @Ngay)",
+                "@MaBG", SqlDbType.NVarChar, "TIBS", "@Ngay", SqlDbType.DateTime, DateTime.Today);
+
+            var type = typeof(EvteRo.Modules.BkGiaSiLoader);
+            using (var form = (SydaraBangKe)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                for (var until = DateTime.Now.AddSeconds(15); form.g.Rows.Count == 0 && DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.Equal("TIBS", ActionArgs.Form(form).Build().ID1);
+            }
         }
     }
 }

@@ -38,6 +38,13 @@ namespace EvteRo.Modules
             // ID2 is also MaBG, so the delete confirmation shows the price list code.
             g.Options.ColID2 = "MaBG";
         }
+        // The list's grid is a FlatGrid: its row is keyed by MaBG as well, or F2 and a double-click
+        // open an empty new price list.
+        public override void OnFlatGridOptions(FlatGrid g)
+        {
+            g.ColID = "MaBG";
+            g.ColID2 = "MaBG";
+        }
         /// <summary>
         /// Soft delete: rows are flagged Huy = 1 and SuDung = 0, not removed, and the Huy filter
         /// can show them again.
