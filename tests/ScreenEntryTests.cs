@@ -43,7 +43,8 @@ namespace AppManager.Tests
         }
 
         // A new purchase invoice numbered by its counter leaves the number box to the save: the
-        // box takes no typing and does not count as a missing voucher number.
+        // box takes no typing and does not count as a missing voucher number. Opened from the
+        // menu its save is typed HDMH, the type its list (B.kê Hóa đơn mua) shows.
         [Fact]
         public void ANewAutoNumberedVoucherIsNotMissingItsNumber()
         {
@@ -62,6 +63,8 @@ namespace AppManager.Tests
                 Pump(() => form.g.Columns.Count > 0);
                 Assert.False(form.txtID2.AllowEdit);
                 Assert.False(form.txtID2.IsMissingID2);
+                typeof(SydaraChungTu).GetMethod("PrepareSaveData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                Assert.Equal("HDMH", form.Entity.dtInfo.Rows[0]["LoaiCT"]);
             }
         }
 
@@ -81,7 +84,7 @@ namespace AppManager.Tests
         }
 
         // A wholesale invoice's header, as its form fills it before the save, is written to
-        // S04T_HOADONBAN_INFO.
+        // S04T_HOADONBAN_INFO, and a line with the columns the form sets to S04T_HOADONBAN_ITEM.
         [Fact]
         public void AWholesaleInvoiceHeaderSavesAsItsFormFillsIt()
         {
@@ -99,6 +102,20 @@ namespace AppManager.Tests
             dtInfo.Rows.Add(row);
             Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_INFO", "ID1", dtInfo));
             Assert.Equal("HDBH", Db.QueryScalar("SELECT LoaiCT FROM S04T_HOADONBAN_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "HDBS-T1"));
+
+            // A new line gets KhuyenMai, STTien, STCK, GiaTruoc and TenKho from the form (g_AfterAddRow, the order lines).
+            DataTable dtItem = Db.FetchTable("S04S_GetHoaDonBanSiItem", "@ID1", SqlDbType.NVarChar, "HDBS-T1");
+            DataRow line = dtItem.NewRow();
+            line["ID1"] = "HDBS-T1";
+            line["Huy"] = 0;
+            line["KhuyenMai"] = false;
+            line["STTien"] = false;
+            line["STCK"] = false;
+            line["GiaTruoc"] = 80000;
+            line["TenKho"] = "Kho chinh";
+            dtItem.Rows.Add(line);
+            Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_ITEM", "ID", dtItem));
+            Assert.Equal(80000m, Db.QueryScalar("SELECT GiaTruoc FROM S04T_HOADONBAN_ITEM WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, "HDBS-T1"));
         }
 
         // A catalog grid: the new-row line gives one table row, and a value typed into a row is in
@@ -149,6 +166,19 @@ namespace AppManager.Tests
                 g.ContextMenuStrip.Show(g, new System.Drawing.Point(10, 10));
                 Assert.True(g.ContextMenuStrip.Visible);
                 g.ContextMenuStrip.Close();
+            }
+        }
+
+        // The tabs' content (voucher forms with their toolbar) sits below the module bar.
+        [Fact]
+        public void TabContentSitsBelowTheModuleBar()
+        {
+            using (var tabs = new Sydara.Tabs.SydaraTabs())
+            {
+                tabs.Size = new System.Drawing.Size(1200, 800);
+                tabs.PerformLayout();
+                Control bar = tabs.Controls["pnlTop"], content = tabs.Controls["pnlTabContent"];
+                Assert.True(content.Top >= bar.Bottom, content.Top + " < " + bar.Bottom);
             }
         }
 

@@ -312,8 +312,7 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_INFO] (
 );
 GO
 
--- Sales invoice lines. ID is read back (e-invoice source lines, print labels). GiaTruoc (the price
--- before a promotion) and STTien are written by the sales screens, as on the draft lines.
+-- Sales invoice lines. ID is read back (e-invoice source lines, print labels).
 IF OBJECT_ID(N'[dbo].[S04T_HOADONBAN_ITEM]') IS NULL
 CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -335,11 +334,9 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [SoLuongM2] decimal(18,4) NULL,
     [KhoiLuong] decimal(18,4) NULL,
     [TrongLuong] decimal(18,4) NULL,
-    [GiaTruoc] decimal(18,4) NULL,
     [GiaBan] decimal(18,4) NULL,
     [GiaVon] decimal(18,4) NULL,
     [TienHang] decimal(18,4) NULL,
-    [STTien] bit NULL DEFAULT ((0)),
     [CK] decimal(18,4) NULL,
     [TienCK] decimal(18,4) NULL,
     [CK2] decimal(18,4) NULL,
@@ -353,6 +350,9 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [Num5] decimal(18,4) NULL,
     [ThanhTien] decimal(18,4) NULL,
     [KhuyenMai] bit NOT NULL DEFAULT ((0)),
+    [GiaTruoc] decimal(18,4) NULL,
+    [STCK] bit NOT NULL DEFAULT ((0)),
+    [STTien] bit NOT NULL DEFAULT ((0)),
     [SoLot] nvarchar(50) NULL,
     [IdLot] nvarchar(50) NULL,
     [HanDung] datetime NULL,
@@ -652,8 +652,7 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT, TenKho = CASE WHEN @lang = N'e' THEN ISNULL(k.TenKho_E, k.TenKho_V) ELSE k.TenKho_V END,
-           Field4 = CAST(NULL AS nvarchar(250))
+           DVT = h.DVT, TenKho = k.TenKho_V, Field4 = CAST(NULL AS nvarchar(250))
     FROM dbo.S04T_HOADONBAN_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
     LEFT JOIN dbo.S00T_DMKho k ON k.MaKho = i.MaKho

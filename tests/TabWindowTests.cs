@@ -1,0 +1,90 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.Pos_KhuyenMai;
+using PrineVo;
+using Sydara.Tabs;
+using TalriRo;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // The main tab window: a tab's form sits below the module bar, every tab stays on the strip
+    // however many are open, and the promotion screens that the menu opens go into tabs.
+    [Collection("StandIn")]
+    public class TabWindowTests
+    {
+        // A tab window sets MainUI's static hooks to itself: they are put back when it is gone, so
+        // later tests' forms open as without a window.
+        sealed class Window : IDisposable
+        {
+            readonly Func<Form, DialogResult> addTab = MainUI.AddTabForm, addReport = MainUI.AddTabReportForm;
+            readonly Func<string, bool> menuOpened = MainUI.MenuOpened;
+            readonly Func<string, IBangKeForm, bool> activate = MainUI.TryActivateDocument;
+            readonly Action<string> menuAction = MainUI.OnMenuOpenAction;
+            public readonly SydaraTabs Tabs = new SydaraTabs { ClientSize = new Size(1600, 900) };
+
+            public void Dispose()
+            {
+                Tabs.Dispose();
+                MainUI.AddTabForm = addTab;
+                MainUI.AddTabReportForm = addReport;
+                MainUI.MenuOpened = menuOpened;
+                MainUI.TryActivateDocument = activate;
+                MainUI.OnMenuOpenAction = menuAction;
+            }
+        }
+
+        [Fact]
+        public void TabsSitBelowTheModuleBar()
+        {
+            using (var w = new Window())
+            {
+                var window = w.Tabs;
+                window.PerformLayout();
+                Assert.True(window.ContentHost.Top >= window.Controls["pnlTop"].Bottom, "content under the module bar");
+            }
+        }
+
+        [Fact]
+        public void EveryTabStaysOnTheStrip()
+        {
+            using (var w = new Window())
+            {
+                var window = w.Tabs;
+                for (int i = 0; i < 40; i++)
+                    window.Tabs.Add(new TitleBarTab(window) { Content = new Form { Text = "Màn hình " + i } });
+                using (var bitmap = new Bitmap(1600, 32))
+                using (var g = Graphics.FromImage(bitmap))
+                    window.TabRenderer.Render(g, window.Tabs, new Rectangle(0, 0, 1600, 32));
+                var last = window.TabRenderer.GetTabArea(39);
+                Assert.True(last.Right <= 1600, "last tab ends at " + last.Right);
+                Assert.Equal(39, window.TabRenderer.GetTabIndexAt(new Point(last.Left + last.Width / 2, 16)));
+            }
+        }
+
+        [Fact]
+        public void GiftPromotionAndPointRedemptionOpenInTabs()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+
+            using (var w = new Window())
+            {
+                var window = w.Tabs;
+                // As a menu entry opens its form once the access check has passed.
+                foreach (var type in new[] { typeof(S07F_KhuyenMaiHangTangHang), typeof(S07F_DoiDiem) })
+                    MainUI.OpenMenu(null, () => BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()));
+                Assert.Contains(window.Tabs, t => t.Content is S07F_KhuyenMaiHangTangHang);
+                Assert.Contains(window.Tabs, t => t.Content is S07F_DoiDiem);
+            }
+        }
+    }
+}
