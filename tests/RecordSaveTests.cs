@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using PrineVo;
 using TalriRo.AutoUpdate;
@@ -33,6 +35,42 @@ namespace AppManager.Tests
             dt.Rows[0]["TenXe_V"] = "Xe tải 2";
             Db.QueryUpdateTable(sql, dt, "@Key", SqlDbType.NVarChar, "X01");
             Assert.Equal("Xe tải 2", Db.FetchTable(sql, "@Key", SqlDbType.NVarChar, "X01").Rows[0]["TenXe_V"]);
+        }
+
+        // A route opened from its list (F2) shows the row it reads: the dynamic view's text editors
+        // take the row's values; once the route is saved, its list reloads and shows the change.
+        [Fact]
+        public void ARouteOpensWithItsRowAndItsListShowsTheSave()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("DELETE FROM LG_TuyenGH_INFO");
+            Db.ExecNonQuery("INSERT INTO LG_TuyenGH_INFO (MaTuyenGH, TenTuyenGH_V, Huy) VALUES (@K, @T, 0)", "@K", SqlDbType.NVarChar, "TT1", "@T", SqlDbType.NVarChar, "Tuyến A");
+            string Listed(SydaraBangKe bk) => bk.g.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells["TenTuyenGH_V"].Value)).FirstOrDefault();
+
+            var type = typeof(EvteRo.VanChuyen.BkTuyenGhLoader);
+            using (var list = (SydaraBangKe)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                list.Show();
+                Pump(() => Listed(list) == "Tuyến A");
+                list.Adapter.OnEdit(ActionArgs.Form(list).Build());
+                var route = Application.OpenForms.OfType<EvteRo.Pos_VanChuyen.LG_TuyenGH>().Single();
+                var name = route.Controls.Find("txtTenTuyenGH_V", true).Single();
+                Assert.Equal("Tuyến A", name.Text);
+
+                name.Text = "Tuyến B";
+                route.btnF4.PerformClick();
+                Pump(() => Listed(list) == "Tuyến B");
+                Assert.Equal("Tuyến B", Listed(list));
+                route.Close();
+            }
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
         }
     }
 }

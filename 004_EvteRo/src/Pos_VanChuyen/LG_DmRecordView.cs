@@ -33,6 +33,15 @@ namespace EvteRo.Pos_VanChuyen
         /// </summary>
         protected abstract void AddFields(DynamicViewDefinition def);
 
+        /// <summary>
+        /// The list that opened the record reloads after a save (and when the record is closed).
+        /// </summary>
+        public LG_DmRecordView WithListReload(ActionArgs ctx)
+        {
+            Definition.WithReload((d, e) => ctx.btnF6_Click());
+            return this;
+        }
+
         private string SelectSql => "select * from " + table + " where " + keyCol + " = @Key";
 
         private DataTable LoadRow(string id, bool copy)

@@ -22,13 +22,13 @@ namespace EvteRo.VanChuyen
         }
 
         protected override Form OnCopyForm(ActionArgs ctx)
-            => new LG_DMDauXe(ctx.ID1, true);
+            => new LG_DMDauXe(ctx.ID1, true).WithListReload(ctx);
 
         protected override Form OnEditForm(ActionArgs ctx)
-            => new LG_DMDauXe(ctx.ID1, false);
+            => new LG_DMDauXe(ctx.ID1, false).WithListReload(ctx);
 
         protected override Form OnNewForm(ActionArgs ctx)
-            => new LG_DMDauXe(string.Empty, false);
+            => new LG_DMDauXe(string.Empty, false).WithListReload(ctx);
 
         public override void OnDelete(ActionArgs ctx)
             => Logistics.DeleteDauXe(ctx.ID1);

@@ -26,13 +26,13 @@ namespace EvteRo.VanChuyen
         /// The second argument is true only for copy. New passes an empty code.
         /// </summary>
         protected override Form OnCopyForm(ActionArgs ctx)
-            => new LG_TuyenGH(ctx.ID1, true);
+            => new LG_TuyenGH(ctx.ID1, true).WithListReload(ctx);
 
         protected override Form OnEditForm(ActionArgs ctx)
-            => new LG_TuyenGH(ctx.ID1, false);
+            => new LG_TuyenGH(ctx.ID1, false).WithListReload(ctx);
 
         protected override Form OnNewForm(ActionArgs ctx)
-            => new LG_TuyenGH(string.Empty, false);
+            => new LG_TuyenGH(string.Empty, false).WithListReload(ctx);
 
         public override void OnDelete(ActionArgs ctx)
             => Logistics.DeleteTuyenGH(ctx.ID1);

@@ -855,7 +855,13 @@ namespace PrineVo
                     var ctrl = control.Controls.Find(c.Key, true).First();
                     var key = c.Value;
                     var isNull = DBNull.Value.Equals(dr[key]);
-                    if (ctrl is ISydaraControl)
+                    if (ctrl is ITextEditor editor)
+                    {
+                        // The editors (text, number, combo boxes of a dynamic view) take the value
+                        // themselves, as UIForms.SetRowToControl gives it.
+                        editor.SetValue(dr[key]);
+                    }
+                    else if (ctrl is ISydaraControl)
                     {
                         if (ctrl is SydaraTextBox ada)
                         {
