@@ -122,7 +122,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            h.DVT, h.NhomHang, TenSize = CAST(NULL AS nvarchar(250)), TenMau = h.MauSac
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND (@Type <> 0 OR h.SuDung = 1)
+    WHERE ISNULL(h.Huy, 0) = 0 AND (@Type <> 0 OR h.SuDung = 1)
       AND (ISNULL(@strFilter, N'') = N'' OR h.MaHang LIKE N'%' + @strFilter + N'%' OR h.TenHang_V LIKE N'%' + @strFilter + N'%')
     ORDER BY h.MaHang;
 END
@@ -139,7 +139,7 @@ BEGIN
     SET NOCOUNT ON;
     SELECT Code = h.MaHang, Name = h.TenHang_V, h.MaHang, h.DVT, MaDVT = h.DVT
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
       AND (ISNULL(@strFilter, N'') = N'' OR h.MaHang LIKE N'%' + @strFilter + N'%' OR h.TenHang_V LIKE N'%' + @strFilter + N'%')
     ORDER BY h.MaHang;
 END
@@ -186,7 +186,7 @@ BEGIN
                             WHERE i.MaBG = @MaBG AND i.MaHang = h.MaHang AND i.Huy = 0), 0),
            SoDong = 1
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
       AND (ISNULL(@MaHang, N'') = N'' OR h.MaHang = @MaHang)
       AND (ISNULL(@NhomHang, N'') = N'' OR h.NhomHang = @NhomHang)
       AND (@Type = 0 OR ISNULL(@MaHang, N'') <> N'' OR ISNULL(@NhomHang, N'') <> N''
@@ -226,7 +226,7 @@ BEGIN
            Name = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            MaDVT = h.DVT, MaKho = h.WarehouseID, h.NhomHang
     FROM dbo.S00T_HangHoa h
-    WHERE h.Huy = 0 AND h.SuDung = 1
+    WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
     ORDER BY h.MaHang;
 END
 GO
@@ -639,7 +639,8 @@ BEGIN
 END
 GO
 
--- Invoice lines with goods name and unit. @type 0 = lines not cancelled, otherwise all lines.
+-- Invoice lines with goods name, unit and warehouse name. @type 0 = lines not cancelled, otherwise all
+-- lines. Field4 (the order's name that an invoice made from an order puts on a line) is not stored.
 IF OBJECT_ID(N'[dbo].[S04S_GetHoaDonBanSiItem]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem];
 GO
 CREATE PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem]
@@ -651,7 +652,7 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT, TenKho = k.TenKho_V
+           DVT = h.DVT, TenKho = k.TenKho_V, Field4 = CAST(NULL AS nvarchar(250))
     FROM dbo.S04T_HOADONBAN_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
     LEFT JOIN dbo.S00T_DMKho k ON k.MaKho = i.MaKho
@@ -674,7 +675,9 @@ BEGIN
 END
 GO
 
--- Order lines; @type 1 (the order screen) lists every line, 0 only lines not cancelled.
+-- Order lines; @type 1 (the order screen) lists every line, 0 only lines not cancelled. SoLuongCG is
+-- what is still to invoice (S04V_SL_DonHangBan), the quantity an invoice made from the order takes;
+-- the order and its line in ID1Ref / ID2Ref / IDItemReft, the links that invoice keeps.
 IF OBJECT_ID(N'[dbo].[S04S_GetDonDatHangBanItem]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_GetDonDatHangBanItem];
 GO
 CREATE PROCEDURE [dbo].[S04S_GetDonDatHangBanItem]
@@ -686,9 +689,10 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT
+           DVT = h.DVT, SoLuongCG = v.SoLuongCL, v.TenHD, ID1Ref = i.ID1, ID2Ref = v.ID2, IDItemReft = i.ID
     FROM dbo.S04T_DonDatHangBan_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S04V_SL_DonHangBan v ON v.ID = i.ID
     WHERE i.ID1 = @ID1 AND (@type <> 0 OR i.Huy = 0)
     ORDER BY ISNULL(i.RowOrder, 2147483647), i.ID;
 END
