@@ -4,7 +4,8 @@
 -- it names changes; PosExp registers the same formulas in code for these grid names once a layout is
 -- found. The lookups of the cells come from the forms' own code: the goods lookup sits on MaBienThe (the
 -- goods or variant code typed in the line; the pick fills MaHang, name and unit), warehouse and expense on
--- MaKho/MaKhoX/MaKhoN and MaPhi.
+-- MaKho/MaKhoX/MaKhoN and MaPhi. The name shown is TenHang, which the lines' read gives from the goods
+-- and the pick fills; the forms copy it to the line's TenHang2 when they save.
 INSERT INTO dbo.sys_ModuleGrid (GridID, ColName, Mask)
 SELECT 0, v.Grid, 7
 FROM (VALUES
@@ -23,7 +24,7 @@ SELECT g.ID, v.ColName, v.DisplayIndex, v.ColSize, v.Mask, v.SubTotal, v.Express
 FROM (VALUES
     -- Purchase invoice (S03T_HoaDonMua_ITEM)
     (N'S03F_HoaDonMuaHang.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
-    (N'S03F_HoaDonMuaHang.g', 2, N'TenHang2', 260, 3, NULL, NULL),
+    (N'S03F_HoaDonMuaHang.g', 2, N'TenHang', 260, 3, NULL, NULL),
     (N'S03F_HoaDonMuaHang.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S03F_HoaDonMuaHang.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S03F_HoaDonMuaHang.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
@@ -35,7 +36,7 @@ FROM (VALUES
     (N'S03F_HoaDonMuaHang.g', 11, N'GhiChu', 180, 3, NULL, NULL),
     -- Wholesale invoice (S04T_HOADONBAN_ITEM)
     (N'S04F_HoaDonBanSi.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
-    (N'S04F_HoaDonBanSi.g', 2, N'TenHang2', 260, 3, NULL, NULL),
+    (N'S04F_HoaDonBanSi.g', 2, N'TenHang', 260, 3, NULL, NULL),
     (N'S04F_HoaDonBanSi.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S04F_HoaDonBanSi.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S04F_HoaDonBanSi.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
@@ -47,7 +48,7 @@ FROM (VALUES
     (N'S04F_HoaDonBanSi.g', 11, N'GhiChu', 180, 3, NULL, NULL),
     -- Stock receipt, issue and transfer (S01T_PhieuNXCKho_ITEM)
     (N'S01F_PhieuNhapKho.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
-    (N'S01F_PhieuNhapKho.g', 2, N'TenHang2', 260, 3, NULL, NULL),
+    (N'S01F_PhieuNhapKho.g', 2, N'TenHang', 260, 3, NULL, NULL),
     (N'S01F_PhieuNhapKho.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S01F_PhieuNhapKho.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S01F_PhieuNhapKho.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
@@ -55,7 +56,7 @@ FROM (VALUES
     (N'S01F_PhieuNhapKho.g', 7, N'ThanhTien', 110, 1, N'Sum', N'SoLuong*GiaVon'),
     (N'S01F_PhieuNhapKho.g', 8, N'GhiChu', 180, 3, NULL, NULL),
     (N'S01F_PhieuXuatKho.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
-    (N'S01F_PhieuXuatKho.g', 2, N'TenHang2', 260, 3, NULL, NULL),
+    (N'S01F_PhieuXuatKho.g', 2, N'TenHang', 260, 3, NULL, NULL),
     (N'S01F_PhieuXuatKho.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S01F_PhieuXuatKho.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S01F_PhieuXuatKho.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
@@ -63,7 +64,7 @@ FROM (VALUES
     (N'S01F_PhieuXuatKho.g', 7, N'ThanhTien', 110, 1, N'Sum', N'SoLuong*GiaVon'),
     (N'S01F_PhieuXuatKho.g', 8, N'GhiChu', 180, 3, NULL, NULL),
     (N'S01F_PhieuChuyenKho.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
-    (N'S01F_PhieuChuyenKho.g', 2, N'TenHang2', 260, 3, NULL, NULL),
+    (N'S01F_PhieuChuyenKho.g', 2, N'TenHang', 260, 3, NULL, NULL),
     (N'S01F_PhieuChuyenKho.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S01F_PhieuChuyenKho.g', 4, N'MaKhoX', 80, 3, NULL, NULL),
     (N'S01F_PhieuChuyenKho.g', 5, N'MaKhoN', 80, 3, NULL, NULL),
