@@ -118,7 +118,7 @@ CREATE TABLE [dbo].[S01T_PhieuKiemKe_Item] (
     [SoLuongCW] decimal(18,4) NULL,
     [GiaVon] decimal(18,4) NULL,
     [ThanhTien] decimal(18,4) NULL,
-    [STTien] bit NOT NULL DEFAULT ((0)),
+    [STTien] bit NULL DEFAULT ((0)),
     [IdLot] nvarchar(50) NULL,
     [SoLot] nvarchar(50) NULL,
     [HanDung] datetime NULL,

@@ -385,7 +385,9 @@ namespace EvteRo.Pos_Kho
         {
             // Lots must be filled before PosKhos.Save so the rows are written with their IdLot.
             if (PosThietLap.IsQLLotDate) this.FillLotForSave();
-            PosKhos.Save(this.Entity.dtInfo, this.Entity.dtItem, db);
+            // A count is written where KiemKeKhoEntity reads it (PosKhos.Save writes stock receipts/issues).
+            db.ExecUpdate("S01T_PhieuKiemKe_INFO", "ID1", this.Entity.dtInfo);
+            db.ExecUpdate("S01T_PhieuKiemKe_Item", "ID", this.Entity.dtItem);
 
         }
         private void FillLotForSave()
