@@ -715,7 +715,6 @@ public class S07F_KhuyenMaiHangTangHang : SydaraFormEdit, IFormAddTap
 		grpLeft.Size = new Size(505, 159);
 		grpLeft.TabIndex = 281;
 		grpLeft.TabStop = false;
-		grpLeft.Enter += new EventHandler(grpLeft_Enter);
 		grpRight.Controls.Add(cboApDungKM);
 		grpRight.Controls.Add(btnChonNhanh);
 		grpRight.Controls.Add(btnImport);
