@@ -8,6 +8,7 @@ namespace AppManager.Tests
 {
     // Mono's Control constructor reads Text (for CreateParams) before an editor's own constructor
     // has built the inner box that holds the text: the editors answer without an exception.
+    [Collection("StandIn")]
     public class EditorTextTests
     {
         [Fact]
@@ -18,6 +19,18 @@ namespace AppManager.Tests
                 var editor = (Control)FormatterServices.GetUninitializedObject(type);
                 Assert.Null(Record.Exception(() => editor.Text));
             }
+        }
+
+        // The sales vouchers' save check (PosBanHangs.CheckBeforeSave) asks the number box: an
+        // auto-numbered box (read-only, empty until the save gives the number) is not missing its
+        // number, a box that takes typing and is empty is.
+        [Fact]
+        public void AnAutoNumberedNumberBoxPassesTheSaveCheck()
+        {
+            var number = new TextEditor { Name = "txtID2", AllowEdit = false };
+            Assert.DoesNotContain("Chưa nhập mã phiếu", number.ValidateOnSave());
+            number.AllowEdit = true;
+            Assert.Contains("Chưa nhập mã phiếu", number.ValidateOnSave());
         }
     }
 }
