@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -52,6 +53,28 @@ namespace AppManager.Tests
                 ((Button)Find("btnImport")).PerformClick();
                 Assert.True(Find("panImport").Visible);
             }
+        }
+
+        // The gift line a gift promotion adds to a wholesale invoice (PosKhuyenMais.KhuyenMaiTangHang)
+        // fills the line's discount flag but not STTien, which the grid's new-line defaults set:
+        // the invoice's save (ExecUpdate writes every column of a new line) stores it.
+        [Fact]
+        public void AnInvoiceGiftLineWithoutItsAmountFlagSaves()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            var lines = Db.FetchTable("S04S_GetHoaDonBanSiItem", "@ID1", SqlDbType.NVarChar, "I30HDG", "@lang", SqlDbType.NVarChar, "v", "@type", SqlDbType.Int, 0);
+            var gift = lines.NewRow();
+            gift["ID1"] = "I30HDG";
+            gift["MaHang"] = "I30QUA";
+            gift["SoLuong"] = 1;
+            gift["KhuyenMai"] = true;
+            gift["STCK"] = false;
+            gift["Huy"] = false; // as the invoice's GetDataForSave stamps every line
+            lines.Rows.Add(gift);
+            Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_ITEM", "ID", lines));
+            Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'I30HDG' AND KhuyenMai = 1")));
         }
     }
 }

@@ -352,7 +352,7 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [KhuyenMai] bit NOT NULL DEFAULT ((0)),
     [GiaTruoc] decimal(18,4) NULL,
     [STCK] bit NOT NULL DEFAULT ((0)),
-    [STTien] bit NOT NULL DEFAULT ((0)),
+    [STTien] bit NULL DEFAULT ((0)),
     [SoLot] nvarchar(50) NULL,
     [IdLot] nvarchar(50) NULL,
     [HanDung] datetime NULL,
