@@ -68,6 +68,41 @@ namespace AppManager.Tests
             }
         }
 
+        // On the wholesale invoice a price typed into a line's GiaBan stays: the cell's price-history
+        // list opens only on its key (G), other keys edit the number.
+        [Fact]
+        public void APriceTypedIntoAWholesaleLineStays()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+
+            var type = typeof(EvteRo.BanHang.S04F_HoaDonBanSi);
+            using (var form = (SydaraFormChungTu)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var g = form.g;
+                Pump(() => g.Cols.IndexOf("GiaBan") >= 0);
+                DataRow line = g.Table.NewRow();
+                line["MaHang"] = "H1";
+                g.Table.Rows.Add(line);
+                g.Select(g.Rows.Fixed, g.Cols.IndexOf("GiaBan"));
+                g.Focus();
+                foreach (var key in "15000")
+                {
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { new KeyEventArgs(Keys.D0 + (key - '0')) });
+                    if (g.IsEditing) g.Editor.Text += key;
+                    else typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { new KeyPressEventArgs(key) });
+                }
+                Assert.True(g.FinishEditing());
+                Assert.Equal(15000m, Convert.ToDecimal(line["GiaBan"]));
+            }
+        }
+
         // The company-information screen saves into the company's row, which a new database has.
         [Fact]
         public void TheCompanyInformationSavesOnANewDatabase()

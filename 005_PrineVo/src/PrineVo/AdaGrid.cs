@@ -30,6 +30,7 @@ namespace PrineVo
         private IHangHoaRowBinder rowBinder;
         private string editorText = string.Empty;
         private readonly Dictionary<string, ColView> colViewMap = new Dictionary<string, ColView>(StringComparer.OrdinalIgnoreCase);
+        private bool keyHookEdit, startByKeyHook;
         private readonly Dictionary<string, FlatGridComboEditor> comboEditors = new Dictionary<string, FlatGridComboEditor>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, Action<DataRow>> comboOnSelect = new Dictionary<string, Action<DataRow>>(StringComparer.OrdinalIgnoreCase);
         private List<string> filterColumns;
@@ -904,7 +905,10 @@ namespace PrineVo
             base.OnBeforeEdit(e);
             if (e.Cancel || e.Col < 0 || e.Col >= Cols.Count) return;
             var ed = ComboEditorOf(Cols[e.Col].Name);
-            if (ed != null) Cols[e.Col].Editor = ed;
+            // A lookup with a key-down hook opens only when its hook took the key (as in FlatGrid);
+            // other edits of the cell use the plain text editor.
+            if (ed != null) Cols[e.Col].Editor = ed.Lookup?.OnFlatGridKeyDown == null || keyHookEdit ? ed : null;
+            keyHookEdit = false;
         }
 
         protected override void OnStartEdit(RowColEventArgs e)
@@ -915,7 +919,8 @@ namespace PrineVo
             var ed = ComboEditorOf(name);
             if (ed == null) return;
             Lookups.StartActionOf(name)?.Invoke(ed);
-            ed.StartEditAdaGrid(this, e.Row, e.Col, Convert.ToString(GetData(e.Row, e.Col)));
+            ed.StartEditAdaGrid(this, e.Row, e.Col, Convert.ToString(GetData(e.Row, e.Col)), startByKeyHook, startByKeyHook);
+            startByKeyHook = false;
         }
 
         protected override void OnKeyPressEdit(KeyPressEditEventArgs e)
@@ -938,6 +943,15 @@ namespace PrineVo
             {
                 DeleteRowAction();
                 e.Handled = true;
+                return;
+            }
+            var hook = !IsEditing && !e.Control && !e.Alt && Col >= 0 && Col < Cols.Count ? ComboEditorOf(Cols[Col].Name) : null;
+            if (hook?.Lookup?.OnFlatGridKeyDown != null && hook.Lookup.OnFlatGridKeyDown(hook, e))
+            {
+                e.Handled = true; e.SuppressKeyPress = true;
+                keyHookEdit = startByKeyHook = true;
+                StartEditing(Row, Col);
+                keyHookEdit = startByKeyHook = false;
                 return;
             }
             base.OnKeyDown(e);
