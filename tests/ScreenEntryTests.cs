@@ -103,6 +103,43 @@ namespace AppManager.Tests
             }
         }
 
+        // A lookup row picked with Enter in a header box closes the list and moves on: the search
+        // that the code's change started does not open the list again.
+        [Fact]
+        public void ALookupRowPickedWithEnterClosesTheList()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_DMKho WHERE MaKho = @MaKho) INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (@MaKho, @TenKho)",
+                "@MaKho", SqlDbType.NVarChar, "KT1", "@TenKho", SqlDbType.NVarChar, "Kho thu");
+
+            var type = typeof(EvteRo.BanHang.S04F_HoaDonBanSi);
+            using (var form = (SydaraFormChungTu)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var cbo = (SydaraComboBox)form.GetType().GetProperty("cboMaKho").GetValue(form);
+                var txtCode = (TextBox)typeof(SydaraComboBox).GetField("txtCode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cbo);
+                var popupVisible = typeof(SydaraComboBox).GetProperty("PopupVisible", BindingFlags.NonPublic | BindingFlags.Instance);
+                var settled = DateTime.Now.AddSeconds(2);
+                Pump(() => form.g.Cols.IndexOf("GiaBan") >= 0 && DateTime.Now > settled);
+                txtCode.Focus();
+                txtCode.Text = "KT";
+                Pump(() => (bool)popupVisible.GetValue(cbo));
+                Assert.True((bool)popupVisible.GetValue(cbo));
+                typeof(SydaraComboBox).GetMethod("txtCode_KeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cbo, new object[] { txtCode, new KeyEventArgs(Keys.Return) });
+                var picked = DateTime.Now.AddSeconds(1);
+                Pump(() => DateTime.Now > picked);
+                Assert.Equal("KT1", cbo.SelectedValue);
+                Assert.False((bool)popupVisible.GetValue(cbo));
+                Assert.False(txtCode.Focused);
+            }
+        }
+
         // The company-information screen saves into the company's row, which a new database has.
         [Fact]
         public void TheCompanyInformationSavesOnANewDatabase()

@@ -3009,11 +3009,11 @@ namespace PrineVo
             }
             if (FilterLookupLocally)
             {
-                // Local filtering is deferred until the key has been processed. If the text
-                // changed again before then, this run is dropped.
+                // Local filtering is deferred until the key has been processed. If the box lost
+                // focus (a pick moved on) or the text changed again before then, this run is dropped.
                 BeginInvoke(new MethodInvoker(() =>
                 {
-                    if (IsDisposed || !string.Equals(txtCode.Text, searchText, StringComparison.Ordinal))
+                    if (IsDisposed || !txtCode.Focused || !string.Equals(txtCode.Text, searchText, StringComparison.Ordinal))
                     {
                         return;
                     }
