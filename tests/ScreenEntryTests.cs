@@ -43,7 +43,8 @@ namespace AppManager.Tests
         }
 
         // A new purchase invoice numbered by its counter leaves the number box to the save: the
-        // box takes no typing and does not count as a missing voucher number. Opened from the
+        // box takes no typing and does not count as a missing voucher number, nor does the box's
+        // own save check (TextEditor.ValidateOnSave, the wholesale invoice's) say so. Opened from the
         // menu its save is typed HDMH, the type its list (B.kê Hóa đơn mua) shows.
         [Fact]
         public void ANewAutoNumberedVoucherIsNotMissingItsNumber()
@@ -63,6 +64,7 @@ namespace AppManager.Tests
                 Pump(() => form.g.Columns.Count > 0);
                 Assert.False(form.txtID2.AllowEdit);
                 Assert.False(form.txtID2.IsMissingID2);
+                Assert.Equal("", form.txtID2.ValidateOnSave());
                 typeof(SydaraChungTu).GetMethod("PrepareSaveData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
                 Assert.Equal("HDMH", form.Entity.dtInfo.Rows[0]["LoaiCT"]);
             }

@@ -503,7 +503,7 @@ namespace PrineVo
             // empty message.
             if ("txtID2".Equals(this.Name))
             {
-                if (string.IsNullOrEmpty(this.Text))
+                if (IsMissingID2)
                 {
                     msg += "Chưa nhập mã phiếu.\r\n";
                 }
