@@ -1,7 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Windows.Forms;
 using EvteRo.Pos_VanChuyen;
 using PrineVo;
+using TalriRo.AutoUpdate;
 using Xunit;
 
 namespace AppManager.Tests
@@ -29,6 +33,24 @@ namespace AppManager.Tests
             }
             Assert.DoesNotContain("Chưa nhập mã phiếu", Check(false));
             Assert.Contains("Chưa nhập mã phiếu", Check(true));
+        }
+
+        // The transport order, dispatch order and settlement headers take their status from the
+        // status combo as text (UIForms.GetValueFromControls, at the save), empty while the
+        // combo is empty, as every other voucher's TrangThaiCT does.
+        [Fact]
+        public void TransportHeadersTakeTheStatusComboAsText()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            foreach (var table in new[] { "LG_DonHangVC_INFO", "LG_LenhDieuXe_INFO", "LG_QuyetToanVC_INFO" })
+            {
+                var row = Db.FetchTable($"SELECT * FROM {table} WHERE 1 = 0").NewRow();
+                var controls = new Dictionary<string, Control> { ["cboTrangThaiCT"] = new SydaraComboBox { Name = "cboTrangThaiCT" } };
+                UIForms.GetValueFromControls(row, controls);
+                Assert.Equal("", row["TrangThaiCT"]);
+            }
         }
     }
 }

@@ -348,7 +348,7 @@ GO
 -- Transport documents: orders (LG_DonHangVC), dispatch orders (LG_LenhDieuXe, the same form) and
 -- settlements (LG_QuyetToanVC). Header columns are the forms' bound controls (SetRowToControl),
 -- line columns what the forms' grids and the lists (BkChungTuVcLoaders) name.
--- TrangThaiCT: 0 new ... 5 finished (SysList.GetListTinhTrangLDX).
+-- TrangThaiCT: the status combo's code as text, '0' new ... '5' finished (SysList.GetListTinhTrangLDX), empty while none is chosen.
 -- ---------------------------------------------------------------------------------------------
 
 IF OBJECT_ID(N'[dbo].[LG_DonHangVC_INFO]') IS NULL
@@ -381,7 +381,7 @@ CREATE TABLE [dbo].[LG_DonHangVC_INFO] (
     [TongTienVC] decimal(18,4) NULL,
     [TongTien] decimal(18,4) NULL,
     [TongTienPhaiTra] decimal(18,4) NULL,
-    [TrangThaiCT] int NULL,
+    [TrangThaiCT] nvarchar(50) NULL,
     [KhoaSo] bit NOT NULL DEFAULT ((0)),
     [GhiChu] nvarchar(max) NULL,
     [Field1] nvarchar(250) NULL,
@@ -458,7 +458,7 @@ CREATE TABLE [dbo].[LG_LenhDieuXe_INFO] (
     [TongTienVC] decimal(18,4) NULL,
     [TongTien] decimal(18,4) NULL,
     [TongTienPhaiTra] decimal(18,4) NULL,
-    [TrangThaiCT] int NULL,
+    [TrangThaiCT] nvarchar(50) NULL,
     [KhoaSo] bit NOT NULL DEFAULT ((0)),
     [GhiChu] nvarchar(max) NULL,
     [Field1] nvarchar(250) NULL,
@@ -559,7 +559,7 @@ CREATE TABLE [dbo].[LG_QuyetToanVC_INFO] (
     [TienCK] decimal(18,4) NULL,
     [TienThue] decimal(18,4) NULL,
     [TongTien] decimal(18,4) NULL,
-    [TrangThaiCT] int NULL,
+    [TrangThaiCT] nvarchar(50) NULL,
     [KhoaSo] bit NOT NULL DEFAULT ((0)),
     [GhiChu] nvarchar(max) NULL,
     [Huy] bit NOT NULL DEFAULT ((0))
