@@ -32,5 +32,18 @@ namespace AppManager.Tests
             number.AllowEdit = true;
             Assert.Contains("Chưa nhập mã phiếu", number.ValidateOnSave());
         }
+
+        // A number box that must not stay empty (the transport settlement's, aaAllowNull off) is
+        // still valid while it is auto-numbered: read-only and empty until the save gives the
+        // number; empty and open to typing it is not.
+        [Fact]
+        public void AnEmptyAutoNumberedNumberIsAValidCode()
+        {
+            string msg = "";
+            var number = new TextEditor { Name = "txtID2", aaAllowNull = false, AllowEdit = false };
+            Assert.True(number.IsValidNhapMa(ref msg));
+            number.AllowEdit = true;
+            Assert.False(number.IsValidNhapMa(ref msg));
+        }
     }
 }

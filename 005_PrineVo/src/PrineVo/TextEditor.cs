@@ -269,15 +269,16 @@ namespace PrineVo
         }
 
         /// <summary>
-        /// Empty text is valid exactly when aaAllowNull is set; otherwise the code rule check
-        /// decides and writes its reason into msg.
+        /// Empty text is valid when aaAllowNull is set or the box is read-only (auto-numbered);
+        /// otherwise the code rule check decides and writes its reason into msg.
         /// </summary>
         public bool IsValidNhapMa(ref String msg)
         {
             string txt = Text;
             if (string.IsNullOrEmpty(txt))
             {
-                return aaAllowNull;
+                // An auto-numbered box (read-only) gets its number at the save.
+                return aaAllowNull || !AllowEdit;
             }
 
             return StringUtils.KiemTraQuyTacNhapMaChuongTrinh(Text, ref msg);
