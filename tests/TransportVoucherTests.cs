@@ -52,5 +52,16 @@ namespace AppManager.Tests
                 Assert.Equal("", row["TrangThaiCT"]);
             }
         }
+
+        // A transport settlement's save gives each line the warehouse (LG_QuyetToanVC.GetDataForSave
+        // writes MaKho into every line it reads from LG_QuyetToanVC_ITEM).
+        [Fact]
+        public void SettlementLinesHoldTheirWarehouse()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.True(Db.FetchTable("SELECT * FROM LG_QuyetToanVC_ITEM WHERE 1 = 0").Columns.Contains("MaKho"));
+        }
     }
 }

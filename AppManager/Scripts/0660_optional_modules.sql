@@ -572,6 +572,7 @@ CREATE TABLE [dbo].[LG_QuyetToanVC_ITEM] (
     [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [ID1] nvarchar(50) NULL,
     [ID1LenhDX] nvarchar(50) NULL,
+    [MaKho] nvarchar(50) NULL,
     [MaTuyenGH] nvarchar(50) NULL,
     [NoiNhan] nvarchar(50) NULL,
     [NoiGiao] nvarchar(50) NULL,
