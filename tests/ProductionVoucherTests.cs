@@ -91,5 +91,30 @@ INSERT INTO S06T_LenhSX_Item (ID1, ID2, MaNVL, DVTNVL, SoLuong, KhoNVL) VALUES (
             Assert.Equal(12m, Plan("I30NVL", "SLKeHoachX"));
             Assert.Equal(-12m, Plan("I30NVL", "SLDuKien"));
         }
+
+        // The production vouchers carry their class name, by which the access check and the menu
+        // know them (the designer sets it on the other vouchers).
+        [Fact]
+        public void ProductionVouchersCarryTheirClassName()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            foreach (var type in new[] { typeof(S06F_DinhMuc), typeof(S06F_QuyTrinhSX), typeof(S06F_DeNghiSX), typeof(S06F_LenhLapRapTD), typeof(S06F_LenhSanXuat) })
+                using (var form = BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+                    Assert.Equal(type.Name, form.Name);
+        }
+
+        // A new database has the months of its year in the period table, from which the
+        // financial-period and vehicle depreciation dialogs start.
+        [Fact]
+        public void ANewDatabaseHasItsYearsPeriods()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(12, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(DISTINCT Thang) FROM S10T_KhoaSoCT WHERE Nam = YEAR(GETDATE())")));
+        }
     }
 }

@@ -65,7 +65,8 @@ namespace AppManager.Tests
             }
         }
 
-        // A count is saved where it is read again (KiemKeKhoEntity: S01T_PhieuKiemKe_INFO / _Item).
+        // A count is saved where it is read again (KiemKeKhoEntity: S01T_PhieuKiemKe_INFO / _Item),
+        // its lines with the goods' and warehouse's names.
         [Fact]
         public void AStockCountSavesWhereItIsRead()
         {
@@ -76,6 +77,8 @@ namespace AppManager.Tests
                 WaitFor(() => form.Entity.IsViewMode);
                 Assert.Equal(1, Convert.ToInt32(Db.QueryScalar($"SELECT COUNT(*) FROM S01T_PhieuKiemKe_INFO WHERE ID1 = N'{id1}' AND LoaiCT = N'PKK'")));
                 Assert.Equal(2, Convert.ToInt32(Db.QueryScalar($"SELECT COUNT(*) FROM S01T_PhieuKiemKe_Item WHERE ID1 = N'{id1}'")));
+                // with the names the pick writes into its line
+                Assert.Equal("Hàng 1|Kho kiểm", Convert.ToString(Db.QueryScalar($"SELECT TenHang + N'|' + TenKho FROM S01T_PhieuKiemKe_Item WHERE ID1 = N'{id1}' AND MaHang = N'I30H1'")));
             }
         }
     }

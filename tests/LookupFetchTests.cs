@@ -1,0 +1,41 @@
+using System;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using PrineVo;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Issue 30: a local lookup (every row fetched once, filtered in the box) that brings nothing.
+    [Collection("StandIn")]
+    public class LookupFetchTests
+    {
+        // Typing into a box whose lookup fetched no rows fetches again at most once or twice, not
+        // without end (the material dialog of the production order kept querying the server).
+        [Fact]
+        public void AnEmptyLocalLookupIsNotFetchedWithoutEnd()
+        {
+            int fetches = 0;
+            using (var form = new Form())
+            {
+                var cbo = new SydaraComboBox().WithFetchTable(() =>
+                {
+                    fetches++;
+                    var t = new DataTable();
+                    t.Columns.Add("Code");
+                    t.Columns.Add("Name");
+                    return t;
+                });
+                form.Controls.Add(cbo);
+                form.Show();
+                var txtCode = (TextBox)typeof(SydaraComboBox).GetField("txtCode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cbo);
+                txtCode.Focus();
+                txtCode.Text = "X";
+                for (var until = DateTime.Now.AddSeconds(3); DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.InRange(fetches, 1, 3);
+            }
+        }
+    }
+}
