@@ -337,7 +337,8 @@ namespace PrineVo
         }
         private void btnESC_Click(object sender, EventArgs e)
         {
-            Dispose();
+            // Close ends the dialog's modal loop, which gives the screens behind it their input
+            // back; under Mono a Dispose inside the loop left them disabled.
             Close();
         }
     }
