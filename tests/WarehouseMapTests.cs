@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using EvteRo.Pos_Kho;
 using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
 using TalriRo.AutoUpdate;
 using TalriRo.User;
 using Xunit;
@@ -42,6 +44,24 @@ namespace AppManager.Tests
                 }
                 Assert.Equal("000SD", ((SydaraComboBox)form.Controls.Find("cboMaKho", true).Single()).SelectedValue);
                 Assert.NotNull(day);
+            }
+        }
+
+        // With the warehouse locations on, the stock menu shows both maps by their captions.
+        [Fact]
+        public void TheWarehouseMapMenusShowTheirCaptions()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            foreach (var name in new[] { "S01F_SoDo_Kho", "S01F_SoDo_VTKho" })
+            {
+                var menu = ModuleRegistry.GetAllMenus().First(m => m.Name == name);
+                Assert.False(string.IsNullOrEmpty(menu.Title) || menu.Title == menu.Name, name);
             }
         }
     }

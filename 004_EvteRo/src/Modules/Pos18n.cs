@@ -40,6 +40,7 @@ namespace EvteRo.Modules
             ["S04F_InTemNhomKinh"] = "In tem kính",
             ["lblS100_HangHoaQr"] = "Tạo QR",
             ["S01F_SoDo_VTKho"] = "Sơ đồ vị trí kho",
+            ["S01F_SoDo_Kho"] = "Sơ đồ kho",
             ["S00F_DMPallet"] = "Danh mục pallet",
             ["lblS203_HoaDonBan"] = "Màn hình sửa chữa",
             ["S10F_BC_PhanTichDoiTuong"] = "Phân tích theo đối tượng - chỉ tiêu",
