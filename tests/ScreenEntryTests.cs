@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using EvteRo.Pos_MuaHang;
@@ -140,6 +141,16 @@ namespace AppManager.Tests
                 Assert.False((bool)popupVisible.GetValue(cbo));
                 Assert.False(txtCode.Focused);
             }
+        }
+
+        // The retail screen adds a picked item: a plain item is no bundle (the bundle cache that the
+        // screen asks first is set up with the other caches).
+        [Fact]
+        public void APickedRetailItemIsNoBundle()
+        {
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            Assert.Empty(EvteRo.DataSync.SyncMaBo.FindByMa("HH-T1"));
         }
 
         // The company-information screen saves into the company's row, which a new database has.

@@ -108,7 +108,8 @@ namespace EvteRo.Modules  {
       new SyncNhomHang(),
       new SyncNhomKhachHang(),
       new SyncGiaInfo(),
-      new SyncKho()
+      new SyncKho(),
+      new SyncMaBo()
     );
   }
 
