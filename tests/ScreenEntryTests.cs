@@ -153,6 +153,28 @@ namespace AppManager.Tests
             Assert.Empty(EvteRo.DataSync.SyncMaBo.FindByMa("HH-T1"));
         }
 
+        // The scan box's suggestion list shows the found rows from the first one.
+        [Fact]
+        public void TheScanSuggestionsShowFromTheirFirstRow()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("Code");
+            dt.Rows.Add("HH-T1");
+            dt.Rows.Add("HH-T2");
+            var type = typeof(EvteRo.BanHang.S04F_HoaDonBanLeV2).Assembly.GetType("EvteRo.BanHang.BanLeV2.PosScanDropdown");
+            using (var form = new Form())
+            using (var dropdown = (ToolStripDropDown)Activator.CreateInstance(type, true))
+            {
+                var box = new TextBox { Dock = DockStyle.Top };
+                form.Controls.Add(box);
+                form.Show();
+                type.GetMethod("ShowFor").Invoke(dropdown, new object[] { box, dt.Rows.Cast<DataRow>().ToList(), 2, "HH" });
+                var list = (Control)type.GetField("list", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dropdown);
+                Assert.Equal(System.Drawing.Point.Empty, list.Location);
+                dropdown.Close();
+            }
+        }
+
         // The company-information screen saves into the company's row, which a new database has.
         [Fact]
         public void TheCompanyInformationSavesOnANewDatabase()

@@ -118,6 +118,8 @@ namespace EvteRo.BanHang.BanLeV2
                 list.Size = contentSize;
                 host.Size = contentSize;
                 Size = contentSize;
+                // Mono's host leaves the list where it centred it against the host's former height.
+                list.Location = Point.Empty;
             }
             // This runs after resizing, so later scrolling uses the new height. It selects the
             // first row, or none when empty.
