@@ -175,6 +175,30 @@ namespace AppManager.Tests
             }
         }
 
+        // The new-user window (as the users' Add button opens it behind the licence check) lists
+        // the user groups when its group box's list is opened, also while the box shows the first
+        // group's code.
+        [Fact]
+        public void TheNewUsersGroupListShowsTheGroups()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+
+            using (var form = new frmUser(""))
+            {
+                form.Show();
+                var cbo = (SydaraComboBox)typeof(frmUser).GetField("cboGroupID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Pump(() => !string.IsNullOrEmpty(cbo.SelectedValue));
+                typeof(SydaraComboBox).GetMethod("btnDropDown_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cbo, new object[] { null, EventArgs.Empty });
+                var dropdown = (PrineVo.Controls.Dropdown.SydaraComboDropdown)typeof(SydaraComboBox).GetField("dropdown", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cbo);
+                var shown = DateTime.Now.AddSeconds(2);
+                Pump(() => DateTime.Now > shown);
+                Assert.Equal(Db.QueryScalar("SELECT COUNT(*) FROM sys_GroupUser"), dropdown.g.Rows.Count);
+            }
+        }
+
         // The company-information screen saves into the company's row, which a new database has.
         [Fact]
         public void TheCompanyInformationSavesOnANewDatabase()

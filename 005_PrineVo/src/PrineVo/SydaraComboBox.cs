@@ -2055,13 +2055,14 @@ namespace PrineVo
 
                 if (needDataFetching)
                 {
-                    // Value null makes OnDataFetching search the current box text. An empty text
-                    // searches for empty explicitly and retries if the user types meanwhile.
+                    // Value null makes OnDataFetching search the current box text. An empty box
+                    // searches for empty explicitly and retries if the user types meanwhile; the
+                    // full list (showAll) of a box holding a code is not searched again for it.
                     Dispatch(new ComboActionEventArgs()
                     {
                         Action = ComboAction.DataFetching,
                         Value = string.IsNullOrEmpty(textFilter) ? string.Empty : null,
-                        RetryForChangedText = string.IsNullOrEmpty(textFilter)
+                        RetryForChangedText = string.IsNullOrEmpty(txtCode.Text)
                     });
                 }
 
