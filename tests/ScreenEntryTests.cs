@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using EvteRo.Pos_MuaHang;
@@ -43,7 +44,8 @@ namespace AppManager.Tests
         }
 
         // A new purchase invoice numbered by its counter leaves the number box to the save: the
-        // box takes no typing and does not count as a missing voucher number. Opened from the
+        // box takes no typing and does not count as a missing voucher number, nor does the box's
+        // own save check (TextEditor.ValidateOnSave, the wholesale invoice's) say so. Opened from the
         // menu its save is typed HDMH, the type its list (B.kê Hóa đơn mua) shows.
         [Fact]
         public void ANewAutoNumberedVoucherIsNotMissingItsNumber()
@@ -63,8 +65,137 @@ namespace AppManager.Tests
                 Pump(() => form.g.Columns.Count > 0);
                 Assert.False(form.txtID2.AllowEdit);
                 Assert.False(form.txtID2.IsMissingID2);
+                Assert.Equal("", form.txtID2.ValidateOnSave());
                 typeof(SydaraChungTu).GetMethod("PrepareSaveData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
                 Assert.Equal("HDMH", form.Entity.dtInfo.Rows[0]["LoaiCT"]);
+            }
+        }
+
+        // On the wholesale invoice a price typed into a line's GiaBan stays: the cell's price-history
+        // list opens only on its key (G), other keys edit the number.
+        [Fact]
+        public void APriceTypedIntoAWholesaleLineStays()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+
+            var type = typeof(EvteRo.BanHang.S04F_HoaDonBanSi);
+            using (var form = (SydaraFormChungTu)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var g = form.g;
+                Pump(() => g.Cols.IndexOf("GiaBan") >= 0);
+                DataRow line = g.Table.NewRow();
+                line["MaHang"] = "H1";
+                g.Table.Rows.Add(line);
+                g.Select(g.Rows.Fixed, g.Cols.IndexOf("GiaBan"));
+                g.Focus();
+                foreach (var key in "15000")
+                {
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { new KeyEventArgs(Keys.D0 + (key - '0')) });
+                    if (g.IsEditing) g.Editor.Text += key;
+                    else typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { new KeyPressEventArgs(key) });
+                }
+                Assert.True(g.FinishEditing());
+                Assert.Equal(15000m, Convert.ToDecimal(line["GiaBan"]));
+            }
+        }
+
+        // A lookup row picked with Enter in a header box closes the list and moves on: the search
+        // that the code's change started does not open the list again.
+        [Fact]
+        public void ALookupRowPickedWithEnterClosesTheList()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_DMKho WHERE MaKho = @MaKho) INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (@MaKho, @TenKho)",
+                "@MaKho", SqlDbType.NVarChar, "KT1", "@TenKho", SqlDbType.NVarChar, "Kho thu");
+
+            var type = typeof(EvteRo.BanHang.S04F_HoaDonBanSi);
+            using (var form = (SydaraFormChungTu)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var cbo = (SydaraComboBox)form.GetType().GetProperty("cboMaKho").GetValue(form);
+                var txtCode = (TextBox)typeof(SydaraComboBox).GetField("txtCode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cbo);
+                var popupVisible = typeof(SydaraComboBox).GetProperty("PopupVisible", BindingFlags.NonPublic | BindingFlags.Instance);
+                var settled = DateTime.Now.AddSeconds(2);
+                Pump(() => form.g.Cols.IndexOf("GiaBan") >= 0 && DateTime.Now > settled);
+                txtCode.Focus();
+                txtCode.Text = "KT";
+                Pump(() => (bool)popupVisible.GetValue(cbo));
+                Assert.True((bool)popupVisible.GetValue(cbo));
+                typeof(SydaraComboBox).GetMethod("txtCode_KeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cbo, new object[] { txtCode, new KeyEventArgs(Keys.Return) });
+                var picked = DateTime.Now.AddSeconds(1);
+                Pump(() => DateTime.Now > picked);
+                Assert.Equal("KT1", cbo.SelectedValue);
+                Assert.False((bool)popupVisible.GetValue(cbo));
+                Assert.False(txtCode.Focused);
+            }
+        }
+
+        // The retail screen adds a picked item: a plain item is no bundle (the bundle cache that the
+        // screen asks first is set up with the other caches).
+        [Fact]
+        public void APickedRetailItemIsNoBundle()
+        {
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            Assert.Empty(EvteRo.DataSync.SyncMaBo.FindByMa("HH-T1"));
+        }
+
+        // The scan box's suggestion list shows the found rows from the first one.
+        [Fact]
+        public void TheScanSuggestionsShowFromTheirFirstRow()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("Code");
+            dt.Rows.Add("HH-T1");
+            dt.Rows.Add("HH-T2");
+            var type = typeof(EvteRo.BanHang.S04F_HoaDonBanLeV2).Assembly.GetType("EvteRo.BanHang.BanLeV2.PosScanDropdown");
+            using (var form = new Form())
+            using (var dropdown = (ToolStripDropDown)Activator.CreateInstance(type, true))
+            {
+                var box = new TextBox { Dock = DockStyle.Top };
+                form.Controls.Add(box);
+                form.Show();
+                type.GetMethod("ShowFor").Invoke(dropdown, new object[] { box, dt.Rows.Cast<DataRow>().ToList(), 2, "HH" });
+                var list = (Control)type.GetField("list", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dropdown);
+                Assert.Equal(System.Drawing.Point.Empty, list.Location);
+                dropdown.Close();
+            }
+        }
+
+        // The new-user window (as the users' Add button opens it behind the licence check) lists
+        // the user groups when its group box's list is opened, also while the box shows the first
+        // group's code.
+        [Fact]
+        public void TheNewUsersGroupListShowsTheGroups()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+
+            using (var form = new frmUser(""))
+            {
+                form.Show();
+                var cbo = (SydaraComboBox)typeof(frmUser).GetField("cboGroupID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Pump(() => !string.IsNullOrEmpty(cbo.SelectedValue));
+                typeof(SydaraComboBox).GetMethod("btnDropDown_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cbo, new object[] { null, EventArgs.Empty });
+                var dropdown = (PrineVo.Controls.Dropdown.SydaraComboDropdown)typeof(SydaraComboBox).GetField("dropdown", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cbo);
+                var shown = DateTime.Now.AddSeconds(2);
+                Pump(() => DateTime.Now > shown);
+                Assert.Equal(Db.QueryScalar("SELECT COUNT(*) FROM sys_GroupUser"), dropdown.g.Rows.Count);
             }
         }
 

@@ -2055,13 +2055,14 @@ namespace PrineVo
 
                 if (needDataFetching)
                 {
-                    // Value null makes OnDataFetching search the current box text. An empty text
-                    // searches for empty explicitly and retries if the user types meanwhile.
+                    // Value null makes OnDataFetching search the current box text. An empty box
+                    // searches for empty explicitly and retries if the user types meanwhile; the
+                    // full list (showAll) of a box holding a code is not searched again for it.
                     Dispatch(new ComboActionEventArgs()
                     {
                         Action = ComboAction.DataFetching,
                         Value = string.IsNullOrEmpty(textFilter) ? string.Empty : null,
-                        RetryForChangedText = string.IsNullOrEmpty(textFilter)
+                        RetryForChangedText = string.IsNullOrEmpty(txtCode.Text)
                     });
                 }
 
@@ -3009,11 +3010,11 @@ namespace PrineVo
             }
             if (FilterLookupLocally)
             {
-                // Local filtering is deferred until the key has been processed. If the text
-                // changed again before then, this run is dropped.
+                // Local filtering is deferred until the key has been processed. If the box lost
+                // focus (a pick moved on) or the text changed again before then, this run is dropped.
                 BeginInvoke(new MethodInvoker(() =>
                 {
-                    if (IsDisposed || !string.Equals(txtCode.Text, searchText, StringComparison.Ordinal))
+                    if (IsDisposed || !txtCode.Focused || !string.Equals(txtCode.Text, searchText, StringComparison.Ordinal))
                     {
                         return;
                     }
