@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using EvteRo.Pos_MuaHang;
@@ -139,6 +140,62 @@ namespace AppManager.Tests
                 Assert.Equal("KT1", cbo.SelectedValue);
                 Assert.False((bool)popupVisible.GetValue(cbo));
                 Assert.False(txtCode.Focused);
+            }
+        }
+
+        // The retail screen adds a picked item: a plain item is no bundle (the bundle cache that the
+        // screen asks first is set up with the other caches).
+        [Fact]
+        public void APickedRetailItemIsNoBundle()
+        {
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            Assert.Empty(EvteRo.DataSync.SyncMaBo.FindByMa("HH-T1"));
+        }
+
+        // The scan box's suggestion list shows the found rows from the first one.
+        [Fact]
+        public void TheScanSuggestionsShowFromTheirFirstRow()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("Code");
+            dt.Rows.Add("HH-T1");
+            dt.Rows.Add("HH-T2");
+            var type = typeof(EvteRo.BanHang.S04F_HoaDonBanLeV2).Assembly.GetType("EvteRo.BanHang.BanLeV2.PosScanDropdown");
+            using (var form = new Form())
+            using (var dropdown = (ToolStripDropDown)Activator.CreateInstance(type, true))
+            {
+                var box = new TextBox { Dock = DockStyle.Top };
+                form.Controls.Add(box);
+                form.Show();
+                type.GetMethod("ShowFor").Invoke(dropdown, new object[] { box, dt.Rows.Cast<DataRow>().ToList(), 2, "HH" });
+                var list = (Control)type.GetField("list", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dropdown);
+                Assert.Equal(System.Drawing.Point.Empty, list.Location);
+                dropdown.Close();
+            }
+        }
+
+        // The new-user window (as the users' Add button opens it behind the licence check) lists
+        // the user groups when its group box's list is opened, also while the box shows the first
+        // group's code.
+        [Fact]
+        public void TheNewUsersGroupListShowsTheGroups()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+
+            using (var form = new frmUser(""))
+            {
+                form.Show();
+                var cbo = (SydaraComboBox)typeof(frmUser).GetField("cboGroupID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Pump(() => !string.IsNullOrEmpty(cbo.SelectedValue));
+                typeof(SydaraComboBox).GetMethod("btnDropDown_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cbo, new object[] { null, EventArgs.Empty });
+                var dropdown = (PrineVo.Controls.Dropdown.SydaraComboDropdown)typeof(SydaraComboBox).GetField("dropdown", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cbo);
+                var shown = DateTime.Now.AddSeconds(2);
+                Pump(() => DateTime.Now > shown);
+                Assert.Equal(Db.QueryScalar("SELECT COUNT(*) FROM sys_GroupUser"), dropdown.g.Rows.Count);
             }
         }
 
