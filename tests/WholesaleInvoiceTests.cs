@@ -58,6 +58,8 @@ namespace AppManager.Tests
                 Assert.Equal("Kho TW", lines[0]["TenKho"]);
                 Assert.Equal(10000m, Convert.ToDecimal(lines[0]["GiaTruoc"]));
                 Assert.Equal("DHB-TW1 - Khách TW", lines[0]["Field4"]);
+                // The gift promotion writes the unit's name on the line it adds.
+                Assert.True(form.Entity.dtItem.Columns.Contains("TenDVT"));
             }
         }
     }

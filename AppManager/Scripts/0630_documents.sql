@@ -652,9 +652,10 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT, TenKho = k.TenKho_V, Field4 = CAST(NULL AS nvarchar(250))
+           DVT = h.DVT, TenDVT = ISNULL(d.TenDVT, i.MaDVT), TenKho = k.TenKho_V, Field4 = CAST(NULL AS nvarchar(250))
     FROM dbo.S04T_HOADONBAN_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = i.MaDVT
     LEFT JOIN dbo.S00T_DMKho k ON k.MaKho = i.MaKho
     WHERE i.ID1 = @ID1 AND (@type <> 0 OR i.Huy = 0)
     ORDER BY ISNULL(i.RowOrder, 2147483647), i.ID;
