@@ -116,9 +116,11 @@ namespace SqlServerStandIn
                 return c;
             }
             var vals = rows.Select(r => r[i]).Where(v => v != null).ToList();
-            if (vals.Count == 0) return d == "INTEGER" ? new ColInfo(name, WT.Int) : d == "REAL" ? new ColInfo(name, WT.Decimal) { Scale = 4 } : new ColInfo(name, WT.NVarChar);
+            if (vals.Count == 0) return d == "INTEGER" ? new ColInfo(name, WT.Int) : d == "REAL" ? new ColInfo(name, WT.Decimal) { Prec = 28, Scale = 4 } : new ColInfo(name, WT.NVarChar);
             if (vals.All(v => v is long)) return new ColInfo(name, vals.All(v => (long)v >= int.MinValue && (long)v <= int.MaxValue) ? WT.Int : WT.BigInt);
-            if (vals.All(v => v is long || v is double)) return new ColInfo(name, WT.Decimal) { Scale = Scale(rows, i) };
+            // A computed decimal holds a double's digits: sent as decimal(28, s), which the program reads as a
+            // decimal (it keeps precision above 28 as SqlDecimal, which its grids and reports do not sum).
+            if (vals.All(v => v is long || v is double)) return new ColInfo(name, WT.Decimal) { Prec = 28, Scale = Scale(rows, i) };
             if (vals.All(v => v is byte[])) return new ColInfo(name, WT.VarBinary) { Max = vals.Any(v => ((byte[])v).Length > 8000) };
             if (vals.All(v => v is string s && LooksLikeDate(s))) return new ColInfo(name, WT.DateTime);
             return new ColInfo(name, WT.NVarChar) { Max = vals.Any(v => v.ToString().Length > 4000) };
