@@ -428,10 +428,11 @@ namespace FastReport
                 {
                     using (var cache = new GraphicCache())
                     {
-                        // The printer graphics count in 1/100 inch; the page is laid out at 96 per inch.
-                        e.Graphics.PageUnit = GraphicsUnit.Display;
-                        e.Graphics.TranslateTransform(-e.PageSettings.HardMarginX, -e.PageSettings.HardMarginY);
-                        PreparedPages.GetPage(list[next]).Draw(new FRPaintEventArgs(e.Graphics, 100f / 96f, 100f / 96f, cache));
+                        // The printer graphics count in points (the hard margins in 1/100 inch); the page is laid
+                        // out at 96 per inch. In 1/100 inch units Mono's printing draws text half a line low, clipped.
+                        e.Graphics.PageUnit = GraphicsUnit.Point;
+                        e.Graphics.TranslateTransform(-e.PageSettings.HardMarginX * 0.72f, -e.PageSettings.HardMarginY * 0.72f);
+                        PreparedPages.GetPage(list[next]).Draw(new FRPaintEventArgs(e.Graphics, 72f / 96f, 72f / 96f, cache));
                     }
                     next++;
                     e.HasMorePages = next < list.Count;
