@@ -168,8 +168,9 @@ END
 GO
 
 -- S02F_TaoBarCode: goods to print barcodes for, with the price of the chosen price list (Gia1)
--- and the number of labels (SoDong, 1 each). @Type 0 fills the goods combo, 1 the grid, which
--- starts empty until a goods code, group or price list is chosen.
+-- and the number of labels (SoDong, 1 each). @Type 0 fills the goods combo, 1 the grid: the goods of
+-- the chosen code, group or price list, all goods when none is chosen ('Lấy toàn bộ hàng hóa'; the
+-- form opens with the code 'na', which matches none).
 IF OBJECT_ID(N'[dbo].[S02S_GetListHangHoaInBarCode]') IS NOT NULL DROP PROCEDURE [dbo].[S02S_GetListHangHoaInBarCode];
 GO
 CREATE PROCEDURE [dbo].[S02S_GetListHangHoaInBarCode]
@@ -189,7 +190,7 @@ BEGIN
     WHERE ISNULL(h.Huy, 0) = 0 AND h.SuDung = 1
       AND (ISNULL(@MaHang, N'') = N'' OR h.MaHang = @MaHang)
       AND (ISNULL(@NhomHang, N'') = N'' OR h.NhomHang = @NhomHang)
-      AND (@Type = 0 OR ISNULL(@MaHang, N'') <> N'' OR ISNULL(@NhomHang, N'') <> N''
+      AND (@Type = 0 OR ISNULL(@MaHang, N'') <> N'' OR ISNULL(@NhomHang, N'') <> N'' OR ISNULL(@MaBG, N'') = N''
            OR EXISTS (SELECT 1 FROM dbo.S00T_DMGiaBan_Item i WHERE i.MaBG = @MaBG AND i.MaHang = h.MaHang AND i.Huy = 0))
     ORDER BY h.MaHang;
 END
