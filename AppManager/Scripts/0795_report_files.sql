@@ -47,3 +47,8 @@ GO
 IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.S00T_HangHoa') AND name = N'CheckWarehouse')
     ALTER TABLE dbo.S00T_HangHoa ADD CheckWarehouse bit NULL;
 GO
+
+-- The print settings (PanelPrintReportSetting) show and keep the company's logo on its row.
+IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.CompanyInfo') AND name = N'Logo')
+    ALTER TABLE dbo.CompanyInfo ADD Logo varbinary(max) NULL;
+GO
