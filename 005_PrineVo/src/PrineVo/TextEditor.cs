@@ -337,8 +337,10 @@ namespace PrineVo
                 }
 
                 // The side-label layout forces the control height to 26 even when multiline is
-                // set, so the Height used above is the height before this reset.
-                this.Size = new Size(this.Width, 26);
+                // set, so the Height used above is the height before this reset. Docked to fill, the
+                // parent gives the height: under Mono forcing it made the two resize each other without end.
+                if (this.Dock != DockStyle.Fill)
+                    this.Size = new Size(this.Width, 26);
             }
         }
 
