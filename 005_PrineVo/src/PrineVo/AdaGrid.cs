@@ -934,6 +934,9 @@ namespace PrineVo
         {
             if (EmptyAsNull && e.Row >= 0 && e.Row < Rows.Count && e.Col >= 0 && e.Col < Cols.Count
                 && GetData(e.Row, e.Col) is string s && s.Length == 0) SetData(e.Row, e.Col, null, false);
+            // As FlatGrid's end of edit: the line formulas over the edited column (TienHang = SoLuong*GiaBan …)
+            // are computed before the form's AfterEdit; without it a quantity typed in kept the old amount.
+            if (e.Col >= 0 && e.Col < Cols.Count) EvalOn(e.Row, Cols[e.Col].Name);
             base.OnAfterEdit(e);
         }
 
