@@ -118,6 +118,20 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuon
                 OpenPreview()?.Close();
             }
 
+            // The report screen streams its rows (DbExecutor.StreamTable): their amounts stay numbers,
+            // so the print's totals sum them (as SqlDecimal they printed as text and summed to 0).
+            DataTable streamed = null;
+            using (var executor = new WelteRex.DbExecutor())
+                executor.StreamTable("S10S_BC_ChiTietBanHangPTLaiLo", 200, 1000, b => streamed = streamed ?? b, System.Threading.CancellationToken.None,
+                    "@TuNgay", SqlDbType.DateTime, DateTime.Today, "@DenNgay", SqlDbType.DateTime, DateTime.Today);
+            using (var caller = new Form())
+            {
+                frmReport.ShowReport(caller, service.S10F_BC_ChiTietBanHangPTLaiLo_GetDs(streamed, DateTime.Today, DateTime.Today), "S10F_BC_ChiTietBanHangPTLaiLo");
+                var texts = PreviewOf(OpenPreview).PreparedPages.GetPage(0).Texts.Select(t => t.Replace(",", "").Replace(".", "")).ToList();
+                Assert.True(texts.Count(t => t == "420000") >= 2, "the sales total and the profit total");
+                OpenPreview()?.Close();
+            }
+
             // The scheduler's e-mailed sales and stock reports: each a PDF of its shipped template.
             var files = service.DoExport(null, new[] { ReportEmailType.POS_BAN_HANG, ReportEmailType.POS_TON_KHO }
                 .Select(t => new ReportSetting { Type = t, SendMail = true }).ToList());
@@ -158,6 +172,62 @@ INSERT INTO S00T_KhachHang (MaKH, TenKH_V) VALUES (N'KH25A', N'Công ty An Bình
                 exporter.ExportItems(table.Copy());
                 exporter.Save(ValvaTix.XlsxPageSize.A4, false);
                 AssertRows(exporter.ExcelFileName, 2);
+            }
+        }
+
+        [Fact]
+        public void AWholesaleInvoiceEditedOnItsScreenPrintsTheAmountOfATypedQuantity()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'P25-HS';
+DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'P25-HS';
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, NgayLap, NgayHT, MaKH, TienHang, TongTien, Huy) VALUES (N'P25-HS', N'HS2501', N'HDBH', GETDATE(), GETDATE(), N'', 28000, 28000, 0);
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuong, GiaBan, TienHang, ThanhTien, Huy) VALUES
+ (N'P25-HS', 1, N'P25A', N'P25A', N'Cai', 1, 7000, 7000, 7000, 0), (N'P25-HS', 2, N'P25B', N'P25B', N'Cai', 1, 21000, 21000, 21000, 0);");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            using (var form = new EvteRo.BanHang.S04F_HoaDonBanSi("P25-HS", false))
+            {
+                form.Show();
+                Until(() => form.g.Table?.Rows.Count >= 2);
+                typeof(SydaraFormChungTu).GetMethod("btnF2_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                // 10 typed into the first line's quantity, as its cell editor takes it.
+                int row = form.g.Rows.Fixed;
+                Assert.True(form.g.StartEditing(row, form.g.Cols["SoLuong"].Index));
+                form.g.Editor.Text = "10";
+                Assert.True(form.g.FinishEditing(false));
+                Assert.Equal(70000d, Convert.ToDouble(form.g[row, "ThanhTien"]));
+
+                typeof(EvteRo.BanHang.S04F_HoaDonBanSi).GetMethod("btnF9_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                var texts = PreviewOf(OpenPreview).PreparedPages.GetPage(0).Texts.Select(t => t.Replace(",", "").Replace(".", "")).ToList();
+                Assert.Contains("70000", texts);
+                Assert.Contains("91000", texts);
+                OpenPreview()?.Close();
+            }
+        }
+
+        [Fact]
+        public void TheBarcodeLabelsOfEveryGoodsPreview()
+        {
+            Start();
+            using (var form = new EvteRo.Pos_DanhMuc.S02F_TaoBarCode())
+            {
+                form.Show();
+                // "Lấy toàn bộ hàng hóa", then "Preview".
+                typeof(EvteRo.Pos_DanhMuc.S02F_TaoBarCode).GetMethod("btnSelectAll_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                var grid = (FlatGrid)typeof(EvteRo.Pos_DanhMuc.S02F_TaoBarCode).GetField("g", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Until(() => grid.Rows.Count >= 2);
+                typeof(EvteRo.Pos_DanhMuc.S02F_TaoBarCode).GetMethod("btnPreview_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                var report = ((FastReport.Preview.PreviewControl)typeof(EvteRo.Pos_DanhMuc.S02F_TaoBarCode)
+                    .GetField("prvPreviewReport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Report;
+                var texts = Enumerable.Range(0, report.PreparedPages.Count).SelectMany(i => report.PreparedPages.GetPage(i).Texts).ToList();
+                Assert.Contains("Bút bi xanh", texts);
+                Assert.Contains("Vở học sinh", texts);
             }
         }
 
