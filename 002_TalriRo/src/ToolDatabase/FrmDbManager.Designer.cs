@@ -272,7 +272,7 @@ namespace ToolDatabase
             this.pnlButtons.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlButtons.Name = "pnlButtons";
             this.pnlButtons.Padding = new System.Windows.Forms.Padding(3);
-            this.pnlButtons.Size = new System.Drawing.Size(420, 100);
+            this.pnlButtons.Size = new System.Drawing.Size(420, 108);
             this.pnlButtons.TabIndex = 2;
             // 
             // btnAttach
