@@ -8,6 +8,10 @@
 //   was closed by code; .NET's does neither. So typed keys reached no field while a lookup list was
 //   open and after it was closed, until some click. Under Mono such a dropdown stops taking the
 //   keys.
+// - Windows gives the focus back to the active window when a dropdown holding it closes; Mono leaves
+//   it on the hidden dropdown (a lookup's list grid, whose click on the current row begins an edit),
+//   and a next control selected meanwhile only becomes its form's active control. Under Mono the
+//   active control of the form last used takes the focus once such a click or key has been handled.
 // On .NET Framework nothing is installed.
 using System;
 using System.Reflection;
@@ -17,7 +21,7 @@ namespace PrineVo
 {
     public sealed class MonoFocus : IMessageFilter
     {
-        private const int WM_KEYDOWN = 0x0100, WM_CHAR = 0x0102, WM_LBUTTONDOWN = 0x0201;
+        private const int WM_KEYDOWN = 0x0100, WM_CHAR = 0x0102, WM_LBUTTONDOWN = 0x0201, WM_LBUTTONUP = 0x0202;
 
         private static readonly PropertyInfo KeyboardCapture = typeof(Application).GetProperty("KeyboardCapture", BindingFlags.Static | BindingFlags.NonPublic);
         private static readonly PropertyInfo KeyboardActive = typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -27,6 +31,9 @@ namespace PrineVo
             if (Type.GetType("Mono.Runtime") != null)
                 Application.AddMessageFilter(new MonoFocus());
         }
+
+        // The form of the last click or key outside a dropdown (Form.ActiveForm stays null without a window manager).
+        private Form lastForm;
 
         public bool PreFilterMessage(ref Message m)
         {
@@ -41,6 +48,21 @@ namespace PrineVo
                 && (!dropDown.Visible || !dropDown.AutoClose) && !dropDown.ContainsFocus)
             {
                 KeyboardActive?.SetValue(dropDown, false);
+            }
+            if ((m.Msg == WM_LBUTTONUP || m.Msg == WM_KEYDOWN) && Control.FromHandle(m.HWnd) is Control target)
+            {
+                if (target.TopLevelControl is Form form)
+                    lastForm = form;
+                else if (target.TopLevelControl is ToolStripDropDown)
+                    target.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        if (target.IsDisposed || target.Visible || !target.ContainsFocus)
+                            return;
+                        Control active = lastForm;
+                        while (active is ContainerControl container && container.ActiveControl != null)
+                            active = container.ActiveControl;
+                        active?.Focus();
+                    }));
             }
             return false;
         }
