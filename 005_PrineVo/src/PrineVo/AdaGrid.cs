@@ -935,8 +935,10 @@ namespace PrineVo
             if (EmptyAsNull && e.Row >= 0 && e.Row < Rows.Count && e.Col >= 0 && e.Col < Cols.Count
                 && GetData(e.Row, e.Col) is string s && s.Length == 0) SetData(e.Row, e.Col, null, false);
             // As FlatGrid's end of edit: the line formulas over the edited column (TienHang = SoLuong*GiaBan …)
-            // are computed before the form's AfterEdit; without it a quantity typed in kept the old amount.
-            if (e.Col >= 0 && e.Col < Cols.Count) EvalOn(e.Row, Cols[e.Col].Name);
+            // are computed before the form's AfterEdit, a failure logged so that it still runs; without it
+            // a quantity typed in kept the old amount.
+            try { if (e.Col >= 0 && e.Col < Cols.Count) EvalOn(e.Row, Cols[e.Col].Name); }
+            catch (Exception ex) { log.Error("AdaGrid formulas after edit of {0}: {1}", Cols[e.Col].Name, ex.Message); }
             base.OnAfterEdit(e);
         }
 
