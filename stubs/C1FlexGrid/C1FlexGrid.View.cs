@@ -666,7 +666,15 @@ namespace C1.Win.C1FlexGrid
             ed.Visible = true; ed.Focus();
             if (ed is TextBoxBase t) { if (key != '\0') t.SelectionStart = t.TextLength; else t.SelectAll(); }
             else if (ed is ComboBox c2 && c2.DropDownStyle != ComboBoxStyle.DropDownList) { if (key != '\0') c2.SelectionStart = c2.Text.Length; else c2.SelectAll(); }
+            // A custom editor gets the typed key after its StartEdit/SetupEditor set it up, as C1 sends it.
+            else if (key != '\0' && FocusedTextBox(ed) is TextBoxBase inner) inner.SelectedText = key.ToString();
             return true;
+        }
+
+        static TextBoxBase FocusedTextBox(Control c)
+        {
+            foreach (Control x in c.Controls) { if (x is TextBoxBase t && x.Focused) return t; var f = FocusedTextBox(x); if (f != null) return f; }
+            return null;
         }
 
         void PlaceEditor()
