@@ -632,6 +632,9 @@ namespace C1.Win.C1FlexGrid
             if (!CanEdit(row, col)) return false;
             if (row != _row || col != _col) { Select(row, col); if (_row != row || _col != col) return false; }
             var be = new RowColEventArgs(row, col); OnBeforeEdit(be); if (be.Cancel) return false;
+            // The new-row template becomes a record when its edit starts, so what a lookup in the
+            // edited cell writes into the line's other cells (its binders) stays in the new line.
+            if (Rows[row].IsNewTemplate) CommitNewRow(Rows[row]);
             ShowCell(row, col);
             var style = GetCellStyleDisplay(row, col);
             string list = !string.IsNullOrEmpty(Cols[col].ComboList) ? Cols[col].ComboList : style.ComboList;
