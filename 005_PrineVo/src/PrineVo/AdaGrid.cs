@@ -934,6 +934,9 @@ namespace PrineVo
         {
             if (EmptyAsNull && e.Row >= 0 && e.Row < Rows.Count && e.Col >= 0 && e.Col < Cols.Count
                 && GetData(e.Row, e.Col) is string s && s.Length == 0) SetData(e.Row, e.Col, null, false);
+            // The line formulas depending on the edited column are recomputed before the form's
+            // AfterEdit reads the line (the layout's formulas, as FlatGrid does when an edit ends).
+            if (e.Col >= 0 && e.Col < Cols.Count) EvalOn(e.Row, Cols[e.Col].Name);
             base.OnAfterEdit(e);
         }
 
