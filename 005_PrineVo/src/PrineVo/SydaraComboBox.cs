@@ -3991,6 +3991,10 @@ namespace PrineVo
         public override void OnEditItem(FormEntityEventArgs e)
         {
             EnableControl(this.AllowEdit);
+            // A voucher opened straight into edit (SydaraFormChungTu's first load) has shown no
+            // value yet: the box takes the record's value as view mode does.
+            var val = _SelectedRow == null ? TalriRo.Fields.ToText(Field.GetValue(e), "") : "";
+            if (!string.IsNullOrEmpty(val)) LoadByValue(val, e);
         }
 
         /// <summary>
