@@ -142,6 +142,7 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM_tmp] (
     [SoLuongM2] decimal(18,4) NULL,
     [KhoiLuong] decimal(18,4) NULL,
     [TrongLuong] decimal(18,4) NULL,
+    [CongThuc] nvarchar(250) NULL,
     [GiaTruoc] decimal(18,4) NULL,
     [GiaBan] decimal(18,4) NULL,
     [GiaVon] decimal(18,4) NULL,
