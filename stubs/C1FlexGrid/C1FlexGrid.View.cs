@@ -632,6 +632,9 @@ namespace C1.Win.C1FlexGrid
             if (!CanEdit(row, col)) return false;
             if (row != _row || col != _col) { Select(row, col); if (_row != row || _col != col) return false; }
             var be = new RowColEventArgs(row, col); OnBeforeEdit(be); if (be.Cancel) return false;
+            // The new-row template becomes a record when its edit starts, so what a lookup in the
+            // edited cell writes into the line's other cells (its binders) stays in the new line.
+            if (Rows[row].IsNewTemplate) CommitNewRow(Rows[row]);
             ShowCell(row, col);
             var style = GetCellStyleDisplay(row, col);
             string list = !string.IsNullOrEmpty(Cols[col].ComboList) ? Cols[col].ComboList : style.ComboList;
@@ -666,7 +669,15 @@ namespace C1.Win.C1FlexGrid
             ed.Visible = true; ed.Focus();
             if (ed is TextBoxBase t) { if (key != '\0') t.SelectionStart = t.TextLength; else t.SelectAll(); }
             else if (ed is ComboBox c2 && c2.DropDownStyle != ComboBoxStyle.DropDownList) { if (key != '\0') c2.SelectionStart = c2.Text.Length; else c2.SelectAll(); }
+            // A custom editor gets the typed key after its StartEdit/SetupEditor set it up, as C1 sends it.
+            else if (key != '\0' && FocusedTextBox(ed) is TextBoxBase inner) inner.SelectedText = key.ToString();
             return true;
+        }
+
+        static TextBoxBase FocusedTextBox(Control c)
+        {
+            foreach (Control x in c.Controls) { if (x is TextBoxBase t && x.Focused) return t; var f = FocusedTextBox(x); if (f != null) return f; }
+            return null;
         }
 
         void PlaceEditor()
