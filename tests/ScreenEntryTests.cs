@@ -250,7 +250,8 @@ namespace AppManager.Tests
         }
 
         // A catalog grid: the new-row line gives one table row, and a value typed into a row is in
-        // the table, as a change to save, once the focus leaves the grid.
+        // the table, as a change to save, once the focus leaves the grid; the save's drop of a blank row
+        // leaves none.
         [Fact]
         public void ARowTypedInIsInTheTableWhenTheGridIsLeft()
         {
@@ -279,6 +280,13 @@ namespace AppManager.Tests
                 g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaDVT"];
                 Pump(() => dt.Rows.Count > 1);
                 Assert.Equal(2, dt.Rows.Count);
+
+                // The save drops that blank row; the grid's move back onto the new-row line adds none.
+                g.aaColNotNull = "MaDVT";
+                g.aaDeleteRowNull();
+                for (var until = DateTime.Now.AddSeconds(1); DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.Equal(1, dt.Rows.Count);
             }
         }
 

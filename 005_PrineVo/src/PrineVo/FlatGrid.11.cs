@@ -431,7 +431,11 @@ namespace PrineVo
                     }
                 }
                 if (anyEmpty)
-                    dr.Delete();
+                {
+                    deletingNullRows = true;
+                    try { dr.Delete(); }
+                    finally { deletingNullRows = false; }
+                }
             }
         }
 

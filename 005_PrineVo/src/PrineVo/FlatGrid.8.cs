@@ -439,9 +439,13 @@ namespace PrineVo
         {
             if (MonoUserAddedRowKey == null)
                 base.OnUserAddedRow(e);
-            else if (ContainsFocus)
+            else if (ContainsFocus && !deletingNullRows)
                 BeginInvoke((MethodInvoker)AddRowOnNewRowLine);
         }
+
+        // Set while aaDeleteRowNull drops blank rows: the move onto the new-row line that the drop of the
+        // current row makes is no user's, so it adds no row (one added then was saved blank).
+        private bool deletingNullRows;
 
         private void AddRowOnNewRowLine()
         {
