@@ -52,3 +52,10 @@ GO
 IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.CompanyInfo') AND name = N'Logo')
     ALTER TABLE dbo.CompanyInfo ADD Logo varbinary(max) NULL;
 GO
+
+-- and keep the signers' names and the five extra fields that it edits (its boxes txtGiamDoc … txtField5).
+IF NOT EXISTS (SELECT 1 FROM sys.columns WHERE object_id = OBJECT_ID(N'dbo.CompanyInfo') AND name = N'GiamDoc')
+    ALTER TABLE dbo.CompanyInfo ADD GiamDoc nvarchar(255) NULL, KeToanTruong nvarchar(255) NULL, ThuKho nvarchar(255) NULL,
+        ThuQuy nvarchar(255) NULL, NguoiInPhieu nvarchar(255) NULL, Field1 nvarchar(255) NULL, Field2 nvarchar(255) NULL,
+        Field3 nvarchar(255) NULL, Field4 nvarchar(255) NULL, Field5 nvarchar(255) NULL;
+GO
