@@ -44,5 +44,26 @@ namespace AppManager.Tests
             Save(("H2", "HOP", 21000m), ("H4", "CAI", 3m));
             Assert.Equal("H1|CAI|15000.5|False;H2|HOP|21000|False;H3||7.25|False;H4|CAI|3|False", Prices());
         }
+
+        // A list's save counts the lists (DanhMucs.CountBG, its own connection and transaction) after
+        // the save's transaction has written: the count does not wait for that transaction.
+        [Fact]
+        public void ListCountDoesNotWaitForTheSavesTransaction()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Info WHERE LoaiBG = N'9'");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info(MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'BGC', N'C', N'9', 1)");
+            int count = -1;
+            var sw = System.Diagnostics.Stopwatch.StartNew();
+            Db.ExecTran(db =>
+            {
+                db.ExecNonQuery("UPDATE S00T_DMGiaBan_Info SET TenBG_V = N'C2' WHERE MaBG = N'BGC'");
+                count = EvteRo.DanhMucs.CountBG(9);
+            });
+            Assert.Equal(1, count);
+            Assert.True(sw.Elapsed.TotalSeconds < 10, "the count waited " + sw.Elapsed);
+        }
     }
 }

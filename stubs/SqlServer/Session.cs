@@ -29,7 +29,7 @@ namespace SqlServerStandIn
         public Database Db; public SqliteConnection Conn; public string User = "sa", App = "";
         public SqlError LastError;
         readonly Dictionary<string, (SqliteConnection c, int ver)> conns = new Dictionary<string, (SqliteConnection, int)>(StringComparer.OrdinalIgnoreCase);
-        int tranCount; long tranId; object identity; long rowcount; bool nocount, browse, fmtOnly; string loginDb;
+        int tranCount; bool tranPending; long tranId; object identity; long rowcount; bool nocount, browse, fmtOnly; string loginDb;
         TokenWriter W = new TokenWriter();
         readonly Dictionary<int, (string decl, string sql)> prepared = new Dictionary<int, (string, string)>();
         int nextHandle = 1;
@@ -101,7 +101,7 @@ namespace SqlServerStandIn
 
         void Reset()
         {
-            if (tranCount > 0) { try { Exec("ROLLBACK"); } catch { } tranCount = 0; }
+            if (tranCount > 0) { try { Exec("ROLLBACK"); } catch { } tranCount = 0; tranPending = false; }
             Srv.ReleaseAll(this, false); nocount = browse = fmtOnly = false; LastError = null;
             if (!Db.Name.Equals(loginDb, StringComparison.OrdinalIgnoreCase)) Use(loginDb);
             try { Exec("SELECT 1"); foreach (var n in TempTables()) Exec($"DROP TABLE temp.[{n}]"); } catch { }
@@ -250,7 +250,7 @@ namespace SqlServerStandIn
                     case 5: r.U8(); if (!r.End) r.BVarChar(); BeginTran(); break;
                     case 7: { var n = r.End ? "" : r.BVarChar(); byte fl = r.End ? (byte)0 : r.U8(); if (tranCount > 1) tranCount = 1; Commit(); if ((fl & 1) != 0) BeginTran(); break; }
                     case 8: { var n = r.End ? "" : r.BVarChar(); byte fl = r.End ? (byte)0 : r.U8(); Rollback(string.IsNullOrEmpty(n) ? null : n); if ((fl & 1) != 0) BeginTran(); break; }
-                    case 9: Exec($"SAVEPOINT [{r.BVarChar()}]"); break;
+                    case 9: Write(); Exec($"SAVEPOINT [{r.BVarChar()}]"); break;
                     default: throw new SqlError(50000, "Distributed transactions are not supported by the stand-in.");
                 }
             }
@@ -264,16 +264,23 @@ namespace SqlServerStandIn
 
         void BeginTran()
         {
-            // SQLite locks the whole file: a transaction takes the write lock at its start and waits for
-            // it, so two transactions that read and then write cannot dead-lock (SQL Server locks rows).
-            if (tranCount == 0) { Exec("BEGIN IMMEDIATE"); tranId++; W.EnvChangeBytes(8, Descriptor, new byte[0]); }
+            // SQLite locks the whole file: a transaction takes the write lock before its first write (Write) and
+            // waits for it, so two transactions that read and then write cannot dead-lock (SQL Server locks rows);
+            // reads before it do not wait for another session's writer, as SQL Server's committed reads do not.
+            if (tranCount == 0) { tranPending = true; tranId++; W.EnvChangeBytes(8, Descriptor, new byte[0]); }
             tranCount++;
+        }
+
+        /// <summary>Before a statement that writes: the open transaction takes SQLite's write lock.</summary>
+        void Write()
+        {
+            if (tranPending) { tranPending = false; Exec("BEGIN IMMEDIATE"); }
         }
 
         void Commit()
         {
             if (tranCount == 0) throw new SqlError(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-            if (--tranCount == 0) { Exec("COMMIT"); W.EnvChangeBytes(9, new byte[0], Descriptor); Srv.ReleaseAll(this, true); }
+            if (--tranCount == 0) { if (!tranPending) Exec("COMMIT"); tranPending = false; W.EnvChangeBytes(9, new byte[0], Descriptor); Srv.ReleaseAll(this, true); }
         }
 
         readonly HashSet<string> savepoints = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -281,7 +288,7 @@ namespace SqlServerStandIn
         {
             if (name != null && savepoints.Contains(name)) { Exec($"ROLLBACK TO [{name}]"); return; }
             if (tranCount == 0) throw new SqlError(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-            Exec("ROLLBACK"); tranCount = 0; savepoints.Clear();
+            if (!tranPending) Exec("ROLLBACK"); tranCount = 0; tranPending = false; savepoints.Clear();
             W.EnvChangeBytes(10, new byte[0], Descriptor); Srv.ReleaseAll(this, true);
         }
 

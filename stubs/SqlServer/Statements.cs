@@ -13,6 +13,7 @@ namespace SqlServerStandIn
         void Simple(SimpleS s, Frame f)
         {
             var t = s.T; if (t.Count == 0) return;
+            if (tranPending && !ReadOnly(t)) Write();
             switch (t[0].U)
             {
                 case "SELECT": Select(t, f); break;
@@ -55,6 +56,14 @@ namespace SqlServerStandIn
                 default: throw new SqlError(102, $"Incorrect syntax near '{t[0].V}'.", 15);
             }
         }
+
+        /// <summary>Statements that write nothing themselves (a procedure's statements are looked at one by one).</summary>
+        static bool ReadOnly(List<Tok> t) => t[0].U switch
+        {
+            "SELECT" => !t.Any(x => x.Is("INTO")),
+            "DECLARE" or "SET" or "EXEC" or "EXECUTE" or "PRINT" or "RAISERROR" or "THROW" or "RETURN" or "BREAK" or "CONTINUE" or "BEGIN" or "COMMIT" or "ROLLBACK" => true,
+            _ => false
+        };
 
         static int AfterTop(List<Tok> t, int j)
         {
@@ -726,7 +735,7 @@ namespace SqlServerStandIn
                 case "sp_tablecollations_100": TableCollations(A("@object", 0)); return (0, outs, byPos);
                 case "sp_rename":
                     {
-                        var old = A("@objname", 0); var nn = A("@newname", 1); var type = A("@objtype", 2);
+                        Write(); var old = A("@objname", 0); var nn = A("@newname", 1); var type = A("@objtype", 2);
                         if (type != null && type.Equals("COLUMN", StringComparison.OrdinalIgnoreCase)) { var p = old.Split('.'); Exec($"ALTER TABLE [{p[p.Length - 2]}] RENAME COLUMN [{p[p.Length - 1]}] TO [{nn}]"); }
                         else Exec($"ALTER TABLE [{old.Split('.').Last()}] RENAME TO [{nn}]");
                         Db.Reload(Conn); return (0, outs, byPos);
