@@ -214,6 +214,33 @@ namespace AppManager.Tests
             Assert.Equal("Công ty A", TalriRo.Check.Checker.GetCompany().Company);
         }
 
+        // The new goods card shows its counter's next code without taking it (the form's FetchIdAction
+        // runs for the preview on a plain executor); the save's transaction takes the code shown.
+        [Fact]
+        public void TheGoodsCardsCodePreviewTakesNoNumber()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+
+            string Shown(SydaraFormEdit card)
+            {
+                card.Show();
+                Pump(() => card.Entity.drInfo != null && Convert.ToString(card.Entity.drInfo["MaHang"]) != "");
+                return Convert.ToString(card.Entity.drInfo["MaHang"]);
+            }
+            using (var first = new EvteRo.Pos_DanhMuc.S00F_HangHoa())
+            using (var second = new EvteRo.Pos_DanhMuc.S00F_HangHoa())
+            {
+                string code = Shown(first);
+                Assert.StartsWith("HH", code);
+                Assert.Equal(code, Shown(second));
+                Db.ExecTran(db => first.Entity.FetchIdAction(db));
+                Assert.Equal(code, first.Entity.ID1);
+            }
+        }
+
         // A wholesale invoice's header, as its form fills it before the save, is written to
         // S04T_HOADONBAN_INFO, and a line with the columns the form sets to S04T_HOADONBAN_ITEM.
         [Fact]

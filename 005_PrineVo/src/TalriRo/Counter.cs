@@ -118,6 +118,9 @@ namespace TalriRo
         /// </summary>
         public string GetAndIncreID2(DateTime date, DbExecutor db = null, bool checkUsed = true)
         {
+            // A given db without a transaction is the form's preview (FormEditEntity.LoadIDs runs the
+            // form's FetchIdAction on a plain executor): the number is shown, the save's transaction takes it.
+            if (db != null && db.Transaction == null) return GetID2(date, db, checkUsed);
             return Use(db, ex =>
             {
                 var cfg = CounterConfig.Read(ex, MaCounter, Code);
