@@ -241,6 +241,26 @@ namespace AppManager.Tests
             }
         }
 
+        // A new goods or customer card carries its creator into what its save reads (the card's
+        // boxes, read back into the row by UIForms.GetDataFromControl), after the mode's binding.
+        [Fact]
+        public void ANewCatalogCardCarriesItsCreator()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+
+            foreach (var card in new[] { new EvteRo.Pos_DanhMuc.S00F_HangHoa(), (SydaraFormEdit)new EvteRo.DanhMuc.FormKhachHangLoader().CreateForm() })
+                using (card)
+                {
+                    card.Show();
+                    Pump(() => card.Entity.drInfo != null && card.Entity.IsNewMode && card.Controls.Find("btnF4", true).Single().Enabled);
+                    UIForms.GetDataFromControl(card, card.Entity.drInfo);
+                    Assert.Equal("admin", card.Entity.drInfo["NguoiTao"]);
+                }
+        }
+
         // A wholesale invoice's header, as its form fills it before the save, is written to
         // S04T_HOADONBAN_INFO, and a line with the columns the form sets to S04T_HOADONBAN_ITEM.
         [Fact]

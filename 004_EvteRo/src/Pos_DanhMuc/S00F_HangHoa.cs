@@ -418,7 +418,9 @@ namespace EvteRo.Pos_DanhMuc
 			txtMaHang.Text = Entity.ID1;
 			// The secondary code defaults to the main code.
 			txtMaHang2.Text = txtMaHang.Text;
-			txtNguoiTao.Text = CurrentUser.User;
+			// The creator goes into the row, as the staff card does: the mode's binding, which runs
+			// after NewMode, fills the boxes from the row.
+			CoreCols.SetValue("NguoiTao", Entity.drInfo, CurrentUser.User);
 			dtpNgayTao.Value = DateTime.Now;
 
 			txtMaHang.AllowEdit = true;
@@ -447,7 +449,7 @@ namespace EvteRo.Pos_DanhMuc
 			LoadItems();
 			txtTenHang_V.Focus();
 			// Fills the creator for existing records saved without one.
-			if(string.IsNullOrEmpty(txtNguoiTao.Text)) txtNguoiTao.Text = CurrentUser.User;
+			if(string.IsNullOrEmpty(CoreCols.GetString("NguoiTao", Entity.drInfo))) CoreCols.SetValue("NguoiTao", Entity.drInfo, CurrentUser.User);
 
 		}
 		private void LoadItems()

@@ -278,7 +278,8 @@ namespace EvteRo.Pos_DanhMuc
                 CoreCols.SetValue("DebtLimitDay", Entity.drInfo, 1);
                 SetDataControl();
                 txtMaKH.AllowEdit = true;
-                txtNguoiTao.Text = CurrentUser.User;
+                // Into the row, as the staff card does: the mode's binding fills the boxes from it.
+                CoreCols.SetValue("NguoiTao", Entity.drInfo, CurrentUser.User);
 
                 fgrLoaiDoiTuong.Enabled = true;
 
@@ -318,9 +319,9 @@ namespace EvteRo.Pos_DanhMuc
                 txtTenKH_V.Focus(); // sửa — con trỏ sẵn ở tên, không ở mã vừa khóa
 
                 // Phiếu cũ có thể chưa ghi người tạo — trả giá trị mặc định.
-                if (string.IsNullOrEmpty(txtNguoiTao.Text))
+                if (string.IsNullOrEmpty(CoreCols.GetString("NguoiTao", Entity.drInfo)))
                 {
-                    txtNguoiTao.Text = CurrentUser.User;
+                    CoreCols.SetValue("NguoiTao", Entity.drInfo, CurrentUser.User);
                 }
             }
 

@@ -196,8 +196,8 @@ namespace EvteRo.Pos_DanhMuc
             txtMaKH.AllowEdit = false;
             this.txtTenKH_V.Focus();
             // Fill the creator when the record has none.
-            if (String.IsNullOrEmpty(txtNguoiTao.Text))
-                txtNguoiTao.Text = CurrentUser.User;
+            if (String.IsNullOrEmpty(CoreCols.GetString("NguoiTao", Entity.drInfo)))
+                CoreCols.SetValue("NguoiTao", Entity.drInfo, CurrentUser.User);
             
         }
 
