@@ -71,6 +71,40 @@ namespace AppManager.Tests
             }
         }
 
+        // After a purchase invoice is saved with its Lưu button, the button shows its caption again,
+        // not the reload's "Đang tải...".
+        [Fact]
+        public void TheSaveButtonGetsItsCaptionBackAfterASave()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Db.ExecNonQuery("DELETE FROM S00T_KhachHang WHERE MaKH = N'S5NCC'; DELETE FROM S00T_HangHoa WHERE MaHang = N'S5H'; DELETE FROM S00T_DMKho WHERE MaKho = N'S5K'");
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsNCC, SuDung) VALUES (N'S5NCC', N'NCC', 1, 1); INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'S5H', N'Hàng', N'CAI'); INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'S5K', N'Kho')");
+
+            var type = typeof(S03F_HoaDonMuaHang);
+            using (var form = (S03F_HoaDonMuaHang)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                Pump(() => form.g.Columns.Count > 0);
+                form.cboMaKH.SelectedValue = "S5NCC";
+                form.cboMaKho.SelectedValue = "S5K";
+                var row = form.g.Table.NewRow();
+                row["MaHang"] = row["MaBienThe"] = "S5H"; row["MaDVT"] = "CAI"; row["MaKho"] = "S5K"; row["SoLuong"] = 2; row["DonGia"] = 1000;
+                form.g.Table.Rows.Add(row);
+                var save = form.Controls.Find("btnF4", true).Single();
+                string caption = save.Text;
+                ((Button)save).PerformClick();
+                Pump(() => form.Entity.IsViewMode && save.Text == caption);
+                Assert.True(form.Entity.IsViewMode);
+                Assert.Equal(caption, save.Text);
+            }
+        }
+
         // On the wholesale invoice a price typed into a line's GiaBan stays: the cell's price-history
         // list opens only on its key (G), other keys edit the number.
         [Fact]

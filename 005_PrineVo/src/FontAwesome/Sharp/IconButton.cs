@@ -16,6 +16,7 @@ namespace FontAwesome.Sharp
         private bool _isLoading;
 
         private string _loadingOrigText;
+        private string _loadingText;
         private IconChar _loadingOrigIcon;
         private double _loadingOrigRotation;
         private bool _loadingOrigEnabled;
@@ -117,7 +118,7 @@ namespace FontAwesome.Sharp
             // A null or empty text keeps the current caption, so only the icon spins.
             if (!string.IsNullOrEmpty(loadingText))
             {
-                Text = loadingText;
+                Text = _loadingText = loadingText;
             }
 
             // Ép vẽ ngay cho đỡ "chớp"
@@ -145,7 +146,7 @@ namespace FontAwesome.Sharp
                 return;
             }
 
-            Text = loadingText ?? "";
+            Text = _loadingText = loadingText ?? "";
             Refresh();
         }
 
@@ -185,7 +186,8 @@ namespace FontAwesome.Sharp
 
             IconChar = _loadingOrigIcon;
             Rotation = _loadingOrigRotation;
-            if (restoreText) Text = _loadingOrigText;
+            // Without restoreText a caption set meanwhile stays; a loading caption never does.
+            if (restoreText || Text == _loadingText) Text = _loadingOrigText;
 
             // With false, the button stays disabled after loading ends.
             if (restoreEnabled)
