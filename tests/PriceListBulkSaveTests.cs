@@ -45,25 +45,25 @@ namespace AppManager.Tests
             Assert.Equal("H1|CAI|15000.5|False;H2|HOP|21000|False;H3||7.25|False;H4|CAI|3|False", Prices());
         }
 
-        // A list's save counts the lists (DanhMucs.CountBG, its own connection and transaction) after
-        // the save's transaction has written: the count does not wait for that transaction.
+        // A non-default list's save asks SaveMacDinh, which counts the lists (DanhMucs.CountBG, its own
+        // connection and a NOLOCK read) after the save's transaction has written the new list: the count
+        // does not wait for that transaction and sees its list, so the new list does not become default.
         [Fact]
-        public void ListCountDoesNotWaitForTheSavesTransaction()
+        public void ANonDefaultListSavesBesideTheDefaultOne()
         {
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
             DbMigrate.DbUpdate(new NoopMigrateReporter());
-            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Info WHERE LoaiBG = N'9'");
-            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info(MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'BGC', N'C', N'9', 1)");
-            int count = -1;
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Info WHERE LoaiBG = N'4'");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info(MaBG, TenBG_V, LoaiBG, SuDung, MaBGMacDinh) VALUES (N'BGC', N'C', N'4', 1, 1)");
             var sw = System.Diagnostics.Stopwatch.StartNew();
             Db.ExecTran(db =>
             {
-                db.ExecNonQuery("UPDATE S00T_DMGiaBan_Info SET TenBG_V = N'C2' WHERE MaBG = N'BGC'");
-                count = EvteRo.DanhMucs.CountBG(9);
+                db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info(MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'BGN', N'N', N'4', 1)");
+                BangGiaRepository.SaveMacDinh(db, LoaiBangGia.BGVC, "BGN", false);
             });
-            Assert.Equal(1, count);
             Assert.True(sw.Elapsed.TotalSeconds < 10, "the count waited " + sw.Elapsed);
+            Assert.Equal(false, Db.QueryScalar("SELECT MaBGMacDinh FROM S00T_DMGiaBan_Info WHERE MaBG = N'BGN'"));
         }
     }
 }

@@ -245,6 +245,8 @@ namespace SqlServerStandIn
         public readonly string Name, Path;
         public int Version;
         public readonly object Lock = new object();
+        /// <summary>The session whose transaction holds the database's write lock, if any.</summary>
+        public Session Writer;
         public Dictionary<string, Module> Modules = new Dictionary<string, Module>(StringComparer.OrdinalIgnoreCase);
         public Dictionary<string, string> Identity = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         public Dictionary<string, string> ObjectTypes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);

@@ -29,11 +29,14 @@ namespace SqlServerStandIn
         public Database Db; public SqliteConnection Conn; public string User = "sa", App = "";
         public SqlError LastError;
         readonly Dictionary<string, (SqliteConnection c, int ver)> conns = new Dictionary<string, (SqliteConnection, int)>(StringComparer.OrdinalIgnoreCase);
-        int tranCount; bool tranPending; long tranId; object identity; long rowcount; bool nocount, browse, fmtOnly; string loginDb;
+        int tranCount; bool tranPending; Database tranDb; long tranId; object identity; long rowcount; bool nocount, browse, fmtOnly; string loginDb;
         TokenWriter W = new TokenWriter();
         readonly Dictionary<int, (string decl, string sql)> prepared = new Dictionary<int, (string, string)>();
         int nextHandle = 1;
         static readonly bool Verbose = Environment.GetEnvironmentVariable("SQLSTUB_LOG") == "1";
+
+        /// <summary>Held while a request runs; a NOLOCK read of another session runs on this session's connection under it.</summary>
+        public readonly object Gate = new object();
 
         public Session(Server srv, Stream s) { Srv = srv; Tds = new TdsConnection(s); }
         public List<string> Names() => Srv.Names();
@@ -71,7 +74,7 @@ namespace SqlServerStandIn
                 {
                     m = Tds.Read();
                     if ((m.Status & 0x08) != 0) Reset();
-                    switch (m.Type)
+                    lock (Gate) switch (m.Type)
                     {
                         case 0x01:
                             {
@@ -92,6 +95,7 @@ namespace SqlServerStandIn
             finally
             {
                 try { if (tranCount > 0) Exec("ROLLBACK"); } catch { }
+                EndTran();
                 Srv.ReleaseAll(this, false);
                 foreach (var c in conns.Values) c.c.Dispose();
             }
@@ -101,7 +105,7 @@ namespace SqlServerStandIn
 
         void Reset()
         {
-            if (tranCount > 0) { try { Exec("ROLLBACK"); } catch { } tranCount = 0; tranPending = false; }
+            if (tranCount > 0) { try { Exec("ROLLBACK"); } catch { } tranCount = 0; EndTran(); }
             Srv.ReleaseAll(this, false); nocount = browse = fmtOnly = false; LastError = null;
             if (!Db.Name.Equals(loginDb, StringComparison.OrdinalIgnoreCase)) Use(loginDb);
             try { Exec("SELECT 1"); foreach (var n in TempTables()) Exec($"DROP TABLE temp.[{n}]"); } catch { }
@@ -274,13 +278,20 @@ namespace SqlServerStandIn
         /// <summary>Before a statement that writes: the open transaction takes SQLite's write lock.</summary>
         void Write()
         {
-            if (tranPending) { tranPending = false; Exec("BEGIN IMMEDIATE"); }
+            if (tranPending) { tranPending = false; Exec("BEGIN IMMEDIATE"); (tranDb = Db).Writer = this; }
         }
 
         void Commit()
         {
             if (tranCount == 0) throw new SqlError(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-            if (--tranCount == 0) { if (!tranPending) Exec("COMMIT"); tranPending = false; W.EnvChangeBytes(9, new byte[0], Descriptor); Srv.ReleaseAll(this, true); }
+            if (--tranCount == 0) { if (!tranPending) Exec("COMMIT"); EndTran(); W.EnvChangeBytes(9, new byte[0], Descriptor); Srv.ReleaseAll(this, true); }
+        }
+
+        void EndTran()
+        {
+            tranPending = false;
+            if (tranDb != null && tranDb.Writer == this) tranDb.Writer = null;
+            tranDb = null;
         }
 
         readonly HashSet<string> savepoints = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -288,7 +299,7 @@ namespace SqlServerStandIn
         {
             if (name != null && savepoints.Contains(name)) { Exec($"ROLLBACK TO [{name}]"); return; }
             if (tranCount == 0) throw new SqlError(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-            if (!tranPending) Exec("ROLLBACK"); tranCount = 0; tranPending = false; savepoints.Clear();
+            if (!tranPending) Exec("ROLLBACK"); tranCount = 0; EndTran(); savepoints.Clear();
             W.EnvChangeBytes(10, new byte[0], Descriptor); Srv.ReleaseAll(this, true);
         }
 
@@ -415,6 +426,10 @@ namespace SqlServerStandIn
 
         (List<string> names, List<string> decls, List<object[]> rows, int affected) Query(List<Tok> src, Frame f, bool prepped = false)
         {
+            // A NOLOCK read sees the rows of the transaction that writes, as SQL Server's READ UNCOMMITTED does: it runs on
+            // that session's connection.
+            if (Db.Writer is Session w && w.Conn != Conn && w.Db == Db && src.Any(x => x.Is("NOLOCK")))
+                lock (w.Gate) { var own = Conn; Conn = w.Conn; try { return Query(src, f, prepped); } finally { Conn = own; } }
             var t = prepped ? src : Prep(src, f);
             using var cmd = Command(t, f);
             using var r = cmd.ExecuteReader();
