@@ -44,5 +44,26 @@ namespace AppManager.Tests
             Save(("H2", "HOP", 21000m), ("H4", "CAI", 3m));
             Assert.Equal("H1|CAI|15000.5|False;H2|HOP|21000|False;H3||7.25|False;H4|CAI|3|False", Prices());
         }
+
+        // A non-default list's save asks SaveMacDinh, which counts the lists (DanhMucs.CountBG, its own
+        // connection and a NOLOCK read) after the save's transaction has written the new list: the count
+        // does not wait for that transaction and sees its list, so the new list does not become default.
+        [Fact]
+        public void ANonDefaultListSavesBesideTheDefaultOne()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Info WHERE LoaiBG = N'4'");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info(MaBG, TenBG_V, LoaiBG, SuDung, MaBGMacDinh) VALUES (N'BGC', N'C', N'4', 1, 1)");
+            var sw = System.Diagnostics.Stopwatch.StartNew();
+            Db.ExecTran(db =>
+            {
+                db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info(MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'BGN', N'N', N'4', 1)");
+                BangGiaRepository.SaveMacDinh(db, LoaiBangGia.BGVC, "BGN", false);
+            });
+            Assert.True(sw.Elapsed.TotalSeconds < 10, "the count waited " + sw.Elapsed);
+            Assert.Equal(false, Db.QueryScalar("SELECT MaBGMacDinh FROM S00T_DMGiaBan_Info WHERE MaBG = N'BGN'"));
+        }
     }
 }
