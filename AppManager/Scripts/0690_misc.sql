@@ -61,8 +61,8 @@ CREATE TABLE [dbo].[S02T_PhieuTongHop_ITEM] (
 GO
 
 -- Stock count vouchers (S01F_PhieuKiemKe via KiemKeKhoEntity: LoaiCT 'PKK', its totals TongTienHang /
--- TongChenhLech; PosTtKhoWidget counts those not yet done by TrangThaiCT). Lines: the counted goods with
--- the book balance (SLTon), the difference (SoLuong) and its value (ThanhTien).
+-- TongChenhLech; PosTtKhoWidget counts those not yet done by TrangThaiCT; its Export (F8) writes TongTien in
+-- words). Lines: the counted goods with the book balance (SLTon), the difference (SoLuong) and its value (ThanhTien).
 IF OBJECT_ID(N'[dbo].[S01T_PhieuKiemKe_INFO]') IS NULL
 CREATE TABLE [dbo].[S01T_PhieuKiemKe_INFO] (
     [ID1] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -83,6 +83,7 @@ CREATE TABLE [dbo].[S01T_PhieuKiemKe_INFO] (
     [TrangThaiCT] nvarchar(50) NULL,
     [TongTienHang] decimal(18,4) NULL,
     [TongChenhLech] decimal(18,4) NULL,
+    [TongTien] decimal(18,4) NULL,
     [Huy] bit NOT NULL DEFAULT ((0)),
     [NgayHuy] datetime NULL,
     [UserHuy] nvarchar(50) NULL,
