@@ -34,7 +34,7 @@ namespace C1.Win.C1FlexGrid
 
         public C1FlexGrid()
         {
-            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable | ControlStyles.SupportsTransparentBackColor, true);
             _styles = new CellStyleCollection(this);
             _rows = new RowCollection(this);
             _cols = new ColumnCollection(this);
