@@ -159,8 +159,9 @@ namespace ValvaTix
       }
 
       /// <summary>
-      /// The copy of the template is written as targetFileName in targetFolder; a null or blank
-      /// part keeps the folder or name of the usual copy in the data folder.
+      /// The copy of the template is written as targetFileName (with the template's extension when
+      /// it has none) in targetFolder; a null or blank part keeps the folder or name of the usual
+      /// copy in the data folder.
       /// </summary>
       public XlsxExporter(string fileName, int sheetNo, string targetFolder, string targetFileName)
          : this(CopyTo(ExportUtils.ResolveXlsxFileName(fileName, sheetNo, false), targetFolder, targetFileName), sheetNo, true)
@@ -171,7 +172,8 @@ namespace ValvaTix
       {
          if (string.IsNullOrWhiteSpace(targetFolder) && string.IsNullOrWhiteSpace(targetFileName)) return file;
          string folder = string.IsNullOrWhiteSpace(targetFolder) ? Path.GetDirectoryName(file) : targetFolder;
-         string dest = Path.GetFullPath(Path.Combine(folder, string.IsNullOrWhiteSpace(targetFileName) ? Path.GetFileName(file) : targetFileName));
+         string dest = Path.GetFullPath(Path.Combine(folder, string.IsNullOrWhiteSpace(targetFileName) ? Path.GetFileName(file)
+            : targetFileName.EndsWith(Path.GetExtension(file), StringComparison.OrdinalIgnoreCase) ? targetFileName : targetFileName + Path.GetExtension(file)));
          if (string.Equals(dest, Path.GetFullPath(file), StringComparison.OrdinalIgnoreCase)) return file;
          Directory.CreateDirectory(folder);
          File.Copy(file, dest, true);
