@@ -1,6 +1,7 @@
 -- The report file of each report type that a print or export loads (sys_Report: LoaiBaoCao, the
 -- caller's report code, to FileReport, a file of BaoCao/Reports beside the program; STT 0 is the
--- type's default). The files ship with the build (AppManager/BaoCao).
+-- type's default; an …_Excel type names an Excel template of BaoCao/Excels). The files ship with the build
+-- (AppManager/BaoCao).
 INSERT INTO dbo.sys_Report (LoaiBaoCao, FileReport, TenReport_V, STT)
 SELECT v.LoaiBaoCao, v.FileReport, v.TenReport_V, 0
 FROM (VALUES
@@ -37,7 +38,9 @@ FROM (VALUES
     (N'S10F_BC_SoQuyTienMat', N'S10F_BC_SoQuyTienMat.frx', N'Sổ quỹ tiền mặt'),
     (N'S10F_BC_TongHopDoanhThuNgay', N'S10F_BC_TongHopDoanhThuNgay.frx', N'Báo cáo tổng hợp doanh thu theo ngày'),
     (N'S10F_BCDoanhThuNhomTheoNgay', N'S10F_BCDoanhThuNhomTheoNgay.frx', N'Báo cáo doanh số nhóm theo ngày'),
-    (N'S10S_NhatKyGiaoHang', N'S10S_NhatKyGiaoHang.frx', N'Nhật ký giao hàng')
+    (N'S10S_NhatKyGiaoHang', N'S10S_NhatKyGiaoHang.frx', N'Nhật ký giao hàng'),
+    (N'S08F_PXKTuLGC_Excel', N'S08F_PXKTuLGC.xlsx', N'Phiếu xuất kho chi tiết'),
+    (N'S08F_PXKTuLGC_Excel', N'S08F_PXKTuLGC_TongHop.xlsx', N'Phiếu xuất kho tổng hợp')
 ) AS v (LoaiBaoCao, FileReport, TenReport_V)
 WHERE NOT EXISTS (SELECT 1 FROM dbo.sys_Report r WHERE r.LoaiBaoCao = v.LoaiBaoCao AND r.FileReport = v.FileReport);
 GO
