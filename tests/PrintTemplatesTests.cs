@@ -161,6 +161,61 @@ INSERT INTO S00T_KhachHang (MaKH, TenKH_V) VALUES (N'KH25A', N'Công ty An Bình
             }
         }
 
+        // The vouchers' own Excel exports: the stock count's Export (F8, its header's TongTien in words),
+        // the processing order's and the quotation's prints, each a workbook of its lines written from
+        // its shipped template (S01F_PhieuKiemKe.xlsx, S08F_LenhGiaCong.xlsx, S09F_PhieuBaoGia.xlsx).
+        [Fact]
+        public void VoucherExportsWriteTheirLinesIntoTheirTemplates()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S01T_PhieuKiemKe_Item WHERE ID1 = N'P25-KK'; DELETE FROM S01T_PhieuKiemKe_INFO WHERE ID1 = N'P25-KK';
+INSERT INTO S01T_PhieuKiemKe_INFO (ID1, ID2, LoaiCT, NgayLap, NgayHT, Huy) VALUES (N'P25-KK', N'KK2501', N'PKK', GETDATE(), GETDATE(), 0);
+INSERT INTO S01T_PhieuKiemKe_Item (ID1, MaHang, MaBienThe, TenHang, DVT, SLTon, SoLuong, Huy) VALUES (N'P25-KK', N'P25A', N'P25A', N'Bút bi xanh', N'Cai', 10, 2, 0), (N'P25-KK', N'P25B', N'P25B', N'Vở học sinh', N'Cai', 20, 4, 0);
+DELETE FROM S08T_LenhGiaCong_ITEM WHERE ID1 = N'P25-LGC'; DELETE FROM S08T_LenhGiaCong_INFO WHERE ID1 = N'P25-LGC';
+INSERT INTO S08T_LenhGiaCong_INFO (ID1, ID2, LoaiCT, NgayLap, NgayHT, Huy) VALUES (N'P25-LGC', N'LGC2501', N'LGC', GETDATE(), GETDATE(), 0);
+INSERT INTO S08T_LenhGiaCong_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuong, SoLuongM2, Group1, Huy) VALUES (N'P25-LGC', 1, N'P25A', N'P25A', N'Cai', 2, 2, N'Tầng 1', 0), (N'P25-LGC', 2, N'P25B', N'P25B', N'Cai', 3, 3, N'Tầng 1', 0);
+DELETE FROM S09T_HopDong_ITEM WHERE ID1 = N'P25-BG'; DELETE FROM S09T_HopDong_INFO WHERE ID1 = N'P25-BG';
+INSERT INTO S09T_HopDong_INFO (ID1, ID2, LoaiCT, NgayLap, Huy) VALUES (N'P25-BG', N'BG2501', N'PBG', GETDATE(), 0);
+INSERT INTO S09T_HopDong_ITEM (ID1, MaHang, MaBienThe, TenHang, MaDVT, SoLuong, DonGia, ThanhTien, Group1, Huy) VALUES (N'P25-BG', N'P25A', N'P25A', N'Bút bi xanh', N'Cai', 2, 5000, 10000, N'Tầng 1', 0), (N'P25-BG', N'P25B', N'P25B', N'Vở học sinh', N'Cai', 3, 15000, 45000, N'Tầng 1', 0);");
+            // The outsourcing module is on (its setting), as its menu needs.
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'ModGiaCong') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'ModGiaCong', N'1')");
+            ThamSoHeThong.ClearCache();
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            AssertExport(new EvteRo.Pos_Kho.S01F_PhieuKiemKe("P25-KK", false), "btnF8_Click", "S01F_PhieuKiemKe");
+            AssertExport(new EvteRo.Pos_GiaCong.S08F_LenhGiaCong("P25-LGC", false), "btnF9_Click", "S08F_LenhGiaCong");
+            AssertExport(new EvteRo.Pos_GiaCong.S09F_PhieuBaoGia("P25-BG", false), "btnF9_Click", "S09F_PhieuBaoGia");
+        }
+
+        private static void AssertExport(Form form, string handler, string template)
+        {
+            using (form)
+            {
+                form.Show();
+                var entity = (PrineVo.FormExtensions.FormChungTuEntity)form.GetType().GetProperty("Entity").GetValue(form);
+                Until(() => entity.dtItem?.Rows.Count >= 2);
+                var since = DateTime.Now.AddSeconds(-2);
+                try
+                {
+                    form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                }
+                catch (TargetInvocationException e) when (e.InnerException is System.ComponentModel.Win32Exception)
+                {
+                    // The saved workbook is then opened with the program for .xlsx, which this machine lacks.
+                }
+                var file = new DirectoryInfo(ExportUtils.FullDataFolder).GetFiles(template + "_*.xlsx")
+                    .Where(f => f.LastWriteTime >= since).OrderBy(f => f.LastWriteTime).LastOrDefault();
+                Assert.True(file != null, template + ": no workbook written");
+                using (var book = new ExcelPackage(file))
+                {
+                    var cells = book.Workbook.Worksheets[1].Cells.Select(c => c.Text).ToList();
+                    Assert.Contains("Bút bi xanh", cells);
+                    Assert.Contains("Vở học sinh", cells);
+                }
+            }
+        }
+
         private static void AssertRows(string file, int sheet)
         {
             Assert.True(file != null && File.Exists(file), "no workbook written");
