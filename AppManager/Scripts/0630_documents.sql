@@ -312,7 +312,8 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_INFO] (
 );
 GO
 
--- Sales invoice lines. ID is read back (e-invoice source lines, print labels).
+-- Sales invoice lines. ID is read back (e-invoice source lines, print labels); the processing export
+-- (S06F_ExportGiaCong) lists Field1..Field4 and edits Field3 / Field4.
 IF OBJECT_ID(N'[dbo].[S04T_HOADONBAN_ITEM]') IS NULL
 CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -363,6 +364,11 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [ID2Ref] nvarchar(50) NULL,
     [IDItemReft] bigint NULL,
     [GhiChu] nvarchar(500) NULL,
+    [Field1] nvarchar(250) NULL,
+    [Field2] nvarchar(250) NULL,
+    [Field3] nvarchar(250) NULL,
+    [Field4] nvarchar(250) NULL,
+    [Field5] nvarchar(250) NULL,
     [Huy] bit NOT NULL DEFAULT ((0))
 );
 GO
