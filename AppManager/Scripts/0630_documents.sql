@@ -646,7 +646,7 @@ END
 GO
 
 -- Invoice lines with goods name, unit and warehouse name. @type 0 = lines not cancelled, otherwise all
--- lines. Field4 (the order's name that an invoice made from an order puts on a line) is not stored.
+-- lines. Field4 (the order's name that an invoice made from an order puts on a line) is the line's own.
 IF OBJECT_ID(N'[dbo].[S04S_GetHoaDonBanSiItem]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem];
 GO
 CREATE PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem]
@@ -658,7 +658,7 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT, TenDVT = ISNULL(d.TenDVT, i.MaDVT), TenKho = k.TenKho_V, Field4 = CAST(NULL AS nvarchar(250))
+           DVT = h.DVT, TenDVT = ISNULL(d.TenDVT, i.MaDVT), TenKho = k.TenKho_V
     FROM dbo.S04T_HOADONBAN_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
     LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = i.MaDVT
