@@ -119,7 +119,8 @@ GO
 
 -- Lines of a draft bill: TrangThai 0 new, 1 shown, 2 sent to the kitchen / printed; STCK = the
 -- discount is the amount TienCK, STTien likewise for the second discount; GiaTruoc = the price
--- before a promotion changed it.
+-- before a promotion changed it. Paying copies the lines into S04T_HOADONBAN_ITEM (select *), whose
+-- columns they all carry (Field1..Field5 too).
 IF OBJECT_ID(N'[dbo].[S04T_HOADONBAN_ITEM_tmp]') IS NULL
 CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM_tmp] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -173,6 +174,8 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM_tmp] (
     [Field1] nvarchar(250) NULL,
     [Field2] nvarchar(250) NULL,
     [Field3] nvarchar(250) NULL,
+    [Field4] nvarchar(250) NULL,
+    [Field5] nvarchar(250) NULL,
     [GhiChu] nvarchar(500) NULL,
     [Huy] bit NOT NULL DEFAULT ((0))
 );
