@@ -188,6 +188,28 @@ INSERT INTO S09T_HopDong_ITEM (ID1, MaHang, MaBienThe, TenHang, MaDVT, SoLuong, 
             AssertExport(new EvteRo.Pos_GiaCong.S09F_PhieuBaoGia("P25-BG", false), "btnF9_Click", "S09F_PhieuBaoGia");
         }
 
+        // The processing export (S06F_ExportGiaCong's F8): each item's sales invoice lines in a workbook of its
+        // own, named after the item and the days, from ExportSanXuatWelnoZa.xlsx.
+        [Fact]
+        public void TheProcessingExportWritesAWorkbookPerItem()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'P25-GC'; DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'P25-GC';
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, NgayLap, NgayHT, MaKH, Huy) VALUES (N'P25-GC', N'GC2501', N'HDBH', GETDATE(), GETDATE(), N'', 0);
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuong, DoDai, DoRong, Huy) VALUES (N'P25-GC', 1, N'P25A', N'P25A', N'Cai', 2, 1.2, 0.6, 0), (N'P25-GC', 2, N'P25B', N'P25B', N'Cai', 3, 1, 0.5, 0);");
+            var rows = EvteRo.PosSanXuat.ExportGiaCong.ExportGiaCongRepository.LayDuLieu(EvteRo.PosSanXuat.ExportGiaCong.LoaiNgayExport.NgayLap,
+                DateTime.Today, DateTime.Today, "", EvteRo.PosSanXuat.ExportGiaCong.TrangThaiExport.TatCa).Rows.Cast<DataRow>().Where(r => Equals(r["ID1"], "P25-GC"));
+            var folder = Path.Combine(Path.GetTempPath(), "p25-" + Guid.NewGuid().ToString("N"));
+            var files = EvteRo.PosSanXuat.ExportGiaCong.ExportGiaCongService.Xuat(rows, folder, DateTime.Today, DateTime.Today);
+            Assert.Equal(new[] { "P25A", "P25B" }, files.Select(f => f.MaHang).OrderBy(m => m));
+            foreach (var f in files)
+                using (var book = new ExcelPackage(new FileInfo(f.DuongDan)))
+                {
+                    Assert.EndsWith(".xlsx", f.DuongDan);
+                    Assert.Contains(f.MaHang == "P25A" ? "Bút bi xanh" : "Vở học sinh", book.Workbook.Worksheets[1].Cells.Select(c => c.Text));
+                }
+        }
+
         private static void AssertExport(Form form, string handler, string template)
         {
             using (form)
