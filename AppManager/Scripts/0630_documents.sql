@@ -313,7 +313,8 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_INFO] (
 );
 GO
 
--- Sales invoice lines. ID is read back (e-invoice source lines, print labels).
+-- Sales invoice lines. ID is read back (e-invoice source lines, print labels); the processing export
+-- (S06F_ExportGiaCong) lists Field1..Field4 and edits Field3 / Field4.
 IF OBJECT_ID(N'[dbo].[S04T_HOADONBAN_ITEM]') IS NULL
 CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -365,6 +366,11 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
     [ID2Ref] nvarchar(50) NULL,
     [IDItemReft] bigint NULL,
     [GhiChu] nvarchar(500) NULL,
+    [Field1] nvarchar(250) NULL,
+    [Field2] nvarchar(250) NULL,
+    [Field3] nvarchar(250) NULL,
+    [Field4] nvarchar(250) NULL,
+    [Field5] nvarchar(250) NULL,
     [Huy] bit NOT NULL DEFAULT ((0))
 );
 GO
@@ -642,7 +648,7 @@ END
 GO
 
 -- Invoice lines with goods name, unit and warehouse name. @type 0 = lines not cancelled, otherwise all
--- lines. Field4 (the order's name that an invoice made from an order puts on a line) is not stored.
+-- lines. Field4 (the order's name that an invoice made from an order puts on a line) is the line's own.
 IF OBJECT_ID(N'[dbo].[S04S_GetHoaDonBanSiItem]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem];
 GO
 CREATE PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem]
@@ -654,7 +660,7 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT, TenDVT = ISNULL(d.TenDVT, i.MaDVT), TenKho = k.TenKho_V, Field4 = CAST(NULL AS nvarchar(250))
+           DVT = h.DVT, TenDVT = ISNULL(d.TenDVT, i.MaDVT), TenKho = k.TenKho_V
     FROM dbo.S04T_HOADONBAN_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
     LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = i.MaDVT
