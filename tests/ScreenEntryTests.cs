@@ -276,7 +276,7 @@ namespace AppManager.Tests
         }
 
         // A new goods or customer card carries its creator into what its save reads (the card's
-        // boxes, read back into the row by UIForms.GetDataFromControl), after the mode's binding.
+        // boxes, read back into the row by UIForms.GetDataFromControl), after the mode's binding,
         [Fact]
         public void ANewCatalogCardCarriesItsCreator()
         {
@@ -292,6 +292,9 @@ namespace AppManager.Tests
                     Pump(() => card.Entity.drInfo != null && card.Entity.IsNewMode && card.Controls.Find("btnF4", true).Single().Enabled);
                     UIForms.GetDataFromControl(card, card.Entity.drInfo);
                     Assert.Equal("admin", card.Entity.drInfo["NguoiTao"]);
+                    // and shows its counter's next code, which its save takes from the counter.
+                    Assert.True(card.Entity.IsAutoID);
+                    Assert.Equal(card.Entity.ID1, card.Entity.drInfo[card is EvteRo.Pos_DanhMuc.S00F_HangHoa ? "MaHang" : "MaKH"]);
                 }
         }
 

@@ -230,8 +230,10 @@ namespace EvteRo.Pos_DanhMuc
             {
                 // A new record only gets a preview code here, without advancing the counter. An
                 // empty result means no auto-numbering, so the user types the code.
-                Entity.ID1 = Entity.Counter.GetID2(db, false);
+                Entity.ID1 = Entity.ID2 = Entity.Counter.GetID2(db, false);
                 Entity.IsAutoID = !string.IsNullOrEmpty(Entity.ID1);
+                // Into the row, as the staff card does: the mode's binding fills the code box from it.
+                if (Entity.IsAutoID) Entity.drInfo["MaKH"] = Entity.ID1;
             }
         };
 
