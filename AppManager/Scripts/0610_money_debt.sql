@@ -299,7 +299,7 @@ CREATE TABLE [dbo].[S00T_DMGiaBan_Item] (
 );
 GO
 
--- Contracts and quotations (LoaiCT = 'PHD' contract, quotation otherwise).
+-- Contracts and quotations (LoaiCT = 'PHD' contract, quotation otherwise); ThueSuat is the tax code its combo holds.
 IF OBJECT_ID(N'[dbo].[S09T_HopDong_INFO]') IS NULL
 CREATE TABLE [dbo].[S09T_HopDong_INFO] (
     [ID1] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -322,7 +322,7 @@ CREATE TABLE [dbo].[S09T_HopDong_INFO] (
     [ID2Ref] nvarchar(50) NULL,
     [TongSL] decimal(18,4) NULL,
     [TienHang] decimal(18,4) NULL,
-    [ThueSuat] decimal(18,4) NULL,
+    [ThueSuat] nvarchar(50) NULL,
     [TienThue] decimal(18,4) NULL,
     [TienCK] decimal(18,4) NULL,
     [TienCoc] decimal(18,4) NULL,
@@ -336,6 +336,7 @@ CREATE TABLE [dbo].[S09T_HopDong_INFO] (
 );
 GO
 
+-- Quotation and contract lines; STCK / STTien mark a discount / line total typed by hand (the forms' AfterEdit).
 IF OBJECT_ID(N'[dbo].[S09T_HopDong_ITEM]') IS NULL
 CREATE TABLE [dbo].[S09T_HopDong_ITEM] (
     [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -354,6 +355,9 @@ CREATE TABLE [dbo].[S09T_HopDong_ITEM] (
     [ThueSuat] decimal(18,4) NULL,
     [ThanhTien] decimal(18,4) NULL,
     [ThanhTien1Bo] decimal(18,4) NULL,
+    [GiaTruoc] decimal(18,4) NULL,
+    [STCK] bit NOT NULL DEFAULT ((0)),
+    [STTien] bit NULL DEFAULT ((0)),
     [DotTT] nvarchar(50) NULL,
     [GhiChu] nvarchar(500) NULL,
     [Group1] nvarchar(50) NULL,
