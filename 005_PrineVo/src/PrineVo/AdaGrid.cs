@@ -890,11 +890,17 @@ namespace PrineVo
         public SydaraComboBox FindCombo(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            if (Options.ComboEditors.TryGetValue(name, out var gc) && gc.Combo != null) return gc.Combo;
+            if (Options.ComboEditors.TryGetValue(name, out var gc) && gc.Combo != null) { if (gc.Combo.DataSource == null) gc.Combo.LoadData(); return gc.Combo; }
             var form = FindForm();
             if (form == null) return null;
             string target = name.StartsWith("cbo", StringComparison.OrdinalIgnoreCase) ? name : "cbo" + name;
-            return form.Controls.Find(target, true).FirstOrDefault() as SydaraComboBox;
+            var cbo = form.Controls.Find(target, true).FirstOrDefault() as SydaraComboBox;
+            if (cbo != null || gc == null || !gc.IsLoaded()) return cbo;
+            // A column with a lookup and no form combo gets its own (hidden, in the grid) with the lookup's list.
+            Controls.Add(gc.Combo = new SydaraComboBox { Name = "ada_cbo2_" + name, Visible = false, CurrentGridData = this,
+                LookupKey = gc.LookupKey ?? Sydara.Lookups.LookupRegistry.Resolve(gc.LookupRegistryKey) });
+            gc.Combo.LoadData();
+            return gc.Combo;
         }
 
         /// <summary>The item list of the MaBienThe column's combo (null when it has none loaded).</summary>
