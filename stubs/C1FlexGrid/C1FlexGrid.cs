@@ -423,6 +423,9 @@ namespace C1.Win.C1FlexGrid
 
         void View_ListChanged(object sender, ListChangedEventArgs e)
         {
+            // A change made on another thread (a save's AcceptChanges in its background task resets the view)
+            // rebuilds the rows on the grid's own thread, never in the middle of a paint.
+            if (IsHandleCreated && InvokeRequired) { BeginInvoke((Action)(() => { if (sender == _view) View_ListChanged(sender, e); })); return; }
             if (e.ListChangedType == ListChangedType.ItemChanged) { Invalidate(); return; }
             if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted || e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
                 BuildColumns();
