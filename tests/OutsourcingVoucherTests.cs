@@ -80,6 +80,42 @@ namespace AppManager.Tests
             }
         }
 
+        // A quotation's line grid takes its shipped layout, its goods column gives the price list's
+        // handler the goods list (g.FindCombo("MaBienThe")), and the save's reset of the lines (its
+        // background task accepts them) rebuilds the grid's rows on the grid's own thread.
+        [Fact]
+        public void AQuotationWithTwoLinesSavesFromItsLaidOutGrid()
+        {
+            Login();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'I25KH', N'Khách báo giá', 1, 1)");
+            Db.ExecNonQuery("INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'I25VT1', N'Gỗ', N'KG'), (N'I25VT2', N'Đinh', N'KG')");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'I25BG', N'Bảng giá báo giá', 1, 1)");
+            using (var form = (SydaraFormChungTu)Open(typeof(S09F_PhieuBaoGia)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                Assert.True(g.Cols["MaBienThe"].Visible && g.Cols["ThanhTien"].Visible);
+                Assert.False(g.Cols["ID1"].Visible || g.Cols["STCK"].Visible);
+                Assert.Contains(g.FindCombo("MaBienThe").DataSource.Rows.Cast<DataRow>(), r => Equals(r["Code"], "I25VT1"));
+
+                Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I25KH";
+                Find<SydaraComboBox>(form, "cboMaBG").SelectedValue = "I25BG";
+                foreach (var hang in new[] { "I25VT1", "I25VT2" })
+                {
+                    var row = g.Table.NewRow();
+                    row["MaHang"] = row["MaBienThe"] = hang;
+                    row["SoLuong"] = 2; row["DonGia"] = 1000; row["ThanhTien"] = 2000;
+                    g.Table.Rows.Add(row);
+                }
+                int ui = System.Threading.Thread.CurrentThread.ManagedThreadId;
+                bool offThread = false;
+                g.AfterDataRefresh += (s, e) => offThread |= System.Threading.Thread.CurrentThread.ManagedThreadId != ui;
+                Find<Button>(form, "btnF4").PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                Assert.False(offThread, "the lines' reset is taken on the grid's thread");
+                Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S09T_HopDong_ITEM i JOIN S09T_HopDong_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I25KH'")));
+            }
+        }
+
         // A new contract opens in its new mode with a header row to fill, as the quotation does.
         [Fact]
         public void ANewContractOpensInItsNewMode()
