@@ -474,6 +474,16 @@ namespace PrineVo
                           && (Table == null || Table.Columns.Contains(cv.ColName) || DataSource == null);
             col.AllowEditing = cv.AllowEdit;
             if (!string.IsNullOrEmpty(cv.Format)) col.Format = cv.Format;
+            // A layout column without a format takes its type's, as FlatGrid.ReduceFormat gives it.
+            else if (string.IsNullOrEmpty(col.Format)) col.Format = TypeFormat(col.DataType ?? (Table != null && Table.Columns.Contains(cv.ColName) ? Table.Columns[cv.ColName].DataType : null));
+        }
+
+        private static string TypeFormat(Type type)
+        {
+            if (type == typeof(DateTime)) return ThamSoHeThong.FormatDate;
+            if (type == typeof(double) || type == typeof(long) || type == typeof(float)) return ThamSoHeThong.FormatNumSoLuong;
+            if (type == typeof(decimal)) return ThamSoHeThong.FormatNumReport;
+            return null;
         }
 
         /// <summary>One column's definition changed (column chooser): apply it.</summary>
