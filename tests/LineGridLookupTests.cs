@@ -45,10 +45,14 @@ namespace AppManager.Tests
             Assert.Equal("Mã hàng", cols["MaBienThe"]);
             Assert.Equal("Số lượng", cols["SoLuong"]);
             Assert.Equal("Thành tiền", cols["ThanhTien"]);
+            var list = GridDefDb.DoGetDtFormatInDb("S04F_BK_HoaDonBanSi.g").ToDictionary(c => c.ColName, c => c.Title);
+            Assert.Equal("Số chứng từ", list["ID2"]);
+            Assert.Equal("Tổng tiền", list["TongTien"]);
         }
 
         // On a new wholesale invoice a goods item picked in the new line's code cell keeps its name
-        // and unit, and the typed quantity and price give the line's amount.
+        // and unit, and the typed quantity and price give the line's amount, shown with thousands
+        // separators (the layout gives no format, so the amount column takes its type's).
         [Fact]
         public void AWholesaleLinePickedAndTypedKeepsThePickAndComputesItsAmount()
         {
@@ -78,6 +82,7 @@ namespace AppManager.Tests
                 Assert.Equal("Hàng TW", line["TenHang"]);
                 Assert.Equal("Cai", line["MaDVT"]);
                 Assert.Equal(240000m, Convert.ToDecimal(line["TienHang"]));
+                Assert.Equal("240,000", g.GetDataDisplay(row, "TienHang"));
             }
         }
 
