@@ -40,7 +40,8 @@ namespace AppManager.Tests
         {
             Start();
             I18nProvider.LoadAsync();
-            Pump(() => GridDefDb.DoGetDtFormatInDb("S04F_HoaDonBanSi.g").Any(c => c.ColName == "MaBienThe" && c.Title == "Mã hàng"));
+            Pump(() => GridDefDb.DoGetDtFormatInDb("S04F_HoaDonBanSi.g").Any(c => c.ColName == "MaBienThe" && c.Title == "Mã hàng")
+                && GridDefDb.DoGetDtFormatInDb("S04F_BK_HoaDonBanSi.g").Any(c => c.ColName == "ID2" && c.Title == "Số chứng từ"));
             var cols = GridDefDb.DoGetDtFormatInDb("S04F_HoaDonBanSi.g").ToDictionary(c => c.ColName, c => c.Title);
             Assert.Equal("Mã hàng", cols["MaBienThe"]);
             Assert.Equal("Số lượng", cols["SoLuong"]);
