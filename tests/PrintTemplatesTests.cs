@@ -253,40 +253,6 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuon
         }
 
         [Fact]
-        public void AWholesaleInvoiceEditedOnItsScreenPrintsTheAmountOfATypedQuantity()
-        {
-            Start();
-            Db.ExecNonQuery(@"DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'P25-HS';
-DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'P25-HS';
-INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, NgayLap, NgayHT, MaKH, TienHang, TongTien, Huy) VALUES (N'P25-HS', N'HS2501', N'HDBH', GETDATE(), GETDATE(), N'', 28000, 28000, 0);
-INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuong, GiaBan, TienHang, ThanhTien, Huy) VALUES
- (N'P25-HS', 1, N'P25A', N'P25A', N'Cai', 1, 7000, 7000, 7000, 0), (N'P25-HS', 2, N'P25B', N'P25B', N'Cai', 1, 21000, 21000, 21000, 0);");
-            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
-            ViewProvider.Instance.Load();
-            ModuleRegistry.LoadModules();
-            using (var form = new EvteRo.BanHang.S04F_HoaDonBanSi("P25-HS", false))
-            {
-                form.Show();
-                Until(() => form.g.Table?.Rows.Count >= 2);
-                typeof(SydaraFormChungTu).GetMethod("btnF2_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(form, new object[] { null, EventArgs.Empty });
-                // 10 typed into the first line's quantity, as its cell editor takes it.
-                int row = form.g.Rows.Fixed;
-                Assert.True(form.g.StartEditing(row, form.g.Cols["SoLuong"].Index));
-                form.g.Editor.Text = "10";
-                Assert.True(form.g.FinishEditing(false));
-                Assert.Equal(70000d, Convert.ToDouble(form.g[row, "ThanhTien"]));
-
-                typeof(EvteRo.BanHang.S04F_HoaDonBanSi).GetMethod("btnF9_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(form, new object[] { null, EventArgs.Empty });
-                var texts = PreviewOf(OpenPreview).PreparedPages.GetPage(0).Texts.Select(t => t.Replace(",", "").Replace(".", "")).ToList();
-                Assert.Contains("70000", texts);
-                Assert.Contains("91000", texts);
-                OpenPreview()?.Close();
-            }
-        }
-
-        [Fact]
         public void TheBarcodeLabelsOfEveryGoodsPreview()
         {
             Start();

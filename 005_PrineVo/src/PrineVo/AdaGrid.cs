@@ -900,7 +900,7 @@ namespace PrineVo
         public SydaraComboBox FindCombo(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            if (Options.ComboEditors.TryGetValue(name, out var gc) && gc.Combo != null) { if (gc.Combo.DataSource == null) gc.Combo.LoadData(); return gc.Combo; }
+            if (Options.ComboEditors.TryGetValue(name, out var gc) && gc.Combo != null) return gc.Combo;
             var form = FindForm();
             if (form == null) return null;
             string target = name.StartsWith("cbo", StringComparison.OrdinalIgnoreCase) ? name : "cbo" + name;
