@@ -152,6 +152,8 @@ CREATE TABLE [dbo].[S00T_DMKho] (
     [KhoMacDinh] bit NOT NULL DEFAULT ((0)),
     [Stop] bit NOT NULL DEFAULT ((0)),
     [Huy] bit NOT NULL DEFAULT ((0)),
+    [NgayHuy] datetime NULL,
+    [UserHuy] nvarchar(50) NULL,
     [NguoiTao] nvarchar(50) NULL,
     [NgayTao] datetime NULL
 );
@@ -187,6 +189,8 @@ CREATE TABLE [dbo].[S00T_NhomHang] (
     [MoTa] nvarchar(250) NULL,
     [Stop] bit NOT NULL DEFAULT ((0)),
     [Huy] bit NOT NULL DEFAULT ((0)),
+    [NgayHuy] datetime NULL,
+    [UserHuy] nvarchar(50) NULL,
     [NguoiTao] nvarchar(50) NULL,
     [NgayTao] datetime NULL
 );

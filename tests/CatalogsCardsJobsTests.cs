@@ -1,0 +1,99 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo;
+using EvteRo.BanHang;
+using EvteRo.DanhMuc;
+using EvteRo.Lookup.Handlers;
+using EvteRo.Pos_KhuyenMai;
+using PrineVo;
+using PrineVo.Controls;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using Sydara.PosDanhMuc;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Catalog, currency, approval and loyalty-card jobs over the stand-in (codes J39*).
+    [Collection("StandIn")]
+    public class CatalogsCardsJobsTests
+    {
+        const BindingFlags Inner = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static void Migrate(params string[] settings)
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            foreach (var key in settings)
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = @K; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (@K, N'1')", "@K", SqlDbType.NVarChar, key);
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+        }
+
+        static void ResetSettings(params string[] settings)
+        {
+            foreach (var key in settings)
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = @K", "@K", SqlDbType.NVarChar, key);
+            ThamSoHeThong.ClearCache();
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static void CloseForms()
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                form.Close();
+            Application.DoEvents();
+        }
+
+        // Answers "Có" to the next question box, as the user does.
+        static void AnswerYes()
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var box = Application.OpenForms.OfType<FlatMessageBox>().FirstOrDefault();
+                if (box == null) return;
+                timer.Stop();
+                box.DialogResult = DialogResult.Yes;
+            };
+            timer.Start();
+        }
+
+        static object Call(object target, string method, params object[] args)
+            => target.GetType().GetMethod(method, Inner).Invoke(target, args);
+
+        // A warehouse deleted on its tree catalog is cancelled in the table with who and when.
+        [Fact]
+        public void AWarehouseDeletedOnItsCatalogIsCancelled()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM S00T_DMKho WHERE MaKho = N'J39K1'; INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'J39K1', N'Kho J39')");
+            using (var form = new SydaraDMTree(new DmKhoLoader()))
+            {
+                form.Show();
+                var g = (AdaGrid)typeof(SydaraDMTree).GetField("g", Inner).GetValue(form);
+                WaitFor(() => g.Rows.Count > 1);
+                for (int r = g.Rows.Fixed; r < g.Rows.Count; r++)
+                    if (Convert.ToString(g[r, "MaKho"]) == "J39K1") g.Row = r;
+                AnswerYes();
+                Call(form, "btnF5_Click", null, EventArgs.Empty);
+            }
+            CloseForms();
+            var row = Db.QueryReturnTable("SELECT Huy, UserHuy, NgayHuy FROM S00T_DMKho WHERE MaKho = N'J39K1'").Rows[0];
+            Assert.Equal("admin", row["UserHuy"]);
+            Assert.True(Convert.ToBoolean(row["Huy"]));
+        }
+    }
+}
