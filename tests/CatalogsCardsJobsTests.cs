@@ -95,5 +95,21 @@ namespace AppManager.Tests
             Assert.Equal("admin", row["UserHuy"]);
             Assert.True(Convert.ToBoolean(row["Huy"]));
         }
+
+        // A price-list sheet updates a line the list already has, whatever name the line stored.
+        [Fact]
+        public void APriceListSheetUpdatesALineTheListHas()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"DELETE FROM S00T_HangHoa WHERE MaHang = N'J39H1'; DELETE FROM S00T_DMGiaBan_Item WHERE MaBG = N'J39BG';
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J39H1', N'Nuoc cam', N'CAI');
+INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES (N'J39BG', N'J39H1', N'J39H1', N'CAI', 12000)");
+            var template = new ImportBangGiaTemplate { MaBG = "J39BG" };
+            var sheet = new DataTable();
+            foreach (var h in new[] { "Ma", "DVT", "Gia1" }) sheet.Columns.Add(h);
+            sheet.Rows.Add("J39H1", "CAI", "15500");
+            template.ImportRows(template.CreatePreviewTable(sheet, template.BuildColumnMappings(sheet)), done => { });
+            Assert.Equal(15500m, Convert.ToDecimal(Db.QueryScalar("SELECT Gia1 FROM S00T_DMGiaBan_Item WHERE MaBG = N'J39BG' AND MaHang = N'J39H1'")));
+        }
     }
 }

@@ -171,7 +171,9 @@ namespace Sydara.PosDanhMuc
             if (changes != null)
             {
                 log.Info("Updating price list {0} for {1} items", MaBG, changes.Rows.Count);
-                Db.UpdateTran("SELECT * FROM S00T_DMGiaBan_ITEM", changes);
+                // The lines' own columns only: the TenHang that S0S_GetDataItem_BangGia returns is the
+                // goods' name, not the stored one, and the update's concurrency check compares each column.
+                Db.UpdateTran("SELECT RowID, MaBG, MaHang, MaHangPrimary, MaDVT, Gia1, Gia2, Gia3, Gia4, Gia5 FROM S00T_DMGiaBan_ITEM", changes);
             }
 
             // Sync is queued whenever at least one row had a code, even if no price changed.
