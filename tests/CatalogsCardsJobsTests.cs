@@ -111,5 +111,34 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
             template.ImportRows(template.CreatePreviewTable(sheet, template.BuildColumnMappings(sheet)), done => { });
             Assert.Equal(15500m, Convert.ToDecimal(Db.QueryScalar("SELECT Gia1 FROM S00T_DMGiaBan_Item WHERE MaBG = N'J39BG' AND MaHang = N'J39H1'")));
         }
+
+        // With several currencies managed, a new database's second currency is in the wholesale
+        // invoice's combo, and the invoice takes its latest rate.
+        [Fact]
+        public void AWholesaleInvoiceInASecondCurrencyTakesItsRate()
+        {
+            Migrate("QLDaTienTe");
+            try
+            {
+                ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+                ViewProvider.Instance.Load();
+                ModuleRegistry.LoadModules();
+                Db.ExecNonQuery("DELETE FROM S00T_TyGia WHERE LoaiTienTe = N'USD'; INSERT INTO S00T_TyGia (LoaiTienTe, NgayTyGia, TyGiaMua, TyGiaChuyen, TyGiaBan) VALUES (N'USD', GETDATE(), 25900, 25950, 26300)");
+                using (var form = new S04F_HoaDonBanSi())
+                {
+                    form.Show();
+                    WaitFor(() => form.Entity?.dtItem?.Columns.Count > 0);
+                    var combo = (SydaraComboBox)typeof(S04F_HoaDonBanSi).GetProperty("cboMaTien", Inner).GetValue(form);
+                    combo.SelectedValue = "USD";
+                    Call(form, "PrepareSaveData");
+                    Assert.Equal(26300m, Convert.ToDecimal(form.Entity.drInfo["TyGia"]));
+                }
+            }
+            finally
+            {
+                CloseForms();
+                ResetSettings("QLDaTienTe");
+            }
+        }
     }
 }

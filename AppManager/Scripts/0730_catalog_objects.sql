@@ -376,7 +376,8 @@ GO
 -- ===== Money =====
 
 -- Currencies with their latest rate of kind @LoaiTyGia ('TyGiaBan', 'TyGiaMua', 'TyGiaChuyen');
--- a currency without rates has 1 (the home currency).
+-- a currency without rates has 1 (the home currency). Name is that rate: the documents store the
+-- combo's name (cboMaTien.aaValueName) as their TyGia.
 IF OBJECT_ID(N'[dbo].[S00S_GetCodeName_TyGia]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_GetCodeName_TyGia];
 GO
 CREATE PROCEDURE [dbo].[S00S_GetCodeName_TyGia]
@@ -386,7 +387,12 @@ AS
 BEGIN
     SET NOCOUNT ON;
     SELECT Code = c.LoaiTienTe,
-           Name = CASE WHEN @lang = N'e' THEN ISNULL(c.TenTienTe_E, c.TenTienTe_V) ELSE c.TenTienTe_V END,
+           Name = ISNULL((SELECT TOP 1 CASE WHEN @LoaiTyGia = N'TyGiaMua' THEN r.TyGiaMua
+                                            WHEN @LoaiTyGia = N'TyGiaChuyen' THEN r.TyGiaChuyen ELSE r.TyGiaBan END
+                          FROM dbo.S00T_TyGia r
+                          WHERE r.LoaiTienTe = c.LoaiTienTe AND r.Huy = 0
+                          ORDER BY r.NgayTyGia DESC, r.ID DESC), 1),
+           TenTienTe = CASE WHEN @lang = N'e' THEN ISNULL(c.TenTienTe_E, c.TenTienTe_V) ELSE c.TenTienTe_V END,
            TyGia = ISNULL((SELECT TOP 1 CASE WHEN @LoaiTyGia = N'TyGiaMua' THEN r.TyGiaMua
                                              WHEN @LoaiTyGia = N'TyGiaChuyen' THEN r.TyGiaChuyen ELSE r.TyGiaBan END
                            FROM dbo.S00T_TyGia r
