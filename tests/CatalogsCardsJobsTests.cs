@@ -140,5 +140,20 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
                 ResetSettings("QLDaTienTe");
             }
         }
+
+        // A document type of a new database declared for approval (its row of the declaration's
+        // lookup) lets a purchase request be submitted.
+        [Fact]
+        public void ADeclaredDocumentTypeOfANewDatabaseIsSubmitted()
+        {
+            Migrate();
+            var type = new LookupApprovalNghiepVu().FetchTable().Rows.Cast<DataRow>().Single(r => Convert.ToString(r["Code"]) == "YCMH");
+            Db.ExecNonQuery("DELETE FROM S00T_KhaiBaoDuyet WHERE LoaiCT = @L; INSERT INTO S00T_KhaiBaoDuyet (LoaiCT, tblInfo, fKey, CapDuyet) VALUES (@L, @T, N'ID1', 1)",
+                "@L", SqlDbType.NVarChar, type["Code"], "@T", SqlDbType.NVarChar, type["TableInfo"]);
+            Db.ExecNonQuery("DELETE FROM S03T_YCMuaHang_INFO WHERE ID1 = N'J39YC1'; INSERT INTO S03T_YCMuaHang_INFO (ID1, ID2, NgayLap) VALUES (N'J39YC1', N'YC-J39-1', GETDATE())");
+            Approver.Release("J39YC1", "YCMH", "3");
+            Assert.Equal(3, Convert.ToInt32(Db.QueryScalar("SELECT ApprovalStatus FROM S03T_YCMuaHang_INFO WHERE ID1 = N'J39YC1'")));
+            CloseForms();
+        }
     }
 }
