@@ -155,5 +155,27 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
             Assert.Equal(3, Convert.ToInt32(Db.QueryScalar("SELECT ApprovalStatus FROM S03T_YCMuaHang_INFO WHERE ID1 = N'J39YC1'")));
             CloseForms();
         }
+
+        // A card picked on "Đổi điểm" shows its dates and points, and its points are redeemed.
+        [Fact]
+        public void ACardsPointsAreRedeemed()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"DELETE FROM S07T_TheVip WHERE MaThe = N'J39VIP'; DELETE FROM S04T_PhieuTraHangKH_INFO WHERE MaTheVip = N'J39VIP';
+INSERT INTO S07T_TheVip (MaThe, TenThe_V, MaKH, NgayPhatHanh, NgayHetHan, DiemTichLuy, SoDiemMacDinh, HeSoQuyDoiDiem, HeSoQuyDoiTien, DiemQuyDoiMD, SuDung)
+VALUES (N'J39VIP', N'The doi diem', N'J39KH', '2026-01-02', '2031-12-31', 500, 0, 1, 100, 200, 1)");
+            using (var form = new S07F_DoiDiem())
+            {
+                form.Show();
+                Application.DoEvents();
+                var card = (SydaraComboBox)typeof(S07F_DoiDiem).GetField("cboTheVip", Inner).GetValue(form);
+                card.SelectedValue = "J39VIP";
+                Call(form, "cboTheVip_aaItemSelected", null, EventArgs.Empty);
+                Assert.Equal(new DateTime(2031, 12, 31), ((DateEditor)typeof(S07F_DoiDiem).GetField("dtpNgayHetHan", Inner).GetValue(form)).Value.Date);
+                Call(form, "btnF4_Click", null, EventArgs.Empty);
+            }
+            CloseForms();
+            Assert.Equal(20000m, Convert.ToDecimal(Db.QueryScalar("SELECT TongTien FROM S04T_PhieuTraHangKH_INFO WHERE MaTheVip = N'J39VIP'")));
+        }
     }
 }

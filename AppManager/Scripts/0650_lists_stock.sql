@@ -689,6 +689,11 @@ CREATE TABLE [dbo].[S07T_TheVip] (
     [SuDung] bit NOT NULL DEFAULT ((1)),
     [SoDiemMacDinh] decimal(18,4) NULL,
     [HeSoQuyDoiDiem] decimal(18,4) NULL,
+    [HeSoQuyDoiDiem_SoDiem] decimal(18,4) NULL,
+    [HeSoQuyDoiTien] decimal(18,4) NULL,
+    [HeSoQuyDoiTien_SoTien] decimal(18,4) NULL,
+    [SoTienMacDinh] decimal(18,4) NULL,
+    [DiemQuyDoiMD] decimal(18,4) NULL,
     [NgayTao] datetime NULL
 );
 GO
