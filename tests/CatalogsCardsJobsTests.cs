@@ -156,6 +156,44 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
             CloseForms();
         }
 
+        // A VIP card saved with a type and a customer keeps the number its form showed, its type's
+        // redemption defaults and its customer in the column that the card's readers join on.
+        [Fact]
+        public void AVipCardKeepsItsNumberTypeAndCustomer()
+        {
+            Migrate("QuanLyTheVip");
+            try
+            {
+                Db.ExecNonQuery(@"DELETE FROM S07T_LoaiTheVip WHERE MaLoaiThe = N'J39G'; INSERT INTO S07T_LoaiTheVip (MaLoaiThe, TenLoaiThe_V, DiemQuyDoiMD, HeSoQuyDoiTien) VALUES (N'J39G', N'Gold', 100, 1000);
+DELETE FROM S00T_KhachHang WHERE MaKH = N'J39KH'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, SinhNhat) VALUES (N'J39KH', N'Cong ty J39', 1, '2000-01-01')");
+                string shown;
+                using (var form = new S07F_TheVip())
+                {
+                    form.Show();
+                    WaitFor(() => form.Entity?.drInfo != null && form.Controls.Find("txtMaThe", true).First().Text != "");
+                    shown = form.Controls.Find("txtMaThe", true).First().Text;
+                    form.Controls.Find("txtTenThe_V", true).First().Text = "The J39";
+                    ((SydaraComboBox)form.Controls.Find("cboLoaiThe", true).First()).SelectedValue = "J39G";
+                    ((SydaraComboBox)form.Controls.Find("cboMaKH", true).First()).SelectedValue = "J39KH";
+                    Application.DoEvents();
+                    ((Control)form.Controls.Find("btnF4", true).First()).Select();
+                    Call(form, "btnF4_Click", null, EventArgs.Empty);
+                }
+                CloseForms();
+                var card = Db.QueryReturnTable("SELECT * FROM S07T_TheVip WHERE TenThe_V = N'The J39'").Rows.Cast<DataRow>().Single();
+                Assert.Equal(shown, card["MaThe"]);
+                Assert.Equal("J39KH", card["MaKH"]);
+                Assert.Equal("J39G", card["LoaiThe"]);
+                Assert.Equal(100m, Convert.ToDecimal(card["DiemQuyDoiMD"]));
+                Assert.Equal("J39KH", Db.FetchTable("S07S_GetInfo_TheVip").Rows.Cast<DataRow>().Single(r => Equals(r["MaThe"], shown))["MaKH"]);
+            }
+            finally
+            {
+                CloseForms();
+                ResetSettings("QuanLyTheVip");
+            }
+        }
+
         // A card picked on "Đổi điểm" shows its dates and points, and its points are redeemed.
         [Fact]
         public void ACardsPointsAreRedeemed()

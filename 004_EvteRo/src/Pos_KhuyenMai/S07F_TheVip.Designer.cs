@@ -481,7 +481,7 @@ namespace EvteRo.Pos_KhuyenMai
             this.cboField5.Label = "Khách hàng";
             this.cboField5.Location = new System.Drawing.Point(5, 20);
             this.cboField5.Margin = new System.Windows.Forms.Padding(5, 5, 7, 5);
-            this.cboField5.Name = "cboField5";
+            this.cboField5.Name = "cboMaKH";
             this.cboField5.Size = new System.Drawing.Size(531, 25);
             this.cboField5.TabIndex = 31;
             this.cboField5.aaItemChanged += new System.EventHandler(this.cboField5_aaItemChanged);

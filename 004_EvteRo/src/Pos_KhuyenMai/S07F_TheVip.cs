@@ -162,10 +162,10 @@ namespace EvteRo.Pos_KhuyenMai
         {
             if (this.Mode == Status_Form.New && this.Entity.IsAutoID)
             {
-                // On a new auto-numbered card, the code shown by NewMode is replaced by one
-                // obtained through the save executor. It is written to both the text box and the
-                // row so they agree with what is stored.
-                this.Entity.ID1 = this.Entity.Counter.GetAndIncreID2(db);
+                // On a new auto-numbered card, the code shown by NewMode is replaced by the one
+                // that the entity's PreSave took in this save's transaction. It is written to both
+                // the text box and the row so they agree with what is stored.
+                this.Entity.ID1 = this.Entity.ID2;
                 this.txtMaThe.Text = this.Entity.ID1;
                 this.Entity.drInfo["MaThe"] = this.Entity.ID1;
             }
@@ -194,6 +194,7 @@ namespace EvteRo.Pos_KhuyenMai
             // A non-empty code from the counter switches the card to automatic numbering, which
             // Save relies on.
             this.Entity.IsAutoID = !string.IsNullOrEmpty(this.Entity.ID1);            
+            this.Entity.drInfo["MaThe"] = this.Entity.ID1;
             this.Entity.drInfo["SuDung"] = true;
             // The two conversion factors start at 1, so 1 money unit gives 1 point and 1 point
             // gives 1 money unit.

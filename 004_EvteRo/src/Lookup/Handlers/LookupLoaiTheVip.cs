@@ -12,7 +12,8 @@ namespace EvteRo.Lookup.Handlers
             // code with '%' stripped, or on code or name through LIKE.
             ConfigureForm = cbo => cbo.AddSQL(
                @"select Code=MaLoaiThe, [Name]=TenLoaiThe_V,DiemQuyDoiMD,HeSoQuyDoiTien from dbo.S07T_LoaiTheVip where @strFilter=''
-or MaLoaiThe = REPLACE(@strFilter, '%', '') or MaLoaiThe like @strFilter or TenLoaiThe_V like @strFilter");
+or MaLoaiThe = REPLACE(@strFilter, '%', '') or MaLoaiThe like @strFilter or TenLoaiThe_V like @strFilter")
+               .AddParams("@strFilter", System.Data.SqlDbType.NVarChar, "");
 
         }
     }
