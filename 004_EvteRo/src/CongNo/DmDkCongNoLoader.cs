@@ -11,7 +11,8 @@ namespace EvteRo.CongNo
     public class DmDkCongNoLoader : DmSingleLoader
     {
         /// <summary>
-        /// Every row must name a partner; new rows default to last year, as on S00F_DKCongNoCT.
+        /// Every row must name a partner, a customer or a supplier (LookupDoiTuong: every partner in use);
+        /// new rows default to last year, as on S00F_DKCongNoCT.
         /// </summary>
         protected override ActionDMItem Item =>
             Single("S00F_DKCongNoCT", "S00T_DKCongNoCT", "Đầu kỳ công nợ")
@@ -20,6 +21,6 @@ namespace EvteRo.CongNo
                 .WithColNotNull("MaKH")
                 .WithDfValue("Nam", (DateTime.Now.Year - 1).ToString())
                 .WithGrid("S00F_DKCongNoCT.g")
-                .WithComboEditor("MaKH", "LookupKhachHangFull");
+                .WithComboEditor("MaKH", "LookupDoiTuong");
     }
 }

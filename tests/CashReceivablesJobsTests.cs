@@ -1,0 +1,76 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo;
+using EvteRo.CongNo;
+using EvteRo.CongNo.CongNoTongQuan;
+using EvteRo.CongNo.CongNoKhachHangOverview;
+using EvteRo.Pos_ThuChi;
+using EvteRo.PosThuChi;
+using PrineVo;
+using PrineVo.FormExtensions;
+using PrineVo.Forms;
+using TalriRo.AutoUpdate;
+using TalriRo.Dynamics;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // The cash and receivables jobs: supplier openings, each invoice's receivable, paying a supplier
+    // invoice, prepaid expenses, advances in payables, the debt overview, fund transfers (codes J38*).
+    [Collection("StandIn")]
+    public class CashReceivablesJobsTests
+    {
+        static void Migrate()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static void CloseForms()
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                form.Close();
+            Application.DoEvents();
+        }
+
+        // A supplier typed in the partner cell of "Đầu kỳ công nợ" is the row's MaKH (the lookup was
+        // customers only: "Mã 'NCC01' không tồn tại").
+        [Fact]
+        public void ASupplierIsTakenForAnOpeningDebt()
+        {
+            Migrate();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNCC, SuDung) VALUES (N'J38NCC', N'NCC J38', 2, 1, 1)");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var type = typeof(DmDkCongNoLoader);
+            using (var form = (TalriRo.Forms.SydaraDMSingle)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var g = form.g;
+                WaitFor(() => g.Table != null && g.Columns.Contains("MaKH"));
+                g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaKH"];
+                g.ShowComboEditorForCell(g.NewRowIndex, g.Columns["MaKH"].Index, openDropdown: false);
+                FlatGridComboEditor editor = null;
+                WaitFor(() => (editor = form.Controls.Find("flat_cbo_MaKH", true).OfType<FlatGridComboEditor>().FirstOrDefault(c => c.Visible)) != null);
+                editor.Controls.Find("txtCode", true).Single().Text = "J38NCC";
+                WaitFor(() => { editor.CommitPendingEdit(); return g.Table.Select("MaKH = 'J38NCC'").Length == 1; });
+                Assert.Single(g.Table.Select("MaKH = 'J38NCC'"));
+            }
+            CloseForms();
+        }
+    }
+}
