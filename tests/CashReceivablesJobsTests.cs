@@ -72,5 +72,22 @@ namespace AppManager.Tests
             }
             CloseForms();
         }
+
+        // A posted sales invoice is offered by "Thu theo chứng từ" with what it still owes.
+        [Fact]
+        public void APostedInvoiceIsOfferedForAReceipt()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, MaKH, NgayLap, TongTien, TongThanhToan, TienDaTra, Huy) VALUES
+ (N'J38HD1', N'HD-J38-1', N'HDBH', N'J38KH', GETDATE(), 3500000, 3500000, 500000, 0)");
+            new FormChungTuEntity().GhiSoIDs("J38HD1", VCTypes.HoaDonSi, VCTypes.HoaDonSi);
+            using (var receipt = new S05F_PhieuThuTien_TCN())
+            {
+                var offered = receipt.LayDSHoaDon("J38KH").Rows.Cast<DataRow>().Single();
+                Assert.Equal("J38HD1", offered["MaPhieu"]);
+                Assert.Equal(3000000m, Convert.ToDecimal(offered["TienCL"]));
+            }
+            CloseForms();
+        }
     }
 }

@@ -249,7 +249,7 @@ GO
 -- table 'S01T_PhieuNXCKho_INFO' for stock vouchers, else a sales invoice of S04T_HOADONBAN_INFO such as
 -- 'HDBH', @LoaiGS 0 posts, another value takes the posting back). Posting replaces the voucher's earlier
 -- rows: the goods ledger S10T_SoHangHoa gets a row per goods line ('Nhap' / 'Xuat'; a transfer both), the
--- general ledger S10T_SoTongHop the invoice's receivable. TinhTrangGS of an invoice (read by the wholesale
+-- general ledger S10T_SoTongHop and the receivable ledger S10T_CongNoCT_PhaiThu the invoice's receivable. TinhTrangGS of an invoice (read by the wholesale
 -- posting queue) is 0 once posted, 1 when the posting was taken back.
 IF COL_LENGTH(N'dbo.S04T_HOADONBAN_INFO', N'TinhTrangGS') IS NULL
     ALTER TABLE [dbo].[S04T_HOADONBAN_INFO] ADD [TinhTrangGS] int NULL;
@@ -309,6 +309,7 @@ BEGIN
         RETURN;
     END
 
+    DELETE FROM dbo.S10T_CongNoCT_PhaiThu WHERE ID1 IN (SELECT ID1 FROM @ids);
     IF ISNULL(@LoaiGS, N'0') <> N'0'
     BEGIN
         UPDATE dbo.S04T_HOADONBAN_INFO SET TinhTrangGS = 1 WHERE ID1 IN (SELECT ID1 FROM @ids);
@@ -331,6 +332,22 @@ BEGIN
            ISNULL(p.TongTien, 0), 0, ISNULL(p.TongTien, 0) * ISNULL(NULLIF(p.TyGia, 0), 1), 0
     FROM dbo.S04T_HOADONBAN_INFO p
     WHERE p.ID1 IN (SELECT ID1 FROM @ids) AND ISNULL(p.Huy, 0) = 0;
+    -- The invoice's receivable row (what "Thu theo chứng từ" offers), less what was paid on the invoice,
+    -- then less its receipts, offsets and returns (S04S_UpdateCongNo_PhaiThu_HDS).
+    INSERT INTO dbo.S10T_CongNoCT_PhaiThu (ID1, ID2, ID1Ref, ID2Ref, LoaiCT, MaKH, DienThoai, NgayLap, NgayTT, DienGiai, ThuocTinh,
+           TongThanhToan, TienDaTra, TienConNo, HetNo)
+    SELECT p.ID1, p.ID2, p.ID1Ref, p.ID2Ref, ISNULL(p.LoaiCT, @LoaiCT), p.MaKH, p.DienThoai, p.NgayLap, p.NgayTT, p.DienGiai, N'Tang',
+           COALESCE(NULLIF(p.TongThanhToan, 0), p.TongTien, 0), ISNULL(p.TienDaTra, 0),
+           COALESCE(NULLIF(p.TongThanhToan, 0), p.TongTien, 0) - ISNULL(p.TienDaTra, 0),
+           CASE WHEN COALESCE(NULLIF(p.TongThanhToan, 0), p.TongTien, 0) - ISNULL(p.TienDaTra, 0) <= 0 THEN 1 ELSE 0 END
+    FROM dbo.S04T_HOADONBAN_INFO p
+    WHERE p.ID1 IN (SELECT ID1 FROM @ids) AND ISNULL(p.Huy, 0) = 0;
+    SET @id = (SELECT MIN(ID1) FROM @ids);
+    WHILE @id IS NOT NULL
+    BEGIN
+        EXEC dbo.S04S_UpdateCongNo_PhaiThu_HDS @id;
+        SET @id = (SELECT MIN(ID1) FROM @ids WHERE ID1 > @id);
+    END
     UPDATE dbo.S04T_HOADONBAN_INFO SET TinhTrangGS = 0 WHERE ID1 IN (SELECT ID1 FROM @ids) AND ISNULL(Huy, 0) = 0;
 END
 GO
