@@ -89,5 +89,32 @@ namespace AppManager.Tests
             }
             CloseForms();
         }
+
+        // A payment of part of a supplier invoice ("Chi theo chứng từ") lowers what the invoice owes.
+        [Fact]
+        public void APaidSupplierInvoiceOwesTheRest()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNCC, SuDung) VALUES (N'J38N2', N'NCC J38 hai', 2, 1, 1);
+INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J38M1', N'HM-J38-1', N'HDMH', N'J38N2', DATEADD(day, -1, GETDATE()), N'Tang', 3500000, 0, 3500000, 0)");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var type = typeof(PhieuChiTien_CCNLoader);
+            using (var form = (S05F_PhieuChiTien_CCN)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                WaitFor(() => form.Entity.dtItem != null && form.Entity.dtItem.Columns.Contains("MaHD"));
+                form.cboMaKH.SelectedValue = "J38N2";
+                if (form.cboHinhThuc.IsEmpty) form.cboHinhThuc.SelectedValue = "TM";
+                WaitFor(() => { form.btnChonTatCaHoaDon.PerformClick(); return form.Entity.dtItem.Rows.Count > 0; });
+                form.Entity.dtItem.Rows[0]["TienTT"] = 2000000m;
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+            }
+            CloseForms();
+            Assert.Equal(1500000m, Convert.ToDecimal(Db.QueryScalar("SELECT TienConNo FROM S10T_CongNoCT_PhaiTra WHERE ID1 = N'J38M1'")));
+        }
     }
 }

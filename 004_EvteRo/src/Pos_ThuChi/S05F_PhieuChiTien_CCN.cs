@@ -530,6 +530,14 @@ namespace EvteRo.Pos_ThuChi
             db.UpdateTableByKey("select * from S05T_ThuChiTien_CN", dtItem);
         }
 
+        protected override void AfterSave()
+        {
+            // The paid invoices' payable rows take the payment (as the receipt's AfterSave does for
+            // the receivable).
+            foreach (DataRow dr in dtItem.Rows)
+                Db.ProcNonQuery("S05S_UpdateCongNo_PhaiTra_HDM", "@ID1", SqlDbType.NVarChar, CoreCols.GetString("MaHD", dr));
+        }
+
         protected override void TinhTongTien()
         {
             // The total is the grid subtotal of TienTT, and the amount paid always mirrors it.
