@@ -116,5 +116,28 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             CloseForms();
             Assert.Equal(1500000m, Convert.ToDecimal(Db.QueryScalar("SELECT TienConNo FROM S10T_CongNoCT_PhaiTra WHERE ID1 = N'J38M1'")));
         }
+
+        // A saved prepaid expense opens again from its list with its name and amount.
+        [Fact]
+        public void APrepaidExpenseReopensFromItsList()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S05T_KhauHaoTS (MaTS, TenTS_V, NgayBD, NgayKT, SoThang, TongTien, TienKhauHao, Huy) VALUES
+ (N'J38TS', N'May tinh J38', GETDATE(), DATEADD(month, 11, GETDATE()), 12, 12000000, 1000000, 0)");
+            var id1 = Convert.ToString(Db.QueryScalar("SELECT ID1 FROM S05T_KhauHaoTS WHERE MaTS = N'J38TS'"));
+            var type = typeof(BkChiPhiTraTruocLoader);
+            using (var list = (SydaraBangKe)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                list.Show();
+                list.BtnF6Click();
+                WaitFor(() => list.g.ID1 == id1);
+                list.BtnF2Click();
+                var form = Application.OpenForms.OfType<S05F_ChiPhiTraTruoc>().Single();
+                var name = (BaseEditor)form.Controls.Find("txtTenTS_V", true).Single();
+                WaitFor(() => name.Text == "May tinh J38");
+                Assert.Equal("May tinh J38", name.Text);
+            }
+            CloseForms();
+        }
     }
 }

@@ -205,6 +205,7 @@ CREATE TABLE [dbo].[S05T_KhauHaoTS] (
     [ID1Ref] nvarchar(50) NULL,
     [ID2Ref] nvarchar(50) NULL,
     [MaNVLap] nvarchar(50) NULL,
+    [NgayLap] datetime NULL,
     [Huy] bit NOT NULL DEFAULT ((0)),
     [NgayHuy] datetime NULL,
     [UserHuy] nvarchar(50) NULL
@@ -506,7 +507,7 @@ BEGIN
     SELECT a.*
     FROM dbo.S05T_KhauHaoTS a
     WHERE ISNULL(a.Huy, 0) = 0
-      AND (ISNULL(@DenNgay, '') = '' OR a.NgayBD IS NULL OR a.NgayBD <= CAST(@DenNgay AS datetime))
+      AND (ISNULL(@DenNgay, '') = '' OR a.NgayBD IS NULL OR a.NgayBD < DATEADD(day, 1, CAST(@DenNgay AS datetime)))
       AND (ISNULL(@TuNgay, '') = '' OR a.NgayKT IS NULL OR a.NgayKT >= CAST(@TuNgay AS datetime))
       AND (ISNULL(@BoPhan, '') = '' OR a.BoPhan = @BoPhan)
       AND (ISNULL(@TenTS, '') = '' OR a.TenTS_V LIKE N'%' + @TenTS + N'%' OR a.MaTS LIKE N'%' + @TenTS + N'%')

@@ -28,7 +28,7 @@ namespace EvteRo.Pos_ThuChi
 
             Entity.LoadInfoAction = () =>
             {
-                dtInfo = Db.QueryReturnTable("select * from S05T_KhauHaoTS where MaTS = @ID1"
+                dtInfo = Db.QueryReturnTable("select * from S05T_KhauHaoTS where ID1 = @ID1"
                     , "@ID1", SqlDbType.NVarChar, Entity.ID1);
             };
 
@@ -70,7 +70,7 @@ namespace EvteRo.Pos_ThuChi
                         // The row is kept and only flagged as cancelled, along with who cancelled
                         // it and when.
                         db.ExecNonQuery("Update S05T_KhauHaoTS set Huy=1,UserHuy = @UserHuy,NgayHuy = @NgayHuy  where ID1=@ID1"
-                            , "@ID1", SqlDbType.NVarChar, txtMaTS.Text
+                            , "@ID1", SqlDbType.NVarChar, Entity.ID1
                             , "@UserHuy", SqlDbType.NVarChar, CurrentUser.User
                             , "@NgayHuy", SqlDbType.DateTime, DateTime.Now);
                     });
@@ -154,8 +154,8 @@ namespace EvteRo.Pos_ThuChi
 
         protected override void ReadOnlyMode()
         {
-            // The code cannot change once the record exists, because load and cancel both look the
-            // record up by it.
+            // The code cannot change once the record exists (load and cancel look the record up by
+            // its ID1, the key the list hands on).
             txtMaTS.AllowEdit = false;
         }
 
