@@ -139,5 +139,17 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             }
             CloseForms();
         }
+
+        // An employee's advance is no payment to a supplier: the payables report has no row for him
+        // and the debt overview's payables are not lowered by it.
+        [Fact]
+        public void AnAdvanceIsNoSupplierPayment()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, LoaiCT, LoaiPhieu, HinhThuc, NgayLap, NgayHT, MaKH, TongTien, TongThanhToan) VALUES
+ (N'J38TU1', N'PTU-J38-1', N'Chi', N'PTU', N'PTU', N'TM', GETDATE(), GETDATE(), N'J38NV', 1000000, 1000000)");
+            var rows = Db.ProcReturnTable("S10S_BC_CongNoPhaiTraChoNCC", "@MaKH", SqlDbType.NVarChar, "J38NV");
+            Assert.Empty(rows.Rows);
+        }
     }
 }

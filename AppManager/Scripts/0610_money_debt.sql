@@ -748,7 +748,7 @@ END
 GO
 
 -- Payables per supplier over a period (lblS320_BCCongNoPhaiTraChoNCC), same columns, from the
--- payable ledger, payments ('Chi') and the 'PhaiTra' opening debts.
+-- payable ledger, payments ('Chi', not an employee's advance PTU) and the 'PhaiTra' opening debts.
 IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiTraChoNCC]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC];
 GO
 CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC]
@@ -779,6 +779,7 @@ BEGIN
             PSGiam = CASE WHEN p.NgayLap >= @Tu THEN ISNULL(p.TongTien, 0) ELSE 0 END
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = 'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, '') <> ''
+          AND ISNULL(p.LoaiCT, '') <> 'PTU'
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     WHERE (ISNULL(@MaKH, '') = '' OR t.MaKH = @MaKH)

@@ -480,7 +480,7 @@ BEGIN
             + ISNULL((SELECT SUM(CASE WHEN ISNULL(ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END * ISNULL(TongThanhToan, 0))
                       FROM dbo.S10T_CongNoCT_PhaiTra WHERE NgayLap < DATEADD(day, 1, @Moc)), 0)
             - ISNULL((SELECT SUM(ISNULL(TongTien, 0)) FROM dbo.S05T_ThuChiTien
-                      WHERE ThuChi = 'Chi' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0);
+                      WHERE ThuChi = 'Chi' AND ISNULL(LoaiCT, '') <> 'PTU' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0);
         SET @i = @i - 1;
     END
     SELECT NgayMoc, PhaiThu, PhaiTra FROM #BD ORDER BY STT;
