@@ -151,5 +151,16 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             var rows = Db.ProcReturnTable("S10S_BC_CongNoPhaiTraChoNCC", "@MaKH", SqlDbType.NVarChar, "J38NV");
             Assert.Empty(rows.Rows);
         }
+
+        // A customer whose only debt is an opening balance counts among the customers owing.
+        [Fact]
+        public void AnOpeningDebtCountsInTheDebtOverview()
+        {
+            Migrate();
+            int Owing() => Convert.ToInt32(new CongNoTongQuanRepository().FetchTongQuanAsync(DateTime.Today, System.Threading.CancellationToken.None).Result.ChiSo.Rows[0]["SoKHConNo"]);
+            var before = Owing();
+            Db.ExecNonQuery("INSERT INTO S00T_DKCongNoCT (Nam, MaKH, LoaiCN, SoTien) VALUES (YEAR(GETDATE()) - 1, N'J38KH2', N'PhaiThu', 1200000)");
+            Assert.Equal(before + 1, Owing());
+        }
     }
 }

@@ -497,7 +497,17 @@ BEGIN
     -- 3. Indicators.
     SELECT
         TongKH = (SELECT COUNT(*) FROM dbo.S00T_KhachHang WHERE ISNULL(Huy, 0) = 0 AND (IsKH = 1 OR dbo.f_ktThuocTinh(LoaiKH, 4) = 1)),
-        SoKHConNo = (SELECT COUNT(DISTINCT MaKH) FROM #HD WHERE Loai = 'Thu'),
+        -- Customers whose balance (opening debt + ledger - receipts) is above 0 at @Ngay.
+        SoKHConNo = (SELECT COUNT(*) FROM (
+            SELECT n.MaKH FROM (
+                SELECT MaKH, SoTien = ISNULL(SoTien, 0) FROM dbo.S00T_DKCongNoCT WHERE ISNULL(LoaiCN, 'PhaiThu') = 'PhaiThu'
+                UNION ALL
+                SELECT MaKH, CASE WHEN ISNULL(ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END * ISNULL(TongThanhToan, 0)
+                FROM dbo.S10T_CongNoCT_PhaiThu WHERE NgayLap < @Sau
+                UNION ALL
+                SELECT MaKH, -ISNULL(TongTien, 0) FROM dbo.S05T_ThuChiTien
+                WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < @Sau) n
+            GROUP BY n.MaKH HAVING SUM(n.SoTien) > 0) d),
         SoKHQuaHan = (SELECT COUNT(DISTINCT MaKH) FROM #HD WHERE Loai = 'Thu' AND SoNgay < 0),
         TienThuHD = ISNULL((SELECT SUM(ConNo) FROM #HD WHERE Loai = 'Thu'), 0),
         TienTraHD = ISNULL((SELECT SUM(ConNo) FROM #HD WHERE Loai = 'Tra'), 0),
