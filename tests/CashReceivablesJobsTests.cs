@@ -162,5 +162,31 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Db.ExecNonQuery("INSERT INTO S00T_DKCongNoCT (Nam, MaKH, LoaiCN, SoTien) VALUES (YEAR(GETDATE()) - 1, N'J38KH2', N'PhaiThu', 1200000)");
             Assert.Equal(before + 1, Owing());
         }
+
+        // A receipt shown after an invoice in the customer view shows the invoices it settled (the
+        // "Hóa đơn được thu" page was left hidden when the goods page ahead of it was removed).
+        [Fact]
+        public void AReceiptShowsTheInvoicesItSettled()
+        {
+            using (var form = new Form())
+            {
+                var panel = new CongNoVoucherDetailPanel { Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                form.Show();
+                var invoice = new CongNoVoucherDetail { ID1 = "J38HD", SoChungTu = "HD-J38" };
+                invoice.HangHoa.Add(new CongNoVoucherHangHoaDto { STT = 1, MaHang = "J38H", SoLuong = 2, ThanhTien = 3500000 });
+                panel.ShowDetail(new CongNoTimelineItem { Kind = CongNoVoucherKind.ChungTuNo, ID1 = "J38HD" }, invoice);
+                Application.DoEvents();
+                var receipt = new CongNoVoucherDetail { ID1 = "J38PT", SoChungTu = "PT-J38" };
+                receipt.ChungTuLienQuan.Add(new CongNoVoucherLinkDto { STT = 1, SoPhieu = "HD-J38", SoTien = 2000000 });
+                receipt.ChungTuLienQuan.Add(new CongNoVoucherLinkDto { STT = 2, SoPhieu = "HD-J38-2", SoTien = 500000 });
+                panel.ShowDetail(new CongNoTimelineItem { Kind = CongNoVoucherKind.PhieuThu, ID1 = "J38PT" }, receipt);
+                Application.DoEvents();
+                var tabs = panel.Controls.OfType<TabControl>().Single();
+                var page = tabs.TabPages.Cast<TabPage>().Single();
+                Assert.StartsWith("Hóa đơn được thu", page.Text);
+                Assert.True(page.Visible);
+            }
+        }
     }
 }

@@ -584,6 +584,11 @@ namespace EvteRo.CongNo.CongNoKhachHangOverview
             gridLienQuan.Columns[nameof(CongNoVoucherLinkDto.SoPhieu)].HeaderText = isReceipt || isPayment ? "Số chứng từ" : "Số phiếu";
             gridLienQuan.Columns[nameof(CongNoVoucherLinkDto.HinhThuc)].Visible = !isReceipt && !isPayment;
             tabs.ResumeLayout();
+            // The first page is selected anew: Mono leaves the page that became selected hidden when a
+            // page ahead of it is removed or inserted (a receipt's "Hóa đơn được thu" showed empty), and
+            // shows a page only when the selection moves to it.
+            tabs.SelectedIndex = tabs.TabCount > 1 ? 1 : -1;
+            tabs.SelectedIndex = 0;
 
             if (hasItems)
             {
