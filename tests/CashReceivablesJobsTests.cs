@@ -163,6 +163,29 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Assert.Equal(before + 1, Owing());
         }
 
+        // A fund transfer is saved with the staff member who made it.
+        [Fact]
+        public void AFundTransferKeepsItsPreparer()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNV, SuDung) VALUES (N'J38NVL', N'NV J38', 1, 1, 1);
+INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'J38NH', N'Ngân hàng J38', N'NH')");
+            using (var form = new S05F_QuanLyNganQuy())
+            {
+                form.Show();
+                WaitFor(() => form.cboMaNV != null && form.Entity.dtInfo != null);
+                form.cboMaNV.SelectedValue = "J38NVL";
+                form.cboChiTuNganQuy.SelectedValue = "TM";
+                form.cboChiDenNganQuy.SelectedValue = "J38NH";
+                form.txtTienNganQuy.NumValue = 5000000;
+                form.txtSoTienChi.NumValue = 1000;
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                Assert.Equal("J38NVL", Convert.ToString(Db.QueryScalar("SELECT MaNV FROM S05T_QuanLyNganQuy WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, form.Entity.ID1)));
+            }
+            CloseForms();
+        }
+
         // A receipt shown after an invoice in the customer view shows the invoices it settled (the
         // "Hóa đơn được thu" page was left hidden when the goods page ahead of it was removed).
         [Fact]

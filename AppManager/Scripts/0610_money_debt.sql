@@ -177,6 +177,7 @@ CREATE TABLE [dbo].[S05T_QuanLyNganQuy] (
     [TienNganQuy] decimal(18,4) NULL,
     [LyDo] nvarchar(500) NULL,
     [KhoaSo] bit NOT NULL DEFAULT ((0)),
+    [MaNV] nvarchar(50) NULL,
     [MaNVLap] nvarchar(50) NULL,
     [MaCNBP] nvarchar(50) NULL,
     [Huy] bit NOT NULL DEFAULT ((0)),
