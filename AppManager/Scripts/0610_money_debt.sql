@@ -177,6 +177,7 @@ CREATE TABLE [dbo].[S05T_QuanLyNganQuy] (
     [TienNganQuy] decimal(18,4) NULL,
     [LyDo] nvarchar(500) NULL,
     [KhoaSo] bit NOT NULL DEFAULT ((0)),
+    [MaNV] nvarchar(50) NULL,
     [MaNVLap] nvarchar(50) NULL,
     [MaCNBP] nvarchar(50) NULL,
     [Huy] bit NOT NULL DEFAULT ((0)),
@@ -205,6 +206,7 @@ CREATE TABLE [dbo].[S05T_KhauHaoTS] (
     [ID1Ref] nvarchar(50) NULL,
     [ID2Ref] nvarchar(50) NULL,
     [MaNVLap] nvarchar(50) NULL,
+    [NgayLap] datetime NULL,
     [Huy] bit NOT NULL DEFAULT ((0)),
     [NgayHuy] datetime NULL,
     [UserHuy] nvarchar(50) NULL
@@ -506,7 +508,7 @@ BEGIN
     SELECT a.*
     FROM dbo.S05T_KhauHaoTS a
     WHERE ISNULL(a.Huy, 0) = 0
-      AND (ISNULL(@DenNgay, '') = '' OR a.NgayBD IS NULL OR a.NgayBD <= CAST(@DenNgay AS datetime))
+      AND (ISNULL(@DenNgay, '') = '' OR a.NgayBD IS NULL OR a.NgayBD < DATEADD(day, 1, CAST(@DenNgay AS datetime)))
       AND (ISNULL(@TuNgay, '') = '' OR a.NgayKT IS NULL OR a.NgayKT >= CAST(@TuNgay AS datetime))
       AND (ISNULL(@BoPhan, '') = '' OR a.BoPhan = @BoPhan)
       AND (ISNULL(@TenTS, '') = '' OR a.TenTS_V LIKE N'%' + @TenTS + N'%' OR a.MaTS LIKE N'%' + @TenTS + N'%')
@@ -747,7 +749,7 @@ END
 GO
 
 -- Payables per supplier over a period (lblS320_BCCongNoPhaiTraChoNCC), same columns, from the
--- payable ledger, payments ('Chi') and the 'PhaiTra' opening debts.
+-- payable ledger, payments ('Chi', not an employee's advance PTU) and the 'PhaiTra' opening debts.
 IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiTraChoNCC]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC];
 GO
 CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC]
@@ -778,6 +780,7 @@ BEGIN
             PSGiam = CASE WHEN p.NgayLap >= @Tu THEN ISNULL(p.TongTien, 0) ELSE 0 END
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = 'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, '') <> ''
+          AND ISNULL(p.LoaiCT, '') <> 'PTU'
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     WHERE (ISNULL(@MaKH, '') = '' OR t.MaKH = @MaKH)

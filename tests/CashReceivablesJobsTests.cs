@@ -1,0 +1,215 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo;
+using EvteRo.CongNo;
+using EvteRo.CongNo.CongNoTongQuan;
+using EvteRo.CongNo.CongNoKhachHangOverview;
+using EvteRo.Pos_ThuChi;
+using EvteRo.PosThuChi;
+using PrineVo;
+using PrineVo.FormExtensions;
+using PrineVo.Forms;
+using TalriRo.AutoUpdate;
+using TalriRo.Dynamics;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // The cash and receivables jobs: supplier openings, each invoice's receivable, paying a supplier
+    // invoice, prepaid expenses, advances in payables, the debt overview, fund transfers (codes J38*).
+    [Collection("StandIn")]
+    public class CashReceivablesJobsTests
+    {
+        static void Migrate()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static void CloseForms()
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                form.Close();
+            Application.DoEvents();
+        }
+
+        // A supplier typed in the partner cell of "Đầu kỳ công nợ" is the row's MaKH (the lookup was
+        // customers only: "Mã 'NCC01' không tồn tại").
+        [Fact]
+        public void ASupplierIsTakenForAnOpeningDebt()
+        {
+            Migrate();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNCC, SuDung) VALUES (N'J38NCC', N'NCC J38', 2, 1, 1)");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var type = typeof(DmDkCongNoLoader);
+            using (var form = (TalriRo.Forms.SydaraDMSingle)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var g = form.g;
+                WaitFor(() => g.Table != null && g.Columns.Contains("MaKH"));
+                g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaKH"];
+                g.ShowComboEditorForCell(g.NewRowIndex, g.Columns["MaKH"].Index, openDropdown: false);
+                FlatGridComboEditor editor = null;
+                WaitFor(() => (editor = form.Controls.Find("flat_cbo_MaKH", true).OfType<FlatGridComboEditor>().FirstOrDefault(c => c.Visible)) != null);
+                editor.Controls.Find("txtCode", true).Single().Text = "J38NCC";
+                WaitFor(() => { editor.CommitPendingEdit(); return g.Table.Select("MaKH = 'J38NCC'").Length == 1; });
+                Assert.Single(g.Table.Select("MaKH = 'J38NCC'"));
+            }
+            CloseForms();
+        }
+
+        // A posted sales invoice is offered by "Thu theo chứng từ" with what it still owes.
+        [Fact]
+        public void APostedInvoiceIsOfferedForAReceipt()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, MaKH, NgayLap, TongTien, TongThanhToan, TienDaTra, Huy) VALUES
+ (N'J38HD1', N'HD-J38-1', N'HDBH', N'J38KH', GETDATE(), 3500000, 3500000, 500000, 0)");
+            new FormChungTuEntity().GhiSoIDs("J38HD1", VCTypes.HoaDonSi, VCTypes.HoaDonSi);
+            using (var receipt = new S05F_PhieuThuTien_TCN())
+            {
+                var offered = receipt.LayDSHoaDon("J38KH").Rows.Cast<DataRow>().Single();
+                Assert.Equal("J38HD1", offered["MaPhieu"]);
+                Assert.Equal(3000000m, Convert.ToDecimal(offered["TienCL"]));
+            }
+            CloseForms();
+        }
+
+        // A payment of part of a supplier invoice ("Chi theo chứng từ") lowers what the invoice owes.
+        [Fact]
+        public void APaidSupplierInvoiceOwesTheRest()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNCC, SuDung) VALUES (N'J38N2', N'NCC J38 hai', 2, 1, 1);
+INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J38M1', N'HM-J38-1', N'HDMH', N'J38N2', DATEADD(day, -1, GETDATE()), N'Tang', 3500000, 0, 3500000, 0)");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var type = typeof(PhieuChiTien_CCNLoader);
+            using (var form = (S05F_PhieuChiTien_CCN)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                WaitFor(() => form.Entity.dtItem != null && form.Entity.dtItem.Columns.Contains("MaHD"));
+                form.cboMaKH.SelectedValue = "J38N2";
+                if (form.cboHinhThuc.IsEmpty) form.cboHinhThuc.SelectedValue = "TM";
+                WaitFor(() => { form.btnChonTatCaHoaDon.PerformClick(); return form.Entity.dtItem.Rows.Count > 0; });
+                form.Entity.dtItem.Rows[0]["TienTT"] = 2000000m;
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+            }
+            CloseForms();
+            Assert.Equal(1500000m, Convert.ToDecimal(Db.QueryScalar("SELECT TienConNo FROM S10T_CongNoCT_PhaiTra WHERE ID1 = N'J38M1'")));
+        }
+
+        // A saved prepaid expense opens again from its list with its name and amount.
+        [Fact]
+        public void APrepaidExpenseReopensFromItsList()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S05T_KhauHaoTS (MaTS, TenTS_V, NgayBD, NgayKT, SoThang, TongTien, TienKhauHao, Huy) VALUES
+ (N'J38TS', N'May tinh J38', GETDATE(), DATEADD(month, 11, GETDATE()), 12, 12000000, 1000000, 0)");
+            var id1 = Convert.ToString(Db.QueryScalar("SELECT ID1 FROM S05T_KhauHaoTS WHERE MaTS = N'J38TS'"));
+            var type = typeof(BkChiPhiTraTruocLoader);
+            using (var list = (SydaraBangKe)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                list.Show();
+                list.BtnF6Click();
+                WaitFor(() => list.g.ID1 == id1);
+                list.BtnF2Click();
+                var form = Application.OpenForms.OfType<S05F_ChiPhiTraTruoc>().Single();
+                var name = (BaseEditor)form.Controls.Find("txtTenTS_V", true).Single();
+                WaitFor(() => name.Text == "May tinh J38");
+                Assert.Equal("May tinh J38", name.Text);
+            }
+            CloseForms();
+        }
+
+        // An employee's advance is no payment to a supplier: the payables report has no row for him
+        // and the debt overview's payables are not lowered by it.
+        [Fact]
+        public void AnAdvanceIsNoSupplierPayment()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, LoaiCT, LoaiPhieu, HinhThuc, NgayLap, NgayHT, MaKH, TongTien, TongThanhToan) VALUES
+ (N'J38TU1', N'PTU-J38-1', N'Chi', N'PTU', N'PTU', N'TM', GETDATE(), GETDATE(), N'J38NV', 1000000, 1000000)");
+            var rows = Db.ProcReturnTable("S10S_BC_CongNoPhaiTraChoNCC", "@MaKH", SqlDbType.NVarChar, "J38NV");
+            Assert.Empty(rows.Rows);
+        }
+
+        // A customer whose only debt is an opening balance counts among the customers owing.
+        [Fact]
+        public void AnOpeningDebtCountsInTheDebtOverview()
+        {
+            Migrate();
+            int Owing() => Convert.ToInt32(new CongNoTongQuanRepository().FetchTongQuanAsync(DateTime.Today, System.Threading.CancellationToken.None).Result.ChiSo.Rows[0]["SoKHConNo"]);
+            var before = Owing();
+            Db.ExecNonQuery("INSERT INTO S00T_DKCongNoCT (Nam, MaKH, LoaiCN, SoTien) VALUES (YEAR(GETDATE()) - 1, N'J38KH2', N'PhaiThu', 1200000)");
+            Assert.Equal(before + 1, Owing());
+        }
+
+        // A fund transfer is saved with the staff member who made it.
+        [Fact]
+        public void AFundTransferKeepsItsPreparer()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNV, SuDung) VALUES (N'J38NVL', N'NV J38', 1, 1, 1);
+INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'J38NH', N'Ngân hàng J38', N'NH')");
+            using (var form = new S05F_QuanLyNganQuy())
+            {
+                form.Show();
+                WaitFor(() => form.cboMaNV != null && form.Entity.dtInfo != null);
+                form.cboMaNV.SelectedValue = "J38NVL";
+                form.cboChiTuNganQuy.SelectedValue = "TM";
+                form.cboChiDenNganQuy.SelectedValue = "J38NH";
+                form.txtTienNganQuy.NumValue = 5000000;
+                form.txtSoTienChi.NumValue = 1000;
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                Assert.Equal("J38NVL", Convert.ToString(Db.QueryScalar("SELECT MaNV FROM S05T_QuanLyNganQuy WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, form.Entity.ID1)));
+            }
+            CloseForms();
+        }
+
+        // A receipt shown after an invoice in the customer view shows the invoices it settled (the
+        // "Hóa đơn được thu" page was left hidden when the goods page ahead of it was removed).
+        [Fact]
+        public void AReceiptShowsTheInvoicesItSettled()
+        {
+            using (var form = new Form())
+            {
+                var panel = new CongNoVoucherDetailPanel { Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                form.Show();
+                var invoice = new CongNoVoucherDetail { ID1 = "J38HD", SoChungTu = "HD-J38" };
+                invoice.HangHoa.Add(new CongNoVoucherHangHoaDto { STT = 1, MaHang = "J38H", SoLuong = 2, ThanhTien = 3500000 });
+                panel.ShowDetail(new CongNoTimelineItem { Kind = CongNoVoucherKind.ChungTuNo, ID1 = "J38HD" }, invoice);
+                Application.DoEvents();
+                var receipt = new CongNoVoucherDetail { ID1 = "J38PT", SoChungTu = "PT-J38" };
+                receipt.ChungTuLienQuan.Add(new CongNoVoucherLinkDto { STT = 1, SoPhieu = "HD-J38", SoTien = 2000000 });
+                receipt.ChungTuLienQuan.Add(new CongNoVoucherLinkDto { STT = 2, SoPhieu = "HD-J38-2", SoTien = 500000 });
+                panel.ShowDetail(new CongNoTimelineItem { Kind = CongNoVoucherKind.PhieuThu, ID1 = "J38PT" }, receipt);
+                Application.DoEvents();
+                var tabs = panel.Controls.OfType<TabControl>().Single();
+                var page = tabs.TabPages.Cast<TabPage>().Single();
+                Assert.StartsWith("Hóa đơn được thu", page.Text);
+                Assert.True(page.Visible);
+            }
+        }
+    }
+}
