@@ -87,7 +87,7 @@ namespace EvteRo.TaiChinh
                 .New("TaoKyTC", "Tạo kỳ tài chính")
                 .WitthSqlSelect(sql)
                 .AddTextbox("Nam", "Năm tài chính")
-                .AddCombo("MaKy", "Kỳ tài chính", "S00S_GetCodeName_KyTaiChinh")
+                .AddCombo("MaKy", "Kỳ tài chính", "S00S_GetCodeName_KyTaiChinh", false)
                 .WithOnSave((parameters, dt) => Db.ProcNonQuery("S00S_TaoKyTaiChinh",
                         "@Nam", System.Data.SqlDbType.NVarChar, dt.Rows[0]["Nam"].ToString()));
 
