@@ -896,7 +896,7 @@ BEGIN
         NghiPhep = (SELECT SUM(d.SoNgay) FROM dbo.S13T_DonNghi d INNER JOIN @NV n ON n.MaNV = d.MaNV INNER JOIN dbo.S13T_KyHieuCong kh ON kh.KyHieu = d.KyHieu
             WHERE d.TrangThai = 1 AND d.TuNgay <= @Cuoi AND d.DenNgay >= @Dau AND ISNULL(kh.SoNgayPhep, 0) > 0),
         NghiOm = (SELECT SUM(d.SoNgay) FROM dbo.S13T_DonNghi d INNER JOIN @NV n ON n.MaNV = d.MaNV INNER JOIN dbo.S13T_KyHieuCong kh ON kh.KyHieu = d.KyHieu
-            WHERE d.TrangThai = 1 AND d.TuNgay <= @Cuoi AND d.DenNgay >= @Dau AND kh.Nhom = N'OM'),
+            WHERE d.TrangThai = 1 AND d.TuNgay <= @Cuoi AND d.DenNgay >= @Dau AND kh.Nhom = N'O'),
         NghiKL = (SELECT SUM(d.SoNgay) FROM dbo.S13T_DonNghi d INNER JOIN @NV n ON n.MaNV = d.MaNV INNER JOIN dbo.S13T_KyHieuCong kh ON kh.KyHieu = d.KyHieu
             WHERE d.TrangThai = 1 AND d.TuNgay <= @Cuoi AND d.DenNgay >= @Dau AND ISNULL(kh.CongHuongLuong, 0) = 0),
         NghiHomNay = (SELECT COUNT(DISTINCT d.MaNV) FROM dbo.S13T_DonNghi d INNER JOIN @NV n ON n.MaNV = d.MaNV

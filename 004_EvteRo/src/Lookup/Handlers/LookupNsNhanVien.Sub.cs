@@ -20,7 +20,7 @@ namespace EvteRo.Lookup.Handlers
                 "FROM dbo.S00T_KhachHang k WITH (NOLOCK)\r\n" +
                 "    LEFT JOIN dbo.S00T_BoPhan bp WITH (NOLOCK) ON bp.MaBoPhan = k.MaBoPhan\r\n" +
                 "WHERE (ISNULL(k.IsNV, 0) = 1 OR (ISNULL(k.LoaiKH, 0) & 1) = 1) AND ISNULL(k.Huy, 0) = 0 AND ISNULL(k.SuDung, 1) = 1\r\n" +
-                "ORDER BY k.MaKH";
+                "ORDER BY Code";
             // Only these columns are shown, and the three pipe lists line up by position.
             ColumnNames = "Code|Name|BoPhan";
             ColumnHeaders = "Mã NV|Họ tên|Bộ phận";
@@ -142,10 +142,11 @@ namespace EvteRo.Lookup.Handlers
             // Only rows with SuDung = 1 are listed, so unlike the employee query a null SuDung is
             // excluded. Rows without STT sort after numbered ones (as 9999), then by KyHieu.
             SQL =
-                "SELECT Code = KyHieu, Name = TenKyHieu\r\n" +
+                "SELECT Code = KyHieu, Name = TenKyHieu, STT\r\n" +
                 "FROM dbo.S13T_KyHieuCong WITH (NOLOCK)\r\n" +
                 "WHERE SuDung = 1\r\n" +
-                "ORDER BY ISNULL(STT, 9999), KyHieu";
+                "ORDER BY ISNULL(STT, 9999), Code";
+            ColumnNames = "Code|Name";
             ColumnHeaders = "Ký hiệu|Diễn giải";
             ColumnWidths = "70|220";
             ConfigureFlatGridCombo = delegate(FlatGridComboEditor cbo)
@@ -284,10 +285,10 @@ namespace EvteRo.Lookup.Handlers
             // Items are grouped by Loai descending first, then by STT with nulls last (as 9999),
             // then by MaKhoan.
             SQL =
-                "SELECT Code = MaKhoan, Name = TenKhoan, Loai, SoTienMacDinh, TheoCong, ChiuThue\r\n" +
+                "SELECT Code = MaKhoan, Name = TenKhoan, Loai, SoTienMacDinh, TheoCong, ChiuThue, STT\r\n" +
                 "FROM dbo.S13T_KhoanLuong WITH (NOLOCK)\r\n" +
                 "WHERE SuDung = 1\r\n" +
-                "ORDER BY Loai DESC, ISNULL(STT, 9999), MaKhoan";
+                "ORDER BY Loai DESC, ISNULL(STT, 9999), Code";
             // SoTienMacDinh, TheoCong and ChiuThue are selected but not shown. The select handler
             // reads them from the picked row.
             ColumnNames = "Code|Name|Loai";
