@@ -194,7 +194,16 @@ namespace EvteRo.BanHang
         protected override void Setupform()
         {
             base.Setupform();
-            g.RegisterComboEditor("MaCD", "CongDoanSXLookup");
+            // CongDoanSXLookup sets up ordinary combos only (ConfigureCombo): the stage cell lists the
+            // stages of a combo it set up, and a pick writes the code and its name (TenCD).
+            var cboMaCD = new SydaraComboBox();
+            var congDoan = new EvteRo.Lookup.CongDoanSXLookup();
+            g.RegisterComboGrid("MaCD", ed => ed.WithFetchTable(() => { congDoan.ConfigureCombo(cboMaCD); return cboMaCD.DataSource; }), null, dr =>
+            {
+                if (dr == null) return;
+                g.EditorText = CoreCols.GetString("Code", dr);
+                CoreCols.SetValue("TenCD", g, CoreCols.GetString("Name", dr));
+            });
         }
     }
 
