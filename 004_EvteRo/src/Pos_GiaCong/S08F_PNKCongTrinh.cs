@@ -414,6 +414,12 @@ namespace EvteRo.Pos_GiaCong
         {
             SydaraFormImport adalineFormImport = new SydaraFormImport(g, entity.dtItem, new EvteRo.Forms.ImportChungTuTemplate(entity.ID1));
             adalineFormImport.TemplateName = "Nhap_NhapXuatKho.xlsx";
+            // The import fills a copy of the line table; on "Lưu" its rows join the receipt's lines.
+            adalineFormImport.OnDone = table =>
+            {
+                foreach (DataRow row in table.Rows) g.Table.ImportRow(row);
+                return true;
+            };
             adalineFormImport.AfterClose += delegate
             {
                 TinhTongTien();
