@@ -411,9 +411,8 @@ namespace EvteRo.Pos_GiaCong
                 this.txtTienThue.NumValue = (txtTienHang.NumValue) * Fields.ToDouble(cboThueSuat.aaValueName) / 100;
             }
 
-            // The discount total is subtracted again here, although ThanhTien is already net of
-            // discount. Example: goods 900,000, tax 90,000, discount 100,000 gives 890,000.
-            this.txtTongTien.NumValue = (txtTienHang.NumValue) + (txtTienThue.NumValue) - txtTienCK.NumValue;
+            // ThanhTien is already net of discount, so TienCK is not taken off again.
+            this.txtTongTien.NumValue = (txtTienHang.NumValue) + (txtTienThue.NumValue);
         }
 
         private void PrintBC()

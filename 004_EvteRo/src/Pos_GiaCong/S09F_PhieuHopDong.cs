@@ -415,8 +415,8 @@ namespace EvteRo.Pos_GiaCong
                 txtTienThue.NumValue = txtTienHang.NumValue * Fields.ToDouble(cboThueSuat.aaValueName, 0) / 100;
             }
 
-            // The grand total is the goods total plus tax minus the summed discount amounts.
-            txtTongTien.NumValue = txtTienHang.NumValue + txtTienThue.NumValue - txtTienCK.NumValue;
+            // The grand total is the goods total (ThanhTien, already net of discount) plus tax.
+            txtTongTien.NumValue = txtTienHang.NumValue + txtTienThue.NumValue;
         }
 
         private void g_AfterAddRow(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
