@@ -31,7 +31,7 @@ BEGIN
     IF @BG IS NULL
         SELECT TOP 1 @BG = b.MaBG FROM dbo.S00T_KhachHang_BG b WHERE b.MaKH = @MaKH ORDER BY CASE WHEN b.MacDinh = 1 THEN 0 ELSE 1 END, b.ID;
     IF NOT EXISTS (SELECT 1 FROM dbo.S00T_SalesPolicies p WHERE p.PolicyID = @BG AND ISNULL(p.Huy, 0) = 0
-                   AND (p.FromDate IS NULL OR p.FromDate <= @Ngay) AND (p.ToDate IS NULL OR p.ToDate >= @Ngay))
+                   AND (p.FromDate IS NULL OR p.FromDate < DATEADD(day, 1, @Ngay)) AND (p.ToDate IS NULL OR p.ToDate >= @Ngay))
         SET @BG = NULL;
     SELECT Code = t.MaTuyenGH, Name = t.TenTuyenGH_V, t.NoiNhan, t.NoiGiao, t.SoKM, MaBG = @BG, LoaiXe = ISNULL(NULLIF(@LoaiXe, N''), l.MaLoaiXe),
            DonGiaVC = ISNULL(l.DonGiaVC, 0), DonGiaTX = ISNULL(l.DonGiaTX, 0), DonGiaXN = ISNULL(l.DonGiaXN, 0)
@@ -65,7 +65,7 @@ BEGIN
     IF @BG IS NULL
         SELECT TOP 1 @BG = b.MaBG FROM dbo.S00T_KhachHang_BG b WHERE b.MaKH = @MaKH ORDER BY CASE WHEN b.MacDinh = 1 THEN 0 ELSE 1 END, b.ID;
     IF NOT EXISTS (SELECT 1 FROM dbo.S00T_SalesPolicies p WHERE p.PolicyID = @BG AND ISNULL(p.Huy, 0) = 0
-                   AND (p.FromDate IS NULL OR p.FromDate <= @Ngay) AND (p.ToDate IS NULL OR p.ToDate >= @Ngay))
+                   AND (p.FromDate IS NULL OR p.FromDate < DATEADD(day, 1, @Ngay)) AND (p.ToDate IS NULL OR p.ToDate >= @Ngay))
         SET @BG = NULL;
     SELECT Code = x.MaLoaiXe, Name = x.TenLoaiXe_V, x.Loai, MaBG = @BG, MaTuyenGH = ISNULL(NULLIF(@TuyenGH, N''), l.MaTuyenGH),
            DonGiaVC = ISNULL(l.DonGiaVC, 0), DonGiaTX = ISNULL(l.DonGiaTX, 0), DonGiaXN = ISNULL(l.DonGiaXN, 0)
