@@ -104,7 +104,8 @@ namespace EvteRo.Pos_VanChuyen
     }
 
     /// <summary>
-    /// Vehicle of the transport module (S00T_DauXe): code, name, plate, load, trailer flag.
+    /// Vehicle of the transport module (S00T_DauXe): code, name, plate, load, trailer flag, and the
+    /// cost, months and start of its depreciation (FA_KhauHaoTS, LG_GetList_DMDauXe).
     /// </summary>
     [MenuForm("lblLG_DMDauXe", Title = "Đầu xe")]
     public class LG_DMDauXe : LG_DmRecordView
@@ -130,6 +131,9 @@ namespace EvteRo.Pos_VanChuyen
                 .ComboTaiXe("TaiXe", "Tài xế")
                 .AddNumber("TaiTrong", "Tải trọng", SqlDbType.Float)
                 .AddCheckbox("IsMooc", "Là rơ-moóc")
+                .AddNumber("NguyenGia", "Nguyên giá", SqlDbType.Decimal, AdaTxtFormat.Tien)
+                .AddNumber("SoThangKH", "Số tháng KH", SqlDbType.Int)
+                .AddCustomDate("NgayBDKH", "Ngày bắt đầu KH")
                 .AddTextbox("GhiChu", "Ghi chú");
         }
     }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using TalriRo;
 using WelteRex;
 using PrineVo;
+using System.Windows.Forms;
 
 namespace EvteRo.Pos_VanChuyen
 {
@@ -23,6 +24,30 @@ namespace EvteRo.Pos_VanChuyen
             this.Counter = ModCounter.LenhDieuXe;
             this.entity.SqlGetInfo = "select * from LG_LenhDieuXe_INFO where ID1 = @ID1";
             this.entity.SqlGetItem = "select * from LG_LenhDieuXe_ITEM where ID1 = @ID1";
+        }
+
+        /// <summary>
+        /// The truck, driver, assistant and trip dates of LG_LenhDieuXe_INFO (SoXe, TaiXe, PhuXe, NgayDi,
+        /// NgayVe), which the settlement's "Tìm lệnh điều xe" and the driver wages read: on the
+        /// "Thông tin thêm" tab, bound by their names as the order's other fields.
+        /// </summary>
+        protected override void Setupform()
+        {
+            base.Setupform();
+            var cboSoXe = new SydaraComboBox { Name = "cboSoXe", Label = "Số xe", LookupKey = typeof(EvteRo.Lookup.Handlers.LookupSoXe) };
+            var cboTaiXe = new SydaraComboBox { Name = "cboTaiXe", Label = "Tài xế", LookupKey = typeof(EvteRo.Lookup.Handlers.LookupTaiXe) };
+            var cboPhuXe = new SydaraComboBox { Name = "cboPhuXe", Label = "Phụ xe" };
+            EvteRo.Lookup.Handlers.LookupNhanVien.ComboMaster_MaNV(cboPhuXe);
+            var dtpNgayDi = new DateEditor { Name = "dtpNgayDi", Label = "Ngày đi" };
+            var dtpNgayVe = new DateEditor { Name = "dtpNgayVe", Label = "Ngày về" };
+            int top = 101;
+            foreach (Control c in new Control[] { cboSoXe, cboTaiXe, cboPhuXe, dtpNgayDi, dtpNgayVe })
+            {
+                c.Location = new System.Drawing.Point(394, top);
+                c.Size = new System.Drawing.Size(382, 26);
+                tabPageMore.Controls.Add(c);
+                top += 32;
+            }
         }
 
         protected override void FormatGrid()
