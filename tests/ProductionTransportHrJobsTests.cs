@@ -1,0 +1,223 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.BanHang;
+using EvteRo.Pos_GiaCong;
+using EvteRo.Pos_VanChuyen;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Issue 40: production, outsourcing, transport, finance and timekeeping jobs (codes I40*).
+    [Collection("StandIn")]
+    public class ProductionTransportHrJobsTests
+    {
+        static void Login()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            // The modules are on (their settings), so their screens pass the access check.
+            foreach (var ts in new[] { "QuanLySanXuat", "ModGiaCong", "QLVanChuyen", "QLTaiChinh" })
+                Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = @MaTS) INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (@MaTS, N'1')",
+                    "@MaTS", SqlDbType.NVarChar, ts);
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        static Form Open(Type type)
+        {
+            var form = BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            return form;
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
+
+        static void CloseForms()
+        {
+            foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                f.Dispose();
+        }
+
+        // A process line's stage code is picked from the stage catalog (CongDoanSXLookup): the
+        // code typed in the stage cell is taken with the stage's name.
+        [Fact]
+        public void AProcessLineTakesAStageOfTheCatalog()
+        {
+            Login();
+            Db.ExecNonQuery("INSERT INTO S06T_CongDoanSX (MaCD, TenCD_V, Huy) VALUES (N'I40CD1', N'Cắt I40', 0), (N'I40CD2', N'Hàn I40', 0)");
+            var form = (SydaraChungTu)Open(typeof(S06F_QuyTrinhSX));
+            var g = Find<FlatGrid>(form, "g");
+            WaitFor(() => g.Columns.Contains("MaCD") && g.NewRowIndex >= 0);
+            g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaCD"];
+            g.ShowComboEditorForCell(g.NewRowIndex, g.Columns["MaCD"].Index, openDropdown: false);
+            FlatGridComboEditor editor = null;
+            WaitFor(() => (editor = form.Controls.Find("flat_cbo_MaCD", true).OfType<FlatGridComboEditor>().FirstOrDefault(c => c.Visible)) != null);
+            editor.Controls.Find("txtCode", true).Single().Text = "I40CD2";
+            editor.CommitPendingEdit();
+            var line = g.Table.Rows[0];
+            Assert.Equal("I40CD2", line["MaCD"]);
+            Assert.Equal("Hàn I40", line["TenCD"]);
+            CloseForms();
+        }
+
+        // The site receipt's Excel import ("Lưu" of the import form) puts its rows into the
+        // receipt's lines.
+        [Fact]
+        public void ASiteReceiptTakesTheImportedLines()
+        {
+            Login();
+            File.Delete(PrineVo.ImportExport.ExportUtils.GetDestFile("Nhap_NhapXuatKho.xlsx"));
+            var form = (SydaraFormChungTu)Open(typeof(S08F_PNKCongTrinh));
+            WaitFor(() => form.Entity.dtInfo?.Rows.Count > 0);
+            typeof(S08F_PNKCongTrinh).GetMethod("btnF7_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            var import = Application.OpenForms.OfType<TalriRo.Forms.SydaraFormImport>().Single();
+            var ig = (AdaGrid)typeof(TalriRo.Forms.SydaraFormImport).GetField("g", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(import);
+            WaitFor(() => ig.Table != null);
+            foreach (var (hang, sl) in new[] { ("I40VT1", 3), ("I40VT2", 4) })
+            {
+                var r = ig.Table.NewRow();
+                r["MaHang"] = hang; r["SoLuong"] = sl;
+                ig.Table.Rows.Add(r);
+            }
+            typeof(TalriRo.Forms.SydaraFormImport).GetMethod("btnImport_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { null, EventArgs.Empty });
+            var lines = Find<AdaGrid>(form, "g").Table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted).Select(r => Convert.ToString(r["MaHang"]));
+            Assert.Equal(new[] { "I40VT1", "I40VT2" }, lines.Where(m => m.StartsWith("I40")).ToArray());
+            CloseForms();
+        }
+
+        // A quotation of 2 × 150,000 and 3 × 200,000 less 10 % (60,000) totals 840,000: the
+        // discount is in the lines' ThanhTien once.
+        [Fact]
+        public void AQuotationTotalTakesTheDiscountOnce()
+        {
+            Login();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'I40KH', N'Khách I40', 1, 1)");
+            Db.ExecNonQuery("INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'I40H1', N'Hàng 1', N'CAI'), (N'I40H2', N'Hàng 2', N'CAI')");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'I40BG', N'Bảng giá I40', 1, 1)");
+            var form = (SydaraFormChungTu)Open(typeof(S09F_PhieuBaoGia));
+            WaitFor(() => form.Entity.dtInfo?.Rows.Count > 0);
+            var g = Find<AdaGrid>(form, "g");
+            Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I40KH";
+            Find<SydaraComboBox>(form, "cboMaBG").SelectedValue = "I40BG";
+            foreach (var (hang, sl, dg, ck, tienCK) in new[] { ("I40H1", 2, 150000, 0, 0), ("I40H2", 3, 200000, 10, 60000) })
+            {
+                var row = g.Table.NewRow();
+                row["MaHang"] = row["MaBienThe"] = hang;
+                row["SoLuong"] = sl; row["DonGia"] = dg; row["CK"] = ck; row["TienCK"] = tienCK;
+                row["ThanhTien"] = sl * dg - tienCK;
+                g.Table.Rows.Add(row);
+            }
+            Find<Button>(form, "btnF4").PerformClick();
+            WaitFor(() => form.Entity.IsViewMode);
+            var info = Db.FetchTable("SELECT TienHang, TienCK, TongTien FROM S09T_HopDong_INFO WHERE MaKH = N'I40KH'").Rows[0];
+            Assert.Equal(840000m, Convert.ToDecimal(info["TienHang"]));
+            Assert.Equal(60000m, Convert.ToDecimal(info["TienCK"]));
+            Assert.Equal(840000m, Convert.ToDecimal(info["TongTien"]));
+            CloseForms();
+        }
+
+        // A freight price list made today (S00T_SalesPolicies, dated with the time of day) is
+        // offered by the transport order's price-list combo and prices a vehicle type today.
+        [Fact]
+        public void AFreightPriceListMadeTodayPricesTheOrder()
+        {
+            Login();
+            Db.ExecNonQuery("INSERT INTO S00T_SalesPolicies (PolicyID, PolicyName, FromDate, ToDate, Huy) VALUES (N'I40VC', N'Bảng giá VC I40', GETDATE(), GETDATE(), 0)");
+            Db.ExecNonQuery("INSERT INTO S00T_LoaiXe (MaLoaiXe, TenLoaiXe_V) VALUES (N'I40XT', N'Xe tải I40')");
+            Db.ExecNonQuery("INSERT INTO S00T_SalesPoliciesLines (PolicyID, MaTuyenGH, MaLoaiXe, DonGiaVC) VALUES (N'I40VC', N'I40T', N'I40XT', 1000000)");
+            var lists = new EvteRo.Lookup.Handlers.LookupBangGiaVC().FetchTable();
+            Assert.Contains(lists.Rows.Cast<DataRow>(), r => Equals(r["Code"], "I40VC"));
+            var prices = Db.ProcReturnTable("LG_GetLoaiXe_GiaVC", "@MaBG", SqlDbType.NVarChar, "I40VC", "@TuyenGH", SqlDbType.NVarChar, "I40T");
+            Assert.Equal(1000000m, Convert.ToDecimal(prices.Rows.Cast<DataRow>().Single(r => Equals(r["Code"], "I40XT"))["DonGiaVC"]));
+        }
+
+        // A dispatch names its truck and driver: its form has the fields that fill
+        // LG_LenhDieuXe_INFO SoXe and TaiXe (read by the settlement and the driver wages).
+        [Fact]
+        public void ADispatchTakesItsTruckAndDriver()
+        {
+            Login();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, SuDung, IsTaiXe) VALUES (N'I40TX', N'Tài xế I40', 1, 1)");
+            Db.ExecNonQuery("INSERT INTO S00T_DauXe (MaXe, TenXe_V, BienSo, IsMooc, Huy) VALUES (N'I40XE', N'Xe I40', N'29C-40', 0, 0)");
+            var form = (SydaraChungTu)Open(typeof(LG_LenhDieuXe));
+            WaitFor(() => form.Entity.dtInfo?.Rows.Count > 0);
+            Find<SydaraComboBox>(form, "cboSoXe").SelectedValue = "I40XE";
+            Find<SydaraComboBox>(form, "cboTaiXe").SelectedValue = "I40TX";
+            var info = Db.FetchTable("SELECT * FROM LG_LenhDieuXe_INFO WHERE 1 = 0").NewRow();
+            UIForms.GetDataFromControl(form, info);
+            Assert.Equal("I40XE", info["SoXe"]);
+            Assert.Equal("I40TX", info["TaiXe"]);
+            CloseForms();
+        }
+
+        // The chart of accounts' period dialog lists the financial periods in its "Kỳ tài chính"
+        // combo (S00S_GetCodeName_KyTaiChinh).
+        [Fact]
+        public void ThePeriodDialogListsThePeriods()
+        {
+            Login();
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S10T_KhoaSoCT WHERE MaKy = N'2040/01') INSERT INTO S10T_KhoaSoCT (Nam, Thang, MaKy) VALUES (2040, 1, N'2040/01')");
+            int rows = -1;
+            var timer = new Timer { Interval = 200 };
+            DateTime until = DateTime.Now.AddSeconds(15);
+            timer.Tick += (s, e) =>
+            {
+                var view = Application.OpenForms.OfType<TalriRo.Dynamics.DynamicView>().FirstOrDefault();
+                if (view == null) return;
+                var cbo = view.Controls.Find("cboMaKy", true).OfType<SydaraComboBox>().FirstOrDefault();
+                if (cbo == null) return;
+                cbo.LoadData();
+                if ((cbo.DataSource?.Rows.Count ?? 0) == 0 && DateTime.Now < until) return;
+                rows = cbo.DataSource?.Rows.Count ?? 0;
+                timer.Stop();
+                view.Close();
+            };
+            timer.Start();
+            var type = typeof(EvteRo.TaiChinh.BkKyTaiChinhLoader);
+            var loader = (BangKeLoader)Activator.CreateInstance(type);
+            loader.OnNew(new ActionArgs());
+            timer.Dispose();
+            Assert.True(rows > 0, "the period combo lists the periods");
+        }
+
+        // A new database has the timesheet symbols the program writes itself, and the symbol
+        // lookup of the timesheet's day cells lists them.
+        [Fact]
+        public void TheTimesheetSymbolLookupListsTheShippedSymbols()
+        {
+            Login();
+            using (var form = new Form())
+            {
+                var cbo = new SydaraComboBox { LookupKey = typeof(EvteRo.Lookup.Handlers.LookupNsKyHieuCong) };
+                form.Controls.Add(cbo);
+                form.Show();
+                cbo.LoadData();
+                WaitFor(() => cbo.DataSource?.Rows.Count > 0);
+                var codes = cbo.DataSource.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["Code"])).ToList();
+                Assert.Contains("X", codes);
+                Assert.Contains("P", codes);
+                Assert.Contains("L", codes);
+            }
+            Assert.True(PrineVo.Core.DataFuncs.SysList.GetValueList("NS_NhomCong").Rows.Count > 0, "the symbol catalog's group list has rows");
+        }
+    }
+}
