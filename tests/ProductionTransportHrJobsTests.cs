@@ -85,6 +85,8 @@ namespace AppManager.Tests
         public void ASiteReceiptTakesTheImportedLines()
         {
             Login();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'I40NCC', N'Đối tác I40', 1, 1, 1)");
+            Db.ExecNonQuery("INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I40KHO', N'Kho I40')");
             File.Delete(PrineVo.ImportExport.ExportUtils.GetDestFile("Nhap_NhapXuatKho.xlsx"));
             var form = (SydaraFormChungTu)Open(typeof(S08F_PNKCongTrinh));
             WaitFor(() => form.Entity.dtInfo?.Rows.Count > 0);
@@ -101,6 +103,13 @@ namespace AppManager.Tests
             typeof(TalriRo.Forms.SydaraFormImport).GetMethod("btnImport_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { null, EventArgs.Empty });
             var lines = Find<AdaGrid>(form, "g").Table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted).Select(r => Convert.ToString(r["MaHang"]));
             Assert.Equal(new[] { "I40VT1", "I40VT2" }, lines.Where(m => m.StartsWith("I40")).ToArray());
+            // The receipt's number box is auto-numbered (read-only): it is no missing number, and
+            // the receipt saves with the imported lines.
+            Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I40NCC";
+            Find<SydaraComboBox>(form, "cboKhoNhap").SelectedValue = "I40KHO";
+            Find<Button>(form, "btnF4").PerformClick();
+            WaitFor(() => form.Entity.IsViewMode);
+            Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S08T_PhieuNXCFLGC_ITEM WHERE MaHang LIKE N'I40VT%'")));
             CloseForms();
         }
 

@@ -170,7 +170,7 @@ namespace EvteRo.Pos_GiaCong
         {
             string result = "";
             int num = 0;
-            if (txtID2.IsEmpty)
+            if (txtID2.IsEmpty && txtID2.AllowEdit) // an auto-numbered (read-only) box gets its number at the save
             {
                 result = "Chưa nhập mã phiếu.\r\n";
                 num = 1;
