@@ -170,7 +170,7 @@ namespace EvteRo.Pos_GiaCong
         {
             string result = "";
             int num = 0;
-            if (txtID2.IsEmpty)
+            if (txtID2.IsEmpty && txtID2.AllowEdit) // an auto-numbered (read-only) box gets its number at the save
             {
                 result = "Chưa nhập mã phiếu.\r\n";
                 num = 1;
@@ -414,6 +414,12 @@ namespace EvteRo.Pos_GiaCong
         {
             SydaraFormImport adalineFormImport = new SydaraFormImport(g, entity.dtItem, new EvteRo.Forms.ImportChungTuTemplate(entity.ID1));
             adalineFormImport.TemplateName = "Nhap_NhapXuatKho.xlsx";
+            // The import fills a copy of the line table; on "Lưu" its rows join the receipt's lines.
+            adalineFormImport.OnDone = table =>
+            {
+                foreach (DataRow row in table.Rows) g.Table.ImportRow(row);
+                return true;
+            };
             adalineFormImport.AfterClose += delegate
             {
                 TinhTongTien();
