@@ -16,7 +16,7 @@ namespace EvteRo
             this.IsCopy = copy;
             EntityType = EntityTableType.S04T_HOADONBAN_INFO;
             this.ID2ByCreateDate = true;
-            this.Mode = string.IsNullOrEmpty(ID1) && IsCopy == false ? Status_Form.Add : Status_Form.Copy;
+            this.Mode = string.IsNullOrEmpty(ID1) || IsCopy ? Status_Form.Add : Status_Form.Edit;
             HasLangParam = false;
             this.SqlGetInfo = "S04S_GetHoaDonBanSiInfo";
             LoadItemAction = () =>

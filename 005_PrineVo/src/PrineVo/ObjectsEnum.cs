@@ -54,8 +54,8 @@ namespace PrineVo
         BGVC = 4,
         // Other names the forms use for the same lists.
         Si = BGSi, BanSi = BGSi, GiaSi = BGSi, GiaBanSi = BGSi, BangGiaChuanSi = BGSi, BanBuon = BGSi,
-        DaiLy = BGSi, Ban = BGSi, Black = BGSi, White = BGSi, B1 = BGSi, Default = BGSi,
-        Le = BGLe, BanLe = BGLe, GiaLe = BGLe, GiaBanLe = BGLe, Gray = BGLe,
+        Ban = BGSi, Black = BGSi, White = BGSi, B1 = BGSi, Default = BGSi,
+        Le = BGLe, BanLe = BGLe, DaiLy = BGLe, GiaLe = BGLe, GiaBanLe = BGLe, Gray = BGLe,
         Mua = BGMua, GiaMua = BGMua, MuaHang = BGMua, BangGiaMua = BGMua, NhapHang = BGMua, Nhap = BGMua,
         HangNhap = BGMua, GiaNhap = BGMua, Th_MuaHang = BGMua,
         BGVc = BGVC, VanChuyen = BGVC, BangGiaVanChuyen = BGVC,
