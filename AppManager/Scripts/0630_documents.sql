@@ -384,6 +384,7 @@ CREATE TABLE [dbo].[S04T_DonDatHangBan_INFO] (
     [NgayLap] datetime NULL,
     [NgayGiaoHang] datetime NULL,
     [NgayTT] datetime NULL,
+    [NgayHT] datetime NULL,
     [MaKH] nvarchar(50) NULL,
     [TenKH] nvarchar(250) NULL,
     [TenHD] nvarchar(250) NULL,
