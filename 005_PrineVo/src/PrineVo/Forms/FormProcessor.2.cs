@@ -160,7 +160,7 @@ namespace PrineVo.Forms
             // Order matters. The form's own fields load first, then the shared extra fields, then
             // stored settings are merged over both before rendering.
             this.AddFields(this.LoadFields(form.GetType()));
-            this.AddFields(LoadFields(typeof(FormExtraField)));
+            this.AddFields(LoadFields(typeof(FormExtraField)), false);
             this.ApplySettingsToFields(this.GetSettings(form, menuName));
             
             Stopwatch _stopwatch = new Stopwatch();
