@@ -60,5 +60,24 @@ namespace AppManager.Tests
                 Assert.Equal(DateTime.Today, form.dtpNgayHT.Value.Date);
             }
         }
+
+        // Picking the buyer ("Người mua") of a service invoice fills the debtor ("Người nợ"), which
+        // the save checks: a customer without a debtor of its own owes the invoice itself.
+        [Fact]
+        public void AServiceInvoicesBuyerBecomesItsDebtor()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S00T_KhachHang WHERE MaKH = N'SJKH1'");
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'SJKH1', N'Khách SJ', 4, 1)");
+            using (var form = Open<S04F_HoaDonDichVu>())
+            {
+                Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
+                form.cboMaKH2.SelectedValue = "SJKH1";
+                Pump(() => form.cboMaKH.SelectedRow != null, 5);
+                Assert.Equal("SJKH1", form.cboMaKH.SelectedValue);
+                var check = (string)typeof(S04F_HoaDonDichVu).GetMethod("CheckDataBeforeSave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                Assert.DoesNotContain("Chưa chọn người mua", check);
+            }
+        }
     }
 }

@@ -941,8 +941,9 @@ namespace EvteRo.BanHang
                 txtField1.Text = cboMaKH2.SelectedName;
                 txtDiaChi.Text = Convert.ToString(dtInfoKH.Rows[0]["DiaChi"]);
                 txtDienThoai.Text = Convert.ToString(dtInfoKH.Rows[0]["DienThoai"]);
-                // The debtor is set from the buyer's ContactID.
-                cboMaKH.SelectedValue = CoreCols.GetString("ContactID", dtInfoKH.Rows[0]);
+                // The debtor is the buyer's ContactID ("Đối tượng ghi nợ"), else the buyer itself.
+                var contactID = CoreCols.GetString("ContactID", dtInfoKH.Rows[0]);
+                cboMaKH.SelectedValue = string.IsNullOrEmpty(contactID) ? makh : contactID;
                 if (cboMaNVKD.IsEmpty)
                     cboMaNVKD.SetByValue(Convert.ToString(dtInfoKH.Rows[0]["SalespersonID"]));
 
