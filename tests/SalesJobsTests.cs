@@ -79,5 +79,23 @@ namespace AppManager.Tests
                 Assert.DoesNotContain("Chưa chọn người mua", check);
             }
         }
+
+        // The profit detail (AR_RP_Detail type 2, "BC Lãi lỗ chi tiết bán hàng") takes the order's
+        // discount spread on the lines (TienCK2) off the profit: 100,000 + 150,000 less 5% =
+        // 237,500, not 250,000.
+        [Fact]
+        public void TheProfitReportTakesTheOrderDiscountOff()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'SJLE1'");
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'SJLE1'");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, MaKH, NgayLap, TienHang, TienCK, TongTien) VALUES (N'SJLE1', N'HDBLe-SJ1', N'HDBLe', 1, N'KhachLe', @Ngay, 250000, 12500, 237500)",
+                "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, GiaBan, TienHang, TienCK, TienCK2, ThanhTien) VALUES (N'SJLE1', N'SJA', 1, 100000, 100000, 0, 5000, 100000), (N'SJLE1', N'SJB', 1, 150000, 150000, 0, 7500, 150000)");
+            var rows = Db.FetchTable("AR_RP_Detail", "@TuNgay", SqlDbType.DateTime, DateTime.Today, "@DenNgay", SqlDbType.DateTime, DateTime.Today, "@type", SqlDbType.Int, 2)
+                .Rows.Cast<DataRow>().Where(r => Equals(r["ID1"], "SJLE1")).ToList();
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(237500m, rows.Sum(r => Convert.ToDecimal(r["LaiLo"])));
+        }
     }
 }

@@ -1330,7 +1330,7 @@ GO
 
 -- Sold lines of the period (BcChiTietHangBanTheoNhomLoader @type 3, grouped by NhomHang;
 -- ReportPosService profit-and-loss detail @type 2): quantity, revenue (DoanhThu), discounts,
--- VAT, total, cost (TienVon = GiaVon * SoLuong) and margin (LaiLo).
+-- VAT, total, cost (TienVon = GiaVon * SoLuong) and margin (LaiLo, net of the line and order discounts).
 IF OBJECT_ID(N'[dbo].[AR_RP_Detail]') IS NOT NULL DROP PROCEDURE [dbo].[AR_RP_Detail];
 GO
 CREATE PROCEDURE [dbo].[AR_RP_Detail]
@@ -1355,7 +1355,7 @@ BEGIN
            h.NhomHang, TenNhom = nh.TenNhom_V, i.MaDVT, i.MaKho, i.SoLuong, i.GiaBan,
            DoanhThu = i.TienHang, ChietKhau = i.TienCK, ChietKhau2 = i.TienCK2, ThueGTGT = i.TienVAT,
            TongTien = i.ThanhTien, i.GiaVon, TienVon = ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0),
-           LaiLo = ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0) - ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0)
+           LaiLo = ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0) - ISNULL(i.TienCK2, 0) - ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0)
     FROM dbo.S04T_HOADONBAN_ITEM i
     INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
     LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = a.MaKH
