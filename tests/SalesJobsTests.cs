@@ -47,18 +47,55 @@ namespace AppManager.Tests
                 Application.DoEvents();
         }
 
-        // A new sales order takes today as its completion date ("Ngày HT"), which the save requires.
+        static void Catalog()
+        {
+            Db.ExecNonQuery("DELETE FROM S00T_KhachHang WHERE MaKH = N'SJKH1'");
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'SJKH1', N'Khách SJ', 4, 1)");
+            Db.ExecNonQuery("DELETE FROM S00T_DMKho WHERE MaKho = N'SJK'");
+            Db.ExecNonQuery("INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'SJK', N'Kho SJ')");
+            Db.ExecNonQuery("DELETE FROM S00T_HangHoa WHERE MaHang LIKE N'SJ%'");
+            Db.ExecNonQuery("INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'SJA', N'Hàng SJ A', N'Cai'), (N'SJB', N'Hàng SJ B', N'Cai')");
+        }
+
+        // A new sales order takes today as its completion date ("Ngày HT"), which the save requires,
+        // and saves with two lines added as the scan box adds them (the order's ID1 already set).
         [Fact]
-        public void ANewSalesOrderHasTodayAsItsCompletionDate()
+        public void ANewSalesOrderHasTodayAsItsCompletionDateAndSaves()
         {
             Start();
+            Catalog();
+            string id1;
             using (var form = Open<S04F_DonDatHangBan>())
             {
                 Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
                 Pump(() => false, 2);
                 Assert.False(form.dtpNgayHT.IsEmpty);
                 Assert.Equal(DateTime.Today, form.dtpNgayHT.Value.Date);
+
+                form.cboMaKH.SelectedValue = "SJKH1";
+                form.cboMaKho.SelectedValue = "SJK";
+                // As the scan box adds a line: a row of the item table with the order's ID1, then the
+                // grid's new-row defaults on it. The amounts are typed (the line grid has no layout
+                // that computes them here).
+                var items = form.Entity.dtItem;
+                var afterAddRow = typeof(S04F_DonDatHangBan).GetMethod("g_AfterAddRow", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (var (ma, sl, gia) in new[] { ("SJA", 5m, 100000m), ("SJB", 3m, 150000m) })
+                {
+                    var r = items.NewRow();
+                    r["ID1"] = form.Entity.ID1;
+                    items.Rows.Add(r);
+                    var rowIndex = EvteRo.PosUIHelper.FindGridRow(form.g, r);
+                    form.g.Row = rowIndex;
+                    afterAddRow.Invoke(form, new object[] { form.g, new FlatEditEventArgs(rowIndex, form.g.Col, form.g.CurrentColName) });
+                    r["MaHang"] = ma; r["MaDVT"] = "Cai";
+                    r["SoLuong"] = sl; r["GiaBan"] = gia; r["TienHang"] = sl * gia; r["ThanhTien"] = sl * gia;
+                }
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                Pump(() => form.Entity.IsViewMode);
+                id1 = form.Entity.ID1;
             }
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(Db.QueryScalar("SELECT NgayHT FROM S04T_DonDatHangBan_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)).Date);
+            Assert.Equal(8m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(SoLuong) FROM S04T_DonDatHangBan_ITEM WHERE ID1 = @ID1 AND Huy = 0", "@ID1", SqlDbType.NVarChar, id1)));
         }
 
         // Picking the buyer ("Người mua") of a service invoice fills the debtor ("Người nợ"), which
@@ -67,8 +104,7 @@ namespace AppManager.Tests
         public void AServiceInvoicesBuyerBecomesItsDebtor()
         {
             Start();
-            Db.ExecNonQuery("DELETE FROM S00T_KhachHang WHERE MaKH = N'SJKH1'");
-            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'SJKH1', N'Khách SJ', 4, 1)");
+            Catalog();
             using (var form = Open<S04F_HoaDonDichVu>())
             {
                 Pump(() => form.Entity?.dtItem?.Columns.Count > 0);

@@ -525,6 +525,7 @@ namespace EvteRo.BanHang
             g[e.Row, Cols.TienVAT] = 0;
             g[e.Row, Cols.STTien] = false;
             g[e.Row, Cols.STCK] = false;
+            g[e.Row, Cols.KhuyenMai] = false;
             CoreCols.SetValue(Cols.MaKho, g, cboMaKho.SelectedValue);
             PosUIHelper.BindCKVAT_AfterNewRow(g, Fields.ToDouble(cboThueSuat.aaValueName), txtCK.NumValue);
         }
@@ -889,11 +890,8 @@ namespace EvteRo.BanHang
         /// </summary>
         private void GetDataForSave()
         {
-            // Saving always clears the header's cancelled flag.
-            if (CoreCols.GetInt(Cols.Huy, entity.drInfo, 0) != 0)
-            {
-                entity.drInfo["Huy"] = 0;
-            }
+            // Saving always clears the header's cancelled flag (a new order's is still empty).
+            entity.drInfo["Huy"] = 0;
             foreach (DataRow dr in dtItem.Rows)
             {
                 // Rows that cannot be read, such as deleted ones, are skipped.
@@ -903,6 +901,8 @@ namespace EvteRo.BanHang
                     dr[Cols.ID1] = entity.ID1;  //Mới thêm vào nên cần gán ID1
                     dr["Huy"] = 0;
                 }
+                // A line added through the scan box already has the order's ID1.
+                if (dr.IsNull("Huy")) dr["Huy"] = 0;
                 CoreCols.SetValue(Cols.TenHang2, dr, CoreCols.GetString(Cols.TenHang, dr));
             }
         }
