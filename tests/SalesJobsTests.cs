@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using EvteRo;
 using EvteRo.BanHang;
+using EvteRo.Pos_Common;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.Menus;
@@ -132,6 +133,39 @@ namespace AppManager.Tests
                 .Rows.Cast<DataRow>().Where(r => Equals(r["ID1"], "SJLE1")).ToList();
             Assert.Equal(2, rows.Count);
             Assert.Equal(237500m, rows.Sum(r => Convert.ToDecimal(r["LaiLo"])));
+        }
+
+        // An invoice made from a sales order ("Tìm đơn hàng" → "Chọn phiếu") for part of it saves,
+        // and the order progress report ("BC Tình hình thực hiện Đơn hàng bán") shows what is
+        // invoiced and what is left: 5 ordered, 2 invoiced, 3 left.
+        [Fact]
+        public void APartInvoicedOrderShowsInTheOrderProgressReport()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery("DELETE FROM S04T_DonDatHangBan_ITEM WHERE ID1 = N'SJDH1'");
+            Db.ExecNonQuery("DELETE FROM S04T_DonDatHangBan_INFO WHERE ID1 = N'SJDH1'");
+            Db.ExecNonQuery("INSERT INTO S04T_DonDatHangBan_INFO (ID1, ID2, MaKH, MaKho, NgayLap) VALUES (N'SJDH1', N'DHB-SJ1', N'SJKH1', N'SJK', @Ngay)",
+                "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_DonDatHangBan_ITEM (ID1, RowOrder, MaHang, MaDVT, SoLuong, GiaBan, TienHang, ThanhTien) VALUES (N'SJDH1', 1, N'SJA', N'Cai', 5, 100000, 500000, 500000)");
+            using (var form = new S04F_HoaDonBanSi())
+            {
+                form.Show();
+                Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
+                var info = Db.FetchTable("S04S_GetDonDatHangBanInfo", "@ID1", SqlDbType.NVarChar, "SJDH1");
+                var items = Db.FetchTable("S04S_GetDonDatHangBanItem", "@ID1", SqlDbType.NVarChar, "SJDH1", "@lang", SqlDbType.NVarChar, "v", "@type", SqlDbType.Int, 0);
+                var ctx = new SearchContext { ID1 = "SJDH1", ID2 = "DHB-SJ1", dtInfo = info, dtItem = items,
+                    rowsInfo = info.Rows.Cast<DataRow>().ToList(), rowsItem = items.Rows.Cast<DataRow>().ToList() };
+                typeof(S04F_HoaDonBanSi).GetMethod("frmDDH_SelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { ctx });
+                var line = form.Entity.dtItem.Rows.Cast<DataRow>().Single();
+                line["SoLuong"] = 2; line["TienHang"] = 200000; line["ThanhTien"] = 200000;
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                Pump(() => form.Entity.IsViewMode);
+            }
+            var row = Db.FetchTable("S10S_BC_TinhHinhTH_DonHangBan", "@TuNgay", SqlDbType.DateTime, DateTime.Today, "@DenNgay", SqlDbType.DateTime, DateTime.Today,
+                "@MaDDH", SqlDbType.NVarChar, "DHB-SJ1", "@Type", SqlDbType.Int, 0).Rows.Cast<DataRow>().Single();
+            Assert.Equal(2m, Convert.ToDecimal(row["SoLuongHDB"]));
+            Assert.Equal(3m, Convert.ToDecimal(row["SoLuongCL"]));
         }
     }
 }

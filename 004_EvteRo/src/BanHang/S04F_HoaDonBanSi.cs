@@ -1582,7 +1582,7 @@ ORDER BY NgayLap DESC",
                 Entity.dtItem.Rows.Add(drNew);
 
                 drNew["STTien"] = 0;
-                
+                drNew["STCK"] = 0;
                 
                 // The amount columns are evaluated in this order, with ThanhTien last, after the
                 // row has been added to the table.
