@@ -167,5 +167,30 @@ namespace AppManager.Tests
             Assert.Equal(2m, Convert.ToDecimal(row["SoLuongHDB"]));
             Assert.Equal(3m, Convert.ToDecimal(row["SoLuongCL"]));
         }
+
+        // "Copy" on the wholesale invoice list (BkHoaDonSiAdapter → PosForm.BanHang_HDBanSi(ID1,
+        // true)) opens a new invoice with its own ID and the original's lines, so its save adds an
+        // invoice instead of writing over the original.
+        [Fact]
+        public void ACopiedInvoiceOpensAsANewInvoiceWithTheLines()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'SJHD1'");
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'SJHD1'");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, MaKH, MaKho, NgayLap, TienHang, TongTien) VALUES (N'SJHD1', N'HDBH-SJ1', N'HDBH', 0, N'SJKH1', N'SJK', @Ngay, 350000, 350000)",
+                "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, GiaBan, TienHang, ThanhTien) VALUES (N'SJHD1', N'SJA', N'Cai', N'SJK', 2, 100000, 200000, 200000), (N'SJHD1', N'SJB', N'Cai', N'SJK', 1, 150000, 150000, 150000)");
+            using (var form = (S04F_HoaDonBanSi)PosForm.BanHang_HDBanSi("SJHD1", true))
+            {
+                form.Show();
+                Pump(() => form.Entity?.dtItem?.Rows.Count > 0);
+                Assert.True(form.Entity.IsNewMode);
+                Assert.NotEqual("SJHD1", form.Entity.ID1);
+                var lines = form.Entity.dtItem.Rows.Cast<DataRow>().ToList();
+                Assert.Equal(350000m, lines.Sum(r => Convert.ToDecimal(r["ThanhTien"])));
+                Assert.All(lines, r => Assert.Equal(form.Entity.ID1, r["ID1"]));
+            }
+        }
     }
 }
