@@ -192,5 +192,28 @@ namespace AppManager.Tests
                 Assert.All(lines, r => Assert.Equal(form.Entity.ID1, r["ID1"]));
             }
         }
+
+        // The retail screen (V2) prices goods from the default retail list ("Bảng giá bán lẻ
+        // chuẩn"), not from the default wholesale list.
+        [Fact]
+        public void TheRetailScreenTakesTheRetailListsPrices()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery("UPDATE S00T_DMGiaBan_Info SET MaBGMacDinh = 0");
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Info WHERE MaBG IN (N'SJBGS', N'SJBGL')");
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Item WHERE MaBG IN (N'SJBGS', N'SJBGL')");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung, MaBGMacDinh) VALUES (N'SJBGS', N'Sỉ SJ', N'0', 1, 1), (N'SJBGL', N'Lẻ SJ', N'1', 1, 1)");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaDVT, Gia1) VALUES (N'SJBGS', N'SJA', N'Cai', 100000), (N'SJBGL', N'SJA', N'Cai', 120000)");
+            Db.ExecNonQuery("DELETE FROM S00T_HangHoa_DVT WHERE MaHang = N'SJA'");
+            Db.ExecNonQuery("INSERT INTO S00T_HangHoa_DVT (MaHang, MaDVT, HeSoQD, CoBan) VALUES (N'SJA', N'Cai', 1, 1)");
+            EvteRo.DataSync.SyncGiaInfo.Self.Collection.DeleteAll();
+            EvteRo.DataSync.SyncGiaInfo.Self.Sync(null);
+
+            var found = EvteRo.BanHang.BanLeV2.BanLeV2Data.SearchProducts("SJA", "", 0, 10, false, out _);
+            var row = found.Rows.Cast<DataRow>().Single(r => Equals(r["Code"], "SJA"));
+            Assert.Equal("SJBGL", row["MaBG"]);
+            Assert.Equal(120000m, Convert.ToDecimal(row["GiaBanSi"]));
+        }
     }
 }
