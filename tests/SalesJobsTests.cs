@@ -1,0 +1,219 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo;
+using EvteRo.BanHang;
+using EvteRo.Pos_Common;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Sales jobs as a user does them: copying a wholesale invoice, the prices of a new invoice, the
+    // retail screen's price list, the sales order's date, the return's posting, the profit report,
+    // the home overview, the order progress report and the service invoice's buyer. Codes start
+    // with SJ so the rows stay apart from the other tests' rows in the shared database.
+    [Collection("StandIn")]
+    public class SalesJobsTests
+    {
+        static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        static T Open<T>() where T : Form
+        {
+            var type = typeof(T);
+            var form = (T)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            return form;
+        }
+
+        static void Pump(Func<bool> done, int seconds = 15)
+        {
+            for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static void Catalog()
+        {
+            Db.ExecNonQuery("DELETE FROM S00T_KhachHang WHERE MaKH = N'SJKH1'");
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'SJKH1', N'Khách SJ', 4, 1)");
+            Db.ExecNonQuery("DELETE FROM S00T_DMKho WHERE MaKho = N'SJK'");
+            Db.ExecNonQuery("INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'SJK', N'Kho SJ')");
+            Db.ExecNonQuery("DELETE FROM S00T_HangHoa WHERE MaHang LIKE N'SJ%'");
+            Db.ExecNonQuery("INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'SJA', N'Hàng SJ A', N'Cai'), (N'SJB', N'Hàng SJ B', N'Cai')");
+        }
+
+        // A new sales order takes today as its completion date ("Ngày HT"), which the save requires,
+        // and saves with two lines added as the scan box adds them (the order's ID1 already set).
+        [Fact]
+        public void ANewSalesOrderHasTodayAsItsCompletionDateAndSaves()
+        {
+            Start();
+            Catalog();
+            string id1;
+            using (var form = Open<S04F_DonDatHangBan>())
+            {
+                Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
+                Pump(() => false, 2);
+                Assert.False(form.dtpNgayHT.IsEmpty);
+                Assert.Equal(DateTime.Today, form.dtpNgayHT.Value.Date);
+
+                form.cboMaKH.SelectedValue = "SJKH1";
+                form.cboMaKho.SelectedValue = "SJK";
+                // As the scan box adds a line: a row of the item table with the order's ID1, then the
+                // grid's new-row defaults on it. The amounts are typed (the line grid has no layout
+                // that computes them here).
+                var items = form.Entity.dtItem;
+                var afterAddRow = typeof(S04F_DonDatHangBan).GetMethod("g_AfterAddRow", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (var (ma, sl, gia) in new[] { ("SJA", 5m, 100000m), ("SJB", 3m, 150000m) })
+                {
+                    var r = items.NewRow();
+                    r["ID1"] = form.Entity.ID1;
+                    items.Rows.Add(r);
+                    var rowIndex = EvteRo.PosUIHelper.FindGridRow(form.g, r);
+                    form.g.Row = rowIndex;
+                    afterAddRow.Invoke(form, new object[] { form.g, new FlatEditEventArgs(rowIndex, form.g.Col, form.g.CurrentColName) });
+                    r["MaHang"] = ma; r["MaDVT"] = "Cai";
+                    r["SoLuong"] = sl; r["GiaBan"] = gia; r["TienHang"] = sl * gia; r["ThanhTien"] = sl * gia;
+                }
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                Pump(() => form.Entity.IsViewMode);
+                id1 = form.Entity.ID1;
+            }
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(Db.QueryScalar("SELECT NgayHT FROM S04T_DonDatHangBan_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)).Date);
+            Assert.Equal(8m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(SoLuong) FROM S04T_DonDatHangBan_ITEM WHERE ID1 = @ID1 AND Huy = 0", "@ID1", SqlDbType.NVarChar, id1)));
+        }
+
+        // Picking the buyer ("Người mua") of a service invoice fills the debtor ("Người nợ"), which
+        // the save checks: a customer without a debtor of its own owes the invoice itself.
+        [Fact]
+        public void AServiceInvoicesBuyerBecomesItsDebtor()
+        {
+            Start();
+            Catalog();
+            using (var form = Open<S04F_HoaDonDichVu>())
+            {
+                Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
+                form.cboMaKH2.SelectedValue = "SJKH1";
+                Pump(() => form.cboMaKH.SelectedRow != null, 5);
+                Assert.Equal("SJKH1", form.cboMaKH.SelectedValue);
+                var check = (string)typeof(S04F_HoaDonDichVu).GetMethod("CheckDataBeforeSave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                Assert.DoesNotContain("Chưa chọn người mua", check);
+            }
+        }
+
+        // The profit detail (AR_RP_Detail type 2, "BC Lãi lỗ chi tiết bán hàng") takes the order's
+        // discount spread on the lines (TienCK2) off the profit: 100,000 + 150,000 less 5% =
+        // 237,500, not 250,000.
+        [Fact]
+        public void TheProfitReportTakesTheOrderDiscountOff()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'SJLE1'");
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'SJLE1'");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, MaKH, NgayLap, TienHang, TienCK, TongTien) VALUES (N'SJLE1', N'HDBLe-SJ1', N'HDBLe', 1, N'KhachLe', @Ngay, 250000, 12500, 237500)",
+                "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, GiaBan, TienHang, TienCK, TienCK2, ThanhTien) VALUES (N'SJLE1', N'SJA', 1, 100000, 100000, 0, 5000, 100000), (N'SJLE1', N'SJB', 1, 150000, 150000, 0, 7500, 150000)");
+            var rows = Db.FetchTable("AR_RP_Detail", "@TuNgay", SqlDbType.DateTime, DateTime.Today, "@DenNgay", SqlDbType.DateTime, DateTime.Today, "@type", SqlDbType.Int, 2)
+                .Rows.Cast<DataRow>().Where(r => Equals(r["ID1"], "SJLE1")).ToList();
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(237500m, rows.Sum(r => Convert.ToDecimal(r["LaiLo"])));
+        }
+
+        // An invoice made from a sales order ("Tìm đơn hàng" → "Chọn phiếu") for part of it saves,
+        // and the order progress report ("BC Tình hình thực hiện Đơn hàng bán") shows what is
+        // invoiced and what is left: 5 ordered, 2 invoiced, 3 left.
+        [Fact]
+        public void APartInvoicedOrderShowsInTheOrderProgressReport()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery("DELETE FROM S04T_DonDatHangBan_ITEM WHERE ID1 = N'SJDH1'");
+            Db.ExecNonQuery("DELETE FROM S04T_DonDatHangBan_INFO WHERE ID1 = N'SJDH1'");
+            Db.ExecNonQuery("INSERT INTO S04T_DonDatHangBan_INFO (ID1, ID2, MaKH, MaKho, NgayLap) VALUES (N'SJDH1', N'DHB-SJ1', N'SJKH1', N'SJK', @Ngay)",
+                "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_DonDatHangBan_ITEM (ID1, RowOrder, MaHang, MaDVT, SoLuong, GiaBan, TienHang, ThanhTien) VALUES (N'SJDH1', 1, N'SJA', N'Cai', 5, 100000, 500000, 500000)");
+            using (var form = new S04F_HoaDonBanSi())
+            {
+                form.Show();
+                Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
+                var info = Db.FetchTable("S04S_GetDonDatHangBanInfo", "@ID1", SqlDbType.NVarChar, "SJDH1");
+                var items = Db.FetchTable("S04S_GetDonDatHangBanItem", "@ID1", SqlDbType.NVarChar, "SJDH1", "@lang", SqlDbType.NVarChar, "v", "@type", SqlDbType.Int, 0);
+                var ctx = new SearchContext { ID1 = "SJDH1", ID2 = "DHB-SJ1", dtInfo = info, dtItem = items,
+                    rowsInfo = info.Rows.Cast<DataRow>().ToList(), rowsItem = items.Rows.Cast<DataRow>().ToList() };
+                typeof(S04F_HoaDonBanSi).GetMethod("frmDDH_SelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { ctx });
+                var line = form.Entity.dtItem.Rows.Cast<DataRow>().Single();
+                line["SoLuong"] = 2; line["TienHang"] = 200000; line["ThanhTien"] = 200000;
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                Pump(() => form.Entity.IsViewMode);
+            }
+            var row = Db.FetchTable("S10S_BC_TinhHinhTH_DonHangBan", "@TuNgay", SqlDbType.DateTime, DateTime.Today, "@DenNgay", SqlDbType.DateTime, DateTime.Today,
+                "@MaDDH", SqlDbType.NVarChar, "DHB-SJ1", "@Type", SqlDbType.Int, 0).Rows.Cast<DataRow>().Single();
+            Assert.Equal(2m, Convert.ToDecimal(row["SoLuongHDB"]));
+            Assert.Equal(3m, Convert.ToDecimal(row["SoLuongCL"]));
+        }
+
+        // "Copy" on the wholesale invoice list (BkHoaDonSiAdapter → PosForm.BanHang_HDBanSi(ID1,
+        // true)) opens a new invoice with its own ID and the original's lines, so its save adds an
+        // invoice instead of writing over the original.
+        [Fact]
+        public void ACopiedInvoiceOpensAsANewInvoiceWithTheLines()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'SJHD1'");
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'SJHD1'");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, MaKH, MaKho, NgayLap, TienHang, TongTien) VALUES (N'SJHD1', N'HDBH-SJ1', N'HDBH', 0, N'SJKH1', N'SJK', @Ngay, 350000, 350000)",
+                "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, GiaBan, TienHang, ThanhTien) VALUES (N'SJHD1', N'SJA', N'Cai', N'SJK', 2, 100000, 200000, 200000), (N'SJHD1', N'SJB', N'Cai', N'SJK', 1, 150000, 150000, 150000)");
+            using (var form = (S04F_HoaDonBanSi)PosForm.BanHang_HDBanSi("SJHD1", true))
+            {
+                form.Show();
+                Pump(() => form.Entity?.dtItem?.Rows.Count > 0);
+                Assert.True(form.Entity.IsNewMode);
+                Assert.NotEqual("SJHD1", form.Entity.ID1);
+                var lines = form.Entity.dtItem.Rows.Cast<DataRow>().ToList();
+                Assert.Equal(350000m, lines.Sum(r => Convert.ToDecimal(r["ThanhTien"])));
+                Assert.All(lines, r => Assert.Equal(form.Entity.ID1, r["ID1"]));
+            }
+        }
+
+        // The retail screen (V2) prices goods from the default retail list ("Bảng giá bán lẻ
+        // chuẩn"), not from the default wholesale list.
+        [Fact]
+        public void TheRetailScreenTakesTheRetailListsPrices()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery("UPDATE S00T_DMGiaBan_Info SET MaBGMacDinh = 0");
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Info WHERE MaBG IN (N'SJBGS', N'SJBGL')");
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Item WHERE MaBG IN (N'SJBGS', N'SJBGL')");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung, MaBGMacDinh) VALUES (N'SJBGS', N'Sỉ SJ', N'0', 1, 1), (N'SJBGL', N'Lẻ SJ', N'1', 1, 1)");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaDVT, Gia1) VALUES (N'SJBGS', N'SJA', N'Cai', 100000), (N'SJBGL', N'SJA', N'Cai', 120000)");
+            Db.ExecNonQuery("DELETE FROM S00T_HangHoa_DVT WHERE MaHang = N'SJA'");
+            Db.ExecNonQuery("INSERT INTO S00T_HangHoa_DVT (MaHang, MaDVT, HeSoQD, CoBan) VALUES (N'SJA', N'Cai', 1, 1)");
+            EvteRo.DataSync.SyncGiaInfo.Self.Collection.DeleteAll();
+            EvteRo.DataSync.SyncGiaInfo.Self.Sync(null);
+
+            var found = EvteRo.BanHang.BanLeV2.BanLeV2Data.SearchProducts("SJA", "", 0, 10, false, out _);
+            var row = found.Rows.Cast<DataRow>().Single(r => Equals(r["Code"], "SJA"));
+            Assert.Equal("SJBGL", row["MaBG"]);
+            Assert.Equal(120000m, Convert.ToDecimal(row["GiaBanSi"]));
+        }
+    }
+}
