@@ -239,7 +239,7 @@ namespace EvteRo
             // a button next to the order-number textbox below.
             Action<ActionArgs> onClosePO = (ctx) =>
             {
-                PosBanHangs.AR_CloseOrder(ctx.g.ID1);
+                PosBanHangs.AR_CloseOrder(ctx.ID1);
             };
 
             AddReport("lblS215_BCTinhHinhTHDDH", "S10F_BC_TinhHinhTH_DonHangBan").WithStore("S10S_BC_TinhHinhTH_DonHangBan")
@@ -660,17 +660,17 @@ namespace EvteRo
              .AddHidden("Type", SqlDbType.NVarChar, "1")
              .AddHidden("Lang", SqlDbType.NVarChar, null);
 
-            Action<AdaGrid> onDoubleClickBCTon = (g) =>
+            Action<IGridData> onDoubleClickBCTon = (g) =>
             {
-                SydaraFormBaoCao frm = g.FindForm() as SydaraFormBaoCao;
-                string maHang = g.GetString(Cols.MaHang);
-                SydaraComboBox comboKho = frm.Controls.Find("MaKho", true).FirstOrDefault() as SydaraComboBox;
-                string maKho = g.GetString(Cols.MaKho);
+                IBaoCaoForm frm = g.FindForm() as IBaoCaoForm;
+                string maHang = CoreCols.GetString(Cols.MaHang, g);
+                SydaraComboBox comboKho = frm.FindControl("MaKho") as SydaraComboBox;
+                string maKho = CoreCols.GetString(Cols.MaKho, g);
                 if (comboKho != null)
                 {
                     maKho = comboKho.SelectedValue;
                 }
-                MainUI.Show(new S10F_BC_TheKho(maHang, frm.dtpTuNgay.Value, frm.dtpDenNgay.Value, maKho));
+                MainUI.Show(new S10F_BC_TheKho(maHang, frm.TuNgay, frm.DenNgay, maKho));
             };
 
 
@@ -699,7 +699,7 @@ namespace EvteRo
             // quantity column. Nothing opens when no row is selected.
             Action<ActionArgs> OnCreatePNK = ctx =>
             {
-                DataTable dtbSelect = ctx.g.SelectedRows.CopyToDataTable();
+                DataTable dtbSelect = ctx.SelectedRows.CopyToDataTable();
                 if (dtbSelect.Rows.Count < 1)
                 {
                     Msg.Info("Chưa chọn dữ liệu , vui lòng kiểm tra lại");
@@ -714,7 +714,7 @@ namespace EvteRo
             // Same as the receipt action, but opens a stock transfer slip from the selected rows.
             Action<ActionArgs> OnCreatePCK = ctx =>
             {
-                DataTable dtbSelect = ctx.g.SelectedRows.CopyToDataTable();
+                DataTable dtbSelect = ctx.SelectedRows.CopyToDataTable();
                 if (dtbSelect.Rows.Count < 1)
                 {
                     Msg.Info("Chưa chọn dữ liệu , vui lòng kiểm tra lại");
@@ -728,7 +728,7 @@ namespace EvteRo
             // Builds a stock issue slip from the selected rows, with SLTon as the quantity column.
             Action<ActionArgs> OnCreatePXK = ctx =>
             {
-                DataTable dtbSelect = ctx.g.SelectedRows.CopyToDataTable();
+                DataTable dtbSelect = ctx.SelectedRows.CopyToDataTable();
                 if (dtbSelect.Rows.Count < 1)
                 {
                     Msg.Info("Chưa chọn dữ liệu , vui lòng kiểm tra lại");
@@ -743,10 +743,10 @@ namespace EvteRo
             // bring those items back to zero.
             Action<ActionArgs> OnUpdateTonAmve0 = ctx =>
             {
-                DataRow[] rowsAm = ctx.g.Table.Select("SLTon < 0");
+                DataRow[] rowsAm = ctx.SelectedRow.Table.Select("SLTon < 0");
                 // DataRow[].CopyToDataTable throws on an empty array. The empty clone keeps the
                 // same columns, so the count check below can show the message instead.
-                DataTable dtinput = rowsAm.Length > 0 ? rowsAm.CopyToDataTable() : ctx.g.Table.Clone();
+                DataTable dtinput = rowsAm.Length > 0 ? rowsAm.CopyToDataTable() : ctx.SelectedRow.Table.Clone();
                 if (dtinput.Rows.Count < 1)
                 {
                     Msg.Info("Chưa chọn dữ liệu , vui lòng kiểm tra lại");
@@ -761,10 +761,10 @@ namespace EvteRo
             // to zero.
             Action<ActionArgs> OnUpdateTonDuongve0 = ctx =>
             {
-                DataRow[] rowsDuong = ctx.g.Table.Select("SLTon > 0");
+                DataRow[] rowsDuong = ctx.SelectedRow.Table.Select("SLTon > 0");
                 // Same empty-result guard as the negative case, so no rows leads to the message
                 // rather than an exception.
-                DataTable dtinput = rowsDuong.Length > 0 ? rowsDuong.CopyToDataTable() : ctx.g.Table.Clone();
+                DataTable dtinput = rowsDuong.Length > 0 ? rowsDuong.CopyToDataTable() : ctx.SelectedRow.Table.Clone();
                 if (dtinput.Rows.Count < 1)
                 {
                     Msg.Info("Chưa chọn dữ liệu , vui lòng kiểm tra lại");
@@ -778,7 +778,7 @@ namespace EvteRo
             ReportDef reportNhapXuatTon = AddReport("lblS407_BCNhapXuatTon", "S10F_BC_NhapXuatTon").WithStore("S10S_BC_NhapXuatTon")
             .WithSystemParam(true, true, true, true)
             .WithSubTotalCols("TienTon", "SLDK", "TienDK", "SLNhap", "SLCWNhap", "TienNhap", "SLXuat", "SLCWXuat", "TienXuat", "SLTon", "SLDKCW", "SLCWTon")
-            .WithDoubleClick(onDoubleClickBCTon)
+            .WithGridDoubleClick(onDoubleClickBCTon)
             .WithOnDtFind(OnDtFind)
             .ComboBoPhan("MaBP", "Bộ phận", "")
             .ComboNhomHang("NhomHang", "Nhóm hàng", "")
@@ -807,7 +807,7 @@ namespace EvteRo
             .WithGroupBy("TenNhom")
             .WithShowOnGroup("TenHang", "TenNhom", 1)
             .WithShowOnGroup("MaHang", "MaNhom", 1)
-            .WithDoubleClick(onDoubleClickBCTon)
+            .WithGridDoubleClick(onDoubleClickBCTon)
             .WithOnDtFind(OnDtFind)
             .ComboBoPhan("MaBP", "Bộ phận", "")
             .ComboNhomHang("NhomHang", "Nhóm hàng", "")
@@ -819,7 +819,7 @@ namespace EvteRo
             ReportDef reportTonKho = AddReport("lblS408_BCTonKho", "S10F_BC_TonKho").WithStore("S10S_BC_TonKho")
            .WithSystemParam(false, true, true, true)
            .WithSubTotalCols("SLTon", "TienTon")
-           .WithDoubleClick(onDoubleClickBCTon)
+           .WithGridDoubleClick(onDoubleClickBCTon)
            .ComboBoPhan("MaBP", "Bộ phận", "")
            .ComboNhomHang("NhomHang", "Nhóm hàng", "")
            .MultiComboKhoHang("MaKho", "Kho hàng", "")
@@ -836,36 +836,33 @@ namespace EvteRo
             // does nothing.
             Action<ActionArgs> onXemTonKholot = ctx =>
             {
-                if (ctx.g.IsEmpty)
+                if (ctx.SelectedRow.GetDataRow(ctx.SelectedRow.Row) == null)
                 {
                     return;
                 }
-                SydaraFormBaoCao frm = ctx.g.FindForm() as SydaraFormBaoCao;
-                AdaDateTimePicker dtpDenNgay = frm.Controls.Find("dtpDenNgay",
-                    true).FirstOrDefault() as AdaDateTimePicker;
+                Form frm = ctx.SelectedRow.FindForm();
+                DateTime denNgay = ((IBaoCaoForm)frm).DenNgay;
                 TruyVanNhapXuatLotDate truynhapxuat = new TruyVanNhapXuatLotDate();
-                truynhapxuat.MaHH = ctx.g.GetString("MaHang");
-                truynhapxuat.TenHH = ctx.g.GetString("TenHang");
-                truynhapxuat.SoLot = ctx.g.GetString("SoLot");
-                truynhapxuat.IdLot = ctx.g.GetString("IdLot");
-                truynhapxuat.HanDung = ctx.g.GetString("NgayHetHan");
-                truynhapxuat.TuNgay = dtpDenNgay.Value;
-                truynhapxuat.DenNgay = dtpDenNgay.Value;
+                truynhapxuat.MaHH = CoreCols.GetString("MaHang", ctx.SelectedRow);
+                truynhapxuat.TenHH = CoreCols.GetString("TenHang", ctx.SelectedRow);
+                truynhapxuat.SoLot = CoreCols.GetString("SoLot", ctx.SelectedRow);
+                truynhapxuat.IdLot = CoreCols.GetString("IdLot", ctx.SelectedRow);
+                truynhapxuat.HanDung = CoreCols.GetString("NgayHetHan", ctx.SelectedRow);
+                truynhapxuat.TuNgay = denNgay;
+                truynhapxuat.DenNgay = denNgay;
                 truynhapxuat.Owner = frm;
                 truynhapxuat.Show();
             };
 
             Action<ActionArgs> EvCapnhatXuatgiaVon = ctx =>
             {
-                SydaraFormBaoCao frm = ctx.g.FindForm() as SydaraFormBaoCao;
-                AdaDateTimePicker dtpDenNgay = frm.Controls.Find("dtpDenNgay",
-                    true).FirstOrDefault() as AdaDateTimePicker;
+                DateTime denNgay = ((IBaoCaoForm)ctx.SelectedRow.FindForm()).DenNgay;
                 // The stored procedure runs inside a transaction, and any exception is passed to
                 // the log callback.
                 Db.ExecTranError(db =>
                 {
                     db.ExecProc_NonQuery("S10S_KTGiaXuatLot",
-                        "@DenNgay", SqlDbType.NVarChar, dtpDenNgay.SqlValue,
+                        "@DenNgay", SqlDbType.NVarChar, DateUtils.SqlValue(denNgay),
                         "@lang", SqlDbType.NVarChar, GlobalRequest.Request.Language);
                 }, ex => Msg.LogError(ex));
 

@@ -57,8 +57,8 @@ namespace EvteRo.CongNo
         /// </summary>
         public static void evtCanTruPhieuThu(ActionArgs ctx)
         {
-            var g = ctx.g;
-            SydaraFormBaoCao f = g.FindForm() as SydaraFormBaoCao;
+            var g = ctx.SelectedRow;
+            Form f = g.FindForm();
             string ID1 = CoreCols.GetString("ID1", g);
             string MaKH = CoreCols.GetString("MaKH", g);
             string NgayHoaDon = CoreCols.GetString("NgayLap", g);
@@ -165,17 +165,15 @@ namespace EvteRo.CongNo
         /// </summary>
         public static void evtTaoPTTienMat(ActionArgs ctx)
         {
-            SydaraFormBaoCao f = ctx.g.FindForm() as SydaraFormBaoCao;
-            SydaraComboBox cbo = f.pnlFilter.Controls.ContainsKey("cboMaKH") ? 
-                                            f.pnlFilter.Controls["cboMaKH"] as SydaraComboBox : null;
-            PosThuChis.TaoPTTienMat_Click(ctx.g, cbo);
+            IBaoCaoForm f = ctx.SelectedRow.FindForm() as IBaoCaoForm;
+            SydaraComboBox cbo = f.FindControl("cboMaKH") as SydaraComboBox;
+            PosThuChis.TaoPTTienMat_Click(ctx.SelectedRow, cbo);
         }
         public static void evtTaoPTNganHang(ActionArgs ctx)
         {
-            SydaraFormBaoCao f = ctx.g.FindForm() as SydaraFormBaoCao;
-            SydaraComboBox cbo = f.pnlFilter.Controls.ContainsKey("cboMaKH") ? 
-                                            f.pnlFilter.Controls["cboMaKH"] as SydaraComboBox : null;
-            PosThuChis.TaoPTNganHang_Click(ctx.g, cbo);
+            IBaoCaoForm f = ctx.SelectedRow.FindForm() as IBaoCaoForm;
+            SydaraComboBox cbo = f.FindControl("cboMaKH") as SydaraComboBox;
+            PosThuChis.TaoPTNganHang_Click(ctx.SelectedRow, cbo);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace EvteRo.Crm
         private void CapNhatNgayGiaoHang(ActionArgs ctx) //cập nhật ngày giao hàng
         {
             // Apostrophes are doubled so the order id stays inside the SQL string literal.
-            string sql = "select ID1,ID2 , NgayGiaoHang  from S04T_HOADONBAN_INFO with (nolock) where ID1 = '" + $"{ctx.g.ID1}".Replace("'", "''") + "'";
+            string sql = "select ID1,ID2 , NgayGiaoHang  from S04T_HOADONBAN_INFO with (nolock) where ID1 = '" + $"{ctx.ID1}".Replace("'", "''") + "'";
             var view = DynamicViewDefinition.New("UpdateNgayGiaoHang", "Cập nhật ngày giao hàng")
                 .WitthSqlSelect(sql)
                 .AddTextbox("ID2", "Số chứng từ", SqlDbType.NVarChar, "")

@@ -36,7 +36,7 @@ namespace EvteRo.Crm
 
         protected override Form OnEditForm(ActionArgs ctx)
         {
-            return new S12_TaskCongViec(CoreCols.GetString("RowID", ctx.g));
+            return new S12_TaskCongViec(CoreCols.GetString("RowID", ctx.SelectedRow));
         }
 
         protected override Form OnNewForm(ActionArgs ctx)
@@ -50,11 +50,11 @@ namespace EvteRo.Crm
         /// </summary>
         public override void OnDelete(ActionArgs ctx)
         {
-            var rowID = CoreCols.GetLong("RowID", ctx.g);
-            var ID1 = CoreCols.GetString("ID1", ctx.g);
+            var rowID = CoreCols.GetLong("RowID", ctx.SelectedRow);
+            var ID1 = CoreCols.GetString("ID1", ctx.SelectedRow);
 
-            var MaNVPhuTrach = CoreCols.GetString("MaNVPhuTrach", ctx.g);
-            var TenPhuTrach = CoreCols.GetString("TenPhuTrach", ctx.g);
+            var MaNVPhuTrach = CoreCols.GetString("MaNVPhuTrach", ctx.SelectedRow);
+            var TenPhuTrach = CoreCols.GetString("TenPhuTrach", ctx.SelectedRow);
 
             if (Msg.ConfirmDelete("Phân bổ #" + rowID + ", N.viên: " + MaNVPhuTrach + " " + TenPhuTrach) == DialogResult.Yes)
             {

@@ -83,14 +83,14 @@ namespace EvteRo.Modules
             Event("Cập nhật giá gần nhất", (ctx) =>
             {
                 // Refreshes the focused price list, then reloads the grid so new prices show.
-                UpdateGia(ctx.g.ID1, 0);
+                UpdateGia(ctx.ID1, 0);
                 ctx.btnF6_Click();
             });
             Event("Cập nhật tên hàng", (ctx) =>
             {
                 // This refresh is not limited to the focused list; the update below has no MaBG
                 // filter.
-                updatename(ctx.g.ID1, 0);
+                updatename(ctx.ID1, 0);
                 ctx.btnF6_Click();
             });
         }

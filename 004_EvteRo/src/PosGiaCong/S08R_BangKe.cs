@@ -58,7 +58,7 @@ namespace EvteRo.PosGiaCong
                 // The source is set as a callback, so it runs when the form loads, not here. It
                 // takes every selected order (ID1List, ID2List) plus the focused order's ID1, so
                 // several orders can feed one receipt.
-                frm.OnLoadLGC = f => f.FromLGC(ctx.g.ID1List, ctx.g.ID2List, ctx.ID1);
+                frm.OnLoadLGC = f => f.FromLGC(ctx.ID1List, ctx.ID2List, ctx.ID1);
                 ctx.ShowForm(frm);
             });
             Event("Tạo phiếu xuất kho", ctx =>
@@ -66,7 +66,7 @@ namespace EvteRo.PosGiaCong
                 var frm = new S08F_PXKTuLGC();
                 // Same deferred load as the receipt above, but it builds a stock issue from the
                 // selected orders.
-                frm.OnLoadLGC = f => f.FromLGC(ctx.g.ID1List, ctx.g.ID2List, ctx.ID1);
+                frm.OnLoadLGC = f => f.FromLGC(ctx.ID1List, ctx.ID2List, ctx.ID1);
                 ctx.ShowForm(frm);
             });
 
@@ -74,7 +74,7 @@ namespace EvteRo.PosGiaCong
             {
                 // The project code is read from the focused row, so that column must be in the
                 // procedure's result.
-                var dlg = new S08F_ChungTuLGC(ctx.ID1, ctx.ID2, CoreCols.GetString(Cols.MaDA, ctx.g));
+                var dlg = new S08F_ChungTuLGC(ctx.ID1, ctx.ID2, CoreCols.GetString(Cols.MaDA, ctx.SelectedRow));
                 // Setting the owner keeps the lookup window above the list. Show is modeless, so
                 // the list stays usable while it is open.
                 dlg.Owner = ctx.FormBKe;

@@ -25,17 +25,17 @@ namespace EvteRo.PosKho
         /// Opens the stock card for the item in the current row. A single-choice MaKho filter wins
         /// over the warehouse of the row.
         /// </summary>
-        internal static void TheKho(AdaGrid g)
+        internal static void TheKho(IGridData g)
         {
-            SydaraFormBaoCao frm = g.FindForm() as SydaraFormBaoCao;
+            IBaoCaoForm frm = g.FindForm() as IBaoCaoForm;
             if (frm == null) return;
-            string maHang = g.GetString(Cols.MaHang);
-            string maKho = g.GetString(Cols.MaKho);
-            if (frm.Controls.Find("MaKho", true).FirstOrDefault() is SydaraComboBox comboKho)
+            string maHang = CoreCols.GetString(Cols.MaHang, g);
+            string maKho = CoreCols.GetString(Cols.MaKho, g);
+            if (frm.FindControl("MaKho") is SydaraComboBox comboKho)
             {
                 maKho = comboKho.SelectedValue;
             }
-            MainUI.Show(new S10F_BC_TheKho(maHang, frm.dtpTuNgay.Value, frm.dtpDenNgay.Value, maKho));
+            MainUI.Show(new S10F_BC_TheKho(maHang, frm.TuNgay, frm.DenNgay, maKho));
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace EvteRo.PosKho
 
         static DataTable Selected(ActionArgs ctx)
         {
-            DataTable dtbSelect = ctx.g.SelectedRows.CopyToDataTable();
+            DataTable dtbSelect = ctx.SelectedRows.CopyToDataTable();
             if (dtbSelect.Rows.Count < 1)
             {
                 Msg.Info("Chưa chọn dữ liệu , vui lòng kiểm tra lại");
@@ -77,7 +77,7 @@ namespace EvteRo.PosKho
         /// </summary>
         static DataTable Matching(ActionArgs ctx, string filter)
         {
-            DataRow[] rows = ctx.g.Table.Select(filter);
+            DataRow[] rows = ctx.SelectedRow.Table.Select(filter);
             if (rows.Length < 1)
             {
                 Msg.Info("Chưa chọn dữ liệu , vui lòng kiểm tra lại");
@@ -125,11 +125,10 @@ namespace EvteRo.PosKho
         /// </summary>
         internal static void TonDuongVe0(ActionArgs ctx) => ShowPXK(ctx, Matching(ctx, "SLTon > 0"));
 
-        static DateTime DenNgay(ActionArgs ctx, out SydaraFormBaoCao frm)
+        static DateTime DenNgay(ActionArgs ctx, out Form frm)
         {
-            frm = ctx.g.FindForm() as SydaraFormBaoCao;
-            AdaDateTimePicker dtp = frm?.Controls.Find("dtpDenNgay", true).FirstOrDefault() as AdaDateTimePicker;
-            return dtp != null ? dtp.Value : DateTime.Now;
+            frm = ctx.SelectedRow.FindForm();
+            return frm is IBaoCaoForm bc ? bc.DenNgay : DateTime.Now;
         }
 
         /// <summary>
@@ -137,14 +136,14 @@ namespace EvteRo.PosKho
         /// </summary>
         internal static void XemNhapXuatLot(ActionArgs ctx)
         {
-            if (ctx.g.IsEmpty) return;
+            if (ctx.SelectedRow.GetDataRow(ctx.SelectedRow.Row) == null) return;
             DateTime denNgay = DenNgay(ctx, out var frm);
             TruyVanNhapXuatLotDate truyVan = new TruyVanNhapXuatLotDate();
-            truyVan.MaHH = ctx.g.GetString("MaHang");
-            truyVan.TenHH = ctx.g.GetString("TenHang");
-            truyVan.SoLot = ctx.g.GetString("SoLot");
-            truyVan.IdLot = ctx.g.GetString("IdLot");
-            truyVan.HanDung = ctx.g.GetString("NgayHetHan");
+            truyVan.MaHH = CoreCols.GetString("MaHang", ctx.SelectedRow);
+            truyVan.TenHH = CoreCols.GetString("TenHang", ctx.SelectedRow);
+            truyVan.SoLot = CoreCols.GetString("SoLot", ctx.SelectedRow);
+            truyVan.IdLot = CoreCols.GetString("IdLot", ctx.SelectedRow);
+            truyVan.HanDung = CoreCols.GetString("NgayHetHan", ctx.SelectedRow);
             truyVan.TuNgay = denNgay;
             truyVan.DenNgay = denNgay;
             truyVan.Owner = frm;
@@ -178,7 +177,7 @@ namespace EvteRo.PosKho
             report.WithStore("S10S_BC_NhapXuatTon")
                 .WithSystemParam(true, true, true, true)
                 .WithSubTotalCols("TienTon", "SLDK", "TienDK", "SLNhap", "SLCWNhap", "TienNhap", "SLXuat", "SLCWXuat", "TienXuat", "SLTon", "SLDKCW", "SLCWTon")
-                .WithDoubleClick(BcKhoActions.TheKho)
+                .WithGridDoubleClick(BcKhoActions.TheKho)
                 .WithOnDtFind(BcKhoActions.DtFind)
                 .ComboBoPhan("MaBP", "Bộ phận", "")
                 .ComboNhomHang("NhomHang", "Nhóm hàng", "")
@@ -211,7 +210,7 @@ namespace EvteRo.PosKho
             report.WithStore("S10S_BC_TonKho")
                 .WithSystemParam(false, true, true, true)
                 .WithSubTotalCols("SLTon", "TienTon")
-                .WithDoubleClick(BcKhoActions.TheKho)
+                .WithGridDoubleClick(BcKhoActions.TheKho)
                 .ComboBoPhan("MaBP", "Bộ phận", "")
                 .ComboNhomHang("NhomHang", "Nhóm hàng", "")
                 .MultiComboKhoHang("MaKho", "Kho hàng", "")
@@ -242,7 +241,7 @@ namespace EvteRo.PosKho
             report.WithStore("S04S_MatHangKhongBanDuoc")
                 .WithSystemParam(true, true, true, true)
                 .WithSubTotalCols("SLDK", "TienDK", "SLNhap", "TienNhap", "SLXuat", "TienXuat", "SLTon", "TienTon")
-                .WithDoubleClick(BcKhoActions.TheKho)
+                .WithGridDoubleClick(BcKhoActions.TheKho)
                 .ComboBoPhan("MaBP", "Bộ phận", "")
                 .ComboNhomHang("NhomHang", "Nhóm hàng", "")
                 .MultiComboKhoHang("MaKho", "Kho hàng", "")
@@ -278,7 +277,7 @@ namespace EvteRo.PosKho
             report.WithStore("S07R_TonKhoDuKien")
                 .WithSystemParam(false, true, true)
                 .WithSubTotalCols("SLKeHoachN", "SLDK", "SLKeHoachX")
-                .WithDoubleClick(BcKhoActions.TheKho)
+                .WithGridDoubleClick(BcKhoActions.TheKho)
                 .ComboMaHang("MaHang", "Mã hàng", "")
                 .ComboKhoHang("MaKho", "Kho hàng", "")
                 .WithVisibleFromDate(false);
@@ -307,7 +306,7 @@ namespace EvteRo.PosKho
             report.WithStore("S04S_MatHangKhongBanDuoc")
                 .WithSystemParam(true, true, true, true)
                 .WithSubTotalCols("SLTon", "TienTon", "ThoiGianTon")
-                .WithDoubleClick(BcKhoActions.TheKho)
+                .WithGridDoubleClick(BcKhoActions.TheKho)
                 .ComboBoPhan("MaBP", "Bộ phận", "")
                 .ComboNhomHang("NhomHang", "Nhóm hàng", "")
                 .MultiComboKhoHang("MaKho", "Kho hàng", "")
@@ -398,7 +397,7 @@ namespace EvteRo.PosKho
                 .WithGroupBy("TenNhom")
                 .WithShowOnGroup("TenHang", "TenNhom", 1)
                 .WithShowOnGroup("MaHang", "MaNhom", 1)
-                .WithDoubleClick(BcKhoActions.TheKho)
+                .WithGridDoubleClick(BcKhoActions.TheKho)
                 .WithOnDtFind(BcKhoActions.DtFind)
                 .ComboBoPhan("MaBP", "Bộ phận", "")
                 .ComboNhomHang("NhomHang", "Nhóm hàng", "")
@@ -493,7 +492,7 @@ namespace EvteRo.PosKho
                 .WithSystemParam(false, true, true, true)
                 .WithVisibleFromDate(false)
                 .WithGroupBy("MaKho")
-                .WithDoubleClick(BcKhoActions.TheKho)
+                .WithGridDoubleClick(BcKhoActions.TheKho)
                 .ComboKhoHang("MaKho", "Kho hàng", "")
                 .ComboNhomHang("NhomHang", "Nhóm hàng", "")
                 .ComboMaHang("MaHang", "Mã hàng", "")

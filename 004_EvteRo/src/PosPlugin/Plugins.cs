@@ -86,7 +86,7 @@ namespace EvteRo.PosPlugin
 
         public void OnEvent(ActionArgs ctx)
         {
-            var fName = ctx.FormBKe.Name;
+            var fName = ctx.Owner.Name;
 
             // IsNullOrWhiteSpace already covers the empty case; a blank form name shows a warning
             // instead of opening the related documents view.
@@ -95,9 +95,9 @@ namespace EvteRo.PosPlugin
             else
             {
                 FormChungTuLQ tbChungTuLQ = new FormChungTuLQ();
-                tbChungTuLQ.Code = ctx.g.ID1;
-                tbChungTuLQ.Name = ctx.g.ID2;
-                tbChungTuLQ.Owner = ctx.FormBKe;
+                tbChungTuLQ.Code = ctx.ID1;
+                tbChungTuLQ.Name = ctx.ID2;
+                tbChungTuLQ.Owner = ctx.Owner;
                 tbChungTuLQ.Start();
 
                 // Start may dispose the form, for example when there is nothing to show, so Show
@@ -146,7 +146,7 @@ namespace EvteRo.PosPlugin
         public bool AttachtButton(ActionArgs ctx)
         {
             // The stock button appears only on grids that have a MaHang column.
-            return ctx.g.Cols.Contains("MaHang");
+            return ctx.SelectedRow.ContainsCol("MaHang");
         }
 
         public bool AttachtButton(FormBaoCaoArgs ctx)
@@ -175,30 +175,30 @@ namespace EvteRo.PosPlugin
 
         public void OnEvent(ActionArgs ctx)
         {
-            var mahang = CoreCols.GetString("MaHang", ctx.g);
+            var mahang = CoreCols.GetString("MaHang", ctx.SelectedRow);
 
             if (string.IsNullOrEmpty(mahang) || string.IsNullOrWhiteSpace(mahang))
                 Msg.Warning("Không có mã hàng hóa", null);
             else
             {
                 S10F_Onhand frm = new S10F_Onhand();
-                frm.MaHH = CoreCols.GetString("MaHang", ctx.g);
-                frm.Owner = ctx.FormBKe;
+                frm.MaHH = CoreCols.GetString("MaHang", ctx.SelectedRow);
+                frm.Owner = ctx.Owner;
                 frm.Show();
             }
         }
 
         public void OnEvent(FormBaoCaoArgs ctx)
         {
-            var mahang = CoreCols.GetString("MaHang", ctx.g);
+            var mahang = CoreCols.GetString("MaHang", ctx.Grid ?? ctx.g);
 
             if (string.IsNullOrEmpty(mahang) || string.IsNullOrWhiteSpace(mahang))
                 Msg.Warning("Không có mã hàng hóa", null);
             else
             {
                 S10F_Onhand frm = new S10F_Onhand();
-                frm.MaHH = CoreCols.GetString("MaHang", ctx.g);
-                frm.Owner = ctx.FormBC;
+                frm.MaHH = CoreCols.GetString("MaHang", ctx.Grid ?? ctx.g);
+                frm.Owner = ctx.OwnerForm ?? ctx.FormBC;
                 frm.Show();
             }
         }

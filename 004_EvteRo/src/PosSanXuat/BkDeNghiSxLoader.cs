@@ -31,7 +31,7 @@ namespace EvteRo.PosSanXuat
         /// <summary>
         /// Deletes the selected rows by their ID1 and ID2 lists.
         /// </summary>
-        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteDNSX(ctx.g.ID1List, ctx.g.ID2List, null);
+        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteDNSX(ctx.ID1List, ctx.ID2List, null);
 
         public override void WithEvents()
         {

@@ -29,14 +29,14 @@ namespace EvteRo.PosSanXuat
                     .AddComboInt("Type", "Chọn loại xem", () => DbFuncs.DtCodeName("0", "Mặc định"));
         }
 
-        protected override System.Windows.Forms.Form OnCopyForm(ActionArgs ctx) => new S06F_LenhLapRapTD(ctx.g.ID1, true);
+        protected override System.Windows.Forms.Form OnCopyForm(ActionArgs ctx) => new S06F_LenhLapRapTD(ctx.ID1, true);
         protected override System.Windows.Forms.Form OnEditForm(ActionArgs ctx) => new S06F_LenhLapRapTD(ctx.ID1, false);
         protected override System.Windows.Forms.Form OnNewForm(ActionArgs ctx) => new S06F_LenhLapRapTD("");
 
         /// <summary>
         /// Deletes through DeleteLPTD, using both the ID1 and ID2 key lists.
         /// </summary>
-        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteLPTD(ctx.g.ID1List, ctx.g.ID2List, null);
+        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteLPTD(ctx.ID1List, ctx.ID2List, null);
         public override void WithEvents()
         {
             Event("Khai báo duyệt", KhaiBaoDuyet);

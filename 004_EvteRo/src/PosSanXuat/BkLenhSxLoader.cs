@@ -49,7 +49,7 @@ namespace EvteRo.PosSanXuat
         public override void OnDelete(ActionArgs ctx)
         {
             // Deletes every selected order, passing the ID1 and ID2 lists together.
-            PosBanHangs.DeleteLenhSX(ctx.g.ID1List, ctx.g.ID2List);
+            PosBanHangs.DeleteLenhSX(ctx.ID1List, ctx.ID2List);
 
         }
 
@@ -58,7 +58,7 @@ namespace EvteRo.PosSanXuat
 
         public override void WithEvents()
         {
-            // Events act on the grid's focused or selected rows through ctx.g.
+            // Events act on the grid's focused or selected rows through ctx (the grid the list hands on).
             Event("Tạo nhập thành phẩm", act_TaoNTP);
             Event("Kiểm tra số lượng đã Nhập TP", act_UpdateSLDaSX);
         }
@@ -67,13 +67,13 @@ namespace EvteRo.PosSanXuat
         private void act_TaoNTP(ActionArgs ctx)
         {
             // Fetches the rows for one finished-goods receipt built from the focused order
-            // (ctx.g.ID1), in the user's language, with type 0.
-            var dtbSelect = Db.FetchTable("S06S_CreateVoucherNX", "@ID1", SqlDbType.NVarChar, ctx.g.ID1, "@lang", SqlDbType.NVarChar, CurrentUser.Language, "@type", SqlDbType.Int, 0);
+            // (ctx.ID1), in the user's language, with type 0.
+            var dtbSelect = Db.FetchTable("S06S_CreateVoucherNX", "@ID1", SqlDbType.NVarChar, ctx.ID1, "@lang", SqlDbType.NVarChar, CurrentUser.Language, "@type", SqlDbType.Int, 0);
             // Lot code is the order number plus a timestamp, e.g. order "LSX001" at 14:05:09 on a
             // date ending 24-03-07 gives "LSX001_240307_020509". The "hh" format is a 12-hour
             // clock, so a morning and an afternoon run at the same clock time on one day produce
             // the same lot.
-            var lot = ctx.g.ID2 + "_" + DateTime.Now.ToString("yyMMdd_hhmmss");
+            var lot = ctx.ID2 + "_" + DateTime.Now.ToString("yyMMdd_hhmmss");
             // Both Idlot and SoLot are filled with the same lot value on every row fetched for the
             // receipt.
             DataUtil.AddColumnDf(dtbSelect, "Idlot", typeof(string), lot);
@@ -82,7 +82,7 @@ namespace EvteRo.PosSanXuat
             var phieu = S01F_PhieuNhapKho.NhapThanhPham("", false);
             // The rows are handed over through OnLoadPNK, so they are applied when the receipt
             // form loads, not at construction time.
-            phieu.OnLoadPNK = f => f.PTP_LSX(dtbSelect, VCTypes.LenhSanXuat, "Tạo từ lệnh sản xuất " + ctx.g.ID2);
+            phieu.OnLoadPNK = f => f.PTP_LSX(dtbSelect, VCTypes.LenhSanXuat, "Tạo từ lệnh sản xuất " + ctx.ID2);
             MainUI.ShowChungTu(phieu, null);
         }
 
@@ -92,7 +92,7 @@ namespace EvteRo.PosSanXuat
             // skipping cancelled rows and keeping only loainx = 0. If no such item exists, SUM
             // returns NULL and SoLuongDaSX becomes NULL rather than 0.
             Db.ExecNonQuery("UPDATE dbo.S06T_LenhSX_INFO SET SoLuongDaSX = (SELECT SUM(ISNULL(SoLuong,0)) FROM dbo.S01T_PhieuNXCKho_ITEM with(nolock) WHERE ID1Ref = @ID1 and isnull(huy,0) = 0 and loainx = 0) WHERE ID1 = @ID1",
-                "@ID1", SqlDbType.NVarChar, ctx.g.ID1);
+                "@ID1", SqlDbType.NVarChar, ctx.ID1);
             // Reloads the list so the recounted SoLuongDaSX shows before the confirmation message.
             ctx.btnF6_Click();
             Msg.Info("Cập nhật số lượng đã sản xuất thành công");
@@ -169,7 +169,7 @@ namespace EvteRo.PosSanXuat
         {
             //Nếu đã khóa sổ thì ko dc xóa
             var ghiSo = Fields.ToBool(Db.QueryScalar(@"SELECT isnull(GhiSo,0) GhiSo FROM dbo.S06T_TinhDinhLuong_INFO WHERE ID1 = @ID1",
-                "@ID1", SqlDbType.NVarChar, ctx.g.ID), false);
+                "@ID1", SqlDbType.NVarChar, ctx.ID), false);
             // A posted calculation cannot be deleted.
             if (ghiSo)
             {
@@ -189,7 +189,7 @@ namespace EvteRo.PosSanXuat
 
             // Deletion is a soft cancel: Huy is set to 1 and the row stays.
             Db.ExecNonQuery(@"update dbo.S02T_PhieuTongHop_INFO set Huy = 1 WHERE ID1 = @ID1",
-                "@ID1", SqlDbType.NVarChar, ctx.g.ID);
+                "@ID1", SqlDbType.NVarChar, ctx.ID);
             Msg.DeleteOk();
         }
 
@@ -240,7 +240,7 @@ namespace EvteRo.PosSanXuat
             var phieu = new S01F_PhieuXuatKho();
             // Builds the material issue from every selected calculation, with the ID1 and ID2
             // lists passed in matching order.
-            phieu.OnLoadPXK = f => f.FromTDM(ctx.g.ID1List, ctx.g.ID2List);
+            phieu.OnLoadPXK = f => f.FromTDM(ctx.ID1List, ctx.ID2List);
             ctx.ShowForm(phieu);
         }
         private void act_TaoYCMH(ActionArgs ctx)
@@ -248,7 +248,7 @@ namespace EvteRo.PosSanXuat
 
             var phieu = new EvteRo.Pos_MuaHang.S03F_YeuCauMuaHang();
             // Builds the purchase request from the same selection lists as the material issue.
-            phieu.OnLoadYCMH = f => f.FromTDM(ctx.g.ID1List, ctx.g.ID2List);
+            phieu.OnLoadYCMH = f => f.FromTDM(ctx.ID1List, ctx.ID2List);
             ctx.ShowForm(phieu);
         }
 

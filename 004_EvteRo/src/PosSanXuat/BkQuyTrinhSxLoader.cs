@@ -33,7 +33,7 @@ namespace EvteRo.PosSanXuat
         /// <summary>
         /// Deletes through DeleteQTSX, using the selected ID1 and ID2 lists.
         /// </summary>
-        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteQTSX(ctx.g.ID1List, ctx.g.ID2List, null);
+        public override void OnDelete(ActionArgs ctx) => Pos_BanHang.PosBanHangs.DeleteQTSX(ctx.ID1List, ctx.ID2List, null);
 
         public override void WithEvents()
         {

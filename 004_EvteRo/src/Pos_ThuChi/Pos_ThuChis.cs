@@ -203,10 +203,10 @@ namespace EvteRo.Pos_ThuChi
         #region Hàng hóa se agrid
 
 
-        public static void TaoPTTienMat_Click(AdaGrid g, SydaraComboBox cboMaKH) => TaoPTTienMat_Click(g, cboMaKH.SelectedValue);
+        public static void TaoPTTienMat_Click(IGridData g, SydaraComboBox cboMaKH) => TaoPTTienMat_Click(g, cboMaKH.SelectedValue);
 
         /// <summary>maKH: khách hàng của hóa đơn HDBH (bộ lọc MaKH của báo cáo).</summary>
-        public static void TaoPTTienMat_Click(AdaGrid g, string maKH)
+        public static void TaoPTTienMat_Click(IGridData g, string maKH)
         {
             string SoPhieuNhap = CoreCols.GetString("SoPhieuNhap", g);
             string loaiCT = CoreCols.GetString("LoaiCT", g);
@@ -234,10 +234,10 @@ namespace EvteRo.Pos_ThuChi
                 }
             }
         }
-        public static void TaoPTNganHang_Click(AdaGrid g, SydaraComboBox cboMaKH) => TaoPTNganHang_Click(g, cboMaKH.SelectedValue);
+        public static void TaoPTNganHang_Click(IGridData g, SydaraComboBox cboMaKH) => TaoPTNganHang_Click(g, cboMaKH.SelectedValue);
 
         /// <summary>maKH: khách hàng của hóa đơn HDBH (bộ lọc MaKH của báo cáo).</summary>
-        public static void TaoPTNganHang_Click(AdaGrid g, string maKH)
+        public static void TaoPTNganHang_Click(IGridData g, string maKH)
         {
             string SoPhieuNhap = CoreCols.GetString("SoPhieuNhap", g);
             string loaiCT = CoreCols.GetString("LoaiCT", g);

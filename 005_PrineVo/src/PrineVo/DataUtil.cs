@@ -930,7 +930,7 @@ namespace PrineVo
 		/// <param name="ID1"></param>
 		public static void DeleteVoucher(string tblInfo, string tblItem, string ID1, Action onOk = null, Action<DbExecutor> inTran = null)
 		{
-			if (string.IsNullOrEmpty(tblInfo) || string.IsNullOrEmpty(tblItem) || string.IsNullOrEmpty(ID1)) return;
+			if (string.IsNullOrEmpty(tblInfo) || string.IsNullOrEmpty(ID1)) return;
 			Db.ExecTran(
 				 delegate (DbExecutor db)
 				 {

@@ -1,0 +1,129 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.PosKho;
+using EvteRo.PosSanXuat;
+using PrineVo;
+using PrineVo.Controls;
+using PrineVo.FormExtensions;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // The actions of the FlatGrid list and report screens read the grid their screen hands on
+    // (ActionArgs), a stock report row opens its stock card, the catalogs asked for by name are
+    // registered, the period lock of vouchers, the history window and the SQL console's tree.
+    [Collection("StandIn")]
+    public class ListReportActionsTests
+    {
+        static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'QuanLySanXuat') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QuanLySanXuat', N'1')");
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        // Runs action with each question box it raises answered yes.
+        static void AnswerYes(Action action)
+        {
+            var yes = new Timer { Interval = 200 };
+            yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+            yes.Start();
+            try { action(); }
+            finally { yes.Stop(); }
+        }
+
+        static void CloseForms() => AnswerYes(() =>
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                form.Close();
+            Application.DoEvents();
+        });
+
+        static Form Open(Type loader)
+        {
+            var form = BaseFormLoader.NewForm(loader, loader.GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            return form;
+        }
+
+        // A list's delete (F5) hands the list's ActionArgs to its loader: the production order
+        // list cancels the selected order (the question answered yes), an order without lines too.
+        [Fact]
+        public void AProductionOrderIsDeletedFromItsList()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S06T_LenhSX_INFO WHERE ID1 = N'J34LSX1'; INSERT INTO S06T_LenhSX_INFO (ID1, ID2, NgayLap, MaTP, SoLuong) VALUES (N'J34LSX1', N'LSX-J34-1', GETDATE(), N'J34TP', 5)");
+            var list = (SydaraBangKe)Open(typeof(BkLenhSxLoader));
+            list.BtnF6Click();
+            WaitFor(() => list.g.ID1 == "J34LSX1");
+            Assert.Equal("J34LSX1", ActionArgs.Form(list).Build().ID1List);
+            AnswerYes(() => list.Adapter.OnDelete(ActionArgs.Form(list).Build()));
+            Assert.Equal(true, Db.QueryReturnTable("SELECT Huy FROM S06T_LenhSX_INFO WHERE ID1 = N'J34LSX1'").Rows[0]["Huy"]);
+            CloseForms();
+        }
+
+        static SydaraBaoCao OpenOnHand()
+        {
+            Db.ExecNonQuery(@"DELETE FROM S00T_DKTonKho WHERE MaHang = N'J34H1';
+INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(GETDATE()), N'J34K', N'J34H1', 7, 70000)");
+            var report = (SydaraBaoCao)Open(typeof(BcTonKhoLoader));
+            report.ReloadData();
+            WaitFor(() => report.g.Table != null && report.g.Table.Select("MaHang = 'J34H1'").Length > 0);
+            var row = report.g.Rows.Cast<DataGridViewRow>().First(r => Equals(report.g.GetDataRow(r.Index)?["MaHang"], "J34H1"));
+            report.g.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            row.Selected = true;
+            return report;
+        }
+
+        // The on-hand report's "Tạo phiếu nhập kho" (behind the free edition's "Mở rộng") takes
+        // the rows selected in the report screen's grid, handed on in the ActionArgs it builds.
+        [Fact]
+        public void TheOnHandReportMakesAReceiptFromItsSelectedRow()
+        {
+            Start();
+            var report = OpenOnHand();
+            var args = (ActionArgs)typeof(SydaraBaoCao).GetMethod("BuildActionArgs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, null);
+            var loader = (BaoCaoLoader)typeof(SydaraBaoCao).GetField("formLoader", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(report);
+            loader.Events.Values.Single(e => e.Text == "Tạo phiếu nhập kho").Action(args);
+            var receipt = Application.OpenForms.OfType<EvteRo.Pos_Kho.S01F_PhieuNhapKho>().FirstOrDefault();
+            Assert.NotNull(receipt);
+            var entity = receipt.Entity;
+            WaitFor(() => entity.dtItem != null && entity.dtItem.Rows.Count > 0);
+            Assert.Equal(new[] { "J34H1" }, entity.dtItem.Rows.Cast<DataRow>().Select(r => r["MaHang"].ToString()).ToArray());
+            CloseForms();
+        }
+
+        // A double-click on a row of the on-hand report opens the stock card of its goods.
+        [Fact]
+        public void ARowOfTheOnHandReportOpensItsStockCard()
+        {
+            Start();
+            var report = OpenOnHand();
+            typeof(SydaraBaoCao).GetMethod("DrillDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, null);
+            var card = Application.OpenForms.OfType<EvteRo.Pos_BaoCao.S10F_BC_TheKho>().FirstOrDefault();
+            Assert.NotNull(card);
+            Assert.Contains("J34H1", card.Text);
+            CloseForms();
+        }
+    }
+}
