@@ -125,5 +125,65 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             Assert.Contains("J34H1", card.Text);
             CloseForms();
         }
+        // The MRP list's detail (F2) asks for the shared catalog S06T_TinhDinhLuong_ITEM by name;
+        // the program registers it at its start (it said "Không hỗ trợ tính năng này").
+        [Fact]
+        public void TheMrpListOpensTheCatalogItAsksForByName()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S06T_TinhDinhLuong_INFO WHERE ID1 = N'J34MRP1'; INSERT INTO S06T_TinhDinhLuong_INFO (ID1, ID2, NgayLap) VALUES (N'J34MRP1', N'MRP-J34-1', GETDATE())");
+            var list = (SydaraBangKe)Open(typeof(BkTinhMrpLoader));
+            list.BtnF6Click();
+            WaitFor(() => list.g.ID1 == "J34MRP1");
+            list.Adapter.OnEdit(ActionArgs.Form(list).Build());
+            Assert.NotNull(Application.OpenForms.OfType<TalriRo.Forms.SydaraDMSingle>().FirstOrDefault());
+            CloseForms();
+        }
+
+        // A voucher dated in a month locked in S10T_KhoaSoCT is locked; one a month later is not.
+        [Fact]
+        public void AVoucherDatedInALockedMonthIsLocked()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S10T_KhoaSoCT WHERE Nam = 2020; INSERT INTO S10T_KhoaSoCT (Nam, Thang, KhoaSo, TuNgay, DenNgay) VALUES (2020, 3, 1, '2020-03-01', '2020-03-31')");
+            bool Locked(DateTime ngay)
+            {
+                var entity = new FormChungTuEntity();
+                entity.dtInfo.Columns.Add("NgayLap", typeof(DateTime));
+                entity.dtInfo.Rows.Add(ngay);
+                return entity.CheckKhoaSo();
+            }
+            Assert.True(Locked(new DateTime(2020, 3, 10)));
+            Assert.False(Locked(new DateTime(2020, 4, 10)));
+            CloseForms();
+        }
+
+        // "Xem lịch sử" of a saved record opens the history window (its images are resources).
+        [Fact]
+        public void TheHistoryWindowOpens()
+        {
+            Start();
+            using (var history = new PrineVo.AuditLog.AuditLogForm("J34", EntityTableType.sys_User))
+            {
+                history.Show();
+            }
+            CloseForms();
+        }
+
+        // The SQL console's object tree is drawn once its objects are bound (Redraw back on).
+        [Fact]
+        public void TheSqlConsoleDrawsItsObjectTree()
+        {
+            Start();
+            using (var console = new TalriRo.Setting.FrmRunScript())
+            {
+                console.Show();
+                var tree = (AdaGrid)typeof(TalriRo.Setting.FrmRunScript).GetField("gTree", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(console);
+                WaitFor(() => tree.Table != null && tree.Table.Rows.Count > 0);
+                Assert.True(tree.Table.Rows.Count > 0);
+                Assert.True(tree.Redraw);
+            }
+            CloseForms();
+        }
     }
 }

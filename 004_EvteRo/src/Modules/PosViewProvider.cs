@@ -96,6 +96,9 @@ namespace EvteRo.Modules  {
     StatusLabel.DefaultViewStock = () => PosThietLap.ViewTonKhoHDS;
 
     EInvoiceSyncJob.Register();
+    // The shared catalogs that lists and events ask for by name (DMChung.GetSingle / Show).
+    BKDanhMuc.Load();
+    GLBK_DanhMuc.Load();
   }
 
   public override void OnLoginSuccess()  {
