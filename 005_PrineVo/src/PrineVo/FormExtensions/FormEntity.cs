@@ -344,7 +344,7 @@ namespace PrineVo.FormExtensions
             if (drInfo == null)
                 return false;
 
-            return false;
+            return IsKhoaSo(false, CoreCols.GetDateTime(Cols.NgayLap, drInfo));
         }
 
         /// <summary>
