@@ -535,7 +535,7 @@ namespace PrineVo
         internal ColView GetColView(string col) => col != null && colViewMap.TryGetValue(col, out var cv) ? cv : null;
         internal IEnumerable<ColView> ColViews => colViewMap.Values;
 
-        /// <summary>After the data or the layout changed: hides grouped/hidden columns, merges, tree, colours.</summary>
+        /// <summary>After the data or the layout changed: hides grouped/hidden columns, merges, tree, colours; drawing resumes.</summary>
         public void AfterFormat()
         {
             foreach (var h in Options.ColsToHide) { int c = Cols.IndexOf(h); if (c >= 0) Cols[c].Visible = false; }
@@ -543,6 +543,7 @@ namespace PrineVo
                 foreach (var g in Options.GroupCols) { int c = Cols.IndexOf(g); if (c >= 0 && c != Tree.Column) Cols[c].Visible = false; }
             if (Options.MergeAllCell) AllowMerging = AllowMergingEnum.Free;
             ApplyColor();
+            Redraw = true;
             Invalidate();
         }
 
