@@ -185,5 +185,37 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             }
             CloseForms();
         }
+        // A voucher's line import (F7) with the goods code mapped and the variant left unmapped
+        // takes both lines (they were dropped as total rows).
+        [Fact]
+        public void LinesMappedByGoodsCodeAreImported()
+        {
+            Start();
+            string file = Path.Combine(Path.GetTempPath(), "j34-lines.xlsx");
+            File.Delete(file);
+            using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+            {
+                var ws = package.Workbook.Worksheets.Add("Lines");
+                object[][] cells = { new object[] { "STT", "MaHang", "SoLuong" }, new object[] { 1, "J34H1", 2 }, new object[] { 2, "J34H2", 3 } };
+                for (int r = 0; r < cells.Length; r++)
+                    for (int c = 0; c < cells[r].Length; c++)
+                        ws.Cells[r + 1, c + 1].Value = cells[r][c];
+                package.Save();
+            }
+            var lines = new DataTable("Detail");
+            lines.Columns.Add("MaBienThe");
+            lines.Columns.Add("MaHang");
+            lines.Columns.Add("SoLuong", typeof(decimal));
+            var stepper = new TalriRo.Forms.DorvoTixStepper(new DataTable("Master"), lines) { FormName = "J34Lines" + Guid.NewGuid().ToString("N") };
+            stepper.Show();
+            var type = typeof(TalriRo.Forms.DorvoTixStepper);
+            ((TextBox)type.GetField("txtFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(stepper)).Text = file;
+            type.GetMethod("LoadSheets", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(stepper, null);
+            var next = type.GetMethod("btnNext_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int step = 1; step <= 3; step++)
+                next.Invoke(stepper, new object[] { null, EventArgs.Empty });
+            Assert.Equal(new[] { "J34H1", "J34H2" }, stepper.DetailResult.Rows.Cast<DataRow>().Select(r => r["MaHang"].ToString()).ToArray());
+            CloseForms();
+        }
     }
 }

@@ -152,7 +152,7 @@ namespace TalriRo.Forms
         {
             var candidates = PreferredPrimaryColumns;
             if (candidates == null || candidates.Count == 0)
-                candidates = new[] { VariantColumnName ?? "MaBienThe", ItemColumnName ?? "MaHang", "MaSP", "ItemCode", "Code" };
+                candidates = new[] { ItemColumnName ?? "MaHang", VariantColumnName ?? "MaBienThe", "MaSP", "ItemCode", "Code" };
 
             foreach (var candidate in candidates)
             {
