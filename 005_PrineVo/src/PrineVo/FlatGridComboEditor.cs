@@ -1121,6 +1121,9 @@ namespace PrineVo
             if (_columns != null && _columns.Count > 0)
             {
                 grid.AutoGenerateColumns = false;
+                // Mono's Clear leaves a current cell of a removed column (ArgumentOutOfRange in
+                // OnCellLeave, from the search timer's tick): the current cell is left first.
+                grid.CurrentCell = null;
                 grid.Columns.Clear();
                 // The total starts at 40 to leave room beyond the columns. Columns of 75 and 180
                 // give 295, so the list is max(editor width, 295) wide, capped at 900.
