@@ -28,8 +28,6 @@ namespace AppManager.Tests
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
             DbMigrate.DbUpdate(new NoopMigrateReporter());
-            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'QuanLySanXuat') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QuanLySanXuat', N'1')");
-            ThamSoHeThong.ClearCache();
             Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
             ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
             ViewProvider.Instance.Load();
