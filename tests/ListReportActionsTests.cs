@@ -1,0 +1,219 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.PosKho;
+using EvteRo.PosSanXuat;
+using PrineVo;
+using PrineVo.Controls;
+using PrineVo.FormExtensions;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // The actions of the FlatGrid list and report screens read the grid their screen hands on
+    // (ActionArgs), a stock report row opens its stock card, the catalogs asked for by name are
+    // registered, the period lock of vouchers, the history window and the SQL console's tree.
+    [Collection("StandIn")]
+    public class ListReportActionsTests
+    {
+        static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        // Runs action with each question box it raises answered yes.
+        static void AnswerYes(Action action)
+        {
+            var yes = new Timer { Interval = 200 };
+            yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+            yes.Start();
+            try { action(); }
+            finally { yes.Stop(); }
+        }
+
+        static void CloseForms() => AnswerYes(() =>
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+                form.Close();
+            Application.DoEvents();
+        });
+
+        static Form Open(Type loader)
+        {
+            var form = BaseFormLoader.NewForm(loader, loader.GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            return form;
+        }
+
+        // A list's delete (F5) hands the list's ActionArgs to its loader: the production order
+        // list cancels the selected order (the question answered yes), an order without lines too.
+        [Fact]
+        public void AProductionOrderIsDeletedFromItsList()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S06T_LenhSX_INFO WHERE ID1 = N'J34LSX1'; INSERT INTO S06T_LenhSX_INFO (ID1, ID2, NgayLap, MaTP, SoLuong) VALUES (N'J34LSX1', N'LSX-J34-1', GETDATE(), N'J34TP', 5)");
+            var list = (SydaraBangKe)Open(typeof(BkLenhSxLoader));
+            list.BtnF6Click();
+            WaitFor(() => list.g.ID1 == "J34LSX1");
+            Assert.Equal("J34LSX1", ActionArgs.Form(list).Build().ID1List);
+            AnswerYes(() => list.Adapter.OnDelete(ActionArgs.Form(list).Build()));
+            Assert.Equal(true, Db.QueryReturnTable("SELECT Huy FROM S06T_LenhSX_INFO WHERE ID1 = N'J34LSX1'").Rows[0]["Huy"]);
+            CloseForms();
+        }
+
+        static SydaraBaoCao OpenOnHand()
+        {
+            Db.ExecNonQuery(@"DELETE FROM S00T_DKTonKho WHERE MaHang = N'J34H1';
+INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(GETDATE()), N'J34K', N'J34H1', 7, 70000)");
+            var report = (SydaraBaoCao)Open(typeof(BcTonKhoLoader));
+            report.ReloadData();
+            WaitFor(() => report.g.Table != null && report.g.Table.Select("MaHang = 'J34H1'").Length > 0);
+            var row = report.g.Rows.Cast<DataGridViewRow>().First(r => Equals(report.g.GetDataRow(r.Index)?["MaHang"], "J34H1"));
+            report.g.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            row.Selected = true;
+            return report;
+        }
+
+        // The on-hand report's "Tạo phiếu nhập kho" (behind the free edition's "Mở rộng") takes
+        // the rows selected in the report screen's grid, handed on in the ActionArgs it builds.
+        [Fact]
+        public void TheOnHandReportMakesAReceiptFromItsSelectedRow()
+        {
+            Start();
+            var report = OpenOnHand();
+            var args = (ActionArgs)typeof(SydaraBaoCao).GetMethod("BuildActionArgs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, null);
+            var loader = (BaoCaoLoader)typeof(SydaraBaoCao).GetField("formLoader", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(report);
+            loader.Events.Values.Single(e => e.Text == "Tạo phiếu nhập kho").Action(args);
+            var receipt = Application.OpenForms.OfType<EvteRo.Pos_Kho.S01F_PhieuNhapKho>().FirstOrDefault();
+            Assert.NotNull(receipt);
+            var entity = receipt.Entity;
+            WaitFor(() => entity.dtItem != null && entity.dtItem.Rows.Count > 0);
+            Assert.Equal(new[] { "J34H1" }, entity.dtItem.Rows.Cast<DataRow>().Select(r => r["MaHang"].ToString()).ToArray());
+            CloseForms();
+        }
+
+        // A double-click on a row of the on-hand report opens the stock card of its goods.
+        [Fact]
+        public void ARowOfTheOnHandReportOpensItsStockCard()
+        {
+            Start();
+            var report = OpenOnHand();
+            typeof(SydaraBaoCao).GetMethod("DrillDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, null);
+            var card = Application.OpenForms.OfType<EvteRo.Pos_BaoCao.S10F_BC_TheKho>().FirstOrDefault();
+            Assert.NotNull(card);
+            Assert.Contains("J34H1", card.Text);
+            CloseForms();
+        }
+        // The MRP list's detail (F2) asks for the shared catalog S06T_TinhDinhLuong_ITEM by name;
+        // the program registers it at its start (it said "Không hỗ trợ tính năng này").
+        [Fact]
+        public void TheMrpListOpensTheCatalogItAsksForByName()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S06T_TinhDinhLuong_INFO WHERE ID1 = N'J34MRP1'; INSERT INTO S06T_TinhDinhLuong_INFO (ID1, ID2, NgayLap) VALUES (N'J34MRP1', N'MRP-J34-1', GETDATE())");
+            var list = (SydaraBangKe)Open(typeof(BkTinhMrpLoader));
+            list.BtnF6Click();
+            WaitFor(() => list.g.ID1 == "J34MRP1");
+            list.Adapter.OnEdit(ActionArgs.Form(list).Build());
+            Assert.NotNull(Application.OpenForms.OfType<TalriRo.Forms.SydaraDMSingle>().FirstOrDefault());
+            CloseForms();
+        }
+
+        // A voucher dated in a month locked in S10T_KhoaSoCT is locked; one a month later is not.
+        [Fact]
+        public void AVoucherDatedInALockedMonthIsLocked()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S10T_KhoaSoCT WHERE Nam = 2020; INSERT INTO S10T_KhoaSoCT (Nam, Thang, KhoaSo, TuNgay, DenNgay) VALUES (2020, 3, 1, '2020-03-01', '2020-03-31')");
+            bool Locked(DateTime ngay)
+            {
+                var entity = new FormChungTuEntity();
+                entity.dtInfo.Columns.Add("NgayLap", typeof(DateTime));
+                entity.dtInfo.Rows.Add(ngay);
+                return entity.CheckKhoaSo();
+            }
+            Assert.True(Locked(new DateTime(2020, 3, 10)));
+            Assert.False(Locked(new DateTime(2020, 4, 10)));
+            CloseForms();
+        }
+
+        // "Xem lịch sử" of a saved record opens the history window (its images are resources).
+        [Fact]
+        public void TheHistoryWindowOpens()
+        {
+            Start();
+            using (var history = new PrineVo.AuditLog.AuditLogForm("J34", EntityTableType.sys_User))
+            {
+                history.Show();
+            }
+            CloseForms();
+        }
+
+        // The SQL console's object tree is drawn once its objects are bound (Redraw back on).
+        [Fact]
+        public void TheSqlConsoleDrawsItsObjectTree()
+        {
+            Start();
+            using (var console = new TalriRo.Setting.FrmRunScript())
+            {
+                console.Show();
+                var tree = (AdaGrid)typeof(TalriRo.Setting.FrmRunScript).GetField("gTree", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(console);
+                WaitFor(() => tree.Table != null && tree.Table.Rows.Count > 0);
+                Assert.True(tree.Table.Rows.Count > 0);
+                Assert.True(tree.Redraw);
+            }
+            CloseForms();
+        }
+        // A voucher's line import (F7) with the goods code mapped and the variant left unmapped
+        // takes both lines (they were dropped as total rows).
+        [Fact]
+        public void LinesMappedByGoodsCodeAreImported()
+        {
+            Start();
+            string file = Path.Combine(Path.GetTempPath(), "j34-lines.xlsx");
+            File.Delete(file);
+            using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+            {
+                var ws = package.Workbook.Worksheets.Add("Lines");
+                object[][] cells = { new object[] { "STT", "MaHang", "SoLuong" }, new object[] { 1, "J34H1", 2 }, new object[] { 2, "J34H2", 3 } };
+                for (int r = 0; r < cells.Length; r++)
+                    for (int c = 0; c < cells[r].Length; c++)
+                        ws.Cells[r + 1, c + 1].Value = cells[r][c];
+                package.Save();
+            }
+            var lines = new DataTable("Detail");
+            lines.Columns.Add("MaBienThe");
+            lines.Columns.Add("MaHang");
+            lines.Columns.Add("SoLuong", typeof(decimal));
+            var stepper = new TalriRo.Forms.DorvoTixStepper(new DataTable("Master"), lines) { FormName = "J34Lines" + Guid.NewGuid().ToString("N") };
+            stepper.Show();
+            var type = typeof(TalriRo.Forms.DorvoTixStepper);
+            ((TextBox)type.GetField("txtFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(stepper)).Text = file;
+            type.GetMethod("LoadSheets", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(stepper, null);
+            var next = type.GetMethod("btnNext_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int step = 1; step <= 3; step++)
+                next.Invoke(stepper, new object[] { null, EventArgs.Empty });
+            Assert.Equal(new[] { "J34H1", "J34H2" }, stepper.DetailResult.Rows.Cast<DataRow>().Select(r => r["MaHang"].ToString()).ToArray());
+            CloseForms();
+        }
+    }
+}
