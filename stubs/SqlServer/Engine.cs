@@ -152,7 +152,8 @@ namespace SqlServerStandIn
                     s = s.Trim();
                     if (s.Length == 0) return new DateTime(1900, 1, 1);
                     if (s.Length == 8 && s.All(char.IsDigit)) return DateTime.ParseExact(s, "yyyyMMdd", Inv);
-                    if (DateTime.TryParse(s, Inv, DateTimeStyles.AllowWhiteSpaces, out var r)) return r;
+                    if (DateTime.TryParseExact(s, new[] { "yyyyMMdd HH:mm:ss", "yyyyMMdd HH:mm:ss.FFFFFFF", "yyyyMMdd HH:mm", "yyyyMMdd'T'HH:mm:ss", "yyyyMMdd'T'HH:mm:ss.FFFFFFF" }, Inv, DateTimeStyles.None, out var r)) return r;
+                    if (DateTime.TryParse(s, Inv, DateTimeStyles.AllowWhiteSpaces, out r)) return r;
                     if (DateTime.TryParseExact(s, new[] { "dd/MM/yyyy", "dd/MM/yyyy HH:mm:ss", "d/M/yyyy" }, Inv, DateTimeStyles.None, out r)) return r;
                     throw new SqlError(241, "Conversion failed when converting date and/or time from character string.");
                 default: return null;
