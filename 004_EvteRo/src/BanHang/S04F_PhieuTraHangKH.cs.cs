@@ -274,6 +274,7 @@ namespace EvteRo.BanHang
 		protected override void PrepareSaveData()
 		{
 			this.GetDataForSave();
+			dtInfo.Rows[0]["LoaiCT"] = VCTypes.KHTraHang;
 		}
 
         protected override void Save(DbExecutor db)

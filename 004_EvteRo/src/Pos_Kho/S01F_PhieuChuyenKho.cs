@@ -420,6 +420,7 @@ namespace EvteRo.Pos_Kho
         protected override void PrepareSaveData()
         {
             GetDataForSave();
+            dtInfo.Rows[0]["LoaiCT"] = VCTypes.PhieuChuyenKho;
         }
 
         protected override void Save(DbExecutor db)

@@ -161,6 +161,7 @@ namespace EvteRo.Pos_MuaHang
         protected override void PrepareSaveData()
         {
             GetDataForSave();
+            dtInfo.Rows[0]["LoaiCT"] = VCTypes.TraHangNCC;
         }
 
         private void GetDataForSave()

@@ -561,6 +561,7 @@ namespace EvteRo.Pos_MuaHang
         protected override void PrepareSaveData()
         {
             GetDataForSave();
+            dtInfo.Rows[0]["LoaiCT"] = VCTypes.YCMuaHang;
         }
 
         protected override void Save(DbExecutor db)

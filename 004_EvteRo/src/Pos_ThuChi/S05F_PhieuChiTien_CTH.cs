@@ -336,6 +336,8 @@ namespace EvteRo.Pos_ThuChi
             // With multi-currency on, the rate is the currency combo's display name; otherwise it
             // is "1".
             this.dtInfo.Rows[0]["TyGia"] = PosThietLap.QLDaTienTe ? cboMaTien.aaValueName : "1";
+            // Its type is its kind (TCN, TTK, CTH …), by which the cash book's drill-down opens it.
+            dtInfo.Rows[0]["LoaiCT"] = dtInfo.Rows[0]["LoaiPhieu"];
         }
 
         protected override void Save(DbExecutor db)

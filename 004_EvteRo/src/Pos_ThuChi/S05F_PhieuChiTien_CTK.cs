@@ -377,6 +377,8 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 	protected override void PrepareSaveData()
 	{
 		GetDataForSave();
+		// Its type is its kind (TCN, TTK, CTH …), by which the cash book's drill-down opens it.
+		dtInfo.Rows[0]["LoaiCT"] = dtInfo.Rows[0]["LoaiPhieu"];
 	}
 
 	private void GetDataForSave()

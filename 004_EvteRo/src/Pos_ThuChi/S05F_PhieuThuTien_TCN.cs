@@ -652,6 +652,8 @@ namespace EvteRo.Pos_ThuChi
             {
                 CoreCols.SetValue(Cols.NguoiNop, Entity.drInfo, txtNguoiNop.Text);
             }
+            // Its type is its kind (TCN, TTK, CTH …), by which the cash book's drill-down opens it.
+            dtInfo.Rows[0]["LoaiCT"] = dtInfo.Rows[0]["LoaiPhieu"];
         }
 
         protected override void Save(DbExecutor db)

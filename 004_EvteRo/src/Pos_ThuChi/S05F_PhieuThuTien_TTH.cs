@@ -593,6 +593,8 @@ namespace EvteRo.Pos_ThuChi
         protected override void PrepareSaveData()
         {
             GetDataForSave();
+            // Its type is its kind (TCN, TTK, CTH …), by which the cash book's drill-down opens it.
+            dtInfo.Rows[0]["LoaiCT"] = dtInfo.Rows[0]["LoaiPhieu"];
         }
 
         // Save data from dt
