@@ -4,12 +4,15 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using EvteRo.BanHang;
 using EvteRo.Pos_BaoCao;
 using EvteRo.Pos_Kho;
+using EvteRo.Pos_MuaHang;
 using EvteRo.Pos_ThuChi;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.Menus;
+using TalriRo;
 using TalriRo.AutoUpdate;
 using TalriRo.User;
 using Xunit;
@@ -80,6 +83,62 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, Huy) VALUES (N'J35HD1', N
                 Assert.Equal("PCK", transfer.Entity.dtInfo.Rows[0]["LoaiCT"]);
                 Assert.True(PosDrilldown.LoadChungTu((string)transfer.Entity.dtInfo.Rows[0]["LoaiCT"], transfer.Entity.ID1));
             }
+            CloseForms();
+        }
+
+        // The line grids of the vouchers that had no layout compute a line typed 2 x 50,000 and sum it, as their
+        // menus open them, and the layouts name their columns.
+        [Fact]
+        public void VoucherLineGridsComputeFromTheirLayouts()
+        {
+            Migrate();
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            I18nProvider.LoadAsync();
+            void Line(Type type, string grid, string price, string amount)
+            {
+                var form = BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>());
+                form.Show();
+                FlatGrid g = null;
+                Pump(() => (g = form.Controls.Find(grid, true).OfType<FlatGrid>().FirstOrDefault())?.Table?.Columns.Contains(price) == true);
+                var row = g.Table.Rows.Add();
+                row["SoLuong"] = 2m;
+                row[price] = 50000m;
+                g.EvalOn(row, "SoLuong");
+                g.EvalOn(row, price);
+                Assert.Equal(100000d, Convert.ToDouble(row[amount]));
+                Assert.Equal(100000d, g.GetSubTotal(amount));
+                form.Hide();
+            }
+            Line(typeof(S04F_DonDatHangBan), "g", "DonGia", "ThanhTien");
+            Line(typeof(S04F_PhieuTraHangKH), "g", "GiaBan", "ThanhTien");
+            Line(typeof(S03F_YeuCauMuaHang), "g", "DonGia", "ThanhTien");
+            Line(typeof(S03F_DonDatHangMua), "g", "DonGia", "ThanhTien");
+            Line(typeof(S03F_PhieuTraHangNCC), "g", "DonGia", "ThanhTien");
+            Line(typeof(S04F_HoaDonDichVu), "g", "GiaBan", "ThanhTien");
+            Line(typeof(S01F_PhieuKiemKe), "S01F_PhieuKiemKe", "GiaVon", "ThanhTien");
+            Line(typeof(S01F_PhieuDeNghiNK), "g", "GiaVon", "ThanhTien");
+
+            // The transport order's freight: quantity x freight price.
+            var dt = Db.QueryReturnTable("SELECT * FROM LG_DonHangVC_ITEM WHERE 1 = 0");
+            var vc = dt.Rows.Add();
+            vc["SoLuong"] = 2m;
+            vc["DonGiaVC"] = 1400000m;
+            using (var form = new Form())
+            {
+                var g = new FlatGrid { Dock = DockStyle.Fill };
+                form.Controls.Add(g);
+                form.Show();
+                g.DataSource = dt;
+                g.SetFormatGrid("LG_DonHangVC.g");
+                g.EvalOn(vc, "DonGiaVC");
+            }
+            Assert.Equal(2800000d, Convert.ToDouble(vc["ThanhTienVC"]));
+
+            Pump(() => GridDefDb.DoGetDtFormatInDb("S04F_DonDatHangBan.g").Any(c => c.ColName == "DonGia" && c.Title == "Đơn giá"));
+            Assert.Equal("Đơn giá", GridDefDb.DoGetDtFormatInDb("S04F_DonDatHangBan.g").Single(c => c.ColName == "DonGia").Title);
+            Assert.Equal("Tiền VC", GridDefDb.DoGetDtFormatInDb("LG_DonHangVC.g").Single(c => c.ColName == "ThanhTienVC").Title);
             CloseForms();
         }
     }

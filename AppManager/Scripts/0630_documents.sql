@@ -446,6 +446,7 @@ CREATE TABLE [dbo].[S04T_DonDatHangBan_ITEM] (
     [SoLuong] decimal(18,4) NULL,
     [SoLuongCW] decimal(18,4) NULL,
     [GiaBan] decimal(18,4) NULL,
+    [DonGia] decimal(18,4) NULL,
     [TienHang] decimal(18,4) NULL,
     [CK] decimal(18,4) NULL,
     [TienCK] decimal(18,4) NULL,
