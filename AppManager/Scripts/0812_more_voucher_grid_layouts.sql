@@ -1,9 +1,10 @@
 -- The line-grid layouts (sys_ModuleGrid) of more voucher grids of the menus that had none, as 0810: the repair
--- invoice, the cash receipt and payment by invoices, the invoice-total promotion and the dispatch order.
+-- and retail invoices, the cash receipt and payment by invoices, the invoice-total promotion and the dispatch order.
 INSERT INTO dbo.sys_ModuleGrid (GridID, ColName, Mask)
 SELECT 0, v.Grid, 7
 FROM (VALUES
     (N'S04F_HoaDonSuaChua.g'),
+    (N'S04F_HoaDonBanLe.g'),
     (N'S05F_PhieuThuTien_TCN.g'),
     (N'S05F_PhieuChiTien_CCN.g'),
     (N'S07F_KhuyenMaiHoaDon.g'),
@@ -28,6 +29,20 @@ FROM (VALUES
     (N'S04F_HoaDonSuaChua.g', 11, N'TienVAT', 100, 1, N'Sum', N'(TyLeVAT*(TienHang-TienCK-TienCK2))/100'),
     (N'S04F_HoaDonSuaChua.g', 12, N'ThanhTien', 110, 1, N'Sum', N'TienHang-TienCK-TienCK2+TienVAT+ThanhTienGC+ThanhTienDV+ThanhTienCP'),
     (N'S04F_HoaDonSuaChua.g', 13, N'GhiChu', 180, 3, NULL, NULL),
+    -- Retail invoice of the invoice screen (S04T_HOADONBAN_ITEM), as the repair invoice
+    (N'S04F_HoaDonBanLe.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S04F_HoaDonBanLe.g', 2, N'TenHang', 260, 3, NULL, NULL),
+    (N'S04F_HoaDonBanLe.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S04F_HoaDonBanLe.g', 4, N'MaKho', 80, 3, NULL, NULL),
+    (N'S04F_HoaDonBanLe.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
+    (N'S04F_HoaDonBanLe.g', 6, N'GiaBan', 100, 3, NULL, NULL),
+    (N'S04F_HoaDonBanLe.g', 7, N'TienHang', 110, 1, N'Sum', N'SoLuong*GiaBan'),
+    (N'S04F_HoaDonBanLe.g', 8, N'CK', 60, 3, NULL, NULL),
+    (N'S04F_HoaDonBanLe.g', 9, N'TienCK', 100, 1, N'Sum', N'(TienHang*CK)/100'),
+    (N'S04F_HoaDonBanLe.g', 10, N'TyLeVAT', 60, 3, NULL, NULL),
+    (N'S04F_HoaDonBanLe.g', 11, N'TienVAT', 100, 1, N'Sum', N'(TyLeVAT*(TienHang-TienCK-TienCK2))/100'),
+    (N'S04F_HoaDonBanLe.g', 12, N'ThanhTien', 110, 1, N'Sum', N'TienHang-TienCK-TienCK2+TienVAT+ThanhTienGC+ThanhTienDV+ThanhTienCP'),
+    (N'S04F_HoaDonBanLe.g', 13, N'GhiChu', 180, 3, NULL, NULL),
     -- Receipt by invoices (S05T_ThuChiTien_CN): the invoices the form brings in, their remaining amount and the amount typed against each (TienTT)
     (N'S05F_PhieuThuTien_TCN.g', 1, N'MaHD2', 120, 1, NULL, NULL),
     (N'S05F_PhieuThuTien_TCN.g', 2, N'SoHoaDon', 90, 1, NULL, NULL),

@@ -38,7 +38,7 @@ FROM (VALUES
 ) v(ColName, Caption)
 INNER JOIN dbo.sys_ModuleGrid c ON c.ColName = v.ColName
 INNER JOIN dbo.sys_ModuleGrid g ON g.ID = c.GridID AND g.GridID = 0
-WHERE g.ColName IN (N'S04F_HoaDonSuaChua.g', N'S05F_PhieuThuTien_TCN.g', N'S05F_PhieuChiTien_CCN.g',
+WHERE g.ColName IN (N'S04F_HoaDonSuaChua.g', N'S04F_HoaDonBanLe.g', N'S05F_PhieuThuTien_TCN.g', N'S05F_PhieuChiTien_CCN.g',
                     N'S07F_KhuyenMaiHoaDon.g', N'LG_LenhDieuXe.g')
   AND NOT EXISTS (SELECT 1 FROM dbo.sys_I18n i WHERE i.I18nForm = g.ColName AND i.I18nCode = c.ColName);
 GO
