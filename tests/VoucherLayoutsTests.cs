@@ -96,7 +96,7 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, Huy) VALUES (N'J35HD1', N
             ViewProvider.Instance.Load();
             ModuleRegistry.LoadModules();
             I18nProvider.LoadAsync();
-            void Line(Type type, string grid, string price, string amount)
+            DataRow Line(Type type, string grid, string price, string amount)
             {
                 var form = BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>());
                 form.Show();
@@ -110,8 +110,10 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, Huy) VALUES (N'J35HD1', N
                 Assert.Equal(100000d, Convert.ToDouble(row[amount]));
                 Assert.Equal(100000d, g.GetSubTotal(amount));
                 form.Hide();
+                return row;
             }
-            Line(typeof(S04F_DonDatHangBan), "g", "DonGia", "ThanhTien");
+            // The order's price also stands in GiaBan, which an invoice made from the order takes.
+            Assert.Equal(50000d, Convert.ToDouble(Line(typeof(S04F_DonDatHangBan), "g", "DonGia", "ThanhTien")["GiaBan"]));
             Line(typeof(S04F_PhieuTraHangKH), "g", "GiaBan", "ThanhTien");
             Line(typeof(S03F_YeuCauMuaHang), "g", "DonGia", "ThanhTien");
             Line(typeof(S03F_DonDatHangMua), "g", "DonGia", "ThanhTien");

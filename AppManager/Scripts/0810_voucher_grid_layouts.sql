@@ -40,6 +40,8 @@ FROM (VALUES
     (N'S04F_DonDatHangBan.g', 11, N'TienVAT', 100, 1, N'Sum', N'(TyLeVAT*(TienHang-TienCK-TienCK2))/100'),
     (N'S04F_DonDatHangBan.g', 12, N'ThanhTien', 110, 1, N'Sum', N'TienHang-TienCK-TienCK2+TienVAT+ThanhTienGC+ThanhTienDV+ThanhTienCP'),
     (N'S04F_DonDatHangBan.g', 13, N'GhiChu', 180, 3, NULL, NULL),
+    -- hidden: the order's price as GiaBan, which an invoice made from the order and the order reports read
+    (N'S04F_DonDatHangBan.g', 14, N'GiaBan', 100, 0, NULL, N'DonGia'),
     -- Customer return (S04T_PhieuTraHangKH_ITEM); priced on GiaBan, the cost GiaVon has its lookup
     (N'S04F_PhieuTraHangKH.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S04F_PhieuTraHangKH.g', 2, N'TenHang', 260, 3, NULL, NULL),
