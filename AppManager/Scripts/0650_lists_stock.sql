@@ -287,7 +287,7 @@ CREATE TABLE [dbo].[S03T_HoaDonMua_INFO] (
 );
 GO
 
--- Purchase invoice lines.
+-- Purchase invoice lines; STTien marks a line total typed by hand (the order import and AfterEdit write it).
 IF OBJECT_ID(N'[dbo].[S03T_HoaDonMua_ITEM]') IS NULL
 CREATE TABLE [dbo].[S03T_HoaDonMua_ITEM] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -329,6 +329,7 @@ CREATE TABLE [dbo].[S03T_HoaDonMua_ITEM] (
     [IDItem] bigint NULL,
     [ChiPhi] decimal(18,4) NULL,
     [GiaVon] decimal(18,4) NULL,
+    [STTien] bit NULL DEFAULT ((0)),
     [Huy] bit NOT NULL DEFAULT ((0))
 );
 GO
