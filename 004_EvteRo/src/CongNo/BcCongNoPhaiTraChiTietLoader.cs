@@ -19,7 +19,7 @@ namespace EvteRo.CongNo
         protected override void ReportDef(ReportDef report)
         {
             report.WithStore("S10S_BC_CongNoPhaiTraChiTiet")
-                .WithSystemParam()
+                .WithSystemParam(true, true, true, false)
                 .WithSubTotalCols("PSTang", "PSGiam")
                 .WithGridDoubleClick(AllBaoCaoCongNoLoaders.OnShowChungTuDirect)
                 ;

@@ -22,10 +22,27 @@ namespace EvteRo.PosKho
             // being computed first on each refresh.
             double slDauKyCw = 0;
 
+            // The opening stock of the chosen goods and warehouse. The opening balance is queried
+            // up to the start of the range, not its end.
+            Func<IBaoCaoForm, DataTable> tonDauKy = form => Db.FetchTable("S10S_LayTonKhoDauKy2", new object[]
+                    {
+                        "@DenNgay",SqlDbType.NVarChar,form.TuNgay.ToString("yyyy-MM-dd"),
+                        "@MaHang",SqlDbType.NVarChar,form.GetFilterString("MaHang"),
+                        "@MaKho",SqlDbType.NVarChar,form.GetFilterString("MaKho"),
+                        "@Type",SqlDbType.NVarChar,0
+                    });
+
             report.WithStore("S10S_BC_TheKho")
-                .WithSystemParam()
+                .WithSystemParam(true, true, true)
                 .ComboKhoHang("MaKho", "Kho hàng", "", true)
                 .ComboMaHang()
+                // The store's running balance SLTon starts from the opening stock (@SLDK).
+                .AddParam("SLDK", SqlDbType.Float, rp =>
+                {
+                    var form = rp.Parameters.OfType<ReportParamBase>().Select(p => p.form).OfType<IBaoCaoForm>().FirstOrDefault();
+                    var tbl = form == null ? null : tonDauKy(form);
+                    return tbl != null && tbl.Rows.Count > 0 ? Fields.ToDouble(tbl.Rows[0]["SLTon"]) : 0d;
+                })
                 .WithSelectedFilterSummary("MaHang", "MaKho")
                 .WithSummaryBlock("Đầu kỳ", "Blue", form =>
                 {
@@ -33,17 +50,7 @@ namespace EvteRo.PosKho
                     // Reset on every run so an empty result or a missing CW column gives 0, not
                     // the previous refresh's value.
                     slDauKyCw = 0;
-                    string MaHang = form.GetFilterString("MaHang");
-                    string MaKho = form.GetFilterString("MaKho");
-                    // The opening balance is queried up to the start of the range, not its end.
-                    string DenNgay = form.TuNgay.ToString("yyyy-MM-dd");
-                    var tbl = Db.FetchTable("S10S_LayTonKhoDauKy2", new object[]
-                    {
-                        "@DenNgay",SqlDbType.NVarChar,DenNgay,
-                        "@MaHang",SqlDbType.NVarChar,MaHang,
-                        "@MaKho",SqlDbType.NVarChar,MaKho,
-                        "@Type",SqlDbType.NVarChar,0
-                    });
+                    var tbl = tonDauKy(form);
                     if (tbl.Rows.Count > 0)
                     {
                         slDauKy = Fields.ToDouble(tbl.Rows[0]["SLTon"]);

@@ -26,7 +26,7 @@ namespace EvteRo.PosThuChi
             // HinhThuc must be selected before the report loads, so the balance queries always
             // receive a bank.
             report.WithStore("S10S_SoQuyTienNH")
-                .WithSystemParam()
+                .WithSystemParam(true, true, true, false)
                 .AddLookupKey("HinhThuc", "Ngân hàng", typeof(LookupHinhThucTT))
                 .WithRequiredSelection("HinhThuc")
                 .ShowBeforeBtnF6()

@@ -23,7 +23,7 @@ namespace EvteRo.PosThuChi
         protected override void ReportDef(ReportDef report)
         {
             report.WithStore("S10S_SoQuyTienNH")
-                .WithSystemParam()
+                .WithSystemParam(true, true, true, false)
                 .AddLookupKey("HinhThuc", "Hình thức", typeof(LookupHinhThucTT))
                 .WithDefaultValue("HinhThuc", "TM")
                 .WithSubTotalCols( new[] {  "PSNo","PSCo" })

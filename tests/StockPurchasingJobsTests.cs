@@ -1,0 +1,116 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo;
+using EvteRo.Pos_Kho;
+using EvteRo.Pos_MuaHang;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Issue 37: purchase order to invoice, the stock card's period and opening, the receipt request's
+    // save and list, the stock count's "Lấy tồn kho hiện tại" (codes I37*).
+    [Collection("StandIn")]
+    public class StockPurchasingJobsTests
+    {
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_DMKho WHERE MaKho = N'I37K') INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I37K', N'Kho 37');
+IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa WHERE MaHang = N'I37A') INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, NhomHang) VALUES (N'I37A', N'Hàng A', N'CAI', N'I37N'), (N'I37B', N'Hàng B', N'CAI', N'I37N');");
+        }
+
+        static T Open<T>() where T : Form
+        {
+            var form = (T)BaseFormLoader.NewForm(typeof(T), typeof(T).GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            return form;
+        }
+
+        // The order's lines (S03S_GetData_DonDatHangMua, what the search dialog hands over) come onto
+        // the invoice with the quantity still to receive and the invoice's warehouse.
+        [Fact]
+        public void APurchaseOrdersLinesComeOntoThePurchaseInvoice()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S03T_DonDatHangMua_ITEM WHERE ID1 = N'I37DH'; DELETE FROM S03T_DonDatHangMua_INFO WHERE ID1 = N'I37DH';
+INSERT INTO S03T_DonDatHangMua_INFO (ID1, ID2, NgayLap, MaKH, MaKho, Huy) VALUES (N'I37DH', N'DHM37', GETDATE(), N'I37NCC', N'I37K', 0);
+INSERT INTO S03T_DonDatHangMua_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, MaKho, SoLuong, DonGia, Huy) VALUES
+ (N'I37DH', 1, N'I37A', N'I37A', N'CAI', N'I37K', 5, 5000, 0), (N'I37DH', 2, N'I37B', N'I37B', N'CAI', N'I37K', 3, 12500, 0)");
+            using (var form = Open<S03F_HoaDonMuaHang>())
+            {
+                WaitFor(() => form.IsDisposed || form.Entity?.dtInfo?.Rows.Count > 0);
+                var info = Db.FetchTable("S03S_GetDataInfo_DonDatHangMua", "@ID1", SqlDbType.NVarChar, "I37DH");
+                var items = Db.FetchTable("S03S_GetData_DonDatHangMua", "@ID1", SqlDbType.NVarChar, "I37DH");
+                var ctx = new EvteRo.Pos_Common.SearchContext
+                {
+                    ID1 = "I37DH", ID2 = "DHM37", dtInfo = info, dtItem = items,
+                    rowsInfo = info.Rows.Cast<DataRow>().ToList(), rowsItem = items.Rows.Cast<DataRow>().ToList()
+                };
+                typeof(S03F_HoaDonMuaHang).GetMethod("frmSearchDDH_SelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { ctx });
+                var lines = form.Entity.dtItem.Rows.Cast<DataRow>().ToList();
+                Assert.Equal(new[] { "I37A", "I37B" }, lines.Select(r => Convert.ToString(r["MaHang"])));
+                Assert.Equal(new[] { 5m, 3m }, lines.Select(r => Convert.ToDecimal(r["SoLuong"])));
+                Assert.All(lines, r => Assert.Equal("I37DH", Convert.ToString(r["ID1Ref"])));
+            }
+        }
+
+        // The stock card of one goods for the period chosen on the screen: only that period's
+        // movements, the running balance starting from the opening stock (the year's opening plus what
+        // moved before the period).
+        [Fact]
+        public void TheStockCardShowsThePeriodFromItsOpeningStock()
+        {
+            Start();
+            DateTime today = DateTime.Today, from = today.AddDays(-10), to = today.AddDays(-1);
+            // movements before, in and after the period (within this year's opening, kept clear of 1 January)
+            if (from.Year != today.Year || today.DayOfYear < 22) { from = new DateTime(today.Year, 1, 12); to = from.AddDays(9); today = to.AddDays(1); }
+            Db.ExecNonQuery(@"DELETE FROM S01T_PhieuNXCKho_ITEM WHERE ID1 LIKE N'I37T%'; DELETE FROM S01T_PhieuNXCKho_INFO WHERE ID1 LIKE N'I37T%';
+DELETE FROM S00T_DKTonKho WHERE MaHang = N'I37A';
+INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (@Nam, N'I37K', N'I37A', 10, 50000);
+INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, KhoNhap, KhoXuat) VALUES
+ (N'I37T1', N'PNK37-1', N'PNK', 0, @Truoc, N'I37K', NULL), (N'I37T2', N'PNK37-2', N'PNK', 0, @Tu, N'I37K', NULL),
+ (N'I37T3', N'PXK37-3', N'PXK', 1, @Den, NULL, N'I37K'), (N'I37T4', N'PXK37-4', N'PXK', 1, @Sau, NULL, N'I37K');
+INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTien) VALUES
+ (N'I37T1', N'I37A', N'CAI', 5, 5000, 25000), (N'I37T2', N'I37A', N'CAI', 20, 6000, 120000),
+ (N'I37T3', N'I37A', N'CAI', 15, 0, 0), (N'I37T4', N'I37A', N'CAI', 3, 0, 0)",
+                "@Nam", SqlDbType.Int, today.Year, "@Truoc", SqlDbType.DateTime, from.AddDays(-3), "@Tu", SqlDbType.DateTime, from.AddHours(9),
+                "@Den", SqlDbType.DateTime, to.AddHours(9), "@Sau", SqlDbType.DateTime, today.AddHours(9));
+            var loader = new EvteRo.PosKho.BcTheKhoLoader();
+            using (var form = (SydaraBaoCao)loader.CreateForm(p => { p("TuNgay", from); p("DenNgay", to); p("MaKho", "I37K"); p("MaHang", "I37A"); }))
+            {
+                form.Show();
+                WaitFor(() => form.FilterManager != null);
+                form.EnsureFilterPanelReady();
+                form.FilterManager.SetParameterValue("MaKho", "I37K");
+                form.FilterManager.SetParameterValue("MaHang", "I37A");
+                form.ReloadData();
+                WaitFor(() => (((IBaoCaoForm)form).Grid.Table?.Rows.Count ?? 0) > 0);
+                var rows = ((IBaoCaoForm)form).Grid.Table.Rows.Cast<DataRow>().ToList();
+                Assert.Equal(new[] { "PNK37-2", "PXK37-3" }, rows.Select(r => Convert.ToString(r["ID2"])));
+                // 10 opening + 5 before the period = 15; + 20 = 35; - 15 = 20
+                Assert.Equal(new[] { 35m, 20m }, rows.Select(r => Convert.ToDecimal(r["SLTon"])));
+            }
+        }
+    }
+}
