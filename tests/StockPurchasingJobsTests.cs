@@ -112,5 +112,37 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
                 Assert.Equal(new[] { 35m, 20m }, rows.Select(r => Convert.ToDecimal(r["SLTon"])));
             }
         }
+
+        // A receipt request saves (its header's KhoaSo left unset) and its list ("Đề nghị nhập kho")
+        // shows it and opens a new one.
+        [Fact]
+        public void AReceiptRequestSavesAndItsListShowsIt()
+        {
+            Start();
+            var lines = new DataTable();
+            foreach (var c in new[] { "MaHang", "MaBienThe", "TenHang", "MaDVT", "DVT", "MaKho" }) lines.Columns.Add(c);
+            lines.Columns.Add("SoLuong", typeof(decimal));
+            lines.Rows.Add("I37A", "I37A", "Hàng A", "CAI", "CAI", "I37K", 4m);
+            lines.Rows.Add("I37B", "I37B", "Hàng B", "CAI", "CAI", "I37K", 2m);
+            string id2;
+            using (var form = (S01F_PhieuDeNghiNK)PosForm.Kho_DeNghiNK("", lines))
+            {
+                form.Show();
+                WaitFor(() => form.IsDisposed || form.Entity?.dtItem?.Rows.Count > 0);
+                string id1 = form.Entity.ID1;
+                ((Button)form.Controls.Find("btnF4", true).First()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                Assert.True(form.Entity.IsViewMode, "the request was not saved");
+                id2 = Convert.ToString(Db.QueryScalar($"SELECT ID2 FROM S09T_HopDong_INFO WHERE ID1 = N'{id1}' AND LoaiCT = N'DNNK'"));
+                Assert.False(string.IsNullOrEmpty(id2));
+                Assert.Equal(2, Convert.ToInt32(Db.QueryScalar($"SELECT COUNT(*) FROM S09T_HopDong_ITEM WHERE ID1 = N'{id1}'")));
+            }
+            using (var list = (SydaraFormBangKe)MenuForms.Get("lbl01BK_DeNghiNK", "S01BK_DeNghiNK"))
+            {
+                list.Show();
+                WaitFor(() => (list.g.Table?.Rows.Count ?? 0) > 0);
+                Assert.Contains(id2, list.g.Table.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["ID2"])));
+            }
+        }
     }
 }

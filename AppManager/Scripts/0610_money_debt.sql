@@ -299,7 +299,8 @@ CREATE TABLE [dbo].[S00T_DMGiaBan_Item] (
 );
 GO
 
--- Contracts and quotations (LoaiCT = 'PHD' contract, quotation otherwise); ThueSuat is the tax code its combo holds.
+-- Contracts and quotations (LoaiCT = 'PHD' contract, quotation otherwise); ThueSuat is the tax code its combo holds;
+-- KhoaSo may be NULL, as the receipt and issue requests (DNNK / DNXK) insert it unset.
 IF OBJECT_ID(N'[dbo].[S09T_HopDong_INFO]') IS NULL
 CREATE TABLE [dbo].[S09T_HopDong_INFO] (
     [ID1] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -328,7 +329,7 @@ CREATE TABLE [dbo].[S09T_HopDong_INFO] (
     [TienCoc] decimal(18,4) NULL,
     [TongTien] decimal(18,4) NULL,
     [GhiChu] nvarchar(500) NULL,
-    [KhoaSo] bit NOT NULL DEFAULT ((0)),
+    [KhoaSo] bit NULL DEFAULT ((0)),
     [MaCNBP] nvarchar(50) NULL,
     [Huy] bit NOT NULL DEFAULT ((0)),
     [NguoiTao] nvarchar(50) NULL,
@@ -336,7 +337,8 @@ CREATE TABLE [dbo].[S09T_HopDong_INFO] (
 );
 GO
 
--- Quotation and contract lines; STCK / STTien mark a discount / line total typed by hand (the forms' AfterEdit).
+-- Quotation and contract lines; STCK / STTien mark a discount / line total typed by hand (the forms' AfterEdit);
+-- both may be NULL, as a receipt / issue request's lines taken from another voucher leave them unset.
 IF OBJECT_ID(N'[dbo].[S09T_HopDong_ITEM]') IS NULL
 CREATE TABLE [dbo].[S09T_HopDong_ITEM] (
     [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -356,7 +358,7 @@ CREATE TABLE [dbo].[S09T_HopDong_ITEM] (
     [ThanhTien] decimal(18,4) NULL,
     [ThanhTien1Bo] decimal(18,4) NULL,
     [GiaTruoc] decimal(18,4) NULL,
-    [STCK] bit NOT NULL DEFAULT ((0)),
+    [STCK] bit NULL DEFAULT ((0)),
     [STTien] bit NULL DEFAULT ((0)),
     [DotTT] nvarchar(50) NULL,
     [GhiChu] nvarchar(500) NULL,
