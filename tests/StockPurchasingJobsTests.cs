@@ -144,5 +144,32 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
                 Assert.Contains(id2, list.g.Table.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["ID2"])));
             }
         }
+
+        // "Lấy tồn kho hiện tại" puts a line per goods the count's warehouse holds, with its stock on
+        // hand (SLTon), which the save keeps.
+        [Fact]
+        public void TheStockCountTakesTheWarehousesStockOnHand()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S01T_PhieuNXCKho_ITEM WHERE ID1 LIKE N'I37C%'; DELETE FROM S01T_PhieuNXCKho_INFO WHERE ID1 LIKE N'I37C%';
+DELETE FROM S00T_DKTonKho WHERE MaKho = N'I37C';
+IF NOT EXISTS (SELECT 1 FROM S00T_DMKho WHERE MaKho = N'I37C') INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I37C', N'Kho kiểm 37');
+INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(GETDATE()), N'I37C', N'I37A', 10, 50000), (YEAR(GETDATE()), N'I37C', N'I37B', 5, 60000);
+INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, KhoNhap, KhoXuat) VALUES (N'I37C1', N'PXK37-C', N'PXK', 1, GETDATE(), NULL, N'I37C');
+INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTien) VALUES (N'I37C1', N'I37A', N'CAI', 8, 0, 0), (N'I37C1', N'I37B', N'CAI', 1, 0, 0)");
+            using (var form = Open<S01F_PhieuKiemKe>())
+            {
+                WaitFor(() => form.IsDisposed || form.Entity?.dtInfo?.Rows.Count > 0);
+                form.cboMaKho.SelectedValue = "I37C";
+                ((Button)form.Controls.Find("btnTonKhoHT", true).First()).PerformClick();
+                var lines = form.Entity.dtItem.Rows.Cast<DataRow>().ToList();
+                Assert.Equal(new[] { "I37A", "I37B" }, lines.Select(r => Convert.ToString(r["MaHang"])));
+                Assert.Equal(new[] { 2m, 4m }, lines.Select(r => Convert.ToDecimal(r["SLTon"])));
+                string id1 = form.Entity.ID1;
+                ((Button)form.Controls.Find("btnF4", true).First()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                Assert.Equal(6m, Convert.ToDecimal(Db.QueryScalar($"SELECT SUM(SLTon) FROM S01T_PhieuKiemKe_Item WHERE ID1 = N'{id1}'")));
+            }
+        }
     }
 }
