@@ -167,7 +167,7 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
                 Assert.Equal(new[] { 2m, 4m }, lines.Select(r => Convert.ToDecimal(r["SLTon"])));
                 string id1 = form.Entity.ID1;
                 ((Button)form.Controls.Find("btnF4", true).First()).PerformClick();
-                WaitFor(() => form.Entity.IsViewMode);
+                WaitFor(() => form.IsDisposed || form.Entity?.IsViewMode == true);
                 Assert.Equal(6m, Convert.ToDecimal(Db.QueryScalar($"SELECT SUM(SLTon) FROM S01T_PhieuKiemKe_Item WHERE ID1 = N'{id1}'")));
             }
         }

@@ -45,3 +45,31 @@ BEGIN
     ORDER BY a.NgayLap DESC, a.ID2 DESC;
 END
 GO
+
+-- Their layouts and captions, as the other stock lists have theirs (0799): the grid is the form name + ".g".
+INSERT INTO dbo.sys_ModuleGrid (GridID, ColName, Mask)
+SELECT 0, v.Grid, 1
+FROM (VALUES (N'S01BK_DeNghiNK.g'), (N'S01BK_DeNghiXK.g')) v(Grid)
+WHERE NOT EXISTS (SELECT 1 FROM dbo.sys_ModuleGrid m WHERE m.GridID = 0 AND m.ColName = v.Grid);
+GO
+INSERT INTO dbo.sys_ModuleGrid (GridID, ColName, DisplayIndex, ColSize, Mask)
+SELECT g.ID, v.ColName, v.DisplayIndex, v.ColSize, 1
+FROM (VALUES
+    (1, N'ID2', 120), (2, N'NgayLap', 90), (3, N'TenKho', 140), (4, N'TongSL', 90),
+    (5, N'TongTien', 110), (6, N'TrangThaiCT', 90), (7, N'GhiChu', 220), (8, N'TenNVLap', 130)
+) v(DisplayIndex, ColName, ColSize)
+CROSS JOIN dbo.sys_ModuleGrid g
+WHERE g.GridID = 0 AND g.ColName IN (N'S01BK_DeNghiNK.g', N'S01BK_DeNghiXK.g')
+  AND NOT EXISTS (SELECT 1 FROM dbo.sys_ModuleGrid c WHERE c.GridID = g.ID AND c.ColName = v.ColName);
+GO
+INSERT INTO dbo.sys_I18n (I18nForm, I18nCode, I18nCaption)
+SELECT g.ColName, v.ColName, CASE WHEN v.ColName = N'TenKho' AND g.ColName = N'S01BK_DeNghiXK.g' THEN N'Kho xuất'
+                                  WHEN v.ColName = N'TenKho' THEN N'Kho nhập' ELSE v.Caption END
+FROM (VALUES
+    (N'ID2', N'Số đề nghị'), (N'NgayLap', N'Ngày lập'), (N'TenKho', N'Kho'), (N'TongSL', N'Tổng SL'),
+    (N'TongTien', N'Tổng tiền'), (N'TrangThaiCT', N'Tình trạng'), (N'GhiChu', N'Ghi chú'), (N'TenNVLap', N'NV lập phiếu')
+) v(ColName, Caption)
+CROSS JOIN dbo.sys_ModuleGrid g
+WHERE g.GridID = 0 AND g.ColName IN (N'S01BK_DeNghiNK.g', N'S01BK_DeNghiXK.g')
+  AND NOT EXISTS (SELECT 1 FROM dbo.sys_I18n i WHERE i.I18nForm = g.ColName AND i.I18nCode = v.ColName);
+GO
