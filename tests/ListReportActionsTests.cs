@@ -215,5 +215,19 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             Assert.Equal(new[] { "J34H1", "J34H2" }, stepper.DetailResult.Rows.Cast<DataRow>().Select(r => r["MaHang"].ToString()).ToArray());
             CloseForms();
         }
+            // The voucher search dialogs' "Tiếp tục" and "Hủy" (anchored Top|Right) lie inside the
+        // window once it is shown (under Mono the subclass's layout scaled them past its right edge).
+        [Fact]
+        public void TheSearchDialogsButtonsLieInsideTheWindow()
+        {
+            foreach (var dialog in new Form[] { new EvteRo.Pos_Common.SearchChungTu(), new EvteRo.Pos_Common.SearchChungTuSingle() })
+                using (dialog)
+                {
+                    dialog.Show();
+                    Application.DoEvents();
+                    foreach (var name in new[] { "btnChonCT", "btnESC" })
+                        Assert.True(dialog.ClientRectangle.Contains(dialog.Controls[name].Bounds), dialog.Name + "." + name + " " + dialog.Controls[name].Bounds + " in " + dialog.ClientSize);
+                }
+        }
     }
 }

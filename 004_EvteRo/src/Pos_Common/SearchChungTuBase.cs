@@ -54,6 +54,10 @@ namespace EvteRo.Pos_Common
 
         public SearchChungTuBase(SearchRequest request)
         {
+            // Mono scales a form's controls at each ResumeLayout after AutoScaleDimensions is set,
+            // so the subclass's InitializeComponent scaled these controls twice (the form once) and
+            // put the Top|Right buttons past the right edge; the scaling waits for Load (once).
+            if (Type.GetType("Mono.Runtime") != null) SuspendLayout();
             InitializeComponent();
             // Without a request, an empty ReportDef is used so that ReportMaster never
             // dereferences null, for example when the parameterless constructor is used.
@@ -97,6 +101,7 @@ namespace EvteRo.Pos_Common
 
         private void SearchChungTuBase_Load(object sender, EventArgs e)
         {
+            if (Type.GetType("Mono.Runtime") != null) ResumeLayout(false);
             // Load also fires inside the designer, where no report data can be fetched.
             if (this.DesignMode) return;
 
