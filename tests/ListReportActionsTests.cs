@@ -229,5 +229,27 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
                         Assert.True(dialog.ClientRectangle.Contains(dialog.Controls[name].Bounds), dialog.Name + "." + name + " " + dialog.Controls[name].Bounds + " in " + dialog.ClientSize);
                 }
         }
+            // The main window's top-right search box, widened, leaves the bell, the user and the
+        // settings menu beside it, inside the toolbar (under Mono it was laid over them).
+        [Fact]
+        public void TheSearchBoxLeavesTheToolbarButtonsReachable()
+        {
+            using (var form = new Form { Width = 1600 })
+            {
+                var toolbar = new Sydara.Tabs.TopRightToolbar { Dock = DockStyle.Right, UserName = "admin" };
+                form.Controls.Add(toolbar);
+                form.Show();
+                toolbar.AdjustSearchWidth(Sydara.Tabs.TopRightToolbar.MaximumGlobalSearchWidth);
+                Application.DoEvents();
+                var items = ((ToolStrip)toolbar.Controls[0]).Items.Cast<ToolStripItem>().ToList();
+                int right = ((ToolStripControlHost)items[0]).Control.Bounds.Right;
+                foreach (var item in items.Skip(1))
+                {
+                    Assert.Equal(ToolStripItemPlacement.Main, item.Placement);
+                    Assert.True(item.Bounds.Left >= right && item.Bounds.Right <= toolbar.Width, item.Name + " " + item.Bounds + " after " + right);
+                    right = item.Bounds.Right;
+                }
+            }
+        }
     }
 }

@@ -35,6 +35,13 @@ namespace PrineVo.Search
             controller.QueryCleared += (s, e) => OnUi(() => { results.Clear(); dropDown.Close(); });
         }
 
+        /// <summary>
+        /// The box does not auto-size: its preferred size is its size. Mono's ToolStrip lays a
+        /// control host out by this even with AutoSize off, and the text box filling it gave 0 wide,
+        /// so the toolbar's buttons were laid under the search box.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize) => Size;
+
         /// <summary>Puts the caret in the box with its text selected.</summary>
         public void FocusSearch()
         {

@@ -20,6 +20,9 @@ namespace Sydara.Tabs
         {
             InitializeComponent();
             userToolStrip.Renderer = new NoBorderToolStripRenderer();
+            // The strip never overflows (CanOverflow off), but Mono moved a button that did not fit
+            // the old width into the hidden overflow, measured narrower there, so it stayed hidden.
+            foreach (ToolStripItem item in userToolStrip.Items) item.Overflow = ToolStripItemOverflow.Never;
             UpdateToolbarWidth();
         }
 
