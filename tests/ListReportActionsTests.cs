@@ -251,5 +251,29 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
                 }
             }
         }
+            // A new purchase invoice dated in a locked month is refused at Lưu (the lock was checked on
+        // the date in drInfo, which a new voucher gets from its form only after the checks).
+        [Fact]
+        public void ANewVoucherDatedInALockedMonthIsNotSaved()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S10T_KhoaSoCT WHERE Nam = 2020; INSERT INTO S10T_KhoaSoCT (Nam, Thang, KhoaSo, TuNgay, DenNgay) VALUES (2020, 3, 1, '2020-03-01', '2020-03-31');
+DELETE FROM S03T_HoaDonMua_INFO WHERE MaKH = N'J34NCC'; DELETE FROM S00T_KhachHang WHERE MaKH = N'J34NCC'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsNCC, SuDung) VALUES (N'J34NCC', N'NCC', 1, 1);
+DELETE FROM S00T_HangHoa WHERE MaHang = N'J34H1'; INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J34H1', N'Hàng', N'CAI');
+DELETE FROM S00T_DMKho WHERE MaKho = N'J34K'; INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'J34K', N'Kho')");
+            var form = (EvteRo.Pos_MuaHang.S03F_HoaDonMuaHang)Open(typeof(EvteRo.Pos_MuaHang.S03F_HoaDonMuaHang));
+            WaitFor(() => form.g.Columns.Count > 0);
+            form.cboMaKH.SelectedValue = "J34NCC";
+            form.cboMaKho.SelectedValue = "J34K";
+            form.dtpNgayLap.Value = new DateTime(2020, 3, 10);
+            var row = form.g.Table.NewRow();
+            row["MaHang"] = row["MaBienThe"] = "J34H1"; row["MaDVT"] = "CAI"; row["MaKho"] = "J34K"; row["SoLuong"] = 2; row["DonGia"] = 1000;
+            form.g.Table.Rows.Add(row);
+            var until = DateTime.Now.AddSeconds(3);
+            AnswerYes(() => { ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick(); WaitFor(() => DateTime.Now > until || !form.Entity.IsNewMode); });
+            Assert.True(form.Entity.IsNewMode);
+            Assert.Equal(0, Db.QueryReturnTable("SELECT ID1 FROM S03T_HoaDonMua_INFO WHERE MaKH = N'J34NCC'").Rows.Count);
+            CloseForms();
+        }
     }
 }

@@ -55,8 +55,10 @@ namespace PrineVo.FormExtensions
         public AdaGrid g { get; private set; }
         public string ViewName { get; set; }
         public FormProcessor Processor { get; private set; }
+        private Form view;
         public void SetView(Form form, AdaGrid g)
         {
+            view = form;
             ViewName = form.Name;
             Processor = new FormProcessor(this);
             this.g = g;
@@ -64,6 +66,7 @@ namespace PrineVo.FormExtensions
         public FlatGrid FlatGrid { get; private set; }
         public void SetFlatView(Form form, FlatGrid g)
         {
+            view = form;
             ViewName = form.Name;
             Processor = new FormProcessor(this);
             this.FlatGrid = g;
@@ -344,6 +347,10 @@ namespace PrineVo.FormExtensions
             if (drInfo == null)
                 return false;
 
+            // The date shown on the voucher's form: a save checks before it reads the controls
+            // into drInfo, where a new voucher has no date yet.
+            if (view != null && Processor.GetControls(view).TryGetValue("dtpNgayLap", out var ngayLap) && UIForms.GetValue(ngayLap) is DateTime ngay)
+                return IsKhoaSo(false, ngay);
             return IsKhoaSo(false, CoreCols.GetDateTime(Cols.NgayLap, drInfo));
         }
 
