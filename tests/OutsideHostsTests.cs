@@ -239,7 +239,14 @@ namespace AppManager.Tests
                 Environment.SetEnvironmentVariable("CUPS_SERVER", "127.0.0.1:" + port);
                 var report = new FastReport.Report();
                 report.LoadFromString(Frx);
-                PrineVo.Reports.ReportPrinter.Print(report, "FilePrinter");
+                // libcups keeps the server of a thread's first call: a thread on which another test already
+                // asked for printers (none, without CUPS_SERVER) would not see the queue, so the print runs on
+                // a thread of its own.
+                Exception error = null;
+                var printing = new Thread(() => { try { PrineVo.Reports.ReportPrinter.Print(report, "FilePrinter"); } catch (Exception e) { error = e; } });
+                printing.Start();
+                printing.Join();
+                if (error != null) throw error;
                 string printed = Path.Combine(dir, "out", "print.ps");
                 for (int i = 0; i < 100 && !File.Exists(printed); i++) Thread.Sleep(100);
                 Thread.Sleep(300);
