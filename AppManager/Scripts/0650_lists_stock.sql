@@ -699,7 +699,7 @@ CREATE TABLE [dbo].[S07T_TheVip] (
 GO
 -- Master list of the document lists (bảng kê). @Type is PosBKMasterType: 0 wholesale invoices
 -- (@LoaiCT '0' wholesale, '1' retail, '3' all, another code = that LoaiCT, e.g. HDSC), 1 retail
--- invoices, 2 sales orders, 3 customer returns, 4 purchase orders, 5 / 10 purchase invoices
+-- invoices, 2 sales orders (12: by their delivery date), 3 customer returns, 4 purchase orders, 5 / 10 purchase invoices
 -- (LoaiCT HDMH / HDGC), 6 returns to suppliers, 7 / 9 stock receipts (9 = finished goods, NTP),
 -- 8 stock issues, 11 stock transfers. Filters left empty select everything (@NVKD / @MaNV = the
 -- salesperson or buyer, the employee on stock vouchers); @Huy 1 lists the
@@ -783,7 +783,7 @@ BEGIN
     ORDER BY a.NgayLap DESC, a.ID2 DESC;
     RETURN;
     END
-    IF @Type IN (2)
+    IF @Type IN (2, 12)
     BEGIN
     SELECT a.*, TenNhomKH = nk.TenNhom_V, TenNVLap = nv.TenKH_V,
            TenKho = CASE WHEN @lang = N'e' THEN ISNULL(k.TenKho_E, k.TenKho_V) ELSE k.TenKho_V END
@@ -793,7 +793,8 @@ BEGIN
     LEFT JOIN dbo.S00T_BoPhan bp ON bp.MaBoPhan = a.MaCNBP
     LEFT JOIN dbo.S00T_NhomKH nk ON nk.MaNhom = kh.NhomKH
     LEFT JOIN dbo.S00T_DMKho k ON k.MaKho = a.MaKho
-    WHERE a.NgayLap >= @TuNgay AND a.NgayLap < DATEADD(day, 1, @DenNgay)
+    WHERE (CASE WHEN @Type = 12 THEN ISNULL(a.NgayGiaoHang, a.NgayLap) ELSE a.NgayLap END) >= @TuNgay
+      AND (CASE WHEN @Type = 12 THEN ISNULL(a.NgayGiaoHang, a.NgayLap) ELSE a.NgayLap END) < DATEADD(day, 1, @DenNgay)
       AND a.Huy = @Huy
       AND (@MaKH = N'' OR a.MaKH = @MaKH)
       AND (@NhomKH = N'' OR kh.NhomKH = @NhomKH)
