@@ -122,21 +122,26 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, Huy) VALUES (N'J35HD1', N
             Line(typeof(S01F_PhieuKiemKe), "S01F_PhieuKiemKe", "GiaVon", "ThanhTien");
             Line(typeof(S01F_PhieuDeNghiNK), "g", "GiaVon", "ThanhTien");
 
-            // The transport order's freight: quantity x freight price.
-            var dt = Db.QueryReturnTable("SELECT * FROM LG_DonHangVC_ITEM WHERE 1 = 0");
-            var vc = dt.Rows.Add();
-            vc["SoLuong"] = 2m;
-            vc["DonGiaVC"] = 1400000m;
-            using (var form = new Form())
+            // The transport order's and the settlement's freight: quantity x freight price; the vehicle repair's goods
+            // amount: quantity x price (their menus are not in this edition, so their grids are laid out on a form).
+            foreach (var (table, grid, price, amount) in new[] { ("LG_DonHangVC_ITEM", "LG_DonHangVC.g", "DonGiaVC", "ThanhTienVC"),
+                ("LG_QuyetToanVC_ITEM", "LG_QuyetToanVC.g", "DonGiaVC", "ThanhTienVC"), ("S03T_HoaDonMua_ITEM", "LG_PhieuSuaChua.g", "DonGia", "TienHang") })
             {
-                var g = new FlatGrid { Dock = DockStyle.Fill };
-                form.Controls.Add(g);
-                form.Show();
-                g.DataSource = dt;
-                g.SetFormatGrid("LG_DonHangVC.g");
-                g.EvalOn(vc, "DonGiaVC");
+                var dt = Db.QueryReturnTable("SELECT * FROM " + table + " WHERE 1 = 0");
+                var vc = dt.Rows.Add();
+                vc["SoLuong"] = 2m;
+                vc[price] = 1400000m;
+                using (var form = new Form())
+                {
+                    var g = new FlatGrid { Dock = DockStyle.Fill };
+                    form.Controls.Add(g);
+                    form.Show();
+                    g.DataSource = dt;
+                    g.SetFormatGrid(grid);
+                    g.EvalOn(vc, price);
+                }
+                Assert.Equal(2800000d, Convert.ToDouble(vc[amount]));
             }
-            Assert.Equal(2800000d, Convert.ToDouble(vc["ThanhTienVC"]));
 
             Pump(() => GridDefDb.DoGetDtFormatInDb("S04F_DonDatHangBan.g").Any(c => c.ColName == "DonGia" && c.Title == "Đơn giá"));
             Assert.Equal("Đơn giá", GridDefDb.DoGetDtFormatInDb("S04F_DonDatHangBan.g").Single(c => c.ColName == "DonGia").Title);
