@@ -122,10 +122,11 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, Huy) VALUES (N'J35HD1', N
             Line(typeof(S01F_PhieuKiemKe), "S01F_PhieuKiemKe", "GiaVon", "ThanhTien");
             Line(typeof(S01F_PhieuDeNghiNK), "g", "GiaVon", "ThanhTien");
 
-            // The transport order's and the settlement's freight: quantity x freight price; the vehicle repair's goods
-            // amount: quantity x price (their menus are not in this edition, so their grids are laid out on a form).
+            // The transport order's and the settlement's freight: quantity x freight price; the vehicle repair's, the
+            // outsourcing order's and settlement's amounts: quantity x price (menus not in this edition: laid out on a form).
             foreach (var (table, grid, price, amount) in new[] { ("LG_DonHangVC_ITEM", "LG_DonHangVC.g", "DonGiaVC", "ThanhTienVC"),
-                ("LG_QuyetToanVC_ITEM", "LG_QuyetToanVC.g", "DonGiaVC", "ThanhTienVC"), ("S03T_HoaDonMua_ITEM", "LG_PhieuSuaChua.g", "DonGia", "TienHang") })
+                ("LG_QuyetToanVC_ITEM", "LG_QuyetToanVC.g", "DonGiaVC", "ThanhTienVC"), ("S03T_HoaDonMua_ITEM", "LG_PhieuSuaChua.g", "DonGia", "TienHang"),
+                ("S08T_LenhGiaCong_ITEM", "S08F_LenhGiaCong.g", "DonGia", "ThanhTien"), ("S08T_PhieuQuyetToan_ITEM", "S08F_PhieuQuyetToan.g", "GiaBan", "TienHang") })
             {
                 var dt = Db.QueryReturnTable("SELECT * FROM " + table + " WHERE 1 = 0");
                 var vc = dt.Rows.Add();

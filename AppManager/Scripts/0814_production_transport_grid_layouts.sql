@@ -1,7 +1,7 @@
 -- The line-grid layouts (sys_ModuleGrid) of the last voucher grids of the menus that had none, as 0810 and 0812:
 -- the transport settlement's trips and costs, the vehicle repair voucher, the glass breakage voucher, the
--- production vouchers (norms, process, request, assembly and production orders), the pawn contract and
--- the gift promotion. The forms that work their amounts in AfterEdit get the same formulas in their layout.
+-- production vouchers (norms, process, request, assembly and production orders), the pawn contract, the
+-- gift promotion and the outsourcing vouchers (order, settlements, issue and receipt by order, import receipt). The forms that work their amounts in AfterEdit get the same formulas in their layout.
 INSERT INTO dbo.sys_ModuleGrid (GridID, ColName, Mask)
 SELECT 0, v.Grid, 7
 FROM (VALUES
@@ -15,7 +15,13 @@ FROM (VALUES
     (N'S06F_LenhLapRapTD.g'),
     (N'S06F_LenhSanXuat.g'),
     (N'S09F_HDCamDo.g'),
-    (N'S07F_KhuyenMaiHangTangHang.g')
+    (N'S07F_KhuyenMaiHangTangHang.g'),
+    (N'S08F_LenhGiaCong.g'),
+    (N'S08F_PhieuQuyetToan.g'),
+    (N'S08F_PhieuQuyetToanLe.g'),
+    (N'S08F_PXKTuLGC.g'),
+    (N'S08F_PNKCongTrinh.g'),
+    (N'S08F_PhieuNhapKhau.g')
 ) v(Grid)
 WHERE NOT EXISTS (SELECT 1 FROM dbo.sys_ModuleGrid m WHERE m.GridID = 0 AND m.ColName = v.Grid);
 GO
@@ -47,7 +53,7 @@ FROM (VALUES
     (N'LG_QuyetToanCP.g', 7, N'IsChiHo', 60, 3, NULL, NULL),
     (N'LG_QuyetToanCP.g', 8, N'DoiTuong', 110, 3, NULL, NULL),
     (N'LG_QuyetToanCP.g', 9, N'GhiChu', 180, 3, NULL, NULL),
-    -- Vehicle repair (S03T_HoaDonMua_ITEM): its AfterEdit's TienHang = SoLuong x DonGia and ThanhTien net of the discounts
+    -- Vehicle repair (S03T_HoaDonMua_ITEM): its AfterEdit's TienHang = SoLuong x DonGia and ThanhTien net of the discounts (TienCK typed or from CK there)
     (N'LG_PhieuSuaChua.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'LG_PhieuSuaChua.g', 2, N'TenHang', 260, 3, NULL, NULL),
     (N'LG_PhieuSuaChua.g', 3, N'MaDVT', 70, 3, NULL, NULL),
@@ -56,7 +62,7 @@ FROM (VALUES
     (N'LG_PhieuSuaChua.g', 6, N'DonGia', 100, 3, NULL, NULL),
     (N'LG_PhieuSuaChua.g', 7, N'TienHang', 110, 1, N'Sum', N'SoLuong*DonGia'),
     (N'LG_PhieuSuaChua.g', 8, N'CK', 60, 3, NULL, NULL),
-    (N'LG_PhieuSuaChua.g', 9, N'TienCK', 100, 3, N'Sum', N'(TienHang*CK)/100'),
+    (N'LG_PhieuSuaChua.g', 9, N'TienCK', 100, 3, N'Sum', NULL),
     (N'LG_PhieuSuaChua.g', 10, N'ThanhTien', 110, 3, N'Sum', N'TienHang-TienCK-TienCK2'),
     (N'LG_PhieuSuaChua.g', 11, N'GhiChu', 180, 3, NULL, NULL),
     -- Glass breakage (the panes scanned in; the cause MaNN, the re-cut flag and the note are typed)
@@ -102,14 +108,14 @@ FROM (VALUES
     (N'S06F_LenhSanXuat.g', 4, N'KhoNVL', 90, 3, NULL, NULL),
     (N'S06F_LenhSanXuat.g', 5, N'MaCD', 100, 3, NULL, NULL),
     (N'S06F_LenhSanXuat.g', 6, N'GhiChu', 200, 3, NULL, NULL),
-    -- Pawn contract (S09T_HopDong_ITEM): its AfterEdit's TienCK = SoLuong x DonGia x CK / 100 and ThanhTien = SoLuong x DonGia - TienCK
+    -- Pawn contract (S09T_HopDong_ITEM): its AfterEdit's ThanhTien = SoLuong x DonGia - TienCK (TienCK typed or from CK there)
     (N'S09F_HDCamDo.g', 1, N'MaHang', 110, 7, NULL, NULL),
     (N'S09F_HDCamDo.g', 2, N'TenHang', 240, 3, NULL, NULL),
     (N'S09F_HDCamDo.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S09F_HDCamDo.g', 4, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S09F_HDCamDo.g', 5, N'DonGia', 110, 3, NULL, NULL),
     (N'S09F_HDCamDo.g', 6, N'CK', 60, 3, NULL, NULL),
-    (N'S09F_HDCamDo.g', 7, N'TienCK', 100, 3, N'Sum', N'(SoLuong*DonGia*CK)/100'),
+    (N'S09F_HDCamDo.g', 7, N'TienCK', 100, 3, N'Sum', NULL),
     (N'S09F_HDCamDo.g', 8, N'ThanhTien', 120, 3, N'Sum', N'SoLuong*DonGia-TienCK'),
     (N'S09F_HDCamDo.g', 9, N'GhiChu', 180, 3, NULL, NULL),
     -- Gift promotion (S07T_KhuyenMai_TangHang): the goods of each group, KMai ticking the ones given
@@ -120,7 +126,69 @@ FROM (VALUES
     (N'S07F_KhuyenMaiHangTangHang.g', 5, N'DVT', 70, 1, NULL, NULL),
     (N'S07F_KhuyenMaiHangTangHang.g', 6, N'SoLuong', 80, 3, NULL, NULL),
     (N'S07F_KhuyenMaiHangTangHang.g', 7, N'KMai', 60, 3, NULL, NULL),
-    (N'S07F_KhuyenMaiHangTangHang.g', 8, N'GhiChu', 180, 3, NULL, NULL)
+    (N'S07F_KhuyenMaiHangTangHang.g', 8, N'GhiChu', 180, 3, NULL, NULL),
+    -- Outsourcing order (S08T_LenhGiaCong_ITEM): its AfterEdit's ThanhTien = SoLuong x DonGia
+    (N'S08F_LenhGiaCong.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_LenhGiaCong.g', 2, N'TenHang2', 240, 3, NULL, NULL),
+    (N'S08F_LenhGiaCong.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_LenhGiaCong.g', 4, N'MaKho', 80, 3, NULL, NULL),
+    (N'S08F_LenhGiaCong.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
+    (N'S08F_LenhGiaCong.g', 6, N'DonGia', 100, 3, NULL, NULL),
+    (N'S08F_LenhGiaCong.g', 7, N'ThanhTien', 110, 3, N'Sum', N'SoLuong*DonGia'),
+    (N'S08F_LenhGiaCong.g', 8, N'LoaiGC', 90, 3, NULL, NULL),
+    (N'S08F_LenhGiaCong.g', 9, N'CongDoanSX', 100, 3, NULL, NULL),
+    (N'S08F_LenhGiaCong.g', 10, N'GhiChu', 180, 3, NULL, NULL),
+    -- Outsourcing settlement (S08T_PhieuQuyetToan_ITEM): its AfterEdit's TienHang = SoLuong x GiaBan, net of TienCK (typed or from CK there) and TienCK2
+    (N'S08F_PhieuQuyetToan.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PhieuQuyetToan.g', 2, N'TenHang2', 240, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToan.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToan.g', 4, N'MaKho', 80, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToan.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
+    (N'S08F_PhieuQuyetToan.g', 6, N'GiaBan', 100, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToan.g', 7, N'TienHang', 110, 1, N'Sum', N'SoLuong*GiaBan'),
+    (N'S08F_PhieuQuyetToan.g', 8, N'CK', 60, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToan.g', 9, N'TienCK', 100, 3, N'Sum', NULL),
+    (N'S08F_PhieuQuyetToan.g', 10, N'ThanhTien', 110, 3, N'Sum', N'TienHang-TienCK-TienCK2'),
+    (N'S08F_PhieuQuyetToan.g', 11, N'GhiChu', 180, 3, NULL, NULL),
+    -- Single-invoice settlement (same lines), as the settlement
+    (N'S08F_PhieuQuyetToanLe.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 2, N'TenHang2', 240, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 4, N'MaKho', 80, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 6, N'GiaBan', 100, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 7, N'TienHang', 110, 1, N'Sum', N'SoLuong*GiaBan'),
+    (N'S08F_PhieuQuyetToanLe.g', 8, N'CK', 60, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 9, N'TienCK', 100, 3, N'Sum', NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 10, N'ThanhTien', 110, 3, N'Sum', N'TienHang-TienCK-TienCK2'),
+    (N'S08F_PhieuQuyetToanLe.g', 11, N'GhiChu', 180, 3, NULL, NULL),
+    -- Issue by outsourcing order (S08T_PhieuNXCFLGC_ITEM): its AfterEdit's ThanhTien = SoLuong x GiaVon
+    (N'S08F_PXKTuLGC.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PXKTuLGC.g', 2, N'TenHang2', 240, 3, NULL, NULL),
+    (N'S08F_PXKTuLGC.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_PXKTuLGC.g', 4, N'MaKho', 80, 3, NULL, NULL),
+    (N'S08F_PXKTuLGC.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
+    (N'S08F_PXKTuLGC.g', 6, N'GiaVon', 100, 3, NULL, NULL),
+    (N'S08F_PXKTuLGC.g', 7, N'ThanhTien', 110, 3, N'Sum', N'SoLuong*GiaVon'),
+    (N'S08F_PXKTuLGC.g', 8, N'GhiChu', 180, 3, NULL, NULL),
+    -- Receipt of the finished work (S08T_PhieuNXCFLGC_ITEM): ThanhTien = SoLuong x DonGia, as its lines are made
+    (N'S08F_PNKCongTrinh.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PNKCongTrinh.g', 2, N'TenHang2', 240, 3, NULL, NULL),
+    (N'S08F_PNKCongTrinh.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_PNKCongTrinh.g', 4, N'MaKho', 80, 3, NULL, NULL),
+    (N'S08F_PNKCongTrinh.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
+    (N'S08F_PNKCongTrinh.g', 6, N'DonGia', 100, 3, NULL, NULL),
+    (N'S08F_PNKCongTrinh.g', 7, N'ThanhTien', 110, 3, N'Sum', N'SoLuong*DonGia'),
+    (N'S08F_PNKCongTrinh.g', 8, N'GhiChu', 180, 3, NULL, NULL),
+    -- Import receipt (S01T_PhieuNXCKho_ITEM), as the stock receipt
+    (N'S08F_PhieuNhapKhau.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PhieuNhapKhau.g', 2, N'TenHang', 260, 3, NULL, NULL),
+    (N'S08F_PhieuNhapKhau.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_PhieuNhapKhau.g', 4, N'MaKho', 80, 3, NULL, NULL),
+    (N'S08F_PhieuNhapKhau.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
+    (N'S08F_PhieuNhapKhau.g', 6, N'GiaVon', 100, 3, NULL, NULL),
+    (N'S08F_PhieuNhapKhau.g', 7, N'ThanhTien', 110, 1, N'Sum', N'SoLuong*GiaVon'),
+    (N'S08F_PhieuNhapKhau.g', 8, N'GhiChu', 180, 3, NULL, NULL)
 ) v(Grid, DisplayIndex, ColName, ColSize, Mask, SubTotal, Expression)
 INNER JOIN dbo.sys_ModuleGrid g ON g.GridID = 0 AND g.ColName = v.Grid
 WHERE NOT EXISTS (SELECT 1 FROM dbo.sys_ModuleGrid c WHERE c.GridID = g.ID AND c.ColName = v.ColName);

@@ -53,12 +53,18 @@ FROM (VALUES
     (N'NgayGiao', N'Ngày cần'),
     (N'NhomKM', N'Nhóm KM'),
     (N'BarCode', N'Mã vạch'),
-    (N'KMai', N'Tặng')
+    (N'KMai', N'Tặng'),
+    (N'TenHang2', N'Tên hàng'),
+    (N'GiaBan', N'Đơn giá'),
+    (N'GiaVon', N'Đơn giá'),
+    (N'LoaiGC', N'Loại gia công'),
+    (N'CongDoanSX', N'Công đoạn')
 ) v(ColName, Caption)
 INNER JOIN dbo.sys_ModuleGrid c ON c.ColName = v.ColName
 INNER JOIN dbo.sys_ModuleGrid g ON g.ID = c.GridID AND g.GridID = 0
 WHERE g.ColName IN (N'LG_QuyetToanVC.g', N'LG_QuyetToanCP.g', N'LG_PhieuSuaChua.g', N'S06F_PhieuVoKinh.g', N'S06F_DinhMuc.g',
                     N'S06F_QuyTrinhSX.g', N'S06F_DeNghiSX.g', N'S06F_LenhLapRapTD.g', N'S06F_LenhSanXuat.g', N'S09F_HDCamDo.g',
-                    N'S07F_KhuyenMaiHangTangHang.g')
+                    N'S07F_KhuyenMaiHangTangHang.g', N'S08F_LenhGiaCong.g', N'S08F_PhieuQuyetToan.g', N'S08F_PhieuQuyetToanLe.g',
+                    N'S08F_PXKTuLGC.g', N'S08F_PNKCongTrinh.g', N'S08F_PhieuNhapKhau.g')
   AND NOT EXISTS (SELECT 1 FROM dbo.sys_I18n i WHERE i.I18nForm = g.ColName AND i.I18nCode = c.ColName);
 GO
