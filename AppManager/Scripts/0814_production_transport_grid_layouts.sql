@@ -1,7 +1,9 @@
 -- The line-grid layouts (sys_ModuleGrid) of the last voucher grids of the menus that had none, as 0810 and 0812:
 -- the transport settlement's trips and costs, the vehicle repair voucher, the glass breakage voucher, the
 -- production vouchers (norms, process, request, assembly and production orders), the pawn contract, the
--- gift promotion and the outsourcing vouchers (order, settlements, issue and receipt by order, import receipt). The forms that work their amounts in AfterEdit get the same formulas in their layout.
+-- gift promotion and the outsourcing vouchers (order, settlements, issue and receipt by order, import receipt;
+-- their lines are keyed by MaHang, which their forms require, so MaBienThe is not required there). The forms
+-- that work their amounts in AfterEdit get the same formulas in their layout.
 INSERT INTO dbo.sys_ModuleGrid (GridID, ColName, Mask)
 SELECT 0, v.Grid, 7
 FROM (VALUES
@@ -128,7 +130,7 @@ FROM (VALUES
     (N'S07F_KhuyenMaiHangTangHang.g', 7, N'KMai', 60, 3, NULL, NULL),
     (N'S07F_KhuyenMaiHangTangHang.g', 8, N'GhiChu', 180, 3, NULL, NULL),
     -- Outsourcing order (S08T_LenhGiaCong_ITEM): its AfterEdit's ThanhTien = SoLuong x DonGia
-    (N'S08F_LenhGiaCong.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_LenhGiaCong.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_LenhGiaCong.g', 2, N'TenHang2', 240, 3, NULL, NULL),
     (N'S08F_LenhGiaCong.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S08F_LenhGiaCong.g', 4, N'MaKho', 80, 3, NULL, NULL),
@@ -139,7 +141,7 @@ FROM (VALUES
     (N'S08F_LenhGiaCong.g', 9, N'CongDoanSX', 100, 3, NULL, NULL),
     (N'S08F_LenhGiaCong.g', 10, N'GhiChu', 180, 3, NULL, NULL),
     -- Outsourcing settlement (S08T_PhieuQuyetToan_ITEM): its AfterEdit's TienHang = SoLuong x GiaBan, net of TienCK (typed or from CK there) and TienCK2
-    (N'S08F_PhieuQuyetToan.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PhieuQuyetToan.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToan.g', 2, N'TenHang2', 240, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToan.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToan.g', 4, N'MaKho', 80, 3, NULL, NULL),
@@ -151,7 +153,7 @@ FROM (VALUES
     (N'S08F_PhieuQuyetToan.g', 10, N'ThanhTien', 110, 3, N'Sum', N'TienHang-TienCK-TienCK2'),
     (N'S08F_PhieuQuyetToan.g', 11, N'GhiChu', 180, 3, NULL, NULL),
     -- Single-invoice settlement (same lines), as the settlement
-    (N'S08F_PhieuQuyetToanLe.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToanLe.g', 2, N'TenHang2', 240, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToanLe.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToanLe.g', 4, N'MaKho', 80, 3, NULL, NULL),
@@ -163,7 +165,7 @@ FROM (VALUES
     (N'S08F_PhieuQuyetToanLe.g', 10, N'ThanhTien', 110, 3, N'Sum', N'TienHang-TienCK-TienCK2'),
     (N'S08F_PhieuQuyetToanLe.g', 11, N'GhiChu', 180, 3, NULL, NULL),
     -- Issue by outsourcing order (S08T_PhieuNXCFLGC_ITEM): its AfterEdit's ThanhTien = SoLuong x GiaVon
-    (N'S08F_PXKTuLGC.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PXKTuLGC.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_PXKTuLGC.g', 2, N'TenHang2', 240, 3, NULL, NULL),
     (N'S08F_PXKTuLGC.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S08F_PXKTuLGC.g', 4, N'MaKho', 80, 3, NULL, NULL),
@@ -172,7 +174,7 @@ FROM (VALUES
     (N'S08F_PXKTuLGC.g', 7, N'ThanhTien', 110, 3, N'Sum', N'SoLuong*GiaVon'),
     (N'S08F_PXKTuLGC.g', 8, N'GhiChu', 180, 3, NULL, NULL),
     -- Receipt of the finished work (S08T_PhieuNXCFLGC_ITEM): ThanhTien = SoLuong x DonGia, as its lines are made
-    (N'S08F_PNKCongTrinh.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PNKCongTrinh.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_PNKCongTrinh.g', 2, N'TenHang2', 240, 3, NULL, NULL),
     (N'S08F_PNKCongTrinh.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S08F_PNKCongTrinh.g', 4, N'MaKho', 80, 3, NULL, NULL),
@@ -181,7 +183,7 @@ FROM (VALUES
     (N'S08F_PNKCongTrinh.g', 7, N'ThanhTien', 110, 3, N'Sum', N'SoLuong*DonGia'),
     (N'S08F_PNKCongTrinh.g', 8, N'GhiChu', 180, 3, NULL, NULL),
     -- Import receipt (S01T_PhieuNXCKho_ITEM), as the stock receipt
-    (N'S08F_PhieuNhapKhau.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
+    (N'S08F_PhieuNhapKhau.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_PhieuNhapKhau.g', 2, N'TenHang', 260, 3, NULL, NULL),
     (N'S08F_PhieuNhapKhau.g', 3, N'MaDVT', 70, 3, NULL, NULL),
     (N'S08F_PhieuNhapKhau.g', 4, N'MaKho', 80, 3, NULL, NULL),
