@@ -561,6 +561,9 @@ namespace TalriRo.Forms
                                 row[itemColumn] = row[variantColumn];
                             }
                         }
+                        // A line mapped by goods code alone takes the goods code as its variant (the voucher grid looks a line up by its variant).
+                        else if (hasItemMapping && DetailResult.Columns.Contains(variantColumn) && DetailResult.Columns.Contains(itemColumn) && !row.IsNull(itemColumn))
+                            row[variantColumn] = row[itemColumn];
 
                         // BỎ QUA CÁC DÒNG TỔNG CỘNG, THUẾ (total/tax rows):
                         // Các dòng tổng cộng chỉ có giá tại cột TIEN_HANG / SUB_TOTAL mà không có ID hàng hay số lượng thực tế.
