@@ -99,8 +99,6 @@ namespace EvteRo.Modules  {
     // The shared catalogs that lists and events ask for by name (DMChung.GetSingle / Show).
     BKDanhMuc.Load();
     GLBK_DanhMuc.Load();
-    // The stock lists registered under their form names (the receipt and issue requests, the recipes).
-    BKKho.Load();
   }
 
   public override void OnLoginSuccess()  {

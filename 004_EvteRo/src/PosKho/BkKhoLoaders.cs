@@ -1,5 +1,9 @@
+using System.Data;
 using System.Windows.Forms;
 using PrineVo;
+using PrineVo.Reports;
+using TalriRo;
+using EvteRo.Pos_Kho;
 
 namespace EvteRo.PosKho
 {
@@ -37,6 +41,54 @@ namespace EvteRo.PosKho
 
     [MenuForm("lbl01BK_DeNghiXK", "S01BK_DeNghiXK")]
     public class BkDeNghiXkLoader : BangKeMenuLoader { }
+
+    /// <summary>
+    /// The receipt request list (S09T_HopDong, LoaiCT DNNK), as BKKho registers it under the form
+    /// name; "Tạo phiếu nhập kho" makes a stock receipt of the focused request's lines.
+    /// </summary>
+    [MenuForm("lbl01BK_DeNghiNK", "S01BK_DeNghiNK")]
+    public class BkDeNghiNkAdapter : BangKeAdapter
+    {
+        public override ReportDef ReportDef => new ReportDef()
+            .WithStore("sp_GetList_PhieuDeNghi")
+            .WithSystemParam(true, true, true, true)
+            .WithSubTotalCols("TongSL", "TongTien")
+            .ComboDoiTuong("MaKH").ComboNhomKH("NhomKH").ComboKhoHang("MaKho", "Kho nhập").ComboNhanVien("NVLP").ComboNhanVien("NVKD")
+            .ComboChiNhanh().ComboBoPhan().CheckboxHuy()
+            .AddHidden("Type", SqlDbType.Int, (int)PosBKMasterType.NhapKho)
+            .AddHidden("LoaiCT", SqlDbType.NVarChar, VCTypes.PhieuDeNghiNK);
+        protected override Form OnNewForm(ActionArgs ctx) => PosForm.Kho_DeNghiNK();
+        protected override Form OnEditForm(ActionArgs ctx) => PosForm.Kho_DeNghiNK(ctx.ID1);
+        protected override Form OnCopyForm(ActionArgs ctx) => PosForm.Kho_DeNghiNK(ctx.ID1, null, true);
+        public override void OnDelete(ActionArgs ctx) => PosKhos.DeleteDNNK(ctx.ID1List, ctx.ID2List);
+        public override void WithEvents() => Event("Tạo phiếu nhập kho", ctx =>
+            PosKhos.Create_PNK(Db.FetchTable("S01S_GetDataItem_PhieuDeNghi", "@ID1", SqlDbType.NVarChar, ctx.ID1 ?? ""),
+                VCTypes.PhieuDeNghiNK, "Tạo từ đề nghị nhập kho " + ctx.ID2));
+    }
+
+    /// <summary>
+    /// The issue request list (LoaiCT DNXK); "Tạo phiếu xuất kho" makes a stock issue of the focused
+    /// request's lines.
+    /// </summary>
+    [MenuForm("lbl01BK_DeNghiXK", "S01BK_DeNghiXK")]
+    public class BkDeNghiXkAdapter : BangKeAdapter
+    {
+        public override ReportDef ReportDef => new ReportDef()
+            .WithStore("sp_GetList_PhieuDeNghi")
+            .WithSystemParam(true, true, true, true)
+            .WithSubTotalCols("TongSL", "TongTien")
+            .ComboDoiTuong("MaKH").ComboNhomKH("NhomKH").ComboKhoHang("MaKho", "Kho xuất").ComboNhanVien("NVLP").ComboNhanVien("NVKD")
+            .ComboChiNhanh().ComboBoPhan().CheckboxHuy()
+            .AddHidden("Type", SqlDbType.Int, (int)PosBKMasterType.NhapKho)
+            .AddHidden("LoaiCT", SqlDbType.NVarChar, VCTypes.PhieuDeNghiXK);
+        protected override Form OnNewForm(ActionArgs ctx) => PosForm.Kho_DeNghiXK();
+        protected override Form OnEditForm(ActionArgs ctx) => PosForm.Kho_DeNghiXK(ctx.ID1);
+        protected override Form OnCopyForm(ActionArgs ctx) => PosForm.Kho_DeNghiXK(ctx.ID1, null, true);
+        public override void OnDelete(ActionArgs ctx) => PosKhos.DeleteDNNK(ctx.ID1List, ctx.ID2List);
+        public override void WithEvents() => Event("Tạo phiếu xuất kho", ctx =>
+            PosKhos.Create_PXK(Db.FetchTable("S01S_GetDataItem_PhieuDeNghi", "@ID1", SqlDbType.NVarChar, ctx.ID1 ?? ""),
+                VCTypes.PhieuDeNghiXK, "Tạo từ đề nghị XK " + ctx.ID2));
+    }
 
     [MenuForm("lblS404_BKPhieuNhapKho", "S01F_BK_PhieuNhapKho_PNK")]
     public class BkPhieuNhapKhoLoader : BangKeMenuLoader { }
