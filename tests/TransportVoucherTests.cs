@@ -2,10 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using EvteRo.Pos_Common;
 using EvteRo.Pos_VanChuyen;
 using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
 using TalriRo.AutoUpdate;
+using TalriRo.User;
 using Xunit;
 
 namespace AppManager.Tests
@@ -62,6 +68,51 @@ namespace AppManager.Tests
             File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
             DbMigrate.DbUpdate(new NoopMigrateReporter());
             Assert.True(Db.FetchTable("SELECT * FROM LG_QuyetToanVC_ITEM WHERE 1 = 0").Columns.Contains("MaKho"));
+        }
+
+        // A settlement picks the second line of dispatch I47LDX1 (KH02: 2,000,000 + 800,000) in its
+        // "Tìm lệnh điều xe" and comes back with the picked dispatch taken.
+        static LG_QuyetToanVC PickSecondLineOfADispatch()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            // The transport module is on (its setting), so the settlement passes the access check.
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'QLVanChuyen') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QLVanChuyen', N'1')");
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Db.ExecNonQuery(@"DELETE FROM LG_LenhDieuXe_ITEM WHERE ID1 = N'I47LDX1'; DELETE FROM LG_LenhDieuXe_INFO WHERE ID1 = N'I47LDX1';
+INSERT INTO LG_LenhDieuXe_INFO (ID1, ID2, NgayLap, MaKH) VALUES (N'I47LDX1', N'LDX-I47-1', GETDATE(), N'KH02');
+INSERT INTO LG_LenhDieuXe_ITEM (ID1, MaTuyenGH, SoLuong, DonGiaVC, ThanhTienVC, ThanhTien) VALUES (N'I47LDX1', N'T01', 2, 1000000, 2000000, 2000000), (N'I47LDX1', N'T02', 1, 800000, 800000, 800000)");
+            var form = new LG_QuyetToanVC();
+            form.Show();
+            WaitFor(() => form.Entity.dtItem != null);
+            typeof(LG_QuyetToanVC).GetMethod("btnTimDH_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            var search = form.OwnedForms.OfType<SearchChungTuSingle>().Single();
+            WaitFor(() => search.g.Table != null && search.g.Table.Select("ID1Ref = 'I47LDX1'").Length == 2);
+            var line = search.g.Rows.Cast<DataGridViewRow>().Single(r => Equals(search.g.GetDataRow(r.Index)?["MaTuyenGH"], "T02") && Equals(search.g.GetDataRow(r.Index)["ID1Ref"], "I47LDX1"));
+            search.g.ClearSelection();
+            line.Selected = true;
+            ((Button)search.Controls.Find("btnChonCT", true).Single()).PerformClick();
+            WaitFor(() => form.Entity.dtItem.Rows.Count > 0 && !search.Visible);
+            return form;
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        // The settlement takes the dispatch's customer, under whom its posting writes the freight owed.
+        [Fact]
+        public void ASettlementTakesTheDispatchsCustomer()
+        {
+            using (var form = PickSecondLineOfADispatch())
+                Assert.Equal("KH02", form.Entity.drInfo["MaKH"]);
         }
     }
 }

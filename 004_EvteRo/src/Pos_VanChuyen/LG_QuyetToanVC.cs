@@ -713,6 +713,7 @@ namespace EvteRo.Pos_VanChuyen
                     chkXeNgoai.Checked = CoreCols.GetBool(Cols.XeNgoai, drCM);
                     cboTaiXe.SelectedValue = CoreCols.GetString(Cols.TaiXe, drCM);
                     cboPhuXe.SelectedValue = CoreCols.GetString(Cols.PhuXe, drCM);
+                    CoreCols.SetValue(Cols.MaKH, entity.drInfo, CoreCols.GetString(Cols.MaKH, drCM));
                     dtpNgayDi.Value = CoreCols.GetDateTime(Cols.NgayDi, drCM);
                     dtpNgayVe.Value = CoreCols.GetDateTime(Cols.NgayVe, drCM);
                     txtID2LDX.Text = CoreCols.GetString(Cols.ID2Ref, drCM);
