@@ -114,5 +114,13 @@ INSERT INTO LG_LenhDieuXe_ITEM (ID1, MaTuyenGH, SoLuong, DonGiaVC, ThanhTienVC, 
             using (var form = PickSecondLineOfADispatch())
                 Assert.Equal("KH02", form.Entity.drInfo["MaKH"]);
         }
+
+        // The single-pick dialog takes a dispatch whole: all its lines, whichever of them was clicked.
+        [Fact]
+        public void PickingADispatchTakesAllItsLines()
+        {
+            using (var form = PickSecondLineOfADispatch())
+                Assert.Equal(2800000d, form.Entity.dtItem.Rows.Cast<DataRow>().Sum(r => Convert.ToDouble(r["ThanhTienVC"])));
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using EvteRo;
 using EvteRo.Lookup.Handlers;
@@ -694,6 +695,9 @@ namespace EvteRo.Pos_VanChuyen
         private void DoSelectedItem(SearchContext ctx)
         {
             if (ctx.dtItem == null) return;
+            // The dialog lists a row per dispatch line; picking a row takes every listed line of its dispatch.
+            string id1Ref = CoreCols.GetString(Cols.ID1Ref, ctx.rowsItem[0]);
+            ctx.rowsItem = ctx.dtItem.Rows.Cast<DataRow>().Where(r => CoreCols.GetString(Cols.ID1Ref, r) == id1Ref).ToList();
             g.Redraw = false;
             try
             {
