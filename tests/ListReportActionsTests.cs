@@ -80,6 +80,28 @@ namespace AppManager.Tests
             CloseForms();
         }
 
+        // The production order list's "Tạo nhập thành phẩm" (behind the free edition's "Mở rộng"), run
+        // with the ActionArgs the list builds, opens a finished-goods receipt that its counter NTP numbers at the save
+        // and its lines laid out (S01F_PhieuNhapKho_NTP.g); it asked for a typed number, under raw columns.
+        [Fact]
+        public void AnOrdersFinishedGoodsReceiptHasItsNumberAndLayout()
+        {
+            Start();
+            I18nProvider.LoadAsync();
+            WaitFor(() => GridDefDb.DoGetDtFormatInDb("S01F_PhieuNhapKho.g").Any(c => c.Title == "Mã hàng"));
+            Db.ExecNonQuery("DELETE FROM S06T_LenhSX_INFO WHERE ID1 = N'I47LSX1'; INSERT INTO S06T_LenhSX_INFO (ID1, ID2, NgayLap, MaTP, MaKhoTP, SoLuong) VALUES (N'I47LSX1', N'LSX-I47-1', GETDATE(), N'I47TP', N'I47K', 10)");
+            var list = (SydaraBangKe)Open(typeof(BkLenhSxLoader));
+            list.BtnF6Click();
+            WaitFor(() => list.g.Table != null && list.g.Table.Select("ID1 = 'I47LSX1'").Length > 0);
+            list.g.CurrentCell = list.g.Rows.Cast<DataGridViewRow>().First(r => Equals(list.g.GetDataRow(r.Index)?["ID1"], "I47LSX1")).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            list.Adapter.Events["Tạo nhập thành phẩm"].Action(ActionArgs.Form(list).Build());
+            var receipt = Application.OpenForms.OfType<EvteRo.Pos_Kho.S01F_PhieuNhapKho>().Single();
+            WaitFor(() => receipt.Entity.dtItem?.Rows.Count > 0);
+            Assert.True(receipt.Entity.IsID2PendingOnSave);
+            Assert.Equal("Mã hàng", receipt.g.Columns["MaBienThe"].HeaderText);
+            CloseForms();
+        }
+
         static SydaraBaoCao OpenOnHand()
         {
             Db.ExecNonQuery(@"DELETE FROM S00T_DKTonKho WHERE MaHang = N'J34H1';

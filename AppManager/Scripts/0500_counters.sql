@@ -115,6 +115,9 @@ GO
 IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'PhieuNhapKho')
     INSERT INTO dbo.sys_Counter (MaCongTo, TenCongTo, KyHieu, KyHieuNam, KyHieuThang, DoDai, GiaTri, ResetNam, ResetThang, SenEmail)
     VALUES (N'PhieuNhapKho', N'Phiếu nhập kho', N'PNK', N'yy', N'MM', 5, 0, 0, 1, 0);
+IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'NTP')
+    INSERT INTO dbo.sys_Counter (MaCongTo, TenCongTo, KyHieu, KyHieuNam, KyHieuThang, DoDai, GiaTri, ResetNam, ResetThang, SenEmail)
+    VALUES (N'NTP', N'Phiếu nhập thành phẩm', N'NTP', N'yy', N'MM', 5, 0, 0, 1, 0);
 IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'PhieuXuatKho')
     INSERT INTO dbo.sys_Counter (MaCongTo, TenCongTo, KyHieu, KyHieuNam, KyHieuThang, DoDai, GiaTri, ResetNam, ResetThang, SenEmail)
     VALUES (N'PhieuXuatKho', N'Phiếu xuất kho', N'PXK', N'yy', N'MM', 5, 0, 0, 1, 0);

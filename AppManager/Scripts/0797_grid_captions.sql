@@ -27,7 +27,7 @@ FROM (VALUES
 ) v(ColName, Caption)
 INNER JOIN dbo.sys_ModuleGrid c ON c.ColName = v.ColName
 INNER JOIN dbo.sys_ModuleGrid g ON g.ID = c.GridID AND g.GridID = 0
-WHERE g.ColName IN (N'S03F_HoaDonMuaHang.g', N'S04F_HoaDonBanSi.g', N'S01F_PhieuNhapKho.g', N'S01F_PhieuXuatKho.g',
+WHERE g.ColName IN (N'S03F_HoaDonMuaHang.g', N'S04F_HoaDonBanSi.g', N'S01F_PhieuNhapKho.g', N'S01F_PhieuNhapKho_NTP.g', N'S01F_PhieuXuatKho.g',
                     N'S01F_PhieuChuyenKho.g', N'S05F_PhieuThuTien_TTK.g', N'S05F_PhieuChiTien_CTK.g')
   AND NOT EXISTS (SELECT 1 FROM dbo.sys_I18n i WHERE i.I18nForm = g.ColName AND i.I18nCode = c.ColName);
 GO
