@@ -59,7 +59,8 @@ namespace AppManager.Tests
         }
 
         // A new sales order takes today as its completion date ("Ngày HT"), which the save requires,
-        // and saves with two lines added as the scan box adds them (the order's ID1 already set).
+        // and saves with two lines added through the scan box, priced by the goods lookup's row; each
+        // saved line carries its price as GiaBan, which an invoice made from the order takes.
         [Fact]
         public void ANewSalesOrderHasTodayAsItsCompletionDateAndSaves()
         {
@@ -75,28 +76,18 @@ namespace AppManager.Tests
 
                 form.cboMaKH.SelectedValue = "SJKH1";
                 form.cboMaKho.SelectedValue = "SJK";
-                // As the scan box adds a line: a row of the item table with the order's ID1, then the
-                // grid's new-row defaults on it. The amounts are typed (the line grid has no layout
-                // that computes them here).
-                var items = form.Entity.dtItem;
-                var afterAddRow = typeof(S04F_DonDatHangBan).GetMethod("g_AfterAddRow", BindingFlags.Instance | BindingFlags.NonPublic);
-                foreach (var (ma, sl, gia) in new[] { ("SJA", 5m, 100000m), ("SJB", 3m, 150000m) })
-                {
-                    var r = items.NewRow();
-                    r["ID1"] = form.Entity.ID1;
-                    items.Rows.Add(r);
-                    var rowIndex = EvteRo.PosUIHelper.FindGridRow(form.g, r);
-                    form.g.Row = rowIndex;
-                    afterAddRow.Invoke(form, new object[] { form.g, new FlatEditEventArgs(rowIndex, form.g.Col, form.g.CurrentColName) });
-                    r["MaHang"] = ma; r["MaDVT"] = "Cai";
-                    r["SoLuong"] = sl; r["GiaBan"] = gia; r["TienHang"] = sl * gia; r["ThanhTien"] = sl * gia;
-                }
+                var goods = new DataTable();
+                foreach (var c in new[] { "Code", "MaHang", "Name", "DVT" }) goods.Columns.Add(c);
+                goods.Columns.Add("GiaBanSi", typeof(double));
+                var scanned = typeof(S04F_DonDatHangBan).GetMethod("cbBarcode_aaItemSelected", BindingFlags.Instance | BindingFlags.NonPublic);
+                scanned.Invoke(form, new object[] { goods.Rows.Add("SJA", "SJA", "Hàng SJ A", "Cai", 100000d) });
+                scanned.Invoke(form, new object[] { goods.Rows.Add("SJB", "SJB", "Hàng SJ B", "Cai", 150000d) });
                 ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
                 Pump(() => form.Entity.IsViewMode);
                 id1 = form.Entity.ID1;
             }
             Assert.Equal(DateTime.Today, Convert.ToDateTime(Db.QueryScalar("SELECT NgayHT FROM S04T_DonDatHangBan_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)).Date);
-            Assert.Equal(8m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(SoLuong) FROM S04T_DonDatHangBan_ITEM WHERE ID1 = @ID1 AND Huy = 0", "@ID1", SqlDbType.NVarChar, id1)));
+            Assert.Equal(250000m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(GiaBan) FROM S04T_DonDatHangBan_ITEM WHERE ID1 = @ID1 AND Huy = 0", "@ID1", SqlDbType.NVarChar, id1)));
         }
 
         // Picking the buyer ("Người mua") of a service invoice fills the debtor ("Người nợ"), which

@@ -904,6 +904,8 @@ namespace EvteRo.BanHang
                 // A line added through the scan box already has the order's ID1.
                 if (dr.IsNull("Huy")) dr["Huy"] = 0;
                 CoreCols.SetValue(Cols.TenHang2, dr, CoreCols.GetString(Cols.TenHang, dr));
+                // GiaBan, which an invoice made from the order takes, is the line's price however it came (the goods lookup sets DonGia only).
+                CoreCols.SetValue(Cols.GiaBan, dr, CoreCols.GetDouble(Cols.DonGia, dr));
             }
         }
 
