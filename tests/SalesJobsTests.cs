@@ -108,6 +108,21 @@ namespace AppManager.Tests
             }
         }
 
+        // The repair screen ("Màn hình sửa chữa") opens with its right-hand header (both boxes on
+        // NgayLap: the date and the time) and its line grid.
+        [Fact]
+        public void TheRepairScreenOpensWithItsHeaderAndLines()
+        {
+            Start();
+            using (var form = Open<S04F_HoaDonSuaChua>())
+            {
+                Pump(() => form.g.Columns.Count > 0);
+                Assert.NotNull(form.dtpNgayLap);
+                Assert.NotNull(form.dtpGioLap);
+                Assert.Contains("MaHang", form.g.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+            }
+        }
+
         // The profit detail (AR_RP_Detail type 2, "BC Lãi lỗ chi tiết bán hàng") takes the order's
         // discount spread on the lines (TienCK2) off the profit: 100,000 + 150,000 less 5% =
         // 237,500, not 250,000.

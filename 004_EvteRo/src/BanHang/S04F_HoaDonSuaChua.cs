@@ -163,7 +163,7 @@ namespace EvteRo.BanHang
         #endregion
         protected override List<FieldCategory> GetPanels()
         {
-            return new List<FieldCategory> { FieldCategory.Top, FieldCategory.Bottom, FieldCategory.BottomLeft, FieldCategory.BottomRight };
+            return new List<FieldCategory> { FieldCategory.Top, FieldCategory.TopRight, FieldCategory.BottomLeft, FieldCategory.BottomRight };
         }
         /// <summary>
         /// Grid events are hooked before the entity is created. The copy flag is passed through to
