@@ -123,6 +123,29 @@ namespace AppManager.Tests
             }
         }
 
+        // With several currencies (QLDaTienTe) a new wholesale invoice opens in the base currency
+        // (DongTienNguyenTe, VND), not in the first of the list (USD).
+        [Fact]
+        public void ANewInvoiceOpensInTheBaseCurrency()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'QLDaTienTe'; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QLDaTienTe', N'1')");
+            ThamSoHeThong.ClearCache();
+            try
+            {
+                using (var form = Open<S04F_HoaDonBanSi>())
+                {
+                    Pump(() => !string.IsNullOrEmpty(form.cboMaTien.SelectedValue));
+                    Assert.Equal("VND", form.cboMaTien.SelectedValue);
+                }
+            }
+            finally
+            {
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'QLDaTienTe'");
+                ThamSoHeThong.ClearCache();
+            }
+        }
+
         // The profit detail (AR_RP_Detail type 2, "BC Lãi lỗ chi tiết bán hàng") takes the order's
         // discount spread on the lines (TienCK2) off the profit: 100,000 + 150,000 less 5% =
         // 237,500, not 250,000.

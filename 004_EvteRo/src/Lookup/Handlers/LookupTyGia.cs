@@ -26,14 +26,14 @@ public sealed class LookupTyGia : Sydara.Lookups.LookupDefinition
         OnNewItem = NewItem;
     }
     /// <summary>
-    /// With multi-currency on, the first item is picked. Otherwise a new record is forced to the
-    /// home currency with rate "1".
+    /// With multi-currency on, a new record with no currency chosen takes the home currency, not the
+    /// list's first (the list runs by code). Otherwise a new record is forced to the home currency with rate "1".
     /// </summary>
     private void NewItem(PrineVo.SydaraComboBox cbo, PrineVo.FormEntityEventArgs e)
     {
         if (PosThietLap.QLDaTienTe)
         {
-            cbo.SelectFirstItem();
+            if (cbo.IsEmpty) cbo.SelectedValue = ThamSoHeThong.DongTienNguyenTe;
             return;
         }
         CoreCols.SetValue("MaTien", e.drInfo, ThamSoHeThong.DongTienNguyenTe);
