@@ -49,8 +49,8 @@ namespace AppManager.Tests
 
         static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
 
-        // A new outsourcing order takes lines in its grid, saves with the counter's number and
-        // closes with its "Đóng".
+        // A new outsourcing order takes lines in its grid, saves with the counter's number, its type
+        // and total, and closes with its "Đóng".
         [Fact]
         public void AnOutsourcingOrderWithTwoLinesSavesAndCloses()
         {
@@ -74,6 +74,8 @@ namespace AppManager.Tests
                 WaitFor(() => ((SydaraFormChungTu)form).Entity.IsViewMode);
                 Assert.StartsWith("LGC", Convert.ToString(Db.QueryScalar("SELECT ID2 FROM S08T_LenhGiaCong_INFO WHERE MaKH = N'I30KH'")));
                 Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S08T_LenhGiaCong_ITEM i JOIN S08T_LenhGiaCong_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I30KH'")));
+                // The header carries its type and the lines' total quantity.
+                Assert.Equal("LGC 7", Convert.ToString(Db.QueryScalar("SELECT LoaiCT + N' ' + CAST(CAST(TongSL AS int) AS nvarchar(10)) FROM S08T_LenhGiaCong_INFO WHERE MaKH = N'I30KH'")));
 
                 Find<Button>(form, "btnESC").PerformClick();
                 Assert.DoesNotContain(form, Application.OpenForms.Cast<Form>());

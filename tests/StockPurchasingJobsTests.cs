@@ -47,6 +47,26 @@ IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa WHERE MaHang = N'I37A') INSERT INTO S0
             return form;
         }
 
+        // A purchase request's header takes the totals of its line grid (25,000 + 37,500), which its
+        // list and reports read.
+        [Fact]
+        public void APurchaseRequestsHeaderTakesItsLineTotals()
+        {
+            Start();
+            using (var form = Open<S03F_YeuCauMuaHang>())
+            {
+                WaitFor(() => form.g.Table?.Columns.Contains("ThanhTien") == true);
+                foreach (var tien in new[] { 25000m, 37500m })
+                {
+                    var line = form.g.Table.Rows.Add();
+                    line["TienHang"] = line["ThanhTien"] = tien;
+                }
+                typeof(SydaraChungTu).GetMethod("PrepareSaveData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                Assert.Equal(62500m, Convert.ToDecimal(form.Entity.dtInfo.Rows[0]["TienHang"]));
+                Assert.Equal(62500m, Convert.ToDecimal(form.Entity.dtInfo.Rows[0]["TongTien"]));
+            }
+        }
+
         // The order's lines (S03S_GetData_DonDatHangMua, what the search dialog hands over) come onto
         // the invoice with the quantity still to receive and the invoice's warehouse.
         [Fact]

@@ -199,6 +199,10 @@ where a.ID1=@ID1 and a.Huy = 0";
             var rowInfo = Entity.dtInfo.Rows[0];
             rowInfo["Huy"] = 0;
             rowInfo["MaKho"] = cboMaKho.SelectedValue;
+            // The header carries its type and the line grid's totals, which the list and reports read.
+            rowInfo["LoaiCT"] = VCTypes.LenhGiaCong;
+            rowInfo["TongSL"] = g.GetSubTotal("SoLuong");
+            rowInfo["TongTien"] = g.GetSubTotal("ThanhTien");
 
             var id1 = this.strID1;
 
@@ -224,7 +228,8 @@ where a.ID1=@ID1 and a.Huy = 0";
         }
 
         /// <summary>
-        /// This order keeps no running totals, so every TinhTongTien call does nothing.
+        /// This order keeps no running totals on its form, so every TinhTongTien call does nothing; the
+        /// save takes the header's totals from the line grid (GetDataForSave).
         /// </summary>
         protected override void TinhTongTien()
         {

@@ -543,6 +543,9 @@ namespace EvteRo.Pos_MuaHang
             // Otherwise it is fixed at "1".
             entity.dtInfo.Rows[0]["TyGia"] = PosThietLap.QLDaTienTe ? cboMaTien.aaValueName : "1";
             entity.dtInfo.Rows[0]["Huy"] = 0;
+            // The header totals are the line grid's totals, which the list and reports read.
+            entity.dtInfo.Rows[0]["TienHang"] = g.GetSubTotal(Cols.TienHang);
+            entity.dtInfo.Rows[0]["TongTien"] = g.GetSubTotal(Cols.ThanhTien);
 
             foreach (DataRow dr in entity.dtItem.Rows)
             {
