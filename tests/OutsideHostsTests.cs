@@ -251,6 +251,20 @@ namespace AppManager.Tests
                 for (int i = 0; i < 100 && !File.Exists(printed); i++) Thread.Sleep(100);
                 Thread.Sleep(300);
                 Assert.StartsWith("%!PS", File.ReadAllText(printed));
+                // The page holds the report's text as the preview shows it: a whole line at the 10 mm margin
+                // (Ghostscript, which cups needs, reads the file).
+                Func<string, string> gs = device =>
+                {
+                    var run = Process.Start(new ProcessStartInfo("gs", $"-q -dNOPAUSE -dBATCH -sDEVICE={device} -sOutputFile=- \"{printed}\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+                    string output = run.StandardOutput.ReadToEnd() + run.StandardError.ReadToEnd();
+                    run.WaitForExit();
+                    return output;
+                };
+                Assert.Contains("Sổ quỹ tiền mặt", gs("txtwrite"));
+                float[] box = gs("bbox").Split('\n').First(l => l.StartsWith("%%HiResBoundingBox:")).Split(' ').Skip(1)
+                    .Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                Assert.InRange(box[0], 28f, 32f);
+                Assert.InRange(box[3] - box[1], 8f, 14f);
             }
             finally
             {

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Stand-in for a printer: a CUPS scheduler of its own (Debian's cups) on 127.0.0.1:PORT with one
-# PostScript queue, FilePrinter, whose device is a file: each print of the program (System.Drawing.Printing
+# PostScript queue, FilePrinter, with A4 paper, whose device is a file: each print of the program (System.Drawing.Printing
 # under Mono, which prints through CUPS) ends up as DIR/out/print.ps, the last job replacing the one before.
 # The program reaches it with CUPS_SERVER=127.0.0.1:PORT in its environment.
 #
@@ -43,4 +43,5 @@ echo $! > "$dir/cupsd.pid"
 for i in $(seq 50); do lpstat -h "127.0.0.1:$port" -r >/dev/null 2>&1 && break; sleep 0.1; done
 lpadmin -h "127.0.0.1:$port" -p FilePrinter -E -v "file://$dir/out/print.ps" -m drv:///sample.drv/generic.ppd 2>/dev/null
 lpadmin -h "127.0.0.1:$port" -d FilePrinter
+lpadmin -h "127.0.0.1:$port" -p FilePrinter -o PageSize=A4
 echo "CUPS on 127.0.0.1:$port, queue FilePrinter -> $dir/out/print.ps"

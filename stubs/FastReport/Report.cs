@@ -177,6 +177,13 @@ namespace FastReport
         {
             Graphics g = e.Graphics;
             GraphicsState state = g.Save();
+            if (g.PageUnit == GraphicsUnit.Pixel)
+            {
+                // Pixels are drawn as points: Mono's printing places and sizes texts right only in points (in a
+                // printer's pixels it drew them too large and off the page).
+                g.PageUnit = GraphicsUnit.Point;
+                g.MultiplyTransform(new Matrix(72f / g.DpiX, 0, 0, 72f / g.DpiY, 0, 0), MatrixOrder.Append);
+            }
             g.ScaleTransform(e.ScaleX, e.ScaleY);
             g.SmoothingMode = SmoothingMode.HighQuality;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -424,6 +431,7 @@ namespace FastReport
                     foreach (PaperSize ps in printerSettings.PaperSizes)
                         if (want > 0 && ps.RawKind == want) { e.PageSettings.PaperSize = ps; break; }
                 };
+                doc.DefaultPageSettings.Landscape = PreparedPages.GetPage(list[0]).Landscape; // Mono takes no later one
                 doc.PrintPage += (s, e) =>
                 {
                     using (var cache = new GraphicCache())

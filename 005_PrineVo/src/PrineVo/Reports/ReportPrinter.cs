@@ -102,6 +102,8 @@ namespace PrineVo.Reports {
                     doc.DefaultPageSettings.Landscape = prPage.Landscape;
 
                     // Scale đồ họa theo chuẩn DPI
+                    // The scale counts the printer's pixels, while its Graphics counts 1/100 inch by default.
+                    e.Graphics.PageUnit = GraphicsUnit.Pixel;
                     float dpiScaleX = e.Graphics.DpiX / 96.0f;
                     float dpiScaleY = e.Graphics.DpiY / 96.0f;
 
@@ -113,6 +115,9 @@ namespace PrineVo.Reports {
                     printIndex++;
                     e.HasMorePages = printIndex < pagesToPrint.Count;
                 };
+
+                // The first page's orientation counts before its PrintPage (Mono takes it only before the print).
+                doc.DefaultPageSettings.Landscape = report.PreparedPages.GetPage(pagesToPrint[0])?.Landscape ?? false;
 
                 if (showDialog) {
                     using (System.Windows.Forms.PrintDialog pd = new System.Windows.Forms.PrintDialog()) {
