@@ -86,5 +86,25 @@ namespace AppManager.Tests
                 Assert.Contains(window.Tabs, t => t.Content is S07F_DoiDiem);
             }
         }
+
+        // A report's stock card (as a report row's double-click opens it) closes from its tab: Mono validates
+        // every number box on close, also those never shown.
+        [Fact]
+        public void AStockCardTabCloses()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            using (var w = new Window())
+            {
+                w.Tabs.Show();
+                var card = new EvteRo.Pos_BaoCao.S10F_BC_TheKho("HH01", DateTime.Today, DateTime.Today, "KHO1");
+                MainUI.AddTabReportForm(card);
+                Application.DoEvents();
+                card.Close();
+                Assert.True(card.IsDisposed);
+            }
+        }
     }
 }

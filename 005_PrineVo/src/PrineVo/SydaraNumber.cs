@@ -749,7 +749,8 @@ namespace PrineVo
 
         private void txtText_Validated(object sender, EventArgs e)
         {
-            this.FormatNumber();
+            // A box never shown has no separators yet (set at Load) and nothing typed; Mono validates it on close.
+            if (this.PhanTachPhanThapPhan != null) this.FormatNumber();
         }
 
         public static void SetFormatThanhTien(params SydaraNumber[] ctrls)
