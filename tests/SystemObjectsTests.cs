@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using PrineVo;
 using PrineVo.FormExtensions;
@@ -53,6 +54,24 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, GiaBan, GiaVon, Th
             Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S10T_SoHangHoa WHERE ID1 = N'GS1'")));
             Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S10T_SoTongHop WHERE ID1 = N'GS1'")));
         }
+        // "Thiết lập → Cơ bản": a decimal count typed in a spinner (not set with its arrows) is saved by "Áp dụng".
+        [Fact]
+        public void ATypedDecimalCountIsSaved()
+        {
+            Migrate();
+            object before = Db.QueryScalar("SELECT GiaTri FROM S00T_HeThong WHERE MaTS = N'FormatNumDonGia'");
+            using (var form = new Form())
+            {
+                var panel = new TalriRo.HeThong.PanelCommonSetting();
+                form.Controls.Add(panel);
+                form.Show();
+                ((NumericUpDown)panel.Controls.Find("numDonGia", true)[0]).Controls.OfType<TextBox>().First().Text = "2";
+                ((Button)panel.Controls.Find("btnApDung", true)[0]).PerformClick();
+            }
+            Assert.Equal("#,##0.00", Db.QueryScalar("SELECT GiaTri FROM S00T_HeThong WHERE MaTS = N'FormatNumDonGia'"));
+            Db.ExecNonQuery("UPDATE S00T_HeThong SET GiaTri = @G, Field1 = N'0' WHERE MaTS = N'FormatNumDonGia'", "@G", SqlDbType.NVarChar, before);
+        }
+
         // A grid layout saved from the column menu is read back for the user, and a column right of the
         // user (sys_Acl) hides the column.
         [Fact]

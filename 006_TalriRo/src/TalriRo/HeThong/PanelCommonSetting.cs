@@ -364,6 +364,9 @@ namespace TalriRo.HeThong
 
         private void btnApDung_Click(object sender, EventArgs e)
         {
+            // A typed count is taken first (under Mono the spinner keeps it in its text, and Tab does not commit it).
+            foreach (NumericUpDown num in FormatRows().Select(r => r.Item2).Concat(new[] { numRoundNumber }))
+                if (decimal.TryParse(num.Text, out decimal typed)) num.Value = Math.Max(num.Minimum, Math.Min(num.Maximum, typed));
             SaveTSHT(() =>
             {
                 ThamSoHeThong.UpdateTSHT("FormatNumSoLuong", lblSoLuong.Text, numSoLuong.Tag.ToString(), numSoLuong.Value.ToString());
