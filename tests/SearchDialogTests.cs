@@ -33,5 +33,19 @@ namespace AppManager.Tests
                 Assert.True((bool)hwnd.GetProperty("Enabled").GetValue(ownerWindow));
             }
         }
+
+        // The voucher search dialogs ("Tìm hóa đơn mua", "Tìm lệnh điều xe", ...) open inside the screen, also when
+        // opened again (without a window manager nothing maximized them: 1517 px wide, 22 px further at each opening).
+        [Fact]
+        public void TheVoucherSearchDialogOpensInsideTheScreenEveryTime()
+        {
+            for (int i = 0; i < 5; i++)
+                using (var dialog = new EvteRo.Pos_Common.SearchChungTuSingle())
+                {
+                    dialog.Show();
+                    Application.DoEvents();
+                    Assert.True(Screen.FromControl(dialog).WorkingArea.Contains(dialog.Bounds), dialog.Bounds + " on " + Screen.FromControl(dialog).WorkingArea);
+                }
+        }
     }
 }

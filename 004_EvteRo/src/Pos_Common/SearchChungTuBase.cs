@@ -102,6 +102,9 @@ namespace EvteRo.Pos_Common
         private void SearchChungTuBase_Load(object sender, EventArgs e)
         {
             if (Type.GetType("Mono.Runtime") != null) ResumeLayout(false);
+            // Maximized as on Windows: under Mono without a window manager (Xvfb) nothing maximizes it, and it opened
+            // at its design size past the screen's right edge, 22 px further at each opening.
+            if (Type.GetType("Mono.Runtime") != null && WindowState == FormWindowState.Maximized) Bounds = Screen.FromControl(this).WorkingArea;
             // Load also fires inside the designer, where no report data can be fetched.
             if (this.DesignMode) return;
 
