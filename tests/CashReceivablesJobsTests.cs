@@ -111,8 +111,7 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
                 WaitFor(() => { form.btnChonTatCaHoaDon.PerformClick(); return form.Entity?.dtItem?.Rows.Count > 0; });
                 form.Entity.dtItem.Rows[0]["TienTT"] = 2000000m;
                 ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
-                // The save's reload runs in the background and may leave the form without its record for a moment.
-                WaitFor(() => form.IsDisposed || form.Entity?.IsViewMode == true);
+                WaitFor(() => form.Entity.IsViewMode);
             }
             CloseForms();
             Assert.Equal(1500000m, Convert.ToDecimal(Db.QueryScalar("SELECT TienConNo FROM S10T_CongNoCT_PhaiTra WHERE ID1 = N'J38M1'")));

@@ -804,7 +804,7 @@ namespace PrineVo.FormExtensions
         /// the last attempt the filter fails, so a deadlock falls to the general catch and is
         /// rethrown.
         /// </summary>
-        private void ExecuteSaveTransaction()
+        private void ExecuteSaveTransaction(bool acceptChanges = true)
         {
             int maxAttempts = RetryDeadlockOnSave ? 3 : 1;
             Random rng = new Random();
@@ -831,8 +831,11 @@ namespace PrineVo.FormExtensions
                     timer?.Mark("DB commit", "DB");
                     // Row states are accepted only after commit. A failed attempt leaves the rows
                     // Added or Modified, so a retry writes them again.
-                    dtInfo?.AcceptChanges();
-                    dtItem?.AcceptChanges();
+                    if (acceptChanges)
+                    {
+                        dtInfo?.AcceptChanges();
+                        dtItem?.AcceptChanges();
+                    }
                     break;
                 }
                 catch (SqlException ex) when (RetryDeadlockOnSave && ex.Number == 1205 && attempt < maxAttempts)
@@ -1013,7 +1016,7 @@ namespace PrineVo.FormExtensions
                 CheckNextID2BeforeSave();
                 try
                 {
-                    ExecuteSaveTransaction();
+                    ExecuteSaveTransaction(false);
                 }
                 finally
                 {
@@ -1032,6 +1035,10 @@ namespace PrineVo.FormExtensions
                 OnSaveAudit(auditInfo, auditItem);
                 timer?.Mark("audit", "DB");
             });
+            // Accepted back on the form's thread: the grid bound to dtItem rebuilds its rows on the
+            // Reset this raises, which from the background task raced the grid's painting.
+            dtInfo?.AcceptChanges();
+            dtItem?.AcceptChanges();
         }
 
         /// <summary>Update mode and reload on the UI thread.</summary>
