@@ -110,12 +110,14 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
                 if (form.cboHinhThuc.IsEmpty) form.cboHinhThuc.SelectedValue = "TM";
                 WaitFor(() => { form.btnChonTatCaHoaDon.PerformClick(); return form.Entity?.dtItem?.Rows.Count > 0; });
                 form.Entity.dtItem.Rows[0]["TienTT"] = 2000000m;
+                form.txtNguoiNop.Text = "Cong ty J38";
                 ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
                 // The save's reload runs in the background and may leave the form without its record for a moment.
                 WaitFor(() => form.IsDisposed || form.Entity?.IsViewMode == true);
             }
             CloseForms();
             Assert.Equal(1500000m, Convert.ToDecimal(Db.QueryScalar("SELECT TienConNo FROM S10T_CongNoCT_PhaiTra WHERE ID1 = N'J38M1'")));
+            Assert.Equal("Cong ty J38", Convert.ToString(Db.QueryScalar("SELECT NguoiNop FROM S05T_ThuChiTien WHERE MaKH = N'J38N2'")));
         }
 
         // A saved prepaid expense opens again from its list with its name and amount.

@@ -518,6 +518,8 @@ namespace EvteRo.Pos_ThuChi
             // The exchange rate comes from the currency combo's display value only when
             // multi-currency is enabled. Otherwise it is "1".
             dtInfo.Rows[0]["TyGia"] = PosThietLap.QLDaTienTe ? cboMaTien.aaValueName : "1";
+            // Two controls bind NguoiNop: the payee is the one shown.
+            CoreCols.SetValue(Cols.NguoiNop, Entity.drInfo, PosThietLap.PTNguoiNopCombobox ? cboNguoiNop.SelectedValue : txtNguoiNop.Text);
             // Its type is its kind (TCN, TTK, CTH …), by which the cash book's drill-down opens it.
             dtInfo.Rows[0]["LoaiCT"] = dtInfo.Rows[0]["LoaiPhieu"];
         }
