@@ -8,6 +8,7 @@ using EvteRo;
 using EvteRo.CongNo;
 using EvteRo.CongNo.CongNoTongQuan;
 using EvteRo.CongNo.CongNoKhachHangOverview;
+using EvteRo.Pos_MuaHang;
 using EvteRo.Pos_ThuChi;
 using EvteRo.PosThuChi;
 using PrineVo;
@@ -118,6 +119,42 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             CloseForms();
             Assert.Equal(1500000m, Convert.ToDecimal(Db.QueryScalar("SELECT TienConNo FROM S10T_CongNoCT_PhaiTra WHERE ID1 = N'J38M1'")));
             Assert.Equal("Cong ty J38", Convert.ToString(Db.QueryScalar("SELECT NguoiNop FROM S05T_ThuChiTien WHERE MaKH = N'J38N2'")));
+        }
+
+        // A purchase invoice saved on its screen owes its total: "Chi theo chứng từ" offers it and the
+        // payables report counts it; deleted, it owes nothing.
+        [Fact]
+        public void ASavedPurchaseInvoiceIsOwedToItsSupplier()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsNCC, SuDung) VALUES (N'J43NCC', N'NCC J43', 1, 1);
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J43H', N'Hàng J43', N'CAI'); INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'J43K', N'Kho J43')");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            DataTable Offered() { using (var payment = new S05F_PhieuChiTien_CCN()) return payment.LayDSHoaDon("J43NCC", DateTime.Today); }
+            var type = typeof(S03F_HoaDonMuaHang);
+            using (var form = (S03F_HoaDonMuaHang)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                WaitFor(() => form.g.Columns.Count > 0);
+                form.cboMaKH.SelectedValue = "J43NCC";
+                form.cboMaKho.SelectedValue = "J43K";
+                var row = form.g.Table.NewRow();
+                row["MaHang"] = row["MaBienThe"] = "J43H"; row["MaDVT"] = "CAI"; row["MaKho"] = "J43K"; row["SoLuong"] = 10; row["DonGia"] = 500000; row["ThanhTien"] = 5000000;
+                form.g.Table.Rows.Add(row);
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.IsDisposed || form.Entity?.IsViewMode == true);
+                Assert.Equal(5000000m, Convert.ToDecimal(Offered().Rows.Cast<DataRow>().Single()["TienCL"]));
+                Assert.Equal(5000000m, Convert.ToDecimal(Db.FetchTable("S10S_BC_CongNoPhaiTraChoNCC", "@MaKH", SqlDbType.NVarChar, "J43NCC").Rows[0]["DuCK"]));
+                var yes = new Timer { Interval = 200 };
+                yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+                yes.Start();
+                PosMuaHangs.DeleteHoaDonMua(form.Entity.ID1, "J43");
+                yes.Stop();
+            }
+            CloseForms();
+            Assert.Empty(Offered().Rows);
         }
 
         // A saved prepaid expense opens again from its list with its name and amount.

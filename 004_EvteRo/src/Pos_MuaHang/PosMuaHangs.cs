@@ -214,6 +214,8 @@ public class PosMuaHangs
 							// Linked sales-order statuses are refreshed using the deletion's own
 							// DbExecutor.
 							PosBanHangs.CapNhatTrangThaiMH_DonHangBan(db, GetDonHangBanOfHoaDonMua(db, id1));
+							// Its payable row goes with it.
+							db.ExecNonQuery("DELETE FROM dbo.S10T_CongNoCT_PhaiTra WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1);
 						});
 						PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.S03T_HoaDonMua_INFO, item);
 					}

@@ -579,6 +579,13 @@ namespace EvteRo.Pos_MuaHang
 
             db.ExecUpdate(TableNames.S03T_HoaDonMua_INFO, ColNames.ID1, dtInfo);
             db.ExecUpdate(TableNames.S03T_HoaDonMua_ITEM, ColNames.ID, dtItem);
+            // The invoice's payable row (what "Chi theo chứng từ" offers), replaced on each save, less its payments
+            // (the counterpart of a sales invoice's receivable, written by sys_GhiSo).
+            db.ExecNonQuery(@"DELETE FROM dbo.S10T_CongNoCT_PhaiTra WHERE ID1 = @ID1;
+INSERT INTO dbo.S10T_CongNoCT_PhaiTra (ID1, ID2, ID1Ref, ID2Ref, LoaiCT, MaKH, DienThoai, NgayLap, NgayTT, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo)
+SELECT ID1, ID2, ID1Ref, ID2Ref, LoaiCT, MaKH, DienThoai, NgayLap, NgayTT, N'Tang', ISNULL(TongTien, 0), 0, ISNULL(TongTien, 0), 0
+FROM dbo.S03T_HoaDonMua_INFO WHERE ID1 = @ID1;
+EXEC dbo.S05S_UpdateCongNo_PhaiTra_HDM @ID1;", "@ID1", SqlDbType.NVarChar, entity.ID1);
 
             foreach (DataRow drItem in entity.dtItem.Rows)
             {
