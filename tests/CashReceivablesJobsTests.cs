@@ -157,6 +157,32 @@ INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J43H', N'Hàng J43',
             Assert.Empty(Offered().Rows);
         }
 
+        // A posted debt offset lowers both sides of each balance: the partner's receivable (by customer
+        // and in detail), its payable, and the debt overview's totals and customers owing.
+        [Fact]
+        public void ADebtOffsetLowersBothBalances()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, IsNCC, SuDung) VALUES (N'J43DT', N'Đối tác J43', 1, 1, 1);
+INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J43B1', N'HD-J43-B1', N'HDBH', N'J43DT', DATEADD(day, -1, GETDATE()), N'Tang', 500000, 0, 500000, 0);
+INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J43M1', N'HM-J43-M1', N'HDMH', N'J43DT', DATEADD(day, -1, GETDATE()), N'Tang', 600000, 0, 600000, 0)");
+            CongNoTongQuanData Overview() => new CongNoTongQuanRepository().FetchTongQuanAsync(DateTime.Today, System.Threading.CancellationToken.None).Result;
+            decimal Figure(CongNoTongQuanData d, string col) => Convert.ToDecimal(d.BienDong.Rows.Cast<DataRow>().Last()[col]);
+            var before = Overview();
+            Db.ProcNonQuery("CN_BuTruCongNo", "@ID1", SqlDbType.NVarChar, "", "@AutoGS", SqlDbType.Bit, true, "@NgayBuTru", SqlDbType.NVarChar, DateTime.Today.ToString("yyyyMMdd"),
+                "@MaKH", SqlDbType.NVarChar, "J43DT", "@User", SqlDbType.NVarChar, "admin", "@TongHop", SqlDbType.Bit, true, "@type", SqlDbType.Int, 0);
+            decimal Balance(string proc) => Convert.ToDecimal(Db.FetchTable(proc, "@MaKH", SqlDbType.NVarChar, "J43DT").Rows[0]["DuCK"]);
+            Assert.Equal(0m, Balance("S10S_BC_CongNoPhaiThuChoKH"));
+            Assert.Equal(100000m, Balance("S10S_BC_CongNoPhaiTraChoNCC"));
+            Assert.Equal(0m, Convert.ToDecimal(Db.FetchTable("S10S_BC_CongNoPhaiThuChiTiet", "@MaKH", SqlDbType.NVarChar, "J43DT").Rows.Cast<DataRow>().Last()["SoDu"]));
+            var after = Overview();
+            Assert.Equal(Figure(before, "PhaiThu") - 500000m, Figure(after, "PhaiThu"));
+            Assert.Equal(Figure(before, "PhaiTra") - 500000m, Figure(after, "PhaiTra"));
+            Assert.Equal(Convert.ToInt32(before.ChiSo.Rows[0]["SoKHConNo"]) - 1, Convert.ToInt32(after.ChiSo.Rows[0]["SoKHConNo"]));
+        }
+
         // A saved prepaid expense opens again from its list with its name and amount.
         [Fact]
         public void APrepaidExpenseReopensFromItsList()

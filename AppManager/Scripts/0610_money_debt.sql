@@ -706,7 +706,7 @@ GO
 
 -- Receivables per customer over a period (lblS220_BCCongNoPhaiThuKH): DuDK opening balance
 -- (opening debts of S00T_DKCongNoCT + movements before @TuNgay), PSTang debts raised (ledger rows
--- other than 'Giam'), PSGiam receipts and 'Giam' rows, DuCK closing. @type = 2: only customers
+-- other than 'Giam'), PSGiam receipts, posted offsets (BTCN) and 'Giam' rows, DuCK closing. @type = 2: only customers
 -- with movements in the period.
 IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiThuChoKH]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiThuChoKH];
 GO
@@ -741,6 +741,10 @@ BEGIN
             PSGiam = CASE WHEN p.NgayLap >= @Tu THEN ISNULL(p.TongTien, 0) ELSE 0 END
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = 'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, '') <> ''
+        UNION ALL
+        SELECT i.MaKH, CASE WHEN v.NgayLap < @Tu THEN -ISNULL(i.SoTien, 0) ELSE 0 END, 0, CASE WHEN v.NgayLap >= @Tu THEN ISNULL(i.SoTien, 0) ELSE 0 END
+        FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < @Den
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     WHERE (ISNULL(@MaKH, '') = '' OR t.MaKH = @MaKH)
@@ -751,7 +755,7 @@ END
 GO
 
 -- Payables per supplier over a period (lblS320_BCCongNoPhaiTraChoNCC), same columns, from the
--- payable ledger, payments ('Chi', not an employee's advance PTU) and the 'PhaiTra' opening debts.
+-- payable ledger, payments ('Chi', not an employee's advance PTU), posted offsets and the 'PhaiTra' opening debts.
 IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiTraChoNCC]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC];
 GO
 CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC]
@@ -783,6 +787,10 @@ BEGIN
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = 'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, '') <> ''
           AND ISNULL(p.LoaiCT, '') <> 'PTU'
+        UNION ALL
+        SELECT i.MaKH, CASE WHEN v.NgayLap < @Tu THEN -ISNULL(i.SoTien, 0) ELSE 0 END, 0, CASE WHEN v.NgayLap >= @Tu THEN ISNULL(i.SoTien, 0) ELSE 0 END
+        FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiTra' AND v.NgayLap < @Den
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     WHERE (ISNULL(@MaKH, '') = '' OR t.MaKH = @MaKH)

@@ -406,7 +406,7 @@ GO
 
 -- ---------------------------------------------------------------------------------------------
 -- Debt reports. Receivables: S10T_CongNoCT_PhaiThu rows (ThuocTinh 'Giam' lowers the debt),
--- receipts S05T_ThuChiTien 'Thu' and the opening debts S00T_DKCongNoCT 'PhaiThu', as in
+-- receipts S05T_ThuChiTien 'Thu', posted offsets (BTCN) and the opening debts S00T_DKCongNoCT 'PhaiThu', as in
 -- S10S_BC_CongNoPhaiThuChoKH; payables the same with _PhaiTra, 'Chi' and 'PhaiTra'.
 -- A document's due date is NgayTT, or NgayLap when it has none.
 -- ---------------------------------------------------------------------------------------------
@@ -475,12 +475,16 @@ BEGIN
             + ISNULL((SELECT SUM(CASE WHEN ISNULL(ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END * ISNULL(TongThanhToan, 0))
                       FROM dbo.S10T_CongNoCT_PhaiThu WHERE NgayLap < DATEADD(day, 1, @Moc)), 0)
             - ISNULL((SELECT SUM(ISNULL(TongTien, 0)) FROM dbo.S05T_ThuChiTien
-                      WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0),
+                      WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0)
+            - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+                      WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < DATEADD(day, 1, @Moc)), 0),
             ISNULL((SELECT SUM(ISNULL(SoTien, 0)) FROM dbo.S00T_DKCongNoCT WHERE LoaiCN = 'PhaiTra'), 0)
             + ISNULL((SELECT SUM(CASE WHEN ISNULL(ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END * ISNULL(TongThanhToan, 0))
                       FROM dbo.S10T_CongNoCT_PhaiTra WHERE NgayLap < DATEADD(day, 1, @Moc)), 0)
             - ISNULL((SELECT SUM(ISNULL(TongTien, 0)) FROM dbo.S05T_ThuChiTien
-                      WHERE ThuChi = 'Chi' AND ISNULL(LoaiCT, '') <> 'PTU' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0);
+                      WHERE ThuChi = 'Chi' AND ISNULL(LoaiCT, '') <> 'PTU' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0)
+            - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+                      WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiTra' AND v.NgayLap < DATEADD(day, 1, @Moc)), 0);
         SET @i = @i - 1;
     END
     SELECT NgayMoc, PhaiThu, PhaiTra FROM #BD ORDER BY STT;
@@ -497,7 +501,7 @@ BEGIN
     -- 3. Indicators.
     SELECT
         TongKH = (SELECT COUNT(*) FROM dbo.S00T_KhachHang WHERE ISNULL(Huy, 0) = 0 AND (IsKH = 1 OR dbo.f_ktThuocTinh(LoaiKH, 4) = 1)),
-        -- Customers whose balance (opening debt + ledger - receipts) is above 0 at @Ngay.
+        -- Customers whose balance (opening debt + ledger - receipts - offsets) is above 0 at @Ngay.
         SoKHConNo = (SELECT COUNT(*) FROM (
             SELECT n.MaKH FROM (
                 SELECT MaKH, SoTien = ISNULL(SoTien, 0) FROM dbo.S00T_DKCongNoCT WHERE ISNULL(LoaiCN, 'PhaiThu') = 'PhaiThu'
@@ -506,7 +510,10 @@ BEGIN
                 FROM dbo.S10T_CongNoCT_PhaiThu WHERE NgayLap < @Sau
                 UNION ALL
                 SELECT MaKH, -ISNULL(TongTien, 0) FROM dbo.S05T_ThuChiTien
-                WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < @Sau) n
+                WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < @Sau
+                UNION ALL
+                SELECT i.MaKH, -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+                WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < @Sau) n
             GROUP BY n.MaKH HAVING SUM(n.SoTien) > 0) d),
         SoKHQuaHan = (SELECT COUNT(DISTINCT MaKH) FROM #HD WHERE Loai = 'Thu' AND SoNgay < 0),
         TienThuHD = ISNULL((SELECT SUM(ConNo) FROM #HD WHERE Loai = 'Thu'), 0),

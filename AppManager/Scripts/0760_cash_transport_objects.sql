@@ -456,7 +456,9 @@ BEGIN
         + ISNULL((SELECT SUM(CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN -1 ELSE 1 END * ISNULL(c.TongThanhToan, 0))
                   FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.MaKH = @MaKH AND c.NgayLap < @TuNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)), 0)
         - ISNULL((SELECT SUM(ISNULL(p.TongTien, 0)) FROM dbo.S05T_ThuChiTien p
-                  WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0);
+                  WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0)
+        - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+                  WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiThu' AND i.MaKH = @MaKH AND v.NgayLap < @TuNgay), 0);
     SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, NgayTT = CAST(z.NgayTT AS datetime), z.MaKH, z.TenKH, z.DienGiai,
            PSTang = CAST(z.PSTang AS decimal(18,4)), PSGiam = CAST(z.PSGiam AS decimal(18,4)), SoDu = CAST(@DK + z.LuyKe AS decimal(18,4))
     FROM (
@@ -477,6 +479,12 @@ BEGIN
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap >= @TuNgay AND p.NgayLap < @DenNgay
           AND (ISNULL(@MaDa, N'') = N'' OR p.MaDA = @MaDa)
+        UNION ALL
+        SELECT v.ID1, v.ID2, NULL, v.LoaiCT, v.NgayLap, NULL, v.MaKH, v.DienGiai, 1, NULL, SUM(ISNULL(i.SoTien, 0))
+        FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiThu' AND i.MaKH = @MaKH AND v.NgayLap >= @TuNgay AND v.NgayLap < @DenNgay
+          AND ISNULL(@MaDa, N'') = N''
+        GROUP BY v.ID1, v.ID2, v.LoaiCT, v.NgayLap, v.MaKH, v.DienGiai
     ) x
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = x.MaKH
     ) z
