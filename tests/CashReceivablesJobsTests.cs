@@ -8,6 +8,7 @@ using EvteRo;
 using EvteRo.CongNo;
 using EvteRo.CongNo.CongNoTongQuan;
 using EvteRo.CongNo.CongNoKhachHangOverview;
+using EvteRo.Pos_MuaHang;
 using EvteRo.Pos_ThuChi;
 using EvteRo.PosThuChi;
 using PrineVo;
@@ -110,11 +111,75 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
                 if (form.cboHinhThuc.IsEmpty) form.cboHinhThuc.SelectedValue = "TM";
                 WaitFor(() => { form.btnChonTatCaHoaDon.PerformClick(); return form.Entity?.dtItem?.Rows.Count > 0; });
                 form.Entity.dtItem.Rows[0]["TienTT"] = 2000000m;
+                form.txtNguoiNop.Text = "Cong ty J38";
                 ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
                 WaitFor(() => form.Entity.IsViewMode);
             }
             CloseForms();
             Assert.Equal(1500000m, Convert.ToDecimal(Db.QueryScalar("SELECT TienConNo FROM S10T_CongNoCT_PhaiTra WHERE ID1 = N'J38M1'")));
+            Assert.Equal("Cong ty J38", Convert.ToString(Db.QueryScalar("SELECT NguoiNop FROM S05T_ThuChiTien WHERE MaKH = N'J38N2'")));
+        }
+
+        // A purchase invoice saved on its screen owes its total: "Chi theo chứng từ" offers it and the
+        // payables report counts it; deleted, it owes nothing.
+        [Fact]
+        public void ASavedPurchaseInvoiceIsOwedToItsSupplier()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsNCC, SuDung) VALUES (N'J43NCC', N'NCC J43', 1, 1);
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J43H', N'Hàng J43', N'CAI'); INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'J43K', N'Kho J43')");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            DataTable Offered() { using (var payment = new S05F_PhieuChiTien_CCN()) return payment.LayDSHoaDon("J43NCC", DateTime.Today); }
+            var type = typeof(S03F_HoaDonMuaHang);
+            using (var form = (S03F_HoaDonMuaHang)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                WaitFor(() => form.g.Columns.Count > 0);
+                form.cboMaKH.SelectedValue = "J43NCC";
+                form.cboMaKho.SelectedValue = "J43K";
+                var row = form.g.Table.NewRow();
+                row["MaHang"] = row["MaBienThe"] = "J43H"; row["MaDVT"] = "CAI"; row["MaKho"] = "J43K"; row["SoLuong"] = 10; row["DonGia"] = 500000; row["ThanhTien"] = 5000000;
+                form.g.Table.Rows.Add(row);
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.IsDisposed || form.Entity?.IsViewMode == true);
+                Assert.Equal(5000000m, Convert.ToDecimal(Offered().Rows.Cast<DataRow>().Single()["TienCL"]));
+                Assert.Equal(5000000m, Convert.ToDecimal(Db.FetchTable("S10S_BC_CongNoPhaiTraChoNCC", "@MaKH", SqlDbType.NVarChar, "J43NCC").Rows[0]["DuCK"]));
+                var yes = new Timer { Interval = 200 };
+                yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+                yes.Start();
+                PosMuaHangs.DeleteHoaDonMua(form.Entity.ID1, "J43");
+                yes.Stop();
+            }
+            CloseForms();
+            Assert.Empty(Offered().Rows);
+        }
+
+        // A posted debt offset lowers both sides of each balance: the partner's receivable (by customer
+        // and in detail), its payable, and the debt overview's totals and customers owing.
+        [Fact]
+        public void ADebtOffsetLowersBothBalances()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, IsNCC, SuDung) VALUES (N'J43DT', N'Đối tác J43', 1, 1, 1);
+INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J43B1', N'HD-J43-B1', N'HDBH', N'J43DT', DATEADD(day, -1, GETDATE()), N'Tang', 500000, 0, 500000, 0);
+INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J43M1', N'HM-J43-M1', N'HDMH', N'J43DT', DATEADD(day, -1, GETDATE()), N'Tang', 600000, 0, 600000, 0)");
+            CongNoTongQuanData Overview() => new CongNoTongQuanRepository().FetchTongQuanAsync(DateTime.Today, System.Threading.CancellationToken.None).Result;
+            decimal Figure(CongNoTongQuanData d, string col) => Convert.ToDecimal(d.BienDong.Rows.Cast<DataRow>().Last()[col]);
+            var before = Overview();
+            Db.ProcNonQuery("CN_BuTruCongNo", "@ID1", SqlDbType.NVarChar, "", "@AutoGS", SqlDbType.Bit, true, "@NgayBuTru", SqlDbType.NVarChar, DateTime.Today.ToString("yyyyMMdd"),
+                "@MaKH", SqlDbType.NVarChar, "J43DT", "@User", SqlDbType.NVarChar, "admin", "@TongHop", SqlDbType.Bit, true, "@type", SqlDbType.Int, 0);
+            decimal Balance(string proc) => Convert.ToDecimal(Db.FetchTable(proc, "@MaKH", SqlDbType.NVarChar, "J43DT").Rows[0]["DuCK"]);
+            Assert.Equal(0m, Balance("S10S_BC_CongNoPhaiThuChoKH"));
+            Assert.Equal(100000m, Balance("S10S_BC_CongNoPhaiTraChoNCC"));
+            Assert.Equal(0m, Convert.ToDecimal(Db.FetchTable("S10S_BC_CongNoPhaiThuChiTiet", "@MaKH", SqlDbType.NVarChar, "J43DT").Rows.Cast<DataRow>().Last()["SoDu"]));
+            var after = Overview();
+            Assert.Equal(Figure(before, "PhaiThu") - 500000m, Figure(after, "PhaiThu"));
+            Assert.Equal(Figure(before, "PhaiTra") - 500000m, Figure(after, "PhaiTra"));
+            Assert.Equal(Convert.ToInt32(before.ChiSo.Rows[0]["SoKHConNo"]) - 1, Convert.ToInt32(after.ChiSo.Rows[0]["SoKHConNo"]));
         }
 
         // A saved prepaid expense opens again from its list with its name and amount.
