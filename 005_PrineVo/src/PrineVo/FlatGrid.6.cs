@@ -550,7 +550,7 @@ namespace PrineVo
             if (AfterEdit != null) AfterEdit(this, new FlatEditEventArgs(row, col, ColNameAt(col)));
         }
 
-        private void RaiseAfterAddRowEvent(int row)
+        internal void RaiseAfterAddRowEvent(int row)
         {
             int col = this.CurrentCell != null ? this.CurrentCell.ColumnIndex : -1;
             int previous = addingRowIndex;

@@ -1350,12 +1350,24 @@ namespace PrineVo.Forms
                 {
                     // The variant column defaults to "MaBienThe". The new-row placeholder and rows
                     // without a DataRow are skipped. A failed row is logged and skipped instead of
-                    // ending the loop.
+                    // ending the loop. Each line first gets what the form gives a typed line (its
+                    // AfterAddRow: the header's warehouse, ...) under the values it brought, then
+                    // every computed column from its variant and its mapped columns.
                     string varCol = frm.VariantColumnName ?? "MaBienThe";
                     for (int i = 0; i < g.Rows.Count; i++)
                     {
-                        if (g.Rows[i].IsNewRow || g.GetDataRow(i) == null) continue;
-                        try { g.EvalAll(g.Rows[i], varCol); }
+                        DataRow dr = g.GetDataRow(i);
+                        if (g.Rows[i].IsNewRow || dr == null) continue;
+                        try
+                        {
+                            object[] imported = dr.ItemArray;
+                            g.ApplyDefaultValuesToNewRow(g.Rows[i]);
+                            g.RaiseAfterAddRowEvent(i);
+                            for (int c = 0; c < imported.Length; c++)
+                                if (imported[c] != DBNull.Value && !dr.Table.Columns[c].ReadOnly) dr[c] = imported[c];
+                            g.EvalAll(g.Rows[i], varCol);
+                            foreach (string col in frm.DetailMappedColumns) g.EvalAll(g.Rows[i], col);
+                        }
                         catch (Exception ex) { log.Warn("[{0}] Eval after import failed at row {1}: {2}", Name, i, ex.Message); }
                     }
                 }

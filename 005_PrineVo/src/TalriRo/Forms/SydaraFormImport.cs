@@ -656,7 +656,10 @@ namespace TalriRo.Forms
                         try
                         {
                             DataRow dr = tbl.Rows[i];
-                            Template.DoUpdateRow(dr);
+                            // The template's CanImportRow finds the row's goods and unit, which its
+                            // DoUpdateRow writes; a row it refuses is left out (as ImportRows does).
+                            if (Template.CanImportRow(dr)) Template.DoUpdateRow(dr);
+                            else tbl.Rows.Remove(dr);
                         }
                         catch (Exception ex)
                         {

@@ -1,0 +1,114 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.Pos_Kho;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Issue 45: voucher-line import, outsourcing settlement, vehicle record, production lines,
+    // discount levels, receipt from the on-hand report (codes I45*).
+    [Collection("StandIn")]
+    public class VoucherLinesSaveTests
+    {
+        static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            foreach (var ts in new[] { "QuanLySanXuat", "ModGiaCong", "QLVanChuyen" })
+                Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = @MaTS) INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (@MaTS, N'1')",
+                    "@MaTS", SqlDbType.NVarChar, ts);
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_DMKho WHERE MaKho = N'I45K') INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I45K', N'Kho 45');
+IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa WHERE MaHang = N'I45A') INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, SuDung) VALUES (N'I45A', N'Hàng A', N'CAI', 1), (N'I45B', N'Hàng B', N'KG', 1);");
+        }
+
+        static Form Open(Type type)
+        {
+            var form = BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            return form;
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
+
+        static void CloseForms()
+        {
+            foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                f.Dispose();
+        }
+
+        static string Sheet(string name, params object[][] cells)
+        {
+            string file = Path.Combine(Path.GetTempPath(), name + ".xlsx");
+            File.Delete(file);
+            using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+            {
+                var ws = package.Workbook.Worksheets.Add("Lines");
+                for (int r = 0; r < cells.Length; r++)
+                    for (int c = 0; c < cells[r].Length; c++)
+                        ws.Cells[r + 1, c + 1].Value = cells[r][c];
+                package.Save();
+            }
+            return file;
+        }
+
+        // Lines imported (F7) onto a stock receipt get the header's warehouse as a typed line does,
+        // and their amount from the layout's SoLuong*GiaVon (3 × 6,500 and 5 × 14,000).
+        [Fact]
+        public void ImportedReceiptLinesTakeTheWarehouseAndTheirAmounts()
+        {
+            Start();
+            string file = Sheet("i45-lines", new object[] { "STT", "MaHang", "SoLuong", "GiaVon" }, new object[] { 1, "I45A", 3, 6500 }, new object[] { 2, "I45B", 5, 14000 });
+            var form = new S01F_PhieuNhapKho();
+            form.Show();
+            WaitFor(() => form.Entity?.dtInfo?.Rows.Count > 0);
+            Find<SydaraComboBox>(form, "cboKhoNhap").SelectedValue = "I45K";
+            typeof(SydaraChungTu).GetMethod("ShowImport", BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(form, null);
+            var stepper = Application.OpenForms.OfType<TalriRo.Forms.DorvoTixStepper>().Single();
+            var type = typeof(TalriRo.Forms.DorvoTixStepper);
+            ((TextBox)type.GetField("txtFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(stepper)).Text = file;
+            type.GetMethod("LoadSheets", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(stepper, null);
+            for (int step = 1; step <= 3; step++)
+                type.GetMethod("btnNext_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(stepper, new object[] { null, EventArgs.Empty });
+            type.GetMethod("btnImport_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(stepper, new object[] { null, EventArgs.Empty });
+            var lines = form.g.Table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && !r.IsNull("MaHang")).ToList();
+            Assert.Equal(new[] { "I45K", "I45K" }, lines.Select(r => Convert.ToString(r["MaKho"])));
+            Assert.Equal(new[] { 19500m, 70000m }, lines.Select(r => Convert.ToDecimal(r["ThanhTien"])));
+            CloseForms();
+            // The site receipt's import keeps the unit mapped from the sheet (header on row 2).
+            file = Sheet("i45-site", new object[] { "Lines" }, new object[] { "MaHang", "MaDVT", "SoLuong" }, new object[] { "I45B", "KG", 4 });
+            File.Delete(PrineVo.ImportExport.ExportUtils.GetDestFile("Nhap_NhapXuatKho.xlsx"));
+            var site = (SydaraFormChungTu)Open(typeof(EvteRo.Pos_GiaCong.S08F_PNKCongTrinh));
+            WaitFor(() => site.Entity.dtInfo?.Rows.Count > 0);
+            site.GetType().GetMethod("btnF7_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(site, new object[] { null, EventArgs.Empty });
+            var import = Application.OpenForms.OfType<TalriRo.Forms.SydaraFormImport>().Single();
+            Find<SydaraTextBox>(import, "txtDuongDan").Text = file;
+            using (var xr = new ValvaTix.XlsxReader(file)) Find<SydaraComboBox>(import, "cboSheet").DataSource = xr.GetTableSheet();
+            Find<SydaraComboBox>(import, "cboSheet").SelectFirstItem();
+            import.GetType().GetMethod("btnThucHien_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { null, EventArgs.Empty });
+            var ig = (AdaGrid)import.GetType().GetField("g", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(import);
+            Assert.Equal("KG", ig.Table.Rows.Cast<DataRow>().Single()["MaDVT"]);
+            CloseForms();
+        }
+    }
+}
