@@ -32,6 +32,10 @@ namespace AppManager.Tests
             ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
             ViewProvider.Instance.Load();
             ModuleRegistry.LoadModules();
+            // The menu sync that LoadModules starts writes in a transaction of its own; a save's
+            // NOLOCK reads run on its connection meanwhile (the stand-in), so it is let finish.
+            var sync = typeof(ModuleRegistry).GetField("syncMissingMenusRunning", BindingFlags.NonPublic | BindingFlags.Static);
+            WaitFor(() => (int)sync.GetValue(null) == 0);
             Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_DMKho WHERE MaKho = N'I45K') INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I45K', N'Kho 45');
 IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa WHERE MaHang = N'I45A') INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, SuDung) VALUES (N'I45A', N'Hàng A', N'CAI', 1), (N'I45B', N'Hàng B', N'KG', 1);");
         }
@@ -108,6 +112,34 @@ IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa WHERE MaHang = N'I45A') INSERT INTO S0
             import.GetType().GetMethod("btnThucHien_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { null, EventArgs.Empty });
             var ig = (AdaGrid)import.GetType().GetField("g", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(import);
             Assert.Equal("KG", ig.Table.Rows.Cast<DataRow>().Single()["MaDVT"]);
+            CloseForms();
+        }
+
+        // The outsourcing settlement ("Quyết toán bán lẻ") is auto-numbered: its read-only number box
+        // is no missing number, and the settlement saves (TP 2 × 150,000 + 3 × 180,000 = 840,000).
+        [Fact]
+        public void ARetailSettlementSavesWithItsAutoNumber()
+        {
+            Start();
+            Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_KhachHang WHERE MaKH = N'I45KH') INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'I45KH', N'Khách 45', 1, 1, 1);
+IF NOT EXISTS (SELECT 1 FROM S00T_DMGiaBan_Info WHERE MaBG = N'I45BG') INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'I45BG', N'Bảng giá 45', 1, 1);");
+            var form = (SydaraFormChungTu)Open(typeof(EvteRo.Pos_GiaCong.S08F_PhieuQuyetToanLe));
+            WaitFor(() => form.Entity.dtInfo?.Rows.Count > 0);
+            Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I45KH";
+            WaitFor(() => Find<SydaraComboBox>(form, "cboMaKH").SelectedRow != null);
+            Find<SydaraComboBox>(form, "cboMaKho").SelectedValue = "I45K";
+            Find<SydaraComboBox>(form, "cboMaBG").SelectedValue = "I45BG";
+            var g = Find<AdaGrid>(form, "g");
+            foreach (var (hang, sl, gia) in new[] { ("I45A", 2, 150000), ("I45B", 3, 180000) })
+            {
+                var row = g.Table.NewRow();
+                row["MaHang"] = row["MaBienThe"] = hang;
+                row["MaDVT"] = "CAI"; row["MaKho"] = "I45K"; row["SoLuong"] = sl; row["GiaBan"] = gia; row["ThanhTien"] = sl * gia;
+                g.Table.Rows.Add(row);
+            }
+            Find<Button>(form, "btnF4").PerformClick();
+            WaitFor(() => form.Entity.IsViewMode);
+            Assert.Equal(840000m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(i.ThanhTien) FROM S08T_PhieuQuyetToan_ITEM i JOIN S08T_PhieuQuyetToan_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I45KH' AND h.LoaiCT = N'PQTL'")));
             CloseForms();
         }
     }

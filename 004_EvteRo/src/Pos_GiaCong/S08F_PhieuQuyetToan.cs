@@ -544,12 +544,12 @@ namespace EvteRo.Pos_GiaCong
         private string CheckDataBeforeSave()
         {
             string errorMsg = "";
-            if (txtID2.IsEmpty)
+            if (txtID2.IsEmpty && txtID2.AllowEdit) // an auto-numbered (read-only) box gets its number at the save
             {
                 errorMsg += "Chưa nhập mã phiếu.\r\n";
             }
             string tenKyTu = "";
-            if (!txtID2.IsValidNhapMa(ref tenKyTu))
+            if (txtID2.AllowEdit && !txtID2.IsValidNhapMa(ref tenKyTu))
             {
                 errorMsg += "Mã phiếu " + tenKyTu + "\r\n";
             }

@@ -389,11 +389,11 @@ namespace EvteRo.Pos_GiaCong
 
 			Control ctrlFocus = cboMaKH;
 
-			if (txtID2.IsEmpty)
+			if (txtID2.IsEmpty && txtID2.AllowEdit) // an auto-numbered (read-only) box gets its number at the save
 				str += "Chưa nhập mã phiếu.\r\n";
 
 			string temp = "";
-			if (!txtID2.IsValidNhapMa(ref temp))
+			if (txtID2.AllowEdit && !txtID2.IsValidNhapMa(ref temp))
 				str += "Mã phiếu " + temp + "\r\n";
 
 			if (cboMaKH.IsEmpty || cboMaKH.SelectedRow == null)
