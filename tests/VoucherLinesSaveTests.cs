@@ -142,5 +142,28 @@ IF NOT EXISTS (SELECT 1 FROM S00T_DMGiaBan_Info WHERE MaBG = N'I45BG') INSERT IN
             Assert.Equal(840000m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(i.ThanhTien) FROM S08T_PhieuQuyetToan_ITEM i JOIN S08T_PhieuQuyetToan_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I45KH' AND h.LoaiCT = N'PQTL'")));
             CloseForms();
         }
+
+        // A new vehicle saved twice keeps its second change: the row it saved first holds the table's
+        // default bindingQty 0, which the second save's update compares.
+        [Fact]
+        public void AVehicleSavedTwiceKeepsItsSecondChange()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S00T_DauXe WHERE MaXe = N'I45XE'");
+            var view = new EvteRo.Pos_VanChuyen.LG_DMDauXe();
+            view.Show();
+            Control Field(string col) => Descendants(view).First(c => c.Name.EndsWith(col) && !(c is Label));
+            WaitFor(() => view.Controls.Find("btnF4", true).FirstOrDefault()?.Visible == true);
+            Field("MaXe").Text = "I45XE";
+            foreach (var note in new[] { "xe test", "xe test 2" })
+            {
+                Field("GhiChu").Text = note;
+                ((Button)view.Controls.Find("btnF4", true).Single()).PerformClick();
+            }
+            Assert.Equal("xe test 2", Db.QueryScalar("SELECT GhiChu FROM S00T_DauXe WHERE MaXe = N'I45XE'"));
+            CloseForms();
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
     }
 }

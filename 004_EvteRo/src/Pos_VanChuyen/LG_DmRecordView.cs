@@ -58,6 +58,9 @@ namespace EvteRo.Pos_VanChuyen
             dr[keyCol] = "";
             if (dtNew.Columns.Contains("Huy"))
                 dr["Huy"] = 0;
+            // The table's default (S00T_DauXe), so that the next save's update finds the row.
+            if (dtNew.Columns.Contains("bindingQty") && dr.IsNull("bindingQty"))
+                dr["bindingQty"] = 0;
             if (dtNew.Columns.Contains("MaNVLap"))
                 dr["MaNVLap"] = CurrentUser.EmpID;
             dtNew.Rows.Add(dr);
