@@ -138,7 +138,7 @@ IF NOT EXISTS (SELECT 1 FROM S00T_DMGiaBan_Info WHERE MaBG = N'I45BG') INSERT IN
                 g.Table.Rows.Add(row);
             }
             Find<Button>(form, "btnF4").PerformClick();
-            WaitFor(() => form.Entity.IsViewMode);
+            WaitFor(() => form.Entity?.IsViewMode == true);
             Assert.Equal(840000m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(i.ThanhTien) FROM S08T_PhieuQuyetToan_ITEM i JOIN S08T_PhieuQuyetToan_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I45KH' AND h.LoaiCT = N'PQTL'")));
             CloseForms();
         }
@@ -161,6 +161,26 @@ IF NOT EXISTS (SELECT 1 FROM S00T_DMGiaBan_Info WHERE MaBG = N'I45BG') INSERT IN
                 ((Button)view.Controls.Find("btnF4", true).Single()).PerformClick();
             }
             Assert.Equal("xe test 2", Db.QueryScalar("SELECT GhiChu FROM S00T_DauXe WHERE MaXe = N'I45XE'"));
+            CloseForms();
+        }
+
+        // A production process saves its stages, not the blank line the grid keeps after the last
+        // one (the list counted 3 stages for 2).
+        [Fact]
+        public void AProcessSavesNoBlankLine()
+        {
+            Start();
+            var form = (SydaraChungTu)Open(typeof(EvteRo.BanHang.S06F_QuyTrinhSX));
+            WaitFor(() => form.Entity?.dtInfo?.Rows.Count > 0 && form.g.Table != null);
+            foreach (var cd in new[] { "I45CD1", "I45CD2", null })
+            {
+                var row = form.g.Table.NewRow();
+                row["MaCD"] = (object)cd ?? DBNull.Value;
+                form.g.Table.Rows.Add(row);
+            }
+            Find<Button>(form, "btnF4").PerformClick();
+            WaitFor(() => form.Entity?.IsViewMode == true);
+            Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S06T_QuyTrinhSX_Item WHERE ID1 = (SELECT ID1 FROM S06T_QuyTrinhSX_Item WHERE MaCD = N'I45CD1')")));
             CloseForms();
         }
 

@@ -62,6 +62,9 @@ namespace EvteRo.BanHang
         /// <summary>Grid layout name, e.g. "S06F_DinhMuc.g".</summary>
         protected abstract string GridName { get; }
 
+        /// <summary>The line's code; a line without it is dropped at the save, as on the other vouchers.</summary>
+        protected virtual string LineKey => "MaHang";
+
         /// <summary>Voucher kinds offered in the LoaiCT combo.</summary>
         protected abstract DataTable LoaiCTs();
 
@@ -99,6 +102,7 @@ namespace EvteRo.BanHang
         {
             cboLoaiCT.WithFetchTable(LoaiCTs);
             cboTrangThaiCT.WithFetchTable(TrangThais);
+            g.aaColNotNull = LineKey;
         }
 
         protected override void FormatGrid()
@@ -170,6 +174,7 @@ namespace EvteRo.BanHang
         public SydaraNumber txtSoLuong { get; set; }
 
         protected override string GridName => "S06F_DinhMuc.g";
+        protected override string LineKey => "MaNVL";
         protected override DataTable LoaiCTs() => SysList.GetListLoaiDMSX();
         protected override DataTable TrangThais() => SysList.GetTrangThai_DMSX();
     }
@@ -188,6 +193,7 @@ namespace EvteRo.BanHang
         public SydaraComboBox cboMaTP { get; set; }
 
         protected override string GridName => "S06F_QuyTrinhSX.g";
+        protected override string LineKey => "MaCD";
         protected override DataTable LoaiCTs() => SysList.GetQTSX_Loai();
         protected override DataTable TrangThais() => SysList.GetQTSX_TrangThai();
 
@@ -283,6 +289,7 @@ namespace EvteRo.BanHang
         public SydaraNumber txtSoLuong { get; set; }
 
         protected override string GridName => "S06F_LenhSanXuat.g";
+        protected override string LineKey => "MaNVL";
         protected override DataTable LoaiCTs() => SysList.GetListLoaiLenhSX();
         protected override DataTable TrangThais() => SysList.GetTrangThai_LSX();
 
