@@ -184,6 +184,28 @@ IF NOT EXISTS (SELECT 1 FROM S00T_DMGiaBan_Info WHERE MaBG = N'I45BG') INSERT IN
             CloseForms();
         }
 
+        // Discount levels (GOLD 5 %, SILVER 3 %) save without the blank row that Enter on the last
+        // cell adds, and come back when the screen opens again.
+        [Fact]
+        public void DiscountLevelsSaveWithoutTheBlankRow()
+        {
+            Start();
+            var form = new EvteRo.Pos_KhuyenMai.S07F_KhaiBaoMucChietKhau();
+            form.Show();
+            var g = Find<FlatGrid>(form, "g");
+            WaitFor(() => g.Table != null);
+            foreach (var (the, ck) in new[] { ("GOLD", (object)5), ("SILVER", 3), (null, null) })
+                g.Table.Rows.Add((object)the ?? DBNull.Value, (object)the ?? DBNull.Value, ck ?? DBNull.Value);
+            form.GetType().GetMethod("btnF4_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            CloseForms();
+            form = new EvteRo.Pos_KhuyenMai.S07F_KhaiBaoMucChietKhau();
+            form.Show();
+            g = Find<FlatGrid>(form, "g");
+            WaitFor(() => g.Table != null);
+            Assert.Equal(new[] { "GOLD 5", "SILVER 3" }, g.Table.Rows.Cast<DataRow>().Select(r => r["MaLoaiThe"] + " " + Convert.ToDecimal(r["ChietKhau"]).ToString("0")).OrderBy(x => x));
+            CloseForms();
+        }
+
         static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
     }
 }

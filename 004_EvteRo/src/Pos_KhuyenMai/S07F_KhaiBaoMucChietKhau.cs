@@ -141,7 +141,7 @@ namespace EvteRo.Pos_KhuyenMai
             // 
             // g
             // 
-            this.g.aaColNotNull = "TuGiaTri,DenGiaTri";
+            this.g.aaColNotNull = "MaLoaiThe,ChietKhau";
             this.g.AllowMerging = FlatMergeMode.None;
             this.g.AllowUserToOrderColumns = true;
             this.g.AllowUserToResizeRows = false;
