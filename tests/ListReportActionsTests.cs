@@ -108,6 +108,8 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             var entity = receipt.Entity;
             WaitFor(() => entity.dtItem != null && entity.dtItem.Rows.Count > 0);
             Assert.Equal(new[] { "J34H1" }, entity.dtItem.Rows.Cast<DataRow>().Select(r => r["MaHang"].ToString()).ToArray());
+            // Stock on hand (7 at 70,000) gives a positive amount: quantity × unit cost.
+            Assert.Equal(70000m, Convert.ToDecimal(entity.dtItem.Rows[0]["ThanhTien"]));
             CloseForms();
         }
 

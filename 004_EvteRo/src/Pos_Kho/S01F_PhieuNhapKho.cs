@@ -747,14 +747,14 @@ namespace EvteRo.Pos_Kho
 
                 // The unit price is computed from the signed values before the quantity is made
                 // positive. For example, SLTon -4 and TienTon -200,000 give GiaVon 50,000, SoLuong
-                // 4 and ThanhTien 200,000.
+                // 4 and ThanhTien 200,000; SLTon 12 and TienTon 60,000 give 5,000, 12 and 60,000.
                 var soluong = CoreCols.GetDouble(colSoLuong, dr);
                 var tienton = CoreCols.GetDouble("TienTon", dr);
                 var dongia = NumUtils.RoundSoTien(tienton / soluong);
                 if (soluong < 0) soluong = -1 * soluong;
                 CoreCols.SetValue(Cols.SoLuong, r1, soluong);
                 CoreCols.SetValue(Cols.GiaVon, r1, dongia);
-                CoreCols.SetValue(Cols.ThanhTien, r1, tienton * -1);
+                CoreCols.SetValue(Cols.ThanhTien, r1, soluong * dongia);
                 CoreCols.SetValue(Cols.GhiChu, r1, "Được tạo từ báo cáo tồn");
                 CoreCols.SetValue(Cols.LoaiNX, r1, 0);
                 CoreCols.SetValue(Cols.STTien, r1, 0);
