@@ -657,9 +657,9 @@ namespace TalriRo.Forms
                         {
                             DataRow dr = tbl.Rows[i];
                             // The template's CanImportRow finds the row's goods and unit, which its
-                            // DoUpdateRow writes; a row it refuses is left out (as ImportRows does).
-                            if (Template.CanImportRow(dr)) Template.DoUpdateRow(dr);
-                            else tbl.Rows.Remove(dr);
+                            // DoUpdateRow writes (as ImportRows calls them).
+                            Template.CanImportRow(dr);
+                            Template.DoUpdateRow(dr);
                         }
                         catch (Exception ex)
                         {
