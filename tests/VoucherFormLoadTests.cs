@@ -20,7 +20,8 @@ namespace AppManager.Tests
     /// <summary>
     /// Mono's WinForms needs an X display: without DISPLAY, a virtual one (Xvfb) is started for
     /// the "StandIn" collection and ended after it (Mono keeps its X connection for the process, so
-    /// the display must outlive every test class that shows a form).
+    /// the display must outlive every test class that shows a form; -noreset: the server does not reset,
+    /// refusing connections for a moment, each time its last client leaves).
     /// </summary>
     public sealed class XDisplay : IDisposable
     {
@@ -29,7 +30,7 @@ namespace AppManager.Tests
         public XDisplay()
         {
             if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) return;
-            xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -screen 0 1600x1000x24")
+            xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -noreset -screen 0 1600x1000x24")
                 { UseShellExecute = false, RedirectStandardOutput = true });
             Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine().Trim());
         }

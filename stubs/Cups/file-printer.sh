@@ -40,7 +40,8 @@ Group lp
 CONF
 nohup /usr/sbin/cupsd -f -c "$dir/cupsd.conf" -s "$dir/cups-files.conf" >"$dir/log/cupsd.out" 2>&1 &
 echo $! > "$dir/cupsd.pid"
-for i in $(seq 50); do lpstat -h "127.0.0.1:$port" -r >/dev/null 2>&1 && break; sleep 0.1; done
+# lpstat -r exits 0 when it says "scheduler is not running" too: wait for the words.
+for i in $(seq 50); do [ "$(lpstat -h "127.0.0.1:$port" -r 2>/dev/null)" = "scheduler is running" ] && break; sleep 0.1; done
 lpadmin -h "127.0.0.1:$port" -p FilePrinter -E -v "file://$dir/out/print.ps" -m drv:///sample.drv/generic.ppd 2>/dev/null
 lpadmin -h "127.0.0.1:$port" -d FilePrinter
 lpadmin -h "127.0.0.1:$port" -p FilePrinter -o PageSize=A4

@@ -427,8 +427,8 @@ namespace SqlServerStandIn
         (List<string> names, List<string> decls, List<object[]> rows, int affected) Query(List<Tok> src, Frame f, bool prepped = false)
         {
             // A NOLOCK read sees the rows of the transaction that writes, as SQL Server's READ UNCOMMITTED does: it runs on
-            // that session's connection.
-            if (Db.Writer is Session w && w.Conn != Conn && w.Db == Db && src.Any(x => x.Is("NOLOCK")))
+            // that session's connection. A write (prepped, its function tables made on this connection) stays on its own.
+            if (!prepped && Db.Writer is Session w && w.Conn != Conn && w.Db == Db && src.Any(x => x.Is("NOLOCK")))
                 lock (w.Gate) { var own = Conn; Conn = w.Conn; try { return Query(src, f, prepped); } finally { Conn = own; } }
             var t = prepped ? src : Prep(src, f);
             using var cmd = Command(t, f);

@@ -789,7 +789,7 @@ namespace SqlServerStandIn
             return (ret, outs, byPos);
         }
 
-        int tvfCount; readonly List<string> tvfTables = new List<string>();
+        static int tvfCount; readonly List<string> tvfTables = new List<string>(); // named across sessions: a NOLOCK read makes its own on the writer's connection
 
         /// <summary>FROM/JOIN f(args) of a function RETURNS @t TABLE: the function runs first (its arguments are values) and
         /// its rows are read from a temporary table. CROSS/OUTER APPLY f(args) a: the function runs once for each set of
@@ -809,7 +809,7 @@ namespace SqlServerStandIn
                 var alias = apply && ae < t.Count && t[ae].IsName && !TSql.Keywords.Contains(t[ae].V) ? t[ae++] : new Tok(TK.Ident, m.Name);
                 var calls = apply ? ApplyArgs(t, i - 2, ae, alias.V, argx, f) : new List<object[]> { argx.Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Scalar(a, f)).ToArray() };
                 if (f.Depth > 30) throw new SqlError(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32).");
-                var name = "__tvf" + (++tvfCount);
+                var name = "__tvf" + System.Threading.Interlocked.Increment(ref tvfCount);
                 var ct = new List<Tok> { Tok.W("CREATE"), Tok.W("TEMP"), Tok.W("TABLE"), new Tok(TK.Ident, name) }; ct.AddRange(m.ReturnTable);
                 Exec(TSql.Join(TSql.Rewrite(TSql.CreateTable(ct, 4).sql)));
                 tvfTables.Add(name);
