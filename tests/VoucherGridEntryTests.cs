@@ -1,9 +1,11 @@
 using System;
 using System.Data;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using PrineVo;
+using TalriRo.AutoUpdate;
 using Xunit;
 
 namespace AppManager.Tests
@@ -37,6 +39,35 @@ namespace AppManager.Tests
                     Assert.Equal(text == "" ? DBNull.Value : (object)50000m, dt.Rows[0]["SoTien"]);
                 }
             }
+        }
+
+        // Issue 51: on the FlatGrid line grid of the wholesale invoice's layout (as S04F_HoaDonBanSiV2 lays
+        // it out) a quantity typed 3 -> 4 on a line of 44,000 less 5 % gives 167,200: each formula column
+        // is computed after the columns it reads.
+        [Fact]
+        public void AFlatLineGridComputesAFormulaAfterTheColumnsItReads()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            var dt = Db.QueryReturnTable("SELECT * FROM S04T_HOADONBAN_ITEM WHERE 1 = 0");
+            DataRow line = dt.Rows.Add();
+            using (var form = new Form())
+            {
+                var g = new FlatGrid { Dock = DockStyle.Fill };
+                form.Controls.Add(g);
+                form.Show();
+                g.DataSource = dt;
+                g.SetFormatGrid("S04F_HoaDonBanSi.g");
+                foreach (var (col, text) in new[] { ("GiaBan", "44000"), ("SoLuong", "3"), ("CK", "5"), ("SoLuong", "4") })
+                {
+                    g.CurrentCell = g.Rows[0].Cells[col];
+                    Assert.True(g.BeginEdit(true));
+                    g.EditingControl.Text = text;
+                    Assert.True(g.EndEdit());
+                }
+            }
+            Assert.Equal(167200d, Convert.ToDouble(line["ThanhTien"]));
         }
     }
 }

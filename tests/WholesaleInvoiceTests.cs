@@ -62,5 +62,62 @@ namespace AppManager.Tests
                 Assert.True(form.Entity.dtItem.Columns.Contains("TenDVT"));
             }
         }
+
+        // Issue 51: a copy from the invoice list (PosForm.BanHang_HDBanSi(ID1, true)) shows the
+        // invoice's customer in its box, as it shows its address.
+        [Fact]
+        public void ACopiedInvoiceKeepsItsCustomer()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, SuDung) VALUES (N'I51KH', N'Khách I51', 1, 1);
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, MaKH, TenKH, DiaChi, NgayLap) VALUES (N'I51HD', N'HDBH-I51', N'HDBH', N'I51KH', N'Khách I51', N'1 Le Loi', GETDATE());
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, GiaBan) VALUES (N'I51HD', N'I51A', 2, 1000)");
+            using (var form = (S04F_HoaDonBanSi)EvteRo.PosForm.BanHang_HDBanSi("I51HD", true))
+            {
+                form.Show();
+                for (var until = DateTime.Now.AddSeconds(15); !(form.Entity?.dtItem?.Rows.Count > 0) && DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.Equal("1 Le Loi", form.Entity.drInfo["DiaChi"]);
+                Assert.Equal("I51KH", form.cboMaKH.SelectedValue);
+            }
+        }
+
+        // Issue 51: a discounted line's quantity typed 3 -> 4 (44,000 less 5 %) gives its amount with
+        // the new discount: the line formulas are computed after the columns they read.
+        [Fact]
+        public void AQuantityChangeOnADiscountedLineTakesItsNewDiscount()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            using (var form = new S04F_HoaDonBanSi())
+            {
+                form.Show();
+                var g = form.g;
+                for (var until = DateTime.Now.AddSeconds(15); !(g.Table != null && g.Cols.IndexOf("CK") >= 0) && DateTime.Now < until;)
+                    Application.DoEvents();
+                DataRow line = g.Table.NewRow();
+                line["MaHang"] = "I51B";
+                g.Table.Rows.Add(line);
+                foreach (var cell in new[] { ("GiaBan", "44000"), ("SoLuong", "3"), ("CK", "5"), ("SoLuong", "4") })
+                {
+                    Assert.True(g.StartEditing(g.Rows.Fixed, g.Cols.IndexOf(cell.Item1)));
+                    g.Editor.Text = cell.Item2;
+                    Assert.True(g.FinishEditing());
+                }
+                Assert.Equal(8800d, Convert.ToDouble(line["TienCK"]));
+                Assert.Equal(167200d, Convert.ToDouble(line["ThanhTien"]));
+            }
+        }
     }
 }

@@ -733,21 +733,33 @@ namespace PrineVo
         public void EvalAll(Row row, string col) { Eval(row, col); EvalOn(row, col); }
         public void EvalAll(int row, string col) { Eval(row, col); EvalOn(row, col); }
 
-        /// <summary>Breadth-first: the columns depending on col are computed, then those depending on them; each once.</summary>
+        /// <summary>
+        /// Breadth-first finds the columns depending on col, then those depending on them; each is
+        /// computed once, after the columns it reads among them (two that read each other, as
+        /// TienCK and CK, keep the order they were found in).
+        /// </summary>
         private void EvalOnCore(IRowAccess row, string col)
         {
             var done = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { col };
             var queue = new Queue<string>();
             queue.Enqueue(col);
+            var order = new List<string>();
             while (queue.Count > 0)
             {
                 string changed = queue.Dequeue();
                 foreach (var c in Expr.GetExprCols(row.Context, changed))
                 {
                     if (!done.Add(c)) continue;
-                    EvalCore(row, c);
+                    order.Add(c);
                     queue.Enqueue(c);
                 }
+            }
+            Func<string, string, bool> reads = (a, b) => a != b && Expr.ExpressionCache.Get(a)?.Contains(b) == true;
+            while (order.Count > 0)
+            {
+                int next = Math.Max(0, order.FindIndex(c => !order.Any(o => reads(c, o) && !reads(o, c))));
+                EvalCore(row, order[next]);
+                order.RemoveAt(next);
             }
         }
 

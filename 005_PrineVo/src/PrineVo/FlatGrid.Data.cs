@@ -208,8 +208,10 @@ namespace PrineVo
             evalDepth++;
             try
             {
-                // Breadth-first from the changed column: a formula column is computed once, after
-                // the column it depends on; the columns a row function reports count as changed too.
+                // Breadth-first from the changed column finds the formula columns to compute (the
+                // columns a row function reports count as changed too); each is then computed once,
+                // after the columns it reads among them (two that read each other, as TienCK and
+                // CK, keep the order they were found in).
                 var done = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { col };
                 var queue = new Queue<string>();
                 queue.Enqueue(col);
@@ -222,6 +224,7 @@ namespace PrineVo
                     foreach (string c in more)
                         if (!string.IsNullOrEmpty(c) && done.Add(c)) queue.Enqueue(c);
                 }
+                var order = new List<string>();
                 while (queue.Count > 0)
                 {
                     string changed = queue.Dequeue();
@@ -229,9 +232,16 @@ namespace PrineVo
                     {
                         if (kv.Value == null || done.Contains(kv.Key) || !kv.Value.Contains(changed)) continue;
                         done.Add(kv.Key);
-                        EvalCore(row, kv.Key);
+                        order.Add(kv.Key);
                         queue.Enqueue(kv.Key);
                     }
+                }
+                Func<string, string, bool> reads = (a, b) => a != b && expressionCache.Get(a)?.Contains(b) == true;
+                while (order.Count > 0)
+                {
+                    int next = Math.Max(0, order.FindIndex(c => !order.Any(o => reads(c, o) && !reads(o, c))));
+                    EvalCore(row, order[next]);
+                    order.RemoveAt(next);
                 }
             }
             finally

@@ -3840,6 +3840,10 @@ namespace PrineVo
         public override void OnNewItem(FormEntityEventArgs e)
         {
             EnableControl(true);
+            // A copy's record holds the source voucher's values: the box takes its value as the
+            // text boxes do, unless the form has already given it one.
+            var val = _SelectedRow == null ? TalriRo.Fields.ToText(Field.GetValue(e), "") : "";
+            if (!string.IsNullOrEmpty(val)) LoadByValue(val, e);
             Lookup?.OnNewItem(this, e);
             OnFormNewModeAction?.Invoke(e);
         }

@@ -51,7 +51,7 @@ namespace TalriRo
             {
                 log.Error(inner, "HandleException callback");
             }
-            if (!canShow || !Environment.UserInteractive) return;
+            if (!canShow) return;
             try
             {
                 var owner = FrmMain;
