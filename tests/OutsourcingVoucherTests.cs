@@ -76,6 +76,8 @@ namespace AppManager.Tests
                 Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S08T_LenhGiaCong_ITEM i JOIN S08T_LenhGiaCong_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I30KH'")));
                 // The header carries its type and the lines' total quantity.
                 Assert.Equal("LGC 7", Convert.ToString(Db.QueryScalar("SELECT LoaiCT + N' ' + CAST(CAST(TongSL AS int) AS nvarchar(10)) FROM S08T_LenhGiaCong_INFO WHERE MaKH = N'I30KH'")));
+                // Lines without groups (Group1..4) show one totals row, not one per group level (issue 53).
+                Assert.Equal(1, Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed).Count(r => g.Rows[r].IsNode));
 
                 Find<Button>(form, "btnESC").PerformClick();
                 Assert.DoesNotContain(form, Application.OpenForms.Cast<Form>());
@@ -115,6 +117,83 @@ namespace AppManager.Tests
                 WaitFor(() => form.Entity.IsViewMode);
                 Assert.False(offThread, "the lines' reset is taken on the grid's thread");
                 Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S09T_HopDong_ITEM i JOIN S09T_HopDong_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I25KH'")));
+            }
+        }
+
+        // Issue 53: a contract settlement for a customer with an old debt of 500,000, TP1 4 ×
+        // 150,000 and TP2 1 × 180,000 less 5 % (9,000) saves the customer's name, the old debt and
+        // 771,000 + 500,000 payable; the line grid draws on after each goods pick.
+        [Fact]
+        public void AContractSettlementSavesTheCustomerAndTheAmountPayable()
+        {
+            Login();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'I53KH', N'Khách I53', 1, 1, 1)");
+            Db.ExecNonQuery("INSERT INTO S00T_DKCongNoCT (MaKH, LoaiCN, SoTien) VALUES (N'I53KH', N'PhaiThu', 500000)");
+            Db.ExecNonQuery("INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I53K', N'Kho I53')");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'I53BG', N'Bảng giá I53', 1, 1)");
+            using (var form = (SydaraFormChungTu)Open(typeof(S08F_PhieuQuyetToan)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I53KH";
+                WaitFor(() => Find<SydaraComboBox>(form, "cboMaKH").SelectedRow != null);
+                Find<SydaraComboBox>(form, "cboMaBG").SelectedValue = "I53BG";
+                Find<SydaraComboBox>(form, "cboMaKho").SelectedValue = "I53K";
+                var pick = typeof(S08F_PhieuQuyetToan).GetMethod("sfBarcode_aaItemSelected", BindingFlags.NonPublic | BindingFlags.Instance);
+                var goods = new DataTable();
+                foreach (var c in new[] { "Code", "MaHang", "Name", "DVT", "MaBarCode" }) goods.Columns.Add(c);
+                goods.Columns.Add("GiaBanSi", typeof(double));
+                foreach (var (hang, gia, col, value) in new[] { ("I53TP1", 150000d, "SoLuong", "4"), ("I53TP2", 180000d, "CK", "5") })
+                {
+                    Assert.True(g.StartEditing(g.Rows.Count - 1, g.Cols.IndexOf("MaBienThe")));
+                    pick.Invoke(form, new object[] { goods.Rows.Add(hang, hang, hang, "CAI", "", gia) });
+                    Assert.True(g.Redraw, "the lines are drawn while they are typed");
+                    g.FinishEditing();
+                    Assert.True(g.StartEditing(g.Rows.Count - 2, g.Cols.IndexOf(col)));
+                    g.Editor.Text = value;
+                    Assert.True(g.FinishEditing());
+                }
+                Find<Button>(form, "btnF4").PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                var info = Db.FetchTable("SELECT TenKH, NoCu, TongTien, TongTienPhaiTra FROM S08T_PhieuQuyetToan_INFO WHERE MaKH = N'I53KH'").Rows[0];
+                Assert.Equal(("Khách I53", 500000m, 771000m, 1271000m), (info["TenKH"], Convert.ToDecimal(info["NoCu"]), Convert.ToDecimal(info["TongTien"]), Convert.ToDecimal(info["TongTienPhaiTra"])));
+            }
+        }
+
+        // Issue 53: the site receipt names its goods in TenHang2, a line picked in its goods cell
+        // as well as a line of its Excel import ("Lưu" of the import form).
+        [Fact]
+        public void ASiteReceiptNamesItsTypedAndImportedGoods()
+        {
+            Login();
+            Db.ExecNonQuery("INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'I53H1', N'Hàng I53 một', N'CAI'), (N'I53H2', N'Hàng I53 hai', N'CAI')");
+            File.Delete(PrineVo.ImportExport.ExportUtils.GetDestFile("Nhap_NhapXuatKho.xlsx"));
+            using (var form = (SydaraFormChungTu)Open(typeof(S08F_PNKCongTrinh)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                var goods = new DataTable();
+                foreach (var c in new[] { "Code", "MaHang", "Name", "DVT", "GiaBanSi" }) goods.Columns.Add(c);
+                Assert.True(g.StartEditing(g.Rows.Count - 1, g.Cols.IndexOf("MaBienThe")));
+                typeof(S08F_PNKCongTrinh).GetMethod("sfBarcode_aaItemSelected", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { goods.Rows.Add("I53H1", "I53H1", "Hàng I53 một", "CAI", 0) });
+                g.FinishEditing();
+                string file = Path.Combine(Path.GetTempPath(), "i53-site.xlsx");
+                File.Delete(file);
+                using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+                {
+                    var ws = package.Workbook.Worksheets.Add("Lines");
+                    ws.Cells[1, 1].Value = "Lines"; ws.Cells[2, 1].Value = "MaHang"; ws.Cells[2, 2].Value = "SoLuong";
+                    ws.Cells[3, 1].Value = "I53H2"; ws.Cells[3, 2].Value = 3;
+                    package.Save();
+                }
+                typeof(S08F_PNKCongTrinh).GetMethod("btnF7_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                var import = Application.OpenForms.OfType<TalriRo.Forms.SydaraFormImport>().Single();
+                Find<SydaraTextBox>(import, "txtDuongDan").Text = file;
+                using (var xr = new ValvaTix.XlsxReader(file)) Find<SydaraComboBox>(import, "cboSheet").DataSource = xr.GetTableSheet();
+                Find<SydaraComboBox>(import, "cboSheet").SelectFirstItem();
+                foreach (var click in new[] { "btnThucHien_Click", "btnImport_Click" })
+                    import.GetType().GetMethod(click, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { null, EventArgs.Empty });
+                var names = g.Table.Rows.Cast<DataRow>().Where(l => l.RowState != DataRowState.Deleted && Convert.ToString(l["MaHang"]).StartsWith("I53"));
+                Assert.Equal(new[] { "Hàng I53 một", "Hàng I53 hai" }, names.Select(l => Convert.ToString(l["TenHang2"])).ToArray());
             }
         }
 

@@ -106,6 +106,39 @@ INSERT INTO S06T_LenhSX_Item (ID1, ID2, MaNVL, DVTNVL, SoLuong, KhoNVL) VALUES (
                     Assert.Equal(type.Name, form.Name);
         }
 
+        // Issue 53: the production request's menu item has its caption, and a goods code picked in
+        // a request line brings the goods' unit (MaDVT), which the unit cell does not take typed.
+        [Fact]
+        public void ARequestLineTakesItsGoodsUnit()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'QuanLySanXuat') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QuanLySanXuat', N'1')");
+            Db.ExecNonQuery("INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'I53TP', N'Bàn I53', N'I53C')");
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Assert.Equal("Đề nghị sản xuất", ModuleRegistry.GetAllMenus().First(m => m.Name == "S06F_DeNghiSX").Title);
+
+            var type = typeof(S06F_DeNghiSX);
+            using (var form = BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var g = (FlatGrid)form.Controls.Find("g", true).First();
+                WaitFor(() => g.Columns.Contains("MaHang") && g.NewRowIndex >= 0);
+                g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaHang"];
+                g.ShowComboEditorForCell(g.NewRowIndex, g.Columns["MaHang"].Index, openDropdown: false);
+                FlatGridComboEditor editor = null;
+                WaitFor(() => (editor = form.Controls.Find("flat_cbo_MaHang", true).OfType<FlatGridComboEditor>().FirstOrDefault(c => c.Visible)) != null);
+                editor.Controls.Find("txtCode", true).Single().Text = "I53TP";
+                editor.CommitPendingEdit();
+                Assert.Equal(("I53TP", "I53C"), (g.Table.Rows[0]["MaHang"], g.Table.Rows[0]["MaDVT"]));
+            }
+        }
+
         // A new database has the months of its year in the period table, from which the
         // financial-period and vehicle depreciation dialogs start.
         [Fact]

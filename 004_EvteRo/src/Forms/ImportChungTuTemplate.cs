@@ -89,8 +89,10 @@ where isnull(SuDung,0) = 1");
             SetValue(MaHang2, row, maHang2);
             // MaBienThe receives the same code as MaHang, whichever of the two it came from.
             SetValue(MaBienThe, row, m);
-            if(string.IsNullOrEmpty(GetString(TenHang, row))) {
-                SetValue(TenHang, row, GetString("TenHang_V", rowHH));
+            // A line table without TenHang (the outsourcing vouchers') names its goods in TenHang2.
+            var tenHang = row.Table.Columns.Contains(TenHang) ? TenHang : TenHang2;
+            if(string.IsNullOrEmpty(GetString(tenHang, row))) {
+                SetValue(tenHang, row, GetString("TenHang_V", rowHH));
             }
             // Rewriting each price through GetDouble stores a number in every price column.
             SetValue(DonGia, row, GetDouble(DonGia, row));

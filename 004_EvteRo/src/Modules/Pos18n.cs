@@ -51,6 +51,7 @@ namespace EvteRo.Modules
             ["S06BK_QuyTrinhSX"] = "B.Kê quy trình sản xuất",
             ["S06F_QuyTrinhSX"] = "Quy trình sản xuất",
             ["S06BK_DeNghiSX"] = "Đề nghị sản xuất",
+            ["S06F_DeNghiSX"] = "Đề nghị sản xuất",
             ["S06F_TPCongDoanCuoi"] = "Thiết lập cđ cho thành phẩm",
             ["S06BK_TinhMRP"] = "Cân đối nguyên vật liệu",
             ["S06F_ImportDinhLuong"] = "Import định mức",

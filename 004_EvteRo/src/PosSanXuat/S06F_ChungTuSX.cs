@@ -229,6 +229,15 @@ namespace EvteRo.BanHang
         protected override string GridName => "S06F_DeNghiSX.g";
         protected override DataTable LoaiCTs() => DbFuncs.DtCodeName(VCTypes.DeNghiSX, "Đề nghị sản xuất");
         protected override DataTable TrangThais() => SysList.GetTrangThai_DNSX();
+
+        protected override void Setupform()
+        {
+            base.Setupform();
+            // The goods cell lists the goods as the production order's product does (LookupHangHoa);
+            // a pick writes the code and the goods' unit (MaDVT), whose cell takes no typing while units
+            // are managed per goods (DMQuanLyMultiDVT, PosGridProvider).
+            g.RegisterComboEditor("MaHang", typeof(LookupHangHoa));
+        }
     }
 
     /// <summary>

@@ -374,7 +374,7 @@ namespace EvteRo.Pos_GiaCong
             if (dr != null)
             {
                 g.Editor.Text = Convert.ToString(CoreCols.GetString("Code", dr));
-                g[g.Row, "TenHang"] = CoreCols.GetString("Name", dr);
+                g[g.Row, "TenHang2"] = CoreCols.GetString("Name", dr);
                 g[g.Row, "MaHang"] = CoreCols.GetString("MaHang", dr);
                 g[g.Row, "TenSize"] = CoreCols.GetString("TenSize", dr);
                 g[g.Row, "TenMau"] = CoreCols.GetString("TenMau", dr);

@@ -77,7 +77,7 @@ namespace EvteRo.Pos_GiaCong
         private SydaraNumber txtCK;
         private SydaraNumber txtTienCK;
         private SydaraNumber txtChiPhi;
-        private SydaraNumber txtTenKH;
+        private SydaraTextBox txtTenKH;
         private SydaraComboBox cboMaBG;
         private SydaraComboBox cboMaKH;
         private SydaraComboBox cboMaKho;
@@ -231,7 +231,7 @@ namespace EvteRo.Pos_GiaCong
                 txtDiaChi.Text = drkh[Cols.DiaChi].GetString();
                 txtDienThoai.Text = drkh[Cols.DienThoai].GetString();
                 txtNguoiLienHe.Text = drkh[Cols.NguoiLienHe].GetString();
-                txtDcGiaoHang.Text = drkh[Cols.DcGiaoHang].GetString();
+                txtDcGiaoHang.Text = drkh["DiaChiGiaoHang"].GetString();
                 txtTenKH.Text = cboMaKH.aaValueName;
                 string maBG = drkh[Cols.MaBG].GetString();
                 // The customer's own price list is used only when the combo already holds a value
@@ -898,7 +898,7 @@ namespace EvteRo.Pos_GiaCong
                 return;
             }
             string scanCode = CoreCols.GetString(Cols.Code, dr);
-            // Redraw is turned off while many cells are set. This method does not turn it back on.
+            // Redraw is turned off while many cells are set, and back on before the quantity is edited.
             g.Redraw = false;
             this.g.EditorText = scanCode;
             var maBarcode = dr[Cols.MaBarCode].ToText();
@@ -924,6 +924,7 @@ namespace EvteRo.Pos_GiaCong
 
             PosUIHelper.BindDVTCWBan(g, g.Row, dr);
             TinhTongTien();
+            g.Redraw = true;
             PosUIHelper.StartEditAfterItemSelected(g, Cols.SoLuong);
         }
         /// <summary>
@@ -1407,7 +1408,7 @@ where lct.TLoai=@TLoai and lct.TID1=@TID1",
             this.dtpNgayLap = new PrineVo.DateEditor();
             this.cboMaBG = new PrineVo.SydaraComboBox();
             this.cboMaKho = new PrineVo.SydaraComboBox();
-            this.txtTenKH = new PrineVo.SydaraNumber();
+            this.txtTenKH = new PrineVo.SydaraTextBox();
             this.cboMaKH = new PrineVo.SydaraComboBox();
             this.cboThueSuat = new PrineVo.SydaraComboBox();
             this.grpLeft = new System.Windows.Forms.GroupBox();
@@ -1811,7 +1812,6 @@ where lct.TLoai=@TLoai and lct.TID1=@TID1",
             this.txtTenKH.Label = "Tên KH";
             this.txtTenKH.Location = new System.Drawing.Point(3, 40);
             this.txtTenKH.Name = "txtTenKH";
-            this.txtTenKH.NumValue = 0D;
             this.txtTenKH.Size = new System.Drawing.Size(742, 24);
             this.txtTenKH.TabIndex = 5;
             // 
@@ -2329,6 +2329,7 @@ where lct.TLoai=@TLoai and lct.TID1=@TID1",
             this.txtTongTien.NumValue = 0D;
             this.txtTongTien.Size = new System.Drawing.Size(200, 24);
             this.txtTongTien.TabIndex = 244;
+            this.txtTongTien.aaTextChanged += new PrineVo.aaTextChangedEventHandler(this.txtTongTien_aaTextChanged);
             // 
             // txtTienKhachDua
             // 
@@ -2385,6 +2386,7 @@ where lct.TLoai=@TLoai and lct.TID1=@TID1",
             this.txtNoCu.Size = new System.Drawing.Size(163, 24);
             this.txtNoCu.TabIndex = 245;
             this.txtNoCu.Tag = "S";
+            this.txtNoCu.aaTextChanged += new PrineVo.aaTextChangedEventHandler(this.txtNoCu_aaTextChanged);
             // 
             // txtID1Ref
             // 
