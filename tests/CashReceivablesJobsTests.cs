@@ -276,5 +276,34 @@ INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'J38NH', N'Ngân hàng J3
                 Assert.True(page.Visible);
             }
         }
+
+        // J52DT owes 2,000,000 and is owed 700,000 + 300,000; today's offset closes the payable detail
+        // with its line, comes after the day's invoice, and counts in tomorrow's openings, a new
+        // invoice's old debt and next year's carried debts.
+        [Fact]
+        public void ADebtOffsetCountsInEveryLaterBalance()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, IsNCC, SuDung) VALUES (N'J52DT', N'Đối tác J52', 1, 1, 1);
+INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J52B1', N'HD-J52-B1', N'HDBH', N'J52DT', DATEADD(second, -2, GETDATE()), N'Tang', 2000000, 0, 2000000, 0);
+INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J52M1', N'HM-J52-M1', N'HDMH', N'J52DT', DATEADD(second, -2, GETDATE()), N'Tang', 700000, 0, 700000, 0),
+ (N'J52M2', N'HM-J52-M2', N'HDMH', N'J52DT', DATEADD(second, -2, GETDATE()), N'Tang', 300000, 0, 300000, 0)");
+            Db.ProcNonQuery("CN_BuTruCongNo", "@ID1", SqlDbType.NVarChar, "", "@AutoGS", SqlDbType.Bit, true, "@NgayBuTru", SqlDbType.NVarChar, DateTime.Today.ToString("yyyyMMdd"),
+                "@MaKH", SqlDbType.NVarChar, "J52DT", "@User", SqlDbType.NVarChar, "admin", "@TongHop", SqlDbType.Bit, true, "@type", SqlDbType.Int, 0);
+            DataRow[] Detail(string proc) => Db.FetchTable(proc, "@MaKH", SqlDbType.NVarChar, "J52DT").Rows.Cast<DataRow>().ToArray();
+            var tra = Detail("S10S_BC_CongNoPhaiTraChiTiet").Last();
+            Assert.Equal("BTCN/0", tra["LoaiCT"] + "/" + Convert.ToDecimal(tra["SoDu"]).ToString("0"));
+            Assert.Equal("HDBH", Detail("S10S_BC_CongNoPhaiThuChiTiet").First()["LoaiCT"]);
+            var mai = DateTime.Today.AddDays(1).ToString("yyyyMMdd");
+            Assert.Equal(1000000, PosCongNo.GetValueNoDK_PhaiThu(mai, "J52DT"));
+            Assert.Equal(0, PosCongNo.GetValueNoDK_PhaiTra(mai, "J52DT"));
+            Assert.Equal(1000000, PosCongNo.GetNoCuHDS(mai, "J52DT", ""));
+            Db.ProcNonQuery("S00S_ChuyenSoDu_CuoiNam", "@Ngay", SqlDbType.NVarChar, (DateTime.Today.Year + 1) + "-01-01", "@KCPhaiThu", SqlDbType.Bit, true,
+                "@KCPhaiTra", SqlDbType.Bit, true, "@KCKho", SqlDbType.Bit, false, "@KCQuy", SqlDbType.Bit, false, "@User", SqlDbType.NVarChar, "admin", "@type", SqlDbType.Int, 0);
+            Assert.Equal("PhaiThu=1000000", string.Join(",", Db.FetchTable("SELECT LoaiCN, SoTien FROM S00T_DKCongNoKH WHERE MaKH = N'J52DT'").Rows.Cast<DataRow>()
+                .Select(r => r["LoaiCN"] + "=" + Convert.ToDecimal(r["SoTien"]).ToString("0"))));
+        }
     }
 }

@@ -193,5 +193,23 @@ INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, LoaiCT, NgayLap, TongTien, ID1Ref
             var cp = Logistics.GetChiPhi_MDTuyenGiaoHang("J22T1", 400000);
             Assert.Equal("J22CAU=50000,DAU=400000", string.Join(",", cp.Rows.Cast<DataRow>().Select(r => r["MaPhi"] + "=" + Num(r["TongTien"]).ToString("0"))));
         }
+
+        // J52KH: invoices 950,000 and 450,000, then a return of 150,000 + 100,000 from the second; a new
+        // invoice's old debt, tomorrow's opening and next year's carried debt are 1,150,000.
+        [Fact]
+        public void ACustomerReturnCountsInTheLaterBalances()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V) VALUES (N'J52KH', N'Khách J52');
+INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J52H1', N'HD-J52-1', N'HDBH', N'J52KH', GETDATE(), N'Tang', 950000, 0, 950000, 0), (N'J52H2', N'HD-J52-2', N'HDBH', N'J52KH', GETDATE(), N'Tang', 450000, 250000, 200000, 0);
+INSERT INTO S04T_PhieuTraHangKH_INFO (ID1, ID2, LoaiCT, NgayLap, MaKH) VALUES (N'J52TR', N'TR-J52', N'KHTraHang', GETDATE(), N'J52KH');
+INSERT INTO S04T_PhieuTraHangKH_ITEM (ID1, MaHang, SoLuong, ThanhTien, ID1Ref) VALUES (N'J52TR', N'J52H', 1, 150000, N'J52H2'), (N'J52TR', N'J52H', 1, 100000, N'J52H2');");
+            var mai = DateTime.Today.AddDays(1).ToString("yyyyMMdd");
+            Assert.Equal(1150000, PosCongNo.GetNoCuHDS(mai, "J52KH", ""));
+            Assert.Equal(1150000, PosCongNo.GetValueNoDK_PhaiThu(mai, "J52KH"));
+            Db.ProcNonQuery("S00S_ChuyenSoDu_CNPhaiThu", "@Ngay", SqlDbType.NVarChar, (DateTime.Today.Year + 1) + "-01-01");
+            Assert.Equal(1150000, Num(Db.QueryScalar("SELECT SoTien FROM S00T_DKCongNoKH WHERE MaKH = N'J52KH' AND LoaiCN = N'PhaiThu'")));
+        }
     }
 }

@@ -309,7 +309,7 @@ GO
 -- Receivables: S00T_DKCongNoKH of Y ('PhaiThu') per customer = what the receivables report
 -- (S10S_BC_CongNoPhaiThuChoKH) gives as the closing balance at the end of Y - 1: opening debts
 -- (S00T_DKCongNoCT 'PhaiThu') + debts raised - 'Giam' rows of S10T_CongNoCT_PhaiThu - receipts
--- (S05T_ThuChiTien 'Thu') before 1 January of Y.
+-- (S05T_ThuChiTien 'Thu') - posted offsets (BTCN) - customer returns against a ledger invoice before 1 January of Y.
 IF OBJECT_ID(N'[dbo].[S00S_ChuyenSoDu_CNPhaiThu]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_ChuyenSoDu_CNPhaiThu];
 GO
 CREATE PROCEDURE [dbo].[S00S_ChuyenSoDu_CNPhaiThu]
@@ -332,6 +332,12 @@ BEGIN
         UNION ALL
         SELECT p.MaKH, -ISNULL(p.TongTien, 0) FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, N'') <> N''
+        UNION ALL
+        SELECT i.MaKH, -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiThu' AND v.NgayLap < @Den
+        UNION ALL
+        SELECT p.MaKH, -(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Den AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, N''), r.MaHDBan))
     ) t
     WHERE ISNULL(t.MaKH, N'') <> N''
     GROUP BY t.MaKH;
@@ -345,7 +351,7 @@ END
 GO
 
 -- Payables: S00T_DKCongNoKH of Y ('PhaiTra') per supplier, from S10T_CongNoCT_PhaiTra, the 'PhaiTra'
--- opening debts and the payments (S05T_ThuChiTien 'Chi'), as S10S_BC_CongNoPhaiTraChoNCC closes them.
+-- opening debts, the payments (S05T_ThuChiTien 'Chi') and the posted offsets (BTCN), as S10S_BC_CongNoPhaiTraChoNCC closes them.
 IF OBJECT_ID(N'[dbo].[S00S_ChuyenSoDu_CNPhaiTra]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_ChuyenSoDu_CNPhaiTra];
 GO
 CREATE PROCEDURE [dbo].[S00S_ChuyenSoDu_CNPhaiTra]
@@ -368,6 +374,9 @@ BEGIN
         UNION ALL
         SELECT p.MaKH, -ISNULL(p.TongTien, 0) FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, N'') <> N''
+        UNION ALL
+        SELECT i.MaKH, -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND v.NgayLap < @Den
     ) t
     WHERE ISNULL(t.MaKH, N'') <> N''
     GROUP BY t.MaKH;

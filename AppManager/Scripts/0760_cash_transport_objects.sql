@@ -7,7 +7,8 @@
 -- the detail reports S10F_BC_CongNoPhaiThuChiTiet(HH) / PhaiTraChiTiet(HH), CongNoKhachHangOverview.
 -- Sources follow 0610/0640: a partner's balance = the opening debts of S00T_DKCongNoCT + the debt
 -- ledger S10T_CongNoCT_PhaiThu / _PhaiTra ('Giam' rows decrease, the others increase) - the
--- receipts ('Thu') / payments ('Chi') of S05T_ThuChiTien that name the partner; a receipt or payment
+-- receipts ('Thu') / payments ('Chi') of S05T_ThuChiTien that name the partner - the posted offsets (BTCN)
+-- - the customer returns against a ledger invoice; a receipt or payment
 -- that is also on the ledger counts once, as the voucher (its ledger rows are left out). Per document the
 -- ledger keeps what is paid or offset (TienDaTra) and still owed (TienConNo, HetNo when nothing is).
 -- Deposit receipts (S05T_ThuChiTien.LaThuCoc, ID1Ref = the sales order) are offset against the
@@ -112,6 +113,12 @@ BEGIN
         SELECT p.MaKH, -ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, N'') <> N''
+        UNION ALL
+        SELECT i.MaKH, -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiThu' AND v.NgayLap < @Den
+        UNION ALL
+        SELECT p.MaKH, -(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Den AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, N''), r.MaHDBan))
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     WHERE ISNULL(@MaKH, N'') = N'' OR t.MaKH = @MaKH
@@ -121,7 +128,7 @@ END
 GO
 
 -- The old debt printed on a wholesale invoice: the customer's receivable before the invoice's time
--- @DenNgay, leaving out the invoice @ID1 itself.
+-- @DenNgay, leaving out the invoice @ID1 itself and its offsets and returns.
 IF OBJECT_ID(N'[dbo].[S10S_LayCongNoDK_PhaiThu_HDS]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_LayCongNoDK_PhaiThu_HDS];
 GO
 CREATE PROCEDURE [dbo].[S10S_LayCongNoDK_PhaiThu_HDS]
@@ -147,6 +154,13 @@ BEGIN
         SELECT -ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @Den
+        UNION ALL
+        SELECT -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiThu' AND i.MaKH = @MaKH AND v.NgayLap < @Den AND ISNULL(i.ID1CT, N'') <> ISNULL(@ID1, N'')
+        UNION ALL
+        SELECT -(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.MaKH = @MaKH AND p.NgayLap < @Den AND COALESCE(NULLIF(r.ID1Ref, N''), r.MaHDBan) <> ISNULL(@ID1, N'')
+          AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, N''), r.MaHDBan))
     ) t;
 END
 GO
@@ -175,6 +189,9 @@ BEGIN
         SELECT p.MaKH, -ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, N'') <> N''
+        UNION ALL
+        SELECT i.MaKH, -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND v.NgayLap < @Den
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     WHERE ISNULL(@MaKH, N'') = N'' OR t.MaKH = @MaKH
@@ -323,7 +340,7 @@ GO
 -- ---------------------------------------------------------------------------------------------
 
 -- @type 0: for partner @MaKH (every partner when empty) that is owed and owes at once, a general
--- voucher S02T_PhieuTongHop_INFO (LoaiCT 'BTCN', dated @NgayBuTru, TongHop as asked) sets the smaller
+-- voucher S02T_PhieuTongHop_INFO (LoaiCT 'BTCN', dated @NgayBuTru at the time it is made, TongHop as asked) sets the smaller
 -- of the two open totals against each other: its lines name the receivable (ThuocTinh 'PhaiThu') and
 -- payable ('PhaiTra') documents taken oldest first, and the offset rows (S05T_ThuChiTien_CTDC, Field1
 -- 'BTCN', ID1PT = the voucher) repeat them. Documents already on a voucher not yet posted are left
@@ -379,7 +396,7 @@ BEGIN
             SET @New1 = CONVERT(nvarchar(36), NEWID());
             SET @New2 = N'BTCN' + FORMAT(@Ngay, 'yyMM') + RIGHT(N'0000' + CAST(@Seq AS nvarchar(10)), 5);
             INSERT INTO dbo.S02T_PhieuTongHop_INFO (ID1, ID2, LoaiCT, NgayLap, MaKH, TenKH, MaNVLap, DienGiai, TongTien, TongHop, GhiSo, Huy, NguoiTao, NgayTao)
-            VALUES (@New1, @New2, N'BTCN', @Ngay, @DoiTuong, (SELECT k.TenKH_V FROM dbo.S00T_KhachHang k WHERE k.MaKH = @DoiTuong),
+            VALUES (@New1, @New2, N'BTCN', DATEADD(second, DATEDIFF(second, CAST(GETDATE() AS date), GETDATE()), @Ngay), @DoiTuong, (SELECT k.TenKH_V FROM dbo.S00T_KhachHang k WHERE k.MaKH = @DoiTuong),
                     @MaNVLap, N'Bù trừ công nợ ' + @DoiTuong, @Tong, ISNULL(@TongHop, 0), 0, 0, @User, GETDATE());
             -- Each side is taken oldest first until the offset total is reached.
             INSERT INTO dbo.S02T_PhieuTongHop_ITEM (ID1, ID1CT, ID2CT, LoaiCT, NgayCT, MaKH, ThuocTinh, SoTien, GhiChu, Huy)
@@ -511,7 +528,9 @@ BEGIN
         + ISNULL((SELECT SUM(CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN -1 ELSE 1 END * ISNULL(c.TongThanhToan, 0))
                   FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.MaKH = @MaKH AND c.NgayLap < @TuNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)), 0)
         - ISNULL((SELECT SUM(ISNULL(p.TongTien, 0)) FROM dbo.S05T_ThuChiTien p
-                  WHERE p.ThuChi = N'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0);
+                  WHERE p.ThuChi = N'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0)
+        - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+                  WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND i.MaKH = @MaKH AND v.NgayLap < @TuNgay), 0);
     SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, NgayTT = CAST(z.NgayTT AS datetime), z.MaKH, z.TenKH, z.DienGiai,
            PSTang = CAST(z.PSTang AS decimal(18,4)), PSGiam = CAST(z.PSGiam AS decimal(18,4)), SoDu = CAST(@DK + z.LuyKe AS decimal(18,4))
     FROM (
@@ -532,6 +551,12 @@ BEGIN
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap >= @TuNgay AND p.NgayLap < @DenNgay
           AND (ISNULL(@MaDa, N'') = N'' OR p.MaDA = @MaDa)
+        UNION ALL
+        SELECT v.ID1, v.ID2, NULL, v.LoaiCT, v.NgayLap, NULL, v.MaKH, v.DienGiai, 1, NULL, SUM(ISNULL(i.SoTien, 0))
+        FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND i.MaKH = @MaKH AND v.NgayLap >= @TuNgay AND v.NgayLap < @DenNgay
+          AND ISNULL(@MaDa, N'') = N''
+        GROUP BY v.ID1, v.ID2, v.LoaiCT, v.NgayLap, v.MaKH, v.DienGiai
     ) x
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = x.MaKH
     ) z
