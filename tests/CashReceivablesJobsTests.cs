@@ -278,8 +278,8 @@ INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'J38NH', N'Ngân hàng J3
         }
 
         // J52DT owes 2,000,000 and is owed 700,000 + 300,000; today's offset closes the payable detail
-        // with its line, comes after the day's invoice, and counts in tomorrow's openings, a new
-        // invoice's old debt and next year's carried debts.
+        // with its line, comes after the day's invoice, closes the goods detail and the by-group report at
+        // 1,000,000, and counts in tomorrow's openings, a new invoice's old debt and next year's carried debts.
         [Fact]
         public void ADebtOffsetCountsInEveryLaterBalance()
         {
@@ -296,6 +296,9 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             var tra = Detail("S10S_BC_CongNoPhaiTraChiTiet").Last();
             Assert.Equal("BTCN/0", tra["LoaiCT"] + "/" + Convert.ToDecimal(tra["SoDu"]).ToString("0"));
             Assert.Equal("HDBH", Detail("S10S_BC_CongNoPhaiThuChiTiet").First()["LoaiCT"]);
+            var hh = Detail("S10S_BC_CongNoPhaiThuChiTietHH").Last();
+            Assert.Equal("BTCN/1000000/1000000", hh["LoaiCT"] + "/" + Convert.ToDecimal(hh["PSGiam"]).ToString("0") + "/"
+                + Convert.ToDecimal(Detail("S10S_BC_CongNoPhaiThuTheoNhomKH")[0]["DuCK"]).ToString("0"));
             var mai = DateTime.Today.AddDays(1).ToString("yyyyMMdd");
             Assert.Equal(1000000, PosCongNo.GetValueNoDK_PhaiThu(mai, "J52DT"));
             Assert.Equal(0, PosCongNo.GetValueNoDK_PhaiTra(mai, "J52DT"));

@@ -195,21 +195,35 @@ INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, LoaiCT, NgayLap, TongTien, ID1Ref
         }
 
         // J52KH: invoices 950,000 and 450,000, then a return of 150,000 + 100,000 from the second; a new
-        // invoice's old debt, tomorrow's opening and next year's carried debt are 1,150,000.
+        // invoice's old debt, tomorrow's opening and next year's carried debt are 1,150,000, as are the receivable
+        // detail's closing (on the return's line, as in the goods detail) and the by-customer and by-group reports';
+        // the debt overview's total falls by 250,000; a receipt of 150,000 tomorrow leaves 1,000,000 in tomorrow's detail.
         [Fact]
         public void ACustomerReturnCountsInTheLaterBalances()
         {
             Migrate();
             Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V) VALUES (N'J52KH', N'Khách J52');
 INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
- (N'J52H1', N'HD-J52-1', N'HDBH', N'J52KH', GETDATE(), N'Tang', 950000, 0, 950000, 0), (N'J52H2', N'HD-J52-2', N'HDBH', N'J52KH', GETDATE(), N'Tang', 450000, 250000, 200000, 0);
-INSERT INTO S04T_PhieuTraHangKH_INFO (ID1, ID2, LoaiCT, NgayLap, MaKH) VALUES (N'J52TR', N'TR-J52', N'KHTraHang', GETDATE(), N'J52KH');
+ (N'J52H1', N'HD-J52-1', N'HDBH', N'J52KH', GETDATE(), N'Tang', 950000, 0, 950000, 0), (N'J52H2', N'HD-J52-2', N'HDBH', N'J52KH', GETDATE(), N'Tang', 450000, 250000, 200000, 0);");
+            decimal Tong() => Num(new CongNoTongQuanRepository().FetchTongQuanAsync(DateTime.Today, CancellationToken.None).Result.BienDong.Rows.Cast<DataRow>().Last()["PhaiThu"]);
+            var tong = Tong();
+            Db.ExecNonQuery(@"INSERT INTO S04T_PhieuTraHangKH_INFO (ID1, ID2, LoaiCT, NgayLap, MaKH) VALUES (N'J52TR', N'TR-J52', N'KHTraHang', GETDATE(), N'J52KH');
 INSERT INTO S04T_PhieuTraHangKH_ITEM (ID1, MaHang, SoLuong, ThanhTien, ID1Ref) VALUES (N'J52TR', N'J52H', 1, 150000, N'J52H2'), (N'J52TR', N'J52H', 1, 100000, N'J52H2');");
+            Assert.Equal(tong - 250000, Tong());
             var mai = DateTime.Today.AddDays(1).ToString("yyyyMMdd");
             Assert.Equal(1150000, PosCongNo.GetNoCuHDS(mai, "J52KH", ""));
             Assert.Equal(1150000, PosCongNo.GetValueNoDK_PhaiThu(mai, "J52KH"));
             Db.ProcNonQuery("S00S_ChuyenSoDu_CNPhaiThu", "@Ngay", SqlDbType.NVarChar, (DateTime.Today.Year + 1) + "-01-01");
             Assert.Equal(1150000, Num(Db.QueryScalar("SELECT SoTien FROM S00T_DKCongNoKH WHERE MaKH = N'J52KH' AND LoaiCN = N'PhaiThu'")));
+            var ct = Db.FetchTable("S10S_BC_CongNoPhaiThuChiTiet", "@MaKH", SqlDbType.NVarChar, "J52KH").Rows.Cast<DataRow>().Last();
+            Assert.Equal("KHTraHang/250000/1150000", ct["LoaiCT"] + "/" + Num(ct["PSGiam"]).ToString("0") + "/" + Num(ct["SoDu"]).ToString("0"));
+            var kh = Db.FetchTable("S10S_BC_CongNoPhaiThuChoKH", "@MaKH", SqlDbType.NVarChar, "J52KH").Rows[0];
+            Assert.Equal("250000/1150000", Num(kh["PSGiam"]).ToString("0") + "/" + Num(kh["DuCK"]).ToString("0"));
+            var hh = Db.FetchTable("S10S_BC_CongNoPhaiThuChiTietHH", "@MaKH", SqlDbType.NVarChar, "J52KH").Rows.Cast<DataRow>().Last();
+            Assert.Equal("KHTraHang/250000/1150000", hh["LoaiCT"] + "/" + Num(hh["PSGiam"]).ToString("0") + "/"
+                + Num(Db.FetchTable("S10S_BC_CongNoPhaiThuTheoNhomKH", "@MaKH", SqlDbType.NVarChar, "J52KH").Rows[0]["DuCK"]).ToString("0"));
+            Db.ExecNonQuery("INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, LoaiCT, NgayLap, MaKH, TongTien) VALUES (N'J52PT', N'PT-J52', N'Thu', N'TCN', DATEADD(day, 1, GETDATE()), N'J52KH', 150000)");
+            Assert.Equal(1000000, Num(Db.FetchTable("S10S_BC_CongNoPhaiThuChiTiet", "@TuNgay", SqlDbType.NVarChar, mai, "@MaKH", SqlDbType.NVarChar, "J52KH").Rows[0]["SoDu"]));
         }
     }
 }

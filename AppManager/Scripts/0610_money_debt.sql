@@ -706,7 +706,7 @@ GO
 
 -- Receivables per customer over a period (lblS220_BCCongNoPhaiThuKH): DuDK opening balance
 -- (opening debts of S00T_DKCongNoCT + movements before @TuNgay), PSTang debts raised (ledger rows
--- other than 'Giam'), PSGiam receipts, posted offsets (BTCN) and 'Giam' rows, DuCK closing. @type = 2: only customers
+-- other than 'Giam'), PSGiam receipts, posted offsets (BTCN), customer returns against a ledger invoice and 'Giam' rows, DuCK closing. @type = 2: only customers
 -- with movements in the period.
 IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiThuChoKH]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiThuChoKH];
 GO
@@ -745,6 +745,10 @@ BEGIN
         SELECT i.MaKH, CASE WHEN v.NgayLap < @Tu THEN -ISNULL(i.SoTien, 0) ELSE 0 END, 0, CASE WHEN v.NgayLap >= @Tu THEN ISNULL(i.SoTien, 0) ELSE 0 END
         FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
         WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < @Den
+        UNION ALL
+        SELECT p.MaKH, CASE WHEN p.NgayLap < @Tu THEN -(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) ELSE 0 END, 0, CASE WHEN p.NgayLap >= @Tu THEN ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0) ELSE 0 END
+        FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Den AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, ''), r.MaHDBan))
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     WHERE (ISNULL(@MaKH, '') = '' OR t.MaKH = @MaKH)

@@ -406,8 +406,8 @@ GO
 
 -- ---------------------------------------------------------------------------------------------
 -- Debt reports. Receivables: S10T_CongNoCT_PhaiThu rows (ThuocTinh 'Giam' lowers the debt),
--- receipts S05T_ThuChiTien 'Thu', posted offsets (BTCN) and the opening debts S00T_DKCongNoCT 'PhaiThu', as in
--- S10S_BC_CongNoPhaiThuChoKH; payables the same with _PhaiTra, 'Chi' and 'PhaiTra'.
+-- receipts S05T_ThuChiTien 'Thu', posted offsets (BTCN), customer returns against a ledger invoice and the opening debts
+-- S00T_DKCongNoCT 'PhaiThu', as in S10S_BC_CongNoPhaiThuChoKH; payables the same with _PhaiTra, 'Chi' and 'PhaiTra'.
 -- A document's due date is NgayTT, or NgayLap when it has none.
 -- ---------------------------------------------------------------------------------------------
 
@@ -477,7 +477,9 @@ BEGIN
             - ISNULL((SELECT SUM(ISNULL(TongTien, 0)) FROM dbo.S05T_ThuChiTien
                       WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0)
             - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
-                      WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < DATEADD(day, 1, @Moc)), 0),
+                      WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < DATEADD(day, 1, @Moc)), 0)
+            - ISNULL((SELECT SUM(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+                      WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < DATEADD(day, 1, @Moc) AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, ''), r.MaHDBan))), 0),
             ISNULL((SELECT SUM(ISNULL(SoTien, 0)) FROM dbo.S00T_DKCongNoCT WHERE LoaiCN = 'PhaiTra'), 0)
             + ISNULL((SELECT SUM(CASE WHEN ISNULL(ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END * ISNULL(TongThanhToan, 0))
                       FROM dbo.S10T_CongNoCT_PhaiTra WHERE NgayLap < DATEADD(day, 1, @Moc)), 0)
@@ -501,7 +503,7 @@ BEGIN
     -- 3. Indicators.
     SELECT
         TongKH = (SELECT COUNT(*) FROM dbo.S00T_KhachHang WHERE ISNULL(Huy, 0) = 0 AND (IsKH = 1 OR dbo.f_ktThuocTinh(LoaiKH, 4) = 1)),
-        -- Customers whose balance (opening debt + ledger - receipts - offsets) is above 0 at @Ngay.
+        -- Customers whose balance (opening debt + ledger - receipts - offsets - returns) is above 0 at @Ngay.
         SoKHConNo = (SELECT COUNT(*) FROM (
             SELECT n.MaKH FROM (
                 SELECT MaKH, SoTien = ISNULL(SoTien, 0) FROM dbo.S00T_DKCongNoCT WHERE ISNULL(LoaiCN, 'PhaiThu') = 'PhaiThu'
@@ -513,7 +515,10 @@ BEGIN
                 WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < @Sau
                 UNION ALL
                 SELECT i.MaKH, -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
-                WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < @Sau) n
+                WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < @Sau
+                UNION ALL
+                SELECT p.MaKH, -(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+                WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Sau AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, ''), r.MaHDBan))) n
             GROUP BY n.MaKH HAVING SUM(n.SoTien) > 0) d),
         SoKHQuaHan = (SELECT COUNT(DISTINCT MaKH) FROM #HD WHERE Loai = 'Thu' AND SoNgay < 0),
         TienThuHD = ISNULL((SELECT SUM(ConNo) FROM #HD WHERE Loai = 'Thu'), 0),
@@ -633,6 +638,14 @@ BEGIN
             CASE WHEN p.NgayLap >= @Tu THEN ISNULL(p.TongTien, 0) ELSE 0 END
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = 'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, '') <> ''
+        UNION ALL
+        SELECT i.MaKH, CASE WHEN v.NgayLap < @Tu THEN -ISNULL(i.SoTien, 0) ELSE 0 END, 0, CASE WHEN v.NgayLap >= @Tu THEN ISNULL(i.SoTien, 0) ELSE 0 END
+        FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < @Den
+        UNION ALL
+        SELECT p.MaKH, CASE WHEN p.NgayLap < @Tu THEN -(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) ELSE 0 END, 0, CASE WHEN p.NgayLap >= @Tu THEN ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0) ELSE 0 END
+        FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Den AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, ''), r.MaHDBan))
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     LEFT JOIN dbo.S00T_NhomKH n ON n.MaNhom = k.NhomKH

@@ -475,7 +475,9 @@ BEGIN
         - ISNULL((SELECT SUM(ISNULL(p.TongTien, 0)) FROM dbo.S05T_ThuChiTien p
                   WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0)
         - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
-                  WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiThu' AND i.MaKH = @MaKH AND v.NgayLap < @TuNgay), 0);
+                  WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiThu' AND i.MaKH = @MaKH AND v.NgayLap < @TuNgay), 0)
+        - ISNULL((SELECT SUM(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+                  WHERE p.Huy = 0 AND r.Huy = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, N''), r.MaHDBan))), 0);
     SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, NgayTT = CAST(z.NgayTT AS datetime), z.MaKH, z.TenKH, z.DienGiai,
            PSTang = CAST(z.PSTang AS decimal(18,4)), PSGiam = CAST(z.PSGiam AS decimal(18,4)), SoDu = CAST(@DK + z.LuyKe AS decimal(18,4))
     FROM (
@@ -502,6 +504,12 @@ BEGIN
         WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiThu' AND i.MaKH = @MaKH AND v.NgayLap >= @TuNgay AND v.NgayLap < @DenNgay
           AND ISNULL(@MaDa, N'') = N''
         GROUP BY v.ID1, v.ID2, v.LoaiCT, v.NgayLap, v.MaKH, v.DienGiai
+        UNION ALL
+        SELECT p.ID1, p.ID2, NULL, p.LoaiCT, p.NgayLap, NULL, p.MaKH, p.GhiChu, 1, NULL, SUM(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0))
+        FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.MaKH = @MaKH AND p.NgayLap >= @TuNgay AND p.NgayLap < @DenNgay AND ISNULL(@MaDa, N'') = N''
+          AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, N''), r.MaHDBan))
+        GROUP BY p.ID1, p.ID2, p.LoaiCT, p.NgayLap, p.MaKH, p.GhiChu
     ) x
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = x.MaKH
     ) z
@@ -566,7 +574,7 @@ GO
 
 -- The same movements by goods: a sales invoice on the ledger shows its goods lines (PSTang = the
 -- line's amount) and, when the invoice total differs from its lines (discount on the whole
--- invoice, costs), one more row for the difference; other documents and receipts show one row.
+-- invoice, costs), one more row for the difference; other documents, receipts, posted offsets and returns show one row.
 IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiThuChiTietHH]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiThuChiTietHH];
 GO
 CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiThuChiTietHH]
@@ -608,6 +616,17 @@ BEGIN
                NULL, NULL, NULL, NULL, NULL, ISNULL(p.LyDo, p.GhiChu), NULL, ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap >= @TuNgay AND p.NgayLap < @DenNgay
+        UNION ALL
+        SELECT v.ID1, v.ID2, NULL, v.LoaiCT, v.NgayLap, v.MaKH, 1, 0, NULL, NULL, NULL, NULL, NULL, v.DienGiai, NULL, SUM(ISNULL(i.SoTien, 0))
+        FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiThu' AND i.MaKH = @MaKH AND v.NgayLap >= @TuNgay AND v.NgayLap < @DenNgay
+        GROUP BY v.ID1, v.ID2, v.LoaiCT, v.NgayLap, v.MaKH, v.DienGiai
+        UNION ALL
+        SELECT p.ID1, p.ID2, NULL, p.LoaiCT, p.NgayLap, p.MaKH, 1, 0, NULL, NULL, NULL, NULL, NULL, p.GhiChu, NULL, SUM(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0))
+        FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.MaKH = @MaKH AND p.NgayLap >= @TuNgay AND p.NgayLap < @DenNgay
+          AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, N''), r.MaHDBan))
+        GROUP BY p.ID1, p.ID2, p.LoaiCT, p.NgayLap, p.MaKH, p.GhiChu
     ) x
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = x.MaKH
     LEFT JOIN dbo.S00T_HangHoa hh ON hh.MaHang = x.MaHang
