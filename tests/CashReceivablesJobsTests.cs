@@ -278,7 +278,7 @@ INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'J38NH', N'Ngân hàng J3
         }
 
         // J52DT owes 2,000,000 and is owed 700,000 + 300,000; today's offset closes the payable detail
-        // with its line, comes after the day's invoice, closes the goods detail and the by-group report at
+        // and its goods detail with its line, comes after the day's invoice, closes the goods detail and the by-group report at
         // 1,000,000, and counts in tomorrow's openings, a new invoice's old debt and next year's carried debts.
         [Fact]
         public void ADebtOffsetCountsInEveryLaterBalance()
@@ -295,6 +295,7 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             DataRow[] Detail(string proc) => Db.FetchTable(proc, "@MaKH", SqlDbType.NVarChar, "J52DT").Rows.Cast<DataRow>().ToArray();
             var tra = Detail("S10S_BC_CongNoPhaiTraChiTiet").Last();
             Assert.Equal("BTCN/0", tra["LoaiCT"] + "/" + Convert.ToDecimal(tra["SoDu"]).ToString("0"));
+            Assert.Equal("BTCN/1000000", Detail("S10S_BC_CongNoPhaiTraChiTietHH").Last()["LoaiCT"] + "/" + Convert.ToDecimal(Detail("S10S_BC_CongNoPhaiTraChiTietHH").Last()["PSGiam"]).ToString("0"));
             Assert.Equal("HDBH", Detail("S10S_BC_CongNoPhaiThuChiTiet").First()["LoaiCT"]);
             var hh = Detail("S10S_BC_CongNoPhaiThuChiTietHH").Last();
             Assert.Equal("BTCN/1000000/1000000", hh["LoaiCT"] + "/" + Convert.ToDecimal(hh["PSGiam"]).ToString("0") + "/"

@@ -675,6 +675,11 @@ BEGIN
                NULL, NULL, NULL, NULL, NULL, ISNULL(p.LyDo, p.GhiChu), NULL, ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap >= @TuNgay AND p.NgayLap < @DenNgay
+        UNION ALL
+        SELECT v.ID1, v.ID2, NULL, v.LoaiCT, v.NgayLap, v.MaKH, 1, 0, NULL, NULL, NULL, NULL, NULL, v.DienGiai, NULL, SUM(ISNULL(i.SoTien, 0))
+        FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
+        WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND i.MaKH = @MaKH AND v.NgayLap >= @TuNgay AND v.NgayLap < @DenNgay
+        GROUP BY v.ID1, v.ID2, v.LoaiCT, v.NgayLap, v.MaKH, v.DienGiai
     ) x
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = x.MaKH
     LEFT JOIN dbo.S00T_HangHoa hh ON hh.MaHang = x.MaHang
