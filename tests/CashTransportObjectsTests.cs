@@ -106,7 +106,7 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
         }
 
         // This year: opening 10 of J22H1 in J22K1 (value 1000), received 20 of lot L at 120, issued 4
-        // of lot L; an open sales order for 6 of which 2 are invoiced.
+        // of lot L; an open sales order for 6 of which 2 are invoiced (the invoice issues them).
         [Fact]
         public void StockOnHandNowAndAtPeriodStart()
         {
@@ -124,12 +124,12 @@ INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, NgayLap, MaKho) VALUES (N'J22
 INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, ID1Ref, IDItemReft) VALUES (N'J22B9', N'J22H1', 2, N'J22D1', (SELECT MAX(ID) FROM S04T_DonDatHangBan_ITEM WHERE ID1 = N'J22D1'));",
                 "@Ngay", SqlDbType.DateTime, dauNam);
 
-            // Now: 10 + 20 - 4 = 26; before 1 January only the opening 10.
-            Assert.Equal(26, PosBanHang.GetSLTonKhoHienTai("J22H1", "J22K1"));
+            // Now: 10 + 20 - 4 - 2 = 24; before 1 January only the opening 10.
+            Assert.Equal(24, PosBanHang.GetSLTonKhoHienTai("J22H1", "J22K1"));
             Assert.Equal(10, PosKhos.GetValue_TonKhoDauKy(TalriRo.DateUtils.SqlValue(dauNam), "J22K1", "J22H1"));
-            // Available = 26 less the 4 still to deliver.
+            // Available = 24 less the 4 still to deliver.
             var onhand = S10_OnhandData.FetchOnhand(DateTime.Today, "J22K1", "J22H1", false, false, false, false, true, true, "v", "");
-            Assert.Equal("26/4/22", string.Join(",", onhand.Rows.Cast<DataRow>().Select(r => Num(r["SLDK"]).ToString("0") + "/" + Num(r["SoLuongDHB"]).ToString("0") + "/" + Num(r["SoLuongKhaDung"]).ToString("0"))));
+            Assert.Equal("24/4/20", string.Join(",", onhand.Rows.Cast<DataRow>().Select(r => Num(r["SLDK"]).ToString("0") + "/" + Num(r["SoLuongDHB"]).ToString("0") + "/" + Num(r["SoLuongKhaDung"]).ToString("0"))));
 
             // The lot's issue takes its receipt price: 4 x 120 = 480.
             Db.ExecTranError(db => db.ExecProc_NonQuery("S10S_KTGiaXuatLot", "@DenNgay", SqlDbType.NVarChar, TalriRo.DateUtils.SqlValue(DateTime.Today), "@lang", SqlDbType.NVarChar, "v"), ex => throw ex);

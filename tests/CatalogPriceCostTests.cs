@@ -95,8 +95,9 @@ INSERT INTO S07T_KhuyenMai_MaHang (ID1, MaHang, MaBienThe, MaDVT, GiaBan, Update
 
         // The monthly cost run, worked by hand: opening 10 at 1,000,000; March receipt 20 at
         // 130,000, issue 15 and a sale of 2 -> (1,000,000 + 2,600,000) / 30 = 120,000 each, the
-        // issue is worth 1,800,000; April receipt 5 at 150,000 -> (15 x 120,000 + 750,000) / 20 =
-        // 127,500, which is also the provisional cost of a line in May.
+        // issue is worth 1,800,000 and the month's 17 issued 2,040,000; April receipt 5 at 150,000 ->
+        // (13 x 120,000 + 750,000) / 18 = 128,333.3333, which is also the provisional cost of a line
+        // in May.
         [Fact]
         public void TheCostRunWorksTheWeightedAverageOutOfTheStockVouchers()
         {
@@ -119,13 +120,13 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, GiaBan) VALUES (N'
 
             var mar = TinhGiaVonData.GetChiTiet(3, 2025, "admin").Select("MaHang = 'T19C'")[0];
             Assert.Equal(120000.0, Convert.ToDouble(mar["GiaVon"]));
-            Assert.Equal(1800000.0, Convert.ToDouble(mar["TienXuat"]));
+            Assert.Equal(2040000.0, Convert.ToDouble(mar["TienXuat"]));
             Assert.Equal(1800000.0, Convert.ToDouble(Db.QueryScalar("SELECT ThanhTien FROM S01T_PhieuNXCKho_ITEM WHERE ID1 = N'T19X1'")));
             Assert.Equal(120000.0, Convert.ToDouble(Db.QueryScalar("SELECT GiaVon FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'T19H'")));
-            Assert.Equal(127500.0, Convert.ToDouble(TinhGiaVonData.GetChiTiet(4, 2025, "admin").Select("MaHang = 'T19C'")[0]["GiaVon"]));
+            Assert.Equal(128333.33, Convert.ToDouble(TinhGiaVonData.GetChiTiet(4, 2025, "admin").Select("MaHang = 'T19C'")[0]["GiaVon"]), 2);
 
             var tamTinh = DanhMucs.GetGiaVonTamTinh("T19C", new DateTime(2025, 5, 15));
-            Assert.Equal(127500.0, Convert.ToDouble(tamTinh.Rows[0]["GiaVon"]));
+            Assert.Equal(128333.33, Convert.ToDouble(tamTinh.Rows[0]["GiaVon"]), 2);
         }
 
         // Issuing from stock: the lots of a goods item that still hold stock (the lot picker) and the

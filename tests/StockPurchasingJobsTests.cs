@@ -191,5 +191,35 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
                 Assert.Equal(6m, Convert.ToDecimal(Db.QueryScalar($"SELECT SUM(SLTon) FROM S01T_PhieuKiemKe_Item WHERE ID1 = N'{id1}'")));
             }
         }
+
+        // Issue 50: a wholesale invoice saved from its screen issues its goods from the warehouse:
+        // received 20, invoiced 5, "BC Tồn kho" (S10S_BC_TonKho) shows 15 on hand.
+        [Fact]
+        public void ASavedInvoicesGoodsLeaveTheStockOnHand()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S01T_PhieuNXCKho_ITEM WHERE ID1 = N'I50N'; DELETE FROM S01T_PhieuNXCKho_INFO WHERE ID1 = N'I50N';
+IF NOT EXISTS (SELECT 1 FROM S00T_DMKho WHERE MaKho = N'I50K') INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I50K', N'Kho 50');
+IF NOT EXISTS (SELECT 1 FROM S00T_KhachHang WHERE MaKH = N'I50KH') INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'I50KH', N'Khách 50', 4, 1);
+IF NOT EXISTS (SELECT 1 FROM S00T_DMGiaBan_Info WHERE MaBG = N'I50BG') INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'I50BG', N'Giá 50', N'0', 1);
+INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, KhoNhap) VALUES (N'I50N', N'PNK50', N'PNK', 0, GETDATE(), N'I50K');
+INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTien) VALUES (N'I50N', N'I37A', N'CAI', 20, 9000, 180000)");
+            using (var form = new EvteRo.BanHang.S04F_HoaDonBanSi())
+            {
+                form.Show();
+                WaitFor(() => form.Entity?.dtItem?.Columns.Count > 0);
+                form.cboMaKH.SelectedValue = "I50KH";
+                form.cboMaKho.SelectedValue = "I50K";
+                form.cboMaBG.SelectedValue = "I50BG";
+                var line = form.Entity.dtItem.Rows.Add();
+                line["MaHang"] = "I37A"; line["MaDVT"] = "CAI"; line["MaKho"] = "I50K"; line["SoLuong"] = 5;
+                line["GiaBan"] = 12000; line["TienHang"] = line["ThanhTien"] = 60000; line["KhuyenMai"] = line["STCK"] = line["Huy"] = false;
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                Assert.True(form.Entity.IsViewMode, "the invoice was not saved");
+            }
+            var stock = Db.FetchTable("S10S_BC_TonKho", "@MaKho", SqlDbType.NVarChar, "I50K", "@MaHang", SqlDbType.NVarChar, "I37A");
+            Assert.Equal(15m, Convert.ToDecimal(stock.Rows.Cast<DataRow>().Single()["SLTon"]));
+        }
     }
 }

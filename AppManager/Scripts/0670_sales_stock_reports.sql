@@ -8,11 +8,13 @@
 -- names a row needs. Sales come from S04T_HOADONBAN_*, customer returns from S04T_PhieuTraHangKH_*,
 -- orders from S04T_DonDatHangBan_* / S03T_DonDatHangMua_*, purchases from S03T_HoaDonMua_*, returns to
 -- suppliers from S03T_PhieuTraHangNCC_*, stock from S00T_DKTonKho (opening per year) and
--- S01T_PhieuNXCKho_* (LoaiNX 0 receipt, 1 issue, 2 transfer MaKhoX -> MaKhoN), cash from S05T_ThuChiTien*.
+-- S01T_PhieuNXCKho_* (LoaiNX 0 receipt, 1 issue, 2 transfer MaKhoX -> MaKhoN) with the sales invoices'
+-- goods issued, cash from S05T_ThuChiTien*.
 -- Dates compare by day (@DenNgay inclusive). Multi-choice filters (MultiCombo*) may list codes with ','.
 
 -- Stock movements, one row per warehouse and line: receipts and issues as they are, a transfer line as
--- an issue from MaKhoX and a receipt into MaKhoN. Seq orders the rows of one voucher (stock cards).
+-- an issue from MaKhoX and a receipt into MaKhoN, a sales invoice's goods line as an issue (as posting,
+-- sys_GhiSo, writes it to the goods ledger). Seq orders the rows of one voucher (stock cards).
 IF OBJECT_ID(N'[dbo].[S10V_NhapXuatKho]') IS NOT NULL DROP VIEW [dbo].[S10V_NhapXuatKho];
 GO
 CREATE VIEW [dbo].[S10V_NhapXuatKho] AS
@@ -39,7 +41,13 @@ SELECT p.ID1, p.ID2, p.LoaiCT, p.NgayLap, p.MaKH, p.MaBP, p.GhiChu, i.ID * 2 + 1
        ISNULL(NULLIF(i.MaKhoN, N''), p.KhoNhap), i.MaHang, i.MaDVT, i.ViTriKhoN, i.IdLot, i.SoLot, i.HanDung,
        i.SoLuong, i.SoLuongCW, i.ThanhTien, 0, 0, 0, 1
 FROM dbo.S01T_PhieuNXCKho_ITEM i INNER JOIN dbo.S01T_PhieuNXCKho_INFO p ON p.ID1 = i.ID1
-WHERE p.Huy = 0 AND i.Huy = 0 AND p.LoaiNX = 2;
+WHERE p.Huy = 0 AND i.Huy = 0 AND p.LoaiNX = 2
+UNION ALL
+SELECT p.ID1, p.ID2, p.LoaiCT, p.NgayLap, p.MaKH, p.MaCNBP, p.DienGiai, i.ID * 2,
+       ISNULL(NULLIF(i.MaKho, N''), p.MaKho), i.MaHang, i.MaDVT, NULL, i.IdLot, i.SoLot, i.HanDung,
+       0, 0, 0, i.SoLuong, i.SoLuongCW, ISNULL(i.ThanhTien, 0), 0
+FROM dbo.S04T_HOADONBAN_ITEM i INNER JOIN dbo.S04T_HOADONBAN_INFO p ON p.ID1 = i.ID1
+WHERE ISNULL(p.Huy, 0) = 0 AND ISNULL(i.Huy, 0) = 0 AND ISNULL(i.MaHang, N'') <> N'';
 GO
 
 -- ===== Sales (CN5BanHang) =====
