@@ -221,5 +221,25 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
             var stock = Db.FetchTable("S10S_BC_TonKho", "@MaKho", SqlDbType.NVarChar, "I50K", "@MaHang", SqlDbType.NVarChar, "I37A");
             Assert.Equal(15m, Convert.ToDecimal(stock.Rows.Cast<DataRow>().Single()["SLTon"]));
         }
+
+        // Issue 50: the stock card's invoice row (LoaiCT HDBH, the invoice's ID1) drills down through
+        // the provider's HDBH handler (BanHang_HDBanSi), which opens S04F_HoaDonBanSiV2: it shows the
+        // saved invoice's customer and lines.
+        [Fact]
+        public void TheInvoiceRowsDrillDownOpensTheSavedInvoice()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'I50H'; DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'I50H';
+IF NOT EXISTS (SELECT 1 FROM S00T_KhachHang WHERE MaKH = N'I50KH') INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'I50KH', N'Khách 50', 4, 1);
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, Huy, NgayLap, MaKH, MaKho, TienHang, TongTien) VALUES (N'I50H', N'HD50', N'HDBH', 0, 0, GETDATE(), N'I50KH', N'I37K', 60000, 60000);
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, MaKho, SoLuong, GiaBan, TienHang, ThanhTien, Huy) VALUES (N'I50H', 1, N'I37A', N'I37A', N'CAI', N'I37K', 5, 12000, 60000, 60000, 0)");
+            using (var form = (EvteRo.BanHang.S04F_HoaDonBanSiV2)EvteRo.Modules.PosChungTuProvider.BanHang_HDBanSi("I50H"))
+            {
+                form.Show();
+                WaitFor(() => form.Entity?.dtItem?.Rows.Count > 0);
+                Assert.Equal("I50KH", Convert.ToString(form.cboMaKH.SelectedValue));
+                Assert.Equal(new[] { 5m }, form.Entity.dtItem.Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r["SoLuong"])));
+            }
+        }
     }
 }

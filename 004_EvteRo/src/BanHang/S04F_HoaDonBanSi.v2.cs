@@ -196,8 +196,8 @@ namespace EvteRo.BanHang
             {
                 FieldCategory.Master,
                 FieldCategory.Info,
-                FieldCategory.Footer,
-                FieldCategory.Barcode
+                FieldCategory.BottomLeft,
+                FieldCategory.BottomRight
             };
         }
 
