@@ -122,7 +122,7 @@ namespace AppManager.Tests
 
         // Issue 53: a contract settlement for a customer with an old debt of 500,000, TP1 4 ×
         // 150,000 and TP2 1 × 180,000 less 5 % (9,000) saves the customer's name, the old debt and
-        // 771,000 + 500,000 payable; the line grid draws on after each goods pick.
+        // 771,000 + 500,000 payable; the line grid draws on after each goods pick, and each line keeps its goods name.
         [Fact]
         public void AContractSettlementSavesTheCustomerAndTheAmountPayable()
         {
@@ -156,6 +156,7 @@ namespace AppManager.Tests
                 WaitFor(() => form.Entity.IsViewMode);
                 var info = Db.FetchTable("SELECT TenKH, NoCu, TongTien, TongTienPhaiTra FROM S08T_PhieuQuyetToan_INFO WHERE MaKH = N'I53KH'").Rows[0];
                 Assert.Equal(("Khách I53", 500000m, 771000m, 1271000m), (info["TenKH"], Convert.ToDecimal(info["NoCu"]), Convert.ToDecimal(info["TongTien"]), Convert.ToDecimal(info["TongTienPhaiTra"])));
+                Assert.Equal("I53TP1,I53TP2", string.Join(",", Db.FetchTable("SELECT i.TenHang2 FROM S08T_PhieuQuyetToan_ITEM i INNER JOIN S08T_PhieuQuyetToan_INFO a ON a.ID1 = i.ID1 WHERE a.MaKH = N'I53KH' ORDER BY i.ID").Rows.Cast<DataRow>().Select(r => r[0])));
             }
         }
 

@@ -910,7 +910,7 @@ namespace EvteRo.Pos_GiaCong
             g[g.Row, Cols.MaBienThe] = maBarcode;
             PosLookup.SetMaKho(g, maBarcode, cboMaKho);
             g[g.Row, Cols.MaHang] = mahang;
-            g[g.Row, Cols.TenHang] = CoreCols.GetString(Cols.Name, dr);
+            g[g.Row, Cols.TenHang2] = CoreCols.GetString(Cols.Name, dr);
             PosUIHelper.SetDvt(dr, g);
             var soluong = 1;
             g[g.Row, Cols.SoLuong] = soluong;
@@ -1144,7 +1144,7 @@ where lct.TLoai=@TLoai and lct.TID1=@TID1",
                     row1["MaBienThe"] = maHang;
                     row1["MaKho"] = cboMaKho.SelectedValue;
                     row1["TenKho"] = cboMaKho.SelectedName;
-                    row1["TenHang"] = CoreCols.GetString(Cols.Name, _dr);
+                    row1["TenHang2"] = CoreCols.GetString(Cols.Name, _dr);
                     row1["MaBarCode"] = _dr["MaBarCode"];
                     row1["MaHang"] = CoreCols.GetString(Cols.MaHang, _dr);
                     PosUIHelper.SetDvt(_dr, row1);
