@@ -498,15 +498,7 @@ WHERE b.ID1=@ID1HopDong AND  a.DotTT = @DotTT", "@ID1HopDong", SqlDbType.NVarCha
             if (colGroups != null && colGroups.Length > 0)
                 cols.AddRange(colGroups);
 
-            // A group level that no line uses would repeat the totals row of the level above, so
-            // the lines are grouped down to the last level they use (at least the first: the
-            // totals row).
-            var groups = new List<string> { "Group1", "Group2", "Group3", "Group4" };
-            int levels = 1;
-            foreach (DataRow r in g.Table?.Rows ?? new DataTable().Rows)
-                for (int i = levels; r.CanAccess() && i < groups.Count; i++)
-                    if (!string.IsNullOrEmpty(CoreCols.GetString(groups[i], r))) levels = i + 1;
-            g.GroupBy(groups.GetRange(0, levels).ToArray());
+            g.GroupBy("Group1", "Group2", "Group3", "Group4");
             g.WithSubTotalCols(cols.ToArray());
             g.AfterFormat();
         }

@@ -654,6 +654,9 @@ namespace PrineVo
             var groups = Options.GroupCols.Select(g => Cols.IndexOf(g)).Where(c => c >= 0).ToList();
             var aggs = Options.AggCols.Where(kv => kv.Value != AggregateEnum.None && kv.Value != AggregateEnum.Clear)
                                       .Select(kv => new { Col = Cols.IndexOf(kv.Key), Agg = kv.Value }).Where(a => a.Col >= 0).ToList();
+            // A deeper level that no row fills would only repeat the totals row of the level above it.
+            while (groups.Count > 1 && DataRowIndexes().All(r => string.IsNullOrEmpty(Convert.ToString(GetData(r, groups[groups.Count - 1])))))
+                groups.RemoveAt(groups.Count - 1);
             if (groups.Count == 0) return;
             BeginUpdate();
             try
