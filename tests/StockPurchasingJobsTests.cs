@@ -193,7 +193,8 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
         }
 
         // Issue 50: a wholesale invoice saved from its screen issues its goods from the warehouse:
-        // received 20, invoiced 5, "BC Tồn kho" (S10S_BC_TonKho) shows 15 on hand.
+        // received 20, invoiced 5, "BC Tồn kho" (S10S_BC_TonKho) shows 15 on hand; issue 57: at
+        // their cost (GiaVon 9,000), 180,000 - 45,000 = 135,000, not less the sales amount 60,000.
         [Fact]
         public void ASavedInvoicesGoodsLeaveTheStockOnHand()
         {
@@ -213,13 +214,40 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
                 form.cboMaBG.SelectedValue = "I50BG";
                 var line = form.Entity.dtItem.Rows.Add();
                 line["MaHang"] = "I37A"; line["MaDVT"] = "CAI"; line["MaKho"] = "I50K"; line["SoLuong"] = 5;
-                line["GiaBan"] = 12000; line["TienHang"] = line["ThanhTien"] = 60000; line["KhuyenMai"] = line["STCK"] = line["Huy"] = false;
+                line["GiaBan"] = 12000; line["TienHang"] = line["ThanhTien"] = 60000; line["GiaVon"] = 9000; line["KhuyenMai"] = line["STCK"] = line["Huy"] = false;
                 ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
                 WaitFor(() => form.Entity.IsViewMode);
                 Assert.True(form.Entity.IsViewMode, "the invoice was not saved");
             }
             var stock = Db.FetchTable("S10S_BC_TonKho", "@MaKho", SqlDbType.NVarChar, "I50K", "@MaHang", SqlDbType.NVarChar, "I37A");
             Assert.Equal(15m, Convert.ToDecimal(stock.Rows.Cast<DataRow>().Single()["SLTon"]));
+            Assert.Equal(135000m, Convert.ToDecimal(stock.Rows[0]["TienTon"]));
+        }
+
+        // Issue 57: a wholesale price list saved on its screen today (TuNgay holds the time of the
+        // save) shows in "B.kê Bảng giá sỉ", which lists up to today.
+        [Fact]
+        public void APriceListMadeTodayShowsInItsList()
+        {
+            Start();
+            string maBG;
+            using (var form = new EvteRo.Pos_DanhMuc.S00F_BangGia(LoaiBangGia.Si))
+            {
+                form.Show();
+                WaitFor(() => form.Entity?.dtItem != null);
+                ((TextEditor)form.Controls.Find("txtTenBG_V", true).Single()).Text = "Giá sỉ 57";
+                var line = ((FlatGrid)form.Controls.Find("g", true).Single()).Table.Rows.Add();
+                line["MaHang"] = "I37A"; line["MaDVT"] = "CAI"; line["Gia1"] = 10000;
+                ((Button)form.Controls.Find("btnF4", true).First()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                maBG = form.Entity.ID1;
+            }
+            using (var list = (SydaraFormBangKe)MenuForms.Get("lblS209_DSBangGiaSi", "S00F_BK_BangGia_Si"))
+            {
+                list.Show();
+                WaitFor(() => (list.g.Table?.Rows.Count ?? 0) > 0);
+                Assert.Contains(maBG, list.g.Table.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["MaBG"])));
+            }
         }
 
         // Issue 50: the stock card's invoice row (LoaiCT HDBH, the invoice's ID1) drills down through

@@ -965,7 +965,7 @@ BEGIN
         AND (ISNULL(@MaBG, N'') = N'' OR a.MaBG = @MaBG)
         AND a.SuDung = ISNULL(@SuDung, a.SuDung)
         AND a.Huy = ISNULL(@Huy, 0)
-        AND (@DenNgay IS NULL OR a.TuNgay IS NULL OR a.TuNgay <= @DenNgay)
+        AND (@DenNgay IS NULL OR a.TuNgay IS NULL OR a.TuNgay < DATEADD(day, 1, @DenNgay))
         AND (@TuNgay IS NULL OR a.DenNgay IS NULL OR a.DenNgay >= @TuNgay)
     ORDER BY a.TuNgay DESC, a.MaBG;
 END

@@ -13,8 +13,9 @@
 -- Dates compare by day (@DenNgay inclusive). Multi-choice filters (MultiCombo*) may list codes with ','.
 
 -- Stock movements, one row per warehouse and line: receipts and issues as they are, a transfer line as
--- an issue from MaKhoX and a receipt into MaKhoN, a sales invoice's goods line as an issue (as posting,
--- sys_GhiSo, writes it to the goods ledger). Seq orders the rows of one voucher (stock cards).
+-- an issue from MaKhoX and a receipt into MaKhoN, a sales invoice's goods line as an issue at its cost,
+-- SoLuong x GiaVon (as posting, sys_GhiSo, writes it to the goods ledger with TienVon). Seq orders the
+-- rows of one voucher (stock cards).
 IF OBJECT_ID(N'[dbo].[S10V_NhapXuatKho]') IS NOT NULL DROP VIEW [dbo].[S10V_NhapXuatKho];
 GO
 CREATE VIEW [dbo].[S10V_NhapXuatKho] AS
@@ -45,7 +46,7 @@ WHERE p.Huy = 0 AND i.Huy = 0 AND p.LoaiNX = 2
 UNION ALL
 SELECT p.ID1, p.ID2, p.LoaiCT, p.NgayLap, p.MaKH, p.MaCNBP, p.DienGiai, i.ID * 2,
        ISNULL(NULLIF(i.MaKho, N''), p.MaKho), i.MaHang, i.MaDVT, NULL, i.IdLot, i.SoLot, i.HanDung,
-       0, 0, 0, i.SoLuong, i.SoLuongCW, ISNULL(i.ThanhTien, 0), 0
+       0, 0, 0, i.SoLuong, i.SoLuongCW, ISNULL(i.SoLuong, 0) * ISNULL(i.GiaVon, 0), 0
 FROM dbo.S04T_HOADONBAN_ITEM i INNER JOIN dbo.S04T_HOADONBAN_INFO p ON p.ID1 = i.ID1
 WHERE ISNULL(p.Huy, 0) = 0 AND ISNULL(i.Huy, 0) = 0 AND ISNULL(i.MaHang, N'') <> N'';
 GO
