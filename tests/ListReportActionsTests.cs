@@ -299,5 +299,31 @@ DELETE FROM S00T_DMKho WHERE MaKho = N'J34K'; INSERT INTO S00T_DMKho (MaKho, Ten
             Assert.Equal(0, Db.QueryReturnTable("SELECT ID1 FROM S03T_HoaDonMua_INFO WHERE MaKH = N'J34NCC'").Rows.Count);
             CloseForms();
         }
+
+        // With transport management on (QLVanChuyen), "Công nợ phải trả theo chứng từ" opens its
+        // filter panel (its unlabelled filter gave a null Text, which Mono's window cannot take) and
+        // its partner picker lists any business party (it asked for an unmapped lookup: none).
+        [Fact]
+        public void ThePayableByDocumentFilterListsAnyPartnerWithTransportOn()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S00T_KhachHang WHERE MaKH = N'I58KH'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, SuDung) VALUES (N'I58KH', N'Khach', 1, 1); DELETE FROM S00T_HeThong WHERE MaTS = N'QLVanChuyen'; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QLVanChuyen', N'1')");
+            ThamSoHeThong.ClearCache();
+            try
+            {
+                var report = (SydaraBaoCao)Open(typeof(EvteRo.CongNo.BcPhaiTraChungTuLoader));
+                ((Button)report.Controls.Find("btnDieuKienLoc", true).Single()).PerformClick();
+                var partner = (SearchComboBox)report.GetFilterControl("MaKH");
+                partner.SelectedValue = "I58KH";
+                WaitFor(() => partner.SelectedName == "Khach");
+                Assert.Equal("Khach", partner.SelectedName);
+            }
+            finally
+            {
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'QLVanChuyen'");
+                ThamSoHeThong.ClearCache();
+                CloseForms();
+            }
+        }
     }
 }

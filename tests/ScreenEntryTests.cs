@@ -8,6 +8,7 @@ using EvteRo.Pos_MuaHang;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.Menus;
+using TalriRo;
 using TalriRo.AutoUpdate;
 using TalriRo.User;
 using Xunit;
@@ -396,13 +397,19 @@ namespace AppManager.Tests
         [Fact]
         public void TabContentSitsBelowTheModuleBar()
         {
-            using (var tabs = new Sydara.Tabs.SydaraTabs())
+            // The tab window sets MainUI's static open-form hooks to itself: put back once it is gone.
+            var hooks = (MainUI.AddTabForm, MainUI.AddTabReportForm, MainUI.MenuOpened, MainUI.TryActivateDocument, MainUI.OnMenuOpenAction);
+            try
             {
-                tabs.Size = new System.Drawing.Size(1200, 800);
-                tabs.PerformLayout();
-                Control bar = tabs.Controls["pnlTop"], content = tabs.Controls["pnlTabContent"];
-                Assert.True(content.Top >= bar.Bottom, content.Top + " < " + bar.Bottom);
+                using (var tabs = new Sydara.Tabs.SydaraTabs())
+                {
+                    tabs.Size = new System.Drawing.Size(1200, 800);
+                    tabs.PerformLayout();
+                    Control bar = tabs.Controls["pnlTop"], content = tabs.Controls["pnlTabContent"];
+                    Assert.True(content.Top >= bar.Bottom, content.Top + " < " + bar.Bottom);
+                }
             }
+            finally { (MainUI.AddTabForm, MainUI.AddTabReportForm, MainUI.MenuOpened, MainUI.TryActivateDocument, MainUI.OnMenuOpenAction) = hooks; }
         }
 
         // A toast shown while a field has the focus leaves the focus in the field.

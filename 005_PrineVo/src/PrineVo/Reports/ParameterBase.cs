@@ -631,8 +631,8 @@ namespace PrineVo.Reports
         public T ComboNCC(string paramName = "MaKH", string label = "Khách hàng", string value = "", bool lazyLoad = true)
         {
             // IsQLVanChuyen is read once, when the builder runs, and switches the lookup from
-            // suppliers to vehicles.
-            LookupType lkType = (ThamSoHeThong.IsQLVanChuyen) ? LookupType.VanChuyen : LookupType.NhaCungCap;
+            // suppliers to any business party.
+            LookupType lkType = (ThamSoHeThong.IsQLVanChuyen) ? LookupType.DoiTuong : LookupType.NhaCungCap;
             Type keyType = ViewProvider.Instance?.Lookup.GetLookupType(lkType);
             ReportParamComboBox cboAttach = new ReportParamComboBox(paramName, label, insertRowNull: true)
             {

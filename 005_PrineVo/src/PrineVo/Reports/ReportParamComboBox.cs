@@ -220,7 +220,7 @@ namespace PrineVo.Reports
             var cbo = new SearchComboBox();
             // The label falls back to the registry label for LookupKey. With neither, the combobox
             // has no label.
-            string effectiveLabel = !string.IsNullOrWhiteSpace(Label) ? Label : LookupKey != null ? LookupRegistry.GetDefinition(LookupKey)?.Label : null;
+            string effectiveLabel = !string.IsNullOrWhiteSpace(Label) ? Label : LookupKey != null ? LookupRegistry.GetDefinition(LookupKey)?.Label : "";
             cbo.aaLabel = effectiveLabel;
             cbo.Name = Name;
             cbo.BackColor = System.Drawing.Color.White;
@@ -285,7 +285,7 @@ namespace PrineVo.Reports
         {
             SydaraComboBox cbo = new SydaraComboBox();
 
-            string effectiveLabel = !string.IsNullOrWhiteSpace(Label) ? Label : LookupKey != null ? LookupRegistry.GetDefinition(LookupKey)?.Label : null;
+            string effectiveLabel = !string.IsNullOrWhiteSpace(Label) ? Label : LookupKey != null ? LookupRegistry.GetDefinition(LookupKey)?.Label : "";
             cbo.aaLabel = effectiveLabel;
             cbo.Name = Name;
             cbo.BackColor = System.Drawing.Color.White;
