@@ -50,7 +50,7 @@ namespace AppManager.Tests
         static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
 
         // A new outsourcing order takes lines in its grid, saves with the counter's number, its type
-        // and total, and closes with its "Đóng".
+        // and total, and closes with its "Đóng"; a line picked in its goods cell keeps its name (issue 56).
         [Fact]
         public void AnOutsourcingOrderWithTwoLinesSavesAndCloses()
         {
@@ -63,15 +63,19 @@ namespace AppManager.Tests
                 Assert.True(g.AllowAddNew, "the new order's grid takes new lines");
 
                 Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I30KH";
+                var goods = new DataTable();
+                foreach (var c in new[] { "Code", "MaHang", "Name", "DVT" }) goods.Columns.Add(c);
                 foreach (var (hang, soLuong) in new[] { ("I30VT1", 3), ("I30VT2", 4) })
                 {
-                    var row = g.Table.NewRow();
-                    row["MaHang"] = hang;
-                    row["SoLuong"] = soLuong;
-                    g.Table.Rows.Add(row);
+                    Assert.True(g.StartEditing(g.Rows.Count - 1, g.Cols.IndexOf("MaBienThe")));
+                    typeof(S08F_LenhGiaCong).GetMethod("sfBarcode_aaItemSelected", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(form, new object[] { goods.Rows.Add(hang, hang, "Tên " + hang, "KG") });
+                    g.FinishEditing();
+                    g[g.Rows.Count - 2, "SoLuong"] = soLuong;
                 }
                 Find<Button>(form, "btnF4").PerformClick();
                 WaitFor(() => ((SydaraFormChungTu)form).Entity.IsViewMode);
+                Assert.Equal("Tên I30VT1,Tên I30VT2", string.Join(",", Db.FetchTable("SELECT i.TenHang2 FROM S08T_LenhGiaCong_ITEM i JOIN S08T_LenhGiaCong_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I30KH' ORDER BY i.ID").Rows.Cast<DataRow>().Select(r => r[0])));
                 Assert.StartsWith("LGC", Convert.ToString(Db.QueryScalar("SELECT ID2 FROM S08T_LenhGiaCong_INFO WHERE MaKH = N'I30KH'")));
                 Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S08T_LenhGiaCong_ITEM i JOIN S08T_LenhGiaCong_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I30KH'")));
                 // The header carries its type and the lines' total quantity.
@@ -160,8 +164,61 @@ namespace AppManager.Tests
             }
         }
 
+        // Issue 56: a retail settlement takes the customer's default delivery address, and a line
+        // picked in its goods cell keeps its goods name.
+        [Fact]
+        public void ARetailSettlementKeepsTheDeliveryAddressAndTheGoodsName()
+        {
+            Login();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'I56KH', N'Khách I56', 1, 1, 1);
+INSERT INTO S00T_DSDiaChi (ObjectID, AdressName, IsDefault) VALUES (N'I56KH', N'Kho I56 lô 9', 1);
+INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I56KQ', N'Kho I56');
+INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'I56BG', N'Bảng giá I56', 1, 1);");
+            using (var form = (SydaraFormChungTu)Open(typeof(S08F_PhieuQuyetToanLe)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I56KH";
+                WaitFor(() => Find<SydaraComboBox>(form, "cboMaKH").SelectedRow != null);
+                Find<SydaraComboBox>(form, "cboMaBG").SelectedValue = "I56BG";
+                Find<SydaraComboBox>(form, "cboMaKho").SelectedValue = "I56KQ";
+                var goods = new DataTable();
+                foreach (var c in new[] { "Code", "MaHang", "Name", "DVT", "MaBarCode" }) goods.Columns.Add(c);
+                goods.Columns.Add("GiaBanSi", typeof(double));
+                Assert.True(g.StartEditing(g.Rows.Count - 1, g.Cols.IndexOf("MaBienThe")));
+                typeof(S08F_PhieuQuyetToanLe).GetMethod("sfBarcode_aaItemSelected", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { goods.Rows.Add("I56TP", "I56TP", "Hàng I56", "CAI", "", 150000d) });
+                g.FinishEditing();
+                Find<Button>(form, "btnF4").PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                var line = Db.FetchTable("SELECT a.DcGiaoHang, i.TenHang2 FROM S08T_PhieuQuyetToan_ITEM i JOIN S08T_PhieuQuyetToan_INFO a ON a.ID1 = i.ID1 WHERE a.MaKH = N'I56KH'").Rows[0];
+                Assert.Equal(("Kho I56 lô 9", "Hàng I56"), (line[0], line[1]));
+            }
+        }
+
+        // Issue 56: an issue from an outsourcing order (its lines taken as "Tìm lệnh gia công" takes
+        // them) saves with its counter's number, though its number box takes no typing.
+        [Fact]
+        public void AnIssueFromAnOutsourcingOrderSavesWithItsCountersNumber()
+        {
+            Login();
+            Db.ExecNonQuery(@"INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I56K', N'Kho I56');
+INSERT INTO S08T_LenhGiaCong_INFO (ID1, ID2, LoaiCT, NgayLap, NgayHT, MaKho, Huy) VALUES (N'I56L', N'I56LGC', N'LGC', GETDATE(), GETDATE(), N'I56K', 0);
+INSERT INTO S08T_LenhGiaCong_ITEM (ID1, MaHang, MaBienThe, MaDVT, MaKho, SoLuong, Huy) VALUES (N'I56L', N'I56A', N'I56A', N'KG', N'I56K', 15, 0), (N'I56L', N'I56B', N'I56B', N'CAI', N'I56K', 20, 0);");
+            using (var form = (S08F_PXKTuLGC)Open(typeof(S08F_PXKTuLGC)))
+            {
+                form.FromLGC("", "", "I56L");
+                Find<SydaraComboBox>(form, "cboKhoXuat").SelectedValue = "I56K";
+                Find<Button>(form, "btnF4").PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                var saved = Db.FetchTable("SELECT a.ID2, i.SoLuong FROM S08T_PhieuNXCFLGC_ITEM i JOIN S08T_PhieuNXCFLGC_INFO a ON a.ID1 = i.ID1 WHERE i.ID1Ref = N'I56L' ORDER BY i.ID").Rows.Cast<DataRow>();
+                Assert.Equal(new[] { 15m, 20m }, saved.Select(r => Convert.ToDecimal(r["SoLuong"])));
+                Assert.All(saved, r => Assert.StartsWith("XGC", Convert.ToString(r["ID2"])));
+            }
+        }
+
         // Issue 53: the site receipt names its goods in TenHang2, a line picked in its goods cell
-        // as well as a line of its Excel import ("Lưu" of the import form).
+        // as well as a line of its Excel import ("Lưu" of the import form) from a sheet made from the
+        // program's own template, which has a TenHang column (issue 56).
         [Fact]
         public void ASiteReceiptNamesItsTypedAndImportedGoods()
         {
@@ -177,13 +234,12 @@ namespace AppManager.Tests
                 typeof(S08F_PNKCongTrinh).GetMethod("sfBarcode_aaItemSelected", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(form, new object[] { goods.Rows.Add("I53H1", "I53H1", "Hàng I53 một", "CAI", 0) });
                 g.FinishEditing();
-                string file = Path.Combine(Path.GetTempPath(), "i53-site.xlsx");
-                File.Delete(file);
+                string file = Path.Combine(Path.GetTempPath(), "i53-site-" + Guid.NewGuid().ToString("N") + ".xlsx"); // a new file: no mapping saved for it
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BaoCao", "Excels", "Nhap_NhapXuatKho.xlsx"), file, true);
                 using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
                 {
-                    var ws = package.Workbook.Worksheets.Add("Lines");
-                    ws.Cells[1, 1].Value = "Lines"; ws.Cells[2, 1].Value = "MaHang"; ws.Cells[2, 2].Value = "SoLuong";
-                    ws.Cells[3, 1].Value = "I53H2"; ws.Cells[3, 2].Value = 3;
+                    var ws = package.Workbook.Worksheets[1]; // MaHang | TenHang | MaDVT | SoLuong | DonGia | GhiChu
+                    ws.Cells[3, 1].Value = "I53H2"; ws.Cells[3, 2].Value = "Hàng I53 hai"; ws.Cells[3, 4].Value = 3;
                     package.Save();
                 }
                 typeof(S08F_PNKCongTrinh).GetMethod("btnF7_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
@@ -195,6 +251,7 @@ namespace AppManager.Tests
                     import.GetType().GetMethod(click, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { null, EventArgs.Empty });
                 var names = g.Table.Rows.Cast<DataRow>().Where(l => l.RowState != DataRowState.Deleted && Convert.ToString(l["MaHang"]).StartsWith("I53"));
                 Assert.Equal(new[] { "Hàng I53 một", "Hàng I53 hai" }, names.Select(l => Convert.ToString(l["TenHang2"])).ToArray());
+                File.Delete(file);
             }
         }
 

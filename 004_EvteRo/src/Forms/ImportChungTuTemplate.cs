@@ -14,6 +14,7 @@ using PrineVo.Reports;
 using PrineVo.ImportExport;
 using EvteRo;
 using TalriRo.Expressions;
+using System.Collections.Generic;
 
 namespace EvteRo.Forms {
     /// <summary>
@@ -57,6 +58,8 @@ where isnull(SuDung,0) = 1");
         /// </summary>
         DataRow rowHH = null;
         string dvt = null;
+        // The sheet's TenHang (the template Nhap_NhapXuatKho.xlsx has it) goes to TenHang2 on a line table without TenHang.
+        public override Dictionary<string, string> LoadColumnTexts() => new Dictionary<string, string> { [TenHang] = TenHang2 };
         public override bool CanImportRow(DataRow srcRow) {
             var m = GetString(MaHang, srcRow).Trim().ToUpper();
             // The variant code stands in when the item code is empty.

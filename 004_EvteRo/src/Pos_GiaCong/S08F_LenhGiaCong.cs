@@ -334,7 +334,7 @@ where a.ID1=@ID1 and a.Huy = 0";
             // The item code is written to the open editor so that finishing the edit keeps the
             // chosen code rather than the typed text.
             g.Editor.Text = Convert.ToString(CoreCols.GetString("Code", dr));
-            g[g.Row, "TenHang"] = CoreCols.GetString("Name", dr);
+            g[g.Row, "TenHang2"] = CoreCols.GetString("Name", dr);
             g[g.Row, "MaHang"] = CoreCols.GetString("MaHang", dr);
             var dvt = CoreCols.GetString("DVT", dr);
             g[g.Row, "MaDVT"] = dvt;

@@ -122,13 +122,13 @@ namespace EvteRo.Pos_GiaCong
             // Remembers the first field that failed so focus goes there, even though every message
             // is gathered.
             int legetFocus = 0;
-            if (txtID2.IsEmpty)//Mã phiếu nhập
+            if (txtID2.IsEmpty && txtID2.AllowEdit)//Mã phiếu nhập; an auto-numbered (read-only) box gets its number at the save
             {
                 msg = "Chưa nhập mã phiếu.\r\n";
                 legetFocus = 1;
             }
             string checkMa = "";
-            if (!txtID2.IsValidNhapMa(ref checkMa))
+            if (txtID2.AllowEdit && !txtID2.IsValidNhapMa(ref checkMa))
             {
                 msg += "Mã phiếu " + checkMa + "\r\n";
                 if (legetFocus == 0) legetFocus = 1;

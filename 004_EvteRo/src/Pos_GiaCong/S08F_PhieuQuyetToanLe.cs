@@ -111,7 +111,7 @@ namespace EvteRo.Pos_GiaCong
 				txtDienThoai.Text = CoreCols.GetString(Cols.DienThoai, dataInfo_KH);
 				txtNguoiLienHe.Text = CoreCols.GetString(Cols.NguoiLienHe, dataInfo_KH);
 				txtDiaChi.Text = CoreCols.GetString(Cols.DiaChi, dataInfo_KH);
-				txtDcGiaoHang.Text = CoreCols.GetString(Cols.DcGiaoHang, dataInfo_KH);
+				txtDcGiaoHang.Text = CoreCols.GetString("DiaChiGiaoHang", dataInfo_KH);
 				txtTenKH.Text = cboMaKH.aaValueName;
 
 				string maBG = CoreCols.GetString(Cols.MaBG, dataInfo_KH);
@@ -733,7 +733,7 @@ namespace EvteRo.Pos_GiaCong
 				PosLookup.SetMaKho(g, itemBarcode, cboMaKho);
 				g[g.Row, "MaHang"] = itemMaHang;
 
-				g[g.Row, "TenHang"] = CoreCols.GetString("Name", dr);
+				g[g.Row, "TenHang2"] = CoreCols.GetString("Name", dr);
 				PosUIHelper.SetDvt(dr, g, "DVT");
 
 				int itemSoLuong = 1;
@@ -863,7 +863,7 @@ namespace EvteRo.Pos_GiaCong
 					newRow["MaBienThe"] = itemBarcode;
 					newRow["MaKho"] = cboMaKho.SelectedValue;
 					newRow["TenKho"] = cboMaKho.SelectedName;
-					newRow["TenHang"] = CoreCols.GetString("Name", dr);
+					newRow["TenHang2"] = CoreCols.GetString("Name", dr);
 					newRow["MaBarCode"] = dr["MaBarCode"];
 
 					newRow["MaHang"] = CoreCols.GetString("MaHang", dr);
