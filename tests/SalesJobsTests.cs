@@ -244,5 +244,40 @@ namespace AppManager.Tests
             Assert.Equal("SJBGL", row["MaBG"]);
             Assert.Equal(120000m, Convert.ToDecimal(row["GiaBanSi"]));
         }
+
+        // Issue 61: after the POS's "⋮ → Dùng màn hình bán lẻ cũ" the menu's "Màn hình Bán lẻ" opens
+        // the older retail screen, whose new invoice of two goods saves with its counter's number
+        // (HDBLe…), though its number box takes no typing.
+        [Fact]
+        public void TheOlderRetailScreenSavesANewInvoiceWithItsCountersNumber()
+        {
+            Start();
+            Catalog();
+            UserSetting.Instance.UseBanLeV2 = false; // what "Dùng màn hình bán lẻ cũ" sets
+            try
+            {
+                var loader = typeof(EvteRo.Modules.HoaDonBanLeLoader);
+                using (var form = (S04F_HoaDonBanLe)BaseFormLoader.NewForm(loader, loader.GetCustomAttribute<MenuFormAttribute>()))
+                {
+                    form.Show();
+                    Pump(() => form.Entity.IsNewMode && form.Entity.dtItem?.Columns.Count > 0);
+                    ((SydaraComboBox)form.Controls.Find("cboMaKho", true).Single()).SelectedValue = "SJK";
+                    var goods = new DataTable();
+                    foreach (var c in new[] { "Code", "MaHang", "Name", "DVT" }) goods.Columns.Add(c);
+                    goods.Columns.Add("GiaBanSi", typeof(double));
+                    var picked = typeof(S04F_HoaDonBanLe).GetMethod("sfBarcode_aaItemSelected", BindingFlags.Instance | BindingFlags.NonPublic);
+                    ((SydaraNumber)form.Controls.Find("txtSoLuong1", true).Single()).NumValue = 2;
+                    picked.Invoke(form, new object[] { goods.Rows.Add("SJA", "SJA", "Hàng SJ A", "Cai", 25000d) });
+                    picked.Invoke(form, new object[] { goods.Rows.Add("SJB", "SJB", "Hàng SJ B", "Cai", 35000d) });
+                    ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                    Pump(() => form.Entity.IsViewMode);
+                    var lines = Db.FetchTable("SELECT h.ID2, i.MaHang, i.SoLuong FROM S04T_HOADONBAN_ITEM i JOIN S04T_HOADONBAN_INFO h ON h.ID1 = i.ID1 WHERE h.ID1 = @ID1 ORDER BY i.MaHang",
+                        "@ID1", SqlDbType.NVarChar, form.Entity.ID1).Rows.Cast<DataRow>().ToList();
+                    Assert.Equal(new[] { "SJA 2", "SJB 1" }, lines.Select(r => r["MaHang"] + " " + Convert.ToDecimal(r["SoLuong"]).ToString("0")));
+                    Assert.All(lines, r => Assert.StartsWith("HDBLe", Convert.ToString(r["ID2"])));
+                }
+            }
+            finally { UserSetting.Instance.UseBanLeV2 = true; }
+        }
     }
 }

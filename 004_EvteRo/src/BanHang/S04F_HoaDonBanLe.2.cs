@@ -156,7 +156,7 @@ namespace EvteRo.BanHang
         {
             string strMessage = "";
 
-            if (txtID2.IsEmpty) { strMessage += "Chưa nhập mã phiếu.\r\n"; txtID2.Focus(); }
+            if (txtID2.IsEmpty && txtID2.AllowEdit) { strMessage += "Chưa nhập mã phiếu.\r\n"; txtID2.Focus(); } // an auto-numbered (read-only) box gets its number at the save
             string al_err = "";
             if (!txtID2.IsValidNhapMa(ref al_err))
             {
