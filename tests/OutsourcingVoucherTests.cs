@@ -195,6 +195,63 @@ INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'I56BG',
             }
         }
 
+        // Issue 61: a retail settlement for a customer without a price list of their own is on the
+        // default wholesale list: its price list box shows and offers that list under its own name,
+        // a line picked in the goods cell and one from "Chọn nhiều mã hàng" take that list's prices,
+        // and the voucher stores it (the box offered only retail lists, showed the wholesale code
+        // under the retail list's name, and the cell priced from the retail list).
+        [Fact]
+        public void ARetailSettlementPricesItsLinesFromTheListInItsBox()
+        {
+            Login();
+            Db.ExecNonQuery(@"UPDATE S00T_DMGiaBan_Info SET MaBGMacDinh = 0;
+INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'I61KH', N'Khách I61', 1, 1, 1);
+INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I61K', N'Kho I61');
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, SuDung) VALUES (N'I61TP', N'Bàn I61', N'CAI', 1), (N'I61VT', N'Gỗ I61', N'CAI', 1);
+INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung, MaBGMacDinh) VALUES (N'I61SI', N'Giá sỉ I61', N'0', 1, 1), (N'I61LE', N'Giá lẻ I61', N'1', 1, 1), (N'I61LE2', N'Giá lẻ 2 I61', N'1', 1, 0);
+INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
+ (N'I61SI', N'I61TP', N'I61TP', N'CAI', 120000), (N'I61SI', N'I61VT', N'I61VT', N'CAI', 4000),
+ (N'I61LE', N'I61TP', N'I61TP', N'CAI', 150000), (N'I61LE', N'I61VT', N'I61VT', N'CAI', 5000),
+ (N'I61LE2', N'I61TP', N'I61TP', N'CAI', 160000), (N'I61LE2', N'I61VT', N'I61VT', N'CAI', 5500);");
+            EvteRo.DataSync.SyncGiaInfo.Self.Collection.DeleteAll();
+            EvteRo.DataSync.SyncGiaInfo.Self.Sync(null);
+            using (var form = (SydaraFormChungTu)Open(typeof(S08F_PhieuQuyetToanLe)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                var box = Find<SydaraComboBox>(form, "cboMaBG");
+                Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I61KH";
+                WaitFor(() => Find<SydaraComboBox>(form, "cboMaKH").SelectedRow != null && box.SelectedValue == "I61SI");
+                Find<SydaraComboBox>(form, "cboMaKho").SelectedValue = "I61K";
+                Assert.Equal(("I61SI", "Giá sỉ I61"), (box.SelectedValue, box.SelectedName));
+                Assert.Contains(((DataTable)box.DataSource).Rows.Cast<DataRow>(), r => Equals(r["Code"], "I61SI"));
+
+                // The goods cell: its list as the grid loads it, the row picked as a click on it picks it.
+                Assert.True(g.StartEditing(g.Rows.Count - 1, g.Cols.IndexOf("MaBienThe")));
+                var cell = (FlatGridComboEditor)g.Cols["MaBienThe"].Editor;
+                cell.LoadData(true);
+                cell.OnSelectedItem(cell.DataSource.Rows.Cast<DataRow>().Single(r => Equals(r["Code"], "I61TP")));
+                g.FinishEditing();
+                // "Chọn nhiều mã hàng": its dialog, with I61VT ticked and taken.
+                form.BeginInvoke((MethodInvoker)(() =>
+                {
+                    var dialog = Application.OpenForms.OfType<EvteRo.BanHang.FormSearchMaHang>().Single();
+                    var list = (DataTable)((FlatGrid)dialog.Controls.Find("g", true).First()).DataSource;
+                    list.Rows.Cast<DataRow>().Single(r => Equals(r["Code"], "I61VT"))["Chon"] = true;
+                    ((Button)dialog.Controls.Find("btnChonCT", true).First()).PerformClick();
+                }));
+                typeof(S08F_PhieuQuyetToanLe).GetMethod("btnChonMaHang_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                foreach (DataRow line in g.Table.Rows.Cast<DataRow>().Where(r => !(r["MaBienThe"] is DBNull)))
+                    line["SoLuong"] = 1;
+
+                Find<Button>(form, "btnF4").PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                Assert.Equal("I61SI", Db.QueryScalar("SELECT MaBG FROM S08T_PhieuQuyetToan_INFO WHERE MaKH = N'I61KH'"));
+                Assert.Equal("I61TP 120000, I61VT 4000", string.Join(", ", Db.FetchTable("SELECT i.MaHang, i.GiaBan FROM S08T_PhieuQuyetToan_ITEM i JOIN S08T_PhieuQuyetToan_INFO a ON a.ID1 = i.ID1 WHERE a.MaKH = N'I61KH' ORDER BY i.MaHang")
+                    .Rows.Cast<DataRow>().Select(r => r[0] + " " + Convert.ToDecimal(r[1]).ToString("0"))));
+            }
+        }
+
         // Issue 56: an issue from an outsourcing order (its lines taken as "Tìm lệnh gia công" takes
         // them) saves with its counter's number, though its number box takes no typing.
         [Fact]

@@ -29,9 +29,11 @@ namespace EvteRo
         public static SydaraComboBox ComboThueSuat(SydaraComboBox cbo) => Master(cbo, typeof(LookupThueSuat));
 
         /// <summary>
-        /// The sale price list; a new document starts on the default retail list.
+        /// The sale price list of the quote, the contract and the two settlements: wholesale and
+        /// retail lists (LookupBangGiaBan). Picking the customer sets it (the customer's own list,
+        /// else the screen's default); the box itself sets none on a new document.
         /// </summary>
-        public static SydaraComboBox ComboMaster_BangGiaBan(SydaraComboBox cbo) => Master(cbo, typeof(LookupBangGiaLe));
+        public static SydaraComboBox ComboMaster_BangGiaBan(SydaraComboBox cbo) => Master(cbo, typeof(LookupBangGiaBan));
 
         private static SydaraComboBox Master(SydaraComboBox cbo, Type lookup)
         {

@@ -116,9 +116,9 @@ namespace EvteRo.Pos_GiaCong
 
 				string maBG = CoreCols.GetString(Cols.MaBG, dataInfo_KH);
 
-				// A price list already chosen on the form is replaced by the customer's own list.
-				// The default sale list is used when the form had none or the customer has none.
-				if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+				// The customer's own list, else the default sale list, replaces the one on the form
+				// (a new voucher has none yet).
+				if (string.IsNullOrEmpty(maBG))
 				{
 					cboMaBG.SelectedValue = PosLookup.GetBangGiaMacDinh(LoaiBangGia.Ban);
 				}
@@ -774,6 +774,11 @@ namespace EvteRo.Pos_GiaCong
 					txtID2.AllowEdit = true;
 				}
 				cboMaNVLap.SelectedValue = CurrentUser.EmpID;
+				// Until a customer is picked, the voucher is on the list of a customer without one.
+				if (cboMaBG.IsEmpty)
+				{
+					cboMaBG.SelectedValue = PosLookup.GetBangGiaMacDinh(LoaiBangGia.Ban);
+				}
 
 				cboMaKH.Focus();
 				SysList.Populate(this);

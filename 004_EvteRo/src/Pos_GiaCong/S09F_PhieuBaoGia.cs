@@ -643,6 +643,13 @@ namespace EvteRo.Pos_GiaCong
             g[g.Row, "MaDVT"] = maDVT;
             g[g.Row, "TenDVT"] = PosUIHelper.GetTenDVT(maDVT);
             g[g.Row, "ID1"] = strID1;
+            // The line takes the price that the goods cell lists for it, the one of the price list in
+            // the box, and its amounts follow as after a typed price.
+            if (dr.Table.Columns.Contains("GiaBanSi"))
+            {
+                g[g.Row, "DonGia"] = Fields.ToDouble(dr["GiaBanSi"], 0);
+                g_AfterEdit(g, new C1.Win.C1FlexGrid.RowColEventArgs(g.Row, g.Cols.IndexOf("DonGia")));
+            }
 
             PosUIHelper.StartEditAfterItemSelected(g, "SoLuong");
         }

@@ -78,6 +78,40 @@ namespace EvteRo.Lookup.Handlers
         }
     }
 
+    /// <summary>
+    /// The sale price list box of the quote, the contract and the two settlements
+    /// (PosEditor.ComboMaster_BangGiaBan): the lists in use of both sale types, wholesale (0) and
+    /// retail (1). The screens set it when their customer is picked: the customer's own list (a
+    /// wholesale list on the customer card), else the screen's default (the wholesale one on the
+    /// quote, the contract and the retail settlement, the retail one on the contract settlement),
+    /// so every one of these is offered and named. The box sets no list of its own on a new voucher:
+    /// the quote and the contract fill it only while it is empty (a default set beforehand would
+    /// stand in for the customer's own list), the settlements start on their default (NewMode).
+    /// </summary>
+    public sealed class LookupBangGiaBan : LookupDefinition
+    {
+        private const string SaleTypes = "LoaiBG IN (@Si, @Le)";
+
+        public LookupBangGiaBan()
+        {
+            Label = "Bảng giá bán";
+            MenuFormList = "lblS209_DSBangGiaLe";
+            LocalFilterOnly = true;
+            FetchTable = () => Db.FetchTable(
+                "SELECT Code=MaBG,[Name]=TenBG_V FROM dbo.S00T_DMGiaBan_Info where isnull(SuDung,0) = 1 and " + SaleTypes,
+                "@Si", SqlDbType.Int, (int)LoaiBangGia.BGSi, "@Le", SqlDbType.Int, (int)LoaiBangGia.BGLe);
+            ConfigureForm = cbo =>
+            {
+                cbo.aaInsertRowNull = false;
+                cbo.AddParams("@lang", SqlDbType.NVarChar, CurrentUser.Language);
+            };
+            // Like the typed lookups' name look-up: no SuDung filter, so a stored code keeps its name.
+            FetchByValue = (cbo, value, e) => Db.ReadTable(
+                "SELECT Code=MaBG,[Name]=TenBG_V FROM dbo.S00T_DMGiaBan_Info WITH(NOLOCK) WHERE MaBG=@MaBG AND " + SaleTypes,
+                new { MaBG = value, Si = (int)LoaiBangGia.BGSi, Le = (int)LoaiBangGia.BGLe });
+        }
+    }
+
     public sealed class LookupBangGiaMua : LookupDefinition
     {
         public LookupBangGiaMua()
