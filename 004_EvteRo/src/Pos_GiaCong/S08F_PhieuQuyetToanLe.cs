@@ -116,9 +116,9 @@ namespace EvteRo.Pos_GiaCong
 
 				string maBG = CoreCols.GetString(Cols.MaBG, dataInfo_KH);
 
-				// The customer's own list, else the default sale list, replaces the one on the form
-				// (a new voucher has none yet).
-				if (string.IsNullOrEmpty(maBG))
+				// A price list already chosen on the form is replaced by the customer's own list.
+				// The default sale list is used when the form had none or the customer has none.
+				if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
 				{
 					cboMaBG.SelectedValue = PosLookup.GetBangGiaMacDinh(LoaiBangGia.Ban);
 				}
