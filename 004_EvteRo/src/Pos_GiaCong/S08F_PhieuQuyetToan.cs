@@ -1068,6 +1068,11 @@ where lct.TLoai=@TLoai and lct.TID1=@TID1",
 
             dtpNgayHoaDon.Value = DateTime.Now;
             cboMaNVLap.SelectedValue = CurrentUser.EmpID;
+            // Until a customer is picked, the voucher is on the list of a customer without one.
+            if (cboMaBG.IsEmpty)
+            {
+                cboMaBG.SelectedValue = PosLookup.GetBangGiaMacDinh(LoaiBangGia.BanLe);
+            }
             cboMaKH.Focus();
             SysList.Populate(this);
         }

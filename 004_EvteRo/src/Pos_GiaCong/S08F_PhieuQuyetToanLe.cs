@@ -774,6 +774,11 @@ namespace EvteRo.Pos_GiaCong
 					txtID2.AllowEdit = true;
 				}
 				cboMaNVLap.SelectedValue = CurrentUser.EmpID;
+				// Until a customer is picked, the voucher is on the list of a customer without one.
+				if (cboMaBG.IsEmpty)
+				{
+					cboMaBG.SelectedValue = PosLookup.GetBangGiaMacDinh(LoaiBangGia.Ban);
+				}
 
 				cboMaKH.Focus();
 				SysList.Populate(this);
