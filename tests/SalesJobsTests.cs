@@ -279,5 +279,39 @@ namespace AppManager.Tests
             }
             finally { UserSetting.Instance.UseBanLeV2 = true; }
         }
+
+        // Issue 64: a new database holds the walk-in customer "KhachLe" that the retail screens put on
+        // their invoices, so the return of a retail invoice ("Tìm chứng từ" → the invoice) saves under
+        // it, with both goods and the return's counter number (KHTraHang…).
+        [Fact]
+        public void AReturnOfARetailInvoiceSavesUnderTheWalkInCustomer()
+        {
+            // The shared database may have lost its first-start rows to an earlier test: the first-start script runs again.
+            Db.ExecNonQuery("DELETE FROM SchemaVersions WHERE ScriptName LIKE N'%0870_first_start_walkin_customer.sql'");
+            Start();
+            Catalog();
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'SJLE2'");
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'SJLE2'");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, MaKH, MaKho, NgayLap, TienHang, TongTien) VALUES (N'SJLE2', N'HDBLe-SJ2', N'HDBLe', 1, N'KhachLe', N'SJK', @Ngay, 60000, 60000)",
+                "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, GiaBan, TienHang, ThanhTien) VALUES (N'SJLE2', N'SJA', N'Cai', N'SJK', 1, 25000, 25000, 25000), (N'SJLE2', N'SJB', N'Cai', N'SJK', 1, 35000, 35000, 35000)");
+            using (var form = Open<S04F_PhieuTraHangKH>())
+            {
+                Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
+                form.cboMaKho.SelectedValue = "SJK";
+                var info = Db.FetchTable("SELECT * FROM S04T_HOADONBAN_INFO WHERE ID1 = N'SJLE2'");
+                var items = Db.FetchTable("S04S_GetHoaDonBanSiItem", "@ID1", SqlDbType.NVarChar, "SJLE2", "@lang", SqlDbType.NVarChar, "v", "@type", SqlDbType.Int, 1);
+                var ctx = new SearchContext { ID1 = "SJLE2", ID2 = "HDBLe-SJ2", dtInfo = info, dtItem = items,
+                    rowsInfo = info.Rows.Cast<DataRow>().ToList(), rowsItem = items.Rows.Cast<DataRow>().ToList() };
+                typeof(S04F_PhieuTraHangKH).GetMethod("frmDDH_SelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { ctx });
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                Pump(() => form.Entity.IsViewMode);
+                var saved = Db.FetchTable("SELECT h.ID2, h.MaKH, i.MaHang FROM S04T_PhieuTraHangKH_ITEM i JOIN S04T_PhieuTraHangKH_INFO h ON h.ID1 = i.ID1 WHERE h.ID1 = @ID1 ORDER BY i.MaHang",
+                    "@ID1", SqlDbType.NVarChar, form.Entity.ID1).Rows.Cast<DataRow>().ToList();
+                Assert.Equal(new[] { "SJA", "SJB" }, saved.Select(r => Convert.ToString(r["MaHang"])));
+                Assert.All(saved, r => Assert.Equal("KhachLe", r["MaKH"]));
+                Assert.All(saved, r => Assert.StartsWith("KHTraHang", Convert.ToString(r["ID2"])));
+            }
+        }
     }
 }
