@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using EvteRo.BanHang;
 using EvteRo.PosSanXuat;
+using EvteRo.Pos_Kho;
 using PrineVo;
 using PrineVo.Forms;
 using PrineVo.Menus;
@@ -136,6 +137,43 @@ INSERT INTO S06T_LenhSX_Item (ID1, ID2, MaNVL, DVTNVL, SoLuong, KhoNVL) VALUES (
                 editor.Controls.Find("txtCode", true).Single().Text = "I53TP";
                 editor.CommitPendingEdit();
                 Assert.Equal(("I53TP", "I53C"), (g.Table.Rows[0]["MaHang"], g.Table.Rows[0]["MaDVT"]));
+            }
+        }
+
+        // Issue 65: a norm (Định mức Sản xuất) keeps the material lines typed in its entry boxes and
+        // added with "Thêm NVL": the save wrote the boxes (the last material typed) over line 1.
+        [Fact]
+        public void ANormSavesItsMaterialLinesAsTyped()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'QuanLySanXuat') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QuanLySanXuat', N'1')");
+            Db.ExecNonQuery(@"INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'I65TP', N'Bàn I65', N'CAI'), (N'I65V1', N'Gỗ I65', N'KG'), (N'I65V2', N'Ốc I65', N'CAI');
+INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I65K', N'Kho I65')");
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+
+            var type = typeof(S06F_KBDinhLuong);
+            using (var form = (SydaraFormEdit)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                WaitFor(() => form.dtInfo.Rows.Count > 0);
+                T Find<T>(string name) where T : Control => (T)form.Controls.Find(name, true).First();
+                Find<SydaraComboBox>("cboMaMon").SelectedValue = "I65TP";
+                foreach (var (nvl, dinhLuong) in new[] { ("I65V1", 2.5), ("I65V2", 4.0) })
+                {
+                    Find<SydaraComboBox>("cboMaNVL").SelectedValue = nvl;
+                    Find<SydaraComboBox>("cboMaKho").SelectedValue = "I65K";
+                    Find<SydaraNumber>("txtDinhLuong").NumValue = dinhLuong;
+                    Find<Button>("btnThemNVL").PerformClick();
+                }
+                Find<Button>("btnF4").PerformClick();
+                Assert.Equal("I65V1 2.5 I65K,I65V2 4 I65K", string.Join(",", Db.FetchTable("SELECT MaNVL, DinhLuong, MaKho FROM S06T_DinhLuong WHERE MaMon = N'I65TP' ORDER BY ID")
+                    .Rows.Cast<DataRow>().Select(r => $"{r[0]} {Convert.ToDecimal(r[1]):0.##} {r[2]}")));
             }
         }
 

@@ -378,6 +378,10 @@ namespace EvteRo.Pos_Kho
             }
             else
             {
+                // The save copies the form's boxes into the first line (FormEditEntity.Save): the
+                // "Nhập NVL" boxes and txtID take that line back first, as a double-click on it does.
+                UIForms.SetRowToControl(GroupBox1, dtInfo.Rows[0]);
+                UIForms.SetRowToControl(txtID, dtInfo.Rows[0]);
                 return base.BeforeSave();
             }
         }
