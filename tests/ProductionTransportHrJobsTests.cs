@@ -208,6 +208,39 @@ namespace AppManager.Tests
             Assert.True(rows > 0, "the period combo lists the periods");
         }
 
+        // Issue 65: Tồn Kho → "Tính xuất NVL Theo định mức" (BkTinhDinhLuongLoader): Thêm opens the
+        // calculation's parameter form, and a run for the invoices' day takes each sold quantity
+        // × its norm (TP1 3 + 4, TP2 2; TP1: NVL1 2.5, NVL2 4; TP2: NVL2 2, NVL3 0.5).
+        [Fact]
+        public void TheMaterialIssueCalculationTakesTheSoldQuantitiesTimesTheNorms()
+        {
+            Login();
+            var day = new DateTime(2031, 6, 5);
+            Db.ExecNonQuery(@"INSERT INTO S06T_DinhLuong (MaMon, MaNVL, DinhLuong, MaKho, NgayBD, NgayKT) VALUES
+ (N'I65TP1', N'I65NVL1', 2.5, N'I65KHO', @D, @D), (N'I65TP1', N'I65NVL2', 4, N'I65KHO', @D, @D), (N'I65TP2', N'I65NVL2', 2, N'I65KHO', @D, @D), (N'I65TP2', N'I65NVL3', 0.5, N'I65KHO', @D, @D);
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, NgayLap, MaKH, Huy) VALUES (N'I65HD1', N'HD-I65-1', N'HDBH', @D, N'I65KH1', 0), (N'I65HD2', N'HD-I65-2', N'HDBH', @D, N'I65KH2', 0);
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N'I65HD1', N'I65TP1', N'CAI', 3, 0), (N'I65HD1', N'I65TP2', N'CAI', 2, 0), (N'I65HD2', N'I65TP1', N'CAI', 4, 0)",
+                "@D", SqlDbType.DateTime, day);
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var view = Application.OpenForms.OfType<TalriRo.Dynamics.DynamicView>().FirstOrDefault(v => v.Visible);
+                if (view == null) return;
+                timer.Stop();
+                Find<DateEditor>(view, "dtpNgayLap").Value = day;
+                Find<Button>(view, "btnF4").PerformClick();
+                view.Close();
+            };
+            timer.Start();
+            var list = Open(typeof(EvteRo.PosKho.BkTinhDinhLuongLoader));
+            Find<Button>(list, "btnF3").PerformClick();
+            timer.Dispose();
+            var lines = Db.FetchTable("SELECT MaNVL, SUM(SLYeuCauHH) SL FROM S06T_TinhDinhLuong_ITEM WHERE MaNVL LIKE N'I65%' GROUP BY MaNVL ORDER BY MaNVL");
+            Assert.Equal(new[] { "I65NVL1 17.5", "I65NVL2 32", "I65NVL3 1" },
+                lines.Rows.Cast<DataRow>().Select(r => r["MaNVL"] + " " + Convert.ToDecimal(r["SL"]).ToString("0.##")));
+            CloseForms();
+        }
+
         // A new database has the timesheet symbols the program writes itself, and the symbol
         // lookup of the timesheet's day cells lists them.
         [Fact]

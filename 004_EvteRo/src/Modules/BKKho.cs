@@ -79,7 +79,7 @@ namespace EvteRo.Modules
                 .GridOptions(g => { g.Options.ColID = "MaMon"; g.Options.ColID2 = "MaMon"; })
                 .Event("Import định lượng từ excel", ctx => new S06F_ImportDinhLuong().Show());
         }
-        private static void LoadTinhDinhLuong() {
+        internal static void LoadTinhDinhLuong() {
             // After the calculation runs, the list is refreshed through F6 so the new calculation
             // appears.
             var ctx_1 = new Action<ActionArgs>(ctx => {

@@ -99,6 +99,8 @@ namespace EvteRo.Modules  {
     // The shared catalogs that lists and events ask for by name (DMChung.GetSingle / Show).
     BKDanhMuc.Load();
     GLBK_DanhMuc.Load();
+    // The material-issue calculation's list (the request lists of BKKho have their adapters).
+    BKKho.LoadTinhDinhLuong();
   }
 
   public override void OnLoginSuccess()  {
