@@ -156,6 +156,54 @@ INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J43H', N'Hàng J43',
             Assert.Empty(Offered().Rows);
         }
 
+        // Issue 64: a return to the supplier (1 of HDMH J64's 4 × 12,500, picked by "Tìm hóa đơn mua") lowers the
+        // invoice's payable that "Chi tiền hóa đơn" offers to 87,500, the payables report (PSGiam 12,500) and the
+        // detail (the return's line); deleted, the invoice owes 100,000 again.
+        [Fact]
+        public void ASupplierReturnCountsInThePayableBalances()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsNCC, SuDung) VALUES (N'J64NCC', N'NCC J64', 1, 1);
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J64H', N'Hàng J64', N'CAI'); INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'J64K', N'Kho J64');
+INSERT INTO S03T_HoaDonMua_INFO (ID1, ID2, LoaiCT, NgayLap, MaKH, MaKho, TongTien) VALUES (N'J64HM', N'HDMH-J64', N'HDMH', DATEADD(minute, -1, GETDATE()), N'J64NCC', N'J64K', 100000);
+INSERT INTO S03T_HoaDonMua_ITEM (ID1, MaHang, MaBienThe, MaDVT, MaKho, SoLuong, DonGia, TienHang, ThanhTien) VALUES
+ (N'J64HM', N'J64H', N'J64H', N'CAI', N'J64K', 10, 5000, 50000, 50000), (N'J64HM', N'J64H', N'J64H', N'CAI', N'J64K', 4, 12500, 50000, 50000);
+INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo)
+ SELECT ID1, ID2, LoaiCT, MaKH, NgayLap, N'Tang', TongTien, 0, TongTien, 0 FROM S03T_HoaDonMua_INFO WHERE ID1 = N'J64HM'");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            decimal Offered() { using (var payment = new S05F_PhieuChiTien_CCN()) return Convert.ToDecimal(payment.LayDSHoaDon("J64NCC", DateTime.Today).Rows.Cast<DataRow>().Single()["TienCL"]); }
+            var type = typeof(S03F_PhieuTraHangNCC);
+            using (var form = (S03F_PhieuTraHangNCC)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                WaitFor(() => form.Entity?.dtItem?.Columns.Count > 0);
+                form.cboMaKho.SelectedValue = "J64K";
+                var info = Db.FetchTable("SELECT * FROM S03T_HoaDonMua_INFO WHERE ID1 = N'J64HM'");
+                var items = Db.FetchTable("S03S_GetDataItem_HoaDonMuaHang", "@ID1", SqlDbType.NVarChar, "J64HM", "@lang", SqlDbType.NVarChar, "v");
+                var ctx = new EvteRo.Pos_Common.SearchContext { ID1 = "J64HM", ID2 = "HDMH-J64", dtInfo = info, dtItem = items,
+                    rowsInfo = info.Rows.Cast<DataRow>().ToList(), rowsItem = items.Rows.Cast<DataRow>().Skip(1).ToList() };
+                type.GetMethod("frmHDM_SelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { ctx });
+                var line = form.Entity.dtItem.Rows[0];
+                line["SoLuong"] = 1; line["TienHang"] = line["ThanhTien"] = 12500;
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.IsDisposed || form.Entity?.IsViewMode == true);
+                Assert.Equal(87500m, Offered());
+                var nhaCC = Db.FetchTable("S10S_BC_CongNoPhaiTraChoNCC", "@MaKH", SqlDbType.NVarChar, "J64NCC").Rows[0];
+                Assert.Equal("12500/87500", Convert.ToDecimal(nhaCC["PSGiam"]).ToString("0") + "/" + Convert.ToDecimal(nhaCC["DuCK"]).ToString("0"));
+                var last = Db.FetchTable("S10S_BC_CongNoPhaiTraChiTiet", "@MaKH", SqlDbType.NVarChar, "J64NCC").Rows.Cast<DataRow>().Last();
+                Assert.Equal("TraHangNCC/87500", last["LoaiCT"] + "/" + Convert.ToDecimal(last["SoDu"]).ToString("0"));
+                var yes = new Timer { Interval = 200 };
+                yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+                yes.Start();
+                PosMuaHangs.DeleteTraHangNCC(form.Entity.ID1, "J64");
+                yes.Stop();
+            }
+            CloseForms();
+            Assert.Equal(100000m, Offered());
+        }
+
         // A posted debt offset lowers both sides of each balance: the partner's receivable (by customer
         // and in detail), its payable, and the debt overview's totals and customers owing.
         [Fact]

@@ -759,7 +759,8 @@ END
 GO
 
 -- Payables per supplier over a period (lblS320_BCCongNoPhaiTraChoNCC), same columns, from the
--- payable ledger, payments ('Chi', not an employee's advance PTU), posted offsets and the 'PhaiTra' opening debts.
+-- payable ledger, payments ('Chi', not an employee's advance PTU), posted offsets, returns to the supplier against a ledger
+-- invoice and the 'PhaiTra' opening debts.
 IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiTraChoNCC]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC];
 GO
 CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiTraChoNCC]
@@ -795,6 +796,10 @@ BEGIN
         SELECT i.MaKH, CASE WHEN v.NgayLap < @Tu THEN -ISNULL(i.SoTien, 0) ELSE 0 END, 0, CASE WHEN v.NgayLap >= @Tu THEN ISNULL(i.SoTien, 0) ELSE 0 END
         FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
         WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiTra' AND v.NgayLap < @Den
+        UNION ALL
+        SELECT p.MaKH, CASE WHEN p.NgayLap < @Tu THEN -ISNULL(r.ThanhTien, 0) ELSE 0 END, 0, CASE WHEN p.NgayLap >= @Tu THEN ISNULL(r.ThanhTien, 0) ELSE 0 END
+        FROM dbo.S03T_PhieuTraHangNCC_ITEM r INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Den AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.ID1 = r.ID1Ref)
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     WHERE (ISNULL(@MaKH, '') = '' OR t.MaKH = @MaKH)

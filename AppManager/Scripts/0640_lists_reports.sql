@@ -407,7 +407,8 @@ GO
 -- ---------------------------------------------------------------------------------------------
 -- Debt reports. Receivables: S10T_CongNoCT_PhaiThu rows (ThuocTinh 'Giam' lowers the debt),
 -- receipts S05T_ThuChiTien 'Thu', posted offsets (BTCN), customer returns against a ledger invoice and the opening debts
--- S00T_DKCongNoCT 'PhaiThu', as in S10S_BC_CongNoPhaiThuChoKH; payables the same with _PhaiTra, 'Chi' and 'PhaiTra'.
+-- S00T_DKCongNoCT 'PhaiThu', as in S10S_BC_CongNoPhaiThuChoKH; payables the same with _PhaiTra, 'Chi', returns to the supplier
+-- and 'PhaiTra'.
 -- A document's due date is NgayTT, or NgayLap when it has none.
 -- ---------------------------------------------------------------------------------------------
 
@@ -486,7 +487,9 @@ BEGIN
             - ISNULL((SELECT SUM(ISNULL(TongTien, 0)) FROM dbo.S05T_ThuChiTien
                       WHERE ThuChi = 'Chi' AND ISNULL(LoaiCT, '') <> 'PTU' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0)
             - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
-                      WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiTra' AND v.NgayLap < DATEADD(day, 1, @Moc)), 0);
+                      WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiTra' AND v.NgayLap < DATEADD(day, 1, @Moc)), 0)
+            - ISNULL((SELECT SUM(ISNULL(r.ThanhTien, 0)) FROM dbo.S03T_PhieuTraHangNCC_ITEM r INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO p ON p.ID1 = r.ID1
+                      WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < DATEADD(day, 1, @Moc) AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.ID1 = r.ID1Ref)), 0);
         SET @i = @i - 1;
     END
     SELECT NgayMoc, PhaiThu, PhaiTra FROM #BD ORDER BY STT;

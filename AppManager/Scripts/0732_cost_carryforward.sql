@@ -351,7 +351,8 @@ END
 GO
 
 -- Payables: S00T_DKCongNoKH of Y ('PhaiTra') per supplier, from S10T_CongNoCT_PhaiTra, the 'PhaiTra'
--- opening debts, the payments (S05T_ThuChiTien 'Chi') and the posted offsets (BTCN), as S10S_BC_CongNoPhaiTraChoNCC closes them.
+-- opening debts, the payments (S05T_ThuChiTien 'Chi'), the posted offsets (BTCN) and the returns to the supplier against a ledger
+-- invoice, as S10S_BC_CongNoPhaiTraChoNCC closes them.
 IF OBJECT_ID(N'[dbo].[S00S_ChuyenSoDu_CNPhaiTra]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_ChuyenSoDu_CNPhaiTra];
 GO
 CREATE PROCEDURE [dbo].[S00S_ChuyenSoDu_CNPhaiTra]
@@ -377,6 +378,9 @@ BEGIN
         UNION ALL
         SELECT i.MaKH, -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
         WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND v.NgayLap < @Den
+        UNION ALL
+        SELECT p.MaKH, -ISNULL(r.ThanhTien, 0) FROM dbo.S03T_PhieuTraHangNCC_ITEM r INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Den AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.ID1 = r.ID1Ref)
     ) t
     WHERE ISNULL(t.MaKH, N'') <> N''
     GROUP BY t.MaKH;

@@ -8,7 +8,7 @@
 -- Sources follow 0610/0640: a partner's balance = the opening debts of S00T_DKCongNoCT + the debt
 -- ledger S10T_CongNoCT_PhaiThu / _PhaiTra ('Giam' rows decrease, the others increase) - the
 -- receipts ('Thu') / payments ('Chi') of S05T_ThuChiTien that name the partner - the posted offsets (BTCN)
--- - the customer returns against a ledger invoice; a receipt or payment
+-- - the customer returns / returns to the supplier against a ledger invoice; a receipt or payment
 -- that is also on the ledger counts once, as the voucher (its ledger rows are left out). Per document the
 -- ledger keeps what is paid or offset (TienDaTra) and still owed (TienConNo, HetNo when nothing is).
 -- Deposit receipts (S05T_ThuChiTien.LaThuCoc, ID1Ref = the sales order) are offset against the
@@ -192,6 +192,9 @@ BEGIN
         UNION ALL
         SELECT i.MaKH, -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
         WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND v.NgayLap < @Den
+        UNION ALL
+        SELECT p.MaKH, -ISNULL(r.ThanhTien, 0) FROM dbo.S03T_PhieuTraHangNCC_ITEM r INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Den AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.ID1 = r.ID1Ref)
     ) t
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = t.MaKH
     WHERE ISNULL(@MaKH, N'') = N'' OR t.MaKH = @MaKH
@@ -538,7 +541,9 @@ BEGIN
         - ISNULL((SELECT SUM(ISNULL(p.TongTien, 0)) FROM dbo.S05T_ThuChiTien p
                   WHERE p.ThuChi = N'Chi' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0)
         - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
-                  WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND i.MaKH = @MaKH AND v.NgayLap < @TuNgay), 0);
+                  WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND i.MaKH = @MaKH AND v.NgayLap < @TuNgay), 0)
+        - ISNULL((SELECT SUM(ISNULL(r.ThanhTien, 0)) FROM dbo.S03T_PhieuTraHangNCC_ITEM r INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO p ON p.ID1 = r.ID1
+                  WHERE p.Huy = 0 AND r.Huy = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.ID1 = r.ID1Ref)), 0);
     SELECT z.ID1, z.SoCT, z.SoHoaDon, z.LoaiCT, z.NgayCT, NgayTT = CAST(z.NgayTT AS datetime), z.MaKH, z.TenKH, z.DienGiai,
            PSTang = CAST(z.PSTang AS decimal(18,4)), PSGiam = CAST(z.PSGiam AS decimal(18,4)), SoDu = CAST(@DK + z.LuyKe AS decimal(18,4))
     FROM (
@@ -565,6 +570,12 @@ BEGIN
         WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND i.MaKH = @MaKH AND v.NgayLap >= @TuNgay AND v.NgayLap < @DenNgay
           AND ISNULL(@MaDa, N'') = N''
         GROUP BY v.ID1, v.ID2, v.LoaiCT, v.NgayLap, v.MaKH, v.DienGiai
+        UNION ALL
+        SELECT p.ID1, p.ID2, NULL, p.LoaiCT, p.NgayLap, NULL, p.MaKH, p.GhiChu, 1, NULL, SUM(ISNULL(r.ThanhTien, 0))
+        FROM dbo.S03T_PhieuTraHangNCC_ITEM r INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.MaKH = @MaKH AND p.NgayLap >= @TuNgay AND p.NgayLap < @DenNgay AND ISNULL(@MaDa, N'') = N''
+          AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.ID1 = r.ID1Ref)
+        GROUP BY p.ID1, p.ID2, p.LoaiCT, p.NgayLap, p.MaKH, p.GhiChu
     ) x
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = x.MaKH
     ) z
@@ -680,6 +691,12 @@ BEGIN
         FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
         WHERE v.LoaiCT = N'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = N'PhaiTra' AND i.MaKH = @MaKH AND v.NgayLap >= @TuNgay AND v.NgayLap < @DenNgay
         GROUP BY v.ID1, v.ID2, v.LoaiCT, v.NgayLap, v.MaKH, v.DienGiai
+        UNION ALL
+        SELECT p.ID1, p.ID2, NULL, p.LoaiCT, p.NgayLap, p.MaKH, 1, 0, NULL, NULL, NULL, NULL, NULL, p.GhiChu, NULL, SUM(ISNULL(r.ThanhTien, 0))
+        FROM dbo.S03T_PhieuTraHangNCC_ITEM r INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO p ON p.ID1 = r.ID1
+        WHERE p.Huy = 0 AND r.Huy = 0 AND p.MaKH = @MaKH AND p.NgayLap >= @TuNgay AND p.NgayLap < @DenNgay
+          AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiTra c WHERE c.ID1 = r.ID1Ref)
+        GROUP BY p.ID1, p.ID2, p.LoaiCT, p.NgayLap, p.MaKH, p.GhiChu
     ) x
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = x.MaKH
     LEFT JOIN dbo.S00T_HangHoa hh ON hh.MaHang = x.MaHang

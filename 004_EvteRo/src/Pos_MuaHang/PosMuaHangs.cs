@@ -247,6 +247,22 @@ public class PosMuaHangs
 		}
 	}
 
+	// The purchase invoices whose lines a supplier return took (its lines' ID1Ref).
+	public static List<string> GetHoaDonMuaOfTraHangNCC(DbExecutor db, string ID1)
+	{
+		return db.ExecQuery_ReturnTable("SELECT DISTINCT ID1Ref FROM dbo.S03T_PhieuTraHangNCC_ITEM\r\nWHERE ID1 = @ID1 AND ISNULL(ID1Ref, '') <> ''", "@ID1", SqlDbType.NVarChar, ID1)
+			.AsEnumerable().Select(r => CoreCols.GetString("ID1Ref", r)).ToList();
+	}
+
+	// Each invoice's payable less its payments, offsets and returns (S05S_UpdateCongNo_PhaiTra_HDM), once per invoice.
+	public static void UpdateCongNoPhaiTra_HDM(DbExecutor db, IEnumerable<string> hoaDonIDs)
+	{
+		foreach (string id1 in hoaDonIDs.Where(x => !string.IsNullOrEmpty(x)).Distinct())
+		{
+			db.ExecProc_NonQuery("S05S_UpdateCongNo_PhaiTra_HDM", "@ID1", SqlDbType.NVarChar, id1);
+		}
+	}
+
 	public static void DeleteTraHangNCC(string ID1List, string ID2List, Action onOk = null)
 	{
 		if (Msg.ConfirmDelete(ID2List) != DialogResult.No)
@@ -255,7 +271,9 @@ public class PosMuaHangs
 			{
 				foreach (string item in list)
 				{
-					DataUtil.DeleteVoucher("S03T_PhieuTraHangNCC_INFO", "S03T_PhieuTraHangNCC_ITEM", item, onOk);
+					// The invoices the return's lines came from owe again what it took off (their lines keep ID1Ref).
+					DataUtil.DeleteVoucher("S03T_PhieuTraHangNCC_INFO", "S03T_PhieuTraHangNCC_ITEM", item, onOk,
+						db => UpdateCongNoPhaiTra_HDM(db, GetHoaDonMuaOfTraHangNCC(db, item)));
 					PrineVo.FormExtensions.FormEntity.DispatchDelete(EntityTableType.S03T_PhieuTraHangNCC_INFO, item);
 				}
 				return;

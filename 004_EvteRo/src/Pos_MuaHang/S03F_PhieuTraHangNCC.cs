@@ -190,8 +190,15 @@ namespace EvteRo.Pos_MuaHang
 
         protected override void Save(DbExecutor db)
         {
+            // The payables of the invoices the slip's lines came from before the save and after it are
+            // recomputed (less the lines returned), as the customer return does with the receivables.
+            List<string> idList = PosMuaHangs.GetHoaDonMuaOfTraHangNCC(db, Entity.ID1);
+
             db.UpdateTable("select * from S03T_PhieuTraHangNCC_INFO", dtInfo);
             db.UpdateTable("select * from S03T_PhieuTraHangNCC_ITEM", dtItem);
+
+            idList.AddRange(PosMuaHangs.GetHoaDonMuaOfTraHangNCC(db, Entity.ID1));
+            PosMuaHangs.UpdateCongNoPhaiTra_HDM(db, idList);
         }
 
         protected override void btnF5_Click(object sender, EventArgs e)
