@@ -76,5 +76,62 @@ namespace AppManager.Tests
             Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_ITEM", "ID", lines));
             Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'I30HDG' AND KhuyenMai = 1")));
         }
+
+        static void Start(params string[] settings)
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            foreach (var key in settings)
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = @K; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (@K, N'1')", "@K", SqlDbType.NVarChar, key);
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        static object Call(object target, string method, params object[] args)
+            => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+
+        // Issue 69: bands SILVER 0-1,000 -> 3 and GOLD 1,000-100,000 -> 5 saved on "Khai báo mức chiết
+        // khấu" give a new card 3 % at 500 points and 5 % at 1,500 (the card screen picks the band).
+        [Fact]
+        public void ANewVipCardTakesTheDiscountBandOfItsPoints()
+        {
+            Start("QuanLyTheVip");
+            Db.ExecNonQuery("DELETE FROM S07T_KhaiBaoMucChietKhau WHERE MaLoaiThe IN (N'I69S', N'I69G')");
+            var type = typeof(S07F_KhaiBaoMucChietKhau);
+            using (var form = (S07F_KhaiBaoMucChietKhau)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var g = (FlatGrid)form.Controls.Find("g", true).First();
+                WaitFor(() => g.Table != null);
+                foreach (var (ma, rate, from, to) in new[] { ("I69S", 3, 0, 1000), ("I69G", 5, 1000, 100000) })
+                {
+                    var band = g.Table.NewRow();
+                    band["MaLoaiThe"] = ma;
+                    band["ChietKhau"] = rate;
+                    band["TuGiaTri"] = from;
+                    band["DenGiaTri"] = to;
+                    g.Table.Rows.Add(band);
+                }
+                Call(form, "btnF4_Click", null, EventArgs.Empty);
+            }
+            using (var card = new S07F_TheVip())
+            {
+                card.Show();
+                WaitFor(() => card.Entity?.drInfo != null);
+                var diem = (SydaraNumber)card.Controls.Find("txtSoDiemMacDinh", true).First();
+                var ck = (SydaraNumber)card.Controls.Find("txtMucChietKhau", true).First();
+                diem.Text = "500";
+                Call(card, "txtSoDiemMacDinh_Validated", diem, EventArgs.Empty);
+                Assert.Equal(3d, ck.NumValue);
+                diem.Text = "1500";
+                Call(card, "txtSoDiemMacDinh_Validated", diem, EventArgs.Empty);
+                Assert.Equal(5d, ck.NumValue);
+            }
+        }
+
     }
 }

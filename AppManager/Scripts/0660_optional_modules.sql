@@ -823,12 +823,15 @@ CREATE TABLE [dbo].[S06T_LSXKinh_NhatKy] (
 );
 GO
 
--- Discount rate per VIP card type (S07F_KhaiBaoMucChietKhau; one row per MaLoaiThe).
+-- Discount rate per VIP card type (S07F_KhaiBaoMucChietKhau; one row per MaLoaiThe) for the points
+-- TuGiaTri..DenGiaTri, which the card screen (S07F_TheVip) picks by a card's points.
 IF OBJECT_ID(N'[dbo].[S07T_KhaiBaoMucChietKhau]') IS NULL
 CREATE TABLE [dbo].[S07T_KhaiBaoMucChietKhau] (
     [MaLoaiThe] nvarchar(50) NOT NULL PRIMARY KEY,
     [TenLoaiThe] nvarchar(250) NULL,
-    [ChietKhau] decimal(18,4) NULL
+    [ChietKhau] decimal(18,4) NULL,
+    [TuGiaTri] decimal(18,4) NULL,
+    [DenGiaTri] decimal(18,4) NULL
 );
 GO
 
