@@ -133,5 +133,38 @@ namespace AppManager.Tests
             }
         }
 
+        // Issue 69: with one promotion running, the wholesale invoice's "C.Trình K.Mãi" opens its pick
+        // on it (the search pre-filled with its ID1 also searches the whole-number column UuTien) and
+        // takes it: HH01 2 x 80,000 at 10 % -> Tiền CK 16,000.
+        [Fact]
+        public void TheOnlyRunningPromotionIsPickedOnTheInvoice()
+        {
+            Start("QuanLyCTKM");
+            Db.ExecNonQuery(@"UPDATE S07T_KhuyenMai SET KetThuc = 1 WHERE ID1 <> N'I69KM';
+DELETE FROM S07T_KhuyenMai WHERE ID1 = N'I69KM'; DELETE FROM S07T_KhuyenMai_MaHang WHERE ID1 = N'I69KM';
+INSERT INTO S07T_KhuyenMai (ID1, ID2, LoaiKMai, TenKM_V, ApDungKM, NgayBatDau) VALUES (N'I69KM', N'KMMH-I69', N'KMMaHang', N'KM I69', N'ALL', '2020-01-01');
+INSERT INTO S07T_KhuyenMai_MaHang (ID1, MaHang, MaBienThe, MaDVT, CK, UpdateCK) VALUES (N'I69KM', N'I69A', N'I69A', N'CAI', 10, 1)");
+            var close = new Timer { Interval = 3000 };
+            close.Tick += (o, e) => { foreach (var f in Application.OpenForms.OfType<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+            using (var form = new EvteRo.BanHang.S04F_HoaDonBanSi())
+            {
+                form.Show();
+                WaitFor(() => form.g.Table != null && form.g.Cols.IndexOf("CK") >= 0);
+                var line = form.g.Table.NewRow();
+                line["MaHang"] = line["MaBienThe"] = "I69A";
+                line["MaDVT"] = "CAI";
+                form.g.Table.Rows.Add(line);
+                foreach (var (col, text) in new[] { ("GiaBan", "80000"), ("SoLuong", "2") })
+                {
+                    Assert.True(form.g.StartEditing(form.g.Rows.Fixed, form.g.Cols.IndexOf(col)));
+                    form.g.Editor.Text = text;
+                    Assert.True(form.g.FinishEditing());
+                }
+                close.Start();
+                Call(form, "TlsCTKM_Click", null, EventArgs.Empty);
+                close.Stop();
+                Assert.Equal(16000d, Convert.ToDouble(line["TienCK"]));
+            }
+        }
     }
 }

@@ -97,7 +97,7 @@ namespace PrineVo
                 {
                     parts.Add(useRowPredicate
                         ? Text(c, tok, VnTextOperator.Contains)
-                        : Expr(c + " like '%" + DbFuncs.ParseQryString(tok) + "%'"));
+                        : Expr("CONVERT(" + c + ", 'System.String') like '%" + DbFuncs.ParseQryString(tok) + "%'"));
                 }
             }
 
