@@ -94,48 +94,55 @@ namespace AppManager.Tests
         static object Call(object target, string method, params object[] args)
             => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
 
-        // Issue 69: bands SILVER 0-1,000 -> 3 and GOLD 1,000-100,000 -> 5 saved on "Khai báo mức chiết
-        // khấu" give a new card 3 % at 500 points and 5 % at 1,500 (the card screen picks the band).
+        // Issue 69: bands 0-1,000 -> 3 and 1,000-100,000 -> 5 saved on "Khai báo mức chiết khấu" give
+        // a new card 3 % at 500 points and 5 % at 1,500 (the card screen picks the band).
         [Fact]
         public void ANewVipCardTakesTheDiscountBandOfItsPoints()
         {
             Start("QuanLyTheVip");
             Db.ExecNonQuery("DELETE FROM S07T_KhaiBaoMucChietKhau WHERE MaLoaiThe IN (N'I69S', N'I69G')");
-            var type = typeof(S07F_KhaiBaoMucChietKhau);
-            using (var form = (S07F_KhaiBaoMucChietKhau)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            try
             {
-                form.Show();
-                var g = (FlatGrid)form.Controls.Find("g", true).First();
-                WaitFor(() => g.Table != null);
-                foreach (var (ma, rate, from, to) in new[] { ("I69S", 3, 0, 1000), ("I69G", 5, 1000, 100000) })
+                var type = typeof(S07F_KhaiBaoMucChietKhau);
+                using (var form = (S07F_KhaiBaoMucChietKhau)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
                 {
-                    var band = g.Table.NewRow();
-                    band["MaLoaiThe"] = ma;
-                    band["ChietKhau"] = rate;
-                    band["TuGiaTri"] = from;
-                    band["DenGiaTri"] = to;
-                    g.Table.Rows.Add(band);
+                    form.Show();
+                    var g = (FlatGrid)form.Controls.Find("g", true).First();
+                    WaitFor(() => g.Table != null);
+                    foreach (var (ma, rate, from, to) in new[] { ("I69S", 3, 0, 1000), ("I69G", 5, 1000, 100000) })
+                    {
+                        var band = g.Table.NewRow();
+                        band["MaLoaiThe"] = ma;
+                        band["ChietKhau"] = rate;
+                        band["TuGiaTri"] = from;
+                        band["DenGiaTri"] = to;
+                        g.Table.Rows.Add(band);
+                    }
+                    Call(form, "btnF4_Click", null, EventArgs.Empty);
                 }
-                Call(form, "btnF4_Click", null, EventArgs.Empty);
+                using (var card = new S07F_TheVip())
+                {
+                    card.Show();
+                    WaitFor(() => card.Entity?.drInfo != null);
+                    var diem = (SydaraNumber)card.Controls.Find("txtSoDiemMacDinh", true).First();
+                    var ck = (SydaraNumber)card.Controls.Find("txtMucChietKhau", true).First();
+                    diem.Text = "500";
+                    Call(card, "txtSoDiemMacDinh_Validated", diem, EventArgs.Empty);
+                    Assert.Equal(3d, ck.NumValue);
+                    diem.Text = "1500";
+                    Call(card, "txtSoDiemMacDinh_Validated", diem, EventArgs.Empty);
+                    Assert.Equal(5d, ck.NumValue);
+                }
             }
-            using (var card = new S07F_TheVip())
+            finally
             {
-                card.Show();
-                WaitFor(() => card.Entity?.drInfo != null);
-                var diem = (SydaraNumber)card.Controls.Find("txtSoDiemMacDinh", true).First();
-                var ck = (SydaraNumber)card.Controls.Find("txtMucChietKhau", true).First();
-                diem.Text = "500";
-                Call(card, "txtSoDiemMacDinh_Validated", diem, EventArgs.Empty);
-                Assert.Equal(3d, ck.NumValue);
-                diem.Text = "1500";
-                Call(card, "txtSoDiemMacDinh_Validated", diem, EventArgs.Empty);
-                Assert.Equal(5d, ck.NumValue);
+                Db.ExecNonQuery("DELETE FROM S07T_KhaiBaoMucChietKhau WHERE MaLoaiThe IN (N'I69S', N'I69G')");
             }
         }
 
         // Issue 69: with one promotion running, the wholesale invoice's "C.Trình K.Mãi" opens its pick
         // on it (the search pre-filled with its ID1 also searches the whole-number column UuTien) and
-        // takes it: HH01 2 x 80,000 at 10 % -> Tiền CK 16,000.
+        // takes it: a line of 2 x 80,000 at 10 % -> Tiền CK 16,000.
         [Fact]
         public void TheOnlyRunningPromotionIsPickedOnTheInvoice()
         {
