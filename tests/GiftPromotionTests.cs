@@ -76,5 +76,102 @@ namespace AppManager.Tests
             Db.ExecTran(db => db.ExecUpdate("S04T_HOADONBAN_ITEM", "ID", lines));
             Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'I30HDG' AND KhuyenMai = 1")));
         }
+
+        static void Start(params string[] settings)
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            foreach (var key in settings)
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = @K; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (@K, N'1')", "@K", SqlDbType.NVarChar, key);
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        static object Call(object target, string method, params object[] args)
+            => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+
+        // Issue 69: bands 0-1,000 -> 3 and 1,000-100,000 -> 5 saved on "Khai báo mức chiết khấu" give
+        // a new card 3 % at 500 points and 5 % at 1,500 (the card screen picks the band).
+        [Fact]
+        public void ANewVipCardTakesTheDiscountBandOfItsPoints()
+        {
+            Start("QuanLyTheVip");
+            Db.ExecNonQuery("DELETE FROM S07T_KhaiBaoMucChietKhau WHERE MaLoaiThe IN (N'I69S', N'I69G')");
+            try
+            {
+                var type = typeof(S07F_KhaiBaoMucChietKhau);
+                using (var form = (S07F_KhaiBaoMucChietKhau)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+                {
+                    form.Show();
+                    var g = (FlatGrid)form.Controls.Find("g", true).First();
+                    WaitFor(() => g.Table != null);
+                    foreach (var (ma, rate, from, to) in new[] { ("I69S", 3, 0, 1000), ("I69G", 5, 1000, 100000) })
+                    {
+                        var band = g.Table.NewRow();
+                        band["MaLoaiThe"] = ma;
+                        band["ChietKhau"] = rate;
+                        band["TuGiaTri"] = from;
+                        band["DenGiaTri"] = to;
+                        g.Table.Rows.Add(band);
+                    }
+                    Call(form, "btnF4_Click", null, EventArgs.Empty);
+                }
+                using (var card = new S07F_TheVip())
+                {
+                    card.Show();
+                    WaitFor(() => card.Entity?.drInfo != null);
+                    var diem = (SydaraNumber)card.Controls.Find("txtSoDiemMacDinh", true).First();
+                    var ck = (SydaraNumber)card.Controls.Find("txtMucChietKhau", true).First();
+                    diem.Text = "500";
+                    Call(card, "txtSoDiemMacDinh_Validated", diem, EventArgs.Empty);
+                    Assert.Equal(3d, ck.NumValue);
+                    diem.Text = "1500";
+                    Call(card, "txtSoDiemMacDinh_Validated", diem, EventArgs.Empty);
+                    Assert.Equal(5d, ck.NumValue);
+                }
+            }
+            finally
+            {
+                Db.ExecNonQuery("DELETE FROM S07T_KhaiBaoMucChietKhau WHERE MaLoaiThe IN (N'I69S', N'I69G')");
+            }
+        }
+
+        // Issue 69: with one promotion running, the wholesale invoice's "C.Trình K.Mãi" opens its pick
+        // on it (the search pre-filled with its ID1 also searches the whole-number column UuTien) and
+        // takes it: a line of 2 x 80,000 at 10 % -> Tiền CK 16,000.
+        [Fact]
+        public void TheOnlyRunningPromotionIsPickedOnTheInvoice()
+        {
+            Start("QuanLyCTKM");
+            Db.ExecNonQuery(@"UPDATE S07T_KhuyenMai SET KetThuc = 1 WHERE ID1 <> N'I69KM';
+DELETE FROM S07T_KhuyenMai WHERE ID1 = N'I69KM'; DELETE FROM S07T_KhuyenMai_MaHang WHERE ID1 = N'I69KM';
+INSERT INTO S07T_KhuyenMai (ID1, ID2, LoaiKMai, TenKM_V, ApDungKM, NgayBatDau) VALUES (N'I69KM', N'KMMH-I69', N'KMMaHang', N'KM I69', N'ALL', '2020-01-01');
+INSERT INTO S07T_KhuyenMai_MaHang (ID1, MaHang, MaBienThe, MaDVT, CK, UpdateCK) VALUES (N'I69KM', N'I69A', N'I69A', N'CAI', 10, 1)");
+            var close = new Timer { Interval = 3000 };
+            close.Tick += (o, e) => { foreach (var f in Application.OpenForms.OfType<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+            using (var form = new EvteRo.BanHang.S04F_HoaDonBanSi())
+            {
+                form.Show();
+                WaitFor(() => form.g.Table != null && form.g.Cols.IndexOf("CK") >= 0);
+                var line = form.g.Table.NewRow();
+                line["MaHang"] = line["MaBienThe"] = "I69A";
+                line["MaDVT"] = "CAI";
+                form.g.Table.Rows.Add(line);
+                foreach (var (col, text) in new[] { ("GiaBan", "80000"), ("SoLuong", "2") })
+                {
+                    Assert.True(form.g.StartEditing(form.g.Rows.Fixed, form.g.Cols.IndexOf(col)));
+                    form.g.Editor.Text = text;
+                    Assert.True(form.g.FinishEditing());
+                }
+                close.Start();
+                Call(form, "TlsCTKM_Click", null, EventArgs.Empty);
+                close.Stop();
+                Assert.Equal(16000d, Convert.ToDouble(line["TienCK"]));
+            }
+        }
     }
 }
