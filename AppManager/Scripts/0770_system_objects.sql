@@ -96,6 +96,7 @@ CREATE TABLE [dbo].[CRM_CongViec] (
     [TenCongViec] nvarchar(500) NULL,
     [MaNVPhuTrach] nvarchar(50) NULL,
     [TenNVPhuTrach] nvarchar(250) NULL,
+    [MaNVHoTro] nvarchar(250) NULL,
     [NgayBatDau] datetime NULL,
     [NgayDuKienHT] datetime NULL,
     [NgayHT] datetime NULL,

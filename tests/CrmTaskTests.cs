@@ -1,0 +1,88 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EvteRo.Crm;
+using EvteRo.Pos_Common;
+using EvteRo.PosHome.Widgets;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Issue 70, points 3-5: CRM tasks on a sales invoice (codes K70*): the home task widget, the
+    // points of a task made on "Tạo công việc", the rows of "Công việc theo đơn hàng" on the board.
+    [Collection("StandIn")]
+    public class CrmTaskTests
+    {
+        static void Login()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'QuanLyCRM') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QuanLyCRM', N'1');
+IF NOT EXISTS (SELECT 1 FROM S00T_KhachHang WHERE MaKH = N'K70KH') BEGIN
+ INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'K70KH', N'Khách K70', 4, 1, 1);
+ INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNV, SuDung) VALUES (N'K70NV1', N'Nhân viên K70 một', 1, 1, 1), (N'K70NV2', N'Nhân viên K70 hai', 1, 1, 1);
+ INSERT INTO sys_List (ListType, ListCode, ListName, GhiSo) VALUES (N'cboLoaiCV', N'LAP', N'Lắp đặt', 1), (N'cboLoaiCV', N'GH', N'Giao hàng', 0),
+  (N'cboTrangThaiPBCV', N'HT', N'Hoàn thành', 0), (N'cboTrangThaiPBCV', N'Loi', N'Bị lỗi', 1);
+ INSERT INTO S00T_DMChung (PhanLoai, Ma, TuDoanhSo, DenDoanhSo, HeSo) VALUES (N'HSDoanhThu', N'M1', 0, 10000000, 1),
+  (N'HSDoanhThu', N'M2', 10000001, 30000000, 2), (N'HSDoanhThu', N'M3', 30000001, 70000000, 3);
+ INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, MaKH, TenKH, NgayLap, TienHang, TongTien, Huy) VALUES
+  (N'K70HD4', N'HDBH-K70-4', N'HDBH', 0, N'K70KH', N'Khách K70', GETDATE(), 25000000, 25000000, 0),
+  (N'K70HD5', N'HDBH-K70-5', N'HDBH', 0, N'K70KH', N'Khách K70', GETDATE(), 25000000, 25000000, 0);
+END");
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        // Point 3: the home widget "Nhiệm vụ & Công việc CRM" lists, under "Việc của tôi", a task of
+        // CRM_CongViec that the user is in charge of (it answered "Invalid column name 'MaNVHoTro'").
+        [Fact]
+        public void TheHomeCrmTaskWidgetListsMyTask()
+        {
+            Login();
+            Db.ExecNonQuery(@"INSERT INTO CRM_CongViec (ID1, ID2, LoaiCT, Loai, TenCongViec, MaNVPhuTrach, TrangThai)
+ VALUES (N'K70HD4', N'HDBH-K70-4', N'HDBH', N'GH', N'Giao hàng K70', @Me, N'HT')", "@Me", SqlDbType.NVarChar, CurrentUser.EmpID ?? CurrentUser.User);
+            var rows = PosCrmTaskWidget.LoadDataAsync(0, CancellationToken.None).Result.Rows.Cast<DataRow>();
+            Assert.Contains(rows, r => Equals(r["TenCongViec"], "Giao hàng K70"));
+        }
+
+        static T Open<T>() where T : Form
+        {
+            var form = (T)BaseFormLoader.NewForm(typeof(T), typeof(T).GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            return form;
+        }
+
+        // What "Tìm đơn hàng" hands back: the invoice's row of the wholesale invoice list.
+        static SearchContext Picked(string id1) => new SearchContext { rowsItem = Db.FetchTable("sp_GetList_Master", "@Type", SqlDbType.Int, 0)
+            .Rows.Cast<DataRow>().Where(r => Equals(r["ID1"], id1)).ToList() };
+
+        static void Call(object form, string method, params object[] args) =>
+            form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static void CloseForms()
+        {
+            foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                f.Dispose();
+        }
+    }
+}
