@@ -59,6 +59,28 @@ END");
             Assert.Contains(rows, r => Equals(r["TenCongViec"], "Giao hàng K70"));
         }
 
+        // Point 4: an assembly task made on "Tạo công việc" for HDBH-K70-4 (25,000,000: factor 2) keeps the
+        // invoice's total and date, so it scores factor 2, pool 40, 40 points, and the summary per employee
+        // counts 40 (it scored factor 1, pool 20: the row's TongTien was NULL).
+        [Fact]
+        public void ATaskScoresWithItsInvoicesTotal()
+        {
+            Login();
+            var form = Open<S12_TaskCongViec>();
+            Call(form, "ChonHoaDon", Picked("K70HD4").rowsItem[0]);
+            SydaraComboBox Combo(string name) => (SydaraComboBox)form.Controls.Find(name, true).Single();
+            Combo("cboLoaiCV").SelectedValue = "LAP";
+            Combo("cboMaNVPhuTrach").SelectedValue = "K70NV2";
+            WaitFor(() => Combo("cboID2").SelectedRow != null && Combo("cboLoaiCV").SelectedName != "" && Combo("cboMaNVPhuTrach").SelectedName != "");
+            ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+            DataRow task = null;
+            WaitFor(() => (task = Db.FetchTable("SELECT * FROM CRM_PhanBoCongViec WHERE ID1 = N'K70HD4' AND HeSoDoanhThu IS NOT NULL").Rows.Cast<DataRow>().SingleOrDefault()) != null);
+            CloseForms();
+            Assert.Equal("2/40/40/" + DateTime.Today.ToString("yyyy-MM-dd"), $"{task["HeSoDoanhThu"]:0}/{task["NoiDiemLap"]:0}/{task["DiemThucNhan"]:0}/{task["NgayChungTu"]:yyyy-MM-dd}");
+            var nv = Db.FetchTable("CRM_TongHopTheoNV", "@MaNV", SqlDbType.NVarChar, "K70NV2").Rows[0];
+            Assert.Equal(40m, Convert.ToDecimal(nv["DiemThucNhan"]));
+        }
+
         static T Open<T>() where T : Form
         {
             var form = (T)BaseFormLoader.NewForm(typeof(T), typeof(T).GetCustomAttribute<MenuFormAttribute>());

@@ -283,6 +283,10 @@ namespace EvteRo.Crm
             Fields.SetValue(Entity.drInfo, "TenCongViec", cboLoaiCV.SelectedName);
             Fields.SetValue(Entity.drInfo, "LoaiCT", "HDBH");
             Fields.SetValue(Entity.drInfo, "DcGiaoHang", CoreCols.GetString("DcGiaoHang", drHD));
+            // The invoice's total and date go with the task: CRM_TinhAllDiemCV takes the revenue
+            // factor from the row's own TongTien. The date is the combo row's (LayDSHoaDon: NgayLap as NgayChungTu).
+            Fields.SetValue(Entity.drInfo, "TongTien", drHD?["TongTien"]);
+            Fields.SetValue(Entity.drInfo, "NgayChungTu", cboID2.SelectedRow?["NgayChungTu"]);
 
             // Shift "SC" counts as 2 visits. Every other value, including no selection, counts as
             // 1.
