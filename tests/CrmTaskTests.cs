@@ -81,6 +81,34 @@ END");
             Assert.Equal(40m, Convert.ToDecimal(nv["DiemThucNhan"]));
         }
 
+        // Point 5: a row entered on "Công việc theo đơn hàng" for HDBH-K70-5 is stored as of a sales invoice
+        // (LoaiCT HDBH), so the board "Phân công việc" shows it for that invoice (it showed none: LoaiCT NULL).
+        [Fact]
+        public void WorkEnteredPerInvoiceShowsOnTheBoard()
+        {
+            Login();
+            var form = Open<S12F_PhanCongViec>();
+            var g = form.g;
+            WaitFor(() => g.Columns.Contains("MaNVPhuTrach") && g.NewRowIndex >= 0);
+            Call(form, "frmHDS_SelectItem", Picked("K70HD5"));
+            WaitFor(() => g.NewRowIndex >= 0);
+            g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaNVPhuTrach"];
+            g.ShowComboEditorForCell(g.NewRowIndex, g.Columns["MaNVPhuTrach"].Index, openDropdown: false);
+            FlatGridComboEditor editor = null;
+            WaitFor(() => (editor = form.Controls.Find("flat_cbo_MaNVPhuTrach", true).OfType<FlatGridComboEditor>().FirstOrDefault(c => c.Visible)) != null);
+            editor.Controls.Find("txtCode", true).Single().Text = "K70NV1";
+            WaitFor(() => { editor.CommitPendingEdit(); return g.Table.Select("MaNVPhuTrach = 'K70NV1'").Length == 1; });
+            g.Table.Rows[0]["LoaiCV"] = "LAP";
+            ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+            WaitFor(() => form.Entity.IsViewMode);
+            var board = Open<S12F_Task>();
+            Call(board, "frmHDS_SelectItem", Picked("K70HD5"));
+            var columns = (IDictionary)typeof(S12F_Task).GetField("dicBoard", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(board);
+            var cards = columns.Values.Cast<PrineVo.Panels.BoardColumnItem>().SelectMany(c => c.Items).ToList();
+            CloseForms();
+            Assert.Equal("K70NV1", Assert.Single(cards).MaNV);
+        }
+
         static T Open<T>() where T : Form
         {
             var form = (T)BaseFormLoader.NewForm(typeof(T), typeof(T).GetCustomAttribute<MenuFormAttribute>());

@@ -173,6 +173,8 @@ namespace EvteRo.Crm
         {
             CoreCols.SetValue(Cols.ID1, g, entity.ID1);
             CoreCols.SetValue(Cols.ID2, g, txtID2.Text);
+            // The rows are of a sales invoice, as "Tạo công việc" stores them: the board selects by LoaiCT.
+            CoreCols.SetValue("LoaiCT", g, VCTypes.HoaDonSi);
             CoreCols.SetValue("NgayThucHien", g, DateTime.Now);
             CoreCols.SetValue("NgayChungTu", g, ngayChungTu);
             // New rows start with status HT.
