@@ -236,6 +236,25 @@ namespace SqlServerStandIn
                     || DepthIndex(sub, x => x.Is("LIMIT"), 1) > 0 && DepthIndex(sub, x => x.Is("GROUP"), 1) < 0
                     || DepthIndex(sub, x => x.Is("GROUP"), 1) < 0 && sub.Skip(body).Take(ListEndOf(sub, body) - body).Any(x => x.K == TK.Word && Aggregates.Contains(x.V));
                 if (!oneRow || names.Any(n => n == null)) throw new SqlError(50000, $"{(outer ? "OUTER" : "CROSS")} APPLY of a subquery that reads the outer row and may give several rows is not supported by the SQL Server stand-in.");
+                // SQLite resolves no outer column in a subquery's ORDER BY: each term (but a position or a name of the list)
+                // becomes a column of the subquery's own list, __ob1.., which the ORDER BY names instead
+                int ob = DepthIndex(sub, x => x.Is("ORDER"), 1);
+                if (ob > 0 && body == 2)
+                {
+                    int obEnd = DepthIndex(sub, x => x.Is("LIMIT") || x.Is("OFFSET"), ob); if (obEnd < 0) obEnd = sub.Count - 1;
+                    var order = new List<Tok>(); var added = new List<Tok>(); int n = 0;
+                    foreach (var it in TSql.SplitCommas(sub, ob + 2, obEnd))
+                    {
+                        int e = it.Count > 1 && (it[it.Count - 1].Is("ASC") || it[it.Count - 1].Is("DESC")) ? it.Count - 1 : it.Count;
+                        if (order.Count > 0) order.Add(Tok.O(","));
+                        if (e == 1 && (it[0].K == TK.Num || names.Any(x => x.Equals(it[0].V, StringComparison.OrdinalIgnoreCase)))) { order.AddRange(it); continue; }
+                        var name = new Tok(TK.Ident, "__ob" + ++n);
+                        added.Add(Tok.O(",")); added.AddRange(it.Take(e)); added.Add(Tok.W("AS")); added.Add(name);
+                        order.Add(name); order.AddRange(it.Skip(e));
+                    }
+                    sub.RemoveRange(ob + 2, obEnd - ob - 2); sub.InsertRange(ob + 2, order);
+                    sub.InsertRange(ListEndOf(sub, body), added);
+                }
                 t.RemoveRange(p, end - p); close -= end - p;
                 if (!outer && DepthIndex(sub, x => x.Is("LIMIT"), 1) > 0)
                 {

@@ -408,10 +408,10 @@ SELECT v.MaThe, v.TenKH, v.DienThoai, v.DiaChi, v.SinhNhat, v.LoaiThe, v.NgayPha
     MaKH = kh.MaKH, Email = kh.Email, NhomKH = kh.NhomKH
 FROM dbo.S07T_TheVip v WITH (NOLOCK)
     LEFT JOIN dbo.S07T_LoaiTheVip lt WITH (NOLOCK) ON lt.MaLoaiThe = v.LoaiThe
-    -- Khách của thẻ: Field5 (combo Khách hàng trên S07F_TheVip) trước, không có thì khách trùng mã thẻ / cùng SĐT
+    -- Khách của thẻ: MaKH (combo Khách hàng trên S07F_TheVip) trước, không có thì khách trùng mã thẻ / cùng SĐT
     OUTER APPLY (SELECT TOP (1) k.MaKH, k.Email, k.NhomKH FROM dbo.S00T_KhachHang k WITH (NOLOCK)
-                 WHERE k.MaKH = NULLIF(v.Field5, '') OR k.MaKH = v.MaThe OR (ISNULL(v.DienThoai, '') <> '' AND k.DienThoai = v.DienThoai)
-                 ORDER BY CASE WHEN k.MaKH = NULLIF(v.Field5, '') THEN 0 WHEN k.MaKH = v.MaThe THEN 1 ELSE 2 END) kh";
+                 WHERE k.MaKH = NULLIF(v.MaKH, '') OR k.MaKH = v.MaThe OR (ISNULL(v.DienThoai, '') <> '' AND k.DienThoai = v.DienThoai)
+                 ORDER BY CASE WHEN k.MaKH = NULLIF(v.MaKH, '') THEN 0 WHEN k.MaKH = v.MaThe THEN 1 ELSE 2 END) kh";
 
         public static DataRow GetTheVip(string maThe)
         {

@@ -1,0 +1,98 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.BanHang;
+using EvteRo.BanHang.BanLeV2;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // VIP cards on the retail POS: the card found by its code, the points a sale earns, a redemption
+    // (codes L69*).
+    [Collection("StandIn")]
+    public class LoyaltyCardTests
+    {
+        const BindingFlags Inner = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        // Migration, QuanLyTheVip on, login; customer L69K1 and card L69V1 (no phone, 500 points, 5 %, a
+        // point per 10,000), warehouse L69KHO.
+        static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery(@"DELETE FROM S00T_HeThong WHERE MaTS = N'QuanLyTheVip'; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QuanLyTheVip', N'1');
+DELETE FROM S00T_KhachHang WHERE MaKH = N'L69K1'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'L69K1', N'Khach L69', 4, 1, 1);
+DELETE FROM S00T_DMKho WHERE MaKho = N'L69KHO'; INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'L69KHO', N'Kho L69');
+DELETE FROM S07T_TheVip_GiaoDich WHERE MaThe = N'L69V1'; DELETE FROM S07T_TheVip WHERE MaThe = N'L69V1';
+INSERT INTO S07T_TheVip (MaThe, TenThe_V, LoaiThe, MaKH, TenKH, NgayPhatHanh, NgayHetHan, MucChietKhau, DiemTichLuy, DoanhSoTichLuy, HeSoQuyDoiDiem, SuDung)
+VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '2031-12-31', 5, 500, 0, 10000, 1)");
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        static void Pump(Func<bool> done, int seconds = 15)
+        {
+            for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        static object Get(object target, string field) => target.GetType().GetField(field, Inner).GetValue(target);
+
+        static object Call(object target, string method, params object[] args)
+            => target.GetType().GetMethod(method, Inner).Invoke(target, args);
+
+        // "Màn hình Bán lẻ" with 2 × 100,000 + 1 × 200,000 in the cart.
+        static S04F_HoaDonBanLeV2 OpenPos()
+        {
+            UserSetting.Instance.UseBanLeV2 = true;
+            var loader = typeof(EvteRo.Modules.HoaDonBanLeLoader);
+            var form = (S04F_HoaDonBanLeV2)BaseFormLoader.NewForm(loader, loader.GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            Pump(() => form.Entity.IsNewMode && form.Entity.dtItem?.Columns.Count > 0);
+            ((SydaraComboBox)Get(form, "cboMaKho")).SelectedValue = "L69KHO";
+            var goods = new DataTable();
+            foreach (var c in new[] { "Code", "MaHang", "Name", "DVT" }) goods.Columns.Add(c);
+            goods.Columns.Add("GiaBanSi", typeof(double));
+            Call(form, "AddProduct", goods.Rows.Add("L69H1", "L69H1", "Hang L69 A", "CAI", 100000d), 2d);
+            Call(form, "AddProduct", goods.Rows.Add("L69H2", "L69H2", "Hang L69 B", "HOP", 200000d), 1d);
+            return form;
+        }
+
+        static double TongTien(S04F_HoaDonBanLeV2 form)
+        {
+            var totals = Get(form, "totals");
+            return Convert.ToDouble(totals.GetType().GetProperty("TongTien").GetValue(totals));
+        }
+
+        // Issue 69, point 1: a card code typed in the POS customer box is offered with the card's
+        // customer (its MaKH; the card has no phone), and the card picked puts that customer and the
+        // card's 5 % on the sale (400,000 → 380,000).
+        [Fact]
+        public void ACardCodeTypedInThePosIsOfferedWithItsCustomer()
+        {
+            Start();
+            using (var form = OpenPos())
+            {
+                var card = Get(form, "customerCard");
+                var suggest = (Func<string, int, DataTable>)card.GetType().GetProperty("SuggestTheVip").GetValue(card);
+                var offered = suggest("L69V1", 20).Rows.Cast<DataRow>().Single();
+                Assert.Equal("L69K1", offered["MaKH"]);
+                ((Action<DataRow>)Get(card, "TheVipPicked"))(offered);
+                Assert.Equal("L69K1", ((SydaraComboBox)Get(form, "cboMaKH")).SelectedValue);
+                Assert.Equal(380000d, TongTien(form));
+            }
+        }
+    }
+}
