@@ -94,5 +94,32 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
                 Assert.Equal(380000d, TongTien(form));
             }
         }
+
+        // Issue 69, point 2: the POS sale of 380,000 with card L69V1 (a point per 10,000) raises it from
+        // 500 to 538 points and its sales by 380,000 with one earning row, which the VIP sales report
+        // lists; cancelling the sale takes the 38 points back.
+        [Fact]
+        public void APosSaleWithACardEarnsItsPoints()
+        {
+            Start();
+            string id1;
+            using (var form = OpenPos())
+            {
+                Call(form, "ApplyTheVip", BanLeV2Data.GetTheVip("L69V1"));
+                Call(form, "Pay", false);
+                Pump(() => form.Entity.IsViewMode);
+                id1 = form.Entity.ID1;
+            }
+            var card = Db.QueryReturnTable("SELECT DiemTichLuy, DoanhSoTichLuy FROM S07T_TheVip WHERE MaThe = N'L69V1'").Rows[0];
+            Assert.Equal(538m, Convert.ToDecimal(card["DiemTichLuy"]));
+            Assert.Equal(380000m, Convert.ToDecimal(card["DoanhSoTichLuy"]));
+            var earned = Db.QueryReturnTable("SELECT ID1, SoDiemTang, TongTien FROM S07T_TheVip_GiaoDich WHERE MaThe = N'L69V1' AND LoaiPhieu = N'PhaiThu' AND ThuocTinh = N'Tang'").Rows.Cast<DataRow>().Single();
+            Assert.Equal(id1, earned["ID1"]);
+            Assert.Equal(38m, Convert.ToDecimal(earned["SoDiemTang"]));
+            var report = Db.FetchTable("S07S_BCDoanhSoTheVip", "@MaTheVip", SqlDbType.NVarChar, "L69V1").Rows.Cast<DataRow>().Single();
+            Assert.Equal(380000m, Convert.ToDecimal(report["TongTien"]));
+            BanLeV2Data.HuyHoaDon(id1);
+            Assert.Equal(500m, Convert.ToDecimal(Db.QueryScalar("SELECT DiemTichLuy FROM S07T_TheVip WHERE MaThe = N'L69V1'")));
+        }
     }
 }

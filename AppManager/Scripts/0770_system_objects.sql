@@ -249,7 +249,10 @@ GO
 -- table 'S01T_PhieuNXCKho_INFO' for stock vouchers, else a sales invoice of S04T_HOADONBAN_INFO such as
 -- 'HDBH', @LoaiGS 0 posts, another value takes the posting back). Posting replaces the voucher's earlier
 -- rows: the goods ledger S10T_SoHangHoa gets a row per goods line ('Nhap' / 'Xuat'; a transfer both), the
--- general ledger S10T_SoTongHop and the receivable ledger S10T_CongNoCT_PhaiThu the invoice's receivable. TinhTrangGS of an invoice (read by the wholesale
+-- general ledger S10T_SoTongHop and the receivable ledger S10T_CongNoCT_PhaiThu the invoice's receivable, an invoice with a VIP card
+-- (MaTheVip) its earning on the card: S07T_TheVip_GiaoDich 'PhaiThu' / 'Tang' (SoDiemTang = the total over the card's money per point
+-- HeSoQuyDoiDiem, in whole points) added to DiemTichLuy and the total to DoanhSoTichLuy, taken back before posting again or taking
+-- the posting back, as the invoice's delete does (BanLeV2DoiDiem.GoDiemTichLuy). TinhTrangGS of an invoice (read by the wholesale
 -- posting queue) is 0 once posted, 1 when the posting was taken back.
 IF COL_LENGTH(N'dbo.S04T_HOADONBAN_INFO', N'TinhTrangGS') IS NULL
     ALTER TABLE [dbo].[S04T_HOADONBAN_INFO] ADD [TinhTrangGS] int NULL;
@@ -310,6 +313,12 @@ BEGIN
     END
 
     DELETE FROM dbo.S10T_CongNoCT_PhaiThu WHERE ID1 IN (SELECT ID1 FROM @ids);
+    UPDATE v SET DiemTichLuy = ISNULL(v.DiemTichLuy, 0) - d.SoDiem, DiemConLai = ISNULL(v.DiemTichLuy, 0) - d.SoDiem,
+        DoanhSoTichLuy = ISNULL(v.DoanhSoTichLuy, 0) - d.SoTien
+    FROM dbo.S07T_TheVip v
+        JOIN (SELECT MaThe, SoDiem = SUM(ISNULL(SoDiemTang, 0)), SoTien = SUM(ISNULL(TongTien, 0)) FROM dbo.S07T_TheVip_GiaoDich
+              WHERE ID1 IN (SELECT ID1 FROM @ids) AND LoaiPhieu = N'PhaiThu' AND ThuocTinh = N'Tang' GROUP BY MaThe) d ON d.MaThe = v.MaThe;
+    DELETE FROM dbo.S07T_TheVip_GiaoDich WHERE ID1 IN (SELECT ID1 FROM @ids) AND LoaiPhieu = N'PhaiThu' AND ThuocTinh = N'Tang';
     IF ISNULL(@LoaiGS, N'0') <> N'0'
     BEGIN
         UPDATE dbo.S04T_HOADONBAN_INFO SET TinhTrangGS = 1 WHERE ID1 IN (SELECT ID1 FROM @ids);
@@ -342,6 +351,18 @@ BEGIN
            CASE WHEN COALESCE(NULLIF(p.TongThanhToan, 0), p.TongTien, 0) - ISNULL(p.TienDaTra, 0) <= 0 THEN 1 ELSE 0 END
     FROM dbo.S04T_HOADONBAN_INFO p
     WHERE p.ID1 IN (SELECT ID1 FROM @ids) AND ISNULL(p.Huy, 0) = 0;
+    UPDATE v SET DiemTichLuy = ISNULL(v.DiemTichLuy, 0) + d.SoDiem, DiemConLai = ISNULL(v.DiemTichLuy, 0) + d.SoDiem,
+        DoanhSoTichLuy = ISNULL(v.DoanhSoTichLuy, 0) + d.SoTien
+    FROM dbo.S07T_TheVip v
+        JOIN (SELECT p.MaTheVip, SoDiem = SUM(FLOOR(ISNULL(p.TongTien, 0) / ISNULL(c.HeSoQuyDoiDiem, 1))), SoTien = SUM(ISNULL(p.TongTien, 0))
+              FROM dbo.S04T_HOADONBAN_INFO p INNER JOIN dbo.S07T_TheVip c ON c.MaThe = p.MaTheVip
+              WHERE p.ID1 IN (SELECT ID1 FROM @ids) AND ISNULL(p.Huy, 0) = 0 AND ISNULL(c.HeSoQuyDoiDiem, 1) > 0 GROUP BY p.MaTheVip) d ON d.MaTheVip = v.MaThe;
+    INSERT INTO dbo.S07T_TheVip_GiaoDich (LoaiCT, MaThe, ID1, ID2, NgayLap, NgayHT, TongTien, MucChietKhau, HeSoQuyDoiDiem, SoDiemTang,
+           DiemTichLuy, SoTienTichLuy, LoaiPhieu, ThuocTinh)
+    SELECT ISNULL(p.LoaiCT, @LoaiCT), v.MaThe, p.ID1, p.ID2, p.NgayLap, GETDATE(), ISNULL(p.TongTien, 0), v.MucChietKhau, ISNULL(v.HeSoQuyDoiDiem, 1),
+           FLOOR(ISNULL(p.TongTien, 0) / ISNULL(v.HeSoQuyDoiDiem, 1)), v.DiemTichLuy, v.DoanhSoTichLuy, N'PhaiThu', N'Tang'
+    FROM dbo.S04T_HOADONBAN_INFO p INNER JOIN dbo.S07T_TheVip v ON v.MaThe = p.MaTheVip
+    WHERE p.ID1 IN (SELECT ID1 FROM @ids) AND ISNULL(p.Huy, 0) = 0 AND ISNULL(v.HeSoQuyDoiDiem, 1) > 0;
     SET @id = (SELECT MIN(ID1) FROM @ids);
     WHILE @id IS NOT NULL
     BEGIN
