@@ -121,5 +121,31 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
             BanLeV2Data.HuyHoaDon(id1);
             Assert.Equal(500m, Convert.ToDecimal(Db.QueryScalar("SELECT DiemTichLuy FROM S07T_TheVip WHERE MaThe = N'L69V1'")));
         }
+
+        // Issue 69, point 3: "Khuyến Mãi → Đổi điểm" of 50 of L69V1's 500 points lowers the card to 450
+        // with a log row, as the POS's redemption does; 500 more is then refused.
+        [Fact]
+        public void ARedemptionOnThePromotionsMenuLowersTheCard()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S04T_PhieuTraHangKH_INFO WHERE MaTheVip = N'L69V1'; UPDATE S07T_TheVip SET HeSoQuyDoiTien = 500, DiemQuyDoiMD = 50 WHERE MaThe = N'L69V1'");
+            using (var form = new EvteRo.Pos_KhuyenMai.S07F_DoiDiem())
+            {
+                form.Show();
+                Application.DoEvents();
+                ((SydaraComboBox)Get(form, "cboTheVip")).SelectedValue = "L69V1";
+                Call(form, "cboTheVip_aaItemSelected", null, EventArgs.Empty);
+                Call(form, "btnF4_Click", null, EventArgs.Empty);
+                var tong = (SydaraNumber)Get(form, "txtTongDiemTichLuy");
+                Assert.Equal(450d, tong.NumValue);
+                ((SydaraNumber)Get(form, "txtDiemQuyDoi")).NumValue = 500;
+                Call(form, "btnF4_Click", null, EventArgs.Empty);
+            }
+            Assert.Equal(450m, Convert.ToDecimal(Db.QueryScalar("SELECT DiemTichLuy FROM S07T_TheVip WHERE MaThe = N'L69V1'")));
+            var log = Db.QueryReturnTable("SELECT SoDiemTang, TongTien FROM S07T_TheVip_GiaoDich WHERE MaThe = N'L69V1' AND LoaiPhieu = N'DoiDiem'").Rows.Cast<DataRow>().Single();
+            Assert.Equal(-50m, Convert.ToDecimal(log["SoDiemTang"]));
+            Assert.Equal(25000m, Convert.ToDecimal(log["TongTien"]));
+            Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(1) FROM S04T_PhieuTraHangKH_INFO WHERE MaTheVip = N'L69V1'")));
+        }
     }
 }

@@ -123,12 +123,16 @@ namespace EvteRo.Pos_KhuyenMai
             // The same ID fills both ID1 and ID2, and the voucher is booked to the walk-in
             // customer code with no tax or discount.
             string strQuery = "Insert into S04T_PhieuTraHangKH_INFO(ID1,ID2,NgayLap,NgayHT,MaKH,TienThue,CK,TienCK,TienHang,TongTien,Huy,MaTheVip,KhoaSo) \n                        Values(@ID,@ID,'" + strDateTime + "','" + strDateTime + "','KhachLe',0,0,0," + soTien.ToString() + "," + soTien.ToString() + ",0,@MaTheVip,0)";
-            Db.ExecNonQuery(strQuery,
+            // The card is lowered and the redemption logged with the voucher, as the POS's own redemption does.
+            Db.ExecTran(db =>
+            {
+                BanHang.BanLeV2.BanLeV2DoiDiem.GhiDoiDiem(db, strId1Id2, strId1Id2, "DoiDiem", this.cboTheVip.SelectedValue, this.txtDiemQuyDoi.NumValue, soTien, DateTime.Now);
+                db.ExecNonQuery(strQuery,
                     "@ID", SqlDbType.NVarChar, strId1Id2,
                     "@MaTheVip", SqlDbType.NVarChar, this.cboTheVip.SelectedValue);
+            });
             Msg.Info("Đổi điểm thành công.");
-            // Re-reading the card shows its balance after the voucher is recorded; this form
-            // itself never changes the points.
+            // Re-reading the card shows its balance after the redemption.
             cboTheVip_aaItemSelected(null, null);
 		}
 
