@@ -45,6 +45,7 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_INFO_tmp] (
     [TenKH] nvarchar(250) NULL,
     [MaKH2] nvarchar(50) NULL,
     [MaKHTT] nvarchar(50) NULL,
+    [MaTheVip] nvarchar(50) NULL,
     [DiaChi] nvarchar(500) NULL,
     [DienThoai] nvarchar(100) NULL,
     [DienThoaiKH] nvarchar(100) NULL,
