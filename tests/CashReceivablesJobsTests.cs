@@ -204,6 +204,49 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Assert.Equal(100000m, Offered());
         }
 
+        // Issue 68: a return with VAT (2 + 1 of invoice J68's 10 × 10,000 + 5 × 20,000 at 10 %, 220,000) is 44,000,
+        // its lines' ThanhTien holding their VAT: "Thu theo chứng từ" offers 176,000 and the summary's PSGiam is 44,000.
+        [Fact]
+        public void ACustomerReturnCountsItsVatOnce()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, SuDung) VALUES (N'J68KH', N'Khách J68', 1, 1); INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'J68K', N'Kho J68');
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J68A', N'Hàng J68 A', N'CAI'), (N'J68B', N'Hàng J68 B', N'CAI');
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, MaKH, MaKho, NgayLap, ThueSuat, TienHang, TienThue, TongTien) VALUES (N'J68HD', N'HDBH-J68', N'HDBH', N'J68KH', N'J68K', DATEADD(minute, -1, GETDATE()), N'10', 200000, 20000, 220000);
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, GiaBan, TienHang, TyLeVAT, TienVAT, ThanhTien) VALUES
+ (N'J68HD', N'J68A', N'CAI', N'J68K', 10, 10000, 100000, 10, 10000, 110000), (N'J68HD', N'J68B', N'CAI', N'J68K', 5, 20000, 100000, 10, 10000, 110000);
+INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo)
+ SELECT ID1, ID2, LoaiCT, MaKH, NgayLap, N'Tang', TongTien, 0, TongTien, 0 FROM S04T_HOADONBAN_INFO WHERE ID1 = N'J68HD'");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var type = typeof(EvteRo.BanHang.S04F_PhieuTraHangKH);
+            using (var form = (EvteRo.BanHang.S04F_PhieuTraHangKH)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                WaitFor(() => form.Entity?.dtItem?.Columns.Count > 0);
+                form.cboMaKho.SelectedValue = "J68K";
+                var info = Db.FetchTable("SELECT * FROM S04T_HOADONBAN_INFO WHERE ID1 = N'J68HD'");
+                var items = Db.FetchTable("S04S_GetHoaDonBanSiItem", "@ID1", SqlDbType.NVarChar, "J68HD", "@lang", SqlDbType.NVarChar, "v", "@type", SqlDbType.Int, 1);
+                var ctx = new EvteRo.Pos_Common.SearchContext { ID1 = "J68HD", ID2 = "HDBH-J68", dtInfo = info, dtItem = items,
+                    rowsInfo = info.Rows.Cast<DataRow>().ToList(), rowsItem = items.Rows.Cast<DataRow>().ToList() };
+                type.GetMethod("frmDDH_SelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { ctx });
+                for (var i = 0; i < 2; i++)
+                {
+                    var line = form.Entity.dtItem.Rows[i];
+                    line["SoLuong"] = 2 - i;
+                    foreach (var col in new[] { "TienHang", "TienVAT", "ThanhTien" }) form.g.Eval(line, col);
+                }
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                WaitFor(() => form.IsDisposed || form.Entity?.IsViewMode == true);
+            }
+            CloseForms();
+            Assert.Equal(44000m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(i.ThanhTien) FROM S04T_PhieuTraHangKH_ITEM i JOIN S04T_PhieuTraHangKH_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'J68KH'")));
+            using (var receipt = new S05F_PhieuThuTien_TCN())
+                Assert.Equal(176000m, Convert.ToDecimal(receipt.LayDSHoaDon("J68KH").Rows.Cast<DataRow>().Single()["TienCL"]));
+            Assert.Equal(44000m, Convert.ToDecimal(Db.FetchTable("S10S_BC_CongNoPhaiThuChoKH", "@MaKH", SqlDbType.NVarChar, "J68KH").Rows[0]["PSGiam"]));
+        }
+
         // A posted debt offset lowers both sides of each balance: the partner's receivable (by customer
         // and in detail), its payable, and the debt overview's totals and customers owing.
         [Fact]

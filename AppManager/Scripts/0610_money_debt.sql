@@ -746,7 +746,7 @@ BEGIN
         FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
         WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < @Den
         UNION ALL
-        SELECT p.MaKH, CASE WHEN p.NgayLap < @Tu THEN -(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) ELSE 0 END, 0, CASE WHEN p.NgayLap >= @Tu THEN ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0) ELSE 0 END
+        SELECT p.MaKH, CASE WHEN p.NgayLap < @Tu THEN -ISNULL(r.ThanhTien, 0) ELSE 0 END, 0, CASE WHEN p.NgayLap >= @Tu THEN ISNULL(r.ThanhTien, 0) ELSE 0 END
         FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
         WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Den AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, ''), r.MaHDBan))
     ) t

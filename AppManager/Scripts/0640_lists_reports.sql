@@ -479,7 +479,7 @@ BEGIN
                       WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0)
             - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
                       WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < DATEADD(day, 1, @Moc)), 0)
-            - ISNULL((SELECT SUM(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+            - ISNULL((SELECT SUM(ISNULL(r.ThanhTien, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
                       WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < DATEADD(day, 1, @Moc) AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, ''), r.MaHDBan))), 0),
             ISNULL((SELECT SUM(ISNULL(SoTien, 0)) FROM dbo.S00T_DKCongNoCT WHERE LoaiCN = 'PhaiTra'), 0)
             + ISNULL((SELECT SUM(CASE WHEN ISNULL(ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END * ISNULL(TongThanhToan, 0))
@@ -520,7 +520,7 @@ BEGIN
                 SELECT i.MaKH, -ISNULL(i.SoTien, 0) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
                 WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < @Sau
                 UNION ALL
-                SELECT p.MaKH, -(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+                SELECT p.MaKH, -ISNULL(r.ThanhTien, 0) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
                 WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Sau AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, ''), r.MaHDBan))) n
             GROUP BY n.MaKH HAVING SUM(n.SoTien) > 0) d),
         SoKHQuaHan = (SELECT COUNT(DISTINCT MaKH) FROM #HD WHERE Loai = 'Thu' AND SoNgay < 0),
@@ -646,7 +646,7 @@ BEGIN
         FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
         WHERE v.LoaiCT = 'BTCN' AND v.GhiSo = 1 AND v.Huy = 0 AND i.ThuocTinh = 'PhaiThu' AND v.NgayLap < @Den
         UNION ALL
-        SELECT p.MaKH, CASE WHEN p.NgayLap < @Tu THEN -(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) ELSE 0 END, 0, CASE WHEN p.NgayLap >= @Tu THEN ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0) ELSE 0 END
+        SELECT p.MaKH, CASE WHEN p.NgayLap < @Tu THEN -ISNULL(r.ThanhTien, 0) ELSE 0 END, 0, CASE WHEN p.NgayLap >= @Tu THEN ISNULL(r.ThanhTien, 0) ELSE 0 END
         FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
         WHERE p.Huy = 0 AND r.Huy = 0 AND p.NgayLap < @Den AND EXISTS (SELECT 1 FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.ID1 = COALESCE(NULLIF(r.ID1Ref, ''), r.MaHDBan))
     ) t

@@ -864,7 +864,7 @@ BEGIN
                 WHERE c.MaHD = @ID1 AND c.Huy = 0 AND t.Huy = 0 AND t.ThuChi = N'Thu'), 0)
       + ISNULL((SELECT SUM(ISNULL(d.TienDaCanTru, 0)) FROM dbo.S05T_ThuChiTien_CTDC d
                 WHERE d.ID1HD = @ID1 AND ISNULL(d.TrangThai, 0) >= 0), 0)
-      + ISNULL((SELECT SUM(ISNULL(r.ThanhTien, 0) + ISNULL(r.TienVAT, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
+      + ISNULL((SELECT SUM(ISNULL(r.ThanhTien, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM r INNER JOIN dbo.S04T_PhieuTraHangKH_INFO p ON p.ID1 = r.ID1
                 WHERE p.Huy = 0 AND r.Huy = 0 AND COALESCE(NULLIF(r.ID1Ref, N''), r.MaHDBan) = @ID1), 0);
     IF @DaTra = 0 AND ISNULL(@CapNhatKhiBang0, 0) = 0 RETURN;
     UPDATE dbo.S10T_CongNoCT_PhaiThu
