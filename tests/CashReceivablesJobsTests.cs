@@ -247,6 +247,40 @@ INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Assert.Equal(44000m, Convert.ToDecimal(Db.FetchTable("S10S_BC_CongNoPhaiThuChoKH", "@MaKH", SqlDbType.NVarChar, "J68KH").Rows[0]["PSGiam"]));
         }
 
+        // Issue 68: "Tất cả" under "Loại hóa đơn" (@LoaiCT ALL) on B.kê hóa đơn sỉ lists a wholesale invoice and two
+        // retail ones of J68L (it listed none), "Hóa đơn lẻ" the two retail ones as before.
+        [Fact]
+        public void AllInvoiceTypesAreListedUnderTatCa()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, MaKH, NgayLap, TongTien) VALUES
+ (N'J68L1', N'HDBH-J68L1', N'HDBH', 0, N'J68L', GETDATE(), 140000), (N'J68L2', N'HDBLe-J68L2', N'HDBLe', 1, N'J68L', GETDATE(), 60000),
+ (N'J68L3', N'HDBLe-J68L3', N'HDBLe', 1, N'J68L', GETDATE(), 85000)");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var type = typeof(EvteRo.PosBanHang.BkHoaDonSiLoader);
+            using (var list = (SydaraFormBangKe)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                list.Show();
+                list.EnsureFilterPanelReady();
+                var f6 = list.Controls.Find("btnF6", true).Single();
+                string Listed(string loaiCT)
+                {
+                    WaitFor(() => f6.Enabled);
+                    list.FilterManager.SetParameterValue("MaKH", "J68L");
+                    list.FilterManager.SetParameterValue("LoaiCT", loaiCT);
+                    list.g.Table?.Clear();
+                    list.BtnF6Click();
+                    WaitFor(() => f6.Enabled && list.g.Table?.Rows.Count > 0);
+                    return string.Join(",", list.g.Table.Rows.Cast<DataRow>().Select(r => r["ID1"]).OrderBy(x => x));
+                }
+                Assert.Equal("J68L2,J68L3", Listed("HDBLe"));
+                Assert.Equal("J68L1,J68L2,J68L3", Listed("ALL"));
+            }
+            CloseForms();
+        }
+
         // A posted debt offset lowers both sides of each balance: the partner's receivable (by customer
         // and in detail), its payable, and the debt overview's totals and customers owing.
         [Fact]

@@ -699,7 +699,7 @@ CREATE TABLE [dbo].[S07T_TheVip] (
 );
 GO
 -- Master list of the document lists (bảng kê). @Type is PosBKMasterType: 0 wholesale invoices
--- (@LoaiCT '0' wholesale, '1' retail, '3' all, another code = that LoaiCT, e.g. HDSC), 1 retail
+-- (@LoaiCT '0' wholesale, '1' retail, '3' or 'ALL' all, another code = that LoaiCT, e.g. HDSC), 1 retail
 -- invoices, 2 sales orders (12: by their delivery date), 3 customer returns, 4 purchase orders, 5 / 10 purchase invoices
 -- (LoaiCT HDMH / HDGC), 6 returns to suppliers, 7 / 9 stock receipts (9 = finished goods, NTP),
 -- 8 stock issues, 11 stock transfers. Filters left empty select everything (@NVKD / @MaNV = the
@@ -754,7 +754,7 @@ BEGIN
       AND (@MaCN = N'' OR a.MaCNBP = @MaCN OR bp.BranchID = @MaCN)
       AND (@MaKho = N'' OR a.MaKho = @MaKho)
       AND (@TrangThaiCT = N'' OR a.TrangThaiCT = @TrangThaiCT)
-      AND ((@LoaiCT IN (N'', N'0') AND ISNULL(a.SiLe, 0) = 0) OR (@LoaiCT = N'1' AND a.SiLe = 1) OR @LoaiCT = N'3'
+      AND ((@LoaiCT IN (N'', N'0') AND ISNULL(a.SiLe, 0) = 0) OR (@LoaiCT = N'1' AND a.SiLe = 1) OR @LoaiCT IN (N'3', N'ALL')
            OR (@LoaiCT NOT IN (N'', N'0', N'1', N'3') AND a.LoaiCT = @LoaiCT))
     ORDER BY a.NgayLap DESC, a.ID2 DESC;
     RETURN;
