@@ -2,11 +2,13 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using EvteRo;
 using EvteRo.Pos_Kho;
 using PrineVo;
 using PrineVo.FormExtensions;
+using PrineVo.Forms;
 using TalriRo.AutoUpdate;
 using Xunit;
 
@@ -28,6 +30,12 @@ namespace AppManager.Tests
         }
 
         static void Sql(string sql) => Db.ExecNonQuery(sql);
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
 
         static void Seed(string tag)
         {
@@ -162,6 +170,47 @@ namespace AppManager.Tests
             var ntp = Db.FetchTable("S06S_CreateVoucherNX", "@ID1", SqlDbType.NVarChar, "QML1", "@lang", SqlDbType.NVarChar, "v", "@type", SqlDbType.Int, 0);
             Assert.Equal(30m, Convert.ToDecimal(ntp.Rows[0]["SoLuong"]));
             Assert.Equal("QMK2", ntp.Rows[0]["KhoNhap"]);
+        }
+
+        // Issue 68: Xóa on an unposted calculation from sales (TP QXA 1 sold: QXB 2, QXC 0.5) takes it off
+        // "Tính xuất NVL Theo định mức", so a new run takes the invoice again; Xóa on an unposted MRP run takes it
+        // off the MRP list (both marked another table cancelled).
+        [Fact]
+        public void AnUnpostedCalculationIsDeletedFromItsList()
+        {
+            Migrate();
+            Assert.Equal(DialogResult.OK, TalriRo.User.LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            Seed("X");
+            Sql($@"DELETE FROM S06T_DinhLuong WHERE MaMon = N'QXA';
+                   INSERT INTO S06T_DinhLuong (MaMon, DVTMon, MaNVL, DVTNVL, DinhLuong, MaKho) VALUES (N'QXA', N'cai', N'QXB', N'kg', 2, N'QXK1'), (N'QXA', N'cai', N'QXC', N'kg', 0.5, N'QXK1');
+                   INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, NgayLap, Huy) VALUES (N'QXH1', N'QXHD1', N'HDBH', '{Today}', 0);
+                   INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N'QXH1', N'QXA', N'cai', 1, 0);
+                   INSERT INTO S06T_TinhDinhLuong_INFO (ID1, ID2, NgayLap, LoaiCT, GhiSo, Huy) VALUES (N'QXMRP', N'QXMRP', '{Today}', N'LSX', 0, 0)");
+            string Run()
+            {
+                Db.ProcNonQuery("S06S_TinhDinhMuc", "@ID1", SqlDbType.NVarChar, "", "@AutoGS", SqlDbType.Bit, false, "@TuNgay", SqlDbType.NVarChar, Today,
+                    "@DenNgay", SqlDbType.NVarChar, Today, "@MaHang", SqlDbType.NVarChar, "QXA", "@TaoPhieuXNVL", SqlDbType.Bit, false, "@MaNVLap", SqlDbType.NVarChar, "", "@Type", SqlDbType.Int, 0);
+                return string.Join(",", Db.FetchTable("SELECT i.ID1, i.MaNVL, i.SLYeuCauHH FROM S06T_TinhDinhLuong_ITEM i JOIN S06T_TinhDinhLuong_INFO a ON a.ID1 = i.ID1 WHERE i.MaTP = N'QXA' AND a.Huy = 0 ORDER BY i.MaNVL")
+                    .Rows.Cast<DataRow>().Select(r => r["MaNVL"] + " " + Convert.ToDecimal(r["SLYeuCauHH"]).ToString("0.#")));
+            }
+            Assert.Equal("QXB 2,QXC 0.5", Run());
+            var tdm = (string)Db.QueryScalar("SELECT a.ID1 FROM S06T_TinhDinhLuong_INFO a JOIN S00T_LinkChungTu l ON l.FID1 = a.ID1 WHERE l.TID1 = N'QXH1' AND a.Huy = 0");
+            Form Open(Type loader) { var f = BaseFormLoader.NewForm(loader, loader.GetCustomAttribute<MenuFormAttribute>()); f.Show(); return f; }
+            var list = (SydaraFormBangKe)Open(typeof(EvteRo.PosKho.BkTinhDinhLuongLoader));
+            WaitFor(() => list.g.Table?.Select($"ID1 = '{tdm}'").Length > 0);
+            list.g.Row = list.g.FindRow(tdm, list.g.Rows.Fixed, list.g.Cols.IndexOf("ID1"), false);
+            list.Adapter.OnDelete(ActionArgs.Form(list).Build());
+            Assert.DoesNotContain(tdm, Db.FetchTable("S06_GetList_TinhDinhMuc", "@TuNgay", SqlDbType.NVarChar, Today, "@DenNgay", SqlDbType.NVarChar, Today).Rows.Cast<DataRow>().Select(r => r["ID1"]));
+            Assert.Equal("QXB 2,QXC 0.5", Run());
+            var mrp = (SydaraBangKe)Open(typeof(EvteRo.PosSanXuat.BkTinhMrpLoader));
+            WaitFor(() => mrp.g.Table?.Select("ID1 = 'QXMRP'").Length > 0);
+            mrp.g.CurrentCell = mrp.g.Rows.Cast<DataGridViewRow>().First(r => Equals(mrp.g.GetDataRow(r.Index)?["ID1"], "QXMRP")).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            mrp.Adapter.OnDelete(ActionArgs.Form(mrp).Build());
+            Assert.DoesNotContain("QXMRP", Db.FetchTable("S06_GetList_MRP", "@TuNgay", SqlDbType.NVarChar, Today, "@DenNgay", SqlDbType.NVarChar, Today).Rows.Cast<DataRow>().Select(r => r["ID1"]));
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Close();
         }
 
         // A processing order of two lines, a receipt and an issue made from it: the order lines give

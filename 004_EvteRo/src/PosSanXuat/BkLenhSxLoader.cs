@@ -188,7 +188,7 @@ namespace EvteRo.PosSanXuat
             }
 
             // Deletion is a soft cancel: Huy is set to 1 and the row stays.
-            Db.ExecNonQuery(@"update dbo.S02T_PhieuTongHop_INFO set Huy = 1 WHERE ID1 = @ID1",
+            Db.ExecNonQuery(@"update dbo.S06T_TinhDinhLuong_INFO set Huy = 1 WHERE ID1 = @ID1",
                 "@ID1", SqlDbType.NVarChar, ctx.ID);
             Msg.DeleteOk();
         }
