@@ -146,8 +146,8 @@ namespace EvteRo.Modules
                     Msg.Warning("đã tạo phiếu xuất cho định mức này. Số phiếu xuất: " + k);
                     return;
                 }
-                // Deleting marks the row and its invoice links as cancelled (Huy = 1) instead of removing them.
-                Db.QueryNonQuery("update dbo.S06T_TinhDinhLuong_INFO set Huy = 1 WHERE ID1 = @ID; update dbo.S00T_LinkChungTu set Huy = 1 WHERE FID1 = @ID", "@ID", SqlDbType.NVarChar, Convert.ToString(ctx.g.ID) ?? "");
+                // Deleting marks the row as cancelled (Huy = 1) instead of removing it.
+                Db.QueryNonQuery("update dbo.S06T_TinhDinhLuong_INFO set Huy = 1 WHERE ID1 = @ID", "@ID", SqlDbType.NVarChar, Convert.ToString(ctx.g.ID) ?? "");
                 Msg.SaveOk();
             });
             MenuForms.Of("BKS06_TinhDinhLuong")
