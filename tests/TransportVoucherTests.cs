@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using EvteRo.Pos_Common;
 using EvteRo.Pos_VanChuyen;
 using PrineVo;
+using PrineVo.Controls;
 using PrineVo.Forms;
 using PrineVo.Menus;
 using TalriRo.AutoUpdate;
@@ -121,6 +122,59 @@ INSERT INTO LG_LenhDieuXe_ITEM (ID1, MaTuyenGH, SoLuong, DonGiaVC, ThanhTienVC, 
         {
             using (var form = PickSecondLineOfADispatch())
                 Assert.Equal(2800000d, form.Entity.dtItem.Rows.Cast<DataRow>().Sum(r => Convert.ToDouble(r["ThanhTienVC"])));
+        }
+
+        static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'QLVanChuyen') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QLVanChuyen', N'1')");
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        // Runs action with each message box it raises closed.
+        static void AnswerYes(Action action)
+        {
+            var yes = new Timer { Interval = 200 };
+            yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+            yes.Start();
+            try { action(); }
+            finally { yes.Stop(); }
+        }
+
+        // The price list's "Chi tiết bảng giá" (behind "Mở rộng") opens the lines of I71BG; two new
+        // lines typed there are stored by Lưu, the vehicle type column with its lookup.
+        [Fact]
+        public void APriceListStoresItsNewLines()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_SalesPoliciesLines WHERE PolicyID = N'I71BG'; DELETE FROM S00T_SalesPolicies WHERE PolicyID = N'I71BG';
+INSERT INTO S00T_SalesPolicies (PolicyID, PolicyName, FromDate, ToDate) VALUES (N'I71BG', N'BG I71', '2026-12-01', '2026-12-31')");
+            var list = (SydaraBangKe)BaseFormLoader.NewForm(typeof(EvteRo.VanChuyen.BkDmBangGiaVcLoader), typeof(EvteRo.VanChuyen.BkDmBangGiaVcLoader).GetCustomAttribute<MenuFormAttribute>());
+            list.Show();
+            list.BtnF6Click();
+            WaitFor(() => list.g.Table != null && list.g.Table.Select("PolicyID = 'I71BG'").Length > 0);
+            list.g.CurrentCell = list.g.Rows.Cast<DataGridViewRow>().First(r => Equals(list.g.GetDataRow(r.Index)?["PolicyID"], "I71BG")).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            list.Adapter.Events["Chi tiết bảng giá"].Action(ActionArgs.Form(list).Build());
+            var lines = Application.OpenForms.OfType<TalriRo.Forms.SydaraDMSingle>().Single();
+            WaitFor(() => lines.g.Table != null && lines.g.FindComboByColName("MaLoaiXe") != null);
+            Assert.NotNull(lines.g.FindComboByColName("MaLoaiXe"));
+            foreach (var (tuyen, gia) in new[] { ("T01", 1000000), ("T02", 800000) })
+            {
+                var row = lines.g.Table.NewRow();
+                row["PolicyID"] = "I71BG"; row["MaTuyenGH"] = tuyen; row["MaLoaiXe"] = "XT5"; row["DonGiaVC"] = gia;
+                lines.g.Table.Rows.Add(row);
+            }
+            AnswerYes(() => typeof(TalriRo.Forms.SydaraDMSingle).GetMethod("BtnF4_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lines, new object[] { null, EventArgs.Empty }));
+            var stored = Db.QueryReturnTable("SELECT MaTuyenGH, DonGiaVC FROM S00T_SalesPoliciesLines WHERE PolicyID = N'I71BG' AND MaLoaiXe = N'XT5' ORDER BY MaTuyenGH");
+            Assert.Equal("T01 1000000, T02 800000", string.Join(", ", stored.Rows.Cast<DataRow>().Select(r => r["MaTuyenGH"] + " " + Convert.ToDouble(r["DonGiaVC"]))));
+            lines.Close();
+            list.Close();
         }
     }
 }

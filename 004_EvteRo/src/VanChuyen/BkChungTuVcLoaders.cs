@@ -65,11 +65,11 @@ namespace EvteRo.VanChuyen
         {
             if (string.IsNullOrEmpty(ctx.ID1)) return;
             ActionDMItem di = DmSingleLoader.SingleItem("S00T_SalesPoliciesLines", "S00T_SalesPoliciesLines", "Chi tiết bảng giá vận chuyển")
-                .WithColID("ID")
+                .WithColID("ID").WithColNotNull("MaTuyenGH")
                 .WithGrid("LG_BangGiaVC.g")
                 .WithDfValue("PolicyID", ctx.ID1)
                 .WithComboEditor("MaTuyenGH", "LookupGridTuyenGiaoHangGiaVC")
-                .WithComboEditor("LoaiXe", "LookupLoaiXe")
+                .WithComboEditor("MaLoaiXe", "LookupLoaiXe")
                 .WithSQL("select * from S00T_SalesPoliciesLines where PolicyID='" + ctx.ID1.Replace("'", "''") + "'");
             ctx.ShowDMSingle(di);
         }
