@@ -176,5 +176,33 @@ INSERT INTO S00T_SalesPolicies (PolicyID, PolicyName, FromDate, ToDate) VALUES (
             lines.Close();
             list.Close();
         }
+
+        // A settlement of I47LDX1 with its fuel cost taken by "Lấy DS Chi Phí" (DAU 600,000) saves
+        // the cost row under its dispatch, and its total cost.
+        [Fact]
+        public void ASettlementSavesItsCostRows()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_KhachHang WHERE MaKH = N'I71TX'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsTaiXe, SuDung) VALUES (N'I71TX', N'Tai xe I71', 1, 1, 1);
+DELETE FROM S00T_LoaiXe WHERE MaLoaiXe = N'I71XT'; INSERT INTO S00T_LoaiXe (MaLoaiXe, TenLoaiXe_V) VALUES (N'I71XT', N'Xe I71')");
+            var form = PickSecondLineOfADispatch();
+            try
+            {
+                T Field<T>(string name) => (T)typeof(LG_QuyetToanVC).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Field<SydaraComboBox>("cboTaiXe").SelectedValue = "I71TX";
+                Field<SydaraComboBox>("cboLoaiXe").SelectedValue = "I71XT";
+                Field<SydaraNumber>("txtTienDauTT").NumValue = 600000;
+                typeof(LG_QuyetToanVC).GetMethod("btnGetDSCphi_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                AnswerYes(() => { ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick(); WaitFor(() => !form.Entity.IsNewMode); });
+                var cost = Db.QueryReturnTable("SELECT c.*, q.TongChiPhi FROM LG_QuyetToanVC_CPHI c INNER JOIN LG_QuyetToanVC_INFO q ON q.ID1 = c.ID1 WHERE q.ID1LDX = N'I47LDX1'");
+                Assert.Equal("DAU 600000 I47LDX1 600000", string.Join(", ", cost.Rows.Cast<DataRow>().Select(r => r["MaPhi"] + " " + Convert.ToDouble(r["SoTien"]) + " " + r["ID1LenhDX"] + " " + Convert.ToDouble(r["TongChiPhi"]))));
+            }
+            finally
+            {
+                form.Dispose();
+                // The dispatch stays open for the other tests' "Tìm lệnh điều xe".
+                Db.ExecNonQuery("DELETE FROM LG_QuyetToanVC_INFO WHERE ID1LDX = N'I47LDX1'");
+            }
+        }
     }
 }

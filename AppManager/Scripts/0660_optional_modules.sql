@@ -592,7 +592,8 @@ CREATE TABLE [dbo].[LG_QuyetToanVC_ITEM] (
 GO
 
 -- Settlement costs: TongTien = SoTien + TienVAT (the form's expression); a pass-through row
--- (IsThuHo / IsChiHo, never both) names its counterpart DoiTuong.
+-- (IsThuHo / IsChiHo, never both) names its counterpart DoiTuong; each row keeps its dispatch order
+-- (ID1LenhDX) and the dates, maker and GhiNhanNo that the form's new row writes.
 IF OBJECT_ID(N'[dbo].[LG_QuyetToanVC_CPHI]') IS NULL
 CREATE TABLE [dbo].[LG_QuyetToanVC_CPHI] (
     [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -606,6 +607,11 @@ CREATE TABLE [dbo].[LG_QuyetToanVC_CPHI] (
     [IsChiHo] bit NOT NULL DEFAULT ((0)),
     [DoiTuong] nvarchar(50) NULL,
     [GhiChu] nvarchar(250) NULL,
+    [ID1LenhDX] nvarchar(50) NULL,
+    [NgayHT] datetime NULL,
+    [NgayLap] datetime NULL,
+    [MaNVLap] nvarchar(50) NULL,
+    [GhiNhanNo] bit NULL,
     [Huy] bit NOT NULL DEFAULT ((0))
 );
 GO
