@@ -204,5 +204,42 @@ DELETE FROM S00T_LoaiXe WHERE MaLoaiXe = N'I71XT'; INSERT INTO S00T_LoaiXe (MaLo
                 Db.ExecNonQuery("DELETE FROM LG_QuyetToanVC_INFO WHERE ID1LDX = N'I47LDX1'");
             }
         }
+
+        // A repair slip for truck I71XE (I71NCC, PT 2 × 1,500,000 + DN 10 × 120,000 = 4,200,000) saves
+        // with its truck on both lines and is listed on the repair-slip list at its total.
+        [Fact]
+        public void ARepairSlipSavesWithItsTruckAndIsListed()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S03T_HoaDonMua_INFO WHERE MaKH = N'I71NCC'; DELETE FROM S00T_KhachHang WHERE MaKH = N'I71NCC'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNCC, SuDung) VALUES (N'I71NCC', N'Gara I71', 2, 1, 1);
+DELETE FROM S00T_DauXe WHERE MaXe = N'I71XE'; INSERT INTO S00T_DauXe (MaXe, TenXe_V) VALUES (N'I71XE', N'Xe I71');
+DELETE FROM S00T_DMKho WHERE MaKho = N'I71K'; INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I71K', N'Kho I71');
+DELETE FROM S00T_HangHoa WHERE MaHang IN (N'I71PT', N'I71DN'); INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'I71PT', N'Lop', N'CAI'), (N'I71DN', N'Dau nhot', N'LIT')");
+            var form = new LG_PhieuSuaChua();
+            form.Show();
+            WaitFor(() => form.Entity.dtItem?.Columns.Contains("MaHang") == true);
+            T Field<T>(string name) => (T)typeof(LG_PhieuSuaChua).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            Field<SydaraComboBox>("cboMaKH").SelectedValue = "I71NCC";
+            Field<SydaraComboBox>("cboMaxe").SelectedValue = "I71XE";
+            Field<SydaraComboBox>("cboMaKho").SelectedValue = "I71K";
+            foreach (var (hang, dvt, sl, dg) in new[] { ("I71PT", "CAI", 2, 1500000), ("I71DN", "LIT", 10, 120000) })
+            {
+                var row = form.Entity.dtItem.NewRow();
+                row["MaHang"] = row["MaBienThe"] = hang; row["MaDVT"] = dvt; row["MaKho"] = "I71K";
+                row["SoLuong"] = sl; row["DonGia"] = dg; row["TienHang"] = row["ThanhTien"] = sl * dg;
+                form.Entity.dtItem.Rows.Add(row);
+            }
+            typeof(LG_PhieuSuaChua).GetMethod("TinhTongTien", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            AnswerYes(() => { ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick(); WaitFor(() => !form.Entity.IsNewMode); });
+            form.Dispose();
+            var lines = Db.QueryReturnTable("SELECT i.* FROM S03T_HoaDonMua_ITEM i INNER JOIN S03T_HoaDonMua_INFO a ON a.ID1 = i.ID1 WHERE a.MaKH = N'I71NCC'").Rows.Cast<DataRow>();
+            Assert.Equal("I71XE I71XE", string.Join(" ", lines.Select(r => r["MaXe"])));
+            var list = (SydaraBangKe)BaseFormLoader.NewForm(typeof(EvteRo.VanChuyen.BkPhieuSuaChuaVcLoader), typeof(EvteRo.VanChuyen.BkPhieuSuaChuaVcLoader).GetCustomAttribute<MenuFormAttribute>());
+            list.Show();
+            list.BtnF6Click();
+            WaitFor(() => list.g.Table != null && list.g.Table.Select("MaKH = 'I71NCC'").Length > 0);
+            Assert.Equal(4200000d, Convert.ToDouble(list.g.Table.Select("MaKH = 'I71NCC'").Single()["TongTien"]));
+            list.Close();
+        }
     }
 }

@@ -287,7 +287,8 @@ CREATE TABLE [dbo].[S03T_HoaDonMua_INFO] (
 );
 GO
 
--- Purchase invoice lines; STTien marks a line total typed by hand (the order import and AfterEdit write it).
+-- Purchase invoice lines; STTien marks a line total typed by hand (the order import and AfterEdit write it);
+-- MaXe is the truck of a transport repair slip's line (LG_PhieuSuaChua).
 IF OBJECT_ID(N'[dbo].[S03T_HoaDonMua_ITEM]') IS NULL
 CREATE TABLE [dbo].[S03T_HoaDonMua_ITEM] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -327,6 +328,7 @@ CREATE TABLE [dbo].[S03T_HoaDonMua_ITEM] (
     [IDItemReft] bigint NULL,
     [GhiChu] nvarchar(500) NULL,
     [IDItem] bigint NULL,
+    [MaXe] nvarchar(50) NULL,
     [ChiPhi] decimal(18,4) NULL,
     [GiaVon] decimal(18,4) NULL,
     [STTien] bit NULL DEFAULT ((0)),

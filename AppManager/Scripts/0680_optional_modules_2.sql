@@ -693,7 +693,7 @@ GO
 
 -- ---------------------------------------------------------------------------------------------
 -- Transport: the vehicle repair slip (LG_PhieuSuaChua) is kept as a purchase invoice
--- (S03T_HoaDonMua_INFO / _ITEM, LoaiCT 'HDSC', MaXe = the vehicle), loaded like one
+-- (S03T_HoaDonMua_INFO / _ITEM, LoaiCT 'HDMSC', MaXe = the vehicle), loaded like one
 -- (HoaDonMuaEntity: S03S_GetDataInfo_HoaDonMuaHang / S03S_GetDataItem_HoaDonMuaHang).
 -- ---------------------------------------------------------------------------------------------
 IF OBJECT_ID(N'[dbo].[S03S_GetDataInfo_HoaDonMuaHang]') IS NOT NULL DROP PROCEDURE [dbo].[S03S_GetDataInfo_HoaDonMuaHang];
@@ -725,7 +725,8 @@ BEGIN
 END
 GO
 
--- Repair slip list (BKVanChuyen / BkChungTuVcLoaders): the 'HDSC' purchase invoices in the range.
+-- Repair slip list (BKVanChuyen / BkChungTuVcLoaders): the purchase invoices that LG_PhieuSuaChua saves (LoaiCT
+-- 'HDMSC', whatever the list's hidden @LoaiCT 'HDSC' says) in the range.
 IF OBJECT_ID(N'[dbo].[LG_GetList_PhieuSuaChua]') IS NOT NULL DROP PROCEDURE [dbo].[LG_GetList_PhieuSuaChua];
 GO
 CREATE PROCEDURE [dbo].[LG_GetList_PhieuSuaChua]
@@ -738,7 +739,7 @@ BEGIN
     SELECT a.*, TenKH = kh.TenKH_V
     FROM dbo.S03T_HoaDonMua_INFO a
     LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = a.MaKH
-    WHERE a.LoaiCT = ISNULL(NULLIF(@LoaiCT, ''), N'HDSC')
+    WHERE a.LoaiCT = N'HDMSC'
       AND ISNULL(a.Huy, 0) = CASE WHEN ISNULL(@Huy, '') IN ('1', 'true', 'True') THEN 1 ELSE 0 END
       AND (ISNULL(@TuNgay, '') = '' OR a.NgayHT >= CAST(@TuNgay AS datetime))
       AND (ISNULL(@DenNgay, '') = '' OR a.NgayHT < DATEADD(day, 1, CAST(@DenNgay AS datetime)))
