@@ -177,32 +177,58 @@ INSERT INTO S00T_SalesPolicies (PolicyID, PolicyName, FromDate, ToDate) VALUES (
             list.Close();
         }
 
+        // Saves a settlement of I47LDX1 (KH02, 2,800,000) with driver I71TX and vehicle type I71XT
+        // picked, after `more`; the caller deletes it, so the dispatch stays open for the others.
+        static void SaveASettlement(Action<LG_QuyetToanVC> more)
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_KhachHang WHERE MaKH = N'I71TX'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsTaiXe, SuDung) VALUES (N'I71TX', N'Tai xe I71', 1, 1, 1);
+DELETE FROM S00T_LoaiXe WHERE MaLoaiXe = N'I71XT'; INSERT INTO S00T_LoaiXe (MaLoaiXe, TenLoaiXe_V) VALUES (N'I71XT', N'Xe I71')");
+            using (var form = PickSecondLineOfADispatch())
+            {
+                Field<SydaraComboBox>(form, "cboTaiXe").SelectedValue = "I71TX";
+                Field<SydaraComboBox>(form, "cboLoaiXe").SelectedValue = "I71XT";
+                more(form);
+                AnswerYes(() => { ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick(); WaitFor(() => !form.Entity.IsNewMode); });
+            }
+        }
+
+        static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        const string DeleteTheSettlement = "DELETE FROM S10T_SoTongHop WHERE ID1 IN (SELECT ID1 FROM LG_QuyetToanVC_INFO WHERE ID1LDX = N'I47LDX1'); DELETE FROM LG_QuyetToanVC_INFO WHERE ID1LDX = N'I47LDX1'";
+
         // A settlement of I47LDX1 with its fuel cost taken by "Lấy DS Chi Phí" (DAU 600,000) saves
         // the cost row under its dispatch, and its total cost.
         [Fact]
         public void ASettlementSavesItsCostRows()
         {
-            Start();
-            Db.ExecNonQuery(@"DELETE FROM S00T_KhachHang WHERE MaKH = N'I71TX'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsTaiXe, SuDung) VALUES (N'I71TX', N'Tai xe I71', 1, 1, 1);
-DELETE FROM S00T_LoaiXe WHERE MaLoaiXe = N'I71XT'; INSERT INTO S00T_LoaiXe (MaLoaiXe, TenLoaiXe_V) VALUES (N'I71XT', N'Xe I71')");
-            var form = PickSecondLineOfADispatch();
             try
             {
-                T Field<T>(string name) => (T)typeof(LG_QuyetToanVC).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                Field<SydaraComboBox>("cboTaiXe").SelectedValue = "I71TX";
-                Field<SydaraComboBox>("cboLoaiXe").SelectedValue = "I71XT";
-                Field<SydaraNumber>("txtTienDauTT").NumValue = 600000;
-                typeof(LG_QuyetToanVC).GetMethod("btnGetDSCphi_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-                AnswerYes(() => { ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick(); WaitFor(() => !form.Entity.IsNewMode); });
+                SaveASettlement(form =>
+                {
+                    Field<SydaraNumber>(form, "txtTienDauTT").NumValue = 600000;
+                    typeof(LG_QuyetToanVC).GetMethod("btnGetDSCphi_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                });
                 var cost = Db.QueryReturnTable("SELECT c.*, q.TongChiPhi FROM LG_QuyetToanVC_CPHI c INNER JOIN LG_QuyetToanVC_INFO q ON q.ID1 = c.ID1 WHERE q.ID1LDX = N'I47LDX1'");
                 Assert.Equal("DAU 600000 I47LDX1 600000", string.Join(", ", cost.Rows.Cast<DataRow>().Select(r => r["MaPhi"] + " " + Convert.ToDouble(r["SoTien"]) + " " + r["ID1LenhDX"] + " " + Convert.ToDouble(r["TongChiPhi"]))));
             }
-            finally
+            finally { Db.ExecNonQuery(DeleteTheSettlement); }
+        }
+
+        // The settlement's 2,800,000 is KH02's receivable: in the summary (PSTang, DuCK), in the
+        // detail as a QTVC line, and in the balance the receipt screen shows (the opening up to tomorrow).
+        [Fact]
+        public void ASettlementIsInTheCustomersReceivables()
+        {
+            try
             {
-                form.Dispose();
-                // The dispatch stays open for the other tests' "Tìm lệnh điều xe".
-                Db.ExecNonQuery("DELETE FROM LG_QuyetToanVC_INFO WHERE ID1LDX = N'I47LDX1'");
+                SaveASettlement(form => { });
+                var kh = EvteRo.Pos_BanHang.PosBanHang.S10S_BC_CongNoPhaiThuChoKH("KH02", DateTime.Today).Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r["PSTang"]) + "/" + Convert.ToDouble(r["DuCK"]));
+                var line = Db.FetchTable("S10S_BC_CongNoPhaiThuChiTiet", "@MaKH", SqlDbType.NVarChar, "KH02").Rows.Cast<DataRow>().Select(r => r["LoaiCT"] + "/" + Convert.ToDouble(r["PSTang"]));
+                var balance = EvteRo.PosCongNo.GetValueNoDK_PhaiThu(TalriRo.DateUtils.SqlValue(DateTime.Today.AddDays(1)), "KH02");
+                Assert.Equal("2800000/2800000 QTVC/2800000 2800000", string.Join(",", kh) + " " + string.Join(",", line) + " " + balance);
             }
+            finally { Db.ExecNonQuery(DeleteTheSettlement); }
         }
 
         // A repair slip for truck I71XE (I71NCC, PT 2 × 1,500,000 + DN 10 × 120,000 = 4,200,000) saves
@@ -218,10 +244,9 @@ DELETE FROM S00T_HangHoa WHERE MaHang IN (N'I71PT', N'I71DN'); INSERT INTO S00T_
             var form = new LG_PhieuSuaChua();
             form.Show();
             WaitFor(() => form.Entity.dtItem?.Columns.Contains("MaHang") == true);
-            T Field<T>(string name) => (T)typeof(LG_PhieuSuaChua).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-            Field<SydaraComboBox>("cboMaKH").SelectedValue = "I71NCC";
-            Field<SydaraComboBox>("cboMaxe").SelectedValue = "I71XE";
-            Field<SydaraComboBox>("cboMaKho").SelectedValue = "I71K";
+            Field<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I71NCC";
+            Field<SydaraComboBox>(form, "cboMaxe").SelectedValue = "I71XE";
+            Field<SydaraComboBox>(form, "cboMaKho").SelectedValue = "I71K";
             foreach (var (hang, dvt, sl, dg) in new[] { ("I71PT", "CAI", 2, 1500000), ("I71DN", "LIT", 10, 120000) })
             {
                 var row = form.Entity.dtItem.NewRow();

@@ -706,7 +706,7 @@ GO
 
 -- Receivables per customer over a period (lblS220_BCCongNoPhaiThuKH): DuDK opening balance
 -- (opening debts of S00T_DKCongNoCT + movements before @TuNgay), PSTang debts raised (ledger rows
--- other than 'Giam'), PSGiam receipts, posted offsets (BTCN), customer returns against a ledger invoice and 'Giam' rows, DuCK closing. @type = 2: only customers
+-- other than 'Giam', transport settlements), PSGiam receipts, posted offsets (BTCN), customer returns against a ledger invoice and 'Giam' rows, DuCK closing. @type = 2: only customers
 -- with movements in the period.
 IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiThuChoKH]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiThuChoKH];
 GO
@@ -734,6 +734,9 @@ BEGIN
             PSTang = CASE WHEN c.NgayLap >= @Tu AND c.NgayLap < @Den AND ISNULL(c.ThuocTinh, '') <> 'Giam' THEN ISNULL(c.TongThanhToan, 0) ELSE 0 END,
             PSGiam = CASE WHEN c.NgayLap >= @Tu AND c.NgayLap < @Den AND ISNULL(c.ThuocTinh, '') = 'Giam' THEN ISNULL(c.TongThanhToan, 0) ELSE 0 END
         FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.NgayLap < @Den
+        UNION ALL
+        SELECT q.MaKH, CASE WHEN q.NgayLap < @Tu THEN ISNULL(q.TongTien, 0) ELSE 0 END, CASE WHEN q.NgayLap >= @Tu THEN ISNULL(q.TongTien, 0) ELSE 0 END, 0
+        FROM dbo.LG_QuyetToanVC_INFO q WHERE ISNULL(q.Huy, 0) = 0 AND q.NgayLap < @Den AND ISNULL(q.MaKH, '') <> ''
         UNION ALL
         SELECT p.MaKH,
             DuDK = CASE WHEN p.NgayLap < @Tu THEN -ISNULL(p.TongTien, 0) ELSE 0 END,

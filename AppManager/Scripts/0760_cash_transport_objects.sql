@@ -110,6 +110,8 @@ BEGIN
         SELECT c.MaKH, CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN -1 ELSE 1 END * ISNULL(c.TongThanhToan, 0)
         FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.NgayLap < @Den AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
         UNION ALL
+        SELECT q.MaKH, ISNULL(q.TongTien, 0) FROM dbo.LG_QuyetToanVC_INFO q WHERE ISNULL(q.Huy, 0) = 0 AND q.NgayLap < @Den AND ISNULL(q.MaKH, N'') <> N''
+        UNION ALL
         SELECT p.MaKH, -ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.NgayLap < @Den AND ISNULL(p.MaKH, N'') <> N''
@@ -475,6 +477,7 @@ BEGIN
           ISNULL((SELECT SUM(ISNULL(d.SoTien, 0)) FROM dbo.S00T_DKCongNoCT d WHERE ISNULL(d.LoaiCN, N'PhaiThu') = N'PhaiThu' AND d.MaKH = @MaKH), 0)
         + ISNULL((SELECT SUM(CASE WHEN ISNULL(c.ThuocTinh, N'') = N'Giam' THEN -1 ELSE 1 END * ISNULL(c.TongThanhToan, 0))
                   FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.MaKH = @MaKH AND c.NgayLap < @TuNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)), 0)
+        + ISNULL((SELECT SUM(ISNULL(q.TongTien, 0)) FROM dbo.LG_QuyetToanVC_INFO q WHERE ISNULL(q.Huy, 0) = 0 AND q.MaKH = @MaKH AND q.NgayLap < @TuNgay), 0)
         - ISNULL((SELECT SUM(ISNULL(p.TongTien, 0)) FROM dbo.S05T_ThuChiTien p
                   WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @TuNgay), 0)
         - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
@@ -495,6 +498,10 @@ BEGIN
         LEFT JOIN dbo.S04T_HOADONBAN_INFO h ON h.ID1 = c.ID1
         WHERE c.MaKH = @MaKH AND c.NgayLap >= @TuNgay AND c.NgayLap < @DenNgay AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
           AND (ISNULL(@MaDa, N'') = N'' OR h.MaDa = @MaDa)
+        UNION ALL
+        SELECT q.ID1, q.ID2, NULL, ISNULL(q.LoaiCT, N'QTVC'), q.NgayLap, NULL, q.MaKH, q.GhiChu, 0, ISNULL(q.TongTien, 0), NULL
+        FROM dbo.LG_QuyetToanVC_INFO q
+        WHERE ISNULL(q.Huy, 0) = 0 AND q.MaKH = @MaKH AND q.NgayLap >= @TuNgay AND q.NgayLap < @DenNgay AND ISNULL(@MaDa, N'') = N''
         UNION ALL
         SELECT p.ID1, p.ID2, NULL, ISNULL(NULLIF(p.LoaiPhieu, N''), p.LoaiCT), p.NgayLap, NULL, p.MaKH, ISNULL(p.LyDo, p.GhiChu), 1,
                NULL, ISNULL(p.TongTien, 0)
