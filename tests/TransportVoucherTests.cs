@@ -197,8 +197,8 @@ DELETE FROM S00T_LoaiXe WHERE MaLoaiXe = N'I71XT'; INSERT INTO S00T_LoaiXe (MaLo
 
         const string DeleteTheSettlement = "DELETE FROM S10T_SoTongHop WHERE ID1 IN (SELECT ID1 FROM LG_QuyetToanVC_INFO WHERE ID1LDX = N'I47LDX1'); DELETE FROM LG_QuyetToanVC_INFO WHERE ID1LDX = N'I47LDX1'";
 
-        // A settlement of I47LDX1 with its fuel cost taken by "Lấy DS Chi Phí" (DAU 600,000) saves
-        // the cost row under its dispatch, and its total cost.
+        // A settlement of I47LDX1 with its fuel cost taken by "Lấy DS Chi Phí" (DAU 600,000) and a
+        // cost typed in the grid (CAUDUONG 150,000) saves both rows under its dispatch, and its total cost.
         [Fact]
         public void ASettlementSavesItsCostRows()
         {
@@ -208,9 +208,17 @@ DELETE FROM S00T_LoaiXe WHERE MaLoaiXe = N'I71XT'; INSERT INTO S00T_LoaiXe (MaLo
                 {
                     Field<SydaraNumber>(form, "txtTienDauTT").NumValue = 600000;
                     typeof(LG_QuyetToanVC).GetMethod("btnGetDSCphi_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                    // A second cost typed on the grid's new row (its AfterAddRow), the pass-through boxes left untouched.
+                    var typed = Field<DataTable>(form, "dtCPhi").NewRow();
+                    typed["MaPhi"] = "CAUDUONG"; typed["SoTien"] = typed["TongTien"] = 150000;
+                    Field<DataTable>(form, "dtCPhi").Rows.Add(typed);
+                    var gCP = Field<FlatGrid>(form, "gCP");
+                    var added = gCP.Rows.Cast<DataGridViewRow>().First(r => gCP.GetDataRow(r.Index) == typed).Index;
+                    typeof(LG_QuyetToanVC).GetMethod("gCP_AfterAddRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { gCP, new FlatEditEventArgs(added, 0, "MaPhi") });
+                    typeof(LG_QuyetToanVC).GetMethod("TinhTongTien", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
                 });
-                var cost = Db.QueryReturnTable("SELECT c.*, q.TongChiPhi FROM LG_QuyetToanVC_CPHI c INNER JOIN LG_QuyetToanVC_INFO q ON q.ID1 = c.ID1 WHERE q.ID1LDX = N'I47LDX1'");
-                Assert.Equal("DAU 600000 I47LDX1 600000", string.Join(", ", cost.Rows.Cast<DataRow>().Select(r => r["MaPhi"] + " " + Convert.ToDouble(r["SoTien"]) + " " + r["ID1LenhDX"] + " " + Convert.ToDouble(r["TongChiPhi"]))));
+                var cost = Db.QueryReturnTable("SELECT c.*, q.TongChiPhi FROM LG_QuyetToanVC_CPHI c INNER JOIN LG_QuyetToanVC_INFO q ON q.ID1 = c.ID1 WHERE q.ID1LDX = N'I47LDX1' ORDER BY c.ID");
+                Assert.Equal("DAU 600000 I47LDX1 750000, CAUDUONG 150000 I47LDX1 750000", string.Join(", ", cost.Rows.Cast<DataRow>().Select(r => r["MaPhi"] + " " + Convert.ToDouble(r["SoTien"]) + " " + r["ID1LenhDX"] + " " + Convert.ToDouble(r["TongChiPhi"]))));
             }
             finally { Db.ExecNonQuery(DeleteTheSettlement); }
         }

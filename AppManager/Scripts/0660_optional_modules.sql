@@ -592,8 +592,8 @@ CREATE TABLE [dbo].[LG_QuyetToanVC_ITEM] (
 GO
 
 -- Settlement costs: TongTien = SoTien + TienVAT (the form's expression); a pass-through row
--- (IsThuHo / IsChiHo, never both) names its counterpart DoiTuong; each row keeps its dispatch order
--- (ID1LenhDX) and the dates, maker and GhiNhanNo that the form's new row writes.
+-- (IsThuHo / IsChiHo, never both; empty on a row typed in the grid) names its counterpart DoiTuong; each row
+-- keeps its dispatch order (ID1LenhDX) and the dates, maker and GhiNhanNo that the form's new row writes.
 IF OBJECT_ID(N'[dbo].[LG_QuyetToanVC_CPHI]') IS NULL
 CREATE TABLE [dbo].[LG_QuyetToanVC_CPHI] (
     [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -603,8 +603,8 @@ CREATE TABLE [dbo].[LG_QuyetToanVC_CPHI] (
     [SoTien] decimal(18,4) NULL,
     [TienVAT] decimal(18,4) NULL,
     [TongTien] decimal(18,4) NULL,
-    [IsThuHo] bit NOT NULL DEFAULT ((0)),
-    [IsChiHo] bit NOT NULL DEFAULT ((0)),
+    [IsThuHo] bit NULL DEFAULT ((0)),
+    [IsChiHo] bit NULL DEFAULT ((0)),
     [DoiTuong] nvarchar(50) NULL,
     [GhiChu] nvarchar(250) NULL,
     [ID1LenhDX] nvarchar(50) NULL,
