@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using EvteRo.Pos_Common;
 using EvteRo.Pos_VanChuyen;
 using PrineVo;
+using PrineVo.Controls;
 using PrineVo.Forms;
 using PrineVo.Menus;
 using TalriRo.AutoUpdate;
@@ -121,6 +122,157 @@ INSERT INTO LG_LenhDieuXe_ITEM (ID1, MaTuyenGH, SoLuong, DonGiaVC, ThanhTienVC, 
         {
             using (var form = PickSecondLineOfADispatch())
                 Assert.Equal(2800000d, form.Entity.dtItem.Rows.Cast<DataRow>().Sum(r => Convert.ToDouble(r["ThanhTienVC"])));
+        }
+
+        static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'QLVanChuyen') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QLVanChuyen', N'1')");
+            ThamSoHeThong.ClearCache();
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+        }
+
+        // Runs action with each message box it raises closed.
+        static void AnswerYes(Action action)
+        {
+            var yes = new Timer { Interval = 200 };
+            yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+            yes.Start();
+            try { action(); }
+            finally { yes.Stop(); }
+        }
+
+        // The price list's "Chi tiết bảng giá" (behind "Mở rộng") opens the lines of I71BG; two new
+        // lines typed there are stored by Lưu, the vehicle type column with its lookup.
+        [Fact]
+        public void APriceListStoresItsNewLines()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_SalesPoliciesLines WHERE PolicyID = N'I71BG'; DELETE FROM S00T_SalesPolicies WHERE PolicyID = N'I71BG';
+INSERT INTO S00T_SalesPolicies (PolicyID, PolicyName, FromDate, ToDate) VALUES (N'I71BG', N'BG I71', '2026-12-01', '2026-12-31')");
+            var list = (SydaraBangKe)BaseFormLoader.NewForm(typeof(EvteRo.VanChuyen.BkDmBangGiaVcLoader), typeof(EvteRo.VanChuyen.BkDmBangGiaVcLoader).GetCustomAttribute<MenuFormAttribute>());
+            list.Show();
+            list.BtnF6Click();
+            WaitFor(() => list.g.Table != null && list.g.Table.Select("PolicyID = 'I71BG'").Length > 0);
+            list.g.CurrentCell = list.g.Rows.Cast<DataGridViewRow>().First(r => Equals(list.g.GetDataRow(r.Index)?["PolicyID"], "I71BG")).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            list.Adapter.Events["Chi tiết bảng giá"].Action(ActionArgs.Form(list).Build());
+            var lines = Application.OpenForms.OfType<TalriRo.Forms.SydaraDMSingle>().Single();
+            WaitFor(() => lines.g.Table != null && lines.g.FindComboByColName("MaLoaiXe") != null);
+            Assert.NotNull(lines.g.FindComboByColName("MaLoaiXe"));
+            foreach (var (tuyen, gia) in new[] { ("T01", 1000000), ("T02", 800000) })
+            {
+                var row = lines.g.Table.NewRow();
+                row["PolicyID"] = "I71BG"; row["MaTuyenGH"] = tuyen; row["MaLoaiXe"] = "XT5"; row["DonGiaVC"] = gia;
+                lines.g.Table.Rows.Add(row);
+            }
+            AnswerYes(() => typeof(TalriRo.Forms.SydaraDMSingle).GetMethod("BtnF4_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lines, new object[] { null, EventArgs.Empty }));
+            var stored = Db.QueryReturnTable("SELECT MaTuyenGH, DonGiaVC FROM S00T_SalesPoliciesLines WHERE PolicyID = N'I71BG' AND MaLoaiXe = N'XT5' ORDER BY MaTuyenGH");
+            Assert.Equal("T01 1000000, T02 800000", string.Join(", ", stored.Rows.Cast<DataRow>().Select(r => r["MaTuyenGH"] + " " + Convert.ToDouble(r["DonGiaVC"]))));
+            lines.Close();
+            list.Close();
+        }
+
+        // Saves a settlement of I47LDX1 (KH02, 2,800,000) with driver I71TX and vehicle type I71XT
+        // picked, after `more`; the caller deletes it, so the dispatch stays open for the others.
+        static void SaveASettlement(Action<LG_QuyetToanVC> more)
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_KhachHang WHERE MaKH = N'I71TX'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsTaiXe, SuDung) VALUES (N'I71TX', N'Tai xe I71', 1, 1, 1);
+DELETE FROM S00T_LoaiXe WHERE MaLoaiXe = N'I71XT'; INSERT INTO S00T_LoaiXe (MaLoaiXe, TenLoaiXe_V) VALUES (N'I71XT', N'Xe I71')");
+            using (var form = PickSecondLineOfADispatch())
+            {
+                Field<SydaraComboBox>(form, "cboTaiXe").SelectedValue = "I71TX";
+                Field<SydaraComboBox>(form, "cboLoaiXe").SelectedValue = "I71XT";
+                more(form);
+                AnswerYes(() => { ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick(); WaitFor(() => !form.Entity.IsNewMode); });
+            }
+        }
+
+        static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        const string DeleteTheSettlement = "DELETE FROM S10T_SoTongHop WHERE ID1 IN (SELECT ID1 FROM LG_QuyetToanVC_INFO WHERE ID1LDX = N'I47LDX1'); DELETE FROM LG_QuyetToanVC_INFO WHERE ID1LDX = N'I47LDX1'";
+
+        // A settlement of I47LDX1 with its fuel cost taken by "Lấy DS Chi Phí" (DAU 600,000) and a
+        // cost typed in the grid (CAUDUONG 150,000) saves both rows under its dispatch, and its total cost.
+        [Fact]
+        public void ASettlementSavesItsCostRows()
+        {
+            try
+            {
+                SaveASettlement(form =>
+                {
+                    Field<SydaraNumber>(form, "txtTienDauTT").NumValue = 600000;
+                    typeof(LG_QuyetToanVC).GetMethod("btnGetDSCphi_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                    // A second cost typed on the grid's new row (its AfterAddRow), the pass-through boxes left untouched.
+                    var typed = Field<DataTable>(form, "dtCPhi").NewRow();
+                    typed["MaPhi"] = "CAUDUONG"; typed["SoTien"] = typed["TongTien"] = 150000;
+                    Field<DataTable>(form, "dtCPhi").Rows.Add(typed);
+                    var gCP = Field<FlatGrid>(form, "gCP");
+                    var added = gCP.Rows.Cast<DataGridViewRow>().First(r => gCP.GetDataRow(r.Index) == typed).Index;
+                    typeof(LG_QuyetToanVC).GetMethod("gCP_AfterAddRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { gCP, new FlatEditEventArgs(added, 0, "MaPhi") });
+                    typeof(LG_QuyetToanVC).GetMethod("TinhTongTien", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                });
+                var cost = Db.QueryReturnTable("SELECT c.*, q.TongChiPhi FROM LG_QuyetToanVC_CPHI c INNER JOIN LG_QuyetToanVC_INFO q ON q.ID1 = c.ID1 WHERE q.ID1LDX = N'I47LDX1' ORDER BY c.ID");
+                Assert.Equal("DAU 600000 I47LDX1 750000, CAUDUONG 150000 I47LDX1 750000", string.Join(", ", cost.Rows.Cast<DataRow>().Select(r => r["MaPhi"] + " " + Convert.ToDouble(r["SoTien"]) + " " + r["ID1LenhDX"] + " " + Convert.ToDouble(r["TongChiPhi"]))));
+            }
+            finally { Db.ExecNonQuery(DeleteTheSettlement); }
+        }
+
+        // The settlement's 2,800,000 is KH02's receivable: in the summary (PSTang, DuCK), in the
+        // detail as a QTVC line, and in the balance the receipt screen shows (the opening up to tomorrow).
+        [Fact]
+        public void ASettlementIsInTheCustomersReceivables()
+        {
+            try
+            {
+                SaveASettlement(form => { });
+                var kh = EvteRo.Pos_BanHang.PosBanHang.S10S_BC_CongNoPhaiThuChoKH("KH02", DateTime.Today).Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r["PSTang"]) + "/" + Convert.ToDouble(r["DuCK"]));
+                var line = Db.FetchTable("S10S_BC_CongNoPhaiThuChiTiet", "@MaKH", SqlDbType.NVarChar, "KH02").Rows.Cast<DataRow>().Select(r => r["LoaiCT"] + "/" + Convert.ToDouble(r["PSTang"]));
+                var balance = EvteRo.PosCongNo.GetValueNoDK_PhaiThu(TalriRo.DateUtils.SqlValue(DateTime.Today.AddDays(1)), "KH02");
+                Assert.Equal("2800000/2800000 QTVC/2800000 2800000", string.Join(",", kh) + " " + string.Join(",", line) + " " + balance);
+            }
+            finally { Db.ExecNonQuery(DeleteTheSettlement); }
+        }
+
+        // A repair slip for truck I71XE (I71NCC, PT 2 × 1,500,000 + DN 10 × 120,000 = 4,200,000) saves
+        // with its truck on both lines and is listed on the repair-slip list at its total.
+        [Fact]
+        public void ARepairSlipSavesWithItsTruckAndIsListed()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S03T_HoaDonMua_INFO WHERE MaKH = N'I71NCC'; DELETE FROM S00T_KhachHang WHERE MaKH = N'I71NCC'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNCC, SuDung) VALUES (N'I71NCC', N'Gara I71', 2, 1, 1);
+DELETE FROM S00T_DauXe WHERE MaXe = N'I71XE'; INSERT INTO S00T_DauXe (MaXe, TenXe_V) VALUES (N'I71XE', N'Xe I71');
+DELETE FROM S00T_DMKho WHERE MaKho = N'I71K'; INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I71K', N'Kho I71');
+DELETE FROM S00T_HangHoa WHERE MaHang IN (N'I71PT', N'I71DN'); INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'I71PT', N'Lop', N'CAI'), (N'I71DN', N'Dau nhot', N'LIT')");
+            var form = new LG_PhieuSuaChua();
+            form.Show();
+            WaitFor(() => form.Entity.dtItem?.Columns.Contains("MaHang") == true);
+            Field<SydaraComboBox>(form, "cboMaKH").SelectedValue = "I71NCC";
+            Field<SydaraComboBox>(form, "cboMaxe").SelectedValue = "I71XE";
+            Field<SydaraComboBox>(form, "cboMaKho").SelectedValue = "I71K";
+            foreach (var (hang, dvt, sl, dg) in new[] { ("I71PT", "CAI", 2, 1500000), ("I71DN", "LIT", 10, 120000) })
+            {
+                var row = form.Entity.dtItem.NewRow();
+                row["MaHang"] = row["MaBienThe"] = hang; row["MaDVT"] = dvt; row["MaKho"] = "I71K";
+                row["SoLuong"] = sl; row["DonGia"] = dg; row["TienHang"] = row["ThanhTien"] = sl * dg;
+                form.Entity.dtItem.Rows.Add(row);
+            }
+            typeof(LG_PhieuSuaChua).GetMethod("TinhTongTien", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            AnswerYes(() => { ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick(); WaitFor(() => !form.Entity.IsNewMode); });
+            form.Dispose();
+            var lines = Db.QueryReturnTable("SELECT i.* FROM S03T_HoaDonMua_ITEM i INNER JOIN S03T_HoaDonMua_INFO a ON a.ID1 = i.ID1 WHERE a.MaKH = N'I71NCC'").Rows.Cast<DataRow>();
+            Assert.Equal("I71XE I71XE", string.Join(" ", lines.Select(r => r["MaXe"])));
+            var list = (SydaraBangKe)BaseFormLoader.NewForm(typeof(EvteRo.VanChuyen.BkPhieuSuaChuaVcLoader), typeof(EvteRo.VanChuyen.BkPhieuSuaChuaVcLoader).GetCustomAttribute<MenuFormAttribute>());
+            list.Show();
+            list.BtnF6Click();
+            WaitFor(() => list.g.Table != null && list.g.Table.Select("MaKH = 'I71NCC'").Length > 0);
+            Assert.Equal(4200000d, Convert.ToDouble(list.g.Table.Select("MaKH = 'I71NCC'").Single()["TongTien"]));
+            list.Close();
         }
     }
 }
