@@ -313,5 +313,46 @@ namespace AppManager.Tests
                 Assert.All(saved, r => Assert.StartsWith("KHTraHang", Convert.ToString(r["ID2"])));
             }
         }
+
+        // Issue 70: "Bán hàng xuất hàng tự động" shows its fill strip (Số dòng tối đa, Nhập tổng tiền,
+        // "Xuất hàng theo tổng tiền") in front of the line tabs, and 200,000 in at most 5 lines fills
+        // lines of the price list's goods that add up to 200,000, which the invoice saves.
+        [Fact]
+        public void TheAutoFilledInvoiceFillsLinesForTheAmountAndSaves()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Item WHERE MaBG = N'SJBGA'; DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'SJBGA'");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'SJBGA', N'Sỉ SJ A', N'0', 1)");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaDVT, Gia1) VALUES (N'SJBGA', N'SJA', N'Cai', 10000), (N'SJBGA', N'SJB', N'Cai', 25000)");
+            using (var form = Open<EvteRo.PosAll.AutoFill.S04F_HoaDonBanSiAuto>())
+            {
+                T Find<T>(string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+                Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
+                form.Size = new System.Drawing.Size(1400, 800); // as the program's tab sizes it
+                Pump(() => false, 1);
+                var strip = Find<Control>("pnlMore");
+                Control hit = form;
+                for (var at = strip.PointToScreen(new System.Drawing.Point(10, 10)); hit.GetChildAtPoint(hit.PointToClient(at)) is Control c;) hit = c;
+                Assert.True(hit == strip || strip.Contains(hit), "the strip lies under " + hit.Name);
+
+                Find<SydaraComboBox>("cboMaKH").SelectedValue = "SJKH1";
+                Pump(() => Find<SydaraComboBox>("cboMaKH").SelectedRow != null, 5);
+                Find<SydaraComboBox>("cboMaBG").SelectedValue = "SJBGA";
+                Find<SydaraComboBox>("cboMaKho").SelectedValue = "SJK";
+                Find<SydaraNumber>("txtSoDong").NumValue = 5;
+                Find<SydaraNumber>("txtTongTienInput").NumValue = 200000;
+                Find<Button>("btnTaoMaHangTuDong").PerformClick();
+                var lines = form.Entity.dtItem.Rows.Cast<DataRow>().ToList();
+                Assert.InRange(lines.Count, 2, 5);
+                Assert.Equal(200000m, lines.Sum(r => Convert.ToDecimal(r["ThanhTien"])));
+                Assert.Equal(200000d, Find<SydaraNumber>("txtTongTien").NumValue);
+                Find<Button>("btnF4").PerformClick();
+                Pump(() => form.Entity.IsViewMode);
+                var saved = Db.FetchTable("SELECT COUNT(*) AS n, SUM(ThanhTien) AS t FROM S04T_HOADONBAN_ITEM WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, form.Entity.ID1).Rows[0];
+                Assert.Equal(lines.Count, Convert.ToInt32(saved["n"]));
+                Assert.Equal(200000m, Convert.ToDecimal(saved["t"]));
+            }
+        }
     }
 }

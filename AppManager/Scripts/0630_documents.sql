@@ -649,8 +649,10 @@ BEGIN
 END
 GO
 
--- Invoice lines with goods name, unit and warehouse name. @type 0 = lines not cancelled, otherwise all
--- lines. Field4 (the order's name that an invoice made from an order puts on a line) is the line's own.
+-- Invoice lines with goods name, unit and warehouse name, and the barcode, colour, size and
+-- specification that the auto-filled invoice writes on its lines (S04F_HoaDonBanSiAuto). @type 0 =
+-- lines not cancelled, otherwise all lines. Field4 (the order's name that an invoice made from an
+-- order puts on a line) is the line's own.
 IF OBJECT_ID(N'[dbo].[S04S_GetHoaDonBanSiItem]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem];
 GO
 CREATE PROCEDURE [dbo].[S04S_GetHoaDonBanSiItem]
@@ -662,11 +664,15 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT, TenDVT = ISNULL(d.TenDVT, i.MaDVT), TenKho = k.TenKho_V
+           DVT = h.DVT, TenDVT = ISNULL(d.TenDVT, i.MaDVT), TenKho = k.TenKho_V,
+           MaBarCode = h.MaHang2, TenMau = ms.TenMau, TenSize = sz.TenSize, TenQuyCach = h.QuiCach
     FROM dbo.S04T_HOADONBAN_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
     LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = i.MaDVT
     LEFT JOIN dbo.S00T_DMKho k ON k.MaKho = i.MaKho
+    LEFT JOIN dbo.S00T_HangHoa_Detail bt ON bt.MaBienThe = i.MaBienThe
+    LEFT JOIN dbo.S00T_MauSac ms ON ms.MaMau = bt.MauSac
+    LEFT JOIN dbo.S00T_Size sz ON sz.MaSize = bt.Size
     WHERE i.ID1 = @ID1 AND (@type <> 0 OR i.Huy = 0)
     ORDER BY ISNULL(i.RowOrder, 2147483647), i.ID;
 END

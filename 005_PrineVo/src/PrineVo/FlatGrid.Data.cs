@@ -51,7 +51,9 @@ namespace PrineVo
                 if (Columns.Contains(field)) InvalidateCell(Columns[field].Index, row);
                 return;
             }
-            if (Columns.Contains(field))
+            // A bound column of the new-row placeholder has no record behind it, so nothing is
+            // written there (Mono's cell write throws on it).
+            if (Columns.Contains(field) && !(Rows[row].IsNewRow && Columns[field].IsDataBound))
                 Rows[row].Cells[field].Value = stored;
         }
 

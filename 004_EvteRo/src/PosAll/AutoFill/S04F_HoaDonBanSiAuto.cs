@@ -1898,7 +1898,7 @@ namespace EvteRo.PosAll.AutoFill
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(1240, 672);
-            this.Controls.Add(this.pnlMore);
+            this.pnMore.Controls.Add(this.pnlMore);
             this.Controls.Add(this.grbRight);
             this.Controls.Add(this.grbLeft);
             this.Name = "S04F_HoaDonBanSiAuto";
@@ -1912,7 +1912,6 @@ namespace EvteRo.PosAll.AutoFill
             this.Controls.SetChildIndex(this.grbLeft, 0);
             this.Controls.SetChildIndex(this.grbRight, 0);
             this.Controls.SetChildIndex(this.pnlBottom, 0);
-            this.Controls.SetChildIndex(this.pnlMore, 0);
             this.pnlBottom.ResumeLayout(false);
             this.tabFormInfo.ResumeLayout(false);
             this.tabPageInfo.ResumeLayout(false);
