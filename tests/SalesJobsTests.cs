@@ -354,5 +354,46 @@ namespace AppManager.Tests
                 Assert.Equal(200000m, Convert.ToDecimal(saved["t"]));
             }
         }
+
+        // Issue 70: the sales order list's "Tách đơn hàng bán với SL chưa giao" (behind the free
+        // edition's "Mở rộng"), run with the ActionArgs the list builds, opens a new order with what
+        // the invoice left of the order (10 less 6 = 4, 4 less 2 = 2), which saves naming the first.
+        [Fact]
+        public void ASplitOrderOpensWithTheQuantitiesLeftAndNamesTheFirst()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery("DELETE FROM S04T_DonDatHangBan_ITEM WHERE ID1 = N'SJDH2'; DELETE FROM S04T_DonDatHangBan_INFO WHERE ID1 = N'SJDH2'");
+            Db.ExecNonQuery("INSERT INTO S04T_DonDatHangBan_INFO (ID1, ID2, MaKH, NgayLap, Huy) VALUES (N'SJDH2', N'DHB-SJ2', N'SJKH1', @Ngay, 0)",
+                "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_DonDatHangBan_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, MaKho, SoLuong, DonGia, GiaBan, TienHang, ThanhTien) VALUES (N'SJDH2', 1, N'SJA', N'SJA', N'Cai', N'SJK', 10, 10000, 10000, 100000, 100000), (N'SJDH2', 2, N'SJB', N'SJB', N'Cai', N'SJK', 4, 7500, 7500, 30000, 30000)");
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'SJHD2'; DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'SJHD2'");
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, MaKH, NgayLap, Huy) VALUES (N'SJHD2', N'HDBH-SJ2', N'HDBH', N'SJKH1', @Ngay, 0)", "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            Db.ExecNonQuery("INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, ID1Ref, IDItemReft) SELECT N'SJHD2', MaHang, MaDVT, MaKho, CASE MaHang WHEN N'SJA' THEN 6 ELSE 2 END, ID1, ID FROM S04T_DonDatHangBan_ITEM WHERE ID1 = N'SJDH2'");
+            var loader = typeof(EvteRo.PosBanHang.BkDonHangBanLoader);
+            var list = (SydaraFormBangKe)BaseFormLoader.NewForm(loader, loader.GetCustomAttribute<MenuFormAttribute>());
+            list.Show();
+            list.BtnF6Click();
+            Pump(() => list.g.Table?.Select("ID1 = 'SJDH2'").Length > 0);
+            list.g.Row = Enumerable.Range(0, list.g.Rows.Count).First(r => Equals(list.g.GetDataRow(r)?["ID1"], "SJDH2"));
+            list.Adapter.Events["Tách đơn hàng bán với SL chưa giao"].Action(ActionArgs.Form(list).Build());
+            using (var split = Application.OpenForms.OfType<S04F_DonDatHangBan>().Single())
+            {
+                Pump(() => split.Entity.dtItem?.Rows.Count > 0);
+                Assert.Equal(new[] { "SJA 4", "SJB 2" }, split.Entity.dtItem.Rows.Cast<DataRow>().Select(r => r["MaHang"] + " " + Convert.ToDecimal(r["SoLuong"]).ToString("0")));
+                var yes = new Timer { Interval = 200 }; // "Bạn có muốn thay đổi kho cho các mã hàng ?" → Có
+                yes.Tick += (o, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+                yes.Start();
+                split.cboMaKho.SelectedValue = "SJK";
+                yes.Stop();
+                ((Button)split.Controls.Find("btnF4", true).Single()).PerformClick();
+                Pump(() => split.Entity.IsViewMode);
+                var saved = Db.FetchTable("SELECT ID1Ref, ID2Ref, TongTien FROM S04T_DonDatHangBan_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, split.Entity.ID1).Rows[0];
+                Assert.Equal("SJDH2", saved["ID1Ref"]);
+                Assert.Equal("DHB-SJ2", saved["ID2Ref"]);
+                Assert.Equal(55000m, Convert.ToDecimal(saved["TongTien"]));
+            }
+            list.Close();
+        }
     }
 }

@@ -375,7 +375,8 @@ CREATE TABLE [dbo].[S04T_HOADONBAN_ITEM] (
 );
 GO
 
--- Sales orders, header and lines (DonHangBanEntity, S04F_DonDatHangBan).
+-- Sales orders, header and lines (DonHangBanEntity, S04F_DonDatHangBan). An order split off another
+-- ("Tách đơn hàng bán với SL chưa giao") names it in ID1Ref / ID2Ref.
 IF OBJECT_ID(N'[dbo].[S04T_DonDatHangBan_INFO]') IS NULL
 CREATE TABLE [dbo].[S04T_DonDatHangBan_INFO] (
     [ID1] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -417,6 +418,8 @@ CREATE TABLE [dbo].[S04T_DonDatHangBan_INFO] (
     [TrangThaiCT] nvarchar(50) NULL,
     [TrangThaiGH] nvarchar(50) NULL,
     [SiLe] int NULL,
+    [ID1Ref] nvarchar(50) NULL,
+    [ID2Ref] nvarchar(50) NULL,
     [DienGiai] nvarchar(500) NULL,
     [GhiChu] nvarchar(500) NULL,
     [Field1] nvarchar(250) NULL,

@@ -710,7 +710,8 @@ END
 GO
 
 -- Splitting an order (S04F_DonDatHangBan.TachDonHangBan): the lines of order(s) @ID1 (';' list)
--- with what is still to invoice, as lines of the new order (amounts at the remaining quantity).
+-- with what is still to invoice, as lines of the new order (amounts at the remaining quantity; DonGia
+-- is the price that the order screen's line formulas read).
 IF OBJECT_ID(N'[dbo].[S04S_TachDonHangBan_Item]') IS NOT NULL DROP PROCEDURE [dbo].[S04S_TachDonHangBan_Item];
 GO
 CREATE PROCEDURE [dbo].[S04S_TachDonHangBan_Item]
@@ -723,7 +724,7 @@ BEGIN
            TenHang = COALESCE(NULLIF(d.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
            DVT = h.DVT, d.MaDVT, d.MaKho,
            SoLuong = v.SoLuongCL, SoLuongCW = v.SoLuongCWCL,
-           d.GiaBan, TienHang = v.SoLuongCL * ISNULL(d.GiaBan, 0),
+           d.DonGia, d.GiaBan, TienHang = v.SoLuongCL * ISNULL(d.GiaBan, 0),
            d.CK, TienCK = v.SoLuongCL * ISNULL(d.GiaBan, 0) * ISNULL(d.CK, 0) / 100,
            d.CK2, d.TyLeVAT, d.KhuyenMai, d.NgayGiaoHang, d.GhiChu,
            ID1Ref = d.ID1, ID2Ref = v.ID2, IDItemReft = d.ID

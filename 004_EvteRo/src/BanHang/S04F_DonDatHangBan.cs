@@ -212,7 +212,9 @@ namespace EvteRo.BanHang
 
         public void TachDonHangBan(string id1List, string id2List)
         {
-            DataTable dt = g.Table;
+            // This runs from NewMode, before the base binds and lays out the line grid: done here,
+            // the grid takes the remaining lines and computes their amounts by its formulas.
+            OnItemLoaded();
 
             try
             {
