@@ -215,6 +215,7 @@ namespace EvteRo.BanHang
             // This runs from NewMode, before the base binds and lays out the line grid: done here,
             // the grid takes the remaining lines and computes their amounts by its formulas.
             OnItemLoaded();
+            DataTable dt = g.Table;
 
             try
             {
