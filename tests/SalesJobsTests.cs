@@ -316,7 +316,7 @@ namespace AppManager.Tests
 
         // Issue 70: "Bán hàng xuất hàng tự động" shows its fill strip (Số dòng tối đa, Nhập tổng tiền,
         // "Xuất hàng theo tổng tiền") in front of the line tabs, and 200,000 in at most 5 lines fills
-        // lines of the price list's goods that add up to 200,000, which the invoice saves.
+        // lines that add up to 200,000, which the invoice saves.
         [Fact]
         public void TheAutoFilledInvoiceFillsLinesForTheAmountAndSaves()
         {
@@ -325,7 +325,11 @@ namespace AppManager.Tests
             Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Item WHERE MaBG = N'SJBGA'; DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'SJBGA'");
             Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'SJBGA', N'Sỉ SJ A', N'0', 1)");
             Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaDVT, Gia1) VALUES (N'SJBGA', N'SJA', N'Cai', 10000), (N'SJBGA', N'SJB', N'Cai', 25000)");
-            using (var form = Open<EvteRo.PosAll.AutoFill.S04F_HoaDonBanSiAuto>())
+            // The fill picks among all goods in use: the other tests' goods sit out while it runs.
+            var others = Db.FetchTable("SELECT MaHang FROM S00T_HangHoa WHERE SuDung = 1 AND MaHang NOT LIKE N'SJ%'").Rows.Cast<DataRow>().Select(r => r[0]).ToList();
+            void InUse(int suDung) { foreach (var maHang in others) Db.ExecNonQuery("UPDATE S00T_HangHoa SET SuDung = @SuDung WHERE MaHang = @MaHang", "@SuDung", SqlDbType.Int, suDung, "@MaHang", SqlDbType.NVarChar, maHang); }
+            InUse(0);
+            try { using (var form = Open<EvteRo.PosAll.AutoFill.S04F_HoaDonBanSiAuto>())
             {
                 T Find<T>(string name) where T : Control => (T)form.Controls.Find(name, true).Single();
                 Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
@@ -352,7 +356,8 @@ namespace AppManager.Tests
                 var saved = Db.FetchTable("SELECT COUNT(*) AS n, SUM(ThanhTien) AS t FROM S04T_HOADONBAN_ITEM WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, form.Entity.ID1).Rows[0];
                 Assert.Equal(lines.Count, Convert.ToInt32(saved["n"]));
                 Assert.Equal(200000m, Convert.ToDecimal(saved["t"]));
-            }
+            } }
+            finally { InUse(1); }
         }
 
         // Issue 70: the sales order list's "Tách đơn hàng bán với SL chưa giao" (behind the free
