@@ -40,6 +40,16 @@ namespace AppManager.Tests
                 Application.DoEvents();
         }
 
+        // Runs action with each message box it raises answered Yes.
+        static void AnswerYes(Action action)
+        {
+            var yes = new Timer { Interval = 200 };
+            yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+            yes.Start();
+            try { action(); }
+            finally { yes.Stop(); }
+        }
+
         static void CloseForms()
         {
             foreach (var form in Application.OpenForms.Cast<Form>().ToList())
@@ -146,11 +156,7 @@ INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J43H', N'Hàng J43',
                 WaitFor(() => form.IsDisposed || form.Entity?.IsViewMode == true);
                 Assert.Equal(5000000m, Convert.ToDecimal(Offered().Rows.Cast<DataRow>().Single()["TienCL"]));
                 Assert.Equal(5000000m, Convert.ToDecimal(Db.FetchTable("S10S_BC_CongNoPhaiTraChoNCC", "@MaKH", SqlDbType.NVarChar, "J43NCC").Rows[0]["DuCK"]));
-                var yes = new Timer { Interval = 200 };
-                yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
-                yes.Start();
-                PosMuaHangs.DeleteHoaDonMua(form.Entity.ID1, "J43");
-                yes.Stop();
+                AnswerYes(() => PosMuaHangs.DeleteHoaDonMua(form.Entity.ID1, "J43"));
             }
             CloseForms();
             Assert.Empty(Offered().Rows);
@@ -194,11 +200,7 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
                 Assert.Equal("12500/87500", Convert.ToDecimal(nhaCC["PSGiam"]).ToString("0") + "/" + Convert.ToDecimal(nhaCC["DuCK"]).ToString("0"));
                 var last = Db.FetchTable("S10S_BC_CongNoPhaiTraChiTiet", "@MaKH", SqlDbType.NVarChar, "J64NCC").Rows.Cast<DataRow>().Last();
                 Assert.Equal("TraHangNCC/87500", last["LoaiCT"] + "/" + Convert.ToDecimal(last["SoDu"]).ToString("0"));
-                var yes = new Timer { Interval = 200 };
-                yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
-                yes.Start();
-                PosMuaHangs.DeleteTraHangNCC(form.Entity.ID1, "J64");
-                yes.Stop();
+                AnswerYes(() => PosMuaHangs.DeleteTraHangNCC(form.Entity.ID1, "J64"));
             }
             CloseForms();
             Assert.Equal(100000m, Offered());

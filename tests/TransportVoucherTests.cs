@@ -75,16 +75,7 @@ namespace AppManager.Tests
         // "Tìm lệnh điều xe" and comes back with the picked dispatch taken.
         static LG_QuyetToanVC PickSecondLineOfADispatch()
         {
-            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
-            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
-            DbMigrate.DbUpdate(new NoopMigrateReporter());
-            // The transport module is on (its setting), so the settlement passes the access check.
-            Db.ExecNonQuery("IF NOT EXISTS (SELECT 1 FROM S00T_HeThong WHERE MaTS = N'QLVanChuyen') INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'QLVanChuyen', N'1')");
-            ThamSoHeThong.ClearCache();
-            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
-            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
-            ViewProvider.Instance.Load();
-            ModuleRegistry.LoadModules();
+            Start();
             Db.ExecNonQuery(@"DELETE FROM LG_LenhDieuXe_ITEM WHERE ID1 = N'I47LDX1'; DELETE FROM LG_LenhDieuXe_INFO WHERE ID1 = N'I47LDX1';
 INSERT INTO LG_LenhDieuXe_INFO (ID1, ID2, NgayLap, MaKH) VALUES (N'I47LDX1', N'LDX-I47-1', GETDATE(), N'KH02');
 INSERT INTO LG_LenhDieuXe_ITEM (ID1, MaTuyenGH, SoLuong, DonGiaVC, ThanhTienVC, ThanhTien) VALUES (N'I47LDX1', N'T01', 2, 1000000, 2000000, 2000000), (N'I47LDX1', N'T02', 1, 800000, 800000, 800000)");
@@ -124,6 +115,7 @@ INSERT INTO LG_LenhDieuXe_ITEM (ID1, MaTuyenGH, SoLuong, DonGiaVC, ThanhTienVC, 
                 Assert.Equal(2800000d, form.Entity.dtItem.Rows.Cast<DataRow>().Sum(r => Convert.ToDouble(r["ThanhTienVC"])));
         }
 
+        // Migration, the transport module on (its setting, so the settlement passes the access check), login.
         static void Start()
         {
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
