@@ -169,6 +169,34 @@ INSERT INTO S00T_SalesPolicies (PolicyID, PolicyName, FromDate, ToDate) VALUES (
             list.Close();
         }
 
+        // The price list's "Đối tượng áp giá" (behind "Mở rộng") for BGVC01: KH01 and KH02 typed there
+        // are stored under BGVC01 by Lưu and read back; a row without a customer is left out.
+        [Fact]
+        public void APriceListStoresTheCustomersItAppliesTo()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_KhachHang_BG WHERE MaBG = N'BGVC01'; DELETE FROM S00T_SalesPolicies WHERE PolicyID = N'BGVC01';
+INSERT INTO S00T_SalesPolicies (PolicyID, PolicyName, FromDate, ToDate) VALUES (N'BGVC01', N'BG VC', '2026-12-01', '2026-12-31')");
+            var list = (SydaraBangKe)BaseFormLoader.NewForm(typeof(EvteRo.VanChuyen.BkDmBangGiaVcLoader), typeof(EvteRo.VanChuyen.BkDmBangGiaVcLoader).GetCustomAttribute<MenuFormAttribute>());
+            list.Show();
+            list.BtnF6Click();
+            WaitFor(() => list.g.Table != null && list.g.Table.Select("PolicyID = 'BGVC01'").Length > 0);
+            list.g.CurrentCell = list.g.Rows.Cast<DataGridViewRow>().First(r => Equals(list.g.GetDataRow(r.Index)?["PolicyID"], "BGVC01")).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            list.Adapter.Events["Đối tượng áp giá"].Action(ActionArgs.Form(list).Build());
+            var parties = Application.OpenForms.OfType<TalriRo.Forms.SydaraDMSingle>().Single();
+            WaitFor(() => parties.g.Table != null);
+            foreach (var kh in new[] { "KH01", "", "KH02" })
+            {
+                var row = parties.g.Table.NewRow();
+                row["MaBG"] = "BGVC01"; row["MaKH"] = kh; row["GhiChu"] = "ap gia " + kh;
+                parties.g.Table.Rows.Add(row);
+            }
+            AnswerYes(() => typeof(TalriRo.Forms.SydaraDMSingle).GetMethod("BtnF4_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(parties, new object[] { null, EventArgs.Empty }));
+            Assert.Equal("BGVC01 KH01, BGVC01 KH02", string.Join(", ", parties.g.Table.Rows.Cast<DataRow>().Select(r => r["MaBG"] + " " + r["MaKH"]).OrderBy(s => s)));
+            parties.Close();
+            list.Close();
+        }
+
         // Saves a settlement of I47LDX1 (KH02, 2,800,000) with driver I71TX and vehicle type I71XT
         // picked, after `more`; the caller deletes it, so the dispatch stays open for the others.
         static void SaveASettlement(Action<LG_QuyetToanVC> more)

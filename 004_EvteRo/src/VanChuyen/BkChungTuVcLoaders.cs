@@ -78,7 +78,7 @@ namespace EvteRo.VanChuyen
         {
             if (string.IsNullOrEmpty(ctx.ID1)) return;
             ActionDMItem di = DmSingleLoader.SingleItem("S00T_KhachHang_BG", "S00T_KhachHang_BG", "Đối tượng áp giá")
-                .WithColID("ID")
+                .WithColID("ID").WithColNotNull("MaKH")
                 .WithGrid("S00T_KhachHang_BG.g")
                 .WithDfValue("MaBG", ctx.ID1)
                 .WithComboEditor("MaKH", "LookupKhachHangFull")
