@@ -147,5 +147,24 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
             Assert.Equal(25000m, Convert.ToDecimal(log["TongTien"]));
             Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(1) FROM S04T_PhieuTraHangKH_INFO WHERE MaTheVip = N'L69V1'")));
         }
+
+        // Issue 75, point 1: the POS's "Hóa đơn" tab, with the sale and invoice dates moved into its
+        // table of 32-pixel rows, settles; docked Fill, each date editor and the table resized each
+        // other without end.
+        [Fact]
+        public void ThePosInvoiceTabSettles()
+        {
+            Start();
+            using (var form = OpenPos())
+            {
+                int resizes = 0;
+                foreach (var name in new[] { "dtpNgayLap", "dtpNgayHoaDon" })
+                    ((Control)Get(form, name)).Resize += (s, e) => resizes++;
+                ((Button)Get(form, "btnTabHD")).PerformClick();
+                Pump(() => resizes > 10, 2);
+                Assert.True(((Control)Get(form, "dtpNgayLap")).Visible);
+                Assert.InRange(resizes, 0, 10);
+            }
+        }
     }
 }

@@ -264,7 +264,7 @@ namespace EvteRo.BanHang
             flpTopRight.Controls.Remove(dtpNgayLap);
             dtpNgayLap.Label = "Ngày lập";
             dtpNgayLap.aaLabelWidth = cboMaKH.aaLabelWidth;
-            dtpNgayLap.Dock = DockStyle.Fill;
+            dtpNgayLap.Dock = DockStyle.Top;
             dtpNgayLap.Margin = cboMaKH.Margin;
 
             // With the designer layout txtDiaChi is in row 3, so rows 4 to 11 move. That is 8
@@ -2876,7 +2876,7 @@ namespace EvteRo.BanHang
             dtpNgayHoaDon.Name = "dtpNgayHoaDon";
             dtpNgayHoaDon.Label = "Ngày hóa đơn";
             dtpNgayHoaDon.aaLabelWidth = 110;
-            dtpNgayHoaDon.Dock = DockStyle.Fill;
+            dtpNgayHoaDon.Dock = DockStyle.Top;
             dtpNgayHoaDon.Margin = new Padding(0, 2, 0, 2);
             // 
             // cboMaKH
