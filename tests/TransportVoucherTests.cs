@@ -231,6 +231,23 @@ DELETE FROM S00T_LoaiXe WHERE MaLoaiXe = N'I71XT'; INSERT INTO S00T_LoaiXe (MaLo
             finally { Db.ExecNonQuery(DeleteTheSettlement); }
         }
 
+        // The settlement's 2,800,000 is KH02's in the other receivable views too: "Tổng quan công nợ"'s
+        // Phải thu rises by it, the report by customer group and a wholesale invoice's old debt hold it.
+        [Fact]
+        public void ASettlementIsInTheOverviewTheGroupReportAndTheOldDebt()
+        {
+            double PhaiThu() => Convert.ToDouble(new EvteRo.CongNo.CongNoTongQuan.CongNoTongQuanRepository().FetchTongQuanAsync(DateTime.Today, System.Threading.CancellationToken.None).Result.BienDong.Rows.Cast<DataRow>().Last()["PhaiThu"]);
+            double before = 0;
+            try
+            {
+                SaveASettlement(form => before = PhaiThu());
+                var nhom = Db.FetchTable("S10S_BC_CongNoPhaiThuTheoNhomKH", "@MaKH", SqlDbType.NVarChar, "KH02").Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r["PSTang"]) + "/" + Convert.ToDouble(r["DuCK"]));
+                var noCu = EvteRo.PosCongNo.GetNoCuHDS(DateTime.Today.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss"), "KH02", "");
+                Assert.Equal("2800000 2800000/2800000 2800000", (PhaiThu() - before) + " " + string.Join(",", nhom) + " " + noCu);
+            }
+            finally { Db.ExecNonQuery(DeleteTheSettlement); }
+        }
+
         // A repair slip for truck I71XE (I71NCC, PT 2 × 1,500,000 + DN 10 × 120,000 = 4,200,000) saves
         // with its truck on both lines and is listed on the repair-slip list at its total.
         [Fact]

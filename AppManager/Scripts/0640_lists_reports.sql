@@ -405,7 +405,7 @@ END
 GO
 
 -- ---------------------------------------------------------------------------------------------
--- Debt reports. Receivables: S10T_CongNoCT_PhaiThu rows (ThuocTinh 'Giam' lowers the debt),
+-- Debt reports. Receivables: S10T_CongNoCT_PhaiThu rows (ThuocTinh 'Giam' lowers the debt), transport settlements,
 -- receipts S05T_ThuChiTien 'Thu', posted offsets (BTCN), customer returns against a ledger invoice and the opening debts
 -- S00T_DKCongNoCT 'PhaiThu', as in S10S_BC_CongNoPhaiThuChoKH; payables the same with _PhaiTra, 'Chi', returns to the supplier
 -- and 'PhaiTra'.
@@ -475,6 +475,8 @@ BEGIN
             ISNULL((SELECT SUM(ISNULL(SoTien, 0)) FROM dbo.S00T_DKCongNoCT WHERE ISNULL(LoaiCN, 'PhaiThu') = 'PhaiThu'), 0)
             + ISNULL((SELECT SUM(CASE WHEN ISNULL(ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END * ISNULL(TongThanhToan, 0))
                       FROM dbo.S10T_CongNoCT_PhaiThu WHERE NgayLap < DATEADD(day, 1, @Moc)), 0)
+            + ISNULL((SELECT SUM(ISNULL(TongTien, 0)) FROM dbo.LG_QuyetToanVC_INFO
+                      WHERE ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0)
             - ISNULL((SELECT SUM(ISNULL(TongTien, 0)) FROM dbo.S05T_ThuChiTien
                       WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < DATEADD(day, 1, @Moc)), 0)
             - ISNULL((SELECT SUM(ISNULL(i.SoTien, 0)) FROM dbo.S02T_PhieuTongHop_ITEM i INNER JOIN dbo.S02T_PhieuTongHop_INFO v ON v.ID1 = i.ID1
@@ -506,13 +508,15 @@ BEGIN
     -- 3. Indicators.
     SELECT
         TongKH = (SELECT COUNT(*) FROM dbo.S00T_KhachHang WHERE ISNULL(Huy, 0) = 0 AND (IsKH = 1 OR dbo.f_ktThuocTinh(LoaiKH, 4) = 1)),
-        -- Customers whose balance (opening debt + ledger - receipts - offsets - returns) is above 0 at @Ngay.
+        -- Customers whose balance (opening debt + ledger + settlements - receipts - offsets - returns) is above 0 at @Ngay.
         SoKHConNo = (SELECT COUNT(*) FROM (
             SELECT n.MaKH FROM (
                 SELECT MaKH, SoTien = ISNULL(SoTien, 0) FROM dbo.S00T_DKCongNoCT WHERE ISNULL(LoaiCN, 'PhaiThu') = 'PhaiThu'
                 UNION ALL
                 SELECT MaKH, CASE WHEN ISNULL(ThuocTinh, '') = 'Giam' THEN -1 ELSE 1 END * ISNULL(TongThanhToan, 0)
                 FROM dbo.S10T_CongNoCT_PhaiThu WHERE NgayLap < @Sau
+                UNION ALL
+                SELECT MaKH, ISNULL(TongTien, 0) FROM dbo.LG_QuyetToanVC_INFO WHERE ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < @Sau
                 UNION ALL
                 SELECT MaKH, -ISNULL(TongTien, 0) FROM dbo.S05T_ThuChiTien
                 WHERE ThuChi = 'Thu' AND ISNULL(Huy, 0) = 0 AND ISNULL(MaKH, '') <> '' AND NgayLap < @Sau
@@ -635,6 +639,9 @@ BEGIN
             CASE WHEN c.NgayLap >= @Tu AND ISNULL(c.ThuocTinh, '') <> 'Giam' THEN ISNULL(c.TongThanhToan, 0) ELSE 0 END,
             CASE WHEN c.NgayLap >= @Tu AND ISNULL(c.ThuocTinh, '') = 'Giam' THEN ISNULL(c.TongThanhToan, 0) ELSE 0 END
         FROM dbo.S10T_CongNoCT_PhaiThu c WHERE c.NgayLap < @Den
+        UNION ALL
+        SELECT q.MaKH, CASE WHEN q.NgayLap < @Tu THEN ISNULL(q.TongTien, 0) ELSE 0 END, CASE WHEN q.NgayLap >= @Tu THEN ISNULL(q.TongTien, 0) ELSE 0 END, 0
+        FROM dbo.LG_QuyetToanVC_INFO q WHERE ISNULL(q.Huy, 0) = 0 AND q.NgayLap < @Den AND ISNULL(q.MaKH, '') <> ''
         UNION ALL
         SELECT p.MaKH,
             CASE WHEN p.NgayLap < @Tu THEN -ISNULL(p.TongTien, 0) ELSE 0 END, 0,

@@ -153,6 +153,8 @@ BEGIN
         FROM dbo.S10T_CongNoCT_PhaiThu c
         WHERE c.MaKH = @MaKH AND c.NgayLap < @Den AND ISNULL(c.ID1, N'') <> ISNULL(@ID1, N'') AND NOT EXISTS (SELECT 1 FROM dbo.S05T_ThuChiTien r WHERE r.ID1 = c.ID1)
         UNION ALL
+        SELECT ISNULL(q.TongTien, 0) FROM dbo.LG_QuyetToanVC_INFO q WHERE ISNULL(q.Huy, 0) = 0 AND q.MaKH = @MaKH AND q.NgayLap < @Den
+        UNION ALL
         SELECT -ISNULL(p.TongTien, 0)
         FROM dbo.S05T_ThuChiTien p
         WHERE p.ThuChi = N'Thu' AND ISNULL(p.Huy, 0) = 0 AND p.MaKH = @MaKH AND p.NgayLap < @Den
