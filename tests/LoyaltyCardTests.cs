@@ -16,7 +16,7 @@ using Xunit;
 namespace AppManager.Tests
 {
     // VIP cards on the retail POS: the card found by its code, the points a sale earns, a redemption
-    // (codes L69*).
+    // (codes L69*), and what a sale paid at the till leaves owed (L74*).
     [Collection("StandIn")]
     public class LoyaltyCardTests
     {
@@ -120,6 +120,34 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
             Assert.Equal(380000m, Convert.ToDecimal(report["TongTien"]));
             BanLeV2Data.HuyHoaDon(id1);
             Assert.Equal(500m, Convert.ToDecimal(Db.QueryScalar("SELECT DiemTichLuy FROM S07T_TheVip WHERE MaThe = N'L69V1'")));
+        }
+
+        // Issue 74, point 1: two POS sales of 400,000 to L74K1, one with 300,000 in cash (answered Có), one
+        // by transfer, leave it owing 100,000 in the receivable summary, the rest "Thu theo chứng từ" offers.
+        [Fact]
+        public void APosSaleOwesOnlyWhatTheTillLeftUnpaid()
+        {
+            Start();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'L74K1', N'Khach L74', 4, 1, 1)");
+            foreach (var cash in new[] { true, false })
+                using (var form = OpenPos())
+                using (var yes = new Timer { Interval = 200 })
+                {
+                    ((SydaraComboBox)Get(form, "cboMaKH")).SelectedValue = "L74K1";
+                    if (cash) Get(form, "totalsCard").GetType().GetProperty("KhachDua").SetValue(Get(form, "totalsCard"), 300000d);
+                    else Call(Get(form, "paymentCard"), "SelectMethod", "NH", true);
+                    yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+                    yes.Start();
+                    Call(form, "Pay", false);
+                    Pump(() => form.Entity.IsViewMode);
+                }
+            var summary = Db.FetchTable("S10S_BC_CongNoPhaiThuChoKH", "@MaKH", SqlDbType.NVarChar, "L74K1").Rows.Cast<DataRow>().Single();
+            Assert.Equal(100000m, Convert.ToDecimal(summary["DuCK"]));
+            using (var receipt = new EvteRo.Pos_ThuChi.S05F_PhieuThuTien_TCN())
+                Assert.Equal(100000m, Convert.ToDecimal(receipt.LayDSHoaDon("L74K1").Rows.Cast<DataRow>().Single()["TienCL"]));
+            // Cancelled, so that the day's sales in the later report tests stay theirs.
+            foreach (DataRow sale in Db.QueryReturnTable("SELECT ID1 FROM S04T_HOADONBAN_INFO WHERE MaKH = N'L74K1'").Rows)
+                BanLeV2Data.HuyHoaDon(Convert.ToString(sale["ID1"]));
         }
 
         // Issue 69, point 3: "Khuyến Mãi → Đổi điểm" of 50 of L69V1's 500 points lowers the card to 450

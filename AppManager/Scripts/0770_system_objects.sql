@@ -342,12 +342,12 @@ BEGIN
            ISNULL(p.TongTien, 0), 0, ISNULL(p.TongTien, 0) * ISNULL(NULLIF(p.TyGia, 0), 1), 0
     FROM dbo.S04T_HOADONBAN_INFO p
     WHERE p.ID1 IN (SELECT ID1 FROM @ids) AND ISNULL(p.Huy, 0) = 0;
-    -- The invoice's receivable row (what "Thu theo chứng từ" offers), less what was paid on the invoice,
-    -- then less its receipts, offsets and returns (S04S_UpdateCongNo_PhaiThu_HDS).
+    -- The invoice's receivable row (what "Thu theo chứng từ" offers): the total less what was paid on the invoice
+    -- (a POS sale's payment at the till, never owed), then less its receipts, offsets and returns (S04S_UpdateCongNo_PhaiThu_HDS).
     INSERT INTO dbo.S10T_CongNoCT_PhaiThu (ID1, ID2, ID1Ref, ID2Ref, LoaiCT, MaKH, DienThoai, NgayLap, NgayTT, DienGiai, ThuocTinh,
            TongThanhToan, TienDaTra, TienConNo, HetNo)
     SELECT p.ID1, p.ID2, p.ID1Ref, p.ID2Ref, ISNULL(p.LoaiCT, @LoaiCT), p.MaKH, p.DienThoai, p.NgayLap, p.NgayTT, p.DienGiai, N'Tang',
-           COALESCE(NULLIF(p.TongThanhToan, 0), p.TongTien, 0), ISNULL(p.TienDaTra, 0),
+           COALESCE(NULLIF(p.TongThanhToan, 0), p.TongTien, 0) - ISNULL(p.TienDaTra, 0), 0,
            COALESCE(NULLIF(p.TongThanhToan, 0), p.TongTien, 0) - ISNULL(p.TienDaTra, 0),
            CASE WHEN COALESCE(NULLIF(p.TongThanhToan, 0), p.TongTien, 0) - ISNULL(p.TienDaTra, 0) <= 0 THEN 1 ELSE 0 END
     FROM dbo.S04T_HOADONBAN_INFO p

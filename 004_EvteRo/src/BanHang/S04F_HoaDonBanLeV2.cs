@@ -1744,6 +1744,9 @@ namespace EvteRo.BanHang
                 info["TienKhachDua"] = TienKhachDua;
             if (Entity.dtInfo.Columns.Contains("TienTraLai"))
                 info["TienTraLai"] = TienKhachDua > 0d ? TienKhachDua - totals.TongTien : 0d;
+            // Paid at the till: the cash given up to the total, else the whole total (no amount typed, or not cash).
+            if (Entity.dtInfo.Columns.Contains("TienDaTra"))
+                info["TienDaTra"] = TienKhachDua > 0d ? Math.Min(TienKhachDua, Fields.ToDouble(info["TongTien"], 0d)) : info["TongTien"];
         }
 
         /// <summary>
