@@ -194,5 +194,20 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
                 Assert.InRange(resizes, 0, 10);
             }
         }
+
+        // Issue 74: the POS shows its payment-method buttons, so "Chuyển khoản (QR)" is picked by a click.
+        [Fact]
+        public void ThePosPaymentMethodButtonsShow()
+        {
+            Start();
+            using (var form = OpenPos())
+            {
+                var card = Get(form, "paymentCard");
+                var transfer = ((Button[])Get(card, "tiles"))[1];
+                Assert.True(transfer.Visible && transfer.Width > 0);
+                transfer.PerformClick();
+                Assert.True((bool)card.GetType().GetProperty("IsQrSelected").GetValue(card));
+            }
+        }
     }
 }

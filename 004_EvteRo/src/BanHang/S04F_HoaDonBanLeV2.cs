@@ -3267,7 +3267,6 @@ namespace EvteRo.BanHang
             paymentCard.Dock = DockStyle.Top;
             paymentCard.Name = "paymentCard";
             paymentCard.TabIndex = 7;
-            paymentCard.Visible = false;
             // 
             // pnlSpace2
             // 
@@ -3275,7 +3274,6 @@ namespace EvteRo.BanHang
             pnlSpace2.Name = "pnlSpace2";
             pnlSpace2.Size = new Size(440, 10);
             pnlSpace2.TabIndex = 6;
-            pnlSpace2.Visible = false;
             // 
             // totalsCard
             // 
