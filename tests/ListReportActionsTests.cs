@@ -201,7 +201,7 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             {
                 console.Show();
                 var tree = (AdaGrid)typeof(TalriRo.Setting.FrmRunScript).GetField("gTree", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(console);
-                WaitFor(() => tree.Table != null && tree.Table.Rows.Count > 0);
+                WaitFor(() => tree.Table != null && tree.Table.Rows.Count > 0 && tree.Redraw);
                 Assert.True(tree.Table.Rows.Count > 0);
                 Assert.True(tree.Redraw);
             }
