@@ -148,6 +148,7 @@ namespace PrineVo
                         && !(clickedRow.Tag is FlatGroupRowInfo))
                     {
                         ToggleDetailRowCheck(e.RowIndex, e.ColumnIndex);
+                        checkToggledAtMouseDown = new Point(e.ColumnIndex, e.RowIndex);
                         return;
                     }
                 }
@@ -249,6 +250,8 @@ namespace PrineVo
             // The resize, range and filter drags are all ended on mouse up, whichever of them was
             // active.
             base.OnMouseUp(e);
+            // The check toggled at mouse-down is guarded against this click's content click only.
+            checkToggledAtMouseDown = new Point(-1, -1);
             CompleteUserColumnResize(e);
             EndCellRangeDrag();
             EndQuickFilterColumnDrag();
@@ -278,6 +281,11 @@ namespace PrineVo
             bool wasChecked = oldValue != null && oldValue != DBNull.Value && Fields.ToBool(oldValue, false);
             bool newValue = !wasChecked;
 
+            // A cell already in edit mode commits its edited value at the EndEdit below.
+            if (IsCurrentCellInEditMode && cell is IDataGridViewEditingCell editingCell)
+            {
+                editingCell.EditingCellFormattedValue = newValue;
+            }
             cell.Value = newValue;
             // On virtual or grouped grids the value is also pushed to the underlying data.
             if (IsVirtual || groupRowItems != null)
@@ -433,6 +441,20 @@ namespace PrineVo
                     ShowFilterPopup(e.ColumnIndex, headerRect);
                 return;
             }
+        }
+
+        /// <summary>
+        /// The check box toggled at this click's mouse-down (ToggleDetailRowCheck) is not toggled again
+        /// here: under Mono the mouse-up reaches the check box cell's content click, which would begin
+        /// an edit and flip it back.
+        /// </summary>
+        protected override void OnCellContentClick(DataGridViewCellEventArgs e)
+        {
+            if (checkToggledAtMouseDown == new Point(e.ColumnIndex, e.RowIndex))
+            {
+                return;
+            }
+            base.OnCellContentClick(e);
         }
 
         protected override void OnCellDoubleClick(DataGridViewCellEventArgs e)

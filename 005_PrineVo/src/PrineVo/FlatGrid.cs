@@ -156,6 +156,7 @@ namespace PrineVo
         private bool comboInitScheduled;
         private bool comboClickOnCurrentCell;
         private bool hadFocusAtMouseDown;
+        private Point checkToggledAtMouseDown = new Point(-1, -1);
         private const int WM_LBUTTONDOWN = 513;
         private bool inCellMouseClick;
         private bool committingComboOnCellChange;
