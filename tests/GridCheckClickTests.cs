@@ -25,9 +25,12 @@ namespace AppManager.Tests
 
         // Lines HH01 and HH02 ticked, a click unticks HH02 and the button that stands for the picker's Tiếp tục
         // takes the focus: HH02 stays unticked. A second click ticks it again, on a grid that Mono's mouse-down has
-        // put in edit mode on that cell (as on the invoice list): the edited value commits the tick.
-        [Fact]
-        public void AClickOnACheckBoxTogglesItOnce()
+        // put in edit mode on that cell (as on the invoice list): the edited value commits the tick. The same on a
+        // grid's check column (WithCheckColumn, the staff list's and others'), which toggles through its own path.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AClickOnACheckBoxTogglesItOnce(bool checkColumn)
         {
             var dt = new DataTable();
             dt.Columns.Add("Chon", typeof(bool));
@@ -41,6 +44,7 @@ namespace AppManager.Tests
                 form.Controls.Add(g);
                 form.Controls.Add(next);
                 g.DataSource = dt;
+                if (checkColumn) g.WithCheckColumn("Chon");
                 form.Show();
                 g.Focus();
                 Application.DoEvents();

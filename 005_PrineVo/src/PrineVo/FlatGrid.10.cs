@@ -129,6 +129,7 @@ namespace PrineVo
                 // mouse-down (current cell move, edit start) never runs for them.
                 if (TryToggleCheckColumnRow(e.RowIndex, e.ColumnIndex))
                 {
+                    checkToggledAtMouseDown = new Point(e.ColumnIndex, e.RowIndex);
                     return;
                 }
                 if (Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
@@ -444,9 +445,9 @@ namespace PrineVo
         }
 
         /// <summary>
-        /// The check box toggled at this click's mouse-down (ToggleDetailRowCheck) is not toggled again
-        /// here: under Mono the mouse-up reaches the check box cell's content click, which would begin
-        /// an edit and flip it back.
+        /// The check box toggled at this click's mouse-down (TryToggleCheckColumnRow, ToggleDetailRowCheck)
+        /// is not toggled again here: under Mono the mouse-up reaches the check box cell's content click,
+        /// which would begin an edit and flip it back.
         /// </summary>
         protected override void OnCellContentClick(DataGridViewCellEventArgs e)
         {
