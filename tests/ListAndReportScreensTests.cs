@@ -72,6 +72,29 @@ namespace AppManager.Tests
             }
         }
 
+        // A customer deleted on its list (the soft delete sets SuDung 0) leaves "Xem khách hàng: Đang
+        // sử dụng" and is listed under "Đã xóa": the list's procedure chooses the rows by SuDung.
+        [Fact]
+        public void ADeletedCustomerLeavesTheListAndIsShownUnderDeleted()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S00T_KhachHang");
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, NhomKH, LoaiKH, IsKH) VALUES (N'KH01', N'An', N'G1', 4, 1), (N'KH02', N'Bình', N'G1', 4, 1)");
+            EvteRo.DanhMucs.KhachHangDelete("KH02");
+            var partners = new BkKhachHangLoader();
+            using (var form = partners.CreateForm())
+            {
+                var g = OpenList(partners, form);
+                string Codes() => string.Join(",", g.Table.Rows.Cast<System.Data.DataRow>().Select(r => r["MaKH"]));
+                Assert.Equal("KH01", Codes());
+                ((SearchComboBox)((SydaraBangKe)form).GetFilterControl("SuDung")).SelectedValue = "0";
+                ((SydaraBangKe)form).BtnF6Click();
+                for (var until = DateTime.Now.AddSeconds(15); Codes() != "KH02" && DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.Equal("KH02", Codes());
+            }
+        }
+
         [Fact]
         public void TheReportScreensAndTheVipCardListDescribeTheirFilters()
         {

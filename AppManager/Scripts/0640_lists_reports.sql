@@ -108,7 +108,7 @@ GO
 -- ---------------------------------------------------------------------------------------------
 
 -- Goods list (S00F_BK_HangHoa, grouped by NhomHang with TenNhomHang). @SuDung 1 = in use,
--- 0 = deleted (Huy).
+-- 0 = deleted (SuDung 0).
 IF OBJECT_ID(N'[dbo].[S00S_GetList_HangHoa]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_GetList_HangHoa];
 GO
 CREATE PROCEDURE [dbo].[S00S_GetList_HangHoa]
@@ -129,7 +129,7 @@ BEGIN
     LEFT JOIN dbo.S00T_NhomHang n ON n.MaNhom = a.NhomHang
     LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = a.DVT
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = a.MaNCC
-    WHERE (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.Huy, 0) = 1 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.Huy, 0) = 0)
+    WHERE (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.SuDung, 1) = 0 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.SuDung, 1) = 1)
       AND (ISNULL(@MaHang, '') = '' OR a.MaHang LIKE N'%' + @MaHang + N'%')
       AND (ISNULL(@MaHang2, '') = '' OR a.MaHang2 LIKE N'%' + @MaHang2 + N'%')
       AND (ISNULL(@NhomHang, '') = '' OR a.NhomHang = @NhomHang)
@@ -159,7 +159,7 @@ BEGIN
     FROM dbo.S00T_KhachHang a
     LEFT JOIN dbo.S00T_NhomKH n ON n.MaNhom = a.NhomKH
     LEFT JOIN dbo.S00T_BoPhan b ON b.MaBoPhan = a.MaBoPhan
-    WHERE (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.Huy, 0) = 1 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.Huy, 0) = 0)
+    WHERE (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.SuDung, 1) = 0 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.SuDung, 1) = 1)
       AND (ISNULL(@LoaiKH, 0) = 0
            OR dbo.f_ktThuocTinh(a.LoaiKH, @LoaiKH) = 1
            OR (@LoaiKH = 1 AND a.IsNV = 1) OR (@LoaiKH = 2 AND a.IsNCC = 1) OR (@LoaiKH = 4 AND a.IsKH = 1))
@@ -188,7 +188,7 @@ BEGIN
     LEFT JOIN dbo.S00T_BoPhan b ON b.MaBoPhan = a.MaBoPhan
     LEFT JOIN dbo.S00T_NhomKH n ON n.MaNhom = a.NhomKH
     WHERE (a.IsNV = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 1) = 1)
-      AND (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.Huy, 0) = 1 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.Huy, 0) = 0)
+      AND (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.SuDung, 1) = 0 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.SuDung, 1) = 1)
       AND (ISNULL(@MaNV, '') = '' OR a.MaKH = @MaNV)
       AND (ISNULL(@NhomNV, '') = '' OR a.NhomKH = @NhomNV)
       AND (ISNULL(@BoPhan, '') = '' OR a.MaBoPhan = @BoPhan)
@@ -221,7 +221,7 @@ BEGIN
     FROM dbo.S00T_KhachHang a
     LEFT JOIN dbo.S00T_BoPhan b ON b.MaBoPhan = a.MaBoPhan
     WHERE (a.IsNV = 1 OR dbo.f_ktThuocTinh(a.LoaiKH, 1) = 1)
-      AND (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.Huy, 0) = 1 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.Huy, 0) = 0)
+      AND (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.SuDung, 1) = 0 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.SuDung, 1) = 1)
       AND (ISNULL(@MaNV, '') = '' OR a.MaKH = @MaNV)
       AND (ISNULL(@NhomNV, '') = '' OR a.NhomKH = @NhomNV)
       AND (ISNULL(@BoPhan, '') = '' OR a.MaBoPhan = @BoPhan)

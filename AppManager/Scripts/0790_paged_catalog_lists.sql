@@ -30,7 +30,7 @@ BEGIN
     LEFT JOIN dbo.S00T_NhomHang n ON n.MaNhom = a.NhomHang
     LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = a.DVT
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = a.MaNCC
-    WHERE (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.Huy, 0) = 1 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.Huy, 0) = 0)
+    WHERE (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.SuDung, 1) = 0 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.SuDung, 1) = 1)
       AND (ISNULL(@MaHang, '') = '' OR a.MaHang LIKE N'%' + @MaHang + N'%')
       AND (ISNULL(@MaHang2, '') = '' OR a.MaHang2 LIKE N'%' + @MaHang2 + N'%')
       AND (ISNULL(@NhomHang, '') = '' OR a.NhomHang = @NhomHang)
@@ -73,7 +73,7 @@ BEGIN
     FROM dbo.S00T_KhachHang a
     LEFT JOIN dbo.S00T_NhomKH n ON n.MaNhom = a.NhomKH
     LEFT JOIN dbo.S00T_BoPhan b ON b.MaBoPhan = a.MaBoPhan
-    WHERE (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.Huy, 0) = 1 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.Huy, 0) = 0)
+    WHERE (ISNULL(@SuDung, 1) = 0 AND ISNULL(a.SuDung, 1) = 0 OR ISNULL(@SuDung, 1) <> 0 AND ISNULL(a.SuDung, 1) = 1)
       AND (ISNULL(@LoaiKH, 0) = 0
            OR dbo.f_ktThuocTinh(a.LoaiKH, @LoaiKH) = 1
            OR (@LoaiKH = 1 AND a.IsNV = 1) OR (@LoaiKH = 2 AND a.IsNCC = 1) OR (@LoaiKH = 4 AND a.IsKH = 1))
