@@ -404,6 +404,32 @@ INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'J38NH', N'Ngân hàng J3
             }
         }
 
+        // Issue 83: a receipt or payment deleted from its list no longer counts as paid on the invoice it settled:
+        // of the receipts of 50,000 and 30,000 on J83B (200,000), the 30,000 one deleted leaves 50,000 paid / 150,000
+        // left, the other then 0 / 200,000; the payment of 100,000 on J83M (240,000) deleted leaves 0 / 240,000.
+        [Fact]
+        public void ADeletedReceiptOrPaymentNoLongerCountsAsPaid()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, TongThanhToan, TienDaTra, TienConNo) VALUES (N'J83B', N'HDBH-J83', N'HDBH', N'J83KH', 200000, 80000, 120000);
+INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, TongThanhToan, TienDaTra, TienConNo) VALUES (N'J83M', N'HDMH-J83', N'HDMH', N'J83NCC', 240000, 100000, 140000);
+INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, NgayLap, MaKH, TongTien) VALUES
+ (N'J83T1', N'PT-J83-1', N'Thu', GETDATE(), N'J83KH', 50000), (N'J83T2', N'PT-J83-2', N'Thu', GETDATE(), N'J83KH', 30000), (N'J83C', N'PC-J83', N'Chi', GETDATE(), N'J83NCC', 100000);
+INSERT INTO S05T_ThuChiTien_CN (ID1, ThuChi, MaHD, TienTT) VALUES (N'J83T1', N'Thu', N'J83B', 50000), (N'J83T2', N'Thu', N'J83B', 30000), (N'J83C', N'Chi', N'J83M', 100000)");
+            string Paid(string table, string id1)
+            {
+                var row = Db.FetchTable("SELECT TienDaTra, TienConNo FROM " + table + " WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1).Rows[0];
+                return Convert.ToDecimal(row["TienDaTra"]).ToString("0") + "/" + Convert.ToDecimal(row["TienConNo"]).ToString("0");
+            }
+            AnswerYes(() => PosThuChis.DeletePhieuThu("J83T2", "PT-J83-2"));
+            Assert.Equal("50000/150000", Paid("S10T_CongNoCT_PhaiThu", "J83B"));
+            AnswerYes(() => PosThuChis.DeletePhieuThu("J83T1", "PT-J83-1"));
+            Assert.Equal("0/200000", Paid("S10T_CongNoCT_PhaiThu", "J83B"));
+            AnswerYes(() => PosThuChis.DeletePhieuChi("J83C", "PC-J83"));
+            Assert.Equal("0/240000", Paid("S10T_CongNoCT_PhaiTra", "J83M"));
+            CloseForms();
+        }
+
         // J52DT owes 2,000,000 and is owed 700,000 + 300,000; today's offset closes the payable detail
         // and its goods detail with its line, comes after the day's invoice, closes the goods detail and the by-group report at
         // 1,000,000, and counts in tomorrow's openings, a new invoice's old debt and next year's carried debts.

@@ -4,6 +4,7 @@ using PrineVo;
 using PrineVo.FormExtensions;
 using static PrineVo.Views;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace EvteRo.Pos_ThuChi
@@ -34,6 +35,9 @@ namespace EvteRo.Pos_ThuChi
                 // flagged. This cannot be undone by clearing Huy.
                 db.ExecNonQuery("DELETE dbo.S10T_SoTongHop WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, ID1);
                 db.ExecNonQuery(" UPDATE dbo.S00T_LinkChungTu SET Huy = 1 where TID1=@ID1", "@ID1", SqlDbType.NVarChar, ID1);
+                // The invoices it paid have their payable worked out again without it, as after a save.
+                foreach (DataRow dr in db.FetchTable("SELECT DISTINCT MaHD FROM S05T_ThuChiTien_CN where ID1=@ID1 and ThuChi = 'Chi'", "@ID1", SqlDbType.NVarChar, ID1).Rows)
+                    db.ExecProc_NonQuery("S05S_UpdateCongNo_PhaiTra_HDM", "@ID1", SqlDbType.NVarChar, CoreCols.GetString("MaHD", dr));
                 // The delete notification is sent from inside the transaction body, before the
                 // commit result is known.
                 FormEntity.DispatchDelete(EntityTableType.S05T_ThuChiTien, ID1);
@@ -87,6 +91,9 @@ namespace EvteRo.Pos_ThuChi
                 // time and user. The detail tables get only the Huy flag.
                 db.ExecNonQuery(@"Update S05T_ThuChiTien set Huy = 1,NgayHuy = @NgayHuy,UserHuy = @UserHuy where ID1=@ID1 and ThuChi = 'Thu'", "@ID1", SqlDbType.NVarChar, ID1, "@NgayHuy", SqlDbType.NVarChar, DateUtils.SqlValueTime(System.DateTime.Now), "@UserHuy", SqlDbType.NVarChar, CurrentUser.User);
                 db.ExecNonQuery(" UPDATE dbo.S00T_LinkChungTu SET Huy = 1 where TID1=@ID1", "@ID1", SqlDbType.NVarChar, ID1);
+                // The invoices it settled have their receivable worked out again without it (reset when
+                // nothing is left paid), as after a return's delete.
+                Pos_BanHang.PosBanHangs.UpdateCongNoPhaiThu_HDS(db, db.FetchTable("SELECT MaHD FROM S05T_ThuChiTien_CN where ID1=@ID1 and ThuChi = 'Thu'", "@ID1", SqlDbType.NVarChar, ID1).AsEnumerable().Select(r => Fields.ToText(r[0])));
                 FormEntity.DispatchDelete(EntityTableType.S05T_ThuChiTien, ID1);
             }, ex => Msg.DeleteError(ex), () =>
             {
