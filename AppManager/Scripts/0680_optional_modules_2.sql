@@ -716,9 +716,10 @@ CREATE PROCEDURE [dbo].[S03S_GetDataItem_HoaDonMuaHang]
 AS
 BEGIN
     SELECT i.*, TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
-        DVT = i.MaDVT, TenKho = k.TenKho_V
+        DVT = i.MaDVT, TenDVT = ISNULL(d.TenDVT, i.MaDVT), TenKho = k.TenKho_V
     FROM dbo.S03T_HoaDonMua_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = i.MaDVT
     LEFT JOIN dbo.S00T_DMKho k ON k.MaKho = i.MaKho
     WHERE i.ID1 = @ID1 AND i.Huy = 0
     ORDER BY ISNULL(i.RowOrder, 0), i.ID;

@@ -26,7 +26,7 @@ FROM (VALUES
     -- Purchase invoice (S03T_HoaDonMua_ITEM)
     (N'S03F_HoaDonMuaHang.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S03F_HoaDonMuaHang.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S03F_HoaDonMuaHang.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S03F_HoaDonMuaHang.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S03F_HoaDonMuaHang.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S03F_HoaDonMuaHang.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S03F_HoaDonMuaHang.g', 6, N'DonGia', 100, 3, NULL, NULL),
@@ -38,7 +38,7 @@ FROM (VALUES
     -- Wholesale invoice (S04T_HOADONBAN_ITEM)
     (N'S04F_HoaDonBanSi.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S04F_HoaDonBanSi.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S04F_HoaDonBanSi.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S04F_HoaDonBanSi.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S04F_HoaDonBanSi.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S04F_HoaDonBanSi.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S04F_HoaDonBanSi.g', 6, N'GiaBan', 100, 3, NULL, NULL),
@@ -50,7 +50,7 @@ FROM (VALUES
     -- Stock receipt, issue and transfer (S01T_PhieuNXCKho_ITEM)
     (N'S01F_PhieuNhapKho.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S01F_PhieuNhapKho.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S01F_PhieuNhapKho.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S01F_PhieuNhapKho.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S01F_PhieuNhapKho.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S01F_PhieuNhapKho.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S01F_PhieuNhapKho.g', 6, N'GiaVon', 100, 3, NULL, NULL),
@@ -59,7 +59,7 @@ FROM (VALUES
     -- Finished-goods receipt (LoaiCT NTP, the same lines)
     (N'S01F_PhieuNhapKho_NTP.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S01F_PhieuNhapKho_NTP.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S01F_PhieuNhapKho_NTP.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S01F_PhieuNhapKho_NTP.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S01F_PhieuNhapKho_NTP.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S01F_PhieuNhapKho_NTP.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S01F_PhieuNhapKho_NTP.g', 6, N'GiaVon', 100, 3, NULL, NULL),
@@ -67,7 +67,7 @@ FROM (VALUES
     (N'S01F_PhieuNhapKho_NTP.g', 8, N'GhiChu', 180, 3, NULL, NULL),
     (N'S01F_PhieuXuatKho.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S01F_PhieuXuatKho.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S01F_PhieuXuatKho.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S01F_PhieuXuatKho.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S01F_PhieuXuatKho.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S01F_PhieuXuatKho.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S01F_PhieuXuatKho.g', 6, N'GiaVon', 100, 3, NULL, NULL),

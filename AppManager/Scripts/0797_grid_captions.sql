@@ -8,6 +8,7 @@ FROM (VALUES
     (N'MaBienThe', N'Mã hàng'),
     (N'TenHang', N'Tên hàng'),
     (N'MaDVT', N'ĐVT'),
+    (N'TenDVT', N'ĐVT'),
     (N'MaKho', N'Mã kho'),
     (N'MaKhoX', N'Kho xuất'),
     (N'MaKhoN', N'Kho nhập'),

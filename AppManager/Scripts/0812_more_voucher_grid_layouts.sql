@@ -18,7 +18,7 @@ FROM (VALUES
     -- Repair invoice (S04T_HOADONBAN_ITEM), as the wholesale invoice
     (N'S04F_HoaDonSuaChua.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S04F_HoaDonSuaChua.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S04F_HoaDonSuaChua.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S04F_HoaDonSuaChua.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S04F_HoaDonSuaChua.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S04F_HoaDonSuaChua.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S04F_HoaDonSuaChua.g', 6, N'GiaBan', 100, 3, NULL, NULL),

@@ -5,6 +5,7 @@ FROM (VALUES
     (N'MaBienThe', N'Mã hàng'),
     (N'TenHang', N'Tên hàng'),
     (N'MaDVT', N'ĐVT'),
+    (N'TenDVT', N'ĐVT'),
     (N'MaKho', N'Mã kho'),
     (N'SoLuong', N'Số lượng'),
     (N'GiaBan', N'Đơn giá'),

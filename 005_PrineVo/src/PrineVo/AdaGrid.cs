@@ -950,7 +950,8 @@ namespace PrineVo
             string name = Cols[e.Col].Name;
             var ed = ComboEditorOf(name);
             if (ed == null) return;
-            Lookups.StartActionOf(name)?.Invoke(ed);
+            // As FlatGrid: the grid's own start action, else the lookup's (the unit list's goods code).
+            (Lookups.StartActionOf(name) ?? ed.Lookup?.OnFlatGridStartEdit)?.Invoke(ed);
             ed.StartEditAdaGrid(this, e.Row, e.Col, Convert.ToString(GetData(e.Row, e.Col)), startByKeyHook, startByKeyHook);
             startByKeyHook = false;
         }
