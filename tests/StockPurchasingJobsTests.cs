@@ -224,6 +224,24 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
             Assert.Equal(135000m, Convert.ToDecimal(stock.Rows[0]["TienTon"]));
         }
 
+        // Issue 84: a line in a second unit counts in the base unit on "BC Tồn kho": 2 HOP (10 CAI
+        // each) + 5 CAI received, 1 HOP sold leaves 15 CAI, not 6.
+        [Fact]
+        public void StockInASecondUnitCountsInTheBaseUnit()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S01T_PhieuNXCKho_ITEM WHERE ID1 = N'I84N'; DELETE FROM S01T_PhieuNXCKho_INFO WHERE ID1 = N'I84N';
+DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'I84H'; DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'I84H';
+IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa WHERE MaHang = N'I84A') INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, NhomHang) VALUES (N'I84A', N'Hàng 84', N'CAI', N'I37N');
+IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa_DVT WHERE MaHang = N'I84A') INSERT INTO S00T_HangHoa_DVT (MaHang, MaDVT, HeSoQD, CoBan, Ban, Mua) VALUES (N'I84A', N'CAI', 1, 1, 1, 1), (N'I84A', N'HOP', 10, 0, 1, 1);
+INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, KhoNhap) VALUES (N'I84N', N'PNK84', N'PNK', 0, GETDATE(), N'I37K');
+INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, ThanhTien) VALUES (N'I84N', N'I84A', N'HOP', 2, 120000), (N'I84N', N'I84A', N'CAI', 5, 30000);
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, Huy, NgayLap, MaKho) VALUES (N'I84H', N'HD84', N'HDBH', 0, 0, GETDATE(), N'I37K');
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, Huy) VALUES (N'I84H', N'I84A', N'HOP', N'I37K', 1, 0)");
+            var stock = Db.FetchTable("S10S_BC_TonKho", "@MaKho", SqlDbType.NVarChar, "I37K", "@MaHang", SqlDbType.NVarChar, "I84A");
+            Assert.Equal(15m, Convert.ToDecimal(stock.Rows.Cast<DataRow>().Single()["SLTon"]));
+        }
+
         // Issue 57: a wholesale price list saved on its screen today (TuNgay holds the time of the
         // save) shows in "B.kê Bảng giá sỉ", which lists up to today.
         [Fact]

@@ -15,7 +15,8 @@
 -- Stock movements, one row per warehouse and line: receipts and issues as they are, a transfer line as
 -- an issue from MaKhoX and a receipt into MaKhoN, a sales invoice's goods line as an issue at its cost,
 -- SoLuong x GiaVon (as posting, sys_GhiSo, writes it to the goods ledger with TienVon). Seq orders the
--- rows of one voucher (stock cards).
+-- rows of one voucher (stock cards). Quantities are in the line's unit (MaDVT); the stock reports below
+-- take them to the goods' base unit by S00T_HangHoa_DVT.HeSoQD, as the stock procedures of 0750 do.
 IF OBJECT_ID(N'[dbo].[S10V_NhapXuatKho]') IS NOT NULL DROP VIEW [dbo].[S10V_NhapXuatKho];
 GO
 CREATE VIEW [dbo].[S10V_NhapXuatKho] AS
@@ -838,13 +839,13 @@ BEGIN
                SLXuat = CAST(0 AS decimal(18,4)), SLCWXuat = CAST(0 AS decimal(18,4)), TienXuat = CAST(0 AS decimal(18,4))
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@TuNgay)
         UNION ALL
-        SELECT v.MaKho, v.MaHang, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0),
+        SELECT v.MaKho, v.MaHang, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0),
                ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), 0, 0, 0, 0, 0, 0
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @TuNgay
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < @TuNgay
         UNION ALL
-        SELECT v.MaKho, v.MaHang, 0, 0, 0, ISNULL(v.SLNhap, 0), ISNULL(v.SLCWNhap, 0), ISNULL(v.TienNhap, 0),
-               ISNULL(v.SLXuat, 0), ISNULL(v.SLCWXuat, 0), ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v
+        SELECT v.MaKho, v.MaHang, 0, 0, 0, ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0), ISNULL(v.TienNhap, 0),
+               ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWXuat, 0), ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
         WHERE v.NgayLap >= @TuNgay AND v.NgayLap < DATEADD(day, 1, @DenNgay) AND (ISNULL(@coCK, 1) = 1 OR v.LaCK = 0)
     ) x
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang
@@ -891,11 +892,11 @@ BEGIN
                SLNhap = CAST(0 AS decimal(18,4)), TienNhap = CAST(0 AS decimal(18,4)), SLXuat = CAST(0 AS decimal(18,4)), TienXuat = CAST(0 AS decimal(18,4))
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@TuNgay)
         UNION ALL
-        SELECT v.MaKho, v.MaHang, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0), 0, 0, 0, 0
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @TuNgay
+        SELECT v.MaKho, v.MaHang, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0), 0, 0, 0, 0
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < @TuNgay
         UNION ALL
-        SELECT v.MaKho, v.MaHang, 0, 0, ISNULL(v.SLNhap, 0), ISNULL(v.TienNhap, 0), ISNULL(v.SLXuat, 0), ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v
+        SELECT v.MaKho, v.MaHang, 0, 0, ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1), ISNULL(v.TienNhap, 0), ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1), ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
         WHERE v.NgayLap >= @TuNgay AND v.NgayLap < DATEADD(day, 1, @DenNgay) AND (ISNULL(@coCK, 1) = 1 OR v.LaCK = 0)
     ) x
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang
@@ -937,8 +938,8 @@ BEGIN
         SELECT d.MaKho, d.MaHang, SL = ISNULL(d.SoLuong, 0), SLCW = CAST(0 AS decimal(18,4)), Tien = ISNULL(d.ThanhTien, 0)
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DenNgay)
         UNION ALL
-        SELECT v.MaKho, v.MaHang, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
+        SELECT v.MaKho, v.MaHang, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
     ) x
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang
     LEFT JOIN dbo.S00T_NhomHang nh ON nh.MaNhom = h.NhomHang
@@ -1001,8 +1002,8 @@ BEGIN
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DenNgay)
         UNION ALL
         SELECT v.MaKho, v.MaHang, v.IdLot, v.SoLot, v.HanDung, v.ViTriKho, CASE WHEN ISNULL(v.SLNhap, 0) <> 0 THEN v.NgayLap END,
-               ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
+               (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
     ) x
         WHERE (@Kho = N',,' OR CHARINDEX(N',' + x.MaKho + N',', @Kho) > 0)
           AND (@Hang = N',,' OR CHARINDEX(N',' + x.MaHang + N',', @Hang) > 0)
@@ -1050,8 +1051,8 @@ BEGIN
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DenNgay)
         UNION ALL
         SELECT v.MaKho, v.MaHang, v.IdLot, v.SoLot, v.HanDung, v.ViTriKho, CASE WHEN ISNULL(v.SLNhap, 0) <> 0 THEN v.NgayLap END,
-               ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
+               (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
     ) x
         WHERE (@Kho = N',,' OR CHARINDEX(N',' + x.MaKho + N',', @Kho) > 0)
           AND (@Hang = N',,' OR CHARINDEX(N',' + x.MaHang + N',', @Hang) > 0)
@@ -1090,8 +1091,8 @@ BEGIN
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DenNgay)
         UNION ALL
         SELECT v.MaKho, v.MaHang, v.IdLot, v.SoLot, v.HanDung, v.ViTriKho, CASE WHEN ISNULL(v.SLNhap, 0) <> 0 THEN v.NgayLap END,
-               ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
+               (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
     ) x
         WHERE ISNULL(@MaKho, N'') = N'' OR x.MaKho = @MaKho
         UNION ALL
@@ -1144,8 +1145,8 @@ BEGIN
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DenNgay)
         UNION ALL
         SELECT v.MaKho, v.MaHang, v.IdLot, v.SoLot, v.HanDung, v.ViTriKho, CASE WHEN ISNULL(v.SLNhap, 0) <> 0 THEN v.NgayLap END,
-               ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
+               (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
     ) x
         WHERE ISNULL(@MaKho, N'') = N'' OR x.MaKho = @MaKho
         GROUP BY x.MaHang
@@ -1187,8 +1188,8 @@ BEGIN
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DenNgay)
         UNION ALL
         SELECT v.MaKho, v.MaHang, v.IdLot, v.SoLot, v.HanDung, v.ViTriKho, CASE WHEN ISNULL(v.SLNhap, 0) <> 0 THEN v.NgayLap END,
-               ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
+               (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
     ) x
         WHERE (@Kho = N',,' OR CHARINDEX(N',' + x.MaKho + N',', @Kho) > 0)
           AND (@Hang = N',,' OR CHARINDEX(N',' + x.MaHang + N',', @Hang) > 0)
@@ -1229,8 +1230,8 @@ BEGIN
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DenNgay)
         UNION ALL
         SELECT v.MaKho, v.MaHang, v.IdLot, v.SoLot, v.HanDung, v.ViTriKho, CASE WHEN ISNULL(v.SLNhap, 0) <> 0 THEN v.NgayLap END,
-               ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
+               (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @DenNgay)
     ) x
         WHERE (ISNULL(@MaKho, N'') = N'' OR x.MaKho = @MaKho)
           AND (ISNULL(@MaHang, N'') = N'' OR x.MaHang = @MaHang)
@@ -1304,7 +1305,7 @@ BEGIN
             FROM (
                 SELECT d.MaHang, d.MaKho, SL = ISNULL(d.SoLuong, 0) FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@TuNgay)
                 UNION ALL
-                SELECT v.MaHang, v.MaKho, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0) FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @TuNgay
+                SELECT v.MaHang, v.MaKho, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1) FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < @TuNgay
                 UNION ALL
                 SELECT v.MaHang, v.MaKho, 0 FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @TuNgay AND v.NgayLap < DATEADD(day, 1, @DenNgay)
             ) x
@@ -1312,15 +1313,15 @@ BEGIN
             GROUP BY x.MaHang
         ) g
         UNION ALL
-        SELECT v.MaHang, v.NgayLap, v.ID1, v.ID2, v.LoaiCT, v.DienGiai, v.MaKho, v.Seq, ISNULL(v.SLNhap, 0), ISNULL(v.SLXuat, 0),
+        SELECT v.MaHang, v.NgayLap, v.ID1, v.ID2, v.LoaiCT, v.DienGiai, v.MaKho, v.Seq, ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1),
                ISNULL((SELECT SUM(ISNULL(d.SoLuong, 0)) FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@TuNgay) AND d.MaHang = v.MaHang AND (ISNULL(@MaKho, N'') = N'' OR d.MaKho = @MaKho)), 0)
-               + ISNULL((SELECT SUM(ISNULL(w.SLNhap, 0) - ISNULL(w.SLXuat, 0)) FROM dbo.S10V_NhapXuatKho w
+               + ISNULL((SELECT SUM((ISNULL(w.SLNhap, 0) - ISNULL(w.SLXuat, 0)) * ISNULL(qw.HeSoQD, 1)) FROM dbo.S10V_NhapXuatKho w LEFT JOIN dbo.S00T_HangHoa_DVT qw ON qw.MaHang = w.MaHang AND qw.MaDVT = w.MaDVT
                          WHERE w.MaHang = v.MaHang AND (ISNULL(@MaKho, N'') = N'' OR w.MaKho = @MaKho) AND w.NgayLap >= @DauNam AND w.NgayLap < @TuNgay), 0),
-               (SELECT SUM(ISNULL(w.SLNhap, 0) - ISNULL(w.SLXuat, 0)) FROM dbo.S10V_NhapXuatKho w
+               (SELECT SUM((ISNULL(w.SLNhap, 0) - ISNULL(w.SLXuat, 0)) * ISNULL(qw.HeSoQD, 1)) FROM dbo.S10V_NhapXuatKho w LEFT JOIN dbo.S00T_HangHoa_DVT qw ON qw.MaHang = w.MaHang AND qw.MaDVT = w.MaDVT
                 WHERE w.MaHang = v.MaHang AND (ISNULL(@MaKho, N'') = N'' OR w.MaKho = @MaKho) AND w.NgayLap >= @TuNgay
                   AND (w.NgayLap < v.NgayLap OR (w.NgayLap = v.NgayLap AND (w.ID1 < v.ID1 OR (w.ID1 = v.ID1 AND w.Seq <= v.Seq))))),
                N'', 1
-        FROM dbo.S10V_NhapXuatKho v
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
         WHERE (ISNULL(@MaKho, N'') = N'' OR v.MaKho = @MaKho) AND (@Hang = N',,' OR CHARINDEX(N',' + v.MaHang + N',', @Hang) > 0)
           AND v.NgayLap >= @TuNgay AND v.NgayLap < DATEADD(day, 1, @DenNgay)
     ) z
@@ -1413,13 +1414,13 @@ BEGIN
            m.MaHang, TenHang = h.TenHang_V, DVT = h.DVT, m.SLNhap, m.SLXuat,
            SLTon = ISNULL((SELECT SUM(ISNULL(d.SoLuong, 0)) FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@TuNgay) AND d.MaHang = m.MaHang
                              AND (ISNULL(@MaKho, N'') = N'' OR d.MaKho = @MaKho)), 0)
-                 + ISNULL((SELECT SUM(ISNULL(w.SLNhap, 0) - ISNULL(w.SLXuat, 0)) FROM dbo.S10V_NhapXuatKho w
+                 + ISNULL((SELECT SUM((ISNULL(w.SLNhap, 0) - ISNULL(w.SLXuat, 0)) * ISNULL(qw.HeSoQD, 1)) FROM dbo.S10V_NhapXuatKho w LEFT JOIN dbo.S00T_HangHoa_DVT qw ON qw.MaHang = w.MaHang AND qw.MaDVT = w.MaDVT
                            WHERE w.MaHang = m.MaHang AND (ISNULL(@MaKho, N'') = N'' OR w.MaKho = @MaKho)
                              AND w.NgayLap >= @DauNam AND YEAR(w.NgayLap) * 100 + MONTH(w.NgayLap) <= m.Nam * 100 + m.Thang
                              AND w.NgayLap < DATEADD(day, 1, @DenNgay)), 0)
     FROM (
-        SELECT Nam = YEAR(v.NgayLap), Thang = MONTH(v.NgayLap), v.MaHang, SLNhap = SUM(ISNULL(v.SLNhap, 0)), SLXuat = SUM(ISNULL(v.SLXuat, 0))
-        FROM dbo.S10V_NhapXuatKho v
+        SELECT Nam = YEAR(v.NgayLap), Thang = MONTH(v.NgayLap), v.MaHang, SLNhap = SUM(ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1)), SLXuat = SUM(ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1))
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
         WHERE v.NgayLap >= @TuNgay AND v.NgayLap < DATEADD(day, 1, @DenNgay)
           AND (ISNULL(@MaKho, N'') = N'' OR v.MaKho = @MaKho) AND (ISNULL(@MaHang, N'') = N'' OR v.MaHang = @MaHang)
         GROUP BY YEAR(v.NgayLap), MONTH(v.NgayLap), v.MaHang
