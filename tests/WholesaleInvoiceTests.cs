@@ -119,5 +119,23 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, GiaBan) VALUES (N'I51HD',
                 Assert.Equal(167200d, Convert.ToDouble(line["ThanhTien"]));
             }
         }
+
+        // Issue 85: the wholesale invoice list (B.kê Hóa đơn sỉ, sp_GetList_Master @Type 0, @LoaiCT HDBH)
+        // shows Đã trả / Còn nợ from the invoice's receivable row and Tình trạng by its name.
+        [Fact]
+        public void TheInvoiceListShowsWhatIsPaidAndOwedAndTheStatusName()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery(@"INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, MaKH, NgayLap, TongTien, TrangThaiCT, Huy) VALUES (N'I85HD', N'HDBH-I85', N'HDBH', 0, N'I85KH', @Ngay, 200000, N'LCT', 0);
+INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, TongThanhToan, TienDaTra, TienConNo) VALUES (N'I85HD', N'HDBH-I85', N'HDBH', N'I85KH', @Ngay, 200000, 80000, 120000)",
+                "@Ngay", SqlDbType.DateTime, DateTime.Today);
+            var list = Db.FetchTable("sp_GetList_Master", "@TuNgay", SqlDbType.DateTime, DateTime.Today, "@DenNgay", SqlDbType.DateTime, DateTime.Today,
+                "@Huy", SqlDbType.Int, 0, "@Type", SqlDbType.Int, 0, "@LoaiCT", SqlDbType.NVarChar, "HDBH", "@lang", SqlDbType.NVarChar, "v", "@User", SqlDbType.NVarChar, "admin");
+            var row = list.Rows.Cast<DataRow>().Single(r => Convert.ToString(r["ID2"]) == "HDBH-I85");
+            Assert.Equal(new object[] { 80000m, 120000m, "Lập chứng từ" }, new[] { row["TienDaTra"], row["TienConNo"], row["TrangThaiCT"] });
+        }
     }
 }

@@ -739,6 +739,7 @@ BEGIN
     BEGIN
     SELECT a.*, TenNhomKH = nk.TenNhom_V, TenNVLap = nv.TenKH_V,
            TenKho = CASE WHEN @lang = N'e' THEN ISNULL(k.TenKho_E, k.TenKho_V) ELSE k.TenKho_V END
+    INTO #HD
     FROM dbo.S04T_HOADONBAN_INFO a
     LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = a.MaKH
     LEFT JOIN dbo.S00T_KhachHang nv ON nv.MaKH = a.MaNVLap
@@ -757,8 +758,17 @@ BEGIN
       AND (@MaKho = N'' OR a.MaKho = @MaKho)
       AND (@TrangThaiCT = N'' OR a.TrangThaiCT = @TrangThaiCT)
       AND ((@LoaiCT IN (N'', N'0') AND ISNULL(a.SiLe, 0) = 0) OR (@LoaiCT = N'1' AND a.SiLe = 1) OR @LoaiCT IN (N'3', N'ALL')
-           OR (@LoaiCT NOT IN (N'', N'0', N'1', N'3') AND a.LoaiCT = @LoaiCT))
-    ORDER BY a.NgayLap DESC, a.ID2 DESC;
+           OR (@LoaiCT NOT IN (N'', N'0', N'1', N'3') AND a.LoaiCT = @LoaiCT));
+    -- As the program's own row of the list (RowHoaDonSi): what is paid and owed from the invoice's receivable
+    -- row (0 without one), the status by its name in the invoice's status list (sys_List cboTrangThaiCT of
+    -- HDBanSi; LCT is "Lập chứng từ" where the list has no row for it, as SysList.TrangThaiCT gives it).
+    UPDATE h SET TienDaTra = ISNULL(c.TienDaTra, 0), TienConNo = ISNULL(c.TienConNo, 0),
+        TrangThaiCT = COALESCE(l.ListName, CASE WHEN h.TrangThaiCT = N'LCT' THEN N'Lập chứng từ' END, h.TrangThaiCT)
+    FROM #HD h
+    LEFT JOIN dbo.S10T_CongNoCT_PhaiThu c ON c.ID1 = h.ID1
+    LEFT JOIN dbo.sys_List l ON l.ListType = N'cboTrangThaiCT' AND l.Nhom = N'HDBanSi' AND l.ListCode = h.TrangThaiCT;
+    SELECT * FROM #HD ORDER BY NgayLap DESC, ID2 DESC;
+    DROP TABLE #HD;
     RETURN;
     END
     IF @Type IN (1)
