@@ -36,7 +36,8 @@ namespace TalriRo.Forms
             this.DisableEntity = true;
             this.InitializeComponent();
             this.act = loader.GetItem();
-            this.Name = loader.FormName;
+            // A loader without a menu attribute has no form name: "" as Windows reads it (Mono keeps null).
+            this.Name = loader.FormName ?? "";
             this.MenuName = loader.MenuName;
         }
 
