@@ -436,5 +436,32 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Assert.Equal("PhaiThu=1000000", string.Join(",", Db.FetchTable("SELECT LoaiCN, SoTien FROM S00T_DKCongNoKH WHERE MaKH = N'J52DT'").Rows.Cast<DataRow>()
                 .Select(r => r["LoaiCN"] + "=" + Convert.ToDecimal(r["SoTien"]).ToString("0"))));
         }
+
+        // Issue 87: "DS hóa đơn còn nợ" (Khác on a wholesale invoice) lists what the invoice's customer
+        // still owes: the plugin passes the language as a bare word (…,0,v,0), a string in a
+        // procedure's argument list, and the list's form, which has no name, opens under Mono.
+        [Fact]
+        public void TheUnpaidInvoiceListShowsWhatTheCustomerOwes()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, SuDung) VALUES (N'J87KH', N'Khách J87', 1, 1);
+INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
+ (N'J87HD1', N'HDBH261287001', N'HDBH', N'J87KH', GETDATE(), N'Tang', 200000, 80000, 120000, 0)");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            using (var invoice = new EvteRo.BanHang.S04F_HoaDonBanSi())
+            {
+                invoice.Show();
+                WaitFor(() => invoice.Entity?.dtItem != null);
+                invoice.cboMaKH.SelectedValue = "J87KH";
+                new EvteRo.PosPlugin.DsHoaDonConNoPlugin().OnChungTuEvent(FormChungTuArgs.New(invoice));
+                var list = Application.OpenForms.OfType<TalriRo.Forms.SydaraDMSingle>().Single();
+                Assert.NotNull(list.g.Table); // no table when the list's query failed
+                var row = list.g.Table.Rows.Cast<DataRow>().Single();
+                Assert.Equal("HDBH261287001 200000/80000/120000", row["ID2"] + " " + string.Join("/", new[] { "SoTienHD", "DaThanhToan", "ConLai" }.Select(c => Convert.ToDecimal(row[c]).ToString("0"))));
+            }
+            CloseForms();
+        }
     }
 }

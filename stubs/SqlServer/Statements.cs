@@ -716,6 +716,7 @@ namespace SqlServerStandIn
                 if (v.Count == 1 && v[0].Is("DEFAULT")) a.Default = true;
                 else if (v.Count == 1 && v[0].K == TK.Var && f.TableVars.Contains(v[0].V)) a.Value = TableVarValue(v[0].V);
                 else if (v.Count == 1 && v[0].K == TK.Var) { if (!f.Vars.TryGetValue(v[0].V, out a.Value)) throw new SqlError(137, $"Must declare the scalar variable \"{v[0].V}\".", 15); if (a.Output) a.OutVar = v[0].V; }
+                else if (v.Count == 1 && v[0].K == TK.Word && !v[0].Is("NULL") && !v[0].V.StartsWith("@@")) a.Value = v[0].V; // a bare word is that word's text, as SQL Server takes it
                 else a.Value = Scalar(v, f);
                 args.Add(a);
             }
