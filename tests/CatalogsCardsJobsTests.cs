@@ -96,6 +96,29 @@ namespace AppManager.Tests
             Assert.True(Convert.ToBoolean(row["Huy"]));
         }
 
+        // Issue 82: a department deleted on its tree catalog (no Huy column: the row leaves the grid)
+        // leaves the table at Lưu, and the other department stays.
+        [Fact]
+        public void ADepartmentDeletedOnItsCatalogLeavesTheTableAtSave()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM S00T_BoPhan WHERE MaBoPhan LIKE N'I82%'; INSERT INTO S00T_BoPhan (MaBoPhan, TenBoPhan_V) VALUES (N'I82A', N'Ban hang'), (N'I82B', N'Kho van')");
+            using (var form = new SydaraDMTree(new DmBoPhanLoader()))
+            {
+                form.Show();
+                var g = (AdaGrid)typeof(SydaraDMTree).GetField("g", Inner).GetValue(form);
+                WaitFor(() => g.Rows.Count > 2);
+                for (int r = g.Rows.Fixed; r < g.Rows.Count; r++)
+                    if (Convert.ToString(g[r, "MaBoPhan"]) == "I82B") g.Row = r;
+                AnswerYes();
+                Call(form, "btnF5_Click", null, EventArgs.Empty);
+                Call(form, "btnF4_Click", null, EventArgs.Empty);
+            }
+            CloseForms();
+            var left = Db.QueryReturnTable("SELECT MaBoPhan FROM S00T_BoPhan WHERE MaBoPhan LIKE N'I82%'").Rows.Cast<DataRow>().Select(r => r[0]);
+            Assert.Equal(new object[] { "I82A" }, left);
+        }
+
         // A price-list sheet updates a line the list already has, whatever name the line stored.
         [Fact]
         public void APriceListSheetUpdatesALineTheListHas()

@@ -135,7 +135,8 @@ namespace C1.Win.C1FlexGrid
             if (append) { t._index = index; Grid.LayoutChanged(); } else Changed();
             return t;
         }
-        public void Remove(int index) { Grid.FinishEditing(true); List.RemoveAt(index); Changed(); Grid.ClampSelection(); }
+        // A bound row's record is deleted, as RemoveItem does; the view's change then rebuilds the rows.
+        public void Remove(int index) { Grid.FinishEditing(true); if (List[index] is Row r && r.DataSource is DataRowView drv && !r.IsSubtotalRow) { drv.Delete(); return; } List.RemoveAt(index); Changed(); Grid.ClampSelection(); }
         public void Remove(T item) { int i = IndexOf(item); if (i >= 0) Remove(i); }
         public void RemoveRange(int index, int count) { Grid.FinishEditing(true); List.RemoveRange(index, Math.Min(count, List.Count - index)); Changed(); Grid.ClampSelection(); }
         public void Move(int from, int to)

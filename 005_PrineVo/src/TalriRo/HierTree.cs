@@ -160,7 +160,7 @@ namespace TalriRo
 
         static string Text(DataRow dr, string col)
         {
-            if (string.IsNullOrEmpty(col) || !dr.Table.Columns.Contains(col)) return "";
+            if (string.IsNullOrEmpty(col) || !dr.Table.Columns.Contains(col) || dr.RowState == DataRowState.Deleted) return "";
             return Convert.ToString(dr[col]).Trim();
         }
     }
