@@ -259,4 +259,7 @@ IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'LenhSX')
 IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'HDBanSi')
     INSERT INTO dbo.sys_Counter (MaCongTo, TenCongTo, KyHieu, KyHieuNam, KyHieuThang, DoDai, GiaTri, ResetNam, ResetThang, SenEmail)
     VALUES (N'HDBanSi', N'Hóa đơn bán sỉ', N'HDBH', N'yy', N'MM', 5, 0, 0, 1, 0);
+IF NOT EXISTS (SELECT 1 FROM dbo.sys_Counter WHERE MaCongTo = N'PhieuVoKinh')
+    INSERT INTO dbo.sys_Counter (MaCongTo, TenCongTo, KyHieu, KyHieuNam, KyHieuThang, DoDai, GiaTri, ResetNam, ResetThang, SenEmail)
+    VALUES (N'PhieuVoKinh', N'Phiếu vỡ kính', N'PV', N'yy', N'MM', 5, 0, 0, 1, 0);
 GO

@@ -10,7 +10,8 @@
 -- RowPhieuTraNCC, RowNhapXuatKho) and the forms; line columns from the forms and their SQL.
 
 -- Stock receipts / issues / transfers (LoaiNX 0 = receipt, 1 = issue, 2 = transfer; LoaiCT PNK,
--- NTP, PXK, XNVL, PCK, ...). KhoNhap / KhoXuat are the receiving and issuing warehouses.
+-- NTP, PXK, XNVL, PCK, ...). KhoNhap / KhoXuat are the receiving and issuing warehouses. KhoaSo may be
+-- NULL, as the glass cutting slip's stock vouchers (PhieuCatRepository.TaoPhieuKho) insert it unset.
 IF OBJECT_ID(N'[dbo].[S01T_PhieuNXCKho_INFO]') IS NULL
 CREATE TABLE [dbo].[S01T_PhieuNXCKho_INFO] (
     [ID1] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -42,7 +43,7 @@ CREATE TABLE [dbo].[S01T_PhieuNXCKho_INFO] (
     [TongSL] decimal(18,4) NULL,
     [TongTien] decimal(18,4) NULL,
     [TrangThaiCT] nvarchar(50) NULL,
-    [KhoaSo] bit NOT NULL DEFAULT ((0)),
+    [KhoaSo] bit NULL DEFAULT ((0)),
     [GhiChu] nvarchar(500) NULL,
     [ID1Ref] nvarchar(50) NULL,
     [ID2Ref] nvarchar(50) NULL,

@@ -47,6 +47,8 @@ FROM (VALUES
     (N'S04F_HoaDonBanSi.g', 9, N'TienCK', 100, 1, N'Sum', N'(TienHang*CK)/100'),
     (N'S04F_HoaDonBanSi.g', 10, N'ThanhTien', 110, 1, N'Sum', N'TienHang-TienCK-TienCK2+TienVAT+ThanhTienGC+ThanhTienDV+ThanhTienCP+Num4+Num5'),
     (N'S04F_HoaDonBanSi.g', 11, N'GhiChu', 180, 3, NULL, NULL),
+    (N'S04F_HoaDonBanSi.g', 12, N'DoDai', 70, 3, NULL, NULL),
+    (N'S04F_HoaDonBanSi.g', 13, N'DoRong', 70, 3, NULL, NULL),
     -- Stock receipt, issue and transfer (S01T_PhieuNXCKho_ITEM)
     (N'S01F_PhieuNhapKho.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S01F_PhieuNhapKho.g', 2, N'TenHang', 260, 3, NULL, NULL),

@@ -20,6 +20,8 @@ FROM (VALUES
     (N'TienCK', N'Tiền CK'),
     (N'ThanhTien', N'Thành tiền'),
     (N'GhiChu', N'Ghi chú'),
+    (N'DoDai', N'Dài'),
+    (N'DoRong', N'Rộng'),
     (N'MaPhi', N'Mã phí'),
     (N'TenPhi', N'Tên phí'),
     (N'BoPhan', N'Bộ phận'),

@@ -1,0 +1,120 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EvteRo.BanHang;
+using EvteRo.Lookup.Handlers;
+using EvteRo.PosSanXuat.Kinh;
+using PrineVo;
+using PrineVo.Forms;
+using PrineVo.Menus;
+using TalriRo.AutoUpdate;
+using TalriRo.User;
+using Xunit;
+
+namespace AppManager.Tests
+{
+    // Glass production (issue 86): the glass order from a wholesale invoice typed on its screen, the
+    // cutting slip's "Ghi kho", the breakage slip's number.
+    [Collection("StandIn")]
+    public class GlassProductionTests
+    {
+        static void Start()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            Db.ExecNonQuery(@"DELETE FROM S00T_HangHoa WHERE MaHang = N'G86K8'; INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'G86K8', N'Kinh 8mm', N'M2');
+DELETE FROM S00T_DMKho WHERE MaKho = N'G86KHO'; INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'G86KHO', N'Kho kinh');
+DELETE FROM S00T_KhachHang WHERE MaKH = N'G86KH'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'G86KH', N'Khach kinh', 4, 1);
+DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'G86BG'; INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'G86BG', N'Gia si kinh', N'0', 1)");
+        }
+
+        static void Pump(Func<bool> done)
+        {
+            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+                Application.DoEvents();
+        }
+
+        // Màn hình Bán sỉ: a line typed with its sizes (Dài 1,200, Rộng 800, 2 panes) saves them, so
+        // the glass order lists the invoice and takes the line as 2 panes of 0.96 m².
+        [Fact]
+        public void AGlassOrderTakesTheSizesTypedOnTheWholesaleInvoice()
+        {
+            Start();
+            string id1;
+            using (var form = (S04F_HoaDonBanSi)BaseFormLoader.NewForm(typeof(S04F_HoaDonBanSi), typeof(S04F_HoaDonBanSi).GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                Pump(() => form.Entity?.dtItem?.Columns.Count > 0 && form.g.Cols.IndexOf("MaBienThe") >= 0);
+                form.cboMaKH.SelectedValue = "G86KH";
+                form.cboMaKho.SelectedValue = "G86KHO";
+                form.cboMaBG.SelectedValue = "G86BG";
+                var g = form.g;
+                var goods = new DataTable();
+                goods.Columns.Add("Code"); goods.Columns.Add("Name"); goods.Columns.Add("DVT");
+                goods.Rows.Add("G86K8", "Kinh 8mm", "M2");
+                Assert.True(g.StartEditing(g.Rows.Count - 1, g.Cols.IndexOf("MaBienThe")));
+                form.sfBarcode_aaItemSelected(goods.Rows[0]);
+                g.FinishEditing();
+                int row = g.Rows.Count - 2;
+                foreach (var cell in new[] { Tuple.Create("SoLuong", "2"), Tuple.Create("GiaBan", "500000"), Tuple.Create("DoDai", "1200"), Tuple.Create("DoRong", "800") })
+                {
+                    Assert.True(g.StartEditing(row, g.Cols.IndexOf(cell.Item1)), cell.Item1);
+                    g.Editor.Text = cell.Item2;
+                    Assert.True(g.FinishEditing());
+                }
+                ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                Pump(() => form.Entity.IsViewMode);
+                id1 = form.Entity.ID1;
+            }
+            var found = Db.QueryReturnTable(new LookupSxkHoaDon().SQL, "@strFilter", SqlDbType.NVarChar, "");
+            Assert.Contains(id1, found.Rows.Cast<DataRow>().Select(r => r["Code"]));
+            var line = LenhSXKinhRepository.LoadDongHoaDon(id1).Rows.Cast<DataRow>().Single();
+            Assert.Equal("1200 800 2", $"{Convert.ToDouble(line["DoDai"])} {Convert.ToDouble(line["DoRong"])} {Convert.ToDouble(line["SoLuong"])}");
+        }
+
+        static DataRow Row(DataTable table, params object[] values)
+        {
+            var row = table.NewRow();
+            for (int i = 0; i < values.Length; i += 2) row[(string)values[i]] = values[i + 1];
+            return row;
+        }
+
+        // Phiếu cắt kính → Ghi kho: a sheet 2,440 × 1,830 cut into a pane of 1,200 × 800 and an off-cut of
+        // 1,240 × 1,830 books the sheet's issue (XNVL) and the off-cut's receipt (PNK).
+        [Fact]
+        public void ACuttingSlipWithAnOffcutBooksItsStockVouchers()
+        {
+            Start();
+            var info = PhieuCatRepository.LoadPhieu(0).NewRow();
+            info["MaHang"] = "G86K8"; info["MaKhoXuat"] = "G86KHO"; info["MaKhoDu"] = "G86KHO"; info["SoPhieu"] = "";
+            var nguon = PhieuCatRepository.LoadNguon(0);
+            nguon.Rows.Add(Row(nguon, "LoaiNguon", "PHOI", "DoDai", 2440, "DoRong", 1830, "M2", 4.4652));
+            var ketQua = PhieuCatRepository.LoadKetQua(0);
+            ketQua.Rows.Add(Row(ketQua, "Loai", "TP", "DoDai", 1200, "DoRong", 800, "M2", 0.96));
+            ketQua.Rows.Add(Row(ketQua, "Loai", "DU", "DoDai", 1240, "DoRong", 1830, "M2", 2.2692));
+            long id = 0;
+            Db.ExecTran(db => id = PhieuCatRepository.LuuNhap(db, info, nguon, ketQua, true, "admin"));
+            var ng = new PhieuCatRepository.NguoiGhiSo { User = "admin", MaNVLap = CurrentUser.EmpID, MaCNBP = CurrentUser.MaCNBP, MaTien = ThamSoHeThong.DongTienNguyenTe };
+            Db.ExecTran(db => PhieuCatRepository.GhiKho(db, id, ng));
+            var vouchers = Db.QueryReturnTable("SELECT LoaiCT FROM S01T_PhieuNXCKho_INFO WHERE ID2Ref = @So ORDER BY LoaiCT", "@So", SqlDbType.NVarChar, info["SoPhieu"]);
+            Assert.Equal("PNK XNVL", string.Join(" ", vouchers.Rows.Cast<DataRow>().Select(r => r["LoaiCT"])));
+        }
+
+        // Phiếu vỡ kính: a new database's breakage slips take their numbers from their counter (PV…), so
+        // the save does not stop at "Chưa nhập số phiếu.".
+        [Fact]
+        public void ABreakageSlipIsNumberedByItsCounter()
+        {
+            Start();
+            Assert.StartsWith("PV", PhieuVoKinhEntity.CounterPhieuVo.GetID2());
+        }
+    }
+}
