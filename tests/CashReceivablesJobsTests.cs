@@ -465,14 +465,15 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
 
         // Issue 87: "DS hóa đơn còn nợ" (Khác on a wholesale invoice) lists what the invoice's customer
         // still owes: the plugin passes the language as a bare word (…,0,v,0), a string in a
-        // procedure's argument list, and the list's form, which has no name, opens under Mono.
+        // procedure's argument list, its arguments by position (none a document number filter),
+        // and the list's form, which has no name, opens under Mono.
         [Fact]
         public void TheUnpaidInvoiceListShowsWhatTheCustomerOwes()
         {
             Migrate();
             Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, SuDung) VALUES (N'J87KH', N'Khách J87', 1, 1);
 INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, TongThanhToan, TienDaTra, TienConNo, HetNo) VALUES
- (N'J87HD1', N'HDBH261287001', N'HDBH', N'J87KH', GETDATE(), N'Tang', 200000, 80000, 120000, 0)");
+ (N'J87HD1', N'HDBH2612J87', N'HDBH', N'J87KH', GETDATE(), N'Tang', 200000, 80000, 120000, 0)");
             ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
             ViewProvider.Instance.Load();
             PrineVo.Menus.ModuleRegistry.LoadModules();
@@ -485,7 +486,7 @@ INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
                 var list = Application.OpenForms.OfType<TalriRo.Forms.SydaraDMSingle>().Single();
                 Assert.NotNull(list.g.Table); // no table when the list's query failed
                 var row = list.g.Table.Rows.Cast<DataRow>().Single();
-                Assert.Equal("HDBH261287001 200000/80000/120000", row["ID2"] + " " + string.Join("/", new[] { "SoTienHD", "DaThanhToan", "ConLai" }.Select(c => Convert.ToDecimal(row[c]).ToString("0"))));
+                Assert.Equal("HDBH2612J87 200000/80000/120000", row["ID2"] + " " + string.Join("/", new[] { "SoTienHD", "DaThanhToan", "ConLai" }.Select(c => Convert.ToDecimal(row[c]).ToString("0"))));
             }
             CloseForms();
         }

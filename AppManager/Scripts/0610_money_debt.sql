@@ -813,20 +813,21 @@ GO
 
 -- Receivable documents (S10S_BC_CongNoPhaiThu_TheoChungTu): amount, paid and still owed per
 -- document raised in the period. @HienthiHDdaTT = 1: only documents paid in full.
+-- "DS hóa đơn còn nợ" calls it by position (dates, '', '', MaKH, 0, language, 0), hence the order.
 IF OBJECT_ID(N'[dbo].[S10S_BC_CongNoPhaiThu_TheoChungTu]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_CongNoPhaiThu_TheoChungTu];
 GO
 CREATE PROCEDURE [dbo].[S10S_BC_CongNoPhaiThu_TheoChungTu]
     @TuNgay nvarchar(50) = NULL,
     @DenNgay nvarchar(50) = NULL,
-    @lang nvarchar(10) = NULL,
-    @User nvarchar(50) = NULL,
-    @MaKH nvarchar(50) = NULL,
-    @NhomKH nvarchar(50) = NULL,
-    @MaBP nvarchar(50) = NULL,
     @SoPhieuNhap nvarchar(50) = NULL,
     @SoHoaDon nvarchar(50) = NULL,
+    @MaKH nvarchar(50) = NULL,
     @HienthiHDdaTT int = 0,
-    @TypeBC int = 0
+    @lang nvarchar(10) = NULL,
+    @TypeBC int = 0,
+    @User nvarchar(50) = NULL,
+    @NhomKH nvarchar(50) = NULL,
+    @MaBP nvarchar(50) = NULL
 AS
 BEGIN
     SELECT c.ID1, c.ID2, c.LoaiCT, c.NgayLap, c.NgayTT, c.MaKH, TenKH = k.TenKH_V, c.DienGiai,
