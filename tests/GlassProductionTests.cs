@@ -78,6 +78,8 @@ DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'G86BG'; INSERT INTO S00T_DMGiaBan_
             Assert.Contains(id1, found.Rows.Cast<DataRow>().Select(r => r["Code"]));
             var line = LenhSXKinhRepository.LoadDongHoaDon(id1).Rows.Cast<DataRow>().Single();
             Assert.Equal("1200 800 2", $"{Convert.ToDouble(line["DoDai"])} {Convert.ToDouble(line["DoRong"])} {Convert.ToDouble(line["SoLuong"])}");
+            // The invoice goes with the test: the sales report's test counts today's invoices.
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = @ID1; DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1);
         }
 
         static DataRow Row(DataTable table, params object[] values)
