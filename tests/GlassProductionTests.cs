@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,7 +18,7 @@ using Xunit;
 namespace AppManager.Tests
 {
     // Glass production (issue 86): the glass order from a wholesale invoice typed on its screen, the
-    // cutting slip's "Ghi kho", the breakage slip's number.
+    // cutting slip's "Ghi kho", the breakage slip's number, a new breakage cause in use.
     [Collection("StandIn")]
     public class GlassProductionTests
     {
@@ -36,9 +37,9 @@ DELETE FROM S00T_KhachHang WHERE MaKH = N'G86KH'; INSERT INTO S00T_KhachHang (Ma
 DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'G86BG'; INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'G86BG', N'Gia si kinh', N'0', 1)");
         }
 
-        static void Pump(Func<bool> done)
+        static void Pump(Func<bool> done, double seconds = 15)
         {
-            for (var until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until;)
+            for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until;)
                 Application.DoEvents();
         }
 
@@ -115,6 +116,60 @@ DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'G86BG'; INSERT INTO S00T_DMGiaBan_
         {
             Start();
             Assert.StartsWith("PV", PhieuVoKinhEntity.CounterPhieuVo.GetID2());
+        }
+
+        static void Send(FlatGrid g, int msg, int row, string col, int w)
+        {
+            var r = g.GetCellDisplayRectangle(g.Columns[col].Index, row, false);
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            wndProc.Invoke(g, new object[] { Message.Create(g.Handle, msg, (IntPtr)w, (IntPtr)(((r.Top + r.Height / 2) << 16) | (r.Left + r.Width / 2))) });
+            Pump(() => false, 0.3);
+        }
+
+        static void Click(FlatGrid g, int row, string col)
+        {
+            Send(g, 0x201, row, col, 1);
+            Send(g, 0x202, row, col, 0);
+        }
+
+        static byte[] Shown(FlatGrid g, int row)
+        {
+            var r = g.GetCellDisplayRectangle(g.Columns["SuDung"].Index, row, false);
+            using (var bmp = new Bitmap(g.Width, g.Height))
+            using (var ms = new MemoryStream())
+            {
+                g.DrawToBitmap(bmp, new Rectangle(0, 0, g.Width, g.Height));
+                bmp.Clone(r, bmp.PixelFormat).Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+                return ms.ToArray();
+            }
+        }
+
+        // Nguyên nhân vỡ kính with VO01 and VO02: a click into the new row's first cell gives a third row,
+        // in use by the catalog's default, to type the code into (VO02 stayed current and took it); a click on
+        // the new row's box gives one too (a NullReferenceException); Space on a ticked box shows it unticked,
+        // as Lưu saves it (it stayed ticked).
+        [Fact]
+        public void ANewBreakageCauseIsInUseUnlessUnticked()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S06T_SXK_NguyenNhanVo; INSERT INTO S06T_SXK_NguyenNhanVo (MaNN, TenNN, STT, SuDung) VALUES (N'VO01', N'Nut khi toi', 1, 1);
+INSERT INTO S06T_SXK_NguyenNhanVo (MaNN, TenNN, STT, SuDung) VALUES (N'VO02', N'Me canh', 2, 1)");
+            var type = typeof(DmSxkNguyenNhanVoLoader);
+            using (var form = (TalriRo.Forms.SydaraDMSingle)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                var g = form.g;
+                Pump(() => g.Table != null && g.Columns.Contains("SuDung"));
+                g.Focus();
+                Click(g, 2, "MaNN");
+                Assert.Equal(2, g.CurrentCellAddress.Y);
+                Click(g, 3, "SuDung");
+                Assert.Equal("VO01 True, VO02 True,  True,  True", string.Join(", ", g.Table.Rows.Cast<DataRow>().Select(r => r["MaNN"] + " " + r["SuDung"])));
+                var ticked = Shown(g, 3);
+                Send(g, 0x100, 3, "SuDung", (int)Keys.Space);
+                Assert.Equal(false, g.CurrentCell.EditedFormattedValue);
+                Assert.NotEqual(ticked, Shown(g, 3));
+            }
         }
     }
 }

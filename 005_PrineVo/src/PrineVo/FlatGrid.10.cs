@@ -264,6 +264,12 @@ namespace PrineVo
             {
                 return;
             }
+            // Under Mono the new-row line has no record to take the value: the row is added after this
+            // click, with its defaults (OnUserAddedRow).
+            if (MonoUserAddedRowKey != null && Rows[rowIndex].IsNewRow)
+            {
+                return;
+            }
             // The current cell is moved first so the begin-edit events and the end-edit below
             // refer to this cell. If the move is refused, nothing is toggled.
             if ((CurrentCell == null || CurrentCell.RowIndex != rowIndex || CurrentCell.ColumnIndex != colIndex)

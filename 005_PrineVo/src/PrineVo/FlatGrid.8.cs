@@ -433,24 +433,28 @@ namespace PrineVo
         /// pending, and deleting the blank row ends in a NullReferenceException in CancelEdit).
         /// There, when the user has moved onto the new-row line, a row is added to the table, as
         /// .NET's grid adds one, once the move is over (a move made by a removal or a rebinding adds
-        /// nothing).
+        /// nothing). The move sets the binding's position on the new-row line, which the list takes as its
+        /// last row: from another row that takes the current cell onto the last row, and the row is added then too.
         /// </summary>
         protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
         {
             if (MonoUserAddedRowKey == null)
                 base.OnUserAddedRow(e);
             else if (ContainsFocus && !deletingNullRows)
-                BeginInvoke((MethodInvoker)AddRowOnNewRowLine);
+            {
+                int newRow = NewRowIndex;
+                BeginInvoke((MethodInvoker)(() => AddRowOnNewRowLine(newRow)));
+            }
         }
 
         // Set while aaDeleteRowNull drops blank rows: the move onto the new-row line that the drop of the
         // current row makes is no user's, so it adds no row (one added then was saved blank).
         private bool deletingNullRows;
 
-        private void AddRowOnNewRowLine()
+        private void AddRowOnNewRowLine(int newRow)
         {
             DataTable table = Table;
-            if (table == null || CurrentCell == null || CurrentCell.RowIndex != NewRowIndex || PlainBoundView() == null) return;
+            if (table == null || CurrentCell == null || NewRowIndex != newRow || CurrentCell.RowIndex < newRow - 1 || PlainBoundView() == null) return;
             int col = CurrentCell.ColumnIndex;
             DataRow row = table.NewRow();
             table.Rows.Add(row);

@@ -623,7 +623,8 @@ namespace PrineVo
                     e.Graphics.DrawLine(borderPen, e.CellBounds.Right - 1, e.CellBounds.Top, e.CellBounds.Right - 1, e.CellBounds.Bottom);
                 }
 
-                object cellVal = e.Value;
+                // A box toggled by Space stays in edit until the cell is left: it shows the edited value.
+                object cellVal = IsCurrentCellInEditMode && CurrentCellAddress == new Point(e.ColumnIndex, e.RowIndex) ? CurrentCell.EditedFormattedValue : e.Value;
                 // Null and DBNull read as unchecked, and so does any value ToBool cannot convert.
                 // Only two states are ever drawn.
                 CheckState checkState = cellVal != null && cellVal != DBNull.Value && TalriRo.Fields.ToBool(cellVal, false)
