@@ -90,6 +90,19 @@ namespace AppManager.Tests
             Assert.Equal(250000m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(GiaBan) FROM S04T_DonDatHangBan_ITEM WHERE ID1 = @ID1 AND Huy = 0", "@ID1", SqlDbType.NVarChar, id1)));
         }
 
+        // Issue 84: a reopened sales order shows a line's unit in ĐVT (TenDVT, where the unit list sits).
+        [Fact]
+        public void AReopenedSalesOrderShowsTheLinesUnit()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S04T_DonDatHangBan_ITEM WHERE ID1 = N'SJ84';
+IF NOT EXISTS (SELECT 1 FROM S00T_DonViTinh WHERE MaDVT = N'SJHOP') INSERT INTO S00T_DonViTinh (MaDVT, TenDVT) VALUES (N'SJHOP', N'Hộp SJ');
+INSERT INTO S04T_DonDatHangBan_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N'SJ84', N'SJA', N'SJHOP', 1, 0)");
+            var order = new DonHangBanEntity("SJ84", false);
+            order.LoadItemAction();
+            Assert.Equal("Hộp SJ", order.dtItem.Rows[0]["TenDVT"]);
+        }
+
         // Picking the buyer ("Người mua") of a service invoice fills the debtor ("Người nợ"), which
         // the save checks: a customer without a debtor of its own owes the invoice itself.
         [Fact]

@@ -710,9 +710,10 @@ BEGIN
     SET NOCOUNT ON;
     SELECT i.*,
            TenHang = COALESCE(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = h.DVT, SoLuongCG = v.SoLuongCL, v.TenHD, ID1Ref = i.ID1, ID2Ref = v.ID2, IDItemReft = i.ID
+           DVT = h.DVT, TenDVT = ISNULL(d.TenDVT, i.MaDVT), SoLuongCG = v.SoLuongCL, v.TenHD, ID1Ref = i.ID1, ID2Ref = v.ID2, IDItemReft = i.ID
     FROM dbo.S04T_DonDatHangBan_ITEM i
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S00T_DonViTinh d ON d.MaDVT = i.MaDVT
     LEFT JOIN dbo.S04V_SL_DonHangBan v ON v.ID = i.ID
     WHERE i.ID1 = @ID1 AND (@type <> 0 OR i.Huy = 0)
     ORDER BY ISNULL(i.RowOrder, 2147483647), i.ID;

@@ -109,6 +109,7 @@ CREATE TABLE [dbo].[S01T_PhieuKiemKe_Item] (
     [TenMau] nvarchar(100) NULL,
     [DVT] nvarchar(50) NULL,
     [MaDVT] nvarchar(50) NULL,
+    [TenDVT] nvarchar(250) NULL,
     [MaKho] nvarchar(50) NULL,
     [TenKho] nvarchar(250) NULL,
     [ViTriKho] nvarchar(50) NULL,

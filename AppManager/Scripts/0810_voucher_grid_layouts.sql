@@ -29,7 +29,7 @@ FROM (VALUES
     -- Sales order (S04T_DonDatHangBan_ITEM); priced on DonGia (PosExp: sales orders use DonGia)
     (N'S04F_DonDatHangBan.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S04F_DonDatHangBan.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S04F_DonDatHangBan.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S04F_DonDatHangBan.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S04F_DonDatHangBan.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S04F_DonDatHangBan.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S04F_DonDatHangBan.g', 6, N'DonGia', 100, 3, NULL, NULL),
@@ -45,7 +45,7 @@ FROM (VALUES
     -- Customer return (S04T_PhieuTraHangKH_ITEM); priced on GiaBan, the cost GiaVon has its lookup
     (N'S04F_PhieuTraHangKH.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S04F_PhieuTraHangKH.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S04F_PhieuTraHangKH.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S04F_PhieuTraHangKH.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S04F_PhieuTraHangKH.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S04F_PhieuTraHangKH.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S04F_PhieuTraHangKH.g', 6, N'GiaBan', 100, 3, NULL, NULL),
@@ -60,7 +60,7 @@ FROM (VALUES
     -- Purchase request (S03T_YCMuaHang_Item); the supplier lookup sits on MaKH
     (N'S03F_YeuCauMuaHang.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S03F_YeuCauMuaHang.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S03F_YeuCauMuaHang.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S03F_YeuCauMuaHang.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S03F_YeuCauMuaHang.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S03F_YeuCauMuaHang.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S03F_YeuCauMuaHang.g', 6, N'DonGia', 100, 3, NULL, NULL),
@@ -72,7 +72,7 @@ FROM (VALUES
     -- Purchase order (S03T_DonDatHangMua_ITEM)
     (N'S03F_DonDatHangMua.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S03F_DonDatHangMua.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S03F_DonDatHangMua.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S03F_DonDatHangMua.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S03F_DonDatHangMua.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S03F_DonDatHangMua.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S03F_DonDatHangMua.g', 6, N'DonGia', 100, 3, NULL, NULL),
@@ -86,7 +86,7 @@ FROM (VALUES
     -- Supplier return (S03T_PhieuTraHangNCC_ITEM)
     (N'S03F_PhieuTraHangNCC.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S03F_PhieuTraHangNCC.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S03F_PhieuTraHangNCC.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S03F_PhieuTraHangNCC.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S03F_PhieuTraHangNCC.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S03F_PhieuTraHangNCC.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S03F_PhieuTraHangNCC.g', 6, N'DonGia', 100, 3, NULL, NULL),
@@ -100,7 +100,7 @@ FROM (VALUES
     -- Service invoice (S04T_HOADONBAN_ITEM)
     (N'S04F_HoaDonDichVu.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S04F_HoaDonDichVu.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S04F_HoaDonDichVu.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S04F_HoaDonDichVu.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S04F_HoaDonDichVu.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S04F_HoaDonDichVu.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S04F_HoaDonDichVu.g', 6, N'GiaBan', 100, 3, NULL, NULL),
@@ -141,7 +141,7 @@ FROM (VALUES
     -- Stock count (S01T_PhieuNXCKho_ITEM; the grid is named after the form): book stock SLTon, counted SoLuong
     (N'S01F_PhieuKiemKe', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S01F_PhieuKiemKe', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S01F_PhieuKiemKe', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S01F_PhieuKiemKe', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S01F_PhieuKiemKe', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S01F_PhieuKiemKe', 5, N'SLTon', 80, 1, N'Sum', NULL),
     (N'S01F_PhieuKiemKe', 6, N'SoLuong', 80, 3, N'Sum', NULL),
@@ -151,7 +151,7 @@ FROM (VALUES
     -- Receipt request (S09T_HopDong_ITEM, as the requests are kept)
     (N'S01F_PhieuDeNghiNK.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S01F_PhieuDeNghiNK.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S01F_PhieuDeNghiNK.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S01F_PhieuDeNghiNK.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S01F_PhieuDeNghiNK.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S01F_PhieuDeNghiNK.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S01F_PhieuDeNghiNK.g', 6, N'GiaVon', 100, 3, NULL, NULL),
@@ -160,7 +160,7 @@ FROM (VALUES
     -- Issue request (S09T_HopDong_ITEM, as the requests are kept)
     (N'S01F_PhieuDeNghiXK.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S01F_PhieuDeNghiXK.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'S01F_PhieuDeNghiXK.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S01F_PhieuDeNghiXK.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S01F_PhieuDeNghiXK.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S01F_PhieuDeNghiXK.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S01F_PhieuDeNghiXK.g', 6, N'GiaVon', 100, 3, NULL, NULL),

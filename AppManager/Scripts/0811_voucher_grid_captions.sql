@@ -6,6 +6,7 @@ FROM (VALUES
     (N'MaBienThe', N'Mã hàng'),
     (N'TenHang', N'Tên hàng'),
     (N'MaDVT', N'ĐVT'),
+    (N'TenDVT', N'ĐVT'),
     (N'MaKho', N'Mã kho'),
     (N'SoLuong', N'Số lượng'),
     (N'DonGia', N'Đơn giá'),

@@ -58,7 +58,7 @@ FROM (VALUES
     -- Vehicle repair (S03T_HoaDonMua_ITEM): its AfterEdit's TienHang = SoLuong x DonGia and ThanhTien net of the discounts (TienCK typed or from CK there)
     (N'LG_PhieuSuaChua.g', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'LG_PhieuSuaChua.g', 2, N'TenHang', 260, 3, NULL, NULL),
-    (N'LG_PhieuSuaChua.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'LG_PhieuSuaChua.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'LG_PhieuSuaChua.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'LG_PhieuSuaChua.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'LG_PhieuSuaChua.g', 6, N'DonGia', 100, 3, NULL, NULL),
@@ -132,7 +132,7 @@ FROM (VALUES
     -- Outsourcing order (S08T_LenhGiaCong_ITEM): its AfterEdit's ThanhTien = SoLuong x DonGia
     (N'S08F_LenhGiaCong.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_LenhGiaCong.g', 2, N'TenHang2', 240, 3, NULL, NULL),
-    (N'S08F_LenhGiaCong.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_LenhGiaCong.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S08F_LenhGiaCong.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S08F_LenhGiaCong.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S08F_LenhGiaCong.g', 6, N'DonGia', 100, 3, NULL, NULL),
@@ -143,7 +143,7 @@ FROM (VALUES
     -- Outsourcing settlement (S08T_PhieuQuyetToan_ITEM): its AfterEdit's TienHang = SoLuong x GiaBan, net of TienCK (typed or from CK there) and TienCK2
     (N'S08F_PhieuQuyetToan.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToan.g', 2, N'TenHang2', 240, 3, NULL, NULL),
-    (N'S08F_PhieuQuyetToan.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToan.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToan.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToan.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S08F_PhieuQuyetToan.g', 6, N'GiaBan', 100, 3, NULL, NULL),
@@ -155,7 +155,7 @@ FROM (VALUES
     -- Single-invoice settlement (same lines), as the settlement
     (N'S08F_PhieuQuyetToanLe.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToanLe.g', 2, N'TenHang2', 240, 3, NULL, NULL),
-    (N'S08F_PhieuQuyetToanLe.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_PhieuQuyetToanLe.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToanLe.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S08F_PhieuQuyetToanLe.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S08F_PhieuQuyetToanLe.g', 6, N'GiaBan', 100, 3, NULL, NULL),
@@ -167,7 +167,7 @@ FROM (VALUES
     -- Issue by outsourcing order (S08T_PhieuNXCFLGC_ITEM): its AfterEdit's ThanhTien = SoLuong x GiaVon
     (N'S08F_PXKTuLGC.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_PXKTuLGC.g', 2, N'TenHang2', 240, 3, NULL, NULL),
-    (N'S08F_PXKTuLGC.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_PXKTuLGC.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S08F_PXKTuLGC.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S08F_PXKTuLGC.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S08F_PXKTuLGC.g', 6, N'GiaVon', 100, 3, NULL, NULL),
@@ -176,7 +176,7 @@ FROM (VALUES
     -- Receipt of the finished work (S08T_PhieuNXCFLGC_ITEM): ThanhTien = SoLuong x DonGia, as its lines are made
     (N'S08F_PNKCongTrinh.g', 1, N'MaBienThe', 110, 3, NULL, NULL),
     (N'S08F_PNKCongTrinh.g', 2, N'TenHang2', 240, 3, NULL, NULL),
-    (N'S08F_PNKCongTrinh.g', 3, N'MaDVT', 70, 3, NULL, NULL),
+    (N'S08F_PNKCongTrinh.g', 3, N'TenDVT', 70, 3, NULL, NULL),
     (N'S08F_PNKCongTrinh.g', 4, N'MaKho', 80, 3, NULL, NULL),
     (N'S08F_PNKCongTrinh.g', 5, N'SoLuong', 80, 3, N'Sum', NULL),
     (N'S08F_PNKCongTrinh.g', 6, N'DonGia', 100, 3, NULL, NULL),

@@ -28,6 +28,7 @@ FROM (VALUES
     (N'MaHang', N'Mã hàng'),
     (N'TenHang', N'Tên hàng'),
     (N'MaDVT', N'ĐVT'),
+    (N'TenDVT', N'ĐVT'),
     (N'DVT', N'ĐVT'),
     (N'MaKho', N'Mã kho'),
     (N'DonGia', N'Đơn giá'),
