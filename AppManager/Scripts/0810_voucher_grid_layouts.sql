@@ -138,7 +138,7 @@ FROM (VALUES
     (N'S01F_PhieuCKhoCMa.g', 13, N'GiaVonN', 100, 3, NULL, NULL),
     (N'S01F_PhieuCKhoCMa.g', 14, N'ThanhTienN', 110, 1, N'Sum', NULL),
     (N'S01F_PhieuCKhoCMa.g', 15, N'GhiChu', 180, 3, NULL, NULL),
-    -- Stock count (S01T_PhieuNXCKho_ITEM; the grid is named after the form): book stock SLTon, counted SoLuong
+    -- Stock count (S01T_PhieuKiemKe_Item; the grid is named after the form): book stock SLTon, counted SoLuong
     (N'S01F_PhieuKiemKe', 1, N'MaBienThe', 110, 7, NULL, NULL),
     (N'S01F_PhieuKiemKe', 2, N'TenHang', 260, 3, NULL, NULL),
     (N'S01F_PhieuKiemKe', 3, N'TenDVT', 70, 3, NULL, NULL),
