@@ -128,12 +128,6 @@ DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'G86BG'; INSERT INTO S00T_DMGiaBan_
             Pump(() => false, 0.3);
         }
 
-        static void Click(FlatGrid g, int row, string col)
-        {
-            Send(g, 0x201, row, col, 1);
-            Send(g, 0x202, row, col, 0);
-        }
-
         static byte[] Shown(FlatGrid g, int row)
         {
             var r = g.GetCellDisplayRectangle(g.Columns["SuDung"].Index, row, false);
@@ -163,9 +157,9 @@ INSERT INTO S06T_SXK_NguyenNhanVo (MaNN, TenNN, STT, SuDung) VALUES (N'VO02', N'
                 var g = form.g;
                 Pump(() => g.Table != null && g.Columns.Contains("SuDung"));
                 g.Focus();
-                Click(g, 2, "MaNN");
+                GridCheckClickTests.Click(g, 2, "MaNN");
                 Assert.Equal(2, g.CurrentCellAddress.Y);
-                Click(g, 3, "SuDung");
+                GridCheckClickTests.Click(g, 3, "SuDung");
                 Assert.Equal("VO01 True, VO02 True,  True,  True", string.Join(", ", g.Table.Rows.Cast<DataRow>().Select(r => r["MaNN"] + " " + r["SuDung"])));
                 var ticked = Shown(g, 3);
                 Send(g, 0x100, 3, "SuDung", (int)Keys.Space);

@@ -13,7 +13,7 @@ namespace AppManager.Tests
     [Collection("StandIn")]
     public class GridCheckClickTests
     {
-        private static void Click(FlatGrid g, int row, string col)
+        internal static void Click(FlatGrid g, int row, string col)
         {
             var r = g.GetCellDisplayRectangle(g.Columns[col].Index, row, false);
             var at = (IntPtr)(((r.Top + r.Height / 2) << 16) | (r.Left + r.Width / 2));

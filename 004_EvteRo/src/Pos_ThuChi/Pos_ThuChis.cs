@@ -36,8 +36,7 @@ namespace EvteRo.Pos_ThuChi
                 db.ExecNonQuery("DELETE dbo.S10T_SoTongHop WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, ID1);
                 db.ExecNonQuery(" UPDATE dbo.S00T_LinkChungTu SET Huy = 1 where TID1=@ID1", "@ID1", SqlDbType.NVarChar, ID1);
                 // The invoices it paid have their payable worked out again without it, as after a save.
-                foreach (DataRow dr in db.FetchTable("SELECT DISTINCT MaHD FROM S05T_ThuChiTien_CN where ID1=@ID1 and ThuChi = 'Chi'", "@ID1", SqlDbType.NVarChar, ID1).Rows)
-                    db.ExecProc_NonQuery("S05S_UpdateCongNo_PhaiTra_HDM", "@ID1", SqlDbType.NVarChar, CoreCols.GetString("MaHD", dr));
+                Pos_MuaHang.PosMuaHangs.UpdateCongNoPhaiTra_HDM(db, db.FetchTable("SELECT MaHD FROM S05T_ThuChiTien_CN where ID1=@ID1 and ThuChi = 'Chi'", "@ID1", SqlDbType.NVarChar, ID1).AsEnumerable().Select(r => Fields.ToText(r[0])));
                 // The delete notification is sent from inside the transaction body, before the
                 // commit result is known.
                 FormEntity.DispatchDelete(EntityTableType.S05T_ThuChiTien, ID1);
