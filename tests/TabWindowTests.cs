@@ -106,5 +106,33 @@ namespace AppManager.Tests
                 Assert.True(card.IsDisposed);
             }
         }
+
+        // Issue 91: a saved retail sale, opened on Màn hình Bán lẻ and on the older retail screen, closes
+        // from its tab: Mono validates every child on close, also the read-only date boxes that refuse it.
+        [Fact]
+        public void ASavedRetailSaleTabCloses()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'T91LE1'; DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'T91LE1'");
+            Db.ExecNonQuery(@"INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, MaKH, NgayLap, TienHang, TongTien) VALUES (N'T91LE1', N'HDBLe-T91', N'HDBLe', 1, N'KhachLe', GETDATE(), 12500, 12500);
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, GiaBan, TienHang, ThanhTien) VALUES (N'T91LE1', N'T91A', N'CAI', 1, 12500, 12500, 12500)");
+            using (var w = new Window())
+            {
+                w.Tabs.Show();
+                foreach (var form in new Form[] { new EvteRo.BanHang.S04F_HoaDonBanLe("T91LE1"), new EvteRo.BanHang.S04F_HoaDonBanLeV2("T91LE1") })
+                {
+                    MainUI.ShowChungTu(form);
+                    for (var until = DateTime.Now.AddSeconds(10); ((PrineVo.FormExtensions.IFormEdit)form).Entity.dtItem == null && DateTime.Now < until;)
+                        Application.DoEvents();
+                    var tab = w.Tabs.Tabs.Single(t => t.Content == form);
+                    tab.Content.Close(); // as the tab's × does
+                    Assert.True(form.IsDisposed, form.GetType().Name);
+                    Assert.DoesNotContain(tab, w.Tabs.Tabs);
+                }
+            }
+        }
     }
 }

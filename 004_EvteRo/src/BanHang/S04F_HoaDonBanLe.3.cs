@@ -308,6 +308,9 @@ namespace EvteRo.BanHang
             }
         }
 
+        // Mono validates every child on close (.NET only the active one): the saved invoice's read-only date boxes refused it.
+        public override bool ValidateChildren() => Type.GetType("Mono.Runtime") != null ? Validate(true) : base.ValidateChildren();
+
         private void cboMaKH_aaItemSelected(object sender, EventArgs e)
         {
             // Customer selection only fills fields while btnF4 is enabled. Clearing the selection

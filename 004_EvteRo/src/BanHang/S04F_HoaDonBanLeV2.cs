@@ -658,6 +658,9 @@ namespace EvteRo.BanHang
             aaReload?.Invoke(false, true, string.Empty);
         }
 
+        // Mono validates every child on close (.NET only the active one): the saved sale's read-only date boxes refused it.
+        public override bool ValidateChildren() => Type.GetType("Mono.Runtime") != null ? Validate(true) : base.ValidateChildren();
+
         private void btnNew_Click(object sender, EventArgs e) => NewOrder();
         private void btnHold_Click(object sender, EventArgs e) => HoldOrder();
         private void btnOpenHeld_Click(object sender, EventArgs e) => OpenHeldOrder();
