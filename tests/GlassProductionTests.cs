@@ -167,5 +167,53 @@ INSERT INTO S06T_SXK_NguyenNhanVo (MaNN, TenNN, STT, SuDung) VALUES (N'VO02', N'
                 Assert.NotEqual(ticked, Shown(g, 3));
             }
         }
+
+        // Phiếu vỡ kính: "VO" typed in the cause cell lists the causes in use in their order (VO02 is
+        // numbered first); the search's ORDER BY named STT and MaNN, which the lookup did not select
+        // (error 207, an empty list).
+        [Fact]
+        public void ATypedPartialCauseCodeListsTheCausesInUse()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S06T_SXK_NguyenNhanVo; INSERT INTO S06T_SXK_NguyenNhanVo (MaNN, TenNN, STT, SuDung) VALUES (N'VO01', N'Nut khi toi', 2, 1);
+INSERT INTO S06T_SXK_NguyenNhanVo (MaNN, TenNN, STT, SuDung) VALUES (N'VO02', N'Me canh', 1, 1); INSERT INTO S06T_SXK_NguyenNhanVo (MaNN, TenNN, STT, SuDung) VALUES (N'VO03', N'Tray xuoc', 3, 0)");
+            // The glass entries show only with SXKinh on (off again afterwards: it hides the other production entries).
+            Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'SXKinh'; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'SXKinh', N'1')");
+            ThamSoHeThong.ClearCache();
+            ModuleRegistry.LoadModules();
+            var type = typeof(S06F_PhieuVoKinh);
+            try
+            {
+                using (var form = (S06F_PhieuVoKinh)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+                {
+                    form.Show();
+                    var g = form.g;
+                    Pump(() => g.Columns.Contains("MaNN") && g.NewRowIndex >= 0);
+                    g.CurrentCell = g.Rows[g.NewRowIndex].Cells["MaNN"];
+                    // As a key typed on the cell opens it: the list opens with "V" as its search.
+                    g.ShowComboEditorForCell(g.NewRowIndex, g.Columns["MaNN"].Index, openDropdown: true, initialKeyChar: 'V');
+                    FlatGridComboEditor editor = null;
+                    Pump(() => (editor = g.Controls.Find("flat_cbo_MaNN", true).OfType<FlatGridComboEditor>().FirstOrDefault(c => c.Visible)) != null);
+                    var txtCode = editor.Controls.Find("txtCode", true).Single();
+                    txtCode.Focus();
+                    txtCode.Text = "VO";
+                    var field = typeof(FlatGridComboEditor).GetField("dropdown", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Func<string> shown = () =>
+                    {
+                        var dropdown = field.GetValue(editor);
+                        var list = (DataGridView)dropdown?.GetType().GetField("g", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dropdown);
+                        return list == null ? "" : string.Join(" ", list.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Code"].Value));
+                    };
+                    Pump(() => shown() != "", 5);
+                    Assert.Equal("VO02 VO01", shown());
+                }
+            }
+            finally
+            {
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'SXKinh'");
+                ThamSoHeThong.ClearCache();
+                ModuleRegistry.LoadModules();
+            }
+        }
     }
 }

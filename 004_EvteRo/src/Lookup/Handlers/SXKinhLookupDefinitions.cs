@@ -75,8 +75,9 @@ namespace EvteRo.Lookup.Handlers
         {
             // The raw CanMai, CanKhoan and CanToi flags are selected beside the check-mark columns
             // because the select handler copies them. ISNULL(STT, 9999) puts unnumbered routes
-            // after numbered ones.
-            this.SQL = "SELECT Code = MaQT, Name = TenQT, CanMai, CanKhoan, CanToi,\r\n"
+            // after numbered ones; MaQT and STT are returned for it, as a search or the list's
+            // fetch puts the ORDER BY outside this query.
+            this.SQL = "SELECT Code = MaQT, Name = TenQT, MaQT, STT, CanMai, CanKhoan, CanToi,\r\n"
                      + "    Mai = CASE WHEN CanMai = 1 THEN N'✓' ELSE N'' END,\r\n"
                      + "    Khoan = CASE WHEN CanKhoan = 1 THEN N'✓' ELSE N'' END,\r\n"
                      + "    Toi = CASE WHEN CanToi = 1 THEN N'✓' ELSE N'' END\r\n"

@@ -35,7 +35,7 @@ namespace EvteRo.Lookup.Handlers
                      + "    INNER JOIN dbo.S06T_LSXKinh l WITH (NOLOCK) ON l.ID = t.LenhID\r\n"
                      + "    LEFT JOIN dbo.S00T_KhachHang k WITH (NOLOCK) ON k.MaKH = l.MaKH\r\n"
                      + "WHERE t.DaVo = 0 AND l.TrangThai <> 9\r\n"
-                     + "ORDER BY t.ID DESC";
+                     + "ORDER BY TamID DESC";
             // The IDs, dimensions, area and TT_ stage columns stay hidden but remain in the row
             // the handler reads.
             this.ColumnNames = "Code|Name|KhachHang|MaHang|KichThuoc";
@@ -71,7 +71,9 @@ namespace EvteRo.Lookup.Handlers
     {
         public LookupGridSxkNguyenNhanVo()
         {
-            this.SQL = "SELECT Code = MaNN, Name = TenNN\r\n"
+            // MaNN and STT are returned for the ORDER BY, which a search or the list's fetch puts
+            // outside this query; ColumnNames keeps them hidden.
+            this.SQL = "SELECT Code = MaNN, Name = TenNN, MaNN, STT\r\n"
                      + "FROM dbo.S06T_SXK_NguyenNhanVo WITH (NOLOCK)\r\n"
                      + "WHERE SuDung = 1\r\n"
                      + "ORDER BY ISNULL(STT, 9999), MaNN";
