@@ -129,6 +129,33 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, GiaBan) VALUES (N'
             Assert.Equal(128333.33, Convert.ToDouble(tamTinh.Rows[0]["GiaVon"]), 2);
         }
 
+        // Issue 90: the cost run counts a line in a second unit in the base unit: 2 HOP (10 CAI each)
+        // at 100,000 + 5 CAI at 10,000 received, 1 HOP sold -> 250,000 / 25 = 10,000 a CAI; 15 CAI
+        // worth 150,000 are left and the sale costs 100,000.
+        [Fact]
+        public void TheCostRunCountsALineInASecondUnitInTheBaseUnit()
+        {
+            Migrate();
+            Exec("DELETE FROM S00T_TinhGiaVon WHERE MaHang = N'T90A'; DELETE FROM S00T_HangHoa_DVT WHERE MaHang = N'T90A'; DELETE FROM S00T_HangHoa WHERE MaHang = N'T90A'");
+            Exec("DELETE FROM S01T_PhieuNXCKho_INFO WHERE ID1 = N'T90N'; DELETE FROM S01T_PhieuNXCKho_ITEM WHERE ID1 = N'T90N'; DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'T90H'; DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'T90H'");
+            Exec(@"INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'T90A', N'Hàng 90', N'CAI');
+INSERT INTO S00T_HangHoa_DVT (MaHang, MaDVT, HeSoQD, CoBan) VALUES (N'T90A', N'CAI', 1, 1), (N'T90A', N'HOP', 10, 0);
+INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, KhoNhap) VALUES (N'T90N', N'PNK90', N'PNK', 0, '2025-06-05', N'K90');
+INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTien) VALUES (N'T90N', N'T90A', N'HOP', 2, 100000, 200000), (N'T90N', N'T90A', N'CAI', 5, 10000, 50000);
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, NgayLap, MaKho) VALUES (N'T90H', N'HD90', '2025-06-20', N'K90');
+INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, GiaBan, TienHang) VALUES (N'T90H', N'T90A', N'HOP', 1, 110000, 110000)");
+
+            Assert.True(TinhGiaVonData.TinhGiaVon(2025, 6, "admin", CancellationToken.None));
+
+            var jun = TinhGiaVonData.GetChiTiet(6, 2025, "admin").Select("MaHang = 'T90A'")[0];
+            Assert.Equal(10000.0, Convert.ToDouble(jun["GiaVon"]));
+            Assert.Equal(150000.0, Convert.ToDouble(jun["TienCuoiKy"]));
+            var ton = Db.FetchTable("S10S_BC_TonKho", "@DenNgay", SqlDbType.DateTime, new DateTime(2025, 6, 30), "@MaHang", SqlDbType.NVarChar, "T90A");
+            Assert.Equal(150000.0, Convert.ToDouble(ton.Rows[0]["TienTon"]));
+            var laiLo = Db.FetchTable("AR_RP_Detail", "@TuNgay", SqlDbType.DateTime, new DateTime(2025, 6, 1), "@DenNgay", SqlDbType.DateTime, new DateTime(2025, 6, 30), "@MaHang", SqlDbType.NVarChar, "T90A");
+            Assert.Equal(100000.0, Convert.ToDouble(laiLo.Rows[0]["TienVon"]));
+        }
+
         // Issuing from stock: the lots of a goods item that still hold stock (the lot picker) and the
         // quantity left per goods for the issue checks, without the voucher being edited.
         [Fact]

@@ -1350,7 +1350,8 @@ GO
 
 -- Sold lines of the period (BcChiTietHangBanTheoNhomLoader @type 3, grouped by NhomHang;
 -- ReportPosService profit-and-loss detail @type 2): quantity, revenue (DoanhThu), discounts,
--- VAT, total, cost (TienVon = GiaVon * SoLuong) and margin (LaiLo, net of the line and order discounts).
+-- VAT, total, cost (TienVon = GiaVon * SoLuong * HeSoQD, GiaVon being per base unit) and margin (LaiLo,
+-- net of the line and order discounts).
 IF OBJECT_ID(N'[dbo].[AR_RP_Detail]') IS NOT NULL DROP PROCEDURE [dbo].[AR_RP_Detail];
 GO
 CREATE PROCEDURE [dbo].[AR_RP_Detail]
@@ -1374,10 +1375,11 @@ BEGIN
            i.MaHang, TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
            h.NhomHang, TenNhom = nh.TenNhom_V, i.MaDVT, i.MaKho, i.SoLuong, i.GiaBan,
            DoanhThu = i.TienHang, ChietKhau = i.TienCK, ChietKhau2 = i.TienCK2, ThueGTGT = i.TienVAT,
-           TongTien = i.ThanhTien, i.GiaVon, TienVon = ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0),
-           LaiLo = ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0) - ISNULL(i.TienCK2, 0) - ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0)
+           TongTien = i.ThanhTien, i.GiaVon, TienVon = ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1),
+           LaiLo = ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0) - ISNULL(i.TienCK2, 0) - ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)
     FROM dbo.S04T_HOADONBAN_ITEM i
     INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = a.MaKH
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
     LEFT JOIN dbo.S00T_NhomHang nh ON nh.MaNhom = h.NhomHang

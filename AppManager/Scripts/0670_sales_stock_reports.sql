@@ -14,7 +14,7 @@
 
 -- Stock movements, one row per warehouse and line: receipts and issues as they are, a transfer line as
 -- an issue from MaKhoX and a receipt into MaKhoN, a sales invoice's goods line as an issue at its cost,
--- SoLuong x GiaVon (as posting, sys_GhiSo, writes it to the goods ledger with TienVon). Seq orders the
+-- SoLuong x HeSoQD x GiaVon (GiaVon is per base unit, as the cost run writes it). Seq orders the
 -- rows of one voucher (stock cards). Quantities are in the line's unit (MaDVT); the stock reports below
 -- take them to the goods' base unit by S00T_HangHoa_DVT.HeSoQD, as the stock procedures of 0750 do.
 IF OBJECT_ID(N'[dbo].[S10V_NhapXuatKho]') IS NOT NULL DROP VIEW [dbo].[S10V_NhapXuatKho];
@@ -47,8 +47,9 @@ WHERE p.Huy = 0 AND i.Huy = 0 AND p.LoaiNX = 2
 UNION ALL
 SELECT p.ID1, p.ID2, p.LoaiCT, p.NgayLap, p.MaKH, p.MaCNBP, p.DienGiai, i.ID * 2,
        ISNULL(NULLIF(i.MaKho, N''), p.MaKho), i.MaHang, i.MaDVT, NULL, i.IdLot, i.SoLot, i.HanDung,
-       0, 0, 0, i.SoLuong, i.SoLuongCW, ISNULL(i.SoLuong, 0) * ISNULL(i.GiaVon, 0), 0
+       0, 0, 0, i.SoLuong, i.SoLuongCW, ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1) * ISNULL(i.GiaVon, 0), 0
 FROM dbo.S04T_HOADONBAN_ITEM i INNER JOIN dbo.S04T_HOADONBAN_INFO p ON p.ID1 = i.ID1
+LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
 WHERE ISNULL(p.Huy, 0) = 0 AND ISNULL(i.Huy, 0) = 0 AND ISNULL(i.MaHang, N'') <> N'';
 GO
 

@@ -33,9 +33,10 @@ GO
 --   receipts SLNhap / TienNhap and issues SLXuat of the month (transfers left out);
 --   GiaVon = (TienDauKy + TienNhap) / (SLDauKy + SLNhap), or the month before's cost when nothing is
 --     in stock, or 0; TienXuat = SLXuat x GiaVon.
--- The month's rows of S00T_TinhGiaVon are replaced, and the month's issue and transfer lines
--- (GiaVon, ThanhTien = SoLuong x GiaVon), sales invoice lines and customer return lines (GiaVon) of
--- those goods take the cost.
+-- Quantities are in the goods' base unit (a line's SoLuong x S00T_HangHoa_DVT.HeSoQD of its unit), so
+-- GiaVon is per base unit. The month's rows of S00T_TinhGiaVon are replaced, and the month's issue and
+-- transfer lines (GiaVon, ThanhTien = SoLuong x HeSoQD x GiaVon), sales invoice lines and customer
+-- return lines (GiaVon) of those goods take the cost.
 IF OBJECT_ID(N'[dbo].[S00S_TinhGiaVon]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_TinhGiaVon];
 GO
 CREATE PROCEDURE [dbo].[S00S_TinhGiaVon]
@@ -74,18 +75,18 @@ BEGIN
                OR EXISTS (SELECT 1 FROM dbo.S10V_NhapXuatKho v WHERE v.MaHang = h.MaHang AND v.NgayLap >= @DauNam AND v.NgayLap < @D2));
         UPDATE #H SET
             Q0 = ISNULL((SELECT SUM(ISNULL(d.SoLuong, 0)) FROM dbo.S00T_DKTonKho d WHERE d.Nam = @Nam AND d.MaHang = #H.MaHang), 0)
-               + ISNULL((SELECT SUM(ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) FROM dbo.S10V_NhapXuatKho v
+               + ISNULL((SELECT SUM((ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1)) FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
                          WHERE v.MaHang = #H.MaHang AND v.NgayLap >= @DauNam AND v.NgayLap < @D1), 0),
             B0 = ISNULL((SELECT SUM(ISNULL(d.ThanhTien, 0)) FROM dbo.S00T_DKTonKho d WHERE d.Nam = @Nam AND d.MaHang = #H.MaHang), 0)
                + ISNULL((SELECT SUM(ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)) FROM dbo.S10V_NhapXuatKho v
                          WHERE v.MaHang = #H.MaHang AND v.NgayLap >= @DauNam AND v.NgayLap < @D1), 0),
             GiaTruoc = (SELECT TOP 1 t.GiaVon FROM dbo.S00T_TinhGiaVon t WHERE t.Nam = @NamTruoc AND t.Thang = @ThangTruoc AND t.MaHang = #H.MaHang ORDER BY t.ID DESC),
             CoTruoc = (SELECT COUNT(*) FROM dbo.S00T_TinhGiaVon t WHERE t.Nam = @NamTruoc AND t.Thang = @ThangTruoc AND t.MaHang = #H.MaHang),
-            QN = ISNULL((SELECT SUM(ISNULL(v.SLNhap, 0)) FROM dbo.S10V_NhapXuatKho v
+            QN = ISNULL((SELECT SUM(ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1)) FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
                          WHERE v.MaHang = #H.MaHang AND v.LaCK = 0 AND v.NgayLap >= @D1 AND v.NgayLap < @D2), 0),
             VN = ISNULL((SELECT SUM(ISNULL(v.TienNhap, 0)) FROM dbo.S10V_NhapXuatKho v
                          WHERE v.MaHang = #H.MaHang AND v.LaCK = 0 AND v.NgayLap >= @D1 AND v.NgayLap < @D2), 0),
-            QX = ISNULL((SELECT SUM(ISNULL(v.SLXuat, 0)) FROM dbo.S10V_NhapXuatKho v
+            QX = ISNULL((SELECT SUM(ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1)) FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
                          WHERE v.MaHang = #H.MaHang AND v.LaCK = 0 AND v.NgayLap >= @D1 AND v.NgayLap < @D2), 0);
         UPDATE #H SET V0 = CASE WHEN CoTruoc > 0 THEN Q0 * ISNULL(GiaTruoc, 0) ELSE B0 END;
         UPDATE #H SET Gia = CASE WHEN Q0 + QN > 0 AND V0 + VN >= 0 THEN (V0 + VN) / (Q0 + QN)
@@ -95,10 +96,11 @@ BEGIN
         DELETE FROM dbo.S00T_TinhGiaVon WHERE Nam = @Nam AND Thang = @Thang AND MaHang IN (SELECT MaHang FROM #H);
         INSERT INTO dbo.S00T_TinhGiaVon (Nam, Thang, MaHang, GiaVon, PPTinhGia, NgayTao, SLDauKy, TienDauKy, SLNhap, TienNhap, SLXuat, TienXuat, NguoiTao)
         SELECT @Nam, @Thang, MaHang, Gia, N'TB', GETDATE(), Q0, V0, QN, VN, QX, QX * Gia, @User FROM #H;
-        UPDATE i SET GiaVon = h.Gia, ThanhTien = ISNULL(i.SoLuong, 0) * h.Gia
+        UPDATE i SET GiaVon = h.Gia, ThanhTien = ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1) * h.Gia
         FROM dbo.S01T_PhieuNXCKho_ITEM i
         INNER JOIN dbo.S01T_PhieuNXCKho_INFO p ON p.ID1 = i.ID1
         INNER JOIN #H h ON h.MaHang = i.MaHang
+        LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
         WHERE p.Huy = 0 AND p.LoaiNX IN (1, 2) AND p.NgayLap >= @D1 AND p.NgayLap < @D2;
         UPDATE i SET GiaVon = h.Gia
         FROM dbo.S04T_HOADONBAN_ITEM i
@@ -169,7 +171,8 @@ GO
 -- @DenNgay, for the document lines that have none (BindGiaVonTamTinh): the cost of the month of
 -- @DenNgay when it is costed; else the closing of the latest costed month before it plus the receipts
 -- since, (TienCuoiKy + TienNhap) / (SLCuoiKy + SLNhap); else the year's opening stock plus the receipts
--- of the year up to @DenNgay; else the latest receipt price; else 0. One row per code: MaHang, GiaVon.
+-- of the year up to @DenNgay; else the latest receipt price; else 0. One row per code: MaHang, GiaVon,
+-- per base unit (receipt quantities taken to it by S00T_HangHoa_DVT.HeSoQD, as in the cost run).
 IF OBJECT_ID(N'[dbo].[S00S_GetGiaVonTamTinh]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_GetGiaVonTamTinh];
 GO
 CREATE PROCEDURE [dbo].[S00S_GetGiaVonTamTinh]
@@ -198,7 +201,7 @@ BEGIN
                   WHERE t.MaHang = #M.MaHang AND t.Nam * 12 + t.Thang - 1 = #M.KyTruoc ORDER BY t.ID DESC)
     WHERE KyTruoc IS NOT NULL;
     UPDATE #M SET
-        QN = ISNULL((SELECT SUM(ISNULL(v.SLNhap, 0)) FROM dbo.S10V_NhapXuatKho v WHERE v.MaHang = #M.MaHang AND v.LaCK = 0 AND v.NgayLap < @Den
+        QN = ISNULL((SELECT SUM(ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1)) FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.MaHang = #M.MaHang AND v.LaCK = 0 AND v.NgayLap < @Den
                      AND v.NgayLap >= CASE WHEN #M.KyTruoc IS NULL THEN @DauNam
                                            ELSE DATEADD(month, #M.KyTruoc % 12 + 1, CAST(CAST(#M.KyTruoc / 12 AS nvarchar(4)) + N'-01-01' AS datetime)) END), 0),
         VN = ISNULL((SELECT SUM(ISNULL(v.TienNhap, 0)) FROM dbo.S10V_NhapXuatKho v WHERE v.MaHang = #M.MaHang AND v.LaCK = 0 AND v.NgayLap < @Den
@@ -206,7 +209,7 @@ BEGIN
                                            ELSE DATEADD(month, #M.KyTruoc % 12 + 1, CAST(CAST(#M.KyTruoc / 12 AS nvarchar(4)) + N'-01-01' AS datetime)) END), 0),
         QD = ISNULL((SELECT SUM(ISNULL(d.SoLuong, 0)) FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@Ngay) AND d.MaHang = #M.MaHang), 0),
         VD = ISNULL((SELECT SUM(ISNULL(d.ThanhTien, 0)) FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@Ngay) AND d.MaHang = #M.MaHang), 0),
-        GiaNhap = (SELECT TOP 1 CASE WHEN ISNULL(v.SLNhap, 0) <> 0 THEN v.TienNhap / v.SLNhap END FROM dbo.S10V_NhapXuatKho v
+        GiaNhap = (SELECT TOP 1 CASE WHEN ISNULL(v.SLNhap, 0) <> 0 THEN v.TienNhap / (v.SLNhap * ISNULL(q.HeSoQD, 1)) END FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
                    WHERE v.MaHang = #M.MaHang AND v.LaCK = 0 AND ISNULL(v.SLNhap, 0) > 0 AND v.NgayLap < @Den ORDER BY v.NgayLap DESC, v.Seq DESC);
     SELECT MaHang = Ma,
            GiaVon = CASE WHEN GiaThang IS NOT NULL THEN GiaThang
