@@ -903,9 +903,10 @@ BEGIN
     SELECT @DoanhThu = ISNULL(SUM(ISNULL(h.TienHang, 0)), 0), @ChietKhau = ISNULL(SUM(ISNULL(h.TienCK, 0)), 0)
     FROM dbo.S04T_HOADONBAN_INFO h
     WHERE ISNULL(h.Huy, 0) = 0 AND h.NgayLap >= @Tu AND h.NgayLap < @Den;
-    SELECT @GiaVon = ISNULL(SUM(ISNULL(i.SoLuong, 0) * ISNULL(i.GiaVon, 0)), 0)
+    SELECT @GiaVon = ISNULL(SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1) * ISNULL(i.GiaVon, 0)), 0)
     FROM dbo.S04T_HOADONBAN_ITEM i
     JOIN dbo.S04T_HOADONBAN_INFO h ON h.ID1 = i.ID1
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     WHERE ISNULL(h.Huy, 0) = 0 AND ISNULL(i.Huy, 0) = 0 AND h.NgayLap >= @Tu AND h.NgayLap < @Den;
     SELECT @ChiPhi = ISNULL(SUM(CASE WHEN a.ThuChi = 'Chi' THEN ISNULL(t.TongTien, 0) ELSE 0 END), 0),
            @ThuKhac = ISNULL(SUM(CASE WHEN a.ThuChi = 'Thu' THEN ISNULL(t.TongTien, 0) ELSE 0 END), 0)

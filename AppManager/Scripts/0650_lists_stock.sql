@@ -1735,7 +1735,7 @@ BEGIN
 END
 GO
 
--- Profit by day (BcLoiNhuanLoader): revenue, cost (GiaVon * SoLuong) and profit of the sales
+-- Profit by day (BcLoiNhuanLoader): revenue, cost (GiaVon * SoLuong * HeSoQD) and profit of the sales
 -- invoice lines per invoice date.
 IF OBJECT_ID(N'[dbo].[S04R_LoiNhuan]') IS NOT NULL DROP PROCEDURE [dbo].[S04R_LoiNhuan];
 GO
@@ -1753,10 +1753,11 @@ BEGIN
     SELECT Ngay = CAST(CONVERT(nvarchar(10), a.NgayLap, 112) AS datetime),
            SoHoaDon = COUNT(DISTINCT a.ID1),
            DoanhThu = SUM(ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0)),
-           GiaVon = SUM(ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0)),
-           LoiNhuan = SUM(ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0) - ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0))
+           GiaVon = SUM(ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)),
+           LoiNhuan = SUM(ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0) - ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1))
     FROM dbo.S04T_HOADONBAN_ITEM i
     INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     WHERE a.Huy = 0 AND i.Huy = 0
       AND a.NgayLap >= @TuNgay AND a.NgayLap < DATEADD(day, 1, @DenNgay)
       AND (ISNULL(@MaKH, N'') = N'' OR a.MaKH = @MaKH)

@@ -228,8 +228,9 @@ GO
 -- opening in step with last year's vouchers). Rows that a carry replaces are those of the keys it
 -- computes; opening rows of other keys (entered by hand) stay. Nothing is written when Y - 1 has no data.
 
--- Stock: S00T_DKTonKho of Y per warehouse and goods = opening stock of Y - 1 + its movements (quantity
--- and value, the value of issues being their cost once the months are costed).
+-- Stock: S00T_DKTonKho of Y per warehouse and goods = opening stock of Y - 1 + its movements (quantity,
+-- in the base unit by S00T_HangHoa_DVT.HeSoQD, and value, the value of issues being their cost once the
+-- months are costed).
 IF OBJECT_ID(N'[dbo].[S00S_ChuyenSoDu_Kho]') IS NOT NULL DROP PROCEDURE [dbo].[S00S_ChuyenSoDu_Kho];
 GO
 CREATE PROCEDURE [dbo].[S00S_ChuyenSoDu_Kho]
@@ -249,8 +250,8 @@ BEGIN
         SELECT d.MaKho, d.MaHang, SL = ISNULL(d.SoLuong, 0), Tien = ISNULL(d.ThanhTien, 0)
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = @Nam - 1
         UNION ALL
-        SELECT v.MaKho, v.MaHang, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @Tu AND v.NgayLap < @Den
+        SELECT v.MaKho, v.MaHang, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @Tu AND v.NgayLap < @Den
     ) x
     WHERE ISNULL(x.MaHang, N'') <> N''
     GROUP BY ISNULL(x.MaKho, N''), x.MaHang;

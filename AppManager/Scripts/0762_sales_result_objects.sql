@@ -64,9 +64,11 @@ BEGIN
                        WHERE ISNULL(r.Huy, 0) = 0 AND r.NgayLap >= @Tu AND r.NgayLap < @Den), 0)
         UNION ALL
         SELECT N'11', @Ky,
-               ISNULL((SELECT SUM(ISNULL(i.SoLuong, 0) * ISNULL(i.GiaVon, 0)) FROM dbo.S04T_HOADONBAN_ITEM i INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
+               ISNULL((SELECT SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1) * ISNULL(i.GiaVon, 0)) FROM dbo.S04T_HOADONBAN_ITEM i INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
+                       LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
                        WHERE ISNULL(a.Huy, 0) = 0 AND ISNULL(i.Huy, 0) = 0 AND a.NgayLap >= @Tu AND a.NgayLap < @Den), 0)
-             - ISNULL((SELECT SUM(ISNULL(i.SoLuong, 0) * ISNULL(i.GiaVon, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM i INNER JOIN dbo.S04T_PhieuTraHangKH_INFO r ON r.ID1 = i.ID1
+             - ISNULL((SELECT SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1) * ISNULL(i.GiaVon, 0)) FROM dbo.S04T_PhieuTraHangKH_ITEM i INNER JOIN dbo.S04T_PhieuTraHangKH_INFO r ON r.ID1 = i.ID1
+                       LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
                        WHERE ISNULL(r.Huy, 0) = 0 AND ISNULL(i.Huy, 0) = 0 AND r.NgayLap >= @Tu AND r.NgayLap < @Den), 0)
         UNION ALL
         SELECT N'25', @Ky, ISNULL(SUM(CASE WHEN a.ThuChi = N'Chi' THEN ISNULL(t.TongTien, 0) ELSE 0 END), 0)
@@ -171,7 +173,7 @@ END
 GO
 
 -- Sold lines with their cost: per invoice line (customer returns as negative lines) the revenue
--- DoanhThu = TienHang - TienCK, the cost TienVon = SoLuong x GiaVon and LaiLo = DoanhThu - TienVon.
+-- DoanhThu = TienHang - TienCK, the cost TienVon = SoLuong x HeSoQD x GiaVon and LaiLo = DoanhThu - TienVon.
 -- @Type 1 totals them per goods. Filters: customer, warehouse, goods, goods group (@MaNhom).
 IF OBJECT_ID(N'[dbo].[S10S_BC_ChiTietHangBanCoGiaVon]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_ChiTietHangBanCoGiaVon];
 GO
@@ -191,8 +193,8 @@ BEGIN
     SET @DenNgay = DATEADD(day, 1, CAST(CONVERT(nvarchar(8), ISNULL(@DenNgay, '29991231'), 112) AS datetime));
     SELECT x.NgayLap, x.ID1, x.ID2, x.LoaiCT, x.SoHoaDon, x.MaKH, TenKH = k.TenKH_V, x.MaKho, x.MaHang,
            TenHang = ISNULL(NULLIF(x.TenHang, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = ISNULL(x.DVT, h.DVT), NhomHang = h.NhomHang, x.SoLuong, x.DonGia, x.DoanhThu, x.GiaVon, TienVon = x.SoLuong * x.GiaVon,
-           LaiLo = x.DoanhThu - x.SoLuong * x.GiaVon
+           DVT = ISNULL(x.DVT, h.DVT), NhomHang = h.NhomHang, x.SoLuong, x.DonGia, x.DoanhThu, x.GiaVon, TienVon = x.SoLuong * ISNULL(q.HeSoQD, 1) * x.GiaVon,
+           LaiLo = x.DoanhThu - x.SoLuong * ISNULL(q.HeSoQD, 1) * x.GiaVon
     INTO #bh
     FROM (
         SELECT a.NgayLap, a.ID1, a.ID2, a.LoaiCT, a.SoHoaDon, a.MaKH, MaKho = ISNULL(NULLIF(i.MaKho, N''), a.MaKho), i.MaHang, TenHang = i.TenHang2,
@@ -207,6 +209,7 @@ BEGIN
         WHERE ISNULL(r.Huy, 0) = 0 AND ISNULL(i.Huy, 0) = 0 AND r.NgayLap >= @TuNgay AND r.NgayLap < @DenNgay
     ) x
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = x.MaHang AND q.MaDVT = x.DVT
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = x.MaKH
     WHERE (ISNULL(@MaKH, N'') = N'' OR x.MaKH = @MaKH)
       AND (ISNULL(@MaKho, N'') = N'' OR x.MaKho = @MaKho)
@@ -253,11 +256,12 @@ BEGIN
            TenHang = ISNULL(NULLIF(i.TenHang2, N''), CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
            DVT = ISNULL(i.MaDVT, h.DVT), SoLuong = ISNULL(i.SoLuong, 0), DonGia = i.GiaBan,
            DoanhThu = ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0), GiaVon = ISNULL(i.GiaVon, 0),
-           TienVon = ISNULL(i.SoLuong, 0) * ISNULL(i.GiaVon, 0),
-           LaiLo = ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0) - ISNULL(i.SoLuong, 0) * ISNULL(i.GiaVon, 0)
+           TienVon = ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1) * ISNULL(i.GiaVon, 0),
+           LaiLo = ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0) - ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1) * ISNULL(i.GiaVon, 0)
     INTO #ll
     FROM dbo.S04T_HOADONBAN_ITEM i
     INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
     LEFT JOIN dbo.S00T_KhachHang k ON k.MaKH = a.MaKH
     WHERE ISNULL(a.Huy, 0) = 0 AND ISNULL(i.Huy, 0) = 0 AND a.NgayLap >= @TuNgay AND a.NgayLap < @DenNgay
