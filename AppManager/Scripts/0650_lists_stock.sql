@@ -1413,11 +1413,12 @@ BEGIN
     SELECT TOP (ISNULL(@top, 30)) i.MaHang,
            TenHang = MAX(CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
            DVT = MAX(h.DVT), NhomHang = MAX(h.NhomHang),
-           SoLuong = SUM(ISNULL(i.SoLuong, 0)), DoanhThu = SUM(ISNULL(i.ThanhTien, 0)),
+           SoLuong = SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)), DoanhThu = SUM(ISNULL(i.ThanhTien, 0)),
            SoHoaDon = COUNT(DISTINCT a.ID1)
     FROM dbo.S04T_HOADONBAN_ITEM i
     INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = a.MaKH
     WHERE a.Huy = 0 AND i.Huy = 0
       AND a.NgayLap >= @TuNgay AND a.NgayLap < DATEADD(day, 1, @DenNgay)
@@ -1519,17 +1520,19 @@ BEGIN
     FROM (
         SELECT h.MaHang, h.DVT, h.NhomHang,
                TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
-               SLBan = ISNULL((SELECT SUM(i.SoLuong) FROM dbo.S04T_HOADONBAN_ITEM i
+               SLBan = ISNULL((SELECT SUM(i.SoLuong * ISNULL(q.HeSoQD, 1)) FROM dbo.S04T_HOADONBAN_ITEM i
                                INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
+                               LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
                                WHERE i.MaHang = h.MaHang AND a.Huy = 0 AND i.Huy = 0
                                  AND a.NgayLap >= @TuNgay AND a.NgayLap < DATEADD(day, 1, @DenNgay)
                                  AND (ISNULL(@MaKho, N'') = N'' OR i.MaKho = @MaKho)), 0),
                TonKho = ISNULL((SELECT SUM(d.SoLuong) FROM dbo.S00T_DKTonKho d
                                 WHERE d.MaHang = h.MaHang AND d.Nam = YEAR(@DenNgay)
                                   AND (ISNULL(@MaKho, N'') = N'' OR d.MaKho = @MaKho)), 0)
-                      + ISNULL((SELECT SUM(CASE WHEN p.LoaiNX = 0 THEN i.SoLuong WHEN p.LoaiNX = 1 THEN -i.SoLuong ELSE 0 END)
+                      + ISNULL((SELECT SUM(CASE WHEN p.LoaiNX = 0 THEN i.SoLuong WHEN p.LoaiNX = 1 THEN -i.SoLuong ELSE 0 END * ISNULL(q.HeSoQD, 1))
                                 FROM dbo.S01T_PhieuNXCKho_ITEM i
                                 INNER JOIN dbo.S01T_PhieuNXCKho_INFO p ON p.ID1 = i.ID1
+                                LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
                                 WHERE i.MaHang = h.MaHang AND p.Huy = 0 AND i.Huy = 0
                                   AND p.NgayLap >= DATEADD(day, 1 - DATEPART(dayofyear, @DenNgay), CAST(CONVERT(nvarchar(10), @DenNgay, 112) AS datetime))
                                   AND p.NgayLap < DATEADD(day, 1, @DenNgay)
@@ -1573,8 +1576,9 @@ BEGIN
     FROM (
         SELECT h.MaHang, h.DVT, h.NhomHang, TenNhom = nh.TenNhom_V,
                TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END,
-               SLBan = ISNULL((SELECT SUM(i.SoLuong) FROM dbo.S04T_HOADONBAN_ITEM i
+               SLBan = ISNULL((SELECT SUM(i.SoLuong * ISNULL(q.HeSoQD, 1)) FROM dbo.S04T_HOADONBAN_ITEM i
                                INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
+                               LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
                                WHERE i.MaHang = h.MaHang AND a.Huy = 0 AND i.Huy = 0
                                  AND a.NgayLap >= @TuNgay AND a.NgayLap < DATEADD(day, 1, @DenNgay)
                                  AND (ISNULL(@MaBP, N'') = N'' OR a.MaCNBP = @MaBP)
@@ -1588,9 +1592,10 @@ BEGIN
                TonKho = ISNULL((SELECT SUM(d.SoLuong) FROM dbo.S00T_DKTonKho d
                                 WHERE d.MaHang = h.MaHang AND d.Nam = YEAR(@DenNgay)
                                   AND (@Kho = N',,' OR CHARINDEX(N',' + d.MaKho + N',', @Kho) > 0)), 0)
-                      + ISNULL((SELECT SUM(CASE WHEN p.LoaiNX = 0 THEN i.SoLuong WHEN p.LoaiNX = 1 THEN -i.SoLuong ELSE 0 END)
+                      + ISNULL((SELECT SUM(CASE WHEN p.LoaiNX = 0 THEN i.SoLuong WHEN p.LoaiNX = 1 THEN -i.SoLuong ELSE 0 END * ISNULL(q.HeSoQD, 1))
                                 FROM dbo.S01T_PhieuNXCKho_ITEM i
                                 INNER JOIN dbo.S01T_PhieuNXCKho_INFO p ON p.ID1 = i.ID1
+                                LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
                                 WHERE i.MaHang = h.MaHang AND p.Huy = 0 AND i.Huy = 0
                                   AND p.NgayLap >= @DauNam AND p.NgayLap < DATEADD(day, 1, @DenNgay)
                                   AND (@Kho = N',,' OR CHARINDEX(N',' + i.MaKho + N',', @Kho) > 0)), 0)

@@ -361,12 +361,13 @@ BEGIN
     SET @TuNgay = ISNULL(@TuNgay, '19000101');
     SET @DenNgay = ISNULL(@DenNgay, '99981231');
     SELECT i.MaHang, TenHang = MAX(CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = MAX(ISNULL(i.MaDVT, h.DVT)), SoLuong = SUM(ISNULL(i.SoLuong, 0)),
+           DVT = MAX(ISNULL(h.DVT, i.MaDVT)), SoLuong = SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)),
            TienVon = SUM(ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0)), DoanhThu = SUM(ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0)),
            ThueGTGT = SUM(ISNULL(i.TienVAT, 0)), TongTien = SUM(ISNULL(i.ThanhTien, 0))
     FROM dbo.S04T_PhieuTraHangKH_ITEM i
     INNER JOIN dbo.S04T_PhieuTraHangKH_INFO r ON r.ID1 = i.ID1
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     WHERE r.Huy = 0 AND i.Huy = 0 AND r.NgayLap >= @TuNgay AND r.NgayLap < DATEADD(day, 1, @DenNgay)
       AND (ISNULL(@MaKH, N'') = N'' OR r.MaKH = @MaKH)
       AND (ISNULL(@MaKho, N'') = N'' OR ISNULL(NULLIF(i.MaKho, N''), r.MaKho) = @MaKho)
@@ -602,26 +603,27 @@ BEGIN
     SET @TuNgay = ISNULL(@TuNgay, DATEADD(month, -11, @DenNgay));
     DECLARE @src nvarchar(max);
     IF @SourceType = N'1'
-        SET @src = N'SELECT NgayLap, MaKho, MaHang, MaKH, SoLuong = SLNhap FROM dbo.S10V_NhapXuatKho WHERE LaCK = 0 AND SLNhap <> 0';
+        SET @src = N'SELECT NgayLap, MaKho, MaHang, MaKH, SoLuong = SLNhap, MaDVT FROM dbo.S10V_NhapXuatKho WHERE LaCK = 0 AND SLNhap <> 0';
     ELSE IF @SourceType = N'2'
-        SET @src = N'SELECT NgayLap, MaKho, MaHang, MaKH, SoLuong = SLXuat FROM dbo.S10V_NhapXuatKho WHERE LaCK = 0 AND SLXuat <> 0';
+        SET @src = N'SELECT NgayLap, MaKho, MaHang, MaKH, SoLuong = SLXuat, MaDVT FROM dbo.S10V_NhapXuatKho WHERE LaCK = 0 AND SLXuat <> 0';
     ELSE IF @SourceType = N'3'
-        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, i.SoLuong FROM dbo.S03T_HoaDonMua_ITEM i INNER JOIN dbo.S03T_HoaDonMua_INFO a ON a.ID1 = i.ID1 WHERE a.Huy = 0 AND i.Huy = 0';
+        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, i.SoLuong, i.MaDVT FROM dbo.S03T_HoaDonMua_ITEM i INNER JOIN dbo.S03T_HoaDonMua_INFO a ON a.ID1 = i.ID1 WHERE a.Huy = 0 AND i.Huy = 0';
     ELSE IF @SourceType = N'6'
-        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, i.SoLuong FROM dbo.S03T_PhieuTraHangNCC_ITEM i INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO a ON a.ID1 = i.ID1 WHERE a.Huy = 0 AND i.Huy = 0';
+        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, i.SoLuong, i.MaDVT FROM dbo.S03T_PhieuTraHangNCC_ITEM i INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO a ON a.ID1 = i.ID1 WHERE a.Huy = 0 AND i.Huy = 0';
     ELSE
-        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, i.SoLuong FROM dbo.S04T_HOADONBAN_ITEM i INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1 WHERE a.Huy = 0 AND i.Huy = 0';
+        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, i.SoLuong, i.MaDVT FROM dbo.S04T_HOADONBAN_ITEM i INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1 WHERE a.Huy = 0 AND i.Huy = 0';
     DECLARE @cols nvarchar(max) = N'';
     DECLARE @m datetime = DATEADD(day, 1 - DAY(@TuNgay), CAST(CONVERT(nvarchar(10), @TuNgay, 112) AS datetime));
     WHILE @m <= @DenNgay
     BEGIN
         SET @cols = @cols + N', [' + RIGHT(N'0' + CAST(MONTH(@m) AS nvarchar(2)), 2) + N'/' + CAST(YEAR(@m) AS nvarchar(4))
                   + N'] = SUM(CASE WHEN YEAR(x.NgayLap) = ' + CAST(YEAR(@m) AS nvarchar(4)) + N' AND MONTH(x.NgayLap) = '
-                  + CAST(MONTH(@m) AS nvarchar(2)) + N' THEN ISNULL(x.SoLuong, 0) ELSE 0 END)';
+                  + CAST(MONTH(@m) AS nvarchar(2)) + N' THEN ISNULL(x.SoLuong, 0) * ISNULL(q.HeSoQD, 1) ELSE 0 END)';
         SET @m = DATEADD(month, 1, @m);
     END
     DECLARE @sql nvarchar(max) = N'SELECT x.MaHang, TenHang = MAX(h.TenHang_V), DVT = MAX(h.DVT)' + @cols
-        + N', TongCong = SUM(ISNULL(x.SoLuong, 0)) FROM (' + @src + N') x LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang'
+        + N', TongCong = SUM(ISNULL(x.SoLuong, 0) * ISNULL(q.HeSoQD, 1)) FROM (' + @src + N') x LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang'
+        + N' LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = x.MaHang AND q.MaDVT = x.MaDVT'
         + N' WHERE x.NgayLap >= @TuNgay AND x.NgayLap < DATEADD(day, 1, @DenNgay)'
         + N' AND (ISNULL(@MaKho, N'''') = N'''' OR x.MaKho = @MaKho) AND (ISNULL(@MaHang, N'''') = N'''' OR x.MaHang = @MaHang)'
         + N' AND (ISNULL(@MaKH, N'''') = N'''' OR x.MaKH = @MaKH) GROUP BY x.MaHang ORDER BY x.MaHang';
@@ -648,12 +650,12 @@ BEGIN
     SET NOCOUNT ON;
     SET @DenNgay = ISNULL(@DenNgay, GETDATE());
     SET @TuNgay = ISNULL(@TuNgay, DATEADD(month, -11, @DenNgay));
-    DECLARE @val nvarchar(50) = CASE WHEN @Type = N'2' THEN N'i.ThanhTien' ELSE N'i.SoLuong' END;
+    DECLARE @val nvarchar(50) = CASE WHEN @Type = N'2' THEN N'i.ThanhTien' ELSE N'i.SoLuong * ISNULL(q.HeSoQD, 1)' END;
     DECLARE @src nvarchar(max);
     IF @SourceType = N'2'
-        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, SoLuong = ' + @val + N' FROM dbo.S03T_DonDatHangMua_ITEM i INNER JOIN dbo.S03T_DonDatHangMua_INFO a ON a.ID1 = i.ID1 WHERE a.Huy = 0 AND i.Huy = 0';
+        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, SoLuong = ' + @val + N' FROM dbo.S03T_DonDatHangMua_ITEM i INNER JOIN dbo.S03T_DonDatHangMua_INFO a ON a.ID1 = i.ID1 LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT WHERE a.Huy = 0 AND i.Huy = 0';
     ELSE
-        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, SoLuong = ' + @val + N' FROM dbo.S04T_DonDatHangBan_ITEM i INNER JOIN dbo.S04T_DonDatHangBan_INFO a ON a.ID1 = i.ID1 WHERE a.Huy = 0 AND i.Huy = 0';
+        SET @src = N'SELECT a.NgayLap, MaKho = ISNULL(NULLIF(i.MaKho, N''''), a.MaKho), i.MaHang, a.MaKH, SoLuong = ' + @val + N' FROM dbo.S04T_DonDatHangBan_ITEM i INNER JOIN dbo.S04T_DonDatHangBan_INFO a ON a.ID1 = i.ID1 LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT WHERE a.Huy = 0 AND i.Huy = 0';
     DECLARE @cols nvarchar(max) = N'';
     DECLARE @m datetime = DATEADD(day, 1 - DAY(@TuNgay), CAST(CONVERT(nvarchar(10), @TuNgay, 112) AS datetime));
     WHILE @m <= @DenNgay
@@ -724,11 +726,12 @@ BEGIN
     SET @TuNgay = ISNULL(@TuNgay, '19000101');
     SET @DenNgay = ISNULL(@DenNgay, '99981231');
     SELECT i.MaHang, TenHang = MAX(CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = MAX(ISNULL(i.MaDVT, h.DVT)), SoLuong = SUM(ISNULL(i.SoLuong, 0)), ThanhTien = SUM(ISNULL(i.ThanhTien, 0)),
+           DVT = MAX(ISNULL(h.DVT, i.MaDVT)), SoLuong = SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)), ThanhTien = SUM(ISNULL(i.ThanhTien, 0)),
            ChiPhi = SUM(ISNULL(i.ChiPhi, 0)), TongTien = SUM(ISNULL(i.ThanhTien, 0) + ISNULL(i.ChiPhi, 0))
     FROM dbo.S03T_HoaDonMua_ITEM i
     INNER JOIN dbo.S03T_HoaDonMua_INFO a ON a.ID1 = i.ID1
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     WHERE a.Huy = 0 AND i.Huy = 0 AND a.NgayLap >= @TuNgay AND a.NgayLap < DATEADD(day, 1, @DenNgay)
       AND (ISNULL(@MaKH, N'') = N'' OR a.MaKH = @MaKH)
       AND (ISNULL(@MaKho, N'') = N'' OR ISNULL(NULLIF(i.MaKho, N''), a.MaKho) = @MaKho)
@@ -755,10 +758,11 @@ BEGIN
     SET @TuNgay = ISNULL(@TuNgay, '19000101');
     SET @DenNgay = ISNULL(@DenNgay, '99981231');
     SELECT i.MaHang, TenHang = MAX(CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
-           DVT = MAX(ISNULL(i.MaDVT, h.DVT)), SoLuong = SUM(ISNULL(i.SoLuong, 0)), ThanhTien = SUM(ISNULL(i.ThanhTien, 0))
+           DVT = MAX(ISNULL(h.DVT, i.MaDVT)), SoLuong = SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)), ThanhTien = SUM(ISNULL(i.ThanhTien, 0))
     FROM dbo.S03T_PhieuTraHangNCC_ITEM i
     INNER JOIN dbo.S03T_PhieuTraHangNCC_INFO a ON a.ID1 = i.ID1
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     WHERE a.Huy = 0 AND i.Huy = 0 AND a.NgayLap >= @TuNgay AND a.NgayLap < DATEADD(day, 1, @DenNgay)
       AND (ISNULL(@MaKH, N'') = N'' OR a.MaKH = @MaKH)
       AND (ISNULL(@MaKho, N'') = N'' OR ISNULL(NULLIF(i.MaKho, N''), a.MaKho) = @MaKho)
@@ -1096,13 +1100,15 @@ BEGIN
     ) x
         WHERE ISNULL(@MaKho, N'') = N'' OR x.MaKho = @MaKho
         UNION ALL
-        SELECT d.MaHang, 0, ISNULL(d.SoLuong, 0) - ISNULL((SELECT SUM(b.SoLuong) FROM dbo.S03T_HoaDonMua_ITEM b WHERE b.IDItem = d.ID AND b.Huy = 0), 0), 0
-        FROM dbo.S03T_DonDatHangMua_ITEM d INNER JOIN dbo.S03T_DonDatHangMua_INFO o ON o.ID1 = d.ID1
+        SELECT d.MaHang, 0, ISNULL(d.SoLuong, 0) * ISNULL(qd.HeSoQD, 1) - ISNULL((SELECT SUM(b.SoLuong * ISNULL(qb.HeSoQD, 1)) FROM dbo.S03T_HoaDonMua_ITEM b
+               LEFT JOIN dbo.S00T_HangHoa_DVT qb ON qb.MaHang = b.MaHang AND qb.MaDVT = b.MaDVT WHERE b.IDItem = d.ID AND b.Huy = 0), 0), 0
+        FROM dbo.S03T_DonDatHangMua_ITEM d INNER JOIN dbo.S03T_DonDatHangMua_INFO o ON o.ID1 = d.ID1 LEFT JOIN dbo.S00T_HangHoa_DVT qd ON qd.MaHang = d.MaHang AND qd.MaDVT = d.MaDVT
         WHERE o.Huy = 0 AND d.Huy = 0 AND o.NgayDong IS NULL AND o.NgayLap < DATEADD(day, 1, @DenNgay)
           AND (ISNULL(@MaKho, N'') = N'' OR ISNULL(NULLIF(d.MaKho, N''), o.MaKho) = @MaKho)
         UNION ALL
-        SELECT d.MaHang, 0, 0, ISNULL(d.SoLuong, 0) - ISNULL((SELECT SUM(b.SoLuong) FROM dbo.S04T_HOADONBAN_ITEM b WHERE b.IDItemReft = d.ID AND b.Huy = 0), 0)
-        FROM dbo.S04T_DonDatHangBan_ITEM d INNER JOIN dbo.S04T_DonDatHangBan_INFO o ON o.ID1 = d.ID1
+        SELECT d.MaHang, 0, 0, ISNULL(d.SoLuong, 0) * ISNULL(qd.HeSoQD, 1) - ISNULL((SELECT SUM(b.SoLuong * ISNULL(qb.HeSoQD, 1)) FROM dbo.S04T_HOADONBAN_ITEM b
+               LEFT JOIN dbo.S00T_HangHoa_DVT qb ON qb.MaHang = b.MaHang AND qb.MaDVT = b.MaDVT WHERE b.IDItemReft = d.ID AND b.Huy = 0), 0)
+        FROM dbo.S04T_DonDatHangBan_ITEM d INNER JOIN dbo.S04T_DonDatHangBan_INFO o ON o.ID1 = d.ID1 LEFT JOIN dbo.S00T_HangHoa_DVT qd ON qd.MaHang = d.MaHang AND qd.MaDVT = d.MaDVT
         WHERE o.Huy = 0 AND d.Huy = 0 AND o.NgayLap < DATEADD(day, 1, @DenNgay)
           AND (ISNULL(@MaKho, N'') = N'' OR ISNULL(NULLIF(d.MaKho, N''), o.MaKho) = @MaKho)
     ) y
@@ -1247,7 +1253,7 @@ END
 GO
 
 -- Stock card of one goods (S10F_BC_TheKho): the movements of the period in order, SLTon = @SLDK (the
--- opening the form read) + the running balance. @MaKho empty = every warehouse.
+-- opening the form read) + the running balance, quantities in the goods' base unit. @MaKho empty = every warehouse.
 IF OBJECT_ID(N'[dbo].[S10S_BC_TheKho]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_TheKho];
 GO
 CREATE PROCEDURE [dbo].[S10S_BC_TheKho]
@@ -1262,14 +1268,16 @@ BEGIN
     SET NOCOUNT ON;
     SET @TuNgay = ISNULL(@TuNgay, '19000101');
     SET @DenNgay = ISNULL(@DenNgay, '99981231');
-    SELECT v.NgayLap, v.ID1, v.ID2, v.LoaiCT, v.DienGiai, v.MaKH, TenKH = kh.TenKH_V, v.MaKho, v.MaHang, v.MaDVT, v.SoLot,
-           SLNhap = ISNULL(v.SLNhap, 0), SLXuat = ISNULL(v.SLXuat, 0), TienNhap = ISNULL(v.TienNhap, 0), TienXuat = ISNULL(v.TienXuat, 0),
-           SLTon = ISNULL(@SLDK, 0) + (SELECT SUM(ISNULL(w.SLNhap, 0) - ISNULL(w.SLXuat, 0)) FROM dbo.S10V_NhapXuatKho w
+    SELECT v.NgayLap, v.ID1, v.ID2, v.LoaiCT, v.DienGiai, v.MaKH, TenKH = kh.TenKH_V, v.MaKho, v.MaHang, MaDVT = ISNULL(h.DVT, v.MaDVT), v.SoLot,
+           SLNhap = ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1), SLXuat = ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1), TienNhap = ISNULL(v.TienNhap, 0), TienXuat = ISNULL(v.TienXuat, 0),
+           SLTon = ISNULL(@SLDK, 0) + (SELECT SUM((ISNULL(w.SLNhap, 0) - ISNULL(w.SLXuat, 0)) * ISNULL(qw.HeSoQD, 1)) FROM dbo.S10V_NhapXuatKho w LEFT JOIN dbo.S00T_HangHoa_DVT qw ON qw.MaHang = w.MaHang AND qw.MaDVT = w.MaDVT
                                        WHERE w.MaHang = v.MaHang AND (ISNULL(@MaKho, N'') = N'' OR w.MaKho = @MaKho)
                                          AND w.NgayLap >= @TuNgay
                                          AND (w.NgayLap < v.NgayLap OR (w.NgayLap = v.NgayLap AND (w.ID1 < v.ID1 OR (w.ID1 = v.ID1 AND w.Seq <= v.Seq)))))
     FROM dbo.S10V_NhapXuatKho v
     LEFT JOIN dbo.S00T_KhachHang kh ON kh.MaKH = v.MaKH
+    LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = v.MaHang
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
     WHERE v.MaHang = @MaHang AND (ISNULL(@MaKho, N'') = N'' OR v.MaKho = @MaKho)
       AND v.NgayLap >= @TuNgay AND v.NgayLap < DATEADD(day, 1, @DenNgay)
     ORDER BY v.NgayLap, v.ID1, v.Seq;

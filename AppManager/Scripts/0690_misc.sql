@@ -267,11 +267,11 @@ BEGIN
         SELECT d.MaKho, d.MaHang, SLTon = ISNULL(d.SoLuong, 0), SLXuat = CAST(0 AS decimal(18,4))
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@FromDate)
         UNION ALL
-        SELECT v.MaKho, v.MaHang, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), 0
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @FromDate
+        SELECT v.MaKho, v.MaHang, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), 0
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < @FromDate
         UNION ALL
-        SELECT v.MaKho, v.MaHang, 0, ISNULL(v.SLXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.LaCK = 0 AND v.NgayLap >= @TuNgayXuat AND v.NgayLap < @FromDate
+        SELECT v.MaKho, v.MaHang, 0, ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.LaCK = 0 AND v.NgayLap >= @TuNgayXuat AND v.NgayLap < @FromDate
     ) x
     WHERE (ISNULL(@MaKho, '') = '' OR x.MaKho = @MaKho)
       AND (ISNULL(@MaHang, '') = '' OR x.MaHang = @MaHang)
@@ -408,8 +408,8 @@ BEGIN
         SELECT d.MaKho, d.MaHang, SL = ISNULL(d.SoLuong, 0), CW = CAST(0 AS decimal(18,4))
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@Den)
         UNION ALL
-        SELECT v.MaKho, v.MaHang, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
+        SELECT v.MaKho, v.MaHang, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
     ) x
     WHERE (@Kho = ',,' OR @Kho LIKE '%,' + x.MaKho + ',%')
       AND (@Hang = ',,' OR @Hang LIKE '%,' + x.MaHang + ',%');

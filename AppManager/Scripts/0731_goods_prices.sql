@@ -114,7 +114,8 @@ BEGIN
            SLTon = ISNULL((SELECT SUM(t.SL) FROM (
                        SELECT SL = ISNULL(k.SoLuong, 0), k.MaKho FROM dbo.S00T_DKTonKho k WHERE k.Nam = YEAR(@Nay) AND k.MaHang = h.MaHang
                        UNION ALL
-                       SELECT ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), v.MaKho FROM dbo.S10V_NhapXuatKho v
+                       SELECT (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), v.MaKho FROM dbo.S10V_NhapXuatKho v
+                       LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
                        WHERE v.MaHang = h.MaHang AND v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @Nay)) t
                    WHERE @KhoHang = N'' OR t.MaKho = @KhoHang), 0)
     FROM (

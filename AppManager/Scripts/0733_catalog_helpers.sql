@@ -154,15 +154,15 @@ BEGIN
     DECLARE @Goc nvarchar(50) = ISNULL((SELECT TOP 1 MaHang FROM dbo.S00T_HangHoa_Detail WHERE MaBienThe = @MaHang), @MaHang);
     SELECT MaBienThe = @MaHang, v.IdLot, SoLot = MAX(ISNULL(NULLIF(v.SoLot, N''), v.IdLot)), HanDung = MAX(v.HanDung),
            MaKho = CASE WHEN ISNULL(@MaKho, N'') = N'' THEN MAX(v.MaKho) ELSE @MaKho END,
-           SLN = SUM(ISNULL(v.SLNhap, 0)), SLX = SUM(ISNULL(v.SLXuat, 0)),
-           SLCLai = SUM(ISNULL(v.SLNhap, 0)) - SUM(ISNULL(v.SLXuat, 0)),
+           SLN = SUM(ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1)), SLX = SUM(ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1)),
+           SLCLai = SUM(ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1)) - SUM(ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1)),
            DonGia = CASE WHEN SUM(ISNULL(v.SLNhap, 0)) <> 0 THEN SUM(ISNULL(v.TienNhap, 0)) / SUM(ISNULL(v.SLNhap, 0)) ELSE 0 END,
            NgayNhap = MIN(CASE WHEN ISNULL(v.SLNhap, 0) > 0 THEN v.NgayLap END)
-    FROM dbo.S10V_NhapXuatKho v
+    FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
     WHERE v.MaHang = @Goc AND ISNULL(v.IdLot, N'') <> N'' AND v.NgayLap < DATEADD(day, 1, @Nay)
       AND (ISNULL(@MaKho, N'') = N'' OR v.MaKho = @MaKho)
     GROUP BY v.IdLot
-    HAVING SUM(ISNULL(v.SLNhap, 0)) - SUM(ISNULL(v.SLXuat, 0)) > 0
+    HAVING SUM(ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1)) - SUM(ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1)) > 0
     ORDER BY CASE WHEN MAX(v.HanDung) IS NULL THEN 1 ELSE 0 END, MAX(v.HanDung), MIN(v.NgayLap);
 END
 GO
@@ -202,8 +202,8 @@ BEGIN
                SL = ISNULL(d.SoLuong, 0), SLCW = CAST(0 AS decimal(18,4))
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = @Nam
         UNION ALL
-        SELECT v.MaHang, v.MaKho, v.IdLot, v.SoLot, v.HanDung, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v
+        SELECT v.MaHang, v.MaKho, v.IdLot, v.SoLot, v.HanDung, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
         WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den AND (ISNULL(@ID1, N'') = N'' OR v.ID1 <> @ID1)
     ) x ON x.MaHang = c.MaHang
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = c.MaHang
@@ -237,8 +237,8 @@ BEGIN
            SoNgayConLai = DATEDIFF(day, @Homnay, y.HanDung)
     FROM (
         SELECT v.MaKho, v.MaHang, v.IdLot, SoLot = MAX(ISNULL(NULLIF(v.SoLot, N''), v.IdLot)), HanDung = MAX(v.HanDung),
-               SLTon = SUM(ISNULL(v.SLNhap, 0)) - SUM(ISNULL(v.SLXuat, 0))
-        FROM dbo.S10V_NhapXuatKho v
+               SLTon = SUM(ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1)) - SUM(ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1))
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
         WHERE ISNULL(v.IdLot, N'') <> N'' AND v.NgayLap < DATEADD(day, 1, @Homnay)
         GROUP BY v.MaKho, v.MaHang, v.IdLot
     ) y

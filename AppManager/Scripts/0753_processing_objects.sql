@@ -789,22 +789,23 @@ BEGIN
            DonGia = MAX(x.DonGia), DoDai = MAX(x.DoDai), DoRong = MAX(x.DoRong), DoDay = MAX(x.DoDay),
            HanDung = MAX(x.HanDung), NgayNhap = MIN(x.NgayNhap), MaHopDong = MAX(x.MaHopDong)
     FROM (
-        SELECT v.IdLot, SoLot = CASE WHEN v.SLNhap > 0 THEN v.SoLot END, v.MaHang, v.MaKho, SLN = ISNULL(v.SLNhap, 0), SLX = ISNULL(v.SLXuat, 0),
+        SELECT v.IdLot, SoLot = CASE WHEN v.SLNhap > 0 THEN v.SoLot END, v.MaHang, v.MaKho, SLN = ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1), SLX = ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1),
                DonGia = CASE WHEN v.SLNhap > 0 AND ISNULL(v.SLNhap, 0) <> 0 THEN v.TienNhap / v.SLNhap END,
                DoDai = CAST(NULL AS decimal(18,4)), DoRong = CAST(NULL AS decimal(18,4)), DoDay = CAST(NULL AS decimal(18,4)),
                HanDung = CASE WHEN v.SLNhap > 0 THEN v.HanDung END, NgayNhap = CASE WHEN v.SLNhap > 0 THEN v.NgayLap END,
                MaHopDong = CAST(NULL AS nvarchar(50))
-        FROM dbo.S10V_NhapXuatKho v
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
         WHERE ISNULL(v.IdLot, N'') <> N''
         UNION ALL
         SELECT i.IdLot, CASE WHEN a.LoaiNX = 0 THEN i.SoLot END, i.MaHang, i.MaKho,
-               CASE WHEN a.LoaiNX = 0 THEN ISNULL(i.SoLuong, 0) ELSE 0 END, CASE WHEN a.LoaiNX = 1 THEN ISNULL(i.SoLuong, 0) ELSE 0 END,
+               CASE WHEN a.LoaiNX = 0 THEN ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1) ELSE 0 END, CASE WHEN a.LoaiNX = 1 THEN ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1) ELSE 0 END,
                CASE WHEN a.LoaiNX = 0 THEN ISNULL(NULLIF(i.GiaVon, 0), i.DonGia) END,
                CASE WHEN a.LoaiNX = 0 THEN i.DoDai END, CASE WHEN a.LoaiNX = 0 THEN i.DoRong END, CASE WHEN a.LoaiNX = 0 THEN i.DoDay END,
                CASE WHEN a.LoaiNX = 0 THEN i.HanDung END, CASE WHEN a.LoaiNX = 0 THEN a.NgayLap END,
                CASE WHEN a.LoaiNX = 0 THEN a.MaHopDong END
         FROM dbo.S08T_PhieuNXCFLGC_ITEM i
         INNER JOIN dbo.S08T_PhieuNXCFLGC_INFO a ON a.ID1 = i.ID1
+        LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
         WHERE a.Huy = 0 AND i.Huy = 0 AND ISNULL(i.IdLot, N'') <> N''
     ) x
     WHERE (ISNULL(@MaKho, N'') = N'' OR x.MaKho = @MaKho)

@@ -6,7 +6,8 @@
 -- S01F_PhieuXuatKho / S01F_PhieuDeNghiXK, S03F_YeuCauMuaHang, S10F_BC_TonKho_HD,
 -- S10F_BC_TonKho_lotDate, PosKho/BcTonKhoLoaders, PosReportSources (S10F_BC_SoChiTietHangHoa),
 -- S01F_SoDo_VTKho. Stock follows 0670/0690: S00T_DKTonKho of the year + the movements of
--- S10V_NhapXuatKho from 1 January. Code lists may be separated by ',', ';' or '|'; empty = all.
+-- S10V_NhapXuatKho from 1 January, each taken to the goods' base unit by S00T_HangHoa_DVT.HeSoQD of
+-- its unit, as the stock reports of 0670 do. Code lists may be separated by ',', ';' or '|'; empty = all.
 
 -- Stock of @MaHang in @MaKho ('' = every warehouse) at the end of the day @DenNgay, in the goods'
 -- unit (SLDK) and catch-weight unit (SoLuongCW): one row.
@@ -28,8 +29,8 @@ BEGIN
         SELECT d.MaHang, d.MaKho, SL = ISNULL(d.SoLuong, 0), CW = CAST(0 AS decimal(18,4))
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DauNam)
         UNION ALL
-        SELECT v.MaHang, v.MaKho, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
+        SELECT v.MaHang, v.MaKho, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
     ) x ON x.MaHang = h.MaHang AND (ISNULL(@MaKho, N'') = N'' OR x.MaKho = @MaKho)
     WHERE h.MaHang = @MaHang;
 END
@@ -59,9 +60,9 @@ BEGIN
         SELECT d.MaHang, d.MaKho, MaBP = CAST(NULL AS nvarchar(50)), SL = ISNULL(d.SoLuong, 0), Tien = ISNULL(d.ThanhTien, 0), CW = CAST(0 AS decimal(18,4))
         FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@Den)
         UNION ALL
-        SELECT v.MaHang, v.MaKho, v.MaBP, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0),
+        SELECT v.MaHang, v.MaKho, v.MaBP, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0),
                ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
-        FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
     ) x
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = x.MaHang
     WHERE (@Kho = N',,' OR CHARINDEX(N',' + x.MaKho + N',', @Kho) > 0)
@@ -104,9 +105,9 @@ BEGIN
                    HanDung = CAST(NULL AS datetime), SL = ISNULL(d.SoLuong, 0), Tien = ISNULL(d.ThanhTien, 0), CW = CAST(0 AS decimal(18,4))
             FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DauNam)
             UNION ALL
-            SELECT v.MaKho, v.MaHang, v.ViTriKho, v.IdLot, v.SoLot, v.HanDung, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0),
+            SELECT v.MaKho, v.MaHang, v.ViTriKho, v.IdLot, v.SoLot, v.HanDung, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1),
                    ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
-            FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
+            FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
         ) x
         WHERE (@Kho = N',,' OR CHARINDEX(N',' + x.MaKho + N',', @Kho) > 0)
           AND (@Hang = N',,' OR CHARINDEX(N',' + x.MaHang + N',', @Hang) > 0)
@@ -154,15 +155,17 @@ BEGIN
     CREATE TABLE #dh (MaHang nvarchar(50), MaKho nvarchar(50), SLDHB decimal(18,4), SLDHM decimal(18,4));
     INSERT INTO #dh (MaHang, MaKho, SLDHB, SLDHM)
     SELECT ISNULL(NULLIF(a.MaBienThe, N''), a.MaHang), CASE WHEN @NhomKho = 1 THEN ISNULL(NULLIF(a.MaKho, N''), b.MaKho) ELSE N'' END,
-           ISNULL(a.SoLuong, 0) - ISNULL((SELECT SUM(ISNULL(h.SoLuong, 0)) FROM dbo.S04T_HOADONBAN_ITEM h INNER JOIN dbo.S04T_HOADONBAN_INFO i ON i.ID1 = h.ID1
+           ISNULL(a.SoLuong, 0) * ISNULL(qa.HeSoQD, 1) - ISNULL((SELECT SUM(ISNULL(h.SoLuong, 0) * ISNULL(qh.HeSoQD, 1)) FROM dbo.S04T_HOADONBAN_ITEM h INNER JOIN dbo.S04T_HOADONBAN_INFO i ON i.ID1 = h.ID1
+                                          LEFT JOIN dbo.S00T_HangHoa_DVT qh ON qh.MaHang = h.MaHang AND qh.MaDVT = h.MaDVT
                                           WHERE h.ID1Ref = a.ID1 AND h.IDItemReft = a.ID AND ISNULL(i.Huy, 0) = 0 AND ISNULL(h.Huy, 0) = 0), 0), 0
-    FROM dbo.S04T_DonDatHangBan_ITEM a INNER JOIN dbo.S04T_DonDatHangBan_INFO b ON b.ID1 = a.ID1
+    FROM dbo.S04T_DonDatHangBan_ITEM a INNER JOIN dbo.S04T_DonDatHangBan_INFO b ON b.ID1 = a.ID1 LEFT JOIN dbo.S00T_HangHoa_DVT qa ON qa.MaHang = a.MaHang AND qa.MaDVT = a.MaDVT
     WHERE ISNULL(a.Huy, 0) = 0 AND ISNULL(b.Huy, 0) = 0
     UNION ALL
     SELECT ISNULL(NULLIF(a.MaBienThe, N''), a.MaHang), CASE WHEN @NhomKho = 1 THEN ISNULL(NULLIF(a.MaKho, N''), b.MaKho) ELSE N'' END, 0,
-           ISNULL(a.SoLuong, 0) - ISNULL((SELECT SUM(ISNULL(h.SoLuong, 0)) FROM dbo.S03T_HoaDonMua_ITEM h INNER JOIN dbo.S03T_HoaDonMua_INFO i ON i.ID1 = h.ID1
+           ISNULL(a.SoLuong, 0) * ISNULL(qa.HeSoQD, 1) - ISNULL((SELECT SUM(ISNULL(h.SoLuong, 0) * ISNULL(qh.HeSoQD, 1)) FROM dbo.S03T_HoaDonMua_ITEM h INNER JOIN dbo.S03T_HoaDonMua_INFO i ON i.ID1 = h.ID1
+                                          LEFT JOIN dbo.S00T_HangHoa_DVT qh ON qh.MaHang = h.MaHang AND qh.MaDVT = h.MaDVT
                                           WHERE h.ID1Ref = a.ID1 AND h.IDItemReft = a.ID AND ISNULL(i.Huy, 0) = 0 AND ISNULL(h.Huy, 0) = 0), 0)
-    FROM dbo.S03T_DonDatHangMua_ITEM a INNER JOIN dbo.S03T_DonDatHangMua_INFO b ON b.ID1 = a.ID1
+    FROM dbo.S03T_DonDatHangMua_ITEM a INNER JOIN dbo.S03T_DonDatHangMua_INFO b ON b.ID1 = a.ID1 LEFT JOIN dbo.S00T_HangHoa_DVT qa ON qa.MaHang = a.MaHang AND qa.MaDVT = a.MaDVT
     WHERE ISNULL(a.Huy, 0) = 0 AND ISNULL(b.Huy, 0) = 0;
     DELETE FROM #dh WHERE SLDHB <= 0 AND SLDHM <= 0;
     UPDATE #dh SET SLDHB = CASE WHEN SLDHB < 0 THEN 0 ELSE SLDHB END, SLDHM = CASE WHEN SLDHM < 0 THEN 0 ELSE SLDHM END;
@@ -184,9 +187,9 @@ BEGIN
                    HanDung = CAST(NULL AS datetime), SL = ISNULL(d.SoLuong, 0), Tien = ISNULL(d.ThanhTien, 0), CW = CAST(0 AS decimal(18,4))
             FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DauNam)
             UNION ALL
-            SELECT v.MaKho, v.MaHang, v.ViTriKho, v.IdLot, v.SoLot, v.HanDung, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0),
+            SELECT v.MaKho, v.MaHang, v.ViTriKho, v.IdLot, v.SoLot, v.HanDung, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1),
                    ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0), ISNULL(v.SLCWNhap, 0) - ISNULL(v.SLCWXuat, 0)
-            FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
+            FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < @Den
         ) x
         WHERE (@Kho = N',,' OR CHARINDEX(N',' + x.MaKho + N',', @Kho) > 0)
           AND (@Hang = N',,' OR CHARINDEX(N',' + x.MaHang + N',', @Hang) > 0)
@@ -230,11 +233,12 @@ BEGIN
         (7, N'Số lượng bán năm nay', @Nam, DATEADD(year, 1, @Nam)),
         (8, N'Số lượng bán năm trước', DATEADD(year, -1, @Nam), @Nam);
     SELECT k.STT, k.DienGiai, k.TuNgay, DenNgay = DATEADD(day, -1, k.DenNgay),
-           SoLuong = ISNULL(SUM(ISNULL(i.SoLuong, 0)), 0), ThanhTien = ISNULL(SUM(ISNULL(i.ThanhTien, 0)), 0),
+           SoLuong = ISNULL(SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)), 0), ThanhTien = ISNULL(SUM(ISNULL(i.ThanhTien, 0)), 0),
            SoHoaDon = COUNT(DISTINCT a.ID1)
     FROM @ky k
     LEFT JOIN dbo.S04T_HOADONBAN_INFO a ON ISNULL(a.Huy, 0) = 0 AND a.NgayLap >= k.TuNgay AND a.NgayLap < k.DenNgay
     LEFT JOIN dbo.S04T_HOADONBAN_ITEM i ON i.ID1 = a.ID1 AND ISNULL(i.Huy, 0) = 0 AND (i.MaHang = @MaHang OR i.MaBienThe = @MaHang)
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     GROUP BY k.STT, k.DienGiai, k.TuNgay, k.DenNgay
     ORDER BY k.STT;
 END
@@ -257,17 +261,19 @@ BEGIN
     DECLARE @IDs nvarchar(max) = N',' + REPLACE(REPLACE(REPLACE(ISNULL(@ID1, N''), N';', N','), N'|', N','), N' ', N'') + N',';
     DECLARE @DauNam datetime = DATEFROMPARTS(YEAR(GETDATE()), 1, 1);
     SELECT h.MaHang, TenHang = CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END, DVT = h.DVT,
-           SLYeuCau = ISNULL((SELECT SUM(ISNULL(r.SoLuong, 0)) FROM dbo.S03T_YCMuaHang_Item r
+           SLYeuCau = ISNULL((SELECT SUM(ISNULL(r.SoLuong, 0) * ISNULL(q.HeSoQD, 1)) FROM dbo.S03T_YCMuaHang_Item r LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = r.MaHang AND q.MaDVT = r.MaDVT
                               WHERE r.MaHang = h.MaHang AND ISNULL(r.Huy, 0) = 0 AND CHARINDEX(N',' + r.ID1 + N',', @IDs) > 0), 0),
-           SLDatMua = ISNULL((SELECT SUM(ISNULL(o.SoLuong, 0)) FROM dbo.S03T_DonDatHangMua_ITEM o INNER JOIN dbo.S03T_DonDatHangMua_INFO oi ON oi.ID1 = o.ID1
+           SLDatMua = ISNULL((SELECT SUM(ISNULL(o.SoLuong, 0) * ISNULL(q.HeSoQD, 1)) FROM dbo.S03T_DonDatHangMua_ITEM o INNER JOIN dbo.S03T_DonDatHangMua_INFO oi ON oi.ID1 = o.ID1
+                              LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = o.MaHang AND q.MaDVT = o.MaDVT
                               WHERE o.MaHang = h.MaHang AND ISNULL(o.Huy, 0) = 0 AND ISNULL(oi.Huy, 0) = 0
                                 AND (CHARINDEX(N',' + ISNULL(o.ID1Ref, N'') + N',', @IDs) > 0 OR CHARINDEX(N',' + ISNULL(oi.ID1Ref, N'') + N',', @IDs) > 0)), 0),
-           SLDaNhan = ISNULL((SELECT SUM(ISNULL(m.SoLuong, 0)) FROM dbo.S03T_HoaDonMua_ITEM m INNER JOIN dbo.S03T_HoaDonMua_INFO mi ON mi.ID1 = m.ID1
+           SLDaNhan = ISNULL((SELECT SUM(ISNULL(m.SoLuong, 0) * ISNULL(q.HeSoQD, 1)) FROM dbo.S03T_HoaDonMua_ITEM m INNER JOIN dbo.S03T_HoaDonMua_INFO mi ON mi.ID1 = m.ID1
+                              LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = m.MaHang AND q.MaDVT = m.MaDVT
                               WHERE m.MaHang = h.MaHang AND ISNULL(m.Huy, 0) = 0 AND ISNULL(mi.Huy, 0) = 0
                                 AND m.ID1Ref IN (SELECT o.ID1 FROM dbo.S03T_DonDatHangMua_ITEM o INNER JOIN dbo.S03T_DonDatHangMua_INFO oi ON oi.ID1 = o.ID1
                                                  WHERE CHARINDEX(N',' + ISNULL(o.ID1Ref, N'') + N',', @IDs) > 0 OR CHARINDEX(N',' + ISNULL(oi.ID1Ref, N'') + N',', @IDs) > 0)), 0),
            SLTon = ISNULL((SELECT SUM(ISNULL(d.SoLuong, 0)) FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@DauNam) AND d.MaHang = h.MaHang), 0)
-                 + ISNULL((SELECT SUM(ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) FROM dbo.S10V_NhapXuatKho v WHERE v.MaHang = h.MaHang AND v.NgayLap >= @DauNam), 0)
+                 + ISNULL((SELECT SUM((ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1)) FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.MaHang = h.MaHang AND v.NgayLap >= @DauNam), 0)
     INTO #sl
     FROM dbo.S00T_HangHoa h
     WHERE CHARINDEX(N',' + h.MaHang + N',', @Hang) > 0;
@@ -305,8 +311,8 @@ BEGIN
                    SL = ISNULL(d.SoLuong, 0), Tien = ISNULL(d.ThanhTien, 0)
             FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@Ngay)
             UNION ALL
-            SELECT v.MaKho, v.MaHang, v.IdLot, v.SoLot, v.HanDung, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
-            FROM dbo.S10V_NhapXuatKho v WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @Ngay)
+            SELECT v.MaKho, v.MaHang, v.IdLot, v.SoLot, v.HanDung, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), ISNULL(v.TienNhap, 0) - ISNULL(v.TienXuat, 0)
+            FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @Ngay)
         ) x
         WHERE (@Kho = N',,' OR CHARINDEX(N',' + x.MaKho + N',', @Kho) > 0)
           AND (@Hang = N',,' OR CHARINDEX(N',' + x.MaHang + N',', @Hang) > 0)
@@ -370,11 +376,11 @@ BEGIN
     DECLARE @Den datetime = DATEADD(day, 1, CAST(CONVERT(nvarchar(8), CAST(ISNULL(NULLIF(@DenNgay, N''), GETDATE()) AS datetime), 112) AS datetime));
     DECLARE @lot TABLE (MaKho nvarchar(50), MaHang nvarchar(50), IdLot nvarchar(50), SoLot nvarchar(50), HanDung datetime, SLTon decimal(18,4));
     INSERT INTO @lot (MaKho, MaHang, IdLot, SoLot, HanDung, SLTon)
-    SELECT v.MaKho, v.MaHang, v.IdLot, MAX(v.SoLot), MAX(v.HanDung), SUM(ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0))
-    FROM dbo.S10V_NhapXuatKho v
+    SELECT v.MaKho, v.MaHang, v.IdLot, MAX(v.SoLot), MAX(v.HanDung), SUM((ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1))
+    FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
     WHERE ISNULL(v.IdLot, N'') <> N'' AND v.NgayLap < @Den
     GROUP BY v.MaKho, v.MaHang, v.IdLot
-    HAVING SUM(ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) > 0;
+    HAVING SUM((ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1)) > 0;
     UPDATE i
     SET IdLot = l.IdLot, SoLot = l.SoLot, HanDung = l.HanDung
     FROM dbo.S04T_HOADONBAN_ITEM i
@@ -437,8 +443,8 @@ BEGIN
     FROM dbo.S00T_DKTonKho d WHERE d.Nam = YEAR(@TuNgay)
     UNION ALL
     SELECT v.MaKho, v.MaHang, v.NgayLap, v.ID1, v.ID2, v.LoaiCT, v.DienGiai, v.MaKH, v.Seq, CASE WHEN v.NgayLap < @TuNgay THEN 0 ELSE 1 END,
-           ISNULL(v.SLNhap, 0), ISNULL(v.TienNhap, 0), ISNULL(v.SLXuat, 0), ISNULL(v.TienXuat, 0)
-    FROM dbo.S10V_NhapXuatKho v
+           ISNULL(v.SLNhap, 0) * ISNULL(q.HeSoQD, 1), ISNULL(v.TienNhap, 0), ISNULL(v.SLXuat, 0) * ISNULL(q.HeSoQD, 1), ISNULL(v.TienXuat, 0)
+    FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
     WHERE v.NgayLap >= @DauNam AND v.NgayLap < @DenNgay AND (ISNULL(@MaBP, N'') = N'' OR v.MaBP = @MaBP);
     DELETE p FROM #ps p
     WHERE NOT ((@Kho = N',,' OR CHARINDEX(N',' + p.MaKho + N',', @Kho) > 0)

@@ -302,13 +302,14 @@ BEGIN
     SET @DenNgay = DATEADD(day, 1, CAST(CONVERT(nvarchar(8), ISNULL(@DenNgay, '29991231'), 112) AS datetime));
     DECLARE @Tu int = ISNULL(@GioTu, 0) * 60 + ISNULL(@PhutTu, 0), @Den int = ISNULL(@GioDen, 23) * 60 + ISNULL(@PhutDen, 59);
     SELECT NhomHang = ISNULL(h.NhomHang, N''), TenNhom = MAX(n.TenNhom_V), i.MaHang,
-           TenHang = MAX(CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END), DVT = MAX(ISNULL(i.MaDVT, h.DVT)),
-           SoLuong = SUM(ISNULL(i.SoLuong, 0)), TienHang = SUM(ISNULL(i.TienHang, 0)), TienCK = SUM(ISNULL(i.TienCK, 0)),
+           TenHang = MAX(CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END), DVT = MAX(ISNULL(h.DVT, i.MaDVT)),
+           SoLuong = SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)), TienHang = SUM(ISNULL(i.TienHang, 0)), TienCK = SUM(ISNULL(i.TienCK, 0)),
            TienThue = SUM(ISNULL(i.TienVAT, 0)), ThanhTien = SUM(ISNULL(i.ThanhTien, 0)), SoHoaDon = COUNT(DISTINCT a.ID1)
     FROM dbo.S04T_HOADONBAN_ITEM i
     INNER JOIN dbo.S04T_HOADONBAN_INFO a ON a.ID1 = i.ID1
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = i.MaHang
     LEFT JOIN dbo.S00T_NhomHang n ON n.MaNhom = h.NhomHang
+    LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = i.MaHang AND q.MaDVT = i.MaDVT
     WHERE ISNULL(a.Huy, 0) = 0 AND ISNULL(i.Huy, 0) = 0 AND a.NgayLap >= @TuNgay AND a.NgayLap < @DenNgay
       AND (ISNULL(@MaKH, N'') = N'' OR a.MaKH = @MaKH)
       AND (ISNULL(@MaKho, N'') = N'' OR ISNULL(NULLIF(i.MaKho, N''), a.MaKho) = @MaKho)

@@ -60,12 +60,13 @@ BEGIN
         FROM dbo.S00T_DKTonKho d
         WHERE d.Nam = YEAR(@HomNay) AND (ISNULL(@MaKho, N'') = N'' OR d.MaKho = @MaKho)
         UNION ALL
-        SELECT v.MaHang, ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0), 0, 0
-        FROM dbo.S10V_NhapXuatKho v
+        SELECT v.MaHang, (ISNULL(v.SLNhap, 0) - ISNULL(v.SLXuat, 0)) * ISNULL(q.HeSoQD, 1), 0, 0
+        FROM dbo.S10V_NhapXuatKho v LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = v.MaHang AND q.MaDVT = v.MaDVT
         WHERE v.NgayLap >= @DauNam AND v.NgayLap < DATEADD(day, 1, @HomNay) AND (ISNULL(@MaKho, N'') = N'' OR v.MaKho = @MaKho)
         UNION ALL
-        SELECT d.MaHang, 0, ISNULL(d.SoLuong, 0) - ISNULL((SELECT SUM(b.SoLuong) FROM dbo.S03T_HoaDonMua_ITEM b WHERE b.IDItem = d.ID AND b.Huy = 0), 0), 0
-        FROM dbo.S03T_DonDatHangMua_ITEM d INNER JOIN dbo.S03T_DonDatHangMua_INFO o ON o.ID1 = d.ID1
+        SELECT d.MaHang, 0, ISNULL(d.SoLuong, 0) * ISNULL(qd.HeSoQD, 1) - ISNULL((SELECT SUM(b.SoLuong * ISNULL(qb.HeSoQD, 1)) FROM dbo.S03T_HoaDonMua_ITEM b
+               LEFT JOIN dbo.S00T_HangHoa_DVT qb ON qb.MaHang = b.MaHang AND qb.MaDVT = b.MaDVT WHERE b.IDItem = d.ID AND b.Huy = 0), 0), 0
+        FROM dbo.S03T_DonDatHangMua_ITEM d INNER JOIN dbo.S03T_DonDatHangMua_INFO o ON o.ID1 = d.ID1 LEFT JOIN dbo.S00T_HangHoa_DVT qd ON qd.MaHang = d.MaHang AND qd.MaDVT = d.MaDVT
         WHERE o.Huy = 0 AND d.Huy = 0 AND o.NgayDong IS NULL AND ISNULL(d.NgayGiao, ISNULL(o.NgayGiao, o.NgayLap)) < @Het
           AND (ISNULL(@MaKho, N'') = N'' OR ISNULL(NULLIF(d.MaKho, N''), o.MaKho) = @MaKho)
         UNION ALL
@@ -74,8 +75,9 @@ BEGIN
         WHERE o.Huy = 0 AND ISNULL(o.SoLuong, 0) > ISNULL(o.SoLuongDaSX, 0) AND o.NgayLap < @Het
           AND (ISNULL(@MaKho, N'') = N'' OR o.MaKhoTP = @MaKho)
         UNION ALL
-        SELECT d.MaHang, 0, 0, ISNULL(d.SoLuong, 0) - ISNULL((SELECT SUM(b.SoLuong) FROM dbo.S04T_HOADONBAN_ITEM b WHERE b.IDItemReft = d.ID AND b.Huy = 0), 0)
-        FROM dbo.S04T_DonDatHangBan_ITEM d INNER JOIN dbo.S04T_DonDatHangBan_INFO o ON o.ID1 = d.ID1
+        SELECT d.MaHang, 0, 0, ISNULL(d.SoLuong, 0) * ISNULL(qd.HeSoQD, 1) - ISNULL((SELECT SUM(b.SoLuong * ISNULL(qb.HeSoQD, 1)) FROM dbo.S04T_HOADONBAN_ITEM b
+               LEFT JOIN dbo.S00T_HangHoa_DVT qb ON qb.MaHang = b.MaHang AND qb.MaDVT = b.MaDVT WHERE b.IDItemReft = d.ID AND b.Huy = 0), 0)
+        FROM dbo.S04T_DonDatHangBan_ITEM d INNER JOIN dbo.S04T_DonDatHangBan_INFO o ON o.ID1 = d.ID1 LEFT JOIN dbo.S00T_HangHoa_DVT qd ON qd.MaHang = d.MaHang AND qd.MaDVT = d.MaDVT
         WHERE o.Huy = 0 AND d.Huy = 0 AND ISNULL(d.NgayGiaoHang, ISNULL(o.NgayGiaoHang, o.NgayLap)) < @Het
           AND (ISNULL(@MaKho, N'') = N'' OR ISNULL(NULLIF(d.MaKho, N''), o.MaKho) = @MaKho)
         UNION ALL
