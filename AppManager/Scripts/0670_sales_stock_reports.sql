@@ -363,7 +363,7 @@ BEGIN
     SET @DenNgay = ISNULL(@DenNgay, '99981231');
     SELECT i.MaHang, TenHang = MAX(CASE WHEN @lang = N'e' THEN ISNULL(h.TenHang_E, h.TenHang_V) ELSE h.TenHang_V END),
            DVT = MAX(ISNULL(h.DVT, i.MaDVT)), SoLuong = SUM(ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)),
-           TienVon = SUM(ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0)), DoanhThu = SUM(ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0)),
+           TienVon = SUM(ISNULL(i.GiaVon, 0) * ISNULL(i.SoLuong, 0) * ISNULL(q.HeSoQD, 1)), DoanhThu = SUM(ISNULL(i.TienHang, 0) - ISNULL(i.TienCK, 0)),
            ThueGTGT = SUM(ISNULL(i.TienVAT, 0)), TongTien = SUM(ISNULL(i.ThanhTien, 0))
     FROM dbo.S04T_PhieuTraHangKH_ITEM i
     INNER JOIN dbo.S04T_PhieuTraHangKH_INFO r ON r.ID1 = i.ID1

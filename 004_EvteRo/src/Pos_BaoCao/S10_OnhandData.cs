@@ -259,10 +259,10 @@ namespace EvteRo.Pos_BaoCao
                 "\r\nSELECT YEAR(a.NgayLap) AS Nam, MONTH(a.NgayLap) AS Thang,\r\n" +
                 "       SUM(ISNULL(a.SLXuat, 0)) AS SoLuong, SUM(ISNULL(a.TienXuat, 0)) AS ThanhTien\r\n" +
                 "FROM (\r\n" +
-                "    SELECT a.NgayLap, SLXuat = a.SLXuat * ISNULL(q.HeSoQD, 1), a.TienXuat FROM dbo.S10T_SoHangHoa a WITH (NOLOCK) LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = a.MaHang AND q.MaDVT = a.MaDVT\r\n" +
+                "    SELECT a.NgayLap, a.SLXuat, a.TienXuat FROM dbo.S10T_SoHangHoa a WITH (NOLOCK)\r\n" +
                 "    WHERE a.MaHang = @MaHang AND a.LoaiCT IN ('HDBH', 'HDBLe') AND a.NgayLap >= @TuNgay\r\n" +
                 "    UNION ALL\r\n" +
-                "    SELECT a.NgayLap, SLXuat = a.SLXuat * ISNULL(q.HeSoQD, 1), a.TienXuat FROM dbo.S10T_SoHangHoa a WITH (NOLOCK) LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = a.MaHang AND q.MaDVT = a.MaDVT\r\n" +
+                "    SELECT a.NgayLap, a.SLXuat, a.TienXuat FROM dbo.S10T_SoHangHoa a WITH (NOLOCK)\r\n" +
                 "    WHERE a.MaBienThe = @MaHang AND a.MaHang <> @MaHang AND a.LoaiCT IN ('HDBH', 'HDBLe') AND a.NgayLap >= @TuNgay\r\n" +
                 ") a\r\n" +
                 "GROUP BY YEAR(a.NgayLap), MONTH(a.NgayLap)";
@@ -348,10 +348,10 @@ namespace EvteRo.Pos_BaoCao
                 "    COUNT(DISTINCT a.ID2) AS SoLanMua,\r\n" +
                 "    MAX(a.NgayLap) AS LanMuaCuoi\r\n" +
                 "FROM (\r\n" +
-                "    SELECT a.MaKH, SLXuat = a.SLXuat * ISNULL(q.HeSoQD, 1), a.TienXuat, a.ID2, a.NgayLap FROM dbo.S10T_SoHangHoa a WITH (NOLOCK) LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = a.MaHang AND q.MaDVT = a.MaDVT\r\n" +
+                "    SELECT a.MaKH, a.SLXuat, a.TienXuat, a.ID2, a.NgayLap FROM dbo.S10T_SoHangHoa a WITH (NOLOCK)\r\n" +
                 "    WHERE {1} AND a.LoaiNX = 'Xuat' AND a.LoaiCT IN ('HDBH', 'HDBLe')\r\n" +
                 "    UNION ALL\r\n" +
-                "    SELECT a.MaKH, SLXuat = a.SLXuat * ISNULL(q.HeSoQD, 1), a.TienXuat, a.ID2, a.NgayLap FROM dbo.S10T_SoHangHoa a WITH (NOLOCK) LEFT JOIN dbo.S00T_HangHoa_DVT q ON q.MaHang = a.MaHang AND q.MaDVT = a.MaDVT\r\n" +
+                "    SELECT a.MaKH, a.SLXuat, a.TienXuat, a.ID2, a.NgayLap FROM dbo.S10T_SoHangHoa a WITH (NOLOCK)\r\n" +
                 "    WHERE {2} AND a.LoaiNX = 'Xuat' AND a.LoaiCT IN ('HDBH', 'HDBLe')\r\n" +
                 ") a\r\n" +
                 "LEFT JOIN dbo.S00T_KhachHang c WITH (NOLOCK) ON a.MaKH = c.MaKH\r\n" +
