@@ -224,8 +224,8 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
             Assert.Equal(135000m, Convert.ToDecimal(stock.Rows[0]["TienTon"]));
         }
 
-        // Issue 84: a line in a second unit counts in the base unit on "BC Tồn kho": 2 HOP (10 CAI
-        // each) + 5 CAI received, 1 HOP sold leaves 15 CAI, not 6.
+        // Issue 84: a line in a second unit counts in the base unit on "BC Tồn kho" (issue 90: and on
+        // hand): 2 HOP (10 CAI each) + 5 CAI received, 1 HOP sold leaves 15 CAI, not 6.
         [Fact]
         public void StockInASecondUnitCountsInTheBaseUnit()
         {
@@ -240,24 +240,9 @@ INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, Huy, NgayLap, MaKho) VA
 INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, Huy) VALUES (N'I84H', N'I84A', N'HOP', N'I37K', 1, 0)");
             var stock = Db.FetchTable("S10S_BC_TonKho", "@MaKho", SqlDbType.NVarChar, "I37K", "@MaHang", SqlDbType.NVarChar, "I84A");
             Assert.Equal(15m, Convert.ToDecimal(stock.Rows.Cast<DataRow>().Single()["SLTon"]));
-        }
-
-        // Issue 90: the on-hand figures of a line in a second unit count in the base unit too, on the
-        // wholesale screen's stock badge and in "Tồn kho tức thời": 2 HOP + 5 CAI in, 1 HOP out is 15, not 6.
-        [Fact]
-        public void OnHandOfASecondUnitCountsInTheBaseUnit()
-        {
-            Start();
-            Db.ExecNonQuery(@"DELETE FROM S01T_PhieuNXCKho_ITEM WHERE ID1 = N'I90N'; DELETE FROM S01T_PhieuNXCKho_INFO WHERE ID1 = N'I90N';
-DELETE FROM S04T_HOADONBAN_ITEM WHERE ID1 = N'I90H'; DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'I90H';
-IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa WHERE MaHang = N'I90A') INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, NhomHang) VALUES (N'I90A', N'Hàng 90', N'CAI', N'I37N');
-IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa_DVT WHERE MaHang = N'I90A') INSERT INTO S00T_HangHoa_DVT (MaHang, MaDVT, HeSoQD, CoBan, Ban, Mua) VALUES (N'I90A', N'CAI', 1, 1, 1, 1), (N'I90A', N'HOP', 10, 0, 1, 1);
-INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, KhoNhap) VALUES (N'I90N', N'PNK90', N'PNK', 0, GETDATE(), N'I37K');
-INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, ThanhTien) VALUES (N'I90N', N'I90A', N'HOP', 2, 120000), (N'I90N', N'I90A', N'CAI', 5, 30000);
-INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, Huy, NgayLap, MaKho) VALUES (N'I90H', N'HD90', N'HDBH', 0, 0, GETDATE(), N'I37K');
-INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, Huy) VALUES (N'I90H', N'I90A', N'HOP', N'I37K', 1, 0)");
-            Assert.Equal(15, EvteRo.Pos_BanHang.PosBanHang.GetSLTonKhoHienTai("I90A", "I37K"));
-            var onhand = EvteRo.Pos_BaoCao.S10_OnhandData.FetchOnhand(DateTime.Now, "I37K", "I90A", false, false, false, false, true, false, "v", "");
+            // Issue 90: the same on hand on the wholesale screen's stock badge and in "Tồn kho tức thời".
+            Assert.Equal(15, EvteRo.Pos_BanHang.PosBanHang.GetSLTonKhoHienTai("I84A", "I37K"));
+            var onhand = EvteRo.Pos_BaoCao.S10_OnhandData.FetchOnhand(DateTime.Now, "I37K", "I84A", false, false, false, false, true, false, "v", "");
             Assert.Equal(15m, Convert.ToDecimal(onhand.Rows.Cast<DataRow>().Single()["SLDK"]));
         }
 
