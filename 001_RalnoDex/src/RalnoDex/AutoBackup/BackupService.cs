@@ -155,7 +155,7 @@ namespace RalnoDex.AutoBackup
 
             //keep lastrun to control multi backup
             Config.LastRun = CurrDate;
-            configFile.SaveConfig();
+            configFile.SaveConfig(Config);
 
             int tryCount = 0;
             bool runningError = true;
@@ -170,6 +170,7 @@ namespace RalnoDex.AutoBackup
                     catch (Exception ex)
                     {
                         log.Error("DoBackup {0}", ex.Message, ex);
+                        throw;
                     }
                     runningError = false;
                 }
@@ -239,7 +240,7 @@ namespace RalnoDex.AutoBackup
             // Nothing is deleted while the file count is at or below MaxFiles.
             if (idxMin <= 0) return;
 
-            for (int i = fileList.Count - 1; i >= idxMin; --i)
+            for (int i = fileList.Count - 1; i >= Config.MaxFiles; --i)
             {
                 FileInfo item = fileList[i];
                 // A file that fails to delete is logged, and the remaining files are still
