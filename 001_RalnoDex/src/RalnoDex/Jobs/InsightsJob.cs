@@ -10,7 +10,7 @@ namespace RalnoDex.Jobs
             if (InsightsService.Disabled)
                 return;
 
-            registry.Schedule(new InsightsJob()).WithName("RunInsightsSchedule").ToRunEvery(5);
+            registry.Schedule(new InsightsJob()).WithName("RunInsightsSchedule").ToRunEvery(5).Minutes();
         }
 
         public void Execute()
