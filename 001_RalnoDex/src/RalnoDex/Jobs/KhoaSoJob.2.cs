@@ -43,12 +43,13 @@ namespace RalnoDex.Jobs
             // The setting is read again here, so disabling it at runtime stops the work even
             // though the job is still scheduled.
             if (!ThamSoHeThong.AutoKhoaSo || !AppTypes.IsPos) return;
-            // Closes the books up to yesterday; in the first days of a month or year, @DenNgay
-            // falls in an earlier period than @Nam and @Thang.
+            // Closes the books up to yesterday; @Nam and @Thang are taken from the same date
+            // as @DenNgay.
+            var denNgay = DateTime.Now.AddDays(-1);
             Db.ProcNonQuery("S10S_CapNhatKhoaSoChungTu",
-                "@Nam", SqlDbType.Int, DateTime.Now.Year,
-                "@DenNgay", DateUtils.SqlValue(DateTime.Now.AddDays(-1)),
-                "@Thang", SqlDbType.Int, DateTime.Now.Month,
+                "@Nam", SqlDbType.Int, denNgay.Year,
+                "@DenNgay", DateUtils.SqlValue(denNgay),
+                "@Thang", SqlDbType.Int, denNgay.Month,
                 "@type", SqlDbType.Int, 1);
         }
     }
