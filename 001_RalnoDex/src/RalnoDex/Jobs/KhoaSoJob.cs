@@ -16,11 +16,12 @@ namespace RalnoDex.Jobs
             if (!ThamSoHeThong.AutoKhoaSo || !AppTypes.IsPos) return;
 
             // Locks entries up to yesterday so today's documents stay open. Year and month are
-            // taken from today's date.
+            // taken from yesterday's date.
+            var denNgay = DateTime.Now.AddDays(-1);
             Db.ProcNonQuery("S10S_CapNhatKhoaSoChungTu",
-                     "@Nam", SqlDbType.Int, DateTime.Now.Year,
-                     "@DenNgay", DateUtils.SqlValue(DateTime.Now.AddDays(-1)),
-                     "@Thang", SqlDbType.Int, DateTime.Now.Month,
+                     "@Nam", SqlDbType.Int, denNgay.Year,
+                     "@DenNgay", DateUtils.SqlValue(denNgay),
+                     "@Thang", SqlDbType.Int, denNgay.Month,
                      "@type", SqlDbType.Int, 1);
         }
     }
