@@ -130,7 +130,9 @@ namespace RalnoDex
 
         private void SchedulerManager_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing only hides the form, which keeps the form and its tray icon alive.
+            // A user close only hides the form, which keeps the form and its tray icon alive.
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             ShowForm(false);
         }
