@@ -10,7 +10,7 @@ using System.Windows.Forms;
 namespace RalnoDex
 {
     /// <summary>
-    /// Tray form. Closing always just hides it; it ends only through the tray Exit item.
+    /// Tray form. Closing just hides it, except at Windows shutdown or logoff; otherwise it ends only through the tray Exit item.
     /// </summary>
     public partial class SchedulerManager : MetroFramework.Forms.MetroForm
     {
@@ -158,11 +158,12 @@ namespace RalnoDex
         }
 
         /// <summary>
-        /// The closing is cancelled and the form only hidden, so the process keeps running in the
-        /// tray.
+        /// Unless Windows is shutting down or logging off, the closing is cancelled and the form
+        /// only hidden, so the process keeps running in the tray.
         /// </summary>
         private void SchedulerManager_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason == CloseReason.WindowsShutDown) return;
             e.Cancel = true;
             ShowForm(false);
         }
