@@ -45,15 +45,14 @@ namespace RenneNia.BanHang
             }
         }
         /// <summary>
-        /// Despite the stock-movement name, this calls the sales-by-customer-group procedure, not a
-        /// movement procedure.
+        /// Stock in/out/balance report by warehouse and item, using the stock-movement procedure.
         /// </summary>
         public DataTable BC_NhapXuatTon(DateTime dTuNgay, DateTime dDenNgay, string strMaKho, string strMaHang)
         {
             using (DbExecutor x = new DbExecutor())
             {
                 // @coCK is always sent as 1 here, so callers cannot switch that option off.
-                DataTable dt = x.ExecProc_ReturnTable("S10S_BC_BanHangNhomTheoKH",
+                DataTable dt = x.ExecProc_ReturnTable("S10S_BC_NhapXuatTon",
                                 new Object[] { "@TuNgay", SqlDbType.NVarChar, TalriRo.DateUtils.SqlValue(dTuNgay),
                                                 "@DenNgay", SqlDbType.NVarChar, TalriRo.DateUtils.SqlValue(dDenNgay),
                                                 "@MaKho", SqlDbType.NVarChar, strMaKho,
