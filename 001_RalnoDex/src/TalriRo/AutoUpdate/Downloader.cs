@@ -118,8 +118,9 @@ namespace TalriRo.AutoUpdate
                             {
                                 try
                                 {
+                                    if (e.Error != null || e.Cancelled)
+                                        evtDownload.Set();
                                     evtPerDonwload.Set();
-                                    Exit(true);
                                 }
                                 catch
                                 {
@@ -130,6 +131,8 @@ namespace TalriRo.AutoUpdate
                             client.DownloadFileAsync(new Uri(downloadFile.Url), fileName, downloadFile);
 
                             evtPerDonwload.WaitOne();
+                            if (evtDownload.WaitOne(0, false))
+                                break;
                         }
 
 

@@ -104,9 +104,9 @@ namespace TalriRo.AutoUpdate
                             {
                                 try
                                 {
+                                    if (e.Error != null || e.Cancelled)
+                                        evtDownload.Set();
                                     evtPerDonwload.Set();
-
-                                    Exit(true);
                                 }
                                 catch
                                 {
@@ -120,6 +120,8 @@ namespace TalriRo.AutoUpdate
                         evtPerDonwload.WaitOne();
                         clientDownload.Dispose();
                         clientDownload = null;
+                        if (evtDownload.WaitOne(0, false))
+                            break;
                     }
 
                     downloadFileList.Remove(downloadFile);

@@ -124,9 +124,9 @@ namespace TalriRo.AutoUpdate
 
                                 try
                                 {
-
+                                    if (e.Error != null || e.Cancelled)
+                                        evtDownload.Set();
                                     evtPerDonwload.Set();
-                                    Exit(true);
                                 }
                                 catch
                                 {
@@ -136,6 +136,8 @@ namespace TalriRo.AutoUpdate
                             evtPerDonwload.Reset();
                             clientDownload.DownloadFileAsync(new Uri(downloadFileInfo.Url), localFile, downloadFileInfo);
                             evtPerDonwload.WaitOne();
+                            if (evtDownload.WaitOne(0, false))
+                                break;
                         }
 
                     }

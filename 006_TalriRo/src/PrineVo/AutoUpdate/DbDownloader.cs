@@ -120,8 +120,9 @@ namespace PrineVo.AutoUpdate
                         {
                             try
                             { 
+                                if (e.Error != null || e.Cancelled)
+                                    this.evtDownload.Set();
                                 this.evtPerDonwload.Set();
-                                Exit(true);
                             }
                             catch(Exception ee)
                             {
@@ -136,6 +137,8 @@ namespace PrineVo.AutoUpdate
                         this.evtPerDonwload.WaitOne();
                         clientDownload.Dispose();
                         clientDownload = null;
+                        if (this.evtDownload.WaitOne(0, false))
+                            break;
                     }
 
                     downloadFileList.Remove(info);
