@@ -55,6 +55,8 @@ namespace TalriRo.Setting
                 gTree.WithShowOnGroup("Code", "Title");
                 Task.Factory.StartNew(() =>
                 {
+                  try
+                  {
                     // The Title values here must match the "Table", "View" and "Proc" strings
                     // tested below. Sort order is tables, views, procs, funcs, then the rest
                     // (triggers and unmapped types), each group by name. Default, foreign key,
@@ -84,6 +86,11 @@ order by case
                         gTree.AfterFormat();
                         gTree.Column("Name").Width(400);
                     }));
+                  }
+                  catch (Exception ex)
+                  {
+                    BeginInvoke(new MethodInvoker(() => Msg.Warning("Có lỗi load table " + ex.Message, null)));
+                  }
                 });
             }
             catch (Exception ex)
@@ -329,7 +336,7 @@ GO
             object objResult = ConnString.CustomExecutor().ExecQuery_Scalar(@"select c.definition
                     from sys.objects p JOIN sys.sql_modules c ON p.object_id = c.object_id
                         where p.name ='" + SqlLiteral(code) + "'");
-            sql += objResult == DBNull.Value ? "" : objResult.ToString();
+            sql += objResult == null || objResult == DBNull.Value ? "" : objResult.ToString();
 
             ActiveEditor.Document.TextContent = sql;
         }

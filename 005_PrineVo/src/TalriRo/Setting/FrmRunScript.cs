@@ -53,9 +53,10 @@ namespace TalriRo.Setting
                 gTree.WithShowOnGroup("Code", "Title", 1);
                 Utils.Run(() =>
                 {
+                  try
+                  {
                     // Runs off the UI thread, so the grid update below is marshalled back through
-                    // Invoke. An exception thrown inside this delegate is not caught by the
-                    // surrounding try, because that try only covers scheduling the work.
+                    // Invoke, and so is the message of an error.
                     var dt = Db.CustomExecutor(ConnString).ExecQuery_ReturnTable(@"select * from (SELECT Title=case 
         when type='U' then 'Table'
         when type='P' then 'Proc'
@@ -79,7 +80,11 @@ order by case
                         gTree.AfterFormat();
                         gTree.Column("Name").Width(400);
                     }));
-                   
+                  }
+                  catch (Exception ex)
+                  {
+                    BeginInvoke(new MethodInvoker(() => Msg.Warning($"Có lỗi load table {ex.Message}")));
+                  }
                 });
             }
             catch (Exception ex)
@@ -356,9 +361,9 @@ GO
             var textsql = Db.CustomExecutor(ConnString).ExecQuery_Scalar(@"select c.definition
                     from sys.objects p JOIN sys.sql_modules c ON p.object_id = c.object_id
                         where p.name ='" + (code ?? "").Replace("'", "''") + @"'");
-            // DBNull becomes empty text. For any other type, the header alone, or nothing, is
-            // shown when there is no module definition.
-            ddl += (textsql == System.DBNull.Value ? "" : textsql.ToString());
+            // No row (a table) or DBNull becomes empty text: for any other type, the header alone,
+            // or nothing, is shown when there is no module definition.
+            ddl += (textsql == null || textsql == System.DBNull.Value ? "" : textsql.ToString());
             
             ActiveEditor.Document.TextContent = ddl;
         }
