@@ -80,7 +80,7 @@ namespace TalriRo {
 			action("Instances:\r\n");
 			action(output+"\r\n");
 			action("===============================================================");
-			var instances = output.Split('\n');
+			var instances = output.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 			var count = 0;
 
 			foreach (var instance in instances) {

@@ -134,9 +134,7 @@ namespace TalriRo
             action("Instances:\r\n");
             action(txt + "\r\n");
             action("===============================================================");
-            // Output is split on '\n' only, so each name may keep a trailing '\r', and the empty
-            // last line is still passed to LoadInstance.
-            var names = txt.Split('\n');
+            var names = txt.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             int i = 0;
             foreach (var name in names)
             {
