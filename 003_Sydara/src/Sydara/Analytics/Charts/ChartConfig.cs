@@ -169,7 +169,11 @@ public class ChartConfig
             // 用户改变条件更新filter value
             if (control is ITextEditor t)
             {
-                Parameters.TryGetValue(fieldName, out var parameter);
+                if (!Parameters.TryGetValue(fieldName, out var parameter))
+                {
+                    continue;
+                }
+
                 object value = t.GetValue();
                 DateTime y = DateTime.MinValue;
                 bool isYear = false;
@@ -187,8 +191,8 @@ public class ChartConfig
                     value = y == DateTime.MinValue ? DateTime.Now.ToString("yyyy") : y.ToString("yyyy");
                 }
 
-                // Filter fields not declared with WithArg or WithBind are added here, so every
-                // ITextEditor filter constrains this chart.
+                // Columns bound by WithBind get their parameter created here; filter fields not
+                // declared with WithArg or WithBind are skipped above.
                 if (parameter == null)
                 {
                     // parameter not exists
