@@ -8,7 +8,7 @@ namespace EvteRo.Approves
     /// Layout only: a document-type picker and three grids. The Load handler is empty, so nothing
     /// is bound to them here.
     /// </summary>
-    public class S00F_ApproveDef : SydaraForm
+    public partial class S00F_ApproveDef : SydaraForm
     {
         public S00F_ApproveDef()
         {
