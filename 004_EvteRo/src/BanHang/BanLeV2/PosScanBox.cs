@@ -348,12 +348,17 @@ namespace EvteRo.BanHang.BanLeV2
             }
             if (codes.Count == 0)
                 return;
+            string loadMaBG = ctxMaBG;
+            string loadMaKho = ctxMaKho;
             try
             {
                 IDictionary<string, double> loaded = await Task.Run(() => LoadStock(codes));
                 // LoadStock returns null when stock display is turned off, which leaves the cache
-                // untouched.
-                if (IsDisposed || loaded == null)
+                // untouched. Stock loaded for a price list or warehouse that has since changed is
+                // dropped.
+                if (IsDisposed || loaded == null
+                    || !string.Equals(loadMaBG, ctxMaBG, StringComparison.OrdinalIgnoreCase)
+                    || !string.Equals(loadMaKho, ctxMaKho, StringComparison.OrdinalIgnoreCase))
                     return;
                 // A new dictionary is built instead of adding to the current one, so the
                 // dictionary already handed to the dropdown is not changed here.
