@@ -252,15 +252,15 @@ namespace EvteRo.BanHang.BanLeV2
 
         protected override bool OnOk()
         {
+            // This commits a grid edit that is still in progress, so the last typed line discount
+            // is included.
+            gridLines.FinishEditing(true);
             var order = PendingAmount();
-            if (order > totals.TienHang)
+            if (order > totals.TienHang - totals.TienCKLine - LineDelta())
             {
                 Msg.Warning("Tiền giảm không được lớn hơn tiền hàng.");
                 return false;
             }
-            // This commits a grid edit that is still in progress, so the last typed line discount
-            // is included.
-            gridLines.FinishEditing(true);
             foreach (DataRow x in lines.Rows)
             {
                 var row = CoreCols.GetInt("Row", x);
