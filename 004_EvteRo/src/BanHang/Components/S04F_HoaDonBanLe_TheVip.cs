@@ -47,7 +47,7 @@ namespace EvteRo.BanHang.Components
         }
 
         /// <summary>
-        /// Resets the panel for a new sale; the phone field is not cleared and the locked controls
+        /// Resets the panel for a new sale; the phone field is cleared and the locked controls
         /// stay locked.
         /// </summary>
         public void RefreshControl()
@@ -55,6 +55,7 @@ namespace EvteRo.BanHang.Components
             txtMaTheVip.Text = "";
             txtTenKH1.Text = "";
             txtDiaChi1.Text = "";
+            txtDienThoai1.Text = "";
             dtpNgayPhatHanh.Value = DateTime.Now;
             dtpNgayHetHan.Value = DateTime.Now;
             txtDiemTichLuy.Text = "0";
