@@ -155,7 +155,7 @@ namespace EvteRo.BanHang
 
         private void g_MouseClick(object sender, MouseEventArgs e)
         {
-            if (g.Column("Chon").IsVisible)
+            if (g.HitTest(e.X, e.Y).Type == HitTestTypeEnum.Cell && g.Column("Chon").IsVisible)
             {
                 // A click on the checkbox column itself is left to the grid's own editor; toggling
                 // here too would flip the value twice.

@@ -187,7 +187,7 @@ namespace EvteRo.BanHang
         {
             // A click on any cell but Chon flips the current row's tick; the Chon cell is left to
             // its own checkbox edit so it is not toggled twice.
-            if (g.Col >= 0 && g.Column("Chon").IsVisible)
+            if (g.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.Cell && g.Col >= 0 && g.Column("Chon").IsVisible)
             {
                 var index = g.Cols[g.Col].Name;
 
