@@ -209,6 +209,7 @@ namespace EvteRo.BanHang
                 // Formatting and totals run even if the query or copy throws.
                 this.FormatGrid();
                 this.TinhTongTien();
+                this.g.Redraw = true;
             }
         }
 
@@ -661,7 +662,7 @@ namespace EvteRo.BanHang
             {
                 return base.PreEdit();
             }
-            else if (entity.CheckKhoaSo() && CoreCols.GetString(Cols.TrangThaiCT, entity.drInfo).Equals("Close"))
+            else if (entity.CheckKhoaSo() || CoreCols.GetString(Cols.TrangThaiCT, entity.drInfo).Equals("Close"))
             {
                 Msg.Warning("Đơn hàng đã khóa sổ hoặc đã đóng không được phép chỉnh sửa !");
                 return false;

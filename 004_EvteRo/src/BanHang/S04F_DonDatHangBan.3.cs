@@ -824,9 +824,9 @@ namespace EvteRo.BanHang
         }
 
         /// <summary>
-        /// Super users skip every check below. Other users are blocked only when the order is both
-        /// locked and has status "Close". After that, an invoiced order can be edited only if the
-        /// setting allows it and the user agrees.
+        /// Super users skip every check below. Other users are blocked when the order is locked or
+        /// has status "Close". After that, an invoiced order can be edited only if the setting
+        /// allows it and the user agrees.
         /// </summary>
         protected override bool PreEdit()
         {
@@ -836,7 +836,7 @@ namespace EvteRo.BanHang
                 return base.PreEdit();
             }
 
-            if (entity.CheckKhoaSo() && CoreCols.GetString(Cols.TrangThaiCT, entity.drInfo).Equals("Close"))
+            if (entity.CheckKhoaSo() || CoreCols.GetString(Cols.TrangThaiCT, entity.drInfo).Equals("Close"))
             {
             Msg.Warning("Đơn hàng đã khóa sổ hoặc đã đóng không được phép chỉnh sửa !");
             return false;

@@ -780,9 +780,9 @@ namespace EvteRo.BanHang
 
         protected override bool PreEdit()
         {
-            // Editing is refused here only when the book is locked and the status is also "Close".
-            // Either condition alone passes on to the invoice check.
-            if (entity.CheckKhoaSo() && CoreCols.GetString(Cols.TrangThaiCT, entity.drInfo).Equals("Close"))
+            // Editing is refused here when the book is locked or, for a user who is not a super
+            // user, when the status is "Close"; a super user can still reopen a closed order.
+            if (entity.CheckKhoaSo() || !CurrentUser.IsSuper && CoreCols.GetString(Cols.TrangThaiCT, entity.drInfo).Equals("Close"))
             {
                 Msg.Warning("Đơn hàng đã khóa sổ hoặc đã đóng không được phép chỉnh sửa !");
                 return false;
