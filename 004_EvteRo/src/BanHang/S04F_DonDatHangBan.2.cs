@@ -518,7 +518,8 @@ namespace EvteRo.BanHang
             try
             {
                 g.Redraw = false;
-                g.Rows.Insert(this.g.Rows.Count + 1);
+                g.Rows.Insert(this.g.Rows.Count);
+                g.Row = g.Rows.Count - 1;
                 sfBarcode_aaItemSelected(dr);
                 // The quantity typed beside the scanner goes on the new row, then resets to 1 for
                 // the next scan.

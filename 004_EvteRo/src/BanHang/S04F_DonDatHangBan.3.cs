@@ -297,6 +297,7 @@ namespace EvteRo.BanHang
                 // half formatted.
                 this.FormatGrid();
                 this.TinhTongTien();
+                g.Redraw = true;
             }
         }
 
@@ -682,7 +683,8 @@ namespace EvteRo.BanHang
             try
             {
                 g.Redraw = false;
-                g.Rows.Insert(g.Rows.Count + 1);
+                g.Rows.Insert(g.Rows.Count);
+                g.Row = g.Rows.Count - 1;
                 sfBarcode_aaItemSelected(dr);
                 g.SetValue(g.Row, "SoLuong", txtSoLuong.NumValue);
                 txtSoLuong.NumValue = 1;
@@ -1239,8 +1241,8 @@ namespace EvteRo.BanHang
                     }
                     else
                     {
-                        txtTienCK.Text = Convert.ToString(ckMH.Rows[0]["TienCK"]);
-                        txtTienCK.Text = txtTienCK.ToCurrency();
+                        txtTienCKMaster.Text = Convert.ToString(ckMH.Rows[0]["TienCK"]);
+                        txtTienCKMaster.Text = txtTienCKMaster.ToCurrency();
                         this.TxtTienCKMaster_Validated(null, null);
                     }
                 }
