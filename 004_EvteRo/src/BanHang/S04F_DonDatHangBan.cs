@@ -272,6 +272,7 @@ namespace EvteRo.BanHang
             {
                 FormatGrid();
                 TinhTongTien();
+                g.Redraw = true;
             }
         }
 
