@@ -311,10 +311,9 @@ namespace EvteRo.BanHang
                     db.UpdateTable("select * from S04T_HOADONBAN_INFO_tmp",
                                  dtInfo);
 
-                    // IDENT_CURRENT reports the last identity value for the table in any session,
-                    // so another save between the insert and this query can return that other
-                    // row's key.
-                    object NumInfo = db.ExecQuery_Scalar("select IDENT_CURRENT('S04T_HOADONBAN_INFO_tmp')");
+                    // @@IDENTITY reports the last identity value made on this connection, so the
+                    // key is the one of the row just inserted here.
+                    object NumInfo = db.ExecQuery_Scalar("select @@IDENTITY");
                     intIDTuTang = Fields.ToLong(NumInfo);
                     db.Commit();
 
