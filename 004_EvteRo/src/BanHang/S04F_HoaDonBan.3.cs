@@ -71,6 +71,8 @@ namespace EvteRo.BanHang
                     }
                     db.UpdateTable("select * from S04T_HOADONBAN_INFO", dtInfoCopy);
                     db.UpdateTable("select * from S04T_HOADONBAN_ITEM", dtItemCopy);
+                    db.UpdateTable("select * from S04T_PhieuTraHangKH_INFO", dtInfoValue);
+                    db.UpdateTable("select * from S04T_PhieuTraHangKH_ITEM", dtItemValue);
 
                     // The temporary rows are keyed by ID1. Once the bill is saved they are
                     // deleted, so the table no longer shows an open bill for this ID1.
@@ -494,11 +496,21 @@ namespace EvteRo.BanHang
             else
             {
                 DataTable dtTableValue = this.dtItem.Copy();
+                DataTable dtTableInfoValue = this.dtReturnInfo.Copy();
                 DataTable dtTableItemValue = this.dtReturnItem.Copy();
                 GetData_SaleInvoice_Temp(Convert.ToString(this.cboBanChuyen.SelectedValue), Convert.ToString(this.cboKhuVucChuyen.SelectedValue), this.Lang, ref this.dtInfo, ref this.dtItem, ref this.dtReturnInfo, ref this.dtReturnItem);
                 this.SetDataControl();
                 this.MergeTable(ref this.dtItem, dtTableValue);
                 this.MergeTable(ref this.dtReturnItem, dtTableItemValue);
+                if (this.dtReturnItem.Rows.Count > 0 && this.dtReturnInfo.Rows.Count == 0 && dtTableInfoValue.Rows.Count > 0)
+                {
+                    DataRow drNewReturnInfo = this.dtReturnInfo.NewRow();
+                    drNewReturnInfo.ItemArray = dtTableInfoValue.Rows[0].ItemArray;
+                    drNewReturnInfo["ID1"] = this.txtID1.Text;
+                    drNewReturnInfo["MaKV"] = this.txtMaKV.Text;
+                    drNewReturnInfo["MaBan"] = this.txtMaBan.Text;
+                    this.dtReturnInfo.Rows.Add(drNewReturnInfo);
+                }
                 oldTableId = this.txtMaBan.Text;
                 oldAreaId = this.txtMaKV.Text;
                 newTableId = Convert.ToString(this.cboBanChuyen.SelectedValue);
