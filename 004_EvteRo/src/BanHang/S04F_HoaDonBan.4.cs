@@ -34,10 +34,9 @@ namespace EvteRo.BanHang
                 dtItem = ado.ExecProc_ReturnTable("CF01S_GetData_HoaDonBan_Item_Temp", "@TableID", SqlDbType.NVarChar, TableID, "@AreaID", SqlDbType.NVarChar, AreaID, "@lang", SqlDbType.NVarChar, lang);
                 dtReturn_Item = ado.ExecProc_ReturnTable("CF01S_GetData_KHTraHang_Item_Temp", "@TableID", SqlDbType.NVarChar, TableID, "@AreaID", SqlDbType.NVarChar, AreaID, "@lang", SqlDbType.NVarChar, lang);
                 dtReturn_Info = ado.ExecProc_ReturnTable("S00S_GetData_KHTraHang_Info_Temp", "@TableID", SqlDbType.NVarChar, TableID, "@AreaID", SqlDbType.NVarChar, AreaID);
-                // Only when the return-draft query yields two or more rows does cleanup run; with
-                // zero or one row the method returns here, so the invoice drafts are not cleaned
-                // either.
-                if (dtReturn_Info.Rows.Count <= 1) return;
+                // Return-draft cleanup runs only when the return-draft query yields two or more
+                // rows; the invoice drafts are checked in every case.
+                bool bCleanReturn = dtReturn_Info.Rows.Count > 1;
 
                 // Two or more invoice drafts for one table means empty ones were left behind;
                 // those without any item row are deleted and the info reloaded in one transaction.
@@ -62,6 +61,8 @@ namespace EvteRo.BanHang
                         throw ex;
                     }
                 }
+
+                if (!bCleanReturn) return;
 
                 // Return drafts with no items are cleared the same way, in their own transaction,
                 // after the invoice cleanup has committed.
