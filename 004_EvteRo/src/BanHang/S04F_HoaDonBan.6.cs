@@ -151,8 +151,8 @@ namespace EvteRo.BanHang
                             // back to now when Field3 is not a date. iKhuyenMai is never
                             // incremented here, so this branch is always the one taken.
                             dr2["GiaBan"] = Interaction.IIf(iKhuyenMai == 0,
-                                    GetPrice(dr1["MaHang"].ToString(), txtMaKV.Text, Convert.ToInt32(Interaction.IIf(Information.IsDate(dtInfo.Rows[0]["Field3"]), Convert.ToDateTime(dtInfo.Rows[0]["Field3"]).Hour, DateTime.Now.Hour)),
-                                Convert.ToInt32(Interaction.IIf(Information.IsDate(dtInfo.Rows[0]["Field3"]), Convert.ToDateTime(dtInfo.Rows[0]["Field3"]).Minute, DateTime.Now.Minute))),
+                                    GetPrice(dr1["MaHang"].ToString(), txtMaKV.Text, Convert.ToInt32(Information.IsDate(dtInfo.Rows[0]["Field3"]) ? Convert.ToDateTime(dtInfo.Rows[0]["Field3"]).Hour : DateTime.Now.Hour),
+                                Convert.ToInt32(Information.IsDate(dtInfo.Rows[0]["Field3"]) ? Convert.ToDateTime(dtInfo.Rows[0]["Field3"]).Minute : DateTime.Now.Minute)),
                                 GetPrice(dr1["MaHang"].ToString(), txtMaKV.Text, DateTime.Now.Hour, DateTime.Now.Minute));
                             dr2["GiaTruoc"] = 0;
                             dr2["GiaVon"] = 0;
@@ -563,7 +563,7 @@ namespace EvteRo.BanHang
         private void gDish_Click(object sender, EventArgs e)
         {
             // Group rows are not dishes, so clicking one shows no prices.
-            if (gDish.Row > 0 & gDish.Rows[gDish.Row].IsNode || gDish.Rows[gDish.Row].IsNode) return;
+            if (gDish.Row <= 0 || gDish.Rows[gDish.Row].IsNode) return;
 
             // dtListPrice has one column per price list, named by its MaBG code.
             DataRow[] dr = dtListPrice.Select(Convert.ToString(Operators.AddObject(Operators.AddObject("MaHang = '", gDish[gDish.Row, "MaHang"]), "'")));
