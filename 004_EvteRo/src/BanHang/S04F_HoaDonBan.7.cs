@@ -54,9 +54,9 @@ namespace EvteRo.BanHang
                         {
                             RowItem = dtItem.Rows.IndexOf(draItem[0]);  /// Lấy vị trí của hàng
 
-                            // A merged combo component grows by 1 each time, even though a new
-                            // line takes the combo's SoLuong.
-                            dtItem.Rows[RowItem]["SoLuong"] = Convert.ToDouble(dtItem.Rows[RowItem]["SoLuong"]) + 1;
+                            // A merged combo component grows by the combo's SoLuong, the same
+                            // amount a new line takes.
+                            dtItem.Rows[RowItem]["SoLuong"] = Convert.ToDouble(dtItem.Rows[RowItem]["SoLuong"]) + Convert.ToDouble(drGoiMonNhanh[FastOrder_i]["SoLuong"]);
                             double Thanhtien = TalriRo.Fields.ToDouble(Convert.ToDouble(dtItem.Rows[RowItem]["GiaBan"])
                                                  * Convert.ToDouble(dtItem.Rows[RowItem]["SoLuong"]));
                             dtItem.Rows[RowItem]["TienHang"] = Thanhtien;
