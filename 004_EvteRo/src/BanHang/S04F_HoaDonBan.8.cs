@@ -60,6 +60,7 @@ namespace EvteRo.BanHang
                     // From now on the line is percent-driven, so later quantity or price edits
                     // recompute TienCK from CK.
                     gItem[gItem.Row, "STCK"] = false;
+                    TinhTien(chkSTTien.Checked, chkSTTienPVu.Checked);
                 }
             }
         }
