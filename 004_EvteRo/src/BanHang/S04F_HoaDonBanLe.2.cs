@@ -55,9 +55,9 @@ namespace EvteRo.BanHang
                            double tienck = (sl * donGiaBan * ck / 100).RoundSoTien();
                            CoreCols.SetValue("TienCK", g, tienck);
                            CoreCols.SetValue("TienCK2", g, ((sl * donGiaBan - tienck) * ck2 / 100).RoundSoTien());
-                           // ThanhTien here subtracts only TienCK and is not rounded, while
-                           // g_AfterEdit also subtracts a CK2 amount computed on the full value.
-                           CoreCols.SetValue("ThanhTien", g, sl * donGiaBan - tienck);
+                           // ThanhTien here subtracts TienCK and TienCK2 and is not rounded, while
+                           // g_AfterEdit subtracts a CK2 amount computed on the full value.
+                           CoreCols.SetValue("ThanhTien", g, sl * donGiaBan - tienck - CoreCols.GetDouble("TienCK2", g));
                            CoreCols.SetValue("TienHang", g, (sl * donGiaBan).RoundSoTien());
                            // Resetting the selection before the totals are recomputed lets the
                            // same unit be picked again on the next row.
@@ -170,9 +170,9 @@ namespace EvteRo.BanHang
             {
                 dtpNgayHT.Value = DateTime.Now;
             }
-            string al_maKho = "";
+            string al_maKho = cboMaKho.SelectedValue.ToText();
             // If the header warehouse is empty, al_maKho takes the default warehouse and is also
-            // written to the header; otherwise it stays empty.
+            // written to the header; otherwise it holds the header warehouse.
             if (cboMaKho.IsEmpty)
             {
                 al_maKho = SyncKho.Self.DefaultValue?.MaKho;
@@ -185,7 +185,7 @@ namespace EvteRo.BanHang
                 if (string.IsNullOrEmpty(dr["MaKho"].ToText()))
                 {
                     // A row without a warehouse takes al_maKho, which is the default warehouse
-                    // only when the header was empty, and is empty otherwise.
+                    // only when the header was empty, and the header warehouse otherwise.
                     CoreCols.SetValue(Cols.MaKho, dr, al_maKho);
                 }
                 if (string.IsNullOrEmpty(dr["MaDVT"].ToText()))
@@ -204,18 +204,19 @@ namespace EvteRo.BanHang
         }
 
         /// <summary>
-        /// Ledger entries are removed before the invoice is marked void. If the transaction then
-        /// fails, only a warning is shown and the ledger entries stay removed.
+        /// Ledger entries are removed after the invoice is marked void, inside the transaction.
+        /// If the transaction fails, only a warning is shown.
         /// </summary>
         private void Delete()
         {
 
-            DataUtil.DeleteSoSach(txtID1.Text, new[] { "S10T_SoHangHoa", "S07T_TheVip_GiaoDich" });
             Db.ExecTran(db =>
             {
                 // Voiding sets Huy = 1 on both header and lines instead of deleting rows.
                 db.ExecNonQuery("Update S04T_HOADONBAN_INFO set Huy = 1 where ID1=@ID1", "@ID1", SqlDbType.NVarChar, txtID1.Text);
                 db.ExecNonQuery("Update S04T_HOADONBAN_ITEM set Huy = 1 where ID1=@ID1", "@ID1", SqlDbType.NVarChar, txtID1.Text);
+                foreach (var tb in new[] { "S10T_SoHangHoa", "S07T_TheVip_GiaoDich" })
+                    db.ExecNonQuery("Delete " + tb + " where ID1=@ID1", "@ID1", SqlDbType.NVarChar, txtID1.Text);
             }, ex => Msg.Warning("Quá trình xóa dữ liệu gặp vấn đề :", ex));
         }
         private void TinhTongTien()
@@ -340,7 +341,7 @@ namespace EvteRo.BanHang
             dtCompany.TableName = "dtCompany";
 
             //Tạo mã QRCode
-            var thanhTien = tableItem.Sum_Col("ThanhTien", "");
+            var thanhTien = this.txtTongTien.Text.ToDouble(0);
             DynamicQrResult qrBank = BankQrFactory.GetDynamicQr(CoreCols.GetString("ID2", drInfo), thanhTien);
             drInfo["DataVietQR"] = qrBank.QrCode;
         }

@@ -1704,7 +1704,7 @@ namespace EvteRo.BanHang
             if (dtpNgayHT.IsEmpty)
                 dtpNgayHT.Value = DateTime.Now;
 
-            string maKho = "";
+            string maKho = cboMaKho.SelectedValue;
             if (cboMaKho.IsEmpty)
             {
                 maKho = EvteRo.DataSync.SyncKho.Self.DefaultValue?.MaKho;
