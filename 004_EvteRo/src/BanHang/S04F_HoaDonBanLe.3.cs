@@ -364,10 +364,11 @@ namespace EvteRo.BanHang
             }
         }
         /// <summary>
-        /// Every repaint of the panel moves focus back to the barcode input.
+        /// The first repaint of the panel moves focus to the barcode input.
         /// </summary>
         private void panBarcode_Paint(object sender, PaintEventArgs e)
         {
+            ((Control)sender).Paint -= panBarcode_Paint;
             focusbarcode();
         }
 
