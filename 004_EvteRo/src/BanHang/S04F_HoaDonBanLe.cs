@@ -570,9 +570,8 @@ ORDER BY MaBGMacDinh DESC"), "");
                         }
                         var newRow = foundRows[0];
                         // Each part is written into the grid's current row, and g.Rows.Add() at
-                        // the end of the loop gives the next part a fresh row. This relies on
-                        // g.Row following the newly added row. If it does not, parts overwrite
-                        // each other.
+                        // the end of the loop gives the next part a fresh row, which is then made
+                        // the current row.
                         int r = g.Row;
                         string code = TalriRo.CoreCols.GetString("Code", newRow);
                         g.EditorText = code;
@@ -611,6 +610,7 @@ ORDER BY MaBGMacDinh DESC"), "");
                         TalriRo.CoreCols.SetValue("ThanhTien", r, g, TalriRo.NumUtils.RoundSoTien(soLuong * gia));
                         TalriRo.CoreCols.SetValue("TienHang", r, g, TalriRo.NumUtils.RoundSoTien(soLuong * gia));
                         g.Rows.Add();
+                        g.Row = g.Rows.Count - 1;
                     }
 
                     g.Redraw = true;
