@@ -1203,7 +1203,7 @@ namespace EvteRo.BanHang
             row["SoLuong"] = soLuong;
             CoreCols.SetValue("GiaBan", row, giaBan);
             CoreCols.SetValue("GiaTruoc", row, giaBan);
-            EvteRo.Lookup.Handlers.LookupKho.SetMaKho(g, maBienThe, cboMaKho);
+            EvteRo.Lookup.Handlers.LookupKho.SetMaKho(row, maBienThe, cboMaKho);
             if (string.IsNullOrEmpty(Fields.ToText(row["MaKho"], "")))
             {
                 row["MaKho"] = cboMaKho.SelectedValue;
@@ -2674,6 +2674,8 @@ namespace EvteRo.BanHang
         {
             if (!HasItems()) return;
             DataTable items = Entity.dtItem.Copy();
+            items.AcceptChanges();
+            if (items.Rows.Count == 0) return;
             DataTable info = ExportTableBuilder.WithInfo(Entity.dtInfo).WithNgayThangNam(0, true).WithAddColumn("TenKho", items.Rows[0]["TenKho"]).Build();
             var exporter = new ValvaTix.XlsxExporter("HoaDonBanLe.xlsx", 1, null, null);
             exporter.ExportCompany();
