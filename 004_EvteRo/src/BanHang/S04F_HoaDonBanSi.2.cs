@@ -413,7 +413,8 @@ namespace EvteRo.BanHang
                 g.Redraw = false;
                 // A new row is appended at the end of the grid for the scanned item; the quantity
                 // box then resets to 1 for the next scan.
-                g.Rows.Insert(g.Rows.Count + 1);
+                g.Rows.Insert(g.Rows.Count);
+                g.Row = g.Rows.Count - 1;
 
                 sfBarcode_aaItemSelected(dr);
                 g.SetValue(g.Row, Cols.SoLuong, txtSoLuong.NumValue);
@@ -1804,9 +1805,9 @@ ORDER BY NgayLap DESC",
                     }
                     else
                     {
-                        txtTienCK.Text = Convert.ToString(dtTienCK.Rows[0]["TienCK"]);
+                        txtTienCKMaster.Text = Convert.ToString(dtTienCK.Rows[0]["TienCK"]);
                         chkSTTien.Checked = true;
-                        txtTienCK.Text = txtTienCK.ToCurrency();
+                        txtTienCKMaster.Text = txtTienCKMaster.ToCurrency();
                         TxtTienCKMaster_Validated(null, null);
                     }
                 }

@@ -340,7 +340,8 @@ namespace EvteRo.BanHang
                 g.Redraw = false; //date: 200221
                 // A new row is appended at the end before the item is bound, so the scan never
                 // overwrites an existing line.
-                g.Rows.Insert(g.Rows.Count + 1);
+                g.Rows.Insert(g.Rows.Count);
+                g.Row = g.Rows.Count - 1;
                 sfBarcode_aaItemSelected(dr);
                 // The scanned line takes the quantity box, and the box then resets to 1 for the
                 // next scan.

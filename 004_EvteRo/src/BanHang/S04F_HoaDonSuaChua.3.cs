@@ -370,7 +370,8 @@ namespace EvteRo.BanHang
             try
             {
                 g.Redraw = false;
-                g.Rows.Insert(g.Rows.Count + 1);
+                g.Rows.Insert(g.Rows.Count);
+                g.Row = g.Rows.Count - 1;
                 sfBarcode_aaItemSelected(dr);
                 g.SetValue(g.Row, "SoLuong", txtSoLuong.NumValue);
                 txtSoLuong.NumValue = 1;

@@ -445,7 +445,8 @@ namespace EvteRo.Pos_MuaHang
                 // between steps. The finally block always restores it and refreshes the totals.
                 g.Redraw = false;
 
-                g.Rows.Insert(g.Rows.Count + 1);
+                g.Rows.Insert(g.Rows.Count);
+                g.Row = g.Rows.Count - 1;
                 this.sfBarcode_aaItemSelected(dr);
                 // The quantity typed beside the scanner applies to this scan only. It is reset to
                 // 1 straight after.

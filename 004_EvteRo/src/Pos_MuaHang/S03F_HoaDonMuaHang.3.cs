@@ -346,7 +346,8 @@ namespace EvteRo.Pos_MuaHang {
                 g.Redraw = false;
                 // A blank row is inserted at the end; the selected item then fills the current
                 // row, and the scanned quantity box resets to 1 for the next scan.
-                g.Rows.Insert(g.Rows.Count + 1);
+                g.Rows.Insert(g.Rows.Count);
+                g.Row = g.Rows.Count - 1;
                 sfBarcode_aaItemSelected(dr);
                 g.SetValue(g.Row, "SoLuong", txtSoLuong.NumValue);
                 txtSoLuong.NumValue = 1;
