@@ -1378,6 +1378,7 @@ ORDER BY NgayLap DESC",
                 else
                 {
                     g[g.Row, "GiaBan"] = g[g.Row, "GiaTruoc"];
+                    PosUIHelper.EvalLineTotals(g, g.Row);
                 }
 
                 TinhTongTien();

@@ -1505,6 +1505,7 @@ ORDER BY NgayLap DESC",
                 else
                 {
                     g[g.Row, "GiaBan"] = g[g.Row, "GiaTruoc"];
+                    PosUIHelper.EvalLineTotals(g, g.Row);
                 }
 
                 TinhTongTien();
@@ -1983,9 +1984,9 @@ ORDER BY NgayLap DESC",
                     }
                     else
                     {
-                        txtTienCK.Text = Convert.ToString(dtResult.Rows[0]["TienCK"]);
+                        txtTienCKMaster.Text = Convert.ToString(dtResult.Rows[0]["TienCK"]);
                         chkSTTien.Checked = true;
-                        txtTienCK.Text = txtTienCK.ToCurrency();
+                        txtTienCKMaster.Text = txtTienCKMaster.ToCurrency();
                         TxtTienCKMaster_Validated(null, null);
                     }
                 }

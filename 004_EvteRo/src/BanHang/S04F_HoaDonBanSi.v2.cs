@@ -1456,6 +1456,7 @@ namespace EvteRo.BanHang
             else
             {
                 g[row, "GiaBan"] = g[row, "GiaTruoc"];
+                PosUIHelper.EvalLineTotals(g, row);
             }
         }
 

@@ -1053,6 +1053,7 @@ namespace EvteRo.BanHang
                 else
                 {
                     g[g.Row, "GiaBan"] = g[g.Row, "GiaTruoc"];
+                    PosUIHelper.EvalLineTotals(g, g.Row);
                 }
 
                 TinhTongTien();
