@@ -17,6 +17,7 @@ using WelteRex;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace EvteRo.BanHang
@@ -273,11 +274,11 @@ namespace EvteRo.BanHang
                         // screen. Single quotes in ID1 are doubled for the SQL literal.
                         string sql = $@"
                             UPDATE S04T_HOADONBAN_INFO
-                            SET TienHang = {txtTienHang.NumValue},
-                                TongTien = {txtTongTien.NumValue},
-                                TienThue = {txtTienThue.NumValue},
-                                TienCK = {txtTienCK.NumValue},
-                                TienCKMaster = {txtTienCKMaster.NumValue}
+                            SET TienHang = {txtTienHang.NumValue.ToString(CultureInfo.InvariantCulture)},
+                                TongTien = {txtTongTien.NumValue.ToString(CultureInfo.InvariantCulture)},
+                                TienThue = {txtTienThue.NumValue.ToString(CultureInfo.InvariantCulture)},
+                                TienCK = {txtTienCK.NumValue.ToString(CultureInfo.InvariantCulture)},
+                                TienCKMaster = {txtTienCKMaster.NumValue.ToString(CultureInfo.InvariantCulture)}
                             WHERE ID1 = '{entity.ID1.Replace("'", "''")}'";
                         Db.ExecNonQuery(sql);
                     }
