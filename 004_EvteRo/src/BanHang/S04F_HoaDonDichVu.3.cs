@@ -268,14 +268,14 @@ namespace EvteRo.BanHang
                     {
                         // This overwrites the stored header totals with the freshly summed ones.
                         // Reopening the invoice then shows the same figures as its lines.
-                        string sql = $@"
+                        string sql = FormattableString.Invariant($@"
                             UPDATE S04T_HOADONBAN_INFO
                             SET TienHang = {txtTienHang.NumValue},
                                 TongTien = {txtTongTien.NumValue},
                                 TienThue = {txtTienThue.NumValue},
                                 TienCK = {txtTienCK.NumValue},
                                 TienCKMaster = {txtTienCKMaster.NumValue}
-                            WHERE ID1 = '{entity.ID1.Replace("'", "''")}'";
+                            WHERE ID1 = '{entity.ID1.Replace("'", "''")}'");
 
                         Db.ExecNonQuery(sql);
                     }
