@@ -1292,7 +1292,7 @@ namespace EvteRo.BanHang
                     }
                     bool stck = Fields.ToBool(dt.Rows[0]["STCK"], false);
                     // Percentage discounts go through txtCK. Fixed-amount discounts go through
-                    // txtTienCK with the amount checkbox ticked.
+                    // txtTienCKMaster with the amount checkbox ticked.
                     if (!stck) //không phải ctck
                     {
                         txtCK.Text = Convert.ToString(dt.Rows[0]["CK"]);
@@ -1302,9 +1302,9 @@ namespace EvteRo.BanHang
                     }
                     else //ctck
                     {
-                        txtTienCK.Text = Convert.ToString(dt.Rows[0]["TienCK"]);
+                        txtTienCKMaster.Text = Convert.ToString(dt.Rows[0]["TienCK"]);
                         chkSTTien.Checked = true;
-                        txtTienCK.Text = txtTienCK.ToCurrency();
+                        txtTienCKMaster.Text = txtTienCKMaster.ToCurrency();
                         TxtTienCKMaster_Validated(null, null);
                     }
                 }
