@@ -328,8 +328,8 @@ namespace EvteRo.BanHang
         }
 
         /// <summary>
-        /// History matches on the plate, the phone or the customer. An empty plate or phone can
-        /// match every invoice that has the same empty value.
+        /// History matches on the plate, the phone or the customer. An empty plate or phone is
+        /// not used for matching.
         /// </summary>
         void btnTransaction_Click(object sender, EventArgs e)
         {
@@ -338,7 +338,7 @@ namespace EvteRo.BanHang
                 string sql = @"
                                 SELECT ID2, NgayLap,MaNVKD,MaNVLap,NVGiaoHang,GhiChu, MaXe,Field1,Field2,Field3,Field4,Field5,SalesOriginID,SalesSegmentID,DcGiaoHang,TongTien,NgayTT
                                 FROM dbo.S04T_HOADONBAN_INFO WITH(NOLOCK)
-                                WHERE LoaiCT = 'HDSC'  AND ISNULL(Huy,0) = 0 AND (MaXe = @MaXe OR DienThoai = @DienThoai OR MaKH = @MaKH)
+                                WHERE LoaiCT = 'HDSC'  AND ISNULL(Huy,0) = 0 AND ((@MaXe <> '' AND MaXe = @MaXe) OR (@DienThoai <> '' AND DienThoai = @DienThoai) OR MaKH = @MaKH)
                                 ORDER BY NgayLap DESC
                             ";
                 DataTable dt = Db.FetchTable(sql, "@MaKH", SqlDbType.NVarChar, cboMaKH.SelectedValue, "@MaXe", SqlDbType.NVarChar, StringUtils.RemoveSpace(txtMaXe.Text), "@DienThoai", SqlDbType.NVarChar, StringUtils.RemoveSpace(txtDienThoai.Text));
@@ -1421,9 +1421,9 @@ namespace EvteRo.BanHang
                     }
                     else
                     {
-                        txtTienCK.Text = Convert.ToString(ds.Rows[0]["TienCK"]);
+                        txtTienCKMaster.Text = Convert.ToString(ds.Rows[0]["TienCK"]);
                         chkSTTien.Checked = true;
-                        txtTienCK.Text = txtTienCK.ToCurrency();
+                        txtTienCKMaster.Text = txtTienCKMaster.ToCurrency();
                         TxtTienCKMaster_Validated(null, null);
                     }
                 }

@@ -333,7 +333,7 @@ namespace EvteRo.BanHang
                 string sql = @"
                                 SELECT ID2, NgayLap,MaNVKD,MaNVLap,NVGiaoHang,GhiChu, MaXe,Field1,Field2,Field3,Field4,Field5,SalesOriginID,SalesSegmentID,DcGiaoHang,TongTien,NgayTT
                                 FROM dbo.S04T_HOADONBAN_INFO WITH(NOLOCK)
-                                WHERE LoaiCT = 'HDSC'  AND ISNULL(Huy,0) = 0 AND (MaXe = @MaXe OR DienThoai = @DienThoai OR MaKH = @MaKH)
+                                WHERE LoaiCT = 'HDSC'  AND ISNULL(Huy,0) = 0 AND ((@MaXe <> '' AND MaXe = @MaXe) OR (@DienThoai <> '' AND DienThoai = @DienThoai) OR MaKH = @MaKH)
                                 ORDER BY NgayLap DESC
                             ";
                 DataTable dt = Db.FetchTable(sql, "@MaKH", SqlDbType.NVarChar, cboMaKH.SelectedValue,
