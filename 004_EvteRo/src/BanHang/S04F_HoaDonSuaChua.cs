@@ -1385,9 +1385,9 @@ namespace EvteRo.BanHang
                     }
                     else
                     {
-                        txtTienCK.Text = Convert.ToString(dt.Rows[0]["TienCK"]);
+                        txtTienCKMaster.Text = Convert.ToString(dt.Rows[0]["TienCK"]);
                         chkSTTien.Checked = true;
-                        txtTienCK.Text = txtTienCK.ToCurrency();
+                        txtTienCKMaster.Text = txtTienCKMaster.ToCurrency();
                         TxtTienCKMaster_Validated(null, null);
                     }
                 }
