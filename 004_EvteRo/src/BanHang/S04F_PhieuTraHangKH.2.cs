@@ -186,7 +186,7 @@ namespace EvteRo.BanHang
                         GhiChu = idList
                     });
                 }
-                // Redraw is turned off here but never turned back on in this method; FormatGrid
+                // Redraw is turned off here and turned back on in the finally block; FormatGrid
                 // and TinhTongTien in the finally block still run even if a query throws.
                 g.Redraw = false;
                 var dsHoaDonInfo = Db.QueryReturnTable(@"SELECT * FROM dbo.S04T_HOADONBAN_INFO WHERE ID1 IN (SELECT ma FROM dbo.S00F_XuLyCatChuoi(@ID1List,';'))",
@@ -250,6 +250,7 @@ namespace EvteRo.BanHang
             {
                 FormatGrid();
                 TinhTongTien();
+                g.Redraw = true;
             }
 
         }
@@ -845,6 +846,7 @@ namespace EvteRo.BanHang
             }
             FormatGrid();
             TinhTongTien();
+            g.Redraw = true;
         }
         #endregion
 
