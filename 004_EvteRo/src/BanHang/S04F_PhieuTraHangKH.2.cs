@@ -464,10 +464,9 @@ namespace EvteRo.BanHang
                     }
                     else
                     {
-                        // Clearing the link resets ID1Ref and ID2Ref but leaves MaHDBan, so
-                        // AfterSave may still update the old invoice through the fallback.
                         g.EditorText = "";
                         g[g.Row, Cols.ID1Ref] = DBNull.Value;
+                        g[g.Row, "MaHDBan"] = DBNull.Value;
                         g[g.Row, Cols.ID2Ref] = DBNull.Value;
                     }
                 }

@@ -222,6 +222,7 @@ namespace EvteRo.BanHang
 			{
 				FormatGrid();
 				TinhTongTien();
+				g.Redraw = true;
 			}
 		}
 
@@ -441,6 +442,7 @@ namespace EvteRo.BanHang
 				{
 					g.EditorText = "";
 					g[g.Row, "ID1Ref"] = DBNull.Value;
+					g[g.Row, "MaHDBan"] = DBNull.Value;
 					g[g.Row, "ID2Ref"] = DBNull.Value;
 				}
 			});

@@ -446,6 +446,7 @@ namespace EvteRo.BanHang
                 {
                     g.EditorText = "";
                     g[g.Row, "ID1Ref"] = DBNull.Value;
+                    g[g.Row, "MaHDBan"] = DBNull.Value;
                     g[g.Row, "ID2Ref"] = DBNull.Value;
                 }
             }); 
