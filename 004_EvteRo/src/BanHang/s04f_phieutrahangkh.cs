@@ -235,6 +235,7 @@ namespace EvteRo.BanHang
                 // rows were added.
                 FormatGrid();
                 TinhTongTien();
+                g.Redraw = true;
             }
         }
         
@@ -839,6 +840,7 @@ namespace EvteRo.BanHang
             }
             FormatGrid();
             TinhTongTien();
+            g.Redraw = true;
         }
 
         #endregion
