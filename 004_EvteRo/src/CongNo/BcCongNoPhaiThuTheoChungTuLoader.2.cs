@@ -104,13 +104,21 @@ namespace EvteRo.CongNo
 							}
 							else
 							{
+								foreach (DataRow r0 in dt.Rows)
+								{
+									if (CoreCols.GetDouble("TienCanTruPT", r0) > CoreCols.GetDouble("TienConLaiPT", r0))
+									{
+										Msg.Info("Tiền cấn trừ không được lớn hơn tiền còn lại của phiếu thu");
+										return;
+									}
+								}
 								foreach (DataRow r in dt.Rows)
 								{
 									var tiencanru = CoreCols.GetDouble("TienCanTruPT", r);
 									var tienthanhtoan = CoreCols.GetDouble("TienConLaiPT", r);
 									// This check runs per row inside the loop, including unticked
-									// rows. Ticked rows earlier in the loop are already posted
-									// when a later row stops the save.
+									// rows. Every row has already passed it before anything is
+									// posted.
 									if (tiencanru > tienthanhtoan)
 									{
 										Msg.Info("Tiền cấn trừ không được lớn hơn tiền còn lại của phiếu thu");
