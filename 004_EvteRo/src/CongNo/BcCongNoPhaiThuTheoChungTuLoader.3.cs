@@ -121,8 +121,15 @@ namespace EvteRo.CongNo
                             else
                             {
                                 // Every row is checked against its remaining balance, ticked or
-                                // not; one failure aborts the rest, but offsets already posted for
-                                // earlier rows stay posted.
+                                // not, before any offset is posted; one failure posts nothing.
+                                foreach(DataRow row in dt.Rows)
+                                {
+                                    if(CoreCols.GetDouble("TienCanTruPT", row) > CoreCols.GetDouble("TienConLaiPT", row))
+                                    {
+                                        Msg.Info("Tiền cấn trừ không được lớn hơn tiền còn lại của phiếu thu");
+                                        return;
+                                    }
+                                }
                                 foreach(DataRow row in dt.Rows)
                                 {
                                     double tienCanTru = CoreCols.GetDouble("TienCanTruPT", row);

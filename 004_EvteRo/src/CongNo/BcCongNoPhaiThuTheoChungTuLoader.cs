@@ -121,6 +121,15 @@ namespace EvteRo.CongNo
                         return;
                     }
 
+                    foreach (DataRow chk in dt.Rows)
+                    {
+                        if (CoreCols.GetDouble("TienCanTruPT", chk) > CoreCols.GetDouble("TienConLaiPT", chk))
+                        {
+                            Msg.Info("Tiền cấn trừ không được lớn hơn tiền còn lại của phiếu thu");
+                            return;
+                        }
+                    }
+
                     foreach (DataRow row in dt.Rows)
                     {
                         double tienCT = CoreCols.GetDouble("TienCanTruPT", row);
