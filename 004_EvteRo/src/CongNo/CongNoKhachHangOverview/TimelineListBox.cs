@@ -42,6 +42,7 @@ namespace EvteRo.CongNo.CongNoKhachHangOverview
         private static readonly Font FontBadge = new Font("Segoe UI", 8.25f, FontStyle.Bold);
         public event Action<CongNoTimelineItem, Point> MoreClicked;
         private int hoverIndex = -1;
+        private int lastSelectedIndex = -1;
 
         public TimelineListBox()
         {
@@ -72,14 +73,20 @@ namespace EvteRo.CongNo.CongNoKhachHangOverview
 
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
-            // Selecting a header moves to the next item. That assignment re-enters this method, so
-            // base raises the event for the row, not the header. A header that is the last item
-            // stays selected.
-            if (SelectedEntry != null && SelectedEntry.IsDateHeader && SelectedIndex + 1 < Items.Count)
+            // Selecting a header moves to the next item, or to the previous one when stepping up
+            // from the row below. That assignment re-enters this method, so base raises the event
+            // for the row, not the header. A header that is the last item stays selected.
+            if (SelectedEntry != null && SelectedEntry.IsDateHeader)
             {
-                SelectedIndex = SelectedIndex + 1;
-                return;
+                int target = SelectedIndex > 0 && SelectedIndex == lastSelectedIndex - 1 ? SelectedIndex - 1 : SelectedIndex + 1;
+                if (target < Items.Count)
+                {
+                    lastSelectedIndex = SelectedIndex;
+                    SelectedIndex = target;
+                    return;
+                }
             }
+            lastSelectedIndex = SelectedIndex;
             base.OnSelectedIndexChanged(e);
         }
 

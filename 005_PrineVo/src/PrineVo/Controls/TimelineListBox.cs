@@ -61,6 +61,7 @@ namespace PrineVo.Controls
         public event Action<SydaraTimelineItem, Point> MoreClicked;
 
         private int hoverIndex = -1;
+        private int lastSelectedIndex = -1;
 
         /// <summary>
         /// Read in OnMeasureItem as items are added, so set these before SetItems; rows already
@@ -116,14 +117,17 @@ namespace PrineVo.Controls
 
         /// <summary>
         /// Setting SelectedIndex re-enters this method, so a run of headers is skipped. A header in
-        /// last place stays selected and raises the event. Moving up onto a header lands back on
-        /// the entry below it.
+        /// last place stays selected and raises the event. Moving up onto a header from the entry
+        /// below it lands on the entry above it.
         /// </summary>
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
-            // Date headers are static: step past them to the next entry.
-            if (ItemAt(SelectedIndex)?.IsHeader == true && SelectedIndex + 1 < Items.Count)
-                SelectedIndex = SelectedIndex + 1;
+            // Date headers are static: step past them to the next entry, or to the previous one
+            // when stepping up from the entry below.
+            int target = SelectedIndex > 0 && SelectedIndex == lastSelectedIndex - 1 ? SelectedIndex - 1 : SelectedIndex + 1;
+            lastSelectedIndex = SelectedIndex;
+            if (ItemAt(SelectedIndex)?.IsHeader == true && target < Items.Count)
+                SelectedIndex = target;
             else
                 base.OnSelectedIndexChanged(e);
         }
