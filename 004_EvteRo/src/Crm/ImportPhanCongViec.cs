@@ -52,12 +52,15 @@ namespace EvteRo.Crm
             base.DoUpdateRow(srcRow, newRow);
             // Fill ID1
             var ID2 = CoreCols.GetString("ID2", srcRow);
-            // The invoice is looked up by ID2 from the "Mã đơn" column. Its ID1, date and delivery
-            // address overwrite the values copied from the sheet.
+            // The invoice is looked up by ID2 from the "Mã đơn" column. When found, its ID1, date and
+            // delivery address overwrite the values copied from the sheet.
             var rowhd = SyncHoaDonSi.Self.Collection.FindOne(i => i.ID2 == ID2);
-            CoreCols.SetValue("ID1", newRow, rowhd.ID1);
-            CoreCols.SetValue("NgayChungTu", newRow, rowhd.NgayLap);
-            CoreCols.SetValue("DcGiaoHang", newRow, rowhd.DcGiaoHang);
+            if (rowhd != null)
+            {
+                CoreCols.SetValue("ID1", newRow, rowhd.ID1);
+                CoreCols.SetValue("NgayChungTu", newRow, rowhd.NgayLap);
+                CoreCols.SetValue("DcGiaoHang", newRow, rowhd.DcGiaoHang);
+            }
             // Fill TrangThai
             var sTrangThai = CoreCols.GetString("TrangThai", srcRow);
             // An unknown status name leaves sTrangThaiVal null, so TrangThai is cleared rather
