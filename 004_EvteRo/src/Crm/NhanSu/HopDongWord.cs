@@ -226,6 +226,8 @@ namespace EvteRo.Crm.NhanSu
                 // Text is joined over the whole row, so a prefix split across runs or cells is
                 // still found. The match ignores case.
                 if (noiDung.IndexOf("{" + tienTo, StringComparison.OrdinalIgnoreCase) < 0) continue;   // dòng không chứa field của bảng phụ
+                // A row holding a nested table whose own row has the prefix is left; the nested row repeats instead.
+                if (tr.SelectNodes(".//w:tr", ns).Cast<XmlElement>().Any(con => string.Concat(con.SelectNodes(".//w:t", ns).Cast<XmlNode>().Select(t => t.InnerText)).IndexOf("{" + tienTo, StringComparison.OrdinalIgnoreCase) >= 0)) continue;
                 XmlNode parent = tr.ParentNode;
                 XmlNode chen = tr;
                 foreach (Dictionary<string, string> row in dong)
