@@ -410,8 +410,12 @@ WHERE q.ID = @ID AND ISNULL(n.SoTien, 0) <> 0",
                         HopDongRepository.Huy(db, h.ID, nguoiDung);
                 }
                 else
+                {
+                    foreach (HopDongInfo h in ds.Where(c => c.TrangThai == 1 && c.NgayHieuLuc.Date > ngayCuoi))
+                        HopDongRepository.Huy(db, h.ID, nguoiDung);
                     db.ExecNonQuery(@"UPDATE dbo.S13T_HoSoNhanSu SET TrangThai = N'NV', NgayNghiViec = @Nghi, NguoiSua = @Nguoi, NgaySua = GETDATE() WHERE MaNV = @MaNV",
                         new object[] { "@Nghi", SqlC.Date, ngayCuoi, "@Nguoi", SqlC.NVarChar, nguoiDung, "@MaNV", SqlC.NVarChar, x.MaNV });
+                }
             }
         }
 
