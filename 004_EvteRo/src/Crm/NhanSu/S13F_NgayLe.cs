@@ -306,10 +306,16 @@ namespace EvteRo.Crm.NhanSu
                 try
                 {
                     // The deletion is saved at once, not on the next F4.
-                    drv.Row.Delete();
-                    Db.QueryUpdateTable(SqlUpdate, dtInfo);
+                    DataRow row = drv.Row;
+                    DataTable dtDel = dtInfo.Clone();
+                    dtDel.ImportRow(row);
+                    dtDel.Rows[0].Delete();
+                    Db.QueryUpdateTable(SqlUpdate, dtDel);
+                    row.Delete();
+                    if (row.RowState == DataRowState.Deleted) row.AcceptChanges();
                     int? selectedYear = trvItems.SelectedNode != null ? (int?)trvItems.SelectedNode.Tag : null;
-                    LoadData(selectedYear);
+                    BuildTreeView(selectedYear);
+                    ApplyFilter();
                 }
                 catch (Exception ex)
                 {
