@@ -129,6 +129,7 @@ namespace EvteRo.Crm.NhanSu
 
             // Loại quyết định đổi -> áp lại vùng nhập / cột theo loại.
             cboMaLoai.ValueChanged += (s, e) => DoiLoai();
+            cboHinhThucKL.ValueChanged += (s, e) => CapNhatTheoLoai();
 
             // Tiêu đề: mã + tên + trạng thái, canh theo cụm nút bên phải.
             foreach (Control ctl in new Control[] { btnRefresh, btnF3, btnF2, btnF5, btnF4, btnESC })
