@@ -111,6 +111,7 @@ namespace EvteRo.Crm.NhanSu
     /// <summary>Nạp trạng thái + dữ liệu của năm rồi hiển thị.</summary>
     void Nap()
     {
+      int namCu = nam, trangThaiCu = trangThai;
       if (!DocNam()) return;
       try
       {
@@ -123,6 +124,7 @@ namespace EvteRo.Crm.NhanSu
       catch (Exception ex)
       {
         log.Error("Load quyet toan {0}: {1}", nam, ex.Message);
+        nam = namCu; trangThai = trangThaiCu;
         Msg.Error("Không nạp được quyết toán: " + ex.Message, ex);
       }
     }
@@ -370,6 +372,7 @@ namespace EvteRo.Crm.NhanSu
       // Commit any cell still being edited first, so its AfterEdit has recorded the flag before
       // the count is checked.
       if (uyQuyenSua.Count == 0) { Msg.SaveOk("Không có thay đổi."); return; }
+      if ((int)txtNam.NumValue != nam) { Msg.Warning("Ủy quyền chưa lưu thuộc năm " + nam + ". Nhập lại năm " + nam + " để lưu."); return; }
       if (LapLai(false))
         Msg.SaveOk("Đã lưu ủy quyền và tính lại quyết toán.");
     }
