@@ -112,6 +112,7 @@ namespace EvteRo.Crm.NhanSu
             if (hoi && coThayDoi && Msg.Question("Khấu trừ khác chưa lưu. Nạp lại và bỏ thay đổi?") != DialogResult.Yes)
                 return;
 
+            int thangCu = thang, namCu = nam, trangThaiCu = trangThaiKy;
             if (!DocKy())
                 return;
 
@@ -133,6 +134,7 @@ namespace EvteRo.Crm.NhanSu
             catch (Exception ex)
             {
                 log.Error("Load bang luong {0}/{1}: {2}", thang, nam, ex.Message);
+                thang = thangCu; nam = namCu; trangThaiKy = trangThaiCu;
                 Msg.Error("Không nạp được bảng lương: " + ex.Message, ex);
             }
             finally
@@ -404,6 +406,14 @@ namespace EvteRo.Crm.NhanSu
 
         void btnTinh_Click(object sender, EventArgs e)
         {
+            // Unsaved deductions must be stored first so the recomputation keeps them.
+            if (coThayDoi)
+            {
+                Msg.Warning("Lưu khấu trừ khác trước khi tính lương.");
+                return;
+            }
+
+            int thangCu = thang, namCu = nam;
             if (!DocKy()) return;
 
             // Status is re-read from the database, not taken from trangThaiKy, so the
@@ -416,7 +426,10 @@ namespace EvteRo.Crm.NhanSu
                 "\r\n\r\nTham số BH / giảm trừ / biểu thuế lấy theo Tham số nhân sự và danh mục Biểu thuế TNCN.";
 
             if (Msg.Question(msg) != DialogResult.Yes)
+            {
+                thang = thangCu; nam = namCu;
                 return;
+            }
 
             Cursor = Cursors.WaitCursor;
             try
@@ -436,10 +449,12 @@ namespace EvteRo.Crm.NhanSu
             }
             catch (InvalidOperationException ex)
             {
+                thang = thangCu; nam = namCu;
                 Msg.Warning(ex.Message);
             }
             catch (Exception ex)
             {
+                thang = thangCu; nam = namCu;
                 LogError(ex);
                 Msg.Error(ex.Message, ex);
             }
