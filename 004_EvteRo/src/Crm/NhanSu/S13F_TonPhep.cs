@@ -86,6 +86,8 @@ namespace EvteRo.Crm.NhanSu
             // after a save pass hoi false.
             if (hoi && coThayDoi && Msg.Question("Có điều chỉnh chưa lưu. Nạp lại và bỏ thay đổi?") != DialogResult.Yes) return;
             Cursor = Cursors.WaitCursor;
+            int namCu = nam, thangCu = denThang;
+            var bangCu = bang;
             try
             {
                 // The fields are set before the rows are computed, because TinhDong, NgayThamChieu
@@ -110,6 +112,9 @@ namespace EvteRo.Crm.NhanSu
             catch (Exception ex)
             {
                 log.Error("Load ton phep {0}: {1}", nam, ex.Message);
+                nam = namCu;
+                denThang = thangCu;
+                bang = bangCu;
                 Msg.Error("Không nạp được tồn phép: " + ex.Message, ex);
             }
             finally
