@@ -680,9 +680,9 @@ namespace EvteRo.Crm.NhanSu
                     // Only the part that free room doesn't cover is trimmed. A day holding X 1
                     // needs 0.5 trimmed; a day holding X 0.5 needs none.
                     double can = cong2 - (1 - TongNgay(dong));
-                    if (can > SaiSo)
+                    if (can > SaiSo && BotDongTay(dong, can) > SaiSo)
                     {
-                        BotDongTay(dong, can);
+                        continue;
                     }
                 }
                 dong.Add(new DongCong
