@@ -136,10 +136,9 @@ namespace EvteRo.Crm
                 var dateString = xuLy.ToString("dd/MM/yyyy");
                 var xuLyString = xulyCu.ToString("dd/MM/yyyy");
 
-                // Dates are compared as day strings, so a change of time alone asks nothing. It
-                // also returns without asking when the current row's date is not after the
-                // picker's MinDate.
-                if (xulyCu <= dtpNgayHoanThanh.MinDate || object.Equals(dateString , xuLyString)) return;
+                // Dates are compared as day strings, so a change of time alone asks nothing. When
+                // the current row's date is not after the picker's MinDate, it always asks.
+                if (xulyCu > dtpNgayHoanThanh.MinDate && object.Equals(dateString , xuLyString)) return;
                 string question = $"Xác nhận đổi ngày hoàn thành {dateString}";
                 if (PrineVo.Views.Msg.Question(question) == DialogResult.Yes)
                 {
@@ -499,6 +498,7 @@ namespace EvteRo.Crm
             g.AllowDelete = true;
             g.SetFormatGrid();
             TinhLaiTongLuot();
+            g.Redraw = true;
         }
 
         protected override void Dispose(bool disposing)
