@@ -150,10 +150,10 @@ namespace EvteRo.Crm
             // The prompt appears only when the current row already holds a date after MinDate and
             // the new date differs as a calendar day. Comparing the dd/MM/yyyy strings ignores the
             // time of day.
-            if (ngay_hoan_thanh > dtpNgayHoanThanh.MinDate && !Object.Equals(new_date_str, old_date_str))
+            if (ngay_hoan_thanh <= dtpNgayHoanThanh.MinDate || !Object.Equals(new_date_str, old_date_str))
             {
                 string message = "Xác nhận đổi ngày hoàn thành " + new_date_str;
-                if (Msg.Question(message) == DialogResult.Yes)
+                if (ngay_hoan_thanh <= dtpNgayHoanThanh.MinDate || Msg.Question(message) == DialogResult.Yes)
                 {
                     while (row < g.Rows.Count)
                     {
