@@ -212,7 +212,7 @@ order by TenKH_V");
                 // This runs after Load because the copy buttons only exist once Load has built the
                 // cells. The walk is recursive because they sit inside nested controls.
                 RemoveCopyButtonBorders(kbbTasks);
-                grpTask.Location = PointToClient(new Point(this.Right / 2 - grpTask.Width / 2, grpTask.Location.Y));
+                grpTask.Location = new Point(this.ClientSize.Width / 2 - grpTask.Width / 2, grpTask.Location.Y);
             }
         }
         // Method để xóa border của các copy buttons
