@@ -211,7 +211,7 @@ order by TenKH_V");
             // whole control tree because they sit inside nested cells.
             RemoveCopyButtonBorders(kbbTasks);
             // Horizontally centres the editor panel over the form; its vertical position is kept.
-            grpTask.Location = PointToClient(new Point(Right / 2 - grpTask.Width / 2, grpTask.Location.Y));
+            grpTask.Location = new Point(ClientSize.Width / 2 - grpTask.Width / 2, grpTask.Location.Y);
         }
 
         private void RemoveCopyButtonBorders(Control parent)
