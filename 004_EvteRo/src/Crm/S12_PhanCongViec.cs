@@ -149,11 +149,11 @@ namespace EvteRo.Crm
                 DateTime ngay = dtpNgayHoanThanh.Value;
                 var strNgay = ngay.ToString("dd/MM/yyyy");
                 var strNgayHt = ngayHoanThanh.ToString("dd/MM/yyyy");
-                // The check reads the current grid row. Nothing happens if that row has no real
-                // date or already has the same day; comparing dd/MM/yyyy strings ignores the time
+                // The check reads the current grid row. Nothing happens if that row has a real
+                // date that is already the same day; comparing dd/MM/yyyy strings ignores the time
                 // part.
-                if (ngayHoanThanh <= dtpNgayHoanThanh.MinDate
-                    || object.Equals(strNgay, strNgayHt)) return;
+                if (ngayHoanThanh > dtpNgayHoanThanh.MinDate
+                    && object.Equals(strNgay, strNgayHt)) return;
 
                 string msg = string.Concat("Xác nhận đổi ngày hoàn thành ", strNgay);
 
@@ -519,6 +519,7 @@ namespace EvteRo.Crm
 
             this.g.SetFormatGrid();
             TinhLaiTongLuot();
+            this.g.Redraw = true;
 
         }
 
