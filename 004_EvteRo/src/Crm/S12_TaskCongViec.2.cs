@@ -332,9 +332,9 @@ namespace EvteRo.Crm
             // id1hds before the form closes.
             Db.ExecNonQuery("DELETE dbo.CRM_PhanBoCongViec WHERE RowID = @RowID", "@RowID", SqlDbType.NVarChar,
                 Entity.ID1);
-            var dt = Db.FetchTable("CRM_TinhAllDiemCV", "@id1", SqlDbType.NVarChar, id1hds,
+            Db.ProcNonQuery("CRM_TinhAllDiemCV", "@ID1", SqlDbType.NVarChar, id1hds,
                 "@LoaiCV", SqlDbType.NVarChar, "",
-                "@type", SqlDbType.NVarChar, "1");
+                "@Type", SqlDbType.SmallInt, 0);
             Close();
         }
 
