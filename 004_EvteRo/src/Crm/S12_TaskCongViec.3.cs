@@ -307,6 +307,7 @@ namespace EvteRo.Crm
                 // Deletes only this assignment row by RowID. Other rows of the same order stay.
                 Db.ExecNonQuery(@"DELETE dbo.CRM_PhanBoCongViec WHERE RowID = @RowID", "@RowID", SqlDbType.NVarChar, Entity.ID1);
 
+                Db.ProcNonQuery("CRM_TinhAllDiemCV", "@ID1", SqlDbType.NVarChar, id1hds, "@LoaiCV", SqlDbType.NVarChar, "", "@Type", SqlDbType.SmallInt, 0);
                 DataTable dTable = Db.FetchTable("CRM_TinhAllDiemCV", "@id1", SqlDbType.NVarChar, id1hds, "@LoaiCV", SqlDbType.NVarChar, "", "@type", SqlDbType.NVarChar, "1");
                 Close();
             }
