@@ -492,8 +492,8 @@ where SuDung = 1 and " + where, parameters.ToArray());
 
         /// <summary>
         /// Creates any missing products, together with their unit rows, from a map of code to a
-        /// (name, unit) pair. Products that already exist keep their details, but a missing unit
-        /// row is still added for them.
+        /// (name, unit) pair. Products that already exist keep their details, but a missing row
+        /// for their main unit is still added for them.
         /// </summary>
         public static void SaveHangHoa(IDictionary<string, Tuple<string,string>> items)
         {
@@ -541,7 +541,7 @@ where SuDung = 1 and " + where, parameters.ToArray());
                     hangHoa.Rows.Add(dRow);
                 }
                 var dVtRow = DataUtil.SelectOne(hangHoaDVT, "MaHang='" + maHang + "' and MaDVT='" + maDVT + "'");
-                if (dVtRow == null)
+                if (dVtRow == null && maDVT.Equals(Fields.ToText(dRow["DVT"], maDVT)))
                 {
                     dVtRow = hangHoaDVT.NewRow();
                     dVtRow["MaHang"] = maHang;

@@ -652,7 +652,7 @@ join S00T_DonViTinh d on t.DVT = d.MaDVT");
 
         /// <summary>
         /// Keys are item codes and values are (name, unit). Items already present are left
-        /// unchanged, but each still gets its unit row if that is missing.
+        /// unchanged, but each still gets the row of its main unit if that is missing.
         /// </summary>
         public static void SaveHangHoa(IDictionary<string, Tuple<string,string>> items)
         {
@@ -708,7 +708,7 @@ join S00T_DonViTinh d on t.DVT = d.MaDVT");
                 // A unit row is matched on code and unit. A new one is a base unit with factor 1
                 // and both Mua and Ban set to 0.
                 DataRow dvt1 = DataUtil.SelectOne(dtHangHoa_DVT, "MaHang='" + ma + "' and MaDVT='" + dvt + "'");
-                if (dvt1 == null)
+                if (dvt1 == null && dvt.Equals(Fields.ToText(hh["DVT"], dvt)))
                 {
                     dvt1 = dtHangHoa_DVT.NewRow();
                     dvt1["MaHang"] = ma;
