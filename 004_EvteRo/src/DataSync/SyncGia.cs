@@ -111,7 +111,7 @@ namespace EvteRo.DataSync
                 // The key is "MaHang_DVT" in lower case, the same form FetchGiaItems builds, e.g.
                 // "SP01_Thung" becomes "sp01_thung".
                 dicGiaItems.TryGetValue((x.MaHang + "_" + x.DVT).ToLower(), out var gia1);
-                dicDvt.TryGetValue(gia1?.MaDvt ?? x.DVT?.ToUpper(), out var dvt);
+                dicDvt.TryGetValue(gia1?.MaDvt ?? x.DVT?.ToUpper() ?? string.Empty, out var dvt);
 
                 // The unit code prefers the price line's unit, then the catalogue unit record,
                 // then the raw product unit.
@@ -145,7 +145,7 @@ namespace EvteRo.DataSync
         private Dictionary<string, RowGiaItem> FetchGiaItems(string maBg)
         {
             // This query always goes to the central database, bypassing the cache.
-            var lst = Db.Query<RowGiaItem>("select m.MaHang,m.MaDvt,m.Gia1,m.MaHangPrimary\r\n" +
+            var lst = Db.Query<RowGiaItem>("select ID=m.RowID,m.MaHang,m.MaDvt,m.Gia1,m.MaHangPrimary\r\n" +
                "from S00T_DMGiaBan_Item m WITH (NOLOCK) where  m.MaBG=@MaBG",
                   "@MaBG", SqlDbType.NVarChar, maBg
                );
