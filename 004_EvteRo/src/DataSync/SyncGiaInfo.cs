@@ -26,7 +26,7 @@ namespace EvteRo.DataSync
                 int bg = (int)loaiBg;
                 // The local cache is tried first; the database is queried only when no default is
                 // cached.
-                var r = Collection.FindOne(x => x.MaBGMacDinh == true && x.LoaiBG == bg);
+                var r = Collection.FindOne(x => x.MaBGMacDinh == true && x.LoaiBG == bg && x.Huy == false);
                 if (r == null)
                 {
                     // Upsert caches the database result so later calls are answered locally.
@@ -62,8 +62,8 @@ namespace EvteRo.DataSync
         }
         public override IEnumerable<RowGiaInfo> GetList(SyncContext ctx)
         {
-            // Cancelled lists are included; GetBgMacDinh filters Huy itself only on the database
-            // path.
+            // Cancelled lists are included; GetBgMacDinh filters Huy itself on both the cache and
+            // database paths.
             var sql = "SELECT MaBG,TenBG_V,LoaiBG,MoTa,SuDung,Huy,MaBGMacDinh from S00T_DMGiaBan_Info";
             return Db.Query<RowGiaInfo>(sql);
         }
