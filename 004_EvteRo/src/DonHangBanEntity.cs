@@ -16,7 +16,7 @@ namespace EvteRo
             this.IsCopy = copy;
             this.ID2ByCreateDate = true;
             this.EntityType = EntityTableType.S04T_DonDatHangBan_Info;
-            this.Mode = string.IsNullOrEmpty(ID1) && IsCopy == false ? Status_Form.Add : Status_Form.Copy;
+            this.Mode = IsCopy ? Status_Form.Copy : (string.IsNullOrEmpty(ID1) ? Status_Form.Add : Status_Form.Edit);
             HasLangParam = false;
             // Raises a notification when a new order is created.
             NotifyOnCreate = true;
