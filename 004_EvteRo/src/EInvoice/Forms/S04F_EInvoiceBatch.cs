@@ -193,7 +193,7 @@ namespace EvteRo.EInvoice.Forms
             if (invoices.Count == 0 || exported) return;
 
             // "Theo loại phiếu": mỗi phiếu về ký hiệu gốc của nó. Chọn hẳn 1 ký hiệu thì dùng nó cho tất cả.
-            var selected = cboSeries.SelectedValue;
+            var selected = (string)cboSeries.SelectedValue;
             foreach (DataRow row in table.Rows)
             {
                 if (!invoices.TryGetValue((string)row["ID1"], out var inv)) continue;
