@@ -47,7 +47,8 @@ namespace EvteRo.Forms {
         public override void Prepare() {
             dtItemHangHoa = Db.QueryReturnTable(@"Select MaHang = upper(ltrim(rtrim(MaHang))),
 MaHang2 = upper(ltrim(rtrim(MaHang2))),
-TenHang_V,DVT = Upper(ltrim(rtrim(DVT))),upper(ltrim(rtrim(b.TenDVT)))TenDVT
+TenHang_V,DVT = Upper(ltrim(rtrim(DVT))),upper(ltrim(rtrim(b.TenDVT)))TenDVT,
+a.WarehouseID,a.MaDVTCW,a.HSQDCW,a.CongThuc
 from S00T_HangHoa a left join S00T_DonViTinh b on a.DVT = b.MaDVT
 where isnull(SuDung,0) = 1");
             dtDvt = Db.ProcDataReader("S00S_GetCodeName_DVT");
