@@ -20,8 +20,8 @@ namespace EvteRo
             this.ID2ByCreateDate = true;
             this.EntityType = EntityTableType.HoaDon_BanSi;
             this.Counter = ModCounter.HDBanSi();
-            // Only a new, non-copied document is Add; otherwise Copy.
-            this.Mode = string.IsNullOrEmpty(ID1) && IsCopy == false ? Status_Form.Add : Status_Form.Copy;
+            // Only a new, non-copied document is Add; a copy is Copy; otherwise Edit.
+            this.Mode = string.IsNullOrEmpty(ID1) && IsCopy == false ? Status_Form.Add : (IsCopy ? Status_Form.Copy : Status_Form.Edit);
             HasLangParam = false;
             this.SqlGetInfo = "S04S_GetHoaDonBanSiInfo";
             LoadItemAction = () =>
