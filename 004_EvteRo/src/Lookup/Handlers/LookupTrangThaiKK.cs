@@ -55,10 +55,9 @@ namespace EvteRo.Lookup.Handlers
             {
                 IGridData gridData = cbo.CurrentGridData;
                 if (gridData == null) return;
-                // A cleared pick writes an empty string to both the editor and the location
-                // column.
+                // A cleared pick writes an empty string to the editor; the location column is
+                // left as it is.
                 gridData.EditorText = row == null ? "" : TalriRo.CoreCols.GetString("Code", row);
-                TalriRo.CoreCols.SetValue(TalriRo.Cols.ViTriKho, gridData, gridData.EditorText);
             };
         }
     }
@@ -76,7 +75,6 @@ namespace EvteRo.Lookup.Handlers
                 IGridData gridData = cbo.CurrentGridData;
                 if (gridData == null) return;
                 gridData.EditorText = row == null ? "" : TalriRo.CoreCols.GetString("Code", row);
-                TalriRo.CoreCols.SetValue(TalriRo.Cols.ViTriKho, gridData, gridData.EditorText);
             };
         }
     }
@@ -94,7 +92,6 @@ namespace EvteRo.Lookup.Handlers
                 IGridData gridData = cbo.CurrentGridData;
                 if (gridData == null) return;
                 gridData.EditorText = row == null ? "" : TalriRo.CoreCols.GetString("Code", row);
-                TalriRo.CoreCols.SetValue(TalriRo.Cols.ViTriKho, gridData, gridData.EditorText);
             };
         }
     }
