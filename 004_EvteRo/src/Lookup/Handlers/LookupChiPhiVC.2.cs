@@ -120,9 +120,10 @@ namespace EvteRo.Lookup.Handlers
                 cbo.aaInsertRowNull = true;
                 cbo.OnSelectedItem = row =>
                 {
-                    // No null check here, unlike the vehicle and cost handlers; a null row or a
-                    // missing grid would throw.
+                    // As in the vehicle and cost handlers, a null row or a missing grid writes
+                    // nothing.
                     var grid = cbo.CurrentGrid;
+                    if (row == null || grid == null) return;
                     grid.EditorText = CoreCols.GetString("Code", row);
                     grid[grid.Row, "LoaiGiayTo"] = CoreCols.GetString("Code", row);
                     // The name cell is optional; only grids that have a NoiDungGiayTo column
