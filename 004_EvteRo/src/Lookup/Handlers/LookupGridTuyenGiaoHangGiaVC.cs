@@ -92,7 +92,7 @@ namespace EvteRo.Lookup.Handlers
             if (!isXeNgoai)
             {
                 CoreCols.SetValue("DonGiaTX", g, donGiaTX);
-                CoreCols.SetValue("ThanhTienTX", g, donGiaTX);
+                CoreCols.SetValue("ThanhTienTX", g, NumUtils.RoundSoTien(sl * donGiaTX));
             }
 
             var f = g.FindForm();

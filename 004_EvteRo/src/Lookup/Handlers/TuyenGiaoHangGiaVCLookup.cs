@@ -142,9 +142,8 @@ namespace EvteRo.Lookup.Handlers
                         if (!chkXeNgoai)
                         {
                             CoreCols.SetValue("DonGiaTX", g, DonGiaTX);
-                            // ThanhTienTX gets the driver unit price alone, not multiplied by
-                            // quantity.
-                            CoreCols.SetValue("ThanhTienTX", g, DonGiaTX);
+                            // ThanhTienTX is quantity times the driver unit price, as for VC and XN.
+                            CoreCols.SetValue("ThanhTienTX", g, NumUtils.RoundSoTien(SL * DonGiaTX));
                         }
 
                         if (isQuyetToanVC)
