@@ -41,7 +41,7 @@ BEGIN
            MoHinhGia = COALESCE(h.MoHinhGia, n.MoHinhGia, 0), h.MoTa,
            MaKho = ISNULL(h.WarehouseID, n.WarehouseID),
            CongThuc = COALESCE(NULLIF(x.CongThuc, N''), NULLIF(h.CongThuc, N''), n.CongThuc),
-           GiaBanSi = CASE WHEN ISNULL(h.MoHinhGia, 0) <> 0 THEN COALESCE(g.Gia2, gp.Gia2, 0) ELSE COALESCE(g.Gia1, gp.Gia1, 0) END,
+           GiaBanSi = CASE WHEN COALESCE(h.MoHinhGia, n.MoHinhGia, 0) <> 0 THEN COALESCE(g.Gia2, gp.Gia2, 0) ELSE COALESCE(g.Gia1, gp.Gia1, 0) END,
            GiaDVTCW = COALESCE(g.Gia2, gp.Gia2, 0),
            GiaDVTCB = COALESCE(g.Gia1, gp.Gia1, 0),
            MaBG = @MaBG, TenDVT = ISNULL(d.TenDVT, h.DVT), h.ViTriKho, h.SoNgayBH, h.IsDV, h.TinhTonKho

@@ -174,7 +174,7 @@ SELECT  [Name] = h.TenHang_V,
     h.MoTa,
     MaKho = h.WarehouseID,
     CongThuc = COALESCE(NULLIF(h.CongThuc, ''), productGroup.CongThuc),
-    GiaBanSi = CASE WHEN ISNULL(h.MoHinhGia, 0) <> 0
+    GiaBanSi = CASE WHEN COALESCE(h.MoHinhGia, productGroup.MoHinhGia, 0) <> 0
         THEN COALESCE(g.Gia2, gp.Gia2, 0)
         ELSE COALESCE(g.Gia1, gp.Gia1, 0) END,
     GiaDVTCW = ISNULL(g.Gia2, 0),
