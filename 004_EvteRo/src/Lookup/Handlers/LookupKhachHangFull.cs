@@ -42,7 +42,7 @@ and (@strFilter = '' or MaKH = REPLACE(@strFilter, '%', '') or MaKH like @strFil
                         if (row == null) return;
                         var grid = cbo.CurrentGrid;
 
-                        grid.EditorText = CoreCols.GetString("MaKH", row);
+                        grid.EditorText = CoreCols.GetString("Code", row);
 
                         // The gCP grid keeps the name in Field1; every other grid uses TenKH.
                         if (CoreCols.Is("gCP", grid.Name))
@@ -55,7 +55,7 @@ and (@strFilter = '' or MaKH = REPLACE(@strFilter, '%', '') or MaKH like @strFil
 
                         // A second lookup reads MaBGVC; with no matching customer row BangGiaVC is
                         // left unchanged.
-                        var dsKH = DanhMucs.GetDataInfo_KhachHang(CoreCols.GetString("MaKH", row));
+                        var dsKH = DanhMucs.GetDataInfo_KhachHang(CoreCols.GetString("Code", row));
                         if (dsKH.Rows.Count > 0)
                         {
                             CoreCols.SetValue("BangGiaVC", grid,
