@@ -227,12 +227,12 @@ namespace EvteRo.Lookup.Handlers
                 CoreCols.SetValue(Cols.SoLot, g, row[Cols.SoLot]);
                 CoreCols.SetValue(Cols.IdLot, g, row[Cols.IdLot]);
                 CoreCols.SetValue(Cols.HanDung, g, row[Cols.HanDung]);
-                // DonGia goes into GiaVonN or GiaVonX when that is the current column, otherwise
-                // into GiaVon.
+                // DonGia goes into GiaVonN or GiaVonX when that column, or SoLotN or SoLotX, is the
+                // current column, otherwise into GiaVon.
                 var priceCol = "GiaVon";
                 var col = g.CurrentColName;
-                if (CoreCols.Is("GiaVonN", col)) priceCol = "GiaVonN";
-                else if (CoreCols.Is("GiaVonX", col)) priceCol = "GiaVonX";
+                if (CoreCols.Is("GiaVonN", col) || CoreCols.Is("SoLotN", col)) priceCol = "GiaVonN";
+                else if (CoreCols.Is("GiaVonX", col) || CoreCols.Is("SoLotX", col)) priceCol = "GiaVonX";
                 CoreCols.SetValue(priceCol, g, CoreCols.GetDouble("DonGia", row));
             };
 
