@@ -56,11 +56,11 @@ public sealed class LotDateLookup : LookupDefinition
 				g[Cols.IdLot] = row[Cols.IdLot];
 				g[Cols.HanDung] = row[Cols.HanDung];
 				// The lot's DonGia goes to the cost column matching the column being edited:
-				// GiaVonN or GiaVonX if the current column is one of them, else GiaVon.
+				// GiaVonN or GiaVonX if the current column is SoLotN or SoLotX, else GiaVon.
 				string priceCol = Cols.GiaVon;
 				string currentCol = g.Cols[g.Col].Name;
-				if (Cols.Is(Cols.GiaVonN, currentCol)) priceCol = Cols.GiaVonN;
-				else if (Cols.Is(Cols.GiaVonX, currentCol)) priceCol = Cols.GiaVonX;
+				if (Cols.Is("SoLotN", currentCol)) priceCol = Cols.GiaVonN;
+				else if (Cols.Is("SoLotX", currentCol)) priceCol = Cols.GiaVonX;
 
 				g[priceCol] = row.GetDouble("DonGia");
 			};
