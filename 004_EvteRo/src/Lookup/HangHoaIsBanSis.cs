@@ -63,7 +63,8 @@ namespace EvteRo.Lookup
                         {
                             Dictionary<string, object> par = new Dictionary<string, object>();
                             par["@LoaiBG"] = loaiBg;
-                            par["@MaBG"] = FindCombo(form,"cboMaBG")?.SelectedValue;
+                            SydaraComboBox cboBG = FindCombo(form,"cboMaBG");
+                            par["@MaBG"] = !(form is S04F_HoaDonBanLe) && cboBG != null ? cboBG.SelectedValue : PosLookup.GetBangGiaMacDinh(loaiBg);
                             return SyncGia.Self.LoadComboData("",par);
                         });
                     }

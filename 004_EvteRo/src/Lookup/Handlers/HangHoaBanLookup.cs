@@ -80,7 +80,8 @@ namespace EvteRo.Lookup.Handlers
                     p["@LoaiBG"] = loaiBg;
                     // Read when the data is fetched, so a change to cboMaBG applies on the next
                     // load.
-                    p["@MaBG"] = FindCombo(form, "cboMaBG")?.SelectedValue;
+                    var cboBG = FindCombo(form, "cboMaBG");
+                    p["@MaBG"] = !(form is S04F_HoaDonBanLe) && cboBG is not null ? cboBG.SelectedValue : PosLookup.GetBangGiaMacDinh(loaiBg);
 
                     var result = SyncGia.Self.LoadComboData(string.Empty, p);
 
