@@ -43,9 +43,6 @@ namespace EvteRo.BanHang
                            // The new unit may carry a different price list price, so price and
                            // every amount derived from it are recomputed on unit change.
                            double donGiaBan = PosBanHangs.LayDonGia_TheoBG(CoreCols.GetString(Cols.MaHang, g), maDVT, mabg);
-                           // A zero price from the price list becomes 1 rather than 0; it is not
-                           // left empty.
-                           if (donGiaBan == 0) donGiaBan = 1;
                            CoreCols.SetValue("GiaBan", g, donGiaBan);
                            double sl = CoreCols.GetDouble("SoLuong", g);
                            double ck = CoreCols.GetDouble("CK", g);

@@ -849,7 +849,7 @@ namespace EvteRo.BanHang
                     string maDVT = CoreCols.GetString("Code", dr);
                     CoreCols.SetValue("MaDVT", g, maDVT);
                     double donGia = EvteRo.Pos_BanHang.PosBanHangs.LayDonGia_TheoBG(CoreCols.GetString(Cols.MaHang, g), maDVT, mabg);
-                    CoreCols.SetValue("GiaBan", g, donGia == 0d ? 1d : donGia);
+                    CoreCols.SetValue("GiaBan", g, donGia);
                     RecalcRow(g.Row, "GiaBan");
                     cbo.ResetSelected();
                     TinhTongTien();

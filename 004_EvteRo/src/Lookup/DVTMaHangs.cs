@@ -76,9 +76,6 @@ namespace EvteRo.Lookup
                                     // The price comes from the selected price list for this item
                                     // and unit.
                                     var donGiaBG = PosBanHangs.LayDonGia_TheoBG(CoreCols.GetString(TalriRo.Cols.MaHang, grd), maDVT, cboMaBG.SelectedValue);
-                                    // A missing price (0) becomes 1, so the totals below are never
-                                    // all zero just because the unit has no price list entry.
-                                    if(donGiaBG == 0) donGiaBG = 1;
                                     // Which column holds the unit price depends on the form:
                                     // purchase, order, request and repair forms use DonGia, stock
                                     // receipts use GiaVon, everything else uses GiaBan.

@@ -68,13 +68,6 @@ namespace EvteRo.Lookup.Handlers
 
                         double donGia = PosBanHangs.LayDonGia_TheoBG(CoreCols.GetString(TalriRo.Cols.MaHang, g), code, cboBG.SelectedValue);
 
-                        // A zero lookup result is written as 1, so a unit with no price in the
-                        // list never leaves a zero price on the line.
-                        if (donGia == 0)
-                        {
-                            donGia = 1;
-                        }
-
                         // The form type decides which column receives the looked-up price: DonGia
                         // on these document forms, GiaVon on the warehouse receipt, GiaBan on
                         // every other form.

@@ -82,10 +82,9 @@ LEFT OUTER join S00T_DonViTinh d ON h.MaDVT=d.MaDVT WHERE h.MaHang=ISNULL((SELEC
                     return;
                 }
 
-                // Giá theo bảng giá của form. Mặc định 1 nếu chưa có giá.
+                // Giá theo bảng giá của form.
                 double gia = Pos_BanHang.PosBanHangs.LayDonGia_TheoBG(
                     CoreCols.GetString(Cols.MaHang, gd), newDVT, cboBangGiaComboForm.SelectedValue);
-                if (gia == 0) gia = 1;
 
                 // The target price column depends on the form type: DonGia for the listed forms,
                 // GiaVon for S01F_PhieuNhapKho, GiaBan otherwise.
@@ -143,7 +142,6 @@ LEFT OUTER join S00T_DonViTinh d ON h.MaDVT=d.MaDVT WHERE h.MaHang=ISNULL((SELEC
 
                 double gia = Pos_BanHang.PosBanHangs.LayDonGia_TheoBG(
                     CoreCols.GetString(Cols.MaHang, gd), newDVT, cboBangGiaComboForm.SelectedValue);
-                if (gia == 0) gia = 1;
 
                 if (frm is Pos_MuaHang.S03F_HoaDonMuaHang || frm is BanHang.S04F_DonDatHangBan ||
                     frm is Pos_MuaHang.S03F_DonDatHangMua || frm is Pos_MuaHang.S03F_YeuCauMuaHang ||
