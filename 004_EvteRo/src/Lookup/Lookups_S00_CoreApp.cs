@@ -191,7 +191,7 @@ WHERE Huy = 0";
 				CoreCols.SetValue("SoLuong", g, q);
 				CoreCols.SetValue("DonGiaVC", g, donGiaVC);
                 CoreCols.SetValue("DonGiaTX", g, donGiaTX);
-                CoreCols.SetValue("ThanhTienTX", g, donGiaTX);
+                CoreCols.SetValue("ThanhTienTX", g, NumUtils.RoundSoTien(q * donGiaTX));
                 CoreCols.SetValue("DonGiaXN", g, donGiaXN);
                 // Both amounts use the same quantity and are rounded with the money rounding; for
                 // example quantity 3 and DonGiaXN 12500 give ThanhTienXN from 37500.

@@ -321,7 +321,7 @@ namespace EvteRo.Pos_VanChuyen
                              Cols.SetValue(Cols.SoLuong, g, qty);
                              Cols.SetValue(Cols.DonGiaVC, g, gia);
                              Cols.SetValue(Cols.DonGiaTX, g, dongiaTX);
-                             Cols.SetValue("ThanhTienTX", g, dongiaTX);
+                             Cols.SetValue("ThanhTienTX", g, NumUtils.RoundSoTien(qty * dongiaTX));
                              Cols.SetValue(Cols.DonGiaXN, g, dongiaXN);
                              Cols.SetValue("ThanhTienXN", g, NumUtils.RoundSoTien(qty * dongiaXN));
                              Cols.SetValue("ThanhTienVC", g, NumUtils.RoundSoTien(qty * gia));
