@@ -442,14 +442,14 @@ namespace EvteRo.LotDate
                     if (newMins.ContainsKey(mahang))
                     {
                         kLai = newMins[mahang];
+                        newMins[mahang] = sumXuatNew > kLai ? 0 : kLai - sumXuatNew;
                     }
                     else
                     {
-                        // The running remainder is written only the first time an item is seen,
-                        // floored at 0. Later rows of the same item read it but never lower it
-                        // further. For example, with stock 10: row one takes 4 and stores 6, row
-                        // two takes 3 and is checked against 6, and row three is also checked
-                        // against 6.
+                        // The running remainder is stored when an item is first seen, floored at
+                        // 0, and each later row of the same item lowers it further. For example,
+                        // with stock 10: row one takes 4 and stores 6, row two takes 3 and is
+                        // checked against 6, and row three is checked against 3.
                         newMins[mahang] = sumXuatNew > kLai ? 0 : kLai - sumXuatNew;
                     }
 
@@ -494,6 +494,7 @@ namespace EvteRo.LotDate
                     if (newBases.ContainsKey(mahang))
                     {
                         kLai = newBases[mahang];
+                        newBases[mahang] = sumXuatNew > kLai ? 0 : kLai - sumXuatNew;
                     }
                     else
                     {
@@ -547,6 +548,7 @@ namespace EvteRo.LotDate
                     if (newCws.ContainsKey(mahang))
                     {
                         kLaiCW = newCws[mahang];
+                        newCws[mahang] = valueNewCW > kLaiCW ? 0 : kLaiCW - valueNewCW;
                     }
                     else
                     {
@@ -627,6 +629,7 @@ namespace EvteRo.LotDate
                         if (newKeys.ContainsKey(idlot))
                         {
                             kLai = newKeys[idlot];
+                            newKeys[idlot] = sumXuatNew > kLai ? 0 : kLai - sumXuatNew;
                         }
                         else
                         {
@@ -809,12 +812,12 @@ group by a.MaBienThe,a.MaHang,a.SoLot,a.HanDung,a.IdLot,hh.SLTonToiThieu,nh.MinQ
             // no invoice keep their full ordered quantity, and the result goes negative when more
             // was delivered than ordered.
             string sql = @"with hdBanItems as (
-	SELECT a.MaHopDong,b.MaHang,SUM(b.SoLuong) AS SoLuongDaGiao 
+	SELECT b.MaHang,SUM(b.SoLuong) AS SoLuongDaGiao 
 	FROM dbo.S04T_HOADONBAN_INFO a 
 	INNER JOIN	 dbo.S04T_HOADONBAN_ITEM  b  ON a.ID1 =  b.ID1
 	WHERE ISNULL(a.Huy,0) = 0 and 
 	isnull(a.MaHopDong,'') in (SELECT ma FROM dbo.S00F_XuLyCatChuoi(@ID1s,'|'))
-	GROUP BY a.MaHopDong,b.MaHang
+	GROUP BY b.MaHang
 )
 , dhBanItems as (
 	Select    a.MaBienThe, sum(a.SoLuong) SoLuong
