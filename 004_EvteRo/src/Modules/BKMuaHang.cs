@@ -163,7 +163,7 @@ namespace EvteRo.Modules
                              "tblInfo", "S03T_YCMuaHang_INFO",
                              "fKey", "ID1",
                              "CapDuyet", "1",
-                             "NgayHT", DateTime.Now.ToString("yyyy-MM-dd HH:tt:ss"));
+                             "NgayHT", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 frm.WithTenDM("Khai báo quy trình duyệt email"); ctx.ShowForm(DMChung.Show("S00F_KhaiBaoDuyet"));
             });
             var createFromYCMH = new System.Action<ActionArgs>(ctx =>
