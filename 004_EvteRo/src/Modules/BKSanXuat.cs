@@ -129,7 +129,7 @@ WHERE FID1  = '{SqlText(ctx.g.ID)}'");
                     Msg.Warning("đã tạo phiếu xuất cho định mức này. Số phiếu xuất: " + goods);
                     return;
                 }
-                Db.QueryNonQuery("update dbo.S02T_PhieuTongHop_INFO set Huy = 1 WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, ctx.g.ID ?? "");
+                Db.QueryNonQuery("update dbo.S06T_TinhDinhLuong_INFO set Huy = 1 WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, ctx.g.ID ?? "");
                 Msg.SaveOk();
             };
 
@@ -504,7 +504,7 @@ WHERE FID1  = '{SqlText(ctx.g.ID)}'");
                 .WithOnTitle(g => I18n.GetFormCaption("S01F_BK_PhieuXuatKho.g"))
                 .WithRefs(
                     Refs.RefItem("Danh sách phiếu xuất kho", "S01F_BK_PhieuXuatKho.g", LoadRefs.LoaiCT.XNVL)
-                        .WithGetData(id => Db.QueryReturnTable($@"SELECT  a.* FROM dbo.S01T_PhieuNXCKho_INFO a WITH(NOLOCK) WHERE ID1Reft = @ID1 and isnull(a.huy,0) = 0", "@ID1", SqlDbType.NVarChar, id))
+                        .WithGetData(id => Db.QueryReturnTable($@"SELECT  a.* FROM dbo.S01T_PhieuNXCKho_INFO a WITH(NOLOCK) WHERE ID1Ref = @ID1 and isnull(a.huy,0) = 0", "@ID1", SqlDbType.NVarChar, id))
                 );
 
         }
