@@ -175,10 +175,10 @@ namespace EvteRo.Modules
                     .AddComboInt("TrangThaiCT", "Trạng Thái", () => SysList.GetListTinhTrangLDX(), SqlDbType.Int)
                     .WithOnSave((parameters, dt) => Db.ProcNonQuery(
                         @"UPDATE dbo.LG_LenhDieuXe_INFO
-                    SET TrangThaiCT = '5'
+                    SET TrangThaiCT = @TrangThaiCT
                     WHERE ID1 = @ID1 AND NOT EXISTS (
                     SELECT TOP(1) 1 FROM dbo.S00T_LinkChungTu a WITH(NOLOCK) WHERE a.FID1 = @ID1 AND a.TLoai = 'QTVC' AND a.Huy <> 1)
-                        ", new object[] { "@ID1", SqlDbType.NVarChar, dt.Rows[0]["ID1"].ToString() }))
+                        ", new object[] { "@ID1", SqlDbType.NVarChar, dt.Rows[0]["ID1"].ToString(), "@TrangThaiCT", SqlDbType.Int, dt.Rows[0]["TrangThaiCT"] }))
                     .WithReload((a, b) => ctx.btnF6_Click());
                     DynamicViewFactory.ShowView(frm);
                 });
