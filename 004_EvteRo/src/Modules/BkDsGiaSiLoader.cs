@@ -80,7 +80,7 @@ namespace EvteRo.Modules
             string sql = @";WITH cte AS
 (
 SELECT MaBienThe AS MaHang, NgayLap,DVT,Gia ,ROW_NUMBER() OVER (
-PARTITION BY MaBienThe ORDER BY NgayLap DESC , ID DESC ) AS STT
+PARTITION BY MaBienThe, DVT ORDER BY NgayLap DESC , ID DESC ) AS STT
 FROM dbo.S10T_SoHangHoa WITH(NOLOCK)
 WHERE (@LoaiBG = 0 AND LoaiCT = 'HDBH')
     OR (@LoaiBG = 1 AND LoaiCT = 'HDBLe')

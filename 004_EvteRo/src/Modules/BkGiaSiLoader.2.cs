@@ -100,13 +100,13 @@ namespace EvteRo.Modules
         /// </summary>
         private static void UpdateGia(string MaBG, int LoaiBG)
         {
-            // Row 1 per variant is its latest entry, newest NgayLap then highest ID as tie-break;
-            // only items whose MaDVT matches that entry's unit get Gia1, others keep their old
+            // Row 1 per variant and unit is its latest entry, newest NgayLap then highest ID as
+            // tie-break; each item gets the latest price of its own MaDVT, others keep their old
             // price.
             string sql = $@";WITH cte AS
 (
 SELECT MaBienThe AS MaHang, NgayLap,DVT,Gia ,ROW_NUMBER() OVER (
-PARTITION BY MaBienThe ORDER BY NgayLap DESC , ID DESC ) AS STT
+PARTITION BY MaBienThe, DVT ORDER BY NgayLap DESC , ID DESC ) AS STT
 FROM dbo.S10T_SoHangHoa WITH(NOLOCK)
 WHERE ({LoaiBG} = 0 AND LoaiCT = 'HDBH')
     OR ({LoaiBG} = 1 AND LoaiCT = 'HDBLe')

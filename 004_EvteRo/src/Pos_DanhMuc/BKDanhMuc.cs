@@ -1500,12 +1500,12 @@ ORDER BY a.SoLuong DESC");
             // Only one of the three predicates can be true. LoaiBG 0 reads wholesale invoices
             // (HDBH), 1 reads retail invoices (HDBLe), and 2 reads purchase invoices (HDMH). Any
             // other value matches no ledger row, so nothing is updated. ROW_NUMBER keeps the
-            // latest row per variant by NgayLap, with ID breaking ties. Gia1 changes only where
-            // both the item and the unit (MaDVT = DVT) match that row.
+            // latest row per variant and unit by NgayLap, with ID breaking ties. Gia1 changes only
+            // where both the item and the unit (MaDVT = DVT) match that row.
             string sql = string.Format(@";WITH cte AS
 (
 SELECT MaBienThe AS MaHang, NgayLap,DVT,Gia ,ROW_NUMBER() OVER (
-PARTITION BY MaBienThe ORDER BY NgayLap DESC , ID DESC ) AS STT
+PARTITION BY MaBienThe, DVT ORDER BY NgayLap DESC , ID DESC ) AS STT
 FROM dbo.S10T_SoHangHoa WITH(NOLOCK)
 WHERE ({0} = 0 AND LoaiCT = 'HDBH') 
     OR ({1} = 1 AND LoaiCT = 'HDBLe') 
@@ -1532,7 +1532,7 @@ WHERE a.MaBG = @MaBG
 ;WITH cte AS
 (
 SELECT MaBienThe AS MaHang, NgayLap,DVT,DonGia as Gia ,ROW_NUMBER() OVER (
-PARTITION BY MaBienThe ORDER BY NgayLap DESC , ID DESC ) AS STT
+PARTITION BY MaBienThe, DVT ORDER BY NgayLap DESC , ID DESC ) AS STT
 FROM dbo.S10T_SoHangHoa WITH(NOLOCK)
 WHERE ({0} = 0 AND LoaiCT = 'HDBH') 
 OR ({1} = 1 AND LoaiCT = 'HDBLe') 
