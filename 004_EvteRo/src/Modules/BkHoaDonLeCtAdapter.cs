@@ -43,7 +43,7 @@ namespace EvteRo.Modules
         .AddHidden("Type", SqlDbType.Int, PosBKDetailType.HoaDonBanLe)
         .AddHidden("LoaiCT", SqlDbType.NVarChar, "");
         protected override Form OnCopyForm(ActionArgs ctx) => PosForm.BanHang_HDBanLe(ctx.ID1, true);
-        protected override Form OnEditForm(ActionArgs ctx) => PosForm.BanHang_HDBanLe(ctx.ID1, true);
+        protected override Form OnEditForm(ActionArgs ctx) => PosForm.BanHang_HDBanLe(ctx.ID1, false);
         /// <summary>
         /// An empty ID opens a blank retail invoice rather than loading an existing one.
         /// </summary>
