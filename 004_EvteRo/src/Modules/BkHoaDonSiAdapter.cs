@@ -136,7 +136,7 @@ namespace EvteRo.Modules
                             // Each row is saved with its own statement and no transaction wraps
                             // the loop; a failure partway through leaves the earlier rows already
                             // saved.
-                            PrineVo.Db.QueryNonQuery(sqlSave, new object[] { listp });
+                            PrineVo.Db.QueryNonQuery(sqlSave, listp.ToArray());
                         }
                         // The list is refreshed once, after all rows have been written.
                         ctx.btnF6_Click();
