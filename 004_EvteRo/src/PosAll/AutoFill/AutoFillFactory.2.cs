@@ -41,9 +41,9 @@ namespace EvteRo.PosAll.AutoFill
                 double giaBanSi = CoreCols.GetDouble("GiaBanSi", drHH);
                 int soLuong = 0;
                 double thanhTien = 0d;
-                // sum is reset for every part, so the check below compares only this line against
-                // the total.
-                double sum = 0d;
+                // sum starts from the lines already in dtItem, so the check below compares the
+                // running total against the total.
+                double sum = DataUtil.Sum_Col(ctx.dtItem, "TienHang");
                 if (i < list.Length - 1)
                 {
                     // Each part except the last is rounded to whole thousands, so the parts no
