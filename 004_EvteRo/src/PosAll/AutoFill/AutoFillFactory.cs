@@ -86,9 +86,9 @@ namespace EvteRo.PosAll.AutoFill
                     if (SoLuong * Gia != TienHang)
                         TienHang = SoLuong * Gia;
 
-                    // ChietKhau starts at zero on every pass, so the check below compares this one
-                    // line with the whole total.
-                    ChietKhau += TienHang;
+                    // ChietKhau holds every TienHang already in dtItem plus this line, so the check
+                    // below compares the running sum with the whole total.
+                    ChietKhau = ctx.dtItem.Sum_Col("TienHang") + TienHang;
 
                     if (TongTien < ChietKhau)
                     {
