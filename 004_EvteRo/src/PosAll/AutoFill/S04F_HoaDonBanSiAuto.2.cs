@@ -475,6 +475,7 @@ namespace EvteRo.PosAll.AutoFill
             // The per-unit discount becomes a line amount (quantity × per-unit discount), and the
             // percentage is rounded to a whole number. For example, 2,000 off on 3 × 20,000 gives
             // 6,000 and 10%.
+            if (soLuong * giaBan == 0) return;
             var ck = Math.Round(tienCK * 100 / (soLuong * giaBan));
             g.SetValue("CK", ck);
         }
@@ -904,8 +905,8 @@ namespace EvteRo.PosAll.AutoFill
                 txtTienThue.NumValue = tienThue;
             }
 
-            // Invoice total = goods total + tax + service amounts.
-            txtTongTien.NumValue = tongTienHang + tienThue + 0 + tienThueDV - 0 /* hoaHongTT*/;
+            // Invoice total = goods total - line and master discounts + tax + service amounts.
+            txtTongTien.NumValue = tongTienHang - DataUtil.Sum_Col(Entity.dtItem, "TienCK", "") - DataUtil.Sum_Col(Entity.dtItem, "TienCK2", "") + tienThue + 0 + tienThueDV - 0 /* hoaHongTT*/;
         }
 
         private void cboMaKho_aaItemChanged(object sender, EventArgs e)

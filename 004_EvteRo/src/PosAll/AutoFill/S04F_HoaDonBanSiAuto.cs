@@ -431,6 +431,7 @@ namespace EvteRo.PosAll.AutoFill
                 // discount. At price 25000 the percent is round(8000 × 100 / 100000) = 8.
                 double tienCK = NumUtils.RoundSoTien(SoLuongBan * la_CKGiaBan);
                 g.SetValue(Cols.TienCK, tienCK);
+                if (SoLuongBan * giaBan == 0) return;
                 double ck = Math.Round(tienCK * 100 / (SoLuongBan * giaBan));
                 g.SetValue(Cols.CK, ck);
             }
@@ -887,9 +888,9 @@ namespace EvteRo.PosAll.AutoFill
                 txtTienThue.NumValue = _tienthue;
             }
 
-            // The total is goods value plus tax plus service amounts. Example: 100000 + 10000 +
-            // 5000 = 115000.
-            txtTongTien.NumValue = tonghang + _tienthue + 0 + tienDV - 0;
+            // The total is goods value less line and master discounts plus tax plus service
+            // amounts. Example: 100000 - 0 - 0 + 10000 + 5000 = 115000.
+            txtTongTien.NumValue = tonghang - PrineVo.DataUtil.Sum_Col(Entity.dtItem, Cols.TienCK) - PrineVo.DataUtil.Sum_Col(Entity.dtItem, Cols.TienCK2) + _tienthue + 0 + tienDV - 0;
         }
 
         private void cboMaKho_aaItemChanged(object sender, EventArgs e)
