@@ -234,9 +234,9 @@ namespace EvteRo.Pos_GiaCong
                 txtDcGiaoHang.Text = drkh["DiaChiGiaoHang"].GetString();
                 txtTenKH.Text = cboMaKH.aaValueName;
                 string maBG = drkh[Cols.MaBG].GetString();
-                // The customer's own price list is used only when the combo already holds a value
-                // and the customer has one. Otherwise the default retail list is set.
-                if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+                // The customer's own price list is used when the customer has one. Otherwise the
+                // default retail list is set.
+                if (string.IsNullOrEmpty(maBG))
                 {
                     cboMaBG.SelectedValue = PosLookup.GetBangGiaMacDinh(LoaiBangGia.BanLe);
                 }

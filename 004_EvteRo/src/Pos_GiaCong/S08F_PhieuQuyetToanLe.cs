@@ -116,9 +116,9 @@ namespace EvteRo.Pos_GiaCong
 
 				string maBG = CoreCols.GetString(Cols.MaBG, dataInfo_KH);
 
-				// A price list already chosen on the form is replaced by the customer's own list.
-				// The default sale list is used when the form had none or the customer has none.
-				if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+				// The customer's own list is used; the default sale list is used when the customer
+				// has none.
+				if (string.IsNullOrEmpty(maBG))
 				{
 					cboMaBG.SelectedValue = PosLookup.GetBangGiaMacDinh(LoaiBangGia.Ban);
 				}

@@ -146,17 +146,15 @@ namespace EvteRo.PosAll.AutoFill
             txtDienThoai.Text = Convert.ToString(dr["DienThoai"]);
             txtTenKH.Text = Convert.ToString(cboMaKH.aaValueName);
 
-            // Keep the current price list, or take the first one, when the list is empty or the
-            // customer has no price list of its own. Otherwise switch to the customer's price
-            // list.
-            if (cboMaBG.IsEmpty ||
-                string.IsNullOrEmpty(Fields.ToText(dr["MaBG"], "")))
+            // Take the first price list when the customer has no price list of its own.
+            // Otherwise switch to the customer's price list.
+            if (string.IsNullOrEmpty(Fields.ToText(dr["MaBG"], "")))
             {
                 cboMaBG.SelectFirstItem();
             }
             else
             {
-                if (!cboMaBG.IsEmpty && !string.IsNullOrEmpty(Fields.ToText(dr["MaBG"], "")))
+                if (!string.IsNullOrEmpty(Fields.ToText(dr["MaBG"], "")))
                 {
                     cboMaBG.SelectedValue = Fields.ToText(dr["MaBG"], "");
                 }

@@ -102,9 +102,9 @@ namespace EvteRo.PosAll.AutoFill
 
                 //cboMaBG
                 var MaBG = Fields.ToText(dr["MaBG"]);
-                // The customer's price list is used unless the combo is empty or the customer has
-                // none. In that case the first price list is selected.
-                if (cboMaBG.IsEmpty || String.IsNullOrEmpty(MaBG))
+                // The customer's price list is used unless the customer has none. In that case the
+                // first price list is selected.
+                if (String.IsNullOrEmpty(MaBG))
                 {
                     cboMaBG.SelectFirstItem();
                 }
