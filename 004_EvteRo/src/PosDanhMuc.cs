@@ -526,7 +526,7 @@ join S00T_DonViTinh d on t.DVT = d.MaDVT");
                     db.ExecNonQuery("delete S00T_DMGiaBan_Item where MaHang=@MaHang", "@MaHang", SqlDbType.NVarChar, MaHang);
                     db.ExecNonQuery("delete S00T_HangHoa where MaHang=@MaHang", "@MaHang", SqlDbType.NVarChar, MaHang);
                     db.Commit();
-                    // The item cache is refreshed only after a successful commit.
+                    // The item cache is refreshed after a successful commit.
                     CacheFactory.Invalidate(Topic.Items);
                 }
                 catch (Exception ex)
@@ -546,6 +546,7 @@ join S00T_DonViTinh d on t.DVT = d.MaDVT");
                         , "@NgayHuy", SqlDbType.NVarChar, DateUtils.SqlValueTime(DateTime.Now)
                         , "@UserHuy", SqlDbType.NVarChar, user
                         );
+                        CacheFactory.Invalidate(Topic.Items);
                     }
                     catch (Exception e1)
                     {
