@@ -19,10 +19,15 @@ namespace EvteRo.PosDanhMuc
             InitializeComponent();
         }
 
+        private ToolTip tooltip1;
+
         // Tính toán thông tin % sử dụng và tạo ToolTip
         private void setTooltip()
         {
-            ToolTip tooltip1 = new ToolTip();
+            if (tooltip1 == null)
+            {
+                tooltip1 = new ToolTip();
+            }
             tooltip1.InitialDelay = 500;
             tooltip1.ReshowDelay = 100;
             tooltip1.AutoPopDelay = 5000;
