@@ -132,7 +132,7 @@ namespace EvteRo.PosGiaCong
                 .AddHidden("LoaiCT", SqlDbType.NVarChar, "PQT")
                 .WithSubTotalCols(Cols.TienHang, Cols.TienThue, Cols.TienCK, Cols.TongTien);
         }
-        protected override Form OnCopyForm(ActionArgs ctx) => new S08F_PhieuQuyetToan(ctx.ID1, false);
+        protected override Form OnCopyForm(ActionArgs ctx) => new S08F_PhieuQuyetToan(ctx.ID1, true);
         protected override Form OnEditForm(ActionArgs ctx) => new S08F_PhieuQuyetToan(ctx.ID1, false);
         protected override Form OnNewForm(ActionArgs ctx) => new S08F_PhieuQuyetToan("", false);
         public override void OnDelete(ActionArgs ctx) => PosGiaCongs.DeletePQT(ctx.ID1, ctx.ID2);
@@ -167,7 +167,7 @@ namespace EvteRo.PosGiaCong
                 .AddHidden("LoaiCT", SqlDbType.NVarChar, "PQT")
                 .WithSubTotalCols(Cols.TienHang, Cols.TienThue, Cols.TienCK, Cols.TongTien);
         }
-        protected override Form OnCopyForm(ActionArgs ctx) => new S08F_PhieuQuyetToan(ctx.ID1, false);
+        protected override Form OnCopyForm(ActionArgs ctx) => new S08F_PhieuQuyetToan(ctx.ID1, true);
         protected override Form OnEditForm(ActionArgs ctx) => new S08F_PhieuQuyetToan(ctx.ID1, false);
         protected override Form OnNewForm(ActionArgs ctx) => new S08F_PhieuQuyetToan("", false);
         public override void OnDelete(ActionArgs ctx) => PosGiaCongs.DeletePQT(ctx.ID1, ctx.ID2);
@@ -198,7 +198,7 @@ namespace EvteRo.PosGiaCong
                 .AddHidden("LoaiCT", SqlDbType.NVarChar, "PQTL")
                 .WithSubTotalCols(Cols.TienHang, Cols.TienThue, Cols.TienCK, Cols.TongTien);
         }
-        protected override Form OnCopyForm(ActionArgs ctx) => new S08F_PhieuQuyetToanLe(ctx.ID1, false);
+        protected override Form OnCopyForm(ActionArgs ctx) => new S08F_PhieuQuyetToanLe(ctx.ID1, true);
         protected override Form OnEditForm(ActionArgs ctx) => new S08F_PhieuQuyetToanLe(ctx.ID1, false);
         protected override Form OnNewForm(ActionArgs ctx) => new S08F_PhieuQuyetToanLe("", false);
         public override void OnDelete(ActionArgs ctx) => PosGiaCongs.DeletePQT(ctx.ID1, ctx.ID2);
@@ -229,7 +229,7 @@ namespace EvteRo.PosGiaCong
                 .AddHidden("LoaiCT", SqlDbType.NVarChar, "PQTL")
                 .WithSubTotalCols(Cols.TienHang, Cols.TienThue, Cols.TienCK, Cols.TongTien);
         }
-        protected override Form OnCopyForm(ActionArgs ctx) => new S08F_PhieuQuyetToanLe(ctx.ID1, false);
+        protected override Form OnCopyForm(ActionArgs ctx) => new S08F_PhieuQuyetToanLe(ctx.ID1, true);
         protected override Form OnEditForm(ActionArgs ctx) => new S08F_PhieuQuyetToanLe(ctx.ID1, false);
         protected override Form OnNewForm(ActionArgs ctx) => new S08F_PhieuQuyetToanLe("", false);
         public override void OnDelete(ActionArgs ctx) => PosGiaCongs.DeletePQT(ctx.ID1, ctx.ID2);
