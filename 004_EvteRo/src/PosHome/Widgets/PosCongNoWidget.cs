@@ -47,11 +47,11 @@ ORDER BY a.TienConNo DESC, a.NgayLap ASC";
                 return new DataTable();
             }
 
-            // Tab 0 keeps rows whose NgayTT is less than 8 days before today, which also includes
-            // today and later dates. For example, NgayTT 7 days ago is kept and 8 days ago is not.
+            // Tab 0 keeps rows whose NgayTT is before today. For example, NgayTT 7 or 8 days ago
+            // is kept and today is not.
             // Tab 1 keeps NgayTT of today or later.
             string filter = type == 0 
-                ? "AND DATEDIFF(dd, a.NgayTT, GETDATE()) < 8" 
+                ? "AND DATEDIFF(dd, a.NgayTT, GETDATE()) > 0" 
                 : "AND DATEDIFF(dd, NgayTT, GETDATE()) <= 0";
 
             // SoNgayQuaHan counts days from NgayLap, not NgayTT, and ABS makes a future NgayLap
