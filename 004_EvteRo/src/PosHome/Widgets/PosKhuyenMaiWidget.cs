@@ -43,6 +43,7 @@ FROM dbo.S07T_KhuyenMai WITH (NOLOCK)
 WHERE ISNULL(Huy, 0) = 0 
   AND ISNULL(KetThuc, 0) = 0
   AND CAST(GETDATE() AS DATE) <= CAST(NgayKetThuc AS DATE)
+  AND (NgayBatDau IS NULL OR CAST(NgayBatDau AS DATE) <= CAST(GETDATE() AS DATE))
 ORDER BY NgayKetThuc ASC, ID1 DESC";
 
             var dt = await Db.QueryTableAsync(token, sql).ConfigureAwait(false);
