@@ -22,7 +22,7 @@ namespace EvteRo.PosHome.Widgets {
         public const string WIDGET_ID = "widget_cong_viec";
         public const string ID = "widget_cong_viec";
 
-        public const string Sql_DonHangChoDuyet = "SELECT COUNT(1) FROM dbo.S04T_DonDatHangBan_INFO WITH (NOLOCK) WHERE ISNULL(Huy,0)=0 AND NgayLap >= getdate()";
+        public const string Sql_DonHangChoDuyet = "SELECT COUNT(1) FROM dbo.S04T_DonDatHangBan_INFO WITH (NOLOCK) WHERE ISNULL(Huy,0)=0";
         /// <summary>
         /// A NULL TrangThaiGH counts as not delivered, the same as 'CGH'.
         /// </summary>
