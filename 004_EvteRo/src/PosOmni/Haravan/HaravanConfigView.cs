@@ -98,9 +98,9 @@ namespace EvteRo.PosOmni.Haravan
         
         private void SaveConfig()
         {
-            Provider.ShopName = txtHaravanShop.Text;
-            Provider.HaravanAppKey = txtHaravanApiKey.Text;
-            Provider.HaravanAppSecret = txtHaravanPassword.Text;
+            Provider.ShopName = txtHaravanShop.Text.Trim();
+            Provider.HaravanAppKey = txtHaravanApiKey.Text.Trim();
+            Provider.HaravanAppSecret = txtHaravanPassword.Text.Trim();
             // Enabled stays true only with a true status; this reads the status before the next
             // line replaces it.
             Provider.Enabled = Provider.ConnectionStatus && togHaravanEnabled.Checked;
