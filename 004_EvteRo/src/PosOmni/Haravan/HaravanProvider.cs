@@ -36,11 +36,11 @@ namespace EvteRo.PosOmni.Haravan {
                     row["MaOrder"] = item.ID;
                     row["TenOrder"] = item.Name;
                     row["NgayTao"] = item.CreatedAt;
-                    row["MaKH"] = item.Customer["id"];
+                    row["MaKH"] = CustomerField(item, "id");
                 }
                 row["NgaySua"] = item.CreatedAt;
                 // Last name then first name, with no separator.
-                row["TenKH"] = item.Customer["last_name"] + item.Customer["first_name"];
+                row["TenKH"] = string.Concat(CustomerField(item, "last_name"), CustomerField(item, "first_name"));
                 row["MaTrangThai"] = "";
                 row["TrangThai"] = "";
                 row["MaThanhToan"] = "";
@@ -52,6 +52,10 @@ namespace EvteRo.PosOmni.Haravan {
             }
             // Added and changed rows are written back in one call after the loop.
             Db.QueryUpdateTable("select * from sys_OmniOrder", table);
+        }
+        private static object CustomerField(HaravanOrder item, string key) {
+            if (item.Customer == null || !item.Customer.ContainsKey(key)) return DBNull.Value;
+            return (object)item.Customer[key] ?? DBNull.Value;
         }
         public override IOmniConfigView NewView() {
             return new HaravanConfigView() { Provider = this };
