@@ -214,6 +214,7 @@ WHERE ID = @ID", p.ToArray());
             }
 
             var stt = 0;
+            var dongMoi = new List<Tuple<DataRow, long>>();
             // Pane codes use today's month, but the order number uses the order date's month.
             // Computing the month once gives every line of one save the same pane prefix.
             var thang = DateTime.Today.ToString("yyMM");
@@ -262,14 +263,16 @@ WHERE ID = @ID AND LenhID = @LenhID", up);
     CongDoanSX, CanMai, CanKhoan, CanToi, ViTriLap, GhiChu)
 VALUES (@LenhID, @STT, @IDItemHD, @MaHang, @TenHang, @DoDai, @DoRong, @DoDay, @SoTam, @M2Tam, @LoaiGC, @CongDoanSX, @CanMai, @CanKhoan, @CanToi, @ViTriLap, @GhiChu);
 SELECT CONVERT(BIGINT, SCOPE_IDENTITY());", p.ToArray()), 0);
-                    // The new ID is written back so a later save of the same table updates this
-                    // line instead of inserting it again.
-                    r["ID"] = dID;
+                    // The new ID is written back once every line has been saved, so a later save of
+                    // the same table updates this line instead of inserting it again.
+                    dongMoi.Add(Tuple.Create(r, dID));
                 }
 
                 // Đồng bộ số tấm và các công đoạn còn làm được: sửa công đoạn/số tấm của lệnh thì dòng tấm tương ứng thay theo.
                 DongBoTam(db, lenhID, dID, stt, soTam, r, canMai, canKhoan, canToi, thang);
             }
+
+            foreach (var m in dongMoi) m.Item1["ID"] = m.Item2;
         }
 
         private static void DongBoTam(DbExecutor db, long lenhID, long dongID, int sttDong, int soTam, DataRow dong, bool canMai, bool canKhoan, bool canToi, string thang)
