@@ -387,13 +387,13 @@ SELECT CONVERT(BIGINT, SCOPE_IDENTITY());",
             DataTable hang = db.ExecQuery_ReturnTable("SELECT TenHang_V, DVT, MaDVTCW FROM dbo.S00T_HangHoa WHERE MaHang = @M", "@M", SqlDbType.NVarChar, maHang);
             DataRow h = hang.Rows.Count > 0 ? hang.Rows[0] : null;
             // Each source line is issued from the offcut warehouse if it is DU and from the issue
-            // warehouse otherwise. Issue lines carry Gia 0, so their ThanhTien and the header
-            // TongTien come out as 0. The average price is applied to the offcut receipt and
-            // stored as GiaM2.
+            // warehouse otherwise. Issue lines carry the average price, so their ThanhTien and the
+            // header TongTien reflect the issued cost. The same price is applied to the offcut
+            // receipt and stored as GiaM2.
             List<DongKho> dongXuat = nguon.Rows.Cast<DataRow>().Select(r => new DongKho
             {
                 MaKho = CoreCols.GetString("LoaiNguon", r) == Du ? khoDu : khoXuat, M2 = CoreCols.GetDouble("M2", r), SoTam = Math.Max(1, CoreCols.GetInt("SoTam", r, 0)),
-                DoDai = CoreCols.GetDouble("DoDai", r), DoRong = CoreCols.GetDouble("DoRong", r), IdLot = CoreCols.GetString("IdLot", r), SoLot = CoreCols.GetString("SoLot", r), Gia = 0,
+                DoDai = CoreCols.GetDouble("DoDai", r), DoRong = CoreCols.GetDouble("DoRong", r), IdLot = CoreCols.GetString("IdLot", r), SoLot = CoreCols.GetString("SoLot", r), Gia = gia,
                 GhiChu = CoreCols.GetString("LoaiNguon", r) == Du ? "Kính dư " + CoreCols.GetString("MaDu", r) : "Phôi"
             }).ToList();
             // When every source is an offcut, khoXuat may be empty, and the header warehouse falls
