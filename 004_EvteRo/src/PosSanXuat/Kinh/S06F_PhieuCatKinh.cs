@@ -228,9 +228,9 @@ namespace EvteRo.PosSanXuat.Kinh
             CoreCols.SetValue("TrangThai", r, 0);
             CoreCols.SetValue("MaNVCat", r, PrineVo.CurrentUser.EmpID);
 
-            // Empty tables are loaded once, and a later NewMode keeps the ones already bound.
-            if (dtNguon == null) GanNguon(PhieuCatRepository.LoadNguon(0));
-            if (dtKetQua == null) GanKetQua(PhieuCatRepository.LoadKetQua(0));
+            // Each NewMode binds fresh empty tables, so no rows of a previous ticket remain.
+            GanNguon(PhieuCatRepository.LoadNguon(0));
+            GanKetQua(PhieuCatRepository.LoadKetQua(0));
             GanLuoi();
         }
 
@@ -614,8 +614,8 @@ namespace EvteRo.PosSanXuat.Kinh
             // Commit any pending cell edit before rows are read or added.
             gNguon.FinishEditing(true);
 
-            // A new blank copies length, width, lot, position and area from the last blank still
-            // on the ticket, so a run of equal blanks needs no retyping.
+            // A new blank copies length, width, lot and position from the last blank still on the
+            // ticket and takes the area of one such sheet, so a run of equal blanks needs no retyping.
             DataRow truoc = dtNguon.Rows.Cast<DataRow>().LastOrDefault(
                 r => r.RowState != DataRowState.Deleted && CoreCols.GetString("LoaiNguon", r) == "PHOI");
 
@@ -630,7 +630,7 @@ namespace EvteRo.PosSanXuat.Kinh
                 n["SoLot"] = truoc["SoLot"];
                 n["IdLot"] = truoc["IdLot"];
                 n["ViTri"] = truoc["ViTri"];
-                n["M2"] = truoc["M2"];
+                n["M2"] = Math.Round(LenhSXKinhService.M2MotTam(CoreCols.GetDouble("DoDai", truoc), CoreCols.GetDouble("DoRong", truoc), 0d, 1), 4);
             }
             dtNguon.Rows.Add(n);
             DanhSoNguon();
