@@ -662,10 +662,10 @@ namespace EvteRo
                 {
                     for (; i < g.Rows.Count; i++)
                     {
-                        // The VAT base is the goods amount minus both discounts plus the
+                        // The VAT base is the goods amount before discounts plus the
                         // processing, cost and service amounts. For example, a base of 200000 at
                         // 10 gives 20000, rounded to whole currency units.
-                        double tienHang = CoreCols.GetDouble(Cols.TienHang, g, i) - CoreCols.GetDouble(Cols.TienCK, g, i) - CoreCols.GetDouble(Cols.TienCK2, g, i)
+                        double tienHang = CoreCols.GetDouble(Cols.TienHang, g, i)
                                     + CoreCols.GetDouble("ThanhTienGC", g, i) + CoreCols.GetDouble("ThanhTienCP", g, i) + CoreCols.GetDouble("ThanhTienDV", g, i);
                         // Rows whose base is 0 or less are skipped and keep their old rate and
                         // VAT.
@@ -764,7 +764,7 @@ namespace EvteRo
                     if (suaCK)
                     {
                         txtTienCKMaster.NumValue = TongCong * txtCK.NumValue / 100;
-                        l_TyLeCK = Math.Round(txtTienCKMaster.NumValue / TongCong * 100);
+                        l_TyLeCK = txtCK.NumValue;
                     }
                     else
                     {

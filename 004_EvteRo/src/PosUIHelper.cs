@@ -1163,13 +1163,11 @@ namespace EvteRo
                 {
                     while (i < g.RowCount)
                     {
-                        // The base is goods minus line and master discounts plus processing, extra
+                        // The base is goods before line and master discounts plus processing, extra
                         // and service charges. VAT is rounded to whole units, so 970,000 at 10%
                         // gives 97,000. Lines with a base of zero or less keep their old rate and
                         // VAT.
                         double giaTriApVAT = CoreCols.GetDouble(Cols.TienHang, g, i)
-                            - CoreCols.GetDouble(Cols.TienCK, g, i)
-                            - CoreCols.GetDouble(Cols.TienCK2, g, i)
                             + CoreCols.GetDouble(Cols.ThanhTienGC, g, i)
                             + CoreCols.GetDouble(Cols.ThanhTienCP, g, i)
                             + CoreCols.GetDouble(Cols.ThanhTienDV, g, i);
@@ -1275,10 +1273,8 @@ namespace EvteRo
                 if (suaCK)
                 {
                     tienCKMaster = sumTienHang * ck / 100;
-                    // Rates are rounded to a whole percent with Math.Round's default
-                    // midpoint-to-even rule. For example, 125,000 off 1,000,000 is 12.5, which
-                    // becomes 12.
-                    tl = Math.Round(tienCKMaster / sumTienHang * 100);
+                    // The lines take the typed rate as it is, so 12.5 stays 12.5.
+                    tl = ck;
                 }
                 else
                 {
