@@ -85,11 +85,12 @@ namespace EvteRo.Pos_BaoCao
             // 
             // btnTaoPhieuThu
             // 
+            this.btnTaoPhieuThu.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btnTaoPhieuThu.AutoSize = true;
             this.btnTaoPhieuThu.Image = global::EvteRo.Properties.Resources.btnAttachment;
             this.btnTaoPhieuThu.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.btnTaoPhieuThu.ImageSize = 24;
-            this.btnTaoPhieuThu.Location = new System.Drawing.Point(1059, 2);
+            this.btnTaoPhieuThu.Location = new System.Drawing.Point(320, 15);
             this.btnTaoPhieuThu.Margin = new System.Windows.Forms.Padding(3, 1, 3, 1);
             this.btnTaoPhieuThu.Name = "btnTaoPhieuThu";
             this.btnTaoPhieuThu.NoFocusImage = global::EvteRo.Properties.Resources.btnAttachment_NoFocus;
@@ -135,11 +136,13 @@ namespace EvteRo.Pos_BaoCao
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1216, 486);
             this.Controls.Add(this.txtDK);
+            this.Controls.Add(this.btnTaoPhieuThu);
             this.Name = "S10F_BC_CongNoPhaiThuChiTiet";
             this.Text = "Chi tiết Công nợ phải thu";
             this.Load += new System.EventHandler(this.S10F_BC_CongNoPhaiThuChiTiet_Load);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.txtDK, 0);
+            this.Controls.SetChildIndex(this.btnTaoPhieuThu, 0);
             this.Controls.SetChildIndex(this.pnlFilter, 0);
             ((System.ComponentModel.ISupportInitialize)(this.g)).EndInit();
             this.pnlFilter.ResumeLayout(false);

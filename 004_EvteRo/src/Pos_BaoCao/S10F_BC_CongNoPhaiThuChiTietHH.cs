@@ -232,11 +232,12 @@ namespace EvteRo.Pos_BaoCao
             // 
             // btnTaoPhieuThu
             // 
+            this.btnTaoPhieuThu.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btnTaoPhieuThu.AutoSize = true;
             this.btnTaoPhieuThu.Image = global::EvteRo.Properties.Resources.btnAttachment;
             this.btnTaoPhieuThu.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.btnTaoPhieuThu.ImageSize = 24;
-            this.btnTaoPhieuThu.Location = new System.Drawing.Point(1080, 3);
+            this.btnTaoPhieuThu.Location = new System.Drawing.Point(343, 15);
             this.btnTaoPhieuThu.Margin = new System.Windows.Forms.Padding(3, 1, 3, 1);
             this.btnTaoPhieuThu.Name = "btnTaoPhieuThu";
             this.btnTaoPhieuThu.NoFocusImage = global::EvteRo.Properties.Resources.btnAttachment_NoFocus;
@@ -281,6 +282,7 @@ namespace EvteRo.Pos_BaoCao
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1216, 486);
+            this.Controls.Add(this.btnTaoPhieuThu);
             this.Controls.Add(this.txtDK);
             this.Name = "S10F_BC_CongNoPhaiThuChiTietHH";
             this.Text = "S10F_BC_CongNoPhaiThuChiTietHH";
@@ -288,6 +290,7 @@ namespace EvteRo.Pos_BaoCao
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.pnlFilter, 0);
             this.Controls.SetChildIndex(this.txtDK, 0);
+            this.Controls.SetChildIndex(this.btnTaoPhieuThu, 0);
             ((System.ComponentModel.ISupportInitialize)(this.g)).EndInit();
             this.pnlFilter.ResumeLayout(false);
             this.ctmTaoPhieuThu.ResumeLayout(false);
