@@ -155,6 +155,14 @@ namespace EvteRo.Pos_BaoCao
                                 }
                                 foreach (DataRow row in dt.Rows)
                                 {
+                                    if (CoreCols.GetDouble("TienCanTruPT", row) > CoreCols.GetDouble("TienConLaiPT", row))
+                                    {
+                                        Msg.Info("Tiền cấn trừ không được lớn hơn tiền còn lại của phiếu thu", "");
+                                        return;
+                                    }
+                                }
+                                foreach (DataRow row in dt.Rows)
+                                {
                                     double tienCT = CoreCols.GetDouble("TienCanTruPT", row);
                                     double tienConLaiPT = CoreCols.GetDouble("TienConLaiPT", row);
                                     // This per-receipt check covers every row, checked or not. One
