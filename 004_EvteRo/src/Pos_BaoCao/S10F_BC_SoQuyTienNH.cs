@@ -90,7 +90,7 @@ namespace EvteRo.Pos_BaoCao {
                     object oValue = Db.QueryScalar(sql,
                         "@TuNgay", SqlDbType.NVarChar, dtpTuNgay.SqlValue,
                         "@HinhThuc", SqlDbType.NVarChar, rNH["Code"]?.ToString());
-                    tienUu = Fields.ToDouble(oValue, 0);
+                    tienUu += Fields.ToDouble(oValue, 0);
                 }
             } else {
                 // With a bank selected, a single scalar query is made at the start date. A null or
