@@ -121,9 +121,9 @@ namespace EvteRo.Pos_BaoCao
             // Rows[0] must exist; with an empty filter table this throws before the report is
             // built.
             DataRow row = dtf.Rows[0];
-            row["MaKho"] = strMaKho;
+            row["MaKho"] = cboMaKho.SelectedValue;
             row["TenKho"] = tlslbl1.Text;
-            row["MaHang"] = strMaHang;
+            row["MaHang"] = cboMaHang.SelectedValue;
             row["TenHang"] = tlslbl2.Text;
             
             row["TonDK"] = txtDK.NumValue;
@@ -133,13 +133,13 @@ namespace EvteRo.Pos_BaoCao
 
             double slNhap = 0;
             double slXuat = 0;
-            if (dtf.Rows.Count > 0)
+            if (dt.Rows.Count > 0)
             {
-                slNhap = DataUtil.Sum_Col(dtf, "SLNhap", "");
-                slXuat = DataUtil.Sum_Col(dtf, "SLXuat", "");
+                slNhap = DataUtil.Sum_Col(dt, "SLNhap", "");
+                slXuat = DataUtil.Sum_Col(dt, "SLXuat", "");
             }
             // This overwrites the TonCK set above. It is recomputed from receipts and issues
-            // summed over dtf.
+            // summed over dt.
             row["TonCK"] = txtDK.NumValue.ToDouble() + slNhap - slXuat;
 
             dts.Tables.Add(dt);
