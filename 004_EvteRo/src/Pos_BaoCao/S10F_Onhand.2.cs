@@ -447,6 +447,12 @@ ORDER BY a.SoLuong DESC";
         private void gTK_DoubleClick(object sender, EventArgs e)
         {
             var mahang = CoreCols.GetString(Cols.MaHang, gTK);
+            // Leaving list mode lets the reload fetch the picked code alone, and shows the picker again.
+            if (!string.IsNullOrEmpty(mahang))
+            {
+                Mahangs = null;
+                cboMaHang.Visible = true;
+            }
             cboMaHang.SelectedValue = mahang;
             cboMaHang_aaItemChanged(sender, e);
         }

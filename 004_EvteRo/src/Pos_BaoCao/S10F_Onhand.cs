@@ -1101,7 +1101,10 @@ namespace EvteRo.Pos_BaoCao
         {
             // Khi tồn kho có nhiều mặt hàng — chuyển trực tiếp sang xem chi tiết mặt hàng đó
             string mahang = CoreCols.GetString(Cols.MaHang, panelTK.Grid);
-            if (string.IsNullOrEmpty(mahang) || mahang == CurrentMaHang()) return;
+            if (string.IsNullOrEmpty(mahang) || (mahang == CurrentMaHang() && string.IsNullOrEmpty(Mahangs))) return;
+            // Leaving list mode lets the reload fetch the picked code alone, and shows the picker again.
+            Mahangs = null;
+            cboMaHang.Visible = true;
             // Sets the picker, then calls the change handler directly. The handler still skips the
             // reload if this code is already loaded.
             cboMaHang.SelectedValue = mahang;
