@@ -66,8 +66,8 @@ namespace EvteRo.Pos_BaoCao
             }
         }
         /// <summary>
-        /// Any exception here is swallowed, so a failed load leaves the form open with whatever
-        /// labels and grids were already filled.
+        /// Any exception here is shown to the user in a message box, and the form stays open with
+        /// whatever labels and grids were already filled.
         /// </summary>
         private void TruyVanChungTu_Load(object sender, EventArgs e)
         {
@@ -83,9 +83,10 @@ namespace EvteRo.Pos_BaoCao
                 // SelectedIndexChanged and runs LoadPXK a second time.
                 TCMain.SelectedTab = tabPXK;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                gPXK.Redraw = true;
+                MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
