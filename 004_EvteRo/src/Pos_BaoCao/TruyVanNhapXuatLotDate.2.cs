@@ -81,9 +81,10 @@ namespace EvteRo.Pos_BaoCao
                 LoadPXK();
                 TCMain.SelectedTab = tabPXK;
             }
-            catch
+            catch (Exception ex)
             {
-                // ignored
+                gPXK.Redraw = true;
+                System.Windows.Forms.MessageBox.Show(ex.Message, Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
 

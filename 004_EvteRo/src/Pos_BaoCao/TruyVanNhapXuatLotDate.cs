@@ -82,7 +82,11 @@ namespace EvteRo.Pos_BaoCao
                 LoadPXK();
                 TCMain.SelectedTab = tabPXK;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                gPXK.Redraw = true;
+                MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
         }
 
