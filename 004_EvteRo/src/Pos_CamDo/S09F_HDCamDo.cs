@@ -437,6 +437,18 @@ namespace EvteRo.Pos_CamDo
                 s05F_PhieuThuTien_TTH.PTMode = PTMode.ReadOnly;
                 MainUI.OpenForm(s05F_PhieuThuTien_TTH);
             }
+            else
+            {
+                string selectedName = cboMaKH.SelectedName;
+                S05F_PhieuThuTien_TTH s05F_PhieuThuTien_TTH2 =
+                    new S05F_PhieuThuTien_TTH("", "TM", false);
+                s05F_PhieuThuTien_TTH2.OnLoadPhieuThu =
+                    delegate(S05F_PhieuThuTien_TTH f)
+                    {
+                        f.FromDonHangThuTM(selectedName, Entity.dtInfo.Rows[0], "");
+                    };
+                MainUI.OpenForm(s05F_PhieuThuTien_TTH2);
+            }
         }
 
         private void tlsTaoPTNganHang_Click(object sender, EventArgs e)

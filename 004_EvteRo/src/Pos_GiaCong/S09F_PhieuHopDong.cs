@@ -660,6 +660,11 @@ namespace EvteRo.Pos_GiaCong
                 MainUI.OpenForm(f, false);
                 return;
             }
+
+            var TenKH = this.cboMaKH.SelectedName;
+            var fPT = new S05F_PhieuThuTien_TTH("", "TM");
+            fPT.OnLoadPhieuThu = f => f.FromDonHangThuTM(TenKH, Entity.dtInfo.Rows[0]);
+            MainUI.OpenForm(fPT);
         }
 
         private void tlsTaoPTNganHang_Click(object sender, EventArgs e)
