@@ -59,6 +59,36 @@ namespace AppManager.Tests
             Assert.True(File.Exists(Path.Combine(folder, "KhoPhucHoi.mdf")));
         }
 
+        // A background backup (the settings window's "Lưu") then keeps the newest MaxFiles files of
+        // the backup folder: of five older files and the new archive, four stay, the archive among them.
+        [Fact]
+        public void ABackgroundBackupKeepsTheNewestMaxFilesFiles()
+        {
+            var config = new BackupConfig { Location = folder, MaxFiles = 4 };
+            for (int i = 0; i < 5; i++)
+                File.WriteAllText(Path.Combine(folder, "old" + i + ".zip"), "x");
+            System.Threading.Thread.Sleep(1100);
+            Assert.NotNull(LocalDbs.CacheDir);
+            var done = new System.Threading.ManualResetEventSlim();
+            Action<DateTime, string> completed = (since, argument) => done.Set();
+            BackupService.BackgroundBackupCompleted += completed;
+            try
+            {
+                config.SaveConfig();
+                BackupService.RunInBackground("-manual");
+                Assert.True(done.Wait(TimeSpan.FromMinutes(1)));
+            }
+            finally
+            {
+                BackupService.BackgroundBackupCompleted -= completed;
+                File.Delete(config.ConfigFile);
+            }
+
+            var files = Directory.GetFiles(folder).Select(Path.GetFileName).ToList();
+            Assert.Equal(4, files.Count);
+            Assert.Contains(files, f => f.StartsWith(DbConfig.DatabaseNameToBackup + "_"));
+        }
+
         // Detach leaves the database's .mdf in its folder; attaching the folder brings it back with its rows.
         [Fact]
         public void ADetachedDatabaseIsAttachedAgainWithItsRows()

@@ -192,7 +192,8 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             CloseForms();
         }
 
-        // The SQL console's object tree is drawn once its objects are bound (Redraw back on).
+        // The SQL console's object tree is drawn once its objects are bound (Redraw back on), and a
+        // table's DDL opens.
         [Fact]
         public void TheSqlConsoleDrawsItsObjectTree()
         {
@@ -204,6 +205,10 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
                 WaitFor(() => tree.Table != null && tree.Table.Rows.Count > 0 && tree.Redraw);
                 Assert.True(tree.Table.Rows.Count > 0);
                 Assert.True(tree.Redraw);
+
+                // "DDL" of a table, which has no module definition, gives an empty script.
+                tree.Row = Enumerable.Range(tree.Rows.Fixed, tree.Rows.Count - tree.Rows.Fixed).First(r => Equals(tree.GetDataRow(r)?["Title"], "Table"));
+                typeof(TalriRo.Setting.FrmRunScript).GetMethod("tlsSQLDDL_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(console, new object[] { null, EventArgs.Empty });
             }
             CloseForms();
         }
