@@ -209,5 +209,28 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
                 Assert.True((bool)card.GetType().GetProperty("IsQrSelected").GetValue(card));
             }
         }
+
+        // The POS's discount dialog on a 400,000 cart with 100,000 of line discount refuses an order
+        // discount of 350,000, which would leave the sale at -50,000.
+        [Fact]
+        public void ThePosDiscountDialogRefusesAnOrderDiscountAboveWhatTheLinesLeave()
+        {
+            Start();
+            using (var form = OpenPos())
+            {
+                var g = (FlatGrid)Get(form, "g");
+                g[0, "TienCK"] = 100000d;
+                Call(form, "RecalcRow", 0, "TienCK");
+                Call(form, "TinhTongTien");
+                using (var dialog = new S04F_GiamGia(g, (BanLeV2Totals)Get(form, "totals")))
+                using (var ok = new Timer { Interval = 200 })
+                {
+                    Call(dialog, "SetPending", false, 350000d);
+                    ok.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.OK; };
+                    ok.Start();
+                    Assert.False((bool)Call(dialog, "OnOk"));
+                }
+            }
+        }
     }
 }
