@@ -413,5 +413,65 @@ INSERT INTO S04T_DonDatHangBan_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N
             }
             list.Close();
         }
+
+        // The older retail screen's save check gives a line with no warehouse the invoice's
+        // warehouse (SJK).
+        [Fact]
+        public void TheOlderRetailScreenGivesALineWithoutAWarehouseTheInvoicesWarehouse()
+        {
+            Start();
+            Catalog();
+            UserSetting.Instance.UseBanLeV2 = false;
+            try
+            {
+                var loader = typeof(EvteRo.Modules.HoaDonBanLeLoader);
+                using (var form = (S04F_HoaDonBanLe)BaseFormLoader.NewForm(loader, loader.GetCustomAttribute<MenuFormAttribute>()))
+                {
+                    form.Show();
+                    Pump(() => form.Entity.IsNewMode && form.Entity.dtItem?.Columns.Count > 0);
+                    ((SydaraComboBox)form.Controls.Find("cboMaKho", true).Single()).SelectedValue = "SJK";
+                    var line = form.Entity.dtItem.NewRow();
+                    line["MaBienThe"] = "SJA"; line["MaHang"] = "SJA"; line["MaDVT"] = "Cai"; line["SoLuong"] = 1;
+                    form.Entity.dtItem.Rows.Add(line);
+                    typeof(S04F_HoaDonBanLe).GetMethod("CheckDataBeforeSave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                    Assert.Equal("SJK", line["MaKho"]);
+                }
+            }
+            finally { UserSetting.Instance.UseBanLeV2 = true; }
+        }
+
+        // With the order discount typed as an amount (ApTheoTyLeCKMaster off), a repair invoice of
+        // 100,000 with an invoice promotion of a fixed 20,000 (STCK) shows 20,000 of discount,
+        // spread on its line.
+        [Fact]
+        public void AFixedAmountInvoicePromotionComesOffTheRepairInvoice()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery("DELETE FROM S07T_KhuyenMai_HoaDon WHERE ID1 = N'SJKM1'; DELETE FROM S07T_KhuyenMai WHERE ID1 = N'SJKM1'");
+            Db.ExecNonQuery("INSERT INTO S07T_KhuyenMai (ID1, ID2, LoaiKMai, TenKM_V) VALUES (N'SJKM1', N'KM-SJ1', N'KMHoaDon', N'Giảm SJ'); INSERT INTO S07T_KhuyenMai_HoaDon (ID1, ID2, TuGiaTri, TienCK, STCK) VALUES (N'SJKM1', N'KM-SJ1', 0, 20000, 1)");
+            Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'ApTheoTyLeCKMaster'; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'ApTheoTyLeCKMaster', N'0')");
+            ThamSoHeThong.ClearCache();
+            try
+            {
+                using (var form = Open<S04F_HoaDonSuaChua>())
+                {
+                    Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
+                    var goods = new DataTable();
+                    foreach (var c in new[] { "Code", "MaHang", "Name", "DVT" }) goods.Columns.Add(c);
+                    goods.Columns.Add("GiaBanSi", typeof(double));
+                    typeof(S04F_HoaDonSuaChua).GetMethod("cbBarcode_aaItemSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { goods.Rows.Add("SJA", "SJA", "Hàng SJ A", "Cai", 100000d) });
+                    var promotion = new DataTable();
+                    foreach (var c in new[] { "LoaiKMai", "ID1", "ID2" }) promotion.Columns.Add(c);
+                    typeof(S04F_HoaDonSuaChua).GetMethod("sfCTKM_aaItemSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { promotion.Rows.Add("KMHoaDon", "SJKM1", "KM-SJ1"), false });
+                    Assert.Equal(20000d, ((SydaraNumber)form.Controls.Find("txtTienCK", true).Single()).NumValue);
+                }
+            }
+            finally
+            {
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'ApTheoTyLeCKMaster'");
+                ThamSoHeThong.ClearCache();
+            }
+        }
     }
 }
