@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -91,6 +92,46 @@ namespace AppManager.Tests
                 Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S04T_HOADONBAN_ITEM_tmp WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
                 Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S04T_HOADONBAN_INFO_tmp WHERE MaBan = N'T20B01'")));
             }
+        }
+
+        // Opening a table that holds two draft bills, one of them without lines, and no return
+        // draft (GetData_SaleInvoice_Temp): the empty draft is dropped and the table shows the other.
+        [Fact]
+        public void ATablesEmptyDraftIsDroppedWhenItHasNoReturnDraft()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"DELETE FROM S04T_HOADONBAN_INFO_tmp WHERE MaBan = N'T20B95';
+                INSERT INTO S04T_HOADONBAN_INFO_tmp (ID1, ID2, MaKV, MaBan) VALUES (N'T20E1', N'E1', N'T20KV', N'T20B95'), (N'T20E2', N'E2', N'T20KV', N'T20B95');
+                INSERT INTO S04T_HOADONBAN_ITEM_tmp (ID1, MaHang, SoLuong, GiaBan) VALUES (N'T20E2', N'T20A', 1, 25000)");
+            DataTable info = new DataTable(), item = new DataTable(), returnInfo = new DataTable(), returnItem = new DataTable();
+            S04F_HoaDonBan.GetData_SaleInvoice_Temp("T20B95", "T20KV", "v", ref info, ref item, ref returnInfo, ref returnItem);
+            Assert.Equal("T20E2", info.Rows.Cast<DataRow>().Single()["ID1"]);
+        }
+
+        // Paying a table's bill that carries a customer return (LuuHoaDon, from the table's drafts
+        // as GetData_SaleInvoice_Temp loads them) writes the return's header and line with the bill.
+        [Fact]
+        public void APaidTableBillKeepsItsCustomerReturn()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"DELETE FROM S04T_HOADONBAN_INFO_tmp WHERE MaBan = N'T20B96'; DELETE FROM S04T_PhieuTraHangKH_INFO_tmp WHERE MaBan = N'T20B96';
+                DELETE FROM S04T_PhieuTraHangKH_ITEM WHERE ID1 = N'T20R1'; DELETE FROM S04T_PhieuTraHangKH_INFO WHERE ID1 = N'T20R1';
+                INSERT INTO S04T_HOADONBAN_INFO_tmp (ID1, ID2, MaKV, MaBan, TrangThai) VALUES (N'T20R1', N'R1', N'T20KV', N'T20B96', 1);
+                INSERT INTO S04T_HOADONBAN_ITEM_tmp (ID1, MaHang, SoLuong, GiaBan, TrangThai) VALUES (N'T20R1', N'T20A', 2, 25000, 2);
+                INSERT INTO S04T_PhieuTraHangKH_INFO_tmp (ID1, ID2, MaKV, MaBan) VALUES (N'T20R1', N'R1', N'T20KV', N'T20B96');
+                INSERT INTO S04T_PhieuTraHangKH_ITEM_tmp (ID1, MaHang, SoLuong, GiaBan) VALUES (N'T20R1', N'T20B', 1, 45000)");
+            DataTable info = new DataTable(), item = new DataTable(), returnInfo = new DataTable(), returnItem = new DataTable();
+            S04F_HoaDonBan.GetData_SaleInvoice_Temp("T20B96", "T20KV", "v", ref info, ref item, ref returnInfo, ref returnItem);
+            var type = typeof(S04F_HoaDonBan);
+            using (var form = new S04F_HoaDonBan())
+            {
+                foreach (var (name, table) in new[] { ("dtInfo", info), ("dtItem", item), ("dtReturnInfo", returnInfo), ("dtReturnItem", returnItem) })
+                    type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, table);
+                ((Control)type.GetField("txtID1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Text = "T20R1";
+                ((Control)type.GetField("txtID2", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Text = "R1";
+                type.GetMethod("LuuHoaDon", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+            }
+            Assert.Equal(45000m, D(Db.QueryScalar("SELECT SUM(i.GiaBan) FROM S04T_PhieuTraHangKH_ITEM i INNER JOIN S04T_PhieuTraHangKH_INFO h ON h.ID1 = i.ID1 WHERE h.ID1 = N'T20R1'")));
         }
 
         // The cashier's quick report of a day: the paid table-service bills of one cashier.
