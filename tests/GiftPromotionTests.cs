@@ -173,5 +173,75 @@ INSERT INTO S07T_KhuyenMai_MaHang (ID1, MaHang, MaBienThe, MaDVT, CK, UpdateCK) 
                 Assert.Equal(16000d, Convert.ToDouble(line["TienCK"]));
             }
         }
+
+        // An invoice promotion of a fixed amount (KMHoaDon with STCK) picked on the wholesale invoice,
+        // the master discount being entered as an amount (ApTheoTyLeCKMaster 0), comes off the
+        // invoice: 2 x 100,000 less 20,000 is 180,000.
+        [Fact]
+        public void AnInvoicePromotionOfAFixedAmountComesOffTheTotal()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_HeThong WHERE MaTS = N'ApTheoTyLeCKMaster'; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'ApTheoTyLeCKMaster', N'0');
+DELETE FROM S07T_KhuyenMai_HoaDon WHERE ID1 = N'I95KM'; DELETE FROM S07T_KhuyenMai WHERE ID1 = N'I95KM';
+INSERT INTO S07T_KhuyenMai (ID1, ID2, LoaiKMai, TenKM_V) VALUES (N'I95KM', N'KM95', N'KMHoaDon', N'KM I95');
+INSERT INTO S07T_KhuyenMai_HoaDon (ID1, ID2, TuGiaTri, DenGiaTri, TienCK, STCK) VALUES (N'I95KM', N'KM95', 0, 0, 20000, 1)");
+            ThamSoHeThong.ClearCache();
+            try
+            {
+                using (var form = new EvteRo.BanHang.S04F_HoaDonBanSi())
+                {
+                    form.Show();
+                    WaitFor(() => form.g.Table != null && form.g.Cols.IndexOf("GiaBan") >= 0);
+                    var line = form.g.Table.NewRow();
+                    line["MaHang"] = "I95A";
+                    form.g.Table.Rows.Add(line);
+                    foreach (var (col, text) in new[] { ("GiaBan", "100000"), ("SoLuong", "2") })
+                    {
+                        Assert.True(form.g.StartEditing(form.g.Rows.Fixed, form.g.Cols.IndexOf(col)));
+                        form.g.Editor.Text = text;
+                        Assert.True(form.g.FinishEditing());
+                    }
+                    var promotion = new DataTable();
+                    foreach (var c in new[] { "ID1", "ID2", "LoaiKMai" }) promotion.Columns.Add(c);
+                    Call(form, "sfCTKM_aaItemSelected", promotion.Rows.Add("I95KM", "KM95", "KMHoaDon"), false);
+                    Assert.Equal(180000d, Convert.ToDouble(form.Entity.drInfo["TongTien"]));
+                }
+            }
+            finally
+            {
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'ApTheoTyLeCKMaster'");
+                ThamSoHeThong.ClearCache();
+            }
+        }
+
+        // A wholesale invoice line's promotion box ticked and unticked again gives the line back its
+        // price and its amount: 2 x 100,000 is 200,000 again.
+        [Fact]
+        public void AnUntickedPromotionLineGetsItsAmountBack()
+        {
+            Start();
+            using (var form = new EvteRo.BanHang.S04F_HoaDonBanSi())
+            {
+                form.Show();
+                WaitFor(() => form.g.Table != null && form.g.Cols.IndexOf("KhuyenMai") >= 0);
+                var line = form.g.Table.NewRow();
+                line["MaHang"] = "I95B";
+                form.g.Table.Rows.Add(line);
+                foreach (var (col, text) in new[] { ("GiaBan", "100000"), ("SoLuong", "2") })
+                {
+                    Assert.True(form.g.StartEditing(form.g.Rows.Fixed, form.g.Cols.IndexOf(col)));
+                    form.g.Editor.Text = text;
+                    Assert.True(form.g.FinishEditing());
+                }
+                line["GiaTruoc"] = 100000;
+                form.g.Select(form.g.Rows.Fixed, form.g.Cols.IndexOf("KhuyenMai"));
+                foreach (var ticked in new[] { true, false })
+                {
+                    line["KhuyenMai"] = ticked;
+                    Call(form, "g_Click", form.g, EventArgs.Empty);
+                }
+                Assert.Equal(200000d, Convert.ToDouble(line["ThanhTien"]));
+            }
+        }
     }
 }
