@@ -147,6 +147,33 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             Assert.Contains("J34H1", card.Text);
             CloseForms();
         }
+
+        // The stock card's print (F9) hands on the goods picked on it and its closing stock: opening
+        // 4 + a receipt of 5 = 9 (it printed the goods it was opened with and the opening alone).
+        [Fact]
+        public void TheStockCardPrintsThePickedGoodsAndItsClosingStock()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_HangHoa WHERE MaHang IN (N'C2TA', N'C2TB');
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, SuDung) VALUES (N'C2TA', N'Hàng A', N'CAI', 1), (N'C2TB', N'Hàng B', N'CAI', 1);
+DELETE FROM S00T_DKTonKho WHERE MaHang IN (N'C2TA', N'C2TB');
+INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(GETDATE()), N'C2TK', N'C2TA', 7, 70000), (YEAR(GETDATE()), N'C2TK', N'C2TB', 4, 40000);
+DELETE FROM S01T_PhieuNXCKho_ITEM WHERE ID1 = N'C2TPN'; DELETE FROM S01T_PhieuNXCKho_INFO WHERE ID1 = N'C2TPN';
+INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, KhoNhap, Huy) VALUES (N'C2TPN', N'PNK-C2T', N'PNK', 0, CAST(GETDATE() AS date), N'C2TK', 0);
+INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTien) VALUES (N'C2TPN', N'C2TB', N'CAI', 5, 10000, 50000);");
+            var card = new EvteRo.Pos_BaoCao.S10F_BC_TheKho("C2TA", DateTime.Today, DateTime.Today, "C2TK");
+            card.Show();
+            Application.DoEvents();
+            ((PrineVo.SydaraComboBox)typeof(EvteRo.Pos_BaoCao.S10F_BC_TheKho).GetField("cboMaHang", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(card)).SelectedValue = "C2TB";
+            typeof(EvteRo.Pos_BaoCao.S10F_BC_TheKho).GetMethod("btnF6_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(card, new object[] { null, EventArgs.Empty });
+            typeof(EvteRo.Pos_BaoCao.S10F_BC_TheKho).GetMethod("btnF9_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(card, new object[] { null, EventArgs.Empty });
+            var print = Application.OpenForms.OfType<PrineVo.Reports.frmReport>().LastOrDefault();
+            Assert.NotNull(print);
+            var find = print.Meta.Sources.Tables["dtFind"].Rows[0];
+            Assert.Equal("C2TB", find["MaHang"]);
+            Assert.Equal(9d, Convert.ToDouble(find["TonCK"]));
+            CloseForms();
+        }
         // The MRP list's detail (F2) asks for the shared catalog S06T_TinhDinhLuong_ITEM by name;
         // the program registers it at its start (it said "Không hỗ trợ tính năng này").
         [Fact]
