@@ -174,6 +174,29 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
             Assert.Equal(9d, Convert.ToDouble(find["TonCK"]));
             CloseForms();
         }
+
+        // The instant on-hand window opened on a list of goods (as the plugins open it) shows the one
+        // goods double-clicked on its stock grid alone (it loaded the whole list again).
+        [Fact]
+        public void TheOnHandWindowOfAListDrillsDownToTheGoodsPicked()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_HangHoa WHERE MaHang IN (N'C2OA', N'C2OB');
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, SuDung) VALUES (N'C2OA', N'Hàng A', N'CAI', 1), (N'C2OB', N'Hàng B', N'CAI', 1);
+DELETE FROM S00T_DKTonKho WHERE MaHang IN (N'C2OA', N'C2OB');
+INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(GETDATE()), N'C2OK', N'C2OA', 7, 70000), (YEAR(GETDATE()), N'C2OK', N'C2OB', 4, 40000);");
+            var window = new EvteRo.Pos_BaoCao.S10F_Onhand { Mahangs = "C2OA|C2OB", MaHH = "C2OA" };
+            window.Show();
+            var panel = typeof(EvteRo.Pos_BaoCao.S10F_Onhand).GetField("panelTK", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+            var grid = (FlatGrid)panel.GetType().GetProperty("Grid").GetValue(panel);
+            string Codes() => grid.Table == null ? "" : string.Join(",", grid.Table.Rows.Cast<DataRow>().Select(r => r["MaHang"]));
+            WaitFor(() => Codes() == "C2OA,C2OB");
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => Equals(grid.GetDataRow(r.Index)?["MaHang"], "C2OB")).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            typeof(EvteRo.Pos_BaoCao.S10F_Onhand).GetMethod("gTK_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { grid, EventArgs.Empty });
+            WaitFor(() => Codes() == "C2OB");
+            Assert.Equal("C2OB", Codes());
+            CloseForms();
+        }
         // The MRP list's detail (F2) asks for the shared catalog S06T_TinhDinhLuong_ITEM by name;
         // the program registers it at its start (it said "Không hỗ trợ tính năng này").
         [Fact]
