@@ -261,5 +261,24 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N'I65
             }
             Assert.True(PrineVo.Core.DataFuncs.SysList.GetValueList("NS_NhomCong").Rows.Count > 0, "the symbol catalog's group list has rows");
         }
+
+        // Issuing a dismissal for an employee whose only contract starts after the effective date
+        // cancels that contract (it stayed in force).
+        [Fact]
+        public void ADismissalCancelsAContractNotYetStarted()
+        {
+            Login();
+            var id = Convert.ToInt64(Db.QueryScalar(@"IF NOT EXISTS (SELECT 1 FROM S13T_LoaiQuyetDinh WHERE MaLoai = N'KL')
+ INSERT INTO S13T_LoaiQuyetDinh (MaLoai, TenLoai, Nhom) VALUES (N'KL', N'Kỷ luật', N'KL');
+INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsNV, SuDung) VALUES (N'D95NV', N'Nhân viên D95', 1, 1, 1);
+INSERT INTO S13T_HoSoNhanSu (MaNV, TrangThai) VALUES (N'D95NV', N'DL');
+INSERT INTO S13T_HopDongLD (SoHopDong, MaNV, MaLoai, NgayHieuLuc, TrangThai) VALUES (N'HD-D95', N'D95NV', N'KXDTH', '2026-03-01', 1);
+INSERT INTO S13T_QuyetDinh (SoQD, MaLoai, NgayHieuLuc, HinhThucKL, TrangThai) VALUES (N'QD-D95', N'KL', '2026-02-01', N'ST', 0);
+DECLARE @ID bigint = SCOPE_IDENTITY();
+INSERT INTO S13T_QuyetDinh_NhanVien (QuyetDinhID, MaNV) VALUES (@ID, N'D95NV');
+SELECT @ID"));
+            Db.ExecTran(db => EvteRo.Crm.NhanSu.QuyetDinhRepository.BanHanh(db, id, "admin"));
+            Assert.Equal(9, Convert.ToInt32(Db.QueryScalar("SELECT TrangThai FROM S13T_HopDongLD WHERE SoHopDong = N'HD-D95'")));
+        }
     }
 }
