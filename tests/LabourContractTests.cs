@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
 using EvteRo.Crm.NhanSu;
 using Xunit;
 
@@ -62,6 +66,34 @@ namespace AppManager.Tests
             var het = Hd(1, "A", new DateTime(2025, 1, 1), new DateTime(2025, 6, 30));
             Assert.Same(het, HopDongService.ChonHienHanh(new[] { het }, new DateTime(2025, 7, 2)));
             Assert.Null(HopDongService.TaiNgay(new[] { het }, new DateTime(2025, 7, 2)));
+        }
+
+        // A template whose field row sits in a table nested in a layout table's cell repeats that
+        // row only, once per data row (the whole layout row was repeated).
+        [Fact]
+        public void AFieldRowOfANestedTableRepeatsAlone()
+        {
+            string mau = Path.GetTempFileName(), dich = Path.GetTempFileName();
+            using (var zip = new ZipArchive(File.Create(mau), ZipArchiveMode.Create))
+            using (var w = new StreamWriter(zip.CreateEntry("word/document.xml").Open(), new UTF8Encoding(false)))
+                w.Write("<w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><w:body><w:tbl><w:tr><w:tc>"
+                    + "<w:tbl><w:tr><w:tc><w:p><w:r><w:t>{KhoanLuong.TenKhoan}</w:t></w:r></w:p></w:tc></w:tr></w:tbl><w:p/></w:tc></w:tr></w:tbl></w:body></w:document>");
+            var ds = new DataSet();
+            ds.Tables.Add("HopDong");
+            var kl = ds.Tables.Add("KhoanLuong");
+            kl.Columns.Add("TenKhoan");
+            kl.Rows.Add("A");
+            kl.Rows.Add("B");
+            HopDongWord.Xuat(mau, ds, dich);
+            string xml;
+            using (var zip = new ZipArchive(File.OpenRead(dich)))
+            using (var r = new StreamReader(zip.GetEntry("word/document.xml").Open()))
+                xml = r.ReadToEnd();
+            File.Delete(mau);
+            File.Delete(dich);
+            Assert.Equal(3, xml.Split(new[] { "<w:tr>" }, StringSplitOptions.None).Length - 1);
+            Assert.Contains("A</w:t>", xml);
+            Assert.Contains("B</w:t>", xml);
         }
     }
 }
