@@ -93,6 +93,24 @@ INSERT INTO S07T_KhuyenMai_MaHang (ID1, MaHang, MaBienThe, MaDVT, GiaBan, Update
             Assert.Equal("T19A,T19B", string.Join(",", Codes(BangGiaRepository.LoadItemsForCopy("T19VIP", "v"), "MaHang").Split(',').Where(c => c.StartsWith("T19"))));
         }
 
+        // A goods item without a price model of its own takes its group's (catch weight, 2): the
+        // goods lookup then prices it from the list's second price, as the model it shows says.
+        [Fact]
+        public void AGoodsItemIsPricedByItsGroupsPriceModel()
+        {
+            Migrate();
+            Exec("DELETE FROM S00T_HangHoa WHERE MaHang = N'T19G'; DELETE FROM S00T_NhomHang WHERE MaNhom = N'T19NG'; DELETE FROM S00T_DMGiaBan_Item WHERE MaBG = N'T19CW'");
+            Exec(@"INSERT INTO S00T_NhomHang (MaNhom, TenNhom_V, MoHinhGia) VALUES (N'T19NG', N'Nhóm CW', 2);
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, NhomHang) VALUES (N'T19G', N'Hàng G', N'KG', N'T19NG');
+INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1, Gia2) VALUES (N'T19CW', N'T19G', N'T19G', N'KG', 100000, 150000)");
+
+            var row = Db.QueryReturnTable(EvteRo.Lookup.Handlers.LookupHangHoaSetup.SQL_HangHoaGia,
+                "@MaBG", SqlDbType.NVarChar, "T19CW", "@strFilter", SqlDbType.NVarChar, "T19G").Rows[0];
+            Assert.Equal(2, Convert.ToInt32(row["MoHinhGia"]));
+            Assert.Equal(150000.0, Convert.ToDouble(row["GiaBanSi"]));
+            Assert.Equal(150000.0, Convert.ToDouble(EvteRo.Lookup.Handlers.HangHoaBanLookup.GetDataHangHoaGia(LoaiBangGia.Si, "T19CW").Select("Code = 'T19G'")[0]["GiaBanSi"]));
+        }
+
         // The monthly cost run, worked by hand: opening 10 at 1,000,000; March receipt 20 at
         // 130,000, issue 15 and a sale of 2 -> (1,000,000 + 2,600,000) / 30 = 120,000 each, the
         // issue is worth 1,800,000 and the month's 17 issued 2,040,000; April receipt 5 at 150,000 ->
