@@ -42,6 +42,31 @@ namespace AppManager.Tests
             Assert.Contains("Chưa nhập mã phiếu", Check(true));
         }
 
+        // A route picked on a line of 3 trips with the own truck gives each amount as quantity x the
+        // route's price, the driver's (TX) as the others (LookupGridTuyenGiaoHangGiaVC).
+        [Fact]
+        public void ARoutePickedOnALinePricesEachAmountByTheQuantity()
+        {
+            var lines = new DataTable();
+            lines.Columns.Add("Field1");
+            foreach (var c in new[] { "SoLuong", "DonGiaVC", "ThanhTienVC", "DonGiaXN", "ThanhTienXN", "DonGiaTX", "ThanhTienTX" })
+                lines.Columns.Add(c, typeof(double));
+            lines.Rows.Add("", 3d, 0d, 0d, 0d, 0d, 0d, 0d);
+            var route = new DataTable();
+            route.Columns.Add("Code"); route.Columns.Add("Name");
+            foreach (var c in new[] { "DonGiaVC", "DonGiaXN", "DonGiaTX" })
+                route.Columns.Add(c, typeof(double));
+            route.Rows.Add("TG1", "Tuyến 1", 500000d, 100000d, 200000d);
+            using (var g = new AdaGrid { DataSource = lines })
+            {
+                g.Row = g.Rows.Fixed;
+                new EvteRo.Lookup.Handlers.LookupGridTuyenGiaoHangGiaVC().OnFlatGridSelect(new FlatGridComboEditor { CurrentAdaGrid = g }, route.Rows[0]);
+                Assert.Equal(1500000d, Convert.ToDouble(lines.Rows[0]["ThanhTienVC"]));
+                Assert.Equal(300000d, Convert.ToDouble(lines.Rows[0]["ThanhTienXN"]));
+                Assert.Equal(600000d, Convert.ToDouble(lines.Rows[0]["ThanhTienTX"]));
+            }
+        }
+
         // The transport order, dispatch order and settlement headers take their status from the
         // status combo as text (UIForms.GetValueFromControls, at the save), empty while the
         // combo is empty, as every other voucher's TrangThaiCT does.
