@@ -373,6 +373,23 @@ INSERT INTO S04T_DonDatHangBan_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N
             finally { InUse(1); }
         }
 
+        // Issue 95: the auto-filled invoice's total is what its lines come to after their discounts:
+        // a 100,000 line with 10,000 off totals 90,000.
+        [Fact]
+        public void TheAutoFilledInvoicesTotalIsLessItsDiscounts()
+        {
+            Start();
+            using (var form = Open<EvteRo.PosAll.AutoFill.S04F_HoaDonBanSiAuto>())
+            {
+                Pump(() => form.Entity?.dtItem?.Columns.Count > 0);
+                var line = form.Entity.dtItem.NewRow();
+                line["MaHang"] = "SJA"; line["SoLuong"] = 10; line["GiaBan"] = 10000; line["TienHang"] = 100000; line["TienCK"] = 10000; line["ThanhTien"] = 90000;
+                form.Entity.dtItem.Rows.Add(line);
+                typeof(EvteRo.PosAll.AutoFill.S04F_HoaDonBanSiAuto).GetMethod("TinhTongTien", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                Assert.Equal(90000d, ((SydaraNumber)form.Controls.Find("txtTongTien", true).Single()).NumValue);
+            }
+        }
+
         // Issue 70: the sales order list's "Tách đơn hàng bán với SL chưa giao" (behind the free
         // edition's "Mở rộng"), run with the ActionArgs the list builds, opens a new order with what
         // the invoice left of the order (10 less 6 = 4, 4 less 2 = 2), which saves naming the first.
