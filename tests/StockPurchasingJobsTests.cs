@@ -272,6 +272,30 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, Huy) VALUES
             }
         }
 
+        // Issue 95: "Cập nhật giá gần nhất" on "B.kê Bảng giá sỉ" gives a line the latest wholesale
+        // price of its own unit: I95A sold at 12,000 a CAI, then at 110,000 a HOP, takes 12,000 on
+        // its CAI line.
+        [Fact]
+        public void TheLatestPriceUpdateTakesThePriceInTheLinesUnit()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S10T_SoHangHoa WHERE MaBienThe = N'I95A'; DELETE FROM S00T_DMGiaBan_Item WHERE MaBG = N'I95BG'; DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'I95BG';
+INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung, Huy) VALUES (N'I95BG', N'Giá sỉ 95', N'0', 1, 0);
+INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaDVT, Gia1) VALUES (N'I95BG', N'I95A', N'CAI', 10000);
+INSERT INTO S10T_SoHangHoa (LoaiCT, NgayLap, MaHang, MaBienThe, DVT, Gia) VALUES (N'HDBH', DATEADD(day, -2, GETDATE()), N'I95A', N'I95A', N'CAI', 12000), (N'HDBH', DATEADD(day, -1, GETDATE()), N'I95A', N'I95A', N'HOP', 110000)");
+            var list = (SydaraBangKe)BaseFormLoader.NewForm(typeof(EvteRo.Modules.BkGiaSiLoader), typeof(EvteRo.Modules.BkGiaSiLoader).GetCustomAttribute<MenuFormAttribute>());
+            list.Show();
+            list.BtnF6Click();
+            WaitFor(() => list.g.Table != null && list.g.Table.Select("MaBG = 'I95BG'").Length > 0);
+            list.g.CurrentCell = list.g.Rows.Cast<DataGridViewRow>().First(r => Equals(list.g.GetDataRow(r.Index)?["MaBG"], "I95BG")).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            var ok = new Timer { Interval = 200 };
+            ok.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.OK; };
+            ok.Start();
+            try { list.Adapter.Events["Cập nhật giá gần nhất"].Action(ActionArgs.Form(list).Build()); }
+            finally { ok.Stop(); list.Close(); }
+            Assert.Equal(12000m, Convert.ToDecimal(Db.QueryScalar("SELECT Gia1 FROM S00T_DMGiaBan_Item WHERE MaBG = N'I95BG'")));
+        }
+
         // Issue 50: the stock card's invoice row (LoaiCT HDBH, the invoice's ID1) drills down through
         // the provider's HDBH handler (BanHang_HDBanSi), which opens S04F_HoaDonBanSiV2: it shows the
         // saved invoice's customer and lines.
