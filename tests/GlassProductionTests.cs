@@ -111,6 +111,28 @@ DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'G86BG'; INSERT INTO S00T_DMGiaBan_
             Assert.Equal("PNK XNVL", string.Join(" ", vouchers.Rows.Cast<DataRow>().Select(r => r["LoaiCT"])));
         }
 
+        // Phiếu cắt kính → Ghi kho with the glass bought at 200,000 a m²: the sheet's issue (XNVL) of
+        // 4.4652 m² carries that cost, 893,040 (it was booked at 0, so the stock kept its value).
+        [Fact]
+        public void ACuttingSlipIssuesItsSheetAtTheAverageCost()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S10T_SoHangHoa WHERE ID1 = N'G86NHAP'; INSERT INTO S10T_SoHangHoa (ID1, LoaiCT, LoaiNX, MaHang, SLNhap, TienNhap) VALUES (N'G86NHAP', N'PNK', N'Nhap', N'G86K8', 10, 2000000)");
+            var info = PhieuCatRepository.LoadPhieu(0).NewRow();
+            info["MaHang"] = "G86K8"; info["MaKhoXuat"] = "G86KHO"; info["MaKhoDu"] = "G86KHO"; info["SoPhieu"] = "";
+            var nguon = PhieuCatRepository.LoadNguon(0);
+            nguon.Rows.Add(Row(nguon, "LoaiNguon", "PHOI", "DoDai", 2440, "DoRong", 1830, "M2", 4.4652));
+            var ketQua = PhieuCatRepository.LoadKetQua(0);
+            ketQua.Rows.Add(Row(ketQua, "Loai", "TP", "DoDai", 1200, "DoRong", 800, "M2", 0.96));
+            long id = 0;
+            Db.ExecTran(db => id = PhieuCatRepository.LuuNhap(db, info, nguon, ketQua, true, "admin"));
+            var ng = new PhieuCatRepository.NguoiGhiSo { User = "admin", MaNVLap = CurrentUser.EmpID, MaCNBP = CurrentUser.MaCNBP, MaTien = ThamSoHeThong.DongTienNguyenTe };
+            Db.ExecTran(db => PhieuCatRepository.GhiKho(db, id, ng));
+            Db.ExecNonQuery("DELETE FROM S10T_SoHangHoa WHERE ID1 = N'G86NHAP'");
+            var issue = Db.QueryReturnTable("SELECT TongTien FROM S01T_PhieuNXCKho_INFO WHERE ID2Ref = @So AND LoaiCT = N'XNVL'", "@So", SqlDbType.NVarChar, info["SoPhieu"]);
+            Assert.Equal(893040m, Convert.ToDecimal(issue.Rows[0]["TongTien"]));
+        }
+
         // Phiếu vỡ kính: a new database's breakage slips take their numbers from their counter (PV…), so
         // the save does not stop at "Chưa nhập số phiếu.".
         [Fact]
