@@ -373,5 +373,21 @@ namespace AppManager.Tests
             Assert.DoesNotContain(PosBaoCao.GetCalendar(today).Rows.Cast<DataRow>(), r => Equals(r["ID1"], "T20H7"));
             Assert.Equal(70000m, D(PosBaoCao.GetCalendar(today.AddDays(1)).Rows.Cast<DataRow>().Single(r => Equals(r["ID1"], "T20H7"))["SoTien"]));
         }
+
+        // The home widget "Công nợ cần xử lý", tab "Quá hạn": an unpaid invoice due 10 days ago is
+        // listed, one due tomorrow is not (it belongs to "Sắp đến hạn").
+        [Fact]
+        public void TheOverdueDebtTabListsTheInvoicesPastTheirDueDate()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"DELETE FROM S10T_CongNoCT_PhaiThu WHERE ID1 LIKE N'T20Q%';
+                INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, NgayTT, TienConNo, HetNo) VALUES
+                (N'T20Q1', N'Q1', N'HDBH', N'T20KQ', DATEADD(day, -40, GETDATE()), DATEADD(day, -10, GETDATE()), 900000000, 0),
+                (N'T20Q2', N'Q2', N'HDBH', N'T20KQ', GETDATE(), DATEADD(day, 1, GETDATE()), 900000000, 0)");
+            var shown = EvteRo.PosHome.Widgets.PosCongNoWidget.LoadDataAsync(0, CancellationToken.None).Result.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["ID1"])).ToList();
+            Db.ExecNonQuery("DELETE FROM S10T_CongNoCT_PhaiThu WHERE ID1 LIKE N'T20Q%'");
+            Assert.Contains("T20Q1", shown);
+            Assert.DoesNotContain("T20Q2", shown);
+        }
     }
 }
