@@ -312,6 +312,35 @@ INSERT INTO S08T_LenhGiaCong_ITEM (ID1, MaHang, MaBienThe, MaDVT, MaKho, SoLuong
             }
         }
 
+        // "Sao chép" on a settlement of its list (B.kê Quyết toán có hợp đồng) opens a new settlement
+        // with its lines, so Lưu adds a second one and the first keeps its number (it was opened for edit).
+        [Fact]
+        public void ACopiedSettlementSavesAsANewOne()
+        {
+            Login();
+            Db.ExecNonQuery(@"INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'I95KH', N'Khách I95', 1, 1, 1);
+INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I95K', N'Kho I95'); INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'I95BG', N'Bảng giá I95', 1, 1);
+INSERT INTO S08T_PhieuQuyetToan_INFO (ID1, ID2, LoaiCT, SiLe, NgayLap, NgayHT, MaKH, TenKH, MaKho, MaBG, TienHang, TongTien, TongTienPhaiTra, Huy, KhoaSo) VALUES
+ (N'I95PQT', N'PQT-I95', N'PQT', 0, GETDATE(), GETDATE(), N'I95KH', N'Khách I95', N'I95K', N'I95BG', 1500000, 1500000, 1500000, 0, 0);
+INSERT INTO S08T_PhieuQuyetToan_ITEM (ID1, RowOrder, MaHang, MaBienThe, TenHang2, MaDVT, MaKho, SoLuong, DonGia, GiaBan, TienHang, ThanhTien, Huy) VALUES
+ (N'I95PQT', 1, N'I95TP', N'I95TP', N'I95TP', N'CAI', N'I95K', 3, 500000, 500000, 1500000, 1500000, 0)");
+            var list = new DataTable();
+            list.Columns.Add("ID1"); list.Columns.Add("ID2");
+            list.Rows.Add("I95PQT", "PQT-I95");
+            var grid = new AdaGrid { DataSource = list };
+            grid.Row = grid.Rows.Fixed;
+            var copy = typeof(EvteRo.PosGiaCong.BkPqtLoader).GetMethod("OnCopyForm", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (var form = (SydaraFormChungTu)copy.Invoke(new EvteRo.PosGiaCong.BkPqtLoader(), new object[] { new ActionArgs { g = grid } }))
+            {
+                form.Show();
+                WaitFor(() => form.Entity.dtItem?.Rows.Count > 0);
+                Find<Button>(form, "btnF4").PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+            }
+            Assert.Equal("PQT-I95 1", string.Join(", ", Db.FetchTable("SELECT a.ID2, COUNT(i.ID) FROM S08T_PhieuQuyetToan_INFO a LEFT JOIN S08T_PhieuQuyetToan_ITEM i ON i.ID1 = a.ID1 WHERE a.MaKH = N'I95KH' GROUP BY a.ID2 ORDER BY a.ID2").Rows.Cast<DataRow>().Where(r => Equals(r[0], "PQT-I95")).Select(r => r[0] + " " + r[1])));
+            Assert.Equal(2, Db.FetchTable("SELECT ID1 FROM S08T_PhieuQuyetToan_INFO WHERE MaKH = N'I95KH'").Rows.Count);
+        }
+
         // A new contract opens in its new mode with a header row to fill, as the quotation does.
         [Fact]
         public void ANewContractOpensInItsNewMode()
