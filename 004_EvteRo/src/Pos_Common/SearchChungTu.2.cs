@@ -41,6 +41,7 @@ namespace EvteRo.Pos_Common
         private ReportDef ReportMaster { get { return Request.ReportMaster; } }
         private SearchRequest Request { get; set; }
         private bool dbclick = false;
+        private int itemLoadSeq = 0;
 
         private TonKhoHienTai tonKhoNow = new TonKhoHienTai();
 
@@ -97,6 +98,7 @@ namespace EvteRo.Pos_Common
                     // here and is never hidden again by ItemLoaded.
                     if (Request.GetDetail != null)
                     {
+                        int seq = ++itemLoadSeq;
                         // GetDetail reads g.ID1List and g.ID1 from this worker thread rather than
                         // from the UI thread.
                         Utils.Run(() =>
@@ -105,7 +107,8 @@ namespace EvteRo.Pos_Common
                             var nextArgs = new SearchActionEventArgs
                             {
                                 Action = SearchStatus.ItemLoaded,
-                                dt = dt
+                                dt = dt,
+                                Seq = seq
                             };
                             Dispatch(nextArgs);
                         });
@@ -117,6 +120,7 @@ namespace EvteRo.Pos_Common
                     // worker.
                     this.Invoke((MethodInvoker)delegate
                     {
+                        if (e.Seq != itemLoadSeq) return;
                         lblItemLoading.Visible = false;
                         BindDetail(e.dt);
                     });
@@ -239,6 +243,7 @@ namespace EvteRo.Pos_Common
             g.SetFormatGrid();
             g.AllowEditing = true;
             g.Column("Chon").Caption("Chọn").Width(50).AllowEdit(true).Display(true).Move(1);
+            g.Redraw = true;
         }
 
         private DataTable GetList()
@@ -792,6 +797,7 @@ namespace EvteRo.Pos_Common
         private class SearchActionEventArgs
         {
             public SearchStatus Action;
+            public int Seq;
             public DataTable dt { get; set; }
         }
     }
