@@ -163,7 +163,7 @@ namespace EvteRo.Pos_Common
             // the Chọn phiếu button.
             if (Request.Multiple)
             {
-                g.MassChange("Chon", false, true);
+                g.FinishEditing();
             }
             else
             {

@@ -39,7 +39,7 @@ namespace EvteRo.Pos_Common
             // open. In single mode it picks at once.
             if (Request.Multiple == true)
             {
-                g.MassChange("Chon", false, true);
+                g.FinishEditing(true);
                 UpdateSelection();
             }
             else
