@@ -13,7 +13,7 @@ namespace EvteRo.PosThuChi
 			.WithSQL("SELECT  * FROM dbo.S00T_DKTien")
 			.WithColID("ID")
 			.WithColNotNull("MaHTTToan")
-			.WithDfValue("Nam", System.DateTime.Now.Year.ToString(), "NgayNhap", System.DateTime.Now.ToShortTimeString()).WithGrid("S00F_DKTien.g")
+			.WithDfValue("Nam", System.DateTime.Now.Year.ToString(), "NgayNhap", System.DateTime.Now.ToString("yyyy-MM-dd")).WithGrid("S00F_DKTien.g")
 			.WithComboEditor("MaHTTToan", "LookupHinhThucTT");
 	}
 }

@@ -18,7 +18,7 @@ namespace EvteRo.PosThuChi
                 .WithSQL("SELECT  * FROM dbo.S00T_DKTien")
                 .WithColID("ID")
                 .WithColNotNull("MaHTTToan")
-                .WithDfValue("Nam", DateTime.Now.Year.ToString(), "NgayNhap",DateTime.Now.ToShortTimeString())
+                .WithDfValue("Nam", DateTime.Now.Year.ToString(), "NgayNhap",DateTime.Now.ToString("yyyy-MM-dd"))
                 .WithGrid("S00F_DKTien.g")
                 .WithComboEditor("MaHTTToan","LookupHinhThucTT");
      

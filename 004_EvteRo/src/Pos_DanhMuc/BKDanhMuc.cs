@@ -124,7 +124,7 @@ namespace EvteRo.Pos_DanhMuc
 (
 SELECT MaHang, 'MaVo' = (SELECT TOP(1) MaHang FROM S00T_HangHoa WHERE LoaiHH = '4'), '1' AS SoLuong,
 DVT AS MaDVT, 'False' AS Huy,GETDATE() AS NgayHT
-FROM dbo.S00T_HangHoa h WHERE CheckMaVo = 1
+FROM dbo.S00T_HangHoa h WHERE CheckMaVo = 1 AND EXISTS(SELECT 1 FROM S00T_HangHoa WHERE LoaiHH = '4')
 )
 INSERT INTO dbo.S00T_HangHoa_DongGoi(MaHang, MaVo, SoLuong, MaDVT, Huy, NgayHT)
 SELECT MaHang, MaVo, SoLuong, MaDVT,Huy,NgayHT 
@@ -515,7 +515,7 @@ WHERE  k.MaHang =	h.MaHang AND k.MaVo = h.MaVo)");
             };
             DMChung.Single("S00F_DKTonKho", "S00T_DKTonKho", "Đầu kỳ tồn kho")
                 .WithSQL("SELECT  * FROM dbo.S00T_DKTonKho").WithColID("ID").WithColNotNull("MaHang")
-                .WithDfValue("Nam", DateTime.Now.Year.ToString(), "NgayNhap", DateTime.Now.ToShortTimeString())
+                .WithDfValue("Nam", DateTime.Now.Year.ToString(), "NgayNhap", DateTime.Now.ToString("yyyy-MM-dd"))
                 .WithGrid("S00T_DKTonKho.g").WithSystemExpr("SoLuong", "IF(HSDVTCB<>0,(SoLuongQD*HSDVTCB),SoLuongQD)")
                 .WithComboEditor("MaKho", "KhoLookup")
                 .WithComboEditor("ViTriKho", "KhoLookup")
@@ -526,12 +526,12 @@ WHERE  k.MaHang =	h.MaHang AND k.MaVo = h.MaVo)");
                 .Event("kết chuyển số dư năm trước", action);
 
             DMChung.Single("S00F_DKTien", "S00T_DKTien", "Đầu kỳ tiền").WithSQL("SELECT  * FROM dbo.S00T_DKTien").WithColID("ID").WithColNotNull("MaHTTToan")
-                .WithDfValue("Nam", DateTime.Now.Year.ToString(), "NgayNhap", DateTime.Now.ToShortTimeString()).WithGrid("S00F_DKTien.g")
+                .WithDfValue("Nam", DateTime.Now.Year.ToString(), "NgayNhap", DateTime.Now.ToString("yyyy-MM-dd")).WithGrid("S00F_DKTien.g")
                 .WithComboEditor("MaHTTToan", "HinhThucTTLookup");
 
             DMChung.Single("S00T_DKCongNoCT", "S00T_DKCongNoCT", "Công nợ đầu kỳ").WithColID("ID")
                 .WithSQL("SELECT * FROM dbo.S00T_DKCongNoCT").WithColNotNull("MaKH")
-                .WithDfValue("Nam", DateTime.Now.Year.ToString(), "NgayNhap", DateTime.Now.ToShortTimeString())
+                .WithDfValue("Nam", DateTime.Now.Year.ToString(), "NgayNhap", DateTime.Now.ToString("yyyy-MM-dd"))
                 .WithCounter("MaCT", "CongNoDK").WithGrid("S00T_DKCongNoCT.g")
                 .WithComboEditor("MaKH", "DoiTuongLookup")
                 .WithCombo("LoaiCN", (cbo) =>
