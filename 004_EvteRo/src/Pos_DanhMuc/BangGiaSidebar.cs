@@ -386,6 +386,13 @@ namespace EvteRo.Pos_DanhMuc
             try
             {
                 flpList.Controls.Clear();
+                foreach (Control c in listButtons.Cast<Control>().Concat(groupHeaders))
+                {
+                    toolTip.SetToolTip(c, null);
+                    Font f = c.Font;
+                    c.Dispose();
+                    f.Dispose();
+                }
                 listButtons.Clear();
                 groupHeaders.Clear();
 
