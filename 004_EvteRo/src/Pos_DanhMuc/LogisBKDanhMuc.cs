@@ -30,15 +30,9 @@ public class LogisBKDanhMuc {
       MainUI.Show(f, isDialog: false);
     }
 
-    // Deletion uses ID2 as the key; an exception is shown to the user and not rethrown.
+    // Deletion flags the vehicle of ID1 (MaXe) as cancelled; an exception is shown to the user and not rethrown.
     void Delete(ActionArgs ctx) {
-      if(Msg.ConfirmDelete(ctx.ID2) != DialogResult.Yes) return;
-      try {
-        DanhMucs.HangHoaDelete(ctx.ID2);
-        Msg.DeleteOk();
-      } catch(Exception ex) {
-        Msg.DeleteError(ex);
-      }
+      EvteRo.Pos_VanChuyen.Logistics.DeleteDauXe(ctx.ID1);
     }
 
     MenuForms.Of("S00F_BK_DauXe")

@@ -37,25 +37,11 @@ namespace EvteRo.VanChuyen
             g.Options.ColID = "MaXe";
         }
         /// <summary>
-        /// Asks for confirmation on ID2 and deletes by ID2, while editing opens by ID1.
+        /// Asks for confirmation and flags the vehicle of ID1 (MaXe) as cancelled, as editing opens by ID1.
         /// </summary>
         public override void OnDelete(ActionArgs ctx)
         {
-            if (Msg.ConfirmDelete( ctx.ID2) != System.Windows.Forms.DialogResult.Yes)
-            {
-                return;
-            }
-            try
-            {
-                DanhMucs.HangHoaDelete(ctx.ID2);
-                Msg.DeleteOk();
-            }
-            catch (Exception ex)
-            {
-                // A failed delete is reported to the user and not rethrown, so the list carries
-                // on.
-                Msg.DeleteError(ex);
-            }
+            EvteRo.Pos_VanChuyen.Logistics.DeleteDauXe(ctx.ID1);
         }
 
 

@@ -50,19 +50,9 @@ namespace EvteRo.VanChuyen
 
         public override void OnDelete(ActionArgs ctx)
         {
-            // Deletion runs only after the user confirms. Errors are shown in a message and not
-            // rethrown.
-            if (Msg.ConfirmDelete(ctx.ID2) != DialogResult.Yes) return;
-
-            try
-            {
-                DanhMucs.HangHoaDelete(ctx.ID2);
-                Msg.DeleteOk();
-            }
-            catch (Exception ex)
-            {
-                Msg.DeleteError(ex);
-            }
+            // Deletion runs only after the user confirms and flags the vehicle of ID1 (MaXe) as
+            // cancelled. Errors are shown in a message and not rethrown.
+            Logistics.DeleteDauXe(ctx.ID1);
         }
         public override void WithEvents()
         {
