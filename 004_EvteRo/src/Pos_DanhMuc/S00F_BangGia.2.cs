@@ -402,7 +402,8 @@ WHERE MaBG=@MaBG";
                         // AcceptChanges runs after the audit snapshot is taken, so the full Save
                         // does not write this row again. GetChanges takes every pending change in
                         // the table, not just this row.
-                        rowView.Row.AcceptChanges();
+                        if (rowView.Row.RowState != DataRowState.Added)
+                            rowView.Row.AcceptChanges();
                     }
 
                     lblInfo.Text = string.Format("Đã lưu {0} ({1:N0}) thành công lúc {2:HH:mm:ss}.", maHang, gia1, DateTime.Now);
