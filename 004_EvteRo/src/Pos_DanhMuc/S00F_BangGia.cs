@@ -807,9 +807,12 @@ namespace EvteRo.Pos_DanhMuc
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            // The batcher is disposed before the base closing logic runs.
-            audit.Dispose();
+            // The batcher is disposed after the base closing logic runs, unless closing was cancelled.
             base.OnFormClosing(e);
+            if (!e.Cancel)
+            {
+                audit.Dispose();
+            }
         }
     }
 }
