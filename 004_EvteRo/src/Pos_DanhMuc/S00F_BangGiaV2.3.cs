@@ -223,7 +223,11 @@ namespace EvteRo.Pos_DanhMuc
                     {
                         // Nạp xong thì gắn bảng đầy đủ vào lưới.
                         g.Redraw = false;
-                        try { g.DataSource = full; }
+                        try
+                        {
+                            PrepareItemTable(full);
+                            g.DataSource = full;
+                        }
                         finally { g.Redraw = true; }
                         ApplyExtraColumns();
                         ApplyLocDaDoiGia();
