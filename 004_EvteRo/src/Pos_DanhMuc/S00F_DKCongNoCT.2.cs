@@ -244,6 +244,7 @@ namespace EvteRo.Pos_DanhMuc
             txtMota.Text = "";
             cboMaKH.SelectedValue = "";
             dtpNgayNhap.Value = DateTime.Now;
+            txtID.Text = "0";
         }
 
        private  void Delete(int ID)
@@ -297,7 +298,7 @@ namespace EvteRo.Pos_DanhMuc
             // The duplicate check covers only the rows loaded for the current debt type. It
             // matches code, customer and year, and excludes the row being edited by its ID. A hit
             // moves focus to the debt type, overriding any earlier focus choice.
-            if (dtInfo.Select("MaCT='" + txtMaCT.Text + "' and MaKH='" + cboMaKH.SelectedValue + "' and ID<>'" + txtID.Text+ "' and Nam=" + txtNam.Text).Length > 0)
+            if (dtInfo.Select("MaCT='" + txtMaCT.Text.Replace("'", "''") + "' and MaKH='" + Convert.ToString(cboMaKH.SelectedValue).Replace("'", "''") + "' and ID<>'" + Convert.ToInt64(txtID.NumValue) + "' and Nam=" + Convert.ToInt64(txtNam.NumValue)).Length > 0)
             {
                 ss += "Đã tồn tại chứng từ này trên lưới.\r\n";
                 focus = 1;

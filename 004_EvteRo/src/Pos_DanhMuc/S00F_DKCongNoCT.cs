@@ -519,6 +519,7 @@ namespace EvteRo.Pos_DanhMuc
             txtMota.Text = "";
             cboMaKH.SelectedValue = "";
             dtpNgayNhap.Value = DateTime.Now;
+            txtID.Text = "0";
         }
         private void Delete(int ID)
         {

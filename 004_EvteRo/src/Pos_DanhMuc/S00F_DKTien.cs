@@ -472,7 +472,7 @@ namespace EvteRo.Pos_DanhMuc
             // A duplicate is the same method and year on a row with a different ID, so the row
             // being edited doesn't match itself.
             if (dtInfo.Select("MaHTTToan='" + cboMaHTTToan.SelectedValue + "' and ID<>'"
-                + txtID.Text + "' and Nam=" + txtNam.Text).Length > 0)
+                + Convert.ToInt64(txtID.NumValue) + "' and Nam=" + Convert.ToInt64(txtNam.NumValue)).Length > 0)
             {
                 errorMessage += "Đã tồn tại hình thức này trên lưới.\r\n";
                 focusCtrl = 1;
