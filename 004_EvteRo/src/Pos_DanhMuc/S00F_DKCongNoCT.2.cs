@@ -155,6 +155,7 @@ namespace EvteRo.Pos_DanhMuc
                     // reloaded from the database.
                     int ID = Convert.ToInt32(g[g.Row, "ID"]);
                     Delete(ID);
+                    Mode = Status_Form.Add;
 
                     Msg.DeleteOk();
                     ClearData();

@@ -446,6 +446,7 @@ namespace EvteRo.Pos_DanhMuc
                 return;
             // Deletes straight in the database by the grid row's ID, then the grid is refilled.
             Delete(Convert.ToInt32(g[g.Row, "ID"]));
+            Mode = Status_Form.Insert;
             Msg.DeleteOk();
             ClearData();
             GetData_CongNoCT();
@@ -563,7 +564,7 @@ namespace EvteRo.Pos_DanhMuc
             // Duplicate check on code, partner and year. The row's own ID is excluded so that
             // editing a row does not match itself. Focus is then forced to the type combo whatever
             // was set earlier.
-            if (dtInfo.Select("MaCT='" + txtMaCT.Text + "' and MaKH='" + cboMaKH.SelectedValue + "' and ID<>'" + txtID.Text + "' and Nam=" + txtNam.Text).Length > 0)
+            if (dtInfo.Select("MaCT='" + txtMaCT.Text.Replace("'", "''") + "' and MaKH='" + Convert.ToString(cboMaKH.SelectedValue).Replace("'", "''") + "' and ID<>'" + Convert.ToInt64(txtID.NumValue) + "' and Nam=" + Convert.ToInt64(txtNam.NumValue)).Length > 0)
             {
                 status += "Đã tồn tại chứng từ này trên lưới.\r\n";
                 setFocus = 1;
