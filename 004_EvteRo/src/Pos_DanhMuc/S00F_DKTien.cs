@@ -307,8 +307,8 @@ namespace EvteRo.Pos_DanhMuc
             dtInfo.DefaultView.RowFilter = "1=1";
             if (Mode == Status_Form.inNew)
             {
-                // The blank row is kept in dtInfo so the save can fill it; SaveData pushes every
-                // row of dtInfo.
+                // The blank row is kept in dtInfo so the save can fill it; SaveData pushes the
+                // changed rows of dtInfo.
                 drInfo = dtInfo.NewRow();
                 dtInfo.Rows.Add(drInfo);
             }
@@ -374,6 +374,9 @@ namespace EvteRo.Pos_DanhMuc
             Msg.DeleteOk(null);
             ClearData();
             GetData_CongNoKH();
+            Mode = Status_Form.inNew;
+            drInfo = dtInfo.NewRow();
+            dtInfo.Rows.Add(drInfo);
         }
         #endregion
 
@@ -428,6 +431,9 @@ namespace EvteRo.Pos_DanhMuc
         }
         private void SaveData()
         {
+            // Only the row being saved is kept among the added rows.
+            foreach (DataRow _dr in dtInfo.Select("", "", DataViewRowState.Added))
+                if (_dr != drInfo) dtInfo.Rows.Remove(_dr);
             Db.ExecTran(db =>
             {
                 // UpdateTable applies every pending change in dtInfo inside one transaction.
@@ -441,6 +447,7 @@ namespace EvteRo.Pos_DanhMuc
         private void ClearData()
         {
             txtGiaTri.Text = "0";
+            txtID.Text = "0";
             dtpNgayNhap.Value = DateTime.Now;
         }
         private void Delete(int ID)
@@ -538,6 +545,8 @@ namespace EvteRo.Pos_DanhMuc
             // Reloading replaces dtInfo with the saved rows and returns the grid to the clamped
             // row.
             GetData_CongNoKH();
+            drInfo = dtInfo.NewRow();
+            dtInfo.Rows.Add(drInfo);
         }
     }
 }
