@@ -539,11 +539,11 @@ public class S00F_HangHoa : SydaraFormEdit, IFormAddTap
 		{
 			// The bundle toggle and the component list must agree: a bundle needs at least one
 			// component and a plain product needs none.
-			if (chkMaBo.Checked && !(gMaBo.Table.Rows.Count > 0))
+			if (chkMaBo.Checked && !(gMaBo.Table.Select().Length > 0))
 			{
 				message += "Mã hàng là mã bộ, vui lòng nhập danh sách mã con.\r\n";
 			}
-			else if (!chkMaBo.Checked && gMaBo.Table.Rows.Count > 0)
+			else if (!chkMaBo.Checked && gMaBo.Table.Select().Length > 0)
 			{
 				message += "Mã hàng không phải mã bộ, vui lòng xóa danh sách mã con.\r\n";
 			}
@@ -572,9 +572,9 @@ public class S00F_HangHoa : SydaraFormEdit, IFormAddTap
 		// The automatic code is fetched inside the same database executor as the save, so the
 		// counter advance and the product insert share one unit of work.
 		FetchIdAction(db);
-		// Child rows are stamped with the trimmed text box value, so an auto code fetched above
-		// must already be shown there or the children get the typed value instead.
-		string maHang = txtMaHang.Text.Trim();
+		// Child rows are stamped with the auto code fetched above for a new product, otherwise
+		// with the trimmed text box value.
+		string maHang = (base.Entity.IsNewMode && base.Entity.IsAutoID) ? base.Entity.ID1 : txtMaHang.Text.Trim();
 		base.strID1 = maHang;
 		string selectedValue = cboDVT.SelectedValue;
 		if (QlMauSize)
