@@ -38,7 +38,7 @@ namespace EvteRo.Pos_DanhMuc
         private static readonly Logger log = LogManager.GetCurrentClassLogger();
         /// <summary>
         /// Raw sheet content, with every cell stored as a string. It is rebuilt on every reload,
-        /// and a failed reload leaves the previous table in place.
+        /// and a failed reload leaves it as an empty table.
         /// </summary>
         private DataTable currentExcelTable = null;
         private DataTable dtSchemaColumns = null;
@@ -256,9 +256,12 @@ namespace EvteRo.Pos_DanhMuc
             }
             catch (Exception ex)
             {
-                // Only logged. The user sees the old row and column counts, and currentExcelTable
-                // stays as it was.
+                // Logged, and the table is emptied so no data from an earlier file or sheet is
+                // mapped or imported.
                 log.Error("LoadExcelData error: {0}", ex.Message);
+                currentExcelTable = new DataTable();
+                lblDetectedRows.Text = $"Số dòng phát hiện: {0:N0}";
+                lblDetectedCols.Text = $"Số cột phát hiện: {0:N0}";
             }
         }
 
@@ -873,6 +876,14 @@ namespace EvteRo.Pos_DanhMuc
                     continue;
                 }
 
+                if (r["Gia1"] == DBNull.Value)
+                {
+                    r["RowStatus"] = "ERROR";
+                    r["ValidationMsg"] = "Thiếu giá bán (Gia1) hoặc giá không hợp lệ";
+                    errorCount++;
+                    continue;
+                }
+
                 // 2. Duplicate key in Excel file
                 string eKey = ma.ToUpper() + "|" + (dvt ?? "").ToUpper();
                 if (excelKeys.TryGetValue(eKey, out int eCount) && eCount >= 2)
@@ -986,7 +997,9 @@ namespace EvteRo.Pos_DanhMuc
 
                             if (schemaCol.DataType == typeof(double) || schemaCol.DataType == typeof(decimal))
                             {
-                                newRow[schemaCol.ColumnName] = Fields.ToDouble(val, 0);
+                                double num = Fields.ToDouble(val, double.NaN);
+                                if (!string.IsNullOrWhiteSpace(val) && !double.IsNaN(num))
+                                    newRow[schemaCol.ColumnName] = num;
                             }
                             else
                             {
@@ -1337,6 +1350,13 @@ INNER JOIN #TempUpdateGia src
                 {
                     r["RowStatus"] = "ERROR";
                     r["ValidationMsg"] = "Thiếu mã hàng (MaHang)";
+                    continue;
+                }
+
+                if (r["Gia1"] == DBNull.Value)
+                {
+                    r["RowStatus"] = "ERROR";
+                    r["ValidationMsg"] = "Thiếu giá bán (Gia1) hoặc giá không hợp lệ";
                     continue;
                 }
 

@@ -845,6 +845,12 @@ namespace EvteRo.Pos_DanhMuc
                     msg = "Thiếu mã hàng (MaHang)";
                     errorCount++;
                 }
+                else if (row["Gia1"] == DBNull.Value)
+                {
+                    status = "ERROR";
+                    msg = "Thiếu giá bán (Gia1) hoặc giá không hợp lệ";
+                    errorCount++;
+                }
                 else
                 {
                     string key = ma.ToUpper() + "|" + (dvt ?? "").ToUpper();
@@ -961,11 +967,13 @@ namespace EvteRo.Pos_DanhMuc
                             else if (transform == "Upper" && val != null) val = val.ToUpper();
                             else if (transform == "Lower" && val != null) val = val.ToLower();
 
-                            // Gia1 is parsed as a number with 0 as the fallback, so an empty or
-                            // unreadable price becomes 0, not an error.
+                            // An empty or unreadable Gia1 stays DBNull, and validation marks the
+                            // row as an error.
                             if (dtTgtCol.DataType == typeof(double) || dtTgtCol.DataType == typeof(decimal))
                             {
-                                newRow[dtTgtCol.ColumnName] = Fields.ToDouble(val, 0);
+                                double num = Fields.ToDouble(val, double.NaN);
+                                if (!string.IsNullOrWhiteSpace(val) && !double.IsNaN(num))
+                                    newRow[dtTgtCol.ColumnName] = num;
                             }
                             else
                             {
@@ -1343,6 +1351,13 @@ INNER JOIN #TempUpdateGia src
                 {
                     row["RowStatus"] = "ERROR";
                     row["ValidationMsg"] = "Thiếu mã hàng (MaHang)";
+                    continue;
+                }
+
+                if (row["Gia1"] == DBNull.Value)
+                {
+                    row["RowStatus"] = "ERROR";
+                    row["ValidationMsg"] = "Thiếu giá bán (Gia1) hoặc giá không hợp lệ";
                     continue;
                 }
 

@@ -999,6 +999,14 @@ namespace EvteRo.Pos_DanhMuc
                     continue;
                 }
 
+                if (r["Gia1"] == DBNull.Value)
+                {
+                    r["RowStatus"] = "ERROR";
+                    r["ValidationMsg"] = "Thiếu giá bán (Gia1) hoặc giá không hợp lệ";
+                    errorCount++;
+                    continue;
+                }
+
                 string key = codeVal.ToUpper() + "|" + (dvtVal ?? "").ToUpper();
                 string keyNoDvt = codeVal.ToUpper() + "|";
 
@@ -1113,9 +1121,11 @@ namespace EvteRo.Pos_DanhMuc
 
                             if (col.DataType == typeof(double) || col.DataType == typeof(decimal))
                             {
-                                // An empty or unparseable price becomes 0, not an error, so such
-                                // rows import with price 0.
-                                newRow[col.ColumnName] = Fields.ToDouble(val, 0);
+                                // An empty or unparseable price stays DBNull, and validation
+                                // marks such rows as errors.
+                                double num = Fields.ToDouble(val, double.NaN);
+                                if (!string.IsNullOrWhiteSpace(val) && !double.IsNaN(num))
+                                    newRow[col.ColumnName] = num;
                             }
                             else
                             {
@@ -1474,6 +1484,13 @@ INNER JOIN #TempUpdateGia src
                 {
                     r["RowStatus"] = "ERROR";
                     r["ValidationMsg"] = "Thiếu mã hàng (MaHang)";
+                    continue;
+                }
+
+                if (r["Gia1"] == DBNull.Value)
+                {
+                    r["RowStatus"] = "ERROR";
+                    r["ValidationMsg"] = "Thiếu giá bán (Gia1) hoặc giá không hợp lệ";
                     continue;
                 }
 
