@@ -731,7 +731,7 @@ namespace EvteRo.Pos_DanhMuc
         }
 
         /// <summary>
-        /// MaHang is the only field that must be mapped; the match ignores case.
+        /// MaHang and Gia1 are the fields that must be mapped; the match ignores case.
         /// </summary>
         private bool ValidateMappingStep()
         {
@@ -739,6 +739,12 @@ namespace EvteRo.Pos_DanhMuc
             if (!hasMaHang)
             {
                 Msg.Warning("Bạn chưa map cột bắt buộc [Mã hàng] (MaHang). Vui lòng chọn cột đối chiếu trước khi tiếp tục.");
+                return false;
+            }
+            bool hasGia1 = dicColumnsMap.Values.Any(v => string.Equals(v, "Gia1", StringComparison.OrdinalIgnoreCase));
+            if (!hasGia1)
+            {
+                Msg.Warning("Bạn chưa map cột giá bán (Gia1). Vui lòng chọn cột đối chiếu trước khi tiếp tục.");
                 return false;
             }
             if (cboBangGiaTarget.IsEmpty)
