@@ -203,8 +203,8 @@ namespace EvteRo.Pos_DanhMuc
         }
 
         /// <summary>
-        /// Rereads the chosen sheet into currentExcelTable. Read errors are only logged, leaving
-        /// the previous table in place.
+        /// Rereads the chosen sheet into currentExcelTable. A read error is logged and leaves an
+        /// empty table.
         /// </summary>
         private void LoadExcelData()
         {
@@ -229,6 +229,7 @@ namespace EvteRo.Pos_DanhMuc
             }
             catch (Exception ex)
             {
+                currentExcelTable = new DataTable();
                 log.Error("LoadExcelData error: {0}", ex.Message);
             }
         }

@@ -271,6 +271,7 @@ namespace EvteRo.Pos_DanhMuc
             }
             catch (Exception ex)
             {
+                currentExcelTable = new DataTable();
                 log.Error("LoadExcelData error: {0}", ex.Message);
             }
         }
@@ -1089,7 +1090,7 @@ namespace EvteRo.Pos_DanhMuc
             var reverseMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             foreach (var kv in colMap)
             {
-                if (!string.IsNullOrWhiteSpace(kv.Value))
+                if (!string.IsNullOrWhiteSpace(kv.Value) && sourceExcel.Columns.Contains(kv.Key))
                 {
                     // When two sheet columns target the same field, the one enumerated later in
                     // colMap wins.
