@@ -118,6 +118,7 @@ namespace EvteRo.Pos_DanhMuc
 
         private void LoadData()
         {
+            cboMaKH.LookupKey = typeof(LookupKhachHang);
             editorMaKH.LookupKey = typeof(LookupKhachHang);
 
             // The customer passed to the constructor is selected first so that GetData loads that

@@ -169,6 +169,7 @@ namespace EvteRo.Pos_DanhMuc
             #region lOAD DỮ LIỆU LOOKUP KHACH HANG 
 
 
+            cboMaKH.LookupKey = typeof(LookupKhachHang);
             editorMaKH.LookupKey = typeof(LookupKhachHang);
 
             #endregion
