@@ -222,7 +222,6 @@ namespace EvteRo.Pos_DanhMuc
 			//luu thong tin 
 			if (this.Mode == Status_Form.New && Entity.IsAutoID)
 			{
-				Entity.ID1 = Entity.Counter.GetAndIncreID2( db );
 				txtMaKH.Text = Entity.ID1;
 				Entity.drInfo["MaKH"] = Entity.ID1;
 			}
