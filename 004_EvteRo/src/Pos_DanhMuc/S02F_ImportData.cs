@@ -200,6 +200,9 @@ namespace EvteRo.Pos_DanhMuc
                 if (Msg.Question(mess) == DialogResult.Yes)
                 {
                     this.DoCreateBangGia();
+                    this.cboBGLe.LoadData(force: true);
+                    this.cboBGSi.LoadData(force: true);
+                    this.cboBGMua.LoadData(force: true);
                 }
             }
 
@@ -215,6 +218,7 @@ namespace EvteRo.Pos_DanhMuc
                 var flag = doloaddatas.BeginInvoke(null, doloaddatas);
                 while (!flag.IsCompleted)
                     Application.DoEvents();
+                doloaddatas.EndInvoke(flag);
                 doloaddatas = null;
                 flag = null;
             }
