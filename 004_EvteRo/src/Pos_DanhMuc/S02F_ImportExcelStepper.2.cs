@@ -301,9 +301,10 @@ namespace EvteRo.Pos_DanhMuc
             }
             catch (Exception ex)
             {
-                // On failure only the log gets an entry. currentExcelTable keeps whatever it held
-                // before.
+                // On failure the log gets an entry and currentExcelTable becomes an empty table,
+                // so no earlier file or sheet is mapped or imported.
                 log.Error("LoadExcelData error: {0}", ex.Message);
+                currentExcelTable = new DataTable();
             }
         }
 
