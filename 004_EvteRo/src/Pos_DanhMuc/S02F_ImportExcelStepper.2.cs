@@ -825,7 +825,7 @@ namespace EvteRo.Pos_DanhMuc
         private void PrepareStep3Preview()
         {
             // Generate DataTable preview dựa trên Template class chuẩn
-            dtPreviewTable = currentTemplate.CreatePreviewTable(currentExcelTable, dicColumnsMap);
+            dtPreviewTable = currentTemplate.CreatePreviewTable(ApplyTransforms(currentExcelTable), dicColumnsMap);
 
             // Ensure RowStatus value exists
             if (!dtPreviewTable.Columns.Contains("RowStatus"))
@@ -914,6 +914,24 @@ namespace EvteRo.Pos_DanhMuc
             radFilterValid.Text = $"Dòng hợp lệ ({validCount:N0})";
             radFilterInvalid.Text = $"Dòng có lỗi ({invalidCount:N0})";
             lblPreviewSummary.Text = $"Sẵn sàng import: {validCount:N0} hợp lệ / {invalidCount:N0} có lỗi";
+        }
+
+        private DataTable ApplyTransforms(DataTable source)
+        {
+            DataTable dt = source.Copy();
+            foreach (var kv in dicTransformsMap)
+            {
+                if (!dt.Columns.Contains(kv.Key)) continue;
+                foreach (DataRow dr in dt.Rows)
+                {
+                    if (dr[kv.Key] == DBNull.Value) continue;
+                    string v = dr[kv.Key].ToString();
+                    if (kv.Value == "Trim") dr[kv.Key] = v.Trim();
+                    else if (kv.Value == "Upper") dr[kv.Key] = v.ToUpper();
+                    else if (kv.Value == "Lower") dr[kv.Key] = v.ToLower();
+                }
+            }
+            return dt;
         }
 
         private void FilterPreview_CheckedChanged(object sender, EventArgs e)

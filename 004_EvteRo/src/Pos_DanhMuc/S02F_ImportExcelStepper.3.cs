@@ -272,6 +272,7 @@ namespace EvteRo.Pos_DanhMuc
             catch (Exception ex)
             {
                 log.Error("LoadExcelData error: {0}", ex.Message);
+                currentExcelTable = new DataTable();
             }
         }
 
@@ -790,7 +791,7 @@ namespace EvteRo.Pos_DanhMuc
 
         private void PrepareStep3Preview()
         {
-            dtPreviewTable = currentTemplate.CreatePreviewTable(currentExcelTable, dicColumnsMap);
+            dtPreviewTable = currentTemplate.CreatePreviewTable(ApplyTransforms(currentExcelTable), dicColumnsMap);
 
             // Add validation columns
             if (!dtPreviewTable.Columns.Contains("RowStatus"))
@@ -867,6 +868,24 @@ namespace EvteRo.Pos_DanhMuc
             radFilterValid.Text = $"Dòng hợp lệ ({validCount:N0})";
             radFilterInvalid.Text = $"Dòng có lỗi ({errorCount:N0})";
             lblPreviewSummary.Text = $"Sẵn sàng import: {validCount:N0} hợp lệ / {errorCount:N0} có lỗi";
+        }
+
+        private DataTable ApplyTransforms(DataTable source)
+        {
+            DataTable dt = source.Copy();
+            foreach (var kv in dicTransformsMap)
+            {
+                if (!dt.Columns.Contains(kv.Key)) continue;
+                foreach (DataRow dr in dt.Rows)
+                {
+                    if (dr[kv.Key] == DBNull.Value) continue;
+                    string v = dr[kv.Key].ToString();
+                    if (kv.Value == "Trim") dr[kv.Key] = v.Trim();
+                    else if (kv.Value == "Upper") dr[kv.Key] = v.ToUpper();
+                    else if (kv.Value == "Lower") dr[kv.Key] = v.ToLower();
+                }
+            }
+            return dt;
         }
 
         private void FilterPreview_CheckedChanged(object sender, EventArgs e)
