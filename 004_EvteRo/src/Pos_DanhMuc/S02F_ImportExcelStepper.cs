@@ -330,8 +330,9 @@ namespace EvteRo.Pos_DanhMuc
             }
             catch (Exception ex)
             {
-                // On failure the error is only logged, and currentExcelTable keeps whatever the
-                // previous load produced.
+                // On failure the error is logged, and currentExcelTable is emptied so data from
+                // the previous load is not imported.
+                currentExcelTable = new DataTable();
                 log.Error("LoadExcelData error: {0}", ex.Message);
             }
         }
@@ -862,7 +863,7 @@ namespace EvteRo.Pos_DanhMuc
 
         private void PrepareStep3Preview()
         {
-            dtPreviewTable = currentTemplate.CreatePreviewTable(currentExcelTable, dicColumnsMap);
+            dtPreviewTable = currentTemplate.CreatePreviewTable(ApplyTransforms(currentExcelTable), dicColumnsMap);
 
             // Ghi các cột metadata hệ thống nếu thiếu
             if (!dtPreviewTable.Columns.Contains("RowStatus"))
@@ -955,6 +956,23 @@ namespace EvteRo.Pos_DanhMuc
             radFilterValid.Text = $"Dòng hợp lệ ({validRows:N0})";
             radFilterInvalid.Text = $"Dòng có lỗi ({invalidRows:N0})";
             lblPreviewSummary.Text = $"Sẵn sàng import: {validRows:N0} hợp lệ / {invalidRows:N0} có lỗi";
+        }
+
+        private DataTable ApplyTransforms(DataTable source)
+        {
+            DataTable dt = source.Copy();
+            foreach (var kv in dicTransformsMap)
+            {
+                if (!dt.Columns.Contains(kv.Key)) continue;
+                foreach (DataRow dr in dt.Rows)
+                {
+                    if (!(dr[kv.Key] is string s)) continue;
+                    if (string.Equals(kv.Value, "Trim", StringComparison.OrdinalIgnoreCase)) dr[kv.Key] = s.Trim();
+                    else if (string.Equals(kv.Value, "Upper", StringComparison.OrdinalIgnoreCase)) dr[kv.Key] = s.ToUpper();
+                    else if (string.Equals(kv.Value, "Lower", StringComparison.OrdinalIgnoreCase)) dr[kv.Key] = s.ToLower();
+                }
+            }
+            return dt;
         }
 
         private void FilterPreview_CheckedChanged(object sender, EventArgs e)
