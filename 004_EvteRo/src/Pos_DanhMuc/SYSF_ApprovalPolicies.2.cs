@@ -141,7 +141,7 @@ protected override void FormatGrid() // CoreUI FormatGrid
     g.Column("BreakValue").AllowEdit(chkBreakpoint.Checked);
     g.Column("BreakValue").Display(chkBreakpoint.Checked);
 
-    cboTblBreakpoint.AllowEdit = !chkBreakpoint.Checked;
+    cboTblBreakpoint.AllowEdit = chkBreakpoint.Checked;
     cboFbreakpoint.Visible = chkBreakpoint.Checked;
     cboTblBreakpoint.Visible = chkBreakpoint.Checked;
 }
