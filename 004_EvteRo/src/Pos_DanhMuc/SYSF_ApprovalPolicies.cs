@@ -104,7 +104,7 @@ namespace EvteRo.Pos_DanhMuc
             g.Column("BreakValue").AllowEdit(chkBreakpoint.Checked);
             g.Column("BreakValue").Display(chkBreakpoint.Checked);
 
-            cboTblBreakpoint.AllowEdit = !chkBreakpoint.Checked;
+            cboTblBreakpoint.AllowEdit = chkBreakpoint.Checked;
             cboFbreakpoint.Visible = chkBreakpoint.Checked;
             cboTblBreakpoint.Visible = chkBreakpoint.Checked;
         }
