@@ -99,7 +99,7 @@ namespace EvteRo.Pos_DanhMuc
         {
             if (listDVT.ContainsKey(key))
             {
-                return listDVT[key];
+                return key;
             }
             foreach (var item in listDVT)
             {

@@ -80,7 +80,7 @@ namespace EvteRo.Pos_GiaCong.ParseCols
         }
         public string GetDVT(string key)
         {
-            if (listDVT.ContainsKey(key)) return listDVT[key];
+            if (listDVT.ContainsKey(key)) return key;
             foreach (var item in listDVT)
             {
                 if (CoreCols.Is(item.Value, key))
