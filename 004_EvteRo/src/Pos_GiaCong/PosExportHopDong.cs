@@ -242,6 +242,16 @@ namespace EvteRo.Pos_GiaCong
                         var gIndex = g4Stack.Pop();
                         BindSubtotalThanhTien(cells, col, gIndex, index);
                     }
+                    if (g3Stack.Count > 0)
+                    {
+                        var gIndex = g3Stack.Pop();
+                        BindSubtotalThanhTien(cells, col, gIndex, index);
+                    }
+                    if (g2Stack.Count > 0)
+                    {
+                        var gIndex = g2Stack.Pop();
+                        BindSubtotalThanhTien(cells, col, gIndex, index);
+                    }
                     hasStyle = true;
                 }
                 else if (CoreCols.GetBool("IsGroup2", row, false))
@@ -249,6 +259,16 @@ namespace EvteRo.Pos_GiaCong
                     range.Style.Fill.PatternType = ExcelFillStyle.Solid;
                     range.Style.Fill.BackgroundColor.SetColor(Color.FromArgb(250, 211, 180)); // light orange 250 211 180
                     range.Style.Font.Color.SetColor(Color.Black);
+                    if (g4Stack.Count > 0)
+                    {
+                        var gIndex = g4Stack.Pop();
+                        BindSubtotalThanhTien(cells, col, gIndex, index);
+                    }
+                    if (g3Stack.Count > 0)
+                    {
+                        var gIndex = g3Stack.Pop();
+                        BindSubtotalThanhTien(cells, col, gIndex, index);
+                    }
                     if (g2Stack.Count <= 0)
                     {
                         g2Stack.Push(index);
@@ -298,15 +318,15 @@ namespace EvteRo.Pos_GiaCong
                     {
                         var oldIndex = g4Stack.Pop();
                         g4Stack.Push(index);
-                        int soLuong = CoreCols.GetInt("SoLuong1Bo", row, 0);
-                        if (soLuong > 0)
-                        {
-                            // Leaves the formula as an open product such as "3 * ". The
-                            // BindSubtotalThanhTien call below appends the subtotal expression, so
-                            // the header shows the quantity per set times the sum of its rows.
-                            cells[oldIndex, col.ThanhTien].Formula = $"{soLuong} * ";
-                        }
                         BindSubtotalThanhTien(cells, col, oldIndex, index);
+                    }
+                    int soLuong = CoreCols.GetInt("SoLuong", row, 0);
+                    if (soLuong > 0)
+                    {
+                        // Leaves the formula as an open product such as "3 * ". The
+                        // BindSubtotalThanhTien call that later closes this group appends the subtotal
+                        // expression, so the header shows the quantity per set times the sum of its rows.
+                        cells[index, col.ThanhTien].Formula = $"{soLuong} * ";
                     }
                     hasStyle = true;
                 }
@@ -553,6 +573,16 @@ namespace EvteRo.Pos_GiaCong
                         var gIndex = g4Stack.Pop();
                         BindSubtotalThanhTien(cells, col, gIndex, index);
                     }
+                    if (g3Stack.Count > 0)
+                    {
+                        var gIndex = g3Stack.Pop();
+                        BindSubtotalThanhTien(cells, col, gIndex, index);
+                    }
+                    if (g2Stack.Count > 0)
+                    {
+                        var gIndex = g2Stack.Pop();
+                        BindSubtotalThanhTien(cells, col, gIndex, index);
+                    }
                     hasStyle = true;
                 }
                 else if (CoreCols.GetBool("IsGroup2", row, false))
@@ -560,6 +590,16 @@ namespace EvteRo.Pos_GiaCong
                     range.Style.Fill.PatternType = ExcelFillStyle.Solid;
                     range.Style.Fill.BackgroundColor.SetColor(Color.FromArgb(250, 211, 180)); // light orange 250 211 180
                     range.Style.Font.Color.SetColor(Color.Black);
+                    if (g4Stack.Count > 0)
+                    {
+                        var gIndex = g4Stack.Pop();
+                        BindSubtotalThanhTien(cells, col, gIndex, index);
+                    }
+                    if (g3Stack.Count > 0)
+                    {
+                        var gIndex = g3Stack.Pop();
+                        BindSubtotalThanhTien(cells, col, gIndex, index);
+                    }
                     if (g2Stack.Count <= 0)
                     {
                         g2Stack.Push(index);
@@ -662,7 +702,9 @@ namespace EvteRo.Pos_GiaCong
         private static void BindSubtotalThanhTien(ExcelRange cells, ColHopDong col, int gi, int index)
         {
             var c = cells[gi, col.ThanhTien];
-            c.Formula += col.GetSubTotal(gi, index, col.ColSubTotalTongThanhTien);
+            // After a level-4 quantity such as "3 * " the subtotal follows without its leading "=+".
+            var subTotal = col.GetSubTotal(gi, index, col.ColSubTotalTongThanhTien);
+            c.Formula += string.IsNullOrEmpty(c.Formula) ? subTotal : subTotal.TrimStart('=', '+');
         }
     }
 }
