@@ -241,12 +241,26 @@ namespace EvteRo.Pos_GiaCong
                         g1Stack.Push(index);
                     }
 
-                    // A level 1 or level 3 header also closes an open level 4 group; a level 2
-                    // header does not, so the level 4 group stays open until the next level 4,
-                    // level 3 or level 1 header or the end of the sheet.
+                    // A header also closes every open group of a lower level, so a lower group
+                    // stays open only until the next header of its own or a higher level or the
+                    // end of the sheet.
                     if (g4Stack.Count > 0)
                     {
                         var start = g4Stack.Pop();
+                        var sumRange = cells[start, col.SoLuongM2];
+                        sumRange.Formula += col.GetSubTotal(start, index);
+                    }
+
+                    if (g3Stack.Count > 0)
+                    {
+                        var start = g3Stack.Pop();
+                        var sumRange = cells[start, col.SoLuongM2];
+                        sumRange.Formula += col.GetSubTotal(start, index);
+                    }
+
+                    if (g2Stack.Count > 0)
+                    {
+                        var start = g2Stack.Pop();
                         var sumRange = cells[start, col.SoLuongM2];
                         sumRange.Formula += col.GetSubTotal(start, index);
                     }
@@ -269,6 +283,20 @@ namespace EvteRo.Pos_GiaCong
                     else
                     {
                         g2Stack.Push(index);
+                    }
+
+                    if (g4Stack.Count > 0)
+                    {
+                        var start = g4Stack.Pop();
+                        var sumRange = cells[start, col.SoLuongM2];
+                        sumRange.Formula += col.GetSubTotal(start, index);
+                    }
+
+                    if (g3Stack.Count > 0)
+                    {
+                        var start = g3Stack.Pop();
+                        var sumRange = cells[start, col.SoLuongM2];
+                        sumRange.Formula += col.GetSubTotal(start, index);
                     }
 
                     applyStyle = true;

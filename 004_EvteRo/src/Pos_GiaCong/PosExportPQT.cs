@@ -232,14 +232,26 @@ namespace EvteRo.Pos_GiaCong
                         g1Stack.Push(index);
                     }
 
-                    // A new level-1 header also ends any open level-4 group. Levels 2 and 3 are
-                    // not closed here and stay open until their next same-level header or the end
-                    // of the sheet.
+                    // A new level-1 header also ends any open level-4, level-3 and level-2 group.
                     if (g4Stack.Count > 0)
                     {
                         var i4 = g4Stack.Pop();
                         var cell2 = cells[i4, col.SoLuongM2];
                         cell2.Formula += col.GetSubTotal(i4, index);
+                    }
+
+                    if (g3Stack.Count > 0)
+                    {
+                        var i3 = g3Stack.Pop();
+                        var cell2 = cells[i3, col.SoLuongM2];
+                        cell2.Formula += col.GetSubTotal(i3, index);
+                    }
+
+                    if (g2Stack.Count > 0)
+                    {
+                        var i2 = g2Stack.Pop();
+                        var cell2 = cells[i2, col.SoLuongM2];
+                        cell2.Formula += col.GetSubTotal(i2, index);
                     }
 
                     changeBold = true;
@@ -260,6 +272,20 @@ namespace EvteRo.Pos_GiaCong
                     } else
                     {
                         g2Stack.Push(index);
+                    }
+
+                    if (g4Stack.Count > 0)
+                    {
+                        var i4 = g4Stack.Pop();
+                        var cell2 = cells[i4, col.SoLuongM2];
+                        cell2.Formula += col.GetSubTotal(i4, index);
+                    }
+
+                    if (g3Stack.Count > 0)
+                    {
+                        var i3 = g3Stack.Pop();
+                        var cell2 = cells[i3, col.SoLuongM2];
+                        cell2.Formula += col.GetSubTotal(i3, index);
                     }
 
                     changeBold = true;
@@ -522,8 +548,8 @@ namespace EvteRo.Pos_GiaCong
             var curIndex = 1;
 
             // Same stack-based subtotal scheme as in DoExportHDLe: one open header per level,
-            // closed by the next header of that level, a level-1 header or level-3 header also
-            // closes level 4, and leftovers are closed after the loop.
+            // closed by the next header of that level or of a higher level, and leftovers are
+            // closed after the loop.
             exporter.ExportItems(dtCopy, false, (cells, index, row) =>
             {
                 var rCells = cells[index, 1, index, col.GhiChu];
@@ -555,6 +581,20 @@ namespace EvteRo.Pos_GiaCong
                         cell1.Formula += col.GetSubTotal(i4, index);
                     }
 
+                    if (g3Stack.Count > 0)
+                    {
+                        var i3 = g3Stack.Pop();
+                        var cell1 = cells[i3, col.SoLuongM2];
+                        cell1.Formula += col.GetSubTotal(i3, index);
+                    }
+
+                    if (g2Stack.Count > 0)
+                    {
+                        var i2 = g2Stack.Pop();
+                        var cell1 = cells[i2, col.SoLuongM2];
+                        cell1.Formula += col.GetSubTotal(i2, index);
+                    }
+
                     changeBold = true;
                 }
                 else if (row.GetBool("IsGroup2", false))
@@ -573,6 +613,20 @@ namespace EvteRo.Pos_GiaCong
                     else
                     {
                         g2Stack.Push(index);
+                    }
+
+                    if (g4Stack.Count > 0)
+                    {
+                        var i4 = g4Stack.Pop();
+                        var cell1 = cells[i4, col.SoLuongM2];
+                        cell1.Formula += col.GetSubTotal(i4, index);
+                    }
+
+                    if (g3Stack.Count > 0)
+                    {
+                        var i3 = g3Stack.Pop();
+                        var cell1 = cells[i3, col.SoLuongM2];
+                        cell1.Formula += col.GetSubTotal(i3, index);
                     }
 
                     changeBold = true;
