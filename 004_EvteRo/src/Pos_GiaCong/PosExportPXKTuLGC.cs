@@ -229,8 +229,23 @@ namespace EvteRo.Pos_GiaCong
                         g1Stack.Push(index);
                     }
 
-                    // Only level 1 and level 3 headers close an open level 4 group; under a new
-                    // level 2 header the level 4 subtotal keeps running.
+                    if (g2Stack.Count > 0)
+                    {
+                        var start = g2Stack.Pop();
+                        var sumRange = cells[start, col.SoLuongM2];
+                        sumRange.Formula +=
+                            col.GetSubTotal(start, index);
+                    }
+
+                    if (g3Stack.Count > 0)
+                    {
+                        var start = g3Stack.Pop();
+                        var sumRange = cells[start, col.SoLuongM2];
+                        sumRange.Formula +=
+                            col.GetSubTotal(start, index);
+                    }
+
+                    // Level 1, 2 and 3 headers close an open level 4 group.
                     if (g4Stack.Count > 0)
                     {
                         var start = g4Stack.Pop();
@@ -258,6 +273,22 @@ namespace EvteRo.Pos_GiaCong
                     else
                     {
                         g2Stack.Push(index);
+                    }
+
+                    if (g3Stack.Count > 0)
+                    {
+                        var start = g3Stack.Pop();
+                        var sumRange = cells[start, col.SoLuongM2];
+                        sumRange.Formula +=
+                            col.GetSubTotal(start, index);
+                    }
+
+                    if (g4Stack.Count > 0)
+                    {
+                        var start = g4Stack.Pop();
+                        var sumRange = cells[start, col.SoLuongM2];
+                        sumRange.Formula +=
+                            col.GetSubTotal(start, index);
                     }
 
                     applyStyle = true;
