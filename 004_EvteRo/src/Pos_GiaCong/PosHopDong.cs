@@ -98,7 +98,7 @@ namespace EvteRo.Pos_GiaCong
         /// </summary>
         public static string GetHDOfBG(string ID1)
         {
-            var t = Db.QueryReturnTable("SELECT ID2 FROM S09T_HopDong_INFO WHERE ID1Ref = @ID1 GROUP BY ID2", "@ID1", SqlDbType.NVarChar, ID1);
+            var t = Db.QueryReturnTable("SELECT ID2 FROM S09T_HopDong_INFO WHERE ID1Ref = @ID1 AND ISNULL(Huy,0) = 0 GROUP BY ID2", "@ID1", SqlDbType.NVarChar, ID1);
             var ls = new List<string>();
             foreach (DataRow row in t.Rows)
             {
