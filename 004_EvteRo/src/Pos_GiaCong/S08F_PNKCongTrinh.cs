@@ -124,7 +124,7 @@ namespace EvteRo.Pos_GiaCong
             DataUtil.AddColumn(dtInfo, "TenKH");
             if (base.Entity.dtInfo.Rows.Count > 0)
             {
-                DataTable dataInfo_KhachHang = DanhMucs.GetDataInfo_KhachHang((string)base.Entity.dtInfo.Rows[0]["MaKH"]);
+                DataTable dataInfo_KhachHang = DanhMucs.GetDataInfo_KhachHang(Fields.ToText(base.Entity.dtInfo.Rows[0]["MaKH"], ""));
                 if (dataInfo_KhachHang.Rows.Count > 0)
                 {
                     dtInfo.Rows[0]["TenKH"] = dataInfo_KhachHang.Rows[0]["TenKH_V"];
