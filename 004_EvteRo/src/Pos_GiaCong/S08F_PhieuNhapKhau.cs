@@ -96,7 +96,7 @@ namespace EvteRo.Pos_GiaCong
                 // found TenKH stays empty in the report.
                 if (this.Entity.dtInfo.Rows.Count > 0)
                 {
-                    DataTable dtKH = DanhMucs.GetDataInfo_KhachHang((string)this.Entity.dtInfo.Rows[0]["MaKH"]);
+                    DataTable dtKH = DanhMucs.GetDataInfo_KhachHang(Fields.ToText(this.Entity.dtInfo.Rows[0]["MaKH"], ""));
                     if (dtKH.Rows.Count > 0)
                     {
                         dtInfo.Rows[0]["TenKH"] = dtKH.Rows[0]["TenKH_V"];
@@ -392,13 +392,13 @@ namespace EvteRo.Pos_GiaCong
                     double ThanhTien = Fields.ToDouble(this.g[this.g.Row, "ThanhTien"], 0);
                     double SoLuong = Fields.ToDouble(this.g.GetValue("SoLuong"), 0);
                     double GiaVon = Fields.ToDouble(this.g.GetValue("GiaVon"), 0);
-                    // STTien is set only when the typed amount equals quantity times cost, e.g. 3
-                    // × 1500 = 4500; any other amount leaves the flag and the totals untouched.
-                    if (ThanhTien == SoLuong * GiaVon)
+                    // STTien is set only when the typed amount differs from quantity times cost, e.g.
+                    // 3 × 1500 = 4500; the totals are refreshed after any amount edit.
+                    if (ThanhTien != SoLuong * GiaVon)
                     {
                         this.g[this.g.Row, "STTien"] = 1;
-                        TinhTongTien();
                     }
+                    TinhTongTien();
                 }
                 // Lot/date and square-metre helpers run after every edit, whatever column changed.
                 LotDateHelper.AfterEditNhap(g, ColName, false, true);
@@ -464,7 +464,7 @@ namespace EvteRo.Pos_GiaCong
                 DataTable dtInfo = Db.QueryReturnTable("select * from dbo.S08T_LenhGiaCong_INFO where ID1=@ID1",
                     "@ID1", SqlDbType.NVarChar, ID1);
                 DataTable dtItem = Db.FetchTable("S08S_GetLenhGiaCongItem",
-                    "@ID1", SqlDbType.NVarChar, MaHD,
+                    "@ID1", SqlDbType.NVarChar, ID1,
                     "@lang", SqlDbType.NVarChar, base.lg,
                     "@Type", SqlDbType.NVarChar, 0
                     );
