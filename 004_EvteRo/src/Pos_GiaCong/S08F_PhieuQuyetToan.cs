@@ -158,9 +158,9 @@ namespace EvteRo.Pos_GiaCong
         {
             var lst = new List<ButtonEvent>
             {
-                 ButtonEvent.New("PhieuQuyetToan", "Phiếu quyết toán",TlsExportPhieuQuyetToan_Click),
-                 ButtonEvent.New("PXKChiTiet", "PXK chi tiết",tlsExportPXKDetail_Click),
-                 ButtonEvent.New("PXKTongHop", "PXK tổng hợp",tlsExportPXKMaster_Click),
+                 ButtonEvent.New("PhieuQuyetToan", "Phiếu quyết toán", ctx => TlsPrintPQT_Click(this, EventArgs.Empty)),
+                 ButtonEvent.New("PXKChiTiet", "PXK chi tiết", ctx => TlsPrintPXKDetail_Click(this, EventArgs.Empty)),
+                 ButtonEvent.New("PXKTongHop", "PXK tổng hợp", ctx => TlsPrintPXKTongHop_Click(this, EventArgs.Empty)),
             };
             ShowInAnMenu(lst);
         }
@@ -347,7 +347,6 @@ namespace EvteRo.Pos_GiaCong
             // price. For example, goods of 1,000,000 at 5% give 50,000, and over 4 priced rows
             // each row gets 12,500.
             double tienck = txtTienCK.NumValue / rowCount;
-            int _index = 1;
             foreach (DataRow r in g.Table.Rows)
             {
                 if (!r.CanAccess())
@@ -358,10 +357,9 @@ namespace EvteRo.Pos_GiaCong
                 {
                     continue;
                 }
-                // _index starts at grid row 1 and advances only for counted rows, so the values go
-                // to the first N grid rows in order.
-                g[_index, "CK"] = ck;
-                g[_index++, "TienCK"] = tienck;
+                // The values are written to the counted data row itself.
+                r["CK"] = ck;
+                r["TienCK"] = tienck;
             }
             TinhTongTien();
         }
@@ -408,7 +406,6 @@ namespace EvteRo.Pos_GiaCong
                     rowCount++;
                 }
                 double tienck = txtTienCK.NumValue / rowCount;
-                int _index = 1;
                 foreach (DataRow r in g.Table.Rows)
                 {
                     if (!r.CanAccess())
@@ -419,8 +416,8 @@ namespace EvteRo.Pos_GiaCong
                     {
                         continue;
                     }
-                    g[_index, "CK"] = ck;
-                    g[_index++, "TienCK"] = tienck;
+                    r["CK"] = ck;
+                    r["TienCK"] = tienck;
                 }
             }
             catch { }
@@ -719,9 +716,9 @@ namespace EvteRo.Pos_GiaCong
                     txtCK.NumValue = ck;
                 }
             }
-            // Invoice total = goods + tax + cost − discount. For example, 1,000,000 + 90,000 + 0 −
-            // 100,000 = 990,000.
-            txtTongTien.NumValue = txtTienHang.NumValue + txtTienThue.NumValue + txtChiPhi.NumValue - txtTienCK.NumValue;
+            // Invoice total = goods + tax + cost − discount − second discount. For example, 1,000,000
+            // + 90,000 + 0 − 100,000 − 0 = 990,000.
+            txtTongTien.NumValue = txtTienHang.NumValue + txtTienThue.NumValue + txtChiPhi.NumValue - txtTienCK.NumValue - DataUtil.Sum_Col(dtItemsGood, "TienCK2");
         }
         #endregion
 
