@@ -230,16 +230,14 @@ namespace EvteRo.Pos_GiaCong
 			// each gets 25000 whatever its own value.
 			txtTienCK.NumValue = (txtTienHang.NumValue * txtCK.NumValue) / 100;
 			double nCkDong = txtTienCK.NumValue / rowCount2;
-			int index = 1;
 
 			foreach (DataRow row in g.Table.Rows)
 			{
 				if (DataUtil.CanAccess(row) && CoreCols.GetDouble(Cols.SoLuong, row) > 0 && CoreCols.GetDouble(Cols.GiaBan, row) > 0)
 				{
-					// Grid row 1 is the first data row. Values are written to consecutive grid
-					// rows, one for each qualifying table row.
-					g[index, "CK"] = (object)ck;
-					g[index++, "TienCK"] = (object)nCkDong;
+					// Values are written straight to each qualifying table row.
+					row["CK"] = (object)ck;
+					row["TienCK"] = (object)nCkDong;
 				}
 			}
 
@@ -293,14 +291,13 @@ namespace EvteRo.Pos_GiaCong
 				}
 
 				double nCkDong = txtTienCK.NumValue / nRows;
-				int index = 1;
 
 				foreach (DataRow dr in g.Table.Rows)
 				{
 					if (DataUtil.CanAccess(dr) && CoreCols.GetDouble(Cols.SoLuong, dr) > 0 && CoreCols.GetDouble(Cols.GiaBan, dr) > 0)
 					{
-						g[index, "CK"] = (object)nCk;
-						g[index++, "TienCK"] = (object)nCkDong;
+						dr["CK"] = (object)nCk;
+						dr["TienCK"] = (object)nCkDong;
 					}
 				}
 
