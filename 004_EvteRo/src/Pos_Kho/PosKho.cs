@@ -435,8 +435,8 @@ namespace EvteRo.Pos_Kho
         #endregion Phieu Chuyển kho
         public static string GetIDRefOfPNK(string ID1)
         {
-            // A non-empty result means other vouchers already reference this one. DeletePNK,
-            // DeletePXK and DeleteDNNK then skip this ID.
+            // A non-empty result means other vouchers already reference this one. DeletePNK and
+            // DeletePXK then skip this ID.
             return DataUtil.QueryValueList("SELECT ID2=ID2Ref FROM dbo.S01T_PhieuNXCKho_INFO \r\n" +
                                  "WHERE ID1 = @ID1 AND Huy=0 GROUP BY ID2Ref",
                                      "@ID1", SqlDbType.NVarChar, ID1);
@@ -516,7 +516,9 @@ namespace EvteRo.Pos_Kho
             var lsID1 = ID1List.Split(';').ToList();
             foreach (var ID1 in lsID1)
             {
-                var ID2Ref = GetIDRefOfPNK(ID1);
+                var ID2Ref = DataUtil.QueryValueList("SELECT ID2=ID2Ref FROM dbo.S09T_HopDong_INFO \r\n" +
+                                 "WHERE ID1 = @ID1 AND Huy=0 GROUP BY ID2Ref",
+                                     "@ID1", SqlDbType.NVarChar, ID1);
                 if (!string.IsNullOrEmpty(ID2Ref))
                 {
                     Msg.Warning("Đã phát sinh chứng từ cho phiếu này, không được phép xóa.\r\nChứng từ: " + ID2Ref);

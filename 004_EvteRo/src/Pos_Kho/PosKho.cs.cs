@@ -443,7 +443,7 @@ namespace EvteRo.Pos_Kho
             var ls = ID1List.Split(new char[] { ';' }).ToList();
             foreach (var id1 in ls)
             {
-                var pckID2Ref = GetIDRefOfPNK(id1);
+                var pckID2Ref = DataUtil.QueryValueList("SELECT ID2=ID2Ref FROM dbo.S09T_HopDong_INFO \r\nWHERE ID1 = @ID1 AND Huy=0 GROUP BY ID2Ref", "@ID1", SqlDbType.NVarChar, id1);
                 if (!string.IsNullOrEmpty(pckID2Ref))
                 {
                     Msg.Warning("Đã phát sinh chứng từ cho phiếu này, không được phép xóa.\nChứng từ: " + pckID2Ref);

@@ -521,7 +521,7 @@ WHERE ID1 = @ID1 AND Huy=0 GROUP BY ID2Ref", "@ID1",SqlDbType.NVarChar, ID1);
             var list = ID1List.Split(';').ToList();
             foreach (var id in list)
             {
-                string ID2 = PosKhos.GetIDRefOfPNK(id);
+                string ID2 = DataUtil.QueryValueList("SELECT ID2=ID2Ref FROM dbo.S09T_HopDong_INFO \r\nWHERE ID1 = @ID1 AND Huy=0 GROUP BY ID2Ref", "@ID1", SqlDbType.NVarChar, id);
                 if (!string.IsNullOrEmpty(ID2))
                 {
                     Msg.Warning("Đã phát sinh chứng từ cho phiếu này, không được phép xóa.\r\nChứng từ: " + ID2);
