@@ -232,6 +232,7 @@ namespace EvteRo.Pos_Kho
             this.AutoScaleDimensions = new System.Drawing.SizeF(9F, 18F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1216, 486);
+            this.Controls.Add(this.chkCheckKiemKe);
             this.Controls.Add(this.btnF7);
             this.Controls.Add(this.btnPXK);
             this.Controls.Add(this.btnPNK);

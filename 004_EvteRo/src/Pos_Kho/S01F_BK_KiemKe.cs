@@ -547,6 +547,7 @@ namespace EvteRo.Pos_Kho
             this.AutoScaleDimensions = new SizeF(9F, 18F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(1216, 486);
+            this.Controls.Add(this.chkCheckKiemKe);
             this.Controls.Add(this.btnF7);
             this.Controls.Add(this.btnPXK);
             this.Controls.Add(this.btnPNK);
