@@ -127,16 +127,14 @@ namespace EvteRo.Pos_Kho
             if (loadingData) return;
             filterManager.CloseFilterPanel();
 
-            denNgay = dtpNgay.End;
-            maKho = filterManager.GetParameterString("MaKho");
-            tenKho = filterManager.GetParameterText("MaKho");
+            var ngay = dtpNgay.End;
+            var kho = filterManager.GetParameterString("MaKho");
+            var ten = filterManager.GetParameterText("MaKho");
             var maHang = filterManager.GetParameterString("MaHang");
             var nhomHang = filterManager.GetParameterString("NhomHang");
             var lang = Lang;
             // Filter values are copied into locals before Task.Run so the background query never
             // reads controls or fields that a later click may change.
-            var ngay = denNgay;
-            var kho = maKho;
 
             loadingData = true;
             btnF6.Enabled = false;
@@ -151,6 +149,9 @@ namespace EvteRo.Pos_Kho
                 // query ran; binding to a disposed grid must be skipped.
                 if (IsDisposed) return;   // form đóng giữa lúc đang tải
                 BindData(table);
+                denNgay = ngay;
+                maKho = kho;
+                tenKho = ten;
             }
             catch (Exception ex)
             {
