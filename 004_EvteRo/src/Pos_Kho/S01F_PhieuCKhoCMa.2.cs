@@ -162,7 +162,7 @@ namespace EvteRo.Pos_Kho
             {
                 // The partner name shown is TenKH_V from the customer list. If no match is found,
                 // TenKH stays empty.
-                var dtdt = DanhMucs.GetDataInfo_KhachHang((string)Entity.dtInfo.Rows[0]["MaKH"]);
+                var dtdt = DanhMucs.GetDataInfo_KhachHang(Convert.ToString(Entity.dtInfo.Rows[0]["MaKH"]));
                 if (dtdt.Rows.Count > 0) dt1.Rows[0]["TenKH"] = dtdt.Rows[0]["TenKH_V"];
             }
 
@@ -481,7 +481,7 @@ namespace EvteRo.Pos_Kho
             CoreCols.SetValue(Cols.MaDA, drInfoPX, cboMaDA.SelectedValue);
             CoreCols.SetValue(Cols.MaHopDong, drInfoPX, cboMaHopDong.SelectedValue);
             // Items are matched by position: row n of Entity.dtItem writes row n of both generated
-            // item tables. Rows of this form that cannot be accessed remove the row at the same
+            // item tables. Rows of this form that cannot be accessed delete the row at the same
             // index from each.
             int row = -1;
             foreach (DataRow dr in Entity.dtItem.Rows)
@@ -490,8 +490,8 @@ namespace EvteRo.Pos_Kho
                 //xoá//
                 if (!DataUtil.CanAccess(dr))
                 {
-                    if (row < dtiiiPN.Rows.Count) dtiiiPN.Rows.RemoveAt(row);
-                    if (row < dtiiiPX.Rows.Count) dtiiiPX.Rows.RemoveAt(row);
+                    if (row < dtiiiPN.Rows.Count) dtiiiPN.Rows[row].Delete();
+                    if (row < dtiiiPX.Rows.Count) dtiiiPX.Rows[row].Delete();
                 }
                 else
                 {
@@ -607,13 +607,13 @@ namespace EvteRo.Pos_Kho
                 if (!string.IsNullOrEmpty(Entity.ID1))
                 {
                     // Apostrophes in ID1 are doubled so the quoted literal stays intact.
-                    string sql = $@"
+                    string sql = FormattableString.Invariant($@"
                         UPDATE S01T_PhieuCKhoCMa_INFO
                         SET TongTienX = {txtTongTienX.NumValue},
                             TongSLX = {txtTongSLX.NumValue},
                             TongTienN = {txtTongTienN.NumValue},
                             TongSLN = {txtTongSLN.NumValue}
-                        WHERE ID1 = '{Entity.ID1.Replace("'", "''")}'";
+                        WHERE ID1 = '{Entity.ID1.Replace("'", "''")}'");
 
                     Db.ExecNonQuery(sql);
                 }
