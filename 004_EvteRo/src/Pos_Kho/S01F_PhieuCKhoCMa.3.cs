@@ -198,7 +198,7 @@ public partial class S01F_PhieuCKhoCMa : SydaraFormChungTu
 
         if (this.Entity.dtInfo.Rows.Count > 0)
         {
-            var tbKH = DanhMucs.GetDataInfo_KhachHang((string)this.Entity.dtInfo.Rows[0]["MaKH"]);
+            var tbKH = DanhMucs.GetDataInfo_KhachHang(Convert.ToString(this.Entity.dtInfo.Rows[0]["MaKH"]));
             // With no matching partner, TenKH stays empty and printing goes ahead.
             if (tbKH.Rows.Count > 0)
             {
@@ -565,12 +565,12 @@ public partial class S01F_PhieuCKhoCMa : SydaraFormChungTu
             {
                 if (r < dtItemPN.Rows.Count)
                 {
-                    dtItemPN.Rows.RemoveAt(r);
+                    dtItemPN.Rows[r].Delete();
                 }
 
                 if (r < dtItemPX.Rows.Count)
                 {
-                    dtItemPX.Rows.RemoveAt(r);
+                    dtItemPX.Rows[r].Delete();
                 }
 
                 continue;
