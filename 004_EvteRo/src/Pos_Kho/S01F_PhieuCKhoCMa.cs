@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using TalriRo;
 using WelteRex;
@@ -143,7 +144,7 @@ namespace EvteRo.Pos_Kho
 			DataUtil.AddColumn(dtInfo, "TenKH", null);
 			if (base.Entity.dtInfo.Rows.Count > 0)
 			{
-				DataTable dtKhachHang = DanhMucs.GetDataInfo_KhachHang((string)base.Entity.dtInfo.Rows[0]["MaKH"]);
+				DataTable dtKhachHang = DanhMucs.GetDataInfo_KhachHang(Fields.ToText(base.Entity.dtInfo.Rows[0]["MaKH"], ""));
 				if (dtKhachHang.Rows.Count > 0)
 				{
 					dtInfo.Rows[0]["TenKH"] = dtKhachHang.Rows[0]["TenKH_V"];
@@ -576,11 +577,11 @@ namespace EvteRo.Pos_Kho
 				{
 					if (index < dtItemPN.Rows.Count)
 					{
-						dtItemPN.Rows.RemoveAt(index);
+						dtItemPN.Rows[index].Delete();
 					}
 					if (index < dtItemPX.Rows.Count)
 					{
-						dtItemPX.Rows.RemoveAt(index);
+						dtItemPX.Rows[index].Delete();
 					}
 				}
 				else
@@ -703,7 +704,7 @@ namespace EvteRo.Pos_Kho
 				this.TinhTongTien();
 				if (!string.IsNullOrEmpty(this.entity.ID1))
 				{
-					string sql = string.Format("\r\n                        UPDATE S01T_PhieuCKhoCMa_INFO\r\n                        SET TongTienX = {0},\r\n                            TongSLX = {1},\r\n                            TongTienN = {2},\r\n                            TongSLN = {3}\r\n                        WHERE ID1 = '{4}'", new object[]
+					string sql = string.Format(CultureInfo.InvariantCulture, "\r\n                        UPDATE S01T_PhieuCKhoCMa_INFO\r\n                        SET TongTienX = {0},\r\n                            TongSLX = {1},\r\n                            TongTienN = {2},\r\n                            TongSLN = {3}\r\n                        WHERE ID1 = '{4}'", new object[]
 					{
 						this.txtTongTienX.NumValue,
 						this.txtTongSLX.NumValue,
@@ -827,7 +828,7 @@ namespace EvteRo.Pos_Kho
 			}
 			if (CoreCols.GetDouble("SoLuongM2N", this.g) <= 0.0)
 			{
-				CoreCols.SetValue("SoLuongM2N", this.g, slM);
+				CoreCols.SetValue("SoLuongM2N", this.g, slM2);
 			}
 			if (CoreCols.GetDouble("SoLuongM3N", this.g) <= 0.0)
 			{
