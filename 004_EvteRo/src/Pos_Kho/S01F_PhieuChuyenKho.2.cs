@@ -671,7 +671,7 @@ namespace EvteRo.Pos_Kho
                 }
                 else
                 {
-                    CoreCols.SetValue("SoLuong", drh, 1);
+                    CoreCols.SetValue("SoLuong", drh, sl);
                 }
                 CoreCols.SetValue("Huy", drh, 0);
                 CoreCols.SetValue("ID1", drh, Entity.ID1);
