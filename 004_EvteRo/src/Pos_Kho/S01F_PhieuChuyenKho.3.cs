@@ -787,20 +787,20 @@ namespace EvteRo.Pos_Kho
                         cboKhoXuat.aaValueName;
                 }
 
-                // For catch-weight items the row holds one piece, and its quantity is that piece's
-                // conversion factor. For example, a factor of 2.5 gives SoLuongCW 1 and SoLuong
-                // 2.5.
+                // For catch-weight items the row holds the typed number of pieces, and its quantity
+                // is that number times the conversion factor. For example, a factor of 2.5 and a
+                // typed quantity of 1 give SoLuongCW 1 and SoLuong 2.5.
                 if (PosThietLap.IsQLCatchWeight)
                 {
                     double HSQDCW = dr.GetCoreDouble(Cols.HSQDCW);
 
-                    drnew.SetCoreValue(Cols.SoLuongCW, 1);
+                    drnew.SetCoreValue(Cols.SoLuongCW, soluong);
                     drnew.SetCoreValue(Cols.HSQDCW, HSQDCW);
-                    drnew.SetCoreValue(Cols.SoLuong, HSQDCW);
+                    drnew.SetCoreValue(Cols.SoLuong, soluong * HSQDCW);
                 }
                 else
                 {
-                    drnew.SetCoreValue(Cols.SoLuong, 1);
+                    drnew.SetCoreValue(Cols.SoLuong, soluong);
                 }
 
                 drnew.SetCoreValue("Huy", 0);
