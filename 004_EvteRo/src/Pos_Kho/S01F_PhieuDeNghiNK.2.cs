@@ -612,7 +612,7 @@ namespace EvteRo.Pos_Kho
 
                 // SetMaKho may fill a warehouse for the item. Only when MaKho is still empty does
                 // the header warehouse fill it.
-                LookupKho.SetMaKho(g, maBienThe, cboMaKho);
+                LookupKho.SetMaKho(drBarCode, maBienThe, cboMaKho);
                 if (string.IsNullOrEmpty(TalriRo.Fields.ToText(drBarCode["MaKho"])))
                 {
                     drBarCode["MaKho"] = cboMaKho.SelectedValue;
@@ -753,12 +753,12 @@ namespace EvteRo.Pos_Kho
             {
                 return;
             }
-            // The customer's currency is always applied. Its price list is used only when both the
-            // combo and the customer value are non-empty; otherwise the first price list is
+            // The customer's currency is always applied. Its price list is used only when the
+            // customer value is non-empty; otherwise the first price list is
             // selected.
             string text = selectedRow["MaBG"].ToText();
             cboMaTien.SelectedValue = selectedRow["MaTien"].ToText();
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(text))
             {
                 cboMaBG.SelectFirstItem();
             }
@@ -849,6 +849,10 @@ namespace EvteRo.Pos_Kho
 
         private void g_Click(object sender, EventArgs e)
         {
+            if (!PosThietLap.AP_ChonNhieuMaHangChungTu || entity.dtItem.Rows.Count > 0)
+            {
+                return;
+            }
             FormSearchMaHang.ShowChonMaHangMua(this, delegate (DataRow[] rows)
             {
                 PosKhos.ChonMaHang_MuiltilKho(entity.dtItem, rows, this.strID1, cboMaKho);
