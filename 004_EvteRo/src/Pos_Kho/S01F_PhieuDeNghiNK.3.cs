@@ -591,7 +591,7 @@ namespace EvteRo.Pos_Kho
                 // The purchase cost cell starts from the item's wholesale price (GiaBanSi).
                 CoreCols.SetValue("GiaVon", drNew, giaBanSi);
 
-                LookupKho.SetMaKho(g, sMaBarcode, cboMaKho);
+                LookupKho.SetMaKho(drNew, sMaBarcode, cboMaKho);
 
                 // Falls back to the header warehouse when the new row has no warehouse yet.
                 if (string.IsNullOrEmpty(drNew["MaKho"].ToText()))
@@ -714,8 +714,8 @@ namespace EvteRo.Pos_Kho
         }
 
         /// <summary>
-        /// Choosing a party copies its currency, and its price list when it has one. Otherwise, or
-        /// when no price list is chosen yet, the first price list is selected.
+        /// Choosing a party copies its currency, and its price list when it has one. Otherwise the
+        /// first price list is selected.
         /// </summary>
         private void cboMaKH_aaItemChanged(object sender, EventArgs e)
         {
@@ -725,7 +725,7 @@ namespace EvteRo.Pos_Kho
             if (drMaKH == null) { return; }
             string maBG = drMaKH["MaBG"].ToText();
             cboMaTien.SelectedValue = drMaKH["MaTien"].ToText();
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+            if (string.IsNullOrEmpty(maBG))
             {
                 cboMaBG.SelectFirstItem();
                 return;

@@ -628,9 +628,9 @@ namespace EvteRo.Pos_Kho
                 // The cost column starts from the scanned item's GiaBanSi.
                 CoreCols.SetValue("GiaVon", drItem, dblGiaBanSi);
 
-                // SetMaKho works on the grid, not on drItem, which is not in the table yet. The
-                // check below fills drItem's warehouse from the header combo.
-                LookupKho.SetMaKho(base.g, Code, this.cboMaKho);
+                // SetMaKho may fill a warehouse for the item. The check below fills drItem's
+                // warehouse from the header combo when it is still empty.
+                LookupKho.SetMaKho(drItem, Code, this.cboMaKho);
                 if (String.IsNullOrEmpty(drItem["MaKho"].ToText()))
                 {
                     drItem["MaKho"] = this.cboMaKho.SelectedValue; // Fix: gán mã kho để ko bị lỗi khi lưu

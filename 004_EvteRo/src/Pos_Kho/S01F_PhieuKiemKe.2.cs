@@ -629,7 +629,7 @@ GROUP BY a.IdLot,a.MaBienThe";
                     dataRow.SetValue(Cols.TenMau, dr.GetString(Cols.TenMau));
                 var giavon = dr.GetDouble(Cols.GiaBanSi);
                 dataRow.SetValue(Cols.GiaVon, giavon);
-                LookupKho.SetMaKho(g, text5, cboMaKho);
+                LookupKho.SetMaKho(dataRow, text5, cboMaKho);
                 if (string.IsNullOrEmpty(dataRow[Cols.MaKho].ToText("")))
                 {
                     dataRow["MaKho"] = cboMaKho.SelectedValue;

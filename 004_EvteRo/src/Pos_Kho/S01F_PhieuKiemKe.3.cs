@@ -703,7 +703,7 @@ GROUP BY a.IdLot,a.MaBienThe";
                 // The cost column is filled from the item's wholesale price (GiaBanSi).
                 double gia = Cols.GetDouble(Cols.GiaBanSi, dr);
                 Cols.SetValue(PosCols.GiaVon, turn, gia);
-                LookupKho.SetMaKho(g, maHang, cboMaKho);
+                LookupKho.SetMaKho(turn, maHang, cboMaKho);
 
                 // If LookupKho.SetMaKho left the new row without a warehouse, the header warehouse
                 // and its name are used.

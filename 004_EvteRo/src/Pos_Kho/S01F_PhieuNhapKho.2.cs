@@ -946,9 +946,8 @@ GROUP BY a.IdLot,a.MaBienThe";
                 CoreCols.SetValue(Cols.GiaVon, drNew, dongia);
 
 
-                LookupKho.SetMaKho(g, maHang, cboKhoNhap);
-                // drNew is not in the grid yet, so a blank warehouse on the new line is filled
-                // from the header warehouse.
+                LookupKho.SetMaKho(drNew, maHang, cboKhoNhap);
+                // A blank warehouse on the new line is filled from the header warehouse.
                 if (StringUtils.IsNullOrEmpty(Fields.ToText(drNew[Cols.MaKho])))
                 {
                     drNew[Cols.MaKho] = cboKhoNhap.SelectedValue;

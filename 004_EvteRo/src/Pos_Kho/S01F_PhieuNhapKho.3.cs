@@ -919,7 +919,7 @@ GROUP BY a.IdLot,a.MaBienThe";
                 }
                 double FCostNew = TalriRo.CoreCols.GetDouble(TalriRo.Cols.GiaBanSi, dr);
                 TalriRo.CoreCols.SetValue(TalriRo.Cols.GiaVon, drNew, FCostNew);
-                Lookup.Handlers.LookupKho.SetMaKho(g, MaHang, cboKhoNhap);
+                Lookup.Handlers.LookupKho.SetMaKho(drNew, MaHang, cboKhoNhap);
                 if (string.IsNullOrEmpty(drNew[TalriRo.Cols.MaKho].ToText()))
                 {
                     drNew[TalriRo.Cols.MaKho] = cboKhoNhap.SelectedValue;

@@ -993,7 +993,7 @@ GROUP BY a.IdLot,a.MaBienThe";
                 var giavon = CoreCols.GetDouble(Cols.GiaBanSi, dr);
                 CoreCols.SetValue(Cols.GiaVon, drow, giavon);
 
-                LookupKho.SetMaKho(g, MaBienThe, cboKhoNhap);
+                LookupKho.SetMaKho(drow, MaBienThe, cboKhoNhap);
 
                 //Tìm kiếm mã kho hàng
                 if (string.IsNullOrEmpty(Fields.ToText(drow[Cols.MaKho], ""))) //Nếu ko tìm mã kho thì gán mã kho mặc định trên giao diện
