@@ -819,6 +819,10 @@ namespace EvteRo.Pos_Kho
 
         private void g_Click(object sender, EventArgs e)
         {
+            if (!PosThietLap.AP_ChonNhieuMaHangChungTu || entity.dtItem.Rows.Count > 0)
+            {
+                return;
+            }
             FormSearchMaHang.ShowChonMaHangMua(this, rows =>
             {
                 PosKhos.ChonMaHang_MuiltilKho(entity.dtItem, rows, strID1, cboMaKho);

@@ -760,9 +760,9 @@ namespace EvteRo.Pos_Kho
             string MaBG = selectedRow["MaBG"].ToText();
             // The currency is always replaced by the customer's currency.
             this.cboMaTien.SelectedValue = selectedRow["MaTien"].ToText();
-            // The customer's price list is taken only when the combo already has a value and the
-            // customer has one. Otherwise the first price list is selected.
-            if (this.cboMaBG.IsEmpty || string.IsNullOrEmpty(MaBG))
+            // The customer's price list is taken whenever the customer has one. Otherwise the
+            // first price list is selected.
+            if (string.IsNullOrEmpty(MaBG))
             {
                 this.cboMaBG.SelectFirstItem();
             }
@@ -859,6 +859,10 @@ namespace EvteRo.Pos_Kho
 
         private void g_Click(object sender, EventArgs e)
         {
+            if (!PosThietLap.AP_ChonNhieuMaHangChungTu || base.Entity.dtItem.Rows.Count > 0)
+            {
+                return;
+            }
             FormSearchMaHang.ShowChonMaHangMua(this, new Action<DataRow[]>(rows =>
             {
                 PosKhos.ChonMaHang_MuiltilKho(base.Entity.dtItem, rows, base.strID1, cboMaKho);
