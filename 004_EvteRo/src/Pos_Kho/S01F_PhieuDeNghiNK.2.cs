@@ -619,19 +619,19 @@ namespace EvteRo.Pos_Kho
                     drBarCode["TenKho"] = cboMaKho.aaValueName;
                 }
 
-                // With catch weight on, one scan counts one weighed unit (SoLuongCW = 1), and
-                // SoLuong takes the lookup's HSQDCW. For example, HSQDCW 2.5 gives SoLuong 2.5.
-                // Without catch weight, SoLuong is always 1.
+                // With catch weight on, the entered quantity counts weighed units (SoLuongCW), and
+                // SoLuong is that times the lookup's HSQDCW. For example, HSQDCW 2.5 with quantity 1
+                // gives SoLuong 2.5. Without catch weight, SoLuong is the entered quantity.
                 if (PosThietLap.IsQLCatchWeight)
                 {
                     //Lấy thông tin cân lấy từ Lookup
                     double soluongCW = CoreCols.GetDouble("HSQDCW", dr);
-                    CoreCols.SetValue("SoLuongCW", drBarCode, 1);
+                    CoreCols.SetValue("SoLuongCW", drBarCode, soLuong);
                     CoreCols.SetValue("HSQDCW", drBarCode, soluongCW);
                     CoreCols.SetValue(
                         "SoLuong",
                         drBarCode,
-                        soluongCW
+                        soluongCW * soLuong
                     );
                 }
                 else
@@ -639,7 +639,7 @@ namespace EvteRo.Pos_Kho
                     CoreCols.SetValue(
                         "SoLuong",
                         drBarCode,
-                        1
+                        soLuong
                     );
                 }
 

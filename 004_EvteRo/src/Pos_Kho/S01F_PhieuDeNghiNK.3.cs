@@ -600,18 +600,19 @@ namespace EvteRo.Pos_Kho
                     drNew["TenKho"] = cboMaKho.aaValueName;
                 }
 
-                // With catch weight, one CW unit is entered and SoLuong becomes its factor. For
-                // example, HSQDCW 2.5 gives SoLuongCW 1 and SoLuong 2.5.
+                // With catch weight, the entered CW units go to SoLuongCW and SoLuong becomes them
+                // times the factor. For example, HSQDCW 2.5 and 1 unit give SoLuongCW 1 and
+                // SoLuong 2.5.
                 if (PosThietLap.IsQLCatchWeight)
                 {
                     double hsqdcw = CoreCols.GetDouble("HSQDCW", dr);
-                    CoreCols.SetValue("SoLuongCW", drNew, 1);
+                    CoreCols.SetValue("SoLuongCW", drNew, sl);
                     CoreCols.SetValue("HSQDCW", drNew, hsqdcw);
-                    CoreCols.SetValue("SoLuong", drNew, hsqdcw);
+                    CoreCols.SetValue("SoLuong", drNew, hsqdcw * sl);
                 }
                 else
                 {
-                    CoreCols.SetValue("SoLuong", drNew, 1);
+                    CoreCols.SetValue("SoLuong", drNew, sl);
                 }
 
                 CoreCols.SetValue("Huy", drNew, 0);

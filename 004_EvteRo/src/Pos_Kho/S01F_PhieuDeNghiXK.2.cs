@@ -342,17 +342,17 @@ namespace EvteRo.Pos_Kho
 
 				if (PosThietLap.IsQLCatchWeight)
 				{
-					// For catch-weight goods, one catch-weight unit is entered and the base
-					// quantity is its conversion factor. For example, HSQDCW 2.5 gives SoLuongCW 1
-					// and SoLuong 2.5.
+					// For catch-weight goods, the entered quantity is in catch-weight units and the
+					// base quantity is that times its conversion factor. For example, HSQDCW 2.5 with
+					// quantity 1 gives SoLuongCW 1 and SoLuong 2.5.
 					double hsqdcw = CoreCols.GetDouble("HSQDCW", dr);
-					drow.SetValue(Cols.SoLuongCW,1);
+					drow.SetValue(Cols.SoLuongCW,sl);
 					drow.SetValue("HSQDCW",hsqdcw);
-					drow.SetValue(Cols.SoLuong, hsqdcw);
+					drow.SetValue(Cols.SoLuong, hsqdcw * sl);
 				}
 				else
 				{
-					drow.SetValue(Cols.SoLuong, 1);
+					drow.SetValue(Cols.SoLuong, sl);
 				}
 
 				drow.SetValue(Cols.Huy, 0);
