@@ -225,9 +225,9 @@ namespace EvteRo.Pos_Kho
 		}
 		protected override bool BeforeSave()
 		{
-			// The period-lock check runs only for new requests here. Existing ones are already
-			// checked in PreEdit.
-			if (IsNewForm && entity.CheckKhoaSo())
+			// The period-lock check runs again here, since the date may have changed while
+			// editing.
+			if (entity.CheckKhoaSo())
 				return false;
 
 			string msg = CheckDataBeforeSave();
@@ -410,9 +410,8 @@ namespace EvteRo.Pos_Kho
 			if (dr == null)
 				return;
 			string mabg = dr["MaBG"].ToText();
-			// The first price list is chosen when the combo is empty or the customer has none,
-			// even if the customer does have one in the first case.
-			if (cboMaBG.IsEmpty || string.IsNullOrEmpty(mabg))
+			// The first price list is chosen when the customer has none.
+			if (string.IsNullOrEmpty(mabg))
 			{
 				cboMaBG.SelectFirstItem();
 			}

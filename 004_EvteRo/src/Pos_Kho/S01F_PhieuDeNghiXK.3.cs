@@ -230,7 +230,7 @@ namespace EvteRo.Pos_Kho
         protected override bool BeforeSave()
         {
             // Kiểm tra khoá sổ
-            if (IsNewForm && entity.CheckKhoaSo()) return false;
+            if (entity.CheckKhoaSo()) return false;
 
             var err = this.CheckDataBeforeSave();
             if (!string.IsNullOrEmpty(err))
@@ -787,10 +787,10 @@ namespace EvteRo.Pos_Kho
             var drKhachHang = cboMaKH.SelectedRow;
             if (drKhachHang == null) return;
 
-            // The price list is taken from the customer. When the customer has none, or the
-            // price-list combo is empty, the first entry is selected instead.
+            // The price list is taken from the customer. When the customer has none, the first
+            // entry is selected instead.
             var maBg     = TalriRo.Fields.ToText(drKhachHang["MaBG"], "");
-            var bPromptC = cboMaBG.IsEmpty || string.IsNullOrEmpty(maBg);
+            var bPromptC = string.IsNullOrEmpty(maBg);
             if (bPromptC)
             {
                 cboMaBG.SelectFirstItem();

@@ -251,9 +251,8 @@ namespace EvteRo.Pos_Kho
 
         protected override bool BeforeSave()
         {
-            // Existing vouchers pass the lock check in PreEdit before editing, so only new ones
-            // are checked here.
-            if (IsNewForm && entity.CheckKhoaSo()) return false;
+            // The lock check runs again here, since the date may have changed while editing.
+            if (entity.CheckKhoaSo()) return false;
 
             string msg = CheckDataBeforeSave();
             if (!string.IsNullOrEmpty(msg))
@@ -812,9 +811,9 @@ namespace EvteRo.Pos_Kho
             var dr = cboMaKH.SelectedRow;
             if (dr == null) return;
             string mabg = Fields.ToText(dr["MaBG"]);
-            // The customer's price list is used only when it has one and the combo already holds a
-            // value; otherwise the first price list is selected.
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(mabg))
+            // The customer's price list is used when it has one; otherwise the first price list
+            // is selected.
+            if (string.IsNullOrEmpty(mabg))
                 cboMaBG.SelectFirstItem();
             else
                 cboMaBG.SelectedValue = mabg;
