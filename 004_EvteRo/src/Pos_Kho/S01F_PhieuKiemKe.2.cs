@@ -482,7 +482,7 @@ namespace EvteRo.Pos_Kho
                 // Unit cost is divided before the quantity's sign is flipped, so a negative stock
                 // line keeps a positive cost: SLTon -4 and TienTon -200 give GiaVon 50, SoLuong 4
                 // and ThanhTien 200.
-                double num3 = NumUtils.RoundSoTien(num2/num);
+                double num3 = num == 0.0 ? 0.0 : NumUtils.RoundSoTien(num2/num);
                 if (num < 0.0)
                 {
                     num = -1.0 * num;
@@ -646,7 +646,7 @@ GROUP BY a.IdLot,a.MaBienThe";
                 }
                 else
                 {
-                    dataRow.SetValue(Cols.SoLuong, 1);
+                    dataRow.SetValue(Cols.SoLuong, num6);
                 }
                 dataRow.SetValue(Cols.Huy, 0);
                 dataRow.SetValue(Cols.ID1, this.Entity.ID1);

@@ -722,7 +722,7 @@ GROUP BY a.IdLot,a.MaBienThe";
                 }
                 else
                 {
-                    Cols.SetValue(PosCols.SoLuong, turn, 1);
+                    Cols.SetValue(PosCols.SoLuong, turn, soLuong);
                 }
 
                 Cols.SetValue(Cols.Huy, turn, 0);
