@@ -500,7 +500,7 @@ namespace EvteRo.Pos_Kho
                 // The unit cost is taken before the quantity is made positive, so a negative stock
                 // with a negative value still gives a positive cost. For example, SLTon -4 and
                 // TienTon -200 give GiaVon 50, SoLuong 4 and ThanhTien 200.
-                double giaTon = NumUtils.RoundSoTien(num1 / num);
+                double giaTon = num == 0 ? 0 : NumUtils.RoundSoTien(num1 / num);
                 if (num < 0)
                 {
                     num = (-1 * num);
