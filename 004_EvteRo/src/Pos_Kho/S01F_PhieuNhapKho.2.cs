@@ -710,6 +710,7 @@ namespace EvteRo.Pos_Kho
             // Rows passed to NhapKho/NhapThanhPham are added here, after the partner is cleared
             // and before the document type is set.
             InputDataItem(dtInput);
+            dtInput = null;
             cboMaNVLap.SelectedValue = CurrentUser.EmpID;
             txtMaCNBP.Text = CurrentUser.MaCNBP;
             if (cboLoaiCT != null)
@@ -751,22 +752,22 @@ namespace EvteRo.Pos_Kho
                 }
                 CoreCols.SetValue(Cols.MaBienThe, drNew, CoreCols.GetString(Cols.MaHang, dr));
                 // Unit cost is computed before the quantity's sign is flipped. For SLTon = -4 and
-                // TienTon = -200: GiaVon = 50, SoLuong = 4, ThanhTien = 200. A zero quantity makes
-                // the double division yield infinity or NaN before rounding.
+                // TienTon = -200: GiaVon = 50, SoLuong = 4, ThanhTien = 200. A zero quantity gives
+                // a cost of 0.
                 double soluong = CoreCols.GetDouble(colSoLuong, dr);
                 double tonkho = CoreCols.GetDouble(Cols.TienTon, dr);
                 
-                double GiaVon = TalriRo.NumUtils.RoundSoTien(tonkho / soluong);
+                double GiaVon = soluong == 0 ? 0 : TalriRo.NumUtils.RoundSoTien(tonkho / soluong);
                 if (soluong < 0)
                 {
                     soluong = -1 * soluong;
+                    tonkho = -1 * tonkho;
                 }
                 
                 CoreCols.SetValue(Cols.SoLuong, drNew, soluong);
                 CoreCols.SetValue(Cols.GiaVon, drNew, GiaVon);
-                // ThanhTien is the negated stock value, so a negative stock value becomes a
-                // positive receipt amount.
-                CoreCols.SetValue(Cols.ThanhTien, drNew, tonkho * -1);
+                // ThanhTien is the stock value with the same sign change as the quantity.
+                CoreCols.SetValue(Cols.ThanhTien, drNew, tonkho);
                 CoreCols.SetValue(Cols.GhiChu, drNew, "Được tạo từ báo cáo tồn");
                 CoreCols.SetValue(Cols.LoaiNX, drNew, 0);
                 CoreCols.SetValue(Cols.STTien, drNew, 0);

@@ -691,6 +691,7 @@ namespace EvteRo.Pos_Kho
             // Rows passed in through the factory methods are added before defaults are set; the
             // call does nothing when dtInput is null.
             this.InputDataItem(this.dtInput);
+            this.dtInput = null;
             cboMaNVLap.SelectedValue = PrineVo.CurrentUser.EmpID;
             txtMaCNBP.Text = PrineVo.CurrentUser.MaCNBP;
             if (cboLoaiCT != null)

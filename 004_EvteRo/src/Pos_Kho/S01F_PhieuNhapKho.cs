@@ -697,6 +697,7 @@ namespace EvteRo.Pos_Kho
             // their blank warehouses take whatever warehouse the header combo holds at this
             // moment.
             InputDataItem(dtInput);
+            dtInput = null;
 
             cboMaNVLap.SelectedValue = CurrentUser.EmpID;
             txtMaCNBP.Text = CurrentUser.MaCNBP;
