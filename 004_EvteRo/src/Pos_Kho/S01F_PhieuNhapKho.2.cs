@@ -1073,13 +1073,13 @@ GROUP BY a.IdLot,a.MaBienThe";
             var row = cboMaKH.SelectedRow;
             if (row == null) return;
             // The partner's currency is applied first. The price list becomes the partner's own
-            // when both it and the current selection are set. Otherwise the first price list is
+            // when it has one. Otherwise the first price list is selected only when none is
             // selected.
             var maBG = Fields.ToText(row["MaBG"]);
             cboMaTien.SelectedValue = Fields.ToText(row["MaTien"]);
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+            if (string.IsNullOrEmpty(maBG))
             {
-                cboMaBG.SelectFirstItem();
+                if (cboMaBG.IsEmpty) cboMaBG.SelectFirstItem();
             }
             else
             {

@@ -735,17 +735,18 @@ namespace EvteRo.Pos_Kho
                 double SoLuong = TalriRo.CoreCols.GetDouble(colSoLuong, drPXK);
                 double thanhTien = TalriRo.CoreCols.GetDouble(TalriRo.Cols.TienTon, drPXK);
                 double giavon = TalriRo.NumUtils.RoundSoTien(thanhTien / SoLuong);
-                // Only the quantity is made positive, so -10 on hand enters as 10 while ThanhTien
-                // below takes the opposite sign of the stock value.
+                // A negative quantity and its stock value are both made positive, so -10 on hand
+                // enters as 10.
                 if (SoLuong < 0)
                 {
                     SoLuong = -1 * SoLuong;
+                    thanhTien = -1 * thanhTien;
                 }
                 TalriRo.CoreCols.SetValue(TalriRo.Cols.SoLuong, drItem, SoLuong);
                 TalriRo.CoreCols.SetValue(TalriRo.Cols.GiaVon, drItem, giavon);
-                // ThanhTien is the negated stock value, so a stock value of -50,000 becomes
-                // 50,000.
-                TalriRo.CoreCols.SetValue(TalriRo.Cols.ThanhTien, drItem, thanhTien * -1);
+                // ThanhTien takes the stock value with the same sign change as the quantity, so a
+                // stock value of -50,000 becomes 50,000.
+                TalriRo.CoreCols.SetValue(TalriRo.Cols.ThanhTien, drItem, thanhTien);
                 TalriRo.CoreCols.SetValue(TalriRo.Cols.GhiChu, drItem, "Được tạo từ báo cáo tồn");
                 TalriRo.CoreCols.SetValue(TalriRo.Cols.LoaiNX, drItem, 0);
                 TalriRo.CoreCols.SetValue(TalriRo.Cols.STTien, drItem, 0);
@@ -895,8 +896,8 @@ GROUP BY a.IdLot,a.MaBienThe";
                 string MaHang = TalriRo.CoreCols.GetString(TalriRo.Cols.Code, dr);
                 g.Redraw = false;
                 double sl = this.txtSoLuong.NumValue;
-                // A blank, zero or negative quantity box falls back to 1, but the row below sets
-                // SoLuong to 1 or to the catch-weight factor, so this value is only read here.
+                // A blank, zero or negative quantity box falls back to 1; the row below uses this
+                // quantity.
                 sl = sl <= 0 ? 1 : sl;
                 DataRow drNew = Entity.dtItem.NewRow();
                 TalriRo.CoreCols.SetValue(TalriRo.Cols.MaBienThe, drNew, MaHang);
@@ -926,18 +927,18 @@ GROUP BY a.IdLot,a.MaBienThe";
                     drNew[TalriRo.Cols.MaKho] = cboKhoNhap.SelectedValue;
                     drNew[TalriRo.Cols.TenKho] = cboKhoNhap.aaValueName;
                 }
-                // With catch weight, one piece is entered and SoLuong takes the conversion factor,
-                // so a factor of 2.5 gives SoLuongCW = 1 and SoLuong = 2.5.
+                // With catch weight, the entered pieces go into SoLuongCW and SoLuong takes them
+                // times the conversion factor, so 2 pieces at 2.5 give SoLuongCW = 2 and SoLuong = 5.
                 if (PosThietLap.IsQLCatchWeight)
                 {
                     double hsqd = TalriRo.CoreCols.GetDouble(TalriRo.Cols.HSQDCW, dr);
-                    TalriRo.CoreCols.SetValue(TalriRo.Cols.SoLuongCW, drNew, 1);
+                    TalriRo.CoreCols.SetValue(TalriRo.Cols.SoLuongCW, drNew, sl);
                     TalriRo.CoreCols.SetValue(TalriRo.Cols.HSQDCW, drNew, hsqd);
-                    TalriRo.CoreCols.SetValue(TalriRo.Cols.SoLuong, drNew, hsqd);
+                    TalriRo.CoreCols.SetValue(TalriRo.Cols.SoLuong, drNew, hsqd * sl);
                 }
                 else
                 {
-                    TalriRo.CoreCols.SetValue(TalriRo.Cols.SoLuong, drNew, 1);
+                    TalriRo.CoreCols.SetValue(TalriRo.Cols.SoLuong, drNew, sl);
                 }
                 TalriRo.CoreCols.SetValue(TalriRo.Cols.Huy, drNew, 0);
                 TalriRo.CoreCols.SetValue(TalriRo.Cols.ID1, drNew, Entity.ID1);
@@ -1026,13 +1027,13 @@ GROUP BY a.IdLot,a.MaBienThe";
             if (Entity.IsViewMode) return;
             var maKHRow = cboMaKH.SelectedRow;
             if (maKHRow == null) return;
-            // The partner's currency is always applied; its price list is used only when both it
-            // and the current selection are set, otherwise the first list is chosen.
+            // The partner's currency is always applied; its price list is used when set, otherwise
+            // the first list is chosen only when none is selected.
             var maBG = TalriRo.Fields.ToText(maKHRow[TalriRo.Cols.MaBG]);
             cboMaTien.SelectedValue = TalriRo.Fields.ToText(maKHRow[TalriRo.Cols.MaTien]);
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+            if (string.IsNullOrEmpty(maBG))
             {
-                cboMaBG.SelectFirstItem();
+                if (cboMaBG.IsEmpty) cboMaBG.SelectFirstItem();
             }
             else
             {

@@ -1106,12 +1106,14 @@ GROUP BY a.IdLot,a.MaBienThe";
             var dr = cboMaKH.SelectedRow;
             if (dr == null) return;
             // The currency always follows the partner. The price list takes the partner's own
-            // value only when the combo already has a value and the partner has one; otherwise the
-            // first price list is selected.
+            // value when the partner has one; otherwise the first price list is selected only when
+            // none is selected.
             var maBG = Fields.ToText(dr[Cols.MaBG], "");
             cboMaTien.SelectedValue = Fields.ToText(dr[Cols.MaTien], "");
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
-                cboMaBG.SelectFirstItem();
+            if (string.IsNullOrEmpty(maBG))
+            {
+                if (cboMaBG.IsEmpty) cboMaBG.SelectFirstItem();
+            }
             else
                 cboMaBG.SelectedValue = maBG;
 

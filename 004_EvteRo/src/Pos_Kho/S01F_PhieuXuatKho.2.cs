@@ -1108,7 +1108,7 @@ namespace EvteRo.Pos_Kho
                 return;
             }
             string mabg = Fields.ToText(drkh["MaBG"], "");
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(mabg))
+            if (string.IsNullOrEmpty(mabg))
             {
                 cboMaBG.SelectFirstItem();
                 return;

@@ -1134,11 +1134,11 @@ namespace EvteRo.Pos_Kho
         {
             if (entity.IsViewMode) { return; }
             var dr = cboMaKH.SelectedRow;
-            // The partner's price list is chosen when it has one and a list is already set;
+            // The partner's price list is chosen when it has one;
             // otherwise the first price list is taken.
             if (dr == null) { return; }
             var strMaBG = dr["MaBG"].ToText("");
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(strMaBG))
+            if (string.IsNullOrEmpty(strMaBG))
             {
                 cboMaBG.SelectFirstItem();
             }

@@ -1079,7 +1079,7 @@ namespace EvteRo.Pos_Kho
             }
 
             var maBG = Fields.ToText(drMaKH["MaBG"], "");
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+            if (string.IsNullOrEmpty(maBG))
             {
                 cboMaBG.SelectFirstItem();
             }
