@@ -751,7 +751,7 @@ namespace EvteRo.Pos_Kho
                 // 4 and ThanhTien 200,000; SLTon 12 and TienTon 60,000 give 5,000, 12 and 60,000.
                 var soluong = CoreCols.GetDouble(colSoLuong, dr);
                 var tienton = CoreCols.GetDouble("TienTon", dr);
-                var dongia = NumUtils.RoundSoTien(tienton / soluong);
+                var dongia = soluong == 0 ? 0 : NumUtils.RoundSoTien(tienton / soluong);
                 if (soluong < 0) soluong = -1 * soluong;
                 CoreCols.SetValue(Cols.SoLuong, r1, soluong);
                 CoreCols.SetValue(Cols.GiaVon, r1, dongia);
