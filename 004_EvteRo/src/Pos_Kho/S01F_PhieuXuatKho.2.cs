@@ -875,7 +875,7 @@ namespace EvteRo.Pos_Kho
                 CoreCols.SetValue("MaBienThe", newdr, CoreCols.GetString("MaHang", dr));
                 double slton = CoreCols.GetDouble(colsoluong, dr);
                 double tienton = CoreCols.GetDouble("TienTon", dr);
-                double giavon = NumUtils.RoundSoTien((tienton / slton));
+                double giavon = slton == 0 ? 0 : NumUtils.RoundSoTien((tienton / slton));
                 CoreCols.SetValue("SoLuong", newdr, slton);
                 CoreCols.SetValue("GiaVon", newdr, giavon);
                 CoreCols.SetValue("ThanhTien", newdr, tienton);
