@@ -821,6 +821,7 @@ namespace EvteRo.Pos_Kho
                 newdr["ID1"] = strID1;
                 dtItem.Rows.Add(newdr);
             }
+            dtInput = null;
         }
 
         /// <summary>

@@ -836,6 +836,7 @@ namespace EvteRo.Pos_Kho
 
                 dtItem.Rows.Add(drnew);
             }
+            dtInput = null;
         }
 
         protected override void NewMode()

@@ -807,6 +807,7 @@ namespace EvteRo.Pos_Kho
                 drNew["ID1"] = base.strID1;
                 base.dtItem.Rows.Add(drNew);
             }
+            dtInput = null;
         }
         /// <summary>
         /// The partner is cleared before the prefilled rows are added. OnLoadPXK runs after the
