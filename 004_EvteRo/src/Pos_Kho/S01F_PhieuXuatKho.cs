@@ -863,7 +863,7 @@ namespace EvteRo.Pos_Kho
                 // unrounded stock value.
                 double sl = CoreCols.GetDouble(colsoluong, dr);
                 double tiendu = CoreCols.GetDouble("TienTon", dr);
-                double gia = NumUtils.RoundSoTien(tiendu / sl);
+                double gia = sl == 0 ? 0 : NumUtils.RoundSoTien(tiendu / sl);
                 CoreCols.SetValue("SoLuong", drNew, sl);
                 CoreCols.SetValue("GiaVon", drNew, gia);
                 CoreCols.SetValue("ThanhTien", drNew, tiendu);
