@@ -360,6 +360,7 @@ namespace EvteRo.Pos_Kho
 
             foreach (DataRow item in Entity.dtInfo.Rows)
             {
+                if (!DataUtil.CanAccess(item)) continue;
                 // Each material may appear only once in the recipe; a count above one is reported
                 // for the first duplicated code and blocks the save.
                 if ( Entity.dtInfo.Select(string.Format("MaNVL = '{0}'",item["MaNVL"])).Length > 1)
@@ -444,6 +445,15 @@ namespace EvteRo.Pos_Kho
             {
                 tb += "Bạn chưa chọn hàng hóa.\r\n";
                 cboMaMon.Focus();
+            }
+            else if (Mode == Status_Form.New)
+            {
+                DataTable dtMon = LayThongTinMon(Convert.ToString(cboMaMon.SelectedValue));
+                if (dtMon.Rows.Count > 0 && dtMon.Rows[0]["DaTaoDL"].ToInt(0) == 1)
+                {
+                    tb += "Mã món này đã được tạo định lượng.\r\n";
+                    cboMaMon.Focus();
+                }
             }
             // A recipe with no material rows is rejected.
             if (dtInfo.Rows.Count == 0) tb += "Bạn chưa nhập nguyên vật liệu.";
