@@ -275,6 +275,14 @@ LEFT JOIN dbo.S07T_LoaiTheVip b ON a.LoaiThe = b.MaLoaiThe
                 }
             }
 
+            foreach (DataRow r in dt_KMai.Select("KMai = True"))
+            {
+                if (dtKhuyenMaiTangHang.Select(string.Format("MaHang = '{0}'", r["MaHang"])).Length == 0)
+                {
+                    foreach (DataRow r2 in dtItem.Select(string.Format("MaHang = '{0}' and KhuyenMai=True", r["MaHang"])))
+                        r2["SoLuong"] = 0;
+                }
+            }
             foreach (DataRow r in dtKhuyenMaiTangHang.Rows)
             {
                 // An existing gift line has its quantity overwritten, not increased. Running this
