@@ -252,6 +252,12 @@ namespace EvteRo.Pos_KhuyenMai
                 }
             }
 
+            // dòng tặng của chương trình này không còn được hưởng thì đưa số lượng về 0
+            foreach (DataRow drTang in dtItem.Select("KhuyenMai=True"))
+                if (dtCK.Select(string.Format("MaHang = '{0}' and KMai = True", drTang["MaHang"])).Length > 0
+                    && dtKhuyenMaiTangHang.Select(string.Format("MaHang = '{0}'", drTang["MaHang"])).Length == 0)
+                    drTang["SoLuong"] = 0;
+
             // thêm vào danh sách các hàng khuyến mại
             foreach (DataRow dtHang in dtKhuyenMaiTangHang.Rows)
             {

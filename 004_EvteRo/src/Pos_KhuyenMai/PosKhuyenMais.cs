@@ -267,6 +267,12 @@ namespace EvteRo.Pos_KhuyenMai
                 }
             }
 
+            // A gift line of this promotion that the purchase no longer earns gets quantity 0.
+            foreach (DataRow drTang in dtItem.Select("KhuyenMai=True"))
+                if (dtNhomKMall.Select($"MaHang = '{drTang["MaHang"]}' and KMai = True").Length > 0
+                    && dtKhuyenMaiTangHang.Select($"MaHang = '{drTang["MaHang"]}'").Length == 0)
+                    drTang["SoLuong"] = 0;
+
             foreach (DataRow drKhuyenMai in dtKhuyenMaiTangHang.Rows)
             {
                 // If a gift line already exists, its quantity is replaced rather than added to, so
