@@ -5,6 +5,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SqlTypes;
+using System.Globalization;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -93,9 +94,16 @@ namespace EvteRo.Pos_KhuyenMai
             }
             else
             {
-                // With no matching active card the text fields keep the previous card's values.
+                // With no matching active card the previous card's values are cleared.
                 this.SoDiemMacDinh = 0.0;
                 this.DiemTichLuy = 0.0;
+                this.HeSoQuyDoiDiem = 0.0;
+                this.HeSoQuyDoiTien = 0.0;
+                this.txtTenThe_V.Text = "";
+                this.txtTongDiemTichLuy.NumValue = 0;
+                this.txtHeSoQuyDoiTien.NumValue = 0;
+                this.txtDiemConLai.NumValue = 0;
+                this.txtSoTienQuyDoi.NumValue = 0;
             }
 		}
 
@@ -122,7 +130,7 @@ namespace EvteRo.Pos_KhuyenMai
             string strDateTime = DateUtils.SqlValue(DateTime.Now);
             // The same ID fills both ID1 and ID2, and the voucher is booked to the walk-in
             // customer code with no tax or discount.
-            string strQuery = "Insert into S04T_PhieuTraHangKH_INFO(ID1,ID2,NgayLap,NgayHT,MaKH,TienThue,CK,TienCK,TienHang,TongTien,Huy,MaTheVip,KhoaSo) \n                        Values(@ID,@ID,'" + strDateTime + "','" + strDateTime + "','KhachLe',0,0,0," + soTien.ToString() + "," + soTien.ToString() + ",0,@MaTheVip,0)";
+            string strQuery = "Insert into S04T_PhieuTraHangKH_INFO(ID1,ID2,NgayLap,NgayHT,MaKH,TienThue,CK,TienCK,TienHang,TongTien,Huy,MaTheVip,KhoaSo) \n                        Values(@ID,@ID,'" + strDateTime + "','" + strDateTime + "','KhachLe',0,0,0," + soTien.ToString(CultureInfo.InvariantCulture) + "," + soTien.ToString(CultureInfo.InvariantCulture) + ",0,@MaTheVip,0)";
             // The card is lowered and the redemption logged with the voucher, as the POS's own redemption does.
             Db.ExecTran(db =>
             {
