@@ -224,14 +224,13 @@ namespace EvteRo.Pos_KhuyenMai
                     // DataUtil.CanAccess decides which rows are skipped here; it gates the same
                     // loop in changeDetail and cboColApDungGT_aaItemChanged.
                     if (!DataUtil.CanAccess(r)) continue;
-                    // Only rows without a unit code get the header keys, Huy and a MaDVT copied
-                    // from DVT. Rows that already have one keep the keys they got when they were
-                    // added.
+                    // Every row gets the header keys and Huy. Only rows without a unit code get a
+                    // MaDVT copied from DVT.
+                    r["ID1"] = ID1;
+                    r["ID2"] = ID2;
+                    r["Huy"] = 0;
                     if (string.IsNullOrEmpty(r.GetString("MaDVT")))
                     {
-                        r["ID1"] = ID1;
-                        r["ID2"] = ID2;
-                        r["Huy"] = 0;
                         r["MaDVT"] = r["DVT"];
                     }
 
@@ -264,10 +263,12 @@ namespace EvteRo.Pos_KhuyenMai
         private void g_AfterEdit(object sender, RowColEventArgs e)
         {
             string column = g.Cols[e.Col].Name;
-            // STCK is set true only when the edited cell is in the TienCK column, and any other
-            // edit on the row sets it back to false. So the flag follows the last edited column,
-            // not whether an amount is present.
-            g[g.Row, "STCK"] = "TienCK".Equals(column);
+            // STCK is set true when the edited cell is in the TienCK column and false when it is
+            // in the CK column. Edits to other columns leave the flag as it is.
+            if ("TienCK".Equals(column))
+                g[g.Row, "STCK"] = true;
+            else if ("CK".Equals(column))
+                g[g.Row, "STCK"] = false;
         }
 
         private void sf_aaItemSelected(DataRow dr)

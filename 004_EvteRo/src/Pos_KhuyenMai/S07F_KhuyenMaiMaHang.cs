@@ -226,14 +226,13 @@ namespace EvteRo.Pos_KhuyenMai
                 {
                     if (DataUtil.CanAccess(dr))
                     {
-                        // Only rows with no unit code get the header IDs, Huy = 0 and MaDVT copied
-                        // from DVT. Rows that already have a unit code are left as they are, and
-                        // none of this runs outside new mode.
+                        // Every row gets the header IDs and Huy = 0. Only rows with no unit code
+                        // get MaDVT copied from DVT, and none of this runs outside new mode.
+                        dr["ID1"] = strID1;
+                        dr["ID2"] = strID2;
+                        dr["Huy"] = 0;
                         if (string.IsNullOrEmpty(CoreCols.GetString("MaDVT", dr)))
                         {
-                            dr["ID1"] = strID1;
-                            dr["ID2"] = strID2;
-                            dr["Huy"] = 0;
                             dr["MaDVT"] = dr["DVT"];
                         }
                     }
@@ -270,9 +269,12 @@ namespace EvteRo.Pos_KhuyenMai
         void g_AfterEdit(object sender, FlatEditEventArgs e)
         {
             var colChange = g.Cols[e.Col].Name;
-            // STCK is true only when the column just edited is TienCK. Editing any other column,
-            // CK included, clears it again.
-            g[g.Row, "STCK"] = ("TienCK".Equals(colChange)) ? true : false;
+            // STCK is set true when the column just edited is TienCK and false when it is CK.
+            // Editing any other column leaves it as it is.
+            if ("TienCK".Equals(colChange))
+                g[g.Row, "STCK"] = true;
+            else if ("CK".Equals(colChange))
+                g[g.Row, "STCK"] = false;
         }
 
         private void sf_aaItemSelected(DataRow dr)
