@@ -284,8 +284,10 @@ namespace EvteRo.Pos_KhuyenMai
             
             txtDiaChi.Text = Convert.ToString(dr["DiaChi"]);
             txtDienThoai.Text = Convert.ToString(dr["DienThoai"]);
-            // The selected customer row must carry a SinhNhat value that converts to a date.
-            dtpSinhNhat.Value = Convert.ToDateTime(dr["SinhNhat"]);
+            // The birthday is filled in only when the selected customer row carries a SinhNhat
+            // value; otherwise it keeps its previous value.
+            if (!Convert.IsDBNull(dr["SinhNhat"]))
+                dtpSinhNhat.Value = Convert.ToDateTime(dr["SinhNhat"]);
             txtTenKH.Text = Convert.ToString(cboField5.aaValueName);
         }
 
