@@ -34,8 +34,8 @@ namespace EvteRo.Pos_MuaHang
                           "@lang", SqlDbType.NVarChar, GlobalRequest.Request.Language);
             if (dt.Rows.Count < 1 || dt == null) return;
 
-            // A row matching variant, warehouse and unit stops the method at once, so the red
-            // check below runs only when no row matches. Otherwise each row overwrites the three
+            // A row matching variant, warehouse and unit ends the loop with its values kept, and
+            // the red check below then runs. Otherwise each row overwrites the three
             // columns and the last row read stays.
             foreach (DataRow dr in dt.Rows)
             {
@@ -47,7 +47,7 @@ namespace EvteRo.Pos_MuaHang
                     CoreCols.SetValue("SoLuongMax", g, CoreCols.GetDouble("SLTonToiDa", dr));
                     CoreCols.SetValue("SoLuongMin", g, CoreCols.GetDouble("SLTonToiThieu", dr));
                     CoreCols.SetValue("SoLuongTon", g, CoreCols.GetDouble("SoLuongTon", dr));
-                    return;
+                    break;
                 }
                 else
                 {
@@ -115,7 +115,7 @@ namespace EvteRo.Pos_MuaHang
         public static List<string> GetDHMOfYCMH(string ID1, string fieldget = "ID2")
         {
             if (!IsSafeColumnName(fieldget)) return new List<string>();
-            return DataUtil.QrValueList1(fieldget, "SELECT " + fieldget + " FROM dbo.S03T_HoaDonMua_ITEM a INNER JOIN dbo.S03T_HoaDonMua_INFO b ON a.ID1 = b.ID1 \n"
+            return DataUtil.QrValueList1(fieldget, "SELECT " + fieldget + " FROM dbo.S03T_DonDatHangMua_ITEM a INNER JOIN dbo.S03T_DonDatHangMua_INFO b ON a.ID1 = b.ID1 \n"
                                                          + " WHERE a.ID1Ref = @ID1\n"
                                                          + " and b.Huy = 0 and a.Huy=0 GROUP BY " + fieldget,
                                                          "@ID1", SqlDbType.NVarChar, ID1);

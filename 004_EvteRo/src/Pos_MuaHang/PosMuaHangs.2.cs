@@ -45,7 +45,7 @@ namespace EvteRo.Pos_MuaHang
                         CoreCols.SetValue("SoLuongMax", g, CoreCols.GetDouble("SLTonToiDa", dr));
                         CoreCols.SetValue("SoLuongMin", g, CoreCols.GetDouble("SLTonToiThieu", dr));
                         CoreCols.SetValue("SoLuongTon", g, CoreCols.GetDouble("SoLuongTon", dr));
-                        return;
+                        break;
                     }
                     else
                     {
