@@ -259,9 +259,7 @@ namespace EvteRo.Pos_MuaHang
 
         public static List<String> GetDHMOfYCMH(String ID1, String fieldget = "ID2")
         {
-            // This overload runs the same invoice query as GetHDBMOfDHM, even though its name
-            // points to orders.
-            return DataUtil.QrValueList1(fieldget, "SELECT " + fieldget + " FROM dbo.S03T_HoaDonMua_ITEM a INNER JOIN dbo.S03T_HoaDonMua_INFO b ON a.ID1 = b.ID1 \r\n WHERE a.ID1Ref = @ID1\r\n and b.Huy = 0 and a.Huy=0 GROUP BY " + fieldget, new object[]
+            return DataUtil.QrValueList1(fieldget, "SELECT " + fieldget + " FROM dbo.S03T_DonDatHangMua_ITEM a INNER JOIN dbo.S03T_DonDatHangMua_INFO b ON a.ID1 = b.ID1 \r\n WHERE a.ID1Ref = @ID1\r\n and b.Huy = 0 and a.Huy=0 GROUP BY " + fieldget, new object[]
             {
                 "@ID1", SqlDbType.NVarChar, ID1
             });

@@ -307,6 +307,6 @@ public class PosMuaHangs
 		{
 			return new List<string>();
 		}
-		return DataUtil.QrValueList1(fieldget, $"SELECT {fieldget} FROM dbo.S03T_HoaDonMua_ITEM a INNER JOIN dbo.S03T_HoaDonMua_INFO b ON a.ID1 = b.ID1 \r\n WHERE a.ID1Ref = @ID1\r\n and b.Huy = 0 and a.Huy=0 GROUP BY {fieldget}", "@ID1", SqlDbType.NVarChar, ID1);
+		return DataUtil.QrValueList1(fieldget, $"SELECT {fieldget} FROM dbo.S03T_DonDatHangMua_ITEM a INNER JOIN dbo.S03T_DonDatHangMua_INFO b ON a.ID1 = b.ID1 \r\n WHERE a.ID1Ref = @ID1\r\n and b.Huy = 0 and a.Huy=0 GROUP BY {fieldget}", "@ID1", SqlDbType.NVarChar, ID1);
 	}
 }
