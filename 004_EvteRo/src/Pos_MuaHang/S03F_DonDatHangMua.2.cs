@@ -145,10 +145,10 @@ namespace EvteRo.Pos_MuaHang
 
         protected override bool PreEdit()
         {
-            // Editing is refused here only when CheckKhoaSo() is true and TrangThaiCT is exactly
-            // "Close" (a case-sensitive match). Either condition alone lets editing go on. The
+            // Editing is refused here when CheckKhoaSo() is true or TrangThaiCT is exactly
+            // "Close" (a case-sensitive match). Either condition alone stops editing. The
             // check reads dtInfo.Rows[0], so the info row must already be loaded.
-            if (entity.CheckKhoaSo() && CoreCols.GetString(Cols.TrangThaiCT, entity.dtInfo.Rows[0]).Equals("Close"))
+            if (entity.CheckKhoaSo() || CoreCols.GetString(Cols.TrangThaiCT, entity.dtInfo.Rows[0]).Equals("Close"))
             {
                 Msg.Warning("Đơn hàng đã khóa sổ hoặc đã đóng không được phép chỉnh sửa !", null);
                 return false;
@@ -423,15 +423,15 @@ namespace EvteRo.Pos_MuaHang
             entity.dtInfo.Rows[0]["TyGia"] = PosThietLap.QLDaTienTe ? cboMaTien.aaValueName : "1";
             entity.dtInfo.Rows[0]["Huy"] = 0;
             // ID1 and Huy are stamped only on rows CanAccess accepts. TenHang2 is copied from
-            // TenHang on every row.
+            // TenHang on those same rows.
             foreach (DataRow dr in entity.dtItem.Rows)
             {
                 if (DataUtil.CanAccess(dr))
                 {
                     dr["ID1"] = strID1;
                     dr["Huy"] = 0;
+                    CoreCols.SetValue(Cols.TenHang2, dr, CoreCols.GetString(Cols.TenHang, dr));
                 }
-                CoreCols.SetValue(Cols.TenHang2, dr, CoreCols.GetString(Cols.TenHang, dr));
             }
         }
 

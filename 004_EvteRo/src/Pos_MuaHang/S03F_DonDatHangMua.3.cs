@@ -443,7 +443,7 @@ namespace EvteRo.Pos_MuaHang
             this.Entity.dtInfo.Rows[0]["TyGia"] = (PosThietLap.QLDaTienTe ? this.cboMaTien.aaValueName : "1");
             this.Entity.dtInfo.Rows[0]["Huy"] = 0;
 
-            // Rows that CanAccess rejects keep their old ID1 and Huy, but every row still gets
+            // Rows that CanAccess rejects keep their old ID1 and Huy, and only the others get
             // TenHang2 copied from TenHang.
             foreach (System.Data.DataRow dr in this.Entity.dtItem.Rows)
             {
@@ -451,8 +451,8 @@ namespace EvteRo.Pos_MuaHang
                 {
                     dr["ID1"] = this.strID1;
                     dr["Huy"] = 0;
+                    TalriRo.CoreCols.SetValue(TalriRo.Cols.TenHang2, dr, TalriRo.CoreCols.GetString(TalriRo.Cols.TenHang, dr));
                 }
-                TalriRo.CoreCols.SetValue(TalriRo.Cols.TenHang2, dr, TalriRo.CoreCols.GetString(TalriRo.Cols.TenHang, dr));
             }
         }
 
