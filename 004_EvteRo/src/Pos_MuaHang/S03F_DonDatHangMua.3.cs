@@ -131,9 +131,9 @@ namespace EvteRo.Pos_MuaHang
 
         protected override bool PreEdit()
         {
-            // Editing is refused here only when the book is locked and the status is also "Close".
-            // Either condition on its own lets the check pass.
-            if (entity.CheckKhoaSo() && TalriRo.CoreCols.GetString(TalriRo.Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
+            // Editing is refused here when the book is locked or the status is "Close".
+            // Either condition on its own refuses the edit.
+            if (entity.CheckKhoaSo() || TalriRo.CoreCols.GetString(TalriRo.Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
             {
                 PrineVo.Views.Msg.Warning("Đơn hàng đã khóa sổ hoặc đã đóng không được phép chỉnh sửa !");
                 return false;
@@ -671,9 +671,9 @@ private void g_AfterAddRow(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
                 this.cboMaTien.SelectedValue = TalriRo.Fields.ToText(selectedRow["MaTien"], "");
                 string userMaBG = TalriRo.Fields.ToText(selectedRow["MaBG"], "");
 
-                // The supplier's own price list is used only when a price list is already chosen.
+                // The supplier's own price list is used when the supplier has one.
                 // Otherwise the first list is selected.
-                if (this.cboMaBG.IsEmpty || string.IsNullOrEmpty(userMaBG))
+                if (string.IsNullOrEmpty(userMaBG))
                 {
                     cboMaBG.SelectFirstItem();
                 }
