@@ -618,9 +618,7 @@ namespace EvteRo.Pos_MuaHang
 
         private void txtTienCoc_Validated(object sender, EventArgs e)
         {
-            // This handler computes goods plus tax minus deposit from the displayed text. The next
-            // call to TinhTongTien replaces the result with its own ThanhTien-based figure.
-            txtTongTien.Text = Convert.ToString(Convert.ToDecimal(txtTienHang.Text) + Convert.ToDecimal(txtTienThue.Text) - Convert.ToDecimal(txtTienCoc.Text));
+            TinhTongTien();
         }
 
         private void cboMaKH_aaItemSelected(object sender, EventArgs e)
@@ -639,9 +637,9 @@ namespace EvteRo.Pos_MuaHang
                 txtDienThoai.Text = Convert.ToString(drv["DienThoai"]);
                 cboMaTien.SelectedValue = Fields.ToText(drv["MaTien"], "");
                 var MaBGMua = Fields.ToText(drv["MaBG"], "");
-                // The supplier's own price list is used only when the combo already has a value
-                // and the supplier has one. Otherwise the first list entry is selected.
-                if (cboMaBG.IsEmpty || string.IsNullOrEmpty(MaBGMua))
+                // The supplier's own price list is used when the supplier has one. Otherwise the
+                // first list entry is selected.
+                if (string.IsNullOrEmpty(MaBGMua))
                 {
                     cboMaBG.SelectFirstItem();
                 }

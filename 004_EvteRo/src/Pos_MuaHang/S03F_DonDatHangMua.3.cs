@@ -650,9 +650,7 @@ private void g_AfterAddRow(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
         }
         private void txtTienCoc_Validated(object sender, EventArgs e)
         {
-            // Here the payable amount is goods plus tax minus deposit. For example, 1,000,000 +
-            // 100,000 − 200,000 gives 900,000.
-            this.txtTongTien.Text = System.Convert.ToString(decimal.Subtract(decimal.Add(System.Convert.ToDecimal(this.txtTienHang.Text), System.Convert.ToDecimal(this.txtTienThue.Text)), System.Convert.ToDecimal(this.txtTienCoc.Text)));
+            this.TinhTongTien();
         }
         private void cboMaKH_aaItemSelected(object sender, EventArgs e)
         {

@@ -159,9 +159,9 @@ namespace EvteRo.Pos_MuaHang
 
 		protected override bool PreEdit()
 		{
-			// Editing is refused here only when both hold: the period is locked and the status is
+			// Editing is refused here when either holds: the period is locked or the status is
 			// "Close".
-			if (this.entity.CheckKhoaSo() && CoreCols.GetString(Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
+			if (this.entity.CheckKhoaSo() || CoreCols.GetString(Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
 			{
 				Msg.Warning("Đơn hàng đã khóa sổ hoặc đã đóng không được phép chỉnh sửa !");
 				return false;
@@ -663,12 +663,11 @@ namespace EvteRo.Pos_MuaHang
 		}
 
 		/// <summary>
-		/// Here the total is goods plus tax minus deposit. Example: 1,000,000 + 100,000 - 200,000 =
-		/// 900,000. TinhTongTien works from the ThanhTien sum instead.
+		/// The total is recomputed by TinhTongTien from the ThanhTien sum minus the deposit.
 		/// </summary>
 		private void txtTienCoc_Validated(object sender, EventArgs e)
 		{
-			this.txtTongTien.Text = Convert.ToString(decimal.Subtract(decimal.Add(Convert.ToDecimal(this.txtTienHang.Text), Convert.ToDecimal(this.txtTienThue.Text)), Convert.ToDecimal(this.txtTienCoc.Text)));
+			this.TinhTongTien();
 		}
 
 		private void cboMaKH_aaItemSelected(object sender, EventArgs e)
@@ -688,15 +687,15 @@ namespace EvteRo.Pos_MuaHang
                 this.cboMaTien.SelectedValue = Fields.ToText(selectedRow["MaTien"], "");
 
                 string maBG = Fields.ToText(selectedRow["MaBG"], "");
-                // The supplier's own price list is used only when the combo already has a value
-                // and the supplier has one. Otherwise the first price list is chosen.
-                if (this.cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+                // The supplier's own price list is used when it has one. Otherwise the first price
+                // list is chosen only when the combo is empty.
+                if (!string.IsNullOrEmpty(maBG))
 				{
-					this.cboMaBG.SelectFirstItem();
+					this.cboMaBG.SelectedValue = maBG;
 				}
-                else
+                else if (this.cboMaBG.IsEmpty)
                 {
-                    this.cboMaBG.SelectedValue = maBG;
+                    this.cboMaBG.SelectFirstItem();
                 }
             }
 		}

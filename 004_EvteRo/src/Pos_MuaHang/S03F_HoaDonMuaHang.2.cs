@@ -865,10 +865,9 @@ namespace EvteRo.Pos_MuaHang
                 // issue date of the 1st with DebtLimitDay 30 gives the 31st.
                 this.dtpNgayTT.Value = this.dtpNgayLap.Value.AddDays(num);
                 string value = Fields.ToText(selectedRow["MaBG"]);
-                // The first price list is selected when the combo is empty or the supplier has
-                // none. A price list chosen earlier is then replaced whenever the supplier has no
-                // MaBG.
-                if (cboMaBG.IsEmpty || string.IsNullOrEmpty(value))
+                // The first price list is selected when the supplier has none. A price list chosen
+                // earlier is then replaced whenever the supplier has no MaBG.
+                if (string.IsNullOrEmpty(value))
                 {
                     cboMaBG.SelectFirstItem();
                 }

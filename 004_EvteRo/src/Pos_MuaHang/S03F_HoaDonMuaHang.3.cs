@@ -705,9 +705,9 @@ namespace EvteRo.Pos_MuaHang {
                 dtpNgayTT.Value = dtpNgayLap.Value.AddDays(soNgayNo);
                 // Update bang gia
                 var maBG = Fields.ToText(dr["MaBG"]);
-                // The supplier's price list is used only when the combo already has one and the
-                // supplier has one too; otherwise the first price list is selected.
-                if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG)) {
+                // The supplier's price list is used when the supplier has one; otherwise the first
+                // price list is selected.
+                if (string.IsNullOrEmpty(maBG)) {
                     cboMaBG.SelectFirstItem();
                 }
                 else {

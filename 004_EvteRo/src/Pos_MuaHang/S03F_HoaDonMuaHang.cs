@@ -867,9 +867,9 @@ EXEC dbo.S05S_UpdateCongNo_PhaiTra_HDM @ID1;", "@ID1", SqlDbType.NVarChar, entit
             dtpNgayTT.Value = dtpNgayLap.Value.AddDays(limitDay);
 
             string bgId = Fields.ToText(dr["MaBG"], "");
-            // The supplier's price list is applied only when a list is already selected and the
-            // supplier has one. Otherwise the first list is chosen.
-            if (cboMaBG.IsEmpty || string.IsNullOrEmpty(bgId))
+            // The supplier's price list is applied when the supplier has one. Otherwise the first
+            // list is chosen.
+            if (string.IsNullOrEmpty(bgId))
             {
                 cboMaBG.SelectFirstItem();
             }
