@@ -250,7 +250,7 @@ namespace EvteRo.Pos_MuaHang
                 {
                     FromID1 = ID1,
                     FromID2 = ID2,
-                    FromLoai = VCTypes.HoaDonMua,
+                    FromLoai = VCTypes.HoaDonSi,
                     GhiChu = "HDBH -> HDMH"
                 });
             }
@@ -1046,9 +1046,9 @@ namespace EvteRo.Pos_MuaHang
 
                     string ID1RefDHB = CoreCols.GetString(Cols.ID1Ref, g);
                     DicDHBConLai.TryGetValue(ID1RefDHB + "_" + idItemDHB, out double slPhieuBanConLai);
-                    if (slPhieuBanConLai <= 0)
+                    if (slDonBan <= 0)
                     {
-                        Msg.Warning($"Không được mua vượt so với đơn bán:\r\n    Số lượng đã mua [{slDonBan}], số lượng đơn bán [{slDonBan}]");
+                        Msg.Warning($"Không được mua vượt so với đơn bán:\r\n    Số lượng đã mua [{slPhieuBanConLai}], số lượng đơn bán [{slDonBan}]");
                         g.FinishEditing(true);
                         return;
                     }

@@ -190,7 +190,7 @@ namespace EvteRo.Pos_MuaHang {
                 Entity.IDRefs.Add(new PrineVo.FormExtensions.IDRefItem {
                     FromID1 = id1,
                     FromID2 = id2,
-                    FromLoai = VCTypes.HoaDonMua,
+                    FromLoai = VCTypes.HoaDonSi,
                     GhiChu = "HDBH -> HDMH"
                 });
             }
@@ -886,11 +886,10 @@ namespace EvteRo.Pos_MuaHang {
                     string soHieu = CoreCols.GetString(Cols.ID1Ref, g);
                     // The remaining-quantity dictionary is keyed by the source order number, an
                     // underscore and the line ID, matching the keys built in LoadDicDHB; for
-                    // example order "A" and line 15 give "A_15". A missing key reads as 0, so the
-                    // edit is rejected.
+                    // example order "A" and line 15 give "A_15". A missing key reads as 0.
                     DicDHBConLai.TryGetValue(soHieu + "_" + idItem, out var slConLai);
-                    if (slConLai <= 0) {
-                        Msg.Warning($"Không được mua vượt so với đơn bán:\r\n    Số lượng đã mua [{slTong}], số lượng đơn bán [{slTong}]");
+                    if (slTong <= 0) {
+                        Msg.Warning($"Không được mua vượt so với đơn bán:\r\n    Số lượng đã mua [{slConLai}], số lượng đơn bán [{slTong}]");
                         // FinishEditing(true) cancels the edit, so the cell keeps its previous
                         // quantity.
                         g.FinishEditing(true);

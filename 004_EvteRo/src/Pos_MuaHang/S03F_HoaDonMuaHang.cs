@@ -204,7 +204,7 @@ namespace EvteRo.Pos_MuaHang
                 {
                     FromID1 = ID1Reft_Value,
                     FromID2 = ID2Reft_Value,
-                    FromLoai = VCTypes.HoaDonMua,
+                    FromLoai = VCTypes.HoaDonSi,
                     GhiChu = "HDBH -> HDMH",
                 });
             }
@@ -1070,7 +1070,7 @@ EXEC dbo.S05S_UpdateCongNo_PhaiTra_HDM @ID1;", "@ID1", SqlDbType.NVarChar, entit
                 if (sw_SoLuongConLai <= 0)
                 {
                     Msg.Warning($"Không được mua vượt so với đơn bán:\r\n" +
-                                $"    Số lượng đã mua [{sw_SoLuongDaMua}], số lượng đơn bán [{sw_SoLuongDaMua}]");
+                                $"    Số lượng đã mua [{sw_SoLuongConLai}], số lượng đơn bán [{sw_SoLuongDaMua}]");
                     e.Cancel = true;
                     return;
                 }
