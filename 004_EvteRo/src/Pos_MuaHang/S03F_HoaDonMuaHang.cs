@@ -1067,7 +1067,7 @@ EXEC dbo.S05S_UpdateCongNo_PhaiTra_HDM @ID1;", "@ID1", SqlDbType.NVarChar, entit
                 //Số lượng còn lại trước đó (kck sửa trên phiếu đang sửa)
                 string sID1Ref = CoreCols.GetString(Cols.ID1Ref, g);
                 DicDHBConLai.TryGetValue(sID1Ref + "_" + iIDDhb.ToString(), out double sw_SoLuongConLai);
-                if (sw_SoLuongConLai <= 0)
+                if (sw_SoLuongDaMua <= 0)
                 {
                     Msg.Warning($"Không được mua vượt so với đơn bán:\r\n" +
                                 $"    Số lượng đã mua [{sw_SoLuongConLai}], số lượng đơn bán [{sw_SoLuongDaMua}]");
