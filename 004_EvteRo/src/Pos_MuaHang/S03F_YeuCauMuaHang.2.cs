@@ -390,8 +390,8 @@ namespace EvteRo.Pos_MuaHang
 
         protected override bool PreEdit()
         {
-            // Editing is refused only when CheckKhoaSo is true and the status is also Close.
-            if (entity.CheckKhoaSo() && CoreCols.GetString(Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
+            // Editing is refused when CheckKhoaSo is true or the status is Close.
+            if (entity.CheckKhoaSo() || CoreCols.GetString(Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
             {
                 Msg.Warning("Chứng từ đã khóa sổ hoặc đã đóng không được phép chỉnh sửa !");
                 return false;
@@ -556,9 +556,8 @@ namespace EvteRo.Pos_MuaHang
                     // or pickers are saved under it too.
                     dr["ID1"] = strID1;
                     dr["Huy"] = 0;
+                    CoreCols.SetValue(Cols.TenHang2, dr, CoreCols.GetString(Cols.TenHang, dr));
                 }
-
-                CoreCols.SetValue(Cols.TenHang2, dr, CoreCols.GetString(Cols.TenHang, dr));
             }
         }
 
@@ -727,9 +726,9 @@ namespace EvteRo.Pos_MuaHang
             {
                 cboMaTien.SelectedValue = Fields.ToText(row[Cols.MaTien]);
                 var maBG = Fields.ToText(row[Cols.MaBG]);
-                // The supplier's own price list is applied only when one is already selected and
-                // the supplier has one; otherwise the first price list is chosen.
-                if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+                // The supplier's own price list is applied when the supplier has one; otherwise
+                // the first price list is chosen.
+                if (string.IsNullOrEmpty(maBG))
                 {
                     cboMaBG.SelectFirstItem();
                 }

@@ -692,15 +692,14 @@ namespace EvteRo.Pos_MuaHang
         }
         private void cboMaKH_aaItemChanged(object sender, EventArgs e)
         {
-            // Picking a supplier copies its currency. Its price list is applied only when the
-            // combo already has a value and the supplier has one of its own; otherwise the first
-            // price list is chosen.
+            // Picking a supplier copies its currency. Its price list is applied when the supplier
+            // has one of its own; otherwise the first price list is chosen.
             var drNCC = cboMaKH.SelectedRow;
             if (drNCC != null)
             {
                 cboMaTien.SelectedValue = Fields.ToText(drNCC["MaTien"]);
                 var maBG = Fields.ToText(drNCC["MaBG"]);
-                if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+                if (string.IsNullOrEmpty(maBG))
                 {
                     cboMaBG.SelectFirstItem();
                 }

@@ -732,10 +732,9 @@ namespace EvteRo.Pos_MuaHang
                 // The currency always follows the selected supplier.
                 cboMaTien.SelectedValue = Fields.ToText(drMaKH["MaTien"], "");
                 var maBG = Fields.ToText(drMaKH["MaBG"], "");
-                // The supplier's price list is used only when the combo already has a value and
-                // the supplier has one. Otherwise the first price list is picked. For example, an
-                // empty combo gets the first item even if the supplier names a list.
-                if (cboMaBG.IsEmpty || string.IsNullOrEmpty(maBG))
+                // The supplier's price list is used when the supplier has one. Otherwise the first
+                // price list is picked.
+                if (string.IsNullOrEmpty(maBG))
                 {
                     cboMaBG.SelectFirstItem();
                 }
