@@ -329,9 +329,9 @@ namespace EvteRo.Pos_MuaHang
 
         protected override bool PreEdit()
         {
-            // Editing is refused only when the period is locked and the status is "Close" at the
-            // same time; either condition alone still allows editing.
-            if (entity.CheckKhoaSo() && CoreCols.GetString(Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
+            // Editing is refused when the period is locked or the status is "Close"; either
+            // condition alone is enough.
+            if (entity.CheckKhoaSo() || CoreCols.GetString(Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
             {
                 Msg.Warning("Chứng từ đã khóa sổ hoặc đã đóng không được phép chỉnh sửa !");
                 return false;
@@ -468,15 +468,14 @@ namespace EvteRo.Pos_MuaHang
 
             foreach (DataRow dr in Entity.dtItem.Rows)
             {
-                // Only rows that CanAccess accepts are re-keyed and un-cancelled, but TenHang2 is
-                // copied from TenHang on every row.
+                // Only rows that CanAccess accepts are re-keyed and un-cancelled, and only on them
+                // is TenHang2 copied from TenHang.
                 if (DataUtil.CanAccess(dr))
                 {
                     dr["ID1"] = strID1;
                     dr["Huy"] = 0;
+                    CoreCols.SetValue(Cols.TenHang2, dr, CoreCols.GetString(Cols.TenHang, dr));
                 }
-
-                CoreCols.SetValue(Cols.TenHang2, dr, CoreCols.GetString(Cols.TenHang, dr));
             }
         }
 
