@@ -354,9 +354,9 @@ namespace EvteRo.Pos_MuaHang
 
         protected override bool PreEdit()
         {
-            // Editing is refused here only when CheckKhoaSo returns true and the header status is
-            // "Close" at the same time.
-            if (entity.CheckKhoaSo() && CoreCols.GetString(Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
+            // Editing is refused here when CheckKhoaSo returns true or the header status is
+            // "Close".
+            if (entity.CheckKhoaSo() || CoreCols.GetString(Cols.TrangThaiCT, Entity.dtInfo.Rows[0]).Equals("Close"))
             {
                 Msg.Warning("Chứng từ đã khóa sổ hoặc đã đóng không được phép chỉnh sửa !");
                 return false;
