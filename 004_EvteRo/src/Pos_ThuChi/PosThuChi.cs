@@ -193,7 +193,7 @@ namespace EvteRo.Pos_ThuChi
             else if (!string.IsNullOrEmpty(sophieu))
             {
                 string mkh = CoreCols.GetString("MaKH", g);
-                var f = S05F_PhieuThuTien_TCN.FromHDSiThuTM(mkh, sophieu);
+                var f = S05F_PhieuThuTien_TCN.FromHDSiThuNH(mkh, sophieu);
                 MainUI.OpenForm(f, false);
             }
             else
