@@ -89,6 +89,7 @@ namespace EvteRo.Pos_ThuChi
                 // The header row is flagged last and is the only table that records the cancel
                 // time and user. The detail tables get only the Huy flag.
                 db.ExecNonQuery(@"Update S05T_ThuChiTien set Huy = 1,NgayHuy = @NgayHuy,UserHuy = @UserHuy where ID1=@ID1 and ThuChi = 'Thu'", "@ID1", SqlDbType.NVarChar, ID1, "@NgayHuy", SqlDbType.NVarChar, DateUtils.SqlValueTime(System.DateTime.Now), "@UserHuy", SqlDbType.NVarChar, CurrentUser.User);
+                db.ExecNonQuery("DELETE dbo.S10T_SoTongHop WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, ID1);
                 db.ExecNonQuery(" UPDATE dbo.S00T_LinkChungTu SET Huy = 1 where TID1=@ID1", "@ID1", SqlDbType.NVarChar, ID1);
                 // The invoices it settled have their receivable worked out again without it (reset when
                 // nothing is left paid), as after a return's delete.
