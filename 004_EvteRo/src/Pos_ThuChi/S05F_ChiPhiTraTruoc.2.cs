@@ -149,7 +149,7 @@ namespace EvteRo.Pos_ThuChi
         protected override void NewMode()
         {
              txtMaTS.Text = Entity.ID2;
-            txtMaTS.AllowEdit = Entity.IsAutoID;
+            txtMaTS.AllowEdit = !Entity.IsAutoID;
         }
 
         protected override void ReadOnlyMode()

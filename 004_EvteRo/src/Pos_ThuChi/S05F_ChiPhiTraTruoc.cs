@@ -162,8 +162,8 @@ namespace EvteRo.Pos_ThuChi
         protected override void NewMode()
         {
             this.txtMaTS.Text = this.Entity.ID2;
-            // The code box can be edited only when Entity.IsAutoID is set.
-            this.txtMaTS.AllowEdit = this.Entity.IsAutoID;
+            // The code box can be edited only when Entity.IsAutoID is not set.
+            this.txtMaTS.AllowEdit = !this.Entity.IsAutoID;
         }
 
         protected override void ReadOnlyMode()
