@@ -580,7 +580,7 @@ namespace EvteRo.Pos_ThuChi
             if (!txtID2.IsValidNhapMa(ref msg)) { result = result + "Mã phiếu " + msg + "\r\n"; if (num == 0) num = 2; }
             if (cboHinhThuc.IsEmpty) { result += "Chưa chọn hình thức thanh toán.\r\n"; if (num == 0) num = 3; }
             if (cboMaKH.IsEmpty) { result += "Chưa chọn khách hàng.\r\n"; if (num == 0) num = 5; }
-            if (dtItem.Rows.Count == 0)
+            if (dtItem.Rows.Cast<DataRow>().Count(r => DataUtil.CanAccess(r)) == 0)
                 result += "Chưa nhập chi tiết thu.\r\n";
             if (dtpNgayHT.IsEmpty) { result += "Ngày HT không được để trống.\r\n"; if (num == 0) num = 6; }
 
@@ -822,7 +822,7 @@ namespace EvteRo.Pos_ThuChi
             {
                 DataRow dr = dtItem.Rows[i];
                 // A blank or zero payment counts as an empty line.
-                if (TalriRo.CoreCols.GetDouble("TienTT", dr) == 0.0)
+                if (DataUtil.CanAccess(dr) && TalriRo.CoreCols.GetDouble("TienTT", dr) == 0.0)
                 {
                     dtItem.Rows[i].Delete();
                 }
@@ -881,6 +881,13 @@ namespace EvteRo.Pos_ThuChi
             return false;
         }
 
+        private int ItemIndexOf(int gridRow)
+        {
+            if (gridRow < g.Rows.Fixed || gridRow >= g.Rows.Count) return -1;
+            var drv = g.Rows[gridRow].DataSource as DataRowView;
+            return drv == null ? -1 : dtItem.Rows.IndexOf(drv.Row);
+        }
+
         private void gCN_AfterEdit(object sender, RowColEventArgs e)
         {
             // The column is taken from the current grid column, not from e.Col.
@@ -896,7 +903,7 @@ namespace EvteRo.Pos_ThuChi
                     Msg.Warning("Số tiền chi không được lớn hơn số tiền còn lại.");
                     g[e.Row, "TienTT"] = tienCL;
                     // Sync the underlying DataRow with corrected value
-                    int rowIdx = e.Row - g.Rows.Fixed;
+                    int rowIdx = ItemIndexOf(e.Row);
                     if (rowIdx >= 0 && rowIdx < dtItem.Rows.Count)
                         dtItem.Rows[rowIdx]["TienTT"] = tienCL;
                 }
@@ -905,7 +912,7 @@ namespace EvteRo.Pos_ThuChi
             else if (TalriRo.CoreCols.Is("MaHD2", colName))
             {
                 string newMaHD2 = Convert.ToString(g[e.Row, "MaHD2"]);
-                int rowIdx = e.Row - g.Rows.Fixed;
+                int rowIdx = ItemIndexOf(e.Row);
                 if (IsDuplicateMaHD2(newMaHD2, rowIdx))
                 {
                     Msg.Warning($"Hóa đơn [{newMaHD2}] đã có trong danh sách.");
@@ -924,7 +931,7 @@ namespace EvteRo.Pos_ThuChi
             string newMaHD2 = Convert.ToString(dr["MaPhieu2"]);
             // This duplicate check is made against the grid's current row, converted to a dtItem
             // index in the same way as in gCN_AfterEdit.
-            int rowIdx = g.Row - g.Rows.Fixed;
+            int rowIdx = ItemIndexOf(g.Row);
             if (IsDuplicateMaHD2(newMaHD2, rowIdx))
             {
                 Msg.Warning($"Hóa đơn [{newMaHD2}] đã có trong danh sách.");
@@ -963,6 +970,8 @@ namespace EvteRo.Pos_ThuChi
             // by FromHDMua.
             if (cboMaKH.SelectedValue != null && cboMaKH.SelectedValue.Equals(MaKhachHang))
                 return;
+            if (!string.IsNullOrEmpty(cboMaKH.SelectedValue))
+                MaKhachHang = cboMaKH.SelectedValue;
 
             // The contract lookup is narrowed to the chosen supplier.
             cboMaHopDong.AddParams("@MaKH", SqlDbType.NVarChar, cboMaKH.SelectedValue);
@@ -1001,7 +1010,7 @@ namespace EvteRo.Pos_ThuChi
                         if (dtItem.Rows.Count == 0)
                             break;
 
-                        for (int j = i + 1; j <= dtItem.Rows.Count - 1; j++)
+                        for (int j = i + 1; j <= dtItem.Rows.Count - 1 && !DataUtil.CanAccess(dtItem.Rows[j]); j++)
                         {
                             if (dtItem.Rows[j].RowState == DataRowState.Deleted | dtItem.Rows[j].RowState == DataRowState.Detached)
                                 i = j;

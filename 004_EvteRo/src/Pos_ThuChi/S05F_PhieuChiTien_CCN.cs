@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using TalriRo;
 using WelteRex;
@@ -431,7 +432,7 @@ namespace EvteRo.Pos_ThuChi
                 if (intError == 0) intError = 5;
             }
 
-            if (dtItem.Rows.Count == 0) strError += "Chưa nhập chi tiết thu.\r\n";
+            if (dtItem.Rows.Cast<DataRow>().Count(r => r.CanAccess()) == 0) strError += "Chưa nhập chi tiết thu.\r\n";
             if (dtpNgayHT.IsEmpty)
             {
                 strError += "Ngày HT không được để trống.\r\n";
