@@ -966,12 +966,6 @@ namespace EvteRo.Pos_ThuChi
         private void cboMaKH_aaItemSelected(object sender, EventArgs e)
         {
             if (Loading) return;
-            // Reselecting the current supplier must not wipe lines, such as the invoice preloaded
-            // by FromHDMua.
-            if (cboMaKH.SelectedValue != null && cboMaKH.SelectedValue.Equals(MaKhachHang))
-                return;
-            if (!string.IsNullOrEmpty(cboMaKH.SelectedValue))
-                MaKhachHang = cboMaKH.SelectedValue;
 
             // The contract lookup is narrowed to the chosen supplier.
             cboMaHopDong.AddParams("@MaKH", SqlDbType.NVarChar, cboMaKH.SelectedValue);
@@ -992,6 +986,12 @@ namespace EvteRo.Pos_ThuChi
                     txtTienNo.NumValue = LayTienDK();
                 }
             }
+            // Reselecting the current supplier must not wipe lines, such as the invoice preloaded
+            // by FromHDMua.
+            if (cboMaKH.SelectedValue != null && cboMaKH.SelectedValue.Equals(MaKhachHang))
+                return;
+            if (!string.IsNullOrEmpty(cboMaKH.SelectedValue))
+                MaKhachHang = cboMaKH.SelectedValue;
 
             if (Mode != Status_Form.DELETED)
             {

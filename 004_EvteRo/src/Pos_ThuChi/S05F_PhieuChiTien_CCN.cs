@@ -295,6 +295,7 @@ namespace EvteRo.Pos_ThuChi
             
             foreach (DataRow dr in dtItem.Rows)
             {
+                if (!dr.CanAccess()) continue;
                 double tienConNo = dr.ToRowDouble("TienCL");
                 if (tienCanPhanBo >= tienConNo && tienCanPhanBo > 0)
                 {
@@ -842,9 +843,6 @@ namespace EvteRo.Pos_ThuChi
         private void cboMaKH_aaItemSelected(object sender, System.EventArgs e)
         {
             if (Loading) { return; }
-            // Selecting the customer the form was opened with does not clear the grid. That keeps
-            // the invoice line loaded in NewMode for that customer.
-            if (cboMaKH.SelectedValue != null && cboMaKH.SelectedValue.Equals(MaKhachHang)) return;
             // Contract choices are limited to the selected customer.
             cboMaHopDong.AddParams("@MaKH", SqlDbType.NVarChar, cboMaKH.SelectedValue);
             DataRow dr = cboMaKH.SelectedRow;
@@ -865,23 +863,16 @@ namespace EvteRo.Pos_ThuChi
             // While data is being processed, the contact fields are still refreshed but the lines
             // are left alone.
             if (Mode == Status_Form.ProcessingData) return;
+            // Selecting the current customer (at first the one the form was opened with) does not
+            // clear the grid. That keeps the invoice line loaded in NewMode for that customer.
+            if (cboMaKH.SelectedValue != null && cboMaKH.SelectedValue.Equals(MaKhachHang)) return;
+            if (!string.IsNullOrEmpty(cboMaKH.SelectedValue)) MaKhachHang = cboMaKH.SelectedValue;
             // Clear existing items when selecting a new KH
-            for (int i = 0, last = dtItem.Rows.Count - 1; i <= last; i++)
+            for (int i = dtItem.Rows.Count - 1; i >= 0; i--)
             {
                 if (dtItem.Rows[i].CanAccess())
                 {
                     dtItem.Rows[i].Delete();
-                    // Fix potential skipping issue when deleting from a datatable used by grid
-                    i--;
-                    if (dtItem.Rows.Count == 0) break;
-                    for (int j = i + 1; j < dtItem.Rows.Count; j++)
-                    {
-                        if (dtItem.Rows[j].RowState == DataRowState.Deleted || dtItem.Rows[j].RowState == DataRowState.Detached)
-                        {
-                            i = j;
-                        }
-                    }
-                    if (i == dtItem.Rows.Count - 1) break;
                 }
             }
             // Redraw is switched off during rebinding and formatting, and the finally block turns
