@@ -305,7 +305,7 @@ namespace EvteRo.Pos_ThuChi
                 }
             }
             // This rule adds a message but sets no focus target.
-            if (txtTongTien.NumValue < 0.0)
+            if (txtTongTien.NumValue <= 0.0)
             {
                 text += "Chưa nhập tiền thu.\r\n";
             }

@@ -245,8 +245,8 @@ namespace EvteRo.Pos_ThuChi
                 if (locFocus == 0) locFocus = 5;
             }
 
-            // A zero amount passes; only a negative one is reported, and it does not move focus.
-            if (this.txtTongTien.NumValue < 0) msg += "Chưa nhập tiền thu.\r\n";
+            // A zero or negative amount is reported, and it does not move focus.
+            if (this.txtTongTien.NumValue <= 0) msg += "Chưa nhập tiền thu.\r\n";
 
             if (this.dtpNgayHT.IsEmpty)
             {
