@@ -420,9 +420,10 @@ namespace EvteRo.Pos_ThuChi
             {
                 if (ShouldClear)
                 {
-                    // Rows are cleared only when ShouldClear holds. Otherwise the existing line
-                    // row is kept.
+                    // Rows are reset to one blank line row only when ShouldClear holds. Otherwise
+                    // the existing line row is kept.
                     base.dtItem.Rows.Clear();
+                    base.dtItem.Rows.Add();
                 }
                 bool visible = true;
                 ((Control)(object)cboMaDA).Visible = visible;

@@ -365,10 +365,11 @@ namespace EvteRo.Pos_ThuChi
             {
                 return;
             }
-            // Item rows are cleared only for a fresh, non-copied voucher in normal mode.
+            // Item rows are reset to one blank row only for a fresh, non-copied voucher in normal mode.
             if (ShouldClear)
             {
                 dtItem.Rows.Clear();
+                dtItem.Rows.Add();
             }
 
             bool newValue = true;
