@@ -251,7 +251,7 @@ namespace EvteRo.Pos_ThuChi
                     }
                     else
                     {
-                        sothang = Fields.ToInt(CoreCols.GetInt(ThuChiField.Field3, row, 0), 0);
+                        sothang = Math.Max(1, Fields.ToInt(CoreCols.GetInt(ThuChiField.Field3, row, 1), 1));
                     }
                 }
                 catch
@@ -305,7 +305,7 @@ namespace EvteRo.Pos_ThuChi
             LookupNhanVien.ComboMaster_MaNV(cboMaNV);
             LookupTrangThaiCT.ComboTrangThaiCT(cboTrangThaiCT, entity.Counter.Code);
 
-            if (DbFuncs.IsTienMat(strHinhThuc))
+            if (!string.IsNullOrEmpty(this.strHinhThuc))
             {
                 this.cboHinhThuc.SelectedValue = this.strHinhThuc;
             }
@@ -472,6 +472,7 @@ namespace EvteRo.Pos_ThuChi
             {
                 var ID1 = entity.ID1;
                 entity.LoadIDs();
+                GetDataForSave();
                 log.Info("[{0}] Newmode but exists, increased {1}", ID1, entity.ID1);
             }
             // The header row is written before the detail rows.

@@ -221,8 +221,8 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 				SydaraChungTu.log.Info(maPhi + " không phải là chi phí phân bổ");
 				continue;
 			}
-			// Field3 holds the month count. If it is empty or cannot be read, the count falls back
-			// to 1.
+			// Field3 holds the month count. If it is empty, below 1 or cannot be read, the count
+			// falls back to 1.
 			int soThang = 1;
 			try
 			{
@@ -232,7 +232,7 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 				}
 				else
 				{
-					soThang = Fields.ToInt(TalriRo.CoreCols.GetInt("Field3", row));
+					soThang = Math.Max(1, Fields.ToInt(TalriRo.CoreCols.GetInt("Field3", row)));
 				}
 			}
 			catch
@@ -263,7 +263,7 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 		cboMaKH.LookupKey = typeof(LookupDoiTuong);
 		LookupNhanVien.ComboMaster_MaNV(cboMaNV);
 		LookupTrangThaiCT.ComboTrangThaiCT(cboTrangThaiCT, entity.Counter.Code);
-		if (DbFuncs.IsTienMat(strHinhThuc))
+		if (!string.IsNullOrEmpty(strHinhThuc))
 		{
 			cboHinhThuc.SelectedValue = strHinhThuc;
 		}
