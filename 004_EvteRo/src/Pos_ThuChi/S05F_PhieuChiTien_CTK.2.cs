@@ -225,6 +225,7 @@ namespace EvteRo.Pos_ThuChi
                 return;
 
 
+            var daXoa = new HashSet<string>();
             foreach (DataRow row in this.dtItem.Rows)
             {
                 var MaPhi = CoreCols.GetString(CoreCols.MaPhi, row);
@@ -269,11 +270,11 @@ namespace EvteRo.Pos_ThuChi
                 // otherwise it starts on the voucher date, keeping the same day of month.
                 var NgayBD = Fields.ToBool(Db.QueryScalar("SELECT TOP(1) isnull(KHKyTruoc,0) FROM dbo.S00T_ChiPhi WHERE MaPhi = @MaPhi", "@MaPhi", SqlDbType.NVarChar, MaPhi), false) ? this.dtpNgayLap.Value.AddMonths(-1) : this.dtpNgayLap.Value; // tạm bỏ qua tính toán theo ngày
 
-                // The delete runs before each insert, so saving the voucher again replaces its
-                // schedule instead of adding a second one. Because the delete keys on voucher and
-                // MaPhi, only the last detail row with a given MaPhi keeps a schedule.
+                // The delete runs before the first insert of each MaPhi, so saving the voucher again
+                // replaces its schedule instead of adding a second one, and every detail row with a
+                // given MaPhi keeps a schedule.
                 string sql = @"
-                                Delete S05T_KhauHaoTS where Id1Ref = @ID1Refdel and MaPhi = @MaPhi
+                                Delete S05T_KhauHaoTS where @XoaCu = 1 and Id1Ref = @ID1Refdel and MaPhi = @MaPhi
                                 INSERT INTO dbo.S05T_KhauHaoTS(MaTS, TenTS_V, NgayBD, NgayKT, SoThang, TongTien, TienKhauHao, BoPhan, DienGiai,ID1Ref,ID2Ref,MaNVLap,MaPhi)
                                 SELECT @MaTS as MaTS, @TenTS_V as TenTS_V, @NgayBD as NgayBD, @NgayKT as NgayKT, @SoThang as SoThang, @TongTien as TongTien, @TienKhauHao as TienKhauHao, @BoPhan as BoPhan, @DienGiai as DienGiai,@ID1Ref as ID1Ref,@ID2Ref as ID2Ref,@MaNVLap as MaNVLap,@MaPhi";
 
@@ -293,6 +294,7 @@ namespace EvteRo.Pos_ThuChi
                    , "@ID1Refdel", SqlDbType.NVarChar, entity.ID1
                    , "@ID2Ref", SqlDbType.NVarChar, entity.ID2
                    , "@MaPhi", SqlDbType.NVarChar, MaPhi
+                   , "@XoaCu", SqlDbType.Int, daXoa.Add(MaPhi) ? 1 : 0
                    , "@MaNVLap", SqlDbType.NVarChar, CurrentUser.EmpID);
 
             }

@@ -205,6 +205,7 @@ namespace EvteRo.Pos_ThuChi
         {
             if (!PosThietLap.PhanBoChiPhiTraTruoc)
                 return;
+            var daXoa = new HashSet<string>();
             foreach (DataRow r in dtItem.Rows)
             {
                 string macp = CoreCols.GetString("MaPhi", r);
@@ -246,11 +247,11 @@ namespace EvteRo.Pos_ThuChi
                     // When the expense is flagged KHKyTruoc, the schedule starts one month before
                     // the voucher date. Otherwise it starts in the voucher's own month.
                     var ngaybd = kytruoc ? dtpNgayLap.Value.AddMonths(-1) : dtpNgayLap.Value;
-                    // The schedule row for this voucher and expense code is deleted and then
-                    // inserted again. Because of this, saving the same voucher twice replaces its
+                    // The schedule rows for this voucher and expense code are deleted before the
+                    // first line with that code is inserted. Because of this, saving the same voucher twice replaces its
                     // schedule and does not add a second one.
                     string sql = @"
-                                Delete S05T_KhauHaoTS where Id1Ref = @ID1Refdel and MaPhi = @MaPhi
+                                Delete S05T_KhauHaoTS where @XoaCu = 1 and Id1Ref = @ID1Refdel and MaPhi = @MaPhi
                                 INSERT INTO dbo.S05T_KhauHaoTS(MaTS, TenTS_V, NgayBD, NgayKT, SoThang, TongTien, TienKhauHao, BoPhan, DienGiai,ID1Ref,ID2Ref,MaNVLap,MaPhi)
                                 SELECT @MaTS as MaTS, @TenTS_V as TenTS_V, @NgayBD as NgayBD, @NgayKT as NgayKT, @SoThang as SoThang, @TongTien as TongTien, @TienKhauHao as TienKhauHao, @BoPhan as BoPhan, @DienGiai as DienGiai,@ID1Ref as ID1Ref,@ID2Ref as ID2Ref,@MaNVLap as MaNVLap,@MaPhi";
                     Db.ExecNonQuery(sql,
@@ -267,6 +268,7 @@ namespace EvteRo.Pos_ThuChi
                         "@ID1Refdel", SqlDbType.NVarChar, entity.ID1,
                         "@ID2Ref", SqlDbType.NVarChar, entity.ID2,
                         "@MaPhi", SqlDbType.NVarChar, macp,
+                        "@XoaCu", SqlDbType.Int, daXoa.Add(macp) ? 1 : 0,
                         "@MaNVLap", SqlDbType.NVarChar, CurrentUser.EmpID
 
                         );
@@ -290,7 +292,10 @@ namespace EvteRo.Pos_ThuChi
             if (IsNewForm)
             {
                 dtpNgayLap.Value = DateTime.Now;
-                cboHinhThuc.SelectFirstItem();
+                if (DbFuncs.IsTienMat(strHinhThuc))
+                    cboHinhThuc.SelectFirstItem();
+                else
+                    cboHinhThuc.SelectedValue = strHinhThuc;
             }
             g.RegisterComboEditor(Cols.MaPhi, "LookupChiPhi");
             g.RegisterComboEditor("BoPhan", "LookupBoPhan");
@@ -431,8 +436,8 @@ namespace EvteRo.Pos_ThuChi
 
         protected override void Save(WelteRex.DbExecutor db)
         {
-            // GetDataForSave must run before the existing-ID check, because it copies Entity.ID1
-            // into every detail row.
+            // GetDataForSave copies Entity.ID1 into every detail row, so it runs again when the
+            // IDs change.
             GetDataForSave();
             // A new voucher whose ID1 has already been taken, for example by another user who
             // saved first, gets fresh IDs before writing. Without this step the header would
@@ -441,6 +446,7 @@ namespace EvteRo.Pos_ThuChi
             {
                 var oldID = entity.ID1;
                 entity.LoadIDs();
+                GetDataForSave();
                 log.Info("[{0}] Newmode but exists, increased {1}", oldID, entity.ID1);
             }
             // The header is written before the detail lines, and both use the same executor.

@@ -202,9 +202,9 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 
 	/// <summary>
 	/// Builds one prepaid-expense allocation schedule per line whose cost type has LoaiPhi of 2 or
-	/// more. It runs only when PhanBoChiPhiTraTruoc is on. Each row is deleted and reinserted by
-	/// ID1 and MaPhi, so saving again replaces it rather than adding a copy. Two lines with the
-	/// same MaPhi leave only the last one's schedule.
+	/// more. It runs only when PhanBoChiPhiTraTruoc is on. The rows of an ID1 and MaPhi are deleted
+	/// before the first line with that MaPhi is inserted, so saving again replaces them rather than
+	/// adding copies, and two lines with the same MaPhi each keep their schedule.
 	/// </summary>
 	private void btnTaoChiPhiPhanBo_Click()
 	{
@@ -212,6 +212,7 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 		{
 			return;
 		}
+		var daXoa = new System.Collections.Generic.HashSet<string>();
 		foreach (DataRow row in base.dtItem.Rows)
 		{
 			string maPhi = TalriRo.CoreCols.GetString("MaPhi", row);
@@ -251,10 +252,10 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 			{
 				dateTime = dateTime.AddMonths(-1);
 			}
-			string sql = "\r\n                                Delete S05T_KhauHaoTS where Id1Ref = @ID1Refdel and MaPhi = @MaPhi\r\n                                INSERT INTO dbo.S05T_KhauHaoTS(MaTS, TenTS_V, NgayBD, NgayKT, SoThang, TongTien, TienKhauHao, BoPhan, DienGiai,ID1Ref,ID2Ref,MaNVLap,MaPhi)\r\n                                SELECT @MaTS as MaTS, @TenTS_V as TenTS_V, @NgayBD as NgayBD, @NgayKT as NgayKT, @SoThang as SoThang, @TongTien as TongTien, @TienKhauHao as TienKhauHao, @BoPhan as BoPhan, @DienGiai as DienGiai,@ID1Ref as ID1Ref,@ID2Ref as ID2Ref,@MaNVLap as MaNVLap,@MaPhi";
+			string sql = "\r\n                                Delete S05T_KhauHaoTS where @XoaCu = 1 and Id1Ref = @ID1Refdel and MaPhi = @MaPhi\r\n                                INSERT INTO dbo.S05T_KhauHaoTS(MaTS, TenTS_V, NgayBD, NgayKT, SoThang, TongTien, TienKhauHao, BoPhan, DienGiai,ID1Ref,ID2Ref,MaNVLap,MaPhi)\r\n                                SELECT @MaTS as MaTS, @TenTS_V as TenTS_V, @NgayBD as NgayBD, @NgayKT as NgayKT, @SoThang as SoThang, @TongTien as TongTien, @TienKhauHao as TienKhauHao, @BoPhan as BoPhan, @DienGiai as DienGiai,@ID1Ref as ID1Ref,@ID2Ref as ID2Ref,@MaNVLap as MaNVLap,@MaPhi";
 			// MaTS is MaPhi + "_" + ID2. TenTS_V uses the month of NgayLap, not the shifted start
 			// date.
-			Db.ExecNonQuery(sql, "@MaTS", SqlDbType.NVarChar, TalriRo.CoreCols.GetString("MaPhi", row) + "_" + entity.ID2, "@TenTS_V", SqlDbType.NVarChar, TalriRo.CoreCols.GetString("TenPhi", row) + " " + dtpNgayLap.Value.ToString("yyyy/MM"), "@NgayBD", SqlDbType.DateTime, dateTime, "@NgayKT", SqlDbType.DateTime, dateTime.AddMonths(soThang - 1), "@SoThang", SqlDbType.Int, soThang, "@TongTien", SqlDbType.Float, tongTien, "@TienKhauHao", SqlDbType.Float, tienKhauHao, "@BoPhan", SqlDbType.NVarChar, TalriRo.CoreCols.GetString("BoPhan", row), "@DienGiai", SqlDbType.NVarChar, TalriRo.CoreCols.GetString("GhiChu", row), "@ID1Ref", SqlDbType.NVarChar, entity.ID1, "@ID1Refdel", SqlDbType.NVarChar, entity.ID1, "@ID2Ref", SqlDbType.NVarChar, entity.ID2, "@MaPhi", SqlDbType.NVarChar, maPhi, "@MaNVLap", SqlDbType.NVarChar, CurrentUser.EmpID);
+			Db.ExecNonQuery(sql, "@MaTS", SqlDbType.NVarChar, TalriRo.CoreCols.GetString("MaPhi", row) + "_" + entity.ID2, "@TenTS_V", SqlDbType.NVarChar, TalriRo.CoreCols.GetString("TenPhi", row) + " " + dtpNgayLap.Value.ToString("yyyy/MM"), "@NgayBD", SqlDbType.DateTime, dateTime, "@NgayKT", SqlDbType.DateTime, dateTime.AddMonths(soThang - 1), "@SoThang", SqlDbType.Int, soThang, "@TongTien", SqlDbType.Float, tongTien, "@TienKhauHao", SqlDbType.Float, tienKhauHao, "@BoPhan", SqlDbType.NVarChar, TalriRo.CoreCols.GetString("BoPhan", row), "@DienGiai", SqlDbType.NVarChar, TalriRo.CoreCols.GetString("GhiChu", row), "@ID1Ref", SqlDbType.NVarChar, entity.ID1, "@ID1Refdel", SqlDbType.NVarChar, entity.ID1, "@ID2Ref", SqlDbType.NVarChar, entity.ID2, "@MaPhi", SqlDbType.NVarChar, maPhi, "@XoaCu", SqlDbType.Int, daXoa.Add(maPhi) ? 1 : 0, "@MaNVLap", SqlDbType.NVarChar, CurrentUser.EmpID);
 		}
 	}
 
