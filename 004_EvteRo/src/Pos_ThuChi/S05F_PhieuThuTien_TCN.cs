@@ -692,6 +692,7 @@ namespace EvteRo.Pos_ThuChi
 
         protected override void AfterSave()
         {
+            dsCanTru.Clear();
             // cap nhat trang thai hoa don
             foreach (DataRow dr in dtItem.Rows)
             {
@@ -1257,7 +1258,7 @@ ORDER BY NgayLapPT ASC
             }
 
             // The offset button is hidden while the deposit list is open. The close handler
-            // enables it again.
+            // shows it again.
             pnlDSPhieuThu.Toggle();
             QuickButtonVisible("btnCanTru", false);
 
@@ -1404,7 +1405,7 @@ ORDER BY NgayLapPT ASC
                     }
                 }
 
-                QuickButtonEnabled("btnCanTru", true);
+                QuickButtonVisible("btnCanTru", true);
             });
             pnlDSPhieuThu.BeforeClose += canTruBeforeClose;
         }
