@@ -125,11 +125,12 @@ namespace EvteRo.Pos_ThuChi
             cboID1DHB.SelectedValue = id1;
             cboID1DHB.Enabled = false;
             cboID1DHB.AllowEdit = false;
+            txtTongTien.NumValue = tongtien;
 
-            // LaThuCoc is set on the detail row, not on the checkbox. OnItemLoaded reads it back
-            // from this row to tick chkLaThuCoc, and AfterSave only offsets when that box is
-            // ticked.
+            // LaThuCoc is set on the detail row and on the checkbox. Save copies the checkbox
+            // back into this row, and AfterSave only offsets when that box is ticked.
             CoreCols.SetValue("LaThuCoc", dr, "True");
+            chkLaThuCoc.Checked = true;
             entity.IDRefs.Add(new PrineVo.FormExtensions.IDRefItem() { FromID1 = id1, FromID2 = id2, FromLoai = ModCounter.DDHBan.Code, GhiChu = "" });
 
 
@@ -230,6 +231,7 @@ namespace EvteRo.Pos_ThuChi
             dr["Field2"] = CoreCols.GetString(Cols.ID2, drInfo);
             dr["Field3"] = CoreCols.GetString(Cols.SoXe, drInfo);
             dr["GhiChu"] = $"Thu tiền tạm ưng cho lệnh [{id2}]";
+            txtTongTien.NumValue = tongtien;
 
 
 
@@ -290,6 +292,7 @@ namespace EvteRo.Pos_ThuChi
             dr["Field2"] = CoreCols.GetString(Cols.ID2, drInfo);
             dr["Field3"] = soxe;
             dr["GhiChu"] = lydo;
+            txtTongTien.NumValue = TienHoanUng;
 
             cboMaKH.SelectedValue = makh;
 
@@ -608,9 +611,8 @@ namespace EvteRo.Pos_ThuChi
         protected override void Save(DbExecutor db)
         {
            
-            // GetDataForSave stamps entity.ID1 onto the rows before the existence check, so a
-            // renumbered ID1 is not carried into dtItem.
-            GetDataForSave();
+            // GetDataForSave stamps entity.ID1 onto the rows after the existence check, so a
+            // renumbered ID1 is carried into dtItem.
             // A new form can hold an ID1 that another save has already written. Reloading the IDs
             // takes the next free number, so ExecUpdate below inserts a new row instead of
             // overwriting an existing receipt.
@@ -621,6 +623,7 @@ namespace EvteRo.Pos_ThuChi
 
                 log.Info("[{0}] Newmode but exists, increased {1}", oldID1, entity.ID1);
             }
+            GetDataForSave();
 
            
             // The header must be written before the detail rows because the detail rows carry the
