@@ -129,6 +129,7 @@ namespace EvteRo.Pos_ThuChi
             dr["TongTien"] = tientc;
             dr["Huy"] = 0;
             cboMaKH.SelectedValue = MaKH;
+            txtTongTien.NumValue = tientc;
             cboID1DHB.SelectedValue = ID1;
             cboID1DHB.Enabled = false;
             cboID1DHB.AllowEdit = false;
@@ -226,6 +227,8 @@ namespace EvteRo.Pos_ThuChi
             dr["Field3"] = CoreCols.GetString(Cols.SoXe, drInfo);
             dr["GhiChu"] = "Thu tiền tạm ưng cho lệnh [" + ID2 + "]";
             cboMaKH.SelectedValue = MaKH;
+            txtTongTien.NumValue = TamUng;
+            txtGhiChu.Text = CoreCols.GetString("GhiChu", dr);
             cboID1DHB.Enabled = false;
             cboID1DHB.AllowEdit = false;
             Entity.IDRefs.Add(new IDRefItem { FromID1 = ID1, FromID2 = ID2, FromLoai = ModCounter.DDHBan.Code, GhiChu = "" });
@@ -273,6 +276,8 @@ namespace EvteRo.Pos_ThuChi
             dr["Field3"] = MaXe;
             dr["GhiChu"] = GhiChu;
             cboMaKH.SelectedValue = MaKH;
+            txtTongTien.NumValue = TienHoanUng;
+            txtGhiChu.Text = GhiChu;
             cboID1DHB.Visible = false;
             Entity.IDRefs.Add(new IDRefItem { FromID1 = ID1, FromID2 = ID2, FromLoai = ModCounter.QuyetToanVC.Code, GhiChu = "" });
         }
