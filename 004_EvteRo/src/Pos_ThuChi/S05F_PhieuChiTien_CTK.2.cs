@@ -510,9 +510,11 @@ namespace EvteRo.Pos_ThuChi
         {
             this.txtTongTien.Text = Convert.ToString(this.g.GetSubTotal(CoreCols.TongTien));
             // The tax rate is read as a percent. For example 1,000,000 at rate 10 gives 100,000
-            // tax and a payable total of 1,100,000. Tax is recomputed only when a rate is chosen.
+            // tax and a payable total of 1,100,000. Without a rate the tax is zero.
             if (!(this.cboThueSuat.IsEmpty || this.cboThueSuat.SelectedValue.Trim().Length <= 0))
                 this.txtTienThue.Text = ((this.txtTongTien.NumValue * Fields.ToDouble(cboThueSuat.aaValueName, 0)) / 100).ToString();
+            else
+                this.txtTienThue.NumValue = 0;
             this.txtTongThanhToan.NumValue = this.txtTongTien.NumValue + this.txtTienThue.NumValue;
         }
 

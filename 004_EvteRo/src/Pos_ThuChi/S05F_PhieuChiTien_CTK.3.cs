@@ -474,7 +474,7 @@ namespace EvteRo.Pos_ThuChi
         /// <summary>
         /// Subtotal of TongTien, then tax as subtotal × rate / 100, then payable = subtotal + tax.
         /// Example: 1,000,000 at 10 gives 100,000 tax and 1,100,000 payable. When no rate is
-        /// chosen, the tax box keeps its previous value.
+        /// chosen, the tax is zero.
         /// </summary>
         protected override void TinhTongTien()
         {
@@ -482,6 +482,10 @@ namespace EvteRo.Pos_ThuChi
             if (!cboThueSuat.IsEmpty && cboThueSuat.SelectedValue.Trim().Length > 0)
             {
                 txtTienThue.Text = (txtTongTien.NumValue * Fields.ToDouble(cboThueSuat.aaValueName, 0) / 100).ToString();
+            }
+            else
+            {
+                txtTienThue.NumValue = 0;
             }
             txtTongThanhToan.NumValue = txtTongTien.NumValue + txtTienThue.NumValue;
         }

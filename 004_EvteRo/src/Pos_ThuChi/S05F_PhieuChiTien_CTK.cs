@@ -443,11 +443,15 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 	protected override void TinhTongTien()
 	{
 		// Example: a subtotal of 1,000,000 at rate 10 gives tax of 100,000 and a total of
-		// 1,100,000. With no rate chosen, the tax box keeps its current value and is still added.
+		// 1,100,000. With no rate chosen, the tax is zero.
 		txtTongTien.Text = System.Convert.ToString(g.GetSubTotal("TongTien"));
 		if (!cboThueSuat.IsEmpty && cboThueSuat.SelectedValue.Trim().Length > 0)
 		{
 			txtTienThue.Text = (txtTongTien.NumValue * TalriRo.Fields.ToDouble(cboThueSuat.aaValueName) / 100.0).ToString();
+		}
+		else
+		{
+			txtTienThue.NumValue = 0;
 		}
 		txtTongThanhToan.NumValue = txtTongTien.NumValue + txtTienThue.NumValue;
 	}

@@ -288,12 +288,15 @@ namespace EvteRo.Pos_ThuChi
         protected override void TinhTongTien()
         {
             txtTongTien.Text = Convert.ToString(g.GetSubTotal("TongTien"));
-            // When the rate is cleared, txtTienThue keeps its previous value rather than being
-            // reset to zero.
+            // When the rate is cleared, txtTienThue is reset to zero.
             if (!cboThueSuat.IsEmpty)
             {
                 // A rate name that cannot be parsed as a number counts as 0.
                 txtTienThue.NumValue = txtTongTien.NumValue * Fields.ToDouble(cboThueSuat.aaValueName, 0) / 100;
+            }
+            else
+            {
+                txtTienThue.NumValue = 0;
             }
             txtTongThanhToan.Text = (txtTongTien.GetDecimal() + txtTienThue.GetDecimal()).ToString();
         }

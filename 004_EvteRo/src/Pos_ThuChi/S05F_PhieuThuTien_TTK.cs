@@ -326,9 +326,13 @@ namespace EvteRo.Pos_ThuChi
             txtTongTien.Text = Convert.ToString(g.GetSubTotal("TongTien"));
             if (!cboThueSuat.IsEmpty)
             {
-                // Tax is recomputed only while a rate is chosen. The rate is a percentage, so a
+                // Tax is computed while a rate is chosen, and is zero without one. The rate is a percentage, so a
                 // subtotal of 1,000,000 at rate 10 gives 1,000,000 * 10 / 100 = 100,000.
                 txtTienThue.NumValue = (txtTongTien.NumValue*Fields.ToDouble(cboThueSuat.aaValueName, 0))/100;
+            }
+            else
+            {
+                txtTienThue.NumValue = 0;
             }
             // The amount payable is the subtotal plus the tax, added as decimals: 1,000,000 +
             // 100,000 = 1,100,000.
