@@ -331,13 +331,13 @@ namespace EvteRo.Pos_ThuChi
         }
         #region Mode
         /// <summary>
-        /// The code can be edited only when the counter allows it, and the creator defaults to the
-        /// current user.
+        /// The code can be edited only when it is not numbered automatically, and the creator
+        /// defaults to the current user.
         /// </summary>
         protected override void NewMode()
         {
             txtID2.Text = Entity.ID2;
-            txtID2.AllowEdit = Entity.IsAutoID;
+            txtID2.AllowEdit = !Entity.IsAutoID;
 
             cboMaNV.SelectedValue = CurrentUser.EmpID;
             cboMaNV.AllowEdit = true;

@@ -309,13 +309,13 @@ namespace EvteRo.Pos_ThuChi
         }
 
         /// <summary>
-        /// The voucher number is editable only when Entity.IsAutoID is true. The creator defaults
+        /// The voucher number is editable only when Entity.IsAutoID is false. The creator defaults
         /// to the current user.
         /// </summary>
         protected override void NewMode()
         {
             txtID2.Text = Entity.ID2;
-            txtID2.AllowEdit = Entity.IsAutoID;
+            txtID2.AllowEdit = !Entity.IsAutoID;
             cboMaNV.SelectedValue = CurrentUser.EmpID;
             cboMaNV.AllowEdit = true;
         }
