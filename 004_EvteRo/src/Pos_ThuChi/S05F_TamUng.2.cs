@@ -41,7 +41,7 @@ public partial class S05F_TamUng : SydaraFormEdit{
 		}
 
 		//Kiểm tra ngày khoá sổ
-		if (this.IsNewForm && this.Entity.CheckKhoaSo())
+		if (this.Entity.CheckKhoaSo())
 			return false;
 		return base.BeforeSave();
 	}
@@ -206,7 +206,7 @@ public partial class S05F_TamUng : SydaraFormEdit{
 	#region FormEvents
 	protected override void NewMode(){
 		this.txtID2.Text = this.Entity.ID2;
-		this.txtID2.AllowEdit = this.Entity.IsAutoID;
+		this.txtID2.AllowEdit = !this.Entity.IsAutoID;
 		this.cboMaNVLap.SelectedValue = CurrentUser.EmpID;
 		this.cboMaNVLap.AllowEdit = false;
 

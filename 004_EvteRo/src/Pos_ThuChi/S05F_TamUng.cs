@@ -46,8 +46,8 @@ namespace EvteRo.Pos_ThuChi
                 Msg.Warning(ErrMsg);
                 return false;
             }
-            // Validation runs first. The period-lock check applies only to new vouchers.
-            if (IsNewForm && Entity.CheckKhoaSo()) return false;
+            // Validation runs first. The period-lock check applies to every save.
+            if (Entity.CheckKhoaSo()) return false;
             return base.BeforeSave();
         }
         protected override void btnF5_Click(object sender, EventArgs e)
@@ -189,7 +189,7 @@ namespace EvteRo.Pos_ThuChi
         protected override void NewMode()
         {
             txtID2.Text = Entity.ID2;
-            txtID2.AllowEdit = Entity.IsAutoID;
+            txtID2.AllowEdit = !Entity.IsAutoID;
             cboMaNVLap.SelectedValue = PrineVo.CurrentUser.EmpID;
             cboMaNVLap.AllowEdit = false;
             // DoOnLoad runs last, so a handler sees the ID and creator already set, and its values
