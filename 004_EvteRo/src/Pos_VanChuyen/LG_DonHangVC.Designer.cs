@@ -242,7 +242,7 @@ namespace EvteRo.Pos_VanChuyen
                          TalriRo.CoreCols.SetValue("SoLuong", g, soluong);
                          TalriRo.CoreCols.SetValue("DonGiaVC", g, sVCCol);
                          TalriRo.CoreCols.SetValue("DonGiaTX", g, sNTXCol);
-                         TalriRo.CoreCols.SetValue("ThanhTienTX", g, sNTXCol);
+                         TalriRo.CoreCols.SetValue("ThanhTienTX", g, TalriRo.NumUtils.RoundSoTien(soluong * sNTXCol));
                          TalriRo.CoreCols.SetValue("DonGiaXN", g, sTXCol);
                          TalriRo.CoreCols.SetValue("ThanhTienXN", g, TalriRo.NumUtils.RoundSoTien(soluong * sTXCol));
                          TalriRo.CoreCols.SetValue("ThanhTienVC", g, TalriRo.NumUtils.RoundSoTien(soluong * sVCCol));

@@ -158,9 +158,7 @@ FROM dbo.S00T_XaPhuong WHERE ISNULL(Huy,0) = 0 and (MaTinh = @MaTinh or @MaTinh 
             if (chkXeNgoai?.Checked != true)
             {
                 CoreCols.SetValue("DonGiaTX", g, dgtx);
-                // The driver amount gets the unit price itself, not quantity times price, unlike
-                // the transport and loading amounts above.
-                CoreCols.SetValue("ThanhTienTX", g, dgtx);
+                CoreCols.SetValue("ThanhTienTX", g, (sl * dgtx).RoundSoTien());
             }
             Form f = g.FindForm();
             // Only dispatch and settlement rows take the pickup point, drop-off point and distance
