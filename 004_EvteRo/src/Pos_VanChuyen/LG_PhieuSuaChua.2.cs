@@ -329,7 +329,7 @@ namespace EvteRo.Pos_VanChuyen
                 txtID2Ref.Text = CoreCols.GetString(Cols.ID2, row);
             }
 
-            DataTable detail = Db.FetchTable("S03S_GetData_DonDatHangMua", "@ID1", SqlDbType.NVarChar, sID1, "@lang", SqlDbType.NVarChar, lg);
+            DataTable detail = Db.FetchTable("S03S_GetData_DonDatHangMua", "@ID1", SqlDbType.NVarChar, string.IsNullOrEmpty(sID1) ? MaDDH : sID1, "@lang", SqlDbType.NVarChar, lg);
 
             var cols = detail.GetColumns();
             string id1Ref = txtID1Ref.Text;
@@ -820,7 +820,7 @@ namespace EvteRo.Pos_VanChuyen
                     double tienHang = dtItem.Sum_Col(Cols.TienHang);
                     // The amount is turned into a whole percent of the summed goods value.
                     // Example: 30000 / 600000 → 5.
-                    ckNew = Math.Round(txtTienCKMaster.NumValue / tienHang * 100);
+                    ckNew = tienHang == 0 ? 0 : Math.Round(txtTienCKMaster.NumValue / tienHang * 100);
 
                     txtCK.NumValue = ckNew;
                 }
