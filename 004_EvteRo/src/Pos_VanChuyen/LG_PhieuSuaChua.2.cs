@@ -633,9 +633,8 @@ namespace EvteRo.Pos_VanChuyen
 
                     //Cập nhật bảng giá
                     string sMaBG = Fields.ToText(selectedRow["MaBG"]);
-                    // A supplier without its own price list, or an empty price list box, falls
-                    // back to the first list.
-                    if (cboMaBG.IsEmpty || string.IsNullOrEmpty(sMaBG))
+                    // A supplier without its own price list falls back to the first list.
+                    if (string.IsNullOrEmpty(sMaBG))
                     {
                         cboMaBG.SelectFirstItem();
                     }
@@ -898,8 +897,8 @@ namespace EvteRo.Pos_VanChuyen
                     {
                         tienThue = dThanhTien * thueSuat / 100;
                     }
-                    txtTienThue.NumValue = tienThue;
                 }
+                txtTienThue.NumValue = tienThue;
 
                 //Tính tổng tiền CK
                 var tienCk1 = dtItem.Sum_Col(Cols.TienCK);

@@ -307,7 +307,7 @@ namespace EvteRo.Pos_VanChuyen
                 txtID2Ref.Text = CoreCols.GetString(Cols.ID2, dr);
             }
 
-            DataTable dtGoodsByShip = Db.FetchTable("S03S_GetData_DonDatHangMua", "@ID1", SqlDbType.NVarChar, sID1, "@lang", SqlDbType.NVarChar, lg);
+            DataTable dtGoodsByShip = Db.FetchTable("S03S_GetData_DonDatHangMua", "@ID1", SqlDbType.NVarChar, MaDDH, "@lang", SqlDbType.NVarChar, lg);
             List<string> columns = DataUtil.GetColumns(dtGoodsByShip);
             string ID1Ref = txtID1Ref.Text;
             string ID2Ref = txtID2Ref.Text;
@@ -598,7 +598,7 @@ namespace EvteRo.Pos_VanChuyen
                 // missing value counts as 0 days.
                 dtpNgayTT.Value = dtpNgayLap.Value.AddDays(iNgayTT);
                 string MaBG = Fields.ToText(dr["MaBG"]);
-                if (cboMaBG.IsEmpty || string.IsNullOrEmpty(MaBG))
+                if (string.IsNullOrEmpty(MaBG))
                 {
                     cboMaBG.SelectFirstItem();
                 }
@@ -847,8 +847,8 @@ namespace EvteRo.Pos_VanChuyen
                     {
                         tienThue = thanhTien * thueSuat / 100;
                     }
-                    txtTienThue.NumValue = tienThue;
                 }
+                txtTienThue.NumValue = tienThue;
                 double tienCK = DataUtil.Sum_Col(dtItem, "TienCK");
                 txtTienCK.NumValue = tienCK + txtTienCKMaster.NumValue;
                 double chiPhi = DataUtil.Sum_Col(dtItem, "ChiPhi");
