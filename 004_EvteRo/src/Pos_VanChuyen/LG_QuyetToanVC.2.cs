@@ -943,6 +943,7 @@ namespace EvteRo.Pos_VanChuyen
 
 
 
+            g.Redraw = true;
             // The grid is reformatted because setting the outside-vehicle box above changes which
             // price columns apply.
             FormatGrid();
