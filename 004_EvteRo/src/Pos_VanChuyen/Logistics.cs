@@ -248,12 +248,13 @@ namespace EvteRo.Pos_VanChuyen
         public static void UpdateSoKMLuyKe()
         {
 
-            // Totals are recomputed from every dispatch order in LG_LenhDieuXe_INFO on each run,
+            // Totals are recomputed from every non-cancelled dispatch order in LG_LenhDieuXe_INFO on each run,
             // so running it twice gives the same result; vehicles with no dispatch orders are not
             // touched by the inner join and keep their previous values.
             string sql = @";WITH cte_SoKM AS 
                     (
                     SELECT SoXe,SUM(TongKM) AS TongKM, COUNT(ID1) AS SoChuyen FROM dbo.LG_LenhDieuXe_INFO with(nolock)
+                    WHERE ISNULL(Huy, 0) = 0
                     GROUP BY SoXe
                     )
                     UPDATE a
