@@ -173,10 +173,13 @@ namespace Sydara.PosDanhMuc
                     var maDVTCW = NormalizeCode(CoreCols.GetString(nameof(Ma_HangHoa_DVT.MaDVTCW), row));
                     if (!string.IsNullOrEmpty(maDVTCW))
                     {
-                        // The conversion unit is registered with its code as its name so that it
-                        // exists before goods refer to it. If the same code is also a DVT,
-                        // whichever row comes later sets the name.
-                        dvt[maDVTCW] = maDVTCW;
+                        // The conversion unit is registered without a name so that it exists
+                        // before goods refer to it. A name given for the same code as a DVT is
+                        // kept.
+                        if (!dvt.ContainsKey(maDVTCW))
+                        {
+                            dvt[maDVTCW] = string.Empty;
+                        }
                     }
                 }
                 assignCodes[ma] = row;
