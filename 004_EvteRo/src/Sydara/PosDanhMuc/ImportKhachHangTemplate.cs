@@ -30,8 +30,8 @@ namespace Sydara.PosDanhMuc
             var headers = Db.Query<CodeNameItem>(@"
   select Code=c.ColName,Name=l.I18nCaption
   from sys_ModuleGrid c
-  inner join sys_ModuleGrid g on c.GridID = g.ID and g.ColName = 'S00F_BK_KhachHang.g'
-  inner join sys_I18n l on c.ColName = l.I18nCode and l.I18nForm=g.ColName");
+  inner join sys_ModuleGrid g on c.GridID = g.ID and g.ColName = @GridName
+  inner join sys_I18n l on c.ColName = l.I18nCode and l.I18nForm=g.ColName", "@GridName", SqlDbType.NVarChar, GridName);
 
             var dc = new Dictionary<string, string>
             {
@@ -260,9 +260,10 @@ WHERE c.object_id = OBJECT_ID(N'dbo.S00T_KhachHang')
     AND c.system_type_id <> 189
 ORDER BY c.column_id");
             var tableColumns = new HashSet<string>(tableColumnsDt.Rows.Cast<DataRow>().Select(row => row["name"].ToString()), StringComparer.OrdinalIgnoreCase);
-            // Only columns that the table actually has are kept, so template-only columns such as
-            // TenNhomKH are dropped.
-            var columns = dt.Columns.Cast<DataColumn>().Select(col => col.ColumnName).Where(col => tableColumns.Contains(col)).ToList();
+            // Only columns that the table actually has and that the import fills are kept, so
+            // template-only columns such as TenNhomKH are dropped and other columns keep their data.
+            var writtenColumns = new HashSet<string>(keys, StringComparer.OrdinalIgnoreCase) { "LoaiKH", "IsNV", "IsKH", "IsNCC", "NgayTao", "SuDung" };
+            var columns = dt.Columns.Cast<DataColumn>().Select(col => col.ColumnName).Where(col => tableColumns.Contains(col) && writtenColumns.Contains(col)).ToList();
             if (!columns.Contains("MaKH", StringComparer.OrdinalIgnoreCase))
                 throw new InvalidOperationException("S00T_KhachHang merge requires MaKH column.");
 
