@@ -87,11 +87,14 @@ namespace TalriRo.DataFuncs
             }
             _refInfo = refInfo;
 
-            // Start can run again on the same form, so cached data, load numbers and the
-            // first-load flag are reset.
+            // Start can run again on the same form, so cached data and the first-load flag are
+            // reset, and load numbers are advanced so results of earlier loads are dropped.
             _cachedTables.Clear();
             _loadedTabs.Clear();
-            _loadSequences.Clear();
+            foreach (var seqKey in _loadSequences.Keys.ToList())
+            {
+                _loadSequences[seqKey]++;
+            }
             _isFirstLoad = true;
 
             SuspendLayout();
