@@ -89,11 +89,12 @@ namespace EvteRo.VanChuyen
                 {
                     return;
                 }
-                // Redraw is switched off before the two writes and never switched back on here.
+                // Redraw is switched off before the two writes and switched back on after them.
                 gMd.Redraw = false;
 
                 gMd.EditorText = Convert.ToString(CoreCols.GetString("Code", dr));
                 gMd[gMd.Row, "NhomHQ"] = CoreCols.GetString("Code", dr);
+                gMd.Redraw = true;
             };
             cbo.WithOpenDanhMuc(typeof(DmChungLGLoader));
         }
