@@ -22,11 +22,11 @@ FROM dbo.LG_LenhDieuXe_INFO
 GROUP BY TaiXe)
 ,cte_SoChuyenChuaNhan
 AS (
-SELECT TaiXe, 'SoChuyenChuaNhan' = CASE WHEN ISNULL(TrangThaiCT,0) = '0' then COUNT(ID1) ELSE 0 END
-			, 'SoChuyenDangNhanLenh' = CASE WHEN ISNULL(TrangThaiCT,0) NOT IN  ('5','0') then COUNT(ID1) ELSE 0 END
-			, 'SoChuyenHoanThanh' = CASE WHEN ISNULL(TrangThaiCT,0) = '5' then COUNT(ID1) ELSE 0 END
+SELECT TaiXe, 'SoChuyenChuaNhan' = COUNT(CASE WHEN ISNULL(TrangThaiCT,0) = '0' then ID1 END)
+			, 'SoChuyenDangNhanLenh' = COUNT(CASE WHEN ISNULL(TrangThaiCT,0) NOT IN  ('5','0') then ID1 END)
+			, 'SoChuyenHoanThanh' = COUNT(CASE WHEN ISNULL(TrangThaiCT,0) = '5' then ID1 END)
 FROM dbo.LG_LenhDieuXe_INFO
-GROUP BY TaiXe,TrangThaiCT)
+GROUP BY TaiXe)
 SELECT a.*,c.TenKH_V AS TenTX,b.SoChuyenChuaNhan,b.SoChuyenDangNhanLenh,b.SoChuyenHoanThanh FROM cte_TongSoChuyen a LEFT JOIN cte_SoChuyenChuaNhan b ON a.TaiXe = b.TaiXe LEFT JOIN dbo.S00T_KhachHang c ON a.TaiXe = c.MaKH
 
 ";
