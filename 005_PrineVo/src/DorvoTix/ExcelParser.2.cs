@@ -93,7 +93,7 @@ namespace DorvoTix
         {
             string strSQLRange = GetLocationRangeCell(RangeCell);
             string excelSheetName = GetExcelSheetNames(excelFile)[sheetindex];
-            var query = "Select * from [" + excelSheetName + strSQLRange + "]";
+            var query = "Select * from [" + excelSheetName.Trim('\'') + strSQLRange + "]";
             OleDbConnection conn = null;
             try
             {
@@ -114,7 +114,7 @@ namespace DorvoTix
         public static DataSet GetSheetDataBySheetName(string excelFile, string excelSheetName, string RangeCell = "A1:IV65536")
         {
             string strSQLRange = GetLocationRangeCell(RangeCell);
-            var query = "Select * from [" + excelSheetName + strSQLRange + "]";
+            var query = "Select * from [" + excelSheetName.Trim('\'') + strSQLRange + "]";
             using (var conn = BuildExcelConnection(excelFile))
             {
                 conn.Open();
@@ -181,7 +181,7 @@ namespace DorvoTix
         public static DataSet GetSheetData(string excelFile, string sheetName, string RangeCell = "A1:IV65536")
         {
             string strSQLRange = GetLocationRangeCell(RangeCell);
-            var query = "Select * from [" + sheetName + strSQLRange + "]";
+            var query = "Select * from [" + sheetName.Trim('\'') + strSQLRange + "]";
             using (var conn = BuildExcelConnection(excelFile))
             {
                 conn.Open();

@@ -83,7 +83,7 @@ namespace DorvoTix
             // The index follows the order of GetExcelSheetNames, which opens a separate connection
             // first.
             string text = GetExcelSheetNames(excelFile)[sheetindex];
-            string cmdText = "Select * from [" + text + locationRangeCell + "]";
+            string cmdText = "Select * from [" + text.Trim('\'') + locationRangeCell + "]";
             OleDbConnection oleDbConnection = null;
             DataSet result;
             try
@@ -108,7 +108,7 @@ namespace DorvoTix
         public static DataSet GetSheetDataBySheetName(string excelFile, string excelSheetName, string RangeCell = "A1:IV65536")
         {
             string locationRangeCell = GetLocationRangeCell(RangeCell);
-            string cmdText = "Select * from [" + excelSheetName + locationRangeCell + "]";
+            string cmdText = "Select * from [" + excelSheetName.Trim('\'') + locationRangeCell + "]";
             using (OleDbConnection oleDbConnection = BuildExcelConnection(excelFile))
             {
                 oleDbConnection.Open();
@@ -188,7 +188,7 @@ namespace DorvoTix
         public static DataSet GetSheetData(string excelFile, string sheetName, string RangeCell = "A1:IV65536")
         {
             string locationRangeCell = GetLocationRangeCell(RangeCell);
-            string cmdText = "Select * from [" + sheetName + locationRangeCell + "]";
+            string cmdText = "Select * from [" + sheetName.Trim('\'') + locationRangeCell + "]";
             using (OleDbConnection oleDbConnection = BuildExcelConnection(excelFile))
             {
                 oleDbConnection.Open();
