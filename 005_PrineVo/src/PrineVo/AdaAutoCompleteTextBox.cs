@@ -172,7 +172,7 @@ namespace PrineVo
                 AdaAutoComplateTextBox_Resize(this, null);
             }
         }
-        [DefaultValue(false)]
+        [DefaultValue(true)]
         [Category("Behavior")]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public bool HideLabel
@@ -333,7 +333,7 @@ namespace PrineVo
                             // list has at least i entries, otherwise entry 0. With {"80", "120"},
                             // column 2 gets 120 and column 3 gets 80. Entries must parse as
                             // integers.
-                            int wdt = colWidth.Count < i ? int.Parse(colWidth[0]) : int.Parse(colWidth[i - 1]);
+                            int wdt = colWidth.Count == 0 ? g.Columns[i].Width : colWidth.Count < i ? int.Parse(colWidth[0]) : int.Parse(colWidth[i - 1]);
                             g.Columns[i].Width = wdt;
                             ListWidth += wdt;
                         }
@@ -354,7 +354,7 @@ namespace PrineVo
                         int ListWidth = 0;
                         for (int i = 2; i < g.Columns.Count; i++)
                         {
-                            int wdt = colWidth.Count < i ? int.Parse(colWidth[0]) : int.Parse(colWidth[i - 1]);
+                            int wdt = colWidth.Count == 0 ? g.Columns[i].Width : colWidth.Count < i ? int.Parse(colWidth[0]) : int.Parse(colWidth[i - 1]);
                             g.Columns[i].Width = wdt;
 
                             ListWidth += wdt;
@@ -377,7 +377,7 @@ namespace PrineVo
                             int ListWidth = 0;
                             for (int i = 2; i < g.Columns.Count; i++)
                             {
-                                int wdt = colWidth.Count < i ? int.Parse(colWidth[0]) : int.Parse(colWidth[i - 1]);
+                                int wdt = colWidth.Count == 0 ? g.Columns[i].Width : colWidth.Count < i ? int.Parse(colWidth[0]) : int.Parse(colWidth[i - 1]);
                                 g.Columns[i].Width = wdt;
                                 ListWidth = ListWidth + wdt;
                             }
@@ -396,7 +396,7 @@ namespace PrineVo
                             int ListWidth = 0;
                             for (int i = 2; i < g.Columns.Count; i++)
                             {
-                                int wdt = colWidth.Count < i ? int.Parse(colWidth[0]) : int.Parse(colWidth[i - 1]);
+                                int wdt = colWidth.Count == 0 ? g.Columns[i].Width : colWidth.Count < i ? int.Parse(colWidth[0]) : int.Parse(colWidth[i - 1]);
                                 g.Columns[i].Width = wdt;
                                 ListWidth = ListWidth + wdt;
                             }
@@ -543,6 +543,7 @@ namespace PrineVo
                 // Code must start with the text, while Name may contain it anywhere. The loaded
                 // data must have columns named Code and Name.
                 this.drTemp = this.aaLoadData.Select("Code like '" + DbFuncs.ParseQryString(txt.Text).Trim() + "%' or Name like '%" + DbFuncs.ParseQryString(txt.Text).Trim() + "%'");
+                if (this.drTemp.Length == 0) return;
                 SetFirstShowGrid();
             }
             else
@@ -772,7 +773,11 @@ namespace PrineVo
         {
             // View mode is read-only regardless of AllowEdit.
             txt.ReadOnly = true;
-            txt.Text = TalriRo.Fields.ToText(Field.GetValue(e), "");
+            string text = TalriRo.Fields.ToText(Field.GetValue(e), "");
+            bool autoFilter = aaAutoFilter;
+            aaAutoFilter = false;
+            txt.Text = text;
+            aaAutoFilter = autoFilter;
         }
 
         public override void OnAfterSave(FormEntityEventArgs e)
@@ -783,7 +788,11 @@ namespace PrineVo
         public override void OnEditItem(FormEntityEventArgs e)
         {
             txt.ReadOnly = !AllowEdit;
-            txt.Text = TalriRo.Fields.ToText(Field.GetValue(e), "");
+            string text = TalriRo.Fields.ToText(Field.GetValue(e), "");
+            bool autoFilter = aaAutoFilter;
+            aaAutoFilter = false;
+            txt.Text = text;
+            aaAutoFilter = autoFilter;
         }
 
         /// <summary>
