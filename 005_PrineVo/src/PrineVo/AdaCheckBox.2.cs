@@ -79,7 +79,7 @@ namespace PrineVo
 
             set
             {
-                allowEdit = true;
+                allowEdit = value;
             }
         }
 
