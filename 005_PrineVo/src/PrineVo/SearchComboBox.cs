@@ -3751,10 +3751,8 @@ namespace PrineVo
             }
             else if (e.KeyCode == Keys.Escape)
             {
-                // Escape goes through g_ItemSeleted and so commits the highlighted row; it does
-                // not restore the earlier value.
-                _SelectedRow = null;
-                g_ItemSeleted();
+                ClosePopup();
+                SetDisplaySearchText(_SelectedItem != null ? FormatItemText(_SelectedItem.Text, _SelectedItem.Value) : AllText);
                 e.Handled = true;
             }
             else if (e.KeyCode != Keys.Down && e.KeyCode != Keys.Up && !e.Control && !e.Alt

@@ -3165,8 +3165,7 @@ namespace PrineVo {
                 e.SuppressKeyPress = true;
             }
             else if (e.KeyCode == Keys.Escape) {
-                _SelectedRow = null;
-                g_ItemSeleted();
+                ClosePopup(false);
                 e.Handled = true;
             }
             else if (e.KeyCode != Keys.Down && e.KeyCode != Keys.Up && !e.Control && !e.Alt) {

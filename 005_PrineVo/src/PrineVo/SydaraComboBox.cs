@@ -3746,8 +3746,7 @@ namespace PrineVo
             }
             else if (e.KeyCode == Keys.Escape)
             {
-                _SelectedRow = null;
-                g_ItemSeleted();                
+                ClosePopup();
                 e.Handled = true;
             }
             else if (e.KeyCode != Keys.Down && e.KeyCode != Keys.Up && !e.Control && !e.Alt)
