@@ -130,7 +130,7 @@ namespace PrineVo
             this._aaVisibleText = true;
 
             // Picking a day in the calendar sets the value, moves focus on and closes the popup.
-            dropdown.dtp.DateChanged += dtp_DateSelected;
+            dropdown.dtp.DateSelected += dtp_DateSelected;
 
             this.Font = GetEditorFont();
             lblLabel.Font = GetLabelFont();
@@ -582,9 +582,13 @@ namespace PrineVo
 
 
                 //Chuyển giá trị trên Mtxt
-                DateTime.TryParseExact(mtxt.Text, "dd/MM/yyyy",
+                if (!DateTime.TryParseExact(mtxt.Text, "dd/MM/yyyy",
                                                 null, System.Globalization.DateTimeStyles.AssumeLocal,
-                                                out dtpMtxt);
+                                                out dtpMtxt))
+                {
+                    this._aaValue = DateTime.MinValue;
+                    return;
+                }
                 //Chuyển giá trị trên _Value
                 DateTime.TryParseExact(this._aaValue.ToString("dd/MM/yyyy"), "dd/MM/yyyy",
                                                 null, System.Globalization.DateTimeStyles.AssumeLocal,
