@@ -36,7 +36,7 @@ namespace PrineVo
         {
             InitializeComponent();
             _aaVisibleText = true;
-            dropdown.dtp.DateChanged += new DateRangeEventHandler(dtp_DateSelected);
+            dropdown.dtp.DateSelected += new DateRangeEventHandler(dtp_DateSelected);
             this.Font = GetEditorFont();
             mtxt.Font = GetTextFont();
         }
@@ -454,9 +454,13 @@ namespace PrineVo
                 DateTime time2 = DateTime.MinValue;
                 // Only the date part is compared. If the typed day equals the stored day, the
                 // stored time is kept. Otherwise the new day gets the current clock time.
-                DateTime.TryParseExact(mtxt.Text, "dd/MM/yyyy", null, DateTimeStyles.AssumeLocal, out time);
+                bool parsed = DateTime.TryParseExact(mtxt.Text, "dd/MM/yyyy", null, DateTimeStyles.AssumeLocal, out time);
                 DateTime.TryParseExact(_aaValue.ToString("dd/MM/yyyy"), "dd/MM/yyyy", null, DateTimeStyles.AssumeLocal, out time2);
-                if (!time.Equals(time2))
+                if (!parsed)
+                {
+                    _aaValue = DateTime.MinValue;
+                }
+                else if (!time.Equals(time2))
                 {
                     _aaValue = time;
                     _aaValue = _aaValue.AddHours(DateTime.Now.Hour);
