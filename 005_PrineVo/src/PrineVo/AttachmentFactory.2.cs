@@ -201,8 +201,10 @@ namespace PrineVo
 			request.AddParameter("ID2", ID2);
 			request.AddFile("Serenity_ImageUploadEditor", fileName);
 			IRestResponse response = client.Execute(request);
+			if (!response.IsSuccessful) throw new InvalidOperationException("Upload failed: " + response.StatusCode, response.ErrorException);
 			var res = JsonConvert.DeserializeObject<Dictionary<string,string>>(response.Content);
-			res.TryGetValue("TemporaryFile", out var relativePath);
+			string relativePath = null;
+			if (res == null || !res.TryGetValue("TemporaryFile", out relativePath) || string.IsNullOrEmpty(relativePath)) throw new InvalidOperationException("Upload response has no TemporaryFile");
 
 			var localFile = BuildAttachmentFile(relativePath);
 			File.Copy(fileName, localFile);

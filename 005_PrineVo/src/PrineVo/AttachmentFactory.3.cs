@@ -224,11 +224,19 @@ namespace PrineVo
             request.AddFile("Serenity_ImageUploadEditor", fileName);
 
             IRestResponse response = client.Execute(request);
+            if (!response.IsSuccessful)
+            {
+                throw new InvalidOperationException("Upload failed: " + response.StatusCode, response.ErrorException);
+            }
 
             // The reply is expected to be a JSON object of strings; a TemporaryFile key absent
-            // leaves temp null.
+            // fails the upload.
             Dictionary<string, string> d = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(response.Content);
-            d.TryGetValue("TemporaryFile", out string temp);
+            string temp = null;
+            if (d == null || !d.TryGetValue("TemporaryFile", out temp) || string.IsNullOrEmpty(temp))
+            {
+                throw new InvalidOperationException("Upload response has no TemporaryFile");
+            }
             var newFile = BuildAttachmentFile(temp);
             // Source file is copied into the local attachment folder under the name the service
             // returned, so later reads need no download.

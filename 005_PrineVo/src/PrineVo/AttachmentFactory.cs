@@ -312,12 +312,17 @@ namespace PrineVo {
             request.AddFile("Serenity_ImageUploadEditor", fileName);
 
             var response = client.Execute(request);
+            if (!response.IsSuccessful) {
+                throw new InvalidOperationException("Upload failed: " + response.StatusCode, response.ErrorException);
+            }
 
             // The response is read as a flat JSON object of strings. If "TemporaryFile" is absent,
-            // TemporaryFile stays null.
+            // the upload is treated as failed.
             var result = JsonConvert.DeserializeObject<Dictionary<string, string>>(response.Content);
-            string TemporaryFile;
-            result.TryGetValue("TemporaryFile", out TemporaryFile);
+            string TemporaryFile = null;
+            if (result == null || !result.TryGetValue("TemporaryFile", out TemporaryFile) || string.IsNullOrEmpty(TemporaryFile)) {
+                throw new InvalidOperationException("Upload response has no TemporaryFile");
+            }
 
             // Copy file to local attachment folder, fast display
             string absoluteFile = BuildAttachmentFile(TemporaryFile);
