@@ -793,7 +793,7 @@ from sys_AuditLog a where a.ID1=@ID1 order by a.ID";
         private DataTable ParseItems(AuditData current, AuditData auditOld, DataTable previousTable)
         {
 
-            if (current == null || current.Items == null) return null;
+            if (current == null || current.Items == null) return previousTable;
             var itemFields = handler?.GetWatchItemFields();
             var table = previousTable ?? new DataTable();
             if (previousTable == null)
