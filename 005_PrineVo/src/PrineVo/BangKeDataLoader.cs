@@ -219,6 +219,7 @@ namespace PrineVo
             }
             // TailTable is cleared, so the next batch after this starts a new TailTable.
             MainTable = combined;
+            _handoffRowCount += TailTable.Rows.Count;
             TailTable = null;
             return combined;
         }
@@ -231,7 +232,7 @@ namespace PrineVo
             try { foreach (DataRow row in TailTable.Rows) MainTable.ImportRow(row); }
             finally { MainTable.EndLoadData(); }
             // Cleared so the next batch starts a new tail.
-            TailTable = null;
+            _handoffRowCount += TailTable.Rows.Count; TailTable = null;
             return true;
         }
 

@@ -134,6 +134,7 @@ namespace PrineVo
             }
             // TailTable is cleared, so the next batch after this starts a new TailTable.
             MainTable = combined;
+            _handoffRowCount += TailTable.Rows.Count;
             TailTable = null;
             return combined;
         }
