@@ -23,10 +23,10 @@ namespace PrineVo.ImportExport
         public void FromSheet(ExcelWorksheet sheet)
         {
             // Dimension is null on an empty sheet, so this loop requires at least one used cell.
-            for (int r = 1; r <= sheet.Dimension.Rows; r++)
+            for (int r = sheet.Dimension.Start.Row; r <= sheet.Dimension.End.Row; r++)
             {
                 var rowInfo = new XlsxRowInfo(r);
-                for (int c = 1; c <= sheet.Dimension.Columns; c++)
+                for (int c = sheet.Dimension.Start.Column; c <= sheet.Dimension.End.Column; c++)
                 {
                     var cell = sheet.Cells[r, c];
                     string cellValue = (cell.Value?.ToString() ?? "").Trim();

@@ -28,11 +28,11 @@ namespace PrineVo.ImportExport
 		public void FromSheet(ExcelWorksheet sheet)
 		{
 			if (sheet.Dimension == null) return;
-			for (int row = 1; row <= sheet.Dimension.Rows; row++)
+			for (int row = sheet.Dimension.Start.Row; row <= sheet.Dimension.End.Row; row++)
 			{
                 var xlsx = new XlsxRowInfo(row);
 
-                for (int col = 1; col <= sheet.Dimension.Columns; col++)
+                for (int col = sheet.Dimension.Start.Column; col <= sheet.Dimension.End.Column; col++)
 				{
 					ExcelRange range = sheet.Cells[row, col];
                     // Null and whitespace-only cells are dropped, so a row's Cells hold only

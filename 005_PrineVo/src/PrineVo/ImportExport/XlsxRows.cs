@@ -21,10 +21,10 @@ namespace PrineVo.ImportExport
             // The sheet must have a used range, because EPPlus leaves Dimension null when no cell
             // is set. Every row visited gets an entry even if it has no cells. Calling this again
             // overwrites matching row numbers and keeps the others.
-            for (int i = 1; i <= sheet.Dimension.Rows; i++)
+            for (int i = sheet.Dimension.Start.Row; i <= sheet.Dimension.End.Row; i++)
             {
                 var rowInfo = new XlsxRowInfo(i);
-                for (int j = 1; j <= sheet.Dimension.Columns; j++)
+                for (int j = sheet.Dimension.Start.Column; j <= sheet.Dimension.End.Column; j++)
                 {
                     var c = sheet.Cells[i, j];
                     // Values are trimmed, and blank or null cells are not stored.

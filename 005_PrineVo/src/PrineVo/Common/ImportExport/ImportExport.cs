@@ -381,9 +381,9 @@ namespace PrineVo.Common.ImportExport {
 		public void FromSheet(ExcelWorksheet sheet) {
 			// Every used row gets an entry, including one with no non-empty cells, so GetRow
 			// returns null only outside the used range.
-			for (int r = 1; !(r > sheet.Dimension.Rows); ++r) {
+			for (int r = sheet.Dimension.Start.Row; !(r > sheet.Dimension.End.Row); ++r) {
 				var rowData = new XlsxRowInfo(r);
-				for (int c = 1; !(c > sheet.Dimension.Columns); ++c) {
+				for (int c = sheet.Dimension.Start.Column; !(c > sheet.Dimension.End.Column); ++c) {
 					var addr = sheet.Cells[r, c];
 					var field = (addr.Value?.ToString() ?? "").Trim();
 					if (string.IsNullOrEmpty(field))
