@@ -22,7 +22,8 @@ namespace PrineVo.ImportExport
 
         public void FromSheet(ExcelWorksheet sheet)
         {
-            // Dimension is null on an empty sheet, so this loop requires at least one used cell.
+            // Dimension is null on an empty sheet, which adds nothing.
+            if (sheet.Dimension == null) return;
             for (int r = sheet.Dimension.Start.Row; r <= sheet.Dimension.End.Row; r++)
             {
                 var rowInfo = new XlsxRowInfo(r);

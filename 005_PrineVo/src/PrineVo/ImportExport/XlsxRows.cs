@@ -18,9 +18,10 @@ namespace PrineVo.ImportExport
 
         public void FromSheet(ExcelWorksheet sheet)
         {
-            // The sheet must have a used range, because EPPlus leaves Dimension null when no cell
-            // is set. Every row visited gets an entry even if it has no cells. Calling this again
+            // EPPlus leaves Dimension null when no cell is set, and such a sheet adds nothing.
+            // Every row visited gets an entry even if it has no cells. Calling this again
             // overwrites matching row numbers and keeps the others.
+            if (sheet.Dimension == null) return;
             for (int i = sheet.Dimension.Start.Row; i <= sheet.Dimension.End.Row; i++)
             {
                 var rowInfo = new XlsxRowInfo(i);

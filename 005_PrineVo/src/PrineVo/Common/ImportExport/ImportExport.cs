@@ -381,6 +381,8 @@ namespace PrineVo.Common.ImportExport {
 		public void FromSheet(ExcelWorksheet sheet) {
 			// Every used row gets an entry, including one with no non-empty cells, so GetRow
 			// returns null only outside the used range.
+			if (sheet.Dimension == null)
+				return;
 			for (int r = sheet.Dimension.Start.Row; !(r > sheet.Dimension.End.Row); ++r) {
 				var rowData = new XlsxRowInfo(r);
 				for (int c = sheet.Dimension.Start.Column; !(c > sheet.Dimension.End.Column); ++c) {

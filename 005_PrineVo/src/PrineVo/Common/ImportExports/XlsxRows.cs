@@ -18,15 +18,17 @@ namespace PrineVo.Common.ImportExports
     }
 
     /// <summary>
-    /// Rows with no text are still added, holding no cells, so every row from 1 to Dimension.Rows
-    /// gets a key. Dimension is null on an empty sheet.
+    /// Rows with no text are still added, holding no cells, so every row of the used range gets a
+    /// key. Dimension is null on an empty sheet, which adds nothing.
     /// </summary>
     public void FromSheet(ExcelWorksheet sheet)
     {
-      for (int row = 1; row <= sheet.Dimension.Rows; ++row)
+      if (sheet.Dimension == null)
+        return;
+      for (int row = sheet.Dimension.Start.Row; row <= sheet.Dimension.End.Row; ++row)
       {
         XlsxRowInfo xlsxRowInfo = new XlsxRowInfo(row);
-        for (int col = 1; col <= sheet.Dimension.Columns; ++col)
+        for (int col = sheet.Dimension.Start.Column; col <= sheet.Dimension.End.Column; ++col)
         {
           ExcelRange excelRange = sheet.Cells[row, col];
           // Values are trimmed, so cells with only whitespace count as empty.
