@@ -512,8 +512,8 @@ namespace PrineVo.Controls
             decimal tienCK = GetColDecimal(row, "TienCK", "ChietKhau");
 
             // Goods amount is derived when the row lacks it; e.g. total 1,000,000 with discount
-            // 50,000 gives 950,000.
-            if (tienHang == 0m && tongTT > 0) tienHang = tongTT - tienCK;
+            // 50,000 gives 1,050,000.
+            if (tienHang == 0m && tongTT > 0) tienHang = tongTT + tienCK;
 
             lblVoucherNo.Text = string.IsNullOrEmpty(valSoCT) ? currentID1 : valSoCT;
             lblSubInfo.Text = typeLabel + (string.IsNullOrEmpty(valNgay) ? "" : " • " + FormatDate(valNgay));
@@ -750,6 +750,10 @@ namespace PrineVo.Controls
                 });
 
                 gridItems.AutoGenerateColumns = false;
+                gridItems.DataSource = null;
+                gridItems.Columns.Clear();
+                gridItems.Columns.AddRange(new DataGridViewColumn[] {
+                    colItemSTT, colItemMa, colItemTen, colItemDVT, colItemSL, colItemDonGia, colItemThanhTien });
                 gridItems.DataSource = itemsWithTotal;
                 gridItems.ClearSelection();
                 tabHangHoa.Text = string.Format("Mặt hàng ({0})", items.Count);
