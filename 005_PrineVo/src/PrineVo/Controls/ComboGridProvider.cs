@@ -90,6 +90,7 @@ namespace PrineVo.Controls
             // In status mode only the Name column stays visible.
             if (cbo.UseStatus)
             {
+                cols = cols.Select(c => new ComboColView { ColName = c.ColName, Title = c.Title, Format = c.Format, ColSize = c.ColSize, Visible = c.Visible, DisplayIndex = c.DisplayIndex }).ToList();
                 foreach (var col in cols)
                 {
                     //Chỉ hiển thị cột tên
