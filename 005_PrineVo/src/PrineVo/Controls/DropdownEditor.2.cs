@@ -359,6 +359,11 @@ namespace PrineVo.Controls
                 // A cleared selection does not raise aaItemChanged and leaves the previous
                 // ForeColor.
                 CurrentStateValue = "";
+                if (btnSelected.InvokeRequired)
+                {
+                    this.Invoke(new MethodInvoker(() => btnSelected.Text = ""));
+                    return;
+                }
                 btnSelected.Text = "";
                 return;
             }
@@ -430,6 +435,16 @@ namespace PrineVo.Controls
                     }
                 }
             }
+            if (btnSelected.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(() => FillOptions(data)));
+                return;
+            }
+            FillOptions(data);
+        }
+
+        private void FillOptions(DataTable data)
+        {
             // Menu entries are rebuilt on every load, but Options entries are only overwritten, so
             // codes missing from the new result stay selectable by SetValue.
             ctmOptions.Items.Clear();
