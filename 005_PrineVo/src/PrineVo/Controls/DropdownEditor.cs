@@ -440,7 +440,14 @@ namespace PrineVo.Controls
             if (selectedItem == null)
             {
                 CurrentStateValue = "";
-                btnSelected.Text = "";
+                if (btnSelected.InvokeRequired)
+                {
+                    this.Invoke(new MethodInvoker(() => btnSelected.Text = ""));
+                }
+                else
+                {
+                    btnSelected.Text = "";
+                }
             }
             else
             {
@@ -527,6 +534,8 @@ namespace PrineVo.Controls
 
             // The menu is rebuilt on every load, but Options is never cleared here. Codes that are
             // absent from a new result stay selectable by SetValue.
+            MethodInvoker fill = () =>
+            {
             ctmOptions.Items.Clear();
 
             if (table != null)
@@ -557,6 +566,15 @@ namespace PrineVo.Controls
                     item.Tag = opt;
                     ctmOptions.Items.Add(item);
                 }
+            }
+            };
+            if (InvokeRequired)
+            {
+                this.Invoke(fill);
+            }
+            else
+            {
+                fill();
             }
         }
         private void DropdownEditor_Load(object sender, EventArgs e)
