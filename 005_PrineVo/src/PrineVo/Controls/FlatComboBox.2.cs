@@ -49,7 +49,7 @@ namespace PrineVo.Controls
             iconCombo.Dock = System.Windows.Forms.DockStyle.Right;
             iconCombo.BackColor = System.Drawing.Color.White;
             iconCombo.IconChar = FontAwesome.Sharp.IconChar.AngleDown;
-            iconCombo.IconColor = System.Drawing.Color.FromArgb(47, 168, 210);
+            IconColor = System.Drawing.Color.FromArgb(47, 168, 210);
             iconCombo.IconSize = 22;
             iconCombo.Location = new System.Drawing.Point(169, 1);
             iconCombo.Cursor = Cursors.Hand;
@@ -382,7 +382,7 @@ namespace PrineVo.Controls
                         CustomBackColor = Parent.BackColor;
 
                     // In the dark theme the text colour goes through hgfhfg with 10 before use.
-                    SecondaryBackColor = FlatGlobalLayout.Theme == FlatTheme.Dark
+                    glassBackColor = FlatGlobalLayout.Theme == FlatTheme.Dark
                         ? ColorsConverter.hgfhfg(FlatGlobalLayout.TextColor, 10)
                         : FlatGlobalLayout.TextColor;
                     break;
