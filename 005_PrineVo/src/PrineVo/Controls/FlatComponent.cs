@@ -59,6 +59,9 @@ namespace PrineVo.Controls
                 // same control twice makes it handle each event twice.
                 mainControl.HandleCreated += MainControl_HandleCreated;
                 mainControl.MouseDown += MainControl_MouseDown;
+
+                if (mainControl.IsHandleCreated)
+                    MainControl_HandleCreated(mainControl, System.EventArgs.Empty);
             }
         }
         private void MainControl_HandleCreated(object sender, System.EventArgs e)
