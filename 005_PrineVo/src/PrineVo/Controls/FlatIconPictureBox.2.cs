@@ -163,6 +163,10 @@ namespace PrineVo.Controls
 
         private void IconButton_MouseEnter(object sender, EventArgs e)
         {
+            // While the menu is open, the icon is already enlarged and recoloured.
+            if (isMenuStripVisible)
+                return;
+
                 //Aumentar el tamaño
                 currentIconSize = IconSize;
                 // The size is saved before it grows so that leaving can restore it. Example: 25

@@ -125,6 +125,9 @@ namespace PrineVo.Controls
 
         private void FlatIconPictureBox_MouseEnter(object sender, EventArgs e)
         {
+            // While the menu is open the icon is already enlarged and recoloured.
+            if (onClicking) return;
+
             // The size is saved before growing so leave or menu close can restore it, e.g. 25 ->
             // 27 -> 25.
             temporalIconSize = IconSize;
