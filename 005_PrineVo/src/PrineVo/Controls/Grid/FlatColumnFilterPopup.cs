@@ -816,7 +816,7 @@ namespace PrineVo.Controls.Grid
                 }
 
                 // Every value ticked means no filter, so the column filter is removed.
-                if (currentSelectedValues.Count == allDistinctValues.Count)
+                if (currentSelectedValues.IsSupersetOf(allDistinctValues))
                 {
                     grid.SetColumnFilter(colName, (List<string>)null);
                 }
