@@ -118,7 +118,8 @@ namespace PrineVo.Controls
         {
             get
             {
-                var height = 0;
+                if (tileMode) return items.Count * (TileHeight + TileGap) + Padding.Vertical;
+                var height = showStackBar && items.Count > 0 ? 22 : 0;
                 string prevGroup = null;
                 foreach (var item in items)
                 {
