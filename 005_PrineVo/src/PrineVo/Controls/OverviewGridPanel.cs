@@ -184,7 +184,7 @@ namespace PrineVo.Controls
         private void UpdateFilterVisibility()
         {
             segFilter.Visible = quickFilters.Count > 1;
-            lblFilter.Visible = segFilter.Visible && lblFilter.Text.Length > 0;
+            lblFilter.Visible = quickFilters.Count > 1 && lblFilter.Text.Length > 0;
         }
 
         /// <summary>Nạp bảng dữ liệu gốc và dựng lại lưới.</summary>
