@@ -225,7 +225,7 @@ namespace PrineVo.Controls.Panel
                 btn.Click += (s, e) =>
                 {
                     var point = new Point(0, btn.Height);
-                    var fp = this.PointToScreen(this.Location);
+                    var fp = this.PointToScreen(new Point(0, btn.Bounds.Bottom));
                     int xOffset = 1;
                     for (var i = 0; i < this.DisplayedItems.Count; i++)
                     {
@@ -235,7 +235,7 @@ namespace PrineVo.Controls.Panel
                         xOffset += this.DisplayedItems[i].Width;
                     }
 
-                    point = form.PointToScreen(new Point(fp.X + xOffset - 20, fp.Y));
+                    point = new Point(fp.X + xOffset - 20, fp.Y);
                     ctmAction.Show(point);
                 };
             }
