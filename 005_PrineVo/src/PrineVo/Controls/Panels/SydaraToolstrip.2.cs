@@ -550,14 +550,14 @@ namespace PrineVo.Controls.Panels
             // offsetX is the sum of the widths of the displayed items before this button, plus 1.
             // For example, items 26, 26 and 80 wide before it give 133, and the menu opens 20 px
             // left of that. If the button is not displayed, every displayed item is summed.
-            Point controlLocation = PointToScreen(Location);
+            Point controlLocation = PointToScreen(Point.Empty);
             int offsetX = 1;
             for (int i = 0; i < DisplayedItems.Count; i++)
             {
                 if (DisplayedItems[i].Name.Equals(btn.Name)) break;
                 offsetX += DisplayedItems[i].Width;
             }
-            Point menuPoint = FindForm().PointToScreen(new Point(controlLocation.X + offsetX - 20, controlLocation.Y));
+            Point menuPoint = new Point(controlLocation.X + offsetX - 20, controlLocation.Y);
             ctm.Show(menuPoint);
         }
 
@@ -576,7 +576,7 @@ namespace PrineVo.Controls.Panels
 
             var popup = new ModuleMenuPopup(entries);
 
-            Point ctrl = PointToScreen(Location);
+            Point ctrl = PointToScreen(Point.Empty);
             int offsetX = 1;
             for (int i = 0; i < DisplayedItems.Count; i++)
             {
@@ -585,8 +585,7 @@ namespace PrineVo.Controls.Panels
             }
             // The popup opens 12 px left of the button's offset and btn.Height + 6 px below the
             // strip's top.
-            Point loc = FindForm().PointToScreen(
-                new Point(ctrl.X + offsetX - 12, ctrl.Y + btn.Height + 6));
+            Point loc = new Point(ctrl.X + offsetX - 12, ctrl.Y + btn.Height + 6);
             popup.Show(loc);
         }
 
@@ -644,7 +643,10 @@ namespace PrineVo.Controls.Panels
                 else if (act.OnClick != null)
                     act.OnClick(ss);
                 else if (act.OnForm != null)
-                    act.OnForm();
+                {
+                    Form f = act.OnForm();
+                    if (f != null) TalriRo.MainUI.Show(f, false);
+                }
             };
             // The large icon is drawn unscaled; AutoSize lets the item grow to fit it.
             mnuItem.IconSize = 32;
