@@ -783,7 +783,7 @@ namespace PrineVo.Controls.Panels
 
         private void ShowContextMenu(ToolStripItem btn, ContextMenuStrip ctm)
         {
-            var location = PointToScreen(Location);
+            var location = FindForm().PointToClient(PointToScreen(Point.Empty));
             // x is 1 plus the widths of the displayed items before btn. If btn is not displayed, x
             // runs to the width of all displayed items.
             int x = 1;
@@ -1074,7 +1074,11 @@ namespace PrineVo.Controls.Panels
                 }
                 else if (act.OnForm != null)
                 {
-                    act.OnForm();
+                    var form = act.OnForm();
+                    if (form != null)
+                    {
+                        TalriRo.MainUI.Show(form, false);
+                    }
                 }
             };
 
