@@ -8,6 +8,7 @@ namespace PrineVo.Controls
     public class StatusLabel : Label
     {
         private readonly SynchronizationContext _syncContext;
+        private int _requestVersion;
         public bool ViewStockSetting { get; set; } = true;
         public Func<string, string?, string>? OnFetchStock { get; set; }
 
@@ -20,6 +21,7 @@ namespace PrineVo.Controls
 
         public void ShowTonKho(string maBienThe, string? maKho = null)
         {
+            int version = Interlocked.Increment(ref _requestVersion);
             // Nếu cài đặt tắt
             if (!ViewStockSetting)
             {
@@ -43,15 +45,15 @@ namespace PrineVo.Controls
             {
                 try
                 {
-                    // Each call starts its own fetch, and results are applied in the order they
-                    // finish.
+                    // Each call starts its own fetch, and only the result of the latest call is
+                    // applied.
                     string result = OnFetchStock(maBienThe, maKho);
 
                     _syncContext.Post(_ =>
                     {
                         // The control can be disposed while the fetch runs; the update is skipped
                         // then.
-                        if (!this.IsDisposed && !this.Disposing)
+                        if (!this.IsDisposed && !this.Disposing && version == Volatile.Read(ref _requestVersion))
                         {
                             this.Text = result;
                             this.Visible = true;
