@@ -78,6 +78,7 @@ namespace PrineVo.Controls
                         else
                         {
                             TopLevel = true;
+                            if (!Visible) Show();
                             Activate();
                         }
                     }));
