@@ -351,8 +351,10 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
                 }
             }
             var sql = "Select * from sys_Param";
+            var saveFailed = false;
             // All three tables are written inside a single ExecTranError call. Failures go to the
-            // error callback, and the success message and the report cache reload follow the call.
+            // error callback, and the success message and the report cache reload follow the call
+            // only when it succeeds.
             Db.ExecTranError(db =>
             {
                 db.UpdateTable (sql, drInfo.Table);
@@ -368,8 +370,10 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
             }, 
             ex =>
             {
+                saveFailed = true;
                 Views.Msg.SaveError(ex);
             });
+            if (saveFailed) return;
             // Save ok
             Views.Msg.SaveOk();
             // Set cache reload
