@@ -227,6 +227,7 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
             }
 
             tabMain.SelectedTab = tabPageMainInfo;
+            LoadReport();
         }
 
         /// <summary>
@@ -294,6 +295,7 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
         private void DoSave()
         {            
             UIForms.GetDataFromControl(grpMainInfo,drInfo);
+            UIForms.GetDataFromControl(grpComboInfo, drInfo);
             UIForms.GetDataFromControl(grpReportForm, drInfo);
             CoreCols.SetValue(tblsys_Param.ParamSystemVar, drInfo, GetSystemParams());
             gParam.aaDeleteRowNull();
@@ -303,6 +305,7 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
             var parentId = txtParamName.Text;
             var isParentID = paramType == 1;
             var reportId = isParentID ? txtParamName.Text : CoreCols.GetString("ReportID", drInfo);
+            if (paramType == 2 && string.IsNullOrEmpty(reportId)) reportId = parentId;
             // A new report (type 1) with neither key set becomes its own ReportID and ParentID,
             // using the code typed in txtParamName.
             if (isParentID && string.IsNullOrEmpty(CoreCols.GetString("ReportID",drInfo)) && string.IsNullOrEmpty(CoreCols.GetString("ParentID", drInfo)))
@@ -525,7 +528,9 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
         {
             var reportFile = txtParamName.Text;
             gReportFile.Redraw = false;
-            gReportFile.DataSource = ReportUtils.GetTableReportLike(reportFile);
+            // An item without a code has no report files yet; an empty code would match every file.
+            var dtReport = ReportUtils.GetTableReportLike(reportFile);
+            gReportFile.DataSource = string.IsNullOrEmpty(reportFile) ? dtReport.Clone() : dtReport;
             gReportFile.FormatGridView();
             gReportFile.Redraw = true;
            

@@ -221,6 +221,7 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
 				log.Error("ReportParam {0}", ex.Message, ex);
 			}
 			tabMain.SelectedTab = tabPageMainInfo;
+			LoadReport();
 		}
 
 		void EnableControl(bool isComboType)
@@ -285,6 +286,7 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
 		private void DoSave()
 		{
 			UIForms.GetDataFromControl(grpMainInfo, drInfo);
+			UIForms.GetDataFromControl(grpComboInfo, drInfo);
 			UIForms.GetDataFromControl(grpReportForm, drInfo);
 			///// Cộng tham số vào cột ParamSystemVar
 			CoreCols.SetValue(tblsys_Param.ParamSystemVar, drInfo, GetSystemParams());
@@ -296,6 +298,8 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
 			
 			var paramName = txtParamName.Text;
 			var reportID = paramType == (int)ReportParamType.Header ? paramName : CoreCols.GetString("ReportID", drInfo);
+			if (paramType == (int)ReportParamType.Combo && string.IsNullOrEmpty(reportID))
+				reportID = paramName;
 			// A new header with neither ReportID nor ParentID points both at its own ParamName.
 			// Existing links are kept.
 			if (paramType == (int)ReportParamType.Header && string.IsNullOrEmpty(CoreCols.GetString("ReportID", drInfo)) && string.IsNullOrEmpty(CoreCols.GetString("ParentID", drInfo)))
@@ -343,6 +347,7 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
 			}
 
 			string sql = "Select * from sys_Param";
+			bool saved = true;
 			Db.ExecTranError(db =>
 				{
 					db.UpdateTable(sql, drInfo.Table);
@@ -357,8 +362,11 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
 				},
 				ex =>
 				{
+					saved = false;
 					Views.Msg.SaveError(ex);
 				});
+			if (!saved)
+				return;
 			Views.Msg.SaveOk();
 			SydaraReportStore.Init();
 		}
@@ -539,7 +547,9 @@ select * from reportparams order by Level01,ModuleCaption,ParamTitle";
 			gReportFile.Redraw = false;
 			try
 			{
-				gReportFile.DataSource = ReportUtils.GetTableReportLike(reportLike);
+				// An item without a code has no report files yet; an empty code would match every file.
+				var dtReport = ReportUtils.GetTableReportLike(reportLike);
+				gReportFile.DataSource = string.IsNullOrEmpty(reportLike) ? dtReport.Clone() : dtReport;
 				gReportFile.FormatGridView();
 			}
 			finally
