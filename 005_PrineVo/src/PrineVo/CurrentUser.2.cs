@@ -179,8 +179,8 @@ namespace PrineVo
                             else return KHOLink;
                         case "BILL":
                             if (WelteRex.DbConfig.Database.ToLower().Contains("res"))
-                                return BILLLink;
-                            else return RESLink;
+                                return RESLink;
+                            else return BILLLink;
                         case "HOTEL":
                             return HOTELLink;
                         case "KHO":
