@@ -102,7 +102,7 @@ namespace PrineVo
 				foreach (var key in fieldWith)
 				{
 					Object val = key.Value.GetValue(item);
-					row[key.Key] = val;
+					row[key.Key] = val ?? DBNull.Value;
 				}
 				table.Rows.Add(row);
 			}
@@ -777,7 +777,7 @@ namespace PrineVo
 			int num3 = num;
 			while (num3 <= num2)
 			{
-				if (CoreCols.Is(strID, dt.Rows[num3][ColIndex].ToString()))
+				if (dt.Rows[num3].CanAccess() && CoreCols.Is(strID, dt.Rows[num3][ColIndex].ToString()))
 				{
 					flag = true;
 					break;
@@ -795,7 +795,7 @@ namespace PrineVo
 			int num3 = num;
 			while (num3 <= num2)
 			{
-				if (CoreCols.Is(strID, dt.Rows[num3][ColName].ToString()))
+				if (dt.Rows[num3].CanAccess() && CoreCols.Is(strID, dt.Rows[num3][ColName].ToString()))
 				{
 					flag = true;
 					break;
@@ -898,7 +898,7 @@ namespace PrineVo
 				DataRow rowSecondTb = tbchanges.Rows[i];
 				foreach (DataColumn column in dt.Columns)
 				{
-					if (!Fields.ToText(rowFirstTb[column.ColumnName], "").Equals(Fields.ToText(rowSecondTb[column.ColumnName], "")))
+					if (!Fields.ToText(rowFirstTb[column.ColumnName], "").Equals(Fields.ToText(rowSecondTb.HasVersion(DataRowVersion.Original) ? rowSecondTb[column.ColumnName, DataRowVersion.Original] : rowSecondTb[column.ColumnName], "")))
 					{
 						return true;
 					}
@@ -1155,7 +1155,7 @@ namespace PrineVo
 			if (dtItem == null || !dtItem.Columns.Contains(col)) return;
 			for (int i = dtItem.Rows.Count - 1; i >= 0; i--)
 			{
-				if (DBNull.Value.Equals(dtItem.Rows[i][col]) || StringUtils.IsNullOrEmpty(Fields.ToText(dtItem.Rows[i][col], "")))
+				if (dtItem.Rows[i].CanAccess() && (DBNull.Value.Equals(dtItem.Rows[i][col]) || StringUtils.IsNullOrEmpty(Fields.ToText(dtItem.Rows[i][col], ""))))
 				{
 					dtItem.Rows[i].Delete();
 				}
