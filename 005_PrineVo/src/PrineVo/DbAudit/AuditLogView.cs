@@ -223,7 +223,7 @@ namespace PrineVo.DbAudit
             {
                 BindDetail1();
 
-                BindDetail(newM.ContainsKey(TableItem) ? newM[TableItem] : newM.Values.FirstOrDefault());
+                BindDetail(TableItem != null && newM.ContainsKey(TableItem) ? newM[TableItem] : newM.Values.FirstOrDefault());
             }
 
         }
@@ -270,8 +270,8 @@ namespace PrineVo.DbAudit
             {
                 gItem.Redraw = false;
                 
-                var itemNewM = newM.ContainsKey(TableItem) ? newM[TableItem] : newM.Values.LastOrDefault();
-                var itemOldM = oldM.ContainsKey(TableItem) ? oldM[TableItem] : oldM.Values.LastOrDefault();
+                var itemNewM = TableItem != null && newM.ContainsKey(TableItem) ? newM[TableItem] : newM.Values.LastOrDefault();
+                var itemOldM = TableItem != null && oldM.ContainsKey(TableItem) ? oldM[TableItem] : oldM.Values.LastOrDefault();
 
                 tableItem.Rows.Clear();
 
@@ -313,14 +313,17 @@ namespace PrineVo.DbAudit
                 gItem.Options.HideColumns("Key");
                 
                 gItem.AfterFormat();
-                // Unlike the other binders, there is no finally here, so an exception before this
-                // line leaves gItem with drawing off.
+                // Drawing is turned back on here and again in the finally below.
                 gItem.Redraw = true;
 
             }
             catch (Exception ex)
             {
                 Msg.LogError(ex);
+            }
+            finally
+            {
+                gItem.Redraw = true;
             }
            
         }
