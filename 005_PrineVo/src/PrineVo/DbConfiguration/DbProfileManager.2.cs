@@ -19,6 +19,7 @@ namespace PrineVo.DbConfiguration
         /// </summary>
         private static readonly object fileLock = new object();
         private static DbProfileStoreData _cache;
+        private static DbProfileStoreData _unreadFallback;
 
         /// <summary>
         /// Đường dẫn file DbProfiles.json.
@@ -96,10 +97,14 @@ namespace PrineVo.DbConfiguration
                     catch (Exception ex)
                     {
                         logger.Error("Error reading DbProfiles.json: {0}", ex.Message);
+                        // The file exists but could not be read, so this fallback is not cached
+                        // and is never written over the file.
+                        _unreadFallback = CreateFallbackStoreFromSettingConfig();
+                        return _unreadFallback;
                     }
                 }
 
-                // An unreadable, empty or profile-less file lands here. The fallback is cached but
+                // A missing, empty or profile-less file lands here. The fallback is cached but
                 // lives only in memory until something calls SaveProfiles.
                 _cache = CreateFallbackStoreFromSettingConfig();
                 return _cache;
@@ -205,9 +210,15 @@ namespace PrineVo.DbConfiguration
                 {
                     // This path runs only when no data was passed and nothing is cached. The lock
                     // is re-entrant, so the nested LoadProfiles call on the same thread does not
-                    // block. If LoadProfiles yields the in-memory fallback, that fallback gets
-                    // written to disk here.
+                    // block. If LoadProfiles yields the in-memory fallback for a missing or empty
+                    // file, that fallback gets written to disk here.
                     _cache = LoadProfiles(reload: true);
+                }
+
+                if (_unreadFallback != null && ReferenceEquals(_cache, _unreadFallback))
+                {
+                    _cache = null;
+                    throw new IOException("DbProfiles.json could not be read; profiles were not saved.");
                 }
 
                 SaveProfilesInternal(_cache);

@@ -22,6 +22,7 @@ namespace PrineVo.DbConfiguration
         
         // In-memory state mapping
         private static DbProfileStoreData _cache;
+        private static DbProfileStoreData _unreadFallback;
 
         public static string ProfilesFilePath =>
             Path.Combine(TypeLoader.AppPath, "DbProfiles.json");
@@ -87,6 +88,10 @@ namespace PrineVo.DbConfiguration
                     catch (Exception ex)
                     {
                         logger.Error("Error reading DbProfiles.json: {0}", ex.Message);
+                        // The file exists but could not be read, so this fallback is not cached
+                        // and is never written over the file.
+                        _unreadFallback = CreateFallbackStoreFromSettingConfig();
+                        return _unreadFallback;
                     }
                 }
 
@@ -198,6 +203,12 @@ namespace PrineVo.DbConfiguration
                     // LoadProfiles takes fileLock again; C# locks are re-entrant on the same
                     // thread, so this nested call does not deadlock.
                     _cache = LoadProfiles(reload: true);
+                }
+
+                if (_unreadFallback != null && ReferenceEquals(_cache, _unreadFallback))
+                {
+                    _cache = null;
+                    throw new IOException("DbProfiles.json could not be read; profiles were not saved.");
                 }
 
                 SaveProfilesInternal(_cache);
@@ -335,6 +346,8 @@ namespace PrineVo.DbConfiguration
             lock (fileLock)
             {
                 var store = LoadProfiles();
+                if (_unreadFallback != null && ReferenceEquals(store, _unreadFallback))
+                    throw new IOException("DbProfiles.json could not be read; profiles were not saved.");
                 DbProfile profile = store.Profiles.FirstOrDefault(p =>
                     string.Equals(p.Name, currentName, StringComparison.OrdinalIgnoreCase));
 
