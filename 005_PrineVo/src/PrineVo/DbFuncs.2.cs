@@ -297,9 +297,9 @@ ORDER BY forms.Code";
             if (!File.Exists(Path.Combine(TypeLoader.AppPath, dllName))) dllName = "";
             if (!string.IsNullOrEmpty(dllName))
             {
-                // Existence is checked under TypeLoader.AppPath, but LoadFrom gets the bare file
-                // name. Any type whose base type name contains "Form" is listed.
-                var types = Assembly.LoadFrom(dllName).GetTypes()
+                // Existence is checked and the assembly is loaded under TypeLoader.AppPath.
+                // Any type whose base type name contains "Form" is listed.
+                var types = Assembly.LoadFrom(Path.Combine(TypeLoader.AppPath, dllName)).GetTypes()
                     .Where(t => t.BaseType != null && t.BaseType.Name.Contains("Form")).ToList();
                 var formCodes = new HashSet<string>();
                 foreach (DataRow r in dtForm.Rows)
