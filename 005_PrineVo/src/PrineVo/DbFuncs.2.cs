@@ -39,8 +39,8 @@ namespace PrineVo
             // A "%" typed by the user counts as a separator, the same as "*". Example: "AB%CD*EF"
             // splits into AB, CD and EF.
             var convFilter = _filter.Replace("%", "*");
-            // Split keeps empty pieces. "ABC*" gives "ABC" and "", and the empty piece becomes
-            // like '%%', which matches every row.
+            // Split keeps empty pieces. "ABC*" gives "ABC" and "", and the empty piece is
+            // skipped below.
             var splFilters = convFilter.Split('*');
             var _cols = cols;
             // An empty column list falls back to Code and Name. A null list throws here.
@@ -50,8 +50,10 @@ namespace PrineVo
             List<string> lstFilter = new List<string>();
             foreach (var s in splFilters)
             {
+                if (string.IsNullOrEmpty(s)) continue;
                 lstFilter.Add(ParseQryString(s));
             }
+            if (lstFilter.Count == 0) return "";
 
             var listAnd = new List<string>();
             int i = 0;

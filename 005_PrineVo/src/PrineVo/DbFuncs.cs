@@ -65,10 +65,19 @@ namespace PrineVo
             // Escape each search term
             var parsedTerms = new List<string>();
             // Terms are joined with OR, so a row matches when any term appears in any column.
-            // Leading, trailing or doubled wildcards leave empty terms, which produce like '%%'.
+            // Leading, trailing or doubled wildcards leave empty terms, which are skipped.
             foreach (string term in searchTerms)
             {
+                if (string.IsNullOrEmpty(term))
+                {
+                    continue;
+                }
                 parsedTerms.Add(ParseQryString(term));
+            }
+
+            if (parsedTerms.Count == 0)
+            {
+                return "";
             }
 
             var conditions = new List<string>();
@@ -398,7 +407,7 @@ ORDER BY forms.Code";
 
             if (!string.IsNullOrEmpty(appDll))
             {
-                var dllType = Assembly.LoadFrom(appDll);
+                var dllType = Assembly.LoadFrom(System.IO.Path.Combine(TypeLoader.AppPath, appDll));
 
                 // Only types whose direct base type name contains "Form" qualify; deeper
                 // inheritance is not followed.
