@@ -19,16 +19,18 @@ namespace PrineVo.DbSql
             // An empty result is not reused, so an unknown table is queried again on every call.
             if (columnInfoList == null || !(columnInfoList.Count > 0))
             {
-                // Matched on table name alone, without schema. IdentityColumn is non-null only for
-                // the identity column, which IsIdentity relies on.
+                // Matched on table name in one schema: dbo, then the first by name. IdentityColumn is
+                // non-null only for the identity column, which IsIdentity relies on.
                 string sql = @"select c.COLUMN_NAME as Name
     , case when c.IS_NULLABLE='YES' then 1 else 0 end as IsNullable,ic.name as IdentityColumn
     , DataType=c.data_type
     , MaxLength=c.CHARACTER_MAXIMUM_LENGTH
     , Precision=c.NUMERIC_PRECISION, Scale=c.NUMERIC_SCALE
 from INFORMATION_SCHEMA.COLUMNS c
-left join sys.identity_columns ic on c.TABLE_NAME=object_name(ic.object_id) and c.COLUMN_NAME = ic.name
+left join sys.identity_columns ic on ic.object_id=object_id(quotename(c.TABLE_SCHEMA)+'.'+quotename(c.TABLE_NAME)) and c.COLUMN_NAME = ic.name
  where c.TABLE_NAME=@TableName
+   and c.TABLE_SCHEMA=(select top 1 t.TABLE_SCHEMA from INFORMATION_SCHEMA.TABLES t where t.TABLE_NAME=@TableName
+       order by case when t.TABLE_SCHEMA='dbo' then 0 else 1 end, t.TABLE_SCHEMA)
   order by c.ORDINAL_POSITION";
 
                 columnInfoList = Db.Query<ColumnMeta>(sql, "@TableName", SqlDbType.NVarChar, tableName);
