@@ -36,8 +36,11 @@ namespace PrineVo
                 {
                     var savePath = Path.Combine(remoteDir, newFileName);
                     Utils.File.CreateDirectory(new FileInfo(savePath).Directory.FullName);
-                    Utils.File.Delete(savePath);
-                    Utils.File.Copy(srcFilePath, savePath);
+                    if (!savePath.Equals(srcFilePath))
+                    {
+                        Utils.File.Delete(savePath);
+                        Utils.File.Copy(srcFilePath, savePath);
+                    }
                 }
             }
             catch (System.Exception ex)
@@ -57,11 +60,12 @@ namespace PrineVo
 
             try
             {
-                // Image.FromStream needs its stream open for the bitmap's lifetime. The bitmap is
-                // returned after the reader is disposed, so later drawing or saving can fail.
+                // Image.FromStream needs its stream open for the image's lifetime. A copy is
+                // returned so the bitmap does not depend on the disposed reader.
                 using (var s = new StreamReader(path))
+                using (var img = Image.FromStream(s.BaseStream))
                 {
-                    var bitmap = (Bitmap) Image.FromStream(s.BaseStream);
+                    var bitmap = new Bitmap(img);
                     return bitmap;
                 }
             }
