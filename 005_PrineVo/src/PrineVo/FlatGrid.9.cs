@@ -592,9 +592,9 @@ namespace PrineVo
                 if (string.IsNullOrEmpty(content) || CurrentCell == null) return;
 
                 // The trailing line break that Excel adds is trimmed first, so "a\tb\r\nc\td\r\n"
-                // gives two lines, not three. "\r\n" is listed before "\r" and "\n" so a CRLF pair
-                // splits once.
-                string[] lines = content.TrimEnd('\r', '\n').Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
+                // gives two lines, not three. A CRLF pair splits once, and line breaks inside a
+                // quoted cell stay within that cell.
+                string[] lines = SplitPasteLines(content.TrimEnd('\r', '\n'));
                 if (lines.Length == 0 || (lines.Length == 1 && lines[0].Length == 0)) return;
 
                 // One value: fill the selected range, or paste into the current cell.
@@ -796,6 +796,44 @@ namespace PrineVo
         private static string StripPasteFormatAffixes(string text, DataGridViewColumn col)
         {
             return StripFormatAffixes(text, col.DefaultCellStyle.Format);
+        }
+
+        /// <summary>
+        /// Split clipboard text into lines, keeping line breaks inside a quoted cell in that cell.
+        /// </summary>
+        private static string[] SplitPasteLines(string content)
+        {
+            var lines = new List<string>();
+            var sb = new System.Text.StringBuilder();
+            bool inQuotes = false;
+            bool atFieldStart = true;
+            for (int i = 0; i < content.Length; i++)
+            {
+                char c = content[i];
+                if (inQuotes)
+                {
+                    sb.Append(c);
+                    if (c == '"')
+                    {
+                        if (i + 1 < content.Length && content[i + 1] == '"') { sb.Append('"'); i++; }
+                        else inQuotes = false;
+                    }
+                    continue;
+                }
+                if (c == '\r' || c == '\n')
+                {
+                    if (c == '\r' && i + 1 < content.Length && content[i + 1] == '\n') i++;
+                    lines.Add(sb.ToString());
+                    sb.Clear();
+                    atFieldStart = true;
+                    continue;
+                }
+                if (c == '"' && atFieldStart) inQuotes = true;
+                sb.Append(c);
+                atFieldStart = c == '\t';
+            }
+            lines.Add(sb.ToString());
+            return lines.ToArray();
         }
 
         private int NextPasteRow(int rowIndex)
