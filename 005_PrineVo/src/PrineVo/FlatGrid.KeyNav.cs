@@ -134,7 +134,7 @@ namespace PrineVo
                     return true;
                 }
             }
-            else if (ctrl && key == Keys.F)
+            else if (ctrl && !shift && key == Keys.F)
             {
                 ShowFindBar();
                 return true;
