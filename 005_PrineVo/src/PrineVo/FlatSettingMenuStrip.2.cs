@@ -337,7 +337,7 @@ namespace PrineVo
 
             // The file name is the form name plus ".xlsx"; grid is null when the form has no grid
             // and no g is set.
-            grid.ExportTemplate(this.Form.Name + ".xlsx", this.Form.Text);
+            grid?.ExportTemplate(this.Form.Name + ".xlsx", this.Form.Text);
         }
 
         protected virtual void tlsDeleteCache_Click(object sender, EventArgs e)
