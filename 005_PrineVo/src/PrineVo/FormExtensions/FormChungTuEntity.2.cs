@@ -56,7 +56,12 @@ namespace PrineVo.FormExtensions
             {
                 var fieldName = kv.Key;
                 var func = kv.Value;
-                results[fieldName] = func?.Invoke(row) ?? 0;
+                try { results[fieldName] = func?.Invoke(row) ?? 0; }
+                catch (Exception ex)
+                {
+                    log.Warn("Error calculating field {0} on row: {1}", fieldName, ex.Message);
+                    results[fieldName] = 0;
+                }
             }
 
             return results;

@@ -97,7 +97,7 @@ namespace PrineVo.FormExtensions
         }
 
         /// <summary>
-        /// A null formula yields 0. A throwing formula propagates here, unlike in CalculateTotals.
+        /// A null formula yields 0. A throwing formula is logged and yields 0, as in CalculateTotals.
         /// </summary>
         public Dictionary<string, double> GetRowTotals(DataRow row)
         {
@@ -108,7 +108,12 @@ namespace PrineVo.FormExtensions
             {
                 string column = kv.Key;
                 Func<DataRow, double> calculation = kv.Value;
-                totals[column] = calculation != null ? calculation(row) : 0d;
+                try { totals[column] = calculation != null ? calculation(row) : 0d; }
+                catch (Exception ex)
+                {
+                    log.Warn("Error calculating field {0} on row: {1}", column, ex.Message);
+                    totals[column] = 0d;
+                }
             }
             return totals;
         }
