@@ -605,6 +605,7 @@ namespace PrineVo.FormExtensions
 
                 CoreCols.SetValue("ID", drNew, DBNull.Value);
                 CoreCols.SetValue("ID1", drNew, ID1);
+                CoreCols.SetValue("ID2", drNew, ID2);
                 CoreCols.SetValue("ID1Ref", drNew, DBNull.Value);
                 CoreCols.SetValue("ID2Ref", drNew, DBNull.Value);
                 CoreCols.SetValue("IDItemReft", drNew, DBNull.Value);

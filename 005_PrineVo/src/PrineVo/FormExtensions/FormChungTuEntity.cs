@@ -1215,6 +1215,7 @@ namespace PrineVo.FormExtensions
                 DataUtil.CopyRow(dr, newRow, columns);
                 CoreCols.SetValue("ID", newRow, DBNull.Value);
                 CoreCols.SetValue("ID1", newRow, ID1);
+                CoreCols.SetValue("ID2", newRow, ID2);
                 CoreCols.SetValue("ID1Ref", newRow, DBNull.Value);
                 CoreCols.SetValue("ID2Ref", newRow, DBNull.Value);
                 CoreCols.SetValue("IDItemReft", newRow, DBNull.Value);
