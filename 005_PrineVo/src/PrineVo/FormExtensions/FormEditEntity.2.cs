@@ -82,6 +82,7 @@ namespace PrineVo.FormExtensions
             {
                 LoadInfoAction?.Invoke();
             }
+            LoadItem();
             AfterLoadItem();
         }
 

@@ -96,6 +96,7 @@ namespace PrineVo.FormExtensions
             {
                 LoadInfoAction?.Invoke();
             }
+            LoadItem();
             AfterLoadItem();
         }
         protected void AfterLoadItem()
