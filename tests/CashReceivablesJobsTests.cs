@@ -490,5 +490,27 @@ INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             }
             CloseForms();
         }
+
+        // Editing an opening cash balance ("Đầu kỳ tiền") saves that row alone: the blank row the screen keeps
+        // for a new entry is not written beside it as an empty record.
+        [Fact]
+        public void EditingAnOpeningCashBalanceAddsNoEmptyRow()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM S00T_DKTien; INSERT INTO S00T_DKTien (Nam, MaHTTToan, GiaTri) VALUES (2025, N'TM', 100)");
+            var type = typeof(EvteRo.Pos_DanhMuc.S00F_DKTien);
+            using (var form = new EvteRo.Pos_DanhMuc.S00F_DKTien())
+            {
+                form.Show();
+                var g = (AdaGrid)type.GetField("g", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                g.Row = 1;
+                type.GetMethod("btnF2_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                form.Controls.Find("txtGiaTri", true).OfType<SydaraNumber>().Single().NumValue = 250;
+                AnswerYes(() => type.GetMethod("btnF4_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty }));
+            }
+            CloseForms();
+            Assert.Equal("1/250", Db.FetchTable("SELECT COUNT(*) AS N, SUM(GiaTri) AS S FROM S00T_DKTien").Rows.Cast<DataRow>()
+                .Select(r => r["N"] + "/" + Convert.ToDecimal(r["S"]).ToString("0")).Single());
+        }
     }
 }
