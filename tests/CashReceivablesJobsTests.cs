@@ -512,5 +512,25 @@ INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Assert.Equal("1/250", Db.FetchTable("SELECT COUNT(*) AS N, SUM(GiaTri) AS S FROM S00T_DKTien").Rows.Cast<DataRow>()
                 .Select(r => r["N"] + "/" + Convert.ToDecimal(r["S"]).ToString("0")).Single());
         }
+
+        // An opening receivable entered on "Công nợ đầu kỳ" (S00F_DKCongNoCT) is saved: the duplicate check
+        // before the save takes the year box's number, not its formatted text ("2,025").
+        [Fact]
+        public void AnOpeningReceivableIsSavedFromItsScreen()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM S00T_DKCongNoCT WHERE MaKH = N'A1KH'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, SuDung) VALUES (N'A1KH', N'KH A1', 1, 1)");
+            var type = typeof(EvteRo.Pos_DanhMuc.S00F_DKCongNoCT);
+            using (var form = new EvteRo.Pos_DanhMuc.S00F_DKCongNoCT())
+            {
+                form.Show();
+                form.Controls.Find("cboMaKH", true).OfType<SydaraComboBox>().Single().SelectedValue = "A1KH";
+                form.Controls.Find("txtMaCT", true).OfType<SydaraTextBox>().Single().Text = "A1DK";
+                form.Controls.Find("txtSoTien", true).OfType<SydaraNumber>().Single().NumValue = 700;
+                AnswerYes(() => type.GetMethod("btnAdd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty }));
+            }
+            CloseForms();
+            Assert.Equal(700m, Convert.ToDecimal(Db.FetchTable("SELECT SUM(SoTien) AS S FROM S00T_DKCongNoCT WHERE MaKH = N'A1KH'").Rows[0]["S"]));
+        }
     }
 }
