@@ -1368,7 +1368,7 @@ SELECT * FROM [dbo].[S04F_SL_DonHangBan]('','', @ID1)
 
         private void LoadDicDHB()
         {
-            string listID1DHB = PrineVo.DataUtil.GetValueList(Entity.dtInfo, Cols.ID1Ref);
+            string listID1DHB = PrineVo.DataUtil.GetValueList(Entity.dtItem, Cols.ID1Ref);
             // Invoices not linked to a sales order skip loading, and the validation then finds no
             // caps.
             if (string.IsNullOrEmpty(listID1DHB))

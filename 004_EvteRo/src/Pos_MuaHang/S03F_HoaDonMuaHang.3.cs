@@ -1183,7 +1183,7 @@ SELECT * FROM [dbo].[S04F_SL_DonHangBan]('','', @ID1)
         /// </summary>
         private void LoadDicDHB() {
             var soHieuList = new List<string>();
-            foreach (DataRow r in Entity.dtInfo.Rows) {
+            foreach (DataRow r in Entity.dtItem.Rows) {
                 if (!r.CanAccess()) continue;
                 var id1Ref = Convert.ToString(r[Cols.ID1Ref]);
                 // Duplicate order numbers are skipped so each one is bound only once.

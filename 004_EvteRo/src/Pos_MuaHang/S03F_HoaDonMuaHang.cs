@@ -1393,9 +1393,9 @@ SELECT * FROM [dbo].[S04F_SL_DonHangBan]('','', @ID1)
 
         private void LoadDicDHB()
         {
-            // Linked sales orders come from the header's ID1Ref. With none, the method returns and
+            // Linked sales orders come from the lines' ID1Ref. With none, the method returns and
             // the dictionaries keep their current contents.
-            string id1_dhbs = DataUtil.GetValueList(entity.dtInfo, Cols.ID1Ref, ",");
+            string id1_dhbs = DataUtil.GetValueList(entity.dtItem, Cols.ID1Ref, ",");
             if (string.IsNullOrEmpty(id1_dhbs)) return;
 
             List<object> sqlArgs = new List<object>();
