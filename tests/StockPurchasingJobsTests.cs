@@ -315,5 +315,24 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, MaKho,
                 Assert.Equal(new[] { 5m }, form.Entity.dtItem.Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r["SoLuong"])));
             }
         }
+
+        // A deposit of 200,000 on a purchase order whose line is 1,000,000 less a 100,000 discount
+        // plus 90,000 tax (990,000) leaves 790,000 to pay, the figure its header saves.
+        [Fact]
+        public void APurchaseOrdersDepositComesOffItsDiscountedTotal()
+        {
+            Start();
+            using (var form = Open<S03F_DonDatHangMua>())
+            {
+                WaitFor(() => form.g.Table?.Columns.Contains("ThanhTien") == true);
+                var line = form.g.Table.Rows.Add();
+                line["TienHang"] = 1000000m; line["TienCK"] = 100000m; line["TienVAT"] = 90000m; line["ThanhTien"] = 990000m;
+                typeof(S03F_DonDatHangMua).GetMethod("TinhTongTien", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                ((SydaraNumber)typeof(S03F_DonDatHangMua).GetField("txtTienCoc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).NumValue = 200000;
+                typeof(S03F_DonDatHangMua).GetMethod("txtTienCoc_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                typeof(PrineVo.FormExtensions.FormChungTuEntity).GetMethod("ApplyControlsThenCalculate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.Entity, new object[] { form });
+                Assert.Equal(790000m, Convert.ToDecimal(form.Entity.dtInfo.Rows[0]["TongTien"]));
+            }
+        }
     }
 }
