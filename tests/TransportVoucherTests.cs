@@ -336,5 +336,19 @@ DELETE FROM S00T_HangHoa WHERE MaHang IN (N'I71PT', N'I71DN'); INSERT INTO S00T_
             Assert.Equal(4200000d, Convert.ToDouble(list.g.Table.Select("MaKH = 'I71NCC'").Single()["TongTien"]));
             list.Close();
         }
+
+        // The vehicle's running totals ("Cập nhật KM/SC lũy kế") count its dispatch orders of 120 km
+        // and 80 km, not the cancelled one of 500 km that deleting kept with Huy = 1.
+        [Fact]
+        public void AVehiclesRunningTotalsLeaveOutCancelledDispatchOrders()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_DauXe WHERE MaXe = N'D97XE'; INSERT INTO S00T_DauXe (MaXe, TenXe_V) VALUES (N'D97XE', N'Xe D97');
+DELETE FROM LG_LenhDieuXe_INFO WHERE SoXe = N'D97XE'; INSERT INTO LG_LenhDieuXe_INFO (ID1, ID2, SoXe, TongKM, Huy) VALUES (N'D97L1', N'D97L1', N'D97XE', 120, 0), (N'D97L2', N'D97L2', N'D97XE', 80, 0), (N'D97L3', N'D97L3', N'D97XE', 500, 1)");
+            Logistics.UpdateSoKMLuyKe();
+            var xe = Db.QueryReturnTable("SELECT SoKMLuyKe, SoChuyenLuyKe FROM S00T_DauXe WHERE MaXe = N'D97XE'").Rows[0];
+            Assert.Equal(200d, Convert.ToDouble(xe["SoKMLuyKe"]));
+            Assert.Equal(2d, Convert.ToDouble(xe["SoChuyenLuyKe"]));
+        }
     }
 }
