@@ -37,5 +37,35 @@ namespace AppManager.Tests
                 Assert.InRange(fetches, 1, 3);
             }
         }
+
+        // Escape in the open list closes it and leaves the box empty as it was; the highlighted
+        // row is not taken.
+        [Fact]
+        public void EscapeInTheOpenListTakesNoRow()
+        {
+            using (var form = new Form())
+            {
+                var cbo = new SydaraComboBox().WithFetchTable(() =>
+                {
+                    var t = new DataTable();
+                    t.Columns.Add("Code");
+                    t.Columns.Add("Name");
+                    t.Rows.Add("A", "Alpha");
+                    t.Rows.Add("B", "Beta");
+                    return t;
+                });
+                form.Controls.Add(cbo);
+                form.Show();
+                typeof(SydaraComboBox).GetMethod("btnDropDown_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cbo, new object[] { null, EventArgs.Empty });
+                var grid = ((PrineVo.Controls.Dropdown.SydaraComboDropdown)typeof(SydaraComboBox).GetField("dropdown", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cbo)).g;
+                for (var until = DateTime.Now.AddSeconds(5); grid.Rows.Count == 0 && DateTime.Now < until;)
+                    Application.DoEvents();
+                grid.CurrentCell = grid[0, grid.Rows.Count - 1];
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Escape) });
+                for (var until = DateTime.Now.AddSeconds(1); DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.Equal("", cbo.SelectedValue ?? "");
+            }
+        }
     }
 }
