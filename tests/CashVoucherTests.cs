@@ -172,5 +172,44 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Assert.Equal(170000m, Convert.ToDecimal(Db.QueryScalar("SELECT TongTien FROM S05T_ThuChiTien WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
             Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S05T_ThuChiTien_TM WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
         }
+
+        // With prepaid expenses spread over months, an other payment with two lines of the same
+        // prepaid expense gives each line its schedule (the second line's insert took the first's away).
+        [Fact]
+        public void TwoLinesOfOnePrepaidExpenseEachKeepTheirSchedule()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'PhanBoChiPhiTraTruoc'; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'PhanBoChiPhiTraTruoc', N'1')");
+            ThamSoHeThong.ClearCache();
+            Db.ExecNonQuery("INSERT INTO S00T_ChiPhi (MaPhi, TenPhi_V, LoaiPhi) VALUES (N'J97P1', N'Phí J97 trả trước', 2)");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var type = typeof(PhieuChiTien_CTKLoader);
+            string id1;
+            try
+            {
+                using (var form = (S05F_PhieuChiTien_CTK)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+                {
+                    form.Show();
+                    var g = form.g;
+                    WaitFor(() => g.Table != null && g.Table.Columns.Contains("MaPhi"));
+                    g.Table.Rows.Add(g.Table.NewRow().ItemArray);
+                    g.Table.Rows.Add(g.Table.NewRow().ItemArray);
+                    g.Table.Rows[0]["MaPhi"] = "J97P1"; g.Table.Rows[0]["TongTien"] = 1200000m; g.Table.Rows[0]["Field3"] = "12";
+                    g.Table.Rows[1]["MaPhi"] = "J97P1"; g.Table.Rows[1]["TongTien"] = 600000m; g.Table.Rows[1]["Field3"] = "6";
+                    ((Button)form.Controls.Find("btnF4", true).Single()).PerformClick();
+                    WaitFor(() => form.Entity.IsViewMode);
+                    id1 = form.Entity.ID1;
+                }
+            }
+            finally
+            {
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'PhanBoChiPhiTraTruoc'");
+                ThamSoHeThong.ClearCache();
+            }
+            CloseForms();
+            Assert.Equal(1800000m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(TongTien) FROM S05T_KhauHaoTS WHERE ID1Ref = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
+        }
     }
 }
