@@ -430,6 +430,19 @@ INSERT INTO S05T_ThuChiTien_CN (ID1, ThuChi, MaHD, TienTT) VALUES (N'J83T1', N'T
             CloseForms();
         }
 
+        // A receipt deleted from its list leaves nothing in the general ledger, as a deleted payment does.
+        [Fact]
+        public void ADeletedReceiptLeavesNoLedgerRows()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, NgayLap, MaKH, TongTien) VALUES (N'J97T1', N'PT-J97-1', N'Thu', GETDATE(), N'J97KH', 40000);
+INSERT INTO S10T_SoTongHop (ID1, ID2, SoPhieu, LoaiCT, NgayLap, MaKH, ThuocTinh, TienHangPhaiThu, TienHangPhaiTra, TienPhaiThu_VND, TienPhaiTra_VND) VALUES
+ (N'J97T1', N'PT-J97-1', N'PT-J97-1', N'TTK', GETDATE(), N'J97KH', N'PhaiThu', 0, 40000, 0, 40000)");
+            AnswerYes(() => PosThuChis.DeletePhieuThu("J97T1", "PT-J97-1"));
+            Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S10T_SoTongHop WHERE ID1 = N'J97T1'")));
+            CloseForms();
+        }
+
         // J52DT owes 2,000,000 and is owed 700,000 + 300,000; today's offset closes the payable detail
         // and its goods detail with its line, comes after the day's invoice, closes the goods detail and the by-group report at
         // 1,000,000, and counts in tomorrow's openings, a new invoice's old debt and next year's carried debts.
