@@ -58,6 +58,37 @@ namespace AppManager.Tests
             Assert.Equal(new[] { 5000m, 12000m }, prices);
         }
 
+        // A price-list sheet row with an empty price cell leaves the list's stored price, while
+        // the row with a price updates its line.
+        [Fact]
+        public void AnEmptyPriceCellLeavesTheStoredPrice()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery(@"DELETE FROM S00T_HangHoa WHERE MaHang IN (N'A2P1', N'A2P2'); DELETE FROM S00T_DMGiaBan_Item WHERE MaBG = N'A2BG'; DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'A2BG';
+INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'A2BG', N'Giá lẻ', N'1', 1);
+INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'A2P1', N'Bút', N'CAI'), (N'A2P2', N'Vở', N'CAI');
+INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES (N'A2BG', N'A2P1', N'A2P1', N'CAI', 12000), (N'A2BG', N'A2P2', N'A2P2', N'CAI', 10000)");
+            using (var form = new S00F_ImportBangGia("A2BG"))
+            {
+                form.Show();
+                const BindingFlags inner = BindingFlags.Instance | BindingFlags.NonPublic;
+                typeof(S00F_ImportBangGia).GetField("currentExcelTable", inner).SetValue(form,
+                    Sheet(new[] { "Mã hàng", "ĐVT", "Giá bán" }, new object[] { "A2P1", "CAI", "" }, new object[] { "A2P2", "CAI", "15500" }));
+                typeof(S00F_ImportBangGia).GetField("dicColumnsMap", inner).SetValue(form, new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+                    { ["Mã hàng"] = "MaHang", ["ĐVT"] = "MaDVT", ["Giá bán"] = "Gia1" });
+                var import = (System.Threading.Tasks.Task)typeof(S00F_ImportBangGia).GetMethod("ExecuteBatchImportAsync", inner).Invoke(form, null);
+                for (var until = DateTime.Now.AddSeconds(30); !import.IsCompleted && DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.True(import.IsCompleted);
+            }
+            var prices = Db.QueryReturnTable("SELECT MaHang, Gia1 FROM S00T_DMGiaBan_Item WHERE MaBG = N'A2BG' ORDER BY MaHang").Rows.Cast<DataRow>()
+                .Select(r => r["MaHang"] + "=" + Convert.ToDecimal(r["Gia1"]).ToString("0")).ToArray();
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Item WHERE MaBG = N'A2BG'; DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'A2BG'");
+            Assert.Equal(new[] { "A2P1=12000", "A2P2=15500" }, prices);
+        }
+
         // The wholesale price-list list (a FlatGrid list) gives its row's MaBG to F2 / double-click,
         // which open that list in the editor (not an empty new one).
         [Fact]
