@@ -89,6 +89,33 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
             Assert.Equal(new[] { "A2P1=12000", "A2P2=15500" }, prices);
         }
 
+        // A column given the Upper transform in the Excel import stepper is saved in capitals.
+        [Fact]
+        public void AnUpperTransformOfTheStepperReachesTheSavedName()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("DELETE FROM S00T_KhachHang WHERE MaKH = N'A2U1'");
+            using (var form = new S02F_ImportExcelStepper(ImportType.KhachHang))
+            {
+                form.Show();
+                const BindingFlags inner = BindingFlags.Instance | BindingFlags.NonPublic;
+                var sheet = Sheet(new[] { "Mã khách hàng", "Tên khách hàng" }, new object[] { "A2U1", "Công ty a" });
+                typeof(S02F_ImportExcelStepper).GetField("currentExcelTable", inner).SetValue(form, sheet);
+                typeof(S02F_ImportExcelStepper).GetField("dicColumnsMap", inner).SetValue(form,
+                    new ImportKhachHangTemplate().BuildColumnMappings(sheet));
+                var transforms = (Dictionary<string, string>)typeof(S02F_ImportExcelStepper).GetField("dicTransformsMap", inner).GetValue(form);
+                transforms["Tên khách hàng"] = "Upper";
+                typeof(S02F_ImportExcelStepper).GetMethod("PrepareStep3Preview", inner).Invoke(form, null);
+                var import = (System.Threading.Tasks.Task)typeof(S02F_ImportExcelStepper).GetMethod("ExecuteBatchImportAsync", inner).Invoke(form, null);
+                for (var until = DateTime.Now.AddSeconds(30); !import.IsCompleted && DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.True(import.IsCompleted);
+            }
+            Assert.Equal("CÔNG TY A", Db.QueryScalar("SELECT TenKH_V FROM S00T_KhachHang WHERE MaKH = N'A2U1'"));
+        }
+
         // The wholesale price-list list (a FlatGrid list) gives its row's MaBG to F2 / double-click,
         // which open that list in the editor (not an empty new one).
         [Fact]
