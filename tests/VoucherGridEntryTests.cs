@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using PrineVo;
@@ -68,6 +69,30 @@ namespace AppManager.Tests
                 }
             }
             Assert.Equal(167200d, Convert.ToDouble(line["ThanhTien"]));
+        }
+
+        // Two lines copied from a spreadsheet whose first description holds a line break (so the
+        // spreadsheet quotes that cell) and pasted over two lines of the grid: each amount stays on
+        // its own line and no third line is added.
+        [Fact]
+        public void APastedBlockWithALineBreakInACellKeepsEachAmountOnItsLine()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("DienGiai", typeof(string));
+            dt.Columns.Add("SoTien", typeof(decimal));
+            dt.Rows.Add("", DBNull.Value);
+            dt.Rows.Add("", DBNull.Value);
+            using (var form = new Form())
+            {
+                var g = new FlatGrid { Dock = DockStyle.Fill };
+                form.Controls.Add(g);
+                form.Show();
+                g.DataSource = dt;
+                g.CurrentCell = g.Rows[0].Cells["DienGiai"];
+                Clipboard.SetText("\"Chi\nphí\"\t5\r\nThu\t7\r\n");
+                g.PasteFromClipboard();
+                Assert.Equal(new object[] { 5m, 7m }, dt.Rows.Cast<DataRow>().Select(r => r["SoTien"]));
+            }
         }
     }
 }
