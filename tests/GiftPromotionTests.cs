@@ -243,5 +243,34 @@ INSERT INTO S07T_KhuyenMai_HoaDon (ID1, ID2, TuGiaTri, DenGiaTri, TienCK, STCK) 
                 Assert.Equal(200000d, Convert.ToDouble(line["ThanhTien"]));
             }
         }
+
+        // A buy-2-get-1 gift promotion run again after the buyer lowers the bought quantity to 1
+        // leaves the invoice's gift line at 0: the purchase no longer earns it.
+        [Fact]
+        public void AGiftNoLongerEarnedGoesToZeroWhenThePromotionRunsAgain()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery(@"DELETE FROM S07T_KhuyenMai_TangHang WHERE ID1 = N'IB1KM'; DELETE FROM S07T_KhuyenMai WHERE ID1 = N'IB1KM';
+INSERT INTO S07T_KhuyenMai (ID1, ID2, LoaiKMai, TenKM_V) VALUES (N'IB1KM', N'KMTH-IB1', N'KMTangHang', N'KM IB1');
+INSERT INTO S07T_KhuyenMai_TangHang (ID1, NhomKM, MaHang, TenHang, DVT, SoLuong, KMai) VALUES (N'IB1KM', 1, N'IB1A', N'A', N'CAI', 2, 0);
+INSERT INTO S07T_KhuyenMai_TangHang (ID1, NhomKM, MaHang, TenHang, DVT, SoLuong, KMai) VALUES (N'IB1KM', 1, N'IB1Q', N'Q', N'CAI', 1, 1)");
+            var lines = Db.FetchTable("S04S_GetHoaDonBanSiItem", "@ID1", SqlDbType.NVarChar, "IB1HD", "@lang", SqlDbType.NVarChar, "v", "@type", SqlDbType.Int, 0);
+            var bought = lines.NewRow();
+            bought["MaHang"] = "IB1A";
+            bought["SoLuong"] = 2;
+            bought["KhuyenMai"] = false;
+            lines.Rows.Add(bought);
+            var promo = new DataTable();
+            promo.Columns.Add("ID1");
+            var dr = promo.Rows.Add("IB1KM");
+            PosKhuyenMais.KhuyenMaiTangHang(null, dr, lines, "K1");
+            var gift = lines.Select("MaHang = 'IB1Q' and KhuyenMai = True").Single();
+            Assert.Equal(1d, Convert.ToDouble(gift["SoLuong"]));
+            bought["SoLuong"] = 1;
+            PosKhuyenMais.KhuyenMaiTangHang(null, dr, lines, "K1");
+            Assert.Equal(0d, Convert.ToDouble(gift["SoLuong"]));
+        }
     }
 }
