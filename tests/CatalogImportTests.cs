@@ -27,8 +27,13 @@ namespace AppManager.Tests
             return dt;
         }
 
+        // An import's #temp table lives in its pooled session; closing the pool first keeps an
+        // earlier import's table out of this one's session on the stand-in.
         static void Import(ImportTableTemplate template, DataTable sheet)
-            => template.ImportRows(template.CreatePreviewTable(sheet, template.BuildColumnMappings(sheet)), done => { });
+        {
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
+            template.ImportRows(template.CreatePreviewTable(sheet, template.BuildColumnMappings(sheet)), done => { });
+        }
 
         // Customers and goods of a sheet reach the lookups of their catalogs, a row without a code
         // is left out, and the goods' prices land in the chosen price list.
@@ -114,6 +119,22 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
                 Assert.True(import.IsCompleted);
             }
             Assert.Equal("CÔNG TY A", Db.QueryScalar("SELECT TenKH_V FROM S00T_KhachHang WHERE MaKH = N'A2U1'"));
+        }
+
+        // A customer already in the catalog with a mobile number keeps it when a sheet of code and
+        // name renames it: the import writes only the columns it fills.
+        [Fact]
+        public void ACustomerImportedAgainKeepsTheColumnsTheSheetDoesNotFill()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("DELETE FROM S00T_KhachHang WHERE MaKH = N'IB2K'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, Mobile) VALUES (N'IB2K', N'Cũ', N'0901')");
+
+            Import(new ImportKhachHangTemplate(), Sheet(new[] { "Mã khách hàng", "Tên khách hàng" }, new object[] { "IB2K", "Mới" }));
+            var row = Db.FetchTable("SELECT TenKH_V, Mobile FROM S00T_KhachHang WHERE MaKH = N'IB2K'").Rows[0];
+            Assert.Equal("Mới", row["TenKH_V"]);
+            Assert.Equal("0901", row["Mobile"]);
         }
 
         // The wholesale price-list list (a FlatGrid list) gives its row's MaBG to F2 / double-click,
