@@ -164,6 +164,42 @@ namespace AppManager.Tests
             }
         }
 
+        // A contract settlement of TP1 4 × 150,000 and TP2 1 × 180,000 less 5 % (9,000) and a
+        // second 10 % (17,100) saves 753,900: the second discount comes off the total too.
+        [Fact]
+        public void AContractSettlementTotalTakesOffTheSecondDiscount()
+        {
+            Login();
+            Db.ExecNonQuery("INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH, SuDung) VALUES (N'IB3KH', N'Khách IB3', 1, 1, 1)");
+            Db.ExecNonQuery("INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'IB3K', N'Kho IB3')");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'IB3BG', N'Bảng giá IB3', 1, 1)");
+            using (var form = (SydaraFormChungTu)Open(typeof(S08F_PhieuQuyetToan)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                Find<SydaraComboBox>(form, "cboMaKH").SelectedValue = "IB3KH";
+                WaitFor(() => Find<SydaraComboBox>(form, "cboMaKH").SelectedRow != null);
+                Find<SydaraComboBox>(form, "cboMaBG").SelectedValue = "IB3BG";
+                Find<SydaraComboBox>(form, "cboMaKho").SelectedValue = "IB3K";
+                var pick = typeof(S08F_PhieuQuyetToan).GetMethod("sfBarcode_aaItemSelected", BindingFlags.NonPublic | BindingFlags.Instance);
+                var goods = new DataTable();
+                foreach (var c in new[] { "Code", "MaHang", "Name", "DVT", "MaBarCode" }) goods.Columns.Add(c);
+                goods.Columns.Add("GiaBanSi", typeof(double));
+                foreach (var (hang, gia, col, value, ck2) in new[] { ("IB3TP1", 150000d, "SoLuong", "4", 0), ("IB3TP2", 180000d, "CK", "5", 10) })
+                {
+                    Assert.True(g.StartEditing(g.Rows.Count - 1, g.Cols.IndexOf("MaBienThe")));
+                    pick.Invoke(form, new object[] { goods.Rows.Add(hang, hang, hang, "CAI", "", gia) });
+                    g.FinishEditing();
+                    g[g.Rows.Count - 2, "CK2"] = ck2;
+                    Assert.True(g.StartEditing(g.Rows.Count - 2, g.Cols.IndexOf(col)));
+                    g.Editor.Text = value;
+                    Assert.True(g.FinishEditing());
+                }
+                Find<Button>(form, "btnF4").PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+                Assert.Equal(753900m, Convert.ToDecimal(Db.QueryScalar("SELECT TongTien FROM S08T_PhieuQuyetToan_INFO WHERE MaKH = N'IB3KH'")));
+            }
+        }
+
         // Issue 56: a retail settlement takes the customer's default delivery address, and a line
         // picked in its goods cell keeps its goods name.
         [Fact]
