@@ -177,6 +177,36 @@ INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I65K', N'Kho I65')");
             }
         }
 
+        // A norm opened from its list ("Định mức": new S06F_KBDinhLuong(MaMon)), edited (F2)
+        // with its second material line deleted, saves (F4) and keeps only its first line.
+        [Fact]
+        public void ANormSavesWithoutItsDeletedMaterialLine()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery(@"DELETE FROM S06T_DinhLuong WHERE MaMon = N'I97TP';
+IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa WHERE MaHang = N'I97TP') INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'I97TP', N'Bàn I97', N'CAI'), (N'I97V1', N'Gỗ I97', N'KG'), (N'I97V2', N'Ốc I97', N'CAI');
+IF NOT EXISTS (SELECT 1 FROM S00T_DMKho WHERE MaKho = N'I97K') INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I97K', N'Kho I97');
+INSERT INTO S06T_DinhLuong (MaMon, DVTMon, MaNVL, DVTNVL, DinhLuong, MaKho) VALUES (N'I97TP', N'CAI', N'I97V1', N'KG', 2, N'I97K'), (N'I97TP', N'CAI', N'I97V2', N'CAI', 3, N'I97K')");
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            using (var form = new S06F_KBDinhLuong("I97TP"))
+            {
+                form.Show();
+                WaitFor(() => form.dtInfo.Rows.Count > 1);
+                T Find<T>(string name) where T : Control => (T)form.Controls.Find(name, true).First();
+                Find<Button>("btnF2").PerformClick();
+                WaitFor(() => form.dtInfo.Rows.Count > 1);
+                form.dtInfo.Rows[1].Delete();
+                Find<Button>("btnF4").PerformClick();
+                Assert.Equal("I97V1", string.Join(",", Db.FetchTable("SELECT MaNVL FROM S06T_DinhLuong WHERE MaMon = N'I97TP' ORDER BY ID")
+                    .Rows.Cast<DataRow>().Select(r => r[0])));
+            }
+        }
+
         // A new database has the months of its year in the period table, from which the
         // financial-period and vehicle depreciation dialogs start.
         [Fact]
