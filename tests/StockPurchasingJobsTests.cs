@@ -165,6 +165,27 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
             }
         }
 
+        // A stock receipt opened with lines handed over (PosForm.Kho_NhapKho) shows them; the next
+        // new receipt ("Thêm", F3) in the same window starts without them.
+        [Fact]
+        public void TheNextNewReceiptStartsWithoutTheHandedOverLines()
+        {
+            Start();
+            var lines = new DataTable();
+            foreach (var c in new[] { "MaHang", "MaBienThe", "TenHang", "MaDVT", "DVT", "MaKho" }) lines.Columns.Add(c);
+            lines.Columns.Add("SoLuong", typeof(decimal));
+            lines.Rows.Add("I37A", "I37A", "Hàng A", "CAI", "CAI", "I37K", 4m);
+            using (var form = (S01F_PhieuNhapKho)PosForm.Kho_NhapKho("", lines))
+            {
+                form.Show();
+                WaitFor(() => form.IsDisposed || form.Entity?.dtItem?.Rows.Count > 0);
+                var shown = form.Entity.dtItem.Rows.Count;
+                typeof(SydaraChungTu).GetMethod("btnF3_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                WaitFor(() => form.Entity.IsNewMode && form.Entity.dtItem.Rows.Count != shown);
+                Assert.Empty(form.Entity.dtItem.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && !r.IsNull("MaHang")));
+            }
+        }
+
         // "Lấy tồn kho hiện tại" puts a line per goods the count's warehouse holds, with its stock on
         // hand (SLTon), which the save keeps.
         [Fact]
