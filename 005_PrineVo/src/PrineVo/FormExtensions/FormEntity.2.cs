@@ -304,8 +304,8 @@ namespace PrineVo.FormExtensions
                     Msg.Warning(string.Format("Hệ thống đã khóa sổ đến {0} không được phép chỉnh sửa! Vui lòng kiểm tra lại.", _dNgayKS));
                     return true;
                 }
-                // Strictly earlier, so a date equal to DenNgay is allowed.
-                if(_dtNgayKS < _dNgayKS)
+                // Compared by calendar day, so any time on DenNgay itself is locked too.
+                if(_dtNgayKS.Date <= _dNgayKS.Date)
                 {
                     Msg.Warning(string.Format("Hệ thống đã khóa sổ đến {0} không được phép chỉnh sửa! Vui lòng kiểm tra lại.", _dNgayKS));
                     return true;

@@ -375,16 +375,15 @@ namespace PrineVo.FormExtensions
                 return false;
             var DenNgay = CoreCols.GetDateTime("DenNgay", dt.Rows[0]);
             var lastDate = DateUtils.GetLastDayOfMonth(date);
-            // A closing date on the month's last day closes the whole month. Otherwise only
-            // earlier dates are blocked. For example, with DenNgay the 15th, the 14th is blocked
-            // and the 15th is allowed.
+            // A closing date on the month's last day closes the whole month. Otherwise dates up to
+            // and including DenNgay are blocked, compared by calendar day.
             if (DenNgay == lastDate)
             {
                 Views.Msg.Warning($"Hệ thống đã khóa sổ đến {DenNgay} không được phép chỉnh sửa! Vui lòng kiểm tra lại.");
                 return true;
             }
 
-            if (date < DenNgay)
+            if (date.Date <= DenNgay.Date)
             {
                 Views.Msg.Warning($"Hệ thống đã khóa sổ đến {DenNgay} không được phép chỉnh sửa! Vui lòng kiểm tra lại.");
                 return true;
