@@ -163,6 +163,8 @@ namespace PrineVo.FormExtensions
                         {
                             if (dtItem.Rows[m].RowState == DataRowState.Deleted || dtItem.Rows[m].RowState == DataRowState.Detached)
                                 i = m;
+                            else
+                                break;
                         }
                         if (i == (dtItem.Rows.Count - 1))
                             break;
