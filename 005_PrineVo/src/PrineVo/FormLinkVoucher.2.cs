@@ -206,16 +206,17 @@ namespace PrineVo
             g.Cols[0].Width = 40;
             // In multiple mode the Chon column at index 1 keeps its own caption and width.
             var c = Multiple ? g.Cols.Fixed + 1 : g.Cols.Fixed;
+            var c0 = c;
             while (c <= g.Cols.Count - 1)
             {
                 var oC = g.Cols[c];
 
-                // Caption and width index c - 1 so the first data column takes entry 0; colWidths
+                // Caption and width index c - c0 so the first data column takes entry 0; colWidths
                 // must be at least as long as colCaptions.
-                if ((c - 1) < colCaptions.Length && colCaptions[c - 1].Length > 0)
+                if ((c - c0) < colCaptions.Length && colCaptions[c - c0].Length > 0)
                 {
-                    oC.Caption = colCaptions[c - 1];
-                    oC.Width = colWidths[c - 1].ToInt(0);
+                    oC.Caption = colCaptions[c - c0];
+                    oC.Width = colWidths[c - c0].ToInt(0);
 
                 }
                 if (oC.DataType == typeof(double) || oC.DataType == typeof(int) || oC.DataType == typeof(decimal))
@@ -321,6 +322,7 @@ namespace PrineVo
                 {
                     // Rebinds even after a failed fetch, so the grid shows whatever dtItem holds.
                     g.DataSource = dtItem;
+                    g.Redraw = true;
                 }
             }
         }
@@ -338,6 +340,7 @@ namespace PrineVo
                     // Only rows ticked in the Chon column are linked; the column exists only in
                     // multiple mode, so single mode skips saving and goes straight to OnSelect.
                     var dr = g.Table.Select($"Chon=true");
+                    if (dr.Length == 0) return;
                     // Kiểm tra Ref Cũ 
                     string Xref = FormLinkVoucher.GetRefOld(fID1, fLoai, dr[0]["TLoai"].ToString());
                     // An empty result means the current voucher has no live link of this target
@@ -377,6 +380,9 @@ namespace PrineVo
             catch (System.Exception ex)
             {
                 log.Error("getsrc sync {0}", ex.Message, ex);
+                dtLinkChungTu.RejectChanges();
+                Views.Msg.Error(ex.Message);
+                return;
             }
             // Clearing the flag stops FormClosing from raising aaFormClose, so the caller can tell
             // applying from cancelling with Escape.

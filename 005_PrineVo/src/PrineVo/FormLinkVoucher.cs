@@ -439,9 +439,11 @@ namespace PrineVo
             }
             catch (Exception exc)
             {
-                // After an error the form still closes below, with flagFormClose reset so
-                // aaFormClose is not raised.
+                // After an error the form stays open with nothing applied.
                 log.Error("getsrc sync {0}", exc.Message, exc);
+                dtLinkChungTu.RejectChanges();
+                Views.Msg.Error(exc.Message);
+                return;
             }
             flagFormClose = 0;
             Close();
