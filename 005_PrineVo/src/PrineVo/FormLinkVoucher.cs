@@ -373,6 +373,7 @@ namespace PrineVo
                 catch (Exception exception)
                 {
                     log.Error("GetSource sync {0}", exception.Message, exception);
+                    if (dtItem == null) dtItem = new DataTable();
                 }
                 finally
                 {
@@ -402,6 +403,7 @@ namespace PrineVo
                 {
                     //Giả thuyết mỗi lần chỉ chọn 1 mã duy nhất => lấy mã đầu tiên
                     DataRow[] foundRows = g.Table.Select("Chon=true");
+                    if (foundRows.Length == 0) return;
 
                     string refOld = GetRefOld(fID1, fLoai, foundRows[0]["TLoai"].ToString());
                     // An active link already exists; answering anything but Yes returns with
