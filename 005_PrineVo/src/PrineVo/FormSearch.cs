@@ -326,6 +326,7 @@ namespace PrineVo
                 catch (Exception ex)
                 {
                     log.Error("Getsrc sync {0}", ex.Message, ex);
+                    if (dtItem == null) dtItem = new DataTable();
                 }
                 finally
                 {
@@ -333,6 +334,7 @@ namespace PrineVo
                     // holds and formatted either way.
                     g.DataSource = dtItem;
                     formatgrid();
+                    g.Redraw = true;
                 }
         }
         private void btnESC_Click(object sender, EventArgs e)
