@@ -112,7 +112,11 @@ namespace PrineVo.Forms
         public bool TryAcquire(string id1, string id2, string loaiCT)
         {
             // An empty id1 has nothing to lock and counts as success, with no lock taken.
-            if (string.IsNullOrEmpty(id1)) return true;
+            if (string.IsNullOrEmpty(id1))
+            {
+                Release();
+                return true;
+            }
 
             string resourceName = GetResourceName(id1, loaiCT);
 
