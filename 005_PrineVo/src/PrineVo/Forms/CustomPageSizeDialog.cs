@@ -13,8 +13,8 @@ namespace PrineVo.Forms
     {
         private NumericUpDown numPageSize;
         /// <summary>
-        /// Changes only when Apply is clicked, clamped to 1..50000. Otherwise it keeps the
-        /// constructor value.
+        /// Changes only when Apply is clicked, clamped to 1..the larger of 50000 and the total.
+        /// Otherwise it keeps the constructor value.
         /// </summary>
         public int SelectedPageSize { get; private set; }
         private readonly int totalRows;
@@ -158,7 +158,7 @@ namespace PrineVo.Forms
 
             btnOk.Click += (s, e) =>
             {
-                SelectedPageSize = (int)Math.Max(1, Math.Min(50000, numPageSize.Value));
+                SelectedPageSize = (int)Math.Max(1, Math.Min(numPageSize.Maximum, numPageSize.Value));
             };
 
             pnlFooter.Controls.Add(btnOk);
