@@ -72,7 +72,7 @@ namespace PrineVo.Forms
         {
             if (setting.Kind != FieldKind.na) this.Kind = setting.Kind;
             if (setting.Input != FieldInputType.na) this.Input = setting.Input;
-            if (setting.Category != FieldCategory.topLeft) this.Category = setting.Category;
+            if (setting.Category != FieldCategory.na && setting.Category != FieldCategory.topLeft) this.Category = setting.Category;
             if (setting.Width != FieldWidth.na) this.Width = setting.Width;
         }
 
