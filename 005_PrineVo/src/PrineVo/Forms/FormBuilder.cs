@@ -687,7 +687,7 @@ namespace PrineVo.Forms
 								control.Location = new Point(startX, padding);
 								control.Visible = true;
 								control.Height = 24;
-								control.Enabled = true;
+								control.Enabled = fieldItem.Editable;
 								control.Width = context.GetWidth(fieldItem, panelWidth);
 								control.Margin = context.GetMargin(fieldItem);
 								builder.AfterAdd(context, fieldItem, prop, control);

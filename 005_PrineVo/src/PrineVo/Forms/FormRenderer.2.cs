@@ -161,7 +161,7 @@ namespace PrineVo.Forms
                             control.Location = new Point(top, spacing);
                             control.Visible = true;
                             control.Height = 24;
-                            control.Enabled = true;
+                            control.Enabled = f.Editable;
 
                             control.Width = context.GetWidth(f, pWidth);
 
