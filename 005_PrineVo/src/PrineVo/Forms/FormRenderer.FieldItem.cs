@@ -83,6 +83,7 @@ namespace PrineVo.Forms
         public void Merge(RowFieldSetting setting)
         {
             // Footer fields keep their attribute values; only the Setting reference is taken.
+            Setting = setting;
             if (Category == FieldCategory.footer || Category == FieldCategory.footerLeft)
                 return;
             // Zero or unset values in the setting leave the attribute values in place.
