@@ -25,10 +25,9 @@ namespace PrineVo.Forms
 
 
         /// <summary>
-        /// Integer division drops a partial page: 450 rows at 200 per page give 2, and a size of 0
-        /// or less gives 0.
+        /// A partial page counts: 450 rows at 200 per page give 3, and a size of 0 or less gives 0.
         /// </summary>
-        public int TotalPage { get => this.PageSize <= 0 ? 0 : this.Total / this.PageSize; }
+        public int TotalPage { get => this.PageSize <= 0 ? 0 : this.Total / this.PageSize + (this.Total % this.PageSize > 0 ? 1 : 0); }
 
         public IList<int> Pages
         {
@@ -56,14 +55,14 @@ namespace PrineVo.Forms
         }
 
         /// <summary>
-        /// Next is capped at TotalPage - 1, so with TotalPage 1 or 0 it moves to 0 or -1.
+        /// Next is capped at TotalPage, and never goes below 1.
         /// </summary>
         public void Next()
         {
             this.PageIndex++;
-            if(this.PageIndex > this.TotalPage - 1)
+            if(this.PageIndex > this.TotalPage)
             {
-                this.PageIndex = this.TotalPage - 1;
+                this.PageIndex = Math.Max(1, this.TotalPage);
             }
 
         }
@@ -76,7 +75,7 @@ namespace PrineVo.Forms
 
         public void First()
         {
-            this.PageIndex = this.TotalPage - 1;
+            this.PageIndex = 1;
         }
 
         

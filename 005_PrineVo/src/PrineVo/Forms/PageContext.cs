@@ -22,16 +22,16 @@ namespace PrineVo.Forms
         public DateTime LoadStartedUtc = DateTime.UtcNow;
 
         // tong so page(max)
-        public int TotalPage => PageSize <= 0 ? 0 : Total / PageSize;
+        public int TotalPage => PageSize <= 0 ? 0 : Total / PageSize + (Total % PageSize > 0 ? 1 : 0);
 
         // page index
         public IList<int> Pages
         {
             get
             {
-                // Lists 1..TotalPage, where TotalPage is Total / PageSize rounded down. For
-                // example, 450 rows at 200 per page give pages 1 and 2. The list is empty when
-                // PageSize ≤ 0 or Total < PageSize.
+                // Lists 1..TotalPage, where TotalPage is Total / PageSize rounded up. For
+                // example, 450 rows at 200 per page give pages 1, 2 and 3. The list is empty when
+                // PageSize ≤ 0 or Total ≤ 0.
                 List<int> pages = new List<int>();
                 for (int i = 1; i <= this.TotalPage; i++)
                 {
@@ -54,9 +54,9 @@ namespace PrineVo.Forms
         public void Next()
         {
             this.PageIndex++;
-            if (this.PageIndex > this.TotalPage - 1)
+            if (this.PageIndex > this.TotalPage)
             {
-                this.PageIndex = this.TotalPage - 1;
+                this.PageIndex = Math.Max(1, this.TotalPage);
             }
         }
         //Last
@@ -67,7 +67,7 @@ namespace PrineVo.Forms
         //First
         public void First()
         {
-            this.PageIndex = this.TotalPage - 1;
+            this.PageIndex = 1;
         }
     }
 }
