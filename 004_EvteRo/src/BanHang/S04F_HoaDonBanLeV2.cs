@@ -1448,12 +1448,12 @@ namespace EvteRo.BanHang
 
         /// <summary>
         /// A key with no entry in this form's field settings is allowed; a listed key needs both
-        /// Enabled and Visible. Super users, and the account named here, skip the lookup. Settings
+        /// Enabled and Visible. Super users skip the lookup. Settings
         /// load once per form, and if loading fails the empty dictionary allows everything.
         /// </summary>
         private bool CoQuyen(string controlName)
         {
-            if (CurrentUser.IsSuper || "cyvavel".Equals(CurrentUser.User))
+            if (CurrentUser.IsSuper)
                 return true;
 
             if (quyenNut == null)

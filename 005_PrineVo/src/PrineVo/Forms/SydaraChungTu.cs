@@ -429,13 +429,9 @@ namespace PrineVo.Forms
                 }
                 if (!PrineVo.Menus.ModuleRegistry.CanAccessForm(Name))
                 {
-                    // One hard-coded account bypasses the module access check.
-                    if (CurrentUser.User != "cyvavel")
-                    {
-                        Views.Msg.AccessDenied();
-                        Close();
-                        return;
-                    }
+                    Views.Msg.AccessDenied();
+                    Close();
+                    return;
                 }
 
 
@@ -834,13 +830,12 @@ namespace PrineVo.Forms
 
         /// <summary>
         /// Kiểm tra form có cho phép thao tác trên control có tên [controlName].
-        /// SuperAdmin/cyvavel hoặc control không có setting → luôn true.
+        /// SuperAdmin hoặc control không có setting → luôn true.
         /// </summary>
         protected bool IsGranted(string controlName)
         {
-            // Super users and one hard-coded account are always granted, as is an empty control
-            // name.
-            if (CurrentUser.IsSuper || "cyvavel".Equals(CurrentUser.User) || string.IsNullOrEmpty(controlName))
+            // Super users are always granted, as is an empty control name.
+            if (CurrentUser.IsSuper || string.IsNullOrEmpty(controlName))
             {
                 return true;
             }

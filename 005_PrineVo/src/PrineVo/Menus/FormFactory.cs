@@ -179,9 +179,9 @@ namespace PrineVo.Menus
 
         private static void SetPermissionToolstrip(IDictionary<string, RowAclControl> items, RowAclControl item, ToolStripMenuItem tsm)
         {
-            // Caption, visibility and enabled state are applied only when the names match and the
-            // request is not from that one login. Child items below are processed either way.
-            if (StringUtils.IsEqual(tsm.Name, item.Name) && !GlobalRequest.Request.User.Equals("cyvavel"))
+            // Caption, visibility and enabled state are applied only when the names match. Child
+            // items below are processed either way.
+            if (StringUtils.IsEqual(tsm.Name, item.Name))
             {
                 tsm.Text = item.Title;
                 tsm.Visible = item.Visible;
