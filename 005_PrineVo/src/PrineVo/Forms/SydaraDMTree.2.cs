@@ -328,6 +328,8 @@ namespace PrineVo.Forms
             // GetChanges(Unchanged) returns null when no row is unchanged. The form closes without
             // a prompt only when every row is unchanged. An empty table or any edit, add or delete
             // leads to the confirmation.
+            if (dtInfo == null)
+                return;
             if (dtInfo.GetChanges(DataRowState.Unchanged) != null && dtInfo.GetChanges(DataRowState.Unchanged).Rows.Count == dtInfo.Rows.Count)
             { 
                 return;
