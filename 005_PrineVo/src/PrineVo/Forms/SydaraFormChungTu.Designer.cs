@@ -495,12 +495,9 @@ namespace PrineVo.Forms
                 }
                 if (!ModuleRegistry.CanAccessForm(Name))
                 {
-                    if (CurrentUser.User != "cyvavel")
-                    {
-                        Views.Msg.AccessDenied();
-                        Close();
-                        return;
-                    }
+                    Views.Msg.AccessDenied();
+                    Close();
+                    return;
                 }
 
                 Entity.SetView(this, g);

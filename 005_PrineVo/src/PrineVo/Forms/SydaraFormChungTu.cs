@@ -493,16 +493,12 @@ namespace PrineVo.Forms
                         return;
                     }
                 }
-                // Forms the module registry does not grant are closed for everyone except one
-                // fixed account.
+                // Forms the module registry does not grant are closed.
                 if (!Menus.ModuleRegistry.CanAccessForm(Name))
                 {
-                    if (CurrentUser.User != "cyvavel")
-                    {
-                        Views.Msg.AccessDenied();
-                        Close();
-                        return;
-                    }
+                    Views.Msg.AccessDenied();
+                    Close();
+                    return;
                 }
                 // The view, save hooks, Init and the state subscription are all in place before
                 // RunInitialDataLoad dispatches the first load, so the first state change already
