@@ -767,6 +767,7 @@ namespace PrineVo.Forms
 
             foreach (DataRow dr in g.Table.Rows)
             {
+                if (dr.RowState == DataRowState.Deleted) continue;
                 CoreCols.SetValue("ID1", dr, strID1);
                 string maHang = CoreCols.GetString("MaBienThe", dr);
                 string maHangSql = (maHang ?? "").Replace("'", "''");

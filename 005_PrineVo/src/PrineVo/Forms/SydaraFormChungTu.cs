@@ -952,6 +952,7 @@ namespace PrineVo.Forms
             // so values already typed or pasted are kept.
             foreach (DataRow row in g.Table.Rows)
             {
+                if (row.RowState == DataRowState.Deleted) continue;
                 CoreCols.SetValue("ID1", row, strID1);
                 string strMaBienThe = CoreCols.GetString("MaBienThe", row);
                 string safeMaBienThe = SqlText(strMaBienThe);
@@ -1049,8 +1050,8 @@ namespace PrineVo.Forms
         }
         protected bool IsGranted(string controlName)
         {
-            // Super users, one fixed account and an empty control name are always granted.
-            if (CurrentUser.IsSuper || CurrentUser.User == "cyvavel"
+            // Super users and an empty control name are always granted.
+            if (CurrentUser.IsSuper
                 || string.IsNullOrEmpty(controlName))
                 return true;
             // Settings are fetched once and cached until dispose. A missing or null entry counts
