@@ -249,7 +249,7 @@ namespace PrineVo.Forms
             {
                 // The strip is registered in the form's container and also stored on the item so
                 // callers can reach it.
-                ContextMenuStrip ctmAction = new ContextMenuStrip(form.Container);
+                ContextMenuStrip ctmAction = form.Container != null ? new ContextMenuStrip(form.Container) : new ContextMenuStrip();
                 ctmAction.BackColor = Color.Transparent;
                 ctmAction.Size = new Size(190, 42);
                 ctmAction.ImageScalingSize = new Size(Controls.Panels.SydaraToolstrip.TopMenuIconSize, Controls.Panels.SydaraToolstrip.TopMenuIconSize);
@@ -258,10 +258,9 @@ namespace PrineVo.Forms
 
                 btn.Click += (s, e) =>
                 {
-                    var pt = new System.Drawing.Point(0, btn.Height);
-                    var frmP = form.PointToScreen(form.Location);
+                    var pt = new System.Drawing.Point(btn.Bounds.Left, btn.Bounds.Bottom);
                     int wwm = 1;
-                    Point pos = form.PointToScreen(new Point(frmP.X + wwm - 20, frmP.Y));
+                    Point pos = btn.Owner.PointToScreen(new Point(pt.X + wwm - 20, pt.Y));
                     ctmAction.Show(pos);
                 };
             }
@@ -381,7 +380,7 @@ namespace PrineVo.Forms
                 m = components?.Components.OfType<ContextMenuStrip>().Where(c => StringUtils.IsEqual(c.Name, name)).FirstOrDefault();
                 if (m != null && m.Items.Count > 0) return m;
                 form.SuspendLayout();
-                m = new ContextMenuStrip(components);
+                m = components != null ? new ContextMenuStrip(components) : new ContextMenuStrip();
                 m.Name = name;
                 m.Size = new Size(190, 80);
 

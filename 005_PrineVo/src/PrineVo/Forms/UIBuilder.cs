@@ -540,7 +540,7 @@ namespace PrineVo.Forms
                 form.SuspendLayout();
                 // Passing components registers the strip with the container, so it is disposed
                 // together with the form's components.
-                ctmStrip = new ContextMenuStrip(components);
+                ctmStrip = components != null ? new ContextMenuStrip(components) : new ContextMenuStrip();
                 ctmStrip.Name = name;
                 ctmStrip.Size = new Size(190, 80);
                 foreach (var action in actions)
