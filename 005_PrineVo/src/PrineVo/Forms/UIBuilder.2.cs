@@ -341,15 +341,14 @@ namespace PrineVo.Forms
                             };
                         }
 
-                        // ActionBC runs immediately while the menu is being built, not on click.
-                        // It runs only when f is a SydaraFormBaoCao and is ignored on other
-                        // forms.
+                        // ActionBC runs on click, only when f is a SydaraFormBaoCao; it is
+                        // ignored on other forms.
                         if (evt.ActionBC != null)
                         {
                             var fBaoCao = f as SydaraFormBaoCao;
                             if (fBaoCao != null)
                             {
-                                evt.ActionBC?.Invoke(FormBaoCaoArgs.Form(fBaoCao).Build());
+                                tsiRecalc.Click += (ss, ee) => evt.ActionBC?.Invoke(FormBaoCaoArgs.Form(fBaoCao).Build());
                             }
                         }
                         ctmMenuMore.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {

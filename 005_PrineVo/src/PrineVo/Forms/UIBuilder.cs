@@ -297,7 +297,7 @@ namespace PrineVo.Forms
             // shown.
             if (item.Actions.Count > 0)
             {
-                var ctmAction = new ContextMenuStrip(form.Container);
+                var ctmAction = form.Container != null ? new ContextMenuStrip(form.Container) : new ContextMenuStrip();
                 ctmAction.BackColor = Color.Transparent;
                 ctmAction.Size = new Size(190, 42);
                 ctmAction.ImageScalingSize = new Size(Controls.Panels.SydaraToolstrip.TopMenuIconSize, Controls.Panels.SydaraToolstrip.TopMenuIconSize);
@@ -305,11 +305,9 @@ namespace PrineVo.Forms
                 ctmAction.Name = item.Name + "_Slider";
                 btn.Click += (s, e) =>
                 {
-                    var ptBottomLeft = new Point(0, btn.Height);
-                    var menuLocation = form.Location;
-                    ptBottomLeft = form.PointToScreen(menuLocation);
+                    var ptBottomLeft = new Point(btn.Bounds.Left, btn.Bounds.Bottom);
                     var changePaddingX = 1;
-                    ptBottomLeft = form.PointToScreen(new Point(ptBottomLeft.X + changePaddingX - 20, ptBottomLeft.Y));
+                    ptBottomLeft = btn.Owner.PointToScreen(new Point(ptBottomLeft.X + changePaddingX - 20, ptBottomLeft.Y));
                     ctmAction.Show(ptBottomLeft);
                 };
             }
@@ -410,9 +408,12 @@ namespace PrineVo.Forms
                         }
                         if (evt.ActionBC != null && f is IBaoCaoForm ibc)
                         {
-                            var e = FormBaoCaoArgs.Form(ibc).Build();
+                            btn.Click += (ss, ee) =>
+                            {
+                                var e = FormBaoCaoArgs.Form(ibc).Build();
 
-                            evt.ActionBC?.Invoke(e);
+                                evt.ActionBC?.Invoke(e);
+                            };
                         }
 
                         ctmMenuMore.Items.AddRange(new ToolStripItem[] { btn });
