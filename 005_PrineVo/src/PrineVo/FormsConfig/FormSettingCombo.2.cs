@@ -104,6 +104,7 @@ namespace PrineVo.FormsConfig
                 if (active != null)
                 {
                     active.Checked = true;
+                    SelectCombo((SydaraComboBox)active.Tag);
                 }
             }
         }
