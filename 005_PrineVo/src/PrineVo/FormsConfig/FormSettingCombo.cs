@@ -90,7 +90,11 @@ namespace PrineVo.FormsConfig
             {
                 LoadFormCombo();
                 if (active != null)
+                {
                     active.Checked = true;
+                    if (active.Tag is SydaraComboBox firstCbo)
+                        SelectCombo(firstCbo);
+                }
             }
         }
         private void GCombo_OnDeleteRow(FlatGrid sender, DataGridViewRow row)
