@@ -304,9 +304,8 @@ ORDER BY case when e.Pos is not null and e.Pos > 0 then e.Pos else 9999 end, c.C
     [Width]=convert(nvarchar(50), e.[Width]),
     Pos=convert(int, case when e.Pos is not null and e.Pos > 0 then e.Pos else null end)
 FROM sys_ModuleControl c
-  INNER JOIN sys_ModuleMenu m ON c.FormID = m.FormID
   LEFT JOIN sys_ModuleControlExt e ON c.ControlID=e.ControlID
-WHERE m.FormName = @FormName
+WHERE c.FormID IN (SELECT FormID FROM sys_ModuleMenu WHERE FormName = @FormName)
 ORDER BY case when e.Pos is not null and e.Pos > 0 then e.Pos else 9999 end, c.ControlID";
 				dt = Db.QueryReturnTable(sqlForm, "@FormName", SqlDbType.NVarChar, FormName);
 			}
@@ -1140,6 +1139,12 @@ else if (@Pos is not null or @Category is not null or @Width is not null)
 				if (item.Row != null)
 				{
 					item.Row["Category"] = targetCategory;
+				}
+
+				// Keep the cached setting in step with the new category
+				if (dicFields.TryGetValue(item.ControlName, out var cachedField) && Enum.TryParse(targetCategory, out FieldCategory movedCategory))
+				{
+					cachedField.Category = movedCategory;
 				}
 
 				// Update setting combobox with the new category
