@@ -123,9 +123,9 @@ namespace PrineVo
                 view.Sort = "DisplayIndex asc";
                 // Rows are renumbered from zero in their current order, so DisplayIndex 3, 7, 10
                 // becomes 0, 1, 2.
-                dtItem = view.ToTable();
+                DataTable sorted = view.ToTable();
                 int index = 0;
-                foreach (DataRow row in dtItem.Rows)
+                foreach (DataRow row in sorted.Rows)
                 {
                     row["DisplayIndex"] = index++;
                     if (string.IsNullOrEmpty(TalriRo.Fields.ToRowText(row, "GridViewName", "")))
@@ -134,7 +134,7 @@ namespace PrineVo
                     }
                 }
 
-                GridViewSetting.SaveFormatGrid(gridViewName, dtItem);
+                GridViewSetting.SaveFormatGrid(gridViewName, sorted);
                 this.Cursor = Cursors.Default;
                 PrineVo.Views.Msg.SaveOk(null);
                 // Cached layouts are dropped only after a successful save, so grids reread the new
