@@ -92,6 +92,10 @@ namespace PrineVo
                 foreach (DataRow v in dtItem.Rows)
                     if (v.CanAccess())
                     {
+                        // Rows of other forms that share the name prefix keep their own type.
+                        var loai = CoreCols.GetString("LoaiBaoCao", v);
+                        if (!string.IsNullOrEmpty(loai) && loai != FormName && loai != $"{FormName}_Excel")
+                            continue;
                         var fileName = CoreCols.GetString("FileReport", v);
                         // The file extension decides the type: .frx gets the bare name, .xlsx gets
                         // the _Excel suffix, and any other extension keeps its current type.
