@@ -302,15 +302,14 @@ where gv.ColName=@Grid";
             // Remove hidden columns from the DB (if requested)
             if (removeInvisible)
             {
-                // Removing a row from the table, instead of deleting it, leaves no pending delete,
-                // so the update below never removes a column that is already stored. Only columns
-                // added by this call are dropped this way.
+                // Deleting a row leaves a pending delete, so the update below removes a column
+                // that is already stored. A row added by this call is simply dropped.
                 foreach (var col in columns.Where(c => !c.Visible))
                 {
-                    var row = dt.AsEnumerable().FirstOrDefault(dr => string.Equals(dr.Field<string>("ColName"), col.ColName, StringComparison.OrdinalIgnoreCase));
+                    var row = dt.AsEnumerable().FirstOrDefault(dr => dr.RowState != DataRowState.Deleted && string.Equals(dr.Field<string>("ColName"), col.ColName, StringComparison.OrdinalIgnoreCase));
                     if (row != null)
                     {
-                        dt.Rows.Remove(row);
+                        row.Delete();
                     }
                 }
             }
