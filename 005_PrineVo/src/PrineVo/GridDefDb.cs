@@ -296,9 +296,9 @@ where gv.ColName=@Grid";
             {
                 foreach (var col in lstCV.Where(c => !c.Visible))
                 {
-                    var row = tbl.AsEnumerable().FirstOrDefault(dr => string.Equals(dr.Field<string>("ColName"), col.ColName, StringComparison.OrdinalIgnoreCase));
+                    var row = tbl.AsEnumerable().FirstOrDefault(dr => dr.RowState != DataRowState.Deleted && string.Equals(dr.Field<string>("ColName"), col.ColName, StringComparison.OrdinalIgnoreCase));
                     if (row != null)
-                        tbl.Rows.Remove(row);
+                        row.Delete();
                 }
             }
 
