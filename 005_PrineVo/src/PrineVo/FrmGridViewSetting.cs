@@ -134,8 +134,10 @@ namespace PrineVo
                     }
                 }
 
-                GridViewSetting.SaveFormatGrid(gridViewName, sorted);
+                bool saved = GridViewSetting.SaveFormatGrid(gridViewName, sorted);
                 this.Cursor = Cursors.Default;
+                // A rolled-back save has already shown its error, so no success is shown.
+                if (!saved) return;
                 PrineVo.Views.Msg.SaveOk(null);
                 // Cached layouts are dropped only after a successful save, so grids reread the new
                 // settings.

@@ -281,23 +281,24 @@ order by DisplayIndex";
                     index++;
                 }
             });
-            // The success message is shown even if DoSaveGridView rolled back, because that method
-            // logs errors and does not rethrow.
-            Msg.SaveOk();
+            // The success message is shown only when DoSaveGridView committed; it returns null
+            // after a rollback.
+            if (dt != null)
+                Msg.SaveOk();
             return dt;
         }
 
         /// <summary>
-        /// Lưu cấu hình mới
+        /// Lưu cấu hình mới. False when the save was rolled back.
         /// </summary>
-        public static void SaveFormatGrid(string GridName, DataTable dtChangedItem)
+        public static bool SaveFormatGrid(string GridName, DataTable dtChangedItem)
         {
             // A missing grid name or an empty change table saves nothing, so an existing layout is
             // never wiped out by an empty save.
             if (string.IsNullOrEmpty(GridName) || dtChangedItem == null || dtChangedItem.Rows.Count <= 0)
-                return;
+                return true;
 
-            dtChangedItem = DoSaveGridView(GridName, dt =>
+            return DoSaveGridView(GridName, dt =>
             {
                 foreach (DataRow row in dtChangedItem.Rows)
                 {
@@ -316,7 +317,7 @@ order by DisplayIndex";
                     CoreCols.SetValue("NotNull", dr, CoreCols.GetBool("NotNull", row));
                     dt.Rows.Add(dr);
                 }
-            });
+            }) != null;
         }
 
         /// <summary>
@@ -338,6 +339,7 @@ order by DisplayIndex";
             {
                 row.SetAdded();
             }
+            bool saved = false;
             using (var csdl = new DbExecutor())
             {
                 try
@@ -352,6 +354,7 @@ order by DisplayIndex";
                     csdl.UpdateTable(sql, dtNew);
 
                     csdl.Commit();
+                    saved = true;
                 }
                 catch (Exception ex)
                 {
@@ -362,7 +365,7 @@ order by DisplayIndex";
 
             // Runs even when the save failed; the cache then reloads the unchanged rows.
             CacheManager.UpdateGridView(GridName);
-            return dtNew.Copy();
+            return saved ? dtNew.Copy() : null;
         }
 
         /// <summary>
