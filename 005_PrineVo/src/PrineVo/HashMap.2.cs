@@ -112,9 +112,9 @@ namespace PrineVo
         /// <param name="key"></param>
         public void Remove(string key)
         {
-            // Leaves any stored expiry, which then applies to a later AddOrUpdate of the same key
-            // without a timeout.
+            // Also drops any stored expiry for the key.
             cache.Remove(key);
+            expirations.TryRemove(key, out _);
         }
         /// <summary>
         /// Kiểm tra key có tồn tại
