@@ -219,9 +219,9 @@ namespace PrineVo.Home.Controls
             try
             {
                 // Dọn dẹp các phần tử cũ
-                flpTop.Controls.Clear();
-                flpBottom.Controls.Clear();
-                flpRight.Controls.Clear();
+                ClearAndDispose(flpTop.Controls);
+                ClearAndDispose(flpBottom.Controls);
+                ClearAndDispose(flpRight.Controls);
 
                 // Lower-cased once and matched against both Title and Name, so typing part of an
                 // internal name also finds a menu.
@@ -343,6 +343,13 @@ namespace PrineVo.Home.Controls
                 flpRight.ResumeLayout(true);
                 pnlContent.ResumeLayout(true);
             }
+        }
+
+        private static void ClearAndDispose(Control.ControlCollection controls)
+        {
+            var old = controls.Cast<Control>().ToList();
+            controls.Clear();
+            foreach (var c in old) c.Dispose();
         }
 
         private void AdjustLayoutSizes()
