@@ -122,7 +122,7 @@ namespace PrineVo.Home.Dialogs
             this.btnDeselectAllWidgets.FlatStyle = FlatStyle.Flat;
             this.btnDeselectAllWidgets.Font = new Font("Segoe UI", 9F);
             this.btnDeselectAllWidgets.ForeColor = Color.FromArgb(51, 65, 85);
-            this.btnDeselectAllWidgets.Location = new Point(1812, 10);
+            this.btnDeselectAllWidgets.Location = new Point(944, 10);
             this.btnDeselectAllWidgets.Name = "btnDeselectAllWidgets";
             this.btnDeselectAllWidgets.Size = new Size(96, 30);
             this.btnDeselectAllWidgets.TabIndex = 0;
@@ -138,7 +138,7 @@ namespace PrineVo.Home.Dialogs
             this.btnSelectAllWidgets.FlatStyle = FlatStyle.Flat;
             this.btnSelectAllWidgets.Font = new Font("Segoe UI", 9F);
             this.btnSelectAllWidgets.ForeColor = Color.FromArgb(51, 65, 85);
-            this.btnSelectAllWidgets.Location = new Point(1716, 10);
+            this.btnSelectAllWidgets.Location = new Point(848, 10);
             this.btnSelectAllWidgets.Name = "btnSelectAllWidgets";
             this.btnSelectAllWidgets.Size = new Size(90, 30);
             this.btnSelectAllWidgets.TabIndex = 1;
