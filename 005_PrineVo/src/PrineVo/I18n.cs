@@ -25,13 +25,13 @@ namespace PrineVo
         }
 
         /// <summary>
-        /// Tries "Main." + key first, then key alone. Line breaks are removed with no space, unlike
-        /// GetFormCaption.
+        /// Tries "Main." + key first, then key alone; a miss gives defVal, so callers keep their
+        /// own text. Line breaks are removed with no space, unlike GetFormCaption.
         /// </summary>
         public static string GetTileText(string key, string defVal = "")
         {
-            string s = I18nProvider.Get("Main." + key, defVal);
-            if (s == null)
+            string s = I18nProvider.Get("Main." + key, "");
+            if (string.IsNullOrEmpty(s))
             {
                 s = I18nProvider.Get(key, defVal);
             }
