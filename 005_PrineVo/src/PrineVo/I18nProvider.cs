@@ -116,6 +116,7 @@ namespace PrineVo
                 cache.Clear();
                 foreach (var item in newItems)
                 {
+                    if (item.Code == item.Text) continue;
                     cache[item.Code] = item.Text;
                 }
                 isCacheLoaded = true;
