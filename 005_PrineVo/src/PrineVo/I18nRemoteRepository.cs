@@ -48,10 +48,15 @@ namespace PrineVo
             if (dt.Rows.Count > 0) row = dt.Rows[0];
             else
             {
-                // A new row only gets the locale column, and I18nForm and I18nCode stay unset, so
-                // the code is not split back into its parts here.
+                // A new row gets I18nForm and I18nCode split back from the code at its last dot
+                // (a grid name such as "F.g" holds a dot itself), and a primary caption so the
+                // coalesce fallback in reads has a value.
                 row = dt.NewRow();
                 dt.Rows.Add(row);
+                int dot = item.Code.LastIndexOf('.');
+                row["I18nForm"] = dot >= 0 ? item.Code.Substring(0, dot) : "";
+                row["I18nCode"] = item.Code.Substring(dot + 1);
+                row["I18nCaption"] = item.Text;
             }
             row[GetLocaleColumn(locale)] = item.Text;
             Db.QueryUpdateTable("select * from sys_I18n", dt);
