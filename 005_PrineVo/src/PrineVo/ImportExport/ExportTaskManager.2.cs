@@ -419,6 +419,11 @@ namespace PrineVo.ImportExport
                     ScheduleAutoRemove(task, autoRemoveDelay);
                 }
             }
+            catch (OperationCanceledException)
+            {
+                // A cancellation is shown as Cancelled and is never auto-removed.
+                task.SetStatus(ExportTaskStatus.Cancelled, "Đã hủy", 0, showProgressBar: false);
+            }
             catch (Exception ex)
             {
                 log.Error("[Export] Lỗi khi xuất Excel. TaskId: {0}, Template: {1}, Exception: {2}", task?.Id, templateFilePath, ex);
