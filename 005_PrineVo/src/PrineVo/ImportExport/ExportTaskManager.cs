@@ -609,6 +609,10 @@ namespace PrineVo.ImportExport
                     ScheduleAutoRemove(task, autoRemoveDelay);
                 }
             }
+            catch (OperationCanceledException)
+            {
+                task.SetStatus(ExportTaskStatus.Cancelled, "Đã hủy", 0, indeterminate: false);
+            }
             catch (Exception ex)
             {
                 log.Error("[Export] Lỗi khi xuất Excel. TaskId: {0}, Template: {1}, Exception: {2}", task?.Id, templateFilePath, ex);
