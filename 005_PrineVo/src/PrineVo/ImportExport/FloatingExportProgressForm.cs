@@ -47,6 +47,8 @@ namespace PrineVo.ImportExport
         public FloatingExportProgressForm()
         {
             InitializeComponent();
+            // Create the window handle on the constructing (UI) thread so InvokeRequired is reliable.
+            var handle = this.Handle;
             btnToggleCollapse.Click += BtnToggleCollapse_Click;
             btnCloseHeader.Click += (s, e) => this.Hide();
             
