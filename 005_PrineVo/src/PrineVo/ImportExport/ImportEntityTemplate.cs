@@ -185,8 +185,8 @@ namespace PrineVo.ImportExport {
                 if (type == typeof(DateTime)) return Fields.ToDateTime(textValue);
                 return Convert.ChangeType(value, type);
             } catch {
-                // Any conversion failure returns the original object unchanged.
-                return value;
+                // Any conversion failure returns DBNull, leaving the cell empty.
+                return DBNull.Value;
             }
         }
 
