@@ -135,9 +135,8 @@ namespace PrineVo.Locales
                         remoteRepository.Save(CurrentLocale, items);
                     }));
                 }
-                // Can return null when the key is found nowhere; def is used only when an
-                // exception is thrown.
-                return text;
+                // Returns def when the key is found nowhere or an exception is thrown.
+                return text ?? def;
             }
             catch (Exception e)
             {
@@ -209,14 +208,17 @@ namespace PrineVo.Locales
         /// <returns>database</returns>
         protected LiteDB.LiteDatabase GetDatabase(I18nLocale locale)
         {
-            databases.TryGetValue(locale, out LiteDB.LiteDatabase database);
-            if (database == null)
+            lock (databases)
             {
-                // The file name follows the enum name, e.g. vi gives "i18n_vi".
-                database = LocalDbs.GetDatabase("i18n_" + locale.ToString());
-                databases.Add(locale, database);
+                databases.TryGetValue(locale, out LiteDB.LiteDatabase database);
+                if (database == null)
+                {
+                    // The file name follows the enum name, e.g. vi gives "i18n_vi".
+                    database = LocalDbs.GetDatabase("i18n_" + locale.ToString());
+                    databases.Add(locale, database);
+                }
+                return database;
             }
-            return database;
         }
 
 
