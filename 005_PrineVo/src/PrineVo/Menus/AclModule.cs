@@ -130,8 +130,8 @@ namespace PrineVo.Menus
         {
             Row.Copy(row);
             if (ModuleType != ModuleType.lblCN1HeThong && ModuleType != ModuleType.lblCN2DanhMuc)
-                row.ShowOrder = row.ShowOrder > 0 ? row.ShowOrder : ModuleID;
-            if (ModuleType == ModuleType.lblCNCustom) row.ShowOrder = 0;
+                Row.ShowOrder = Row.ShowOrder > 0 ? Row.ShowOrder : ModuleID;
+            if (ModuleType == ModuleType.lblCNCustom) Row.ShowOrder = 0;
             return this;
         }
 

@@ -93,8 +93,7 @@ namespace PrineVo.Menus
         }
 
         /// <summary>
-        /// RowOrder is taken from the row before the adjustments below, so those adjustments only
-        /// change the row object passed in.
+        /// RowOrder takes the row's ShowOrder with the adjustments below.
         /// </summary>
         public ModuleItem WithRow(RowModule row)
         {
@@ -107,12 +106,12 @@ namespace PrineVo.Menus
             if (ModuleType != ModuleType.lblCN1HeThong && ModuleType != ModuleType.lblCN2DanhMuc)
             {
                 // A ShowOrder of 0 or less falls back to the module's numeric id.
-                row.ShowOrder = row.ShowOrder > 0 ? row.ShowOrder : ModuleID;
+                RowOrder = row.ShowOrder > 0 ? row.ShowOrder : ModuleID;
             }
 
             if (ModuleType == ModuleType.lblCNCustom)
             {
-                row.ShowOrder = 0;
+                RowOrder = 0;
             }
 
             return this;

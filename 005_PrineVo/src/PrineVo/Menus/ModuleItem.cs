@@ -62,8 +62,8 @@ namespace PrineVo.Menus
         public List<MenuInfo> GetRightMenus() { return ModuleRegistry.SelectActiveMenus(this.ModuleType, MenuItemPosition.Right); }
         public List<MenuInfo> GetBottomMenus() { return ModuleRegistry.SelectActiveMenus(this.ModuleType, MenuItemPosition.Bottom); }
         /// <summary>
-        /// RowOrder keeps the row's original ShowOrder, and only the row itself is adjusted below.
-        /// Example: ShowOrder 0 on module 7 leaves RowOrder 0 and sets row.ShowOrder to 7.
+        /// RowOrder takes the row's ShowOrder with the adjustments below.
+        /// Example: ShowOrder 0 on module 7 gives RowOrder 7.
         /// </summary>
         public ModuleItem WithRow(RowModule row)
         {
@@ -75,10 +75,10 @@ namespace PrineVo.Menus
             // A zero or negative order is replaced by the module ID. System and catalog rows keep
             // theirs.
             if (this.ModuleType != ModuleType.lblCN1HeThong && this.ModuleType != ModuleType.lblCN2DanhMuc)
-                row.ShowOrder = row.ShowOrder > 0 ? row.ShowOrder : this.ModuleID;
+                this.RowOrder = row.ShowOrder > 0 ? row.ShowOrder : this.ModuleID;
 
             // Custom module rows are always written back with order 0.
-            if (this.ModuleType == ModuleType.lblCNCustom) row.ShowOrder = 0;
+            if (this.ModuleType == ModuleType.lblCNCustom) this.RowOrder = 0;
 
             return this;
         }
