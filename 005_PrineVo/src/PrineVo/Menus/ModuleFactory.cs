@@ -145,12 +145,12 @@ WHERE m.FormName IS NULL AND c.FormID = 0;
         /// </summary>
         public static void HideControl(string form, string control)
         {
-            // The first lookup matches the control name on any form. A form with no row leaves the
+            // The first lookup matches the control name on the given form. A form with no row leaves the
             // form id at 0, so the inserted control is stored as top-level.
             string sql = @"
                        
                         DECLARE @FromID BIGINT = 0,@ModuleID BIGINT
-						SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Control
+						SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Control AND FormID = ISNULL((SELECT top(1) ControlID FROM dbo.sys_ModuleControl WHERE ControlName = @Form),0)
                         IF @FromID = 0
                         BEGIN
 							 SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Form
