@@ -75,15 +75,15 @@ namespace PrineVo.Menus
                 Db.ExecTran(db =>
                 {
                     db.UpdateTable(sql, dt);
-                    // All group module permissions (TargetType 1) are deleted and rebuilt in the
-                    // same transaction, so every group gets one row per module with Allowed taken
-                    // from the module's Enabled flag.
-                    db.ExecNonQuery("delete from sys_GroupAcl where TargetType=1");
+                    // Group module permissions (TargetType 1) of modules that are not enabled are
+                    // deleted in the same transaction; every group gets a row, allowed, for each
+                    // enabled module it lacks, and keeps its rows of enabled modules.
+                    db.ExecNonQuery("delete from sys_GroupAcl where TargetType=1 and TargetID not in (select ModuleID from sys_Module where Enabled=1)");
                     db.ExecNonQuery(@"
  insert into sys_GroupAcl(GroupID,TargetType,TargetID,Allowed)
  select g.GroupID,TargetType=1,TargetID=m.ModuleID,Allowed=m.Enabled
  from sys_Module m, sys_GroupUser g
- where not exists (select 1 from sys_GroupAcl where GroupID=g.GroupID and TargetType=1 and TargetID=m.ModuleID)");
+ where m.Enabled=1 and not exists (select 1 from sys_GroupAcl where GroupID=g.GroupID and TargetType=1 and TargetID=m.ModuleID)");
                 }
                 , ex => log.Error($"Update menu failed {ex.Message}")
                 , () => log.Info("Update menus")

@@ -404,15 +404,15 @@ namespace PrineVo.Menus
                 Db.ExecTran(db =>
                 {
                     db.UpdateTable(sql, dt);
-                    // All module-level grants (TargetType 1) are deleted before the insert. The
-                    // not-exists guard therefore matches nothing, and every group-module pair is
-                    // recreated with Allowed equal to the module's Enabled.
-                    db.ExecNonQuery("delete from sys_GroupAcl where TargetType=1");
+                    // Module-level grants (TargetType 1) of modules that are not enabled are
+                    // deleted before the insert. Existing pairs of enabled modules are kept, and
+                    // only missing pairs of enabled modules are added, allowed.
+                    db.ExecNonQuery("delete from sys_GroupAcl where TargetType=1 and TargetID not in (select ModuleID from sys_Module where Enabled=1)");
                     db.ExecNonQuery(@"
  insert into sys_GroupAcl(GroupID,TargetType,TargetID,Allowed)
 select g.GroupID,TargetType=1,TargetID=m.ModuleID,Allowed=m.Enabled
 from sys_Module m, sys_GroupUser g
-where not exists (select 1 from sys_GroupAcl where GroupID=g.GroupID and TargetType=1 and TargetID=m.ModuleID)");
+where m.Enabled=1 and not exists (select 1 from sys_GroupAcl where GroupID=g.GroupID and TargetType=1 and TargetID=m.ModuleID)");
                 }, ex => log.Error("Update menu failed {0}", ex.Message), () => log.Info("Update menus"));
             }
         }

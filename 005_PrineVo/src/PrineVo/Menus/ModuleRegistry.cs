@@ -452,15 +452,15 @@ namespace PrineVo.Menus
                 Db.ExecTran(db =>
                 {
                     db.UpdateTable(sql, dt);
-                    // All module ACL rows (TargetType 1) are deleted, then every group gets one
-                    // row per module with Allowed copied from the module's Enabled flag. Any
-                    // per-group module setting is replaced.
-                    db.ExecNonQuery("delete from sys_GroupAcl where TargetType=1");
+                    // Module ACL rows (TargetType 1) of modules that are not enabled are deleted,
+                    // then every group gets a row, allowed, for each enabled module it lacks. The
+                    // per-group settings of enabled modules are kept.
+                    db.ExecNonQuery("delete from sys_GroupAcl where TargetType=1 and TargetID not in (select ModuleID from sys_Module where Enabled=1)");
                     db.ExecNonQuery(@"
  insert into sys_GroupAcl(GroupID,TargetType,TargetID,Allowed)
  select g.GroupID,TargetType=1,TargetID=m.ModuleID,Allowed=m.Enabled
  from sys_Module m, sys_GroupUser g
- where not exists (select 1 from sys_GroupAcl where GroupID=g.GroupID and TargetType=1 and TargetID=m.ModuleID)");
+ where m.Enabled=1 and not exists (select 1 from sys_GroupAcl where GroupID=g.GroupID and TargetType=1 and TargetID=m.ModuleID)");
                 },
                 ex => log.Error("Update menu failed {0}", ex.Message),
                 () => log.Info("Update menus"));

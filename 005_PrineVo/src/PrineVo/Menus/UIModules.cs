@@ -80,15 +80,14 @@ namespace PrineVo.Menus
                 {
                     db.UpdateTable(sql, dt);
                     //Cập nhật nhóm
-                    db.ExecNonQuery("delete from sys_GroupAcl where TargetType=1");
-                    // Rebuilds the module ACL after the delete above. Each group and module pair
-                    // from sys_Module crossed with sys_GroupUser gets Allowed copied from the
-                    // module's Enabled flag.
+                    db.ExecNonQuery("delete from sys_GroupAcl where TargetType=1 and TargetID not in (select ModuleID from sys_Module where Enabled=1)");
+                    // Each group and enabled module pair that has no row after the delete above
+                    // gets one, allowed; the rows of enabled modules are kept.
                     db.ExecNonQuery(@"
  insert into sys_GroupAcl(GroupID,TargetType,TargetID,Allowed)
  select g.GroupID,TargetType=1,TargetID=m.ModuleID,Allowed=m.Enabled
  from sys_Module m, sys_GroupUser g
- where not exists (select 1 from sys_GroupAcl where GroupID=g.GroupID and TargetType=1 and TargetID=m.ModuleID)");
+ where m.Enabled=1 and not exists (select 1 from sys_GroupAcl where GroupID=g.GroupID and TargetType=1 and TargetID=m.ModuleID)");
 
                 },
                     ex => log.Error("Update menu failed {0}", ex.Message)
