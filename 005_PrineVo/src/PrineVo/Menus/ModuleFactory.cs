@@ -297,9 +297,6 @@ from sys_ModuleControl where FormID=0").ToList().ToDictionary(k => k.Name, v => 
                 menur["ModuleID"] = mty;
                 menur["OriginModuleID"] = mty;
                 menur["FormID"] = controls.ContainsKey(kv.Value) ? controls[kv.Value] : 0L;
-                // After the first use the form name maps to 0, so a later menu naming the same
-                // form gets FormID 0.
-                controls[kv.Value] = 0;
             }
             Db.QueryUpdateTable(menusql, menusdt);
         }

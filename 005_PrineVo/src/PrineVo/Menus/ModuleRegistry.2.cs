@@ -591,12 +591,8 @@ WHERE m.FormName IS NULL AND c.FormID = 0;
 
                 rows["ModuleID"] = modID;
                 rows["OriginModuleID"] = modID;
-                // A form name that is unknown, or already used by an earlier entry, maps to FormID
-                // 0.
+                // A form name that is unknown maps to FormID 0.
                 rows["FormID"] = dicForms.ContainsKey(menu.Value) ? dicForms[menu.Value] : 0;
-
-                // Remove for forms already added for this module
-                dicForms[menu.Value] = 0;
             }
 
             Db.QueryUpdateTable(sql1, dtAllMenus);

@@ -297,10 +297,6 @@ namespace PrineVo.Menus
                     module.Load();
                 }
             }
-            // The returned task is discarded, so module loading does not wait for the database
-            // sync. The sync reads the menu catalogue on a thread-pool thread while the LoadMenus
-            // loop below may still be filling it.
-            _ = SyncMissingMenusToDbAsync();
             foreach (var m in Modules.Values)
             {
                 if (!m.HasAccess)
@@ -316,6 +312,10 @@ namespace PrineVo.Menus
                     log.Error("LoadMenus failed for module {0}: {1}", m.ModuleType, ex.Message, ex);
                 }
             }
+            // The returned task is discarded, so module loading does not wait for the database
+            // sync. The sync reads the menu catalogue on a thread-pool thread after the LoadMenus
+            // loop above has filled it.
+            _ = SyncMissingMenusToDbAsync();
 
             return OrderHomeModules(Modules.Values.Where(item => item.HasAccess));
         }
@@ -795,7 +795,6 @@ from sys_ModuleControl where FormID=0").ToList().ToDictionary(k => k.Name, v => 
                 dr["OriginModuleID"] = intModule;
                 // A form name not found among top-level controls gives FormID 0.
                 dr["FormID"] = d.ContainsKey(item.Value) ? d[item.Value] : 0L;
-                d[item.Value] = 0;
             }
             Db.QueryUpdateTable(sql, dt);
         }

@@ -266,9 +266,6 @@ from sys_ModuleControl where FormID=0").ToList().ToDictionary(k => k.Name, v => 
 
                 // A form name with no top-level control gives FormID 0.
                 r["FormID"] = forms.ContainsKey(kv.Value) ? forms[kv.Value] : 0;
-                // Iteration order of dicMenu decides which menu counts as first. An unknown form
-                // name is also added here with 0.
-                forms[kv.Value] = 0;//Đặt cho menu đầu piên thôi
             }
 
             // The whole table is passed, so existing rows are saved with the module fields set
