@@ -466,13 +466,13 @@ WHERE m.FormName IS NULL AND c.FormID = 0;
 
         public static void HideControl(string form, string control)
         {
-            // If @Control is not yet a known control, it is inserted under the form found by
+            // If @Control is not yet a known control of @Form, it is inserted under the form found by
             // @Form, already disabled. If it is known, only the copy that belongs to @Form is
             // disabled.
             var sql = @"
                        
                         DECLARE @FromID BIGINT = 0,@ModuleID BIGINT
-						SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Control
+						SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Control AND FormID = ISNULL((SELECT top(1) ControlID FROM dbo.sys_ModuleControl WHERE ControlName = @Form),0)
                         IF @FromID = 0
                         BEGIN
 							 SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Form

@@ -512,13 +512,13 @@ WHERE m.FormName IS NULL AND c.FormID = 0;
 
         public static void HideControl(string form, string control)
         {
-            // The control is looked up by name alone. If it is missing, it is inserted as disabled
+            // The control is looked up by name under the form. If it is missing, it is inserted as disabled
             // under the form's ID. If the form is missing too, FormID stays 0 and ModuleID is
             // null. An existing control is updated only where its parent form name matches.
             var sql = @"
                        
                         DECLARE @FromID BIGINT = 0,@ModuleID BIGINT
-						SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Control
+						SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Control AND FormID = ISNULL((SELECT top(1) ControlID FROM dbo.sys_ModuleControl WHERE ControlName = @Form),0)
                         IF @FromID = 0
                         BEGIN
 							 SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Form

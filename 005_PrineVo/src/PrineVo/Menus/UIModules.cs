@@ -144,8 +144,8 @@ WHERE m.FormName IS NULL AND c.FormID = 0;
 
 
         /// <summary>
-        /// Hides a control by storing it with Enabled and HasAcl set to 0. If no record matches the
-        /// control name, a new one is inserted under the form's ID and module. If the form has no
+        /// Hides a control by storing it with Enabled and HasAcl set to 0. If no record of the form
+        /// matches the control name, a new one is inserted under the form's ID and module. If the form has no
         /// record either, FormID stays 0 and ModuleID is NULL. Otherwise only the record under that
         /// form is updated.
         /// </summary>
@@ -155,7 +155,7 @@ WHERE m.FormName IS NULL AND c.FormID = 0;
             string sql = @"
                        
                         DECLARE @FromID BIGINT = 0,@ModuleID BIGINT
-						SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Control
+						SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Control AND FormID = ISNULL((SELECT top(1) ControlID FROM dbo.sys_ModuleControl WHERE ControlName = @Form),0)
                         IF @FromID = 0
                         BEGIN
 							 SELECT top(1) @FromID = ISNULL(ControlID,0),@ModuleID = ModuleID FROM dbo.sys_ModuleControl WHERE ControlName = @Form
