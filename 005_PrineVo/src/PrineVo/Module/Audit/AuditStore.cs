@@ -138,11 +138,11 @@ WHERE id > @from and id <= @to order by aud.ID desc", "@from", SqlDbType.BigInt,
 			var updatedTableData = new Dictionary<string, long>();
 
 			try {
-				// Rows come back in ID descending order, so after the loop currentOffset holds the
-				// lowest ID, not the highest. updatedTableData ends with each table's lowest ID in
-				// the batch.
+				// Rows come back in ID descending order and are walked in reverse, so after the loop
+				// currentOffset holds the highest ID. updatedTableData ends with each table's highest
+				// ID in the batch.
 				var data = FetchData(meta.LocalOffset, meta.RemoteOffset);
-				foreach (DataRow r in data.Rows) {
+				foreach (DataRow r in data.Rows.Cast<DataRow>().Reverse()) {
 					long ID = CoreCols.GetLong("ID", r);
 
 					EventLog log = new EventLog {
