@@ -66,10 +66,9 @@ namespace PrineVo.Sync
         {
             try
             {
-                // An exception from one observer ends delivery to the rest for this event. So does
-                // an observer unsubscribing inside OnNext, since the set changes while being
-                // enumerated.
-                foreach (var observer in _observers)
+                // An exception from one observer ends delivery to the rest for this event. A copy
+                // of the set is walked, so an observer may unsubscribe inside OnNext.
+                foreach (var observer in _observers.ToList())
                 {
                     observer.OnNext(entityType);
                 }

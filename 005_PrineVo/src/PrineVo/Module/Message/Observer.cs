@@ -31,11 +31,11 @@ namespace PrineVo.Module.Message {
 		private List<IObserver<T>> observers = new List<IObserver<T>>();
 
 		/// <summary>
-		/// Notify, Completed and Error iterate the live list. An observer that unsubscribes from
-		/// inside a callback modifies the list during the loop and makes the iteration throw.
+		/// Notify, Completed and Error iterate a copy of the list, so an observer may unsubscribe
+		/// from inside a callback without breaking the loop.
 		/// </summary>
 		public void Notify(T subject) {
-			foreach (var observer in observers) {
+			foreach (var observer in observers.ToList()) {
 				observer.OnNext(subject);
 			}
 		}
@@ -56,13 +56,13 @@ namespace PrineVo.Module.Message {
 		}
 
 		public void Completed() {
-			foreach (var observer in observers) {
+			foreach (var observer in observers.ToList()) {
 				observer.OnCompleted();
 			}
 		}
 
 		public void Error(Exception e) {
-			foreach (var observer in observers) {
+			foreach (var observer in observers.ToList()) {
 				observer.OnError(e);
 			}
 		}
