@@ -225,7 +225,7 @@ where ra.ID1=@ID1 and ra.ReportID=@ReportID and isnull(ra.OutputMode, 0)=0 order
             {
                 //Lần in lớn nhất (theo mã CT + báo cáo) được tính trong cùng transaction.
                 int maxLanIn = Fields.ToInt(db.ExecQuery_Scalar(@"select isnull(max(LanIn), 0) from sys_ReportAudit with(updlock, holdlock)
-where ID1=@ID1 and (@ReportID is null and ReportID is null or ReportID=@ReportID) and OutputMode=0",
+where ID1=@ID1 and (@ReportID is null and ReportID is null or ReportID=@ReportID) and isnull(OutputMode, 0)=0",
                     "@ID1", SqlDbType.NVarChar, ID1,
                     "@ReportID", SqlDbType.BigInt, (reportID.HasValue && reportID.Value > 0) ? reportID.Value : (object)DBNull.Value), 0);
 
