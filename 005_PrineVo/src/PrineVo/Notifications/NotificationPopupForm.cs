@@ -306,7 +306,7 @@ namespace PrineVo.Notifications
 
             try
             {
-                var result = await SysNotifyService.ListLatestEntityNotificationsAsync(null, null, PageSize, ct).ConfigureAwait(false);
+                var result = await SysNotifyService.ListLatestEntityNotificationsAsync(null, null, PageSize, ct);
                 // A cancelled load returns before touching the list and skips the refresh below;
                 // the newer load owns the UI.
                 if (ct.IsCancellationRequested) return;
@@ -338,8 +338,7 @@ namespace PrineVo.Notifications
                 isEntityLoading = false;
             }
 
-            // The continuation may run off the UI thread because of ConfigureAwait(false), so the
-            // rebuild is posted back. BeginInvoke needs a live handle.
+            // The rebuild is posted back to the UI thread. BeginInvoke needs a live handle.
             if (!IsDisposed && IsHandleCreated)
             {
                 BeginInvoke(new Action(() =>
@@ -372,7 +371,7 @@ namespace PrineVo.Notifications
 
             try
             {
-                var result = await SysNotifyService.ListLatestLoginNotificationsAsync(null, null, PageSize, ct).ConfigureAwait(false);
+                var result = await SysNotifyService.ListLatestLoginNotificationsAsync(null, null, PageSize, ct);
                 if (ct.IsCancellationRequested) return;
 
                 loginNotifications.Clear();
@@ -444,7 +443,7 @@ namespace PrineVo.Notifications
                     long? beforeId = last?.Id;
 
                     var newItems = await SysNotifyService.ListLatestEntityNotificationsAsync(
-                        beforeTime, beforeId, PageSize).ConfigureAwait(false);
+                        beforeTime, beforeId, PageSize);
 
                     var existingIds = new HashSet<long>(entityNotifications.Select(x => x.Id));
                     // existingIds.Add returns false for an Id already shown or repeated within the
@@ -462,7 +461,7 @@ namespace PrineVo.Notifications
                     long? beforeId = last?.Id;
 
                     var newItems = await SysNotifyService.ListLatestLoginNotificationsAsync(
-                        beforeTime, beforeId, PageSize).ConfigureAwait(false);
+                        beforeTime, beforeId, PageSize);
 
                     var existingIds = new HashSet<long>(loginNotifications.Select(x => x.Id));
                     var toAdd = newItems.Where(x => existingIds.Add(x.Id)).ToList();
