@@ -172,7 +172,7 @@ namespace PrineVo
 
         public static DateTime StartOfWeek(this DateTime dt)
         {
-            return DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek + 1);
+            return GetFirstDayOfWeek(dt, DayOfWeek.Monday);
         }
 
         public static DateTime EndOfWeek(this DateTime dt)

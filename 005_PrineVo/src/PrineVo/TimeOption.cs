@@ -192,9 +192,8 @@ namespace PrineVo
         public static DateTime StartOfWeek(this DateTime dt)
         {
             DateTime today = dt.Date;
-            // DayOfWeek numbers Sunday as 0, so a Sunday maps to the following Monday rather than
-            // the one before it. A Wednesday (3) steps back 2 days.
-            return today.AddDays(-(int)today.DayOfWeek + 1);
+            // Weeks start on Monday: a Sunday steps back 6 days, a Wednesday (3) 2 days.
+            return today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
         }
 
         public static DateTime EndOfWeek(this DateTime dt)
