@@ -95,7 +95,7 @@ namespace PrineVo
                 box.Location = new Point(x, (workArea.Height - box.Height) / 2);
                 if (IsCollapsed)
                 {
-                    box.Top = x;
+                    box.Left = x;
                 }
                 else
                 {
