@@ -51,6 +51,12 @@ namespace PrineVo.Panels
             SuspendLayout();
             try
             {
+                foreach (var old in Controls.OfType<KanbanBoardColumn>().ToList())
+                {
+                    Controls.Remove(old);
+                    old.Dispose();
+                }
+
                 foreach (var item in DicColumns.Values)
                 {
                     var col = new KanbanBoardColumn();
