@@ -108,15 +108,14 @@ namespace PrineVo.Reports
         }
 
         /// <summary>
-        /// Rebinds the data only; captions and hidden columns set in OnLoadData are not reapplied
-        /// here.
+        /// Rebinds the data through OnLoadData, so captions and hidden columns are reapplied.
         /// </summary>
         void Reload()
         {
             try
             {
                 this.g.Redraw = false;
-                g.DataSource = ReportFiles.GetAllReportWithStatus();
+                this.OnLoadData();
             }
             finally
             {
