@@ -169,10 +169,9 @@ namespace PrineVo
             string label = "mã màu",
             string value = "")
         {
-            // Returns null rather than the report when color tracking is off, so chained calls
-            // after this one would throw; callers must not chain past it.
+            // Returns the report unchanged when color tracking is off, so a chain goes on.
             if (!ThamSoHeThong.QLColorItem)
-                return null;
+                return report;
 
             return report.AddMultiCombo(paramName, label, () => Db.FetchTable("S00S_GetCodeName_MauSac"));
         }

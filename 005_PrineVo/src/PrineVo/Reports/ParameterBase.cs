@@ -589,7 +589,7 @@ namespace PrineVo.Reports
         {
             if(!ThamSoHeThong.QLColorItem)
             {
-                return null;
+                return (T)this;
             }
             return AddMultiCombo(paramName, label, () => Db.FetchTable($"S00S_GetCodeName_MauSac"));
         }
