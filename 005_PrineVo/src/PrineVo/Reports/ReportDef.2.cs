@@ -332,7 +332,7 @@ namespace PrineVo.Reports
             string sumOn = TalriRo.CoreCols.GetString(TalriRo.tblsys_Param.GridGrantTotalSumOn, row);
             if (!string.IsNullOrEmpty(sumOn))
             {
-                WithSubTotalCols(sumOn);
+                WithSubTotalCols(sumOn.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray());
             }
             return this;
         }

@@ -730,8 +730,8 @@ namespace PrineVo.Reports
         public ReportDef ParseGrantTotalSum(DataRow row)
         {
             var col = CoreCols.GetString(tblsys_Param.GridGrantTotalSumOn, row);
-            // The stored value is used as a single column name; it is not split.
-            if (!string.IsNullOrEmpty(col)) WithSubTotalCols(col);
+            // The stored value lists the columns separated by commas.
+            if (!string.IsNullOrEmpty(col)) WithSubTotalCols(col.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray());
             return this;
         }
 
