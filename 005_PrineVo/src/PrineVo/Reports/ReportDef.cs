@@ -552,7 +552,7 @@ namespace PrineVo.Reports
             var def = this;
             if (string.IsNullOrEmpty(def.StoreName) || table == null) return;
 
-            var dtFind = ReportUtils.GetDtFind(def.getTuNgay(), def.getDenNgay());
+            var dtFind = ReportUtils.GetDtFind(def.getTuNgay != null ? def.getTuNgay() : DateTime.Now.AddMonths(-1), def.getDenNgay != null ? def.getDenNgay() : DateTime.Now.AddDays(1));
             var ds = new DataSet();
 
             // 1. Add Grid Data
