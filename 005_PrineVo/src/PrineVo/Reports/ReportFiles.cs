@@ -258,6 +258,14 @@ END";
                 return;
             }
             CheckSchema();
+            DataTable existing = Db.FetchTable("select ID from sys_Report where LoaiBaoCao=@LoaiBaoCao and FileReport=@FileReport"
+                                 , "@FileReport", SqlDbType.NVarChar, fileName
+                                 , "@LoaiBaoCao", SqlDbType.NVarChar, reportItem.LoaiBaoCao);
+            if (existing.Rows.Count == 0)
+            {
+                Msg.Warning("Mẫu in [" + fileName + "] chưa có trên máy chủ");
+                return;
+            }
             // The row is matched by LoaiBaoCao and FileReport. Nothing is inserted, so a template
             // with no row is not stored.
             string sql = @"update sys_Report set FileContent=@FileContent,UpdatedTime=@UpdatedTime
