@@ -14,6 +14,7 @@ namespace PrineVo.Reports
         /// <param name="name">Tên tham số gửi vào SP</param>
         public ReportParamDatePicker(string name) : base(name, System.Data.SqlDbType.NVarChar, null)
         {
+            SetControlType();
         }
 
         /// <summary>
@@ -30,8 +31,8 @@ namespace PrineVo.Reports
         private bool _IsToDateParam = false;
 
         /// <summary>
-        /// ControlType starts as None from the base and is recomputed only by these setters. The
-        /// picker is shown only after one of them runs with both flags false.
+        /// ControlType is set by the constructor and recomputed by these setters. The
+        /// picker is shown only while both flags are false.
         /// </summary>
         public bool IsFromDateParam
         {
