@@ -43,7 +43,7 @@ namespace PrineVo.Reports
         {
             DateTimeEditor combo = ctrl as DateTimeEditor;
             if (combo != null)
-                return new object[] { BuildParamName(Name), DbType, null };
+                return new object[] { BuildParamName(Name), DbType, combo.IsEmpty ? value : combo.Value };
             else
                 return base.BuildParameters(ctrl);
         }

@@ -75,7 +75,7 @@ namespace PrineVo.Reports
         public override object[] BuildParameters(Control ctrl)
         {
             if (ctrl is DateTimeEditor ctrlDate)
-                return new object[] { BuildParamName(Name), DbType, null };
+                return new object[] { BuildParamName(Name), DbType, ctrlDate.IsEmpty ? value : ctrlDate.Value };
             return base.BuildParameters(ctrl);
         }
     }
