@@ -73,6 +73,25 @@ namespace PrineVo.Reports {
                 // This counts positions in pagesToPrint, not report page numbers. The handler
                 // captures it, so it advances once per PrintPage call.
                 int printIndex = 0;
+                doc.QueryPageSettings += (sender, e) => {
+                    if (printIndex >= pagesToPrint.Count) return;
+                    var qPage = report.PreparedPages.GetPage(pagesToPrint[printIndex]);
+                    if (qPage == null) return;
+
+                    // Set khổ giấy theo mã Raw nếu được chỉ định
+                    if (rawPaperSize >= 0) {
+                        // If no paper size has this raw code, the printer's current paper size
+                        // stays in use.
+                        foreach (PaperSize ps in doc.PrinterSettings.PaperSizes) {
+                            if (ps.RawKind == rawPaperSize) {
+                                e.PageSettings.PaperSize = ps;
+                                break;
+                            }
+                        }
+                    }
+
+                    e.PageSettings.Landscape = qPage.Landscape;
+                };
                 doc.PrintPage += (sender, e) => {
                     if (printIndex >= pagesToPrint.Count) {
                         e.HasMorePages = false;
@@ -86,20 +105,6 @@ namespace PrineVo.Reports {
                         e.HasMorePages = printIndex < pagesToPrint.Count;
                         return;
                     }
-
-                    // Set khổ giấy theo mã Raw nếu được chỉ định
-                    if (rawPaperSize >= 0) {
-                        // If no paper size has this raw code, the printer's current paper size
-                        // stays in use.
-                        foreach (PaperSize ps in doc.PrinterSettings.PaperSizes) {
-                            if (ps.RawKind == rawPaperSize) {
-                                doc.DefaultPageSettings.PaperSize = ps;
-                                break;
-                            }
-                        }
-                    }
-
-                    doc.DefaultPageSettings.Landscape = prPage.Landscape;
 
                     // Scale đồ họa theo chuẩn DPI
                     // The scale counts the printer's pixels, while its Graphics counts 1/100 inch by default.
