@@ -203,8 +203,8 @@ namespace PrineVo.Reports{
 
 				foreach (IReportParam p in report.Parameters)
 				{
-					if (p.HasControl && p is ReportParamBase rp)
-						rp.BindControl(controlMap, controlMap[p.Name]);
+					if (p.HasControl && p is ReportParamBase rp && controlMap.TryGetValue(p.Name, out var pc))
+						rp.BindControl(controlMap, pc);
 				}
 
 				pnlFilter.Height = 600;
@@ -269,8 +269,8 @@ namespace PrineVo.Reports{
 			// Bind controls that have specific binding behavior
 			foreach (IReportParam p in report.Parameters)
 			{
-				if (p.HasControl && p is ReportParamBase rp)
-					rp.BindControl(controlMap, controlMap[p.Name]);
+				if (p.HasControl && p is ReportParamBase rp && controlMap.TryGetValue(p.Name, out var pc))
+					rp.BindControl(controlMap, pc);
 			}
 
 			// Set fixed height for the control container
@@ -316,8 +316,8 @@ namespace PrineVo.Reports{
 
 			foreach (IReportParam p in parameters)
 			{
-				if (p.HasControl && p is ReportParamBase rp)
-					rp.BindControl(controlMap, controlMap[p.Name]);
+				if (p.HasControl && p is ReportParamBase rp && controlMap.TryGetValue(p.Name, out var pc))
+					rp.BindControl(controlMap, pc);
 			}
 
 			// Grows the panel only when the total control height exceeds it. With height 200 and

@@ -215,9 +215,9 @@ namespace PrineVo.Reports
             // control through the dictionary, for example for dependent filters.
             foreach (var param in report.Parameters)
             {
-                if (param.HasControl && param is ReportParamBase paramBase)
+                if (param.HasControl && param is ReportParamBase paramBase && controls.TryGetValue(param.Name, out var ctrl))
                 {
-                    paramBase.BindControl(controls, controls[param.Name]);
+                    paramBase.BindControl(controls, ctrl);
                 }
             }
             // The panel height is fixed at 600 whatever the number of controls.
@@ -264,9 +264,9 @@ namespace PrineVo.Reports
 
             foreach (var param in report.Parameters)
             {
-                if (param.HasControl && param is ReportParamBase paramBase)
+                if (param.HasControl && param is ReportParamBase paramBase && controls.TryGetValue(param.Name, out var ctrl))
                 {
-                    paramBase.BindControl(controls, controls[param.Name]);
+                    paramBase.BindControl(controls, ctrl);
                 }
             }
             pnlFilter.Height = 600;
@@ -309,9 +309,9 @@ namespace PrineVo.Reports
             }
             foreach (var param in parameters)
             {
-                if (param.HasControl && param is ReportParamBase paramBase)
+                if (param.HasControl && param is ReportParamBase paramBase && controls.TryGetValue(param.Name, out var ctrl))
                 {
-                    paramBase.BindControl(controls, controls[param.Name]);
+                    paramBase.BindControl(controls, ctrl);
                 }
             }
             // The panel grows only when the summed control heights exceed it, and then by that sum

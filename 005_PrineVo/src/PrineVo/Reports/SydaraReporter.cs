@@ -281,11 +281,9 @@ namespace PrineVo.Reports
             // come later in the list, through dicControls.
             foreach (var item in report.Parameters)
             {
-                if (item.HasControl && item is ReportParamBase param)
+                if (item.HasControl && item is ReportParamBase param && dicControls.TryGetValue(item.Name, out var ctrl))
                 {
-                    // The dictionary lookup throws if a parameter with a control got no control
-                    // back from BuildControl.
-                    param.BindControl(dicControls, dicControls[item.Name]);
+                    param.BindControl(dicControls, ctrl);
                 }
             }
             pnlFilter.Height = 600;
@@ -333,9 +331,9 @@ namespace PrineVo.Reports
             }
             foreach (var item in report.Parameters)
             {
-                if (item.HasControl && item is ReportParamBase param)
+                if (item.HasControl && item is ReportParamBase param && dicControls.TryGetValue(item.Name, out var ctrl))
                 {
-                    param.BindControl(dicControls, dicControls[item.Name]);
+                    param.BindControl(dicControls, ctrl);
                 }
             }
             pnlFilter.Height = 600;
@@ -385,9 +383,9 @@ namespace PrineVo.Reports
             }
             foreach (var item in parameters)
             {
-                if (item.HasControl && item is ReportParamBase param)
+                if (item.HasControl && item is ReportParamBase param && dicControls.TryGetValue(item.Name, out var ctrl))
                 {
-                    param.BindControl(dicControls, dicControls[item.Name]);
+                    param.BindControl(dicControls, ctrl);
                 }
             }
             if (controlHeight > pnlFilter.Height)
