@@ -1132,6 +1132,7 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName";
 					// Only the first master row's MaKH is used. Lookup errors are logged and give
 					// null.
 					string MaKH = CoreCols.GetString("MaKH", dtInfo.Rows[0]);
+					if (string.IsNullOrEmpty(MaKH)) return null;
 					try
 					{
 						DataTable dtkhachhang= GetDataInfo_KhachHang(MaKH);

@@ -1073,11 +1073,10 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName",
                     }
                     if (dtItem != null)
                     {
-                        // This uses dtkhachhang.Rows[0] and dtMaster.Rows[0]. It relies on the
-                        // master table having a row and the customer lookup returning one;
-                        // otherwise GetTableKH returns null and this throws.
-                        DataUtil.AddColumnDf(dtItem, "TenKH", typeof(string), TalriRo.CoreCols.GetString(TalriRo.Cols.Name, dtkhachhang.Rows[0]));
-                        DataUtil.AddColumnDf(dtItem, "ID2", typeof(string), TalriRo.CoreCols.GetString(TalriRo.Cols.ID2, dtMaster.Rows[0]));
+                        // This uses dtkhachhang.Rows[0] and dtMaster.Rows[0] when they exist;
+                        // an empty string is used when either table is missing or has no row.
+                        DataUtil.AddColumnDf(dtItem, "TenKH", typeof(string), dtkhachhang != null && dtkhachhang.Rows.Count > 0 ? TalriRo.CoreCols.GetString(TalriRo.Cols.Name, dtkhachhang.Rows[0]) : "");
+                        DataUtil.AddColumnDf(dtItem, "ID2", typeof(string), dtMaster != null && dtMaster.Rows.Count > 0 ? TalriRo.CoreCols.GetString(TalriRo.Cols.ID2, dtMaster.Rows[0]) : "");
                         exporter.ExportItems(dtItem);
                     }
                     exporter.Save(ValvaTix.XlsxPageSize.A4, true);
@@ -1111,8 +1110,8 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName",
                                 }
                                 if (dtItem != null)
                                 {
-                                    DataUtil.AddColumnDf(dtItem, "TenKH", typeof(string), TalriRo.CoreCols.GetString(TalriRo.Cols.Name, dtkhachhang.Rows[0]));
-                                    DataUtil.AddColumnDf(dtItem, "ID2", typeof(string), TalriRo.CoreCols.GetString(TalriRo.Cols.ID2, dtMaster.Rows[0]));
+                                    DataUtil.AddColumnDf(dtItem, "TenKH", typeof(string), dtkhachhang != null && dtkhachhang.Rows.Count > 0 ? TalriRo.CoreCols.GetString(TalriRo.Cols.Name, dtkhachhang.Rows[0]) : "");
+                                    DataUtil.AddColumnDf(dtItem, "ID2", typeof(string), dtMaster != null && dtMaster.Rows.Count > 0 ? TalriRo.CoreCols.GetString(TalriRo.Cols.ID2, dtMaster.Rows[0]) : "");
                                     exporter.ExportItems(dtItem);
                                 }
                                 exporter.Save(ValvaTix.XlsxPageSize.A4, true);
@@ -1130,6 +1129,7 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName",
             // This returns null for empty input or a failed lookup, and callers must handle that.
             if (dtInfo == null || dtInfo.Rows.Count <= 0) return null;
             string makh = TalriRo.CoreCols.GetString("MaKH", dtInfo.Rows[0]);
+            if (string.IsNullOrEmpty(makh)) return null;
             try
             {
                 DataTable dtkhachhang = GetDataInfo_KhachHang(makh);

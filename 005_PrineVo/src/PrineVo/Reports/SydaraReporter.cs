@@ -857,6 +857,7 @@ where ParamType=1 and ShowMode<>1 and ModuleName=@ModuleName", "@ModuleName", Sq
             // are logged and give null.
             if (dtInfo == null || dtInfo.Rows.Count <= 0) return null;
             var khCode = TalriRo.CoreCols.GetString("MaKH", dtInfo.Rows[0]);
+            if (string.IsNullOrEmpty(khCode)) return null;
 			try {
 				var dt = GetDataInfo_KhachHang(khCode);
                 return dt;
