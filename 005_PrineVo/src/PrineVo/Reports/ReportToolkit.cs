@@ -349,6 +349,7 @@ namespace PrineVo.Reports
 
         public ReportParamDatePicker(string name) : base(name, SqlDbType.NVarChar)
         {
+            SetControlType();
         }
 
         public override Control BuildControl(bool horizontal = false)
@@ -738,7 +739,7 @@ namespace PrineVo.Reports
             var rep = this;
 
             if (string.IsNullOrEmpty(rep.StoreName)) return;
-            var dtFind = ReportUtils.GetDtFind(rep.getTuNgay(), rep.getDenNgay());
+            var dtFind = ReportUtils.GetDtFind(rep.getTuNgay?.Invoke() ?? DateTime.Now.AddMonths(-1), rep.getDenNgay?.Invoke() ?? DateTime.Now.AddDays(1));
             var ds = new DataSet();
             // The grid table is copied and renamed "dtInfo", likely the data-source name the
             // report template looks for.
