@@ -62,7 +62,7 @@ namespace PrineVo.Reports
 
                 case "TENNHOMKH":
 
-                    return $"b.TenNhom_V {sortDir}, {defaultOrder}";
+                    return (isDetail ? "c.TenNhom_V" : "b.TenNhom_V") + $" {sortDir}, {defaultOrder}";
 
                 default:
                     // Ánh xạ tên cột vật lý theo Alias trong câu truy vấn
