@@ -61,7 +61,7 @@ namespace PrineVo.Reports
                     mappedCol = "dvt.TenDVT";
                     break;
                 case "TENNHOMKH":
-                    mappedCol = "b.TenNhom_V";
+                    mappedCol = isDetail ? "c.TenNhom_V" : "b.TenNhom_V";
                     break;
                 default:
                     // Chi tiết: cột hàng hóa -> e., cột dòng chi tiết -> b.; còn lại -> a.
