@@ -1040,6 +1040,9 @@ namespace PrineVo.Reports
             // The report is prepared again so the prepared pages take on the new settings. This
             // runs on the UI thread and blocks it until done.
             Report.Prepare();
+            prvReport.RefreshLayout();
+            this.ApplyZoomMode();
+            this.UpdateToolbar();
             prvReport.Invalidate();
         }
 
@@ -1057,6 +1060,9 @@ namespace PrineVo.Reports
                 }
             }
             Report.Prepare();
+            prvReport.RefreshLayout();
+            this.ApplyZoomMode();
+            this.UpdateToolbar();
             prvReport.Invalidate();
         }
 
