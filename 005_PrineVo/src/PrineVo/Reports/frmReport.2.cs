@@ -972,7 +972,10 @@ public partial class frmReport : MetroFramework.Forms.MetroForm
         // Có ID1 -> là hóa đơn, lấy số hóa đơn
         if (ThamSoHeThong.SendZaloTheoSoHoaDon)
         {
-            soHD = CoreCols.GetString("SoHoaDon", Meta.Sources.Tables["dtInfo"].Rows[0]);
+            if (Meta.Sources.Tables.Contains("dtInfo"))
+            {
+                soHD = CoreCols.GetString("SoHoaDon", Meta.Sources.Tables["dtInfo"].Rows[0]);
+            }
         }
         else if (!StringUtils.IsNullOrEmpty(ID1))
         {

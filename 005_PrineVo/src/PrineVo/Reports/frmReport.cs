@@ -1152,12 +1152,13 @@ namespace PrineVo.Reports
                 return;
             }
 
-            // With the invoice-number option on, dtInfo must exist and have a row. Otherwise a
-            // voucher form uses ID2, and when both dtInfo and Info exist, Info wins.
+            // With the invoice-number option on, the number comes from dtInfo when it exists.
+            // Otherwise a voucher form uses ID2, and when both dtInfo and Info exist, Info wins.
             string name = "";
             if (ThamSoHeThong.SendZaloTheoSoHoaDon)
             {
-                name = CoreCols.GetString("SoHoaDon", Meta.Sources.Tables["dtInfo"].Rows[0]);
+                if (Meta.Sources.Tables.Contains("dtInfo"))
+                    name = CoreCols.GetString("SoHoaDon", Meta.Sources.Tables["dtInfo"].Rows[0]);
             }
             else if (!StringUtils.IsNullOrEmpty(ID1))
             {
