@@ -798,7 +798,8 @@ namespace PrineVo.Reports
             string id2 = "";
             if (ThamSoHeThong.SendZaloTheoSoHoaDon)
             {
-                 id2 = TalriRo.CoreCols.GetString("SoHoaDon",Meta.Sources.Tables["dtInfo"].Rows[0]);
+                if (Meta.Sources.Tables.Contains("dtInfo"))
+                    id2 = TalriRo.CoreCols.GetString("SoHoaDon",Meta.Sources.Tables["dtInfo"].Rows[0]);
             }
             else if (!StringUtils.IsNullOrEmpty(this.ID1))
             {
