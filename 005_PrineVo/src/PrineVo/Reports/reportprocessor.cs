@@ -289,9 +289,10 @@ namespace PrineVo.Reports
                 // parameters' controls in the map.
                 foreach (var param in report.Parameters)
                 {
-                    if (param.HasControl && param is ReportParamBase baseParam)
+                    if (param.HasControl && param is ReportParamBase baseParam &&
+                        paramControlMap.TryGetValue(param.Name, out var boundControl))
                     {
-                        baseParam.BindControl(paramControlMap, paramControlMap[param.Name]);
+                        baseParam.BindControl(paramControlMap, boundControl);
                     }
                 }
 
@@ -358,9 +359,10 @@ namespace PrineVo.Reports
 
             foreach (var param in report.Parameters)
             {
-                if (param.HasControl && param is ReportParamBase baseParam)
+                if (param.HasControl && param is ReportParamBase baseParam &&
+                    paramControlMap.TryGetValue(param.Name, out var boundControl))
                 {
-                    baseParam.BindControl(paramControlMap, paramControlMap[param.Name]);
+                    baseParam.BindControl(paramControlMap, boundControl);
                 }
             }
 
@@ -411,9 +413,10 @@ namespace PrineVo.Reports
 
             foreach (var param in parameters)
             {
-                if (param.HasControl && param is ReportParamBase baseParam)
+                if (param.HasControl && param is ReportParamBase baseParam &&
+                    paramControlMap.TryGetValue(param.Name, out var boundControl))
                 {
-                    baseParam.BindControl(paramControlMap, paramControlMap[param.Name]);
+                    baseParam.BindControl(paramControlMap, boundControl);
                 }
             }
 
@@ -1375,6 +1378,7 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName",
             // so the export continues without customer data.
             if (dtInfo == null || !(dtInfo.Rows.Count > 0)) return null;
             var maKH = CoreCols.GetString("MaKH", dtInfo.Rows[0]);
+            if (string.IsNullOrEmpty(maKH)) return null;
             try
             {
                 return GetDataInfo_KhachHang(maKH);
