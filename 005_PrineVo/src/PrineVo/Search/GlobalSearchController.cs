@@ -67,6 +67,7 @@ namespace PrineVo.Search
             this.debounceTimer.Stop();
             this.searchVersion++;
             this.currentQuery=(rawQuery??string.Empty).Trim();
+            this.canLoadMore=false;
             this.CancelActiveSearch();
 
             // Queries shorter than two characters after trimming clear results instead of
