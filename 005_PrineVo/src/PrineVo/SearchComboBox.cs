@@ -1967,7 +1967,7 @@ namespace PrineVo
                     {
                         Action = ComboAction.DataFetching,
                         Value = filterText ?? string.Empty,
-                        RetryForChangedText = string.IsNullOrEmpty(filterText),
+                        RetryForChangedText = true,
                         ShowAll = showAll
                     });
                 }
@@ -3229,7 +3229,7 @@ namespace PrineVo
                 }
             }
 
-            if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Right || (e.KeyCode == Keys.Left && txtSearch.SelectionStart == 0))
+            if (e.KeyCode == Keys.Tab || (e.KeyCode == Keys.Right && txtSearch.SelectionStart >= txtSearch.Text.Length) || (e.KeyCode == Keys.Left && txtSearch.SelectionStart == 0))
             {
                 ClosePopup(e.KeyCode == Keys.Left);
             }
@@ -3289,7 +3289,7 @@ namespace PrineVo
                     }
                 }
             }
-            else if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Right || (e.KeyCode == Keys.Left && txtSearch.SelectionStart == 0))
+            else if (e.KeyCode == Keys.Tab || (e.KeyCode == Keys.Right && txtSearch.SelectionStart >= txtSearch.Text.Length) || (e.KeyCode == Keys.Left && txtSearch.SelectionStart == 0))
             {
                 ClosePopup();
             }
@@ -3683,7 +3683,10 @@ namespace PrineVo
             {
                 NotifyChanges();
             }
-            ClosePopup();
+            if (popup != null && popup.Visible)
+            {
+                ClosePopup();
+            }
         }
 
         /// <summary>
