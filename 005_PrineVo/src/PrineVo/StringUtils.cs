@@ -58,7 +58,7 @@ namespace PrineVo
             if (candidate == null || string.IsNullOrEmpty(candidate.ToString()))
                 return false;
 
-            return Regex.IsMatch(candidate.ToString(), @"^[\d]+(\,[\d])?");
+            return Regex.IsMatch(candidate.ToString(), @"^[\d]+(\,[\d]+)?$");
         }
         #endregion
 
