@@ -1276,7 +1276,7 @@ namespace PrineVo
                 }
                 else
                 {
-                    var dtCtx = g.Table;
+                    var dtCtx = g.Table != null ? GetLocalRowsForOutput() : null;
                     if (dtCtx == null)
                     {
                         Views.Msg.Warning("Chưa có dữ liệu để in.", null);
