@@ -146,7 +146,7 @@ namespace PrineVo
             {
                 // Old tiles are cleared first, so an exception later in this block leaves a partly
                 // filled or empty panel rather than stale tiles.
-                flpRightTiles.Controls.Clear();
+                while (flpRightTiles.Controls.Count > 0) flpRightTiles.Controls[0].Dispose();
 
                 List<MenuInfo> menu;
                 // The analysis module takes its tiles from the registry's active bottom-position
@@ -197,12 +197,12 @@ namespace PrineVo
         {
         }
         /// <summary>
-        /// Every size change re-clicks the first module button, which rebuilds its tiles. Nothing
-        /// happens until Load has added the buttons.
+        /// Until a module is selected, a size change clicks the first module button, which builds
+        /// its tiles. Nothing happens until Load has added the buttons.
         /// </summary>
         private void SydaraBaoCaoPanel_SizeChanged(object sender, EventArgs e)
         {
-            if (flpLeftModules.Controls.Count > 0)
+            if (activeBtn == null && flpLeftModules.Controls.Count > 0)
             {
                 if (flpLeftModules.Controls[0] is Button btn) btn.PerformClick();
             }
