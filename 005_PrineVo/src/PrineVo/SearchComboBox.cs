@@ -3007,6 +3007,8 @@ namespace PrineVo
             }
 
             sqlParams.UpdateParam(paramName, value.Value);
+            Interlocked.Increment(ref _fetchGeneration);
+            SetState(ComboAction.NA);
             Clear();
             ResetAutoFetchMode();
             DoSetDataSource(null);

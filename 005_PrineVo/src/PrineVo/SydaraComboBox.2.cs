@@ -1103,10 +1103,10 @@ namespace PrineVo {
                     SetFilter(CurrentStateValue);
                     return CurrentState;
                 }
-                // Matches the code exactly, or for string columns the name containing the text or
-                // the code starting with it. The current row of the filtered view is then taken as
-                // the selection.
-                _BindingSource.Filter = GetValueFilterExp(CurrentStateValue);
+                // Matches the code exactly when such a row exists; otherwise, for string columns,
+                // the name containing the text or the code starting with it. The current row of the
+                // filtered view is then taken as the selection.
+                _BindingSource.Filter = GetResolveFilterExp(CurrentStateValue);
                 if (_BindingSource.Count == 0 && _DataSource != null) {
                     // In read-only modes a missing value is loaded on its own, synchronously. When
                     // nothing is found the table stays null and the raw code stays bound.
@@ -1772,6 +1772,17 @@ namespace PrineVo {
         }
 
 
+        private string GetResolveFilterExp(string value) {
+            var cond = (value == null ? string.Empty : value).Trim();
+            if (!string.IsNullOrEmpty(cond) && _DataSource != null && _DataSource.Columns.Contains(ValueColumnName) &&
+                _DataSource.Columns[ValueColumnName].DataType == typeof(string)) {
+                var exact = $"{ValueColumnName} = '{DbFuncs.ParseQryString(cond)}'";
+                if (_DataSource.Select(exact).Length > 0)
+                    return exact;
+            }
+            return GetValueFilterExp(value);
+        }
+
         #region User control Events
         /// <summary>
         /// Resizing starts only when the pointer is exactly on the grid's bottom or right edge
@@ -2012,6 +2023,7 @@ namespace PrineVo {
         /// </summary>
         public void CancelPendingFetch() {
             Interlocked.Increment(ref _fetchGeneration);
+            SetState(ComboAction.NA);
             _activeFetchRequestId = 0;
             _activeFetchText = null;
             CurrentPendingSetValue = false;
@@ -2021,9 +2033,9 @@ namespace PrineVo {
         }
 
         /// <summary>
-        /// Returns the first row of the broad value filter, which can be a match on the name. The
-        /// exact, case-insensitive code comparison is used only when that filter finds nothing or
-        /// fails.
+        /// Returns the row of the broad value filter whose code equals the value, else its first
+        /// row, which can be a match on the name. The exact, case-insensitive code comparison over
+        /// the whole table is used only when that filter finds nothing or fails.
         /// </summary>
         private DataRow FindMatchingRow(DataTable table, string value) {
             if (table == null || string.IsNullOrEmpty(value) || !table.Columns.Contains(ValueColumnName))
@@ -2034,7 +2046,7 @@ namespace PrineVo {
                 if (!string.IsNullOrEmpty(filter)) {
                     var rows = table.Select(filter);
                     if (rows != null && rows.Length > 0)
-                        return rows[0];
+                        return rows.FirstOrDefault(r => string.Equals(Fields.ToText(r[ValueColumnName]), value, StringComparison.OrdinalIgnoreCase)) ?? rows[0];
                 }
             }
             catch (Exception ex) {
@@ -2813,6 +2825,8 @@ namespace PrineVo {
                 return;
             }
             sqlParams.Update(parmaName, value.Value);
+            Interlocked.Increment(ref _fetchGeneration);
+            SetState(ComboAction.NA);
             DoSetDataSource(null);
             ResetAutoFetchMode();
             // Clearing can raise this box's own ValueChanged, so boxes that depend on this one are

@@ -2389,6 +2389,7 @@ namespace PrineVo
         public void CancelPendingFetch()
         {
             Interlocked.Increment(ref _fetchGeneration);
+            SetState(ComboAction.NA);
             _activeFetchRequestId = 0;
             _activeFetchText = null;
             CurrentPendingSetValue = false;
@@ -2721,6 +2722,8 @@ namespace PrineVo
                 return;
             }
             sqlParams.Update(paramName, value.Value);
+            Interlocked.Increment(ref _fetchGeneration);
+            SetState(ComboAction.NA);
             DoSetDataSource(null);
             ResetAutoFetchMode();
             // Clearing raises this combo's own ValueChanged when it had a value, so combos that
