@@ -1578,7 +1578,7 @@ namespace PrineVo
                     }
                     else
                     {
-                        if (string.IsNullOrEmpty(TalriRo.CoreCols.GetString(ValueColumnName, table.Rows[0])))
+                        if (!string.IsNullOrEmpty(TalriRo.CoreCols.GetString(ValueColumnName, table.Rows[0])))
                         {
                             var row = table.NewRow();
                             TalriRo.CoreCols.SetValue(ValueColumnName, row, "");
@@ -2540,7 +2540,8 @@ namespace PrineVo
                 
                 if (_DataSource != null && _DataSource.Rows.Count > 0)
                 {
-                    var row0 = _DataSource.Rows[0];
+                    // With aaInsertRowNull the blank row comes first, so the first data row follows it.
+                    var row0 = _DataSource.Rows[aaInsertRowNull && _DataSource.Rows.Count > 1 ? 1 : 0];
                     SelectedValue = _columns.Count > 0 ?
                           TalriRo.Fields.ToText(row0[_columns.FirstOrDefault().ColName], "") :
                           TalriRo.Fields.ToText(row0[ValueColumnName], "");
@@ -3940,8 +3941,9 @@ namespace PrineVo
             if (table != null && table.Rows.Count > 0)
             {
                 _isLoadedByValue = true;
+                // Taken before binding, which may insert the blank row ahead of it.
+                _SelectedRow = table.Rows[0];
                 DoSetDataSource(table, true);
-                _SelectedRow = _DataSource.Rows[0];
                 _SelectedItem = new SelectedCodeNameItem();
                 // The name is read from the fixed column "Name", whatever DisplayColumnName is.
                 _SelectedItem.Text = TalriRo.CoreCols.GetString("Name", _SelectedRow);
