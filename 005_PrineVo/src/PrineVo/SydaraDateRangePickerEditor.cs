@@ -396,8 +396,14 @@ namespace PrineVo
                 // Only the start date is written. The flag suppresses DateChanged and the End
                 // adjustment. Values that are not a DateTime are ignored.
                 isUpdatingLocally = true;
-                dtpStart.Value = dt;
-                isUpdatingLocally = false;
+                try
+                {
+                    dtpStart.Value = dt;
+                }
+                finally
+                {
+                    isUpdatingLocally = false;
+                }
             }
         }
 
@@ -422,8 +428,14 @@ namespace PrineVo
         public void SetEndValue(DateTime dt)
         {
             isUpdatingLocally = true;
-            dtpEnd.Value = dt;
-            isUpdatingLocally = false;
+            try
+            {
+                dtpEnd.Value = dt;
+            }
+            finally
+            {
+                isUpdatingLocally = false;
+            }
         }
 
         protected override void Dispose(bool disposing)
