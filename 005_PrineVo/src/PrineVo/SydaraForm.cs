@@ -335,9 +335,8 @@ namespace PrineVo
             }
             if (e.KeyCode == Keys.F4)
             {
-                // Only Enabled is checked here, so F4 still saves while the button is hidden;
-                // btnF4Click also requires Visible.
-                if (btnF4.Enabled)
+                // Like btnF4Click, the save runs only when the button is both visible and enabled.
+                if (btnF4.Visible && btnF4.Enabled)
                     btnF4_Click(sender, e);
                 return;
             }
