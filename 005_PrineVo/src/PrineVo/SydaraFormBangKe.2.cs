@@ -492,7 +492,8 @@ namespace PrineVo
             {
                 btnF6.PerformClick();
             }
-            Report.Export(Adapter?.FormName ?? Name, this, components, btnF8, g);
+            if (Report == null) ExportUtils.ExportXlsx(g);
+            else Report.Export(Adapter?.FormName ?? Name, this, components, btnF8, g);
         }
         private void g_DoubleClick(object sender, EventArgs e)
         {
