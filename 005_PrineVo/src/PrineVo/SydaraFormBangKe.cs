@@ -1542,6 +1542,7 @@ namespace PrineVo
                         {
                             Page.Total = 0;
                             _remoteTotalPending = separateTotalCount;
+                            _serverSummaryLoaded = false;
                         }
                         else
                         {
@@ -1647,8 +1648,9 @@ namespace PrineVo
                         firstBatchMilliseconds, uiMilliseconds, Math.Max(0, sw.Elapsed.TotalMilliseconds - uiMilliseconds));
                     bool loadOutcomeTruncated = resultTruncated;
                     UpdateLoadCompleted(activeSession, grid, resultTruncated, loadOutcomeTruncated);
-                    // The summary (totals and TotalRows) loads once per filter, because ReloadData
-                    // clears _serverSummaryLoaded and paging does not. It runs off the stream task
+                    // The summary (totals and TotalRows) loads once per filter and again on page 1,
+                    // because ReloadData and page 1 clear _serverSummaryLoaded and other pages do
+                    // not. It runs off the stream task
                     // and is dropped by PostLoadMetadata if the session has changed by then.
                     if (report.RemotePaging && !_useLocalDataOperations &&
                         !_serverSummaryLoaded && !string.IsNullOrWhiteSpace(report.StoreSummary))
