@@ -163,7 +163,7 @@ namespace PrineVo
                     }
                     // The guard keeps plugin buttons from being added to the menu again if Load
                     // runs more than once.
-                    if (!pluginLoaded) {
+                    if (!pluginLoaded && ViewProvider.Instance != null) {
                         pluginLoaded = true; // đánh dấu đã chạy
                         foreach (var navPlugin in ViewProvider.Instance?.Plugin.LoadBaoCaoPlugins()) {
                             if (navPlugin.AttachtButton(FormBaoCaoArgs.Form(this).Build())) {
@@ -661,11 +661,12 @@ namespace PrineVo
         protected virtual void btnPreview_Click(object sender, EventArgs e)
         {
             var pv = prvPreviewReport.Visible;
-            // Opening the preview first runs the filter if the panel is still open. The preview is
-            // then built from whatever the grid holds.
+            // Opening the preview first runs the filter if the panel is still open. In print-preview
+            // mode the finished load then opens the preview itself.
             if (!pv) {
                 if (pnlFilter.Visible) {
                     this.btnF6.PerformClick();
+                    if (ShowMode == ReportShowMode.PrintPreview) return;
                 }
                 FastReport.Report fr = new FastReport.Report();
                 try {

@@ -1000,6 +1000,8 @@ public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm, IBaoCaoF
             if (pnlFilter.Visible)
             {
                 btnF6.PerformClick();
+                // In print-preview mode the finished load opens the preview itself.
+                if (ShowMode == Reports.ReportShowMode.PrintPreview) return;
             }
             FastReport.Report fs = new FastReport.Report();
             try
