@@ -245,7 +245,7 @@ public partial class SydaraFormBaoCao : MetroFramework.Forms.MetroForm, IBaoCaoF
                 if (!pluginLoaded)
                 {
                     pluginLoaded = true;
-                    foreach (Forms.IFBCMenuPlugin plugin in Forms.ViewProvider.Instance?.Plugin.LoadBaoCaoPlugins())
+                    foreach (Forms.IFBCMenuPlugin plugin in Forms.ViewProvider.Instance?.Plugin.LoadBaoCaoPlugins() ?? Enumerable.Empty<Forms.IFBCMenuPlugin>())
                     {
                         if (plugin.AttachtButton(FormBaoCaoArgs.Form(this).Build()))
                         {
