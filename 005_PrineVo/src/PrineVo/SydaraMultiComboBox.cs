@@ -357,9 +357,9 @@ namespace PrineVo
         {
             if (LabelHorizontal == true)
             {
-                // Adds LabelHeight on each call so the box keeps its height below the label. With
-                // the defaults, 25 becomes 49.
-                Height += LabelHeight;
+                // Sizes the control to the box height plus LabelHeight, so the box keeps its height
+                // below the label. With the defaults, 25 becomes 49.
+                Height = txtCode.Height + LabelHeight;
                 lblDropdown.Width = Width;
                 lblDropdown.Location = new Point(0, 0);
                 // The label is 5 px shorter than its band. The default 24 gives 19.
@@ -427,6 +427,9 @@ namespace PrineVo
         public void SetSelected(string value)
         {
             txtCode.Text = value.ToString();
+            if (dropdown.DataSoure != null)
+                foreach (DataRow drOld in dropdown.DataSoure.Select("Select=true"))
+                    drOld["Select"] = false;
             // Blank text returns before the query, so clearing the value works even without a data
             // source.
             if (txtCode.Text.Trim().Length <= 0)
