@@ -167,14 +167,15 @@ namespace PrineVo.Sync {
 		public void SyncNow() {
 			// A request made while a run is active is only counted. The finishing run calls
 			// SyncNow again, so any number of such requests turns into one follow-up run.
-			if (syncing > 0) {
+			if (Interlocked.CompareExchange(ref syncing, 1, 0) != 0) {
 				Interlocked.Increment(ref pendingSyncRequest);
-				return;
+				if (Interlocked.CompareExchange(ref syncing, 1, 0) != 0) {
+					return;
+				}
 			}
 
-			Interlocked.Increment(ref syncing);
 			if (pendingSyncRequest >= 0) {
-				pendingSyncRequest = 0;
+				Interlocked.Exchange(ref pendingSyncRequest, 0);
 			}
 
 			TalriRo.Utils.Run(() => {
@@ -317,7 +318,9 @@ namespace PrineVo.Sync {
 
 		protected virtual T FindByKeyInCache(string id) {
 			try {
-				return Collection.FindById(id);
+				var key = ToBsonValue(id);
+				if (key == null || key.IsNull) return default(T);
+				return Collection.FindById(key);
 			} catch (InvalidCastException ex) {
 				log.Warn("LiteDB collection '{0}' appears corrupted during FindByKeyInCache. Resyncing. Error: {1}", typeof(T).Name, ex.Message);
 				// After the wipe this returns default, so FindById falls through to the database.

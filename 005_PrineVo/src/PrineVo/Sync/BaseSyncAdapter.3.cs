@@ -325,17 +325,20 @@ namespace PrineVo.Sync
         public void SyncNow()
         {
 
-            // This check and the increment below are separate steps, not one atomic operation, so
-            // two callers arriving together can both pass the check.
-            if (syncing > 0)
+            // The check and the claim are one atomic step, so only one caller starts a run. A
+            // caller that finds a run active counts its request and tries once more, in case the
+            // run ended before the count was seen.
+            if (Interlocked.CompareExchange(ref syncing, 1, 0) != 0)
             {
                 Interlocked.Increment(ref pendingSyncRequest);
-                return;
+                if (Interlocked.CompareExchange(ref syncing, 1, 0) != 0)
+                {
+                    return;
+                }
             }
-            Interlocked.Increment(ref syncing);
             if (pendingSyncRequest >= 0)
             {
-                pendingSyncRequest = 0;
+                Interlocked.Exchange(ref pendingSyncRequest, 0);
             }
             lock (healthLock)
             {
@@ -425,7 +428,9 @@ namespace PrineVo.Sync
                 // An InvalidCastException here is treated as a type clash in stored keys. The
                 // whole collection is wiped and null is returned, so the caller falls back to the
                 // database lookup.
-                return Collection.FindById(id);
+                var key = ToBsonValue(id);
+                if (key == null || key.IsNull) return default(T);
+                return Collection.FindById(key);
             }
             catch (InvalidCastException ex)
             {
