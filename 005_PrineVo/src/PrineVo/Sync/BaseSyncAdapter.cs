@@ -174,13 +174,11 @@ namespace PrineVo.Sync
         {
             // While a run is active, a new request is only counted. The running sync's finally
             // block then starts one follow-up run for any number of queued requests.
-            if (syncing > 0)
+            if (Interlocked.CompareExchange(ref syncing, 1, 0) != 0)
             {
                 Interlocked.Increment(ref pendingSyncRequest);
                 return;
             }
-
-            Interlocked.Increment(ref syncing);
             // Requests queued before this run starts are covered by it, so the counter is cleared
             // before DoSync.
             if (pendingSyncRequest >= 0)
@@ -229,7 +227,7 @@ namespace PrineVo.Sync
             if (item == null)
             {
                 item = FindByKeyInDb(id);
-                if (AllowSync)
+                if (AllowSync && item != null)
                 {
                     Upsert(new List<T> { item });
                 }
@@ -353,7 +351,9 @@ namespace PrineVo.Sync
         {
             try
             {
-                return Collection.FindById(id);
+                var value = ToBsonValue(id);
+                if (value == null || value.IsNull) return default;
+                return Collection.FindById(value);
             }
             catch (InvalidCastException ex)
             {
