@@ -64,8 +64,8 @@ public abstract class SyncAdapter<T> : BaseSyncAdapter<T>, IRowAdapter, ISyncAda
 
     /// <summary>
     /// Used only for entities without a Version column. PIDs in the sync table within the window
-    /// that no longer match a base-table row are deleted locally. Errors are logged and count as
-    /// zero deletions, so the offset still advances.
+    /// that no longer match a base-table row are deleted locally. Errors are logged and rethrown,
+    /// so the offset is not saved.
     /// </summary>
     private int RemoveDeletedRows(SyncContext? ctx)
     {
@@ -89,7 +89,7 @@ where a.{syncFieldId} is null {GetSqlOffset(ctx)}";
         catch (Exception ex)
         {
             log.Error("RemoveDeletedRows: {0}", ex.Message);
-            return 0;
+            throw;
         }
     }
 
@@ -566,7 +566,7 @@ public abstract class SyncAllAdapter<T> : BaseSyncAdapter<T>, IRowAdapter, ISync
         if (rs == null)
         {
             rs = FindByKeyInDb(id);
-            if (AllowSync)
+            if (AllowSync && rs != null)
             {
                 Upsert(new List<T> { rs });
             }

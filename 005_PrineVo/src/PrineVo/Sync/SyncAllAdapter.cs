@@ -147,7 +147,7 @@ namespace PrineVo.Sync
             if (row == null)
             {
                 row = FindByKeyInDb(id);
-                if (AllowSync)
+                if (AllowSync && row != null)
                 {
                     Upsert(new List<T>{row});
                 }
