@@ -101,10 +101,9 @@ where a." + pk + @" is null " + GetSqlOffset(ctx);
             }
             catch (Exception ex)
             {
-                // A failed purge is logged and counted as zero, so the sync still saves the new
-                // offset.
+                // A failed purge is logged and rethrown, so the new offset is not saved.
                 log.Error("RemoveDeletedRows: {0}", ex.Message);
-                return 0;
+                throw;
             }
         }
 
