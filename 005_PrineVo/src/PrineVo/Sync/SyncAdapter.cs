@@ -74,8 +74,8 @@ where a.{primaryColumn} is null " + remoteIds;
                 return DeleteLocalByIds(topicIds);
             } catch (Exception ex) {
                 log.Error("RemoveDeletedRows: {0}", ex.Message);
+                throw;
             }
-            return 0;
         }
 
         protected virtual string GetLatestSql() {
@@ -437,7 +437,7 @@ from {Entity.TableName} WITH (NOLOCK)";
             }
             if(currency == null) {
                 currency = FindByKeyInDb(id);
-                if (AllowSync) {
+                if (AllowSync && currency != null) {
                     Upsert(new List<T>() { currency });
                 }
             }
