@@ -88,9 +88,8 @@ namespace PrineVo.Sync
         public override void Sync(SyncContext ctx)
         {
             var items = FetchFromDb().ToList();
-            // Unlike InitStore, nothing catches here, so a duplicate key propagates to DoSync
-            // after the old store has already been cleared.
-            _store.Clear();
+            // Unlike InitStore, nothing catches here, so a duplicate key propagates to DoSync;
+            // the old store then stays in place.
             _store = items.ToDictionary(k => k.MaTS, v => v.GiaTri);
         }
     }
