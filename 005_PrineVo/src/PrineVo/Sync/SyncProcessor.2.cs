@@ -109,7 +109,11 @@ namespace PrineVo.Sync {
 
 			foreach (var elem in SyncManager.AdapterByEntity.Values) {
 				if (elem.AllowSync) {
-					elem.EnsureSchema();
+					try {
+						elem.EnsureSchema();
+					} catch (Exception e) {
+						log.Error("[{0}] Ensure schema with error: {1}", elem.EntityType, e.Message);
+					}
 				}
 			}
 		}
