@@ -31,6 +31,7 @@ namespace PrineVo.Sync
         {
             // Disposing the returned object removes the observer; the set ignores a second
             // subscription of the same observer.
+            _observers.Add(observer);
             return new EntityChangeUnsubscriber<EntityTableType>(_observers, observer);
         }
 
