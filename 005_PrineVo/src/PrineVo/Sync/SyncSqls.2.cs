@@ -44,10 +44,6 @@ namespace PrineVo.Sync
             var pk = Entity.PrimaryColumn;
             var delPk = Entity.PrimaryColumn;
             string useView = " ON  dbo." + Entity.TableName + " FOR INSERT, UPDATE,DELETE";
-            // If the sync_ name is a view, the trigger becomes INSTEAD OF, so the base-table
-            // change itself is not applied by this trigger.
-            bool existsView = Fields.ToBool(Db.QueryScalar("SELECT 1  as exist  FROM sys.objects WHERE  name = @Name AND type = 'V'", "@Name", SqlDbType.NVarChar, syncTable), false);
-            if (existsView) useView = " ON  dbo." + Entity.TableName + " INSTEAD OF INSERT, UPDATE,DELETE";
             // Each changed key's old sync row is deleted and a new one is inserted with the next
             // Version; a deleted key is also recorded, so readers see deletes as changes too.
             // Example: max Version 7 gives 8 for every row of the statement.
@@ -55,7 +51,7 @@ namespace PrineVo.Sync
                 "\tSET NOCOUNT ON;\r\n" +
 
 "    DECLARE @NewOffset bigint;\r\n" +
-"    select @NewOffset = max(isnull(Version,1)) + 1 from " + syncTable + " WITH(NOLOCK);\r\n" +
+"    select @NewOffset = isnull(max(isnull(Version,1)),1) + 1 from " + syncTable + " WITH(UPDLOCK, HOLDLOCK);\r\n" +
 "\tif not exists (select top 1 * from Deleted)\r\n" +
 "\tBEGIN\r\n" +
 "\t\tinsert into " + syncTable + "(PID,LastUpdated,Version)\r\n" +
@@ -109,7 +105,7 @@ namespace PrineVo.Sync
             var sql = string.Format("CREATE TRIGGER {0}\r\n" +
             "ON dbo.{1}\r\nFOR INSERT, UPDATE,DELETE\r\nAS\r\nBEGIN\r\n\tSET NOCOUNT ON;\r\n" +
 "    DECLARE @NewOffset bigint;\r\n" +
-"    select @NewOffset = max(isnull(LastOffset,1)) + 1 from sys_CacheConsumer WITH(NOLOCK) where TopicID={2};\r\n" +
+"    select @NewOffset = max(isnull(LastOffset,1)) + 1 from sys_CacheConsumer WITH(UPDLOCK, HOLDLOCK) where TopicID={2};\r\n" +
 "    update sys_CacheConsumer SET LastOffset=@NewOffset WHERE TopicID={3};\r\n" +
 "    update t set t.Version=@NewOffset\r\n" +
 "    FROM {4} t INNER JOIN Inserted s\r\n" +

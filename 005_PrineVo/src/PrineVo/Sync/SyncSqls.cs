@@ -13,7 +13,7 @@ namespace PrineVo.Sync
         internal static string SqlCreateSyncTable(string syncTable)
         {
             // Creation is skipped when any object of this name exists, including a view. A view
-            // with this name is what makes the trigger below use INSTEAD OF.
+            // with this name is then used as the sync object by the trigger below.
             string sql = @"IF NOT EXISTS (SELECT * FROM sys.objects WHERE name = '" + syncTable + @"')
 BEGIN 
 	CREATE TABLE dbo." + syncTable + @"(
@@ -53,16 +53,10 @@ END";
             string primaryColumn = Entity.PrimaryColumn;
 
             string triggerKind = " ON  dbo." + Entity.TableName + " FOR INSERT, UPDATE,DELETE";
-            // When the sync object is a view, the trigger is declared INSTEAD OF rather than FOR.
-            var existView = Db.QueryScalar("SELECT 1  as exist  FROM sys.objects WHERE  name = '" + syncTable + "' AND type = 'V'").ToBool();
-            if (existView)
-            {
-                triggerKind = " ON  dbo." + Entity.TableName + " INSTEAD OF INSERT, UPDATE,DELETE";
-            }
 
             // Every row touched by one statement gets the same offset, the highest Version plus 1
             // (for example 41 becomes 42). On an empty sync table, max() returns NULL, so
-            // @NewOffset is NULL. On update or delete, the old PID rows are removed and re-added,
+            // @NewOffset falls back to 2. On update or delete, the old PID rows are removed and re-added,
             // so each key keeps one row. Deleted keys stay listed with the new Version.
             string sql = @"CREATE TRIGGER " + tenTrigger + @"
 " + triggerKind + @"
@@ -70,7 +64,7 @@ AS
 BEGIN
 	SET NOCOUNT ON;
     DECLARE @NewOffset bigint;
-    select @NewOffset = max(isnull(Version,1)) + 1 from " + syncTable + @" WITH(NOLOCK);
+    select @NewOffset = isnull(max(isnull(Version,1)),1) + 1 from " + syncTable + @" WITH(UPDLOCK, HOLDLOCK);
 	if not exists (select top 1 * from Deleted)
 	BEGIN
 		insert into " + syncTable + "(PID,LastUpdated,Version)" + @"
@@ -139,7 +133,7 @@ AS
 BEGIN
 	SET NOCOUNT ON;
     DECLARE @NewOffset bigint;
-    select @NewOffset = max(isnull(LastOffset,1)) + 1 from sys_CacheConsumer WITH(NOLOCK) where TopicID={2};
+    select @NewOffset = max(isnull(LastOffset,1)) + 1 from sys_CacheConsumer WITH(UPDLOCK, HOLDLOCK) where TopicID={2};
     update sys_CacheConsumer SET LastOffset=@NewOffset WHERE TopicID={3};
     update t set t.Version=@NewOffset
     FROM {4} t INNER JOIN Inserted s
