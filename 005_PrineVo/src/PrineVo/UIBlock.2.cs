@@ -17,6 +17,7 @@ namespace PrineVo
             // Places the indicator at the horizontal centre of the form, level with the button;
             // the point is converted to screen coordinates.
             loading.Location = form.PointToScreen(new Point(form.Width / 2, btnF6.Top));
+            loading.Refresh();
             // The finally block re-enables the button and hides the indicator even when the action
             // throws; the exception still propagates to the caller.
             try
@@ -41,10 +42,10 @@ namespace PrineVo
                 Visible = true,
             };
             loadingIcon.Location = new Point((form.ClientSize.Width - loadingIcon.Width) / 2, (form.ClientSize.Height - loadingIcon.Height) / 2);
-            loadingIcon.BringToFront();
             try
             {
                 form.Controls.Add(loadingIcon);
+                loadingIcon.BringToFront();
                 loadingIcon.Show();
                 // The background task only marshals the action back onto the form's thread through
                 // DoWork, so the action itself still runs on the UI thread.

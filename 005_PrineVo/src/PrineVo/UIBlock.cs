@@ -45,6 +45,7 @@ namespace PrineVo
                         top
                     );
                 }
+                loading.Refresh();
             }
 
             try
@@ -399,10 +400,10 @@ namespace PrineVo
                 Math.Max(0, (form.ClientSize.Width - loadingIcon.Width) / 2),
                 Math.Max(0, (form.ClientSize.Height - loadingIcon.Height) / 2)
             );
-            loadingIcon.BringToFront();
             try
             {
                 form.Controls.Add(loadingIcon);
+                loadingIcon.BringToFront();
                 loadingIcon.Show();
                 form.Update();
 
