@@ -170,7 +170,7 @@ namespace PrineVo
 
         private static void SetPermissionToolstrip(Control form, IDictionary<string, RowFieldSetting> items, RowFieldSetting item, ToolStripMenuItem tsm)
         {
-            if (item != null && StringUtils.IsEqual(tsm.Name, item.Name) && !CurrentUser.IsSuper && !CurrentUser.User.Equals("cyvavel"))
+            if (item != null && StringUtils.IsEqual(tsm.Name, item.Name) && !CurrentUser.IsSuper)
             {
                 tsm.Text = string.IsNullOrEmpty(item.Title) ? tsm.Text : item.Title;
                 tsm.Visible = item.Visible;
@@ -378,7 +378,7 @@ where FormID = @FormID", SqlDbType.BigInt, formId);
                 DataRow row = DataUtil.SelectOne(dt, "ControlName='" + key + "'");
                 if (row != null)
                 {
-                    dt.Rows.Remove(row);
+                    row.Delete();
                 }
             }
             try
