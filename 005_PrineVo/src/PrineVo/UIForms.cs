@@ -508,7 +508,7 @@ where FormID = @FormID", "@FormID", SqlDbType.BigInt, formId);
                 DataRow dr = DataUtil.SelectOne(dtControl, "ControlName='" + key.Replace("'", "''") + "'");
                 if (dr != null)
                 {
-                    dtControl.Rows.Remove(dr);
+                    dr.Delete();
                 }
             }
 
