@@ -403,9 +403,9 @@ namespace PrineVo
             return fileZalo;
         }
         /// <summary>
-        /// An existing entry moves to the front, and a new entry is appended at the end. The list
-        /// is then cut to its first 15. With 15 entries already stored, a new menu becomes the 16th
-        /// and is dropped straight away. A single-entry list returns without saving.
+        /// An existing entry moves to the front, and a new entry is inserted at the front. The list
+        /// is then cut to its first 15, so with 15 entries already stored the last one is dropped.
+        /// A single-entry list returns without saving.
         /// </summary>
         public static void AddFavorites(string menu)
         {
@@ -424,7 +424,7 @@ namespace PrineVo
             }
             else
             {
-                rowSetting.Favorites.Add(menu);
+                rowSetting.Favorites.Insert(0, menu);
             }
             // chỉ lấy 15 mục đầu
             if (rowSetting.Favorites.Count > 15)
