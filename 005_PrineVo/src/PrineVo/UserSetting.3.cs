@@ -216,6 +216,7 @@ namespace PrineVo
         public static void SetThemeStyle(FlatThemeStyle value)
         {
             rowSetting.ThemeStyle = value.ToString();
+            rowSetting.ThemeColor = null;
             FlatGlobalLayout.ApplyThemeStyle(value);
             SaveConfig();
         }
