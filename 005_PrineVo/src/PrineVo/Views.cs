@@ -66,9 +66,8 @@ namespace PrineVo
             int frmWidth = frm.Width;
             int frmHeight = frm.Height;
             Form fmr = ctrl.FindForm();
-            // Passing ctrl.Location to ctrl.PointToScreen adds the control's offset twice when it
-            // sits away from its parent's origin.
-            Point pnt = fmr.PointToClient(ctrl.PointToScreen(ctrl.Location));
+            // The control's top-left corner in screen coordinates, as used by frm.Location.
+            Point pnt = ctrl.PointToScreen(Point.Empty);
             pnt = new Point(pnt.X, pnt.Y + ctrl.Height);
 
             if ((pnt.X + frmWidth) > fmr.Location.X + fmr.Width)
