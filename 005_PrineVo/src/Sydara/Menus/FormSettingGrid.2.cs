@@ -208,7 +208,7 @@ order by convert(bit, CASE WHEN c.Mask & 1=1 THEN 1 else 0 end) desc,c.DisplayIn
         private void DeleteGridColumn(AdaGrid grid, C1.Win.C1FlexGrid.Row row)
         {
             // The column is removed from the database immediately, without waiting for Save.
-            GridDefDb.RemoveGridViewColumn(grid.Options.GridName, row["ColName"].ToString());
+            GridDefDb.RemoveGridViewColumn(GridName, row["ColName"].ToString());
             PrineVo.Views.Msg.DeleteOk("Xóa dòng thành công");
         }
 
@@ -229,7 +229,7 @@ order by convert(bit, CASE WHEN c.Mask & 1=1 THEN 1 else 0 end) desc,c.DisplayIn
 
             // Commits the cell being edited so its value is included in the columns sent for
             // translation.
-            g.FinishEditing(true);
+            g.FinishEditing(false);
             var cols = g.Table.AsEnumerable()
                 .Where(row => DataUtil.CanAccess(row))
                 .Select(ColView.FromRow)
