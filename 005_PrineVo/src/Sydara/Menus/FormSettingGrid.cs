@@ -640,7 +640,7 @@ namespace Sydara.Menus
         {
             if (row?.DataBoundItem is DataRowView dataRowView)
             {
-                GridDefDb.RemoveGridViewColumn(grid.Options.GridName, dataRowView["ColName"].ToString());
+                GridDefDb.RemoveGridViewColumn(GridName, dataRowView["ColName"].ToString());
                 Msg.DeleteOk("Xóa dòng thành công");
             }
         }
@@ -800,6 +800,7 @@ namespace Sydara.Menus
                     {
                         dataRowView.Row[columnName] = string.Empty;
                     }
+                    LoadColumnEditorSetting();
                     btnSaveFormControl.Enabled = true;
                     e.Handled = true;
                 }
