@@ -26,6 +26,7 @@ namespace Sydara.Tabs
         public void AddTopAction(MenuActionItem item)
         {
             moduleToolStrip.AddItem(item);
+            UpdateNavigationWidth();
         }
 
         public void AddHomeMenuItem(ToolStripItem item)
