@@ -1186,7 +1186,7 @@ namespace Sydara.Tabs
             // application close and leaves the remaining tabs alone.
             foreach (TitleBarTab tab in Tabs.ToArray())
             {
-                if (tab.Content == null) continue;
+                if (tab.Content == null || tab.Content.IsDisposed) continue;
 
                 bool formClosed = false;
                 tab.Content.FormClosed += (_, __) => { formClosed = true; };
