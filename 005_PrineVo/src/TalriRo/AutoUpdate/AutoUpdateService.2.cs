@@ -129,7 +129,7 @@ namespace TalriRo.AutoUpdate
         public bool IsSuccess(string fileName)
         {
             FileInfo info = new FileInfo(
-                Path.Combine(Directory.GetCurrentDirectory(), UpdateFolder, fileName));
+                Path.Combine(DownloadFolder, fileName));
 
             return info.Exists && info.Length > 0;
         }

@@ -136,7 +136,7 @@ namespace TalriRo.AutoUpdate
 
         public bool IsSuccess(string fileName)
         {
-            FileInfo info = new FileInfo(Path.Combine(Directory.GetCurrentDirectory(), UpdateFolder, fileName));
+            FileInfo info = new FileInfo(Path.Combine(DownloadFolder, fileName));
             return info.Exists && info.Length > 0;
         }
 
