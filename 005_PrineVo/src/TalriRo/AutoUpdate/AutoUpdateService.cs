@@ -68,8 +68,8 @@ namespace TalriRo.AutoUpdate
 
         public bool IsSuccess(string fileName)
         {
-            FileInfo fileInfo = new FileInfo(Path.Combine(System.IO.Directory.GetCurrentDirectory() , UpdateFolder, fileName));
-            if (fileInfo.Length <= 0)
+            FileInfo fileInfo = new FileInfo(Path.Combine(DownloadFolder, fileName));
+            if (!fileInfo.Exists || fileInfo.Length <= 0)
                 return false;
             return true;
         }
