@@ -131,9 +131,13 @@ namespace TalriRo.AutoUpdate
                         {
                             try
                             {
-
+                                if (e.Cancelled)
+                                    OnCancel(sender, e);
+                                else if (e.Error != null)
+                                    DealWithDownloadErrors(e.Error);
+                                else
+                                    Exit(true);
                                 evtPerDonwload.Set();
-                                Exit(true);
                             }
                             catch
                             {
@@ -145,6 +149,8 @@ namespace TalriRo.AutoUpdate
                         evtPerDonwload.WaitOne();
                         clientDownload.Dispose();
                         clientDownload = null;
+                        if (state == DownloadState.ERROR || state == DownloadState.CANCEL)
+                            break;
 
                     }
                     downloadFileList.Remove(downloadFileInfo);
@@ -158,7 +164,8 @@ namespace TalriRo.AutoUpdate
             if (downloadFileList.Count > 0)
             {
 
-                Exit(false);
+                if (state != DownloadState.CANCEL)
+                    Exit(false);
 
             }
             else
