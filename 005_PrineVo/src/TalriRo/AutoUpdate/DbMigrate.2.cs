@@ -53,8 +53,10 @@ namespace TalriRo.AutoUpdate
             try
             {
                 Updating = true;
-                DoUpdate(reporter);
-                reporter.OnDone(null);
+                if (DoUpdate(reporter))
+                    reporter.OnDone(null);
+                else
+                    reporter.OnDone(new Exception("Database migration did not complete successfully."));
             }
             catch (Exception ex)
             {
