@@ -74,9 +74,9 @@ namespace TalriRo.AutoUpdate
                 //Danh dau dang chay
                 Updating = true;
 
-                DoUpdate(reporter);
+                bool success = DoUpdate(reporter);
 
-                reporter.OnDone(null);
+                reporter.OnDone(success ? null : new System.Exception("Database migration did not complete successfully"));
             }
             catch (System.Exception ex)
             {
