@@ -102,14 +102,18 @@ namespace TalriRo.AutoUpdate
                             clientDownload.Proxy.Credentials = CredentialCache.DefaultCredentials;
                             clientDownload.Credentials = CredentialCache.DefaultCredentials;
 
+                            bool failed = false;
+
                             clientDownload.DownloadFileCompleted +=
                                 new System.ComponentModel.AsyncCompletedEventHandler(delegate (object sender, System.ComponentModel.AsyncCompletedEventArgs e)
                                 {
                                     try
                                     {
+                                        failed = e.Error != null || e.Cancelled;
+
                                         evtPerDonwload.Set();
 
-                                        Exit(true);
+                                        Exit(!failed);
                                     }
                                     catch
                                     {
@@ -121,6 +125,11 @@ namespace TalriRo.AutoUpdate
                             clientDownload.DownloadFileAsync(new Uri(downloadFile.Url), path, downloadFile);
 
                             evtPerDonwload.WaitOne();
+
+                            if (failed)
+                            {
+                                break;
+                            }
                         }
                     }
 
