@@ -102,7 +102,7 @@ namespace TalriRo
                 }
 
 
-                string dirPath = Path.GetDirectoryName(ConfigFile);
+                string dirPath = Path.GetDirectoryName(Path.GetFullPath(ConfigFile));
                 if (!string.IsNullOrEmpty(dirPath))
                 {
                     if (!Directory.Exists(dirPath))
