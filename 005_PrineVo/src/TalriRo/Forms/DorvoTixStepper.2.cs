@@ -545,6 +545,7 @@ namespace TalriRo.Forms {
                         // Khóa nhóm trống → không tạo dòng detail.
                         if (!string.IsNullOrEmpty(configuredPrimaryColumn) &&
                             DetailResult.Columns.Contains(configuredPrimaryColumn) &&
+                            HasDetailMapping(configuredPrimaryColumn) &&
                             (detail.IsNull(configuredPrimaryColumn) ||
                             string.IsNullOrWhiteSpace(Convert.ToString(detail[configuredPrimaryColumn])))) {
                             continue;
