@@ -603,8 +603,9 @@ namespace TalriRo.Forms
         }
 
         /// <summary>
-        /// Each role uses the first listed column name that exists in the table. A missing or
-        /// unparsable quantity or price counts as 0. For example, 3 × 12.5 gives 37.5, rounded to 2
+        /// Each role uses the first listed column name that exists in the table. An unparsable
+        /// quantity or price counts as 0, and a blank one keeps an amount already in the row. For
+        /// example, 3 × 12.5 gives 37.5, rounded to 2
         /// decimals.
         /// </summary>
         private static void RecalculateTienHang(DataRow row)
@@ -641,6 +642,8 @@ namespace TalriRo.Forms
                         double.TryParse(Convert.ToString(val, CultureInfo.InvariantCulture),
                             NumberStyles.Any, CultureInfo.InvariantCulture, out price);
                 }
+
+                if ((row.IsNull(qtyCol) || row.IsNull(priceCol)) && !row.IsNull(totalCol)) return;
 
                 double total = Math.Round(quantity * price, 2);
 
@@ -762,8 +765,8 @@ namespace TalriRo.Forms
             // Currency marks are stripped only after every culture has rejected the raw text. For
             // example, "25.000 đ" fails everywhere, then retries as "25.000".
             string normalized = value
-                .Replace("đ", "").Replace("Đ", "")
                 .Replace("VNĐ", "").Replace("VND", "")
+                .Replace("đ", "").Replace("Đ", "")
                 .Trim();
 
             if (decimal.TryParse(normalized, NumberStyles.Any, CultureInfo.CurrentCulture, out number)) return true;
