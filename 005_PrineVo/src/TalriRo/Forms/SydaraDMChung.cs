@@ -34,6 +34,7 @@ namespace TalriRo.Forms
         private DataTable boundTable;
         private bool isEditing;
         private int danhMucLoadVersion;
+        private Exception commitError;
 
         private FlowLayoutPanel flpTables;
         public FlatGrid g;
@@ -1119,6 +1120,7 @@ namespace TalriRo.Forms
         /// </summary>
         private void CommitGridEdit()
         {
+            commitError = null;
             if (g.Table == null) return;
             try
             {
@@ -1132,6 +1134,7 @@ namespace TalriRo.Forms
             }
             catch (Exception ex)
             {
+                commitError = ex;
                 log.Warn("SydaraDMChung commit edit failed: {0}", ex.Message);
             }
         }
@@ -1189,6 +1192,11 @@ namespace TalriRo.Forms
             if (act == null || table == null) return true;
 
             CommitGridEdit();
+            if (commitError != null)
+            {
+                Msg.SaveError(commitError);
+                return false;
+            }
             try
             {
                 // check ID
