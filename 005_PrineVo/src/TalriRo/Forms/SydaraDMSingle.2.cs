@@ -28,7 +28,7 @@ namespace TalriRo.Forms
             InitializeComponent();
             this.act = act;
 
-            this.Name = act.Name;
+            if (act != null) this.Name = act.Name;
         }
 
         public SydaraDMSingle(DmSingleLoader loader)
@@ -275,7 +275,7 @@ namespace TalriRo.Forms
             }
             catch (Exception ex)
             {
-                if (!quiet) Views.Msg.SaveError(ex);
+                Views.Msg.SaveError(ex);
                 return false;
             }
         }
