@@ -91,9 +91,11 @@ namespace TalriRo.Forms
             DataRow dataRow = g.GetDataRow(e.Row);
             if (dataRow == null || dataRow.RowState != DataRowState.Modified)
                 return;
-            // Inline edits save at once, in quiet mode. Only rows in Modified state qualify, so a
-            // new grid row waits for the save button. A failure shows no message and leaves the
-            // row pending.
+            if (g.Table != null && g.Table.GetChanges(DataRowState.Added) != null)
+                return;
+            // Inline edits save at once, in quiet mode. Only rows in Modified state qualify, and
+            // nothing is saved while a new grid row is pending, so it waits for the save button.
+            // A failed save still shows its error and leaves the row pending.
             SaveData(true);
         }
 
@@ -259,7 +261,7 @@ namespace TalriRo.Forms
             catch (Exception ex)
             {
                 this.LogError(ex);
-                if (!quiet) Msg.SaveError(ex);
+                Msg.SaveError(ex);
             }
             return false;
         }
@@ -352,7 +354,7 @@ namespace TalriRo.Forms
             // hidden or disabled, the deletion stays pending in the grid.
             if (this.btnF4.Visible && this.btnF4.Enabled)
             {
-                this.btnF4.PerformClick();
+                this.SaveData(false);
             }
             Msg.DeleteOk();
         }
