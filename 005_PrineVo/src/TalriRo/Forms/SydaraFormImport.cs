@@ -346,12 +346,13 @@ namespace TalriRo.Forms
 
             // Read header row → Excel column names
             var excelCols = new Dictionary<int, string>(); // colIndex -> ExcelColName
-            // colIndex advances for blank header cells too, so it stays equal to the cell's offset
+            // colIndex is taken from each cell's column, so it stays equal to the cell's offset
             // from firstCol. For example, with firstCol = 2 and a header of B="Ma", C="", D="Ten",
             // the offsets are 0 and 2, and row cells are matched by the same offset at line 727.
             int colIndex = 0;
             foreach (var cell in worksheet.Cells[headerRow, firstCol, headerRow, lastCol])
             {
+                colIndex = cell.Start.Column - firstCol;
                 string cellText = cell.Text?.Trim() ?? "";
                 if (string.IsNullOrEmpty(cellText))
                 {
@@ -359,11 +360,16 @@ namespace TalriRo.Forms
                     continue;
                 }
 
+                if (columnMapping.TryGetValue(cellText, out string chosenDb) && string.IsNullOrEmpty(chosenDb))
+                {
+                    continue;
+                }
+
                 // Resolve DB column name via mapping (ưu tiên) hoặc tự động
                 string dbCol;
                 // An explicit mapping wins, including headers absent from the table. Headers the
-                // user left unmapped were filtered out by the caller and fall through to the grid
-                // name, then the caption text, then the raw header text.
+                // user left unmapped are skipped; headers without a mapping entry fall through to
+                // the grid name, then the caption text, then the raw header text.
                 if (excelToDbMapping != null && excelToDbMapping.ContainsKey(cellText))
                 {
                     dbCol = excelToDbMapping[cellText];
