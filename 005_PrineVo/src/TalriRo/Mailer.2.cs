@@ -35,8 +35,8 @@ namespace TalriRo
             smtpClient.Port = setting.Port;
             smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
             smtpClient.Credentials = new NetworkCredential(setting.Username, setting.Password);
-            // TLS is always requested, whatever the port.
-            smtpClient.EnableSsl = true;
+            // TLS is requested unless the configured protocol is NONE.
+            smtpClient.EnableSsl = setting.Protocol != MailProtocol.NONE;
             smtpClient.Send(mailMsg);
             try
             {
