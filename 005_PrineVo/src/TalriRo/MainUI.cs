@@ -306,7 +306,7 @@ namespace TalriRo
                 foreach (Form of in Application.OpenForms)
                 {
                     // The match needs the same concrete form type and the same ID1, ignoring case.
-                    if (of is IChungTuForm ctf2 && !ctf2.IsDisposed && of.GetType() == t
+                    if (!ReferenceEquals(of, f) && of is IChungTuForm ctf2 && !ctf2.IsDisposed && of.GetType() == t
                         && string.Equals(ctf2.Entity?.ID1, id1, StringComparison.OrdinalIgnoreCase))
                     {
                         // Callbacks are copied only when set, so a null on the new form never
