@@ -43,8 +43,8 @@ namespace TalriRo.Message
         }
 
         /// <summary>
-        /// Plain Dictionary and List with no locking; subscribing while a publish iterates the same
-        /// list can throw.
+        /// Plain Dictionary and List, accessed only under a lock on the dictionary; publish iterates
+        /// a copy of the list.
         /// </summary>
         private readonly Dictionary<Type, List<Delegate>> _subscribers;
 
@@ -60,9 +60,13 @@ namespace TalriRo.Message
             if (message is null || null == source) return;
             // Lookup is by the static T, so publishing through a base type or interface does not
             // reach handlers subscribed with the concrete type.
-            if (!_subscribers.ContainsKey(typeof(T))) return;
+            List<Delegate> delegates;
+            lock (_subscribers)
+            {
+                if (!_subscribers.ContainsKey(typeof(T))) return;
+                delegates = _subscribers[typeof(T)]?.ToList();
+            }
 
-            var delegates = _subscribers[typeof(T)];
             if (delegates is null || delegates.Count == 0) return;
 
             if (delegates.Count == 1)
@@ -109,30 +113,36 @@ namespace TalriRo.Message
 
         public void Subscribe<T>(Action<MessagePayload<T>> subscription)
         {
-            var delegates = _subscribers.ContainsKey(typeof(T)) ? _subscribers[typeof(T)] : new List<Delegate>();
-            // Uses delegate equality, so the same lambda instance added twice registers once.
-            if (!delegates.Contains(subscription))
+            lock (_subscribers)
             {
-                delegates.Add(subscription);
-            }
+                var delegates = _subscribers.ContainsKey(typeof(T)) ? _subscribers[typeof(T)] : new List<Delegate>();
+                // Uses delegate equality, so the same lambda instance added twice registers once.
+                if (!delegates.Contains(subscription))
+                {
+                    delegates.Add(subscription);
+                }
 
-            _subscribers[typeof(T)] = delegates;
+                _subscribers[typeof(T)] = delegates;
+            }
         }
 
         public void Unsubscribe<T>(Action<MessagePayload<T>> subscription)
         {
-            if (!_subscribers.ContainsKey(typeof(T))) return;
-
-            var delegates = _subscribers[typeof(T)];
-            if (delegates.Contains(subscription))
+            lock (_subscribers)
             {
-                delegates.Remove(subscription);
-            }
+                if (!_subscribers.ContainsKey(typeof(T))) return;
 
-            // An emptied list is removed so Publish's ContainsKey check short-circuits.
-            if (delegates.Count == 0)
-            {
-                _subscribers.Remove(typeof(T));
+                var delegates = _subscribers[typeof(T)];
+                if (delegates.Contains(subscription))
+                {
+                    delegates.Remove(subscription);
+                }
+
+                // An emptied list is removed so Publish's ContainsKey check short-circuits.
+                if (delegates.Count == 0)
+                {
+                    _subscribers.Remove(typeof(T));
+                }
             }
         }
 
