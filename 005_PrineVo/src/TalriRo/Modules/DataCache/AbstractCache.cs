@@ -167,7 +167,7 @@ namespace TalriRo.Modules.DataCache
                 var p1 = LiteDB.Query.EQ("Table", Enum.GetName(typeof(DbTable), table));
                 List<CacheMeta> lstMeta = LocalDbFactory.Repo.Fetch<CacheMeta>(p1);
                 // Matches every cached key whose last write was tagged with this table, across all
-                // regions, but file deletion below uses this instance's region.
+                // regions; file deletion below uses each meta's own region.
                 if (lstMeta == null || lstMeta.Count <= 0) return;
 
                 foreach (CacheMeta meta in lstMeta)
@@ -177,9 +177,9 @@ namespace TalriRo.Modules.DataCache
                     meta.Version += 1;
                     LocalDbFactory.Repo.Update(meta);
 
-                    // Despite its name, this is a single cache file path for the meta's stored SQL
-                    // key.
-                    var cacheFolder = GetCacheFileName(meta.Sql);
+                    // Despite its name, this is a single cache file path for the meta's region and
+                    // id.
+                    var cacheFolder = Path.Combine(CacheFolderPath(), meta.Region, meta.Id + ".acf");
                     Utils.File.Delete(cacheFolder);
                 }
             }
