@@ -335,7 +335,7 @@ order by case
                 }
 
 
-                ActiveEditor.Text = $"UPDATE {String.Join(",", cols)}\n FROM " + code+" WHERE ";
+                ActiveEditor.Text = "UPDATE " + code + $"\n SET {String.Join(",", cols)}" + " WHERE ";
             }
         }
 
