@@ -29,6 +29,7 @@ namespace TalriRo
             {
                 Application.ExitThread();
                 Application.Exit();
+                return;
             }
             
             var killAutoUpdateCnt = Utils.Kill(AutoUpdateFileName);
@@ -85,8 +86,7 @@ namespace TalriRo
         {
             try
             {
-                string zipPath = Path.Combine(TypeLoader.AppPath, zipFileName);
-                zipPath = zipPath.Replace("\"", "");
+                string zipPath = Path.Combine(TypeLoader.AppPath, zipFileName.Replace("\"", "").Trim());
                 if (!File.Exists(zipPath))
                 {
                     logger.Info("Zip does not exists {0} ", zipFileName);
@@ -94,10 +94,10 @@ namespace TalriRo
                 }
 
                 //дистрибутив во временную папку
-                var tempPath = Path.Combine(Path.GetDirectoryName(zipFileName), Path.GetFileNameWithoutExtension(zipFileName));
+                var tempPath = Path.Combine(Path.GetDirectoryName(zipPath), Path.GetFileNameWithoutExtension(zipPath));
                 if (!Directory.Exists(tempPath))
                 {
-                    ZipUtils.Unzip(zipFileName, tempPath);
+                    ZipUtils.Unzip(zipPath, tempPath);
                 }
 
                 Process currentProcess = Process.GetCurrentProcess();
