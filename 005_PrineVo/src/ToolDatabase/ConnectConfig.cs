@@ -49,15 +49,15 @@ namespace ToolDatabase
         }
 
         /// <summary>
-        /// The connection string has no catalog. A non-empty User always wins, and Pwd is inserted
-        /// as-is. Next comes AttachDbFileName, but only if the file exists. Otherwise integrated
+        /// The connection string has no catalog. A non-empty User always wins, and Pwd is quoted
+        /// as needed. Next comes AttachDbFileName, but only if the file exists. Otherwise integrated
         /// security is used.
         /// </summary>
         public string ServerConnectString()
         {
             if (!string.IsNullOrEmpty(User))
             {
-                return "Data Source=" + Server + ";Persist Security Info=True;User Id=" + User + ";Password=" + Pwd + ";";
+                return new SqlConnectionStringBuilder { DataSource = Server ?? string.Empty, PersistSecurityInfo = true, UserID = User, Password = Pwd ?? string.Empty }.ConnectionString;
             }
 
             if (!string.IsNullOrEmpty(FileName) && File.Exists(FileName))
@@ -77,7 +77,7 @@ namespace ToolDatabase
         {
             if (!string.IsNullOrEmpty(User))
             {
-                return "Data Source=" + Server + ";Initial Catalog=" +  Database + ";Persist Security Info=True;User Id=" + User + ";Password=" + Pwd + ";";
+                return new SqlConnectionStringBuilder { DataSource = Server ?? string.Empty, InitialCatalog = Database ?? string.Empty, PersistSecurityInfo = true, UserID = User, Password = Pwd ?? string.Empty }.ConnectionString;
             }
 
             if (!string.IsNullOrEmpty(FileName) && File.Exists(FileName))
