@@ -383,7 +383,7 @@ namespace ToolDatabase
 
             // LocalDB and named-pipe sources are always treated as local. These prefixes are
             // checked before any service scan.
-            if (conBuilder.DataSource.Contains("(localdb)") || conBuilder.DataSource.StartsWith("np://"))
+            if (conBuilder.DataSource.Contains("(localdb)") || conBuilder.DataSource.StartsWith("np:"))
                 return false;
 
             var res = RetrieveServers();
@@ -590,9 +590,9 @@ ALTER DATABASE " + QuoteName(dbName) + " SET MULTI_USER\r\nGO";
                     return "Không thể tạo dữ liệu " + conBuilder.InitialCatalog + ". Không có file dữ liệu nào";
                 }
 
-                var conStr = conBuilder.ConnectionString;
+                var conStr = new SqlConnectionStringBuilder(conBuilder.ConnectionString) { InitialCatalog = "master" }.ConnectionString;
 
-                // Connects with the configured string, including its Initial Catalog.
+                // Connects with the configured string, but to master instead of its Initial Catalog.
                 using (SqlConnection sqlCon = new SqlConnection(conStr))
                 {
                     sqlCon.Open();
