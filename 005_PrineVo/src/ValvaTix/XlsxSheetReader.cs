@@ -72,6 +72,7 @@ namespace ValvaTix
             // used.
             ExcelRangeBase range = Worksheet.Cells.FirstOrDefault(cell => name.Equals(cell.Value?.ToString() ?? "")) ??
                 Worksheet.Cells.FirstOrDefault(cell => (cell.Value?.ToString() ?? "").Contains(name));
+            if (range == null) return null;
 
             return hasHeader ?
                 new ExcelCellAddress(range.Start.Row, range.Start.Column) :
@@ -138,7 +139,7 @@ namespace ValvaTix
                         try
                         {
                             string colName;
-                            index2columnName.TryGetValue(hcell.Start.Column - 1, out colName);
+                            index2columnName.TryGetValue(hcell.Start.Column - beginCell.Column, out colName);
                             row[colName] = hcell.Text;
                         }
                         catch
