@@ -42,8 +42,8 @@ namespace WelteRex
                     // it, including inserts.
                     this.Action = AuditAction.Update;
                     // This test also matches "from" inside names or within a delete statement, so
-                    // "delete from T" takes this branch. The table is then the word after "from"
-                    // and Action stays Update.
+                    // "delete from T" takes this branch. The table is then the word after "from",
+                    // and a statement starting with delete is marked as Delete.
                     if (lower.Contains("select") || lower.Contains("from"))
                     {
                         for (int i = 0; i < allArg.Length; i++)
@@ -54,6 +54,7 @@ namespace WelteRex
                             if ("from".Equals(arg.Trim().ToLower()) && i + 1 < allArg.Length)
                             {
                                 tbl = allArg[i + 1].Trim();
+                                if (lower.TrimStart().StartsWith("delete")) this.Action = AuditAction.Delete;
                                 break;
                             }
                         }
@@ -62,6 +63,17 @@ namespace WelteRex
                     {
                         tbl = allArg[1];
                         this.Action = AuditAction.Delete;
+                    }
+                    else if (lower.TrimStart().StartsWith("insert"))
+                    {
+                        for (int i = 0; i < allArg.Length; i++)
+                        {
+                            if ("into".Equals(allArg[i].Trim().ToLower()) && i + 1 < allArg.Length)
+                            {
+                                tbl = allArg[i + 1].Split('(')[0].Trim();
+                                break;
+                            }
+                        }
                     }
                     else if (lower.Contains("update"))
                     {
@@ -166,9 +178,13 @@ namespace WelteRex
                     Pool.TryAdd(token, parent);
                 }
 
-                // A token of zero or less is published immediately. It is also left in the pool,
-                // so further statements with that token keep joining the same parent.
-                if (token <= 0) MessageBroker.Default.Publish(token, ps);
+                // A token of zero or less is published immediately and taken out of the pool,
+                // so each such statement is published on its own.
+                if (token <= 0)
+                {
+                    Pool.TryRemove(token, out _);
+                    MessageBroker.Default.Publish(token, ps);
+                }
             };
             DbExecutor.OnNonQueryExecuted += (token, query, args) =>
             {
@@ -195,7 +211,11 @@ namespace WelteRex
                     ps = parent;
                     Pool.TryAdd(token, parent);
                 }
-                if (token <= 0) MessageBroker.Default.Publish(token, ps);
+                if (token <= 0)
+                {
+                    Pool.TryRemove(token, out _);
+                    MessageBroker.Default.Publish(token, ps);
+                }
             };
             // Only a token still in the pool is published, once, with every statement gathered for
             // that transaction.
