@@ -32,9 +32,9 @@ namespace WelteRex
         private static string ConfigFilePath => Path.Combine(TypeLoader.AppPath, "Setting.config");
 
         /// <summary>
-        /// Attach applies to local servers and to anything that is not LocalDB or a named pipe.
+        /// Attach applies to local servers and to LocalDB or a named pipe (an attached .mdf).
         /// </summary>
-        public static bool ShouldAttach => IsLocal || !IsMdf;
+        public static bool ShouldAttach => IsLocal || IsMdf;
         public static bool IsMdf => IsMdfType(Builder.DataSource);
         /// <summary>
         /// Server is "datasource-database", so this tests whether the data source starts with ".",

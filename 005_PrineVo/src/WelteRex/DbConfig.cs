@@ -46,7 +46,7 @@ namespace WelteRex
         /// <summary>
         /// Có nên xài file mdf đính kèm hay không
         /// </summary>    
-        public static bool ShouldAttach => IsLocal || !IsMdf;
+        public static bool ShouldAttach => IsLocal || IsMdf;
 
         public static bool IsMdf
         {
