@@ -730,6 +730,17 @@ namespace WelteRex
                 dataTableCopy.Columns.Remove(removedColumn);
             }
 
+            // the table type is filled by position, so put the columns in table order and add any missing ones
+            DataTable shape = this.ReadTable("select top 0 * from " + tableName);
+            foreach (DataColumn col in shape.Columns)
+            {
+                if (!dataTableCopy.Columns.Contains(col.ColumnName))
+                {
+                    dataTableCopy.Columns.Add(col.ColumnName, col.DataType);
+                }
+                dataTableCopy.Columns[col.ColumnName].SetOrdinal(col.Ordinal);
+            }
+
             // generate our insert statement
             // the ID column is removed, its value is not passed in
             if (columns.Contains("ID"))
@@ -916,7 +927,7 @@ BEGIN
 select @sql += N',' + NCHAR(13) + NCHAR(10) + NCHAR(9) + N'[' + c.COLUMN_NAME + N'] [' + DATA_TYPE + N']'
     + case when c.CHARACTER_MAXIMUM_LENGTH is not null then N'(' + case c.CHARACTER_MAXIMUM_LENGTH 
 		when -1 then 'max' else cast(c.CHARACTER_MAXIMUM_LENGTH as nvarchar(10)) end + N')' else N'' end
-    + case when c.DATA_TYPE = N'numeric' then N'('+CAST(NUMERIC_PRECISION as nvarchar(10))+N', '+
+    + case when c.DATA_TYPE in (N'numeric', N'decimal') then N'('+CAST(NUMERIC_PRECISION as nvarchar(10))+N', '+
 		CAST(NUMERIC_SCALE as nvarchar(10))+N')' else N'' end
     + case when c.is_nullable <> N'NO' then N' NULL' else N' NOT NULL'end
 from INFORMATION_SCHEMA.COLUMNS c
@@ -1214,7 +1225,6 @@ END";
                     }
                     SqlCommandBuilder cBuilder0 = new SqlCommandBuilder(dAdapter);
                     var updateCmd = cBuilder0.GetUpdateCommand();
-                    updateCmd.CommandText = "UPDATE[S04T_HOADONBAN_ITEM] SET[GhiChu] = @p1 WHERE([ID] = @p2))";
                     dAdapter.Update(table);
                 }
                 catch (SqlException err)
@@ -1226,10 +1236,12 @@ END";
                         // "data exists" message.
                         throw new ArgumentException(Msg.MsgDataExist ?? "");
                     }
+                    throw;
                 }
                 catch (Exception ex)
                 {
                     log.Error("Error updatevoucher {0}", ex.Message);
+                    throw;
                 }
             }
         }

@@ -888,9 +888,7 @@ namespace WelteRex
             // Works on a copy so the caller's table keeps its columns.
             DataTable dataTable = table.Copy();
             HashSet<string> removedCols = new HashSet<string>();
-            // Columns the database table lacks are dropped. The table-valued parameter binds
-            // columns by position, so the remaining ones must follow the order of the
-            // dbo.{tableName} type.
+            // Columns the database table lacks are dropped.
             foreach (DataColumn col in dataTable.Columns)
             {
                 if (tableField.Contains(col.ColumnName) == false) removedCols.Add(col.ColumnName);
@@ -898,6 +896,13 @@ namespace WelteRex
             foreach (string str in removedCols)
             {
                 dataTable.Columns.Remove(str);
+            }
+            // The type is filled by position, so the columns are put in table order and missing
+            // ones added.
+            foreach (DataColumn col in ReadTable("select top 0 * from " + tableName).Columns)
+            {
+                if (!dataTable.Columns.Contains(col.ColumnName)) dataTable.Columns.Add(col.ColumnName, col.DataType);
+                dataTable.Columns[col.ColumnName].SetOrdinal(col.Ordinal);
             }
 
             // "ID", in exact case, is left out of the column list so the database supplies it.
