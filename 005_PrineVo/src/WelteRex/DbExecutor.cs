@@ -585,10 +585,12 @@ namespace WelteRex
             {
                 try
                 {
-                    var reader = cmd.ExecuteReader();
-                    var table = new DataTable();
-                    table.Load(reader);
-                    return table;
+                    using (var reader = cmd.ExecuteReader())
+                    {
+                        var table = new DataTable();
+                        table.Load(reader);
+                        return table;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -849,10 +851,12 @@ namespace WelteRex
             {
                 try
                 {
-                    var reader = cmd.ExecuteReader();
-                    var table = new DataTable();
-                    table.Load(reader);
-                    return table;
+                    using (var reader = cmd.ExecuteReader())
+                    {
+                        var table = new DataTable();
+                        table.Load(reader);
+                        return table;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -1041,7 +1045,7 @@ BEGIN
 select @sql += N',' + NCHAR(13) + NCHAR(10) + NCHAR(9) + N'[' + c.COLUMN_NAME + N'] [' + DATA_TYPE + N']'
     + case when c.CHARACTER_MAXIMUM_LENGTH is not null then N'(' + case c.CHARACTER_MAXIMUM_LENGTH 
 		when -1 then 'max' else cast(c.CHARACTER_MAXIMUM_LENGTH as nvarchar(10)) end + N')' else N'' end
-    + case when c.DATA_TYPE = N'numeric' then N'('+CAST(NUMERIC_PRECISION as nvarchar(10))+N', '+
+    + case when c.DATA_TYPE in (N'numeric', N'decimal') then N'('+CAST(NUMERIC_PRECISION as nvarchar(10))+N', '+
 		CAST(NUMERIC_SCALE as nvarchar(10))+N')' else N'' end
     + case when c.is_nullable <> N'NO' then N' NULL' else N' NOT NULL'end
 from INFORMATION_SCHEMA.COLUMNS c
@@ -1326,7 +1330,7 @@ END";
                     }
 
                     SqlCommandBuilder commandBuilder = new SqlCommandBuilder(reader);
-                    commandBuilder.GetUpdateCommand().CommandText = "UPDATE[S04T_HOADONBAN_ITEM] SET[GhiChu] = @p1 WHERE([ID] = @p2))";
+                    commandBuilder.GetUpdateCommand();
 
                     reader.Update(table);
                 }
@@ -1337,10 +1341,13 @@ END";
                         log.Error("Error updatecoucher {0}", ex.Message);
                         throw new ArgumentException(Msg.MsgDataExist ?? "");
                     }
+                    log.Error("Error updatevoucher {0}", ex.Message);
+                    throw;
                 }
                 catch (Exception ex)
                 {
                     log.Error("Error updatevoucher {0}", ex.Message);
+                    throw;
                 }
             }
         }
