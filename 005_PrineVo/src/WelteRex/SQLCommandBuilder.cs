@@ -28,7 +28,7 @@ namespace WelteRex {
                     if(!idColumns.All(id => allColumns.Contains(id, StringComparer.CurrentCultureIgnoreCase)))
                         throw new ArgumentException("Provided ID columns do not exist in the table!");
                 }
-                adapter.UpdateCommand = BuildCommand(SqlCommandType.Update, connection, "S04T_HOADONBAN_ITEM", allColumns, idColumns);
+                adapter.UpdateCommand = BuildCommand(SqlCommandType.Update, connection, data.TableName, allColumns, idColumns);
                 return adapter;
             }
         public static SqlCommand BuildCommand(SqlCommandType cmdtype, SqlConnection connection, string table, string[] allColumns, string[] idColumns) {
