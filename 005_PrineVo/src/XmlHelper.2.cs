@@ -290,7 +290,7 @@ public class XmlHelper
                     string val = kv.Value;
 
                     // update cached settings
-                    settings[key] = val;
+                    GetSettings()[key] = val;
 
                     // find existing Setting with matching CaiDat
                     var existing = Document.SelectSingleNode($"/Settings/Setting[CaiDat='{key}']");
@@ -391,7 +391,7 @@ public class XmlHelper
                 }
 
                 // update cache
-                settings[sCaiDat] = sTuyChon;
+                GetSettings()[sCaiDat] = sTuyChon;
             }
             catch (Exception ex)
             {

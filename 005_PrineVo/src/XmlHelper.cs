@@ -277,7 +277,7 @@ public class XmlHelper
                     var value = kvp.Value;
                     // The cache is updated before the file is written, so it keeps the new value
                     // even when the save below fails.
-                    settings[key] = value;
+                    GetSettings()[key] = value;
                     // The key is placed inside a single-quoted XPath literal, so it must not
                     // contain an apostrophe.
                     var node = Document.SelectSingleNode($"/Settings/Setting[CaiDat='{key}']");
@@ -367,7 +367,7 @@ public class XmlHelper
                     File.Delete(tempFile);
                 }
                 // Unlike SaveSettings, the cache changes only after the file was saved.
-                settings[sCaiDat] = sTuyChon;
+                GetSettings()[sCaiDat] = sTuyChon;
             }
             catch (Exception ex)
             {
