@@ -186,8 +186,8 @@ namespace HeThong
         }
 
         /// <summary>
-        /// Writes the edited grid table back in one transaction, then applies the latest locked
-        /// month.
+        /// Writes the edited grid table and the other years' lock rows back in one transaction,
+        /// then applies the latest locked month.
         /// </summary>
         protected override void btnF4_Click(object sender, EventArgs e)
         {
@@ -215,6 +215,10 @@ namespace HeThong
                     // Runs inside the same transaction as the lock procedure, so a failure in
                     // either rolls both back.
                     cmd.UpdateTable("Select * from S10T_KhoaSoCT", g.Table);
+                    foreach (DataRow r in dtInfo2.Rows)
+                        if (r.RowState == DataRowState.Modified && r.GetInt("Nam") == (int)numNam.Value)
+                            r.AcceptChanges();
+                    cmd.UpdateTable("Select * from S10T_KhoaSoCT", dtInfo2);
                     // With no ticked row Thang and Nam stay 0 and only the table update is
                     // committed.
                     if (Thang > 0 & Nam > 0)
