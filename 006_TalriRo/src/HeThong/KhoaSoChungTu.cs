@@ -193,6 +193,11 @@ namespace HeThong
                     // The table save and the period procedure commit or roll back as one unit.
                     dba.BeginTransaction();
                     dba.UpdateTable("Select * from S10T_KhoaSoCT", g.Table);
+                    // The other years' rows follow; the shown year's were written from the grid.
+                    foreach (DataRow dr in dtInfo2.Rows)
+                        if (dr.RowState == DataRowState.Modified && CoreCols.GetInt("Nam", dr, 0) == (int)numNam.Value)
+                            dr.AcceptChanges();
+                    dba.UpdateTable("Select * from S10T_KhoaSoCT", dtInfo2);
                     if (Thang > 0 & Nam > 0)
                     {
                         dba.ExecProc_NonQuery("S10S_CapNhatKhoaSoChungTu"
