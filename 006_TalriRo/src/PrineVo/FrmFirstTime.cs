@@ -339,7 +339,7 @@ namespace PrineVo
             if (complete) File.WriteAllText(marker, string.Empty);
         }
 
-        private void btnF4_Click(object sender, EventArgs e)
+        private async void btnF4_Click(object sender, EventArgs e)
         {
             if (txtCompany.IsEmpty)
             {
@@ -374,7 +374,7 @@ namespace PrineVo
 
                 OnShowLoading(true);
 
-                Utils.Run(() =>
+                await Utils.Run(() =>
                 {
                     Report("Kiểm tra kết nối dữ liệu...");
                     Checker.FirstRegister(
@@ -405,7 +405,7 @@ namespace PrineVo
             }
             finally
             {
-                OnShowLoading(true);
+                OnShowLoading(false);
             }
         }
 
@@ -441,24 +441,27 @@ namespace PrineVo
 
         void DoDownload(AppDbInfo app)
         {
-            string localFile = app.LocalZipFile;
-            if (!File.Exists(localFile))
+            lock (app)
             {
-                var db = (AppTypes.IsPos) ? "pos" : "bill";
-                string dbZipUrl = CurrentUser.Api.BaseDownloadUrl + "/dbsources/" + db + "/" + app.DbName + ".7z";
-                DownloadFile(dbZipUrl, localFile);
-            }
-
-            if (!File.Exists(app.LocalMdfFile))
-            {
-                // Okay, giải nén
-                try
+                string localFile = app.LocalZipFile;
+                if (!File.Exists(localFile))
                 {
-                    ZipUtils.Unzip(localFile, null);
+                    var db = (AppTypes.IsPos) ? "pos" : "bill";
+                    string dbZipUrl = CurrentUser.Api.BaseDownloadUrl + "/dbsources/" + db + "/" + app.DbName + ".7z";
+                    DownloadFile(dbZipUrl, localFile);
                 }
-                catch (Exception ex)
+
+                if (!File.Exists(app.LocalMdfFile))
                 {
-                    log.Error("Error unzip {0}", ex.Message);
+                    // Okay, giải nén
+                    try
+                    {
+                        ZipUtils.Unzip(localFile, null);
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error("Error unzip {0}", ex.Message);
+                    }
                 }
             }
         }
