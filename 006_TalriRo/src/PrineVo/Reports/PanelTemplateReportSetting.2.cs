@@ -54,10 +54,10 @@ namespace PrineVo.Reports {
                 case 1:
                     // Status 1 and 2 restyle every cell of the row; any other value, or no Status,
                     // keeps the grid's default look.
-                    g.SetCellStyle(e.Row, e.Col, "styleMissing");
+                    e.Style = g.Styles["styleMissing"];
                     break;
                 case 2:
-                    g.SetCellStyle(e.Row, e.Col, "styleOutOfDate");
+                    e.Style = g.Styles["styleOutOfDate"];
                     break;
                 default:
                     break;
