@@ -141,6 +141,7 @@ namespace PrineVo
                     // until btnNew is used.
                     btnF4.Enabled = false;
                     txtGroupName.Enabled = false;
+                    btnNew.Enabled = true;
                     // aaLoadGroup fires only after a successful save, and ?. skips it when no
                     // handler is attached.
                     this.aaLoadGroup?.Invoke();
