@@ -417,6 +417,7 @@ public class frmUser : SydaraForm
             AfterUpdateUser?.Invoke(txtUser);
             // After the first save the dialog stays in edit mode, so saving again does not re-run
             // the duplicate check or re-hash.
+            UserID = txtUser;
             isAddNew = false;
         }
 
