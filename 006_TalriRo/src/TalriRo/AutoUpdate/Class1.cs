@@ -92,7 +92,10 @@ namespace TalriRo.AutoUpdate
             try
             {
                 Updating = true;
-                DoUpdate(WelteRex.DbConfig.ConnectionString);
+                if (!DoUpdate(WelteRex.DbConfig.ConnectionString))
+                {
+                    throw new Exception("Database migration was not successful");
+                }
                 OnMigrateDone?.Invoke(null, null);
             }
             catch (Exception ex)
