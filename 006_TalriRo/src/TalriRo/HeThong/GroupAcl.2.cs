@@ -523,7 +523,8 @@ namespace TalriRo.HeThong
             }
             // Single quotes are doubled so the text stays inside the RowFilter string literal. For
             // example, O'Neil becomes O''Neil.
-            string search = (txtSearchUser.Text ?? string.Empty).Trim().Replace("'", "''");
+            string search = string.Concat((txtSearchUser.Text ?? string.Empty).Trim().Replace("'", "''")
+                .Select(c => "*%[]".IndexOf(c) >= 0 ? "[" + c + "]" : c.ToString()));
             if (string.IsNullOrEmpty(search))
                 dtUsersCache.DefaultView.RowFilter = string.Empty;
             else
