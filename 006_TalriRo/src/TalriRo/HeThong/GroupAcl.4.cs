@@ -403,7 +403,7 @@ order by Caption";
                         // Menus the module does not know are grouped under "Top".
                         row["Position"] = "Top";
                     }
-                    if (!m.IsEmpty)
+                    if (m != null && !m.IsEmpty)
                     {
                         CoreCols.SetValue("Caption", row, m.Title);
                     }
@@ -436,7 +436,16 @@ where a.GroupID = @GroupID and a.TargetType = 1 and TargetID=@ModuleID";
                         "@ModuleID", SqlDbType.NVarChar, module.ModuleID);
                     // The module toggle is on only when a module grant row (TargetType 1) exists
                     // with Allowed = 1. A missing row reads as off.
-                    togModuleAllowed.Checked = dtModule.Rows.Count > 0 && 1.Equals(CoreCols.GetInt("Allowed", dtModule.Rows[0], 0));
+                    var wasLoading = IsLoading;
+                    IsLoading = true;
+                    try
+                    {
+                        togModuleAllowed.Checked = dtModule.Rows.Count > 0 && 1.Equals(CoreCols.GetInt("Allowed", dtModule.Rows[0], 0));
+                    }
+                    finally
+                    {
+                        IsLoading = wasLoading;
+                    }
                 }));
             });
         }
@@ -676,7 +685,7 @@ where m.ModuleID=@ModuleID";
                     {
                         row["Position"] = "Top";
                     }
-                    if (!m.IsEmpty)
+                    if (m != null && !m.IsEmpty)
                     {
                         CoreCols.SetValue("Title", row, m.Title + CoreCols.GetString("GridName", row));
                     }
@@ -873,7 +882,9 @@ where a.GroupID=@GroupID and a.TargetType=2
                             "@Allowed", SqlDbType.NVarChar, allow);
                     }
                     // Marks the row as having a grant so the next toggle takes the update path.
-                    CoreCols.SetValue("AclID", gForm, menuId);
+                    CoreCols.SetValue("AclID", gForm, Fields.ToLong(Db.QueryScalar("select AclID from sys_GroupAcl WITH(NOLOCK) where TargetType=2 and GroupID=@GroupID and TargetID=@TargetID",
+                        "@GroupID", SqlDbType.BigInt, GroupID,
+                        "@TargetID", SqlDbType.NVarChar, menuId), 0));
                 }
                 else
                 {
