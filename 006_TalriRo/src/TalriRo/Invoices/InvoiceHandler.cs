@@ -133,9 +133,13 @@ namespace TalriRo.Invoices
             {
                 return false;
             }
-            // The cache check uses id1 with no extension and ignores which provider it is, whereas
-            // PrintInvoice adds ".pdf" or ".html".
-            var localFile = AttachmentFactory.BuildEInvoiceFile(id1);
+            // The cache check builds the same path as PrintInvoice, with the provider's extension.
+            InvoiceProvider provider;
+            if (!Enum.TryParse(kind, true, out provider))
+            {
+                return false;
+            }
+            var localFile = GetLocalFilePath(provider, id1);
             return System.IO.File.Exists(localFile);
         }
 
