@@ -55,7 +55,12 @@ namespace TalriRo.Invoices
             {
                 var apiKey = txtApiKey.Text.Trim();
                 // The key is rejected unless, after trimming, it starts with "ak_". A masked
-                // "ak_9F***" left unedited passes this check and gets saved as typed.
+                // "ak_9F***" left unedited keeps the stored key and only leaves edit mode.
+                if (!string.IsNullOrEmpty(currentApiKey) && apiKey == MaskApiKey(currentApiKey))
+                {
+                    LoadApiKey();
+                    return;
+                }
                 if (string.IsNullOrEmpty(apiKey) || !apiKey.StartsWith("ak_"))
                 {
                     Msg.Warning("Api Key không hợp lệ, vui lòng liên hệ Sydara!");
@@ -93,11 +98,16 @@ namespace TalriRo.Invoices
             currentApiKey = AppApis.GetApiKey();
 
             // Shows only the first five characters followed by "***", e.g. "ak_9Fx…" becomes
-            // "ak_9F***". Substring(0, 5) throws on a stored key shorter than five characters.
-            txtApiKey.Text = string.IsNullOrEmpty(currentApiKey) ? "" : (currentApiKey.Substring(0, 5) + "***");
+            // "ak_9F***". A stored key shorter than five characters is shown whole before "***".
+            txtApiKey.Text = string.IsNullOrEmpty(currentApiKey) ? "" : MaskApiKey(currentApiKey);
 
             btnCancelApiKey.Visible = false;
             btnCapNhatApiKey.Text = "Sửa";
+        }
+
+        private static string MaskApiKey(string key)
+        {
+            return key.Substring(0, Math.Min(5, key.Length)) + "***";
         }
 
         /// <summary>
