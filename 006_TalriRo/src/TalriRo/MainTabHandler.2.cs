@@ -2,6 +2,8 @@ using PrineVo;
 using PrineVo.Menus;
 using MetroFramework.Controls;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace TalriRo
@@ -11,6 +13,7 @@ namespace TalriRo
         Main Home;
         MetroSetTabControl tabMain;
         MetroSetTabPage pageHome;
+        private readonly List<TabPage> hiddenPages = new List<TabPage>();
 
         public MainTabHandler(Main home, MetroSetTabControl tabMain, MetroSetTabPage pageHome)
         {
@@ -30,14 +33,23 @@ namespace TalriRo
 
         public override void OnModuleUpdated()
         {
-            foreach (TabPage item in tabMain.TabPages)
+            foreach (TabPage item in tabMain.TabPages.Cast<TabPage>().Concat(hiddenPages).ToList())
             {
                 var module = item.Tag as ModuleItem;
 
                 // Pages without a ModuleItem tag keep their current visibility.
                 if (module != null)
                 {
-                    item.Visible = module.HasAccess;
+                    if (module.HasAccess)
+                    {
+                        if (hiddenPages.Remove(item))
+                            tabMain.TabPages.Add(item);
+                    }
+                    else if (tabMain.TabPages.Contains(item))
+                    {
+                        tabMain.TabPages.Remove(item);
+                        hiddenPages.Add(item);
+                    }
                 }
             }
         }
