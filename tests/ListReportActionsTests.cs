@@ -19,7 +19,7 @@ namespace AppManager.Tests
 {
     // The actions of the FlatGrid list and report screens read the grid their screen hands on
     // (ActionArgs), a stock report row opens its stock card, the catalogs asked for by name are
-    // registered, the period lock of vouchers, the history window and the SQL console's tree.
+    // registered, the period and edit locks of vouchers, the history window and the SQL console's tree.
     [Collection("StandIn")]
     public class ListReportActionsTests
     {
@@ -227,6 +227,32 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             }
             Assert.True(Locked(new DateTime(2020, 3, 10)));
             Assert.False(Locked(new DateTime(2020, 4, 10)));
+            CloseForms();
+        }
+
+        // A month locked part way (DenNgay the 15th): a voucher on the 15th, at any hour, is locked; the 16th is not.
+        [Fact]
+        public void AVoucherOnTheLockDateItselfIsLocked()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S10T_KhoaSoCT WHERE Nam = 2020; INSERT INTO S10T_KhoaSoCT (Nam, Thang, KhoaSo, TuNgay, DenNgay) VALUES (2020, 3, 1, '2020-03-01', '2020-03-15')");
+            Assert.True(FormEntity.IsKhoaSo(false, new DateTime(2020, 3, 15, 10, 0, 0)));
+            Assert.False(FormEntity.IsKhoaSo(false, new DateTime(2020, 3, 16)));
+            CloseForms();
+        }
+
+        // Moving from a locked voucher to a new one (no ID1 yet) frees the old voucher for another editor.
+        [Fact]
+        public void MovingToANewVoucherFreesTheEditLock()
+        {
+            Start();
+            using (var mine = new ChungTuEditLock((Action)null))
+            using (var other = new ChungTuEditLock((Action)null))
+            {
+                Assert.True(mine.TryAcquire("J99LOCK", "PN-1", "PN"));
+                Assert.True(mine.TryAcquire("", "", "PN"));
+                Assert.True(other.TryAcquire("J99LOCK", "PN-1", "PN"));
+            }
             CloseForms();
         }
 
