@@ -90,6 +90,16 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, GiaBan, GiaVon, Th
             Assert.False(Convert.ToBoolean(dt.Rows[1]["Visible"]));
         }
 
+        // A column caption renamed from the grid's column popup is stored under the grid's name, where the
+        // layout reads it.
+        [Fact]
+        public void ARenamedColumnCaptionIsStoredUnderItsGrid()
+        {
+            Migrate();
+            GridDefDb.UpdateCol("S04F_Cap.g", new ColView { ColName = "SoLuong", Title = "SL giao", ColSize = 80, Visible = true, Format = "" });
+            Assert.Equal("SL giao", Db.QueryScalar("SELECT I18nCaption FROM sys_I18n WHERE I18nForm = N'S04F_Cap.g' AND I18nCode = N'SoLuong'"));
+        }
+
         // Changing a goods code and a customer code reaches every table that names it; a code in use is refused.
         [Fact]
         public void RenamingACodeReachesEveryTable()
