@@ -37,5 +37,22 @@ namespace AppManager.Tests
                 Assert.Contains(menus, x => x.Module == module.ModuleType);
             Assert.All(menus, x => Assert.True(x.OnClick != null || x.OnForm != null || x.MenuFormType != null, x.Name));
         }
+
+        // "Ẩn" on a control of one form hides it there, even when another form has a control of that name.
+        [Fact]
+        public void AControlIsHiddenOnItsOwnForm()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("INSERT INTO sys_ModuleControl (ModuleID, FormID, ControlName, Enabled, HasAcl) VALUES (77, 0, N'FrmHideA', 1, 1), (77, 0, N'FrmHideB', 1, 1)");
+            Db.ExecNonQuery("INSERT INTO sys_ModuleControl (ModuleID, FormID, ControlName, Enabled, HasAcl) SELECT 77, ControlID, N'btnHide', 1, 1 FROM sys_ModuleControl WHERE ControlName = N'FrmHideA'");
+
+            ModuleRegistry.HideControl("FrmHideB", "btnHide");
+
+            string onForm = "SELECT c.Enabled FROM sys_ModuleControl c INNER JOIN sys_ModuleControl f ON c.FormID = f.ControlID WHERE c.ControlName = N'btnHide' AND f.ControlName = ";
+            Assert.Equal(0, Convert.ToInt32(Db.QueryScalar(onForm + "N'FrmHideB'") ?? -1));
+            Assert.Equal(1, Convert.ToInt32(Db.QueryScalar(onForm + "N'FrmHideA'") ?? -1));
+        }
     }
 }

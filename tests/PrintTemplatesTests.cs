@@ -284,5 +284,27 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuon
                 Assert.Contains("Cửa hàng Minh Châu", cells);
             }
         }
+
+        // A document's older print rows, stored without an output mode, count as prints: the next print goes on from them.
+        [Fact]
+        public void APrintCountsOnFromOlderPrintRows()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery(@"DELETE FROM S00T_HeThong WHERE MaTS = N'IsTrackReportPrint'; INSERT INTO S00T_HeThong (MaTS, GiaTri) VALUES (N'IsTrackReportPrint', N'1');
+INSERT INTO sys_ReportAudit (ID1, ReportID, LanIn) VALUES (N'P26DOC', 5, 2);");
+            ThamSoHeThong.ClearCache();
+            try
+            {
+                PrineVo.Module.Reports.ReportAudits.SaveLanIn("P26DOC", 5L, 1, "admin", null);
+                Assert.Equal(3, Convert.ToInt32(Db.QueryScalar("SELECT MAX(LanIn) FROM sys_ReportAudit WHERE ID1 = N'P26DOC'")));
+            }
+            finally
+            {
+                Db.ExecNonQuery("DELETE FROM S00T_HeThong WHERE MaTS = N'IsTrackReportPrint'");
+                ThamSoHeThong.ClearCache();
+            }
+        }
     }
 }
