@@ -111,5 +111,16 @@ namespace AppManager.Tests
             Check((f, n) => { var b = (SydaraBangKe)f; b.EnsureFilterPanelReady(); return b.GetFilterControl(n); },
                 new EvteRo.Pos_KhuyenMai.S07F_BK_TheVip(), "LoaiThe", "TenKH", "DienThoai", "SuDung");
         }
+
+        // A stored report's grand-total setting ("Các cột để Sum") lists its columns separated by commas.
+        [Fact]
+        public void AStoredReportSumsEachColumnOfItsGrandTotal()
+        {
+            var row = new System.Data.DataTable();
+            row.Columns.Add(TalriRo.tblsys_Param.GridGrantTotalSumOn);
+            row.Rows.Add("SoLuong, ThanhTien");
+            var def = PrineVo.Reports.ReportDef.Parse(row.Rows[0]);
+            Assert.Equal(new[] { "SoLuong", "ThanhTien" }, def.AggCols.Keys.OrderBy(k => k));
+        }
     }
 }

@@ -274,6 +274,31 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuon
             }
         }
 
+        // A voucher's own export (F8, ReportProcessor.DoExportVoucher) whose header has no customer code
+        // names no customer on its lines, not the first one of the catalog.
+        [Fact]
+        public void AVoucherExportWithoutACustomerNamesNone()
+        {
+            Start();
+            var master = new DataTable();
+            master.Columns.Add("ID2");
+            master.Columns.Add("MaKH");
+            master.Rows.Add("P25-X", "");
+            var lines = new DataTable();
+            lines.Columns.Add("MaHang");
+            lines.Rows.Add("P25A");
+            using (var form = new Form { Name = "P25ExportNoCustomer", Text = "P25" })
+            {
+                var g = new AdaGrid();
+                g.Cols.Fixed = 0;
+                g.DataSource = lines;
+                form.Controls.Add(g);
+                try { ReportProcessor.DoExportVoucher(form, null, g, new Button(), master); }
+                catch (System.ComponentModel.Win32Exception) { } // the saved workbook is then opened
+                Assert.Equal("", lines.Rows[0]["TenKH"]);
+            }
+        }
+
         private static void AssertRows(string file, int sheet)
         {
             Assert.True(file != null && File.Exists(file), "no workbook written");
