@@ -45,5 +45,18 @@ namespace AppManager.Tests
             number.AllowEdit = true;
             Assert.False(number.IsValidNhapMa(ref msg));
         }
+
+        // A date from data that the picker refuses (an unset date) leaves the range box working:
+        // the user's next date still raises DateChanged.
+        [Fact]
+        public void ARefusedDateLeavesTheRangeBoxWorking()
+        {
+            var range = new SydaraDateRangePickerEditor();
+            int changes = 0;
+            range.DateChanged += (s, e) => changes++;
+            Assert.ThrowsAny<ArgumentException>(() => range.SetValue(DateTime.MinValue));
+            range.dtpStart.Value = new DateTime(2020, 3, 1);
+            Assert.Equal(1, changes);
+        }
     }
 }

@@ -67,5 +67,53 @@ namespace AppManager.Tests
                 Assert.Equal("", cbo.SelectedValue ?? "");
             }
         }
+
+        // A box that offers the blank choice (aaInsertRowNull) shows it once, above the rows,
+        // however often its list is bound.
+        [Fact]
+        public void TheBlankChoiceStandsOnceAboveTheRows()
+        {
+            var t = new DataTable();
+            t.Columns.Add("Code");
+            t.Columns.Add("Name");
+            t.Rows.Add("A", "Alpha");
+            var cbo = new SydaraComboBox { aaInsertRowNull = true, DataSource = t };
+            cbo.DataSource = t;
+            Assert.Equal(2, t.Rows.Count);
+            Assert.Equal("", t.Rows[0]["Code"]);
+        }
+
+        // A fetch cancelled while it runs (a commit that found no row) does not stop the box from
+        // searching what is typed next.
+        [Fact]
+        public void TypingSearchesAgainAfterACancelledFetch()
+        {
+            int fetches = 0;
+            using (var form = new Form())
+            {
+                var cbo = new SydaraComboBox().WithFetchTable(() =>
+                {
+                    fetches++;
+                    System.Threading.Thread.Sleep(300);
+                    var t = new DataTable();
+                    t.Columns.Add("Code");
+                    t.Columns.Add("Name");
+                    t.Rows.Add("A", "Alpha");
+                    return t;
+                });
+                form.Controls.Add(cbo);
+                form.Show();
+                typeof(SydaraComboBox).GetMethod("btnDropDown_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cbo, new object[] { null, EventArgs.Empty });
+                cbo.CancelPendingFetch();
+                for (var until = DateTime.Now.AddSeconds(1); DateTime.Now < until;)
+                    Application.DoEvents();
+                var txtCode = (TextBox)typeof(SydaraComboBox).GetField("txtCode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cbo);
+                txtCode.Focus();
+                txtCode.Text = "X";
+                for (var until = DateTime.Now.AddSeconds(2); fetches < 2 && DateTime.Now < until;)
+                    Application.DoEvents();
+                Assert.Equal(2, fetches);
+            }
+        }
     }
 }
