@@ -39,5 +39,32 @@ namespace AppManager.Tests
             Assert.False(Allowed("mnuA"));
             Assert.True(Allowed("mnuB"));
         }
+
+        // A control that has left its form leaves the form's stored controls when the form's
+        // settings are opened (UIForms.SyncFormControl); the controls still on it stay.
+        [Fact]
+        public void AControlThatLeftItsFormLeavesTheStoredControls()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, TalriRo.User.LoginProcessor.DoLogin("admin", "admin"));
+            PrineVo.Forms.ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            PrineVo.Forms.ViewProvider.Instance.Load();
+            TalriRo.SidebarManager.CurrentModule = PrineVo.Menus.ModuleRegistry.LoadModules().First(m => m.ModuleID > 0).ModuleType;
+            Db.ExecNonQuery("INSERT INTO sys_ModuleMenu (ModuleID, MenuName, FormName, FormID, Enabled) VALUES (78, N'mnuC', N'FormC', 7801, 1)");
+            Db.ExecNonQuery("INSERT INTO sys_ModuleControl (ModuleID, FormID, ControlName) VALUES (78, 7801, N'txtKept'), (78, 7801, N'txtGone')");
+            string Stored() => string.Join(",", Db.QueryReturnTable("SELECT ControlName FROM sys_ModuleControl WHERE FormID = 7801 ORDER BY ControlName")
+                .Rows.Cast<DataRow>().Select(r => Convert.ToString(r["ControlName"])));
+
+            using (var form = new Form { Name = "FormC" })
+            {
+                form.Controls.Add(new TextBox { Name = "txtKept" });
+                UIForms.SyncFormControl(form, "mnuC");
+                for (var until = DateTime.Now.AddSeconds(10); Stored() != "txtKept" && DateTime.Now < until;)
+                    System.Threading.Thread.Sleep(200);
+            }
+            Assert.Equal("txtKept", Stored());
+        }
     }
 }
