@@ -115,6 +115,36 @@ IF NOT EXISTS (SELECT 1 FROM S00T_HangHoa WHERE MaHang = N'I45A') INSERT INTO S0
             CloseForms();
         }
 
+        // A header cell left unwritten between two names (A "MaHang", B none, C "SoLuong") keeps
+        // each column on its own data: the quantity is column C's.
+        [Fact]
+        public void AnImportHeaderWithAGapKeepsEachColumnOnItsData()
+        {
+            Start();
+            string file = Path.Combine(Path.GetTempPath(), "i45-gap.xlsx");
+            File.Delete(file);
+            using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+            {
+                var ws = package.Workbook.Worksheets.Add("Lines");
+                ws.Cells["A1"].Value = "Lines";
+                ws.Cells["A2"].Value = "MaHang"; ws.Cells["C2"].Value = "SoLuong";
+                ws.Cells["A3"].Value = "I45B"; ws.Cells["C3"].Value = 4;
+                package.Save();
+            }
+            File.Delete(PrineVo.ImportExport.ExportUtils.GetDestFile("Nhap_NhapXuatKho.xlsx"));
+            var site = (SydaraFormChungTu)Open(typeof(EvteRo.Pos_GiaCong.S08F_PNKCongTrinh));
+            WaitFor(() => site.Entity.dtInfo?.Rows.Count > 0);
+            site.GetType().GetMethod("btnF7_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(site, new object[] { null, EventArgs.Empty });
+            var import = Application.OpenForms.OfType<TalriRo.Forms.SydaraFormImport>().Single();
+            Find<SydaraTextBox>(import, "txtDuongDan").Text = file;
+            using (var xr = new ValvaTix.XlsxReader(file)) Find<SydaraComboBox>(import, "cboSheet").DataSource = xr.GetTableSheet();
+            Find<SydaraComboBox>(import, "cboSheet").SelectFirstItem();
+            import.GetType().GetMethod("btnThucHien_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { null, EventArgs.Empty });
+            var ig = (AdaGrid)import.GetType().GetField("g", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(import);
+            Assert.Equal(4m, Convert.ToDecimal(ig.Table.Rows.Cast<DataRow>().Single()["SoLuong"]));
+            CloseForms();
+        }
+
         // The outsourcing settlement ("Quyết toán bán lẻ") is auto-numbered: its read-only number box
         // is no missing number, and the settlement saves (TP 2 × 150,000 + 3 × 180,000 = 840,000).
         [Fact]
