@@ -68,6 +68,21 @@ namespace AppManager.Tests
             }
         }
 
+        // A tab whose form is already disposed does not hold back the application's close.
+        [Fact]
+        public void ATabWithADisposedFormLetsTheApplicationClose()
+        {
+            using (var w = new Window())
+            {
+                var content = new Form { Text = "Đã đóng" };
+                w.Tabs.Tabs.Add(new TitleBarTab(w.Tabs) { Content = content });
+                content.Dispose();
+                var e = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                typeof(SydaraTabs).GetMethod("ApplicationFormClosing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w.Tabs, new object[] { null, e });
+                Assert.False(e.Cancel);
+            }
+        }
+
         [Fact]
         public void GiftPromotionAndPointRedemptionOpenInTabs()
         {
