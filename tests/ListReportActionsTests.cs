@@ -256,6 +256,36 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             CloseForms();
         }
 
+        // Unlocking a month on the period-lock screen also unlocks the later years' months, which
+        // the save writes too.
+        [Fact]
+        public void UnlockingAMonthSavesTheLaterYearsUnlocked()
+        {
+            Start();
+            int nam = DateTime.Now.Year;
+            Db.ExecNonQuery("EXEC S10S_KhoaSoChungTu @N; UPDATE S10T_KhoaSoCT SET KhoaSo = 1 WHERE Nam = @N AND Thang = 12; DELETE FROM S10T_KhoaSoCT WHERE Nam = @N + 1; INSERT INTO S10T_KhoaSoCT (Nam, Thang, KhoaSo) VALUES (@N + 1, 1, 1)", "@N", SqlDbType.Int, nam);
+            try
+            {
+                using (var form = new HeThong.KhoaSoChungTu())
+                {
+                    form.Show();
+                    var g = (AdaGrid)typeof(HeThong.KhoaSoChungTu).GetField("g", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    WaitFor(() => g.Rows.Count > 12);
+                    g.Row = g.Rows.Count - 1;
+                    g.Col = g.Cols["KhoaSo"].Index;
+                    g[g.Row, "KhoaSo"] = false;
+                    typeof(HeThong.KhoaSoChungTu).GetMethod("g_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { g, EventArgs.Empty });
+                    typeof(HeThong.KhoaSoChungTu).GetMethod("btnF4_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                }
+                Assert.False(Convert.ToBoolean(Db.QueryScalar("SELECT KhoaSo FROM S10T_KhoaSoCT WHERE Nam = @N + 1 AND Thang = 1", "@N", SqlDbType.Int, nam)));
+            }
+            finally
+            {
+                Db.ExecNonQuery("DELETE FROM S10T_KhoaSoCT WHERE Nam = @N + 1", "@N", SqlDbType.Int, nam);
+                CloseForms();
+            }
+        }
+
         // "Xem lịch sử" of a saved record opens the history window (its images are resources).
         [Fact]
         public void TheHistoryWindowOpens()

@@ -234,6 +234,30 @@ namespace AppManager.Tests
             }
         }
 
+        // A user added in the new-user window is saved again from the same window as that user.
+        [Fact]
+        public void ANewUserSavesTwiceFromTheSameWindow()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("DELETE FROM sys_User WHERE UserID = N'thungan2'");
+
+            using (var form = new frmUser(""))
+            {
+                form.Show();
+                var cbo = (SydaraComboBox)typeof(frmUser).GetField("cboGroupID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Pump(() => !string.IsNullOrEmpty(cbo.SelectedValue));
+                ((TextBox)typeof(frmUser).GetField("txtUserName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text = "thungan2";
+                ((TextBox)typeof(frmUser).GetField("txtPassword", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text = "123";
+                var save = typeof(frmUser).GetMethod("btnF4_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                save.Invoke(form, new object[] { null, EventArgs.Empty });
+                save.Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+            Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM sys_User WHERE UserID = N'thungan2'")));
+        }
+
         // The company-information screen saves into the company's row, which a new database has.
         [Fact]
         public void TheCompanyInformationSavesOnANewDatabase()
