@@ -108,6 +108,15 @@ namespace AppManager.Tests
             Assert.Equal(1, Count("KhoTach", "DmTach"));
         }
 
+        // A login whose password holds a semicolon reaches the server and lists its databases.
+        [Fact]
+        public void ALoginWithASemicolonInItsPasswordListsTheDatabases()
+        {
+            Db.ExecNonQuery("CREATE DATABASE [KhoMatKhau]");
+            var config = new ConnectConfig(new SqlConnectionStringBuilder(DbConfig.ConnectionString) { Password = "a;b=c" });
+            Assert.Contains("KhoMatKhau", DbManager.RetrieveDatabases(config), StringComparer.OrdinalIgnoreCase);
+        }
+
         // A database attached under its file's path (as LocalDB names it) takes the catalog's name.
         [Fact]
         public void RenameGivesTheDatabaseOfTheFileTheCatalogName()
