@@ -16,8 +16,6 @@ namespace EvteRo.Lookup.Handlers
                 GLEditor.GLCombo_MaDoiTuong(cbo);
 
                 var grid = cbo.CurrentGrid;
-                if (grid == null)
-                    return;
 
                 // On each edit start, the list is filtered by the row's current LoaiDoiTuong, so
                 // changing the type changes the choices.
