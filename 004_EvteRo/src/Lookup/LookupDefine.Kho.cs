@@ -458,12 +458,6 @@ namespace EvteRo.Lookup
 				CoreCols.SetValue("HSDVTCB", base.g, CoreCols.GetDouble("HSDVTCB", dr));
 				
 				double newgiaban = Pos_BanHang.PosBanHangs.LayDonGia_TheoBG(CoreCols.GetString(Cols.MaHang, base.g), maDVT, cboMaBG.SelectedValue);
-				// A zero price for the chosen unit in the selected price list is kept at 0,
-				// so the totals below are computed from 0.
-				if(newgiaban == 0)
-				{
-					newgiaban = 0;
-				}
 					
 				Form sender = cbo.FindForm();
 
