@@ -372,11 +372,7 @@ namespace EvteRo.Pos_DanhMuc
             // deleted.
             Delete(Convert.ToInt32(g[g.Row, "ID"]));
             Msg.DeleteOk(null);
-            ClearData();
-            GetData_CongNoKH();
-            Mode = Status_Form.inNew;
-            drInfo = dtInfo.NewRow();
-            dtInfo.Rows.Add(drInfo);
+            btnF3_Click(null, null);
         }
         #endregion
 
