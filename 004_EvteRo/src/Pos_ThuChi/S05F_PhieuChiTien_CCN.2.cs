@@ -881,13 +881,6 @@ namespace EvteRo.Pos_ThuChi
             return false;
         }
 
-        private int ItemIndexOf(int gridRow)
-        {
-            if (gridRow < g.Rows.Fixed || gridRow >= g.Rows.Count) return -1;
-            var drv = g.Rows[gridRow].DataSource as DataRowView;
-            return drv == null ? -1 : dtItem.Rows.IndexOf(drv.Row);
-        }
-
         private void gCN_AfterEdit(object sender, RowColEventArgs e)
         {
             // The column is taken from the current grid column, not from e.Col.
@@ -903,7 +896,7 @@ namespace EvteRo.Pos_ThuChi
                     Msg.Warning("Số tiền chi không được lớn hơn số tiền còn lại.");
                     g[e.Row, "TienTT"] = tienCL;
                     // Sync the underlying DataRow with corrected value
-                    int rowIdx = ItemIndexOf(e.Row);
+                    int rowIdx = dtItem.Rows.IndexOf(g.GetDataRow(e.Row));
                     if (rowIdx >= 0 && rowIdx < dtItem.Rows.Count)
                         dtItem.Rows[rowIdx]["TienTT"] = tienCL;
                 }
@@ -912,7 +905,7 @@ namespace EvteRo.Pos_ThuChi
             else if (TalriRo.CoreCols.Is("MaHD2", colName))
             {
                 string newMaHD2 = Convert.ToString(g[e.Row, "MaHD2"]);
-                int rowIdx = ItemIndexOf(e.Row);
+                int rowIdx = dtItem.Rows.IndexOf(g.GetDataRow(e.Row));
                 if (IsDuplicateMaHD2(newMaHD2, rowIdx))
                 {
                     Msg.Warning($"Hóa đơn [{newMaHD2}] đã có trong danh sách.");
@@ -931,7 +924,7 @@ namespace EvteRo.Pos_ThuChi
             string newMaHD2 = Convert.ToString(dr["MaPhieu2"]);
             // This duplicate check is made against the grid's current row, converted to a dtItem
             // index in the same way as in gCN_AfterEdit.
-            int rowIdx = ItemIndexOf(g.Row);
+            int rowIdx = dtItem.Rows.IndexOf(g.GetDataRow(g.Row));
             if (IsDuplicateMaHD2(newMaHD2, rowIdx))
             {
                 Msg.Warning($"Hóa đơn [{newMaHD2}] đã có trong danh sách.");
