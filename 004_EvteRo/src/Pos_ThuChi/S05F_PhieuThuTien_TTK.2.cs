@@ -256,11 +256,7 @@ namespace EvteRo.Pos_ThuChi
             {
                 var id1 = entity.ID1;
                 entity.LoadIDs();
-                foreach (DataRow dr in dtItem.Rows)
-                {
-                    if (dr.CanAccess())
-                        CoreCols.SetValue(Cols.ID1, dr, entity.ID1);
-                }
+                GetDataForSave();
                 log.Info("[{0}] Newmode but exists, increased {1}", id1, entity.ID1);
             }
             // The header is written before the detail rows.
