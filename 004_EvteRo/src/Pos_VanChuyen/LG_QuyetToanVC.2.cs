@@ -943,7 +943,6 @@ namespace EvteRo.Pos_VanChuyen
 
 
 
-            g.Redraw = true;
             // The grid is reformatted because setting the outside-vehicle box above changes which
             // price columns apply.
             FormatGrid();
