@@ -258,20 +258,12 @@ END";
                 return;
             }
             CheckSchema();
-            DataTable existing = Db.FetchTable("select ID from sys_Report where LoaiBaoCao=@LoaiBaoCao and FileReport=@FileReport"
-                                 , "@FileReport", SqlDbType.NVarChar, fileName
-                                 , "@LoaiBaoCao", SqlDbType.NVarChar, reportItem.LoaiBaoCao);
-            if (existing.Rows.Count == 0)
-            {
-                Msg.Warning("Mẫu in [" + fileName + "] chưa có trên máy chủ");
-                return;
-            }
             // The row is matched by LoaiBaoCao and FileReport. Nothing is inserted, so a template
             // with no row is not stored.
             string sql = @"update sys_Report set FileContent=@FileContent,UpdatedTime=@UpdatedTime
     ,UpdatedBy=@UpdatedBy,UpdatedAgent=@UpdatedAgent,Hash=@Hash
 where LoaiBaoCao=@LoaiBaoCao and FileReport=@FileReport";
-            Db.ExecNonQuery(sql
+            int updated = Db.ExecNonQuery(sql
                                , "@FileReport", SqlDbType.NVarChar, fileName
                                  , "@LoaiBaoCao", SqlDbType.NVarChar, reportItem.LoaiBaoCao
                                  , "@UpdatedTime", SqlDbType.DateTime, DateTime.Now
@@ -280,6 +272,11 @@ where LoaiBaoCao=@LoaiBaoCao and FileReport=@FileReport";
                                  , "@Hash", SqlDbType.VarChar, GetSHA256Checksum(local_file.FullName)
                                  , "@FileContent", SqlDbType.VarBinary, File.ReadAllBytes(local_file.FullName)
                                  );
+            if (updated == 0)
+            {
+                Msg.Warning("Mẫu in [" + fileName + "] chưa có trên máy chủ");
+                return;
+            }
             Msg.Success("Tải lên mẫu in [" + fileName + "] thành công");
 
         }
