@@ -193,7 +193,7 @@ namespace PrineVo
         {
             DateTime today = dt.Date;
             // Weeks start on Monday: a Sunday steps back 6 days, a Wednesday (3) 2 days.
-            return today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
+            return GetFirstDayOfWeek(today, DayOfWeek.Monday);
         }
 
         public static DateTime EndOfWeek(this DateTime dt)
