@@ -523,8 +523,7 @@ namespace TalriRo.HeThong
             }
             // Single quotes are doubled so the text stays inside the RowFilter string literal. For
             // example, O'Neil becomes O''Neil.
-            string search = string.Concat((txtSearchUser.Text ?? string.Empty).Trim().Replace("'", "''")
-                .Select(c => "*%[]".IndexOf(c) >= 0 ? "[" + c + "]" : c.ToString()));
+            string search = EscapeLikeValue((txtSearchUser.Text ?? string.Empty).Trim());
             if (string.IsNullOrEmpty(search))
                 dtUsersCache.DefaultView.RowFilter = string.Empty;
             else
