@@ -135,8 +135,6 @@ namespace TalriRo.AutoUpdate
                                     OnCancel(sender, e);
                                 else if (e.Error != null)
                                     DealWithDownloadErrors(e.Error);
-                                else
-                                    Exit(true);
                                 evtPerDonwload.Set();
                             }
                             catch
