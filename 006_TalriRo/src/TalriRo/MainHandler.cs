@@ -73,6 +73,8 @@ namespace TalriRo
                 var name = btn + "_UserControl";
 
                 UserControl newInstance = creator?.Invoke();
+                if (newInstance == null)
+                    return;
                 newInstance.Visible = true;
                 newInstance.BackColor = Color.White;
                 newInstance.Name = name;

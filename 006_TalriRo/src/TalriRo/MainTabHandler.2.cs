@@ -80,6 +80,8 @@ namespace TalriRo
             {
                 string userControlName = btn + "_UserControl";
                 UserControl userControl = creator?.Invoke();
+                if (userControl == null)
+                    return;
                 userControl.Visible = true;
                 userControl.BackColor = System.Drawing.Color.White;
                 userControl.Name = userControlName;

@@ -76,6 +76,8 @@ namespace TalriRo
                 var tabToShow = btn + "_UserControl";
 
                 UserControl btnBox = creator?.Invoke();
+                if (btnBox == null)
+                    return;
 
                 btnBox.Visible = true;
                 btnBox.BackColor = Color.White;
