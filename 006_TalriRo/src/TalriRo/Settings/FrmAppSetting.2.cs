@@ -115,11 +115,12 @@ namespace TalriRo.Settings
         }
 
         /// <summary>
-        /// Form setup opens a new view through MainUI every time CheckedChanged fires, including
-        /// when the button becomes unchecked.
+        /// Form setup opens a new view through MainUI each time the button becomes checked.
         /// </summary>
         private void radMenuFormSetting_CheckedChanged(object sender, EventArgs e)
         {
+            if (!radMenuFormSetting.Checked)
+                return;
             // Dùng chung giao diện thiết lập MenuForm
             PanelMenuFormSetting ucMenuForm = new PanelMenuFormSetting();
             MainUI.ShowUC(radMenuFormSetting.Text, ucMenuForm);
