@@ -198,7 +198,7 @@ namespace TalriRo
             this.txtMaSTD.Label = "Mã số tự động";
             this.txtMaSTD.Location = new System.Drawing.Point(5, 38);
             this.txtMaSTD.Name = "txtMaSTD";
-            this.txtMaSTD.AllowEdit = false;
+            this.txtMaSTD.AllowEdit = true;
             this.txtMaSTD.Size = new System.Drawing.Size(453, 25);
             this.txtMaSTD.TabIndex = 1503;
             // 
