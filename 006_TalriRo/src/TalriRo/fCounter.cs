@@ -329,7 +329,7 @@ namespace TalriRo
             this.txtMaSTD.aaLabelWidth = 150;
             this.txtMaSTD.aaMultiline = false;
             this.txtMaSTD.aaTextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.txtMaSTD.AllowEdit = false;
+            this.txtMaSTD.AllowEdit = true;
             this.txtMaSTD.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.txtMaSTD.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.txtMaSTD.BackColor = System.Drawing.Color.Transparent;
