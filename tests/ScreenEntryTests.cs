@@ -258,6 +258,31 @@ namespace AppManager.Tests
             Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM sys_User WHERE UserID = N'thungan2'")));
         }
 
+        // The counter screen's create panel (Danh số chứng từ): a code typed in its code box makes a
+        // counter under that code.
+        [Fact]
+        public void ACounterTypedInTheCreatePanelIsCreated()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("DELETE FROM sys_Counter WHERE MaCongTo = N'PhieuThu2'");
+
+            var type = typeof(fCounter);
+            using (var form = (fCounter)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                form.Show();
+                Pump(() => form.dtItem.Rows.Count > 0);
+                type.GetMethod("btnTaoSTD_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.True(form.txtMaSTD.AllowEdit);
+                form.txtMaSTD.Text = "PhieuThu2";
+                form.txtTenSTD.Text = "Phiếu thu 2";
+                type.GetMethod("btnCreateSTD_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+            Assert.Equal("Phiếu thu 2", Db.QueryScalar("SELECT TenCongTo FROM sys_Counter WHERE MaCongTo = N'PhieuThu2'"));
+        }
+
         // The company-information screen saves into the company's row, which a new database has.
         [Fact]
         public void TheCompanyInformationSavesOnANewDatabase()
