@@ -84,7 +84,7 @@ namespace EvteRo.Pos_BaoCao
             catch (Exception ex)
             {
                 gPXK.Redraw = true;
-                System.Windows.Forms.MessageBox.Show(ex.Message, Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                PrineVo.Views.Msg.CommonError(ex);
             }
         }
 

@@ -66,7 +66,7 @@ namespace EvteRo.Pos_BaoCao
             }
         }
         /// <summary>
-        /// Any exception here is shown to the user in a message box, and the form stays open with
+        /// Any exception here is logged and shown to the user, and the form stays open with
         /// whatever labels and grids were already filled.
         /// </summary>
         private void TruyVanChungTu_Load(object sender, EventArgs e)
@@ -86,7 +86,7 @@ namespace EvteRo.Pos_BaoCao
             catch (Exception ex)
             {
                 gPXK.Redraw = true;
-                MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                PrineVo.Views.Msg.CommonError(ex);
             }
         }
 

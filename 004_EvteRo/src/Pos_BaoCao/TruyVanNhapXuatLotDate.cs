@@ -85,7 +85,7 @@ namespace EvteRo.Pos_BaoCao
             catch (Exception ex)
             {
                 gPXK.Redraw = true;
-                MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                PrineVo.Views.Msg.CommonError(ex);
             }
 
         }
