@@ -51,7 +51,7 @@ namespace EvteRo.Lookup.Handlers
         {
             Label="Dãy kho";
             SQL="select Code=Ma,Name=Ten_V,GhiChu,Loai,Nhom from S00T_DMDayKho where Huy=0";
-            ConfigureCombo=cbo=>{if(cbo.CurrentGrid==null)return;cbo.OnSelectedItem=row=>{cbo.CurrentGrid.EditorText=row==null?"":CoreCols.GetString("Code",row);};};
+            ConfigureCombo=KhoLookupDefinitions.ConfigureGridOrNull;
         }
     }
 
@@ -61,7 +61,7 @@ namespace EvteRo.Lookup.Handlers
         {
             Label="Kệ kho";
             SQL="select Code=Ma,Name=Ten_V,GhiChu,Loai,Nhom from S00T_DMKeKho where Huy=0";
-            ConfigureCombo=cbo=>{if(cbo.CurrentGrid==null)return;cbo.OnSelectedItem=row=>{cbo.CurrentGrid.EditorText=row==null?"":CoreCols.GetString("Code",row);};};
+            ConfigureCombo=KhoLookupDefinitions.ConfigureGridOrNull;
         }
     }
 
@@ -71,7 +71,7 @@ namespace EvteRo.Lookup.Handlers
         {
             Label="Tầng kho";
             SQL="select Code=Ma,Name=Ten_V,GhiChu,Loai,Nhom from S00T_DMTangKho where Huy=0";
-            ConfigureCombo=cbo=>{if(cbo.CurrentGrid==null)return;cbo.OnSelectedItem=row=>{cbo.CurrentGrid.EditorText=row==null?"":CoreCols.GetString("Code",row);};};
+            ConfigureCombo=KhoLookupDefinitions.ConfigureGridOrNull;
         }
     }
 
