@@ -74,7 +74,7 @@ namespace EvteRo.Pos_DanhMuc
             // The grid is reloaded after saving because dtInfo is replaced by a fresh fetch;
             // drInfo then refers to a row of the old table.
             this.SaveData();
-            GetData_TonKho(txtNam.IntValue,Convert.ToString(cboMaKho.SelectedValue));
+            GetData_TonKho(Convert.ToInt32(txtNam.Text),Convert.ToString(cboMaKho.SelectedValue));
             TinhTongCong();
         }
 
@@ -249,7 +249,7 @@ namespace EvteRo.Pos_DanhMuc
                 drInfo["TenKho"] = cboMaKho.aaValueName;
                 this.Mode = Status_Form.Add;
                 SaveData();
-                GetData_TonKho(txtNam.IntValue,Convert.ToString(cboMaKho.SelectedValue));
+                GetData_TonKho(Convert.ToInt32(txtNam.Text),Convert.ToString(cboMaKho.SelectedValue));
                 TinhTongCong();
                 txtMaHang1.aaText = "";
                 txtMaHang1.aaValueCode = "";
