@@ -590,9 +590,9 @@ ALTER DATABASE " + QuoteName(dbName) + " SET MULTI_USER\r\nGO";
                     return "Không thể tạo dữ liệu " + conBuilder.InitialCatalog + ". Không có file dữ liệu nào";
                 }
 
-                var conStr = new SqlConnectionStringBuilder(conBuilder.ConnectionString) { InitialCatalog = "master" }.ConnectionString;
+                var conStr = new ConnectConfig(conBuilder).ServerConnectString();
 
-                // Connects with the configured string, but to master instead of its Initial Catalog.
+                // Connects to the configured server without its Initial Catalog, as Rename does.
                 using (SqlConnection sqlCon = new SqlConnection(conStr))
                 {
                     sqlCon.Open();
