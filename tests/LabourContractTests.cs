@@ -137,8 +137,8 @@ namespace AppManager.Tests
             var cong = new CongThang("NV1", 2025, 3);
             cong.Dat(3, new[] { new DongCong { KyHieu = "P", SoNgay = 1, DonNghiID = 1 } });
             var nua = new DonNghiApDung { ID = 2, MaNV = "NV1", KyHieu = "P", Buoi = "S", TuNgay = new DateTime(2025, 3, 3), DenNgay = new DateTime(2025, 3, 3) };
-            ZenvitiaCongService.ApDon(cong, new DateTime(2025, 1, 1), null, DayOfWeek.Sunday, new HashSet<DateTime>(), nua);
-            Assert.Equal(1, ZenvitiaCongService.TongNgay(cong[3]));
+            ChamCongService.ApDon(cong, new DateTime(2025, 1, 1), null, DayOfWeek.Sunday, new HashSet<DateTime>(), nua);
+            Assert.Equal(1, ChamCongService.TongNgay(cong[3]));
         }
     }
 }

@@ -1,6 +1,6 @@
 -- HR, payroll and CRM tables of the CNCustom module, with their procedures. Columns come from the
 -- program's own SQL and row reads: EvteRo.Crm.NhanSu (NhanSuRepository, HopDongRepository,
--- QuyetDinhRepository, ChiTraRepository, LuongRepository, ZenvitiaCongRepository, TonPhepRepository,
+-- QuyetDinhRepository, ChiTraRepository, LuongRepository, ChamCongRepository, TonPhepRepository,
 -- QuyetToanRepository, ToKhaiRepository, NguoiPhuThuocRepository, TongQuanNhanSuRepository, the
 -- Dm*Loader catalogs, S13F_NgayLe, the NS_* lists and reports), EvteRo.Crm (S12_TaskCongViec,
 -- S12F_PhanCongViec, S12F_TaskSingle, TaskCongViecRepository, PhanCongVienEntity, CRM_* lists) and
@@ -19,7 +19,7 @@ CREATE TABLE [dbo].[S13T_BieuThueTNCN] (
 );
 GO
 
--- Attendance symbols (DmKyHieuCongLoader, ZenvitiaCongRepository.LoadKyHieu, LookupNsKyHieuCong).
+-- Attendance symbols (DmKyHieuCongLoader, ChamCongRepository.LoadKyHieu, LookupNsKyHieuCong).
 IF OBJECT_ID(N'[dbo].[S13T_KyHieuCong]') IS NULL
 CREATE TABLE [dbo].[S13T_KyHieuCong] (
     [KyHieu] nvarchar(50) NOT NULL PRIMARY KEY,
@@ -86,7 +86,7 @@ CREATE TABLE [dbo].[S13T_LoaiQuyetDinh] (
 );
 GO
 
--- Public holidays (S13F_NgayLe, ZenvitiaCongRepository.LoadNgayLe): one row per date.
+-- Public holidays (S13F_NgayLe, ChamCongRepository.LoadNgayLe): one row per date.
 IF OBJECT_ID(N'[dbo].[S13T_NgayLe]') IS NULL
 CREATE TABLE [dbo].[S13T_NgayLe] (
     [Ngay] date NOT NULL PRIMARY KEY,
@@ -266,7 +266,7 @@ CREATE TABLE [dbo].[S13T_KhoanPhatSinh] (
 );
 GO
 
--- Attendance period (ZenvitiaCongRepository, LuongRepository). TrangThai: 0 open, 1 locked, 2 payroll closed.
+-- Attendance period (ChamCongRepository, LuongRepository). TrangThai: 0 open, 1 locked, 2 payroll closed.
 IF OBJECT_ID(N'[dbo].[S13T_KyCong]') IS NULL
 CREATE TABLE [dbo].[S13T_KyCong] (
     [Nam] int NOT NULL,
@@ -279,7 +279,7 @@ CREATE TABLE [dbo].[S13T_KyCong] (
 );
 GO
 
--- Monthly attendance sheet: one symbol per day column D01..D31 and the totals (ZenvitiaCongRepository.GhiDong).
+-- Monthly attendance sheet: one symbol per day column D01..D31 and the totals (ChamCongRepository.GhiDong).
 IF OBJECT_ID(N'[dbo].[S13T_BangCong]') IS NULL
 CREATE TABLE [dbo].[S13T_BangCong] (
     [Nam] int NOT NULL,
@@ -324,7 +324,7 @@ CREATE TABLE [dbo].[S13T_BangCongChiTiet] (
 );
 GO
 
--- Leave requests (ZenvitiaCongRepository, DonNghiThaoTac). TrangThai: 0 waiting, 1 approved, 2 refused.
+-- Leave requests (ChamCongRepository, DonNghiThaoTac). TrangThai: 0 waiting, 1 approved, 2 refused.
 IF OBJECT_ID(N'[dbo].[S13T_DonNghi]') IS NULL
 CREATE TABLE [dbo].[S13T_DonNghi] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,

@@ -1,7 +1,7 @@
 -- What timekeeping needs on a new database and no screen makes: the groups of the symbol catalog
--- (LookupNsNhomCong reads the 'NS_NhomCong' list of sys_List; ZenvitiaCongService knows L as holiday
+-- (LookupNsNhomCong reads the 'NS_NhomCong' list of sys_List; ChamCongService knows L as holiday
 -- and O as sick leave, the catalog gives new symbols TT) and the symbols the program writes itself
--- (ZenvitiaCongService: X worked day, X2 half day, L holiday, P leave, P2 half-day leave; a timesheet
+-- (ChamCongService: X worked day, X2 half day, L holiday, P leave, P2 half-day leave; a timesheet
 -- is saved only with symbols of the catalog). A half day counts its SoCong times 0.5.
 IF NOT EXISTS (SELECT 1 FROM dbo.sys_List WHERE ListType = N'NS_NhomCong')
     INSERT INTO dbo.sys_List (ListType, ListCode, ListName, SapXep) VALUES

@@ -59,7 +59,7 @@ namespace EvteRo.Pos_DanhMuc
             {
                 // Đóng gói đối số ra biến
                
-                var CoSoZenvitiaSocID = this.cboMaKH.SelectedValue;
+                var CoSoChamSocID = this.cboMaKH.SelectedValue;
 
                 // Xóa dòng rỗng
                 g.aaDeleteRowNull();
@@ -77,7 +77,7 @@ namespace EvteRo.Pos_DanhMuc
                             // the customer selected in the combo, so on save its ObjectID follows
                             // that selection. Rows with an empty name are left as they are.
                             dr["ObjectType"] = objectType;
-                            dr["ObjectID"] = CoSoZenvitiaSocID;
+                            dr["ObjectID"] = CoSoChamSocID;
 
                             // Names longer than 500 characters are cut to their first 500, so a
                             // 620-character name is saved as characters 0 to 499.

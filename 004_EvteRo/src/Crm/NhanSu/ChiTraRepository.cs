@@ -390,7 +390,7 @@ DELETE FROM dbo.S13T_ChiTraNV WHERE ChiTraID = @ID;",
                 if (info.Nam == null || info.Thang == null || info.Thang < 1 || info.Thang > 12)
                     throw new InvalidOperationException("Đợt chi lương phải chọn kỳ lương (tháng / năm).");
                 // Any payroll period status other than 2 is rejected as not closed.
-                if (ZenvitiaCongRepository.TrangThaiKy(db, info.Nam.Value, info.Thang.Value) != 2)
+                if (ChamCongRepository.TrangThaiKy(db, info.Nam.Value, info.Thang.Value) != 2)
                     throw new InvalidOperationException("Kỳ lương " + info.Thang + "/" + info.Nam + " chưa chốt lương, chốt lương trước khi chi.");
                 // The pay date may not fall before day 1 of the payroll month. For month 3, day 1
                 // of month 3 is the earliest allowed.
@@ -452,7 +452,7 @@ WHERE ChiTraID = @ID AND MaNV = @MaNV", "@GT", SqlDbType.Float, d.GiamTru, "@TNT
             ChanKyDaNop(db, info.NgayChi);
             // The payroll period may have been reopened since saving, so the closed status is
             // checked again.
-            if (info.Loai == "L" && ZenvitiaCongRepository.TrangThaiKy(db, info.Nam.Value, info.Thang.Value) != 2)
+            if (info.Loai == "L" && ChamCongRepository.TrangThaiKy(db, info.Nam.Value, info.Thang.Value) != 2)
                 throw new InvalidOperationException("Kỳ lương " + info.Thang + "/" + info.Nam + " đã mở chốt, chốt lại trước khi ghi nhận chi.");
             var nv = DanhSachNV(db, id);
             // The first pass runs while this batch is still unlocked, so its own rows get current

@@ -18,7 +18,7 @@ namespace EvteRo.Crm.NhanSu
         private static readonly Logger log = LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// Duyệt đơn. ZenvitiaCongRepository.DuyetDon đổi trạng thái và ghi ký hiệu nghỉ vào
+        /// Duyệt đơn. ChamCongRepository.DuyetDon đổi trạng thái và ghi ký hiệu nghỉ vào
         /// bảng công.
         /// </summary>
         public static bool Duyet(long id, string soDon)
@@ -29,7 +29,7 @@ namespace EvteRo.Crm.NhanSu
                 != DialogResult.Yes)
                 return false;
 
-            return Chay(() => ZenvitiaCongRepository.DuyetDon(id, CurrentUser.User),
+            return Chay(() => ChamCongRepository.DuyetDon(id, CurrentUser.User),
                         "Đã duyệt đơn " + soDon + ".");
         }
 
@@ -42,7 +42,7 @@ namespace EvteRo.Crm.NhanSu
                 != DialogResult.Yes)
                 return false;
 
-            return Chay(() => ZenvitiaCongRepository.HuyDuyetDon(id, CurrentUser.User),
+            return Chay(() => ChamCongRepository.HuyDuyetDon(id, CurrentUser.User),
                         "Đã hủy duyệt đơn " + soDon + ".");
         }
 
@@ -60,7 +60,7 @@ namespace EvteRo.Crm.NhanSu
                 {
                     // If the form's table has no row, an empty string is passed as the reason.
                     string lyDo = dt.Rows.Count > 0 ? CoreCols.GetString("LyDoTuChoi", dt.Rows[0]) : "";
-                    ZenvitiaCongRepository.TuChoiDon(id, lyDo, CurrentUser.User);
+                    ChamCongRepository.TuChoiDon(id, lyDo, CurrentUser.User);
                 })
                 .WithReload((d, _) => onXong?.Invoke());
 

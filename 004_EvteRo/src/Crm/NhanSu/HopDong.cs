@@ -48,7 +48,7 @@ namespace EvteRo.Crm.NhanSu
         public DateTime? NgayCuoi => NgayKetThuc ?? NgayHetHan;
 
         /// <summary>Hợp đồng đang chi phối (hiệu lực hoặc chấm dứt).</summary>
-        public bool ConTinh => TrangThai == HopDongService.HieuLuc || TrangThai == HopDongService.ZenvitiaDut;
+        public bool ConTinh => TrangThai == HopDongService.HieuLuc || TrangThai == HopDongService.ChamDut;
 
         /// <summary>Hợp đồng có hiệu lực vào ngày đó (pháp lý điều khiển bằng ngày).</summary>
         public bool PhuNgay(DateTime ngay)
@@ -73,7 +73,7 @@ namespace EvteRo.Crm.NhanSu
     public static class HopDongService
     {
         public const int HieuLuc = 1;
-        public const int ZenvitiaDut = 3;
+        public const int ChamDut = 3;
         public const int DaHuy = 9;
 
         /// <summary>Mã loại thử việc trong danh mục mặc định.</summary>

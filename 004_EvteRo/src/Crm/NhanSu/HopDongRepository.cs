@@ -173,7 +173,7 @@ ORDER BY Nam, Thang",
 
         static void ChanKyChot(DbExecutor db, DateTime tu, DateTime? den, string viec)
         {
-            // An empty range, with den before tu, touches no period. ZenvitiaDut depends on this:
+            // An empty range, with den before tu, touches no period. ChamDut depends on this:
             // ending on the last day builds the range NgayCuoi+1 .. NgayCuoi.
             if (den != null && den.Value.Date < tu.Date) return;
             List<string> ky = KyChotGiao(db, tu, den);
@@ -440,7 +440,7 @@ WHERE ID = @ID", p.ToArray());
             return dau + (stt + 1).ToString("0000");
         }
 
-        public static void ZenvitiaDut(DbExecutor db, long id, DateTime ngayKetThuc, string lyDo,
+        public static void ChamDut(DbExecutor db, long id, DateTime ngayKetThuc, string lyDo,
             DateTime? ngayBaoTruoc, string ghiChu, string nguoiDung)
         {
             DataRow r = db.ExecQuery_ReturnTable(

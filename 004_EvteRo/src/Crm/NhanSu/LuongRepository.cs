@@ -52,7 +52,7 @@ ORDER BY Bac", "@Ky", SqlDbType.Int, ky);
             // calendar.
             double d = (o != null && o != DBNull.Value) ? Fields.ToDouble(o, 0) : 0;
             // Kỳ chưa khai công chuẩn riêng → suy ra từ lịch ngày nghỉ tuần mặc định
-            return d > 0 ? d : ZenvitiaCongService.CongChuan(nam, thang, NhanSuThamSo.NgayNghiTuan);
+            return d > 0 ? d : ChamCongService.CongChuan(nam, thang, NhanSuThamSo.NgayNghiTuan);
         }
 
         /// <summary>Dữ liệu đã ghép để truyền vào TinhLuongService. Không tính ở đây.</summary>
@@ -65,7 +65,7 @@ ORDER BY Bac", "@Ky", SqlDbType.Int, ky);
 
             // All 31 day columns are always selected, whatever the month length. Days past the
             // month's end are ignored later in CongTungNgay.
-            string danhSachO = string.Join(", ", Enumerable.Range(1, 31).Select(i => "b." + ZenvitiaCongService.TenCot(i)));
+            string danhSachO = string.Join(", ", Enumerable.Range(1, 31).Select(i => "b." + ChamCongService.TenCot(i)));
 
             // KhauTruKhac is read from the existing BangLuong row, so manual edits survive a
             // recalculation. This only works because TinhVaLuu calls this before it deletes that
@@ -111,7 +111,7 @@ ORDER BY Bac", "@Ky", SqlDbType.Int, ky);
                 if (!string.IsNullOrWhiteSpace(CoreCols.GetString("KyHieu", r)))
                     kyHieu.Add(CoreCols.GetString("KyHieu", r).Trim(), CoreCols.GetDouble("CongHuongLuong", r));
 
-            var bangCongChiTiet = ZenvitiaCongRepository.LoadChiTiet(db, nam, thang);
+            var bangCongChiTiet = ChamCongRepository.LoadChiTiet(db, nam, thang);
             double gioCongNgay = NhanSuThamSo.GioCongNgay;
 
             // All per-employee lookups use case-insensitive MaNV keys. These match rows whose
@@ -171,7 +171,7 @@ ORDER BY Bac", "@Ky", SqlDbType.Int, ky);
                 // fallback.
                 CongThang congNV;
                 // Không có chi tiết chấm công thì đọc từ các ô ngày của bảng công
-                if (!bangCongChiTiet.TryGetValue(v.MaNV, out congNV)) congNV = ZenvitiaCongService.TuCacO(r, nam, thang, gioCongNgay);
+                if (!bangCongChiTiet.TryGetValue(v.MaNV, out congNV)) congNV = ChamCongService.TuCacO(r, nam, thang, gioCongNgay);
                 // cng is 1-based, one slot per calendar day. Slot 0 is unused.
                 double[] cng = CongTungNgay(congNV, soNgay, kyHieu);
 
@@ -212,7 +212,7 @@ ORDER BY Bac", "@Ky", SqlDbType.Int, ky);
         /// <summary>Công hưởng lương từng ngày của một nhân viên, đọc từ các ô ngày của dòng bảng công.</summary>
         public static double[] CongTungNgay(DataRow bangCong, int soNgay, IDictionary<string, double> kyHieu)
         {
-            return CongTungNgay(ZenvitiaCongService.TuCacO(bangCong, bangCong.Table.Columns.Contains("Nam") ? CoreCols.GetInt("Nam", bangCong) : 2000,
+            return CongTungNgay(ChamCongService.TuCacO(bangCong, bangCong.Table.Columns.Contains("Nam") ? CoreCols.GetInt("Nam", bangCong) : 2000,
                 bangCong.Table.Columns.Contains("Thang") ? CoreCols.GetInt("Thang", bangCong) : 1, NhanSuThamSo.GioCongNgay), soNgay, kyHieu);
         }
 
@@ -221,7 +221,7 @@ ORDER BY Bac", "@Ky", SqlDbType.Int, ky);
             // Days beyond 31 stay 0 because the day cells stop at 31.
             var cng = new double[soNgay + 1];
             for (int d = 1; d <= soNgay && d <= 31; d++)
-                cng[d] = ZenvitiaCongService.CongHuongLuongNgay(cong[d], kyHieu);
+                cng[d] = ChamCongService.CongHuongLuongNgay(cong[d], kyHieu);
             return cng;
         }
 
@@ -346,7 +346,7 @@ SELECT @r;", "@Res", SqlDbType.NVarChar, "S13_TinhLuong_" + (nam * 100 + thang))
 
             // The lock is taken before this check. A concurrent DatChot or calculation cannot slip
             // between the check and the writes.
-            if (ZenvitiaCongRepository.TrangThaiKy(db, nam, thang) == 2)
+            if (ChamCongRepository.TrangThaiKy(db, nam, thang) == 2)
                 throw new InvalidOperationException("Kỳ " + thang + "/" + nam + " đã chốt lương, mở chốt trước khi tính lại.");
 
             // Without any bracket table in force for the period, nothing is deleted or written.
@@ -445,7 +445,7 @@ SELECT @r;", "@Res", SqlDbType.NVarChar, "S13_TinhLuong_" + (nam * 100 + thang))
         public static int LuuKhauTruKhac(DbExecutor db, int nam, int thang, DataTable bang)
         {
             // Unlike TinhVaLuu, this path takes no application lock.
-            if (ZenvitiaCongRepository.TrangThaiKy(db, nam, thang) == 2)
+            if (ChamCongRepository.TrangThaiKy(db, nam, thang) == 2)
                 throw new InvalidOperationException("Kỳ " + thang + "/" + nam + " đã chốt lương.");
             int n = 0;
             foreach (DataRow r in bang.Rows)
@@ -476,7 +476,7 @@ SELECT @r;", "@Res", SqlDbType.NVarChar, "S13_TinhLuong_" + (nam * 100 + thang))
             // The status check, the guards and the write run in one transaction.
             Db.ExecTran(db =>
             {
-                int tt = ZenvitiaCongRepository.TrangThaiKy(db, nam, thang);
+                int tt = ChamCongRepository.TrangThaiKy(db, nam, thang);
                 if (chot)
                 {
                     int n = Fields.ToInt(db.ExecQuery_Scalar(

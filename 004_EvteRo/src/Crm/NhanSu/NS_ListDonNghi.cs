@@ -31,7 +31,7 @@ namespace EvteRo.Crm.NhanSu
             if (id <= 0 || Msg.ConfirmDelete(so) != DialogResult.Yes) return;
             // The list reloads only after a successful delete; a refusal from XoaDon comes as
             // InvalidOperationException and shows as a warning.
-            try { ZenvitiaCongRepository.XoaDon(id); Msg.DeleteOk(null); ctx.btnF6_Click(); }
+            try { ChamCongRepository.XoaDon(id); Msg.DeleteOk(null); ctx.btnF6_Click(); }
             catch (InvalidOperationException ex) { Msg.Warning(ex.Message, null); }
         }
 

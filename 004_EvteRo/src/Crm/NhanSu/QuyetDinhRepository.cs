@@ -402,7 +402,7 @@ WHERE q.ID = @ID AND ISNULL(n.SoTien, 0) <> 0",
                     // example, with an effective date on the 10th and a contract starting on the
                     // 10th, the day before is the 9th, so the contract ends on the 10th.
                     DateTime ketThuc = ngayCuoi < hienHanh.NgayHieuLuc.Date ? hienHanh.NgayHieuLuc.Date : ngayCuoi;
-                    HopDongRepository.ZenvitiaDut(db, hienHanh.ID, ketThuc, "KL", null, "Sa thải theo QĐ " + d.SoQD, nguoiDung);
+                    HopDongRepository.ChamDut(db, hienHanh.ID, ketThuc, "KL", null, "Sa thải theo QĐ " + d.SoQD, nguoiDung);
                     // `ds` was read before the termination. Only issued contracts starting after
                     // the new end are cancelled, and the terminated one never qualifies because
                     // its start is on or before that end.

@@ -157,11 +157,11 @@ namespace EvteRo.Crm.NhanSu
 
         private void CapNhatTong()
         {
-            double tong = ZenvitiaCongService.TongNgay(DocLuoi());
+            double tong = ChamCongService.TongNgay(DocLuoi());
             // The 0.0001 margin absorbs the four-decimal rounding, so three rows of 0.3333 (total
             // 0.9999) show neither the over-one nor the gap note.
-            lblTong.Text = "Tổng: " + ZenvitiaCongService.So(tong) + " ngày (" + ZenvitiaCongService.So(tong * gioCongNgay) + " giờ)"
-                + (tong > 1.0001 ? " · vượt 1 ngày" : (tong < 0.9999 && tong > 0 ? " · còn trống " + ZenvitiaCongService.So(1 - tong) : ""));
+            lblTong.Text = "Tổng: " + ChamCongService.So(tong) + " ngày (" + ChamCongService.So(tong * gioCongNgay) + " giờ)"
+                + (tong > 1.0001 ? " · vượt 1 ngày" : (tong < 0.9999 && tong > 0 ? " · còn trống " + ChamCongService.So(1 - tong) : ""));
         }
 
         #region Buttons ---------------------------------------------------------
@@ -170,7 +170,7 @@ namespace EvteRo.Crm.NhanSu
         {
             // A new row starts with whatever is left of the day. When the day is already full, its
             // fraction stays empty instead of 0.
-            double conLai = Math.Max(0, 1 - ZenvitiaCongService.TongNgay(DocLuoi()));
+            double conLai = Math.Max(0, 1 - ChamCongService.TongNgay(DocLuoi()));
             dt.Rows.Add("", conLai > 0.0001 ? (object)Math.Round(conLai, 4) : DBNull.Value, DBNull.Value, "", "", "", DBNull.Value);
             CapNhatTong();
             if (g.RowCount > 0 && g.Columns.Contains("KyHieu"))
@@ -195,11 +195,11 @@ namespace EvteRo.Crm.NhanSu
                 // Commits the cell still being edited so its value is included in the check.
                 g.FinishEditing(true);
                 List<DongCong> ds = DocLuoi();
-                string loi = ZenvitiaCongService.KiemTraNgay(ds, danhMuc);
+                string loi = ChamCongService.KiemTraNgay(ds, danhMuc);
                 if (!string.IsNullOrEmpty(loi)) { Msg.Warning(loi); return; }
                 // Normalisation runs only after the check passes, and the result is stored only
                 // when the dialog closes with OK.
-                ZenvitiaCongService.ChuanHoa(ds);
+                ChamCongService.ChuanHoa(ds);
                 KetQua = ds;
                 DialogResult = DialogResult.OK;
                 Close();

@@ -506,7 +506,7 @@ namespace EvteRo.Crm.NhanSu
 			try
 			{
 				// Chỉ chi lương của kỳ đã chốt.
-				if (ZenvitiaCongRepository.TrangThaiKy(null, nam, thang) != 2)
+				if (ChamCongRepository.TrangThaiKy(null, nam, thang) != 2)
 				{
 					Msg.Warning("Kỳ lương " + thang + "/" + nam
 						+ " chưa chốt lương. Chốt lương ở form Tính lương trước khi chi.", null);

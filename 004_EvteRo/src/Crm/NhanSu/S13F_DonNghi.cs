@@ -52,7 +52,7 @@ namespace EvteRo.Crm.NhanSu
 
             this.Entity.LoadInfoAction = () =>
             {
-                this.dtInfo = ZenvitiaCongRepository.LoadDon(this.strID1);
+                this.dtInfo = ChamCongRepository.LoadDon(this.strID1);
             };
 
             // Order matters here. Đến ngày is pushed up first so the range is valid. The day count
@@ -318,7 +318,7 @@ namespace EvteRo.Crm.NhanSu
                 DateTime? gioVao = null, gioRa = null;
                 // Without an employee or a work schedule, gioVao is set to the start date and
                 // gioRa stays null.
-                var lich = string.IsNullOrEmpty(this.cboMaNV.SelectedValue) ? null : ZenvitiaCongRepository.ThoiGianLam(null, this.cboMaNV.SelectedValue);
+                var lich = string.IsNullOrEmpty(this.cboMaNV.SelectedValue) ? null : ChamCongRepository.ThoiGianLam(null, this.cboMaNV.SelectedValue);
                 if (lich != null)
                 {
                     gioVao = lich.Item1;
@@ -330,8 +330,8 @@ namespace EvteRo.Crm.NhanSu
                 }
 
                 // Holidays are loaded only for the selected range.
-                HashSet<DateTime> ngayLe = ZenvitiaCongRepository.LoadNgayLe(null, tu, den);
-                this.txtSoNgay.NumValue = ZenvitiaCongService.SoNgayNghi(tu, den, buoi, gioVao, gioRa, NhanSuThamSo.NgayNghiTuan, ngayLe);
+                HashSet<DateTime> ngayLe = ChamCongRepository.LoadNgayLe(null, tu, den);
+                this.txtSoNgay.NumValue = ChamCongService.SoNgayNghi(tu, den, buoi, gioVao, gioRa, NhanSuThamSo.NgayNghiTuan, ngayLe);
             }
             catch (Exception ex)
             {
@@ -451,11 +451,11 @@ namespace EvteRo.Crm.NhanSu
             // see the current edits.
             UIForms.GetValueFromControls(this.Entity.drInfo, this.Entity.Processor?.GetControls(this), null);
 
-            // Kiểm tra hợp lệ và trùng đơn trong ZenvitiaCongRepository.KiemTraDon.
+            // Kiểm tra hợp lệ và trùng đơn trong ChamCongRepository.KiemTraDon.
             string loi;
             try
             {
-                loi = ZenvitiaCongRepository.KiemTraDon(null, this.Entity.drInfo, NhanSuThamSo.NgayNghiTuan);
+                loi = ChamCongRepository.KiemTraDon(null, this.Entity.drInfo, NhanSuThamSo.NgayNghiTuan);
             }
             catch (Exception ex)
             {
@@ -520,7 +520,7 @@ namespace EvteRo.Crm.NhanSu
             // Mode is read here to tell a new request from an edited one before the save
             // completes.
             bool isNew = this.Mode == Status_Form.NewMode;
-            long idMoi = ZenvitiaCongRepository.SaveDon(db, this.Entity.drInfo, isNew, CurrentUser.User, NhanSuThamSo.NgayNghiTuan);
+            long idMoi = ChamCongRepository.SaveDon(db, this.Entity.drInfo, isNew, CurrentUser.User, NhanSuThamSo.NgayNghiTuan);
             // Ghi ID mới vào drInfo và strID1.
             this.Entity.drInfo["ID"] = idMoi;
             this.strID1 = idMoi.ToString();
@@ -551,7 +551,7 @@ namespace EvteRo.Crm.NhanSu
             }
             try
             {
-                ZenvitiaCongRepository.XoaDon(this.IdDon);
+                ChamCongRepository.XoaDon(this.IdDon);
                 Msg.DeleteOk();
                 // The caller is told to reload before this form closes.
                 this.OnReload(true, false, this.strID1);

@@ -470,7 +470,7 @@ namespace EvteRo.Crm.NhanSu
                 try { taiKySai = Db.QueryScalar<int>("SELECT COUNT(*) FROM dbo.S13T_HopDongLD WHERE HopDongTruocID = @ID AND TrangThai <> 9", "@ID", IdHopDong) > 0; }
                 catch (Exception ex) { log.Warn("Kiem tra tai ky: {0}", ex.Message); }
                 if (tt == 9) { tt2 = "Đã hủy"; mau = MauXam; }
-                else if (tt == 3) { tt2 = "Đã chấm dứt ngày " + (k.NgayKetThuc.HasValue ? k.NgayKetThuc.Value.ToString("dd/MM/yyyy") : ""); mau = MauXam; ct = "Lý do: " + LyDoZenvitiaDut(CoreCols.GetString("LyDoZenvitiaDut", dr)) + (string.IsNullOrEmpty(CoreCols.GetString("GhiChuZenvitiaDut", dr)) ? "" : " · " + CoreCols.GetString("GhiChuZenvitiaDut", dr)); }
+                else if (tt == 3) { tt2 = "Đã chấm dứt ngày " + (k.NgayKetThuc.HasValue ? k.NgayKetThuc.Value.ToString("dd/MM/yyyy") : ""); mau = MauXam; ct = "Lý do: " + LyDoChamDut(CoreCols.GetString("LyDoZenvitiaDut", dr)) + (string.IsNullOrEmpty(CoreCols.GetString("GhiChuZenvitiaDut", dr)) ? "" : " · " + CoreCols.GetString("GhiChuZenvitiaDut", dr)); }
                 else if (taiKySai) { tt2 = "Đã tái ký" + (k.NgayKetThuc.HasValue ? " · kết thúc ngày " + k.NgayKetThuc.Value.ToString("dd/MM/yyyy") : ""); mau = MauXam; }
                 else if (k.NgayHieuLuc > homNay) { tt2 = "Chưa đến ngày hiệu lực (" + k.NgayHieuLuc.ToString("dd/MM/yyyy") + ")"; mau = System.Drawing.Color.FromArgb(2, 132, 199); }
                 else if (!k.NgayCuoi.HasValue) { tt2 = "Đang hiệu lực · không xác định thời hạn"; mau = MauXanh; }
@@ -495,7 +495,7 @@ namespace EvteRo.Crm.NhanSu
             // Renewal needs a saved, active contract not yet renewed. Termination needs a saved,
             // active one, and cancel any saved one not already cancelled.
             btnTaiKy.Enabled = daLuu && tt == 1 && !taiKySai;
-            btnZenvitiaDut.Enabled = daLuu && tt == 1;
+            btnChamDut.Enabled = daLuu && tt == 1;
             btnHuyHD.Enabled = daLuu && tt != 9;
             btnInHD.Enabled = daLuu;
             btnXuatWord.Enabled = daLuu;
@@ -504,7 +504,7 @@ namespace EvteRo.Crm.NhanSu
         }
 
         /// <summary>Tên lý do lấy từ danh mục "NS_LyDoZenvitiaDutHD".</summary>
-        static string LyDoZenvitiaDut(string ma)
+        static string LyDoChamDut(string ma)
         {
             if (string.IsNullOrEmpty(ma)) return "";
             var val = DataFuncs.SysList.GetValueList("NS_LyDoZenvitiaDutHD");
@@ -671,7 +671,7 @@ namespace EvteRo.Crm.NhanSu
             catch (Exception ex) { log.Error("Huy hop dong {0}: {1}", soHD, ex.Message); Msg.Warning("Không hủy được hợp đồng: " + ex.Message); }
         }
 
-        void btnZenvitiaDut_Click(object sender, EventArgs e)
+        void btnChamDut_Click(object sender, EventArgs e)
         {
             if (IdHopDong <= 0 || Entity.drInfo == null) return;
             var k = HopDongRepository.TuDong(Entity.drInfo);
@@ -684,11 +684,11 @@ namespace EvteRo.Crm.NhanSu
                 {
                     // Termination runs in one transaction with the dialog's values, then the form
                     // reloads to show the new status.
-                    Db.ExecTran(db => HopDongRepository.ZenvitiaDut(db, IdHopDong, dlg.NgayKetThuc, dlg.LyDo, dlg.NgayBaoTruoc, dlg.GhiChu, CurrentUser.User));
+                    Db.ExecTran(db => HopDongRepository.ChamDut(db, IdHopDong, dlg.NgayKetThuc, dlg.LyDo, dlg.NgayBaoTruoc, dlg.GhiChu, CurrentUser.User));
                     NapLai();
                 }
                 catch (InvalidOperationException ex) { Msg.Warning(ex.Message); }
-                catch (Exception ex) { log.Error("Zenvitia dut hop dong {0}: {1}", k.SoHopDong, ex.Message); Msg.Warning("Không chấm dứt được hợp đồng: " + ex.Message); }
+                catch (Exception ex) { log.Error("Cham dut hop dong {0}: {1}", k.SoHopDong, ex.Message); Msg.Warning("Không chấm dứt được hợp đồng: " + ex.Message); }
             }
         }
 
@@ -747,7 +747,7 @@ namespace EvteRo.Crm.NhanSu
             this.lblTinhTrangHD = new System.Windows.Forms.Label();
             this.lblChiTietHD = new System.Windows.Forms.Label();
             this.btnTaiKy = new FontAwesome.Sharp.NormalButton();
-            this.btnZenvitiaDut = new FontAwesome.Sharp.NormalButton();
+            this.btnChamDut = new FontAwesome.Sharp.NormalButton();
             this.btnHuyHD = new FontAwesome.Sharp.NormalButton();
             this.btnInHD = new FontAwesome.Sharp.NormalButton();
             this.btnXuatWord = new FontAwesome.Sharp.NormalButton();
@@ -910,7 +910,7 @@ namespace EvteRo.Crm.NhanSu
             this.fgrTinhTrang.Controls.Add(this.lblTinhTrangHD);
             this.fgrTinhTrang.Controls.Add(this.lblChiTietHD);
             this.fgrTinhTrang.Controls.Add(this.btnTaiKy);
-            this.fgrTinhTrang.Controls.Add(this.btnZenvitiaDut);
+            this.fgrTinhTrang.Controls.Add(this.btnChamDut);
             this.fgrTinhTrang.Controls.Add(this.btnHuyHD);
             this.fgrTinhTrang.Controls.Add(this.btnInHD);
             this.fgrTinhTrang.Controls.Add(this.btnXuatWord);
@@ -977,31 +977,31 @@ namespace EvteRo.Crm.NhanSu
             this.btnTaiKy.Variant = FontAwesome.Sharp.ButtonVariant.Primary;
             this.btnTaiKy.Click += new System.EventHandler(this.btnTaiKy_Click);
             // 
-            // btnZenvitiaDut
+            // btnChamDut
             // 
-            this.btnZenvitiaDut.BackColor = System.Drawing.Color.White;
-            this.btnZenvitiaDut.BorderColor = System.Drawing.Color.FromArgb(213, 219, 225);
-            this.btnZenvitiaDut.BorderRadius = 6;
-            this.btnZenvitiaDut.BorderSize = 1;
-            this.btnZenvitiaDut.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.btnZenvitiaDut.FlatAppearance.BorderSize = 0;
-            this.btnZenvitiaDut.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnZenvitiaDut.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Bold);
-            this.btnZenvitiaDut.ForeColor = System.Drawing.Color.FromArgb(161, 43, 43);
-            this.btnZenvitiaDut.IconChar = FontAwesome.Sharp.IconChar.UserXmark;
-            this.btnZenvitiaDut.IconFont = FontAwesome.Sharp.IconFont.Auto;
-            this.btnZenvitiaDut.IconSize = 16;
-            this.btnZenvitiaDut.Kind = FontAwesome.Sharp.ButtonKind.Default;
-            this.btnZenvitiaDut.Location = new System.Drawing.Point(250, 72);
-            this.btnZenvitiaDut.Name = "btnZenvitiaDut";
-            this.btnZenvitiaDut.Padding = new System.Windows.Forms.Padding(10, 0, 10, 0);
-            this.btnZenvitiaDut.Size = new System.Drawing.Size(220, 34);
-            this.btnZenvitiaDut.TabIndex = 3;
-            this.btnZenvitiaDut.Text = "Chấm dứt";
-            this.btnZenvitiaDut.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
-            this.btnZenvitiaDut.UseVisualStyleBackColor = false;
-            this.btnZenvitiaDut.Variant = FontAwesome.Sharp.ButtonVariant.DangerOutline;
-            this.btnZenvitiaDut.Click += new System.EventHandler(this.btnZenvitiaDut_Click);
+            this.btnChamDut.BackColor = System.Drawing.Color.White;
+            this.btnChamDut.BorderColor = System.Drawing.Color.FromArgb(213, 219, 225);
+            this.btnChamDut.BorderRadius = 6;
+            this.btnChamDut.BorderSize = 1;
+            this.btnChamDut.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnChamDut.FlatAppearance.BorderSize = 0;
+            this.btnChamDut.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnChamDut.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Bold);
+            this.btnChamDut.ForeColor = System.Drawing.Color.FromArgb(161, 43, 43);
+            this.btnChamDut.IconChar = FontAwesome.Sharp.IconChar.UserXmark;
+            this.btnChamDut.IconFont = FontAwesome.Sharp.IconFont.Auto;
+            this.btnChamDut.IconSize = 16;
+            this.btnChamDut.Kind = FontAwesome.Sharp.ButtonKind.Default;
+            this.btnChamDut.Location = new System.Drawing.Point(250, 72);
+            this.btnChamDut.Name = "btnChamDut";
+            this.btnChamDut.Padding = new System.Windows.Forms.Padding(10, 0, 10, 0);
+            this.btnChamDut.Size = new System.Drawing.Size(220, 34);
+            this.btnChamDut.TabIndex = 3;
+            this.btnChamDut.Text = "Chấm dứt";
+            this.btnChamDut.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.btnChamDut.UseVisualStyleBackColor = false;
+            this.btnChamDut.Variant = FontAwesome.Sharp.ButtonVariant.DangerOutline;
+            this.btnChamDut.Click += new System.EventHandler(this.btnChamDut_Click);
             // 
             // btnHuyHD
             // 
@@ -1869,7 +1869,7 @@ namespace EvteRo.Crm.NhanSu
         private System.Windows.Forms.Label lblTinhTrangHD;
         private System.Windows.Forms.Label lblChiTietHD;
         private FontAwesome.Sharp.NormalButton btnTaiKy;
-        private FontAwesome.Sharp.NormalButton btnZenvitiaDut;
+        private FontAwesome.Sharp.NormalButton btnChamDut;
         private FontAwesome.Sharp.NormalButton btnHuyHD;
         private FontAwesome.Sharp.NormalButton btnInHD;
         private FontAwesome.Sharp.NormalButton btnXuatWord;

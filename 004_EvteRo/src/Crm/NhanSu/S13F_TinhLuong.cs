@@ -121,7 +121,7 @@ namespace EvteRo.Crm.NhanSu
             {
                 // The period status is read before the table because CapNhatTrangThai and the cell
                 // colouring depend on it.
-                trangThaiKy = ZenvitiaCongRepository.TrangThaiKy(null, nam, thang);
+                trangThaiKy = ChamCongRepository.TrangThaiKy(null, nam, thang);
                 bang = LuongRepository.LoadBangLuong(nam, thang);
 
                 GanLuoi();
@@ -230,7 +230,7 @@ namespace EvteRo.Crm.NhanSu
             btnChot.Text = daChot ? "Mở chốt" : "Chốt lương";
             btnChiLuong.Enabled = daChot;
 
-            lblTrangThaiKy.Text = ZenvitiaCongRepository.TenTrangThaiKy(trangThaiKy);
+            lblTrangThaiKy.Text = ChamCongRepository.TenTrangThaiKy(trangThaiKy);
             lblTrangThaiKy.BackColor = daChot ? Color.FromArgb(254, 226, 226)
                                                : trangThaiKy == 1 ? Color.FromArgb(254, 243, 199)
                                                                    : Color.FromArgb(220, 252, 231);
@@ -418,7 +418,7 @@ namespace EvteRo.Crm.NhanSu
 
             // Status is re-read from the database, not taken from trangThaiKy, so the
             // unlocked-timesheet warning reflects the current saved state.
-            int tSql = ZenvitiaCongRepository.TrangThaiKy(null, nam, thang);
+            int tSql = ChamCongRepository.TrangThaiKy(null, nam, thang);
 
             string msg = "Tính lương tháng " + thang + "/" + nam + " từ bảng công đã lưu?" +
                 (bang != null && bang.Rows.Count > 0 ? " Kết quả cũ của kỳ sẽ được tính lại (giữ khấu trừ khác đã nhập)." : "") +

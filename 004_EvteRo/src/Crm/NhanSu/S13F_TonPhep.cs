@@ -291,7 +291,7 @@ namespace EvteRo.Crm.NhanSu
             }
             // A result of 0 adds a warning that December's attendance is not locked and the used
             // days may still change.
-            int thangKhoa = ZenvitiaCongRepository.TrangThaiKy(null, nam, 12);
+            int thangKhoa = ChamCongRepository.TrangThaiKy(null, nam, 12);
             if (Msg.Question("Chốt phép năm " + nam + " sang năm " + (nam + 1) + ": phép chuyển = còn lại cuối năm, tối đa "
                     + NhanSuThamSo.ToText(NhanSuThamSo.PhepChuyenToiDa) + " ngày (ghi đè phép chuyển đã có của năm " + (nam + 1) + ")."
                     + (thangKhoa == 0 ? "\r\n\r\nLưu ý: công tháng 12/" + nam + " chưa khóa, số phép đã dùng có thể còn thay đổi." : "")

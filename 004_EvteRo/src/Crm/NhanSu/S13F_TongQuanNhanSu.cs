@@ -56,7 +56,7 @@ namespace EvteRo.Crm.NhanSu
         private const string KeyAll = "all";
 
         // Khóa hành động của dòng tiến độ.
-        private const string TienDoZenvitiaCong = "td:chamcong";
+        private const string TienDoChamCong = "td:chamcong";
         /// <summary>
         /// The action keys are kept separate from the grid type codes and are read only by
         /// MoTienDo.
@@ -567,7 +567,7 @@ namespace EvteRo.Crm.NhanSu
 
             // === Bước 1 - Chấm công
             bool choSoMi = donChuaAp > 0;
-            items.Add(Buoc(TienDoZenvitiaCong, "Chấm công",
+            items.Add(Buoc(TienDoChamCong, "Chấm công",
                 coCong + "/" + dangLam + " NV",
                 coCong == 0 ? "Chưa nhập" : (tthaiCong >= 1 ? "Xong" : "Đang nhập"),
                 coCong == 0 ? IconChar.Circle : IconChar.CircleCheck,
@@ -576,12 +576,12 @@ namespace EvteRo.Crm.NhanSu
 
             // All three attendance rows use the same key, so clicking any of them opens the
             // attendance screen.
-            items.Add(Buoc(TienDoZenvitiaCong, "Áp đơn đã duyệt",
+            items.Add(Buoc(TienDoChamCong, "Áp đơn đã duyệt",
                 choSoMi ? donChuaAp + " đơn chưa áp" : string.Empty,
                 choSoMi ? "Còn thiếu" : "Xong",
                 choSoMi ? IconChar.TriangleExclamation : IconChar.CircleCheck, choSoMi ? cam : xanhOK,
                 choSoMi ? cam : xanhOK));
-            items.Add(Buoc(TienDoZenvitiaCong, "Khóa kỳ công", string.Empty,
+            items.Add(Buoc(TienDoChamCong, "Khóa kỳ công", string.Empty,
                 tthaiCong >= 1 ? "Đã khóa" : "Chưa khóa",
                 tthaiCong >= 1 ? IconChar.Lock : IconChar.LockOpen,
                 tthaiCong >= 1 ? xanhOK : cam, tthaiCong >= 1 ? xanhOK : cam));
@@ -797,7 +797,7 @@ namespace EvteRo.Crm.NhanSu
             // Unknown keys are ignored.
             switch (key)
             {
-                case TienDoZenvitiaCong:
+                case TienDoChamCong:
                     MainUI.Show(new S13F_ZenvitiaCong(), true);
                     break;
                 case TienDoLuong:

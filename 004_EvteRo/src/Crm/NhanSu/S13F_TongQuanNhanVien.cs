@@ -606,7 +606,7 @@ namespace EvteRo.Crm.NhanSu
                 // the map and show as empty days.
                 for (int ngay = 1; ngay <= soNgay; ngay++)
                 {
-                    string v = OverviewRow.Text(bangCong, ZenvitiaCongService.TenCot(ngay));
+                    string v = OverviewRow.Text(bangCong, ChamCongService.TenCot(ngay));
                     if (!string.IsNullOrWhiteSpace(v))
                     {
                         values[ngay] = v.Trim();

@@ -85,7 +85,7 @@ namespace EvteRo.Crm.NhanSu
             {
                 // Editors are registered for all 31 columns; the extra days are hidden per month
                 // in GanLuoi.
-                gCong.RegisterComboEditor(ZenvitiaCongService.TenCot(ngay), "LookupNsKyHieuCong");
+                gCong.RegisterComboEditor(ChamCongService.TenCot(ngay), "LookupNsKyHieuCong");
             }
 
             gCong.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
@@ -152,7 +152,7 @@ namespace EvteRo.Crm.NhanSu
 
                 ngayNghi = NhanSuThamSo.NgayNghiTuan;
                 gioCongNgay = NhanSuThamSo.GioCongNgay;
-                danhMuc = ZenvitiaCongRepository.LoadKyHieu();
+                danhMuc = ChamCongRepository.LoadKyHieu();
                 // Codes whose MauNen is empty or unparsable get no entry, so their cells fall back
                 // to the rest-day or holiday colour.
                 mauKyHieu.Clear();
@@ -167,27 +167,27 @@ namespace EvteRo.Crm.NhanSu
                 DateTime dau = new DateTime(nam, thang, 1);
                 // Holidays cover the first to the last day of the month, e.g. 01/02 to 29/02 for
                 // February 2024.
-                ngayLe = ZenvitiaCongRepository.LoadNgayLe(null, dau, dau.AddMonths(1).AddDays(-1));
+                ngayLe = ChamCongRepository.LoadNgayLe(null, dau, dau.AddMonths(1).AddDays(-1));
 
-                DataRow ky = ZenvitiaCongRepository.LoadKy(nam, thang);
+                DataRow ky = ChamCongRepository.LoadKy(nam, thang);
                 // A month with no period row counts as open (0).
                 trangThaiKy = ky == null ? 0 : CoreCols.GetInt("TrangThai", ky, 0);
                 // A stored CongChuan is used only when positive. Otherwise it is computed from the
                 // calendar and the weekly rest day.
                 txtCongChuan.NumValue = ky != null && CoreCols.GetDouble("CongChuan", ky) > 0
                     ? CoreCols.GetDouble("CongChuan", ky)
-                    : ZenvitiaCongService.CongChuan(nam, thang, ngayNghi);
+                    : ChamCongService.CongChuan(nam, thang, ngayNghi);
 
-                bangCong = ZenvitiaCongRepository.LoadBangCong(nam, thang, cboMaBoPhan.SelectedValue ?? "");
+                bangCong = ChamCongRepository.LoadBangCong(nam, thang, cboMaBoPhan.SelectedValue ?? "");
                 // Replacing the dictionary drops every entry from the previous load, including
                 // unsaved edits, which is why reloading asks first.
-                congTheoNV = ZenvitiaCongRepository.CongTheoBang(
+                congTheoNV = ChamCongRepository.CongTheoBang(
                     bangCong,
-                    ZenvitiaCongRepository.LoadChiTiet(null, nam, thang),
+                    ChamCongRepository.LoadChiTiet(null, nam, thang),
                     nam, thang);
                 foreach (DataRow row in bangCong.Rows)
                 {
-                    ZenvitiaCongService.GhiVaoDong(row, CongCua(row), danhMuc);
+                    ChamCongService.GhiVaoDong(row, CongCua(row), danhMuc);
                 }
 
                 // Rewriting the cells above would otherwise mark every row modified. Unsaved edits
@@ -258,7 +258,7 @@ namespace EvteRo.Crm.NhanSu
 
                 for (int ngay = 1; ngay <= 31; ngay++)
                 {
-                    string cot = ZenvitiaCongService.TenCot(ngay);
+                    string cot = ChamCongService.TenCot(ngay);
                     if (ngay > soNgay)                     // tháng ngắn hơn 31 ngày: ẩn cột thừa
                     {
                         gCong.Column(cot).Visible(false);
@@ -298,7 +298,7 @@ namespace EvteRo.Crm.NhanSu
 
                 gCong.Column("GhiChu").Caption("Ghi chú").Width(160).Move(viTri);
 
-                gCong.WithSubTotalCols(ZenvitiaCongService.CotTong);
+                gCong.WithSubTotalCols(ChamCongService.CotTong);
                 // Given the ordering above, the two fixed columns are Mã NV and Họ tên.
                 gCong.FixedCols = 2;
                 gCong.ApplyFixedCols();
@@ -329,7 +329,7 @@ namespace EvteRo.Crm.NhanSu
             btnKhoa.Enabled = trangThaiKy != 2;
             btnKhoa.Text = mo ? "Khóa kỳ" : "Mở khóa";
 
-            lblTrangThaiKy.Text = ZenvitiaCongRepository.TenTrangThaiKy(trangThaiKy);
+            lblTrangThaiKy.Text = ChamCongRepository.TenTrangThaiKy(trangThaiKy);
             lblTrangThaiKy.BackColor = mo ? Color.FromArgb(220, 252, 231) : Color.FromArgb(254, 226, 226);
             lblTrangThaiKy.ForeColor = mo ? Color.FromArgb(22, 101, 52) : Color.FromArgb(153, 27, 27);
 
@@ -399,7 +399,7 @@ namespace EvteRo.Crm.NhanSu
         private DateTime? NgayCuaO(string tenCot)
         {
             // A non-day column yields 0. Days 29–31 in a shorter month also return null.
-            int ngay = ZenvitiaCongService.NgayCuaCot(tenCot);
+            int ngay = ChamCongService.NgayCuaCot(tenCot);
             if (ngay == 0 || ngay > DateTime.DaysInMonth(nam, thang))
             {
                 return null;
@@ -410,7 +410,7 @@ namespace EvteRo.Crm.NhanSu
 
         private bool OTrongThoiGianLam(DataRow row, DateTime ngay)
         {
-            return ZenvitiaCongService.TrongThoiGianLam(ngay,
+            return ChamCongService.TrongThoiGianLam(ngay,
                 NhanSuRepository.NgayGiaTri(row, "NgayVaoLam"),
                 NhanSuRepository.NgayGiaTri(row, "NgayNghiViec"));
         }
@@ -461,7 +461,7 @@ namespace EvteRo.Crm.NhanSu
 
             // Red marks an unknown symbol or a day over one full unit. The 1.0001 margin absorbs
             // rounding, e.g. three thirds summing to 1.0000000002 stay unflagged.
-            if (dong.Any(x => !danhMuc.ContainsKey(x.KyHieu ?? "")) || ZenvitiaCongService.TongNgay(dong) > 1.0001)
+            if (dong.Any(x => !danhMuc.ContainsKey(x.KyHieu ?? "")) || ChamCongService.TongNgay(dong) > 1.0001)
             {
                 e.CellStyle.ForeColor = Color.FromArgb(220, 38, 38);
             }
@@ -488,7 +488,7 @@ namespace EvteRo.Crm.NhanSu
             string maNV = CoreCols.GetString("MaNV", row);
             if (!congTheoNV.TryGetValue(maNV, out CongThang cong))
             {
-                cong = ZenvitiaCongService.TuCacO(row, nam, thang, gioCongNgay);
+                cong = ChamCongService.TuCacO(row, nam, thang, gioCongNgay);
                 congTheoNV[maNV] = cong;
             }
 
@@ -514,7 +514,7 @@ namespace EvteRo.Crm.NhanSu
             if (dong.Count > 0)
             {
                 e.ToolTipText = ngay.Value.ToString("dd/MM/yyyy") + Environment.NewLine
-                              + ZenvitiaCongService.DienGiai(dong, danhMuc);
+                              + ChamCongService.DienGiai(dong, danhMuc);
             }
         }
 
@@ -553,30 +553,30 @@ namespace EvteRo.Crm.NhanSu
                 // Compare the typed text with the summary of the day's current entries. Leaving a
                 // cell unchanged then only re-renders it: no entries are rewritten and the sheet
                 // is not marked changed.
-                string tomTatCu = ZenvitiaCongService.TomTat(cong[ngayThang]);
+                string tomTatCu = ChamCongService.TomTat(cong[ngayThang]);
                 // Upper-cased so "x" compares equal to "X".
                 string soan = CoreCols.GetString(e.ColName, row).Trim().ToUpperInvariant();
 
                 if (string.Equals(soan, tomTatCu, StringComparison.OrdinalIgnoreCase))
                 {
-                    ZenvitiaCongService.GhiVaoDong(row, cong, danhMuc);
+                    ChamCongService.GhiVaoDong(row, cong, danhMuc);
                     return;
                 }
 
-                List<DongCong> moi = ZenvitiaCongService.DocChuoi(soan, gioCongNgay, out string loiDoc);
+                List<DongCong> moi = ChamCongService.DocChuoi(soan, gioCongNgay, out string loiDoc);
                 // On a parse error the cell is restored from the existing entries, a warning is
                 // shown and the sheet is not marked changed.
                 if (moi == null)
                 {
-                    ZenvitiaCongService.GhiVaoDong(row, cong, danhMuc);
+                    ChamCongService.GhiVaoDong(row, cong, danhMuc);
                     Msg.Warning(loiDoc + Environment.NewLine
                         + "Gõ VD: X, P/KL (chia đều), X:0.75/KL:0.25, X:6h/KL:2h; hoặc F3 để sửa chi tiết.");
                     return;
                 }
 
                 // Replaces the whole day's entries with the parsed list.
-                ZenvitiaCongService.DatNgay(cong, ngayThang, moi);
-                ZenvitiaCongService.GhiVaoDong(row, cong, danhMuc);
+                ChamCongService.DatNgay(cong, ngayThang, moi);
+                ChamCongService.GhiVaoDong(row, cong, danhMuc);
             }
 
             // Edits in non-day columns such as GhiChu also mark the sheet changed.
@@ -636,7 +636,7 @@ namespace EvteRo.Crm.NhanSu
                 cong.Dat(ngayThang, frm.KetQua);
             }
 
-            ZenvitiaCongService.GhiVaoDong(row, cong, danhMuc);
+            ChamCongService.GhiVaoDong(row, cong, danhMuc);
             DanhDauThayDoi();
         }
 
@@ -686,7 +686,7 @@ namespace EvteRo.Crm.NhanSu
                 if (cong[ngay.Value.Day].Count > 0)
                 {
                     cong.Dat(ngay.Value.Day, null);
-                    ZenvitiaCongService.GhiVaoDong(row, cong, danhMuc);
+                    ChamCongService.GhiVaoDong(row, cong, danhMuc);
                     coDoi = true;
                 }
             }
@@ -737,14 +737,14 @@ namespace EvteRo.Crm.NhanSu
             {
                 // Fill runs for every employee before ApDonDaDuyet, so approved leave is written
                 // over the standard X, L or blank that Fill just set.
-                ZenvitiaCongService.Fill(CongCua(row), NhanSuRepository.NgayGiaTri(row, "NgayVaoLam"), NhanSuRepository.NgayGiaTri(row, "NgayNghiViec"), ngayNghi, ngayLe, dienLai);
+                ChamCongService.Fill(CongCua(row), NhanSuRepository.NgayGiaTri(row, "NgayVaoLam"), NhanSuRepository.NgayGiaTri(row, "NgayNghiViec"), ngayNghi, ngayLe, dienLai);
             }
 
             int apDon = ApDonDaDuyet();
 
             foreach (DataRow row in bangCong.Rows)
             {
-                ZenvitiaCongService.GhiVaoDong(row, CongCua(row), danhMuc);
+                ChamCongService.GhiVaoDong(row, CongCua(row), danhMuc);
             }
 
             DanhDauThayDoi();
@@ -754,7 +754,7 @@ namespace EvteRo.Crm.NhanSu
 
         private int ApDonDaDuyet()
         {
-            List<DonNghiApDung> dons = ZenvitiaCongRepository.DonDaDuyetTrongThang(nam, thang);
+            List<DonNghiApDung> dons = ChamCongRepository.DonDaDuyetTrongThang(nam, thang);
             // MaNV must be unique in the table, ignoring case, because ToDictionary throws on a
             // duplicate key.
             Dictionary<string, DataRow> theoMa = bangCong.Rows.Cast<DataRow>()
@@ -770,7 +770,7 @@ namespace EvteRo.Crm.NhanSu
                     continue;
                 }
 
-                coNgay += ZenvitiaCongService.ApDon(CongCua(row), NhanSuRepository.NgayGiaTri(row, "NgayVaoLam"), NhanSuRepository.NgayGiaTri(row, "NgayNghiViec"), ngayNghi, ngayLe, don);
+                coNgay += ChamCongService.ApDon(CongCua(row), NhanSuRepository.NgayGiaTri(row, "NgayVaoLam"), NhanSuRepository.NgayGiaTri(row, "NgayNghiViec"), ngayNghi, ngayLe, don);
             }
 
             return coNgay;
@@ -786,7 +786,7 @@ namespace EvteRo.Crm.NhanSu
             int coNgay = ApDonDaDuyet();
             foreach (DataRow row in bangCong.Rows)
             {
-                ZenvitiaCongService.GhiVaoDong(row, CongCua(row), danhMuc);
+                ChamCongService.GhiVaoDong(row, CongCua(row), danhMuc);
             }
 
             // Only marks the sheet changed when at least one cell was written.
@@ -825,7 +825,7 @@ namespace EvteRo.Crm.NhanSu
                 // ignored.
                 for (int ngay = 1; ngay <= DateTime.DaysInMonth(nam, thang); ngay++)
                 {
-                    string loi = ZenvitiaCongService.KiemTraNgay(cong[ngay], danhMuc);
+                    string loi = ChamCongService.KiemTraNgay(cong[ngay], danhMuc);
                     if (loi.Length > 0)
                     {
                         loiNgay.Add(CoreCols.GetString("MaNV", row) + " ngày " + ngay + ": " + loi.Replace(Environment.NewLine, " "));
@@ -834,7 +834,7 @@ namespace EvteRo.Crm.NhanSu
 
                 // Every row is re-rendered even when validation fails, so the cells match the
                 // stored entries.
-                ZenvitiaCongService.GhiVaoDong(row, cong, danhMuc);
+                ChamCongService.GhiVaoDong(row, cong, danhMuc);
             }
 
             if (loiNgay.Count > 0)
@@ -850,7 +850,7 @@ namespace EvteRo.Crm.NhanSu
                 Dictionary<string, CongThang> congLuu = congTheoNV;
                 // Saved in one transaction. On an exception coThayDoi stays set and the grid is
                 // not reloaded.
-                Db.ExecTran(db => ZenvitiaCongRepository.SaveBangCong(db, nam, thang, congChuan, bangCong, congLuu, CurrentUser.User));
+                Db.ExecTran(db => ChamCongRepository.SaveBangCong(db, nam, thang, congChuan, bangCong, congLuu, CurrentUser.User));
                 coThayDoi = false;
                 Msg.SaveOk();
                 // Reloads after saving so the grid shows what was stored.
@@ -892,7 +892,7 @@ namespace EvteRo.Crm.NhanSu
             {
                 // Sends the current CongChuan together with the new status, 1 to lock or 0 to
                 // unlock.
-                ZenvitiaCongRepository.DatTrangThaiKy(nam, thang, chotCong ? 1 : 0, txtCongChuan.NumValue, CurrentUser.User);
+                ChamCongRepository.DatTrangThaiKy(nam, thang, chotCong ? 1 : 0, txtCongChuan.NumValue, CurrentUser.User);
                 NapDuLieu(false);
             }
             catch (Exception ex)

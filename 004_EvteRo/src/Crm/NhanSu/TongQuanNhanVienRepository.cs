@@ -51,13 +51,13 @@ ORDER BY d.TuNgay DESC, d.ID DESC";
                 hs["TenBoPhan"] = Convert.ToString(Db.QueryScalar<object>(SqlTenBoPhan, "@MaBP", maBP) ?? "");
             data.HoSo = hs;
 
-            data.BangCong = ZenvitiaCongRepository.LoadBangCong(nam, thang, "").Rows.Cast<DataRow>()
+            data.BangCong = ChamCongRepository.LoadBangCong(nam, thang, "").Rows.Cast<DataRow>()
                 .FirstOrDefault(r => string.Equals(CoreCols.GetString("MaNV", r), maNV, StringComparison.OrdinalIgnoreCase)
                                      && CoreCols.GetBool("CoBangCong", r, false));
             data.CongChuan = LuongRepository.CongChuan(null, nam, thang);
-            data.KyHieu = ZenvitiaCongRepository.LoadKyHieu();
+            data.KyHieu = ChamCongRepository.LoadKyHieu();
             var dau = new DateTime(nam, thang, 1);
-            data.NgayLe = ZenvitiaCongRepository.LoadNgayLe(null, dau, dau.AddMonths(1).AddDays(-1));
+            data.NgayLe = ChamCongRepository.LoadNgayLe(null, dau, dau.AddMonths(1).AddDays(-1));
             data.TonPhep = TonPhepRepository.TinhChoNhanVien(maNV, nam, thang);
             int den = nam * 12 + thang;
             data.Luong = Db.QueryReturnTable(SqlLuong,

@@ -130,7 +130,7 @@ WHERE t.MaTam = @Ma", "@Ma", SqlDbType.NVarChar, (maTam ?? "").Trim());
             string so = CoreCols.GetString("ID2", dh.Rows[0]);
 
             var dong = db.ExecQuery_ReturnTable("SELECT ID, TamID, LamLai FROM dbo.S06T_SXK_PhieuVo_ITEM WHERE ID1 = @ID1 AND ISNULL(Huy, 0) = 0", "@ID1", SqlDbType.NVarChar, id1);
-            var lenhZenvitiaVo = new HashSet<long>();
+            var lenhChamVo = new HashSet<long>();
             // Two-digit year then month, taken once and passed to MaTamMoi for every replacement
             // in this apply.
             string cc = DateTime.Today.ToString("yyMM");
@@ -160,7 +160,7 @@ WHERE t.MaTam = @Ma", "@Ma", SqlDbType.NVarChar, (maTam ?? "").Trim());
                     "@MH", SqlDbType.NVarChar, CoreCols.GetString("MaHang", t), "@D", SqlDbType.Float, CoreCols.GetDouble("DoDai", t),
                     "@R", SqlDbType.Float, CoreCols.GetDouble("DoRong", t), "@M2", SqlDbType.Float, CoreCols.GetDouble("M2", t),
                     "@I", SqlDbType.BigInt, CoreCols.GetLong("ID", r));
-                lenhZenvitiaVo.Add(CoreCols.GetLong("LenhID", t));
+                lenhChamVo.Add(CoreCols.GetLong("LenhID", t));
                 n++;
                 m2 += CoreCols.GetDouble("M2", t);
 
@@ -191,7 +191,7 @@ SELECT CONVERT(BIGINT, SCOPE_IDENTITY());",
                 "@N", SqlDbType.Int, n, "@M2", SqlDbType.Float, Math.Round(m2, 4), "@ID1", SqlDbType.NVarChar, id1);
 
             // Each affected order is recalculated once, however many of its panes broke.
-            foreach (long lenh in lenhZenvitiaVo) LenhSXKinhRepository.CapNhatTrangThaiLenh(db, lenh);
+            foreach (long lenh in lenhChamVo) LenhSXKinhRepository.CapNhatTrangThaiLenh(db, lenh);
             log.Info("Phieu vo kinh {0}: {1} tam vo", so, n);
         }
 

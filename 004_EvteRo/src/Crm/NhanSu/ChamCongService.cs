@@ -124,7 +124,7 @@ namespace EvteRo.Crm.NhanSu
         }
     }
 
-    public static class ZenvitiaCongService
+    public static class ChamCongService
     {
         public const string KyHieuDiLam = "X";
         public const string KyHieuNuaNgay = "X2";

@@ -19,7 +19,7 @@ namespace EvteRo.Crm.NhanSu
     ///   S13T_KyCong(Nam, Thang, CongChuan, TrangThai — 0 mở / 1 khóa công / 2 chốt lương)
     ///   S13T_BangCong, S13T_BangCongChiTiet, S13T_DonNghi, S13T_NgayLe(Ngay)
     /// </summary>
-    public static class ZenvitiaCongRepository
+    public static class ChamCongRepository
     {
         /// <summary>Trạng thái kỳ công: mở / khóa công / chốt lương.</summary>
         public const int KyMo = 0, KyKhoaCong = 1, KyChotLuong = 2;
@@ -39,7 +39,7 @@ ORDER BY MaNV, Ngay, STT, ID";
             // Always 31 columns, whatever the length of the month, because the sheet has one
             // column per day.
             for (int ngay = 1; ngay <= 31; ngay++)
-                sb.Append(ngay == 1 ? "" : ", ").Append(bang).Append('.').Append(ZenvitiaCongService.TenCot(ngay));
+                sb.Append(ngay == 1 ? "" : ", ").Append(bang).Append('.').Append(ChamCongService.TenCot(ngay));
             return sb.ToString();
         }
 
@@ -213,7 +213,7 @@ ELSE
                 // Without an entry in the dictionary, the detail lines are derived from the day
                 // cells.
                 if (congTheoNV == null || !congTheoNV.TryGetValue(CoreCols.GetString("MaNV", r), out c))
-                    c = ZenvitiaCongService.TuCacO(r, nam, thang, gio);   // tương thích ngược
+                    c = ChamCongService.TuCacO(r, nam, thang, gio);   // tương thích ngược
                 // The sheet row is written before its detail lines, one employee at a time.
                 GhiDong(db, nam, thang, r, nguoiDung);
                 GhiChiTiet(db, c);
@@ -242,7 +242,7 @@ ELSE
             // in a 28-day February, are stored as NULL.
             for (int ngay = 1; ngay <= 31; ngay++)
             {
-                string ten = ZenvitiaCongService.TenCot(ngay);
+                string ten = ChamCongService.TenCot(ngay);
                 // Symbols are trimmed and upper-cased invariantly, matching how LoadChiTiet and
                 // GhiChiTiet store them.
                 string kyHieu = ngay <= soNgay ? CoreCols.GetString(ten, row).Trim().ToUpperInvariant() : "";
@@ -251,7 +251,7 @@ ELSE
                 cot.Append(ten).Append(", ");
                 giaTri.Append('@').Append(ten).Append(", ");
             }
-            foreach (string ten in ZenvitiaCongService.CotTong)
+            foreach (string ten in ChamCongService.CotTong)
             {
                 args.AddRange(new object[] { "@" + ten, SqlDbType.Float, CoreCols.GetDouble(ten, row) });
                 set.Append(ten).Append(" = @").Append(ten).Append(", ");
@@ -322,7 +322,7 @@ ELSE
                 // wins.
                 map[ma] = chiTiet != null && chiTiet.TryGetValue(ma, out c)
                     ? c
-                    : ZenvitiaCongService.TuCacO(d, nam, thang, gio);
+                    : ChamCongService.TuCacO(d, nam, thang, gio);
             }
             return map;
         }
@@ -452,11 +452,11 @@ WHERE d.ID = @ID", "@ID", SqlDbType.BigInt, recordId);
             if (nv == null || !nv.Item1.HasValue)
                 return "Nhân viên " + ma + " chưa có hồ sơ nhân sự (ngày vào làm).";
             // Both endpoints are checked against the employment range.
-            if (!ZenvitiaCongService.TrongThoiGianLam(tu.Value, nv.Item1, nv.Item2)
-                || !ZenvitiaCongService.TrongThoiGianLam(den.Value, nv.Item1, nv.Item2))
+            if (!ChamCongService.TrongThoiGianLam(tu.Value, nv.Item1, nv.Item2)
+                || !ChamCongService.TrongThoiGianLam(den.Value, nv.Item1, nv.Item2))
                 loi.Add("Ngày nghỉ nằm ngoài thời gian làm việc theo hồ sơ.");
             var ngayLe = LoadNgayLe(db, tu.Value, den.Value);
-            double so = ZenvitiaCongService.SoNgayNghi(tu.Value, den.Value, buoi, nv.Item1, nv.Item2, ngayNghi, ngayLe);
+            double so = ChamCongService.SoNgayNghi(tu.Value, den.Value, buoi, nv.Item1, nv.Item2, ngayNghi, ngayLe);
             // SoNgay is written back to the row even when validation later fails. SaveDon stores
             // the value computed here.
             don["SoNgay"] = so;
@@ -584,7 +584,7 @@ WHERE ID = @ID",
             // Every month the request touches must be open. One locked month aborts the whole
             // transaction, so a request spanning two months is applied to both months or to
             // neither.
-            foreach (var m in ZenvitiaCongService.ThangCuaDon(don.TuNgay, don.DenNgay))
+            foreach (var m in ChamCongService.ThangCuaDon(don.TuNgay, don.DenNgay))
             {
                 int nam = m.Item1, thang = m.Item2;
                 int tt = TrangThaiKy(db, nam, thang);
@@ -607,21 +607,21 @@ WHERE ID = @ID",
                 // day cells of an existing sheet row. If there is no sheet row either, an empty
                 // month is used.
                 if (!LoadChiTiet(db, nam, thang, don.MaNV).TryGetValue(don.MaNV, out c))
-                    c = coDong ? ZenvitiaCongService.TuCacO(dr, nam, thang, NhanSuThamSo.GioCongNgay)
+                    c = coDong ? ChamCongService.TuCacO(dr, nam, thang, NhanSuThamSo.GioCongNgay)
                                : new CongThang(don.MaNV, nam, thang);
                 if (!coDong)
                 {
                     // Withdrawing a request for an employee with no sheet row creates nothing.
                     if (!ghi) continue;   // gỡ đơn mà NV không có dòng công → bỏ qua, không tạo dòng rỗng
                     // A new month is populated by Fill before the request is applied.
-                    ZenvitiaCongService.Fill(c, tu, den, ngayNghi, ngayLeThang, true);
+                    ChamCongService.Fill(c, tu, den, ngayNghi, ngayLeThang, true);
                 }
-                int chay = ghi ? ZenvitiaCongService.ApDon(c, tu, den, ngayNghi, ngayLeThang, don)
-                               : ZenvitiaCongService.GoDon(c, tu, den, ngayNghi, ngayLeThang, don);
+                int chay = ghi ? ChamCongService.ApDon(c, tu, den, ngayNghi, ngayLeThang, don)
+                               : ChamCongService.GoDon(c, tu, den, ngayNghi, ngayLeThang, don);
                 // An existing row with no change is left untouched. A new row is always written.
                 if (chay == 0 && coDong) continue;       // không có thay đổi trên dòng đã có
                 // Day cells and totals are rebuilt from c into dr before both tables are written.
-                ZenvitiaCongService.GhiVaoDong(dr, c, danhMuc);
+                ChamCongService.GhiVaoDong(dr, c, danhMuc);
                 GhiDong(db, nam, thang, dr, nguoiDung); GhiChiTiet(db, c);
             }
         }
