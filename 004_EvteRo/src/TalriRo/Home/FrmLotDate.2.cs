@@ -22,7 +22,7 @@ namespace TalriRo.Home
         private string _NhomHang;
         private int _SoNgayHH;
         private SplitContainer spMain;
-        public GalviBex g;
+        public AdaGrid g;
         public MetroLink btnF6;
         private SydaraComboBox cboNhomHang;
         private SydaraNumber txtDateExp;
@@ -139,7 +139,7 @@ namespace TalriRo.Home
             this.cbView = new ComboBox();
             this.label2 = new Label();
             this.txtTImKiem = new SydaraSearch();
-            this.g = new GalviBex();
+            this.g = new AdaGrid();
             this.txtDateExp = new SydaraNumber();
             this.cboNhomHang = new SydaraComboBox();
             this.btnF6 = new MetroLink();

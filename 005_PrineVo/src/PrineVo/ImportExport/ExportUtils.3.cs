@@ -271,7 +271,7 @@ namespace PrineVo.ImportExport
         /// placeholder row below it, and a sum row four rows under the header for aggregated
         /// columns. The result is saved to the data folder and also copied into BaoCao\Excels.
         /// </summary>
-        public static string GenerateTemplate(this GalviBex g, string template, string title, bool withHeader = true)
+        public static string GenerateTemplate(this AdaGrid g, string template, string title, bool withHeader = true)
         {
             log.Info("Generating template from {0} for {1}", TEMPLATE_FILE, template);
             var exporter = new XlsxExporter(TEMPLATE_FILE, 1);
@@ -388,7 +388,7 @@ namespace PrineVo.ImportExport
             return cloned;
         }
 
-        public static string PrepareTemplate(this GalviBex g, string templateFileName, string title)
+        public static string PrepareTemplate(this AdaGrid g, string templateFileName, string title)
         {
             // Callers may pass a name without an extension; ".xlsx" is appended once.
             if(!templateFileName.EndsWith(".xlsx"))
@@ -418,7 +418,7 @@ namespace PrineVo.ImportExport
         /// calendar month and is then taken from a "dtpNgay" range picker, or else from the
         /// separate "dtpTuNgay" and "dtpDenNgay" editors.
         /// </summary>
-        public static void ExportXlsx(this GalviBex g)
+        public static void ExportXlsx(this AdaGrid g)
         {
             var form = g.FindForm();
             var title = form.Text;
