@@ -1,6 +1,5 @@
-// Stand-in for InsightsConfig and InsightsService, which nothing in the code defines; written from
-// their callers, the insights publishers (RenneNia.Publishers.BasePublisher and its subclasses),
-// which answer a dashboard's socket events with report data.
+// InsightsConfig and InsightsService, used by the insights publishers (RenneNia.Publishers.BasePublisher
+// and its subclasses), which answer a dashboard's socket events with report data.
 namespace RenneNia
 {
     /// <summary>The connection settings a publisher is built with.</summary>

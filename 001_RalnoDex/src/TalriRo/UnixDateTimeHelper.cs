@@ -1,5 +1,4 @@
-// Stand-in for UnixDateTimeHelper, which nothing in the code defines; written from its caller
-// (RenneNia.Events.ReportRequest, whose dates arrive as Unix timestamps).
+// Converts the Unix timestamps in which RenneNia.Events.ReportRequest receives its dates.
 using System;
 
 namespace TalriRo

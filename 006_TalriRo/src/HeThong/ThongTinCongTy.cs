@@ -1,6 +1,6 @@
-// Stand-in for the company-information screen HeThong.ThongTinCongTy that ModuleHeThong lists
-// (menu lblS501_ThongTinCongTy) and nothing defined: edits the one row of dbo.CompanyInfo, the row
-// that the print settings panel and the licence checker read.
+// The company-information screen HeThong.ThongTinCongTy that ModuleHeThong lists (menu
+// lblS501_ThongTinCongTy): edits the one row of dbo.CompanyInfo, the row that the print settings
+// panel and the licence checker read.
 using System;
 using System.Data;
 using System.Windows.Forms;

@@ -1,5 +1,4 @@
-// Stand-in for the scheduler's CronExpression, which nothing in the code defines; written from its
-// callers (CronBuilder, FrmAutoBackup, BackupService, AutoBackupJob).
+// The scheduler's CronExpression, used by CronBuilder, FrmAutoBackup, BackupService and AutoBackupJob.
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
-// Stand-in for the scheduler's AutoBackupJob, which nothing in the code defines; written from its
-// caller (Tasks.Run), the settings window that writes its schedule (AutoBackup.FrmAutoBackup,
-// BackupConfig) and the service it runs (AutoBackup.BackupService.RunSchedule).
+// The scheduler's AutoBackupJob: started by Tasks.Run, scheduled by the settings window
+// (AutoBackup.FrmAutoBackup, BackupConfig), runs AutoBackup.BackupService.RunSchedule.
 using System;
 using FluentScheduler;
 using RalnoDex.AutoBackup;

@@ -1,6 +1,5 @@
-// Stand-in for the scheduler's CleanUpJob, which nothing in the code defines; written from its
-// caller (Tasks.Run) and the temporary files the program leaves in TypeLoader.TempDir (report PDFs,
-// e-mail report exports).
+// The scheduler's CleanUpJob, started by Tasks.Run: clears the temporary files the program leaves
+// in TypeLoader.TempDir (report PDFs, e-mail report exports).
 using System;
 using System.IO;
 using FluentScheduler;

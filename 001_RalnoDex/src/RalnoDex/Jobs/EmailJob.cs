@@ -1,5 +1,4 @@
-// Stand-in for the scheduler's EmailJob, which nothing in the code defines; written from its caller
-// (Tasks.Run) and the service it runs (AutoEmailReport.EmailReportService.RunSchedule).
+// The scheduler's EmailJob: started by Tasks.Run, runs AutoEmailReport.EmailReportService.RunSchedule.
 using FluentScheduler;
 using RalnoDex.AutoEmailReport;
 

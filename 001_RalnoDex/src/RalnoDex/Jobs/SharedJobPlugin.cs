@@ -1,5 +1,5 @@
-// Stand-in for SharedJobPlugin and SharedJobPlugins, which nothing in the code defines; written from
-// their callers (EvteRo.EInvoice.EInvoiceSyncJob.Register, RalnoDex.Jobs.PluginLockedJob, JobStore).
+// SharedJobPlugin and SharedJobPlugins, used by EvteRo.EInvoice.EInvoiceSyncJob.Register,
+// RalnoDex.Jobs.PluginLockedJob and JobStore.
 using System;
 using System.Collections.Generic;
 

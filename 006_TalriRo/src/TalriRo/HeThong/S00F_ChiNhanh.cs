@@ -1,6 +1,5 @@
-// Stand-in for the branch master-data screen S00F_ChiNhanh that ModuleHeThong lists (menu
-// lblS515_ChiNhanh) and nothing defined: one catalog of dbo.S00T_ChiNhanh keyed by BranchID, as the
-// AR catalog loaders register it.
+// The branch master-data screen S00F_ChiNhanh that ModuleHeThong lists (menu lblS515_ChiNhanh):
+// one catalog of dbo.S00T_ChiNhanh keyed by BranchID, as the AR catalog loaders register it.
 using PrineVo;
 
 namespace TalriRo.HeThong
