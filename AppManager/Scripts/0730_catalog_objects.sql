@@ -1,5 +1,4 @@
--- Catalog tables and the lookups that every document uses (issue "Catalogs, lookups, prices and cost
--- price"). Callers: the lookups of 004_EvteRo/src/Lookup (Code / Name pairs, the columns their
+-- Catalog tables and the lookups that every document uses. Callers: the lookups of 004_EvteRo/src/Lookup (Code / Name pairs, the columns their
 -- OnSelectedItem / WithBindColToGrid read), ComboLoader, AllReportLookups / ParameterBase (report
 -- parameters), BKDanhMuc (parent combos of the catalog trees), PosDanhMuc / DanhMucs, the customer
 -- address and contact dialogs (S00_KhachHang.FormDialog, S00F_NguoiLienHe), the edit lock

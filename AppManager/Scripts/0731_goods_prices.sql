@@ -1,5 +1,4 @@
--- Goods data and prices that a document line takes, and the jobs that write prices (issue "Catalogs,
--- lookups, prices and cost price"). Callers: the goods pickers of the sales, purchase and stock
+-- Goods data and prices that a document line takes, and the jobs that write prices. Callers: the goods pickers of the sales, purchase and stock
 -- documents (HangHoaBanLookup, LookupHangHoaBan / BanLe / Mua, BarcodeMuaLookup, HangHoaIsBanSis,
 -- S04F_HoaDonBanSiAuto: S00S_GetDataHangHoaGia; ExtLookup.LookupDataHangHoa, S07F_KhuyenMaiMaHang:
 -- S00S_GetDataHangHoa; the scan boxes of S04F_HoaDonBanSi / S03F_HoaDonMuaHang:

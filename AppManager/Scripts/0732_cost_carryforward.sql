@@ -1,5 +1,4 @@
--- Cost price, year-end carry-forwards and the data purge (issue "Catalogs, lookups, prices and cost
--- price"). Callers: the costing screens (Pos_Kho/TinhGiaVonV2 through TinhGiaVonData, HeThong/TinhGiaVon)
+-- Cost price, year-end carry-forwards and the data purge. Callers: the costing screens (Pos_Kho/TinhGiaVonV2 through TinhGiaVonData, HeThong/TinhGiaVon)
 -- and the scheduler's TinhGiaVonJob (S00S_TinhGiaVon_Full / S00S_TinhGiaVon, S00S_ViewGiaVon), the
 -- provisional cost of document lines (PosUIHelper / HangHoaRowBinder.BindGiaVonTamTinh:
 -- S00S_GetGiaVonTamTinh), the carry-forward screens (HeThong/KetChuyenSoDu, frmKetChuyenSoDu) and jobs

@@ -1,4 +1,4 @@
--- Helpers of the catalog screens and documents (issue "Catalogs, lookups, prices and cost price"):
+-- Helpers of the catalog screens and documents:
 -- value lists and partner groups that list SQL joins (S00F_GetListType, S00F_GetTrangThaiCT,
 -- S00F_DoiTuong_Nhom), goods variants (S00F_GetList_MaBienThe, S00S_GetList_MaBienThe,
 -- S00_LayChiTietHangHoa, S00S_Tao_MauSize), lots and stock on hand for issues (S00S_GetLot_TheoMaHang,

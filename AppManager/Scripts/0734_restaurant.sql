@@ -1,6 +1,6 @@
 -- Areas, tables, quick set menus and time-of-day price lists of the restaurant / karaoke sales screen
 -- (BanHang/S04F_HoaDonBan: LoadData, KhoiTaoKhuVuc, KhoiTaoDanhSachHangHoa, GetPrice, the move / merge
--- of tables, the kitchen printer of an area), issue "Catalogs, lookups, prices and cost price".
+-- of tables, the kitchen printer of an area).
 -- A table is taken while the screen's draft invoice for it (S04T_HOADONBAN_INFO_tmp, lines
 -- S04T_HOADONBAN_ITEM_tmp with TrangThai 0 ordered, 1 sent to the kitchen, 2 bill printed) exists.
 

@@ -1,4 +1,4 @@
--- Sales objects that the sales screens send while a user works (issue 20, part 1): the draft bills
+-- Sales objects that the sales screens send while a user works (part 1): the draft bills
 -- of the table-service sales screen (S04F_HoaDonBan: S04T_HOADONBAN_*_tmp / S04T_PhieuTraHangKH_*_tmp,
 -- their reloads S04S_GetData_*_Tmp / CF01S_GetData_*_Temp, Delete_SaleInvoiceTemp, the table
 -- transfer log, the cashier's quick report CF01S_GetReport_Fast, the open tables of the booking

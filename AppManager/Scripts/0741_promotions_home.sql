@@ -1,4 +1,4 @@
--- Sales objects that the sales screens send while a user works (issue 20, part 2): the promotions
+-- Sales objects that the sales screens send while a user works (part 2): the promotions
 -- a sale can take and their discounts (PosKhuyenMai(s).LayChuongTrinhKM / KhuyenMaiMaHang /
 -- KhuyenMaiTangHang, the sfCTKM_aaItemSelected of the sales forms, S04F_HoaDonBan), quick filling
 -- of an item promotion by goods group (S07F_KhuyenMaiMaHang.btnChonNhanh), the new rate of a group
