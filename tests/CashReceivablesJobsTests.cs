@@ -162,7 +162,7 @@ INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT) VALUES (N'J43H', N'Hàng J43',
             Assert.Empty(Offered().Rows);
         }
 
-        // Issue 64: a return to the supplier (1 of HDMH J64's 4 × 12,500, picked by "Tìm hóa đơn mua") lowers the
+        // A return to the supplier (1 of HDMH J64's 4 × 12,500, picked by "Tìm hóa đơn mua") lowers the
         // invoice's payable that "Chi tiền hóa đơn" offers to 87,500, the payables report (PSGiam 12,500) and the
         // detail (the return's line); deleted, the invoice owes 100,000 again.
         [Fact]
@@ -206,7 +206,7 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Assert.Equal(100000m, Offered());
         }
 
-        // Issue 68: a return with VAT (2 + 1 of invoice J68's 10 × 10,000 + 5 × 20,000 at 10 %, 220,000) is 44,000,
+        // A return with VAT (2 + 1 of invoice J68's 10 × 10,000 + 5 × 20,000 at 10 %, 220,000) is 44,000,
         // its lines' ThanhTien holding their VAT: "Thu theo chứng từ" offers 176,000 and the summary's PSGiam is 44,000.
         [Fact]
         public void ACustomerReturnCountsItsVatOnce()
@@ -249,7 +249,7 @@ INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             Assert.Equal(44000m, Convert.ToDecimal(Db.FetchTable("S10S_BC_CongNoPhaiThuChoKH", "@MaKH", SqlDbType.NVarChar, "J68KH").Rows[0]["PSGiam"]));
         }
 
-        // Issue 68: "Tất cả" under "Loại hóa đơn" (@LoaiCT ALL) on B.kê hóa đơn sỉ lists a wholesale invoice and two
+        // "Tất cả" under "Loại hóa đơn" (@LoaiCT ALL) on B.kê hóa đơn sỉ lists a wholesale invoice and two
         // retail ones of J68L (it listed none), "Hóa đơn lẻ" the two retail ones as before.
         [Fact]
         public void AllInvoiceTypesAreListedUnderTatCa()
@@ -404,7 +404,7 @@ INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'J38NH', N'Ngân hàng J3
             }
         }
 
-        // Issue 83: a receipt or payment deleted from its list no longer counts as paid on the invoice it settled:
+        // A receipt or payment deleted from its list no longer counts as paid on the invoice it settled:
         // of the receipts of 50,000 and 30,000 on J83B (200,000), the 30,000 one deleted leaves 50,000 paid / 150,000
         // left, the other then 0 / 200,000; the payment of 100,000 on J83M (240,000) deleted leaves 0 / 240,000.
         [Fact]
@@ -476,7 +476,7 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
                 .Select(r => r["LoaiCN"] + "=" + Convert.ToDecimal(r["SoTien"]).ToString("0"))));
         }
 
-        // Issue 87: "DS hóa đơn còn nợ" (Khác on a wholesale invoice) lists what the invoice's customer
+        // "DS hóa đơn còn nợ" (Khác on a wholesale invoice) lists what the invoice's customer
         // still owes: the plugin passes the language as a bare word (…,0,v,0), a string in a
         // procedure's argument list, its arguments by position (none a document number filter),
         // and the list's form, which has no name, opens under Mono.

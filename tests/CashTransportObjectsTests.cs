@@ -17,7 +17,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 22: receivables, stock, the business result and transport, through the calls the screens
+    // Receivables, stock, the business result and transport, through the calls the screens
     // make, on rows made here (codes J22*, figures worked out by hand in the comments).
     [Collection("StandIn")]
     public class CashTransportObjectsTests

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 29: the cash jobs' screens, as their menus make them, over the stand-in (codes J29*).
+    // The cash jobs' screens, as their menus make them, over the stand-in (codes J29*).
     [Collection("StandIn")]
     public class CashVoucherTests
     {

@@ -147,7 +147,7 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, GiaBan) VALUES (N'
             Assert.Equal(128333.33, Convert.ToDouble(tamTinh.Rows[0]["GiaVon"]), 2);
         }
 
-        // Issue 90: the cost run counts a line in a second unit in the base unit: 2 HOP (10 CAI each)
+        // The cost run counts a line in a second unit in the base unit: 2 HOP (10 CAI each)
         // at 100,000 + 5 CAI at 10,000 received, 1 HOP sold -> 250,000 / 25 = 10,000 a CAI; 15 CAI
         // worth 150,000 are left and the sale costs 100,000.
         [Fact]

@@ -96,7 +96,7 @@ namespace AppManager.Tests
             Assert.True(Convert.ToBoolean(row["Huy"]));
         }
 
-        // Issue 82: a department deleted on its tree catalog (no Huy column: the row leaves the grid)
+        // A department deleted on its tree catalog (no Huy column: the row leaves the grid)
         // leaves the table at Lưu, and the other department stays.
         [Fact]
         public void ADepartmentDeletedOnItsCatalogLeavesTheTableAtSave()

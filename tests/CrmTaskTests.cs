@@ -18,7 +18,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 70, points 3-5: CRM tasks on a sales invoice (codes K70*): the home task widget, the
+    // CRM tasks on a sales invoice (codes K70*): the home task widget, the
     // points of a task made on "Tạo công việc", the rows of "Công việc theo đơn hàng" on the board.
     [Collection("StandIn")]
     public class CrmTaskTests
@@ -47,7 +47,7 @@ END");
             ModuleRegistry.LoadModules();
         }
 
-        // Point 3: the home widget "Nhiệm vụ & Công việc CRM" lists, under "Việc của tôi", a task of
+        // The home widget "Nhiệm vụ & Công việc CRM" lists, under "Việc của tôi", a task of
         // CRM_CongViec that the user is in charge of (it answered "Invalid column name 'MaNVHoTro'").
         [Fact]
         public void TheHomeCrmTaskWidgetListsMyTask()
@@ -59,7 +59,7 @@ END");
             Assert.Contains(rows, r => Equals(r["TenCongViec"], "Giao hàng K70"));
         }
 
-        // Point 4: an assembly task made on "Tạo công việc" for HDBH-K70-4 (25,000,000: factor 2) keeps the
+        // An assembly task made on "Tạo công việc" for HDBH-K70-4 (25,000,000: factor 2) keeps the
         // invoice's total and date, so it scores factor 2, pool 40, 40 points, and the summary per employee
         // counts 40 (it scored factor 1, pool 20: the row's TongTien was NULL).
         [Fact]
@@ -81,7 +81,7 @@ END");
             Assert.Equal(40m, Convert.ToDecimal(nv["DiemThucNhan"]));
         }
 
-        // Point 5: a row entered on "Công việc theo đơn hàng" for HDBH-K70-5 is stored as of a sales invoice
+        // A row entered on "Công việc theo đơn hàng" for HDBH-K70-5 is stored as of a sales invoice
         // (LoaiCT HDBH), so the board "Phân công việc" shows it for that invoice (it showed none: LoaiCT NULL).
         [Fact]
         public void WorkEnteredPerInvoiceShowsOnTheBoard()

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 30: the gift promotion screen (S07F_KhuyenMaiHangTangHang).
+    // The gift promotion screen (S07F_KhuyenMaiHangTangHang).
     [Collection("StandIn")]
     public class GiftPromotionTests
     {
@@ -94,7 +94,7 @@ namespace AppManager.Tests
         static object Call(object target, string method, params object[] args)
             => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
 
-        // Issue 69: bands 0-1,000 -> 3 and 1,000-100,000 -> 5 saved on "Khai báo mức chiết khấu" give
+        // Bands 0-1,000 -> 3 and 1,000-100,000 -> 5 saved on "Khai báo mức chiết khấu" give
         // a new card 3 % at 500 points and 5 % at 1,500 (the card screen picks the band).
         [Fact]
         public void ANewVipCardTakesTheDiscountBandOfItsPoints()
@@ -140,7 +140,7 @@ namespace AppManager.Tests
             }
         }
 
-        // Issue 69: with one promotion running, the wholesale invoice's "C.Trình K.Mãi" opens its pick
+        // With one promotion running, the wholesale invoice's "C.Trình K.Mãi" opens its pick
         // on it (the search pre-filled with its ID1 also searches the whole-number column UuTien) and
         // takes it: a line of 2 x 80,000 at 10 % -> Tiền CK 16,000.
         [Fact]

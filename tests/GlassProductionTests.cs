@@ -17,7 +17,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Glass production (issue 86): the glass order from a wholesale invoice typed on its screen, the
+    // Glass production: the glass order from a wholesale invoice typed on its screen, the
     // cutting slip's "Ghi kho", the breakage slip's number, a new breakage cause in use.
     [Collection("StandIn")]
     public class GlassProductionTests

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 78: a click on a check box of a FlatGrid (the return pickers' lines and invoices, SearchChungTu)
+    // A click on a check box of a FlatGrid (the return pickers' lines and invoices, SearchChungTu)
     // toggles it once, also under Mono, whose mouse-up reached the check box cell's content click after the
     // grid's own toggle at mouse-down.
     [Collection("StandIn")]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // What a run by hand from the program's start showed still broken after the tests passed.
+    // Paths of a run by hand from the program's start that the other test classes do not take.
     [Collection("StandIn")]
     public class HandRunMendsTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Voucher line grids and headers as a new user enters and reopens them (issue 17).
+    // Voucher line grids and headers as a new user enters and reopens them.
     [Collection("StandIn")]
     public class LineGridLookupTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 30: a local lookup (every row fetched once, filtered in the box) that brings nothing.
+    // A local lookup (every row fetched once, filtered in the box) that brings nothing.
     [Collection("StandIn")]
     public class LookupFetchTests
     {

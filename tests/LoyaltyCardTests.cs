@@ -76,7 +76,7 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
             return Convert.ToDouble(totals.GetType().GetProperty("TongTien").GetValue(totals));
         }
 
-        // Issue 69, point 1: a card code typed in the POS customer box is offered with the card's
+        // A card code typed in the POS customer box is offered with the card's
         // customer (its MaKH; the card has no phone), and the card picked puts that customer and the
         // card's 5 % on the sale (400,000 → 380,000).
         [Fact]
@@ -95,7 +95,7 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
             }
         }
 
-        // Issue 69, point 2: the POS sale of 380,000 with card L69V1 (a point per 10,000) raises it from
+        // The POS sale of 380,000 with card L69V1 (a point per 10,000) raises it from
         // 500 to 538 points and its sales by 380,000 with one earning row, which the VIP sales report
         // lists; cancelling the sale takes the 38 points back.
         [Fact]
@@ -122,7 +122,7 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
             Assert.Equal(500m, Convert.ToDecimal(Db.QueryScalar("SELECT DiemTichLuy FROM S07T_TheVip WHERE MaThe = N'L69V1'")));
         }
 
-        // Issue 74, point 1: two POS sales of 400,000 to L74K1, one with 300,000 in cash (answered Có), one
+        // Two POS sales of 400,000 to L74K1, one with 300,000 in cash (answered Có), one
         // by transfer, leave it owing 100,000 in the receivable summary, the rest "Thu theo chứng từ" offers.
         [Fact]
         public void APosSaleOwesOnlyWhatTheTillLeftUnpaid()
@@ -150,7 +150,7 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
                 BanLeV2Data.HuyHoaDon(Convert.ToString(sale["ID1"]));
         }
 
-        // Issue 69, point 3: "Khuyến Mãi → Đổi điểm" of 50 of L69V1's 500 points lowers the card to 450
+        // "Khuyến Mãi → Đổi điểm" of 50 of L69V1's 500 points lowers the card to 450
         // with a log row, as the POS's redemption does; 500 more is then refused.
         [Fact]
         public void ARedemptionOnThePromotionsMenuLowersTheCard()
@@ -176,7 +176,7 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
             Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(1) FROM S04T_PhieuTraHangKH_INFO WHERE MaTheVip = N'L69V1'")));
         }
 
-        // Issue 75, point 1: the POS's "Hóa đơn" tab, with the sale and invoice dates moved into its
+        // The POS's "Hóa đơn" tab, with the sale and invoice dates moved into its
         // table of 32-pixel rows, settles; docked Fill, each date editor and the table resized each
         // other without end.
         [Fact]
@@ -195,7 +195,7 @@ VALUES (N'L69V1', N'The L69', N'GOLD', N'L69K1', N'Khach L69', '2026-01-01', '20
             }
         }
 
-        // Issue 74: the POS shows its payment-method buttons, so "Chuyển khoản (QR)" is picked by a click.
+        // The POS shows its payment-method buttons, so "Chuyển khoản (QR)" is picked by a click.
         [Fact]
         public void ThePosPaymentMethodButtonsShow()
         {

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 30: the outsourcing vouchers as the outsourcing menu makes them (codes I30*).
+    // The outsourcing vouchers as the outsourcing menu makes them (codes I30*).
     [Collection("StandIn")]
     public class OutsourcingVoucherTests
     {
@@ -50,7 +50,7 @@ namespace AppManager.Tests
         static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).First();
 
         // A new outsourcing order takes lines in its grid, saves with the counter's number, its type
-        // and total, and closes with its "Đóng"; a line picked in its goods cell keeps its name (issue 56).
+        // and total, and closes with its "Đóng"; a line picked in its goods cell keeps its name.
         [Fact]
         public void AnOutsourcingOrderWithTwoLinesSavesAndCloses()
         {
@@ -80,7 +80,7 @@ namespace AppManager.Tests
                 Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S08T_LenhGiaCong_ITEM i JOIN S08T_LenhGiaCong_INFO h ON h.ID1 = i.ID1 WHERE h.MaKH = N'I30KH'")));
                 // The header carries its type and the lines' total quantity.
                 Assert.Equal("LGC 7", Convert.ToString(Db.QueryScalar("SELECT LoaiCT + N' ' + CAST(CAST(TongSL AS int) AS nvarchar(10)) FROM S08T_LenhGiaCong_INFO WHERE MaKH = N'I30KH'")));
-                // Lines without groups (Group1..4) show one totals row, not one per group level (issue 53).
+                // Lines without groups (Group1..4) show one totals row, not one per group level.
                 Assert.Equal(1, Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed).Count(r => g.Rows[r].IsNode));
 
                 Find<Button>(form, "btnESC").PerformClick();
@@ -124,7 +124,7 @@ namespace AppManager.Tests
             }
         }
 
-        // Issue 53: a contract settlement for a customer with an old debt of 500,000, TP1 4 ×
+        // A contract settlement for a customer with an old debt of 500,000, TP1 4 ×
         // 150,000 and TP2 1 × 180,000 less 5 % (9,000) saves the customer's name, the old debt and
         // 771,000 + 500,000 payable; the line grid draws on after each goods pick, and each line keeps its goods name.
         [Fact]
@@ -200,7 +200,7 @@ namespace AppManager.Tests
             }
         }
 
-        // Issue 56: a retail settlement takes the customer's default delivery address, and a line
+        // A retail settlement takes the customer's default delivery address, and a line
         // picked in its goods cell keeps its goods name.
         [Fact]
         public void ARetailSettlementKeepsTheDeliveryAddressAndTheGoodsName()
@@ -231,7 +231,7 @@ INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'I56BG',
             }
         }
 
-        // Issue 61: a retail settlement for a customer without a price list of their own is on the
+        // A retail settlement for a customer without a price list of their own is on the
         // default wholesale list: its price list box shows and offers that list under its own name,
         // a line picked in the goods cell and one from "Chọn nhiều mã hàng" take that list's prices,
         // and the voucher stores it (the box offered only retail lists, showed the wholesale code
@@ -288,7 +288,7 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
             }
         }
 
-        // Issue 56: an issue from an outsourcing order (its lines taken as "Tìm lệnh gia công" takes
+        // An issue from an outsourcing order (its lines taken as "Tìm lệnh gia công" takes
         // them) saves with its counter's number, though its number box takes no typing.
         [Fact]
         public void AnIssueFromAnOutsourcingOrderSavesWithItsCountersNumber()
@@ -309,9 +309,9 @@ INSERT INTO S08T_LenhGiaCong_ITEM (ID1, MaHang, MaBienThe, MaDVT, MaKho, SoLuong
             }
         }
 
-        // Issue 53: the site receipt names its goods in TenHang2, a line picked in its goods cell
+        // The site receipt names its goods in TenHang2, a line picked in its goods cell
         // as well as a line of its Excel import ("Lưu" of the import form) from a sheet made from the
-        // program's own template, which has a TenHang column (issue 56).
+        // program's own template, which has a TenHang column.
         [Fact]
         public void ASiteReceiptNamesItsTypedAndImportedGoods()
         {

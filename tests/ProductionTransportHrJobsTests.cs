@@ -16,7 +16,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 40: production, outsourcing, transport, finance and timekeeping jobs (codes I40*).
+    // Production, outsourcing, transport, finance and timekeeping jobs (codes I40*).
     [Collection("StandIn")]
     public class ProductionTransportHrJobsTests
     {
@@ -208,7 +208,7 @@ namespace AppManager.Tests
             Assert.True(rows > 0, "the period combo lists the periods");
         }
 
-        // Issue 65: Tồn Kho → "Tính xuất NVL Theo định mức" (BkTinhDinhLuongLoader): Thêm opens the
+        // Tồn Kho → "Tính xuất NVL Theo định mức" (BkTinhDinhLuongLoader): Thêm opens the
         // calculation's parameter form, and a run for the invoices' day takes each sold quantity
         // × its norm (TP1 3 + 4, TP2 2; TP1: NVL1 2.5, NVL2 4; TP2: NVL2 2, NVL3 0.5).
         [Fact]

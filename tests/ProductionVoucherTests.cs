@@ -16,7 +16,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 30: the production vouchers as their menus and lists make them (codes I30*).
+    // The production vouchers as their menus and lists make them (codes I30*).
     [Collection("StandIn")]
     public class ProductionVoucherTests
     {
@@ -107,7 +107,7 @@ INSERT INTO S06T_LenhSX_Item (ID1, ID2, MaNVL, DVTNVL, SoLuong, KhoNVL) VALUES (
                     Assert.Equal(type.Name, form.Name);
         }
 
-        // Issue 53: the production request's menu item has its caption, and a goods code picked in
+        // The production request's menu item has its caption, and a goods code picked in
         // a request line brings the goods' unit (MaDVT), which the unit cell does not take typed.
         [Fact]
         public void ARequestLineTakesItsGoodsUnit()
@@ -140,7 +140,7 @@ INSERT INTO S06T_LenhSX_Item (ID1, ID2, MaNVL, DVTNVL, SoLuong, KhoNVL) VALUES (
             }
         }
 
-        // Issue 65: a norm (Định mức Sản xuất) keeps the material lines typed in its entry boxes and
+        // A norm (Định mức Sản xuất) keeps the material lines typed in its entry boxes and
         // added with "Thêm NVL": the save wrote the boxes (the last material typed) over line 1.
         [Fact]
         public void ANormSavesItsMaterialLinesAsTyped()

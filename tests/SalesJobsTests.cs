@@ -90,7 +90,7 @@ namespace AppManager.Tests
             Assert.Equal(250000m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(GiaBan) FROM S04T_DonDatHangBan_ITEM WHERE ID1 = @ID1 AND Huy = 0", "@ID1", SqlDbType.NVarChar, id1)));
         }
 
-        // Issue 84: a reopened sales order shows a line's unit in ĐVT (TenDVT, where the unit list sits).
+        // A reopened sales order shows a line's unit in ĐVT (TenDVT, where the unit list sits).
         [Fact]
         public void AReopenedSalesOrderShowsTheLinesUnit()
         {
@@ -258,7 +258,7 @@ INSERT INTO S04T_DonDatHangBan_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N
             Assert.Equal(120000m, Convert.ToDecimal(row["GiaBanSi"]));
         }
 
-        // Issue 61: after the POS's "⋮ → Dùng màn hình bán lẻ cũ" the menu's "Màn hình Bán lẻ" opens
+        // After the POS's "⋮ → Dùng màn hình bán lẻ cũ" the menu's "Màn hình Bán lẻ" opens
         // the older retail screen, whose new invoice of two goods saves with its counter's number
         // (HDBLe…), though its number box takes no typing.
         [Fact]
@@ -293,7 +293,7 @@ INSERT INTO S04T_DonDatHangBan_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N
             finally { UserSetting.Instance.UseBanLeV2 = true; }
         }
 
-        // Issue 64: a new database holds the walk-in customer "KhachLe" that the retail screens put on
+        // A new database holds the walk-in customer "KhachLe" that the retail screens put on
         // their invoices, so the return of a retail invoice ("Tìm chứng từ" → the invoice) saves under
         // it, with both goods and the return's counter number (KHTraHang…).
         [Fact]
@@ -327,7 +327,7 @@ INSERT INTO S04T_DonDatHangBan_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N
             }
         }
 
-        // Issue 70: "Bán hàng xuất hàng tự động" shows its fill strip (Số dòng tối đa, Nhập tổng tiền,
+        // "Bán hàng xuất hàng tự động" shows its fill strip (Số dòng tối đa, Nhập tổng tiền,
         // "Xuất hàng theo tổng tiền") in front of the line tabs, and 200,000 in at most 5 lines fills
         // lines that add up to 200,000, which the invoice saves.
         [Fact]
@@ -373,7 +373,7 @@ INSERT INTO S04T_DonDatHangBan_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N
             finally { InUse(1); }
         }
 
-        // Issue 95: the auto-filled invoice's total is what its lines come to after their discounts:
+        // The auto-filled invoice's total is what its lines come to after their discounts:
         // a 100,000 line with 10,000 off totals 90,000.
         [Fact]
         public void TheAutoFilledInvoicesTotalIsLessItsDiscounts()
@@ -390,7 +390,7 @@ INSERT INTO S04T_DonDatHangBan_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N
             }
         }
 
-        // Issue 70: the sales order list's "Tách đơn hàng bán với SL chưa giao" (behind the free
+        // The sales order list's "Tách đơn hàng bán với SL chưa giao" (behind the free
         // edition's "Mở rộng"), run with the ActionArgs the list builds, opens a new order with what
         // the invoice left of the order (10 less 6 = 4, 4 less 2 = 2), which saves naming the first.
         [Fact]

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 20: what the sales, POS, promotion and home screens send while a user works, through the
+    // What the sales, POS, promotion and home screens send while a user works, through the
     // calls the screens make, against the objects of 0740 / 0741 on the stand-in. Codes start with
     // T20 so the rows stay apart from the other tests' rows in the shared database.
     [Collection("StandIn")]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 30: the search dialog of the voucher screens (FormSearch, e.g. the wholesale
+    // The search dialog of the voucher screens (FormSearch, e.g. the wholesale
     // invoice's promotion picker "Chọn CTKM").
     [Collection("StandIn")]
     public class SearchDialogTests

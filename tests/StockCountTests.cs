@@ -14,7 +14,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 30: the stock count's scan (S01F_PhieuKiemKe), goods picked one after another (codes I30*).
+    // The stock count's scan (S01F_PhieuKiemKe), goods picked one after another (codes I30*).
     [Collection("StandIn")]
     public class StockCountTests
     {

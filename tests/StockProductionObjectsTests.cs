@@ -14,7 +14,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 21: the stock, purchase, production and processing jobs over the objects of
+    // The stock, purchase, production and processing jobs over the objects of
     // 0750..0753, through the program's own entities, loaders and Db calls. Codes start with "Q"
     // so that the rows of other tests do not mix in; vouchers are dated today.
     [Collection("StandIn")]
@@ -172,7 +172,7 @@ namespace AppManager.Tests
             Assert.Equal("QMK2", ntp.Rows[0]["KhoNhap"]);
         }
 
-        // Issue 68: Xóa on an unposted calculation from sales (TP QXA 1 sold: QXB 2, QXC 0.5) takes it off
+        // Xóa on an unposted calculation from sales (TP QXA 1 sold: QXB 2, QXC 0.5) takes it off
         // "Tính xuất NVL Theo định mức", so a new run takes the invoice again; Xóa on an unposted MRP run takes it
         // off the MRP list (both marked another table cancelled).
         [Fact]

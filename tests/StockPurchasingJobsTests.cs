@@ -16,7 +16,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 37: purchase order to invoice, the stock card's period and opening, the receipt request's
+    // Purchase order to invoice, the stock card's period and opening, the receipt request's
     // save and list, the stock count's "Lấy tồn kho hiện tại" (codes I37*).
     [Collection("StandIn")]
     public class StockPurchasingJobsTests
@@ -213,8 +213,8 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
             }
         }
 
-        // Issue 50: a wholesale invoice saved from its screen issues its goods from the warehouse:
-        // received 20, invoiced 5, "BC Tồn kho" (S10S_BC_TonKho) shows 15 on hand; issue 57: at
+        // A wholesale invoice saved from its screen issues its goods from the warehouse:
+        // received 20, invoiced 5, "BC Tồn kho" (S10S_BC_TonKho) shows 15 on hand; at
         // their cost (GiaVon 9,000), 180,000 - 45,000 = 135,000, not less the sales amount 60,000.
         [Fact]
         public void ASavedInvoicesGoodsLeaveTheStockOnHand()
@@ -245,7 +245,7 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
             Assert.Equal(135000m, Convert.ToDecimal(stock.Rows[0]["TienTon"]));
         }
 
-        // Issue 84: a line in a second unit counts in the base unit on "BC Tồn kho" (issue 90: and on
+        // A line in a second unit counts in the base unit on "BC Tồn kho" (and on
         // hand): 2 HOP (10 CAI each) + 5 CAI received, 1 HOP sold leaves 15 CAI, not 6.
         [Fact]
         public void StockInASecondUnitCountsInTheBaseUnit()
@@ -261,13 +261,13 @@ INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, SiLe, Huy, NgayLap, MaKho) VA
 INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, Huy) VALUES (N'I84H', N'I84A', N'HOP', N'I37K', 1, 0)");
             var stock = Db.FetchTable("S10S_BC_TonKho", "@MaKho", SqlDbType.NVarChar, "I37K", "@MaHang", SqlDbType.NVarChar, "I84A");
             Assert.Equal(15m, Convert.ToDecimal(stock.Rows.Cast<DataRow>().Single()["SLTon"]));
-            // Issue 90: the same on hand on the wholesale screen's stock badge and in "Tồn kho tức thời".
+            // The same on hand on the wholesale screen's stock badge and in "Tồn kho tức thời".
             Assert.Equal(15, EvteRo.Pos_BanHang.PosBanHang.GetSLTonKhoHienTai("I84A", "I37K"));
             var onhand = EvteRo.Pos_BaoCao.S10_OnhandData.FetchOnhand(DateTime.Now, "I37K", "I84A", false, false, false, false, true, false, "v", "");
             Assert.Equal(15m, Convert.ToDecimal(onhand.Rows.Cast<DataRow>().Single()["SLDK"]));
         }
 
-        // Issue 57: a wholesale price list saved on its screen today (TuNgay holds the time of the
+        // A wholesale price list saved on its screen today (TuNgay holds the time of the
         // save) shows in "B.kê Bảng giá sỉ", which lists up to today.
         [Fact]
         public void APriceListMadeTodayShowsInItsList()
@@ -293,7 +293,7 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, MaKho, SoLuong, Huy) VALUES
             }
         }
 
-        // Issue 95: "Cập nhật giá gần nhất" on "B.kê Bảng giá sỉ" gives a line the latest wholesale
+        // "Cập nhật giá gần nhất" on "B.kê Bảng giá sỉ" gives a line the latest wholesale
         // price of its own unit: I95A sold at 12,000 a CAI, then at 110,000 a HOP, takes 12,000 on
         // its CAI line.
         [Fact]
@@ -317,7 +317,7 @@ INSERT INTO S10T_SoHangHoa (LoaiCT, NgayLap, MaHang, MaBienThe, DVT, Gia) VALUES
             Assert.Equal(12000m, Convert.ToDecimal(Db.QueryScalar("SELECT Gia1 FROM S00T_DMGiaBan_Item WHERE MaBG = N'I95BG'")));
         }
 
-        // Issue 50: the stock card's invoice row (LoaiCT HDBH, the invoice's ID1) drills down through
+        // The stock card's invoice row (LoaiCT HDBH, the invoice's ID1) drills down through
         // the provider's HDBH handler (BanHang_HDBanSi), which opens S04F_HoaDonBanSiV2: it shows the
         // saved invoice's customer and lines.
         [Fact]

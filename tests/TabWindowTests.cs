@@ -122,7 +122,7 @@ namespace AppManager.Tests
             }
         }
 
-        // Issue 91: a saved retail sale, opened on Màn hình Bán lẻ and on the older retail screen, closes
+        // A saved retail sale, opened on Màn hình Bán lẻ and on the older retail screen, closes
         // from its tab: Mono validates every child on close, also the read-only date boxes that refuse it.
         [Fact]
         public void ASavedRetailSaleTabCloses()

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 30: the transport order's save check (Logistics.CheckBeforeSave, as LG_DonHangVC calls it).
+    // The transport order's save check (Logistics.CheckBeforeSave, as LG_DonHangVC calls it).
     [Collection("StandIn")]
     public class TransportVoucherTests
     {

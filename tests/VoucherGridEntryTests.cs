@@ -42,7 +42,7 @@ namespace AppManager.Tests
             }
         }
 
-        // Issue 51: on the FlatGrid line grid of the wholesale invoice's layout (as S04F_HoaDonBanSiV2 lays
+        // On the FlatGrid line grid of the wholesale invoice's layout (as S04F_HoaDonBanSiV2 lays
         // it out) a quantity typed 3 -> 4 on a line of 44,000 less 5 % gives 167,200: each formula column
         // is computed after the columns it reads.
         [Fact]

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace AppManager.Tests
 {
-    // Issue 45: voucher-line import, outsourcing settlement, vehicle record, production lines,
+    // Voucher-line import, outsourcing settlement, vehicle record, production lines,
     // discount levels, receipt from the on-hand report (codes I45*).
     [Collection("StandIn")]
     public class VoucherLinesSaveTests

@@ -63,7 +63,7 @@ namespace AppManager.Tests
             }
         }
 
-        // Issue 51: a copy from the invoice list (PosForm.BanHang_HDBanSi(ID1, true)) shows the
+        // A copy from the invoice list (PosForm.BanHang_HDBanSi(ID1, true)) shows the
         // invoice's customer in its box, as it shows its address.
         [Fact]
         public void ACopiedInvoiceKeepsItsCustomer()
@@ -88,7 +88,7 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, GiaBan) VALUES (N'I51HD',
             }
         }
 
-        // Issue 51: a discounted line's quantity typed 3 -> 4 (44,000 less 5 %) gives its amount with
+        // A discounted line's quantity typed 3 -> 4 (44,000 less 5 %) gives its amount with
         // the new discount: the line formulas are computed after the columns they read.
         [Fact]
         public void AQuantityChangeOnADiscountedLineTakesItsNewDiscount()
@@ -120,7 +120,7 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, SoLuong, GiaBan) VALUES (N'I51HD',
             }
         }
 
-        // Issue 85: the wholesale invoice list (B.kê Hóa đơn sỉ, sp_GetList_Master @Type 0, @LoaiCT HDBH)
+        // The wholesale invoice list (B.kê Hóa đơn sỉ, sp_GetList_Master @Type 0, @LoaiCT HDBH)
         // shows Đã trả / Còn nợ from the invoice's receivable row and Tình trạng by its name.
         [Fact]
         public void TheInvoiceListShowsWhatIsPaidAndOwedAndTheStatusName()
