@@ -40,7 +40,7 @@ namespace TalriRo
                 isPreloading = true;
             }
 
-            var createdMainForm = (Form)null;
+            Form createdMainForm = null;
 
             try
             {

@@ -83,8 +83,7 @@ namespace RenneNia.Home
                 // on this query.
                 var sql = "SELECT TongTien, MaKV, MaBan, TrangThai, Field5, SoKhachHang FROM S04T_HOADONBAN_INFO_tmp";
 
-                var dt = dbExec.ExecQuery_ReturnTable(sql);
-                return dt;
+                return dbExec.ExecQuery_ReturnTable(sql);
             }
         }
 
