@@ -13,7 +13,7 @@ namespace RalnoDex
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            var fr = new SchedulerManager(selftStart: true);
+            var fr = new SchedulerManager(selfStart: true);
             Application.Run(fr);
         }
     }

@@ -15,7 +15,7 @@ namespace RalnoDex
         public static SchedulerManager form = null;
         private static readonly NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
 
-        public SchedulerManager(bool selftStart = false)
+        public SchedulerManager(bool selfStart = false)
         {
             InitializeComponent();
 
@@ -25,7 +25,7 @@ namespace RalnoDex
                 return;
             ShowForm(false);
             form = this;
-            if (selftStart)
+            if (selfStart)
             {
                 // Failures in this block are swallowed so that job scheduling below still starts.
                 try
@@ -51,7 +51,7 @@ namespace RalnoDex
                 catch { }
             }
 
-            // This runs on every non-designer construction, not only when selftStart is set.
+            // This runs on every non-designer construction, not only when selfStart is set.
             Tasks.Run();            
         }
 

@@ -36,7 +36,7 @@ namespace RalnoDex
         private FontAwesome.Sharp.IconMenuItem tsmExit;
         #endregion
 
-        public SchedulerManager(bool selftStart = false)
+        public SchedulerManager(bool selfStart = false)
         {
             InitializeComponent();
             // In the designer the hiding, error-handler setup and Tasks.Run are all skipped.
@@ -44,7 +44,7 @@ namespace RalnoDex
             // Tạo mặc định ẩn form
             ShowForm(false);
             form = this;
-            if (selftStart)
+            if (selfStart)
             {
                 try
                 {
@@ -76,7 +76,7 @@ namespace RalnoDex
                 }
                 catch { }
             }
-            // Runs whether or not selftStart is set.
+            // Runs whether or not selfStart is set.
             Tasks.Run();
         }
 

@@ -50,7 +50,7 @@ namespace CyreLia
             btnNhan.Enabled = enabled;
             btnESC.Enabled = enabled;
         }
-        delegate bool DelRestore(string filename);
+        delegate bool DelBackup(string filename);
         private bool DoBackup(string filename)
         {
             try
@@ -88,7 +88,7 @@ namespace CyreLia
 
             bool bMsg = false;
             // asynchronously backup database
-            DelRestore wk = new DelRestore(DoBackup);
+            DelBackup wk = new DelBackup(DoBackup);
             // Runs DoBackup on a pool thread; the loop below pumps messages so the form keeps
             // painting until it finishes.
             IAsyncResult result = wk.BeginInvoke(filename, null, wk);

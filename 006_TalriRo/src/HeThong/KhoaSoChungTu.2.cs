@@ -19,7 +19,7 @@ namespace HeThong
     {
         private DataTable dtInfo = new DataTable();
         private DataTable dtInfo2;
-        private bool flagisLoad = true;
+        private bool isLoading = true;
         private bool KhoaSo = false;
         private int Nam = 0, Thang = 0;
         private DateTime DenNgay;
@@ -171,16 +171,16 @@ namespace HeThong
 
         private void KhoaSoChungTu_Load(object sender, EventArgs e)
         {
-            // flagisLoad is still true here, so this assignment does not reload; the explicit
+            // isLoading is still true here, so this assignment does not reload; the explicit
             // LoadData below loads once.
             numNam.Value = DateTime.Now.Year;
             LoadData();
-            flagisLoad = false;
+            isLoading = false;
         }
 
         private void numNam_ValueChanged(object sender, EventArgs e)
         {
-            if (flagisLoad)
+            if (isLoading)
                 return;
             LoadData();
         }

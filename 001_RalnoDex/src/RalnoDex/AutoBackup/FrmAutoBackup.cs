@@ -149,13 +149,13 @@ namespace RalnoDex.AutoBackup
 
         private void EnableBtn()
         {
-            bool flag = true;
+            bool canSave = true;
             // Saving is allowed only when the path is not blank after trimming.
             if (string.IsNullOrEmpty(txtStorageLocalPath.Text.Trim()))
             {
-                flag = false;
+                canSave = false;
             }
-            btnF4Enabled = flag;
+            btnF4Enabled = canSave;
         }
 
         private void LoadConfig()
