@@ -258,7 +258,7 @@ namespace HeThong
                 // backup from this screen.
                 if (DbConfig.IsMdf || DbConfig.IsLocal)
                 {
-                    BackupService.BackupDatabase(true, "ThanhLy", "Thủ công");
+                    BackupService.BackupDatabase(true, "ThanhLy", BackupReport.TriggerManual);
                 }
 
                 ThanhLyDuLieu();
