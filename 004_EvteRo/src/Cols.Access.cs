@@ -1,6 +1,6 @@
 // The Cols.X(col, target) call forms of the CoreCols extensions (Cols.GetString(Cols.Code, row),
-// Cols.SetValue(Cols.HanDung, g, value)): one-line forwarders to TalriRo.CoreCols, written from the
-// callers (BanHang, Lookup, LotDate, Pos_VanChuyen). Cols.Code.GetString(row) keeps binding to
+// Cols.SetValue(Cols.HanDung, g, value)): one-line forwarders to TalriRo.CoreCols, used by
+// BanHang, Lookup, LotDate and Pos_VanChuyen. Cols.Code.GetString(row) keeps binding to
 // CoreCols itself.
 using System;
 using System.Data;

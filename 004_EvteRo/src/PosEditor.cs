@@ -1,7 +1,7 @@
 // PosEditor: the POS screens' one entry point for setting up their combos (master combos of a form
-// header, combo editors of grid columns). Nothing in the first commit defines it; written from its
-// callers (Pos_GiaCong forms, Lookup classes). Each method points the combo at the lookup class
-// that holds the list (EvteRo.Lookup.Handlers), or forwards to the helper that already does it.
+// header, combo editors of grid columns), used by the Pos_GiaCong forms and Lookup classes. Each
+// method points the combo at the lookup class that holds the list (EvteRo.Lookup.Handlers), or
+// forwards to the helper that already does it.
 using System;
 using System.Data;
 using System.Windows.Forms;

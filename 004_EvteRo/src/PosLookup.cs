@@ -1,6 +1,6 @@
-// PosLookup: default price list and default warehouse of a POS document row. Nothing in the first
-// commit defines it; written from its callers (Lookup classes, Pos_GiaCong forms), forwarding to the
-// classes that hold the data (EvteRo.DataSync.SyncGiaInfo, EvteRo.Lookup.Handlers.LookupKho).
+// PosLookup: default price list and default warehouse of a POS document row, used by the Lookup
+// classes and Pos_GiaCong forms, forwarding to the classes that hold the data
+// (EvteRo.DataSync.SyncGiaInfo, EvteRo.Lookup.Handlers.LookupKho).
 using System.Data;
 using PrineVo;
 using EvteRo.DataSync;

@@ -1,6 +1,6 @@
-// ColNames, ValColumns, TableNames, MenuKey: name-constant classes of the POS screens. Nothing in
-// the first commit defines them; written from their callers (document forms, lookup handlers): each
-// value is the literal column, table or menu name, so `nameof(MenuKey.X)` and `MenuKey.X` agree.
+// ColNames, ValColumns, TableNames, MenuKey: name-constant classes of the POS screens, used by the
+// document forms and lookup handlers. Each value is the literal column, table or menu name, so
+// `nameof(MenuKey.X)` and `MenuKey.X` agree.
 // Col, Tbl and Tables are the short names some screens use for Cols and TableNames.
 global using Col = EvteRo.Cols;
 global using Tbl = EvteRo.TableNames;

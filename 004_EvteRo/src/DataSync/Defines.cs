@@ -1,6 +1,6 @@
-// Written for the mend pass: EvteRo.DataSync.Defines, which PosModuleConfig calls and nothing
-// defined. It registers this folder's local-cache adapters with the sync manager, in the order
-// the older view provider used (masters before the documents that reference them).
+// EvteRo.DataSync.Defines, called by PosModuleConfig. It registers this folder's local-cache
+// adapters with the sync manager, in the order the older view provider used (masters before the
+// documents that reference them).
 using PrineVo.Sync;
 
 namespace EvteRo.DataSync

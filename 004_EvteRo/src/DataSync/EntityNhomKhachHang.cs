@@ -1,6 +1,6 @@
-// Written for the mend pass: EntityNhomKhachHang, the customer-group row that
-// EntityKhachHang.RefNhomKH points to (BsonRef "entityNhomKhachHang") and nothing defined.
-// Fields follow the S00T_NhomKH columns that RowNhomKhachHang reads.
+// EntityNhomKhachHang, the customer-group row that EntityKhachHang.RefNhomKH points to
+// (BsonRef "entityNhomKhachHang"). Fields follow the S00T_NhomKH columns that RowNhomKhachHang
+// reads.
 using PrineVo.Sync;
 using LiteDB;
 using System;

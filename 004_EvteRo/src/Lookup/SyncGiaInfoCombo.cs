@@ -8,7 +8,6 @@ namespace EvteRo.Lookup
     /// <summary>
     /// SyncGiaInfo.LoadCombo, called by the price-list lookups when the sync cache is on: the
     /// cached price lists of one kind (LoaiBG) that are not cancelled, as a Code/Name table.
-    /// Written from the callers.
     /// </summary>
     public static class SyncGiaInfoCombo
     {

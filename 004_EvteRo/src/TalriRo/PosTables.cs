@@ -1,7 +1,7 @@
 // Table- and column-name constants of the POS tables (S00T_*) and of the goods import sheet
-// (Ma_HangHoa*). Nothing in the first commit defines these classes; written from their callers
-// (DanhMuc loaders, Sydara.PosDanhMuc import templates): each value is the literal table or column
-// name, so `nameof(S00T_HangHoa.MaHang)` and `S00T_HangHoa.MaHang` give the same text.
+// (Ma_HangHoa*), used by the DanhMuc loaders and Sydara.PosDanhMuc import templates. Each value is
+// the literal table or column name, so `nameof(S00T_HangHoa.MaHang)` and `S00T_HangHoa.MaHang`
+// give the same text.
 namespace TalriRo
 {
     public static class Ma_HangHoa
