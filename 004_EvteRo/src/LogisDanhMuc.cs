@@ -16,9 +16,7 @@ namespace EvteRo
         public static DataTable GetDMQuocGia()
         {
             // Returns a one-row code/name table.
-            DataTable dttiente = DbFuncs.DtCodeName("VN", "Việt Nam");
-
-            return dttiente;
+            return DbFuncs.DtCodeName("VN", "Việt Nam");
         }
 
         /// <summary>
@@ -29,9 +27,7 @@ namespace EvteRo
         {
             // Arguments alternate code then name, giving seven rows. These codes are the KhuVuc
             // values that GetTreeTinhThanh labels and that GetDMQuanHuyen filters on.
-            DataTable dttiente = DbFuncs.DtCodeName("BTB", "Bắc Trung Bộ", "DNB", "Đông Nam Bộ", "HCM", "Hồ Chí Minh", "HN", "Hà Nội", "MB", "Miễn Bắc", "NTB-TN", "Nam Trung Bộ - Tây Nguyên", "TNB", "Tây Nam Bộ");
-
-            return dttiente;
+            return DbFuncs.DtCodeName("BTB", "Bắc Trung Bộ", "DNB", "Đông Nam Bộ", "HCM", "Hồ Chí Minh", "HN", "Hà Nội", "MB", "Miễn Bắc", "NTB-TN", "Nam Trung Bộ - Tây Nguyên", "TNB", "Tây Nam Bộ");
         }
 
         /// <summary>

@@ -19,8 +19,7 @@ namespace EvteRo.DataSync
         /// </summary>
         protected override RowDvt FindByKeyInCache(string id)
         {
-            var o = Collection.FindOne(q => q.MaDVT == id);
-            return o;
+            return Collection.FindOne(q => q.MaDVT == id);
         }
 
         protected override RowDvt FindByKeyInDb(string id)
@@ -56,8 +55,7 @@ namespace EvteRo.DataSync
                 return null;
             }
 
-            DataTable dt = PrineVo.DataUtil.ToDataTable<RowDvt>(list);
-            return dt;
+            return PrineVo.DataUtil.ToDataTable<RowDvt>(list);
         }
     }
 }

@@ -52,8 +52,7 @@ namespace EvteRo.DataSync
         /// </summary>
         protected override RowKho FindByKeyInDb(string id)
         {
-            var row = Db.Query<RowKho>("SELECT top 1 * FROM S00T_DMKho WITH(NOLOCK) where KhoMacDinh=1").FirstOrDefault();
-            return row;
+            return Db.Query<RowKho>("SELECT top 1 * FROM S00T_DMKho WITH(NOLOCK) where KhoMacDinh=1").FirstOrDefault();
         }
 
 

@@ -29,8 +29,7 @@ namespace EvteRo.DataSync
         /// </summary>
         protected override LoaiGiaCongItem FindByKeyInCache(string id)
         {
-            var o = Collection.FindOne(q => q.Code == id);
-            return o;
+            return Collection.FindOne(q => q.Code == id);
         }
 
         protected override LoaiGiaCongItem FindByKeyInDb(string id)
@@ -60,8 +59,7 @@ namespace EvteRo.DataSync
         {
             // Cancelled processing types are not pulled, but ones already cached are not removed.
             var sql = $@"SELECT Code=MaGC,CongThuc,DonGiaGC FROM S00T_LoaiGC WHERE Huy = 0";
-            var result = Db.Query<LoaiGiaCongItem>(sql);
-            return result;
+            return Db.Query<LoaiGiaCongItem>(sql);
         }
     }
 }

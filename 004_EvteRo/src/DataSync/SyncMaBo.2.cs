@@ -41,15 +41,13 @@ namespace EvteRo.DataSync
         /// </summary>
         public static List<HangHoaMaBoItem> FindByMa(string ma)
         {
-            var a= Self.Collection.Query().Where(x => x.MaHangCha == ma).ToList();
-            return a;
+            return Self.Collection.Query().Where(x => x.MaHangCha == ma).ToList();
         }
 
         public override IEnumerable<HangHoaMaBoItem> GetList(SyncContext ctx)
         {
             var sql = $@"select MaHangCha,MaHang,SoLuong from S00T_HangHoa_MaBo";
-            var result = Db.Query<HangHoaMaBoItem>(sql);
-            return result;
+            return Db.Query<HangHoaMaBoItem>(sql);
         }
     }
 }

@@ -40,8 +40,7 @@ namespace EvteRo.Lookup
                 cbo.WithFetchTable(() =>
                 {
                     var pars = new Dictionary<string, object>();
-                    var dtKho = SyncKho.Self.LoadComboData("", pars);
-                    return dtKho;
+                    return SyncKho.Self.LoadComboData("", pars);
                 });
             }
 

@@ -766,9 +766,7 @@ namespace EvteRo.Lookup
 					this.cbo.WithFetchTable(() =>
 					{
 						var pars = new Dictionary<string, object>();
-						DataTable tbl = SyncKhachHang.Self.LoadComboData("", pars);
-
-						return tbl;
+						return SyncKhachHang.Self.LoadComboData("", pars);
 					});
 				}
 
@@ -807,9 +805,7 @@ namespace EvteRo.Lookup
 					pars["@IsKH"] = false;
 					pars["@IsNCC"] = true;
 					pars["@IsNV"] = false;
-					DataTable tbl = SyncKhachHang.Self.LoadComboData("", pars);
-
-					return tbl;
+					return SyncKhachHang.Self.LoadComboData("", pars);
 				});
 			}
 			this.cbo.AddStore("S00S_GetCodeNhame_NhaCungCap");
@@ -843,9 +839,7 @@ namespace EvteRo.Lookup
 					pars["@IsKH"] = false;
 					pars["@IsNCC"] = true;
 					pars["@IsNV"] = false;
-					DataTable tbl = SyncKhachHang.Self.LoadComboData("", pars);
-
-					return tbl;
+					return SyncKhachHang.Self.LoadComboData("", pars);
 				});
 			}
 			this.cbo.AddStore("S00S_GetCodeNhame_NhaCungCap");

@@ -42,8 +42,7 @@ namespace EvteRo.Lookup
                     pars["@IsKH"] = false;
                     pars["@IsNCC"] = false;
                     pars["@IsNV"] = true;
-                    var result = SyncKhachHang.Self.LoadComboData("", pars);
-                    return result;
+                    return SyncKhachHang.Self.LoadComboData("", pars);
                 });
 
             // The database path still uses the stored procedure with the user's language.

@@ -437,8 +437,7 @@ WHERE Huy = 0";
                     keys["@IsKH"] = false;
                     keys["@IsNCC"] = false;
                     keys["@IsNV"] = true;
-                    var dt = DataSync.SyncKhachHang.Self.LoadComboData("", keys);
-                    return dt;
+                    return DataSync.SyncKhachHang.Self.LoadComboData("", keys);
                 });
             }
 
@@ -541,8 +540,7 @@ WHERE Huy = 0";
                     }
                     // The combo's current filter text is passed so the synced data is narrowed as
                     // the user types.
-                    var dt = DataSync.SyncKhachHang.Self.LoadComboData(Convert.ToString(this.cbo.sqlParams.ParamValue(this.cbo.aaParaNameFilter ?? "@strFilter")), keys);
-                    return dt;
+                    return DataSync.SyncKhachHang.Self.LoadComboData(Convert.ToString(this.cbo.sqlParams.ParamValue(this.cbo.aaParaNameFilter ?? "@strFilter")), keys);
                 });
             }
 

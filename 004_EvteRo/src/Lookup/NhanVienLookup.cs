@@ -44,8 +44,7 @@ namespace EvteRo.Lookup
                             par["@IsKH"] = false;
                             par["@IsNCC"] = false;
                             par["@IsNV"] = true;
-                            var adapData = SyncKhachHang.Self.LoadComboData("", par);
-                            return adapData;
+                            return SyncKhachHang.Self.LoadComboData("", par);
                         });
                     }
 

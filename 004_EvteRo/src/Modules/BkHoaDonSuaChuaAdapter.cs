@@ -41,22 +41,18 @@ namespace EvteRo.Modules
 
             // Copy opens the repair-invoice form on the selected ID1 with isCopy set, so the form
             // starts from that invoice's data.
-            var frm = PosForm.BanHang_HDSuaChua(ctx.g.ID1, isCopy: true);
-
-            return frm;
+            return PosForm.BanHang_HDSuaChua(ctx.g.ID1, isCopy: true);
         }
 
         protected override Form OnEditForm(ActionArgs ctx)
         {
             // Edit opens the form on the selected row's ID1; new opens it with no ID.
-            var frm = PosForm.BanHang_HDSuaChua(ctx.g.ID1);
-            return frm;
+            return PosForm.BanHang_HDSuaChua(ctx.g.ID1);
         }
 
         protected override Form OnNewForm(ActionArgs ctx)
         {
-            var frm = PosForm.BanHang_HDSuaChua();
-            return frm;
+            return PosForm.BanHang_HDSuaChua();
         }
 
         public override void OnDelete(ActionArgs ctx)

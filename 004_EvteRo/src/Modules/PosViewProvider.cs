@@ -266,9 +266,7 @@ namespace EvteRo.Modules  {
     public override List<IFBCMenuPlugin> LoadBaoCaoPlugins()
     {
       // Returns an empty list, not null, so no report plugins are added.
-      List<IFBCMenuPlugin> list = new List<IFBCMenuPlugin>();
-
-      return list;
+      return new List<IFBCMenuPlugin>();
     }
 
     public override List<IBKeMenuPlugin> LoadBangKePlugins()

@@ -14,9 +14,7 @@ namespace EvteRo.Lookup.Handlers
         public static DataTable GetData_DauXe()
         {
             // Cancelled vehicles (Huy set) are left out; a null bindingQty counts as 0.
-            var result = Db.QueryReturnTable("SELECT Code = MaXe,Name=TenXe_V,TaiTrong,isnull(bindingQty,0) as bindingQty  FROM dbo.S00T_DauXe WHERE ISNULL(Huy,0) = 0");
-
-            return result;
+            return Db.QueryReturnTable("SELECT Code = MaXe,Name=TenXe_V,TaiTrong,isnull(bindingQty,0) as bindingQty  FROM dbo.S00T_DauXe WHERE ISNULL(Huy,0) = 0");
         }
 
 

@@ -83,9 +83,7 @@ namespace EvteRo.Lookup.Handlers
                     var cboBG = FindCombo(form, "cboMaBG");
                     p["@MaBG"] = !(form is S04F_HoaDonBanLe) && cboBG is not null ? cboBG.SelectedValue : PosLookup.GetBangGiaMacDinh(loaiBg);
 
-                    var result = SyncGia.Self.LoadComboData(string.Empty, p);
-
-                    return result;
+                    return SyncGia.Self.LoadComboData(string.Empty, p);
                 });
             }
 

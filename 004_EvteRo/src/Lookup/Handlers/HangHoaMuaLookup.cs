@@ -126,8 +126,7 @@ namespace EvteRo.Lookup.Handlers
 							amEdits["@IsKH"] = false;
 							amEdits["@IsNCC"] = false;
 							amEdits["@IsNV"] = false;
-							var table = EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
-							return table;
+							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
 						});
 					}
                     var sql = @"

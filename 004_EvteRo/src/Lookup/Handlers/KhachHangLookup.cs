@@ -78,8 +78,7 @@ FROM dbo.S00T_KhachHang where SuDung = 1 and (LoaiKH=4 or IsKH = 1)";
 							amEdits["@IsKH"] = true;
 							amEdits["@IsNCC"] = false;
 							amEdits["@IsNV"] = false;
-							var table = EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
-							return table;
+							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
 						});
 
 					}

@@ -41,9 +41,7 @@ namespace EvteRo.Lookup.Handlers
                 {
                     var p = new Dictionary<string, object>();
 
-                    var result = SyncKho.Self.LoadComboData(string.Empty, p);
-
-                    return result;
+                    return SyncKho.Self.LoadComboData(string.Empty, p);
                 });
             }
 

@@ -47,8 +47,7 @@ namespace EvteRo.Lookup.Handlers
             // Rows with a null Huy count as not cancelled. The HashSet drops duplicate codes and
             // uses case-sensitive matching, so "vnd" does not match "VND".
             var items = Db.Query<string>(@"SELECT  LoaiTienTe FROM dbo.S00T_LoaiTienTe WHERE ISNULL(Huy,0) = 0");
-            var values = new HashSet<string>(items);
-            return values;
+            return new HashSet<string>(items);
         }
     }
 }

@@ -53,8 +53,7 @@ namespace EvteRo.Lookup.Handlers
                             amEdits["@IsKH"] = false;
                             amEdits["@IsNCC"] = false;
                             amEdits["@IsNV"] = true;
-                            var table = EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
-                            return table;
+                            return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
                         });
                     }
 
@@ -130,8 +129,7 @@ namespace EvteRo.Lookup.Handlers
 							amEdits["@IsKH"] = false;
 							amEdits["@IsNCC"] = true;
 							amEdits["@IsNV"] = false;
-							var table = EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
-							return table;
+							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
 						});
 					}
 					cbo.AddStore("S00S_GetCodeNhame_NhaCungCap");

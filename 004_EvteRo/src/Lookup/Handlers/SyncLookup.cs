@@ -190,8 +190,7 @@ from dbo.S00T_KeHoacTT where LoaiKHTT = 'DM'";
 		public static DataTable GetSource(string hinhThuc = "")
 		{
 			var hinhThucToUpper = string.IsNullOrEmpty(hinhThuc) ? "" : hinhThuc.ToUpper().Replace("'", "''");
-			var d = Db.FetchTable("S00S_GetCodeName_HinhThucTT '" + (SydaraLookup.lg ?? "").Replace("'", "''") + "','" + hinhThucToUpper + "'");
-			return d;
+			return Db.FetchTable("S00S_GetCodeName_HinhThucTT '" + (SydaraLookup.lg ?? "").Replace("'", "''") + "','" + hinhThucToUpper + "'");
 		}
 
 		public string HinhThuc { get; set; }
@@ -256,8 +255,7 @@ from dbo.S00T_KeHoacTT where LoaiKHTT = 'DM'";
 							amEdits["@IsKH"] = false;
 							amEdits["@IsNCC"] = false;
 							amEdits["@IsNV"] = true;
-							var table = EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
-							return table;
+							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
 						});
 					}
 					cbo.AddStore("S00S_GetCodeNhame_NhanVien");

@@ -126,8 +126,7 @@ namespace TalriRo.DataFuncs
                                       string grid,
                                       LoadRefs.LoaiCT type = LoadRefs.LoaiCT.None)
         {
-            RefItem item = new RefItem(title, grid, type);
-            return item;
+            return new RefItem(title, grid, type);
         }
 
         private static readonly NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
