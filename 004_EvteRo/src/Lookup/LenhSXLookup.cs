@@ -64,7 +64,7 @@ namespace EvteRo.Lookup
                                 {
                                     // The order's SoLuong becomes the production quantity, read as
                                     // a double.
-                                    num.NumValue = (double)TalriRo.CoreCols.GetDouble("SoLuong", dr);
+                                    num.NumValue = TalriRo.CoreCols.GetDouble("SoLuong", dr);
                                 } 
                             }
                         };
