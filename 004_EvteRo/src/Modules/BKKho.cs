@@ -32,7 +32,7 @@ namespace EvteRo.Modules
 
         private static void LoadDeNghiKho()
         {
-            var ctx_1 = new Action<ActionArgs>(ctx => {
+            var onTaoPhieuNhapKho = new Action<ActionArgs>(ctx => {
                 // A null ID1 is passed as an empty string. The request's lines become a stock
                 // receipt, and the note quotes the request number (ID2).
                 DataTable dt = Db.FetchTable("S01S_GetDataItem_PhieuDeNghi @ID1 = @ID1", "@ID1", SqlDbType.NVarChar, Convert.ToString(ctx.g.ID1) ?? "");
@@ -48,8 +48,8 @@ namespace EvteRo.Modules
                     AddHidden("LoaiCT", SqlDbType.NVarChar, "DNNK"))
                 .OnNewEdit(ctx => ctx.ShowForm(PosForm.Kho_DeNghiNK(ctx.ID1, null, false)))
                 .OnDelete(ctx => PosKhos.DeleteDNNK(ctx.g.ID1List, ctx.g.ID2List))
-                .Event("Tạo phiếu nhập kho", ctx_1);
-            var ctx_2 = new Action<ActionArgs>(ctx => {
+                .Event("Tạo phiếu nhập kho", onTaoPhieuNhapKho);
+            var onTaoPhieuXuatKho = new Action<ActionArgs>(ctx => {
                 // The request's lines become an issue slip in the same way as receipts are created
                 // from stock-in requests.
                 DataTable dt = Db.FetchTable("S01S_GetDataItem_PhieuDeNghi @ID1 = @ID1", "@ID1", SqlDbType.NVarChar, Convert.ToString(ctx.g.ID1) ?? "");
@@ -65,32 +65,32 @@ namespace EvteRo.Modules
                     AddHidden("LoaiCT", SqlDbType.NVarChar, "DNXK"))
                 .OnNewEdit(ctx => ctx.ShowForm(PosForm.Kho_DeNghiXK(ctx.ID1, null, false)))
                 .OnDelete(ctx => PosKhos.DeleteDNNK(ctx.g.ID1List, ctx.g.ID2List))
-                .Event("Tạo phiếu xuất kho", ctx_2);
+                .Event("Tạo phiếu xuất kho", onTaoPhieuXuatKho);
         }
 
         private static void LoadDinhLuong()
         {
-            var ctx_1 = new Action<ActionArgs>(ctx => {
+            var onNewEdit = new Action<ActionArgs>(ctx => {
                 MainUI.Show(new S06F_KBDinhLuong(ctx.ID1));
             });
             MenuForms.Of("S06F_BK_KBDinhLuong")
                 .Report(new ReportDef().WithStore("S06S_GetList_KBDinhLuong").WithSystemParam(false, false, true, false))
-                .OnNewEdit(ctx_1)
+                .OnNewEdit(onNewEdit)
                 .GridOptions(g => { g.Options.ColID = "MaMon"; g.Options.ColID2 = "MaMon"; })
                 .Event("Import định lượng từ excel", ctx => new S06F_ImportDinhLuong().Show());
         }
         internal static void LoadTinhDinhLuong() {
             // After the calculation runs, the list is refreshed through F6 so the new calculation
             // appears.
-            var ctx_1 = new Action<ActionArgs>(ctx => {
+            var onNewEdit = new Action<ActionArgs>(ctx => {
                 runTinhDinhMuc(ctx.ID1);
                 ctx.btnF6_Click();
             });
             // The detail grid's SQL is set on the shared definition before it is shown, so each
             // opening is filtered to the current row's ID. The ID goes into the text directly,
             // which is why it goes through SqlLiteral first.
-            var ctx_2 = new Action<ActionArgs>(ctx => { DMChung.GetSingle("S06T_TinhDinhLuong_ITEM")?.WithSQL("select * from S06T_TinhDinhLuong_ITEM where ID1='" + SqlLiteral((object)ctx.g.ID) + "'"); ctx.ShowForm(DMChung.Show("S06T_TinhDinhLuong_ITEM")); });
-            var ctx_3 = new Action<ActionArgs>(ctx => {
+            var onChiTietDinhMuc = new Action<ActionArgs>(ctx => { DMChung.GetSingle("S06T_TinhDinhLuong_ITEM")?.WithSQL("select * from S06T_TinhDinhLuong_ITEM where ID1='" + SqlLiteral((object)ctx.g.ID) + "'"); ctx.ShowForm(DMChung.Show("S06T_TinhDinhLuong_ITEM")); });
+            var onTruyVanPhieuXuatKho = new Action<ActionArgs>(ctx => {
                 if (String.IsNullOrEmpty(ctx.ID1)) {
                     return;
                 }
@@ -103,8 +103,8 @@ namespace EvteRo.Modules
             // Lists the uncancelled sales invoices that are linked to this calculation through
             // S00T_LinkChungTu, with FID1 holding the calculation ID. The ID is escaped the same
             // way as in the detail view.
-            var ctx_4 = new Action<ActionArgs>(ctx => { DMChung.GetSingle("S06T_TinhDinhLuong_DSHoaDon")?.WithSQL("SELECT b.* \r\nFROM dbo.S00T_LinkChungTu a INNER JOIN dbo.S04T_HOADONBAN_INFO b ON (a.TID1 = b.ID1 AND ISNULL(b.Huy,0) = 0)\r\nWHERE FID1  = '" + SqlLiteral((object)ctx.g.ID) + "'");  ctx.ShowForm(DMChung.Show("S06T_TinhDinhLuong_DSHoaDon")); });
-            var ctx_5 = new Action<ActionArgs>(ctx => { 
+            var onDsHoaDon = new Action<ActionArgs>(ctx => { DMChung.GetSingle("S06T_TinhDinhLuong_DSHoaDon")?.WithSQL("SELECT b.* \r\nFROM dbo.S00T_LinkChungTu a INNER JOIN dbo.S04T_HOADONBAN_INFO b ON (a.TID1 = b.ID1 AND ISNULL(b.Huy,0) = 0)\r\nWHERE FID1  = '" + SqlLiteral((object)ctx.g.ID) + "'");  ctx.ShowForm(DMChung.Show("S06T_TinhDinhLuong_DSHoaDon")); });
+            var onGhiSo = new Action<ActionArgs>(ctx => { 
                 if (String.IsNullOrEmpty(ctx.ID1)) {
                     return;
                 }
@@ -120,7 +120,7 @@ namespace EvteRo.Modules
                 // 2 reverts and @Type = 0 creates a new calculation.
                 Db.ProcNonQuery("S06S_TinhDinhMuc", "@ID1", SqlDbType.NVarChar, ctx.ID1, "@AutoGS", SqlDbType.Bit, 0, "@TuNgay", SqlDbType.NVarChar, DateUtils.SqlValue(DateTime.Now), "@DenNgay", SqlDbType.NVarChar, DateUtils.SqlValue(DateTime.Now), "@MaHang", SqlDbType.NVarChar, "", "@TaoPhieuXNVL", SqlDbType.Bit, CoreCols.GetBool("TaoPhieuXNVL", ctx.g), "@MaNVLap", SqlDbType.NVarChar, GlobalRequest.Request.EmpID, "@Type", SqlDbType.Int, 1);  Msg.Info("Thực thi thành công"); ctx.btnF6_Click();  
             });
-            var ctx_6 = new Action<ActionArgs>(ctx => {
+            var onKhoiPhuc = new Action<ActionArgs>(ctx => {
                 if (String.IsNullOrEmpty(ctx.ID1)) {
                     return;
                 }
@@ -132,7 +132,7 @@ namespace EvteRo.Modules
                 Db.ProcNonQuery("S06S_TinhDinhMuc", "@ID1", SqlDbType.NVarChar, ctx.ID1, "@AutoGS", SqlDbType.Bit, 0, "@TuNgay", SqlDbType.NVarChar, DateUtils.SqlValue(DateTime.Now), "@DenNgay", SqlDbType.NVarChar, DateUtils.SqlValue(DateTime.Now), "@MaHang", SqlDbType.NVarChar, "", "@TaoPhieuXNVL", SqlDbType.Bit, CoreCols.GetBool("TaoPhieuXNVL", ctx.g), "@MaNVLap", SqlDbType.NVarChar, GlobalRequest.Request.EmpID, "@Type", SqlDbType.Int, 2);  Msg.Info("Thực thi thành công");  ctx.btnF6_Click(); 
             });
 
-            var ctx_7 = new Action<ActionArgs>(ctx => {
+            var onDelete = new Action<ActionArgs>(ctx => {
                 // The posted state is read from the database rather than from the grid row, so the
                 // check uses the current value even if the list is stale.
                 var GhiSo = Db.QueryScalar("SELECT isnull(GhiSo,0) GhiSo FROM dbo.S06T_TinhDinhLuong_INFO WHERE ID1 = @ID", "@ID", SqlDbType.NVarChar, Convert.ToString(ctx.g.ID) ?? "").ToBool(false);
@@ -152,14 +152,14 @@ namespace EvteRo.Modules
             });
             MenuForms.Of("BKS06_TinhDinhLuong")
                 .Report(new ReportDef().WithStore("S06_GetList_TinhDinhMuc").WithSystemParam(true, true, true, false))
-                .OnNewEdit(ctx_1)
-                .OnDelete(ctx_7)
+                .OnNewEdit(onNewEdit)
+                .OnDelete(onDelete)
                 .GridOptions(g => { g.Options.ColID = "ID1"; g.Options.ColID = "ID1"; g.Options.ColID2 = "ID2"; })
-                .Event("Chi tiết tính định mức", ctx_2)
-                .Event("Truy vấn phiếu xuất kho", ctx_3)
-                .Event("DS hóa đơn tham gia tính định mức", ctx_4)
-                .Event("Ghi sổ", ctx_5)
-                .Event("Khôi phục", ctx_6);
+                .Event("Chi tiết tính định mức", onChiTietDinhMuc)
+                .Event("Truy vấn phiếu xuất kho", onTruyVanPhieuXuatKho)
+                .Event("DS hóa đơn tham gia tính định mức", onDsHoaDon)
+                .Event("Ghi sổ", onGhiSo)
+                .Event("Khôi phục", onKhoiPhuc);
         }
 
         /// <summary>
