@@ -97,13 +97,13 @@ WHERE a.MaKH= @MaKH", new object[] { "@MaKH", SqlDbType.NVarChar, MaKH});
                 // Returns 1 only when the product code exists and the unit is known for it, either
                 // as a row in the unit list or as the product's own DVT column. Otherwise it
                 // returns 0.
-                int tmp = 1;
+                int result = 1;
                 //Kiểm tra mã hàng
                 var itemCount = Fields.ToLong(db.ExecQuery_Scalar("select count(MaHang) from dbo.S00T_HangHoa where MaHang=@MaHang"
                         , new object[] { "@MaHang", SqlDbType.NVarChar, MaHang }), 0);
                 if (itemCount <= 0)
                 {
-                    tmp = 0;
+                    result = 0;
 
                 }
                 var unitCount = Fields.ToLong(db.ExecQuery_Scalar("select count(MaHang) from dbo.S00T_HangHoa_DVT where MaHang=@MaHang and MaDVT=@MaDVT"
@@ -117,10 +117,10 @@ WHERE a.MaKH= @MaKH", new object[] { "@MaKH", SqlDbType.NVarChar, MaKH});
                     if (count <= 0)
                     {
                        
-                        tmp = 0;
+                        result = 0;
                     }
                 }
-                return tmp;
+                return result;
             }
         }
 

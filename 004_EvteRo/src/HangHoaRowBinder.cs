@@ -138,17 +138,17 @@ namespace EvteRo
         {
             // A null grid falls back to the bound grid; a null source row writes nothing and
             // returns null.
-            var gtar = g ?? _g;
-            if (gtar == null || rowSrc == null) return null;
+            var targetGrid = g ?? _g;
+            if (targetGrid == null || rowSrc == null) return null;
 
             var maDvt = CoreCols.GetString(colSrc, rowSrc);
             // The unit comes from colSrc first and falls back to MaDVT when that is empty.
             if (string.IsNullOrEmpty(maDvt))
                 maDvt = CoreCols.GetString("MaDVT", rowSrc);
 
-            CoreCols.SetValue(Cols.MaDVT, gtar, maDvt);
-            CoreCols.SetValue(Cols.TenDVT, gtar, PosUIHelper.GetTenDvt(maDvt, rowSrc));
-            CoreCols.SetValue(Cols.DVT, gtar, maDvt);
+            CoreCols.SetValue(Cols.MaDVT, targetGrid, maDvt);
+            CoreCols.SetValue(Cols.TenDVT, targetGrid, PosUIHelper.GetTenDvt(maDvt, rowSrc));
+            CoreCols.SetValue(Cols.DVT, targetGrid, maDvt);
             return maDvt;
         }
 
@@ -179,34 +179,34 @@ namespace EvteRo
 
         public virtual void BindDVTCW(IGridData g, int row, DataRow dr, bool mua)
         {
-            var gtar = g ?? _g;
-            if (gtar == null || dr == null || !PosThietLap.IsQLCatchWeight)
+            var targetGrid = g ?? _g;
+            if (targetGrid == null || dr == null || !PosThietLap.IsQLCatchWeight)
                 return;
 
             try
             {
                 // Missing source columns write null or 0, so values left from a previously picked
                 // item are cleared.
-                gtar.SetValue(row, "MaDVTCW", dr.Table?.Columns.Contains("MaDVTCW") == true ? dr["MaDVTCW"] : null);
-                gtar.SetValue(row, "HSQDCW", dr.Table?.Columns.Contains("HSQDCW") == true ? dr["HSQDCW"] : null);
+                targetGrid.SetValue(row, "MaDVTCW", dr.Table?.Columns.Contains("MaDVTCW") == true ? dr["MaDVTCW"] : null);
+                targetGrid.SetValue(row, "HSQDCW", dr.Table?.Columns.Contains("HSQDCW") == true ? dr["HSQDCW"] : null);
 
                 var dodai = dr.Table?.Columns.Contains("DoDai") == true ? CoreCols.GetDouble("DoDai", dr) : 0d;
-                gtar.SetValue(row, "DoDai", dodai);
+                targetGrid.SetValue(row, "DoDai", dodai);
 
                 var dorong = dr.Table?.Columns.Contains("DoRong") == true ? CoreCols.GetDouble("DoRong", dr) : 0d;
-                gtar.SetValue(row, "DoRong", dorong);
+                targetGrid.SetValue(row, "DoRong", dorong);
 
-                gtar.SetValue(row, "MoHinhGia", PosMoHinhGia.FromRow(dr, mua));
+                targetGrid.SetValue(row, "MoHinhGia", PosMoHinhGia.FromRow(dr, mua));
 
                 // The m² formula is set only when SoLuong has no grid expression, the item has no
                 // catch-weight factor and a catch-weight unit is present.
-                if (PosThietLap.IsQLM2 && !gtar.HasExpression("SoLuong"))
+                if (PosThietLap.IsQLM2 && !targetGrid.HasExpression("SoLuong"))
                 {
                     if (CoreCols.GetDouble("HSQDCW", dr) <= 0 && !string.IsNullOrEmpty(CoreCols.GetString("MaDVTCW", dr)))
                     {
                         var cthucM2 = dr.Table?.Columns.Contains("CongThuc") == true ? dr["CongThuc"].ToText() : "";
-                        gtar.SetValue(row, "CongThuc", cthucM2);
-                        PosCongThuc.BindCongThucMacDinh(gtar, cthucM2);
+                        targetGrid.SetValue(row, "CongThuc", cthucM2);
+                        PosCongThuc.BindCongThucMacDinh(targetGrid, cthucM2);
                     }
                 }
             }
@@ -567,30 +567,30 @@ namespace EvteRo
 
         public virtual void BindGiaVonTamTinh(IGridData g, DateTime denNgay, string fieldSet = "GiaVon", bool khongApLaiGiaVon = false)
         {
-            var gtar = g ?? _g;
+            var targetGrid = g ?? _g;
             // Nothing is done for an empty grid or when no estimated costs are returned, and
             // Redraw is not touched then.
-            if (gtar == null || gtar.RowCount <= 0)
+            if (targetGrid == null || targetGrid.RowCount <= 0)
                 return;
-            var lst = gtar.colListAll("MaBienThe");
+            var lst = targetGrid.colListAll("MaBienThe");
             var dt = DanhMucs.GetGiaVonTamTinh(lst, denNgay);
             if (dt == null)
                 return;
 
             // Redraw is turned off while rows are filled, and the finally block turns it back on
             // even when a row throws.
-            gtar.Redraw = false;
+            targetGrid.Redraw = false;
 
             try
             {
-                for (int i = gtar.FirstDataRow; i < gtar.RowCount; i++)
+                for (int i = targetGrid.FirstDataRow; i < targetGrid.RowCount; i++)
                 {
-                    if (!gtar.IsDataRow(i))
+                    if (!targetGrid.IsDataRow(i))
                         continue;
 
-                    var gv = CoreCols.GetDouble(fieldSet, gtar, i);
+                    var gv = CoreCols.GetDouble(fieldSet, targetGrid, i);
 
-                    var maHang = CoreCols.GetString("MaBienThe", gtar, i);
+                    var maHang = CoreCols.GetString("MaBienThe", targetGrid, i);
                     // A cost price below 1 or above 100,000,000,000 counts as missing and is
                     // replaced by the estimated one. Prices inside that range are kept.
                     if (gv < 1 || gv > 100000000000)
@@ -598,8 +598,8 @@ namespace EvteRo
                         // Single quotes in the code are doubled so they stay inside the DataTable
                         // filter literal.
                         var gvtt = dt.SelectOneReturnFloat($"MaHang='{maHang?.Replace("'", "''")}'", "GiaVon");
-                        CoreCols.SetValue(fieldSet, i, gtar, gvtt);
-                        CoreCols.SetValue("KhongApLaiGiaVon", i, gtar, khongApLaiGiaVon);
+                        CoreCols.SetValue(fieldSet, i, targetGrid, gvtt);
+                        CoreCols.SetValue("KhongApLaiGiaVon", i, targetGrid, khongApLaiGiaVon);
                     };
                 }
             }
@@ -607,7 +607,7 @@ namespace EvteRo
             { log.Error("BindGiaVonTamTinh: {0}", ex.Message, ex); }
             finally
             {
-                gtar.Redraw = true;
+                targetGrid.Redraw = true;
             }
         }
 
@@ -615,11 +615,11 @@ namespace EvteRo
         /// <summary> Cấu hình bảng giá gia công nếu có </summary>
         public virtual void CapNhatThanhTienGC(IGridData g = null)
         {
-            var gtar = g ?? _g;
-            if (gtar == null || !gtar.IsDataRow(gtar.Row))
+            var targetGrid = g ?? _g;
+            if (targetGrid == null || !targetGrid.IsDataRow(targetGrid.Row))
                 return;
 
-            var loaiGC = CoreCols.GetString("LoaiGC", gtar);
+            var loaiGC = CoreCols.GetString("LoaiGC", targetGrid);
             if (string.IsNullOrEmpty(loaiGC))
                 return;
 
@@ -627,17 +627,17 @@ namespace EvteRo
             if (loaiGCItem == null)
                 return;
 
-            var ctx = gtar.GetCalcContext(gtar.Row);
+            var ctx = targetGrid.GetCalcContext(targetGrid.Row);
             var slgc = PosCongThuc.Calculate(loaiGCItem.CongThuc, ctx);
             // A grid DonGiaGC of zero or more is kept; only a negative value takes the price from
             // the processing type.
-            var dongiaGC = CoreCols.GetDouble("DonGiaGC", gtar) >= 0 ? CoreCols.GetDouble("DonGiaGC", gtar) : loaiGCItem.DonGiaGC;
-            CoreCols.SetValue("SoLuongGC", gtar, slgc);
-            CoreCols.SetValue("DonGiaGC", gtar, dongiaGC);
+            var dongiaGC = CoreCols.GetDouble("DonGiaGC", targetGrid) >= 0 ? CoreCols.GetDouble("DonGiaGC", targetGrid) : loaiGCItem.DonGiaGC;
+            CoreCols.SetValue("SoLuongGC", targetGrid, slgc);
+            CoreCols.SetValue("DonGiaGC", targetGrid, dongiaGC);
             // The charge is quantity × unit price, rounded as money. 2.5 × 40,000 gives 100,000.
-            CoreCols.SetValue("ThanhTienGC", gtar, NumUtils.RoundSoTien(slgc * dongiaGC));
+            CoreCols.SetValue("ThanhTienGC", targetGrid, NumUtils.RoundSoTien(slgc * dongiaGC));
             // ThanhTien is evaluated again after ThanhTienGC changes.
-            gtar.EvalCell(gtar.Row, "ThanhTien");
+            targetGrid.EvalCell(targetGrid.Row, "ThanhTien");
         }
 
         #region Main Bind

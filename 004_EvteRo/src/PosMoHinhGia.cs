@@ -11,8 +11,8 @@ namespace EvteRo
         /// </summary>
         public static string FromRow(DataRow row, bool mua = true)
         {
-            var minh = CoreCols.GetString("MoHinhGia", row);
-            switch (minh)
+            var moHinhGia = CoreCols.GetString("MoHinhGia", row);
+            switch (moHinhGia)
             {
                 case "0":
                     return "1";

@@ -19,11 +19,11 @@ namespace EvteRo.PosPlugin
 
         public bool AttachChungTu(FormChungTuArgs fct)
         {
-            var foname = fct.form.Name;
+            var formName = fct.form.Name;
 
             // The unpaid invoice list is offered only on these three document forms, matched by
             // exact form name.
-            if (foname.Equals("S04F_DonDatHangBan") || foname.Equals("S04F_HoaDonBanSi") || foname.Equals("LG_DonHangVC"))
+            if (formName.Equals("S04F_DonDatHangBan") || formName.Equals("S04F_HoaDonBanSi") || formName.Equals("LG_DonHangVC"))
                 return true;
 
             return false;

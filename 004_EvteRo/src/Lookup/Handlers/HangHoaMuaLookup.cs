@@ -122,11 +122,11 @@ namespace EvteRo.Lookup.Handlers
 						// still registered, so both sources stay configured.
 						cbo.WithFetchTable(() =>
 						{
-							Dictionary<string, object> amEdits = new Dictionary<string, object>();
-							amEdits["@IsKH"] = false;
-							amEdits["@IsNCC"] = false;
-							amEdits["@IsNV"] = false;
-							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
+							Dictionary<string, object> pars = new Dictionary<string, object>();
+							pars["@IsKH"] = false;
+							pars["@IsNCC"] = false;
+							pars["@IsNV"] = false;
+							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", pars);
 						});
 					}
                     var sql = @"

@@ -74,11 +74,11 @@ FROM dbo.S00T_KhachHang where SuDung = 1 and (LoaiKH=4 or IsKH = 1)";
 						cbo.BindAdapter(EvteRo.DataSync.SyncKhachHang.Self);
 						cbo.WithFetchTable(() =>
 						{
-							Dictionary<string, object> amEdits = new Dictionary<string, object>();
-							amEdits["@IsKH"] = true;
-							amEdits["@IsNCC"] = false;
-							amEdits["@IsNV"] = false;
-							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
+							Dictionary<string, object> pars = new Dictionary<string, object>();
+							pars["@IsKH"] = true;
+							pars["@IsNCC"] = false;
+							pars["@IsNV"] = false;
+							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", pars);
 						});
 
 					}

@@ -251,11 +251,11 @@ from dbo.S00T_KeHoacTT where LoaiKHTT = 'DM'";
 						cbo.BindAdapter(EvteRo.DataSync.SyncKhachHang.Self);
 						cbo.WithFetchTable(() =>
 						{
-							Dictionary<string, object> amEdits = new Dictionary<string, object>();
-							amEdits["@IsKH"] = false;
-							amEdits["@IsNCC"] = false;
-							amEdits["@IsNV"] = true;
-							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", amEdits);
+							Dictionary<string, object> pars = new Dictionary<string, object>();
+							pars["@IsKH"] = false;
+							pars["@IsNCC"] = false;
+							pars["@IsNV"] = true;
+							return EvteRo.DataSync.SyncKhachHang.Self.LoadComboData("", pars);
 						});
 					}
 					cbo.AddStore("S00S_GetCodeNhame_NhanVien");

@@ -39,10 +39,10 @@ namespace EvteRo.Lookup.Handlers
                         CoreCols.SetValue("ThueSuat", g, TalriRo.CoreCols.GetString("Code", dr)); 
                         CoreCols.SetValue("TyleThue", g, TalriRo.CoreCols.GetString("Name", dr));
                         CoreCols.SetValue("TyLeVAT", g, TalriRo.CoreCols.GetString("Name", dr));
-                        var double1 = CoreCols.GetDouble(Cols.ThanhTienVC, g);
+                        var thanhTienVC = CoreCols.GetDouble(Cols.ThanhTienVC, g);
                         // Tax is ThanhTienVC times the numeric Code, not the Name text; e.g.
                         // 1,000,000 times 0.1 gives 100,000. The result is not rounded.
-                        var ThueVAT = double1 * CoreCols.GetDouble("Code", dr);
+                        var ThueVAT = thanhTienVC * CoreCols.GetDouble("Code", dr);
 
                         CoreCols.SetValue("TienThue", g, ThueVAT);
                         CoreCols.SetValue("TienVAT", g, ThueVAT);

@@ -38,24 +38,24 @@ namespace EvteRo.Lookup.Handlers
 
                         // The column name is spelled TennTuyenGH here; the name is written only if
                         // the grid has a column by that exact name.
-                        string str26 = "TennTuyenGH";
+                        string tenTuyenCol = "TennTuyenGH";
                         // Both checks test a fixed non-empty literal, so this branch always runs.
-                        if (!string.IsNullOrEmpty(str26) || !string.IsNullOrWhiteSpace(str26))
+                        if (!string.IsNullOrEmpty(tenTuyenCol) || !string.IsNullOrWhiteSpace(tenTuyenCol))
                         {
-                            CoreCols.SetValue(str26, g, TalriRo.CoreCols.GetString("Name", dr));
+                            CoreCols.SetValue(tenTuyenCol, g, TalriRo.CoreCols.GetString("Name", dr));
                         }
 
-                        var str2644 = "NoiNhan";
-                        if (!string.IsNullOrEmpty(str2644) || !string.IsNullOrWhiteSpace(str2644))
+                        var noiNhanCol = "NoiNhan";
+                        if (!string.IsNullOrEmpty(noiNhanCol) || !string.IsNullOrWhiteSpace(noiNhanCol))
                         {
                           
-                            CoreCols.SetValue(str2644, g, TalriRo.CoreCols.GetString("NoiNhan", dr));
+                            CoreCols.SetValue(noiNhanCol, g, TalriRo.CoreCols.GetString("NoiNhan", dr));
                         }
 
-                        var str2640 = "NoiGiao";
+                        var noiGiaoCol = "NoiGiao";
                       
                             // Unlike the two fields above, NoiGiao is written without a check.
-                            CoreCols.SetValue(str2640, g, TalriRo.CoreCols.GetString("NoiGiao", dr));
+                            CoreCols.SetValue(noiGiaoCol, g, TalriRo.CoreCols.GetString("NoiGiao", dr));
 
                     });
                 });
