@@ -120,12 +120,12 @@ WHERE a.ID1 IN (SELECT * FROM dbo.S00F_XuLyCatChuoi(@ID1List,';'))", "@ID1List",
                             var idchungtu = dt.Rows[0]["ID1"].ToString();
                             var sotiendathuHDS = PosBanHangs.GetTienDaTraHDS(idchungtu);
 
-                            var dtcheckghiso = PosBanHangs.getTypeGhiSo(dt.Rows[0]["TrangThaiCT"].ToString(), "HDBanSi", "cboTrangThaiCT");
+                            var isGhiSo = PosBanHangs.getTypeGhiSo(dt.Rows[0]["TrangThaiCT"].ToString(), "HDBanSi", "cboTrangThaiCT");
                             // A status that does not post to the ledger is refused once any
                             // payment has been received against the invoice. Without this check,
                             // the update and GhiSo below would run for an invoice that already has
                             // receipts.
-                            if (sotiendathuHDS > 0 && dtcheckghiso == false)
+                            if (sotiendathuHDS > 0 && isGhiSo == false)
                             {
                                 Msg.Warning("Đã tạo phiếu thu, không được phép chuyển trạng thái về " + dt.Rows[0]["TrangThaiCT"].ToString());
                                 return;
@@ -136,7 +136,7 @@ WHERE a.ID1 IN (SELECT * FROM dbo.S00F_XuLyCatChuoi(@ID1List,';'))", "@ID1List",
                             // GhiSo gets layer 0 when the new status is one that posts to the
                             // ledger and 1 otherwise. This matches the 0 used by "Ghi sổ" and the
                             // 1 used by "Khôi phục sổ" in the listing events below.
-                            int solop = dtcheckghiso ? 0 : 1;
+                            int solop = isGhiSo ? 0 : 1;
                             PosBanHangs.GhiSo(dt.Rows[0]["ID1"].ToString(), VCTypes.HoaDonSi, VCTypes.HoaDonSi, solop);
                                                    
 
