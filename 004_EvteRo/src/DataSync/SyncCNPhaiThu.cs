@@ -41,10 +41,9 @@ SELECT ID1, ISNULL(TienDaTra,0) TienDaTra, ISNULL(TienConNo,0) as TienConNo
 FROM S10T_CongNoCT_PhaiThu a WITH(NOLOCK) where @TuNgay <= NgayLap  and NgayLap<@DenNgay
 and LoaiCT = 'HDBH'
             ";
-            var result = Db.Query<RowCNPhaiThu>(sql,
+            return Db.Query<RowCNPhaiThu>(sql,
                 "@TuNgay", SqlDbType.NVarChar, DateUtils.SqlValue(_tuNgay),
                 "@DenNgay", SqlDbType.NVarChar, DateUtils.SqlValue(_denNgay.AddDays(1)));
-            return result;
         }
     }
 }

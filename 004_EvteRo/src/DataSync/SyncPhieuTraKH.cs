@@ -17,9 +17,8 @@ namespace EvteRo.DataSync
         {        }
         public override string GetSyncSql(SyncContext ctx)
         {
-            var a = $@"SELECT a.*,s.Version FROM S04T_PhieuTraHangKH_INFO a WITH(NOLOCK) 
+            return $@"SELECT a.*,s.Version FROM S04T_PhieuTraHangKH_INFO a WITH(NOLOCK) 
 INNER JOIN {SyncTableName} s on a.ID1=s.PID {GetSqlOffset(ctx)}";
-            return a;
         }
         /// <summary>
         /// Resolves the customer and two staff codes from the customer cache; unmatched codes leave

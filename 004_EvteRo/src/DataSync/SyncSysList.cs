@@ -12,11 +12,10 @@ namespace EvteRo.DataSync
         public override string GetSyncSql(SyncContext ctx)
         {
             // RowID is exposed as ID so incremental rows share the key shape of the full pull.
-            var a = $@"SELECT ID=a.RowID,a.ListType,a.ListCode,a.ListName,a.MultiSelect
+            return $@"SELECT ID=a.RowID,a.ListType,a.ListCode,a.ListName,a.MultiSelect
     ,a.Note,a.SapXep,a.MaMau,a.GhiSo,a.Nhom,s.Version
 FROM sys_List a WITH(NOLOCK) 
  INNER JOIN {SyncTableName} s on a.RowID=s.PID {GetSqlOffset(ctx)}";
-            return a;
         }
  
 
