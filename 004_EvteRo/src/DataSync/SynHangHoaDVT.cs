@@ -18,10 +18,10 @@ namespace EvteRo.DataSync
         /// </summary>
         public override void Sync(SyncContext ctx)
         {
-            var a = GetList(ctx)?.ToList();
-            if (a?.Count > 0)
+            var items = GetList(ctx)?.ToList();
+            if (items?.Count > 0)
             {
-                Upsert(a.ToList());
+                Upsert(items.ToList());
             }
         }
         public override IEnumerable<RowHangHoaDVT> GetList(SyncContext ctx)

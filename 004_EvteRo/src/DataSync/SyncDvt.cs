@@ -30,10 +30,10 @@ namespace EvteRo.DataSync
         }
         public override void Sync(SyncContext ctx)
         {
-            var a = GetList(ctx)?.ToList();
-            if (a?.Count > 0)
+            var items = GetList(ctx)?.ToList();
+            if (items?.Count > 0)
             {
-                Upsert(a);
+                Upsert(items);
             }
         }
         public override IEnumerable<RowDvt> GetList(SyncContext ctx)

@@ -48,10 +48,10 @@ namespace EvteRo.DataSync
                 return;
             }
 
-            var a = GetList(ctx)?.ToList();
-            if (a?.Count > 0)
+            var items = GetList(ctx)?.ToList();
+            if (items?.Count > 0)
             {
-                Upsert(a);
+                Upsert(items);
             }
         }
 

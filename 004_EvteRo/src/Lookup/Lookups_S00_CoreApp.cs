@@ -668,16 +668,16 @@ FROM dbo.S00T_KhachHang where SuDung = 1 and (LoaiKH=4 or IsKH = 1)";
 
         public override void GridSelectedRow(DataRow dr)
         {
-            double s1 = CoreCols.GetDouble(Cols.ThanhTienVC, g);
+            double thanhTienVC = CoreCols.GetDouble(Cols.ThanhTienVC, g);
             
             // The tax rate is taken from the Code column of the selected row and applied to the
             // transport amount; for example ThanhTienVC 1000000 and Code 0.1 give 100000, so Code
             // must hold a fraction, not a percentage.
-            double s2 = s1 * CoreCols.GetDouble("Code", dr);
+            double thueVAT = thanhTienVC * CoreCols.GetDouble("Code", dr);
             // The same tax amount goes into both columns, so either column name a grid uses
             // receives it.
-            CoreCols.SetValue("TienThue", g, s2);
-            CoreCols.SetValue("TienVAT", g, s2);
+            CoreCols.SetValue("TienThue", g, thueVAT);
+            CoreCols.SetValue("TienVAT", g, thueVAT);
         }
     }
     #endregion

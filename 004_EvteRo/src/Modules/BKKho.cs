@@ -141,9 +141,9 @@ namespace EvteRo.Modules
                     return;
                 }
                 //Kiểm tra đã tạo phiếu xuất
-                string k = DataUtil.QueryValueList("SELECT ID2 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1Ref = @ID1 and isnull(Huy,0) = 0 GROUP BY ID2", "@ID1", SqlDbType.NVarChar, ctx.ID1);
-                if (!String.IsNullOrEmpty(k)) {
-                    Msg.Warning("đã tạo phiếu xuất cho định mức này. Số phiếu xuất: " + k);
+                string soPhieuXuat = DataUtil.QueryValueList("SELECT ID2 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1Ref = @ID1 and isnull(Huy,0) = 0 GROUP BY ID2", "@ID1", SqlDbType.NVarChar, ctx.ID1);
+                if (!String.IsNullOrEmpty(soPhieuXuat)) {
+                    Msg.Warning("đã tạo phiếu xuất cho định mức này. Số phiếu xuất: " + soPhieuXuat);
                     return;
                 }
                 // Deleting marks the row as cancelled (Huy = 1) instead of removing it.

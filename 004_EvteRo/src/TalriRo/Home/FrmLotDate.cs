@@ -59,8 +59,8 @@ namespace TalriRo.Home
            
             for (int i = 0; i <= this.g.Rows.Count - 1; i++)
             {
-                string a = Fields.ToText(this.g[i, "SoNgayCL"], "");
-                int check = Fields.ToInt(a, 0);
+                string soNgayCL = Fields.ToText(this.g[i, "SoNgayCL"], "");
+                int check = Fields.ToInt(soNgayCL, 0);
                 // A missing or non-numeric SoNgayCL reads as 0, so that row is highlighted too.
                 if(!(check> 30))
                 {
