@@ -1,7 +1,7 @@
 namespace EvteRo.EInvoice
 {
     /// <summary>
-    /// One provider API call as written to S04T_EInvoice_Log (written from its callers: the VNPT
+    /// One provider API call as written to S04T_EInvoice_Log (the VNPT
     /// and MISA clients fill it, EInvoiceRepository.WriteLog stores it).
     /// </summary>
     public class EInvoiceLogEntry

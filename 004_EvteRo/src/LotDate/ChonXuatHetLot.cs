@@ -1,4 +1,4 @@
-// Dialog offering to issue out the small remainders of lots (written from its caller,
+// Dialog offering to issue out the small remainders of lots (opened by
 // S08F_PXKTuLGC.Check): it lists the lots this voucher draws from whose projected remainder
 // (SLConLaiNew) would be no more than the minimum stock (SLTonToiThieu or the group's MinQty),
 // all ticked; Yes hands the ticked lots back in Table.

@@ -1,4 +1,4 @@
-// Entry point of the sales-channel (omni) screens, written from its callers OmniConfigLoader and
+// Entry point of the sales-channel (omni) screens, called by OmniConfigLoader and
 // OmniOrdersLoader: the settings screen lists the configured channels of sys_OmniConfig and shows
 // the selected one's own settings view; the orders screen lists sys_OmniOrder and fetches new
 // orders from every enabled channel.

@@ -1,4 +1,4 @@
-// "Truy vấn chứng từ" window of a processing order (lệnh gia công), written from its callers in the
+// "Truy vấn chứng từ" window of a processing order (lệnh gia công), opened from the
 // processing-order lists (BkGiaCong, S08R_BangKe): it lists the stock vouchers made from the order
 // (their lines carry the order's ID1 in ID1Ref) and the vouchers linked to it in S00T_LinkChungTu.
 // Double-clicking a row opens that voucher.

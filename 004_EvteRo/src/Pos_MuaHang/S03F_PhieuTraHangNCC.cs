@@ -1,4 +1,4 @@
-// Supplier return slip (phiếu trả hàng nhà cung cấp), written for the callers that open it with
+// Supplier return slip (phiếu trả hàng nhà cung cấp), opened by its callers with
 // (ID1, copy): it mirrors the customer return slip S04F_PhieuTraHangKH and the purchase invoice
 // S03F_HoaDonMuaHang, and saves to S03T_PhieuTraHangNCC_INFO / S03T_PhieuTraHangNCC_ITEM.
 using System;

@@ -1,4 +1,4 @@
-// Transport reports (LGRP_*) named by the transport menu (ModuleVanTai) that had no loader;
+// Transport reports (LGRP_*) named by the transport menu (ModuleVanTai);
 // each follows its entry in PosReportSources.BaoCaoVanTai (procedure, hidden Type, filters,
 // subtotal and grouping columns).
 using System.Data;

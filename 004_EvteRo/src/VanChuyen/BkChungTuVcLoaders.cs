@@ -1,6 +1,6 @@
-// Transport listings named by the transport menu (ModuleVanTai) that had no loader: freight price
-// lists, transport orders, dispatch orders, settlements and repair slips. Written from the
-// registrations of the same screens in Modules/BKVanChuyen.cs and from the sibling loaders
+// Transport listings named by the transport menu (ModuleVanTai): freight price
+// lists, transport orders, dispatch orders, settlements and repair slips. They follow the
+// registrations of the same screens in Modules/BKVanChuyen.cs and the sibling loaders
 // (BkTuyenGhLoader, BkDinhMucDauXeLoader).
 using System;
 using System.Data;

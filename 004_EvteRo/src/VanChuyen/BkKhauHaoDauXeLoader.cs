@@ -1,5 +1,5 @@
 // Vehicle depreciation listing (FA_KhauHaoDauXe) named by the transport menu (ModuleVanTai) and
-// called by BkDinhMucDauXeLoader ("Truy vấn khấu hao"); written from the registration of the same
+// called by BkDinhMucDauXeLoader ("Truy vấn khấu hao"); it matches the registration of the same
 // screen in Modules/BKVanChuyen.cs (FA_GetList_KhauHaoTS, FA_KhauHaoTS, FA_GhiSoKhauHaoTS).
 using System;
 using System.Data;

@@ -8,8 +8,8 @@ using RestSharp;
 namespace EvteRo.EInvoice.Misa
 {
     /// <summary>
-    /// REST client of MISA meInvoice (written from its callers in MisaMeInvoiceProvider and the
-    /// log viewer). It keeps one bearer token per API group, taken from the stored config while
+    /// REST client of MISA meInvoice, used by MisaMeInvoiceProvider and the
+    /// log viewer. It keeps one bearer token per API group, taken from the stored config while
     /// it is valid and otherwise requested again and saved through the store; every call is
     /// logged through the store with the passwords masked.
     /// </summary>

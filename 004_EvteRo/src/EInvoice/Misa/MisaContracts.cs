@@ -4,8 +4,8 @@ using Newtonsoft.Json.Linq;
 
 namespace EvteRo.EInvoice.Misa
 {
-    // Request and response bodies of the MISA meInvoice API (written from their callers:
-    // MisaMappers fills them, MisaMeInvoiceProvider sends them through MisaApiClient). Null
+    // Request and response bodies of the MISA meInvoice API: MisaMappers fills them,
+    // MisaMeInvoiceProvider sends them through MisaApiClient. Null
     // members are left out of the JSON, which is what MisaMappers relies on for its "omitempty"
     // fields.
 

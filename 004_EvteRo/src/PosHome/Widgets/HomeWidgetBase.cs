@@ -1,5 +1,5 @@
-// Written for the mend pass: HomeWidgetBase and UcUniversalWidget, which the home dashboard
-// (PrineVo.Home.UcHomeDashboard) creates for each registered widget and nothing defined. They live
+// HomeWidgetBase and UcUniversalWidget, which the home dashboard
+// (PrineVo.Home.UcHomeDashboard) creates for each registered widget. They live
 // in the namespace the dashboard reads (PrineVo.Home.Widgets). UcUniversalWidget renders any
 // WidgetDefinition: a title bar, the filter tabs, a grid (Kind Grid) or a list of items (other
 // kinds), a status line while loading / empty / failed, and the "view all" link.

@@ -1,5 +1,5 @@
-// Lazada Open Platform calls of the Lazada channel (written from its callers, LazadaConfigView and
-// LazadaProvider, on the model of HaravanFactory and SendoFactory). Requests are signed as the
+// Lazada Open Platform calls of the Lazada channel (used by LazadaConfigView and
+// LazadaProvider, like HaravanFactory and SendoFactory). Requests are signed as the
 // platform documents: HMAC-SHA256 with the app secret over the API path followed by the
 // parameters sorted by name (name then value), upper-case hex.
 using System;

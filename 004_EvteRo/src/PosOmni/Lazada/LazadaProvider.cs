@@ -1,4 +1,4 @@
-// Lazada sales channel (written from its callers, LazadaConfigView and OmniManager, on the model of
+// Lazada sales channel (used by LazadaConfigView and OmniManager, like
 // the Haravan and Sendo providers): the app credentials, the authorization code the user pastes
 // after logging in, and the tokens it is exchanged for.
 using System.Windows.Forms;

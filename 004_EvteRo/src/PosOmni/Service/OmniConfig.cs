@@ -5,7 +5,7 @@ using PrineVo;
 namespace EvteRo.PosOmni.Service
 {
     /// <summary>
-    /// Storage of the sales-channel settings (written from its callers, the channel config views).
+    /// Storage of the sales-channel settings, used by the channel config views.
     /// One row of sys_OmniConfig per provider: the channel, name and flags as columns for lookups,
     /// and the whole provider as JSON in Data.
     /// </summary>

@@ -3,7 +3,7 @@ using EvteRo.PosOmni.View;
 namespace EvteRo.PosOmni.Service
 {
     /// <summary>
-    /// One configured sales channel (written from its subclasses and the config views). The
+    /// One configured sales channel. The
     /// subclass adds its own credentials; OmniConfig stores the whole object as JSON in
     /// sys_OmniConfig, and ID links the channel's orders in sys_OmniOrder.
     /// </summary>

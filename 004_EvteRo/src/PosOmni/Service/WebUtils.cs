@@ -1,4 +1,4 @@
-// Small HTTP helper of the sales-channel providers (written from its caller, SendoFactory.GetToken):
+// Small HTTP helper of the sales-channel providers (used by SendoFactory.GetToken):
 // posts a form with extra headers and returns the response body as text.
 using System.Collections.Generic;
 using System.IO;
