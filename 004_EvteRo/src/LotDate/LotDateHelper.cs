@@ -191,8 +191,7 @@ namespace EvteRo.LotDate
                 sqlQuery = "select top 1 convert(varchar,HanDung,103) from dbo.S10T_SoHangHoa WITH(NOLOCK)\r\nwhere IdLot = @IdLot and LoaiNX=@LoaiNX";
             }
 
-            string val = Db.QueryScalar<string>(sqlQuery, "@IdLot", SqlDbType.VarChar, idlot, "@LoaiNX", SqlDbType.NVarChar, "Xuat");
-            return val;
+            return Db.QueryScalar<string>(sqlQuery, "@IdLot", SqlDbType.VarChar, idlot, "@LoaiNX", SqlDbType.NVarChar, "Xuat");
         }
 
         /// <summary>
@@ -712,8 +711,7 @@ namespace EvteRo.LotDate
             // The item list is '|'-separated and split by S00F_XuLyCatChuoi; a null list becomes
             // "" and matches nothing.
             string sql = "SELECT ID,ID1,MaBienThe,IdLot,SLXuat,SoLuongCW,MaKho\r\nFROM dbo.S10T_SoHangHoa  WITH(NOLOCK)\r\nWHERE MaBienThe in (SELECT ma FROM dbo.S00F_XuLyCatChuoi(@MaHangs,'|')) \r\n    and ID1=@ID1\r\n    \r\norder by ID1";
-            DataTable table = Db.QueryReturnTable(sql, "@MaHangs", SqlDbType.NVarChar, mahang ?? "", "@ID1", SqlDbType.NVarChar, ID1);
-            return table;
+            return Db.QueryReturnTable(sql, "@MaHangs", SqlDbType.NVarChar, mahang ?? "", "@ID1", SqlDbType.NVarChar, ID1);
         }
 
         public static IDictionary<int, double> GetSL_dtItemOld(DataTable dtitemold)
@@ -775,15 +773,13 @@ namespace EvteRo.LotDate
         {
             // The procedure is given the current time and an empty ID1. Type 1 is used for
             // available quantities, and 0 by default.
-            DataTable dt = Db.FetchTable("S00S_Validate_XuatHang",
+            return Db.FetchTable("S00S_Validate_XuatHang",
             "@Ngay", SqlDbType.NVarChar, DateUtils.SqlValue(DateTime.Now),
             "@MaKho", SqlDbType.NVarChar, sMaKho,
             "@MaHang", SqlDbType.NVarChar, mahangs,
             "@Type", SqlDbType.SmallInt, Type,
             "@ID1", SqlDbType.NVarChar, ""
             );
-
-            return dt;
         }
 
         // Lấy số lượng tồn
@@ -798,8 +794,7 @@ FROM dbo.S10T_SoHangHoa a WITH(NOLOCK)
     inner join S00T_NhomHang nh WITH(NOLOCK) on hh.NhomHang = nh.MaNhom
 WHERE a.MaBienThe in (SELECT ma FROM dbo.S00F_XuLyCatChuoi(@MaHangs,'|'))
 group by a.MaBienThe,a.MaHang,a.SoLot,a.HanDung,a.IdLot,hh.SLTonToiThieu,nh.MinQty,hh.TinhTonKho";
-            DataTable dtr = Db.QueryReturnTable(sql, "@MaHangs", SqlDbType.NVarChar, mahang ?? "");
-            return dtr;
+            return Db.QueryReturnTable(sql, "@MaHangs", SqlDbType.NVarChar, mahang ?? "");
         }
 
         /// <summary>

@@ -265,9 +265,7 @@ namespace EvteRo.PosAll
         {
             var calc = new CalcEngine();
             calc.DataContext = row;
-            var object1 = calc.Parse(exp).Evaluate();
-
-            return object1;
+            return calc.Parse(exp).Evaluate();
         }
     }
 }

@@ -20,7 +20,7 @@ namespace EvteRo.PosGiaCong
         {
             // The title reads column TenHD. The settlement title reads TenHopDong, so each name
             // must match the columns its own list returns.
-            var info = new RefInfo()
+            return new RefInfo()
             .WithOnTitle(g => "Hợp đồng: " + g.ID2 + "-" + CoreCols.GetString("TenHD", g))
             .WithRefs(
                 Refs.RefItem("Phiếu quyết toán", "S08F_BKPhieuQuyetToan.g", LoaiCT.PQT).WithGetData(
@@ -34,7 +34,6 @@ namespace EvteRo.PosGiaCong
                 Refs.RefItem("Phiếu chi", "S05F_BK_PhieuChiTien.g", LoaiCT.CTH).WithGetData(
                    id => Db.FetchTable("S09S_GetRef_HopDong_PCT", "@MaHopDong", SqlDbType.NVarChar, id))
              );
-            return info;
         }
     }
 
@@ -47,7 +46,7 @@ namespace EvteRo.PosGiaCong
 
         public RefInfo GetInfo()
         {
-            var info = new RefInfo()
+            return new RefInfo()
             .WithOnTitle(g => "Quyết toán: " + g.ID2 + "-hợp đồng: " + CoreCols.GetString("TenHopDong", g))
             .WithRefs(
                 Refs.RefItem("Phiếu NK Công trình", "S08F_BKPNKCongTrinh.g", LoaiCT.NGC).WithGetData(
@@ -57,7 +56,6 @@ namespace EvteRo.PosGiaCong
                 Refs.RefItem("Phiếu thu", "S05F_BK_PhieuThuTien.g", LoaiCT.TTH).WithGetData(
                    id => Db.FetchTable("S08S_GetRef_PhieuQuyetToan_PTT", "@ID1PQT", SqlDbType.NVarChar, id))
              );
-            return info;
         }
     }
 }

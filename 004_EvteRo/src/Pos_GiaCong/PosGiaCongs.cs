@@ -683,12 +683,11 @@ WHERE b.ID1=@ID1HopDong AND  a.DotTT = @DotTT", "@ID1HopDong", SqlDbType.NVarCha
                 index++;
             }
 
-            var res = new ValidateLotDateRes()
+            return new ValidateLotDateRes()
             {
                 dtWarn = dtCanhBao.Rows.Count <= 0 ? null : dtCanhBao,
                 dtConLai = dtConLai
             };
-            return res;
         }
 
 

@@ -450,8 +450,7 @@ namespace EvteRo.Pos_GiaCong
             searchRequest.GridDetailName = "S08F_LenhGiaCong.g";
             searchRequest.GetDetail = delegate(PrineVo.FormGetParam getParam, string ID1)
             {
-                DataTable result = Db.FetchTable("S08S_GetLenhGiaCongItem", "@ID1", SqlDbType.NVarChar, ID1, "@lang", SqlDbType.NVarChar, base.lg);
-                return result;
+                return Db.FetchTable("S08S_GetLenhGiaCongItem", "@ID1", SqlDbType.NVarChar, ID1, "@lang", SqlDbType.NVarChar, base.lg);
             };
             searchRequest.OnSelected = delegate(EvteRo.Pos_Common.SearchContext ctx)
             {

@@ -45,8 +45,7 @@ namespace EvteRo.Pos_VanChuyen
 
         protected override List<ButtonEvent> GetToolbarButtons()
         {
-            List<ButtonEvent> lst = base.GetToolbarButtons();
-            return lst;
+            return base.GetToolbarButtons();
         }
 
         public void SetLoaiCT(string LoaiCT)

@@ -431,9 +431,7 @@ namespace EvteRo.Pos_VanChuyen
 		   // query completes.
 		   using (DbExecutor db = new DbExecutor()){
 		
-			   var tb =  db.ExecQuery_ReturnTable("LG_GetCodeName_LDX");
-		
-			   return tb;
+			   return db.ExecQuery_ReturnTable("LG_GetCodeName_LDX");
 		   }
 	    }
 

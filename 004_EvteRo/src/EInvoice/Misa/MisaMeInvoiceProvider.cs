@@ -25,7 +25,7 @@ namespace EvteRo.EInvoice.Misa
         private const int PageSize = 100;
 
         /// <summary>
-        /// MaxBatch repeats MaxDraftsPerRequest as a literal, so change both together.
+        /// MaxBatch is MaxDraftsPerRequest, so a batch never holds more than one request accepts.
         /// RetryPublishCodes and DuplicateCodes must match the ErrorCode strings the portal returns
         /// exactly.
         /// </summary>
@@ -33,7 +33,7 @@ namespace EvteRo.EInvoice.Misa
         {
             DisplayName = "MISA meInvoice",
             PortalName = "meInvoice",
-            MaxBatch = 30,
+            MaxBatch = MaxDraftsPerRequest,
             DelayBetweenBatches = TimeSpan.FromSeconds(3.0),
             RequiresTemplateForDraft = true,
             RequiresTemplateForPublish = false,

@@ -71,8 +71,7 @@ namespace EvteRo.EInvoice.Vnpt
 
             // key sits beside Invoice inside Inv.
             var docRoot = new XElement("Invoices", new XElement("Inv", new XElement("key", inv.RefID), root));
-            string json = docRoot.ToString(SaveOptions.DisableFormatting);
-            return json;
+            return docRoot.ToString(SaveOptions.DisableFormatting);
         }
 
         private static XElement Product(EInvoiceItemDto it)

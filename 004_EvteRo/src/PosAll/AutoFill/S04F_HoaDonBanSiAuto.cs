@@ -59,8 +59,7 @@ namespace EvteRo.PosAll.AutoFill
 
         protected override List<ButtonEvent> GetToolbarButtons()
         {
-            List<ButtonEvent> ls = base.GetToolbarButtons();
-            return ls;
+            return base.GetToolbarButtons();
         }
 
         #region when click master button
@@ -948,7 +947,7 @@ namespace EvteRo.PosAll.AutoFill
                 // The grid is cleared first because the fill writes straight into the grid's
                 // backing table.
                 g.ClearRows();
-                var dtItem = (DataTable)g.Table;
+                var dtItem = g.Table;
                 var dtHangHoa = Db.FetchTable("S00S_GetDataHangHoaGia"
                     , "@MaBG", SqlDbType.NVarChar, cboMaBG.SelectedValue
                     , "@LoaiBG", SqlDbType.Int, 0

@@ -90,8 +90,7 @@ ORDER BY a.NgayLap DESC, a.ID1 DESC";
             // Admins pass an empty code, which the WHERE clause reads as every salesperson; others
             // see only rows with their own MaNVKD. statusFilter comes only from the fixed literals
             // above; the employee code is passed as a parameter.
-            DataTable dt = await Db.QueryTableAsync(token, sql, new object[] { "@MaNVKD", SqlDbType.NVarChar, CurrentUser.IsAdminGroup ? "" : CurrentUser.EmpID }).ConfigureAwait(false);
-            return dt;
+            return await Db.QueryTableAsync(token, sql, new object[] { "@MaNVKD", SqlDbType.NVarChar, CurrentUser.IsAdminGroup ? "" : CurrentUser.EmpID }).ConfigureAwait(false);
         }
 
         /// <inheritdoc />

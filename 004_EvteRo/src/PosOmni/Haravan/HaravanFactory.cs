@@ -15,8 +15,7 @@ namespace EvteRo.PosOmni.Haravan {
         }
 
         public static HaravanProvider Parse(string data) {
-            var item = PrineVo.StringUtils.Deserialize<HaravanProvider>(data);
-            return item;
+            return PrineVo.StringUtils.Deserialize<HaravanProvider>(data);
         }
 
         public static HaravanProvider TestConnection(this HaravanProvider provider, string appKey, string password) {
