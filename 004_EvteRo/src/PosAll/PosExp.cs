@@ -102,25 +102,25 @@ namespace EvteRo.PosAll
 
             List<string> MH_ArCT = new List<string> { ddh, hdl, hdb, phtkh, "S04F_HoaDonDichVu.g", "S04F_HoaDonSuaChua.g" };
 
-            var mySs1 = new List<string> { Grid("S03F_DonDatHangMua"), Grid("S03F_HoaDonMuaHang"), Grid("S03F_PhieuTraHangNCC"), Grid("S03F_YeuCauMuaHang"), Grid("S06F_LenhLapRapTD") };
+            var muaHang = new List<string> { Grid("S03F_DonDatHangMua"), Grid("S03F_HoaDonMuaHang"), Grid("S03F_PhieuTraHangNCC"), Grid("S03F_YeuCauMuaHang"), Grid("S06F_LenhLapRapTD") };
 
             var vanChuyen = new List<string> { Grid("LG_DonHangVC"), Grid("LG_LenhDieuXe"), Grid("LG_QuyetToanVC"), "LG_QuyetToanVC.g" };
 
-            var mySs2 = new List<string>();
-            mySs2.AddRange(MH_ArCT);
-            mySs2.AddRange(mySs1);
+            var muaBan = new List<string>();
+            muaBan.AddRange(MH_ArCT);
+            muaBan.AddRange(muaHang);
 
-            mySs2.SystemExpr("TienCK2", ExpTienCK2);
-            mySs2.SystemExpr("TienCK", ExpTienCK);
-            mySs2.SystemExpr("TienVAT", ExpTienVAT(PosThietLap.VATTruocCK));
+            muaBan.SystemExpr("TienCK2", ExpTienCK2);
+            muaBan.SystemExpr("TienCK", ExpTienCK);
+            muaBan.SystemExpr("TienVAT", ExpTienVAT(PosThietLap.VATTruocCK));
             // The third argument ties the percent to the discount amount it is derived from.
-            mySs2.SystemExpr("CK", ExpCK, "TienCK");
+            muaBan.SystemExpr("CK", ExpCK, "TienCK");
 
             // Purchase forms price on DonGia; sales forms below price on GiaBan, except sales
             // orders which use DonGia.
-            mySs1.SystemExpr("TienHang", ExpTienHangAp(PosThietLap.IsQLCatchWeight));
-            mySs1.SystemExpr("ThanhTien", ExpThanhTien);
-            mySs1.SystemExpr("DonGiaNet", ExpDonGiaNet);
+            muaHang.SystemExpr("TienHang", ExpTienHangAp(PosThietLap.IsQLCatchWeight));
+            muaHang.SystemExpr("ThanhTien", ExpThanhTien);
+            muaHang.SystemExpr("DonGiaNet", ExpDonGiaNet);
 
             ddh.SystemExpr("TienHang", ExpTienHangAr(PosThietLap.IsQLCatchWeight, "DonGia"));
             new List<string> { hdl, hdb, phtkh, "S04F_HoaDonDichVu.g", "S04F_HoaDonSuaChua.g" }.SystemExpr("TienHang", ExpTienHangAr(PosThietLap.IsQLCatchWeight, "GiaBan"));

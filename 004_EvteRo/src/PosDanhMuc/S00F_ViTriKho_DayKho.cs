@@ -152,18 +152,18 @@ FROM S00T_DMViTriKho WHERE MaDay=@MaDay AND MaKho=@MaKho and MaTang=@MaTang and 
             // figures.
             dic[maKe] = row;
 
-            var ssval = "";
+            var cellText = "";
             if (row.Ton > 0)
             {
                 // This formats the same way as DoLoadDay, except that zero stock shows the
                 // capacity alone, for example "2,000".
-                ssval = $"{row.Ton.ToString("#,###")}/{row.TonMax.ToString("#,###")}";
+                cellText = $"{row.Ton.ToString("#,###")}/{row.TonMax.ToString("#,###")}";
             }
             else
             {
-                ssval = $"{row.TonMax.ToString("#,###")}";
+                cellText = $"{row.TonMax.ToString("#,###")}";
             }
-            g[dong, maKe] = ssval;
+            g[dong, maKe] = cellText;
         }
 
         /// <summary>
@@ -191,14 +191,14 @@ FROM S00T_DMViTriKho WHERE MaDay=@MaDay AND MaKho=@MaKho and MaTang=@MaTang and 
             var sql = PosThietLap.IV_SodokhoTheoSoLuongCW ? "SELECT Id=MaViTri,Row=MaTang,Col=MaKe,Ton=SLCWTon,TonMax=SLTonToiDa FROM S00T_DMViTriKho WHERE maday=@MaDay AND MaKho=@MaKho"
                                                           : "SELECT Id=MaViTri,Row=MaTang,Col=MaKe,Ton=SLTon,TonMax=SLTonToiDa FROM S00T_DMViTriKho WHERE maday=@MaDay AND MaKho=@MaKho";
 
-            var ssrow = Db.Query<ViTriKhoRow>(sql, "@MaDay", SqlDbType.NVarChar, DayKho.Code
+            var viTriRows = Db.Query<ViTriKhoRow>(sql, "@MaDay", SqlDbType.NVarChar, DayKho.Code
                                                 , "@MaKho", SqlDbType.NVarChar, MaKho
                                                 , "@SLTon", SqlDbType.NVarChar, PosThietLap.IV_SodokhoTheoSoLuongCW ? "SLCWTon" : "SLTon");
 
             for (int i = 0; i < ListRows.Count; i++)
             {
                 var tangKho = ListRows[i];
-                var ssrowTon = ssrow.Where(r => r.Row == tangKho.Code).ToList();
+                var viTriCuaTang = viTriRows.Where(r => r.Row == tangKho.Code).ToList();
                 var row = dtViTriKho.Rows[i];
                 Dictionary<string, ViTriKhoRow> dic;
                 dicTangKo.TryGetValue(i, out dic);
@@ -208,26 +208,26 @@ FROM S00T_DMViTriKho WHERE MaDay=@MaDay AND MaKho=@MaKho and MaTang=@MaTang and 
                     dicTangKo[i] = dic;
                 }
 
-                foreach (var ss in ssrowTon)
+                foreach (var ss in viTriCuaTang)
                 {
-                    var tckk_tonvalue = ss.Ton;
-                    var tckk_tonMax = ss.TonMax;
+                    var ton = ss.Ton;
+                    var tonMax = ss.TonMax;
                     dic[ss.Col] = ss;
-                    if (tckk_tonMax > 0)
+                    if (tonMax > 0)
                     {
                         // With a positive capacity the cell shows "stock/capacity". The "#,###"
                         // format prints nothing for 0 and rounds fractions, so 0 of 100 shows
                         // "/100" and 1234.5 of 2000 shows "1,235/2,000".
-                        row[ss.Col] = tckk_tonvalue == 0 && tckk_tonMax == 0
+                        row[ss.Col] = ton == 0 && tonMax == 0
                                           ? ""
-                                          : $"{tckk_tonvalue.ToString("#,###")}/{tckk_tonMax.ToString("#,###")}";
+                                          : $"{ton.ToString("#,###")}/{tonMax.ToString("#,###")}";
                         continue;
                     }
                     else
                     {
                         // With no capacity the cell shows only the stock, or stays blank when
                         // stock is 0.
-                        row[ss.Col] = tckk_tonvalue == 0 ? "" : $"{tckk_tonvalue.ToString("#,###")}";
+                        row[ss.Col] = ton == 0 ? "" : $"{ton.ToString("#,###")}";
                         continue;
                     }
                 }

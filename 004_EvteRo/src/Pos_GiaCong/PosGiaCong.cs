@@ -310,7 +310,7 @@ WHERE b.ID1=@ID1HopDong AND  a.DotTT = @DotTT",
             return DataUtil.QueryValueList("SELECT ID2 FROM dbo.S10T_SoHangHoa WHERE ID1Ref = @ID1 GROUP BY ID2", "@ID1", SqlDbType.NVarChar, ID1);
         }
 
-        public static string GetPQTOfPNKCongTrinhg(string ID1)
+        public static string GetPQTOfPNKCongTrinh(string ID1)
         {
             return DataUtil.QueryValueList("SELECT ID2 FROM dbo.S10T_SoHangHoa WHERE ID1Ref = @ID1 and LoaiCT = 'PQT' GROUP BY ID2", "@ID1", SqlDbType.NVarChar, ID1);
         }

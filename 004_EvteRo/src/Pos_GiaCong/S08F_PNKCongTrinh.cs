@@ -85,10 +85,10 @@ namespace EvteRo.Pos_GiaCong
         /// </summary>
         protected override bool PreEdit()
         {
-            string GetPQTOfPNKCongTrinhg = PosGiaCongs.GetPQTOfPNKCongTrinhg(txtID1.Text);
-            if (!string.IsNullOrEmpty(GetPQTOfPNKCongTrinhg))
+            string pqt = PosGiaCongs.GetPQTOfPNKCongTrinh(txtID1.Text);
+            if (!string.IsNullOrEmpty(pqt))
             {
-                Msg.Warning("Đã tạo Phiếu quyết toán cho Phiếu nhập kho công trình này, không được phép sửa.\r\nChứng từ: " + GetPQTOfPNKCongTrinhg, null);
+                Msg.Warning("Đã tạo Phiếu quyết toán cho Phiếu nhập kho công trình này, không được phép sửa.\r\nChứng từ: " + pqt, null);
                 return false;
             }
             return base.PreEdit();

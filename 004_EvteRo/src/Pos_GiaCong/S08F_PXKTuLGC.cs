@@ -121,22 +121,22 @@ namespace EvteRo.Pos_GiaCong
             string msg = "";
             // Remembers the first field that failed so focus goes there, even though every message
             // is gathered.
-            int legetFocus = 0;
+            int firstControl = 0;
             if (txtID2.IsEmpty && txtID2.AllowEdit)//Mã phiếu nhập; an auto-numbered (read-only) box gets its number at the save
             {
                 msg = "Chưa nhập mã phiếu.\r\n";
-                legetFocus = 1;
+                firstControl = 1;
             }
             string checkMa = "";
             if (txtID2.AllowEdit && !txtID2.IsValidNhapMa(ref checkMa))
             {
                 msg += "Mã phiếu " + checkMa + "\r\n";
-                if (legetFocus == 0) legetFocus = 1;
+                if (firstControl == 0) firstControl = 1;
             }
             if (cboKhoXuat.IsEmpty)
             {
                 msg += "Chưa chọn kho hàng.\r\n";
-                if (legetFocus == 0) legetFocus = 3;
+                if (firstControl == 0) firstControl = 3;
             }
             if (g.IsEmpty)
                 msg += "Chưa nhập hàng hoá và giá.\r\n";
@@ -144,10 +144,10 @@ namespace EvteRo.Pos_GiaCong
             if (dtpNgayHT.IsEmpty)
             {
                 msg += "Ngày HT không được để trống.";
-                if (legetFocus == 0) legetFocus = 2;
+                if (firstControl == 0) firstControl = 2;
             }
             //Focus
-            switch (legetFocus)
+            switch (firstControl)
             {
                 case 1:
                     txtID2.Focus();

@@ -525,7 +525,7 @@ namespace EvteRo.Pos_GiaCong
 
         protected override void btnF8_Click(object sender, EventArgs e)
         {
-            var xportr = new ValvaTix.XlsxExporter("S08F_PhieuNhapKhau_Export.xlsx");
+            var exporter = new ValvaTix.XlsxExporter("S08F_PhieuNhapKhau_Export.xlsx");
 
             DataTable dtCompanyInfo = DbFuncs.GetCompanyInfo();
 

@@ -553,8 +553,8 @@ namespace EvteRo.Pos_MuaHang
 			// header matches its lines even if the user never saves. The comparison is exact.
 			if (Mode == Status_Form.Edit)
 			{
-				var tongiplai = this.g.GetSubTotal(Cols.TienHang);
-				if (this.txtTienHang.NumValue != tongiplai)
+				var tongTienHang = this.g.GetSubTotal(Cols.TienHang);
+				if (this.txtTienHang.NumValue != tongTienHang)
 				{
 					TinhTongTien();
 					// With no ID1 there is no stored row to update, so only drInfo is refreshed.

@@ -92,8 +92,8 @@ namespace EvteRo.PosAll.AutoFill
 
                     if (TongTien < ChietKhau)
                     {
-                        double Darg = ChietKhau - TongTien;
-                        TienHang -= Darg;
+                        double excess = ChietKhau - TongTien;
+                        TienHang -= excess;
                         // The trimmed amount is spread back over the quantity.
                         Gia = (TienHang / SoLuong).RoundSoTien();
                     }
