@@ -456,12 +456,12 @@ namespace EvteRo.Pos_VanChuyen
             // Copies are used so renaming them for the report, and adding them to a new DataSet,
             // leaves the bound tables untouched.
             DataTable dtSPItem = dtItem.Copy(); dtSPItem.TableName = "dtItem";
-            DataTable dtClpCPhiiSPItem = dtCPhi.Copy(); dtClpCPhiiSPItem.TableName = "dtCPhi";
+            DataTable dtCPhiCopy = dtCPhi.Copy(); dtCPhiCopy.TableName = "dtCPhi";
             DanhMucs.FillHangHoaExtra(dtSPItem);
             DataTable dtInfo = PopulateDtInfo();
             ds.Tables.Add(dtInfo);
             ds.Tables.Add(dtSPItem);
-            ds.Tables.Add(dtClpCPhiiSPItem);
+            ds.Tables.Add(dtCPhiCopy);
             frmReport.ShowReport(this, ds, Name);
         }
 
