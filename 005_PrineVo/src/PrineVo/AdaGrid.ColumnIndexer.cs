@@ -2,7 +2,7 @@ namespace PrineVo
 {
     /// <summary>
     /// g["Col"]: the cell of the current row (Row) in the named column, read and written by the
-    /// lookup handlers that fill a grid row from a pick. Written for the callers.
+    /// lookup handlers that fill a grid row from a pick.
     /// </summary>
     public partial class AdaGrid
     {

@@ -1,6 +1,6 @@
-// The program's own data grid over C1FlexGrid (written from its callers; FlatGrid, the DataGridView
-// successor, was the model for the members the two share: Table, GetValue/SetValue, SetFormatGrid,
-// EditorText, aaColNotNull, ID1, GroupBy, combo editors ...).
+// The program's own data grid over C1FlexGrid. It shares many members with FlatGrid, the
+// DataGridView successor: Table, GetValue/SetValue, SetFormatGrid, EditorText, aaColNotNull, ID1,
+// GroupBy, combo editors ...
 // Columns are addressed by name (Cols[...].Name); data rows are rows >= Rows.Fixed that are neither
 // subtotal/group rows (nodes) nor the new-row template.
 using C1.Win.C1FlexGrid;

@@ -7,7 +7,7 @@ namespace PrineVo
     /// Members that editor subclasses declared as self-configuring lookups (combo and drop-down
     /// classes in the Lookup folders) override or read: Setup runs once, when the control is
     /// created; Entity is the entity of the edit form that holds the editor; MenuFormList names
-    /// the list form of the data shown. Written for the callers.
+    /// the list form of the data shown.
     /// </summary>
     public partial class BaseEditor
     {

@@ -2,7 +2,7 @@ namespace PrineVo
 {
     /// <summary>
     /// ColBuilder.BindColumn, the name callers use for ColBuilder.Bind (ColView.BindColumn is the
-    /// same field as ColView.BindSource). Written for the callers; ColBuilder is not partial.
+    /// same field as ColView.BindSource). An extension method, as ColBuilder is not partial.
     /// </summary>
     public static class ColBuilderBindColumn
     {

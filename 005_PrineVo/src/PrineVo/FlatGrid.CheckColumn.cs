@@ -7,8 +7,8 @@ using System.Windows.Forms;
 namespace PrineVo
 {
     // Check column of FlatGrid: a bool column of the source table shown as a tick box in front
-    // of the other columns (WithCheckColumn). Written from the callers in FlatGrid.6.cs,
-    // FlatGrid_Cell.cs and the forms that use CheckedRows / CheckedChanged.
+    // of the other columns (WithCheckColumn). Used by FlatGrid.PublicApi.cs, FlatGrid_Cell.cs
+    // and the forms that use CheckedRows / CheckedChanged.
     public partial class FlatGrid
     {
         // Set while WriteCheck writes, so the table's ColumnChanged handler does not report the

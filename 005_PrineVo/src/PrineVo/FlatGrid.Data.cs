@@ -13,8 +13,7 @@ using PrineVo.Controls.Grid;
 namespace PrineVo
 {
     // Values, column formulas, totals, columns from the data source, loading overlay and the
-    // editing-control key hook of FlatGrid. Written from the callers in the FlatGrid partial
-    // files, IGridData and the forms.
+    // editing-control key hook of FlatGrid.
     public partial class FlatGrid
     {
         /// <summary>Lookup key (registry key or type) → whether its lookup has a KeyDown trigger.</summary>

@@ -11,8 +11,8 @@ using PrineVo.Controls.Grid;
 namespace PrineVo
 {
     // Column, advanced and search filters, find (Ctrl+F / F3) and the filter help panel of
-    // FlatGrid. Written from the callers in FlatGrid_Cell.cs (BuildGridFilter), FlatGrid.12.cs
-    // (find bar), FlatColumnFilterPopup, FlatGridAdvancedFilterDialog and the forms.
+    // FlatGrid. Used by FlatGrid_Cell.cs (BuildGridFilter), FlatGrid.RowsAndExport.cs (find bar),
+    // FlatColumnFilterPopup, FlatGridAdvancedFilterDialog and the forms.
     public partial class FlatGrid
     {
         /// <summary>Date texts read day first (dd/MM/yyyy) before any culture reading.</summary>

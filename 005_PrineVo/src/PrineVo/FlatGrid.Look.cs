@@ -10,8 +10,6 @@ using PrineVo.Controls;
 namespace PrineVo
 {
     // Colours, kept row/cell styles, badges, progress bars and search marks of FlatGrid.
-    // Written from the callers in FlatGrid.2.cs, FlatGrid.5.cs, FlatGrid.6.cs, FlatGrid.10.cs,
-    // FlatGrid.11.cs, FlatGrid_Cell.cs and GridControllerWindow.FlatGrid.cs.
     public partial class FlatGrid
     {
         // ── Colours of the classic (AdaGrid) style ─────────────────────────

@@ -10,9 +10,8 @@ using PrineVo.Controls.Grid;
 namespace PrineVo
 {
     // Quick filter row of FlatGrid: one text box per column under the column captions; what is
-    // typed filters the rows after a short pause. Written from the callers in FlatGrid.cs,
-    // FlatGrid.2.cs, FlatGrid.4.cs, FlatGrid.6.cs, FlatGrid.8.cs, FlatGrid.10.cs,
-    // GridControllerWindow.FlatGrid.cs and the forms (WithQuickFilterRow, QuickFilterRowVisible).
+    // typed filters the rows after a short pause. The forms turn it on with WithQuickFilterRow
+    // and QuickFilterRowVisible.
     public partial class FlatGrid
     {
         /// <summary>The quick filter row may be shown (its menu item is offered).</summary>

@@ -7,7 +7,7 @@ namespace PrineVo.GridDatePicker
     /// <summary>
     /// Calendar shown under a date cell of FlatGrid (inside a PopupEditor). A click on a day,
     /// Enter, "Hôm nay" or "Xóa" raises DatePicked with the date, or null to clear the cell.
-    /// Written from its callers in FlatGrid.4.cs (SetDate, HandleKey, DatePicked).
+    /// FlatGrid.InputMasks.cs drives it through SetDate, HandleKey and DatePicked.
     /// </summary>
     public class FlatGridDatePopup : UserControl
     {

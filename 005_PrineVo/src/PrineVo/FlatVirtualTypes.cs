@@ -2,8 +2,8 @@ using System;
 
 namespace PrineVo
 {
-    // Small types of FlatGrid's virtual mode, written from their callers in IFlatVirtualSource,
-    // DataViewVirtualSource and FlatGrid.5.cs.
+    // Small types of FlatGrid's virtual mode, used by IFlatVirtualSource, DataViewVirtualSource
+    // and FlatGrid.Virtual.cs.
 
     /// <summary>Index of the source row whose values changed.</summary>
     public class FlatVirtualRowEventArgs : EventArgs

@@ -5,7 +5,7 @@ namespace PrineVo
     /// <summary>
     /// Members the lookup handlers call on a combo: FindNumber, the number-box twin of FindCombo
     /// (number boxes are named with the "txt" prefix), and BindSingleItem, which shows one known
-    /// code/name pair without loading the whole list. Written for the callers.
+    /// code/name pair without loading the whole list.
     /// </summary>
     public partial class SydaraComboBox
     {

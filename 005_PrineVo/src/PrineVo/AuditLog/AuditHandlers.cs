@@ -5,8 +5,8 @@ using System.Data;
 namespace PrineVo.AuditLog
 {
     /// <summary>
-    /// Missing class of the program, written from its callers (AuditLogs, AuditLogForm,
-    /// SysNotifyService, SydaraActivity): the audit handler of each record type. A handler
+    /// The audit handler of each record type, used by AuditLogs, AuditLogForm, SysNotifyService
+    /// and SydaraActivity. A handler
     /// registered with Register wins; otherwise a type with watch lists in AuditConfig gets a
     /// handler built on those lists; any other type has none (null).
     /// </summary>

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 namespace PrineVo.AuditLog
 {
     /// <summary>
-    /// Missing class of the program, written from its callers (AuditLogs, AuditQueueProcessor):
+    /// Used by AuditLogs and AuditQueueProcessor:
     /// the schema of sys_AuditLog (AuditConfig.TableName) and the insert of one AuditRow, which
     /// skips a row whose QueueId is already stored so a retried flush does not log twice (0 rows
     /// affected). The move of older audit history has no source in the program (EvtAuditRow has

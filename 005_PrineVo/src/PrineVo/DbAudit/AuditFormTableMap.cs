@@ -1,4 +1,4 @@
-// Written for the build: AuditFormTableMap, which AuditLogView reads (GetTable) and nothing defined.
+// AuditFormTableMap, which AuditLogView reads (GetTable).
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
-// Written for the build: ShowLoading / HideLoading, which BangKePreviewControl calls on its detail
-// grids and the retail sale form on its root panel, and the overlay control that they show; nothing
-// defined them.
+// ShowLoading / HideLoading, which BangKePreviewControl calls on its detail grids and the retail
+// sale form on its root panel, and the overlay control that they show.
 using System.Drawing;
 using System.Windows.Forms;
 
