@@ -190,7 +190,7 @@ namespace PrineVo.Controls
             {
                 // WM_NCLBUTTONDOWN on HTCAPTION: the system moves the window.
                 ReleaseCapture();
-                SendMessage(Handle, 0xA1, 0x2, 0);
+                SendMessage(Handle, WinApis.WM_NCLBUTTONDOWN, WinApis.HTCAPTION, 0);
             }
             catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
             {
