@@ -148,7 +148,7 @@ namespace PrineVo.Controls.Panels
             if (toolstrip == null) return;
             Rectangle itemBounds = btn != null ? btn.Bounds : new Rectangle(0, 0, 0, toolstrip.Height);
             Point p = toolstrip.PointToScreen(new Point(itemBounds.Left, itemBounds.Bottom + 2));
-            Rectangle area = Screen.FromControl(owner ?? (Control)toolstrip).WorkingArea;
+            Rectangle area = Screen.FromControl(owner ?? toolstrip).WorkingArea;
             int x = Math.Max(area.Left, Math.Min(p.X, area.Right - Width));
             int y = Math.Max(area.Top, Math.Min(p.Y, area.Bottom - Height));
             Location = new Point(x, y);
