@@ -188,8 +188,7 @@ namespace PrineVo
 		public static string[] StringtoArray(this string data, string ktuphancach = ";")
 		{
 			string separator = string.IsNullOrEmpty(ktuphancach) ? ";" : ktuphancach;
-			string[] dmuc = data.Split(new string[] { separator }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim().ToUpper()).Distinct().ToArray();
-			return dmuc;
+			return data.Split(new string[] { separator }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim().ToUpper()).Distinct().ToArray();
 		}
 
 		/// <summary>
@@ -481,8 +480,7 @@ namespace PrineVo
 
 		public static bool IsEmpty(this DataTable dt)
 		{
-			bool flag = dt == null || dt.Rows.Count <= 0;
-			return flag;
+			return dt == null || dt.Rows.Count <= 0;
 		}
 
 		/// <summary>
@@ -917,8 +915,7 @@ namespace PrineVo
 				"@UserID", SqlDbType.NVarChar, userid,
 				"@exists", SqlDbType.Bit, ParameterDirection.Output
 			);
-			bool ret = Fields.ToBool(scalar, false);
-			return ret;
+			return Fields.ToBool(scalar, false);
 
 		}
 
@@ -1016,8 +1013,7 @@ namespace PrineVo
 		{
 			try
 			{
-				DataRow[] noteCode = mDt.Select(filter);
-				return noteCode;
+				return mDt.Select(filter);
 			}
 			catch (Exception ex)
 			{

@@ -65,8 +65,7 @@ namespace PrineVo
                 using (var s = new StreamReader(path))
                 using (var img = Image.FromStream(s.BaseStream))
                 {
-                    var bitmap = new Bitmap(img);
-                    return bitmap;
+                    return new Bitmap(img);
                 }
             }
             catch (System.Exception ex)

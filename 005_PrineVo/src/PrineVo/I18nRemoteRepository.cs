@@ -36,8 +36,7 @@ namespace PrineVo
             }
             // Returns bare codes; callers add the form prefix back.
             string sql = "select Code=I18nCode,Text=" + localeColumn + " from sys_I18n where I18nForm=@I18nForm ";
-            var items = Db.Query<I18nItem>(sql, "@I18nForm", SqlDbType.NVarChar, prefix);
-            return items;
+            return Db.Query<I18nItem>(sql, "@I18nForm", SqlDbType.NVarChar, prefix);
         }
 
         internal override void Save(I18nLocale locale, I18nItem item)

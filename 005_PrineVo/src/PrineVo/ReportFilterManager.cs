@@ -112,8 +112,7 @@ namespace PrineVo
                 return registered;
             }
 
-            var legacy = _legacyControls.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
-            return legacy;
+            return _legacyControls.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>

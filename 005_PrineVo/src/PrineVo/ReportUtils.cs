@@ -35,8 +35,7 @@ namespace PrineVo
         public static List<ReportItem> GetReportItems(string loaiBaoCao)
         {
             string sql = @"Select ID,LoaiBaoCao,Code=FileReport,Name=TenReport_V,STT from sys_Report where LoaiBaoCao=@LoaiBaoCao order by STT";
-            var dsReport = Db.Query<ReportItem>(sql, "@LoaiBaoCao", SqlDbType.NVarChar, loaiBaoCao);
-            return dsReport;
+            return Db.Query<ReportItem>(sql, "@LoaiBaoCao", SqlDbType.NVarChar, loaiBaoCao);
         }
 
         /// <summary>
@@ -119,14 +118,12 @@ namespace PrineVo
             if (loaiBaoCao.EndsWith("%"))
             {
                 string sql = @"Select Code=FileReport,Name=TenReport_V,LoaiBaoCao,ID,STT from sys_Report where LoaiBaoCao like @LoaiBC order by STT";
-                var ds = Db.Query<ReportItem>(sql,"@LoaiBC", SqlDbType.NVarChar, loaiBaoCao);
-                return ds;
+                return Db.Query<ReportItem>(sql,"@LoaiBC", SqlDbType.NVarChar, loaiBaoCao);
             }
             else
             {
                 string sql = @"Select Code=FileReport,Name=TenReport_V,LoaiBaoCao,ID,STT from sys_Report where LoaiBaoCao=@LoaiBC order by STT";
-                var ds = Db.Query<ReportItem>(sql,"@LoaiBC", SqlDbType.NVarChar, loaiBaoCao);
-                return ds;
+                return Db.Query<ReportItem>(sql,"@LoaiBC", SqlDbType.NVarChar, loaiBaoCao);
             }
         }
 

@@ -46,8 +46,7 @@ namespace PrineVo
         public static bool IsValidEmail(this string emailAddress)
         {
             // Regex.IsMatch throws ArgumentNullException for a null address.
-            var result = ValidEmailRegex.IsMatch(emailAddress);
-            return result;
+            return ValidEmailRegex.IsMatch(emailAddress);
         }
         #endregion
 

@@ -61,22 +61,19 @@ namespace PrineVo
             string value = GetValue(key)?.ToLower();
             // Only "1" or "true", in any case, is true. Any other non-empty value, such as "yes",
             // is false rather than the default.
-            var result = string.IsNullOrEmpty(value) ? def : value == "1" || value == "true";
-            return result;
+            return string.IsNullOrEmpty(value) ? def : value == "1" || value == "true";
         }
 
         public static string GetString(string key, string def = "")
         {
             string value = GetValue(key);
-            var result = string.IsNullOrEmpty(value) ? def : value;
-            return result;
+            return string.IsNullOrEmpty(value) ? def : value;
         }
 
         public static int GetInt(string key, int def = 0)
         {
             string value = GetValue(key);
-            var result = string.IsNullOrEmpty(value) ? def : value.ToInt();
-            return result;
+            return string.IsNullOrEmpty(value) ? def : value.ToInt();
         }
 
         public static string GetValueDb(string MaThamSo, string def = "")
@@ -417,8 +414,7 @@ WHERE ColName = @ColName and GridViewName = @GridViewName";
             get
             {
                 // Defaults to 2 decimal places when unset.
-                var round = GetInt("RoundNumber", 2);
-                return round;
+                return GetInt("RoundNumber", 2);
             }
         }
         /// <summary>

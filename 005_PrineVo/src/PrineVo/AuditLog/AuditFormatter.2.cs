@@ -88,19 +88,16 @@ namespace PrineVo.AuditLog
             {
                 case "sys_OmniConfig":
                 case "sys_OmniOrder":
-                    string OmnichannelSale = "Bán hàng đa kênh";
-                    return OmnichannelSale;
+                    return "Bán hàng đa kênh";
                 // The yearly, monthly and daily counter tables all report under the one counter
                 // label.
                 case "sys_Counter":
                 case "sys_Counter_Nam":
                 case "sys_Counter_Thang":
                 case "sys_Counter_Ngay":
-                    string Counter = "Bộ đếm tự tăng";
-                    return Counter;
+                    return "Bộ đếm tự tăng";
                 case "sys_Report":
-                    string report = "Thiết lập báo cáo";
-                    return report;
+                    return "Thiết lập báo cáo";
                 // User, group, ACL, i18n and module tables are all reported under the permission
                 // label.
                 case "sys_User":
@@ -112,14 +109,11 @@ namespace PrineVo.AuditLog
                 case "sys_ModuleControl":
                 case "sys_ModuleControlExt":
                 case "sys_Module":
-                    string authentication = "Phân quyền";
-                    return authentication;
+                    return "Phân quyền";
                 case "CompanyInfo":
-                    string Ttc = "Thông tin công ty";
-                    return Ttc;
+                    return "Thông tin công ty";
                 case "S00T_DonViTinh":
-                    string UnitOfCalculation = "Đơn vị tính";
-                    return UnitOfCalculation;
+                    return "Đơn vị tính";
                 case "S00T_HangHoa_Detail":
                 case "S00T_HangHoa_DVT":
                 case "S00T_MauSac":
@@ -128,51 +122,42 @@ namespace PrineVo.AuditLog
                 case "S00T_HangHoa_MaBo":
                 case "S00T_Size":
                 case "S00T_NhomHang":
-                    string HangHoa = "Hàng hóa";
-                    return HangHoa;
+                    return "Hàng hóa";
                 case "S00T_DMGiaBan_Info":
                 case "S00T_DMGiaBan_Item":
-                    string CreateListOfPrice = "Bảng giá";
-                    return CreateListOfPrice;
+                    return "Bảng giá";
                 case "S00T_DMKho":
                 case "S00T_DMDayKho":
                 case "S00T_DMKeKho":
                 case "S00T_DMTangKho":
                 case "S00T_DMViTriKho":
-                    string ProductInformation = "Thông tin kho hàng";
-                    return ProductInformation;
+                    return "Thông tin kho hàng";
                 case "S00T_KhachHang":
                 case "S00T_DSDiaChi":
                 case "S00T_DSLienHe":
                 case "S00T_KhachHang_BG":
                 case "S00T_NhomKH":
                 case "S00T_NoiGiaoNhan":
-                    string Customer = "Khách hàng/Nhà cung cấp/Nhân viên";
-                    return Customer;
+                    return "Khách hàng/Nhà cung cấp/Nhân viên";
                 case "S01T_PhieuNXCKho_INFO":
                 case "S01T_PhieuCKhoCMa_INFO":
                 case "S01T_PhieuCKhoCMa_ITEM":
                 case "S01T_PhieuNXCKho_ITEM":
-                    string InputAndOutputOfWarehouse = "Nhập xuất chuyển kho";
-                    return InputAndOutputOfWarehouse;
+                    return "Nhập xuất chuyển kho";
                 case "LG_DonHangVC_INFO":
                 case "LG_DonHangVC_ITEM":
-                    string OrderVC = "Đơn hàng VC";
-                    return OrderVC;
+                    return "Đơn hàng VC";
                 case "LG_KeHoachVC_INFO":
                 case "LG_KeHoachVC_ITEM":
-                    string PlanVC = "Kế hoạch VC";
-                    return PlanVC;
+                    return "Kế hoạch VC";
                 case "LG_LenhDieuXe_CPHI":
                 case "LG_LenhDieuXe_INFO":
                 case "LG_LenhDieuXe_ITEM":
-                    string CarDispatchOrder = "Lệnh điều xe";
-                    return CarDispatchOrder;
+                    return "Lệnh điều xe";
                 case "LG_QuyetToanVC_CPHI":
                 case "LG_QuyetToanVC_INFO":
                 case "LG_QuyetToanVC_ITEM":
-                    string Transferaccounting = "Quyết toán VC";
-                    return Transferaccounting;
+                    return "Quyết toán VC";
                 // Delivery route tables return an empty label instead of falling through to the
                 // raw table name.
                 case "LG_TuyenGH_INFO":
@@ -180,133 +165,103 @@ namespace PrineVo.AuditLog
                 case "LG_TuyenGH_ITEM":
                     return "";
                 case "S00T_BoPhan":
-                    string Device = "Bộ phận";
-                    return Device;
+                    return "Bộ phận";
                 case "S00T_ChiNhanh":
-                    string Branch = "Chi nhánh";
-                    return Branch;
+                    return "Chi nhánh";
                 case "S00T_ChiPhi":
-                    string Expenses = "Chi phí";
-                    return Expenses;
+                    return "Chi phí";
                 case "S00T_CucHQ":
-                    string HqBranch = "Chi cục HQ";
-                    return HqBranch;
+                    return "Chi cục HQ";
                 case "S00T_DauXe_DMDau":
                 case "S00T_DauXe_GiayTo":
                 case "S00T_LoaiXe":
                 case "S00T_DauXe":
-                    string frontCar = "Đầu xe";
-                    return frontCar;
+                    return "Đầu xe";
                 case "S00T_DKTien":
                 case "S00T_DKCongNoCT":
                 case "S00T_DKCongNoKH":
-                    string Debt = "Công nợ ĐK";
-                    return Debt;
+                    return "Công nợ ĐK";
                 case "S00T_DMCongTrinh":
-                    string DMCongTrinh = "Công trình";
-                    return DMCongTrinh;
+                    return "Công trình";
                 case "S00T_HangTau":
-                    string HangTau = "Hãng tàu";
-                    return HangTau;
+                    return "Hãng tàu";
                 case "S00T_HinhThucGH":
-                    string HinhThucGH = "Hình thức giao hàng";
-                    return HinhThucGH;
+                    return "Hình thức giao hàng";
                 case "S00T_LoaiTienTe":
-                    string Currency = "Loại tiền tệ";
-                    return Currency;
+                    return "Loại tiền tệ";
                 case "S00T_TyGia":
-                    string ExchangeRate = "Tỷ giá";
-                    return ExchangeRate;
+                    return "Tỷ giá";
                 case "S02T_PhieuDongGoi_INFO":
                 case "S02T_PhieuDongGoi_ITEM":
                 case "S02T_PhieuTongHop_INFO":
                 case "S02T_PhieuTongHop_ITEM":
-                    string pack = "Phiếu đóng gói";
-                    return pack;
+                    return "Phiếu đóng gói";
                 case "S03T_DonDatHangMua_INFO":
                 case "S03T_DonDatHangMua_ITEM":
-                    string PurchaseOrder = "Đơn hàng mua";
-                    return PurchaseOrder;
+                    return "Đơn hàng mua";
                 case "S03T_HoaDonMua_INFO":
                 case "S03T_HoaDonMua_ITEM":
-                    string PurchaseInvoice = "Hóa đơn mua";
-                    return PurchaseInvoice;
+                    return "Hóa đơn mua";
                 case "S03T_PhieuTraHangNCC_INFO":
                 case "S03T_PhieuTraHangNCC_ITEM":
-                    string VoucherReturnSupplier = "Trả hàng NCC";
-                    return VoucherReturnSupplier;
+                    return "Trả hàng NCC";
                 case "S04T_DonDatHangBan_INFO":
                 case "S04T_DonDatHangBan_ITEM":
-                    string SalesOrder = "Đơn hàng bán";
-                    return SalesOrder;
+                    return "Đơn hàng bán";
                 case "S04T_HOADONBAN_ITEM":
                 case "S04T_HOADONBAN_INFO":
-                    string SalesInvoice = "Hóa đơn bán";
-                    return SalesInvoice;
+                    return "Hóa đơn bán";
                 case "S04T_PhieuTraHangKH_INFO":
                 case "S04T_PhieuTraHangKH_ITEM":
-                    string VoucherReturnCustomer = "Trả hàng KH";
-                    return VoucherReturnCustomer;
+                    return "Trả hàng KH";
                 case "S05T_QuanLyNganQuy":
-                    string Securities = "Ngân quỹ";
-                    return Securities;
+                    return "Ngân quỹ";
                 case "S05T_ThuChiTien":
                 case "S05T_ThuChiTien_CN":
                 case "S05T_ThuChiTien_CTDC":
                 case "S05T_ThuChiTien_KH":
                 case "S05T_ThuChiTien_NQ":
                 case "S05T_ThuChiTien_TM":
-                    string Thuchi = "Thu chi";
-                    return Thuchi;
+                    return "Thu chi";
                 case "S06T_ThanhPham":
                 case "S06T_DinhLuong":
                 case "S06T_TinhDinhLuong_INFO":
                 case "S06T_TinhDinhLuong_ITEM":
-                    string Quantitative = "Định lượng";
-                    return Quantitative;
+                    return "Định lượng";
                 case "S07T_KhaiBaoMucChietKhau":
-                    string MetDiscount = "Mức CK";
-                    return MetDiscount;
+                    return "Mức CK";
                 case "S07T_KhuyenMai_HoaDon":
                 case "S07T_KhuyenMai_KhachHang":
                 case "S07T_KhuyenMai_MaHang":
                 case "S07T_ThuTuKhuyenMai":
                 case "S07T_KhuyenMai_TangHang":
                 case "S07T_KhuyenMai":
-                    string Promotion = "Khuyến mãi";
-                    return Promotion;
+                    return "Khuyến mãi";
                 // S00T_TheVip is grouped here by its label, not with the other S00T tables.
                 case "S07T_LoaiTheVip":
                 case "S00T_TheVip":
                 case "S07T_TheVip":
                 case "S07T_TheVip_GiaoDich":
-                    string VipCard = "Thẻ VIP";
-                    return VipCard;
+                    return "Thẻ VIP";
                 case "S08T_LenhGiaCong_INFO":
                 case "S08T_LenhGiaCong_ITEM":
-                    string Getprocessing = "Lệnh gia công";
-                    return Getprocessing;
+                    return "Lệnh gia công";
                 case "S08T_PhieuNXCFLGC_INFO":
                 case "S08T_PhieuNXCFLGC_ITEM":
-                    string TransferWarehouse_TransferCode = "Chuyển kho chuyển mã";
-                    return TransferWarehouse_TransferCode;
+                    return "Chuyển kho chuyển mã";
                 case "S08T_PhieuQuyetToan_INFO":
                 case "S08T_PhieuQuyetToan_ITEM":
-                    string Quyettoan = "Quyết toán";
-                    return Quyettoan;
+                    return "Quyết toán";
                 case "S09T_HopDong_INFO":
                 case "S09T_HopDong_ITEM":
-                    string HopDong = "Hợp đồng";
-                    return HopDong;
+                    return "Hợp đồng";
                 case "S10T_CongNoCT_PhaiThu":
                 case "S10T_CongNoCT_PhaiTra":
-                    string Debtors = "Công nợ";
-                    return Debtors;
+                    return "Công nợ";
                 case "S10T_SoHangHoa":
                 case "S10T_SoTongHop":
                 case "S10T_SoVanTai":
-                    string SiteBook = "Sổ cái";
-                    return SiteBook;
+                    return "Sổ cái";
                 // Any other name, including a newly added table, is returned unchanged. A null
                 // name also reaches this branch and comes back as null.
                 default:

@@ -19,8 +19,7 @@ namespace PrineVo.BankQr {
             try {
                 using(var webClient = new WebClient()) {
                     var data = webClient.DownloadData("https://api.vietqr.io/v2/banks");
-                    string json = Encoding.UTF8.GetString(data);
-                    return json;
+                    return Encoding.UTF8.GetString(data);
                 }
             } catch(Exception ex) {
                 log.Error("GetBanks {0}", ex.Message, ex);

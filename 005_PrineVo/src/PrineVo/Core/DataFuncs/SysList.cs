@@ -83,8 +83,7 @@ from sys_List where ListType=@ListType ORDER BY SapXep,RowID", "@ListType", SqlD
         /// </summary>
         public static DataTable GetList(string ListType)
         {
-            var dt = Db.FetchTable("sys_GetCodeName_ListName", "@ListType", SqlDbType.NVarChar, ListType, "@lang", SqlDbType.NVarChar, CurrentUser.Language);
-            return dt;
+            return Db.FetchTable("sys_GetCodeName_ListName", "@ListType", SqlDbType.NVarChar, ListType, "@lang", SqlDbType.NVarChar, CurrentUser.Language);
         }
         /// <summary>
         /// Never returns null. When no row matches, it returns a new, detached row of the result
@@ -164,8 +163,7 @@ from sys_List where ListType=@ListType and Nhom = @Nhom ORDER BY SapXep,RowID", 
         }
         public static DataTable GetCodeName_ValueList(string ListType)
         {
-            var dt = Db.ProcDataReader("sys_GetCodeName_ListName", "@ListType", SqlDbType.NVarChar, ListType, "@lang", SqlDbType.NVarChar, CurrentUser.Language);
-            return dt;
+            return Db.ProcDataReader("sys_GetCodeName_ListName", "@ListType", SqlDbType.NVarChar, ListType, "@lang", SqlDbType.NVarChar, CurrentUser.Language);
         }
         /// <summary>
         /// Every list helper below follows this pattern: read GetValueList, and only when it yields
@@ -632,8 +630,7 @@ from S00T_LoaiChungTu where (Module = @Module or @Module = '') and (DoiTuong = @
                 // Not used by the query; the years are always computed and never read from
                 // sys_List.
                 var listType = "cboNamTC";
-                DataTable dt = Db.QueryReturnTable(sql);
-                return dt;
+                return Db.QueryReturnTable(sql);
             }
             catch (Exception ex)
             {

@@ -31,25 +31,21 @@ namespace PrineVo.Controls.Panel.Model
         /// </summary>
         public static ActionItem Of(SydaraModType mod, string title)
         {
-            var act = new ActionItem() { Name = mod.ToString(), Text = title, ModuleType = mod };
-            return act;
+            return new ActionItem() { Name = mod.ToString(), Text = title, ModuleType = mod };
         }
         public static ActionItem Of(string name, string title)
         {
-            var act = new ActionItem() { Name = name, Text = title };
-            return act;
+            return new ActionItem() { Name = name, Text = title };
         }
 
         public static ActionItem Of(string name, Action<object> onClick)
         {
-            var act = new ActionItem() { Name = name, OnClick = onClick };
-            return act;
+            return new ActionItem() { Name = name, OnClick = onClick };
         }
 
         public static ActionItem Of(string name, Func<Form> onForm)
         {
-            var act = new ActionItem() { Name = name, OnForm = onForm };
-            return act;
+            return new ActionItem() { Name = name, OnForm = onForm };
         }
 
         public ActionItem Title(string title)
