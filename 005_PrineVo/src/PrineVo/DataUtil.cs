@@ -771,16 +771,16 @@ namespace PrineVo
 		{
 			bool flag = false;
 			int num = 0;
-			int num2 = checked(dt.Rows.Count - 1);
-			int num3 = num;
-			while (num3 <= num2)
+			int lastRow = checked(dt.Rows.Count - 1);
+			int rowIndex = num;
+			while (rowIndex <= lastRow)
 			{
-				if (dt.Rows[num3].CanAccess() && CoreCols.Is(strID, dt.Rows[num3][ColIndex].ToString()))
+				if (dt.Rows[rowIndex].CanAccess() && CoreCols.Is(strID, dt.Rows[rowIndex][ColIndex].ToString()))
 				{
 					flag = true;
 					break;
 				}
-				num3 = checked(num3 + 1);
+				rowIndex = checked(rowIndex + 1);
 			}
 			return flag;
 		}
@@ -789,16 +789,16 @@ namespace PrineVo
 		{
 			bool flag = false;
 			int num = 0;
-			int num2 = checked(dt.Rows.Count - 1);
-			int num3 = num;
-			while (num3 <= num2)
+			int lastRow = checked(dt.Rows.Count - 1);
+			int rowIndex = num;
+			while (rowIndex <= lastRow)
 			{
-				if (dt.Rows[num3].CanAccess() && CoreCols.Is(strID, dt.Rows[num3][ColName].ToString()))
+				if (dt.Rows[rowIndex].CanAccess() && CoreCols.Is(strID, dt.Rows[rowIndex][ColName].ToString()))
 				{
 					flag = true;
 					break;
 				}
-				num3 = checked(num3 + 1);
+				rowIndex = checked(rowIndex + 1);
 			}
 			return flag;
 		}
@@ -935,8 +935,8 @@ namespace PrineVo
 					 db.ExecNonQuery(statement, "@ID1", SqlDbType.NVarChar, ID1, "@NgayHuy", SqlDbType.NVarChar, DateUtils.SqlValueTime(DateTime.Now), "@UserHuy", SqlDbType.NVarChar, user);
 					 if (!StringUtils.IsNullOrEmpty(tblItem))
 					 {
-						 string act2 = "Update " + tblItem + " set Huy = 1 where ID1=@ID1";
-						 db.ExecNonQuery(act2, "@ID1", SqlDbType.NVarChar, ID1);
+						 string itemStatement = "Update " + tblItem + " set Huy = 1 where ID1=@ID1";
+						 db.ExecNonQuery(itemStatement, "@ID1", SqlDbType.NVarChar, ID1);
 					 }
 					 //Huỷ chứng từ bị xuất hiện trong link chứng từ
 					 string str = " UPDATE dbo.S00T_LinkChungTu SET Huy = 1 where TID1=@ID1";
@@ -1269,12 +1269,12 @@ namespace PrineVo
 
 					case 5:
 						{
-							string mm = ((mangso[0] != 1) ? (retstr + " " + so[mangso[0]] + " Mươi") : (retstr + " Mười"));
+							string thousandsText = ((mangso[0] != 1) ? (retstr + " " + so[mangso[0]] + " Mươi") : (retstr + " Mười"));
 							if (mangso[1] != 0)
 							{
-								mm = ((mangso[1] != 1) ? (mm + " " + so[mangso[1]]) : ((mangso[0] == 1) ? (mm + " " + so[mangso[1]]) : (mm + " Mốt")));
+								thousandsText = ((mangso[1] != 1) ? (thousandsText + " " + so[mangso[1]]) : ((mangso[0] == 1) ? (thousandsText + " " + so[mangso[1]]) : (thousandsText + " Mốt")));
 							}
-							retstr = mm + " Nghìn";
+							retstr = thousandsText + " Nghìn";
 							if (mangso[2] != 0 || mangso[3] != 0 || mangso[4] != 0)
 							{
 								retstr = retstr + " " + so[mangso[2]] + " Trăm";
@@ -1296,20 +1296,20 @@ namespace PrineVo
 
 					case 6:
 						{
-							string ss = retstr + so[mangso[0]] + " Trăm";
+							string thousandsText = retstr + so[mangso[0]] + " Trăm";
 							if (mangso[1] == 0 && mangso[2] != 0)
 							{
-								ss += " Lẻ";
+								thousandsText += " Lẻ";
 							}
 							else if (mangso[1] != 0)
 							{
-								ss = ((mangso[1] != 1) ? (ss + " " + so[mangso[1]] + " Mươi") : (ss + " Mười"));
+								thousandsText = ((mangso[1] != 1) ? (thousandsText + " " + so[mangso[1]] + " Mươi") : (thousandsText + " Mười"));
 							}
 							if (mangso[2] != 0)
 							{
-								ss = ((mangso[2] != 1) ? (ss + " " + so[mangso[2]]) : ((mangso[1] == 1 || mangso[1] == 0) ? (ss + " " + so[mangso[2]]) : (ss + " Mốt")));
+								thousandsText = ((mangso[2] != 1) ? (thousandsText + " " + so[mangso[2]]) : ((mangso[1] == 1 || mangso[1] == 0) ? (thousandsText + " " + so[mangso[2]]) : (thousandsText + " Mốt")));
 							}
-							retstr = ss + " Nghìn";
+							retstr = thousandsText + " Nghìn";
 							if (mangso[3] != 0 || mangso[4] != 0 || mangso[5] != 0)
 							{
 								retstr = retstr + " " + so[mangso[3]] + " Trăm";
@@ -1373,12 +1373,12 @@ namespace PrineVo
 
 					case 8:
 						{
-							string ss = ((mangso[0] != 1) ? (retstr + " " + so[mangso[0]] + " Mươi") : (retstr + " Mười"));
+							string millionsText = ((mangso[0] != 1) ? (retstr + " " + so[mangso[0]] + " Mươi") : (retstr + " Mười"));
 							if (mangso[1] != 0)
 							{
-								ss = ((mangso[1] != 1) ? (ss + " " + so[mangso[1]]) : ((mangso[0] == 1) ? (ss + " " + so[mangso[1]]) : (ss + " Mốt")));
+								millionsText = ((mangso[1] != 1) ? (millionsText + " " + so[mangso[1]]) : ((mangso[0] == 1) ? (millionsText + " " + so[mangso[1]]) : (millionsText + " Mốt")));
 							}
-							retstr = ss + " Triệu";
+							retstr = millionsText + " Triệu";
 							if (mangso[2] != 0 || mangso[3] != 0 || mangso[4] != 0)
 							{
 								retstr = retstr + " " + so[mangso[2]] + " Trăm";
@@ -1420,20 +1420,20 @@ namespace PrineVo
 
 					case 9:
 						{
-							string ss = retstr + so[mangso[0]] + " Trăm";
+							string millionsText = retstr + so[mangso[0]] + " Trăm";
 							if (mangso[1] == 0 && mangso[2] != 0)
 							{
-								ss += " Lẻ";
+								millionsText += " Lẻ";
 							}
 							else if (mangso[1] != 0)
 							{
-								ss = ((mangso[1] != 1) ? (ss + " " + so[mangso[1]] + " Mươi") : (ss + " Mười"));
+								millionsText = ((mangso[1] != 1) ? (millionsText + " " + so[mangso[1]] + " Mươi") : (millionsText + " Mười"));
 							}
 							if (mangso[2] != 0)
 							{
-								ss = ((mangso[2] != 1) ? (ss + " " + so[mangso[2]]) : ((mangso[1] == 1 || mangso[1] == 0) ? (ss + " " + so[mangso[2]]) : (ss + " Mốt")));
+								millionsText = ((mangso[2] != 1) ? (millionsText + " " + so[mangso[2]]) : ((mangso[1] == 1 || mangso[1] == 0) ? (millionsText + " " + so[mangso[2]]) : (millionsText + " Mốt")));
 							}
-							retstr = ss + " Triệu";
+							retstr = millionsText + " Triệu";
 							if (mangso[3] != 0 || mangso[4] != 0 || mangso[5] != 0)
 							{
 								retstr = retstr + " " + so[mangso[3]] + " Trăm";
@@ -1537,12 +1537,12 @@ namespace PrineVo
 
 					case 11:
 						{
-							string aaa = ((mangso[0] != 1) ? (retstr + " " + so[mangso[0]] + " Mươi") : (retstr + " Mười"));
+							string billionsText = ((mangso[0] != 1) ? (retstr + " " + so[mangso[0]] + " Mươi") : (retstr + " Mười"));
 							if (mangso[1] != 0)
 							{
-								aaa = ((mangso[1] != 1) ? (aaa + " " + so[mangso[1]]) : ((mangso[0] == 1) ? (aaa + " " + so[mangso[1]]) : (aaa + " Mốt")));
+								billionsText = ((mangso[1] != 1) ? (billionsText + " " + so[mangso[1]]) : ((mangso[0] == 1) ? (billionsText + " " + so[mangso[1]]) : (billionsText + " Mốt")));
 							}
-							retstr = aaa + " Tỷ";
+							retstr = billionsText + " Tỷ";
 
 							if (mangso[2] != 0 || mangso[3] != 0 || mangso[4] != 0)
 							{
@@ -1605,21 +1605,21 @@ namespace PrineVo
 
 					case 12:
 						{
-							string bb = retstr + so[mangso[0]] + " Trăm";
+							string billionsText = retstr + so[mangso[0]] + " Trăm";
 
 							if (mangso[1] == 0 && mangso[2] != 0)
 							{
-								bb += " Lẻ";
+								billionsText += " Lẻ";
 							}
 							else if (mangso[1] != 0)
 							{
-								bb = ((mangso[1] != 1) ? (bb + " " + so[mangso[1]] + " Mươi") : (bb + " Mười"));
+								billionsText = ((mangso[1] != 1) ? (billionsText + " " + so[mangso[1]] + " Mươi") : (billionsText + " Mười"));
 							}
 							if (mangso[2] != 0)
 							{
-								bb = ((mangso[2] != 1) ? (bb + " " + so[mangso[2]]) : ((mangso[1] == 1 || mangso[1] == 0) ? (bb + " " + so[mangso[2]]) : (bb + " Mốt")));
+								billionsText = ((mangso[2] != 1) ? (billionsText + " " + so[mangso[2]]) : ((mangso[1] == 1 || mangso[1] == 0) ? (billionsText + " " + so[mangso[2]]) : (billionsText + " Mốt")));
 							}
-							retstr = bb + " Tỷ";
+							retstr = billionsText + " Tỷ";
 							if (mangso[3] != 0 || mangso[4] != 0 || mangso[5] != 0)
 							{
 								retstr = retstr + " " + so[mangso[3]] + " Trăm";
@@ -1789,8 +1789,8 @@ namespace PrineVo
 			{
 
 				if (!from.Table.Columns.Contains(id)) continue; //ko co skip
-				string valtest = Fields.ToText(from[id], "");
-				if (string.IsNullOrEmpty(valtest)) continue; //gia tri rong thi ko lam gi het
+				string sourceText = Fields.ToText(from[id], "");
+				if (string.IsNullOrEmpty(sourceText)) continue; //gia tri rong thi ko lam gi het
 				try
 				{
 					to[id] = from[id];

@@ -272,7 +272,7 @@ namespace PrineVo
         /// </summary>
         public static List<TimeOption> LoadDatacbTime()
         {
-            List<TimeOption> temp = new List<TimeOption>()
+            List<TimeOption> options = new List<TimeOption>()
             {
                 new TimeOption("Hôm nay","DHT"),
                 new TimeOption("Hôm qua","DTR"),
@@ -299,7 +299,7 @@ namespace PrineVo
                 new TimeOption("Năm nay","YHT"),
                 new TimeOption("Năm trước","YTR"),
             };
-            return temp;
+            return options;
         }
 
         #endregion

@@ -133,10 +133,10 @@ namespace PrineVo
                 return false;
             }
 
-            var str2 = str.ToLower();
+            var lowerStr = str.ToLower();
             foreach (var v in arrString)
             {
-                if (str2.Contains(v.ToLower()))
+                if (lowerStr.Contains(v.ToLower()))
                     return true;
             }
 

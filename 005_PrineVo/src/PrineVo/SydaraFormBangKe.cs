@@ -928,19 +928,19 @@ namespace PrineVo
 
                 var dtFind = ReportUtils.GetDtFind(dtpNgay.Start, dtpNgay.End);
                 _filterManager?.FillSelectedComboNames(dtFind);
-                var dsRrp = new DataSet();
+                var dsReport = new DataSet();
 
                 DataTable dtInfo = dtDetail.Copy();
                 dtInfo.TableName = "dtInfo";
-                dsRrp.Tables.Add(dtInfo);
-                dsRrp.Tables.Add(dtFind);
+                dsReport.Tables.Add(dtInfo);
+                dsReport.Tables.Add(dtFind);
                 DataTable dtThamSo = new DataTable("ThamSo");
                 dtThamSo.Columns.Add("FormatDate", typeof(string));
                 dtThamSo.Columns.Add("FormatNumReport", typeof(string));
                 dtThamSo.Rows.Add(ThamSoHeThong.FormatDate, ThamSoHeThong.FormatNumReport);
-                dsRrp.Tables.Add(dtThamSo);
+                dsReport.Tables.Add(dtThamSo);
 
-                Reports.frmReport.ShowReport(this, dsRrp, reportName);
+                Reports.frmReport.ShowReport(this, dsReport, reportName);
             }
             catch
             {

@@ -428,11 +428,11 @@ WHERE ColName = @ColName and GridViewName = @GridViewName";
                 {
                     return 0;
                 }
-                var temp = FormatNumThanhTien.ToString();
+                var format = FormatNumThanhTien.ToString();
                 // Counts decimal places as the characters after the 6-character "#,##0." prefix.
                 // "#,##0.####" gives 4, and "#,##0" (length 5) would go negative, so it is clamped
                 // to 0. VND always rounds to 0.
-                return temp.Length - 6 < 0 ? 0 : temp.Length - 6;
+                return format.Length - 6 < 0 ? 0 : format.Length - 6;
             }
         }
         /// <summary>

@@ -65,17 +65,17 @@ namespace PrineVo
         {
             int frmWidth = frm.Width;
             int frmHeight = frm.Height;
-            Form fmr = ctrl.FindForm();
+            Form ctrlForm = ctrl.FindForm();
             // The control's top-left corner in screen coordinates, as used by frm.Location.
             Point pnt = ctrl.PointToScreen(Point.Empty);
             pnt = new Point(pnt.X, pnt.Y + ctrl.Height);
 
-            if ((pnt.X + frmWidth) > fmr.Location.X + fmr.Width)
+            if ((pnt.X + frmWidth) > ctrlForm.Location.X + ctrlForm.Width)
             {
                 pnt.X -= frmWidth;
             }
 
-            if ((pnt.Y + frmHeight) > fmr.Location.Y + fmr.Height)
+            if ((pnt.Y + frmHeight) > ctrlForm.Location.Y + ctrlForm.Height)
             {
                 pnt.Y -= frmHeight;
             }

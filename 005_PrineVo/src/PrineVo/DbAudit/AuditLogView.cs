@@ -381,8 +381,8 @@ namespace PrineVo.DbAudit
                 // is only logged.
                 if (!(tableItemDetail.Columns.Count > 0))
                 {
-                    var temp = items[0];
-                    foreach (var key in temp.Keys)
+                    var firstItem = items[0];
+                    foreach (var key in firstItem.Keys)
                     {
                         DataUtil.AddColumn(tableItemDetail, key, null);
                     }

@@ -167,7 +167,7 @@ namespace PrineVo.Controls.Panels
 
                 // With the designer width of 118 this gives 116, the same width BuildMenuItem
                 // uses.
-                var ww = pnlIems.Width - ItemWidthOffset;
+                var itemWidth = pnlIems.Width - ItemWidthOffset;
                 foreach (var item in buttons)
                 {
                     var moduleItem = item.Tag as ActionItem;
@@ -175,14 +175,14 @@ namespace PrineVo.Controls.Panels
                     {
                         // Collapsed buttons show no text. Opening sets the text back from I18n.
                         item.Text = "";
-                        item.Width = ww;
+                        item.Width = itemWidth;
 
                         item.Refresh();
                     }
                 }
                 
-                var ww2 = this.MinWidth;
-                Transitions.Transition.run(this, "Width", ww2,
+                var targetWidth = this.MinWidth;
+                Transitions.Transition.run(this, "Width", targetWidth,
                         new Transitions.TransitionType_EaseInEaseOut(100));
 
                 // Raised only when collapsing, with null event args, and before the workspaces
@@ -193,19 +193,19 @@ namespace PrineVo.Controls.Panels
             {
                 this.Size = new System.Drawing.Size(this.CurMaxWidth, this.CurMaxHeight);
 
-                var ww = CurMaxWidth-ItemWidthOffset;
+                var itemWidth = CurMaxWidth-ItemWidthOffset;
                 foreach (var item in buttons)
                 {
                     var moduleItem = item.Tag as ActionItem;
                     if (moduleItem != null)
                     {
                         item.Text = I18n.GetTileText(moduleItem.Name, moduleItem.Text);
-                        item.Width = ww;
+                        item.Width = itemWidth;
                     }
                 }
                 
-                var ww2 = this.CurMaxWidth;
-                Transitions.Transition.run(this, "Width", ww2,
+                var targetWidth = this.CurMaxWidth;
+                Transitions.Transition.run(this, "Width", targetWidth,
                         new Transitions.TransitionType_EaseInEaseOut(100));
             }
 
@@ -328,8 +328,8 @@ namespace PrineVo.Controls.Panels
         private static readonly int ItemWidthOffset = 2;
         private Control BuildMenuItem(ModuleItem module)
         {
-            int ww = 116;
-            int hh = 40;
+            int itemWidth = 116;
+            int itemHeight = 40;
 
             FlatButton btn = new FlatButton();
             btn.FlatAppearance.BorderSize = 0;
@@ -341,7 +341,7 @@ namespace PrineVo.Controls.Panels
             btn.UseVisualStyleBackColor = true;
             btn.Cursor = Cursors.Hand;
             btn.Location = new System.Drawing.Point(0, 0);
-            btn.Size = new System.Drawing.Size(ww, hh);
+            btn.Size = new System.Drawing.Size(itemWidth, itemHeight);
 
             var name = module.ModuleType.ToString();
             btn.Name = name;
