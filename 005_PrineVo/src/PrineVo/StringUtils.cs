@@ -122,7 +122,6 @@ namespace PrineVo
                 return false;
             }
 
-            var str2 = str.ToLower();
             // Whole-value match ignoring case, unlike Has, which matches substrings.
             return arrString.Contains(str, StringComparer.OrdinalIgnoreCase);
         }
