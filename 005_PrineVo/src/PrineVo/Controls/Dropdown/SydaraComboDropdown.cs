@@ -1,332 +1,338 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
-using System.Linq;
+using MetroFramework;
+using MetroFramework.Controls;
+
+using System.Drawing;
+using System.Configuration;
 using System.Data.Sql;
 
 using C1.Win.C1FlexGrid;
-
-using MetroFramework;
-using MetroFramework.Controls;
 using NLog;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using System.Runtime.InteropServices;
-using System.Data;
-
+using System.ComponentModel;
 namespace PrineVo.Controls.Dropdown
 {
-    /// <summary>
-    /// Carries everything one load needs, so the loader does not read combo state itself.
-    /// </summary>
-    sealed class SydaraComboLoadRequest
+    [global::System.ComponentModel.ToolboxItem(false)]
+    public class SydaraComboDropdown : global::System.Windows.Forms.UserControl
     {
-        public SydaraLookup Lookup { get; set; }
-        public SqlParams SqlParams { get; set; }
-        public string SearchText { get; set; }
-        public string FilterParameterName { get; set; }
-        public string ValueColumnName { get; set; }
-        public string DisplayColumnName { get; set; }
-        public int FetchLimit { get; set; }
-        public int AutoLocalRowThreshold { get; set; }
-        public ComboFetchMode FetchMode { get; set; }
-        public bool IsSelectedRowNull { get; set; }
-        public string ControlName { get; set; }
-        /// <summary>Cancelled when a newer fetch replaces this one; the loader stops before its queries.</summary>
-        public System.Threading.CancellationToken Cancellation { get; set; }
-    }
-
-    sealed class SydaraComboLoadResult
-    {
-        public DataTable Table { get; set; }
-        public ComboFetchMode FetchMode { get; set; }
-    }
-
-    sealed class SydaraComboDataLoader
-    {
-        private readonly NLog.Logger log;
-
-        public SydaraComboDataLoader(NLog.Logger logger)
+        public IComboSettingProvider Combo;
+        public bool aaVisibleAddNew { get; set; }
+        public bool aaVisibleTruyVan { get; set; }
+        //UserControl overrides dispose to clean up the component list.
+        private global::System.ComponentModel.IContainer components = null;
+        public MetroButton btnTruyVanDanhMuc;
+        public MetroButton btnAddNew;
+        internal MetroGrid g;
+        public MetroButton btnSetting;
+        public MetroButton btnClose;
+        private Label lblResultCount;
+        public SydaraComboDropdown()
         {
-            log = logger ?? NLog.LogManager.GetCurrentClassLogger();
+            this.InitializeComponent();
+            Setup();
+        }
+        public SydaraComboDropdown(IComboSettingProvider cbo)
+        {
+            this.InitializeComponent();
+            Combo = cbo;
+            // Re-runs the load logic every time the dropdown is shown or hidden, so the button
+            // visibility and size follow the current flag values.
+            this.VisibleChanged += SydaraComboDropdown_VisibleChanged;
+            Setup();
+        }
+        void Setup()
+        {
+            var a = this;
+            a.BorderStyle = BorderStyle.Fixed3D;
+            a.BackColor = Color.White;
+            SetupGrid(g);
+            g.DataError += G_DataError;
+        }
+        /// <summary>
+        /// Restyles a grid in code after InitializeComponent, so these settings replace the
+        /// designer values for the same properties.
+        /// </summary>
+        public static void SetupGrid(MetroGrid g)
+        {
+
+            g.AllowUserToAddRows = false;
+            g.AllowUserToDeleteRows = false;
+            g.AllowUserToResizeColumns = true;
+            g.AllowUserToResizeRows = true;
+            g.AutoGenerateColumns = true;
+            g.MultiSelect = false;
+            g.Name = "g";
+            g.ReadOnly = false;
+            g.RowHeadersVisible = false;
+            g.CellBorderStyle = DataGridViewCellBorderStyle.SingleHorizontal;
+            g.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.None;
+            g.AdvancedRowHeadersBorderStyle.Bottom = DataGridViewAdvancedCellBorderStyle.Single;
+            g.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            g.BorderStyle = BorderStyle.Fixed3D;
+            g.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+            g.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Sunken;
+            g.ScrollBars = ScrollBars.Both;
+            g.UseCustomBackColor = true;
+            g.BackgroundColor = Color.White;
+            g.RowTemplate.Height = 28;
+            g.RowHeadersWidth = 60;
+            g.ColumnHeadersHeight = 30;
+            g.GridColor = Color.FromArgb(83, 195, 213);
+            var rowAlt = Color.FromArgb(240, 247, 255);
+            var headerBg = Color.FromArgb(47, 168, 210);
+            g.ColumnHeadersDefaultCellStyle.BackColor = headerBg;
+
+            var sel = Color.FromArgb(47, 168, 210);
+            var fore = Color.Black;
+
+            // RowsDefaultCellStyle is changed in place and then assigned back; rowAlt fills the
+            // even rows, while AlternatingRowsDefaultCellStyle below makes the odd rows white.
+            DataGridViewCellStyle defaultCell = g.RowsDefaultCellStyle;
+            defaultCell.BackColor = rowAlt;
+            defaultCell.ForeColor = SystemColors.WindowText;
+            defaultCell.SelectionBackColor = sel;
+            defaultCell.SelectionForeColor = fore;
+            defaultCell.Font = FlatGlobalLayout.DefaultTextFont;
+            g.RowsDefaultCellStyle = defaultCell;
+            g.AlternatingRowsDefaultCellStyle.BackColor = Color.White;
+            g.AlternatingRowsDefaultCellStyle.ForeColor = SystemColors.ControlText;
+            g.AlternatingRowsDefaultCellStyle.SelectionBackColor = sel;
+            g.AlternatingRowsDefaultCellStyle.SelectionForeColor = fore;
+            g.AlternatingRowsDefaultCellStyle.Font = FlatGlobalLayout.DefaultTextFont;
+
+        }
+        /// <summary>
+        /// Cancels grid data errors without throwing, so a bad cell value never raises the default
+        /// error dialog while the dropdown is open.
+        /// </summary>
+        private void G_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+            e.Cancel = true;
+            e.ThrowException = false;
+        }
+        /// <summary>
+        /// A count of 1234 with hasMore shows "1,234+ kết quả" under an en-US culture; the "+"
+        /// marks a result cut off at the fetch limit.
+        /// </summary>
+        internal void SetResultCount(int count, bool hasMore)
+        {
+            lblResultCount.Text = string.Format(System.Globalization.CultureInfo.CurrentCulture, hasMore ? "{0:N0}+ kết quả" : "{0:N0} kết quả", count);
+        }
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
-        public SydaraComboLoadResult Load(SydaraComboLoadRequest request)
-        {
-            if (request == null) throw new ArgumentNullException(nameof(request));
-            request.Cancellation.ThrowIfCancellationRequested();
+        #region Component Designer generated code
 
-            var fetchMode = request.FetchMode;
-            // Lookup loading comes first; the SqlParams path runs only when the lookup gives no
-            // table, which includes a lookup whose query has failed.
-            var table = LoadLookup(request, ref fetchMode) ?? LoadSql(request);
-            return new SydaraComboLoadResult
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle4 = new System.Windows.Forms.DataGridViewCellStyle();
+            this.btnTruyVanDanhMuc = new MetroFramework.Controls.MetroButton();
+            this.btnAddNew = new MetroFramework.Controls.MetroButton();
+            this.g = new MetroFramework.Controls.MetroGrid();
+            this.btnSetting = new MetroFramework.Controls.MetroButton();
+            this.btnClose = new MetroFramework.Controls.MetroButton();
+            this.lblResultCount = new System.Windows.Forms.Label();
+            ((System.ComponentModel.ISupportInitialize)(this.g)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // btnTruyVanDanhMuc
+            // 
+            this.btnTruyVanDanhMuc.Location = new System.Drawing.Point(87, 2);
+            this.btnTruyVanDanhMuc.Name = "btnTruyVanDanhMuc";
+            this.btnTruyVanDanhMuc.Size = new System.Drawing.Size(141, 26);
+            this.btnTruyVanDanhMuc.Style = MetroFramework.MetroColorStyle.Silver;
+            this.btnTruyVanDanhMuc.TabIndex = 6;
+            this.btnTruyVanDanhMuc.Text = "Truy Vấn Danh Mục";
+            this.btnTruyVanDanhMuc.UseSelectable = true;
+            this.btnTruyVanDanhMuc.Click += new System.EventHandler(this.btnTruyVanDanhMuc_Click);
+            // 
+            // btnAddNew
+            // 
+            this.btnAddNew.Location = new System.Drawing.Point(3, 2);
+            this.btnAddNew.Name = "btnAddNew";
+            this.btnAddNew.Size = new System.Drawing.Size(78, 26);
+            this.btnAddNew.TabIndex = 3;
+            this.btnAddNew.Text = "Thêm mới";
+            this.btnAddNew.UseSelectable = true;
+            this.btnAddNew.Click += new System.EventHandler(this.BtnAddNew_Click);
+            // 
+            // g
+            // 
+            this.g.AllowUserToAddRows = false;
+            this.g.AllowUserToDeleteRows = false;
+            this.g.AllowUserToOrderColumns = true;
+            this.g.AllowUserToResizeRows = false;
+            this.g.BackgroundColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
+            this.g.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.g.CellBorderStyle = System.Windows.Forms.DataGridViewCellBorderStyle.None;
+            this.g.ColumnHeadersBorderStyle = System.Windows.Forms.DataGridViewHeaderBorderStyle.Sunken;
+            dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle1.BackColor = System.Drawing.Color.White;
+            dataGridViewCellStyle1.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
+            dataGridViewCellStyle1.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            dataGridViewCellStyle1.Padding = new System.Windows.Forms.Padding(2);
+            dataGridViewCellStyle1.SelectionBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(83)))), ((int)(((byte)(195)))), ((int)(((byte)(213)))));
+            dataGridViewCellStyle1.SelectionForeColor = System.Drawing.Color.Black;
+            dataGridViewCellStyle1.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
+            this.g.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle1;
+            this.g.ColumnHeadersHeight = 46;
+            dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
+            dataGridViewCellStyle2.Font = new System.Drawing.Font("Segoe UI", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            dataGridViewCellStyle2.ForeColor = System.Drawing.SystemColors.ControlText;
+            dataGridViewCellStyle2.SelectionBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(223)))), ((int)(((byte)(243)))), ((int)(((byte)(244)))));
+            dataGridViewCellStyle2.SelectionForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(17)))), ((int)(((byte)(17)))), ((int)(((byte)(17)))));
+            dataGridViewCellStyle2.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
+            this.g.DefaultCellStyle = dataGridViewCellStyle2;
+            this.g.EnableHeadersVisualStyles = false;
+            this.g.Font = new System.Drawing.Font("Segoe UI", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            this.g.GridColor = System.Drawing.Color.FromArgb(((int)(((byte)(83)))), ((int)(((byte)(195)))), ((int)(((byte)(213)))));
+            this.g.Location = new System.Drawing.Point(4, 31);
+            this.g.Name = "g";
+            this.g.RowHeadersBorderStyle = System.Windows.Forms.DataGridViewHeaderBorderStyle.None;
+            dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle3.BackColor = System.Drawing.Color.SkyBlue;
+            dataGridViewCellStyle3.Font = new System.Drawing.Font("Segoe UI", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            dataGridViewCellStyle3.ForeColor = System.Drawing.Color.Black;
+            dataGridViewCellStyle3.SelectionBackColor = System.Drawing.Color.DeepSkyBlue;
+            dataGridViewCellStyle3.SelectionForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(17)))), ((int)(((byte)(17)))), ((int)(((byte)(17)))));
+            dataGridViewCellStyle3.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
+            this.g.RowHeadersDefaultCellStyle = dataGridViewCellStyle3;
+            this.g.RowHeadersWidth = 82;
+            this.g.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.DisableResizing;
+            dataGridViewCellStyle4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(223)))), ((int)(((byte)(243)))), ((int)(((byte)(244)))));
+            dataGridViewCellStyle4.ForeColor = System.Drawing.Color.Black;
+            dataGridViewCellStyle4.SelectionBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(223)))), ((int)(((byte)(243)))), ((int)(((byte)(244)))));
+            dataGridViewCellStyle4.SelectionForeColor = System.Drawing.Color.Black;
+            this.g.RowsDefaultCellStyle = dataGridViewCellStyle4;
+            this.g.RowTemplate.Height = 28;
+            this.g.RowTemplate.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.g.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.g.ShowCellErrors = false;
+            this.g.ShowRowErrors = false;
+            this.g.Size = new System.Drawing.Size(489, 274);
+            this.g.StandardTab = true;
+            this.g.TabIndex = 7;
+            // 
+            // btnSetting
+            // 
+            this.btnSetting.Location = new System.Drawing.Point(234, 2);
+            this.btnSetting.Name = "btnSetting";
+            this.btnSetting.Size = new System.Drawing.Size(61, 26);
+            this.btnSetting.Style = MetroFramework.MetroColorStyle.Silver;
+            this.btnSetting.TabIndex = 8;
+            this.btnSetting.Text = "Setting";
+            this.btnSetting.UseSelectable = true;
+            this.btnSetting.Click += new System.EventHandler(this.btnSetting_Click);
+            // 
+            // btnClose
+            // 
+            this.btnClose.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
+            this.btnClose.Location = new System.Drawing.Point(423, 245);
+            this.btnClose.Name = "btnClose";
+            this.btnClose.Size = new System.Drawing.Size(61, 26);
+            this.btnClose.Style = MetroFramework.MetroColorStyle.Silver;
+            this.btnClose.TabIndex = 10;
+            this.btnClose.Text = "Đóng";
+            this.btnClose.UseSelectable = true;
+            // 
+            // lblResultCount
+            // 
+            this.lblResultCount.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.lblResultCount.ForeColor = System.Drawing.Color.DimGray;
+            this.lblResultCount.Location = new System.Drawing.Point(301, 2);
+            this.lblResultCount.Name = "lblResultCount";
+            this.lblResultCount.Size = new System.Drawing.Size(192, 26);
+            this.lblResultCount.TabIndex = 9;
+            this.lblResultCount.Text = "0 kết quả";
+            this.lblResultCount.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // 
+            // SydaraComboDropdown
+            // 
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
+            this.BackColor = System.Drawing.Color.White;
+            this.Controls.Add(this.lblResultCount);
+            this.Controls.Add(this.btnSetting);
+            this.Controls.Add(this.btnClose);
+            this.Controls.Add(this.g);
+            this.Controls.Add(this.btnAddNew);
+            this.Controls.Add(this.btnTruyVanDanhMuc);
+            this.Margin = new System.Windows.Forms.Padding(0);
+            this.MinimumSize = new System.Drawing.Size(500, 250);
+            this.Name = "SydaraComboDropdown";
+            this.Size = new System.Drawing.Size(500, 310);
+            this.Load += new System.EventHandler(this.AdaMultiComboBoxDropdown_Load);
+            ((System.ComponentModel.ISupportInitialize)(this.g)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private void SydaraComboDropdown_VisibleChanged(object sender, EventArgs e)
+        {
+            AdaMultiComboBoxDropdown_Load(sender, e);
+        }
+
+        /// <summary>
+        /// Runs on Load and on every VisibleChanged event. The panel size is derived from the grid:
+        /// a 489 x 274 grid gives a 509 x 374 panel.
+        /// </summary>
+        private void AdaMultiComboBoxDropdown_Load(object sender, EventArgs e)
+        {
+            g.ShowRowErrors = false;
+            g.ShowCellErrors = false;
+            btnTruyVanDanhMuc.Visible = aaVisibleTruyVan;
+            btnAddNew.Visible = aaVisibleAddNew;
+
+            Width = g.Width + 20;
+            Height = g.Height + 100;
+        }
+
+        private void BtnAddNew_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private void btnTruyVanDanhMuc_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        /// <summary>
+        /// Opens the column settings modally for Combo's grid; once they are saved, Combo reloads
+        /// its columns. Throws if the dropdown was built without a combo.
+        /// </summary>
+        private void btnSetting_Click(object sender, EventArgs e)
+        {
+            var frm = new Sydara.Menus.FormSettingGrid();
+            frm.GridName = Combo.GridName;
+            frm.dt = Combo.GetSettingColumns();
+            frm.OnSaved = () =>
             {
-                Table = table,
-                FetchMode = fetchMode
+                Combo.ReloadColumns();
             };
-        }
-
-        /// <summary>
-        /// Returns null when there is no SQL lookup, so the caller falls back to LoadSql. mode is
-        /// passed by ref so an Unknown mode, once resolved, is handed back to the caller and can be
-        /// reused.
-        /// </summary>
-        private DataTable LoadLookup(SydaraComboLoadRequest request, ref ComboFetchMode mode)
-        {
-            var lookup = request.Lookup;
-            if (lookup == null || !lookup.IsSQLLookup)
-                return null;
-
-            if (lookup.LocalFilterOnly || mode == ComboFetchMode.Local)
-                return FetchLocalLookupData(request);
-
-            if (mode == ComboFetchMode.Unknown)
-            {
-                // Counts at most threshold + 1 rows. With a threshold of 500, a result of 501
-                // means "more than 500" without counting the whole table.
-                int? rowCount = CountLookupDataUpTo(request, request.AutoLocalRowThreshold + 1);
-                // A failed count (null) counts as remote, so an unknown size is never loaded in
-                // full.
-                bool resolvedLocal = rowCount.HasValue && rowCount.Value <= request.AutoLocalRowThreshold;
-                if (resolvedLocal)
-                {
-                    mode = ComboFetchMode.Local;
-                    log.Info("Auto lookup mode resolved to local ({0} rows)", rowCount.Value);
-                }
-                else
-                {
-                    mode = ComboFetchMode.Remote;
-                    log.Info(
-                        rowCount.HasValue
-                            ? "Auto lookup mode resolved to remote (more than {0} rows)"
-                            : "Auto lookup mode count failed; default to remote search",
-                        request.AutoLocalRowThreshold
-                    );
-                }
-            }
-
-            if (mode == ComboFetchMode.Local)
-                return FetchLocalLookupData(request);
-
-            return FetchLookupData(request);
-        }
-
-        private DataTable FetchLookupData(SydaraComboLoadRequest request)
-        {
-            var lookup = request.Lookup;
-            var fetchSql = lookup.FetchSql;
-            SydaraLookup.SplitOrderBy(fetchSql, out var baseSql, out var originalOrderBy);
-            if (string.IsNullOrEmpty(originalOrderBy))
-                originalOrderBy = "ORDER BY Code,Name ASC";
-
-            string paramName = NormalizeFilterParameterName(request.FilterParameterName);
-            // If the lookup query names the filter parameter itself, it does its own filtering, so
-            // the search is only wrapped with TOP and ordering rather than rebuilt.
-            bool hasCustomFilterParam = fetchSql.IndexOf(paramName, StringComparison.OrdinalIgnoreCase) >= 0;
-            string exactSearchText = null;
-            string orderByClause = string.IsNullOrEmpty(request.SearchText)
-                ? originalOrderBy
-                : BuildExactFirstOrderBy(originalOrderBy, request.ValueColumnName, paramName);
-
-            string sql;
-            if (hasCustomFilterParam)
-            {
-                // Without search text, TOP is injected straight into the query when possible, and
-                // the query is wrapped in a subquery only when that is not possible.
-                if (string.IsNullOrEmpty(request.SearchText) && SydaraLookup.TryInjectTopDirect(baseSql, request.FetchLimit, out string directTopSql))
-                    sql = directTopSql + " " + orderByClause;
-                else
-                    sql = $"SELECT TOP {request.FetchLimit} * FROM ({baseSql}) _t {orderByClause}";
-            }
-            else
-            {
-                sql = SydaraLookup.BuildFetchSql(
-                    baseSql,
-                    originalOrderBy,
-                    request.FetchLimit,
-                    request.SearchText,
-                    request.ValueColumnName,
-                    request.DisplayColumnName,
-                    out exactSearchText);
-            }
-
-            // For "ab" the value is "%ab%", so LIKE matches anywhere in the text. Empty search
-            // text passes an empty string.
-            string searchValue = string.IsNullOrEmpty(request.SearchText) ? string.Empty : "%" + request.SearchText + "%";
-            var args = request.SqlParams.ToSqlArgs(request.FilterParameterName, searchValue);
-            // Runs after ToSqlArgs so that the filter parameter always holds the pattern, whether
-            // or not ToSqlArgs already added it.
-            SetOrAddParameter(args, paramName, searchValue, sql);
-            if (!string.IsNullOrEmpty(exactSearchText))
-            {
-                args.Add(exactSearchText);
-                args.Add(SqlDbType.NVarChar);
-                args.Add(searchValue);
-            }
-
-            try
-            {
-                DataTable table = Db.QueryReturnTable(sql, args.ToArray());
-                log.Info("[{0}] Searched [{1}], top {2}, found {3} rows", request.ControlName, request.SearchText, request.FetchLimit, table.Rows.Count);
-                return table;
-            }
-            catch (Exception ee)
-            {
-                log.Error("[{0}] Search [{1}] error: {2}", request.ControlName, request.SearchText, ee.Message);
-                return null;
-            }
-        }
-
-        private int? CountLookupDataUpTo(SydaraComboLoadRequest request, int limit)
-        {
-            string fetchSql = request.Lookup.FetchSql;
-            if (string.IsNullOrEmpty(fetchSql) || limit <= 0) return null;
-
-            SydaraLookup.SplitOrderBy(fetchSql, out string baseSql, out _);
-            // TOP inside the COUNT limits the scan to the limit, so counting a large table costs
-            // no more than reading limit rows.
-            string sql = $"SELECT COUNT(1) FROM (SELECT TOP {limit} 1 AS [Value] FROM ({baseSql}) _countSource) _countLimit";
-            string paramName = NormalizeFilterParameterName(request.FilterParameterName);
-            // The count uses an empty filter, so it measures the whole unfiltered set that a local
-            // load would fetch.
-            var args = request.SqlParams.ToSqlArgs(request.FilterParameterName, string.Empty);
-            SetOrAddParameter(args, paramName, string.Empty, sql);
-
-            try
-            {
-                object rowCount = Db.QueryScalar(sql, args.ToArray());
-                return TalriRo.Fields.ToInt(rowCount, 0);
-            }
-            catch (Exception ee)
-            {
-                log.Error("[{0}] Count lookup rows error: {1}", request.ControlName, ee.Message);
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Fetches every row with no TOP, for filtering on the client; use it only when the row
-        /// count is known to be small or filtering is forced to local.
-        /// </summary>
-        private DataTable FetchLocalLookupData(SydaraComboLoadRequest request)
-        {
-            string fetchSql = request.Lookup.FetchSql;
-            SydaraLookup.SplitOrderBy(fetchSql, out string baseSql, out string originalOrderBy);
-            if (string.IsNullOrEmpty(originalOrderBy))
-                originalOrderBy = "ORDER BY Code,Name ASC";
-
-            string sql = $"SELECT * FROM ({baseSql}) _t {originalOrderBy}";
-            string paramName = NormalizeFilterParameterName(request.FilterParameterName);
-            var args = request.SqlParams.ToSqlArgs(request.FilterParameterName, string.Empty);
-            SetOrAddParameter(args, paramName, string.Empty, sql);
-
-            try
-            {
-                DataTable table = Db.QueryReturnTable(sql, args.ToArray());
-                log.Info("[{0}] Fetched {1} rows for local filtering", request.ControlName, table.Rows.Count);
-                return table;
-            }
-            catch (Exception ee)
-            {
-                log.Error("[{0}] Local filter fetch error: {1}", request.ControlName, ee.Message);
-                return null;
-            }
-        }
-
-        private static string NormalizeFilterParameterName(string parameterName)
-        {
-            string value = string.IsNullOrEmpty(parameterName) ? "@strFilter" : parameterName;
-            return value.StartsWith("@") ? value : "@" + value;
-        }
-
-        /// <summary>
-        /// args is a flat list of triples (name, SqlDbType, value), so the loop steps by 3. An
-        /// existing name gets its value replaced; otherwise the parameter is added only when the
-        /// SQL refers to it.
-        /// </summary>
-        private static void SetOrAddParameter(IList<object> args, string parameterName, object value, string sql)
-        {
-            for (int i = 0; i < args.Count; i += 3)
-            {
-                if (string.Equals(args[i]?.ToString(), parameterName, StringComparison.OrdinalIgnoreCase))
-                {
-                    args[i + 2] = value;
-                    return;
-                }
-            }
-
-            if (sql.IndexOf(parameterName, StringComparison.OrdinalIgnoreCase) >= 0)
-            {
-                args.Add(parameterName);
-                args.Add(SqlDbType.NVarChar);
-                args.Add(value);
-            }
-        }
-
-        /// <summary>
-        /// Sorts a row whose value column equals the search text with the '%' removed ahead of the
-        /// rest; the original sort keys follow as tiebreakers.
-        /// </summary>
-        private static string BuildExactFirstOrderBy(string orderByClause, string valueColumnName, string searchParameterName)
-        {
-            string value = string.IsNullOrEmpty(valueColumnName) ? "Code" : valueColumnName;
-            string sortExpression = string.IsNullOrWhiteSpace(orderByClause)
-                ? $"{value} ASC"
-                : orderByClause.Trim().Substring("ORDER BY".Length).Trim();
-            sortExpression = sortExpression.Replace("_t.", "");
-
-            return $"ORDER BY CASE WHEN {value} = REPLACE({searchParameterName}, '%', '') THEN 0 ELSE 1 END, {sortExpression}";
-        }
-
-        private DataTable LoadSql(SydaraComboLoadRequest request)
-        {
-            var sqlValue = request.SqlParams;
-            if (sqlValue == null) return null;
-
-            // A supplied FetchTable delegate takes precedence over any SQL or store name; if it
-            // throws, the error is logged and null is returned.
-            if (sqlValue.FetchTable != null)
-            {
-                try
-                {
-                    return sqlValue.FetchTable();
-                }
-                catch (Exception ee)
-                {
-                    log.Error("Failed to invoke fetch: {0}", ee.Message);
-                    return null;
-                }
-            }
-
-            if (sqlValue.IsEmpty) return null;
-
-            var args = sqlValue.ToSqlArgs(request.FilterParameterName, request.SearchText).ToArray();
-            // A value that is not SQL text is run as a stored procedure by name, with no TOP or
-            // exact-match ordering applied.
-            if (!sqlValue.IsSQL)
-                return Db.FetchTable(sqlValue.StoreName, args);
-
-            SydaraLookup.SplitOrderBy(sqlValue.StoreName, out string baseSql, out string orderByClause);
-
-            string sql = SydaraLookup.BuildFetchSql(
-                baseSql,
-                orderByClause,
-                request.FetchLimit,
-                request.SearchText,
-                request.ValueColumnName,
-                request.DisplayColumnName,
-                out var exactSearchText);
-
-            var listArgs = new List<object>(args);
-            if (!string.IsNullOrEmpty(exactSearchText))
-            {
-                listArgs.Add(exactSearchText);
-                listArgs.Add(SqlDbType.NVarChar);
-                listArgs.Add("%" + request.SearchText + "%");
-            }
-
-            return Db.QueryReturnTable(sql, listArgs.ToArray());
+            frm.ShowInTaskbar = true;
+            frm.ShowDialog();
         }
     }
 }
