@@ -167,7 +167,7 @@ namespace PrineVo
                 // Keys coming from the combo overlay or one of its children skip the base preview,
                 // so the overlay handles them itself.
                 var origin = Control.FromChildHandle(m.HWnd);
-                if (origin != null && (origin == (Control)activeComboEditor || activeComboEditor.Contains(origin)))
+                if (origin != null && (origin == activeComboEditor || activeComboEditor.Contains(origin)))
                     return false;
             }
             return base.ProcessKeyPreview(ref m);

@@ -44,7 +44,7 @@ namespace PrineVo
             if (f == null) return;
             try
             {
-                string url = GetHelpUrl != null ? GetHelpUrl((string)f.Name) : OnGetHelpUrl((string)f.Name);
+                string url = GetHelpUrl != null ? GetHelpUrl(f.Name) : OnGetHelpUrl(f.Name);
                 ProcessStartInfo sInfo = new ProcessStartInfo(url);
                 // Opening the URL with the shell's default handler shows the page in the default
                 // browser; failures are logged only.

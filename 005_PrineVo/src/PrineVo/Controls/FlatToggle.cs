@@ -244,27 +244,27 @@ namespace PrineVo.Controls
           // Solid fills the track, while Glass only outlines it with a 2 px pen in the same
           // colour.
           if (this.flatFillStyle == FlatFillStyle.Solid)
-            graphics.FillPath((Brush) new SolidBrush(this.flatOnSolidBorderColor), graphicsPath);
+            graphics.FillPath(new SolidBrush(this.flatOnSolidBorderColor), graphicsPath);
           else
             graphics.DrawPath(new Pen(this.flatOnSolidBorderColor, 2f), graphicsPath);
-          graphics.FillEllipse((Brush) new SolidBrush(this.flatOnBackgroundColor), rectangleF2);
+          graphics.FillEllipse(new SolidBrush(this.flatOnBackgroundColor), rectangleF2);
           if (!(this.flatOnText != "") && this.flatOnText == null)
             return;
           // The on label is centred in the client and then moved left by half a knob, so it sits
           // clear of the right-hand knob.
-          graphics.DrawString(this.flatOnText, this.Font, (Brush) new SolidBrush(this.flatOnTextColor), (float) ((client.Right - TextRenderer.MeasureText(this.flatOnText, this.Font).Width) / 2) - (float) ((double) height / 2.0), (float) ((this.Height - TextRenderer.MeasureText(this.flatOnText, this.Font).Height) / 2));
+          graphics.DrawString(this.flatOnText, this.Font, new SolidBrush(this.flatOnTextColor), (float) ((client.Right - TextRenderer.MeasureText(this.flatOnText, this.Font).Width) / 2) - (float) ((double) height / 2.0), (float) ((this.Height - TextRenderer.MeasureText(this.flatOnText, this.Font).Height) / 2));
         }
         else
         {
           if (this.flatFillStyle == FlatFillStyle.Solid)
-            graphics.FillPath((Brush) new SolidBrush(this.flatOffSolidBackColor), graphicsPath);
+            graphics.FillPath(new SolidBrush(this.flatOffSolidBackColor), graphicsPath);
           else
             pevent.Graphics.DrawPath(new Pen(this.flatOffSolidBackColor, 2f), graphicsPath);
           // When off, the knob sits on the left, and the label below is moved right by half a knob
           // to avoid it.
-          graphics.FillEllipse((Brush) new SolidBrush(this.flatOffBackgroundColor), rectangleF1);
+          graphics.FillEllipse(new SolidBrush(this.flatOffBackgroundColor), rectangleF1);
           if (this.flatOffLabel != "" || this.flatOffLabel != null)
-            graphics.DrawString(this.flatOffLabel, this.Font, (Brush) new SolidBrush(this.flatOffTextColor), (float) ((client.Right - TextRenderer.MeasureText(this.flatOffLabel, this.Font).Width) / 2) + (float) ((double) height / 2.0), (float) ((this.Height - TextRenderer.MeasureText(this.flatOffLabel, this.Font).Height) / 2));
+            graphics.DrawString(this.flatOffLabel, this.Font, new SolidBrush(this.flatOffTextColor), (float) ((client.Right - TextRenderer.MeasureText(this.flatOffLabel, this.Font).Width) / 2) + (float) ((double) height / 2.0), (float) ((this.Height - TextRenderer.MeasureText(this.flatOffLabel, this.Font).Height) / 2));
         }
       }
     }

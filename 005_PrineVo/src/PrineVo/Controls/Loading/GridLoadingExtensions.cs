@@ -31,7 +31,7 @@ namespace PrineVo.Controls.Loading
         public static void ShowLoading(this Control target, string text)
         {
             if (target == null || target.IsDisposed) return;
-            Control host = (Control)target.FindForm() ?? target.Parent ?? target;
+            Control host = target.FindForm() ?? target.Parent ?? target;
             var overlay = Find(host, target);
             if (overlay == null)
             {
@@ -47,7 +47,7 @@ namespace PrineVo.Controls.Loading
         public static void HideLoading(this Control target)
         {
             if (target == null || target.IsDisposed) return;
-            var overlay = Find((Control)target.FindForm() ?? target.Parent ?? target, target);
+            var overlay = Find(target.FindForm() ?? target.Parent ?? target, target);
             if (overlay != null) overlay.Visible = false;
         }
 
