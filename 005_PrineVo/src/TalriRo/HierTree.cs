@@ -1,5 +1,5 @@
-// HierTree: written from its callers (PrineVo/Forms/SydaraDMTree.cs and SydaraDMTree.2.cs, the
-// tree list screen of a parent/child catalogue); nothing in the project defined it.
+// HierTree: used by PrineVo/Forms/SydaraDMTree.cs and SydaraDMTree.2.cs, the
+// tree list screen of a parent/child catalogue.
 using System;
 using System.Collections.Generic;
 using System.Data;

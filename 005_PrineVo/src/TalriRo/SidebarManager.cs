@@ -4,8 +4,8 @@ using PrineVo;
 namespace TalriRo
 {
     /// <summary>
-    /// Missing class of the program, written from its callers (MainHandler, MainSidebarHandler,
-    /// UIForms, FormFactory, PermissionFactory): what the sidebar shows now. CurrentScreen is the
+    /// What the sidebar shows now, as MainHandler, MainSidebarHandler,
+    /// UIForms, FormFactory and PermissionFactory read and set it. CurrentScreen is the
     /// screen shown in the center pane (hidden when another one slides in), CurrentModule the
     /// module whose menu is open (None until one is chosen).
     /// </summary>

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 namespace ValvaTix
 {
     /// <summary>
-    /// Missing class of the program, written from its caller (ExportTaskManager): exports large
+    /// Used by ExportTaskManager: exports large
     /// item lists into an Excel template off the UI thread, reading the rows from a data reader
     /// (a table already loaded, or a stored procedure read with Db.ExecuteReaderAsync) and writing
     /// them with XlsxExporter as the smaller exports do. Progress is reported per written row;

@@ -1,4 +1,4 @@
-// Written for the build: ObjectAccessor.Contains(name), which FieldItem.GetValue calls and the
+// ObjectAccessor.Contains(name), which FieldItem.GetValue calls and the
 // FastMember package (1.5.0) does not have.
 using System.Linq;
 using FastMember;

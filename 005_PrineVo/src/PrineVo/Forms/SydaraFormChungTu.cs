@@ -1847,7 +1847,7 @@ namespace PrineVo.Forms
         }
         #endregion
         /// <summary>
-        /// Written for the run under Mono: its Form validates every child control when it closes,
+        /// Under Mono a Form validates every child control when it closes,
         /// where .NET validates only the active one (Validate(true)); a read-only date editor, whose
         /// picker cancels Validating, kept a saved voucher from closing.
         /// </summary>
