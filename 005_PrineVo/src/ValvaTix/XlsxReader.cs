@@ -123,14 +123,12 @@ namespace ValvaTix
 
       public XlsxSheetReader SheetReader(int sheetNo = 1)
       {
-         var reader = new XlsxSheetReader(Excel.Workbook, sheetNo);
-         return reader;
+         return new XlsxSheetReader(Excel.Workbook, sheetNo);
       }
 
       public XlsxSheetReader SheetReader(string sheetName = "Sheet1")
       {
-         var reader = new XlsxSheetReader(Excel.Workbook, sheetName);
-         return reader;
+         return new XlsxSheetReader(Excel.Workbook, sheetName);
       }
 
       public void Dispose()

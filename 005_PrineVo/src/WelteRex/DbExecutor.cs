@@ -1071,8 +1071,7 @@ END";
             using (SqlCommand cmd = Add_NewCommand(sql, CommandType.Text, "@" + idField, SqlDbType.NVarChar, idValue))
             {
                 var o = cmd.ExecuteScalar();
-                bool isExists = o != null && "1".Equals(o.ToString());
-                return isExists;
+                return o != null && "1".Equals(o.ToString());
             }
         }
 

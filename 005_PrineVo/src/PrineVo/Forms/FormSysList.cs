@@ -66,8 +66,7 @@ namespace PrineVo.Forms
         private DataTable LoadCboListType()
         {
             string sql = @"SELECT DISTINCT Code = ListType, Name = ListType FROM sys_list ORDER BY ListType";
-            var dtCboCode = Db.QueryReturnTable(sql);
-            return dtCboCode;
+            return Db.QueryReturnTable(sql);
         }
 
         /// <summary>

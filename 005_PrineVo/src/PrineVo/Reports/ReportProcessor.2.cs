@@ -1135,8 +1135,7 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName";
 					if (string.IsNullOrEmpty(MaKH)) return null;
 					try
 					{
-						DataTable dtkhachhang= GetDataInfo_KhachHang(MaKH);
-						return dtkhachhang;
+						return GetDataInfo_KhachHang(MaKH);
 					}
 					catch(Exception ex)
 					{

@@ -684,8 +684,7 @@ where ParamType=1 and ShowMode<>1 and ModuleName=@ModuleName", "@ModuleName", Sq
 				var sortText = g.SortColumn.Name + (g.SortColumn.Sort == SortFlags.Ascending ? " asc" : " desc");
 				var view = table.DefaultView;
 				view.Sort = sortText;
-				var dtTemp = view.ToTable();
-				return dtTemp;
+				return view.ToTable();
 			}
 			return table;
 		}
@@ -859,8 +858,7 @@ where ParamType=1 and ShowMode<>1 and ModuleName=@ModuleName", "@ModuleName", Sq
             var khCode = TalriRo.CoreCols.GetString("MaKH", dtInfo.Rows[0]);
             if (string.IsNullOrEmpty(khCode)) return null;
 			try {
-				var dt = GetDataInfo_KhachHang(khCode);
-                return dt;
+				return GetDataInfo_KhachHang(khCode);
             } catch(Exception ex) { 
 				log.Error("Error gettbkh {0}", ex.Message);
 				return null;

@@ -29,8 +29,7 @@ namespace PrineVo.Sync
     ,AclEnabled=case when m.Enabled=1 and isnull(a.Allowed,m.Enabled)=1 then 1 else 0 end
  FROM sys_Module m LEFT JOIN sys_GroupAcl a ON a.TargetID = m.ModuleID AND a.TargetType = 1 AND a.GroupID = @GroupID
 ORDER BY m.ShowOrder";
-            var dictRows = Db.Query<RowModule>(sql, "@GroupID", SqlDbType.BigInt, groupId).ToDictionary(k => k.ModuleName);
-            return dictRows;
+            return Db.Query<RowModule>(sql, "@GroupID", SqlDbType.BigInt, groupId).ToDictionary(k => k.ModuleName);
         }
 
         /// <summary>

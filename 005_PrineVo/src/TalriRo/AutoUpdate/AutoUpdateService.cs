@@ -202,8 +202,7 @@ namespace TalriRo.AutoUpdate
                 var newVer = new Version(newVersion);
                 var oldVer = new Version(oldVersion);
 
-                var needUpdate = newVer != null && oldVer != null && newVer.CompareTo(oldVer) > 0;
-                return needUpdate;
+                return newVer != null && oldVer != null && newVer.CompareTo(oldVer) > 0;
             }
             catch
             {

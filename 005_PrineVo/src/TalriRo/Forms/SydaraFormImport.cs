@@ -124,8 +124,7 @@ namespace TalriRo.Forms
         {
             // Single quotes are doubled so the key value can sit inside the DataTable filter
             // literal. For example, O'Neil becomes 'O''Neil'. A null key value filters on ''.
-            var dtRow = PrineVo.DataUtil.SelectOne(dtItem, PrimaryColumn + "='" + (CoreCols.GetString(PrimaryColumn, srcRow) ?? "").Replace("'", "''") + "'");
-            return dtRow;
+            return PrineVo.DataUtil.SelectOne(dtItem, PrimaryColumn + "='" + (CoreCols.GetString(PrimaryColumn, srcRow) ?? "").Replace("'", "''") + "'");
         }
         public SydaraFormImport(AdaGrid g, DataTable table, ImportEntityTemplate template = null)
         {

@@ -126,8 +126,7 @@ namespace PrineVo.Module.Settings
         {
             string commandText = @"SELECT m.OriginModuleID,m.ModuleID,m.MenuName,m.FormName,m.FormID,m.MenuID
 FROM sys_ModuleMenu m WHERE m.FormName=@FormName";
-            var row = Db.QueryFirstOrDefault<Sync.RowMenu>(commandText, "@FormName", SqlDbType.NVarChar, FormName);
-            return row;
+            return Db.QueryFirstOrDefault<Sync.RowMenu>(commandText, "@FormName", SqlDbType.NVarChar, FormName);
         }
 
         private void OnSaveMenuTitle()

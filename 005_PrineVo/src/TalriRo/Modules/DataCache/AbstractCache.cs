@@ -106,8 +106,7 @@ namespace TalriRo.Modules.DataCache
                     // Filters all stored metadata by this region; a store error yields an empty
                     // list rather than throwing.
                     var table = LiteDB.Query.EQ("Region", Region);
-                    var result = LocalDbFactory.Repo.Fetch<CacheMeta>(table);
-                    return result;
+                    return LocalDbFactory.Repo.Fetch<CacheMeta>(table);
                 }
                 catch (Exception ex)
                 {
