@@ -126,7 +126,7 @@ namespace TalriRo
         {
             try
             {
-                OnChange(this.LoadConfig() as T);
+                OnChange(this.LoadConfig());
             }
             catch (Exception ex)
             {

@@ -117,20 +117,20 @@ namespace PrineVo.Reports
                 // first and the fill runs second. Each call wraps the handler again, so binding
                 // the same control twice fills twice.
                 var previous = sc.OnSelectedItem;
-                sc.OnSelectedItem = (Action<DataRow>)(row =>
+                sc.OnSelectedItem = row =>
                 {
                     previous?.Invoke(row);
                     fill(row);
-                });
+                };
             }
             else if (ctrl is SydaraComboBox ac)
             {
                 var previous = ac.OnSelectedItem;
-                ac.OnSelectedItem = (Action<DataRow>)(row =>
+                ac.OnSelectedItem = row =>
                 {
                     previous?.Invoke(row);
                     fill(row);
-                });
+                };
             }
         }
         /// <summary>

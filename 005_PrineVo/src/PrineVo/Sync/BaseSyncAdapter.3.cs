@@ -241,7 +241,7 @@ namespace PrineVo.Sync
             // Upsert replaces the stored offset outright, so saving 0 resets sync progress.
             var topic = new LocalTopic
             {
-                LastOffset = (long)offset,
+                LastOffset = offset,
                 TopicID = (int)Entity.EntityType
             };
             Database.GetCollection<LocalTopic>().Upsert(topic);
@@ -281,7 +281,7 @@ namespace PrineVo.Sync
             // one and the row totals still differ. If local is behind, differing totals are normal
             // pending work. For example, offsets 50/50 with totals 98/100 is a mismatch, while
             // offsets 40/50 is pending.
-            var mismatch = (long)local.LastOffset >= remote.LastOffset && localTotal != remote.Total;
+            var mismatch = local.LastOffset >= remote.LastOffset && localTotal != remote.Total;
 
             lock (healthLock)
             {

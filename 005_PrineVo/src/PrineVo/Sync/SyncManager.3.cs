@@ -64,9 +64,8 @@ namespace PrineVo.Sync
 
         public static void AddAdapters(params IRowAdapter[] adapters)
         {
-            // A later adapter for the same EntityType replaces the earlier one; the cast throws if
-            // the adapter does not also implement ISyncAdapter.
-            foreach (var a in adapters) AdapterByEntity[a.EntityType] = (ISyncAdapter)a;
+            // A later adapter for the same EntityType replaces the earlier one.
+            foreach (var a in adapters) AdapterByEntity[a.EntityType] = a;
         }
 
         public static List<EntityTableType> AllEntityTypes

@@ -320,7 +320,7 @@ namespace Sydara.Tabs
             // and CloseAllNonHomeTabs depend on.
             if (Home != null)
             {
-                var f = Home as Form; /// cast as form
+                var f = Home;
 
                 f.Icon = PrineVo.Properties.Resources.logo;
 

@@ -78,7 +78,7 @@ namespace TalriRo.Message
                         var payload = new MessagePayload<T>(message, source);
                         var d = delegates[0] as Action<MessagePayload<T>>;
                         if (d is null) return;
-                        d((MessagePayload<T>) payload);
+                        d(payload);
                     }
                     catch (Exception ex)
                     {
