@@ -154,7 +154,7 @@ namespace PrineVo.Forms
         public Action<BKEditSavedAction> ReloadBangKeAction { get; set; }
 
         /// <summary>
-        /// 251.20: Đặt hàm điều hướng Trước/Sau tới bảng kê.
+        /// Đặt hàm điều hướng Trước/Sau tới bảng kê.
         /// Hàm nhận context hiện tại (ID/ID2/lọc), trả context mới với ID1 của phiếu
         /// cần mở tại Index tương ứng; trả null nếu không có phiếu tiếp theo.
         /// Chỉ form mở từ bảng kê mới đặt hàm này (ChungTu, SoQuy, QuyetToanCP).
@@ -162,7 +162,7 @@ namespace PrineVo.Forms
         public Func<BangKeNavContext, BangKeNavContext> BangKeNavAction { get; set; }
 
         /// <summary>
-        /// 251.20: Context lọc/sắp xếp hiện tại của bảng kê.
+        /// Context lọc/sắp xếp hiện tại của bảng kê.
         /// Cập nhật khi nhận kết quả từ BangKeNavAction, tái dùng cho lần bấm tiếp theo.
         /// </summary>
         private BangKeNavContext navContext = null;
@@ -262,7 +262,7 @@ namespace PrineVo.Forms
             // Sorting is blocked two ways: the grid's own BeforeSort is cancelled, and every
             // column added later is marked NotSortable.
             this.g.BeforeSort += g_BeforeSort;
-            this.g.ColumnAdded += g_ColumnAdded;  // 248.14: Tắt sort trên grid chứng từ
+            this.g.ColumnAdded += g_ColumnAdded;  // Tắt sort trên grid chứng từ
             Resize += SydaraChungTu_Resize;
             Shown += SydaraChungTu_Shown;
             tabFormInfo.SelectedIndexChanged += TabFormInfo_SelectedIndexChanged;
@@ -275,7 +275,7 @@ namespace PrineVo.Forms
 
             g.DeleteRowAction = () => btnDeleteRow_Click(null, null);
 
-            // 248.14: Thu nho filter, chi hien khi mouse hover vao header
+            // Thu nho filter, chi hien khi mouse hover vao header
             g.HideFilter = false;
             g.ShowFilterIconOnHoverOnly = true;
             // The lock timer starts at construction. With KeyPreview on, any key pressed anywhere
@@ -1116,7 +1116,7 @@ namespace PrineVo.Forms
         }
 
         /// <summary>
-        /// 227: gate "Sao chép chứng từ" theo per-form opt-in.
+        /// Gate "Sao chép chứng từ" theo per-form opt-in.
         /// Default false → menu item tlsSaveAs bị ẩn, tránh logic sneaky DuyetCT/Huy reset.
         /// Form muốn bật override flag này return true và implement CopyVoucher().
         /// </summary>
@@ -1385,7 +1385,7 @@ namespace PrineVo.Forms
         /// </summary>
         protected virtual ImportEntityTemplate GetImportTemplate()
         {
-            // 246: mặc định lấy từ SO_ImportEntity_Template theo flag gán vào Entity;
+            // Mặc định lấy từ SO_ImportEntity_Template theo flag gán vào Entity;
             // child form vẫn có thể override nếu cần cấu hình tay riêng.
             return FormChungTuEntity.NewImportTemplate?.Invoke(entity);
         }
@@ -1523,7 +1523,7 @@ namespace PrineVo.Forms
             // Guard: không có context → không có event, bỏ qua.
             if (BangKeNavAction == null) return;
 
-            // 251.20: Chỉ điều hướng khi đang ở chế độ xem.
+            // Chỉ điều hướng khi đang ở chế độ xem.
             if (!Entity.IsViewMode) return;
 
             // Stepping works only in view mode and only when the opener supplied BangKeNavAction.
@@ -3192,7 +3192,7 @@ namespace PrineVo.Forms
 
                 DataRow drHang = FindPasteProduct(dtItemHangHoa, maBienThe);
 
-                //249.13: Khi sheet không có MaDVT, dùng DVT của hàng hoặc đơn vị cơ sở của mã.
+                // Khi sheet không có MaDVT, dùng DVT của hàng hoặc đơn vị cơ sở của mã.
                 if (StringUtils.IsNullOrEmpty(TalriRo.CoreCols.GetString("MaDVT", row)))
                 {
                     // The unit is filled only when the row has none. The order is the product's
@@ -3386,9 +3386,9 @@ namespace PrineVo.Forms
             {
                 if (g.Columns.Contains("MaBienThe")) keyColumn = "MaBienThe";
                 else if (g.Columns.Contains("MaHang")) keyColumn = "MaHang";
-                // 2603.58: HDKT001
+                // HDKT001
                 else if (g.Columns.Contains("MaPhi")) keyColumn = "MaPhi";
-                // 2603.58: HDKH014
+                // HDKH014
                 else if (g.Columns.Contains("MaHD2")) keyColumn = "MaHD2";
                 else
                 {
