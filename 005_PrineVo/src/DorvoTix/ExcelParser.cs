@@ -125,12 +125,12 @@ namespace DorvoTix
         /// </summary>
         public static OleDbConnection BuildExcelConnection(string path, bool hdr = true)
         {
-            string s = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + path + ";Extended Properties=\"Excel 8.0;";
-            string s2 = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + path + ";Extended Properties=\"Excel 8.0;";
+            string jetConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + path + ";Extended Properties=\"Excel 8.0;";
+            string aceConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + path + ";Extended Properties=\"Excel 8.0;";
             // HDR=Yes makes the first row the column names. When hdr is false, the HDR setting is
             // left out.
-            s += hdr ? "HDR=Yes;\"" : "\"";
-            s2 += hdr ? "HDR=Yes;\"" : "\"";
+            jetConnectionString += hdr ? "HDR=Yes;\"" : "\"";
+            aceConnectionString += hdr ? "HDR=Yes;\"" : "\"";
             OleDbConnection oleDbConnection = null;
             // Is64BitOperatingSystem reflects the operating system, not the bitness of this
             // process.
@@ -140,10 +140,10 @@ namespace DorvoTix
                 // reversed.
                 try
                 {
-                    oleDbConnection = new OleDbConnection(s);
+                    oleDbConnection = new OleDbConnection(jetConnectionString);
                     oleDbConnection.Open();
                     oleDbConnection.Close();
-                    return new OleDbConnection(s);
+                    return new OleDbConnection(jetConnectionString);
                 }
                 catch
                 {
@@ -159,15 +159,15 @@ namespace DorvoTix
                     }
                     // The fallback string is returned without being tested, so a failure there
                     // surfaces at the caller's Open.
-                    return new OleDbConnection(s2);
+                    return new OleDbConnection(aceConnectionString);
                 }
             }
             try
             {
-                oleDbConnection = new OleDbConnection(s2);
+                oleDbConnection = new OleDbConnection(aceConnectionString);
                 oleDbConnection.Open();
                 oleDbConnection.Close();
-                return new OleDbConnection(s2);
+                return new OleDbConnection(aceConnectionString);
             }
             catch
             {
@@ -181,7 +181,7 @@ namespace DorvoTix
                 catch
                 {
                 }
-                return new OleDbConnection(s);
+                return new OleDbConnection(jetConnectionString);
             }
         }
 
@@ -204,30 +204,30 @@ namespace DorvoTix
             // Only the start cell changes: its row drops by one and the end cell is kept.
             // "A1:IV65536" gives "A0:IV65536", "AB12:AC40" gives "AB11:AC40", and "5:9" gives
             // "4:9".
-            string[] array = strRange.Split(':');
-            string text = array[0];
+            string[] cells = strRange.Split(':');
+            string startCell = cells[0];
             // The range must contain a colon, or this index throws.
-            string text2 = array[1];
-            string arg;
-            int num;
-            if (Versioned.IsNumeric(text))
+            string endCell = cells[1];
+            string column;
+            int row;
+            if (Versioned.IsNumeric(startCell))
             {
-                arg = "";
-                num = checked(Convert.ToInt32(text) - 1);
+                column = "";
+                row = checked(Convert.ToInt32(startCell) - 1);
             }
-            else if (Versioned.IsNumeric(text.Substring(1, checked(text.Length - 1))))
+            else if (Versioned.IsNumeric(startCell.Substring(1, checked(startCell.Length - 1))))
             {
-                arg = text.Substring(0, 1);
-                num = checked(Convert.ToInt32(text.Substring(1, text.Length - 1)) - 1);
+                column = startCell.Substring(0, 1);
+                row = checked(Convert.ToInt32(startCell.Substring(1, startCell.Length - 1)) - 1);
             }
             else
             {
                 // Anything else is read as a two-letter column, so columns are limited to one or
                 // two letters.
-                arg = text.Substring(0, 2);
-                num = checked(Convert.ToInt32(text.Substring(2, text.Length - 2)) - 1);
+                column = startCell.Substring(0, 2);
+                row = checked(Convert.ToInt32(startCell.Substring(2, startCell.Length - 2)) - 1);
             }
-            return arg + num + ":" + text2;
+            return column + row + ":" + endCell;
         }
     }
 }

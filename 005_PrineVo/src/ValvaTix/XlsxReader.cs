@@ -238,10 +238,10 @@ namespace ValvaTix
             try
             {
                process.Dispose();
-               var tt = -1L;
-               while (tt != process.TotalProcessorTime.Ticks)
+               var cpuTicks = -1L;
+               while (cpuTicks != process.TotalProcessorTime.Ticks)
                {
-                  tt = process.TotalProcessorTime.Ticks;
+                  cpuTicks = process.TotalProcessorTime.Ticks;
                   Thread.Sleep(1000);
                }
             }

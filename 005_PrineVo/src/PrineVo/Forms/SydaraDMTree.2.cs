@@ -223,11 +223,11 @@ namespace PrineVo.Forms
             if (cycles.Count > 0)
             {
                 string checktrung = "";
-                foreach (var item in cycles)
+                foreach (var cycle in cycles)
                 {
-                    foreach (var item2 in item)
+                    foreach (var code in cycle)
                     {
-                        checktrung += item2;
+                        checktrung += code;
                     }
                 }
                 return "Mã nhóm bị lặp: " + checktrung;
@@ -308,15 +308,15 @@ namespace PrineVo.Forms
             UpdateNodeImages(trvItems.Nodes);
             // This repeats the cycle check on the tree data and only warns. The tree is still
             // built.
-            var Check = HierTree.CheckCycles(dtTree, "MaNhomCha", "MaNhom");
-            if (Check.Count > 0)
+            var cycles = HierTree.CheckCycles(dtTree, "MaNhomCha", "MaNhom");
+            if (cycles.Count > 0)
             {
                 string checktrung = "";
-                foreach (var item in Check)
+                foreach (var cycle in cycles)
                 {
-                    foreach (var item2 in item)
+                    foreach (var code in cycle)
                     {
-                        checktrung += item2;
+                        checktrung += code;
                     }
                 }
                 Msg.Warning("Mã nhóm bị lặp: " + checktrung);

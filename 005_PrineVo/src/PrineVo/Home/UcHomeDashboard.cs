@@ -246,11 +246,11 @@ namespace PrineVo.Home
                 targetKey = menuName;
                 
             // Tries the alias target first, then the raw name.
-            var m1 = ModuleRegistry.GetMenu(targetKey);
-            if ((m1 == null || m1.IsEmpty || string.IsNullOrEmpty(m1.Title)))
-                m1 = ModuleRegistry.GetMenu(menuName);
+            var menuItem = ModuleRegistry.GetMenu(targetKey);
+            if ((menuItem == null || menuItem.IsEmpty || string.IsNullOrEmpty(menuItem.Title)))
+                menuItem = ModuleRegistry.GetMenu(menuName);
                 
-            if ((m1 == null || m1.IsEmpty || string.IsNullOrEmpty(m1.Title)))
+            if ((menuItem == null || menuItem.IsEmpty || string.IsNullOrEmpty(menuItem.Title)))
             {
                 // Nạp Lazy parent module nếu chưa có menu trong cache
                 var pMod = ModuleRegistry.AllModules.FirstOrDefault(m => m.Contains(targetKey) || m.Contains(menuName));
@@ -260,14 +260,14 @@ namespace PrineVo.Home
                     try { pMod.LoadMenus(); }
                     catch (Exception ex) { log.Warn("Failed to load menus for parent module {0}: {1}", pMod.ModuleName, ex.Message); }
                     
-                    m1 = ModuleRegistry.GetMenu(targetKey);
-                    if ((m1 == null || m1.IsEmpty || string.IsNullOrEmpty(m1.Title)))
-                        m1 = ModuleRegistry.GetMenu(menuName);
+                    menuItem = ModuleRegistry.GetMenu(targetKey);
+                    if ((menuItem == null || menuItem.IsEmpty || string.IsNullOrEmpty(menuItem.Title)))
+                        menuItem = ModuleRegistry.GetMenu(menuName);
                 }
             }
 
-            if (m1 != null && !m1.IsEmpty && !string.IsNullOrEmpty(m1.Title))
-                return m1.Title;
+            if (menuItem != null && !menuItem.IsEmpty && !string.IsNullOrEmpty(menuItem.Title))
+                return menuItem.Title;
 
             // Không resolve được menu trong cache: fallback dịch FormName
             // (vd "FrmThuesuat", "lblHomeOs_1") qua file ngôn ngữ — fallback cuối vẫn là
@@ -531,11 +531,11 @@ namespace PrineVo.Home
                 tblWidgets.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
                 tblWidgets.RowStyles.Add(new RowStyle(SizeType.AutoSize));
 
-                var w1 = activeWidgetsInstances[0];
-                w1.Dock = DockStyle.Top;
-                w1.Height = 320;
-                w1.Margin = new Padding(6);
-                tblWidgets.Controls.Add(w1, 0, 0);
+                var widget = activeWidgetsInstances[0];
+                widget.Dock = DockStyle.Top;
+                widget.Height = 320;
+                widget.Margin = new Padding(6);
+                tblWidgets.Controls.Add(widget, 0, 0);
             }
             else if (count == 2)
             {

@@ -147,12 +147,12 @@ namespace PrineVo.Reports
             string[] heads =  { "Thời gian", "Hình thức", "Lần in",  "Tệp báo cáo", "Người dùng", "Nhân viên" };
             int[] widths =    { 150,          100,          80,      260,           120,          120      };
 
-            var cols1 = new List<ColView>();
+            var colViews = new List<ColView>();
             for (int i = 0; i < cols.Length; i++)
             {
-                cols1.Add(ColBuilder.Name(cols[i]).Title(heads[i]).Size(widths[i]).Index(i + 1).Show(true).Allow(false).Build());                                
+                colViews.Add(ColBuilder.Name(cols[i]).Title(heads[i]).Size(widths[i]).Index(i + 1).Show(true).Allow(false).Build());                                
             }
-            this.historyGrid.Options.WithCols(cols1);
+            this.historyGrid.Options.WithCols(colViews);
         }
 
         private void btnViewMode_Click(object sender, EventArgs e)

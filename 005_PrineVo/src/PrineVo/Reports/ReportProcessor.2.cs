@@ -931,12 +931,12 @@ WHERE object_id = OBJECT_ID(@StoreName) AND name = @ParameterName";
 		}
 		public static object FetchData(this ReportDef report,Form form)
 		{
-			var pp = GetParams(report, form);
+			var parameters = GetParams(report, form);
 			if (!StoreSupportsPaging(report.StoreName))
 			{
-				RemovePageParams(pp);
+				RemovePageParams(parameters);
 			}
-			return Db.FetchTable(report.StoreName, pp.ToArray());
+			return Db.FetchTable(report.StoreName, parameters.ToArray());
 		}
 
 		public static object FetchData(this ReportDef report,PageContext page,List<object> paramList)

@@ -576,7 +576,7 @@ where ParamType=1 and ShowMode<>1 and ModuleName=@ModuleName", "@ModuleName", Sq
                 {
 					Stopwatch stopwatch = new Stopwatch();
 					stopwatch.Start();
-					var pp = new List<object>
+					var countParams = new List<object>
 					{                    
 						"@strFilter",
 						SqlDbType.NVarChar,
@@ -584,13 +584,13 @@ where ParamType=1 and ShowMode<>1 and ModuleName=@ModuleName", "@ModuleName", Sq
 					};
 					// The filter is added to both the count call and the page call, so both see
 					// the same rows.
-					result.AddRange(pp);
+					result.AddRange(countParams);
                     // A StoreCount starting with "select" runs as a scalar query using only the
                     // filter parameter; anything else is treated as a procedure that returns the
                     // count through the @Total output parameter.
                     if (report.StoreCount.ToLower().StartsWith("select")) {
                         string sql = report.StoreCount;
-                        int count = Db.QueryScalar<int>(sql, pp.ToArray());
+                        int count = Db.QueryScalar<int>(sql, countParams.ToArray());
                         page.Total = count;
                     }
                     else
@@ -600,9 +600,9 @@ where ParamType=1 and ShowMode<>1 and ModuleName=@ModuleName", "@ModuleName", Sq
                             Value = page.Total,
                             Direction = ParameterDirection.Output
                         };
-                        pp.Add(totalPara);
+                        countParams.Add(totalPara);
 
-                        Db.FetchTable(report.StoreCount, pp.ToArray());
+                        Db.FetchTable(report.StoreCount, countParams.ToArray());
 
                         page.Total = TalriRo.Fields.ToInt(totalPara.Value, 0);
                     }

@@ -15,14 +15,14 @@ namespace PrineVo.Sync
         /// </summary>
         public bool EnsureSchema()
         {
-            var ss = new SyncSchemas(Entity);
-            var flag = ss.IsSyncTrigger();
-            if (!flag)
+            var schemas = new SyncSchemas(Entity);
+            var hasTrigger = schemas.IsSyncTrigger();
+            if (!hasTrigger)
             {
-                ss.CreateTrigger();
-                flag = ss.IsSyncTrigger();
+                schemas.CreateTrigger();
+                hasTrigger = schemas.IsSyncTrigger();
             }
-            return flag;
+            return hasTrigger;
         }
 
         protected override long GetRemoteTotal()

@@ -145,10 +145,10 @@ namespace Sydara.Menus
             DataTable dataTable = Db.QueryReturnTable(sql, "@Form", SqlDbType.NVarChar, FormName + ".%");
             foreach (DataRow item in dataTable.Rows)
             {
-                string[] array = TalriRo.CoreCols.GetString("Code", item).Split('|');
+                string[] segments = TalriRo.CoreCols.GetString("Code", item).Split('|');
                 // The shown name is the last pipe segment, so "Sales.Orders|Detail" is listed as
                 // "Detail" while the code keeps the full name.
-                TalriRo.CoreCols.SetValue("Name", item, array[array.Length - 1]);
+                TalriRo.CoreCols.SetValue("Name", item, segments[segments.Length - 1]);
             }
             // Commits the renamed captions so they do not count as pending edits.
             dataTable.AcceptChanges();
@@ -316,15 +316,15 @@ namespace Sydara.Menus
             }
             // The Title from the query is always replaced. The remote i18n text wins, and the open
             // FlatGrid's caption is used only when that text is empty.
-            System.Collections.Generic.Dictionary<string, string> dictionary = I18nProvider.GetRemoteTexts(gridName);
+            System.Collections.Generic.Dictionary<string, string> remoteTexts = I18nProvider.GetRemoteTexts(gridName);
             foreach (DataRow item in dataTable.Rows)
             {
                 ColView.ExpandSetting(item);
-                string @string = TalriRo.CoreCols.GetString("ColName", item);
-                dictionary.TryGetValue(@string, out var value);
-                if (string.IsNullOrEmpty(value) && SourceFlatGrid != null && !SourceFlatGrid.IsDisposed && SourceFlatGrid.Cols.Contains(@string))
+                string colName = TalriRo.CoreCols.GetString("ColName", item);
+                remoteTexts.TryGetValue(colName, out var value);
+                if (string.IsNullOrEmpty(value) && SourceFlatGrid != null && !SourceFlatGrid.IsDisposed && SourceFlatGrid.Cols.Contains(colName))
                 {
-                    value = SourceFlatGrid.Cols[@string].Caption;
+                    value = SourceFlatGrid.Cols[colName].Caption;
                 }
                 item["Title"] = value;
             }
@@ -508,19 +508,19 @@ namespace Sydara.Menus
                 chkColAllowEdit.Checked = TalriRo.CoreCols.GetBool("AllowEdit", dataRow, false);
                 chkColNotNull.Checked = TalriRo.CoreCols.GetBool("NotNull", dataRow, false);
                 txtColDefaultValue.Text = TalriRo.CoreCols.GetString("DefaultValue", dataRow);
-                string @string = TalriRo.CoreCols.GetString("NextEditCol", dataRow);
+                string nextEditCol = TalriRo.CoreCols.GetString("NextEditCol", dataRow);
                 // A stored value that is missing from the list is added first, so the box can show
                 // it.
-                if (!string.IsNullOrEmpty(@string) && !cboColNextEdit.Items.Contains(@string))
+                if (!string.IsNullOrEmpty(nextEditCol) && !cboColNextEdit.Items.Contains(nextEditCol))
                 {
-                    cboColNextEdit.Items.Add(@string);
+                    cboColNextEdit.Items.Add(nextEditCol);
                 }
-                cboColNextEdit.Text = @string;
+                cboColNextEdit.Text = nextEditCol;
                 txtColCellColor.Text = TalriRo.CoreCols.GetString("CellColor", dataRow);
                 txtColGroupLevel.Text = TalriRo.CoreCols.GetString("GroupLevel", dataRow);
-                string string2 = TalriRo.CoreCols.GetString("SubTotal", dataRow);
+                string subTotalText = TalriRo.CoreCols.GetString("SubTotal", dataRow);
                 // An empty or unknown stored subtotal is shown as None.
-                if (Enum.TryParse<AggregateEnum>(string2, out var result))
+                if (Enum.TryParse<AggregateEnum>(subTotalText, out var result))
                 {
                     cboColSubTotal.SelectedItem = result;
                 }
@@ -531,20 +531,20 @@ namespace Sydara.Menus
                 txtColSubTotalCaption.Text = TalriRo.CoreCols.GetString("SubTotalCaption", dataRow);
                 txtColExpression.Text = TalriRo.CoreCols.GetString("Expression", dataRow);
                 txtColExpressionRunOnCols.Text = TalriRo.CoreCols.GetString("ExpressionRunOnCols", dataRow);
-                string string3 = TalriRo.CoreCols.GetString("BindSource", dataRow);
+                string bindSource = TalriRo.CoreCols.GetString("BindSource", dataRow);
                 // Same as for the next column: a stored mapping that is not listed is added before
                 // it is shown.
-                if (!string.IsNullOrEmpty(string3) && !cboGridBindSource.Items.Contains(string3))
+                if (!string.IsNullOrEmpty(bindSource) && !cboGridBindSource.Items.Contains(bindSource))
                 {
-                    cboGridBindSource.Items.Add(string3);
+                    cboGridBindSource.Items.Add(bindSource);
                 }
-                cboGridBindSource.Text = string3;
-                string string4 = TalriRo.CoreCols.GetString("Editor", dataRow);
-                bool flag = string.Equals(string4, "sysList", StringComparison.OrdinalIgnoreCase);
-                cboColumnEditor.Text = string4;
+                cboGridBindSource.Text = bindSource;
+                string editor = TalriRo.CoreCols.GetString("Editor", dataRow);
+                bool isSysList = string.Equals(editor, "sysList", StringComparison.OrdinalIgnoreCase);
+                cboColumnEditor.Text = editor;
                 cboSysListType.SelectedValue = TalriRo.CoreCols.GetString("EditorSource", dataRow);
                 txtEditorBindMap.Text = TalriRo.CoreCols.GetString("EditorBindMap", dataRow);
-                SetSysListSettingVisible(flag);
+                SetSysListSettingVisible(isSysList);
             }
             finally
             {
@@ -566,13 +566,13 @@ namespace Sydara.Menus
                 {
                     dataRow["Title"] = txtColTitle.Text.Trim();
                     dataRow["Format"] = txtColFormat.Text.Trim();
-                    if (int.TryParse(txtColSize.Text.Trim(), out var result))
+                    if (int.TryParse(txtColSize.Text.Trim(), out var colSize))
                     {
-                        dataRow["ColSize"] = result;
+                        dataRow["ColSize"] = colSize;
                     }
-                    if (int.TryParse(txtDisplayIndex.Text.Trim(), out var result2))
+                    if (int.TryParse(txtDisplayIndex.Text.Trim(), out var displayIndex))
                     {
-                        dataRow["DisplayIndex"] = result2;
+                        dataRow["DisplayIndex"] = displayIndex;
                     }
                     dataRow["Visible"] = chkColVisible.Checked;
                     dataRow["AllowEdit"] = chkColAllowEdit.Checked;
@@ -580,9 +580,9 @@ namespace Sydara.Menus
                     dataRow["DefaultValue"] = txtColDefaultValue.Text.Trim();
                     dataRow["NextEditCol"] = cboColNextEdit.Text.Trim();
                     dataRow["CellColor"] = txtColCellColor.Text.Trim();
-                    if (int.TryParse(txtColGroupLevel.Text.Trim(), out var result3))
+                    if (int.TryParse(txtColGroupLevel.Text.Trim(), out var groupLevel))
                     {
-                        dataRow["GroupLevel"] = result3;
+                        dataRow["GroupLevel"] = groupLevel;
                     }
                     else
                     {
@@ -595,14 +595,14 @@ namespace Sydara.Menus
                     dataRow["Expression"] = txtColExpression.Text.Trim();
                     dataRow["ExpressionRunOnCols"] = txtColExpressionRunOnCols.Text.Trim();
                     dataRow["BindSource"] = cboGridBindSource.Text.Trim();
-                    string text = cboColumnEditor.Text.Trim();
-                    bool flag = string.Equals(text, "sysList", StringComparison.OrdinalIgnoreCase);
-                    dataRow["Editor"] = text;
+                    string editor = cboColumnEditor.Text.Trim();
+                    bool isSysList = string.Equals(editor, "sysList", StringComparison.OrdinalIgnoreCase);
+                    dataRow["Editor"] = editor;
                     // EditorSource and EditorBindMap are kept only for the sysList editor; any
                     // other editor clears them.
-                    dataRow["EditorSource"] = (flag ? cboSysListType.SelectedValue : string.Empty);
-                    dataRow["EditorBindMap"] = (flag ? txtEditorBindMap.Text.Trim() : string.Empty);
-                    SetSysListSettingVisible(flag);
+                    dataRow["EditorSource"] = (isSysList ? cboSysListType.SelectedValue : string.Empty);
+                    dataRow["EditorBindMap"] = (isSysList ? txtEditorBindMap.Text.Trim() : string.Empty);
+                    SetSysListSettingVisible(isSysList);
                     btnSaveFormControl.Enabled = true;
                     g.Invalidate();
                 }
@@ -724,14 +724,14 @@ namespace Sydara.Menus
                 using (var dbExecutor = Db.Executor())
                 {
                     string sql = "SELECT ID FROM dbo.sys_ModuleGrid WHERE ColName = @Grid and GridID = 0";
-                    int num = Fields.ToInt(dbExecutor.ExecQuery_Scalar(sql, "@Grid", SqlDbType.NVarChar, GridName), 0);
-                    if (num == 0)
+                    int headerId = Fields.ToInt(dbExecutor.ExecQuery_Scalar(sql, "@Grid", SqlDbType.NVarChar, GridName), 0);
+                    if (headerId == 0)
                     {
                         return;
                     }
                     string sql2 = "DELETE dbo.sys_ModuleGrid WHERE GridID = @Grid ";
-                    dbExecutor.ExecNonQuery(sql2, "@Grid", SqlDbType.BigInt, num);
-                    dbExecutor.ExecNonQuery("delete dbo.sys_ModuleGrid where ID=@Grid and GridID = 0", "@Grid", SqlDbType.BigInt, num);
+                    dbExecutor.ExecNonQuery(sql2, "@Grid", SqlDbType.BigInt, headerId);
+                    dbExecutor.ExecNonQuery("delete dbo.sys_ModuleGrid where ID=@Grid and GridID = 0", "@Grid", SqlDbType.BigInt, headerId);
                 }
                 Close();
             }

@@ -105,8 +105,8 @@ namespace TalriRo.Modules.DataCache
                 {
                     // Filters all stored metadata by this region; a store error yields an empty
                     // list rather than throwing.
-                    var table = LiteDB.Query.EQ("Region", Region);
-                    return LocalDbFactory.Repo.Fetch<CacheMeta>(table);
+                    var query = LiteDB.Query.EQ("Region", Region);
+                    return LocalDbFactory.Repo.Fetch<CacheMeta>(query);
                 }
                 catch (Exception ex)
                 {
@@ -163,8 +163,8 @@ namespace TalriRo.Modules.DataCache
             try
             {
                 //Update version
-                var p1 = LiteDB.Query.EQ("Table", Enum.GetName(typeof(DbTable), table));
-                List<CacheMeta> lstMeta = LocalDbFactory.Repo.Fetch<CacheMeta>(p1);
+                var query = LiteDB.Query.EQ("Table", Enum.GetName(typeof(DbTable), table));
+                List<CacheMeta> lstMeta = LocalDbFactory.Repo.Fetch<CacheMeta>(query);
                 // Matches every cached key whose last write was tagged with this table, across all
                 // regions; file deletion below uses each meta's own region.
                 if (lstMeta == null || lstMeta.Count <= 0) return;
