@@ -44,13 +44,13 @@ namespace DorvoTix
                         // Null when the provider returns no schema table.
                         return null;
                     }
-                    string[] array = new string[dataTable.Rows.Count];
-                    int num = 0;
+                    string[] sheetNames = new string[dataTable.Rows.Count];
+                    int index = 0;
                     foreach (DataRow dataRow in dataTable.Rows)
                     {
-                        array[num++] = dataRow["TABLE_NAME"].ToString();
+                        sheetNames[index++] = dataRow["TABLE_NAME"].ToString();
                     }
-                    return array;
+                    return sheetNames;
                 }
                 finally
                 {
@@ -82,8 +82,8 @@ namespace DorvoTix
             string locationRangeCell = GetLocationRangeCell(RangeCell);
             // The index follows the order of GetExcelSheetNames, which opens a separate connection
             // first.
-            string text = GetExcelSheetNames(excelFile)[sheetindex];
-            string cmdText = "Select * from [" + text.Trim('\'') + locationRangeCell + "]";
+            string sheetName = GetExcelSheetNames(excelFile)[sheetindex];
+            string cmdText = "Select * from [" + sheetName.Trim('\'') + locationRangeCell + "]";
             OleDbConnection oleDbConnection = null;
             DataSet result;
             try
@@ -92,7 +92,7 @@ namespace DorvoTix
                 oleDbConnection.Open();
                 OleDbCommand selectCommand = new OleDbCommand(cmdText, oleDbConnection);
                 DataSet dataSet = new DataSet();
-                new OleDbDataAdapter(selectCommand).Fill(dataSet, text);
+                new OleDbDataAdapter(selectCommand).Fill(dataSet, sheetName);
                 result = dataSet;
             }
             finally

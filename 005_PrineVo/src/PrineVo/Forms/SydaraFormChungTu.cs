@@ -936,7 +936,7 @@ namespace PrineVo.Forms
         }
         protected void AfterPasteDataExcel()
         {
-            DataTable dtTemp = new DataTable();
+            DataTable dtHangHoa = new DataTable();
             // One batch query covers every distinct MaBienThe in the grid. Rows found in it fill
             // missing fields, and only codes it misses fall back to the single-row queries below.
             // SqlText doubles quotes, so AB'1 becomes 'AB''1'.
@@ -947,7 +947,7 @@ namespace PrineVo.Forms
             // With no codes the list becomes '', so the IN clause stays valid.
             if (string.IsNullOrEmpty(MaHangList)) MaHangList = "''";
             string sql = "SELECT MaHang,MaHang2,DVT,MaDVTCW,HSQDCW,ChieuDai as DoDai,ChieuRong as DoRong,CongThuc,TenHang_V AS TenHang2 FROM dbo.S00T_HangHoa WITH (NOLOCK) WHERE MaHang IN (" + MaHangList + ")";
-            dtTemp = Db.QueryReturnTable(sql);
+            dtHangHoa = Db.QueryReturnTable(sql);
             // Every row is stamped with the current voucher's ID1. Only empty fields are filled,
             // so values already typed or pasted are kept.
             foreach (DataRow row in g.Table.Rows)
@@ -959,7 +959,7 @@ namespace PrineVo.Forms
                 // The batch result is searched by MaHang or MaHang2, so a pasted secondary code
                 // still finds its item, and the first match wins. The doubled quotes also escape
                 // this DataTable filter expression.
-                DataRow[] drows = dtTemp.Select("MaHang = '" + safeMaBienThe + "' or MaHang2 = '" + safeMaBienThe + "'");
+                DataRow[] drows = dtHangHoa.Select("MaHang = '" + safeMaBienThe + "' or MaHang2 = '" + safeMaBienThe + "'");
                 DataRow drHangHoa = drows.Length > 0 ? drows[0] : null; 
                 if (StringUtils.IsNullOrEmpty(CoreCols.GetString("MaDVT", row)))
                 {
