@@ -621,7 +621,7 @@ namespace PrineVo.Notifications
 
                 // Drops type 10 and the login topic 1001 (LoginNotificationTopic). The queries
                 // exclude these too, but the table can come from either source.
-                if (entityType == 10 || entityType == 1001)
+                if (entityType == 10 || entityType == LoginNotificationTopic)
                 {
                     table.Rows.RemoveAt(i);
                     continue;

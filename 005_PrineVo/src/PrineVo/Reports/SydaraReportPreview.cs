@@ -34,7 +34,7 @@ namespace PrineVo.Reports
         /// Owned by this control and disposed together with the attached report.
         /// </summary>
         private IDisposable reportResource;
-        private int zoomMode = 100;
+        private int zoomMode = ZoomDefault;
         private string lastSearchText = string.Empty;
         private IContainer components = null;
 
