@@ -887,18 +887,18 @@ namespace EvteRo
 
             // The two selected items must become two rows of dtItem in selection order. Row 0 gets
             // drItem1's values and row 1 gets drItem2's.
-            PosUIHelper.ChonMaHang_Muiltil(grid, dtItem, drs, "ID01", null, "0", 0, true, 1);
+            PosUIHelper.ChonMaHang_Multi(grid, dtItem, drs, "ID01", null, "0", 0, true, 1);
 
             if (dtItem.Rows.Count != 2)
                 throw new Exception($"Expected 2 rows in dtItem, got {dtItem.Rows.Count}");
 
             var itemRow1 = dtItem.Rows[0];
             if (itemRow1["Field1"].ToString() != "Model_1" || itemRow1["Field2"].ToString() != "Label_1" || (double)itemRow1["DoDay"] != 1.5 || (double)itemRow1["KhoiLuong"] != 2.5)
-                throw new Exception("Row 1 field mapping failed in ChonMaHang_Muiltil");
+                throw new Exception("Row 1 field mapping failed in ChonMaHang_Multi");
 
             var itemRow2 = dtItem.Rows[1];
             if (itemRow2["Field1"].ToString() != "Model_2" || itemRow2["Field2"].ToString() != "Label_2" || (double)itemRow2["DoDay"] != 3.0 || (double)itemRow2["KhoiLuong"] != 4.0)
-                throw new Exception("Row 2 field mapping failed in ChonMaHang_Muiltil");
+                throw new Exception("Row 2 field mapping failed in ChonMaHang_Multi");
         }
 
         public static void Test_KhoiLuong_NumericProtection_AndFallback()

@@ -124,7 +124,7 @@ namespace EvteRo
             g.Eval(ro, "ThanhTien");
         }
 
-        public static void ChonMaHang_Muiltil(
+        public static void ChonMaHang_Multi(
             this AdaGrid g,
             DataTable dtItem,
             DataRow[] rows,

@@ -160,7 +160,7 @@ namespace EvteRo
         /// Appends one new row per selected product to dtItem; the grid's current row is not
         /// written. The price goes to GiaBan when isAR is set, otherwise to DonGia.
         /// </summary>
-        public static void ChonMaHang_Muiltil(this IGridData g, DataTable dtItem, DataRow[] rows, string strID1, SydaraComboBox cboMaKho, string TyLeVAT, double CK2 = 0, bool isAR = false, double SoLuong = 1)
+        public static void ChonMaHang_Multi(this IGridData g, DataTable dtItem, DataRow[] rows, string strID1, SydaraComboBox cboMaKho, string TyLeVAT, double CK2 = 0, bool isAR = false, double SoLuong = 1)
         {
             foreach (DataRow src in rows)
             {

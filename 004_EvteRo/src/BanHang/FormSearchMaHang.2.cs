@@ -101,7 +101,7 @@ namespace EvteRo.BanHang
             }
         }
 
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {            
         }
 

@@ -919,7 +919,7 @@ namespace EvteRo.BanHang
         {
             FormSearchMaHang.ShowChonMaHangBan(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(this.g, this.Entity.dtItem, rows, this.Entity.ID1, cboMaKho, this.cboThueSuat.aaValueName, txtCK.NumValue);
+                PosUIHelper.ChonMaHang_Multi(this.g, this.Entity.dtItem, rows, this.Entity.ID1, cboMaKho, this.cboThueSuat.aaValueName, txtCK.NumValue);
                 this.TinhTongTien();
             });
         }

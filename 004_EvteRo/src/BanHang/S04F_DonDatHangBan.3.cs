@@ -1096,7 +1096,7 @@ namespace EvteRo.BanHang
         {
             FormSearchMaHang.ShowChonMaHangBan(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, entity.dtItem, rows, entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue);
+                PosUIHelper.ChonMaHang_Multi(g, entity.dtItem, rows, entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue);
                 TinhTongTien();
             });
         }

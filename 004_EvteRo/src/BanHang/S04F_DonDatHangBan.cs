@@ -1011,7 +1011,7 @@ namespace EvteRo.BanHang
         {
             FormSearchMaHang.ShowChonMaHangBan(this, (rows) =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, entity.dtItem, rows, entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, false);
+                PosUIHelper.ChonMaHang_Multi(g, entity.dtItem, rows, entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, false);
                 TinhTongTien();
             });
         }

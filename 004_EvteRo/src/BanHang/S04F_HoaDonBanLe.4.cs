@@ -1718,7 +1718,7 @@ namespace EvteRo.BanHang
             this.Text = "Hóa Đơn Bán Lẻ";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.S04F_HoaDonBanLe_FormClosing);
             this.Load += new System.EventHandler(this.S04F_HoaDonBanLe_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
             this.grpBarcode.ResumeLayout(false);
             this.grpBarcode.PerformLayout();
             this.tabInfo.ResumeLayout(false);

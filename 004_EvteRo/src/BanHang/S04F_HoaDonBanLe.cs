@@ -256,7 +256,7 @@ ORDER BY MaBGMacDinh DESC"), "");
         #endregion Initialization: constructors, Setup, Load, Dispose
         #region Control events
 
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape)
             {

@@ -1590,7 +1590,7 @@ ORDER BY NgayLap DESC",
             int soLuong = txtSoLuong.NumValue <= 0 ? 1 : (int)txtSoLuong.NumValue;
             FormSearchMaHang.ShowChonMaHangBan(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, Entity.dtItem, rows, Entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, true, soLuong);
+                PosUIHelper.ChonMaHang_Multi(g, Entity.dtItem, rows, Entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, true, soLuong);
                 TinhTongTien();
             });
         }

@@ -1749,7 +1749,7 @@ ORDER BY NgayLap DESC",
             // Every chosen item is added with quantity 1.
             FormSearchMaHang.ShowChonMaHangBan(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, entity.dtItem, rows, entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, true, soLuong);
+                PosUIHelper.ChonMaHang_Multi(g, entity.dtItem, rows, entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, true, soLuong);
                 TinhTongTien();
             });
 

@@ -1695,7 +1695,7 @@ namespace EvteRo.BanHang
             var soLuong = 1;
             FormSearchMaHang.ShowChonMaHangBan(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, Entity.dtItem, rows, Entity.ID1, cboMaKho, cboThueSuat.aaValueName,
+                PosUIHelper.ChonMaHang_Multi(g, Entity.dtItem, rows, Entity.ID1, cboMaKho, cboThueSuat.aaValueName,
                     txtCK.NumValue, true, soLuong);
                 TinhTongTien();
             });

@@ -1233,7 +1233,7 @@ namespace EvteRo.BanHang
             FormSearchMaHang.ShowChonMaHangBan(this, rows =>
             {
                 // After a bulk pick, the lines get the header warehouse, VAT rate and discount %.
-                PosUIHelper.ChonMaHang_Muiltil(g, Entity.dtItem, rows, Entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, true, noQty);
+                PosUIHelper.ChonMaHang_Multi(g, Entity.dtItem, rows, Entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, true, noQty);
 
                 TinhTongTien();
             });

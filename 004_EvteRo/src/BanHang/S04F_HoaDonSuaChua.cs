@@ -1195,7 +1195,7 @@ namespace EvteRo.BanHang
             FormSearchMaHang.ShowChonMaHangBan(this, rows =>
             {
                 // Each chosen item is added with quantity 1.
-                PosUIHelper.ChonMaHang_Muiltil(g, entity.dtItem, rows, entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, true, soLuong);
+                PosUIHelper.ChonMaHang_Multi(g, entity.dtItem, rows, entity.ID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, true, soLuong);
                 TinhTongTien();
             });
         }

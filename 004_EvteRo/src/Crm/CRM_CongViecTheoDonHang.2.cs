@@ -32,7 +32,7 @@ namespace EvteRo.Crm
             // Single quotes are doubled because ID1 is placed directly into the SQL text.
             var sql = "select ID1,ID2 , NgayGiaoHang  from S04T_HOADONBAN_INFO with (nolock) where ID1 = '" + (ctx.g.ID1 + "").Replace("'", "''") + "'";
             var dynamicViewDefinition = DynamicViewDefinition.New("UpdateNgayGiaoHang", "Cập nhật ngày giao hàng")
-                .WitthSqlSelect(sql)
+                .WithSqlSelect(sql)
                 .AddTextbox("ID2", "Số chứng từ", SqlDbType.NVarChar, "")
                 .AddCustomDate("NgayGiaoHang", "Ngày giao hàng", null)
                 .WithOnSave((parameters, dt) =>

@@ -33,7 +33,7 @@ namespace EvteRo.Crm
             // Apostrophes are doubled so the order id stays inside the SQL string literal.
             string sql = "select ID1,ID2 , NgayGiaoHang  from S04T_HOADONBAN_INFO with (nolock) where ID1 = '" + $"{ctx.ID1}".Replace("'", "''") + "'";
             var view = DynamicViewDefinition.New("UpdateNgayGiaoHang", "Cập nhật ngày giao hàng")
-                .WitthSqlSelect(sql)
+                .WithSqlSelect(sql)
                 .AddTextbox("ID2", "Số chứng từ", SqlDbType.NVarChar, "")
                 .AddCustomDate("NgayGiaoHang", "Ngày giao hàng", null)
                 .WithOnSave((parameters, dt) =>

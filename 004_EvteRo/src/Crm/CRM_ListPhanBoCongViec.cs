@@ -79,7 +79,7 @@ namespace EvteRo.Crm
         {
             var sql = "select ID1,ID2 , NgayGiaoHang  from S04T_HOADONBAN_INFO with (nolock) where ID1 = @ID1";
             var form = DynamicViewDefinition.New("UpdateNgayGiaoHang", "Cập nhật ngày giao hàng")
-               .WitthSqlSelect(sql, "@ID1", SqlDbType.NVarChar, ctx.ID1)
+               .WithSqlSelect(sql, "@ID1", SqlDbType.NVarChar, ctx.ID1)
                .AddTextbox("ID2","Số chứng từ", SqlDbType.NVarChar)
                .AddCustomDate("NgayGiaoHang", "Ngày giao hàng")
                .WithOnSave((parameters, dt) =>

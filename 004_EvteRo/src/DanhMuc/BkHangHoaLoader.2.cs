@@ -239,7 +239,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
         {
             var sqlData = "select MaHang as strMaCu,MaHang as strMaMoi from S00T_HangHoa where MaHang = '" + SqlText(ctx.g.ID) + "'";
             var def = DynamicViewDefinition.New("DoiMaHH", "Đổi mã hàng hóa")
-                .WitthSqlSelect(sqlData)
+                .WithSqlSelect(sqlData)
                 .AddTextbox("strMaCu", "Mã cũ", SqlDbType.NVarChar, "")
                 .AddTextbox("strMaMoi", "Mã mới", SqlDbType.NVarChar, "")
                 .WithOnSave((parameters, dt) =>
@@ -272,7 +272,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
             // column shown in the textbox.
             var sqlData = "select dvt as strMaCu,dvt as strMaMoi, mahang as strMaHang, mahang from S00T_HangHoa where MaHang = '" + SqlText(ctx.g.ID) + "'";
             var def = DynamicViewDefinition.New("DoiMaHHDVTCBan", "Đổi mã đơn vị tính cơ bản")
-                .WitthSqlSelect(sqlData)
+                .WithSqlSelect(sqlData)
                 .AddTextbox("mahang", "Mã hàng", SqlDbType.NVarChar, "")
                 .AddLookupKey("strMaCu", "Mã củ", typeof(LookupDVT))
                 .AddLookupKey("strMaMoi", "Mã mới", typeof(LookupDVT))
@@ -290,7 +290,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
             // the focused row only. top(1) keeps it to one row.
             var sqlData = "select top(1) NhomHang as strMaCu,NhomHang as strMaMoi, '" + SqlText(ctx.g.ID1List) + "' as strMaHang from S00T_HangHoa where MaHang = '" + SqlText(ctx.g.ID) + "'";
             var def = DynamicViewDefinition.New("actionChuyenNhom", "Chuyển nhóm hàng")
-                .WitthSqlSelect(sqlData)
+                .WithSqlSelect(sqlData)
                 .AddTextbox("strMaHang", "Mã hàng", SqlDbType.NVarChar, "")
                 .AddLookupKey("strMaCu", "Nhóm củ", typeof(LookupNhomHang))
                 .AddLookupKey("strMaMoi", "Nhóm mới", typeof(LookupNhomHang))

@@ -269,7 +269,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
             // Saving sends row 0's old and new codes with the current user to sys_DoiMaDanhMuc,
             // then reloads the list.
             var parameters = DynamicViewDefinition.New("DoiMaHH", "Đổi mã hàng hóa")
-                .WitthSqlSelect(sql, "@ID", SqlDbType.NVarChar, ctx.ID)
+                .WithSqlSelect(sql, "@ID", SqlDbType.NVarChar, ctx.ID)
                 .AddTextbox("strMaCu", "Mã cũ", SqlDbType.NVarChar, "")
                 .AddTextbox("strMaMoi", "Mã mới", SqlDbType.NVarChar, "")
                 .WithOnSave((view, dt) =>
@@ -303,7 +303,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
             var sql = "select dvt as strMaCu,dvt as strMaMoi, mahang as strMaHang, mahang from S00T_HangHoa where MaHang = @ID";
 
             var parameters = DynamicViewDefinition.New("DoiMaHHDVTCBan", "Đổi mã đơn vị tính cơ bản")
-                .WitthSqlSelect(sql, "@ID", SqlDbType.NVarChar, ctx.ID)
+                .WithSqlSelect(sql, "@ID", SqlDbType.NVarChar, ctx.ID)
                 .AddTextbox("mahang", "Mã hàng", SqlDbType.NVarChar, "")
                 .AddLookupKey("strMaCu", "Mã củ", typeof(LookupDVT))
                 .AddLookupKey("strMaMoi", "Mã mới", typeof(LookupDVT))
@@ -324,7 +324,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
             // Saving sets NhomHang for each code in the list, so "A01;A02" moves both to the new
             // group. The old group field takes no part in the update.
             var parameters = DynamicViewDefinition.New("actionChuyenNhom", "Chuyển nhóm hàng")
-                .WitthSqlSelect(sql, "@ID1List", SqlDbType.NVarChar, ctx.ID1List, "@ID", SqlDbType.NVarChar, ctx.ID)
+                .WithSqlSelect(sql, "@ID1List", SqlDbType.NVarChar, ctx.ID1List, "@ID", SqlDbType.NVarChar, ctx.ID)
                 .AddTextbox("strMaHang", "Mã hàng", SqlDbType.NVarChar, "")
                 .AddLookupKey("strMaCu", "Nhóm củ", typeof(LookupNhomHang))
                 .AddLookupKey("strMaMoi", "Nhóm mới", typeof(LookupNhomHang))

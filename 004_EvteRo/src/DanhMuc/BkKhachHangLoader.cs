@@ -198,7 +198,7 @@ ORDER BY a.SoLuong DESC").AddParam("@ID", SqlDbType.NVarChar, ctx.ID);
             // and the user edits only strMaMoi. The save step reads row 0 only.
             string sql = @"select MaKH as strMaCu,MaKH as strMaMoi from S00T_KhachHang where MaKH = @ID";
             DynamicViewDefinition param = DynamicViewDefinition.New("DoiMaKH", "Đổi mã khách hàng")
-           .WitthSqlSelect(sql, "@ID", SqlDbType.NVarChar, ctx.ID)
+           .WithSqlSelect(sql, "@ID", SqlDbType.NVarChar, ctx.ID)
             .AddTextbox("strMaCu", "Mã củ", SqlDbType.NVarChar)
             .AddTextbox("strMaMoi", "Mã mới", SqlDbType.NVarChar)
             .WithOnSave((parameters, dt) => Db.ProcNonQuery("sys_DoiMaDMKhachHang",

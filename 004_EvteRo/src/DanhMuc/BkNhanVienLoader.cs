@@ -81,7 +81,7 @@ namespace EvteRo.DanhMuc
             // old and new codes go to sys_DoiMaDMKhachHang, after which the list reloads.
             var Sql = @"select MaKH as strMaCu,MaKH as strMaMoi from S00T_KhachHang where MaKH = @ID";
             var fm = TalriRo.Dynamics.DynamicViewDefinition.New("DoiMaKH", "Đổi mã nhân viên")
-                 .WitthSqlSelect(Sql, "@ID", SqlDbType.NVarChar, ctx.ID)
+                 .WithSqlSelect(Sql, "@ID", SqlDbType.NVarChar, ctx.ID)
                  .AddTextbox("strMaCu", "Mã củ")
                  .AddTextbox("strMaMoi", "Mã mới")
                 .WithOnSave((parameters, dt) =>

@@ -98,7 +98,7 @@ namespace EvteRo.DanhMuc
             // the old code prefilled in both boxes and the user edits only the new one.
             var query = "select MaKH as strMaCu,MaKH as strMaMoi from S00T_KhachHang where MaKH = '" + SqlText(ctx.g.ID) + "'";
             var model = DynamicViewDefinition.New("DoiMaKH", "Đổi mã nhân viên")
-                .WitthSqlSelect(query)
+                .WithSqlSelect(query)
                 .AddTextbox("strMaCu", "Mã củ", System.Data.SqlDbType.NVarChar, "")
                 .AddTextbox("strMaMoi", "Mã mới", System.Data.SqlDbType.NVarChar, "")
                 .WithOnSave((parameters, dt) =>
@@ -349,7 +349,7 @@ ORDER BY a.SoLuong DESC");
         {
             var query = "select MaKH as strMaCu,MaKH as strMaMoi from S00T_KhachHang where MaKH = '" + BkNhanVienLoader.SqlText(ctx.g.ID) + "'";
             var model = DynamicViewDefinition.New("DoiMaKH", "Đổi mã khách hàng")
-                .WitthSqlSelect(query)
+                .WithSqlSelect(query)
                 .AddTextbox("strMaCu", "Mã củ", System.Data.SqlDbType.NVarChar, "")
                 .AddTextbox("strMaMoi", "Mã mới", System.Data.SqlDbType.NVarChar, "")
                 .WithOnSave((parameters, dt) =>

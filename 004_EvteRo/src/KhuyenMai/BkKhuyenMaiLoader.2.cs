@@ -175,7 +175,7 @@ WHERE LoaiKH IN ('4','7') AND ISNULL(NhomKH,'') <> '' and NhomKH not in (select 
             string SQL = $"SELECT top(1) NhomHang, GiaBan AS CK,TienCK,ID1,ID2 FROM dbo.S07T_KhuyenMai_MaHang WHERE ID1 = '{MaKM}'";
 
             var DmDef = DynamicViewDefinition.New("UpdateCKNew", "Cập nhật tỷ lệ ck mới")
-                .WitthSqlSelect(SQL)
+                .WithSqlSelect(SQL)
                 .AddLookupKey("NhomHang", "Nhóm hàng", typeof(LookupNhomHang))
                 .AddTextbox("CK", "Tỷ lệ CK", System.Data.SqlDbType.NVarChar)
                 .WithOnSave((parameters, dt) =>

@@ -197,7 +197,7 @@ WHERE LoaiKH IN ('4','7') AND ISNULL(NhomKH,'') <> '' and NhomKH not in (select 
            var dataSql =
                 $"SELECT top(1) NhomHang, GiaBan AS CK,TienCK,ID1,ID2 FROM dbo.S07T_KhuyenMai_MaHang WHERE ID1 = '{SqlText(id)}'";
             var de = DynamicViewDefinition.New("UpdateCKNew","Cập nhật tỷ lệ ck mới")
-                .WitthSqlSelect(dataSql)
+                .WithSqlSelect(dataSql)
                 .AddLookupKey("NhomHang", "Nhóm hàng", typeof(LookupNhomHang))
                 .AddTextbox("CK", "Tỷ lệ CK", SqlDbType.NVarChar, "")
                 .WithOnSave((parameters,

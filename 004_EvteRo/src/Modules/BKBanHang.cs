@@ -109,7 +109,7 @@ WHERE a.ID1 IN (SELECT * FROM dbo.S00F_XuLyCatChuoi(@ID1List,';'))", "@ID1List",
                 {
                     string sql = "select ID1,ID2 , TrangThaiCT as TrangThaiOld,TrangThaiCT  from S04T_HOADONBAN_INFO with (nolock) where ID1 = " + SqlLiteral(ctx.g.ID1);
                     var dvn = DynamicViewDefinition.New("UpdateTrangThaiCT", "Cập nhật trạng thái")
-                        .WitthSqlSelect(sql)
+                        .WithSqlSelect(sql)
                         .AddTextbox("ID2","Số chứng từ",SqlDbType.NVarChar,"")
                         .AddTextbox("TrangThaiOld","Trạng thái hiện tại",SqlDbType.NVarChar,"")
                         .AddLookup("TrangThaiCT", "Trạng thái mới", "TrangThaiCTLookup")
@@ -165,7 +165,7 @@ WHERE a.ID1 IN (SELECT * FROM dbo.S00F_XuLyCatChuoi(@ID1List,';'))", "@ID1List",
                     // split by S00F_XuLyCatChuoi.
                     string sql = @"select ID1,ID2,SoHoaDon,NgayHoaDon,TongTien from " + table + " where Huy = 0 and " + IDField + " in (SELECT * FROM dbo.S00F_XuLyCatChuoi(" + SqlLiteral(ctx.g.ID1List) + ",';'))";
                     var dvn = DynamicViewDefinition.New("S04F_BK_HoaDonBanSi.gBulkUpdate", "Cập nhật số hóa đơn")
-                        .WitthSqlSelect(sql)
+                        .WithSqlSelect(sql)
                         .AddTextbox("SoHoaDon", "Số hóa đơn",  SqlDbType.NVarChar)
                         .AddCustomDate("NgayHoaDon", "Ngày hóa đơn", null)
                         .WithOnSave((definition, dt) =>

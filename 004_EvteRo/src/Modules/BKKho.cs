@@ -181,7 +181,7 @@ namespace EvteRo.Modules
                             SELECT '' as MaHang,'1' as GhiSo,getdate() as NgayLap,  '0' as TaoPhieuXNVL
                             ";
             var parameters = DynamicViewDefinition.New("runTinhDinhMuc", "Tính định mức nguyên vật liệu")
-                .WitthSqlSelect(query)
+                .WithSqlSelect(query)
                 .AddCustomDate("NgayLap", "Ngày lập", DateTime.Now)
                 .ComboMaHang()
                 .AddCheckbox("TaoPhieuXNVL", "Tạo phiếu xuất nvl")

@@ -159,7 +159,7 @@ namespace EvteRo.Modules
 
                 var def = DynamicViewDefinition
                     .New("UpdateCKNew", "Cập nhật tỷ lệ ck mới")
-                    .WitthSqlSelect(sql)
+                    .WithSqlSelect(sql)
                     .AddCombo("NhomHang", "Nhóm hàng", DanhMucs.GetCodeName_NhomHang)
                     .AddTextbox("CK", "Tỷ lệ CK")
                     .WithOnSave((parameters, dt) =>

@@ -467,7 +467,7 @@ WHERE FID1  = '{SqlText(ctx.g.ID)}'");
 
                             ";
             DynamicViewDefinition view = DynamicViewDefinition.New("runTinhDinhMuc", "Nhu cầu cấp phát nguyên vật liệu")
-                            .WitthSqlSelect(sql)
+                            .WithSqlSelect(sql)
                             .AddCustomDate("TuNgay", "Từ ngày", DateTime.Now)
                             .AddCustomDate("DenNgay", "Đến ngày", DateTime.Now)
                             .AddLookup("ID1", "Lệnh sản xuất", "LenhSXLookup", null, SqlDbType.NVarChar)

@@ -294,7 +294,7 @@ namespace EvteRo.Modules
             // keys below, because the save handler reads dt.Rows[0] by these names.
             const string sql = @"SELECT '' as MaKH,'1' as GhiSo,getdate() as NgayLap,  '1' as TongHop";
             var view = DynamicViewDefinition.New("runBuTruCN", "Bù trừ công nợ")
-                .WitthSqlSelect(sql)
+                .WithSqlSelect(sql)
                 .AddCustomDate("NgayLap", "Ngày lập", DateTime.Now)
                 .ComboMaKH("MaKH", "Mã khách hàng")
                 .AddCheckbox("TongHop", "Bù trừ tổng hợp")

@@ -171,7 +171,7 @@ namespace EvteRo.Modules
                     string sql = "select ID1,TrangThaiCT from LG_LenhDieuXe_INFO where ID1= '" + SqlText(ctx.g.ID) + "'";
                     var frm = DynamicViewDefinition
                     .New("UpdateTTDX", "Cập nhật tình trạng lệnh điều xe")
-                    .WitthSqlSelect(sql)
+                    .WithSqlSelect(sql)
                     .AddComboInt("TrangThaiCT", "Trạng Thái", () => SysList.GetListTinhTrangLDX(), SqlDbType.Int)
                     .WithOnSave((parameters, dt) => Db.ProcNonQuery(
                         @"UPDATE dbo.LG_LenhDieuXe_INFO
@@ -316,7 +316,7 @@ BEGIN
 END";
             var frm = DynamicViewDefinition
               .New("RunKhauHao", "Chạy khấu hao")
-              .WitthSqlSelect(query)
+              .WithSqlSelect(query)
 
               .AddCombo("KyKH", "Kỳ tài chính", () => DanhMucs.GetCodeName_KyTaiChinh(), SqlDbType.NVarChar)
               .AddCheckbox("AutoGhiSo", "Tự động ghi sổ", 0, SqlDbType.Int)

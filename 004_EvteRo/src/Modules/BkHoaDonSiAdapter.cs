@@ -63,7 +63,7 @@ namespace EvteRo.Modules
                 ",TrangThaiCT " +
                 " from S04T_HOADONBAN_INFO with (nolock) where ID1 = '" + ctx.g.ID1?.Replace("'", "''") + "'";
                 DynamicViewDefinition view = DynamicViewDefinition.New("UpdateTrangThaiCT", "Cập nhật trạng thái")
-                .WitthSqlSelect(SQL).AddTextbox("ID2", "Số chứng từ").AddTextbox("TrangThaiOld", "Trạng thái hiện tại").AddLookup("TrangThaiCT", "Trạng thái mới", "TrangThaiCTLookup").
+                .WithSqlSelect(SQL).AddTextbox("ID2", "Số chứng từ").AddTextbox("TrangThaiOld", "Trạng thái hiện tại").AddLookup("TrangThaiCT", "Trạng thái mới", "TrangThaiCTLookup").
                 WithOnSave(delegate (DynamicViewDefinition parameters, DataTable dt)
                 {
                     // The dialog is built from a single-invoice query, so only row 0 is read.
@@ -108,7 +108,7 @@ namespace EvteRo.Modules
                 var SQL = "select ID1,ID2,SoHoaDon,NgayHoaDon,TongTien" +
                 " from " + table + " where Huy = 0 and " + IDField + " in (" + ctx.g.colList("ID1", ",", true) + ")";
                 DynamicViewDefinition view = DynamicViewDefinition.New("S04F_BK_HoaDonBanSi.gBulkUpdate", "Cập nhật số hóa đơn")
-                .WitthSqlSelect(SQL).AddTextbox("SoHoaDon", "Số hóa đơn").AddCustomDate("NgayHoaDon", "Ngày hóa đơn");
+                .WithSqlSelect(SQL).AddTextbox("SoHoaDon", "Số hóa đơn").AddCustomDate("NgayHoaDon", "Ngày hóa đơn");
                 view.WithOnSave(new Action<DynamicViewDefinition, DataTable>((DynamicViewDefinition definition, DataTable dt) =>
                     {
                         foreach (System.Data.DataRow _Row in dt.Rows)
@@ -239,7 +239,7 @@ WHERE a.ID1 IN (SELECT * FROM dbo.S00F_XuLyCatChuoi(@ID1List,';'))",
             // so the prior debt is recalculated only when the user ticks it.
             var SQL = "SELECT TOP(1) id1,ID2,NgayLap,NoCu,CAST(0 AS BIT) AS UpdateNoCu  FROM dbo.S04T_HOADONBAN_INFO WITH(NOLOCK) WHERE ID1 = '" + ctx.g.ID1?.Replace("'", "''") + "'";
             DynamicViewDefinition view = DynamicViewDefinition.New("UpdateCKNew", "Cập nhật tỷ lệ ck mới")
-            .WitthSqlSelect(SQL).AddTimePicker("NgayLap", "Ngày lập").AddTextbox("NoCu", "Nợ củ").
+            .WithSqlSelect(SQL).AddTimePicker("NgayLap", "Ngày lập").AddTextbox("NoCu", "Nợ củ").
                 AddCheckbox("UpdateNoCu", "Tính toán lại nợ củ").WithReload(delegate (DynamicViewDefinition a, AfterCloseEventHandler b) { ctx.btnF6_Click(); });
             DynamicViewFactory.ShowView(view);
         }

@@ -213,7 +213,7 @@ namespace EvteRo.PosSanXuat
             // the quantity goes as text. @ID1 is always sent as empty, and the order picked in the
             // dialog is not passed.
             var parameters = DynamicViewDefinition.New("runTinhDinhMuc", "Nhu cầu cấp phát nguyên vật liệu")
-            .WitthSqlSelect(cmd)
+            .WithSqlSelect(cmd)
             .AddCustomDate("TuNgay", "Từ ngày", DateTime.Now)
             .AddCustomDate("DenNgay", "Đến ngày", DateTime.Now)
             .AddLookupKey("ID1", "Lệnh sản xuất", typeof(EvteRo.Lookup.Handlers.LenhSXLookup))

@@ -144,7 +144,7 @@ namespace EvteRo.Pos_Common
             this.Resizable = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Import Excel";
-            this.Load += new System.EventHandler(this.FormImpor_Load);
+            this.Load += new System.EventHandler(this.FormImport_Load);
             this.Controls.SetChildIndex(this.txtDuongDan, 0);
             this.Controls.SetChildIndex(this.btnBrowse, 0);
             this.Controls.SetChildIndex(this.cboSheet, 0);

@@ -56,7 +56,7 @@ namespace EvteRo.Pos_Common
         /// When a template has not been cloned yet, its copy is opened for the user to fill in and
         /// the browse dialog is not shown. Later loads go straight to browsing.
         /// </summary>
-        private void FormImpor_Load(object sender, EventArgs e)
+        private void FormImport_Load(object sender, EventArgs e)
         {
             try
             {

@@ -900,7 +900,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
                     + SqlText(ctx.g.ID) + "'";
 
                 var viewDef = DynamicViewDefinition.New("DoiMaHH", "Đổi mã hàng hóa")
-                        .WitthSqlSelect(ordersSql)
+                        .WithSqlSelect(ordersSql)
                         .AddTextbox("strMaCu", "Mã cũ")
                         .AddTextbox("strMaMoi", "Mã mới").WithOnSave((parameters, dt) =>
                         {
@@ -933,7 +933,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
                      + SqlText(ctx.g.ID) + "'";
 
                 var viewDef = DynamicViewDefinition.New("DoiMaHHDVTCBan", "Đổi mã đơn vị tính cơ bản")
-                        .WitthSqlSelect(ordersSql)
+                        .WithSqlSelect(ordersSql)
                         .AddTextbox("mahang", "Mã hàng")
                         .AddCombo("strMaCu", "Mã củ", DanhMucs.GetCodeName_DVT, SqlDbType.NVarChar)
                         .AddCombo("strMaMoi", "Mã mới", DanhMucs.GetCodeName_DVT, SqlDbType.NVarChar)
@@ -958,7 +958,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
                      + SqlText(ctx.g.ID) + "'";
 
                 var viewDef = DynamicViewDefinition.New("actionChuyenNhom", "Chuyển nhóm hàng")
-                        .WitthSqlSelect(ordersSql).AddTextbox("strMaHang", "Mã hàng")
+                        .WithSqlSelect(ordersSql).AddTextbox("strMaHang", "Mã hàng")
                         .AddCombo("strMaCu", "Nhóm củ", DanhMucs.GetCodeName_NhomHang, SqlDbType.NVarChar)
                         .AddCombo("strMaMoi", "Nhóm mới", DanhMucs.GetCodeName_NhomHang, SqlDbType.NVarChar)
                         .WithOnSave((parameters, dt) =>
@@ -1223,7 +1223,7 @@ WHERE LoaiCT IN ('HDMH','PNK','HDBLe','HDBH')
                  string ordersSql = "select MaKH as strMaCu,MaKH as strMaMoi from S00T_KhachHang where MaKH = '"
                      + SqlText(ctx.g.ID) + "'";
                  var viewDef = DynamicViewDefinition.New("DoiMaKH", "Đổi mã nhân viên")
-                         .WitthSqlSelect(ordersSql)
+                         .WithSqlSelect(ordersSql)
                          .AddTextbox("strMaCu", "Mã củ")
                          .AddTextbox("strMaMoi", "Mã mới").WithOnSave((parameters, dt) =>
                          {
@@ -1417,7 +1417,7 @@ ORDER BY a.SoLuong DESC");
                 string ordersSql = "select MaKH as strMaCu,MaKH as strMaMoi from S00T_KhachHang where MaKH = '"
                     + SqlText(ctx.g.ID) + "'";
                 var viewDef = DynamicViewDefinition.New("DoiMaKH", "Đổi mã khách hàng")
-                        .WitthSqlSelect(ordersSql)
+                        .WithSqlSelect(ordersSql)
                         .AddTextbox("strMaCu", "Mã củ")
                         .AddTextbox("strMaMoi", "Mã mới").WithOnSave((parameters, dt) =>
                         {
@@ -1780,7 +1780,7 @@ SET MaKy = CASE WHEN ISNULL(MaKy,'') = '' THEN CAST(Nam AS NVARCHAR) + '/' +
             // Prefills the dialog from the first row returned.
             string ordersSql = "SELECT top(1) Nam,MaKy  FROM dbo.S10T_KhoaSoCT";
             var viewDef = DynamicViewDefinition.New("TaoKyTC", "Tạo kỳ tài chính")
-                    .WitthSqlSelect(ordersSql)
+                    .WithSqlSelect(ordersSql)
                     .AddTextbox("Nam", "Năm tài chính", SqlDbType.NVarChar, "")
                     .AddCombo("MaKy", "Kỳ tài chính", () => DanhMucs.GetCodeName_KyTaiChinh(), SqlDbType.NVarChar)
                     .WithOnSave((parameters, dt) =>

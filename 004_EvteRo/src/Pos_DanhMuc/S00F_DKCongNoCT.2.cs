@@ -71,7 +71,7 @@ namespace EvteRo.Pos_DanhMuc
         /// A shortcut key acts only when its button is enabled and visible, so a key cannot trigger
         /// an action the form has turned off.
         /// </summary>
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {
 
             if (e.KeyCode == Keys.F2 && btnF2.Enabled && btnF2.Visible)
@@ -696,7 +696,7 @@ namespace EvteRo.Pos_DanhMuc
             this.Name = "S00F_DKCongNoCT";
             this.Text = "ĐẦU KỲ CÔNG NỢ THEO CHỨNG TỪ";
             this.Load += new System.EventHandler(this.S00F_DKCongNoCT_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.dtpNgayNhap, 0);
             this.Controls.SetChildIndex(this.txtMaCT, 0);

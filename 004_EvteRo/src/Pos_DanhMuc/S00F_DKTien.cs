@@ -269,7 +269,7 @@ namespace EvteRo.Pos_DanhMuc
             this.Name = "S00F_DKTien";
             this.Text = "SỐ DƯ TIỀN";
             this.Load += new System.EventHandler(this.S00F_DKTien_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.dtpNgayNhap, 0);
             this.Controls.SetChildIndex(this.txtGiaTri, 0);
@@ -313,7 +313,7 @@ namespace EvteRo.Pos_DanhMuc
                 dtInfo.Rows.Add(drInfo);
             }
         }
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {
             // Shortcut keys fire only when the button is enabled and visible, so hidden buttons
             // can't be reached by keyboard.

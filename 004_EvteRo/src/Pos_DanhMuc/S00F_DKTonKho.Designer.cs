@@ -377,7 +377,7 @@ namespace EvteRo.Pos_DanhMuc
             this.Name = "S00F_DKTonKho";
             this.Text = "TỒN KHO ĐẦU KỲ";
             this.Load += new global::System.EventHandler(this.S00F_DKTonKho_Load);
-            this.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
             this.Controls.SetChildIndex(this.txtID, 0);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.dtpNgayNhap, 0);

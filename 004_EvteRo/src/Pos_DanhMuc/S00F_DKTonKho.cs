@@ -31,7 +31,7 @@ namespace EvteRo.Pos_DanhMuc
             fLoad = true;
         }
 
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {
             if(e.KeyCode== Keys.F2)
             {

@@ -30,7 +30,7 @@ namespace EvteRo.Pos_KhuyenMai
         }
          
 
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {
 
 

@@ -116,7 +116,7 @@ namespace EvteRo.Pos_KhuyenMai
             this.Text = "KHAI BÁO MỤC CHIẾT KHẤU";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.S07F_KhaiBaoMucChietKhau_FormClosing);
             this.Load += new System.EventHandler(this.S07F_KhaiBaoMucChietKhau_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.label1, 0);
             this.Controls.SetChildIndex(this.btnF5, 0);

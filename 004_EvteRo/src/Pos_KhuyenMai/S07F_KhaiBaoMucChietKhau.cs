@@ -33,7 +33,7 @@ namespace EvteRo.Pos_KhuyenMai
             LoadData();
         }
 
-        private void MyFrom_KeyDown(object sender,KeyEventArgs e)
+        private void MyForm_KeyDown(object sender,KeyEventArgs e)
         {
             if(e.KeyCode == Keys.F4)
             {
@@ -267,7 +267,7 @@ namespace EvteRo.Pos_KhuyenMai
             this.Text = "KHAI BÁO MỤC CHIẾT KHẤU";
             this.FormClosing += new FormClosingEventHandler(this.S07F_KhaiBaoMucChietKhau_FormClosing);
             this.Load += new EventHandler(this.S07F_KhaiBaoMucChietKhau_Load);
-            this.KeyDown += new KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new KeyEventHandler(this.MyForm_KeyDown);
             this.Controls.SetChildIndex(this.flpButtons,0);
             this.Controls.SetChildIndex(this.g,0);
             this.Controls.SetChildIndex(this.label1,0);

@@ -681,7 +681,7 @@ namespace EvteRo.Pos_MuaHang
         {
             FormSearchMaHang.ShowChonMaHangMua(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, entity.dtItem, rows, strID1, SfMa: null, cboThueSuat.aaValueName, txtCK.NumValue, false);
+                PosUIHelper.ChonMaHang_Multi(g, entity.dtItem, rows, strID1, SfMa: null, cboThueSuat.aaValueName, txtCK.NumValue, false);
                 TinhTongTien();
             });
         }

@@ -714,7 +714,7 @@ private void g_AfterAddRow(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
         {
             EvteRo.BanHang.FormSearchMaHang.ShowChonMaHangMua(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(this.g, this.Entity.dtItem, rows, this.strID1, null, this.cboThueSuat.aaValueName, this.txtCK.NumValue);
+                PosUIHelper.ChonMaHang_Multi(this.g, this.Entity.dtItem, rows, this.strID1, null, this.cboThueSuat.aaValueName, this.txtCK.NumValue);
                 this.TinhTongTien();
             });
         }

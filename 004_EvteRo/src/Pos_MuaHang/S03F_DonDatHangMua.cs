@@ -724,7 +724,7 @@ namespace EvteRo.Pos_MuaHang
         {
             FormSearchMaHang.ShowChonMaHangMua(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, this.Entity.dtItem, rows, strID1, cboMaKho: null, cboThueSuat.aaValueName, this.txtCK.NumValue, false);
+                PosUIHelper.ChonMaHang_Multi(g, this.Entity.dtItem, rows, strID1, cboMaKho: null, cboThueSuat.aaValueName, this.txtCK.NumValue, false);
                 TinhTongTien();
             });
         }

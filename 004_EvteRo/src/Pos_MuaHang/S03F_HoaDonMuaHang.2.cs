@@ -1090,7 +1090,7 @@ namespace EvteRo.Pos_MuaHang
         {
             FormSearchMaHang.ShowChonMaHangMua(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, Entity.dtItem, rows, strID1,
+                PosUIHelper.ChonMaHang_Multi(g, Entity.dtItem, rows, strID1,
                     cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue);
                 TinhTongTien();
             });

@@ -925,7 +925,7 @@ namespace EvteRo.Pos_MuaHang {
 
         private void btnChonMaHang_Click(object sender, EventArgs e) {
             FormSearchMaHang.ShowChonMaHangMua(this, (rows) => {
-                PosUIHelper.ChonMaHang_Muiltil(g, Entity.dtItem, rows, strID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue);
+                PosUIHelper.ChonMaHang_Multi(g, Entity.dtItem, rows, strID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue);
                 TinhTongTien();
             });
         }

@@ -1117,7 +1117,7 @@ EXEC dbo.S05S_UpdateCongNo_PhaiTra_HDM @ID1;", "@ID1", SqlDbType.NVarChar, entit
             FormSearchMaHang.ShowChonMaHangMua(this, (rows) =>
             {
                 // Picked items get the header warehouse, VAT rate and discount percent.
-                PosUIHelper.ChonMaHang_Muiltil(g, entity.dtItem, rows, strID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, false, 1d);
+                PosUIHelper.ChonMaHang_Multi(g, entity.dtItem, rows, strID1, cboMaKho, cboThueSuat.aaValueName, txtCK.NumValue, false, 1d);
                 TinhTongTien();
             });
         }

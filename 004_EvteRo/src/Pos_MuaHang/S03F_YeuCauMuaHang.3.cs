@@ -676,7 +676,7 @@ namespace EvteRo.Pos_MuaHang
         {
             FormSearchMaHang.ShowChonMaHangMua(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, Entity.dtItem, rows, strID1, null, null, 0, false);
+                PosUIHelper.ChonMaHang_Multi(g, Entity.dtItem, rows, strID1, null, null, 0, false);
                 TinhTongTien();
             });
         }

@@ -710,7 +710,7 @@ namespace EvteRo.Pos_MuaHang
         {
             FormSearchMaHang.ShowChonMaHangMua(this, rows =>
             {
-                PosUIHelper.ChonMaHang_Muiltil(g, entity.dtItem, rows, strID1, null, null);
+                PosUIHelper.ChonMaHang_Multi(g, entity.dtItem, rows, strID1, null, null);
                 TinhTongTien();
             });
         }

@@ -265,7 +265,7 @@ namespace EvteRo.Pos_ThuChi
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.S05F_KhauHaoTaiSan_FormClosing);
             this.Load += new System.EventHandler(this.S05F_KhauHaoTaiSan_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.btnF5, 0);
             this.Controls.SetChildIndex(this.metroLink1, 0);
@@ -296,7 +296,7 @@ namespace EvteRo.Pos_ThuChi
 				e.Cancel = true;
 			}
 		}
-		private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+		private void MyForm_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.F4)
 			{

@@ -124,7 +124,7 @@ namespace EvteRo.Pos_ThuChi
             this.Text = "S05F_PhieuThuTien";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.S05F_PhieuThuTien_FormClosing);
             this.Load += new System.EventHandler(this.S05F_PhieuThuTien_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
             this.Controls.SetChildIndex(this.pnlBottom, 0);
             this.Controls.SetChildIndex(this.tabFormInfo, 0);
             this.pnlBottom.ResumeLayout(false);

@@ -159,7 +159,7 @@ namespace EvteRo.Pos_ThuChi
             this.flpTopRight?.BringToFront();
             this.pnlBottom?.BringToFront();    // optional - để status bar/footer nổi lên top cũng được
         }
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {
 
         }

@@ -140,7 +140,7 @@ namespace EvteRo.Pos_ThuChi
             }
         }
 
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {
 
         }

@@ -153,7 +153,7 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 			pnlBottom?.BringToFront();
 		}
 
-	private void MyFrom_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+	private void MyForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 	{
 	}
 
@@ -709,7 +709,7 @@ public class S05F_PhieuChiTien_CTK : SydaraChungTu
 		this.Text = "S05F_PhieuThuTien";
 		this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.S05F_PhieuThuTien_FormClosing);
 		this.Load += new System.EventHandler(this.S05F_PhieuThuTien_Load);
-		this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+		this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
 		this.Controls.SetChildIndex(this.pnlBottom, 0);
 		this.Controls.SetChildIndex(this.tabFormInfo, 0);
 		this.pnlBottom.ResumeLayout(false);

@@ -85,7 +85,7 @@ namespace EvteRo.TaiChinh
 
             var p = TalriRo.Dynamics.DynamicViewDefinition
                 .New("TaoKyTC", "Tạo kỳ tài chính")
-                .WitthSqlSelect(sql)
+                .WithSqlSelect(sql)
                 .AddTextbox("Nam", "Năm tài chính")
                 .AddCombo("MaKy", "Kỳ tài chính", "S00S_GetCodeName_KyTaiChinh", false)
                 .WithOnSave((parameters, dt) => Db.ProcNonQuery("S00S_TaoKyTaiChinh",

@@ -22,7 +22,7 @@ namespace TalriRo.AutoUpdate
     {
         private List<DownloadFileInfo> downloadFileList = null;
         private ManualResetEvent evtDownload = null;
-        private ManualResetEvent evtPerDonwload = null;
+        private ManualResetEvent evtPerDownload = null;
         private WebClient clientDownload = null;
 
         private bool skipExists = true;
@@ -58,7 +58,7 @@ namespace TalriRo.AutoUpdate
                     clientDownload.CancelAsync();
 
                 evtDownload.Set();
-                evtPerDonwload.Set();
+                evtPerDownload.Set();
                 return true;
             }
             catch
@@ -79,7 +79,7 @@ namespace TalriRo.AutoUpdate
         {
             GlobalEnv.Network.SetTls();
 
-            evtPerDonwload = new ManualResetEvent(false);
+            evtPerDownload = new ManualResetEvent(false);
             state = DownloadState.RUNNING;
             try
             {
@@ -120,17 +120,17 @@ namespace TalriRo.AutoUpdate
                                 {
                                     if (e.Error != null || e.Cancelled)
                                         evtDownload.Set();
-                                    evtPerDonwload.Set();
+                                    evtPerDownload.Set();
                                 }
                                 catch
                                 {
                                 }
                             };
 
-                            evtPerDonwload.Reset();
+                            evtPerDownload.Reset();
                             client.DownloadFileAsync(new Uri(downloadFile.Url), fileName, downloadFile);
 
-                            evtPerDonwload.WaitOne();
+                            evtPerDownload.WaitOne();
                             if (evtDownload.WaitOne(0, false))
                                 break;
                         }

@@ -52,7 +52,7 @@ namespace EvteRo.Crm.NhanSu
             // The caller's onXong callback is invoked only through the view's reload handler.
             var def = DynamicViewDefinition
                 .New("NS_TuChoiDonNghi", "Từ chối đơn nghỉ")
-                .WitthSqlSelect("SELECT ID, SoDon, LyDoTuChoi FROM dbo.S13T_DonNghi WHERE ID = @ID",
+                .WithSqlSelect("SELECT ID, SoDon, LyDoTuChoi FROM dbo.S13T_DonNghi WHERE ID = @ID",
                                 "@ID", SqlDbType.BigInt, id)
                 .AddTextbox("SoDon", "Số đơn", SqlDbType.NVarChar, string.Empty)
                 .AddTextbox("LyDoTuChoi", "Lý do từ chối", SqlDbType.NVarChar, string.Empty)

@@ -40,7 +40,7 @@ namespace TalriRo.Dynamics
             return this;
         }
 
-        public DynamicViewDefinition WitthSqlSelect(string sql, params object[] args)
+        public DynamicViewDefinition WithSqlSelect(string sql, params object[] args)
         {
             SqlSelect = sql;
             SqlSelectArgs = args ?? new object[0];

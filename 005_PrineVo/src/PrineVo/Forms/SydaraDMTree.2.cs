@@ -155,7 +155,7 @@ namespace PrineVo.Forms
             g.Redraw = true;
             LoadTreeview(false);
         }
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {
             // F5 acts only when the delete button is enabled and visible, so a hidden button
             // cannot be triggered from the keyboard.

@@ -256,7 +256,7 @@ namespace PrineVo.Forms
             this.Text = "SydaraDMTree";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SydaraDMTree_FormClosing);
             this.Load += new System.EventHandler(this.SydaraDMTree_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.trvItems, 0);
             this.Controls.SetChildIndex(this.btnLoadtree, 0);

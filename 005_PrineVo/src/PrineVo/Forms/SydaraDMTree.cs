@@ -144,7 +144,7 @@ namespace PrineVo.Forms
             }
             LoadTreeview(false);
         }
-        private void MyFrom_KeyDown(object sender, KeyEventArgs e)
+        private void MyForm_KeyDown(object sender, KeyEventArgs e)
         {
             // F5 deletes only when the button is both enabled and visible.
             if (e.KeyCode != Keys.F5 || !(btnF5.Enabled && btnF5.Visible)) return; btnF5_Click(null, null);
@@ -852,7 +852,7 @@ namespace PrineVo.Forms
             this.Text = "SydaraDMTree";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SydaraDMTree_FormClosing);
             this.Load += new System.EventHandler(this.SydaraDMTree_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyFrom_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MyForm_KeyDown);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.trvItems, 0);
             this.Controls.SetChildIndex(this.btnLoadtree, 0);

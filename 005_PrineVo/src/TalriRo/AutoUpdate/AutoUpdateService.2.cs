@@ -19,7 +19,7 @@ namespace TalriRo.AutoUpdate
 
         static string UpdateFolder = "Updates";
 
-        private string CurrentVerion;
+        private string CurrentVersion;
         private Downloader downloader;
         public DownloadState State => downloader == null ? DownloadState.RUNNING : downloader.State;
         public bool IsCompleted => downloader != null && downloader.IsCompleted;
@@ -121,7 +121,7 @@ namespace TalriRo.AutoUpdate
                 appName = "sales";
 
             AppName = appName;
-            CurrentVerion = fileVersion;
+            CurrentVersion = fileVersion;
 
             DbManager.SetTls();
         }
@@ -159,7 +159,7 @@ namespace TalriRo.AutoUpdate
 
                 UpdateInfo updateInfo = JsonConvert.DeserializeObject<UpdateInfo>(response.Content);
                 var app = updateInfo.GetApp(AppName);
-                var needUpdate = NeedUpdate(CurrentVerion, app.Version);
+                var needUpdate = NeedUpdate(CurrentVersion, app.Version);
                 return new CheckUpdateResult
                 {
                     NeedUpdate = needUpdate,

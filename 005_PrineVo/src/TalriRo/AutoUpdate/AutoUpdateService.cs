@@ -19,7 +19,7 @@ namespace TalriRo.AutoUpdate
         private string DownloadFolder = Path.Combine(Application.StartupPath, UpdateFolder);
 
 
-        private string CurrentVerion;
+        private string CurrentVersion;
 
         private string AppName;
 
@@ -62,7 +62,7 @@ namespace TalriRo.AutoUpdate
                 name = "sales";
             }
             AppName = name;
-            CurrentVerion = fileVersion;
+            CurrentVersion = fileVersion;
             DbManager.SetTls();
         }
 
@@ -103,7 +103,7 @@ namespace TalriRo.AutoUpdate
                 var response = restClient.Get(request);
                 var info = JsonConvert.DeserializeObject<UpdateInfo>(response.Content);
                 var app = info.GetApp(AppName);
-                var needUpdate = NeedUpdate(CurrentVerion, app.Version);
+                var needUpdate = NeedUpdate(CurrentVersion, app.Version);
 
                 return new CheckUpdateResult() { NeedUpdate = needUpdate, Version = app.Version, Url = app.Url, FileName = app.GetFileName() };
             }

@@ -22,7 +22,7 @@ namespace TalriRo.AutoUpdate
 
         private List<DbDownloadFileInfo> downloadFileList = null;
         private ManualResetEvent evtDownload = null;
-        private ManualResetEvent evtPerDonwload = null;
+        private ManualResetEvent evtPerDownload = null;
 
         private WebClient clientDownload = null;
 
@@ -42,7 +42,7 @@ namespace TalriRo.AutoUpdate
             {
                 if (clientDownload != null) clientDownload.CancelAsync();
                 evtDownload.Set();
-                evtPerDonwload.Set();
+                evtPerDownload.Set();
                 return true;
             }
             catch
@@ -61,7 +61,7 @@ namespace TalriRo.AutoUpdate
 
         private void ProcDownload(object o)
         {
-            evtPerDonwload = new ManualResetEvent(false);
+            evtPerDownload = new ManualResetEvent(false);
 
             state = DownloadState.RUNNING;
 
@@ -106,18 +106,18 @@ namespace TalriRo.AutoUpdate
                                 {
                                     if (e.Error != null || e.Cancelled)
                                         evtDownload.Set();
-                                    evtPerDonwload.Set();
+                                    evtPerDownload.Set();
                                 }
                                 catch
                                 {
                                 }
                             });
 
-                        evtPerDonwload.Reset();
+                        evtPerDownload.Reset();
 
                         clientDownload.DownloadFileAsync(new Uri(downloadFile.Url), path, downloadFile);
 
-                        evtPerDonwload.WaitOne();
+                        evtPerDownload.WaitOne();
                         clientDownload.Dispose();
                         clientDownload = null;
                         if (evtDownload.WaitOne(0, false))

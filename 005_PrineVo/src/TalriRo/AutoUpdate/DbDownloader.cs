@@ -46,7 +46,7 @@ namespace TalriRo.AutoUpdate
         List<DbDownloadFileInfo> downloadFileList = null;
 
         ManualResetEvent evtDownload = null;
-        ManualResetEvent evtPerDonwload = null;
+        ManualResetEvent evtPerDownload = null;
         WebClient clientDownload = null;
 
         bool skipExists = true;
@@ -65,7 +65,7 @@ namespace TalriRo.AutoUpdate
                     clientDownload.CancelAsync();
 
                 evtDownload.Set();
-                evtPerDonwload.Set();
+                evtPerDownload.Set();
                 return true;
             }
             catch { return false; }
@@ -86,7 +86,7 @@ namespace TalriRo.AutoUpdate
 
         private void ProcDownload(object o)
         {
-            evtPerDonwload = new ManualResetEvent(false);
+            evtPerDownload = new ManualResetEvent(false);
             state = DownloadState.RUNNING;
 
             try
@@ -135,16 +135,16 @@ namespace TalriRo.AutoUpdate
                                     OnCancel(sender, e);
                                 else if (e.Error != null)
                                     DealWithDownloadErrors(e.Error);
-                                evtPerDonwload.Set();
+                                evtPerDownload.Set();
                             }
                             catch
                             {
                             }
                         });
 
-                        evtPerDonwload.Reset();
+                        evtPerDownload.Reset();
                         clientDownload.DownloadFileAsync(new Uri(downloadFileInfo.Url), localFile, downloadFileInfo);
-                        evtPerDonwload.WaitOne();
+                        evtPerDownload.WaitOne();
                         clientDownload.Dispose();
                         clientDownload = null;
                         if (state == DownloadState.ERROR || state == DownloadState.CANCEL)

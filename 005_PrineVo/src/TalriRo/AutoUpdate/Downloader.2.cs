@@ -24,7 +24,7 @@ namespace TalriRo.AutoUpdate
 
         private List<DownloadFileInfo> downloadFileList = null;
         private ManualResetEvent evtDownload = null;
-        private ManualResetEvent evtPerDonwload = null;
+        private ManualResetEvent evtPerDownload = null;
 
         private WebClient clientDownload = null;
 
@@ -44,7 +44,7 @@ namespace TalriRo.AutoUpdate
             {
                 if (clientDownload != null) clientDownload.CancelAsync();
                 evtDownload.Set();
-                evtPerDonwload.Set();
+                evtPerDownload.Set();
                 return true;
             }
             catch
@@ -64,7 +64,7 @@ namespace TalriRo.AutoUpdate
         private void ProcDownload(object o)
         {
             DbManager.SetTls();
-            evtPerDonwload = new ManualResetEvent(false);
+            evtPerDownload = new ManualResetEvent(false);
 
             state = DownloadState.RUNNING;
 
@@ -111,7 +111,7 @@ namespace TalriRo.AutoUpdate
                                     {
                                         failed = e.Error != null || e.Cancelled;
 
-                                        evtPerDonwload.Set();
+                                        evtPerDownload.Set();
 
                                         Exit(!failed);
                                     }
@@ -120,11 +120,11 @@ namespace TalriRo.AutoUpdate
                                     }
                                 });
 
-                            evtPerDonwload.Reset();
+                            evtPerDownload.Reset();
 
                             clientDownload.DownloadFileAsync(new Uri(downloadFile.Url), path, downloadFile);
 
-                            evtPerDonwload.WaitOne();
+                            evtPerDownload.WaitOne();
 
                             if (failed)
                             {

@@ -39,7 +39,7 @@ namespace TalriRo.AutoUpdate
         List<DownloadFileInfo> downloadFileList = null;
 
         ManualResetEvent evtDownload = null;
-        ManualResetEvent evtPerDonwload = null;
+        ManualResetEvent evtPerDownload = null;
         WebClient clientDownload = null;
 
         bool skipExists = true;
@@ -58,7 +58,7 @@ namespace TalriRo.AutoUpdate
                     clientDownload.CancelAsync();
 
                 evtDownload.Set();
-                evtPerDonwload.Set();
+                evtPerDownload.Set();
                 return true;
             }
             catch { return false; }
@@ -81,7 +81,7 @@ namespace TalriRo.AutoUpdate
         {
 
             ToolDatabase.DbManager.SetTls();
-            evtPerDonwload = new ManualResetEvent(false);
+            evtPerDownload = new ManualResetEvent(false);
             state = DownloadState.RUNNING;
 
             try
@@ -126,16 +126,16 @@ namespace TalriRo.AutoUpdate
                                 {
                                     if (e.Error != null || e.Cancelled)
                                         evtDownload.Set();
-                                    evtPerDonwload.Set();
+                                    evtPerDownload.Set();
                                 }
                                 catch
                                 {
                                 }
                             });
 
-                            evtPerDonwload.Reset();
+                            evtPerDownload.Reset();
                             clientDownload.DownloadFileAsync(new Uri(downloadFileInfo.Url), localFile, downloadFileInfo);
-                            evtPerDonwload.WaitOne();
+                            evtPerDownload.WaitOne();
                             if (evtDownload.WaitOne(0, false))
                                 break;
                         }

@@ -21,7 +21,7 @@ namespace PrineVo.AutoUpdate
         private delegate void ShowCurrentDownloadFileNameCallBack(string name);
 
         private ManualResetEvent evtDownload = null;
-        private ManualResetEvent evtPerDonwload = null;
+        private ManualResetEvent evtPerDownload = null;
         private WebClient clientDownload = null;
         private bool skipExists = true;
         private DownloadState state = DownloadState.NORMAl;
@@ -57,7 +57,7 @@ namespace PrineVo.AutoUpdate
         }
 
         /// <summary>
-        /// Returns false if called before the worker thread has created evtPerDonwload.
+        /// Returns false if called before the worker thread has created evtPerDownload.
         /// </summary>
         public bool CancelDownload()
         {
@@ -67,7 +67,7 @@ namespace PrineVo.AutoUpdate
                     clientDownload.CancelAsync();
 
                 evtDownload.Set();
-                evtPerDonwload.Set();
+                evtPerDownload.Set();
                 return true;
             }
             catch
@@ -78,7 +78,7 @@ namespace PrineVo.AutoUpdate
 
         private void ProcDownload(object o)
         {
-            this.evtPerDonwload = new ManualResetEvent(false);
+            this.evtPerDownload = new ManualResetEvent(false);
             this.state = DownloadState.RUNNING;
             try
             {
@@ -122,7 +122,7 @@ namespace PrineVo.AutoUpdate
                             { 
                                 if (e.Error != null || e.Cancelled)
                                     this.evtDownload.Set();
-                                this.evtPerDonwload.Set();
+                                this.evtPerDownload.Set();
                             }
                             catch(Exception ee)
                             {
@@ -132,9 +132,9 @@ namespace PrineVo.AutoUpdate
 
                         // Reset before starting, so WaitOne blocks until this file's completed
                         // handler runs and files download in order.
-                        this.evtPerDonwload.Reset();
+                        this.evtPerDownload.Reset();
                         clientDownload.DownloadFileAsync(new Uri(info.Url), file, info);
-                        this.evtPerDonwload.WaitOne();
+                        this.evtPerDownload.WaitOne();
                         clientDownload.Dispose();
                         clientDownload = null;
                         if (this.evtDownload.WaitOne(0, false))

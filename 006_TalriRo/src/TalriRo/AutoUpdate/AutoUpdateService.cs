@@ -19,7 +19,7 @@ namespace TalriRo.AutoUpdate
         private static string UpdateFolder = "Updates";
         private string DownloadFolder = Path.Combine(Application.StartupPath, UpdateFolder);
 
-        private string CurrentVerion;
+        private string CurrentVersion;
         private string AppName;
 
         private RestClient restClient;
@@ -124,7 +124,7 @@ namespace TalriRo.AutoUpdate
                 throw new Exception("Invalid app");
             }
             this.AppName = app;
-            this.CurrentVerion = fileVersion;
+            this.CurrentVersion = fileVersion;
 
             var defaultLink = GlobalEnv.Api.FullUpdateUrl;
             if (GlobalEnv.Debug) defaultLink = GlobalEnv.Api.BaseDownloadUrl + "/update/trial.json";
@@ -166,7 +166,7 @@ namespace TalriRo.AutoUpdate
                 var info = JsonConvert.DeserializeObject<UpdateInfo>(response.Content);
 
                 var app = info.GetApp(AppName);
-                var needUpdate = NeedUpdate(CurrentVerion, app.Version);
+                var needUpdate = NeedUpdate(CurrentVersion, app.Version);
 
                 return new CheckUpdateResult
                 {
