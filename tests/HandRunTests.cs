@@ -13,7 +13,7 @@ namespace AppManager.Tests
 {
     // Paths of a run by hand from the program's start that the other test classes do not take.
     [Collection("StandIn")]
-    public class HandRunMendsTests
+    public class HandRunTests
     {
         // A voucher's line import (F7) with the goods code mapped and the variant left unmapped: the
         // voucher grid looks each line up by its variant, which takes the goods code (the lines came
