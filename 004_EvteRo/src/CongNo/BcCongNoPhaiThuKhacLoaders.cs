@@ -1,4 +1,4 @@
-// Receivable reports named by the debts menu (ModuleCongNo) that had no loader: bad debts, debt
+// Loaders of receivable reports named by the debts menu (ModuleCongNo): bad debts, debt
 // ratio by month, ageing by customer and by sales invoice, due/overdue receivables and the
 // receivable detail by sales invoice. Each follows its sibling entry in PosReportSources.
 using TalriRo;

@@ -1,4 +1,4 @@
-// Payable reports named by the debts menu (ModuleCongNo) that had no loader: payables per
+// Loaders of payable reports named by the debts menu (ModuleCongNo): payables per
 // supplier, by document, ageing by supplier and by purchase invoice, due/overdue payables.
 // Each follows its sibling entry in PosReportSources.
 using TalriRo;

@@ -1,5 +1,5 @@
 // Listing of receivable/payable offset vouchers (lblCN_BuTruCN) named by the debts menu
-// (ModuleCongNo); written from the registration of the same screen in Modules/BKThuChi.cs
+// (ModuleCongNo); the same screen is also registered in Modules/BKThuChi.cs
 // (CN_GetList_BuTruCN, CN_BuTruCongNo).
 using System;
 using System.Data;

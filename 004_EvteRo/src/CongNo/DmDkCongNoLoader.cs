@@ -1,5 +1,5 @@
 // Opening balances of receivables/payables per partner (lblS00_3DKCongNo), named by the debts
-// menu (ModuleCongNo); modelled on its sibling DmDkTienLoader (opening cash balances) over the
+// menu (ModuleCongNo); it works like its sibling DmDkTienLoader (opening cash balances) over the
 // table that S00F_DKCongNoCT saves to (S00T_DKCongNoCT).
 using System;
 using TalriRo;

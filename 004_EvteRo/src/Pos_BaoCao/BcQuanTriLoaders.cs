@@ -1,5 +1,5 @@
-// Management reports named by the reports menu (ModuleBaoCao) and the purchases menu that had no
-// loader: business result, purchase plan, birthdays, goods in/out, stock, sales orders and
+// Loaders of management reports named by the reports menu (ModuleBaoCao) and the purchases
+// menu: business result, purchase plan, birthdays, goods in/out, stock, sales orders and
 // purchase orders by month, and the two listings of the management area (business-result
 // listing, analysis by party). Each follows its entry in PosReportSources.BaoCaoQuanTri /
 // BaoCaoMuaHang / BaoCaoTonKho, or its registration in Pos_DanhMuc/BKDanhMuc.cs.

@@ -1,4 +1,4 @@
-// History window of one processing-export line (written from its caller, S06F_ExportGiaCong's
+// History window of one processing-export line (opened by S06F_ExportGiaCong's
 // "Lịch sử" button): shows the table of ExportGiaCongRepository.LichSu (grid edits and each
 // export), newest first, under a title naming the line.
 using System.Data;
