@@ -660,7 +660,7 @@ namespace EvteRo.Pos_BaoCao
             try
             {
                 // Detaches the previous table before binding the new one.
-                grid.DataSource = (DataTable)null;
+                grid.DataSource = null;
                 grid.DataSource = dt;
                 grid.SetFormatGrid(gridName);
                 FormatDefaults(grid);

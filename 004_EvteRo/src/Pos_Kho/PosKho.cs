@@ -314,8 +314,7 @@ namespace EvteRo.Pos_Kho
                 // Only vouchers that are not cancelled (Huy = 0) are matched on Field2. Any
                 // exception returns an empty string.
                 string query = "select ID1 from S01T_PhieuNXCKho_INFO where Field2 = @Field2 and Huy = 0";
-                var IDPhieuNVL = (string)Db.QueryScalar(query, "@Field2", SqlDbType.NVarChar, maPhieuChaID2);
-                return IDPhieuNVL;
+                return (string)Db.QueryScalar(query, "@Field2", SqlDbType.NVarChar, maPhieuChaID2);
             }
             catch { return ""; }
         }
@@ -326,14 +325,12 @@ namespace EvteRo.Pos_Kho
 
         public static DataTable GetData_DinhLuong(string MaTP, string lang = "v")
         {
-            var dt = Db.FetchTable("S06S_GetData_DinhLuong", "@MaMon", System.Data.SqlDbType.NVarChar, MaTP, "@lang", System.Data.SqlDbType.NVarChar, lang);
-            return dt;
+            return Db.FetchTable("S06S_GetData_DinhLuong", "@MaMon", System.Data.SqlDbType.NVarChar, MaTP, "@lang", System.Data.SqlDbType.NVarChar, lang);
         }
 
         public static DataTable GetData_PXK(string sid1="Nothing1234", string lang="v")
         {
-            var dt = Db.FetchTable("S01S_GetDataItem_PhieuXuatKho", "@ID1", System.Data.SqlDbType.NVarChar, sid1, "@lang", System.Data.SqlDbType.NVarChar,lang);
-            return dt;
+            return Db.FetchTable("S01S_GetDataItem_PhieuXuatKho", "@ID1", System.Data.SqlDbType.NVarChar, sid1, "@lang", System.Data.SqlDbType.NVarChar,lang);
         }
 
 

@@ -36,8 +36,7 @@ namespace EvteRo.Pos_Kho
         }
         public static S01F_PhieuNhapKho NhapThanhPham(string ID1, bool copy = false)
         {
-            var f = new S01F_PhieuNhapKho(ID1, "NTP", copy);
-            return f;
+            return new S01F_PhieuNhapKho(ID1, "NTP", copy);
         }
         public static S01F_PhieuNhapKho NhapKho(DataTable dt)
         {
@@ -48,8 +47,7 @@ namespace EvteRo.Pos_Kho
         }
         public static S01F_PhieuNhapKho NhapKho(string ID1 = "", bool copy = false)
         {
-            var f = new S01F_PhieuNhapKho(ID1, "PNK", copy);
-            return f;
+            return new S01F_PhieuNhapKho(ID1, "PNK", copy);
         }
         public S01F_PhieuNhapKho() : this("", "PNK", false)
         {

@@ -31,8 +31,7 @@ namespace EvteRo.Pos_Kho
         {
             // The input table is copied, so later changes by the caller do not reach the form. Its
             // rows are added to the grid only when NewMode runs.
-            var frm = new S01F_PhieuNhapKho("", "NTP") { dtInput = dt.Copy() };
-            return frm;
+            return new S01F_PhieuNhapKho("", "NTP") { dtInput = dt.Copy() };
         }
 
 
@@ -45,8 +44,7 @@ namespace EvteRo.Pos_Kho
 
         public static S01F_PhieuNhapKho NhapKho(DataTable dt)
         {
-            var frm = new S01F_PhieuNhapKho("", "PNK") { dtInput = dt.Copy() };
-            return frm;
+            return new S01F_PhieuNhapKho("", "PNK") { dtInput = dt.Copy() };
         }
 
         public static S01F_PhieuNhapKho NhapKho(string ID1 = "", bool copy = false)

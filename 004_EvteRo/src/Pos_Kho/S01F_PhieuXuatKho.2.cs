@@ -179,8 +179,7 @@ namespace EvteRo.Pos_Kho
                 return new S01F_PhieuXuatKho(idPhieu);
             }
             // Nếu chưa có thì tạo mới phiếu xuất kho cho phiếu cha này
-            S01F_PhieuXuatKho pxk = new S01F_PhieuXuatKho("", dt) { MaPhieuParent = maPhieuCha };
-            return pxk;
+            return new S01F_PhieuXuatKho("", dt) { MaPhieuParent = maPhieuCha };
         }
 
         /// <summary>

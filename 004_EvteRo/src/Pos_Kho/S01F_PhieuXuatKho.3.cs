@@ -174,14 +174,12 @@ namespace EvteRo.Pos_Kho
             var id1 = PosKhos.GetIDPhieuXuatNVLTP(maPhieuCha);
             if(!string.IsNullOrEmpty(id1))
             {
-                var frm = new S01F_PhieuXuatKho(id1);
-                return frm;
+                return new S01F_PhieuXuatKho(id1);
             }
             else
             {
                 //chứng từ này chưa tạo thi tạo mới 
-                var frm = new S01F_PhieuXuatKho("", dt) { MaPhieuParent = maPhieuCha };
-                return frm;
+                return new S01F_PhieuXuatKho("", dt) { MaPhieuParent = maPhieuCha };
             }
         }
 
@@ -448,8 +446,7 @@ namespace EvteRo.Pos_Kho
 
         protected override List<FieldCategory> GetPanels()
         {
-            var list = new List<FieldCategory>() { FieldCategory.A, FieldCategory.B, FieldCategory.C, FieldCategory.D };
-            return list;
+            return new List<FieldCategory>() { FieldCategory.A, FieldCategory.B, FieldCategory.C, FieldCategory.D };
         }
 
         #endregion

@@ -116,8 +116,7 @@ namespace EvteRo.Pos_ThuChi
 
         protected override bool PreEdit()
         {
-            bool result = base.PreEdit();
-            return result;
+            return base.PreEdit();
         }
 
         protected override bool BeforeSave()

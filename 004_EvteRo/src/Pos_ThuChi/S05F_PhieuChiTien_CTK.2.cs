@@ -212,8 +212,7 @@ namespace EvteRo.Pos_ThuChi
 
         protected override List<ButtonEvent> GetToolbarButtons()
         {
-            var buttons = base.GetToolbarButtons();
-            return buttons;
+            return base.GetToolbarButtons();
         }
         //Tạo chi phí phân bổ trả trước
 

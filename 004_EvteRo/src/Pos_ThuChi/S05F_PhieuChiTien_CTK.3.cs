@@ -190,8 +190,7 @@ namespace EvteRo.Pos_ThuChi
 
         protected override List<ButtonEvent> GetToolbarButtons()
         {
-            var lstBtn = base.GetToolbarButtons();
-            return lstBtn;
+            return base.GetToolbarButtons();
         }
 
         #region Nghiệp vụ 

@@ -100,8 +100,7 @@ namespace EvteRo.Pos_ThuChi
 
         protected override List<ButtonEvent> GetToolbarButtons()
         {
-            List<ButtonEvent> myButtons = base.GetToolbarButtons();
-            return myButtons;
+            return base.GetToolbarButtons();
         }
 
         protected override string DeleteRowKeyColumn => "MaPhi";
