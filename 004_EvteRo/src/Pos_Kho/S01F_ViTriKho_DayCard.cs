@@ -297,10 +297,10 @@ namespace EvteRo.Pos_Kho
             var clientWidth = Math.Max(CardMinimumWidth, flpCards.ClientSize.Width - 8);
             // Example: flpCards is 1058 wide, so clientWidth = 1050 and columns = min(8, 1050 /
             // 130) = 8. The 130 is one card's minimum width plus its 5 + 5 margin.
-            var columns = Math.Max(1, Math.Min(MaximumColumns, clientWidth / (CardMinimumWidth + 10)));
+            var columns = Math.Max(1, Math.Min(MaximumColumns, clientWidth / (CardMinimumWidth + CardHorizontalSpace)));
             // Continuing the example: 1050 / 8 - 10 = 121. Each card plus its margins fills
             // exactly one column.
-            var cardWidth = Math.Max(CardMinimumWidth, (clientWidth / columns) - 10);
+            var cardWidth = Math.Max(CardMinimumWidth, (clientWidth / columns) - CardHorizontalSpace);
             flpCards.SuspendLayout();
             try
             {

@@ -474,8 +474,8 @@ namespace EvteRo.CongNo.CongNoTongQuan
         {
             this.secTinhTrang.Hint = "Tổng " + SydaraTheme.Money(tongHoaDon);
 
-            double khoDoi = tuoiNo.Get("Thu", "QH4");
-            double khongTheDoi = tuoiNo.Get("Thu", "QH5");
+            double khoDoi = tuoiNo.Get("Thu", TuoiNoNhom.MaKhoDoi);
+            double khongTheDoi = tuoiNo.Get("Thu", TuoiNoNhom.MaKhongTheDoi);
             // The bar amounts come from buckets QH4 and QH5, while the "khodoi" and "khongthedoi"
             // filters use fixed day ranges. Changing either side alone makes the bar and the
             // opened invoice list disagree.
