@@ -94,10 +94,10 @@ namespace EvteRo.CongNo
                             // Closing = opening + increases − decreases, e.g. 1,000,000 + 500,000
                             // − 300,000 = 1,200,000. This reads the other blocks by caption, so
                             // renaming one breaks this lookup.
-                            double v1 = (double)form.GetSummaryValue("Đầu kỳ");
-                            double v2 = (double)form.GetSummaryValue("PS tăng");
-                            double v3 = (double)form.GetSummaryValue("PS giảm");
-                            return v1 + v2 - v3;
+                            double dauKy = (double)form.GetSummaryValue("Đầu kỳ");
+                            double phatSinhTang = (double)form.GetSummaryValue("PS tăng");
+                            double phatSinhGiam = (double)form.GetSummaryValue("PS giảm");
+                            return dauKy + phatSinhTang - phatSinhGiam;
                         }
                     }, N0: true, icon: IconChar.Box)
                     .WithGridExport(g => g.Table.Copy(),

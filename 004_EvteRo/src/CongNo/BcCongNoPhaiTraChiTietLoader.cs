@@ -63,11 +63,11 @@ namespace EvteRo.CongNo
                 .WithSummaryBlock("Cuối kỳ", "Green", form => {
                     // Closing = opening + increases − decreases, e.g. 2,000,000 + 700,000 −
                     // 900,000 = 1,800,000.
-                    double v1 = (double)form.GetSummaryValue("Đầu kỳ");
-                    double v2 = (double)form.GetSummaryValue("PS tăng");
-                    double v3 = (double)form.GetSummaryValue("PS giảm");
+                    double dauKy = (double)form.GetSummaryValue("Đầu kỳ");
+                    double phatSinhTang = (double)form.GetSummaryValue("PS tăng");
+                    double phatSinhGiam = (double)form.GetSummaryValue("PS giảm");
 
-                    return v1 + v2 - v3;
+                    return dauKy + phatSinhTang - phatSinhGiam;
                 }, N0: true, icon: IconChar.Box)
                 .WithGridExport(g => g.Table.Copy(),
                     onDtExport: (form, dt) =>

@@ -93,20 +93,20 @@ namespace EvteRo.Pos_BaoCao
             else if (CoreCols.Is("CCN", LoaiCT) || CoreCols.Is("CKH", LoaiCT) || CoreCols.Is("CTK", LoaiCT) || CoreCols.Is("CTH", LoaiCT) || CoreCols.Is("CBT", LoaiCT))
             {
                 var arg1 = ID1;
-                var arg2 = DbFuncs.GetHinhThucTT(ID1).Item2;
+                var hinhThuc = DbFuncs.GetHinhThucTT(ID1).Item2;
 
                 // This branch, the receipt branch and the advance branch open a window but fall
                 // through to return false, so callers cannot use the result to know a window was
                 // shown.
-                MainUI.ShowChungTu(PosForm.ThuChi_PhieuChi(arg1, arg2, false), null);
+                MainUI.ShowChungTu(PosForm.ThuChi_PhieuChi(arg1, hinhThuc, false), null);
             }
             else if (CoreCols.Is("TCN", LoaiCT) || CoreCols.Is("TKH", LoaiCT) || CoreCols.Is("TTK", LoaiCT) || CoreCols.Is("TTH", LoaiCT) || CoreCols.Is("TBT", LoaiCT) || CoreCols.Is(ModCounter.PhieuThuTien.MaCounter, LoaiCT))
             {
                 var arg1 = ID1;
                 // Receipts open with an empty payment method rather than looking one up.
-                var arg2 = "";
+                var hinhThuc = "";
 
-                MainUI.ShowChungTu(PosForm.ThuChi_PhieuThu(arg1, arg2, false), null);
+                MainUI.ShowChungTu(PosForm.ThuChi_PhieuThu(arg1, hinhThuc, false), null);
             }
             else if (CoreCols.Is("PTU", LoaiCT))
             {

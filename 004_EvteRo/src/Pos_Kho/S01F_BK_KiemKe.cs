@@ -154,19 +154,19 @@ namespace EvteRo.Pos_Kho
             DataTable dataTable = g.Table.Copy();
             dataTable.TableName = "dtInfo";
             DataTable infoKhoHang = GetInfoKhoHang(strMaKho);
-            DataTable dataTable2 = new DataTable();
-            dataTable2.AddColumn( "DenNgay", Type.GetType("System.DateTime"));
-            dataTable2.AddColumn( "MaKho", null);
-            dataTable2.AddColumn( "TenKho", null);
-            DataRow dataRow = dataTable2.NewRow();
+            DataTable dtFind = new DataTable();
+            dtFind.AddColumn( "DenNgay", Type.GetType("System.DateTime"));
+            dtFind.AddColumn( "MaKho", null);
+            dtFind.AddColumn( "TenKho", null);
+            DataRow dataRow = dtFind.NewRow();
             dataRow["DenNgay"] = this.dDenNgay;
             dataRow["MaKho"] = strMaKho;
             // The warehouse name is empty when the lookup returns no row.
             dataRow["TenKho"] = ((infoKhoHang.Rows.Count <= 0) ? "" : infoKhoHang.Rows[0]["TenKho"]);
-            dataTable2.Rows.Add(dataRow);
-            dataTable2.TableName = "dtFind";
+            dtFind.Rows.Add(dataRow);
+            dtFind.TableName = "dtFind";
             dataSet.Tables.Add(dataTable);
-            dataSet.Tables.Add(dataTable2);
+            dataSet.Tables.Add(dtFind);
             frmReport.ShowReport(this, dataSet, "S01F_BK_KiemKe");
         }
 

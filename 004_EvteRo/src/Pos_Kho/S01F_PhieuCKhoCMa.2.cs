@@ -386,9 +386,9 @@ namespace EvteRo.Pos_Kho
                 idPX = ModCounter.PhieuXuatKho.GetID1(db);
             }
             DataTable dtiPN = db.ExecProc_ReturnTable("S01S_GetDataInfo_PhieuNhapKho", "@ID1", SqlDbType.NVarChar, idPN, "@lang", SqlDbType.NVarChar, lg);
-            DataTable dtiiiPN = db.ExecProc_ReturnTable("S01S_GetDataItem_PhieuNhapKho", "@ID1", SqlDbType.NVarChar, idPN, "@lang", SqlDbType.NVarChar, lg);
+            DataTable dtItemPN = db.ExecProc_ReturnTable("S01S_GetDataItem_PhieuNhapKho", "@ID1", SqlDbType.NVarChar, idPN, "@lang", SqlDbType.NVarChar, lg);
             DataTable dtiPX = db.ExecProc_ReturnTable("S01S_GetDataInfo_PhieuXuatKho", "@ID1", SqlDbType.NVarChar, idPX, "@lang", SqlDbType.NVarChar, lg);
-            DataTable dtiiiPX = db.ExecProc_ReturnTable("S01S_GetDataItem_PhieuXuatKho", "@ID1", SqlDbType.NVarChar, idPX, "@lang", SqlDbType.NVarChar, lg);
+            DataTable dtItemPX = db.ExecProc_ReturnTable("S01S_GetDataItem_PhieuXuatKho", "@ID1", SqlDbType.NVarChar, idPX, "@lang", SqlDbType.NVarChar, lg);
             bool isNew = false;
             // isNew depends only on the receipt header being absent. It also drives the issue
             // header's numbering and the copy of both IDs back to this form.
@@ -403,13 +403,13 @@ namespace EvteRo.Pos_Kho
             {
                 dtiPX.Rows.Add(dtiPX.NewRow());
             }
-            if (dtiiiPN.Rows.Count <= 0)
+            if (dtItemPN.Rows.Count <= 0)
             {
-                dtiiiPN.Rows.Add(dtiiiPN.NewRow());
+                dtItemPN.Rows.Add(dtItemPN.NewRow());
             }
-            if (dtiiiPX.Rows.Count <= 0)
+            if (dtItemPX.Rows.Count <= 0)
             {
-                dtiiiPX.Rows.Add(dtiiiPX.NewRow());
+                dtItemPX.Rows.Add(dtItemPX.NewRow());
             }
 
             var id = this.strID1;
@@ -490,19 +490,19 @@ namespace EvteRo.Pos_Kho
                 //xoá//
                 if (!DataUtil.CanAccess(dr))
                 {
-                    if (row < dtiiiPN.Rows.Count) dtiiiPN.Rows[row].Delete();
-                    if (row < dtiiiPX.Rows.Count) dtiiiPX.Rows[row].Delete();
+                    if (row < dtItemPN.Rows.Count) dtItemPN.Rows[row].Delete();
+                    if (row < dtItemPX.Rows.Count) dtItemPX.Rows[row].Delete();
                 }
                 else
                 {
                     // When this form has more rows than the stored voucher, new item rows are
                     // appended.
                     DataRow drItemPN = null;
-                    if (row < dtiiiPN.Rows.Count) drItemPN = dtiiiPN.Rows[row];
+                    if (row < dtItemPN.Rows.Count) drItemPN = dtItemPN.Rows[row];
                     else
                     {
-                        drItemPN = dtiiiPN.NewRow();
-                        dtiiiPN.Rows.Add(drItemPN);
+                        drItemPN = dtItemPN.NewRow();
+                        dtItemPN.Rows.Add(drItemPN);
                     }
 
                     drItemPN["ID1"] = idPN;
@@ -533,11 +533,11 @@ namespace EvteRo.Pos_Kho
                     drItemPN["SoLot"] = dr["SoLotN"];
                     drItemPN["HanDung"] = dr["HanDungN"];
                     DataRow drItemPX = null;
-                    if (row < dtiiiPX.Rows.Count) drItemPX = dtiiiPX.Rows[row];
+                    if (row < dtItemPX.Rows.Count) drItemPX = dtItemPX.Rows[row];
                     else
                     {
-                        drItemPX = dtiiiPX.NewRow();
-                        dtiiiPX.Rows.Add(drItemPX);
+                        drItemPX = dtItemPX.NewRow();
+                        dtItemPX.Rows.Add(drItemPX);
                     }
                     drItemPX["ID1"] = idPX;
                     drItemPX["ID1Ref"] = id;
@@ -570,9 +570,9 @@ namespace EvteRo.Pos_Kho
 
             // Order is receipt header, receipt items, issue header, issue items.
             db.UpdateTable("select * from S01T_PhieuNXCKho_INFO", dtiPN);
-            db.UpdateTable("select * from S01T_PhieuNXCKho_ITEM", dtiiiPN);
+            db.UpdateTable("select * from S01T_PhieuNXCKho_ITEM", dtItemPN);
             db.UpdateTable("select * from S01T_PhieuNXCKho_INFO", dtiPX);
-            db.UpdateTable("select * from S01T_PhieuNXCKho_ITEM", dtiiiPX);
+            db.UpdateTable("select * from S01T_PhieuNXCKho_ITEM", dtItemPX);
 
         }
 

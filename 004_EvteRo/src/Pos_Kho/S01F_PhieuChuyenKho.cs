@@ -495,10 +495,10 @@ namespace EvteRo.Pos_Kho
         protected override void ReadOnlyMode()
         {
             txtID2.AllowEdit = false;
-            var tmpSum = dtItem.Sum_Col("ThanhTien", "");
+            var tongThanhTien = dtItem.Sum_Col("ThanhTien", "");
             // Only the money total is compared, so a stored quantity total is rewritten only when
             // the money total also differs.
-            if (txtTongTien.NumValue != tmpSum)
+            if (txtTongTien.NumValue != tongThanhTien)
             {
                 TinhTongTien();
                 // A voucher not yet saved has no ID1, so only the on-screen totals are refreshed.

@@ -678,10 +678,10 @@ namespace EvteRo.Pos_Kho
 				focusctl = 1;
 			}
 
-			string msg2 = "";
-			if (!txtID2.IsValidNhapMa(ref msg2))
+			string msgMa = "";
+			if (!txtID2.IsValidNhapMa(ref msgMa))
 			{
-				msg += "Mã phiếu " + msg2 + "\r\n";
+				msg += "Mã phiếu " + msgMa + "\r\n";
 				if (focusctl == 0) focusctl = 1;
 			}
 

@@ -234,10 +234,10 @@ namespace EvteRo.Pos_Kho
                 str += "Chưa nhập mã phiếu.\r\n";
                 num = 1;
             }
-            string empty = string.Empty;
-            if (!this.txtID2.IsValidNhapMa(ref empty))
+            string msgMa = string.Empty;
+            if (!this.txtID2.IsValidNhapMa(ref msgMa))
             {
-                str += string.Concat("Mã phiếu ", empty, "\r\n");
+                str += string.Concat("Mã phiếu ", msgMa, "\r\n");
                 if (num == 0)
                 {
                     num = 1;

@@ -114,9 +114,9 @@ namespace EvteRo.Pos_Kho
 
         protected override List<ButtonEvent> GetToolbarButtons()
         {
-            List<ButtonEvent> test = base.GetToolbarButtons();
-            test.Add(ButtonEvent.WithClick("btnTonKhoHT", "Lấy tồn kho hiện tại", new EventHandler(this.btnTonKhoHT_Click)));
-            return test;
+            List<ButtonEvent> buttons = base.GetToolbarButtons();
+            buttons.Add(ButtonEvent.WithClick("btnTonKhoHT", "Lấy tồn kho hiện tại", new EventHandler(this.btnTonKhoHT_Click)));
+            return buttons;
         }
         protected override bool PreEdit()
         {
@@ -495,21 +495,21 @@ namespace EvteRo.Pos_Kho
                     CoreCols.SetValue("MaKho", dataRow, this.cboMaKho.SelectedValue);
                 }
                 CoreCols.SetValue("MaBienThe", dataRow, CoreCols.GetString("MaHang", dr));
-                double num = CoreCols.GetDouble(colSoLuong, dr);
-                double num1 = CoreCols.GetDouble("TienTon", dr);
+                double soLuong = CoreCols.GetDouble(colSoLuong, dr);
+                double tienTon = CoreCols.GetDouble("TienTon", dr);
                 // The unit cost is taken before the quantity is made positive, so a negative stock
                 // with a negative value still gives a positive cost. For example, SLTon -4 and
                 // TienTon -200 give GiaVon 50, SoLuong 4 and ThanhTien 200.
-                double giaTon = num == 0 ? 0 : NumUtils.RoundSoTien(num1 / num);
-                if (num < 0)
+                double giaTon = soLuong == 0 ? 0 : NumUtils.RoundSoTien(tienTon / soLuong);
+                if (soLuong < 0)
                 {
-                    num = (-1 * num);
+                    soLuong = (-1 * soLuong);
                 }
-                CoreCols.SetValue("SoLuong", dataRow, num);
+                CoreCols.SetValue("SoLuong", dataRow, soLuong);
                 CoreCols.SetValue("GiaVon", dataRow, giaTon);
                 // ThanhTien carries the opposite sign of TienTon, so TienTon 200 is stored as -200
                 // while SoLuong stays positive.
-                CoreCols.SetValue("ThanhTien", dataRow, num1 * -1);
+                CoreCols.SetValue("ThanhTien", dataRow, tienTon * -1);
                 CoreCols.SetValue("GhiChu", dataRow, "Được tạo từ báo cáo tồn");
                 CoreCols.SetValue("LoaiNX", dataRow, 0);
                 CoreCols.SetValue("STTien", dataRow, 0);

@@ -607,10 +607,10 @@ namespace EvteRo.Pos_Kho
                 text = "Chưa nhập mã phiếu.\r\n";
                 num = 1;
             }
-            string text2 = "";
-            if (!txtID2.IsValidNhapMa(ref text2))
+            string msgMa = "";
+            if (!txtID2.IsValidNhapMa(ref msgMa))
             {
-                text = text + "Mã phiếu " + text2 + "\r\n";
+                text = text + "Mã phiếu " + msgMa + "\r\n";
                 if (num == 0)
                 {
                     num = 1;

@@ -514,10 +514,10 @@ namespace EvteRo.Pos_ThuChi
                 strLoi += "Chưa nhập mã phiếu.\r\n";
                 if (stt == 0) stt = 2;
             }
-            string strMaPhieu = "";
-            if (!txtID2.IsValidNhapMa(ref strMaPhieu))
+            string msgMa = "";
+            if (!txtID2.IsValidNhapMa(ref msgMa))
             {
-                strLoi += $"Mã phiếu {strMaPhieu}\r\n";
+                strLoi += $"Mã phiếu {msgMa}\r\n";
                 if (stt == 0) stt = 2;
             }
 

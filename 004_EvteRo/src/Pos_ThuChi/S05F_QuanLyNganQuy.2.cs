@@ -164,10 +164,10 @@ namespace EvteRo.Pos_ThuChi
                 str_err += "Chưa nhập mã phiếu.\r\n"; if (focus == 0) focus = 2;
             }
 
-            string tmp = "";
-            if (!txtID2.IsValidNhapMa(ref tmp))
+            string msgMa = "";
+            if (!txtID2.IsValidNhapMa(ref msgMa))
             {
-                str_err += "Mã phiếu " + tmp + "\r\n"; if (focus == 0) focus = 2;
+                str_err += "Mã phiếu " + msgMa + "\r\n"; if (focus == 0) focus = 2;
             }
 
             if (cboChiTuNganQuy.IsEmpty)

@@ -208,12 +208,12 @@ namespace EvteRo.PosSanXuat.Kinh
                 txtID2.Focus();
                 return "Chưa nhập số phiếu.";
             }
-            string maId2 = "";
-            // On failure, maId2 holds the text appended after "Số phiếu" in the warning.
-            if (!txtID2.IsValidNhapMa(ref maId2))
+            string msgMa = "";
+            // On failure, msgMa holds the text appended after "Số phiếu" in the warning.
+            if (!txtID2.IsValidNhapMa(ref msgMa))
             {
                 txtID2.Focus();
-                return "Số phiếu " + maId2;
+                return "Số phiếu " + msgMa;
             }
             if (cboCongDoanVo.IsEmpty)
             {
