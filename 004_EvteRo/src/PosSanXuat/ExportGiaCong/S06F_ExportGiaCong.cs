@@ -522,7 +522,7 @@ namespace EvteRo.PosSanXuat.ExportGiaCong
             int daExport = chon.Count(r => CoreCols.GetInt("SoLanExport", r, 0) > 0);
             if (daExport > 0 && Msg.Question($"{daExport} dòng đã chọn đã export trước đó. Vẫn export lại?") != DialogResult.Yes) return;
 
-            string mau = ExportUtils.GetFullTemplateFile("ExportSanXuatWelnoZa.xlsx");
+            string mau = ExportUtils.GetFullTemplateFile(ExportGiaCongService.TemplateFile);
             if (!File.Exists(mau))
             {
                 Msg.Warning("Không tìm thấy mẫu Excel: " + mau);
