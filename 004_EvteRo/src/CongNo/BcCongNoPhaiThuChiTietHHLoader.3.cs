@@ -75,8 +75,8 @@ namespace EvteRo.CongNo
 						// filter panel.
 						if(cbo != null)
 						{
-                        	DataTable dtDK = DanhMucs.GetDataInfo_KhachHang(cbo.SelectedValue);
-							DataUtil.AppendTable(dt, dtDK);
+                        	DataTable dtKH = DanhMucs.GetDataInfo_KhachHang(cbo.SelectedValue);
+							DataUtil.AppendTable(dt, dtKH);
 						}
                     }
                 )
@@ -107,8 +107,8 @@ namespace EvteRo.CongNo
                             rowHeader["TienCK"] = tienCK;
 							if(cbo != null)
 							{
-								DataTable dtDK = DanhMucs.GetDataInfo_KhachHang(cbo.SelectedValue);
-								DataUtil.AppendTable(dtFind, dtDK);
+								DataTable dtKH = DanhMucs.GetDataInfo_KhachHang(cbo.SelectedValue);
+								DataUtil.AppendTable(dtFind, dtKH);
 							}
                         }
                     );

@@ -85,8 +85,8 @@ namespace EvteRo.CongNo
                     // Supplier details are appended only when a supplier code is present.
                     if (!string.IsNullOrEmpty(maKH))
                     {
-                        var dt2 = DanhMucs.GetDataInfo_KhachHang(maKH);
-                        DataUtil.AppendTable(dt, dt2);
+                        var dtKH = DanhMucs.GetDataInfo_KhachHang(maKH);
+                        DataUtil.AppendTable(dt, dtKH);
                     }
                 }
             );
@@ -109,8 +109,8 @@ namespace EvteRo.CongNo
                     row["TienCK"] = cuoiKy;
                     if (!string.IsNullOrEmpty(maKH))
                     {
-                        var dt2 = DanhMucs.GetDataInfo_KhachHang(maKH);
-                        DataUtil.AppendTable(dtFind, dt2);
+                        var dtKH = DanhMucs.GetDataInfo_KhachHang(maKH);
+                        DataUtil.AppendTable(dtFind, dtKH);
                     }
                 }
             );

@@ -30,9 +30,9 @@ namespace EvteRo.CongNo
                     // summing.
                     if (string.IsNullOrEmpty(maKH)) return 0;
                     string tu = report.getTuNgay().ToString("yyyy-MM-dd");
-                    double noDK_pt = PosCongNo.GetValueNoDK_PhaiThu(tu, maKH, 0, "");
-                    double noDK_pt2 = PosCongNo.GetValueNoDK_PhaiTra(tu, maKH, 0, "");
-                    return noDK_pt - noDK_pt2;
+                    double noDKPhaiThu = PosCongNo.GetValueNoDK_PhaiThu(tu, maKH, 0, "");
+                    double noDKPhaiTra = PosCongNo.GetValueNoDK_PhaiTra(tu, maKH, 0, "");
+                    return noDKPhaiThu - noDKPhaiTra;
                 },
                 "N0", FontAwesome.Sharp.IconChar.MoneyBill);
 

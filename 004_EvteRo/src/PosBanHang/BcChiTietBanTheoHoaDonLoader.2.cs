@@ -74,11 +74,11 @@ namespace EvteRo.PosBanHang
                 int j = i + 1;
                 for (; j < dt.Rows.Count; j++)
                 {
-                    DataRow tis_r = dt.Rows[j];
-                    if (soct.Equals(CoreCols.GetString(so_ct, tis_r)))
+                    DataRow nextRow = dt.Rows[j];
+                    if (soct.Equals(CoreCols.GetString(so_ct, nextRow)))
                     {
-                        CoreCols.SetValue("NgayHT", tis_r, DBNull.Value);
-                        CoreCols.SetValue("SoHoaDon", tis_r, "");
+                        CoreCols.SetValue("NgayHT", nextRow, DBNull.Value);
+                        CoreCols.SetValue("SoHoaDon", nextRow, "");
                     }
                     else
                     {

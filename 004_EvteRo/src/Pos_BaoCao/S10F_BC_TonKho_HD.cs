@@ -42,9 +42,9 @@ namespace EvteRo.Pos_BaoCao
         /// </summary>
         void DoExport(bool print = false)
         {
-            var xcel = new ValvaTix.XlsxExporter("S10F_BC_TonKho_HD.xlsx");
-            if (xcel == null) { btnXuatDataGrid_Click(null, null); return; }
-            xcel.Export(new ValvaTix.ExportRequest
+            var xlsx = new ValvaTix.XlsxExporter("S10F_BC_TonKho_HD.xlsx");
+            if (xlsx == null) { btnXuatDataGrid_Click(null, null); return; }
+            xlsx.Export(new ValvaTix.ExportRequest
             {
                 dTuNgay = dtpTuNgay.Value,
                 dDenNgay = dtpDenNgay.Value,
@@ -52,9 +52,9 @@ namespace EvteRo.Pos_BaoCao
             });
 
             DataTable dt = GetList();
-            xcel.ExportItems(dt, true);
-            if (print) xcel.Print();
-            else xcel.Save();
+            xlsx.ExportItems(dt, true);
+            if (print) xlsx.Print();
+            else xlsx.Save();
         }
 
         protected override void btnF6_Click(object sender, EventArgs e)

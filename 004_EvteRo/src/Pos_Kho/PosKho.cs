@@ -27,13 +27,13 @@ namespace EvteRo.Pos_Kho
                 // The columns are copied in this order because a structured parameter is matched
                 // to the table type by position, not by name.
                 var dt = DataUtil.CopyDataCol(dtItem, "MaHang", "MaDVT", "SoLuong", "SoLuongCW", "IdLot", "ViTriKho", "MaKho", "ID1", "ID");
-                var objdt = Db.FetchTable("S01S_KiemTra_XuatKho", "@TVP", SqlDbType.Structured, dt, "@type", SqlDbType.Int, 0);
+                var dtCanhBao = Db.FetchTable("S01S_KiemTra_XuatKho", "@TVP", SqlDbType.Structured, dt, "@type", SqlDbType.Int, 0);
                 // A null result means there is nothing to warn about. Only a dialog closed with
                 // something other than Yes stops the issue. With the warning setting off, this
                 // always returns true.
-                if (objdt != null)
+                if (dtCanhBao != null)
                 {
-                    var frm = new CanhBaoXuatHang(objdt);
+                    var frm = new CanhBaoXuatHang(dtCanhBao);
                     if (frm.ShowDialog() != DialogResult.Yes)
                         return false;
                 }

@@ -686,7 +686,7 @@ namespace EvteRo.Pos_Kho
         {
             this.Entity.drInfo["LoaiNX"] = 1;
             this.Entity.drInfo["Huy"] = 0;
-            var makhoVisable = g.Cols["MaKho"].Visible;
+            var maKhoVisible = g.Cols["MaKho"].Visible;
             foreach (DataRow dr in base.dtItem.Rows)
             {
                 if (dr.CanAccess())
@@ -697,7 +697,7 @@ namespace EvteRo.Pos_Kho
                     // When the warehouse column is hidden, every row is forced to the header
                     // warehouse, which overrides any per-row value. When the column is visible,
                     // only blank rows are filled.
-                    if (makhoVisable)
+                    if (maKhoVisible)
                     {
                         if (string.IsNullOrEmpty(Fields.ToText(dr["MaKho"], "")))
                         {

@@ -125,15 +125,15 @@ namespace EvteRo.Pos_Kho
                 }
 
                 // For example, SP01 with unit CAI and 12 gives "Mã: SP01 => tồn CAI: 12".
-                string tookho = string.Format("Mã: {0} => tồn {1}: {2}", maBienThe, donViTinh, soLuongDK);
+                string thongTinTon = string.Format("Mã: {0} => tồn {1}: {2}", maBienThe, donViTinh, soLuongDK);
 
                 // The catch-weight quantity is appended only when catch-weight management is on.
                 if (PosThietLap.IsQLCatchWeight)
                 {
-                    tookho += string.Format(", tồn {0}: {1}", donViCW, soLuongCW);
+                    thongTinTon += string.Format(", tồn {0}: {1}", donViCW, soLuongCW);
                 }
 
-                return tookho;
+                return thongTinTon;
             }
             catch (Exception ex)
             {

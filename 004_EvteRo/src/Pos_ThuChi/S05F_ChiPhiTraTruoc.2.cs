@@ -101,34 +101,34 @@ namespace EvteRo.Pos_ThuChi
         }
         string CheckDataBeforeSave()
         {
-            string schk = "";
-            int loi = 0;
+            string strErr = "";
+            int iFocus = 0;
 
 
             if (txtMaTS.IsEmpty)
             {
-                schk += "Chưa nhập mã tài sản.\r\n";
+                strErr += "Chưa nhập mã tài sản.\r\n";
                 // Only the first failing check sets the control to focus. Messages from every
                 // check are still added.
-                if (loi == 0)
-                    loi = 2;
+                if (iFocus == 0)
+                    iFocus = 2;
             }
-            string s = "";
-            if (!txtMaTS.IsValidNhapMa(ref s))
+            string msgMa = "";
+            if (!txtMaTS.IsValidNhapMa(ref msgMa))
             {
-                schk += "Mã ts " + s + "\r\n";
-                if (loi == 0)
-                    loi = 2;
+                strErr += "Mã ts " + msgMa + "\r\n";
+                if (iFocus == 0)
+                    iFocus = 2;
             }
 
-            switch (loi)
+            switch (iFocus)
             {
                 case 2: txtMaTS.Focus(); break;
                 case 3: cboBoPhan.Focus(); break;
             }
 
 
-            return schk;
+            return strErr;
         }
         void GetDataForSave()
         {

@@ -1272,21 +1272,21 @@ ORDER BY NgayLapPT ASC
                 // Offsets already placed on grid rows of this unsaved voucher against the same
                 // deposit (Field2) count as used. This stops the same deposit balance from being
                 // handed out twice before saving.
-                double oThongBao = DataUtil.Sum_Col(dtItem, "TienCanTru", $"Field2='{id1pT}'");
+                double tongDaCanTru = DataUtil.Sum_Col(dtItem, "TienCanTru", $"Field2='{id1pT}'");
                 // Neu phieu thu cu duoc mang sang tu loi cu, se lay tienDaCanTru da co
                 if (tienDaCanTru > 0)
                 {
-                    oThongBao += tienDaCanTru;
+                    tongDaCanTru += tienDaCanTru;
                 }
 
-                dr["TienDaCanTruPT"] = oThongBao;
+                dr["TienDaCanTruPT"] = tongDaCanTru;
                 // Tinh lai tienConLai tru di so da cat tru
                 double tienDaTra = CoreCols.GetDouble("TongThanhToanPT", dr);
                 // Remaining deposit = receipt total minus everything counted as used. Example:
                 // total 50, 20 recorded in the database, 10 on other grid rows, so 20 is left.
-                double tienConLaiemp = tienDaTra - oThongBao;
+                double tienConLaiMoi = tienDaTra - tongDaCanTru;
                 double tienCanTru = CoreCols.GetDouble("TienCanTru", g);
-                dr["TienConLaiPT"] = tienConLaiemp;
+                dr["TienConLaiPT"] = tienConLaiMoi;
 
                 // If the current row already carries an offset, that amount is proposed again and
                 // backed out of the used and remaining figures, so it is not counted against
@@ -1294,26 +1294,26 @@ ORDER BY NgayLapPT ASC
                 if (tienCanTru > 0)
                 {
                     dr["TienCanTruPT"] = tienCanTru;
-                    dr["TienDaCanTruPT"] = oThongBao - tienCanTru;
-                    dr["TienConLaiPT"] = tienConLaiemp + tienCanTru;
+                    dr["TienDaCanTruPT"] = tongDaCanTru - tienCanTru;
+                    dr["TienConLaiPT"] = tienConLaiMoi + tienCanTru;
                 }
                 else
                 {
                     // The default proposal is the invoice's unpaid amount, limited to what the
                     // deposit still holds. Example: TienCL 40 against a deposit with 30 left
                     // proposes 30.
-                    double tIdCtMacDinh = tienCanTru > 0 ? tienCanTru : 0;
-                    if (tIdCtMacDinh <= 0)
+                    double tienCanTruMacDinh = tienCanTru > 0 ? tienCanTru : 0;
+                    if (tienCanTruMacDinh <= 0)
                     {
-                        tIdCtMacDinh = tienCL - tienTT;
+                        tienCanTruMacDinh = tienCL - tienTT;
                     }
 
-                    if (tIdCtMacDinh > tienConLaiemp)
+                    if (tienCanTruMacDinh > tienConLaiMoi)
                     {
-                        tIdCtMacDinh = tienConLaiemp;
+                        tienCanTruMacDinh = tienConLaiMoi;
                     }
 
-                    dr["TienCanTruPT"] = tIdCtMacDinh;
+                    dr["TienCanTruPT"] = tienCanTruMacDinh;
                 }
             }
 
