@@ -590,7 +590,7 @@ namespace EvteRo.Pos_Kho
 
         private void SetupScanBox()
         {
-            scanBox.UseProductSource(() => null, bin, LoaiBangGia.GiaNhap, true);
+            scanBox.UseProductSource(() => null, GetMaKhoXuat, LoaiBangGia.GiaNhap, true);
             scanBox.ItemSelected += cbBarcode_aaItemSelected;
             scanBox.CodeEntered += ScanBox_CodeEntered;
         }
@@ -784,6 +784,6 @@ namespace EvteRo.Pos_Kho
         /// This is passed to the scan box as a delegate, so each lookup uses the Kho xuất selected
         /// at that moment. It returns null before the combo exists.
         /// </summary>
-        private string bin() => cboKhoXuat?.SelectedValue;
+        private string GetMaKhoXuat() => cboKhoXuat?.SelectedValue;
     }
 }

@@ -621,12 +621,12 @@ GROUP BY a.IdLot,a.MaBienThe";
         /// These are evaluated on each call, so later changes to the price list or warehouse apply
         /// to the next lookup. They give null when the combo is not created.
         /// </summary>
-        string bhs() => this.cboMaBG?.SelectedValue;
-        string bht() => this.cboMaKho?.SelectedValue;
+        string GetMaBG() => this.cboMaBG?.SelectedValue;
+        string GetMaKho() => this.cboMaKho?.SelectedValue;
 
         private void SetupScanBox()
         {
-            this.scanBox.UseProductSource(this.bhs, this.bht, LoaiBangGia.Mua);
+            this.scanBox.UseProductSource(this.GetMaBG, this.GetMaKho, LoaiBangGia.Mua);
             this.scanBox.ItemSelected += this.cbBarcode_aaItemSelected;
             this.scanBox.CodeEntered += this.ScanBox_CodeEntered;
         }
