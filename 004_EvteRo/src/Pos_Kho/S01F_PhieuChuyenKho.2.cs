@@ -142,7 +142,6 @@ namespace EvteRo.Pos_Kho
 		private void FrmOnhand_aaItemSelected(List<DataRow> dr, bool Multi)
 		{
 			if (dr.Count < 1) return;
-			var flag = false;
 			try
 			{
 				// Redraw stays off during the bulk update, and the finally block always turns it

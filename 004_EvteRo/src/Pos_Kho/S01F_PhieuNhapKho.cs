@@ -142,7 +142,6 @@ namespace EvteRo.Pos_Kho
 
             //Input Item
             var cols = DataUtil.GetColumns(dtbInput);
-            var listCheckCol1 = cols;
             // Id, Id1 and Id2 are left out so that copied rows do not keep the source voucher's
             // keys. Those keys are kept in ID1Ref, ID2Ref and IDItemReft instead.
             cols.Remove(Cols.Id);
@@ -226,7 +225,6 @@ namespace EvteRo.Pos_Kho
             CoreCols.SetValue(Cols.LoaiCT, entity.drInfo, "NTP");
             CoreCols.SetValue(Cols.KhoNhap, entity.drInfo, CoreCols.GetString(Cols.KhoNhap, drc));
             var cols = DataUtil.GetColumns(dtbInput);
-            var listCheckCol1 = cols;
             cols.Remove(Cols.Id);
             cols.Remove(Cols.Id1);
             cols.Remove(Cols.Id2);
@@ -720,7 +718,6 @@ namespace EvteRo.Pos_Kho
 
             //Input Item
             var cols = DataUtil.GetColumns(dtbInput);
-            var listCheckCol1 = cols;
 
             foreach (DataRow dr in dtbInput.Rows)
             {
@@ -769,7 +766,6 @@ namespace EvteRo.Pos_Kho
                 return;
             //Input Item
             var cols = DataUtil.GetColumns(dtbInput);
-            var listCheckCol1 = cols;
             foreach (DataRow dr in dtbInput.Rows)
             {
                 DataRow r1 = entity.dtItem.NewRow();

@@ -591,7 +591,6 @@ namespace EvteRo.Pos_ThuChi
             }
             // Limits the contract list to the chosen customer.
             this.cboMaHopDong.AddParams("@MaKH", SqlDbType.NVarChar, this.cboMaKH.SelectedValue);
-            string Ma_LoaiPhieu = this.cboLoaiPhieu.SelectedValue;
             DataRow drKH = this.cboMaKH.SelectedRow;
             if (drKH == null)
             {

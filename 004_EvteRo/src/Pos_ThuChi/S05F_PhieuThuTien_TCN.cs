@@ -1091,7 +1091,6 @@ namespace EvteRo.Pos_ThuChi
 
             // The contract lookup is filtered by the chosen customer.
             cboMaHopDong.AddParams("@MaKH", SqlDbType.NVarChar, cboMaKH.SelectedValue);
-            string strPhanLoai = cboLoaiPhieu.SelectedValue;
 
             var drKhach = cboMaKH.SelectedRow;
             if (drKhach == null)
