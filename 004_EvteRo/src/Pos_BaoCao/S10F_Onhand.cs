@@ -627,7 +627,6 @@ namespace EvteRo.Pos_BaoCao
             // loadVersion is only read here, not incremented. Only a later LoadDataAll invalidates
             // this fetch.
             int version = loadVersion;
-            string lang = CurrentUser.Language;
             try
             {
                 // When the section is hidden the key is still recorded, and nothing is fetched for

@@ -623,7 +623,6 @@ namespace EvteRo.Pos_ThuChi
             }
             // The contract lookup is filtered by the chosen partner.
             cboMaHopDong.AddParams("@MaKH", System.Data.SqlDbType.NVarChar, cboMaKH.SelectedValue);
-            string text = cboLoaiPhieu.SelectedValue;
             DataRow selectedRow = cboMaKH.SelectedRow;
             if (selectedRow == null)
             {
