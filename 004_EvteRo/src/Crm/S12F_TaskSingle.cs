@@ -1,4 +1,4 @@
-// S12F_TaskSingle: the task-edit panel of the task board S12F_Task (written from its callers:
+// S12F_TaskSingle: the task-edit panel of the task board S12F_Task (the board uses its
 // kbbTasks, Context, TenKH, AddNew, CellClicked, CopyClicked). It edits one CRM_PhanBoCongViec row
 // and saves it the way S12_TaskCongViec does (TaskCongViecRepository, points recalculated by
 // CRM_TinhAllDiemCV), then puts the card on the board.

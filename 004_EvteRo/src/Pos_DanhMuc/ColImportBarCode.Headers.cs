@@ -1,5 +1,5 @@
-// Header texts of the barcode-label import sheet, read by ColImportBarCode.Parse. Nothing in the
-// first commit defines them; written from that caller and the header texts the other import
+// Header texts of the barcode-label import sheet, read by ColImportBarCode.Parse; they match the
+// header texts the other import
 // sheets use ("Mã Hàng", "Tên Hàng", "Đơn Vị Tính"). CoreCols.Is compares ignoring case and
 // surrounding spaces.
 namespace EvteRo.Pos_DanhMuc

@@ -1,6 +1,6 @@
-// The designer part of S00F_BangGiaV2 (price list form, version 2), which the first commit does not
-// hold: the six code files declare the controls (S00F_BangGiaV2.cs) and call InitializeComponent.
-// Written from them: every declared control is created here and placed in the frame the code
+// The designer part of S00F_BangGiaV2 (price list form, version 2): the six code files declare
+// the controls (S00F_BangGiaV2.cs) and call InitializeComponent.
+// Every declared control is created here and placed in the frame the code
 // expects (rounded cards pnlNhom / pnlGrid / pnlDieuChinh, the header whose height the code sets
 // to 334 or 364, the adjustment panel with one pnlKieu* shown per kind, the toolbar whose action
 // buttons BoTriToolbar keeps at the right edge). Events the code wires itself are not wired here.

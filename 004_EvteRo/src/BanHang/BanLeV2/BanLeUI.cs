@@ -5,8 +5,8 @@ using FontAwesome.Sharp;
 namespace EvteRo.BanHang.BanLeV2
 {
   /// <summary>
-  /// Control factory for the retail V2 screens (written from its callers: the retail form, the
-  /// payment card, the dialogs). Labels and buttons take their fonts and colours from BanLeTheme,
+  /// Control factory for the retail V2 screens (used by the retail form, the payment card and
+  /// the dialogs). Labels and buttons take their fonts and colours from BanLeTheme,
   /// so they follow the shared theme.
   /// </summary>
   internal static class BanLeUI

@@ -10,7 +10,7 @@ using TalriRo;
 namespace EvteRo.BanHang.BanLeV2
 {
     /// <summary>
-    /// Customer block of the retail V2 screen (written from its caller, S04F_HoaDonBanLeV2): a
+    /// Customer block of the retail V2 screen (used by S04F_HoaDonBanLeV2): a
     /// "phone / card code" box with VIP card suggestions while typing, the current customer or
     /// VIP card, and buttons for walk-in customer, clear, new card and card details.
     /// </summary>

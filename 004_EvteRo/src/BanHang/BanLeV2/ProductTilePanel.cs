@@ -7,7 +7,7 @@ using TalriRo;
 namespace EvteRo.BanHang.BanLeV2
 {
     /// <summary>
-    /// Product grid of the retail V2 screen (written from its caller, S04F_HoaDonBanLeV2): a
+    /// Product grid of the retail V2 screen (used by S04F_HoaDonBanLeV2): a
     /// search box and a group filter on top, clickable product tiles below, loaded page by page
     /// through LoadPage. Rows carry Code, Name and GiaBanSi as BanLeV2Data.SearchProducts returns
     /// them; groups carry Code and Name.

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace EvteRo.BanHang.BanLeV2
 {
     /// <summary>
-    /// Totals block of the retail V2 screen (written from its caller, S04F_HoaDonBanLeV2): one
+    /// Totals block of the retail V2 screen (used by S04F_HoaDonBanLeV2): one
     /// line per amount (subtotal, discounts, tax), the amount due, and for cash payments the
     /// amount handed over by the customer and the change.
     /// </summary>

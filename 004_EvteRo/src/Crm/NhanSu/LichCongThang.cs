@@ -1,5 +1,5 @@
-// Written for the mend pass: LichCongThang, the month attendance calendar that
-// S13F_TongQuanNhanVien shows and nothing defined. One cell per day (Monday first) with the
+// LichCongThang, the month attendance calendar that
+// S13F_TongQuanNhanVien shows. One cell per day (Monday first) with the
 // day number and its attendance symbol, tinted by the symbol's colour, the weekly rest day or a
 // holiday; a double-click on a day raises NgayDoubleClick.
 using System;

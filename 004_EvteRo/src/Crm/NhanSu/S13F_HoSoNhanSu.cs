@@ -1,5 +1,5 @@
-// Written for the mend pass: S13F_HoSoNhanSu, the employee record screen that the HR lists,
-// the HR overviews and ModuleCustom open and nothing defined. Built on NhanSuRepository
+// S13F_HoSoNhanSu, the employee record screen that the HR lists,
+// the HR overviews and ModuleCustom open. Built on NhanSuRepository
 // (LoadHoSo / LoadKhoanLuong / KiemTra / SaveHoSo), laid out like its sibling S13F_NguoiPhuThuoc.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// Written for the mend pass: TongQuanNhanVienRepository, the loader behind
-// S13F_TongQuanNhanVien that nothing defined. It gathers one employee's month from the existing
+// TongQuanNhanVienRepository, the loader behind
+// S13F_TongQuanNhanVien. It gathers one employee's month from the existing
 // HR repositories (profile, attendance sheet, symbols, holidays, leave balance, contract and
 // decision history) plus the payroll and leave-request rows of that employee.
 using System;

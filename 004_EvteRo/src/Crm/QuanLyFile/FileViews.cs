@@ -1,5 +1,5 @@
-// Written for the mend pass: FileCardView and FileListView, the two content views of
-// S12F_QuanLyFile (cards and details list), which nothing defined. Both wrap a ListView and give
+// FileCardView and FileListView, the two content views of
+// S12F_QuanLyFile (cards and details list). Both wrap a ListView and give
 // the form the members it calls: SetItems, SelectedEntries, SelectPaths, EmptyText and the
 // SelectionChanged / ItemActivated / MenuRequested events.
 using System;

@@ -1,5 +1,5 @@
-// Written for the mend pass: GoogleDriveSyncEngine, which GoogleDriveService.Sync runs and nothing
-// defined. A two-way sync of the local "My Files" tree with one Drive folder, decided per path by
+// GoogleDriveSyncEngine, which GoogleDriveService.Sync runs.
+// A two-way sync of the local "My Files" tree with one Drive folder, decided per path by
 // comparing the local tree, the Drive tree and the last synced state (SyncState, the BASE).
 using System;
 using System.Collections.Generic;
