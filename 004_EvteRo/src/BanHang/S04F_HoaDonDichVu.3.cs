@@ -807,7 +807,7 @@ namespace EvteRo.BanHang
                 .WithAddColumn("TongTienBangChu", DataUtil.TranslateToText(txtTongTien.NumValue))
                 .WithAddColumn("TongTienPhaiTra", typeof(double), this.txtTongTienPhaiTra.NumValue)
                 .WithAddColumn("TienBangChu", DataUtil.TranslateToText(txtTongTienPhaiTra.NumValue))
-                .WithAddColumn("TienPhaiThu", typeof(double), (double)tienPhaiThu)
+                .WithAddColumn("TienPhaiThu", typeof(double), tienPhaiThu)
                 .WithAddColumn("TienPhaiThuBangChu", DataUtil.TranslateToText(tienPhaiThu))
                 .WithAddColumn("TongTienPhaiTra2", typeof(double), tongTienPhaiTra2)
                 .WithAddColumn("TienPhaiTra2BangChu", DataUtil.TranslateToText(tongTienPhaiTra2))

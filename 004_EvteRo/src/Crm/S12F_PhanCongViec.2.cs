@@ -341,8 +341,7 @@ namespace EvteRo.Crm
         protected override DataTable GetTableForImport()
         {
             string sql = "select top 0 * from CRM_PhanBoCongViec";
-            var tbl_import_template = PrineVo.Db.QueryReturnTable(sql);
-            return tbl_import_template;
+            return PrineVo.Db.QueryReturnTable(sql);
         }
 
         protected override PrineVo.ImportExport.ImportEntityTemplate GetImportTemplate()

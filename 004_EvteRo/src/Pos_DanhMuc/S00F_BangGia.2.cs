@@ -35,14 +35,12 @@ namespace EvteRo.Pos_DanhMuc
         /// </summary>
         public static S00F_BangGia EditBGLe(string maBG = "")
         {
-            var frm = new S00F_BangGia(LoaiBangGia.Le, maBG);
-            return frm;
+            return new S00F_BangGia(LoaiBangGia.Le, maBG);
         }
 
         public static S00F_BangGia EditBGSi(string maBG = "")
         {
-            var frm = new S00F_BangGia(LoaiBangGia.Si, maBG);
-            return frm;
+            return new S00F_BangGia(LoaiBangGia.Si, maBG);
         }
 
         /// <summary>
@@ -50,8 +48,7 @@ namespace EvteRo.Pos_DanhMuc
         /// </summary>
         public static S00F_BangGia EditBGMua(string maBG = "")
         {
-            var frm = new S00F_BangGia(LoaiBangGia.Mua, maBG);
-            return frm;
+            return new S00F_BangGia(LoaiBangGia.Mua, maBG);
         }
 
         /// <summary>
