@@ -454,20 +454,20 @@ namespace EvteRo.BanHang
                     // Item status: 0 new, 1 shown (red), 2 sent to the kitchen or printed (blue).
                     // The delete cell on a status-2 row is styled only while returning dishes is
                     // allowed.
-                    var tmp = Fields.ToInt(this.gItem[Row, "TrangThai"].ToString(), 0);
+                    var trangThai = Fields.ToInt(this.gItem[Row, "TrangThai"].ToString(), 0);
                     //0-Mới
-                    if (tmp == 0)
+                    if (trangThai == 0)
                     {
                         this.gItem.SetCellStyle(Row, this.gItem.Cols["Del"].Index, cellDel);
                     }
                     //1-Đang hiển thị
-                    else if (tmp == 1)
+                    else if (trangThai == 1)
                     {
                         this.gItem.Rows[Row].StyleNew.ForeColor = Color.Red;
                         this.gItem.SetCellStyle(Row, this.gItem.Cols["Del"].Index, cellDel);
                     }
                     //2-Đã in chế biến hoặc in hóa đơn
-                    else if (tmp == 2)
+                    else if (trangThai == 2)
                     {
                         this.gItem.Rows[Row].StyleNew.ForeColor = Color.Blue;
                         if (btnChoTraMon.Enabled)

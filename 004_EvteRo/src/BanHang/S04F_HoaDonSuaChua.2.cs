@@ -513,7 +513,7 @@ namespace EvteRo.BanHang
             // under the other invoice.
             if (entity.IsNewMode && db.IsExists("S04T_HOADONBAN_INFO", "ID1", entity.ID1))
             {
-                string tmp = entity.ID1;
+                string oldID1 = entity.ID1;
                 entity.LoadIDs();
                 foreach (DataRow dr in dtItem.Rows)
                 {
@@ -522,7 +522,7 @@ namespace EvteRo.BanHang
                         dr["ID1"] = entity.ID1;
                     }
                 }
-                log.Info("[{0}] Newmode but exists, increased {1}", tmp, entity.ID1);
+                log.Info("[{0}] Newmode but exists, increased {1}", oldID1, entity.ID1);
             }
             // The header is written before its items, and GhiSo runs only after both, inside the
             // same DbExecutor.

@@ -36,17 +36,17 @@ namespace EvteRo.Crm
 
         public override void OnDelete(ActionArgs ctx)
         {
-            long s1 = CoreCols.GetLong("RowID", ctx.g);//lấy giá trị row đơn hiện hành
+            long rowID = CoreCols.GetLong("RowID", ctx.g);//lấy giá trị row đơn hiện hành
             string ID1 = CoreCols.GetString("ID1", ctx.g);//lấy giá trị row đơn hiện hành
             string manvphutrach = CoreCols.GetString("MaNVPhuTrach", ctx.g);//lấy giá trị row đơn hiện hành
             string tennvphutrach = CoreCols.GetString("TenPhuTrach", ctx.g);//lấy giá trị row đơn hiện hành
             // Nothing is deleted unless the user confirms with Yes.
-            var rs = PrineVo.Views.Msg.ConfirmDelete($"Phân bổ #{s1}, N.viên: {manvphutrach} {tennvphutrach}");
+            var rs = PrineVo.Views.Msg.ConfirmDelete($"Phân bổ #{rowID}, N.viên: {manvphutrach} {tennvphutrach}");
             if (rs == DialogResult.Yes)
             {
                 // The row is deleted first so that the score recalculation below no longer counts
                 // it.
-                Db.ExecNonQuery("delete from CRM_PhanBoCongViec where RowID = @RowID", "@RowID", SqlDbType.BigInt, s1);
+                Db.ExecNonQuery("delete from CRM_PhanBoCongViec where RowID = @RowID", "@RowID", SqlDbType.BigInt, rowID);
                 // Recalculates scores for the whole order (ctx.ID1), with an empty LoaiCV and Type
                 // 0.
                 Db.ProcNonQuery("CRM_TinhAllDiemCV", "@ID1", SqlDbType.NVarChar, ctx.ID1, "@LoaiCV", SqlDbType.NVarChar, "", "@Type"

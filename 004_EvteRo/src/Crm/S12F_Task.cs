@@ -324,10 +324,10 @@ namespace EvteRo.Crm {
                     column.Items.Add( item );
                 } else {
                     // Nếu lẻ quá mà ko có thì qui vào cột đầu
-                    var lastBoardVking = dicBoard.Values.FirstOrDefault();
-                    if(lastBoardVking != null) {
-                        lastBoardVking.Items.Add( item );
-                        PrineVo.SydaraForm.log.Debug( $"Cột '{key}' không hợp lệ, chuyển sang '{lastBoardVking.Status}'" );
+                    var defaultColumn = dicBoard.Values.FirstOrDefault();
+                    if(defaultColumn != null) {
+                        defaultColumn.Items.Add( item );
+                        PrineVo.SydaraForm.log.Debug( $"Cột '{key}' không hợp lệ, chuyển sang '{defaultColumn.Status}'" );
                     }
                 }
             }

@@ -81,10 +81,10 @@ namespace EvteRo.Pos_DanhMuc
                 // is sent as NVarChar with the value 1.
                 var number = Db.QueryScalar("Select top 1 MaBG from S00T_DMGiaBan_Info\r\n                where LoaiBG = @LoaiBG and SuDung = 1 and isnull(Huy,0) = 0 and isnull(MaBGMacDinh,0) = 1",
                                "@LoaiBG", SqlDbType.NVarChar, 1);
-                var str1 = Fields.ToText(number, "");
-                if (!string.IsNullOrEmpty(str1))
+                var maBanLeDefault = Fields.ToText(number, "");
+                if (!string.IsNullOrEmpty(maBanLeDefault))
                 {
-                    this.strID1 = str1;
+                    this.strID1 = maBanLeDefault;
                     // Finding a default switches an add-new call into read-only mode on that list.
                     this.Mode = Status_Form.READ_ONLY;
                 }
