@@ -68,11 +68,11 @@ namespace EvteRo.BanHang
                 {
                     // Skips codes already summed, so an item that appears on several bill lines
                     // gets a single aggregated row.
-                    if (dtAfterKM.Select(Convert.ToString("MaHang = '" + dr1["MaHang"] + "'")).Length == 0)
+                    if (dtAfterKM.Select("MaHang = '" + dr1["MaHang"] + "'").Length == 0)
                     {
                         // Only lines with KhuyenMai = False count toward qualifying quantity; gift
                         // lines already on the bill must not earn further gifts.
-                        DataRow[] drItemKM = dtItem.Select(Convert.ToString("MaHang = '" + dr1["MaHang"] + "' and KhuyenMai = False"));
+                        DataRow[] drItemKM = dtItem.Select("MaHang = '" + dr1["MaHang"] + "' and KhuyenMai = False");
                         if (drItemKM.Length > 0)
                         {
                             double dQty = 0;
@@ -101,21 +101,21 @@ namespace EvteRo.BanHang
                     // Each promotion group NhomKM is computed once; groups already present in
                     // dtKhuyenMaiTangHang are skipped even though every item row of that group is
                     // visited.
-                    if (dtKhuyenMaiTangHang.Select(Convert.ToString("NhomKM = " + dr1["NhomKM"])).Length == 0)
+                    if (dtKhuyenMaiTangHang.Select("NhomKM = " + dr1["NhomKM"]).Length == 0)
                     {
                         // The two buffers are reused per group, so they must be cleared before
                         // filling, or rows of an earlier group would leak into this one.
                         dtDetailSale.Clear();
                         dtDetailGift.Clear();
 
-                        DataRow[] drSale = dtGetHangHoaKMai.Select(Convert.ToString("NhomKM = " + dr1["NhomKM"] + " and KMai = False"));
+                        DataRow[] drSale = dtGetHangHoaKMai.Select("NhomKM = " + dr1["NhomKM"] + " and KMai = False");
                         for (int i = 0; i <= drSale.Length - 1; i++)
                         {
                             // ItemArray copies values rather than the row itself, because a
                             // DataRow cannot belong to two tables.
                             dtDetailSale.Rows.Add(drSale[i].ItemArray);
                         }
-                        DataRow[] drGift = dtGetHangHoaKMai.Select(Convert.ToString("NhomKM = " + dr1["NhomKM"] + " and KMai = True"));
+                        DataRow[] drGift = dtGetHangHoaKMai.Select("NhomKM = " + dr1["NhomKM"] + " and KMai = True");
                         for (int i = 0; i <= drGift.Length - 1; i++)
                         {
                             dtDetailGift.Rows.Add(drGift[i].ItemArray);
@@ -138,7 +138,7 @@ namespace EvteRo.BanHang
                     {
                         // Only an open gift line (TrangThai = 0) of the same item is reused;
                         // otherwise a new gift line is added.
-                        if (dtItem.Select(Convert.ToString("MaHang = '" + dr1["MaHang"] + "' and KhuyenMai=True and TrangThai = 0")).Length == 0)
+                        if (dtItem.Select("MaHang = '" + dr1["MaHang"] + "' and KhuyenMai=True and TrangThai = 0").Length == 0)
                         {
                             DataRow dr2 = dtItem.NewRow();
                             dr2["MaHang"] = dr1["MaHang"];
@@ -182,7 +182,7 @@ namespace EvteRo.BanHang
                         {
                             // Locates the existing open gift line by its index in dtItem, so the
                             // edit goes to the table's own row.
-                            DataRow dr2 = dtItem.Rows[dtItem.Rows.IndexOf(dtItem.Select(Convert.ToString("MaHang = '" + dr1["MaHang"] + "' and KhuyenMai=True and TrangThai = 0"))[0])];
+                            DataRow dr2 = dtItem.Rows[dtItem.Rows.IndexOf(dtItem.Select("MaHang = '" + dr1["MaHang"] + "' and KhuyenMai=True and TrangThai = 0")[0])];
                             dr2["SoLuong"] = Operators.AddObject(dr2["SoLuong"], Operators.SubtractObject(dr1["SoLuong"], TinhTongSLDaKhuyenMai(Convert.ToString(dr1["MaHang"]))));
                         }
                     }
