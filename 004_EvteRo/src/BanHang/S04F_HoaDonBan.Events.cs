@@ -142,8 +142,7 @@ namespace EvteRo.BanHang
         public void btnF9_Click(object sender, EventArgs e)
         {
             string defaultPrinter = GetPrinter_Area(this.txtMaKV.Text);
-            bool flag = !PrinterSetting.IsPrinterValid(defaultPrinter);
-            if (flag)
+            if (!PrinterSetting.IsPrinterValid(defaultPrinter))
             {
                 Msg.Warning("Máy in [" + defaultPrinter + "] không hiệu lực, đề nghị vào danh mục khu vực kiểm tra lại máy in." , null);
             }
@@ -151,13 +150,11 @@ namespace EvteRo.BanHang
             {
                 // A blank cashier falls back to CurrentUser.EmpID here. The later override and
                 // btnF4 use CurrentUser.User instead.
-                bool flag2 = Operators.CompareString(cboMaNVLap.SelectedValue.ToString().Trim(), "", false) == 0;
-                if (flag2)
+                if (Operators.CompareString(cboMaNVLap.SelectedValue.ToString().Trim(), "", false) == 0)
                 {
                     cboMaNVLap.SelectedValue = CurrentUser.EmpID;
                 }
-                bool flag3 = this.dtItem.Rows.Count == 0;
-                if (!flag3)
+                if (this.dtItem.Rows.Count != 0)
                 {
                     // Blocks printing when every item is already at TrangThai 2, unless reprinting
                     // is allowed through LnkChoInLaiPhieu.
@@ -265,15 +262,13 @@ namespace EvteRo.BanHang
                                 LuuHoaDon_Tmp_AfterSave(false);
                                 foreach (DataRow dataRow in this.dtItem.Rows)
                                 {
-                                    bool flag4 = !(dataRow.RowState == DataRowState.Deleted || dataRow.RowState == DataRowState.Detached);
-                                    if (flag4)
+                                    if (!(dataRow.RowState == DataRowState.Deleted || dataRow.RowState == DataRowState.Detached))
                                     {
                                         dataRow["TrangThai"] = 2;
                                     }
                                 }
                                 this.txtTrangThai.Text = Convert.ToString(2);
-                                bool flag5 = flagChonBanNhanh;
-                                if (flag5)
+                                if (flagChonBanNhanh)
                                 {
                                     ToMau01BanTrenLuoi(this.txtMaKV.Text, this.txtMaBan.Text, 2);
                                     flagChonBanNhanh = false;
@@ -361,8 +356,7 @@ namespace EvteRo.BanHang
             }
             else
             {
-                bool flag2 = Operators.CompareString(cboMaNVLap.SelectedValue.ToString().Trim(), "", false) == 0;
-                if (flag2)
+                if (Operators.CompareString(cboMaNVLap.SelectedValue.ToString().Trim(), "", false) == 0)
                 {
                     cboMaNVLap.SelectedValue = CurrentUser.User;
                     dtInfo.Rows[0]["MaNVLap"] = CurrentUser.User;
@@ -473,8 +467,7 @@ namespace EvteRo.BanHang
             {
                 // Saves the open invoice on close only when an ID1 exists and there are sale items
                 // or return items. Failures are logged so the form can still close.
-                bool flag4 = Operators.CompareString(txtID1.Text, "", false) != 0 && dtInfo.Rows.Count > 0 & (this.dtItem.Rows.Count > 0 | this.dtReturnItem.Rows.Count > 0);
-                if (flag4)
+                if (Operators.CompareString(txtID1.Text, "", false) != 0 && dtInfo.Rows.Count > 0 & (this.dtItem.Rows.Count > 0 | this.dtReturnItem.Rows.Count > 0))
                 {
                     LuuHoaDon_Tmp(false);
                     LuuHoaDon_Tmp_AfterSave(false);
@@ -738,8 +731,7 @@ namespace EvteRo.BanHang
                 {
                     foreach (DataRow dr in this.dtReturnItem.Rows)
                     {
-                        bool flag9 = !(dr.RowState == DataRowState.Deleted || dr.RowState == DataRowState.Detached);
-                        if (flag9)
+                        if (!(dr.RowState == DataRowState.Deleted || dr.RowState == DataRowState.Detached))
                         {
                             // Field1 = 3 marks return lines whose return ticket has been written.
                             // This runs even if WriteXML_PhieuTraMon reports failure, because its
