@@ -178,7 +178,7 @@ namespace EvteRo.BanHang
                                 // number it was first given.
                                 if (Operators.ConditionalCompareObjectNotEqual(dtInfo.Rows[0]["TrangThai"], 2, false))
                                 {
-                                    int num2 = 0;
+                                    int attempt = 0;
                                     // Tries up to six ID2 candidates. The loop stops early once a
                                     // candidate is found in neither the temporary table (with
                                     // TrangThai 2) nor the final invoice table; otherwise it
@@ -208,9 +208,9 @@ namespace EvteRo.BanHang
                                                 }
                                             }
                                         }
-                                        num2 = checked(num2 + 1);
+                                        attempt = checked(attempt + 1);
                                     }
-                                    while (num2 <= 5);
+                                    while (attempt <= 5);
                                 }
                                 // The transaction wraps only the ID2 lookup and counter
                                 // increments. The temporary saves below run after Commit, so a

@@ -275,14 +275,14 @@ namespace EvteRo.BanHang
             // The grid scan skips fixed rows, node rows and the first three columns, so only
             // table-code cells in the matching area are compared with txtMaBan.
             int fixedRows = this.gTable.Rows.Fixed;
-            int num = this.gTable.Rows.Count - 1;
-            for (int i = fixedRows; i <= num; i = checked(i + 1))
+            int lastRow = this.gTable.Rows.Count - 1;
+            for (int i = fixedRows; i <= lastRow; i = checked(i + 1))
             {
                 if (!this.gTable.Rows[i].IsNode && !Information.IsDBNull(this.gTable[i, "MaKV"]) && (!Operators.ConditionalCompareObjectEqual(this.gTable[i, "MaKV"], string.Empty, false) && Operators.ConditionalCompareObjectEqual(this.gTable[i, "MaKV"], this.txtMaKV.Text, false)))
                 {
                     int fixedCols = 3;
-                    int num2 = this.gTable.Cols.Count - 1;
-                    for (int j = fixedCols; j <= num2; j = checked(j + 1))
+                    int lastCol = this.gTable.Cols.Count - 1;
+                    for (int j = fixedCols; j <= lastCol; j = checked(j + 1))
                     {
                         if (!Information.IsDBNull(this.gTable[i, j]) && Operators.CompareString(this.gTable[i, j].ToString(), string.Empty, false) != 0 && Operators.ConditionalCompareObjectEqual(this.gTable[i, j], this.txtMaBan.Text, false))
                         {
@@ -530,14 +530,14 @@ namespace EvteRo.BanHang
             GhiLogChuyenGopBan(this.txtID1.Text, this.txtID2.Text, oldTableId, oldAreaId, newTableId, newAreaId, "GopBan", null);
             this.SetColorTable(this.iTableRow, this.iTableCol, -1);
             int fixedRows = this.gTable.Rows.Fixed;
-            int num = this.gTable.Rows.Count - 1;
-            for (int i = fixedRows; i <= num; i = checked(i + 1))
+            int lastRow = this.gTable.Rows.Count - 1;
+            for (int i = fixedRows; i <= lastRow; i = checked(i + 1))
             {
                 if (!this.gTable.Rows[i].IsNode && !Information.IsDBNull(this.gTable[i, "MaKV"]) && (Operators.CompareString(this.gTable[i, "MaKV"].ToString(), string.Empty, false) != 0 && Operators.ConditionalCompareObjectEqual(this.gTable[i, "MaKV"], this.txtMaKV.Text, false)))
                 {
                     int fixedCols = 3;
-                    int num2 = this.gTable.Cols.Count - 1;
-                    for (int j = fixedCols; j <= num2; j = checked(j + 1))
+                    int lastCol = this.gTable.Cols.Count - 1;
+                    for (int j = fixedCols; j <= lastCol; j = checked(j + 1))
                     {
                         if (!Information.IsDBNull(this.gTable[i, j]) && Operators.CompareString(this.gTable[i, j].ToString(), string.Empty, false) != 0 && Operators.ConditionalCompareObjectEqual(this.gTable[i, j], this.txtMaBan.Text, false))
                         {

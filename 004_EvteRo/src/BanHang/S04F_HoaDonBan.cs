@@ -355,16 +355,16 @@ namespace EvteRo.BanHang
 				cs.Font = new Font("Arial", 10f, FontStyle.Bold, GraphicsUnit.Point);
 				try
 				{
-					int num = gTable.Rows.Count - 1;
+					int lastRow = gTable.Rows.Count - 1;
 					// Numbering starts at grid row 2, so the first data row gets 1 in the fixed
 					// column.
-					for (int i = 2; i <= num; i++)
+					for (int i = 2; i <= lastRow; i++)
 					{
 						gTable[i, 0] = i - 1;
 					}
-					int num2 = gTable.Cols.Count - 1;
+					int lastCol = gTable.Cols.Count - 1;
 					int j = 1;
-					while (j <= num2)
+					while (j <= lastCol)
 					{
 						// Columns narrower than 3 pixels are collapsed to zero width so they do
 						// not show as slivers.
@@ -389,9 +389,9 @@ namespace EvteRo.BanHang
 					{
 						// Detail rows start right after the node; the checked block turns an index
 						// overflow into an exception instead of a wrap.
-						int num3 = checked(item2.Index + 1);
+						int firstDetailRow = checked(item2.Index + 1);
 						int count = gTable.Rows.Count - 1;
-						int j = num3;
+						int j = firstDetailRow;
 						while (j <= count)
 						{
 							C1.Win.C1FlexGrid.Row row = gTable.Rows[j];
@@ -492,45 +492,45 @@ namespace EvteRo.BanHang
 			try
 			{
 				// This counter of continuation rows is never read after the loop.
-				int num = 0;
+				int continuationRows = 0;
 				foreach (DataRow row in dtArea.Rows)
 				{
 					// Select tolerates no quote inside the area code; a code containing ' would
 					// break the filter expression, so area codes are assumed quote-free.
 					DataRow[] array = dtTable.Select($"MaKV='{row["Code"]}'");
-					int num2 = 2;
+					int col = 2;
 					DataRow dataRow = dataTable.NewRow();
 					dataTable.Rows.Add(dataRow);
 					dataRow["MaKV"] = row["Code"];
 					dataRow["TenKV"] = row["Name"];
-                    int num3 = 0;
-                    while (num3 <= array.Length - 1)
+                    int tableIndex = 0;
+                    while (tableIndex <= array.Length - 1)
                     {
                         // Columns 2..6 hold five tables per row; once column 7 is reached a
                         // continuation row is started for the same area, so an area with 12 tables
                         // yields rows of 5, 5 and 2.
-                        if (num2 == 7 & num3 < array.Length)
+                        if (col == 7 & tableIndex < array.Length)
 						{
-							num2 = 2;
-                            checked { num++; }
+							col = 2;
+                            checked { continuationRows++; }
                             dataRow = dataTable.NewRow();
 							dataTable.Rows.Add(dataRow);
 							dataRow["MaKV"] = row["Code"];
 							dataRow["TenKV"] = row["Name"];
-							int num4 = 2;
+							int blankCol = 2;
 							do
 							{
 								// Continuation rows blank their table cells to empty strings so
 								// the later style pass can tell unused cells apart by comparing
 								// with empty.
-								dataRow[num4] = "";
-								checked { num4++; }
+								dataRow[blankCol] = "";
+								checked { blankCol++; }
 							}
-							while (num4 <= 6);
+							while (blankCol <= 6);
 						}
-						dataRow[num2] = array[num3]["MaBan"];
-						checked { num2++; }
-						checked { num3++; }
+						dataRow[col] = array[tableIndex]["MaBan"];
+						checked { col++; }
+						checked { tableIndex++; }
 					}
 				}
 			}

@@ -43,13 +43,13 @@ namespace EvteRo.BanHang
             }
 
             lblTonKho.ShowTonKho(txtMaHang1.aaValueCode, cboMaKho.SelectedValue?.ToString());
-            int num = checked_data.Rows.Count - 1;
-            int num2 = 0;
+            int lastRow = checked_data.Rows.Count - 1;
+            int rowIndex = 0;
             double is_sl = txtSoLuong1.GetDouble();
             var col = new List<string> { "TenSize", "TenMau" };
-            for (; num2 <= num; num2++)
+            for (; rowIndex <= lastRow; rowIndex++)
             {
-                DataRow row = checked_data.Rows[num2];
+                DataRow row = checked_data.Rows[rowIndex];
                 string MaGiaBan = Fields.ToText(row["MaBG"], "");
                 string MaBienThe = txtMaHang1.aaValueCode;
                 // Single quotes are doubled so the code can sit inside a DataTable filter literal.
@@ -617,13 +617,13 @@ namespace EvteRo.BanHang
             ds.Tables.Add(dt2);
             Report report = new Report();
             report.RegisterData(ds);
-            int num = 0;
-            int num2 = ds.Tables.Count - 1;
+            int tableIndex = 0;
+            int lastTable = ds.Tables.Count - 1;
             // Every registered table is enabled so all of them appear as data sources in the
             // designer.
-            for (num = 0; num <= num2; num++)
+            for (tableIndex = 0; tableIndex <= lastTable; tableIndex++)
             {
-                report.GetDataSource(ds.Tables[num].TableName).Enabled = true;
+                report.GetDataSource(ds.Tables[tableIndex].TableName).Enabled = true;
             }
             string reportFile = ReportFiles.GetReportFile("rptHoaDonBanLe.frx");
             report.Load(reportFile);
