@@ -214,13 +214,13 @@ namespace EvteRo.Pos_DanhMuc
                 // DoLoadData is started through a delegate's BeginInvoke. The loop pumps messages
                 // until it completes, so the form stays responsive and the marshalled UI work can
                 // run.
-                var doloaddatas = new DoAction(this.DoLoadData);
-                var flag = doloaddatas.BeginInvoke(null, doloaddatas);
-                while (!flag.IsCompleted)
+                var loadAction = new DoAction(this.DoLoadData);
+                var asyncResult = loadAction.BeginInvoke(null, loadAction);
+                while (!asyncResult.IsCompleted)
                     Application.DoEvents();
-                doloaddatas.EndInvoke(flag);
-                doloaddatas = null;
-                flag = null;
+                loadAction.EndInvoke(asyncResult);
+                loadAction = null;
+                asyncResult = null;
             }
             catch (Exception ex)
             {
@@ -364,18 +364,18 @@ namespace EvteRo.Pos_DanhMuc
             {
                 // The import runs on a worker thread. Progress updates come back through Invoke,
                 // which the DoEvents loop lets through.
-                var doloaddatas = new DoAction(this.DoImport);
-                var flag = doloaddatas.BeginInvoke(null, doloaddatas);
-                while (!flag.IsCompleted)
+                var importAction = new DoAction(this.DoImport);
+                var asyncResult = importAction.BeginInvoke(null, importAction);
+                while (!asyncResult.IsCompleted)
                     Application.DoEvents();
                 // EndInvoke rethrows any exception raised inside DoImport, so it reaches the catch
                 // below.
-                if (doloaddatas.EndInvoke(flag))
+                if (importAction.EndInvoke(asyncResult))
                 {
                     this.pgrImportRows.Visible = false;
                 }
-                doloaddatas = null;
-                flag = null;
+                importAction = null;
+                asyncResult = null;
             }
             catch (Exception ex)
             {
@@ -448,8 +448,8 @@ namespace EvteRo.Pos_DanhMuc
         /// </summary>
         private string GetMaBG()
         {
-            bool flag = false;
-            while (!flag)
+            bool found = false;
+            while (!found)
             {
                 var mabg = ModCounter.BangGia.GetID2(Db.Executor());
                 if (this.Exists(mabg))
@@ -457,7 +457,7 @@ namespace EvteRo.Pos_DanhMuc
                     ModCounter.BangGia.IncreID2(Db.Executor());
                     continue;
                 }
-                flag = true;
+                found = true;
                 return mabg;
             }
 
