@@ -166,10 +166,10 @@ namespace EvteRo.BanHang
                 this.gItem.Redraw = false;
                 this.gItem.SetFormatGrid("", 0);
                 this.gItem.Column("Del").Display(true).Width(10);
-                int num = this.gItem.Cols.Count - 1;
+                int lastCol = this.gItem.Cols.Count - 1;
                 // Starts at 1 because column 0 of the grid is fixed; only discount, discount
                 // amount, note, price and quantity stay editable.
-                for (int i = 1; i <= num; i = checked(i + 1))
+                for (int i = 1; i <= lastCol; i = checked(i + 1))
                 {
                     if (!TalriRo.CoreCols.Is("CK", this.gItem.Cols[i].Name) && !TalriRo.CoreCols.Is("TienCK", this.gItem.Cols[i].Name) && !TalriRo.CoreCols.Is("GhiChu", this.gItem.Cols[i].Name) && !TalriRo.CoreCols.Is("GiaBan", this.gItem.Cols[i].Name) && !TalriRo.CoreCols.Is("SoLuong", this.gItem.Cols[i].Name))
                     {

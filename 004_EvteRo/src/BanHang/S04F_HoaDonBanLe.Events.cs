@@ -601,7 +601,7 @@ namespace EvteRo.BanHang
         private void btnSettingSuaMauIn_Click(object sender, EventArgs e)
         {
             DataTable dt = PosBanHangs.GetDataPrintHoaDonBanLe(txtID1.Text, lg, 0);
-            DataTable dt2 = PosBanHangs.GetDataPrintHoaDonBanLe(txtID1.Text, lg, 1);
+            DataTable dtPrintItems = PosBanHangs.GetDataPrintHoaDonBanLe(txtID1.Text, lg, 1);
             // An empty header row is added so the designer still has a row to bind to when the
             // invoice has none.
             if (!(dt.Rows.Count > 0))
@@ -609,12 +609,12 @@ namespace EvteRo.BanHang
                 DataRow newRow = dt.NewRow();
                 dt.Rows.Add(newRow);
             }
-            DataTable dt3 = DbFuncs.GetCompanyInfo();
-            AddQr(dt, dt2, dt3);
+            DataTable dtCompany = DbFuncs.GetCompanyInfo();
+            AddQr(dt, dtPrintItems, dtCompany);
             DataSet ds = new DataSet();
-            ds.Tables.Add(dt3);
+            ds.Tables.Add(dtCompany);
             ds.Tables.Add(dt);
-            ds.Tables.Add(dt2);
+            ds.Tables.Add(dtPrintItems);
             Report report = new Report();
             report.RegisterData(ds);
             int tableIndex = 0;
