@@ -426,15 +426,15 @@ namespace EvteRo.BanHang
 				CellStyle csc = gTable.Styles.Add("csc");
 				csc.Border.Style = BorderStyleEnum.None;
 				csc.BackColor = this.lblTable.BackColor;
-				int fixed2 = gTable.Rows.Fixed;
-				int count2 = gTable.Rows.Count - 1;
-				int i2 = fixed2;
-				while (i2 <= count2)
+				int firstTableRow = gTable.Rows.Fixed;
+				int lastTableRow = gTable.Rows.Count - 1;
+				int i2 = firstTableRow;
+				while (i2 <= lastTableRow)
 				{
-					int fixed3 = gTable.Cols.Fixed;
-					int count3 = gTable.Cols.Count - 1;
-					int j3 = fixed3;
-					while (j3 <= count3)
+					int firstTableCol = gTable.Cols.Fixed;
+					int lastTableCol = gTable.Cols.Count - 1;
+					int j3 = firstTableCol;
+					while (j3 <= lastTableCol)
 					{
 						// Group node rows keep the Subtotal0 style set above and are skipped here.
 						if (!gTable.Rows[i2].IsNode)
@@ -581,15 +581,15 @@ namespace EvteRo.BanHang
 				CellStyle csb = gDish.Styles.Add("csb");
 				csb.ForeColor = Color.Transparent;
 				csb.BackColor = Color.White;
-				int fixed2 = gDish.Rows.Fixed;
-				int count = gDish.Rows.Count - 1;
-				int i = fixed2;
-				while (i <= count)
+				int firstRow = gDish.Rows.Fixed;
+				int lastRow = gDish.Rows.Count - 1;
+				int i = firstRow;
+				while (i <= lastRow)
 				{
-					int fixed3 = gDish.Cols.Fixed;
-					int count2 = gDish.Cols.Count - 1;
-					int j = fixed3;
-					while (j <= count2)
+					int firstCol = gDish.Cols.Fixed;
+					int lastCol = gDish.Cols.Count - 1;
+					int j = firstCol;
+					while (j <= lastCol)
 					{
 						if (!gDish.Rows[i].IsNode)
 						{
