@@ -494,18 +494,18 @@ namespace EvteRo.BanHang
 		/// </summary>
 		protected override void TinhTongTien()
 		{
-			double num = this.g.GetSubTotal("TienHang");
-			double subTotal = this.g.GetSubTotal("ThanhTien");
-			double subTotal2 = this.g.GetSubTotal("TienCK");
-			double subTotal3 = this.g.GetSubTotal("TienCK2");
-			double subTotal4 = this.g.GetSubTotal("TienVAT");
-			this.txtTienHang.NumValue = num;
-			this.txtTongTien.NumValue = subTotal;
-			this.txtTienThue.NumValue = subTotal4;
-			this.txtTienCK.NumValue = subTotal2 + subTotal3;
-			if (subTotal3 > 0.0)
+			double tienHang = this.g.GetSubTotal("TienHang");
+			double thanhTien = this.g.GetSubTotal("ThanhTien");
+			double tienCK = this.g.GetSubTotal("TienCK");
+			double tienCK2 = this.g.GetSubTotal("TienCK2");
+			double tienVAT = this.g.GetSubTotal("TienVAT");
+			this.txtTienHang.NumValue = tienHang;
+			this.txtTongTien.NumValue = thanhTien;
+			this.txtTienThue.NumValue = tienVAT;
+			this.txtTienCK.NumValue = tienCK + tienCK2;
+			if (tienCK2 > 0.0)
 			{
-				this.txtTienCKMaster.NumValue = subTotal3;
+				this.txtTienCKMaster.NumValue = tienCK2;
 			}
 		}
 
@@ -514,19 +514,19 @@ namespace EvteRo.BanHang
 			DataSet dSrp = new DataSet();
 			// The tables are copied so the display-name columns added for the report never reach
 			// the entity's tables.
-			DataTable dataTable = base.Entity.dtInfo.Copy();
-			dataTable.TableName = "dtInfo";
-			DataTable dataTable2 = base.Entity.dtItem.Copy();
-			dataTable2.TableName = "dtItem";
-			DataUtil.AddColumn(dataTable, "TenKH");
-			DataUtil.AddColumn(dataTable, "TenNVLap");
-			DataUtil.AddColumn(dataTable, "TenNVKD");
-			DataRow dataRow = dataTable.Rows[0];
-			dataRow["TenKH"] = this.cboMaKH.aaValueName;
-			dataRow["TenNVLap"] = this.cboMaNVLap.aaValueName;
-			dataRow["TenNVKD"] = this.cboMaNVKD.aaValueName;
-			dSrp.Tables.Add(dataTable);
-			dSrp.Tables.Add(dataTable2);
+			DataTable infoCopy = base.Entity.dtInfo.Copy();
+			infoCopy.TableName = "dtInfo";
+			DataTable itemCopy = base.Entity.dtItem.Copy();
+			itemCopy.TableName = "dtItem";
+			DataUtil.AddColumn(infoCopy, "TenKH");
+			DataUtil.AddColumn(infoCopy, "TenNVLap");
+			DataUtil.AddColumn(infoCopy, "TenNVKD");
+			DataRow infoRow = infoCopy.Rows[0];
+			infoRow["TenKH"] = this.cboMaKH.aaValueName;
+			infoRow["TenNVLap"] = this.cboMaNVLap.aaValueName;
+			infoRow["TenNVKD"] = this.cboMaNVKD.aaValueName;
+			dSrp.Tables.Add(infoCopy);
+			dSrp.Tables.Add(itemCopy);
 			frmReport.ShowReport(this, dSrp, Name);
 		}
 
@@ -658,8 +658,8 @@ namespace EvteRo.BanHang
 			// an exact match on doubles. The database write is skipped when ID1 is empty.
 			if (Mode == Status_Form.View)
 			{
-				double num = this.g.GetSubTotal("TienHang");
-				if (txtTienHang.NumValue != num)
+				double tienHang = this.g.GetSubTotal("TienHang");
+				if (txtTienHang.NumValue != tienHang)
 				{
 					this.TinhTongTien();
 					if (!string.IsNullOrEmpty( Entity.ID1))
@@ -761,58 +761,58 @@ namespace EvteRo.BanHang
 				List<DataRow> selInfo = ctx.rowsInfo;
 				if (selInfo.Count > 0)
 				{
-					DataRow dataRow2 = selInfo[0];
-					this.cboMaKH.SelectedValue = CoreCols.GetString(Cols.MaKH, dataRow2);
+					DataRow infoRow = selInfo[0];
+					this.cboMaKH.SelectedValue = CoreCols.GetString(Cols.MaKH, infoRow);
 
 					this.txtID1Ref.Text = ctx.ID1;
-					this.txtCK.NumValue = CoreCols.GetDouble(Cols.CK, dataRow2);
+					this.txtCK.NumValue = CoreCols.GetDouble(Cols.CK, infoRow);
 					this.txtID2Ref.Text = ctx.ID2;
 
-					this.txtDiaChi.Text = CoreCols.GetString(Cols.DiaChi, dataRow2);
-					this.txtDienThoai.Text = CoreCols.GetString(Cols.DienThoai, dataRow2);
-					this.cboThueSuat.SelectedValue = CoreCols.GetString(Cols.ThueSuat, dataRow2);
-					this.cboMaNVKD.SelectedValue = CoreCols.GetString(Cols.MaNVKD, dataRow2);
-					this.txtGhiChu.Text = CoreCols.GetString(Cols.GhiChu, dataRow2);
+					this.txtDiaChi.Text = CoreCols.GetString(Cols.DiaChi, infoRow);
+					this.txtDienThoai.Text = CoreCols.GetString(Cols.DienThoai, infoRow);
+					this.cboThueSuat.SelectedValue = CoreCols.GetString(Cols.ThueSuat, infoRow);
+					this.cboMaNVKD.SelectedValue = CoreCols.GetString(Cols.MaNVKD, infoRow);
+					this.txtGhiChu.Text = CoreCols.GetString(Cols.GhiChu, infoRow);
 				}
 				List<string> list = DataUtil.GetColumns(ctx.dtItem);
 				foreach (DataRow item in ctx.rowsItem)
 				{
-					DataRow dataRow3 = base.Entity.dtItem.NewRow();
-					DataUtil.CopyRow(item, dataRow3, list);
+					DataRow newRow = base.Entity.dtItem.NewRow();
+					DataUtil.CopyRow(item, newRow, list);
 
 
-					dataRow3["SoLuong"] = CoreCols.GetDouble("SoLuong", item);
+					newRow["SoLuong"] = CoreCols.GetDouble("SoLuong", item);
 
 					// Every copied line takes the header warehouse. Cost, promotion and the STTien
 					// flag are reset instead of being copied from the invoice.
-					dataRow3["MaKho"] = cboMaKho.SelectedValue;
-					dataRow3["TenKho"] = cboMaKho.SelectedName;
+					newRow["MaKho"] = cboMaKho.SelectedValue;
+					newRow["TenKho"] = cboMaKho.SelectedName;
 
-					dataRow3["GiaBan"] = CoreCols.GetDouble("GiaBan", item);
+					newRow["GiaBan"] = CoreCols.GetDouble("GiaBan", item);
 
 					string id1Hd = CoreCols.GetString(Cols.ID1, item);
 					string id2Hd = CoreCols.GetString(Cols.ID2, item);
 					double iD_Hd = CoreCols.GetDouble(Cols.ID, item);
 
-					CoreCols.SetValue("MaHDBan", dataRow3, id1Hd);
-					CoreCols.SetValue(Cols.ID1Ref, dataRow3, id1Hd);
-					CoreCols.SetValue(Cols.ID2Ref, dataRow3, id2Hd);
-					CoreCols.SetValue(Cols.IDItemReft, dataRow3, iD_Hd);
+					CoreCols.SetValue("MaHDBan", newRow, id1Hd);
+					CoreCols.SetValue(Cols.ID1Ref, newRow, id1Hd);
+					CoreCols.SetValue(Cols.ID2Ref, newRow, id2Hd);
+					CoreCols.SetValue(Cols.IDItemReft, newRow, iD_Hd);
 
-					dataRow3["GiaVon"] = 0;
+					newRow["GiaVon"] = 0;
 
-					dataRow3["KhuyenMai"] = 0;
+					newRow["KhuyenMai"] = 0;
 
-					dataRow3["STTien"] = 0;
+					newRow["STTien"] = 0;
 
-					Entity.dtItem.Rows.Add(dataRow3);
+					Entity.dtItem.Rows.Add(newRow);
 					// Derived columns are evaluated right after the row is added, so the totals
 					// computed below use calculated values, not copied ones.
-					g.Eval(dataRow3, Cols.TienHang);
-					g.Eval(dataRow3, Cols.TienCK2);
-					g.Eval(dataRow3, Cols.TienCK);
-					g.Eval(dataRow3, Cols.TienVAT);
-					g.Eval(dataRow3, Cols.ThanhTien);
+					g.Eval(newRow, Cols.TienHang);
+					g.Eval(newRow, Cols.TienCK2);
+					g.Eval(newRow, Cols.TienCK);
+					g.Eval(newRow, Cols.TienVAT);
+					g.Eval(newRow, Cols.ThanhTien);
 
 					// One reference is added per copied line. GhiChu holds all detail IDs joined
 					// by commas, while PopulateHDS passes its ID list joined by semicolons.

@@ -924,8 +924,8 @@ namespace EvteRo.Pos_DanhMuc
                 using (var db = new DbExecutor())
                 {
                     // 1. Từ S00T_HangHoa (nếu có DVT hoặc không DVT)
-                    DataTable dt1 = db.FetchTable("SELECT DISTINCT UPPER(LTRIM(RTRIM(MaHang))) AS MaHang, UPPER(LTRIM(RTRIM(ISNULL(DVT,'')))) AS DVT FROM dbo.S00T_HangHoa WITH (NOLOCK) WHERE ISNULL(Huy,0)=0");
-                    foreach (DataRow r in dt1.Rows)
+                    DataTable dtHangHoa = db.FetchTable("SELECT DISTINCT UPPER(LTRIM(RTRIM(MaHang))) AS MaHang, UPPER(LTRIM(RTRIM(ISNULL(DVT,'')))) AS DVT FROM dbo.S00T_HangHoa WITH (NOLOCK) WHERE ISNULL(Huy,0)=0");
+                    foreach (DataRow r in dtHangHoa.Rows)
                     {
                         string ma = r["MaHang"]?.ToString();
                         string dvt = r["DVT"]?.ToString();
@@ -937,8 +937,8 @@ namespace EvteRo.Pos_DanhMuc
                     }
 
                     // 2. Từ S00T_HangHoa_DVT (DVT phụ)
-                    DataTable dt2 = db.FetchTable("SELECT DISTINCT UPPER(LTRIM(RTRIM(MaHang))) AS MaHang, UPPER(LTRIM(RTRIM(ISNULL(MaDVT,'')))) AS DVT FROM dbo.S00T_HangHoa_DVT WITH (NOLOCK)");
-                    foreach (DataRow r in dt2.Rows)
+                    DataTable dtDvtPhu = db.FetchTable("SELECT DISTINCT UPPER(LTRIM(RTRIM(MaHang))) AS MaHang, UPPER(LTRIM(RTRIM(ISNULL(MaDVT,'')))) AS DVT FROM dbo.S00T_HangHoa_DVT WITH (NOLOCK)");
+                    foreach (DataRow r in dtDvtPhu.Rows)
                     {
                         string ma = r["MaHang"]?.ToString();
                         string dvt = r["DVT"]?.ToString();
