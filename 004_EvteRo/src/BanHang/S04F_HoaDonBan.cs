@@ -497,19 +497,19 @@ namespace EvteRo.BanHang
 				{
 					// Select tolerates no quote inside the area code; a code containing ' would
 					// break the filter expression, so area codes are assumed quote-free.
-					DataRow[] array = dtTable.Select($"MaKV='{row["Code"]}'");
+					DataRow[] areaTables = dtTable.Select($"MaKV='{row["Code"]}'");
 					int col = 2;
 					DataRow dataRow = dataTable.NewRow();
 					dataTable.Rows.Add(dataRow);
 					dataRow["MaKV"] = row["Code"];
 					dataRow["TenKV"] = row["Name"];
                     int tableIndex = 0;
-                    while (tableIndex <= array.Length - 1)
+                    while (tableIndex <= areaTables.Length - 1)
                     {
                         // Columns 2..6 hold five tables per row; once column 7 is reached a
                         // continuation row is started for the same area, so an area with 12 tables
                         // yields rows of 5, 5 and 2.
-                        if (col == 7 & tableIndex < array.Length)
+                        if (col == 7 & tableIndex < areaTables.Length)
 						{
 							col = 2;
                             checked { continuationRows++; }
@@ -528,7 +528,7 @@ namespace EvteRo.BanHang
 							}
 							while (blankCol <= 6);
 						}
-						dataRow[col] = array[tableIndex]["MaBan"];
+						dataRow[col] = areaTables[tableIndex]["MaBan"];
 						checked { col++; }
 						checked { tableIndex++; }
 					}

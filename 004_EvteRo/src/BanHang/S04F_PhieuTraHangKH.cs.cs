@@ -600,17 +600,17 @@ namespace EvteRo.BanHang
 			this.dtpNgayHetHan.AllowEdit = false;
 			// Single quotes are doubled so the code can sit inside the DataTable.Select filter
 			// literal. Only the first matching card is used.
-			DataRow[] array = this.dtDSTheVip.Select("MaThe='" + (this.txtMaTheVip.Text ?? "").Replace("'", "''") + "'");
-			if (array.Length != 0)
+			DataRow[] theVipRows = this.dtDSTheVip.Select("MaThe='" + (this.txtMaTheVip.Text ?? "").Replace("'", "''") + "'");
+			if (theVipRows.Length != 0)
 			{
-				this.txtTenKH1.Text = Convert.ToString(array[0]["TenKH"]);
-				this.txtDiaChi1.Text = Convert.ToString(array[0]["DiaChi"]);
-				this.txtDienThoai1.Text = Convert.ToString(array[0]["DienThoai"]);
-				this.dtpNgayPhatHanh.Value = Convert.ToDateTime(array[0]["NgayPhatHanh"]);
-				this.dtpNgayHetHan.Value = Convert.ToDateTime(array[0]["NgayHetHan"]);
-				this.chkSuDung.Checked = Convert.ToBoolean(array[0]["SuDung"]);
-				this.txtMucChietKhau.Text = Convert.ToString(array[0]["MucChietKhau"]);
-				this.txtDiemTichLuy.Text = Convert.ToString(array[0]["DiemTichLuy"]);
+				this.txtTenKH1.Text = Convert.ToString(theVipRows[0]["TenKH"]);
+				this.txtDiaChi1.Text = Convert.ToString(theVipRows[0]["DiaChi"]);
+				this.txtDienThoai1.Text = Convert.ToString(theVipRows[0]["DienThoai"]);
+				this.dtpNgayPhatHanh.Value = Convert.ToDateTime(theVipRows[0]["NgayPhatHanh"]);
+				this.dtpNgayHetHan.Value = Convert.ToDateTime(theVipRows[0]["NgayHetHan"]);
+				this.chkSuDung.Checked = Convert.ToBoolean(theVipRows[0]["SuDung"]);
+				this.txtMucChietKhau.Text = Convert.ToString(theVipRows[0]["MucChietKhau"]);
+				this.txtDiemTichLuy.Text = Convert.ToString(theVipRows[0]["DiemTichLuy"]);
 			}
 			else
 			{
