@@ -1,7 +1,7 @@
 -- Catalog tables and the lookups that every document uses. Callers: the lookups of 004_EvteRo/src/Lookup (Code / Name pairs, the columns their
 -- OnSelectedItem / WithBindColToGrid read), ComboLoader, AllReportLookups / ParameterBase (report
 -- parameters), BKDanhMuc (parent combos of the catalog trees), PosDanhMuc / DanhMucs, the customer
--- address and contact dialogs (S00_KhachHang.FormDialog, S00F_NguoiLienHe), the edit lock
+-- address and contact dialogs (S00F_KhachHangDiaChi, S00F_NguoiLienHe), the edit lock
 -- (ChungTuEditLock, IdleCondition) and the list screens that pass ';'-separated ID lists
 -- (S00F_XuLyCatChuoi). Names in @lang 'e' come from the *_E columns, otherwise from *_V.
 

@@ -245,7 +245,7 @@ CREATE TABLE [dbo].[S04T_PhieuTraHangKH_INFO_tmp] (
 );
 GO
 
--- Lines sent back (S04F_HoaDonBan.9: GiaBan, Field1 = 1 a returned dish, Field2 = when).
+-- Lines sent back (S04F_HoaDonBan.ItemReturn: GiaBan, Field1 = 1 a returned dish, Field2 = when).
 IF OBJECT_ID(N'[dbo].[S04T_PhieuTraHangKH_ITEM_tmp]') IS NULL
 CREATE TABLE [dbo].[S04T_PhieuTraHangKH_ITEM_tmp] (
     [ID] bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
