@@ -941,7 +941,7 @@ namespace EvteRo.Pos_DanhMuc
             this.pgrImport.ForeColor = Color.White;
             this.pgrImport.Location = new Point(15, 45);
             this.pgrImport.Name = "pgrImport";
-            this.pgrImport.ShowMaximun = false;
+            this.pgrImport.ShowMaximum = false;
             this.pgrImport.ShowValue = PrineVo.RJControls.FlatTrackBarValuePosition.Top;
             this.pgrImport.Size = new Size(904, 25);
             this.pgrImport.SliderColor = Color.RoyalBlue;

@@ -2162,7 +2162,7 @@ namespace EvteRo.Pos_DanhMuc
             this.pgrImport.ForeColor = System.Drawing.Color.White;
             this.pgrImport.Location = new System.Drawing.Point(15, 45);
             this.pgrImport.Name = "pgrImport";
-            this.pgrImport.ShowMaximun = false;
+            this.pgrImport.ShowMaximum = false;
             this.pgrImport.ShowValue = PrineVo.RJControls.FlatTrackBarValuePosition.Right;
             this.pgrImport.Size = new System.Drawing.Size(904, 25);
             this.pgrImport.SliderColor = System.Drawing.Color.RoyalBlue;

@@ -138,7 +138,7 @@ namespace TalriRo.Forms
             this.prgProccessed.ForeColor = System.Drawing.Color.White;
             this.prgProccessed.Location = new System.Drawing.Point(653, 52);
             this.prgProccessed.Name = "prgProccessed";
-            this.prgProccessed.ShowMaximun = true;
+            this.prgProccessed.ShowMaximum = true;
             this.prgProccessed.ShowValue = PrineVo.RJControls.FlatTrackBarValuePosition.Right;
             this.prgProccessed.Size = new System.Drawing.Size(202, 23);
             this.prgProccessed.SliderColor = System.Drawing.Color.RoyalBlue;
