@@ -132,10 +132,10 @@ namespace EvteRo.BanHang
             g.Redraw = false;
             try
             {
-                // Ticks every grid row, including rows hidden by the group filter, not just the
-                // visible ones.
-                foreach (Row r in g.Rows) {
-                    r["Chon"] = chkCheckAll.Checked;
+                // Ticks the data rows the grid shows; rows hidden by the group filter are not grid
+                // rows and keep their tick.
+                for (int i = g.Rows.Fixed; i < g.Rows.Count; i++) {
+                    g.Rows[i]["Chon"] = chkCheckAll.Checked;
                 }
             }
             finally
