@@ -602,11 +602,10 @@ ORDER BY MaBGMacDinh DESC"), "");
                         TalriRo.CoreCols.SetValue("CK2", r, g, ck);
                         TalriRo.CoreCols.SetValue("TienCK", r, g, 0);
 
-                        // A bundle line's discount amount is quantity times price divided by the
-                        // header discount, not multiplied by it. With quantity 2, price 50,000 and
-                        // header discount 10, it is 2 * 50,000 / 10 = 10,000. The ck > 0 guard
-                        // keeps a zero header discount from dividing by zero.
-                        TalriRo.CoreCols.SetValue("TienCK2", r, g, ck > 0 ? (soLuong * gia / txtTienCKMaster.NumValue) : 0);
+                        // A bundle line's discount amount is its value at the header discount
+                        // rate (txtCK). With quantity 2, price 50,000 and rate 10, it is
+                        // 2 * 50,000 * 10 / 100 = 10,000. With no header discount it is zero.
+                        TalriRo.CoreCols.SetValue("TienCK2", r, g, ck > 0 ? (soLuong * gia * txtCK.NumValue / 100) : 0);
                         TalriRo.CoreCols.SetValue("ThanhTien", r, g, TalriRo.NumUtils.RoundSoTien(soLuong * gia));
                         TalriRo.CoreCols.SetValue("TienHang", r, g, TalriRo.NumUtils.RoundSoTien(soLuong * gia));
                         g.Rows.Add();
