@@ -616,6 +616,8 @@ namespace EvteRo.BanHang
             ds.Tables.Add(dt);
             ds.Tables.Add(dtPrintItems);
             Report report = new Report();
+            string reportFile = ReportFiles.GetReportFile("rptHoaDonBanLe.frx");
+            report.Load(reportFile);
             report.RegisterData(ds);
             int tableIndex = 0;
             int lastTable = ds.Tables.Count - 1;
@@ -625,8 +627,6 @@ namespace EvteRo.BanHang
             {
                 report.GetDataSource(ds.Tables[tableIndex].TableName).Enabled = true;
             }
-            string reportFile = ReportFiles.GetReportFile("rptHoaDonBanLe.frx");
-            report.Load(reportFile);
             report.Design();
         }
 

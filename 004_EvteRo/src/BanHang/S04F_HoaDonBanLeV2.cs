@@ -2536,16 +2536,16 @@ namespace EvteRo.BanHang
         }
 
         /// <summary>
-        /// Data is registered and every table enabled as a data source before the template loads.
-        /// The caller disposes the report.
+        /// The template loads first; data is then registered and every table enabled as a data
+        /// source. The caller disposes the report.
         /// </summary>
         private static FastReport.Report LoadReport(DataSet ds)
         {
             var report = new FastReport.Report();
+            report.Load(PrineVo.Reports.ReportFiles.GetReportFile(ReportFile));
             report.RegisterData(ds);
             foreach (DataTable table in ds.Tables)
                 report.GetDataSource(table.TableName).Enabled = true;
-            report.Load(PrineVo.Reports.ReportFiles.GetReportFile(ReportFile));
             return report;
         }
 

@@ -67,6 +67,8 @@ namespace EvteRo.BanHang
         private void btnSuaMauIn_Click(object sender, EventArgs e)
         {
             Report rpt = new Report();
+            string s = PrineVo.Reports.ReportFiles.GetReportFile("rptHoaDonBanLe.frx");
+            rpt.Load(s);
             rpt.RegisterData(ds);
             for (int i= 0;i<=ds.Tables.Count-1; i++)
             {
@@ -75,8 +77,6 @@ namespace EvteRo.BanHang
                 rpt.GetDataSource(ds.Tables[i].TableName).Enabled = true;
             }
 
-            string s = PrineVo.Reports.ReportFiles.GetReportFile("rptHoaDonBanLe.frx");
-            rpt.Load(s);
             rpt.Design();
         }
 
