@@ -243,5 +243,23 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, LoaiCT, MaKH, NgayLap, TongThanhToan, Th
             Assert.Equal(0.0, Sum("SELECT COUNT(*) FROM S01T_PhieuNXCKho_INFO") + Sum("SELECT COUNT(*) FROM S05T_ThuChiTien") + Sum("SELECT COUNT(*) FROM S10T_CongNoCT_PhaiThu"));
             Assert.Equal(2.0, Sum("SELECT COUNT(*) FROM S00T_DKTonKho"));
         }
+
+        // A goods item picked in a line takes its units from the goods list, also when the list is
+        // built from the local cache of the goods.
+        [Fact]
+        public void TheGoodsListFromTheCacheKeepsTheUnits()
+        {
+            Migrate();
+            EvteRo.DataSync.Defines.Register();
+            var cache = EvteRo.DataSync.SyncHangHoa.Self.Collection;
+            cache.Upsert(new EvteRo.DataSync.RowHangHoa { MaHang = "T19U", TenHang_V = "Hàng U", DVT = "CAI", MaDVTCW = "THUNG", HSQDCW = 12, SuDung = 1 });
+            try
+            {
+                var row = EvteRo.Lookup.Handlers.HangHoaLookup.GetCodeName_HangHoa().Select("Code = 'T19U'")[0];
+                Assert.Equal("CAI", row["MaDVT"]);
+                Assert.Equal(12.0, Convert.ToDouble(row["HSQDCW"]));
+            }
+            finally { cache.Delete("T19U"); }
+        }
     }
 }

@@ -15,9 +15,9 @@ namespace EvteRo.Lookup
     {      
         public static DataTable GetCodeName_HangHoa()
         {
-            // Only items with SuDung == 1 are taken from the synced list, keeping just the code
-            // and the Vietnamese name.
-            var dvt = SyncHangHoa.Self.Collection.FindAll().Where(q=>q.SuDung == 1).Select(x=> new CodeNameItem{ Code = x.MaHang, Name = x.TenHang_V});
+            // Only items with SuDung == 1 are taken from the synced list, keeping the code, the
+            // Vietnamese name and the unit columns that a pick reads.
+            var dvt = SyncHangHoa.Self.Collection.FindAll().Where(q=>q.SuDung == 1).Select(x=> new { Code = x.MaHang, Name = x.TenHang_V, MaDVT = x.DVT, x.MaDVTCW, x.HSQDCW });
             var ix = dvt.ToList(); 
             // When the synced list yields nothing, the list is read from the database in the
             // current language.

@@ -23,18 +23,21 @@ namespace EvteRo.Lookup.Handlers
             // 👉 Check trên RAM trước
             var list = SyncHangHoa.Self.Collection.FindAll()
                 .Where(q => q.SuDung == 1)
-                .Select(x => new CodeNameItem
+                .Select(x => new
                 {
                     Code = x.MaHang,
-                    Name = x.TenHang_V
+                    Name = x.TenHang_V,
+                    MaDVT = x.DVT,
+                    x.MaDVTCW,
+                    x.HSQDCW
                 })
                 .ToList();
 
             //// 👉 Nếu có bulk load thì sinh bảng luôn từ cache
             if (list.Count > 0)
             {
-                // Rows built from the cache carry only Code and Name, so MaDVT, MaDVTCW and HSQDCW
-                // read on pick come from server rows only.
+                // Rows built from the cache carry MaDVT, MaDVTCW and HSQDCW as the server rows do,
+                // since a pick reads them.
                 return DataUtil.ToDataTable(list);
             }
 
