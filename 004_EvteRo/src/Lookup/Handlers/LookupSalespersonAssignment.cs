@@ -19,7 +19,7 @@ namespace EvteRo.Lookup.Handlers
                 {
                     var grid = cbo.CurrentGrid;
                     grid.EditorText =
-                        CoreCols.GetString("SalesSupervisorID", row);
+                        CoreCols.GetString("Code", row);
 
                     // Only the editor text is set when the selection is cleared; the row's
                     // supervisor column keeps its value.
