@@ -135,6 +135,26 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             CloseForms();
         }
 
+        // The receipt and material issue report's "Phiếu xuất" opens the issue of the row's receipt,
+        // the voucher whose Field2 holds the receipt's number (it opened the receipt in the issue form).
+        [Fact]
+        public void TheReceiptAndIssueReportOpensTheRowsIssueVoucher()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S01T_PhieuNXCKho_ITEM WHERE ID1 IN (N'D18PN', N'D18PX'); DELETE FROM S01T_PhieuNXCKho_INFO WHERE ID1 IN (N'D18PN', N'D18PX');
+INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, KhoNhap, KhoXuat, Field2, Huy) VALUES (N'D18PN', N'NTP-D18', N'NTP', 0, CAST(GETDATE() AS date), N'D18K', NULL, NULL, 0), (N'D18PX', N'XNVL-D18', N'XNVL', 1, CAST(GETDATE() AS date), NULL, N'D18K', N'NTP-D18', 0);
+INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTien) VALUES (N'D18PN', N'D18TP', N'CAI', 10, 5000, 50000), (N'D18PX', N'D18NVL', N'KG', 2, 10000, 20000);");
+            var report = (SydaraBaoCao)Open(typeof(BcNtpXnvlLoader));
+            report.ReloadData();
+            WaitFor(() => report.g.Table != null && report.g.Table.Select("ID1 = 'D18PN'").Length > 0);
+            report.g.CurrentCell = report.g.Rows.Cast<DataGridViewRow>().First(r => Equals(report.g.GetDataRow(r.Index)?["ID1"], "D18PN")).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+            var args = (ActionArgs)typeof(SydaraBaoCao).GetMethod("BuildActionArgs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, null);
+            var def = (PrineVo.Reports.ReportDef)typeof(SydaraBaoCao).GetField("Report", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(report);
+            def.ToolbarButtons.Single(b => b.Name == "btnPhieuXuatNVL").Action(args);
+            Assert.Equal("D18PX", Application.OpenForms.OfType<EvteRo.Pos_Kho.S01F_PhieuXuatKho>().Single().Entity.ID1);
+            CloseForms();
+        }
+
         // A double-click on a row of the on-hand report opens the stock card of its goods.
         [Fact]
         public void ARowOfTheOnHandReportOpensItsStockCard()

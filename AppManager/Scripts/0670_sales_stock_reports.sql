@@ -1379,7 +1379,8 @@ END
 GO
 
 -- Finished goods received (LoaiCT NTP) against materials issued (LoaiCT XNVL) in the period
--- (S10F_BC_NTP_XNVL): per voucher line, receipts in SLNhap / TienNhap, issues in SLXuat / TienXuat.
+-- (S10F_BC_NTP_XNVL): per voucher line, receipts in SLNhap / TienNhap, issues in SLXuat / TienXuat;
+-- ID1PNTP is the line's finished-goods receipt (an issue's receipt is the NTP whose number its Field2 holds).
 IF OBJECT_ID(N'[dbo].[S10S_BC_XNVL_NTP]') IS NOT NULL DROP PROCEDURE [dbo].[S10S_BC_XNVL_NTP];
 GO
 CREATE PROCEDURE [dbo].[S10S_BC_XNVL_NTP]
@@ -1394,9 +1395,12 @@ BEGIN
     SET @TuNgay = ISNULL(@TuNgay, '19000101');
     SET @DenNgay = ISNULL(@DenNgay, '99981231');
     SELECT v.LoaiCT, v.NgayLap, v.ID1, v.ID2, v.MaKho, v.MaHang, TenHang = h.TenHang_V, DVT = ISNULL(v.MaDVT, h.DVT),
-           SLNhap = ISNULL(v.SLNhap, 0), TienNhap = ISNULL(v.TienNhap, 0), SLXuat = ISNULL(v.SLXuat, 0), TienXuat = ISNULL(v.TienXuat, 0), v.DienGiai
+           SLNhap = ISNULL(v.SLNhap, 0), TienNhap = ISNULL(v.TienNhap, 0), SLXuat = ISNULL(v.SLXuat, 0), TienXuat = ISNULL(v.TienXuat, 0), v.DienGiai,
+           ID1PNTP = CASE WHEN v.LoaiCT = N'NTP' THEN v.ID1 ELSE p.ID1 END
     FROM dbo.S10V_NhapXuatKho v
     LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = v.MaHang
+    LEFT JOIN dbo.S01T_PhieuNXCKho_INFO x ON x.ID1 = v.ID1
+    LEFT JOIN dbo.S01T_PhieuNXCKho_INFO p ON p.ID2 = x.Field2 AND p.LoaiCT = N'NTP' AND p.Huy = 0
     WHERE v.LoaiCT IN (N'NTP', N'XNVL') AND v.NgayLap >= @TuNgay AND v.NgayLap < DATEADD(day, 1, @DenNgay)
       AND (ISNULL(@MaKho, N'') = N'' OR v.MaKho = @MaKho)
       AND (ISNULL(@MaHang, N'') = N'' OR v.MaHang = @MaHang)

@@ -41,7 +41,11 @@ public class BcNtpXnvlLoader : BaoCaoLoader
                 string id1 = ctx.Grid?.GetValueString("ID1PNTP");
                 if (!string.IsNullOrEmpty(id1))
                 {
-                    MainUI.Show(new S01F_PhieuXuatKho(id1));
+                    // The row names the receipt; its material issue is the voucher whose Field2
+                    // holds the receipt's number, and with none nothing opens.
+                    string id1PX = PosKhos.GetIDPhieuXuatNVLTP(System.Convert.ToString(Db.QueryScalar("SELECT ID2 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1 = @ID1", "@ID1", System.Data.SqlDbType.NVarChar, id1)));
+                    if (!string.IsNullOrEmpty(id1PX))
+                        MainUI.Show(new S01F_PhieuXuatKho(id1PX));
                 }
             }, FontAwesome.Sharp.IconChar.ArrowRightFromBracket);
     }
