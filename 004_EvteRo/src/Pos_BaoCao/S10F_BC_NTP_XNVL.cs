@@ -93,13 +93,17 @@ namespace EvteRo.Pos_BaoCao
         }
 
         /// <summary>
-        /// Reads the same ID1PNTP column as the receipt button. With no row or an empty value
-        /// nothing opens.
+        /// Reads the same ID1PNTP column as the receipt button and opens that receipt's material
+        /// issue, the voucher whose Field2 holds the receipt's number. With no row, an empty value
+        /// or no such issue nothing opens.
         /// </summary>
         private void btnPXK_Click(object sender, EventArgs e)
         {
             string id = g.GetString("ID1PNTP");
 
+            if (string.IsNullOrEmpty(id)) return;
+
+            id = EvteRo.Pos_Kho.PosKhos.GetIDPhieuXuatNVLTP(Convert.ToString(Db.QueryScalar("SELECT ID2 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id)));
             if (string.IsNullOrEmpty(id)) return;
 
             MainUI.Show(new EvteRo.Pos_Kho.S01F_PhieuXuatKho(id), false);
