@@ -75,9 +75,15 @@ namespace EvteRo.Pos_BaoCao
 
         private void btnPXK_Click(object sender, EventArgs e)
         {
-            // This reads the same ID1PNTP column as the goods-receipt button. An empty id opens
-            // nothing.
+            // This reads the same ID1PNTP column as the goods-receipt button and opens that
+            // receipt's material issue, the voucher whose Field2 holds the receipt's number. An
+            // empty id, or no such issue, opens nothing.
             var id1 = CoreCols.GetString("ID1PNTP", g);
+            if (string.IsNullOrEmpty(id1))
+            {
+                return;
+            }
+            id1 = PosKhos.GetIDPhieuXuatNVLTP(Convert.ToString(Db.QueryScalar("SELECT ID2 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
             if (string.IsNullOrEmpty(id1))
             {
                 return;
