@@ -65,5 +65,22 @@ namespace AppManager.Tests
             Assert.True(sw.Elapsed.TotalSeconds < 10, "the count waited " + sw.Elapsed);
             Assert.Equal(false, Db.QueryScalar("SELECT MaBGMacDinh FROM S00T_DMGiaBan_Info WHERE MaBG = N'BGN'"));
         }
+
+        // A deleted list's delete is audited under its own code, not under the list that becomes the default.
+        [Fact]
+        public void ADeletedListIsAuditedUnderItsOwnCode()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Info WHERE LoaiBG = N'2'");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info(MaBG, TenBG_V, LoaiBG, SuDung, MaBGMacDinh) VALUES (N'BGD1', N'D1', N'2', 1, 1), (N'BGD2', N'D2', N'2', 1, 0)");
+            BangGiaRepository.Delete("BGD2", LoaiBangGia.BGMua);
+            object audited = null;
+            for (int i = 0; i < 100 && audited == null; i++, System.Threading.Thread.Sleep(200))
+                try { audited = Db.QueryScalar("SELECT Id1 FROM sys_AuditLog WHERE EntityType = 102 AND Action = 2 AND Id1 LIKE N'BGD%'"); }
+                catch (System.Data.SqlClient.SqlException) { } // the audit queue's worker makes its table before its first write
+            Assert.Equal("BGD2", audited);
+        }
     }
 }

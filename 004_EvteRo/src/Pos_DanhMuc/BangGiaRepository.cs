@@ -418,7 +418,7 @@ WHERE NOT EXISTS (
                     string id = Fields.ToText(mostNew);
                     db.ExecNonQuery(@"Update S00T_DMGiaBan_Info set Huy = 0,SuDung = 1,MaBGMacDinh = 1 where MaBG=@MaBG",
                         "@MaBG", SqlDbType.NVarChar, id);
-                    FormEntity.DispatchDelete(EntityTableType.S00T_DMGiaBan_Info, id);
+                    FormEntity.DispatchDelete(EntityTableType.S00T_DMGiaBan_Info, maBG);
                 });
         }
 

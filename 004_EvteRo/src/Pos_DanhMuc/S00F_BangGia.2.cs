@@ -633,9 +633,7 @@ WHERE MaBG=@MaBG";
 
                 db.ExecNonQuery("Update S00T_DMGiaBan_Info set Huy = 0,SuDung = 1,MaBGMacDinh = 1 where MaBG=@MaBG", "@MaBG", (SqlDbType.NVarChar), mabg);
 
-                // The delete is dispatched with the code of the new default list, not the deleted
-                // one.
-                FormEntity.DispatchDelete(EntityTableType.S00T_DMGiaBan_Info, mabg);
+                FormEntity.DispatchDelete(EntityTableType.S00T_DMGiaBan_Info, txtMaBG.Text);
             });
 
             Msg.DeleteOk();
