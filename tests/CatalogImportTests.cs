@@ -159,5 +159,25 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
                 Assert.Equal("TIBS", ActionArgs.Form(form).Build().ID1);
             }
         }
+
+        // A barcode sheet's description column reaches the line's description, the unit column does not.
+        [Fact]
+        public void ABarcodeSheetsDescriptionComesFromItsOwnColumn()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+            {
+                package.Workbook.Worksheets.Add("Tem").Cells["A1"].LoadFromArrays(new[] { new object[] { "STT", "Mã Barcode", "Mã Hàng", "Tên Hàng", "ĐVT", "Đơn Giá", "Số Lượng", "Mô Tả" },
+                    new object[] { 1, "8930001", "TIB1", "Bút bi", "Cây", 5000, 2, "Mực xanh" } });
+                package.Save();
+            }
+            using (var reader = new ValvaTix.XlsxReader(file))
+            {
+                var line = new DataTable { Columns = { "MaHang", "MoTa" } }.NewRow();
+                ColImportBarCode.Parse(reader).UpdateRow(reader.Worksheet.Cells, 2, line);
+                Assert.Equal("Mực xanh", line["MoTa"]);
+            }
+            File.Delete(file);
+        }
     }
 }

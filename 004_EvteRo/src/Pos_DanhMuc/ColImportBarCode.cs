@@ -98,7 +98,7 @@ namespace EvteRo.Pos_DanhMuc
                 CoreCols.SetValue("SLTem", dr, sl);
             }
 
-            CoreCols.SetValue("MoTa", dr, row[index, DVT].ToText());
+            CoreCols.SetValue("MoTa", dr, row[index, MoTa].ToText());
         }
     }
 
