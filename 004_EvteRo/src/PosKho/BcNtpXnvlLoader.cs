@@ -43,7 +43,7 @@ public class BcNtpXnvlLoader : BaoCaoLoader
                 {
                     // The row names the receipt; its material issue is the voucher whose Field2
                     // holds the receipt's number, and with none nothing opens.
-                    string id1PX = PosKhos.GetIDPhieuXuatNVLTP(System.Convert.ToString(Db.QueryScalar("SELECT ID2 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1 = @ID1", "@ID1", System.Data.SqlDbType.NVarChar, id1)));
+                    string id1PX = PosKhos.GetIDPhieuXuatNVLTP(DataUtil.getDataColFrmID1("S01T_PhieuNXCKho_INFO", "ID2", id1));
                     if (!string.IsNullOrEmpty(id1PX))
                         MainUI.Show(new S01F_PhieuXuatKho(id1PX));
                 }

@@ -83,7 +83,7 @@ namespace EvteRo.Pos_BaoCao
             {
                 return;
             }
-            id1 = PosKhos.GetIDPhieuXuatNVLTP(Convert.ToString(Db.QueryScalar("SELECT ID2 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
+            id1 = PosKhos.GetIDPhieuXuatNVLTP(DataUtil.getDataColFrmID1("S01T_PhieuNXCKho_INFO", "ID2", id1));
             if (string.IsNullOrEmpty(id1))
             {
                 return;

@@ -103,7 +103,7 @@ namespace EvteRo.Pos_BaoCao
 
             if (string.IsNullOrEmpty(id)) return;
 
-            id = EvteRo.Pos_Kho.PosKhos.GetIDPhieuXuatNVLTP(Convert.ToString(Db.QueryScalar("SELECT ID2 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1 = @ID1", "@ID1", SqlDbType.NVarChar, id)));
+            id = EvteRo.Pos_Kho.PosKhos.GetIDPhieuXuatNVLTP(DataUtil.getDataColFrmID1("S01T_PhieuNXCKho_INFO", "ID2", id));
             if (string.IsNullOrEmpty(id)) return;
 
             MainUI.Show(new EvteRo.Pos_Kho.S01F_PhieuXuatKho(id), false);
