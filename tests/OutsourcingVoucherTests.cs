@@ -388,5 +388,20 @@ INSERT INTO S08T_PhieuQuyetToan_ITEM (ID1, RowOrder, MaHang, MaBienThe, TenHang2
                 Assert.Equal(1, form.Entity.dtInfo.Rows.Count);
             }
         }
+
+        // An issue sheet's empty header cell leaves the item-code column on its "Mã đá" column.
+        [Fact]
+        public void AnIssueSheetsItemCodeColumnIsItsMaDaColumn()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+            {
+                package.Workbook.Worksheets.Add("PXK").Cells["A1"].LoadFromArrays(new[] { new object[] { "STT", "Mã đá", "Tên hàng", "", "ĐVT", "Ghi chú" } });
+                package.Save();
+            }
+            using (var reader = new ValvaTix.XlsxReader(file))
+                Assert.Equal(2, ColPXK.Parse(reader).MaHang);
+            File.Delete(file);
+        }
     }
 }

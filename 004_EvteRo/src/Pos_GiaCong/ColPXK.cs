@@ -46,7 +46,7 @@ namespace EvteRo.Pos_GiaCong
                 {
                     cols.DienGiai = j;
                 }
-                else if ("mã đá".Has(text) || Is(Cols.MaHang, text)) cols.MaHang = j;// Cột Mã Hàng
+                else if (text.Has("mã đá") || Is(Cols.MaHang, text)) cols.MaHang = j;// Cột Mã Hàng
                 else if (Is(Cols.TenHang, text) || Is("Tên Hàng", text)) cols.TenHang = j;// Cột Tên Hàng
                 else if (Is(Cols.GhiChu, text)) // Cột Ghi Chú
                 {
