@@ -107,7 +107,7 @@ namespace EvteRo.Pos_Kho
         protected override List<ButtonEvent> GetToolbarButtons()
         {
             var listBtn = base.GetToolbarButtons();
-            listBtn.Add(ButtonEvent.WithClick("btnTonKhoHT", "Lấy tồn kho hiện tại", new EventHandler(this.btnCreatePXK_Click)));
+            listBtn.Add(ButtonEvent.WithClick("btnTonKhoHT", "Lấy tồn kho hiện tại", new EventHandler(this.btnTonKhoHT_Click)));
             return listBtn;
         }
         /// <summary>
@@ -747,6 +747,19 @@ GROUP BY a.IdLot,a.MaBienThe";
 
         private void g_Click(object sender, EventArgs e)
         {
+        }
+
+        /// <summary>
+        /// "Lấy tồn kho hiện tại": a line per goods that the header warehouse (and goods group) holds on
+        /// the voucher's date, with its stock on hand SLTon (the count sheet's book stock TonLT).
+        /// </summary>
+        private void btnTonKhoHT_Click(object sender, EventArgs e)
+        {
+            DataTable dt = KiemKeKhoData.GetTonKiemKe(this.dtpNgayLap.Value, this.cboMaKho.SelectedValue, "", this.cboNhomHang.SelectedValue, CurrentUser.Language);
+            dt.Columns["TonLT"].ColumnName = "SLTon";
+            this.InputDataItem(dt);
+            this.g.AfterFormat();
+            this.TinhTongTien();
         }
 
         private void btnCreatePXK_Click(object sender, EventArgs e)

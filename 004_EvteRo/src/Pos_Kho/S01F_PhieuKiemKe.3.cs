@@ -120,7 +120,7 @@ namespace EvteRo.Pos_Kho
         protected override List<ButtonEvent> GetToolbarButtons()
         {
             var list = base.GetToolbarButtons();
-            list.Add(ButtonEvent.WithClick("btnTonKhoHT", "Lấy tồn kho hiện tại", btnCreatePXK_Click));
+            list.Add(ButtonEvent.WithClick("btnTonKhoHT", "Lấy tồn kho hiện tại", btnTonKhoHT_Click));
             return list;
         }
         /// <summary>
@@ -845,6 +845,19 @@ GROUP BY a.IdLot,a.MaBienThe";
         private void g_Click(object sender, EventArgs e)
         {
 
+        }
+
+        /// <summary>
+        /// "Lấy tồn kho hiện tại": a line per goods that the header warehouse (and goods group) holds on
+        /// the voucher's date, with its stock on hand SLTon (the count sheet's book stock TonLT).
+        /// </summary>
+        private void btnTonKhoHT_Click(object sender, EventArgs e)
+        {
+            DataTable dt = KiemKeKhoData.GetTonKiemKe(dtpNgayLap.Value, cboMaKho.SelectedValue, "", cboNhomHang.SelectedValue, CurrentUser.Language);
+            dt.Columns["TonLT"].ColumnName = "SLTon";
+            InputDataItem(dt);
+            g.AfterFormat();
+            TinhTongTien();
         }
 
         /// <summary>
