@@ -1094,9 +1094,8 @@ namespace EvteRo.Pos_Kho
         }
 
         /// <summary>
-        /// While the price-list combo is empty, or the customer has no MaBG, the first price list
-        /// is selected. The customer's own list is applied only when the combo already holds a
-        /// value.
+        /// When the customer has no MaBG, the first price list is selected; otherwise the
+        /// customer's own list is applied.
         /// </summary>
         private void cboMaKH_aaItemChanged(object sender, EventArgs e)
         {

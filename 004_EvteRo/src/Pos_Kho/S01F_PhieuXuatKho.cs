@@ -1064,8 +1064,8 @@ namespace EvteRo.Pos_Kho
 
         }
         /// <summary>
-        /// The partner's price list is applied when it has one. If it has none, or the price-list
-        /// combo is empty, the first price list is selected.
+        /// The partner's price list is applied when it has one. If it has none, the first price list
+        /// is selected.
         /// </summary>
         private void cboMaKH_aaItemChanged(object sender, EventArgs e)
         {
