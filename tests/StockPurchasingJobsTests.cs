@@ -213,6 +213,22 @@ INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, MaHang, MaDVT, SoLuong, DonGia, ThanhTie
             }
         }
 
+        // A partner with its own price list brings that list to an issue whose price-list box is empty.
+        [Fact]
+        public void AnIssuesPartnerBringsItsOwnPriceListToAnEmptyBox()
+        {
+            Start();
+            Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_DMGiaBan_Info WHERE MaBG = N'J7PA') INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'J7PA', N'Giá mua A', N'2', 1), (N'J7PB', N'Giá mua B', N'2', 1);
+IF NOT EXISTS (SELECT 1 FROM S00T_KhachHang WHERE MaKH = N'J7KH') INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsKH, SuDung, MaBG) VALUES (N'J7KH', N'Khách 30', 1, 1, N'J7PB')");
+            using (var form = Open<S01F_PhieuXuatKho>())
+            {
+                WaitFor(() => form.IsDisposed || form.Entity?.dtInfo?.Rows.Count > 0);
+                form.cboMaBG.Clear();
+                form.cboMaKH.SelectedValue = "J7KH";
+                Assert.Equal("J7PB", form.cboMaBG.SelectedValue);
+            }
+        }
+
         // A wholesale invoice saved from its screen issues its goods from the warehouse:
         // received 20, invoiced 5, "BC Tồn kho" (S10S_BC_TonKho) shows 15 on hand; at
         // their cost (GiaVon 9,000), 180,000 - 45,000 = 135,000, not less the sales amount 60,000.
