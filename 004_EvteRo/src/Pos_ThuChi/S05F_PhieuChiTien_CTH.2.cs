@@ -352,9 +352,9 @@ namespace EvteRo.Pos_ThuChi
             {
                 ((Control)(object)txtGhiChu).Text = lydo;
             }
-            if (base.Entity.dtItem.Rows.Count < 0)
+            if (base.Entity.dtItem.Rows.Count == 0)
             {
-                base.Entity.dtItem.NewRow();
+                base.Entity.dtItem.Rows.Add();
                 DataRow dataRow = base.Entity.dtItem.Rows[0];
                 CoreCols.SetValue(Cols.ID1, dataRow, base.strID1);
                 CoreCols.SetValue(Cols.ThuChi, dataRow, "Chi");

@@ -285,9 +285,9 @@ namespace EvteRo.Pos_ThuChi
             if (StringUtils.IsNullOrEmpty(txtGhiChu.Text)) txtGhiChu.Text = lydo;
 
             // Create ttItem
-            if (this.Entity.dtItem.Rows.Count < 0)
+            if (this.Entity.dtItem.Rows.Count == 0)
             {
-                this.Entity.dtItem.NewRow();
+                this.Entity.dtItem.Rows.Add();
 
                 DataRow drItemNew = this.entity.dtItem.Rows[0];
                 CoreCols.SetValue(Cols.ID1, drItemNew, strID1);

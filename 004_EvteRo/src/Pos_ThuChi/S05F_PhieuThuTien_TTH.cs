@@ -543,9 +543,9 @@ namespace EvteRo.Pos_ThuChi
             DataRow drItem;
 
 
-            if (Entity.dtItem.Rows.Count < 0)
+            if (Entity.dtItem.Rows.Count == 0)
             {
-                Entity.dtItem.NewRow();
+                Entity.dtItem.Rows.Add();
                 DataRow dr = Entity.dtItem.Rows[0];
                 CoreCols.SetValue(Cols.ID1, dr, entity.ID1);
                 CoreCols.SetValue(Cols.ThuChi, dr, "Thu");
