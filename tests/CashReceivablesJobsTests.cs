@@ -101,6 +101,20 @@ namespace AppManager.Tests
             CloseForms();
         }
 
+        // With a contract chosen, "Thu theo chứng từ" offers only that contract's invoices.
+        [Fact]
+        public void AReceiptForAContractIsOfferedItsInvoicesOnly()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, MaKH, MaHopDong, NgayLap, TongTien, TongThanhToan, TienDaTra, Huy) VALUES
+ (N'B32HD1', N'HD-B32-1', N'HDBH', N'B32KH', N'B32HDA', GETDATE(), 1000, 1000, 0, 0), (N'B32HD2', N'HD-B32-2', N'HDBH', N'B32KH', N'B32HDB', GETDATE(), 2000, 2000, 0, 0)");
+            new FormChungTuEntity().GhiSoIDs("B32HD1", VCTypes.HoaDonSi, VCTypes.HoaDonSi);
+            new FormChungTuEntity().GhiSoIDs("B32HD2", VCTypes.HoaDonSi, VCTypes.HoaDonSi);
+            using (var receipt = new S05F_PhieuThuTien_TCN())
+                Assert.Equal("B32HD1", receipt.LayDSHoaDon("B32KH", "B32HDA").Rows.Cast<DataRow>().Single()["MaPhieu"]);
+            CloseForms();
+        }
+
         // A payment of part of a supplier invoice ("Chi theo chứng từ") lowers what the invoice owes.
         [Fact]
         public void APaidSupplierInvoiceOwesTheRest()

@@ -729,7 +729,8 @@ namespace EvteRo.Pos_ThuChi
             return Db.FetchTable("S05S_GetData_HoaDonChoPhieuThu",
                    "@MaKH", SqlDbType.NVarChar, MaKH,
                    "@lang", SqlDbType.NVarChar, lg,
-                   "@type", SqlDbType.SmallInt, 0);
+                   "@type", SqlDbType.SmallInt, 0,
+                   "@MaHopDong", SqlDbType.NVarChar, MaHopDong);
         }
 
 

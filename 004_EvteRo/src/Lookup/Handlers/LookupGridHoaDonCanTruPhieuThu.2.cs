@@ -43,7 +43,8 @@ namespace EvteRo.Lookup.Handlers
             cbo.DataSource = Db.FetchTable("S05S_GetData_HoaDonChoPhieuThu",
                 "@MaKH", System.Data.SqlDbType.NVarChar, maKh,
                 "@lang", System.Data.SqlDbType.NVarChar, CurrentUser.Language,
-                "@type", System.Data.SqlDbType.SmallInt, 0);
+                "@type", System.Data.SqlDbType.SmallInt, 0,
+                "@MaHopDong", System.Data.SqlDbType.NVarChar, maHd);
         }
 
         /// <summary>Gắn lookup grid MaHD2.</summary>

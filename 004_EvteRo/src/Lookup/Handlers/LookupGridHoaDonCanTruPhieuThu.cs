@@ -53,7 +53,7 @@ namespace EvteRo.Lookup.Handlers
 
             // ---------- Load data ----------
             cbo.DataSource = Db.FetchTable("S05S_GetData_HoaDonChoPhieuThu", "@MaKH", SqlDbType.NVarChar, sMaKH, "@lang", SqlDbType.NVarChar, PrineVo.CurrentUser.Language,
-                "@type", SqlDbType.SmallInt, 0);
+                "@type", SqlDbType.SmallInt, 0, "@MaHopDong", SqlDbType.NVarChar, sMaHopDong);
         }
 
         /// <summary>
