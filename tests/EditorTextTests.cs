@@ -58,5 +58,15 @@ namespace AppManager.Tests
             range.dtpStart.Value = new DateTime(2020, 3, 1);
             Assert.Equal(1, changes);
         }
+
+        // Clearing a date editor (a new work assignment's completion date) leaves it empty, not at
+        // the current time.
+        [Fact]
+        public void AClearedDateEditorIsEmpty()
+        {
+            var date = new DateTimeEditor { Value = new DateTime(2020, 3, 1) };
+            date.Clear();
+            Assert.True(date.IsEmpty);
+        }
     }
 }

@@ -329,6 +329,8 @@ namespace PrineVo
 			}
 			else
 			{
+				// The picker's empty Text resets it to the current time, so it is set before MinDate.
+				datePicker.Text = "";
 				try
 				{
 					// null, DBNull and other non-DateTime input all clear to MinDate, which
@@ -339,7 +341,6 @@ namespace PrineVo
 				{
 					log.Error("[{0}] Set error: {1}", Name, ex2.Message);
 				}
-				datePicker.Text = "";
 			}
 			// Read back from the picker so the field matches what is displayed, including the
 			// MinDate substitution.
