@@ -139,5 +139,18 @@ INSERT INTO sys_Approvers (ApproverGroupID, Approver, ApprovalLevel) VALUES (N'G
             Run("sys_spApproval", "97", "duyet");
             Assert.Equal(97, Convert.ToInt32(State()));
         }
+
+        // A value list read from sys_List and saved back with one row edited keeps its other rows.
+        [Fact]
+        public void SavingAnEditedValueListKeepsItsOtherRows()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM sys_List WHERE ListType = N'J107L'; INSERT INTO sys_List (ListType, ListCode, ListName) VALUES (N'J107L', N'A', N'Một'), (N'J107L', N'B', N'Hai')");
+            var dt = PrineVo.Core.DataFuncs.SysList.GetTable("J107L");
+            dt.Select("ListCode = 'A'")[0]["ListName"] = "Một mới";
+            PrineVo.Core.DataFuncs.SysList.Update("J107L", dt);
+            var names = PrineVo.Core.DataFuncs.SysList.GetCodeNames("J107L").Select(t => t.Item1 + "=" + t.Item2).OrderBy(n => n);
+            Assert.Equal(new[] { "A=Một mới", "B=Hai" }, names);
+        }
     }
 }

@@ -35,15 +35,18 @@ namespace PrineVo.Core.DataFuncs
         public static void Update(string listType, DataTable dt)
         {
             // Replaces every stored row of the list type: all rows for listType are deleted, then
-            // the rows in dt are written back through an adapter over sys_List. The delete runs
-            // first, so rows still marked Unchanged in dt are not re-sent, and those rows are lost
-            // unless dt marks them as added. The two calls are separate statements with no shared
-            // transaction, so if the write-back fails the list type is left empty.
-            Db.ExecNonQuery("delete from sys_List where ListType=@ListType", "@ListType", SqlDbType.NVarChar, listType);
+            // every row in dt is written back as added through an adapter over sys_List, in one
+            // transaction, so a failed write-back leaves the stored rows as they were.
             // The adapter query has no ListType filter, so dt must carry the ListType value on
             // each row itself. Rows in dt with a different ListType are written too and do not
             // replace anything.
-            Db.QueryUpdateTable("select * from sys_List", dt);
+            dt.AcceptChanges();
+            foreach (DataRow r in dt.Rows) r.SetAdded();
+            Db.ExecTran(ex =>
+            {
+                ex.ExecNonQuery("delete from sys_List where ListType=@ListType", "@ListType", SqlDbType.NVarChar, listType);
+                ex.UpdateTable("select * from sys_List", dt);
+            });
         }
         public static DataTable GetTable(string listType)
         {
