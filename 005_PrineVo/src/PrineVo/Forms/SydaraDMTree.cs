@@ -319,11 +319,12 @@ namespace PrineVo.Forms
         }
 
         /// <summary>
-        /// The form closes silently only when every row in dtInfo is Unchanged; otherwise No on the
-        /// prompt cancels the close.
+        /// The form closes silently when dtInfo was never loaded or every row in it is Unchanged;
+        /// otherwise No on the prompt cancels the close.
         /// </summary>
         private void SydaraDMTree_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (dtInfo == null) return;
             if (!(dtInfo.GetChanges(DataRowState.Unchanged) == null ||
                   dtInfo.GetChanges(DataRowState.Unchanged).Rows.Count != dtInfo.Rows.Count)) return;
             if (Views.Msg.QuestionClose() == DialogResult.No)
