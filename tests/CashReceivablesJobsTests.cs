@@ -559,5 +559,19 @@ INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             CloseForms();
             Assert.Equal(700m, Convert.ToDecimal(Db.FetchTable("SELECT SUM(SoTien) AS S FROM S00T_DKCongNoCT WHERE MaKH = N'A1KH'").Rows[0]["S"]));
         }
+
+        // "Danh sách hóa đơn còn nợ" (a query of unpaid invoices) opens without its save button,
+        // as the same list registered in the catalogs does.
+        [Fact]
+        public void TheUnpaidInvoiceListOpensWithoutASaveButton()
+        {
+            Migrate();
+            using (var form = new DmDsHoaDonConNoLoader("SELECT N'J107' AS ID1").CreateForm())
+            {
+                form.Show();
+                Assert.False(form.Controls.Find("btnF4", true).Single().Visible);
+            }
+            CloseForms();
+        }
     }
 }

@@ -163,9 +163,9 @@ namespace PrineVo
         public ActionDMItem WithTenDM(string tenDM) { TenDM = tenDM; return this; }
 
         /// <summary>
-        /// The argument is stored unchanged in VisibleCtr; calling it with no argument sets true.
+        /// The argument is stored unchanged in VisibleCtr; calling it with no argument sets false.
         /// </summary>
-        public ActionDMItem HideControl(bool visibleCtr = true) { VisibleCtr = visibleCtr; return this; }
+        public ActionDMItem HideControl(bool visibleCtr = false) { VisibleCtr = visibleCtr; return this; }
         public ActionDMItem WithSQL(string sql) { SQL = sql; return this; }
         public ActionDMItem WithUpdateSQL(string updatesql) { UpdateSQL = updatesql; return this; }
         public IDictionary<string, string> Counter { get; } = new Dictionary<string, string>();

@@ -182,10 +182,9 @@ namespace PrineVo
             return this;
         }
         /// <summary>
-        /// Despite the name, the argument is stored as is, so the default true leaves the controls
-        /// visible.
+        /// The argument is stored as is, so the default false hides the controls.
         /// </summary>
-        public ActionDMItem HideControl(bool visibleCtr = true)
+        public ActionDMItem HideControl(bool visibleCtr = false)
         {
             VisibleCtr = visibleCtr;
             return this;

@@ -187,10 +187,10 @@ namespace PrineVo
 		}
 
 		/// <summary>
-		/// Stores the argument as-is, so HideControl(false) hides the control and the default true
-		/// keeps it visible.
+		/// Stores the argument as-is, so HideControl(false) and the default false hide the control
+		/// and HideControl(true) keeps it visible.
 		/// </summary>
-		public ActionDMItem HideControl (bool visibleCtr = true) {
+		public ActionDMItem HideControl (bool visibleCtr = false) {
 			VisibleCtr = visibleCtr;
 			return this;
 		}
