@@ -100,6 +100,18 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, GiaBan, GiaVon, Th
             Assert.Equal("SL giao", Db.QueryScalar("SELECT I18nCaption FROM sys_I18n WHERE I18nForm = N'S04F_Cap.g' AND I18nCode = N'SoLuong'"));
         }
 
+        // The language screen's save: a stored caption the user clears is deleted, so the control shows its own text again.
+        [Fact]
+        public void AClearedStoredCaptionIsDeletedOnSave()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM sys_AclForm WHERE FormName = N'F45'; INSERT INTO sys_AclForm (ModuleID, FormName, ControlName, ControlCaption, ParentID) VALUES (1, N'F45', N'btnLuu', N'Lưu lại', N'1');");
+            var dt = Db.QueryReturnTable("SELECT FormID, ModuleID, FormName, ControlName, ControlCaption, FormType, LabelWidth, ParentID FROM sys_AclForm WHERE FormName = N'F45'");
+            dt.Rows[0]["ControlCaption"] = "";
+            UISetting.SaveFormSetting(dt, "F45");
+            Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM sys_AclForm WHERE FormName = N'F45'")));
+        }
+
         // Changing a goods code and a customer code reaches every table that names it; a code in use is refused.
         [Fact]
         public void RenamingACodeReachesEveryTable()

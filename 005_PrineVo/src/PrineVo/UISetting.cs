@@ -186,9 +186,9 @@ namespace PrineVo
                     dr["ParentID"] = parentId;
                 }
 
-                // Rows with an empty caption are removed from the table, so UpdateTable no longer
-                // sees them. The delete statement inside the transaction clears their stored
-                // copies instead.
+                // Rows with an empty caption are deleted from the table, so UpdateTable deletes
+                // their stored copies. The delete statement inside the transaction clears stored
+                // rows whose caption is already empty.
                 var controlCaption = CoreCols.GetString("ControlCaption", dr);
                 if (string.IsNullOrEmpty(controlCaption))
                 {
@@ -200,7 +200,7 @@ namespace PrineVo
             {
                 foreach (var dr in lstDR)
                 {
-                    dt.Rows.Remove(dr);
+                    dr.Delete();
                 }
             }
 
