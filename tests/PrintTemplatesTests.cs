@@ -175,6 +175,23 @@ INSERT INTO S00T_KhachHang (MaKH, TenKH_V) VALUES (N'KH25A', N'Công ty An Bình
             }
         }
 
+        // A background export of more than 50,000 rows into a chosen folder and name (a list's export per group)
+        // is written there, as a smaller one is.
+        [Fact]
+        public void ALargeExportIsWrittenToTheChosenFolderAndName()
+        {
+            Start();
+            var table = new DataTable();
+            table.Columns.Add("MaKH");
+            for (int i = 0; i <= 50000; i++) table.Rows.Add("KH" + i);
+            var folder = Path.Combine(Path.GetTempPath(), "p41-" + Guid.NewGuid().ToString("N"));
+            var task = ExportTaskManager.Instance.StartExport("Danh mục", "Nhóm A", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BaoCao", "Excels", "DanhMucBanHang.xlsx"),
+                table, null, null, null, true, false, null, null, folder, "Nhóm A");
+            for (var until = DateTime.Now.AddMinutes(3); task.Status != ExportTaskStatus.Completed && task.Status != ExportTaskStatus.Failed && DateTime.Now < until;)
+                Application.DoEvents();
+            Assert.Equal(Path.Combine(folder, "Nhóm A.xlsx"), task.FilePath);
+        }
+
         // The vouchers' own Excel exports: the stock count's Export (F8, its header's TongTien in words),
         // the processing order's and the quotation's prints, each a workbook of its lines written from
         // its shipped template (S01F_PhieuKiemKe.xlsx, S08F_LenhGiaCong.xlsx, S09F_PhieuBaoGia.xlsx).

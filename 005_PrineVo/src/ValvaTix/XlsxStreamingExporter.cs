@@ -12,6 +12,7 @@ namespace ValvaTix
     /// (a table already loaded, or a stored procedure read with Db.ExecuteReaderAsync) and writing
     /// them with XlsxExporter as the smaller exports do. Progress is reported per written row;
     /// the token stops reading and writing. At most itemRowDelThreshold item rows are taken.
+    /// A targetFolder or targetFileName places the file as XlsxExporter's constructor does.
     /// </summary>
     public static class XlsxStreamingExporter
     {
@@ -20,10 +21,10 @@ namespace ValvaTix
         public static Task<string> ExportFromReaderAsync(string templateFilePath, IDataReader reader, int totalRows,
             DataTable dtMaster, DateTime? tuNgay, DateTime? denNgay, bool hasNgayThangNam,
             Action<int, int> onProgress, CancellationToken token, bool autoOpenFile = false,
-            int itemRowDelThreshold = 1000000, Action<IDataRecord> itemRowCallback = null)
+            int itemRowDelThreshold = 1000000, Action<IDataRecord> itemRowCallback = null, string targetFolder = null, string targetFileName = null)
         {
             return Task.Run(() => Write(templateFilePath, reader, totalRows, dtMaster, tuNgay, denNgay, hasNgayThangNam,
-                onProgress, token, autoOpenFile, itemRowDelThreshold, itemRowCallback), token);
+                onProgress, token, autoOpenFile, itemRowDelThreshold, itemRowCallback, targetFolder, targetFileName), token);
         }
 
         public static async Task<string> ExportAsync(string templateFilePath, string storeName, object[] procParameters, int totalRows,
@@ -44,7 +45,7 @@ namespace ValvaTix
         private static string Write(string templateFilePath, IDataReader reader, int totalRows,
             DataTable dtMaster, DateTime? tuNgay, DateTime? denNgay, bool hasNgayThangNam,
             Action<int, int> onProgress, CancellationToken token, bool autoOpenFile,
-            int itemRowDelThreshold, Action<IDataRecord> itemRowCallback)
+            int itemRowDelThreshold, Action<IDataRecord> itemRowCallback, string targetFolder = null, string targetFileName = null)
         {
             DataTable items = ReadItems(reader, token, itemRowDelThreshold, itemRowCallback);
             token.ThrowIfCancellationRequested();
@@ -53,7 +54,7 @@ namespace ValvaTix
                 log.Info("Streaming export: {0} rows expected, {1} read", totalRows, items.Rows.Count);
             }
 
-            using (XlsxExporter exporter = new XlsxExporter(templateFilePath, 1))
+            using (XlsxExporter exporter = new XlsxExporter(templateFilePath, 1, targetFolder, targetFileName))
             {
                 exporter.Export(new ExportRequest
                 {

@@ -545,7 +545,9 @@ namespace PrineVo.ImportExport
                             },
                             task.Cts.Token,
                             autoOpenFile: false,
-                            itemRowDelThreshold: 1000000);
+                            itemRowDelThreshold: 1000000,
+                            targetFolder: targetFolder,
+                            targetFileName: targetFileName);
                     }
 
                     // These are set before the file is opened or the callback runs, so the Open
