@@ -87,6 +87,37 @@ INSERT INTO S03T_HoaDonMua_ITEM (ID1, RowOrder, MaHang, MaBienThe, TenHang2, MaD
             }
         }
 
+        // Sending a print by Zalo writes its PDF, named after the voucher number, to the temp folder; a slash in
+        // the number becomes '_' (no Zalo here, so its start fails with a warning).
+        [Fact]
+        public void ZaloSendWritesThePdfOfAVoucherNumberWithASlash()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S03T_HoaDonMua_ITEM WHERE ID1 = N'P42-HD'; DELETE FROM S03T_HoaDonMua_INFO WHERE ID1 = N'P42-HD';
+INSERT INTO S03T_HoaDonMua_INFO (ID1, ID2, LoaiCT, NgayLap, NgayHT, MaKH, TienHang, TongTien, Huy) VALUES (N'P42-HD', N'MH/2542', N'HDMH', GETDATE(), GETDATE(), N'', 50000, 50000, 0);
+INSERT INTO S03T_HoaDonMua_ITEM (ID1, RowOrder, MaHang, MaBienThe, TenHang2, MaDVT, SoLuong, DonGia, ThanhTien, Huy) VALUES (N'P42-HD', 1, N'P25A', N'P25A', N'Bút bi xanh', N'Cai', 10, 5000, 50000, 0);");
+            var pdf = Path.Combine(TypeLoader.TempDir, "MH_2542.pdf");
+            File.Delete(pdf);
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            var ok = new Timer { Interval = 200 };
+            ok.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.OK; };
+            using (var form = new S03F_HoaDonMuaHang("P42-HD", false))
+            {
+                form.Show();
+                Until(() => form.g.Rows.Count >= 1);
+                typeof(S03F_HoaDonMuaHang).GetMethod("btnF9_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                PreviewOf(OpenPreview);
+                ok.Start();
+                typeof(frmReport).GetMethod("btnSendZalo_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(OpenPreview(), new object[] { null, EventArgs.Empty });
+                Until(() => File.Exists(pdf));
+                ok.Stop();
+                Assert.True(File.Exists(pdf), pdf);
+                OpenPreview()?.Close();
+            }
+        }
+
         [Fact]
         public void ASalesReportPreviewsAndExportsToExcelAndTheSchedulerMailsItsReports()
         {

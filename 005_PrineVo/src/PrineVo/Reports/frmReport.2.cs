@@ -993,6 +993,8 @@ public partial class frmReport : MetroFramework.Forms.MetroForm
         {
             soHD = cboDSReport.Text + "_" + DateTime.Now.ToString("yyMMddhhmmss");
         }
+        // A character a file name cannot hold (a slash in a voucher number) becomes '_'.
+        foreach (char c in Path.GetInvalidFileNameChars()) soHD = soHD.Replace(c, '_');
 
         var pathPdf = Path.Combine(TypeLoader.TempDir, soHD + ".pdf");
         // FileMode.Create overwrites an earlier PDF with the same name.

@@ -818,6 +818,8 @@ namespace PrineVo.Reports
                 // time to the second.
                 id2 = cboDSReport.Text + "_" + DateTime.Now.ToString("yyMMddhhmmss");
             }
+            // A character a file name cannot hold (a slash in a voucher number) becomes '_'.
+            foreach (char c in Path.GetInvalidFileNameChars()) id2 = id2.Replace(c, '_');
             // The PDF is written to the temp folder and overwritten if a file with the same name
             // exists.
             var reportPath = Path.Combine(TypeLoader.TempDir ,   id2 + ".pdf");
