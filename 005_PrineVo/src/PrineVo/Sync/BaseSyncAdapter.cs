@@ -173,11 +173,15 @@ namespace PrineVo.Sync
         public void SyncNow()
         {
             // While a run is active, a new request is only counted. The running sync's finally
-            // block then starts one follow-up run for any number of queued requests.
+            // block then starts one follow-up run for any number of queued requests. The caller
+            // tries once more, in case the run ended before the count was seen.
             if (Interlocked.CompareExchange(ref syncing, 1, 0) != 0)
             {
                 Interlocked.Increment(ref pendingSyncRequest);
-                return;
+                if (Interlocked.CompareExchange(ref syncing, 1, 0) != 0)
+                {
+                    return;
+                }
             }
             // Requests queued before this run starts are covered by it, so the counter is cleared
             // before DoSync.
