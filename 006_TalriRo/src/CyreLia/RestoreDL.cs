@@ -67,8 +67,8 @@ namespace CyreLia
             {
                 using (DbExecutor db = new DbExecutor())
                 {
-                    db.ExecNonQuery("use master ALTER DATABASE " + safeDb + " SET SINGLE_USER WITH ROLLBACK IMMEDIATE");//Phải loại bỏ các User đang kết nối
                     db.ExecNonQuery("use master ALTER DATABASE " + safeDb + " SET RESTRICTED_USER WITH ROLLBACK IMMEDIATE");//Phải loại bỏ các User đang kết nối
+                    db.ExecNonQuery("use master ALTER DATABASE " + safeDb + " SET SINGLE_USER WITH ROLLBACK IMMEDIATE");//Phải loại bỏ các User đang kết nối
                     db.ExecNonQuery("use master restore database " + safeDb + " from disk='" + filename.Replace("'", "''") + "' with replace");
                     db.ExecNonQuery("alter database " + safeDb + " SET MULTI_USER");
                     // Switches this connection back to the restored database before the log
