@@ -164,5 +164,16 @@ INSERT INTO sys_Approvers (ApproverGroupID, Approver, ApprovalLevel) VALUES (N'G
             var names = PrineVo.Core.DataFuncs.SysList.GetCodeNames("J107L").Select(t => t.Item1 + "=" + t.Item2).OrderBy(n => n);
             Assert.Equal(new[] { "A=Một mới", "B=Hai" }, names);
         }
+
+        // A handler subscribed through the static front stops receiving once its handle is disposed.
+        [Fact]
+        public void AHandlerLeftThroughItsHandleGetsNoMoreMessages()
+        {
+            int hits = 0;
+            States.Subscribe<Version>(v => hits++).Dispose();
+            States.Dispatch(new Version(1, 0));
+            System.Threading.Thread.Sleep(300);
+            Assert.Equal(0, hits);
+        }
     }
 }

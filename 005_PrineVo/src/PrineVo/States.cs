@@ -10,9 +10,9 @@ namespace PrineVo
     {
         private static StateStore Default = new StateStore();
         public static void Dispatch<T>(T body) { Default.Dispatch(body); }
-        public static void Subscribe<T>(Action<T> subscription)
+        public static IDisposable Subscribe<T>(Action<T> subscription)
         {
-            Default.Subscribe(subscription);
+            return Default.Subscribe(subscription);
         }
     }
 }
