@@ -66,5 +66,32 @@ namespace AppManager.Tests
             }
             Assert.Equal("txtKept", Stored());
         }
+
+        // A function picked in the rights tree while "Chọn tất cả" is ticked shows its rights as
+        // loaded; the box's reset does not take them away.
+        [Fact]
+        public void AFunctionPickedWhileCheckAllIsTickedKeepsItsRights()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, TalriRo.User.LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("INSERT INTO sys_ModuleMenu (ModuleID, MenuName, FormName, FormID, Enabled) SELECT TOP 1 ModuleID, N'mnuP', N'FormP', 7901, 1 FROM sys_Module");
+            Db.ExecNonQuery("INSERT INTO sys_ModuleControl (ModuleID, FormID, ControlName) VALUES (79, 7901, N'btnP')");
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            using (var form = new frmPhanQuyen())
+            {
+                form.Show();
+                T Field<T>(string name) => (T)typeof(frmPhanQuyen).GetField(name, flags).GetValue(form);
+                var tree = Field<AdaGrid>("gTree");
+                Field<CheckBox>("chkCheckAll").Checked = true;
+                tree.Row = Enumerable.Range(tree.Rows.Fixed, tree.Rows.Count - tree.Rows.Fixed)
+                    .First(r => { tree.Row = r; return tree.GetValueString("FormName") == "FormP"; });
+                typeof(frmPhanQuyen).GetMethod("LoadSelectedTreeNode", flags).Invoke(form, null);
+                var role = Field<DataTable>("dtRole").Rows.Cast<DataRow>().Single();
+                Assert.True(Convert.ToBoolean(role["IsEnabled"]));
+                Assert.True(Convert.ToBoolean(role["IsVisible"]));
+            }
+        }
     }
 }

@@ -595,9 +595,11 @@ where a.GroupID = @GroupID and a.FormName = @GridViewName";
                 });
                 GridViewSetting.FormatGridView(gRole, true);
                 gRole.Refresh();
-                // Resets the check-all box for the newly loaded list. The handler fires only if
-                // the box was checked before.
+                // Resets the check-all box for the newly loaded list, with its handler detached so
+                // the reset leaves the loaded rights as they are.
+                chkCheckAll.CheckedChanged -= chkCheckAll_CheckedChanged;
                 chkCheckAll.Checked = false;
+                chkCheckAll.CheckedChanged += chkCheckAll_CheckedChanged;
             }
             catch (Exception ex)
             {
@@ -641,7 +643,9 @@ where a.GroupID = @GroupID and a.FormName = @GridViewName";
                 gRole.Redraw = true;
                 gRole.Refresh();
 
+                chkCheckAll.CheckedChanged -= chkCheckAll_CheckedChanged;
                 chkCheckAll.Checked = false;
+                chkCheckAll.CheckedChanged += chkCheckAll_CheckedChanged;
             }
             catch (Exception ex)
             {
