@@ -93,5 +93,33 @@ namespace AppManager.Tests
                 Assert.True(Convert.ToBoolean(role["IsVisible"]));
             }
         }
+
+        // A group's grid rights saved on the rights screen reach the group's users as saved: a column
+        // shown but not editable stays shown for them.
+        [Fact]
+        public void AGroupsGridRightsReachItsUsersAsSaved()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, TalriRo.User.LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("INSERT INTO sys_GridView (GridViewName, ColName, Visible, AllowEdit) VALUES (N'FormQ.gQ', N'Col1', 1, 0)");
+            string group = Convert.ToString(Db.QueryScalar("SELECT GroupID FROM sys_User WHERE UserID = N'admin'"));
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            using (var form = new frmPhanQuyen())
+            {
+                form.Show();
+                T Field<T>(string name) => (T)typeof(frmPhanQuyen).GetField(name, flags).GetValue(form);
+                void Pick(AdaGrid g, string col, string value) => g.Row = Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed)
+                    .First(r => { g.Row = r; return g.GetValueString(col) == value; });
+                Field<RadioButton>("radGroup").Checked = true;
+                Field<RadioButton>("radPhanQuyenGrid").Checked = true;
+                Pick(Field<AdaGrid>("gUser"), "GroupID", group);
+                Pick(Field<AdaGrid>("gTreeGrid"), "GridViewName", "FormQ.gQ");
+                typeof(frmPhanQuyen).GetMethod("GTreeGrid_MouseClick", flags).Invoke(form, new object[] { null, null });
+                typeof(frmPhanQuyen).GetMethod("SavePhanQuyenGrid", flags).Invoke(form, null);
+            }
+            Assert.Equal(true, Db.QueryScalar("SELECT IsVisible FROM sys_Acl WHERE UserID = N'admin' AND FormName = N'FormQ.gQ'"));
+        }
     }
 }

@@ -269,7 +269,7 @@ namespace PrineVo
                         // written.
                         string script = @"insert into sys_Acl
 select a.GroupID,u.UserID,a.ModuleID,a.FormName,a.ControlName,a.ControlCaption
-,a.AclType,a.IsEnabled,a.IsSystem,a.IsEnabled,a.Mask
+,a.AclType,a.IsEnabled,a.IsSystem,a.IsVisible,a.Mask
  from sys_Acl a
 inner join sys_User u on a.GroupID = u.GroupID
 where a.GroupID = @GroupID and a.FormName = @GridViewName";
