@@ -121,5 +121,34 @@ namespace AppManager.Tests
             }
             Assert.Equal(true, Db.QueryScalar("SELECT IsVisible FROM sys_Acl WHERE UserID = N'admin' AND FormName = N'FormQ.gQ'"));
         }
+
+        // A user's grid rights saved twice on the rights screen keep one row per column.
+        [Fact]
+        public void AUsersGridRightsSavedTwiceKeepOneRowPerColumn()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, TalriRo.User.LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("INSERT INTO sys_GridView (GridViewName, ColName, Visible, AllowEdit) VALUES (N'FormU.gU', N'Col1', 1, 1)");
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            using (var form = new frmPhanQuyen())
+            {
+                form.Show();
+                T Field<T>(string name) => (T)typeof(frmPhanQuyen).GetField(name, flags).GetValue(form);
+                void Pick(AdaGrid g, string col, string value) => g.Row = Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed)
+                    .First(r => { g.Row = r; return g.GetValueString(col) == value; });
+                Field<RadioButton>("radPhanQuyenGrid").Checked = true;
+                Pick(Field<AdaGrid>("gUser"), "UserID", "admin");
+                Pick(Field<AdaGrid>("gTreeGrid"), "GridViewName", "FormU.gU");
+                for (int i = 0; i < 2; i++)
+                {
+                    typeof(frmPhanQuyen).GetMethod("GTreeGrid_MouseClick", flags).Invoke(form, new object[] { null, null });
+                    Field<DataTable>("dtRole").Rows[0]["IsVisible"] = false;
+                    typeof(frmPhanQuyen).GetMethod("SavePhanQuyenGrid", flags).Invoke(form, null);
+                }
+            }
+            Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM sys_Acl WHERE UserID = N'admin' AND FormName = N'FormU.gU'")));
+        }
     }
 }

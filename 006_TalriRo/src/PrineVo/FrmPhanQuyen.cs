@@ -282,12 +282,12 @@ where a.GroupID = @GroupID and a.FormName = @GridViewName";
             {
                 string userid = Fields.ToText(gUser.GetValue("UserID"), "");
 
-                // Grid permission rows for a user are stored under the form name followed by ".g".
-                // Only that user's rows for this form are removed before dtCopy is saved.
+                // Grid permission rows for a user are stored under the grid name. Only that user's
+                // rows for this grid are removed before dtCopy is saved.
                 string deleteScript = @"delete from sys_Acl where GroupID = @GroupID 
     and UserID = @UserID
-    and FormName = @FormName + '.g'";
-                Db.QueryNonQuery(deleteScript, "@GroupID", SqlDbType.Int, groupId, "@UserID", SqlDbType.NVarChar, userid, "@FormName", SqlDbType.NVarChar, formName);
+    and FormName = @FormName";
+                Db.QueryNonQuery(deleteScript, "@GroupID", SqlDbType.Int, groupId, "@UserID", SqlDbType.NVarChar, userid, "@FormName", SqlDbType.NVarChar, gridName);
                 HeThongFuncs.Save_Permission(dtCopy);
             }
 
