@@ -236,11 +236,11 @@ namespace HeThong
             this.Text = "TÍNH GIÁ VỐN";
             this.Load += new EventHandler(this.TinhGiaVon_Load);
             this.Controls.SetChildIndex(this.label4, 0);
-            this.Controls.SetChildIndex(this.btnF4, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnF4, 0);
             this.Controls.SetChildIndex(this.lblLine, 0);
             this.Controls.SetChildIndex(this.Label1, 0);
             this.Controls.SetChildIndex(this.numNam, 0);
-            this.Controls.SetChildIndex(this.btnESC, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnESC, 0);
             this.Controls.SetChildIndex(this.numTuThang, 0);
             this.Controls.SetChildIndex(this.label5, 0);
             this.Controls.SetChildIndex(this.g, 0);

@@ -137,8 +137,8 @@ namespace PrineVo
             this.Load += new System.EventHandler(this.FrmGridViewSetting_Load);
             this.Controls.SetChildIndex(this.cboDSGrid, 0);
             this.Controls.SetChildIndex(this.g, 0);
-            this.Controls.SetChildIndex(this.btnF4, 0);
-            this.Controls.SetChildIndex(this.btnESC, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnF4, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnESC, 0);
             this.Controls.SetChildIndex(this.lblLine, 0);
             this.Controls.SetChildIndex(this.btnLayDuLieu, 0);
             this.Controls.SetChildIndex(this.txtTimKiem, 0);

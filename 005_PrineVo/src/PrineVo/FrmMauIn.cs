@@ -307,8 +307,8 @@ namespace PrineVo
             Text = "Thiết lập mẫu in";
             Load += frmAddMauIn_Load;
             Controls.SetChildIndex(g, 0);
-            Controls.SetChildIndex(btnF4, 0);
-            Controls.SetChildIndex(btnESC, 0);
+            flpButtons.Controls.SetChildIndex(btnF4, 0);
+            flpButtons.Controls.SetChildIndex(btnESC, 0);
             Controls.SetChildIndex(lblLine, 0);
             Controls.SetChildIndex(btnRefresh, 0);
             Controls.SetChildIndex(cboForm, 0);

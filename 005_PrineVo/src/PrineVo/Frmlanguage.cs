@@ -171,8 +171,8 @@ namespace PrineVo
             Text = "Thiết Lập Ngôn Ngữ";
             Load += frmLanguage_Load;
             Controls.SetChildIndex(g, 0);
-            Controls.SetChildIndex(btnF4, 0);
-            Controls.SetChildIndex(btnESC, 0);
+            flpButtons.Controls.SetChildIndex(btnF4, 0);
+            flpButtons.Controls.SetChildIndex(btnESC, 0);
             Controls.SetChildIndex(lblLine, 0);
             Controls.SetChildIndex(btnRefresh, 0);
             ((ISupportInitialize) g).EndInit();

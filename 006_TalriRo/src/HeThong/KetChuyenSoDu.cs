@@ -131,8 +131,8 @@ namespace HeThong
             this.Load += new System.EventHandler(this.KetChuyenSoDu_Load);
             this.Controls.SetChildIndex(this.dtpNgay, 0);
             this.Controls.SetChildIndex(this.GroupBox1, 0);
-            this.Controls.SetChildIndex(this.btnF4, 0);
-            this.Controls.SetChildIndex(this.btnESC, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnF4, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnESC, 0);
             this.Controls.SetChildIndex(this.lblLine, 0);
             this.GroupBox1.ResumeLayout(false);
             this.GroupBox1.PerformLayout();

@@ -122,8 +122,8 @@ namespace HeThong
             this.Padding = new System.Windows.Forms.Padding(9, 50, 9, 8);
             this.Text = "NHẬT KÝ HỆ THỐNG";
             this.Load += new System.EventHandler(this.ThongTinCongTy_Load);
-            this.Controls.SetChildIndex(this.btnF4, 0);
-            this.Controls.SetChildIndex(this.btnESC, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnF4, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnESC, 0);
             this.Controls.SetChildIndex(this.lblLine, 0);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.cboLoaiCT, 0);

@@ -111,8 +111,8 @@ namespace PrineVo
             this.Name = "frmGroup";
             this.Text = "Nhóm Người Dùng";
             this.Controls.SetChildIndex(this.GroupBox1, 0);
-            this.Controls.SetChildIndex(this.btnF4, 0);
-            this.Controls.SetChildIndex(this.btnESC, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnF4, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnESC, 0);
             this.Controls.SetChildIndex(this.lblLine, 0);
             this.Controls.SetChildIndex(this.btnNew, 0);
             this.GroupBox1.ResumeLayout(false);

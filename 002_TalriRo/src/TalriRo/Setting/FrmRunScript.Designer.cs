@@ -411,8 +411,8 @@ namespace TalriRo.Setting
             this.Controls.SetChildIndex(this.txtSearchTree, 0);
             this.Controls.SetChildIndex(this.btnRunSelect, 0);
             this.Controls.SetChildIndex(this.splRight, 0);
-            this.Controls.SetChildIndex(this.btnF4, 0);
-            this.Controls.SetChildIndex(this.btnESC, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnF4, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnESC, 0);
             this.Controls.SetChildIndex(this.lblLine, 0);
             this.Controls.SetChildIndex(this.chkEditor, 0);
             this.Controls.SetChildIndex(this.chkResult, 0);

@@ -482,8 +482,8 @@ namespace PrineVo.DbAudit
             this.Text = "Lịch sử chứng từ";
             this.Load += new System.EventHandler(this.AuditLogView_Load);
             this.Controls.SetChildIndex(this.grpAuditInfoTop, 0);
-            this.Controls.SetChildIndex(this.btnF4, 0);
-            this.Controls.SetChildIndex(this.btnESC, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnF4, 0);
+            this.flpButtons.Controls.SetChildIndex(this.btnESC, 0);
             this.Controls.SetChildIndex(this.lblLine, 0);
             this.Controls.SetChildIndex(this.g, 0);
             this.Controls.SetChildIndex(this.metroTabControl1, 0);
