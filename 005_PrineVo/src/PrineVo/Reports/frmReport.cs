@@ -1168,9 +1168,9 @@ namespace PrineVo.Reports
                     name = CoreCols.GetString(Cols.ID2, Meta.Sources.Tables["Info"].Rows[0]);
             }
             // Without a voucher name, the file is named after the template plus a timestamp.
-            // A character a file name cannot hold (a slash in a voucher number) becomes '_'.
             if (string.IsNullOrEmpty(name))
                 name = cboDSReport.Text + "_" + DateTime.Now.ToString("yyMMddhhmmss");
+            // A character a file name cannot hold (a slash in a voucher number) becomes '_'.
             foreach (char c in System.IO.Path.GetInvalidFileNameChars()) name = name.Replace(c, '_');
 
             string fileName = System.IO.Path.Combine(TypeLoader.TempDir, name + ".pdf");
