@@ -97,7 +97,7 @@ namespace EvteRo.Modules
                 // QueryScalar returns a value that ToString is then called on, so a calculation
                 // with no live issue slip can fail here instead of opening an empty form.
                 // Cancelled slips (Huy = 1) are excluded.
-                string ID2 = Db.QueryScalar("SELECT top(1) ID1 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1Ref = @ID1 and isnull(Huy,0) = 0 GROUP BY ID2", "@ID1", SqlDbType.NVarChar, ctx.ID1).ToString();
+                string ID2 = Db.QueryScalar("SELECT top(1) ID1 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1Ref = @ID1 and isnull(Huy,0) = 0 GROUP BY ID1", "@ID1", SqlDbType.NVarChar, ctx.ID1).ToString();
                 ctx.ShowForm(PosForm.Kho_XuatKho(ID2));
             });
             // Lists the uncancelled sales invoices that are linked to this calculation through
