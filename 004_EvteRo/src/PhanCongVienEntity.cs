@@ -47,9 +47,9 @@ namespace EvteRo
             this.ID1 = id1;
             this.IsCopy = copy;
             this.ID2ByCreateDate = true;
-            // Add only when there is no ID1 and this is not a copy; every other combination sets
-            // Copy.
-            this.Mode = string.IsNullOrEmpty(ID1) && IsCopy == false ? Status_Form.Add : Status_Form.Copy;
+            // Add when there is no ID1 or this is a copy (the copy loads from ID1 as a new
+            // voucher); an existing ID1 that is not copied opens for Edit.
+            this.Mode = string.IsNullOrEmpty(ID1) || IsCopy ? Status_Form.Add : Status_Form.Edit;
             HasLangParam = false;
             this.SqlGetInfo = "S04S_GetHoaDonBanSiInfo";
             LoadItemAction = () =>
