@@ -358,6 +358,35 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuon
             }
         }
 
+        // The glass label screen: F9 typed while a label count is still in its cell commits the count first,
+        // so the row it checks goes to the print (its printer dialog, cancelled here) instead of being left out.
+        [Fact]
+        public void F9InALabelCountCellPrintsThatRow()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S04T_DonDatHangBan_ITEM WHERE ID1 = N'P55-DH'; DELETE FROM S04T_DonDatHangBan_INFO WHERE ID1 = N'P55-DH';
+INSERT INTO S04T_DonDatHangBan_INFO (ID1, ID2, NgayLap, MaKH, Huy) VALUES (N'P55-DH', N'DH5501', GETDATE(), N'', 0);
+INSERT INTO S04T_DonDatHangBan_ITEM (ID1, RowOrder, MaHang, SoLuong, Huy) VALUES (N'P55-DH', 1, N'P25A', 3, 0);");
+            var shown = new System.Collections.Generic.List<string>();
+            var cancel = new Timer { Interval = 200 };
+            cancel.Tick += (s, e) => { foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { shown.Add(f.GetType().FullName); f.DialogResult = DialogResult.Cancel; } };
+            using (var form = new EvteRo.PosBanHang.InTem.S04F_InTemNhomKinh())
+            {
+                form.Show();
+                var g = (FlatGrid)typeof(EvteRo.PosBanHang.InTem.S04F_InTemNhomKinh).GetField("g", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                int row = -1;
+                Until(() => (row = Enumerable.Range(0, g.Rows.Count).Where(i => "DH5501".Equals(g.GetDataRow(i)?["SoCT"])).DefaultIfEmpty(-1).First()) >= 0);
+                g.CurrentCell = g["SLTem", row];
+                g.BeginEdit(true);
+                g.EditingControl.Text = "2";
+                cancel.Start();
+                typeof(EvteRo.PosBanHang.InTem.S04F_InTemNhomKinh).GetMethod("SydaraForm_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { form, new KeyEventArgs(Keys.F9) });
+                cancel.Stop();
+                Assert.Contains(shown, name => name.StartsWith("System.Windows.Forms.CommonDialog"));
+            }
+        }
+
         // A document's older print rows, stored without an output mode, count as prints: the next print goes on from them.
         [Fact]
         public void APrintCountsOnFromOlderPrintRows()

@@ -742,13 +742,13 @@ namespace EvteRo.PosBanHang.InTem
                 Msg.Warning("Chưa có mẫu tem. Kiểm tra sys_Report (S04F_InTemNhomKinh).");
                 return;
             }
+            g.EndEdit();
             var rows = PrintRows();
             if (rows.Count == 0)
             {
                 Msg.Warning("Chưa chọn dòng nào có SL tem lớn hơn 0.");
                 return;
             }
-            g.EndEdit();
 
             var opt = Options();
             System.Collections.Generic.List<InTemLogEntry> logEntries;
