@@ -371,5 +371,32 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, MaKho,
                 Assert.Equal(790000m, Convert.ToDecimal(form.Entity.dtInfo.Rows[0]["TongTien"]));
             }
         }
+
+        // "Copy" on a transfer of its list (B.kê Chuyển kho) opens a new transfer with its lines, so
+        // Lưu adds a second one and the first keeps its note (it was opened for edit).
+        [Fact]
+        public void ACopiedTransferSavesAsANewOne()
+        {
+            Start();
+            Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_DMKho WHERE MaKho = N'I37T') INSERT INTO S00T_DMKho (MaKho, TenKho_V) VALUES (N'I37T', N'Kho nhận 37');
+DELETE FROM S01T_PhieuNXCKho_INFO WHERE KhoNhap = N'I37T';
+INSERT INTO S01T_PhieuNXCKho_INFO (ID1, ID2, LoaiCT, LoaiNX, NgayLap, NgayHT, KhoXuat, KhoNhap, GhiChu, Huy, KhoaSo) VALUES (N'I37PCK', N'PCK-I37', N'PCK', 2, GETDATE(), GETDATE(), N'I37K', N'I37T', N'gốc', 0, 0);
+INSERT INTO S01T_PhieuNXCKho_ITEM (ID1, RowOrder, LoaiNX, MaHang, MaBienThe, MaDVT, MaKho, MaKhoX, MaKhoN, SoLuong, Huy) VALUES (N'I37PCK', 1, 2, N'I37A', N'I37A', N'CAI', N'I37K', N'I37K', N'I37T', 5, 0)");
+            var list = new DataTable();
+            list.Columns.Add("ID1"); list.Columns.Add("ID2");
+            list.Rows.Add("I37PCK", "PCK-I37");
+            var grid = new AdaGrid { DataSource = list };
+            grid.Row = grid.Rows.Fixed;
+            var copy = typeof(EvteRo.PosKho.BkPhieuChuyenKhoAdapter).GetMethod("OnCopyForm", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (var form = (S01F_PhieuChuyenKho)copy.Invoke(new EvteRo.PosKho.BkPhieuChuyenKhoAdapter(), new object[] { new ActionArgs { g = grid } }))
+            {
+                form.Show();
+                WaitFor(() => form.Entity.dtItem?.Rows.Count > 0);
+                ((Button)form.Controls.Find("btnF4", true).First()).PerformClick();
+                WaitFor(() => form.Entity.IsViewMode);
+            }
+            Assert.Equal("gốc", Db.QueryScalar("SELECT GhiChu FROM S01T_PhieuNXCKho_INFO WHERE ID1 = N'I37PCK'"));
+            Assert.Equal(2, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM S01T_PhieuNXCKho_INFO WHERE KhoNhap = N'I37T' AND LoaiCT = N'PCK'")));
+        }
     }
 }

@@ -7,7 +7,7 @@ using PrineVo;
 namespace EvteRo
 {
     /// <summary>
-    /// Stock transfer document; unlike the other stock forms, copy does not force new mode here.
+    /// Stock transfer document; as in the other stock forms, a copy opens in new mode.
     /// </summary>
     public class ChuyenKhoEntity : FormChungTuEntity
     {
@@ -15,8 +15,8 @@ namespace EvteRo
         {
             ID1 = id;
             IsCopy = copy;
-            // With a non-empty id this stays in view mode even when copy is true.
-            Mode = string.IsNullOrEmpty(id) ? Status_Form.New : Status_Form.View;
+            // A copy starts in new mode, so it loads the source voucher and saves as a new one.
+            Mode = string.IsNullOrEmpty(id) || IsCopy ? Status_Form.New : Status_Form.View;
             Counter = ModCounter.PhieuChuyenKho;
             ID2ByCreateDate = true;
             SqlGetInfo = "S01S_GetDataInfo_PhieuChuyenKho";

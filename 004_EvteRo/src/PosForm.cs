@@ -148,9 +148,9 @@ namespace EvteRo
             return new Pos_MuaHang.S03F_YeuCauMuaHang(ID1, copy);
         }
 
-        public static Form Kho_ChuyenKho(string ID1 = "")
+        public static Form Kho_ChuyenKho(string ID1 = "", bool copy = false)
         {
-            return new Pos_Kho.S01F_PhieuChuyenKho(ID1);
+            return new Pos_Kho.S01F_PhieuChuyenKho(ID1, copy);
         }
 
         /// <summary>

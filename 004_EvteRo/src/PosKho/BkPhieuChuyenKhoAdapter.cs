@@ -29,10 +29,10 @@ public class BkPhieuChuyenKhoAdapter : BangKeAdapter {
     .AddHidden("LoaiCT", SqlDbType.NVarChar, "")
     ;
   /// <summary>
-  /// Copy opens the same form as edit with no copy flag, so it opens the voucher for editing.
+  /// Copy opens the same form as edit with the copy flag, so the voucher opens as a new one.
   /// </summary>
   protected override Form OnCopyForm(ActionArgs ctx)
-    => PosForm.Kho_ChuyenKho(ctx.ID1);
+    => PosForm.Kho_ChuyenKho(ctx.ID1, true);
   protected override Form OnEditForm(ActionArgs ctx)
     => PosForm.Kho_ChuyenKho(ctx.ID1);
   protected override Form OnNewForm(ActionArgs ctx)

@@ -32,10 +32,10 @@ public class BkPhieuChuyenKhoCtAdapter : BangKeAdapter {
     .AddHidden("LoaiCT", SqlDbType.NVarChar, "")
     ;
   /// <summary>
-  /// As in the master list, copy opens the voucher itself without a copy flag.
+  /// As in the master list, copy opens the voucher with the copy flag, as a new one.
   /// </summary>
   protected override Form OnCopyForm(ActionArgs ctx)
-    => PosForm.Kho_ChuyenKho(ctx.ID1);
+    => PosForm.Kho_ChuyenKho(ctx.ID1, true);
   protected override Form OnEditForm(ActionArgs ctx)
     => PosForm.Kho_ChuyenKho(ctx.ID1);
   protected override Form OnNewForm(ActionArgs ctx)

@@ -25,10 +25,10 @@ namespace EvteRo.Pos_Kho
         #region Constructor
         public S01F_PhieuChuyenKho() : this("") { }
 
-        public S01F_PhieuChuyenKho(string id)
+        public S01F_PhieuChuyenKho(string id, bool copy = false)
         {
             InitializeComponent();
-            entity = new ChuyenKhoEntity(id, false);
+            entity = new ChuyenKhoEntity(id, copy);
         }
         #endregion
 

@@ -123,10 +123,10 @@ namespace EvteRo.Pos_Kho
         }
 
         MaHangQuyCachStore quyCachStore = new MaHangQuyCachStore();
-        public S01F_PhieuChuyenKho(string id)
+        public S01F_PhieuChuyenKho(string id, bool copy = false)
         {
             InitializeComponent();
-            entity = new ChuyenKhoEntity(id, false);
+            entity = new ChuyenKhoEntity(id, copy);
         }
         TonKhoHienTai tonKhoNow = new TonKhoHienTai();
 

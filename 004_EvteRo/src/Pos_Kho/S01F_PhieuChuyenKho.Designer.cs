@@ -10,12 +10,12 @@ namespace EvteRo.Pos_Kho
         {
         }
 
-        public S01F_PhieuChuyenKho(string id)
+        public S01F_PhieuChuyenKho(string id, bool copy = false)
         {
             this.InitializeComponent();
             g.AfterEdit += g_AfterEdit;
             g.AfterAddRow += g_AfterAddRow;
-            entity = new EvteRo.ChuyenKhoEntity(id, false);
+            entity = new EvteRo.ChuyenKhoEntity(id, copy);
         }
         /// <summary>
         /// Clean up any resources being used.
