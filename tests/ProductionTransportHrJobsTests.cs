@@ -241,6 +241,34 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N'I65
             CloseForms();
         }
 
+        // Sản xuất → "Cân đối nguyên vật liệu" (BkTinhMrpLoader): Thêm with an order picked in the
+        // dialog's "Lệnh sản xuất" calculates that order alone, not every order of the day.
+        [Fact]
+        public void TheMaterialBalanceRunsForTheOrderPickedInItsDialog()
+        {
+            Login();
+            Db.ExecNonQuery(@"DELETE FROM S06T_LenhSX_INFO WHERE ID1 LIKE N'I57L%'; DELETE FROM S06T_LenhSX_Item WHERE ID1 LIKE N'I57L%';
+INSERT INTO S06T_LenhSX_INFO (ID1, ID2, NgayLap, MaTP, SoLuong, SoLuongDaSX, Huy) VALUES (N'I57L1', N'LSX-I57-1', GETDATE(), N'I57TP1', 10, 0, 0), (N'I57L2', N'LSX-I57-2', GETDATE(), N'I57TP2', 20, 0, 0);
+INSERT INTO S06T_LenhSX_Item (ID1, MaNVL, DVTNVL, SoLuong, Huy) VALUES (N'I57L1', N'I57NVL', N'CAI', 30, 0), (N'I57L2', N'I57NVL', N'CAI', 40, 0)");
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var view = Application.OpenForms.OfType<TalriRo.Dynamics.DynamicView>().FirstOrDefault(v => v.Visible);
+                if (view == null) return;
+                timer.Stop();
+                Find<SydaraComboBox>(view, "cboID1").SelectedValue = "I57L1";
+                Find<Button>(view, "btnF4").PerformClick();
+                view.Close();
+            };
+            timer.Start();
+            var list = Open(typeof(EvteRo.PosSanXuat.BkTinhMrpLoader));
+            Find<Button>(list, "btnF3").PerformClick();
+            timer.Dispose();
+            CloseForms();
+            Assert.Equal("I57L1", string.Join(",", Db.FetchTable("SELECT ID1LSX FROM S06T_TinhDinhLuong_INFO WHERE ID1LSX LIKE N'I57L%' AND Huy = 0")
+                .Rows.Cast<DataRow>().Select(r => r[0])));
+        }
+
         // A new database has the timesheet symbols the program writes itself, and the symbol
         // lookup of the timesheet's day cells lists them.
         [Fact]

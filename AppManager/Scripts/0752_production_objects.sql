@@ -240,7 +240,8 @@ GO
 
 -- Material calculation of production (MRP). With @MaHang and @SLSanXuat: one calculation of product
 -- @MaHang for that quantity from its latest live bill of materials. Otherwise one calculation per
--- live production order of @TuNgay..@DenNgay (of product @MaHang when given) that has none yet, for
+-- live production order of @TuNgay..@DenNgay, or the order @ID1 alone when given (of product
+-- @MaHang when given), that has none yet, for
 -- what is left to produce (SoLuong - SoLuongDaSX): from the order's own material lines when it has
 -- them (their quantities are for the whole order), else from its bill of materials MaDMSX (its lines
 -- are for the bill's SoLuong). SLDinhMuc = material per unit of product, SLYeuCauHH = SLDinhMuc *
@@ -284,7 +285,7 @@ BEGIN
                l.MaBP, (SELECT TOP 1 o.MaKH FROM dbo.S04T_DonDatHangBan_INFO o WHERE o.ID1 = ISNULL(NULLIF(l.ID1Reft, N''), l.ID1Ref))
         FROM dbo.S06T_LenhSX_INFO l
         LEFT JOIN dbo.S00T_HangHoa h ON h.MaHang = l.MaTP
-        WHERE l.Huy = 0 AND l.NgayLap >= @Tu AND l.NgayLap < @Den
+        WHERE l.Huy = 0 AND (l.ID1 = @ID1 OR (ISNULL(@ID1, N'') = N'' AND l.NgayLap >= @Tu AND l.NgayLap < @Den))
           AND (ISNULL(@MaHang, N'') = N'' OR l.MaTP = @MaHang)
           AND ISNULL(l.SoLuong, 0) - ISNULL(l.SoLuongDaSX, 0) > 0
           AND NOT EXISTS (SELECT 1 FROM dbo.S06T_TinhDinhLuong_INFO t WHERE t.ID1LSX = l.ID1 AND t.Huy = 0)

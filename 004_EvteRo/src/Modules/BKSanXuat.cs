@@ -475,11 +475,10 @@ WHERE FID1  = '{SqlText(ctx.g.ID)}'");
                             .AddNumber("SLSanXuat", "Số lượng sx", SqlDbType.Int, defaultValue: "")
                             .WithOnSave((parameters, dt) =>
                             {
-                                // @ID1 is always empty here, so the run is driven by the date
-                                // range, product and quantity entered in the dialog. The ID1
-                                // lookup value in the dialog is not passed on.
+                                // @ID1 is the order picked in the dialog (empty for none); the
+                                // run also takes the date range, product and quantity entered.
                                 Db.ProcNonQuery("S06S_TinhDMSX",
-                                "@ID1", SqlDbType.NVarChar, "",
+                                "@ID1", SqlDbType.NVarChar, Fields.ToText(dt.Rows[0]["ID1"], ""),
                                 "@TuNgay", SqlDbType.NVarChar, DateUtils.SqlValue(Fields.ToDateTime(dt.Rows[0]["TuNgay"])),
                                 "@DenNgay", SqlDbType.NVarChar, DateUtils.SqlValue(Fields.ToDateTime(dt.Rows[0]["DenNgay"])),
                                 "@MaHang", SqlDbType.NVarChar, Fields.ToText(dt.Rows[0]["MaTP"], ""),

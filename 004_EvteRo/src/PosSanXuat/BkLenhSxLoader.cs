@@ -210,8 +210,7 @@ namespace EvteRo.PosSanXuat
             var cmd = $@"SELECT getdate() as TuNgay,getdate() as DenNgay, '' as ID1,0 as SLSanXuat,'' as MaTP";
 
             // On save, the first dialog row is passed to S06S_TinhDMSX. Dates go as SQL text and
-            // the quantity goes as text. @ID1 is always sent as empty, and the order picked in the
-            // dialog is not passed.
+            // the quantity goes as text. @ID1 is the order picked in the dialog (empty for none).
             var parameters = DynamicViewDefinition.New("runTinhDinhMuc", "Nhu cầu cấp phát nguyên vật liệu")
             .WithSqlSelect(cmd)
             .AddCustomDate("TuNgay", "Từ ngày", DateTime.Now)
@@ -220,7 +219,7 @@ namespace EvteRo.PosSanXuat
             .ComboMaTP("MaTP", "Mã TP", "")
             .AddNumber("SLSanXuat", "Số lượng sx", SqlDbType.Int)
             .WithOnSave((view, dt) => Db.ProcNonQuery("S06S_TinhDMSX",
-                            "@ID1", SqlDbType.NVarChar, "",
+                            "@ID1", SqlDbType.NVarChar, Fields.ToText(dt.Rows[0]["ID1"], ""),
                             "@TuNgay", SqlDbType.NVarChar, DateUtils.SqlValue(Fields.ToDateTime(dt.Rows[0]["TuNgay"])),
                             "@DenNgay", SqlDbType.NVarChar, DateUtils.SqlValue(Fields.ToDateTime(dt.Rows[0]["DenNgay"])),
                             "@MaHang", SqlDbType.NVarChar, Fields.ToText(dt.Rows[0]["MaTP"], ""),
