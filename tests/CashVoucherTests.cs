@@ -211,5 +211,28 @@ INSERT INTO S10T_CongNoCT_PhaiTra (ID1, ID2, LoaiCT, MaKH, NgayLap, ThuocTinh, T
             CloseForms();
             Assert.Equal(1800000m, Convert.ToDecimal(Db.QueryScalar("SELECT SUM(TongTien) FROM S05T_KhauHaoTS WHERE ID1Ref = @ID1", "@ID1", SqlDbType.NVarChar, id1)));
         }
+
+        // A bank receipt opened from the combined list (B.kê chứng từ tiền) takes the row's method,
+        // as the receipt list does, so its form is a bank receipt ("NH"), not a cash one.
+        [Fact]
+        public void AReceiptOpenedFromTheCombinedListKeepsItsBankMethod()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_HinhThucTT WHERE Ma = N'J29NH') INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'J29NH', N'Ngân hàng J29', N'NH');
+DELETE FROM S05T_ThuChiTien WHERE ID1 = N'J29PT2';
+INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, LoaiCT, LoaiPhieu, HinhThuc, NgayLap, TongTien) VALUES
+ (N'J29PT2', N'BC-J29-2', N'Thu', N'TTK', N'TTK', N'J29NH', DATEADD(minute, 1, GETDATE()), 70000)");
+            var type = typeof(BkCTuTienLoader);
+            using (var list = (SydaraBangKe)BaseFormLoader.NewForm(type, type.GetCustomAttribute<MenuFormAttribute>()))
+            {
+                list.Show();
+                list.BtnF6Click();
+                WaitFor(() => list.g.ID1 == "J29PT2");
+                list.BtnF2Click();
+                var voucher = Application.OpenForms.OfType<S05F_PhieuThuTien_TTK>().First();
+                Assert.Equal("NH", typeof(S05F_PhieuThuTien_TTK).GetField("strHinhThuc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(voucher));
+            }
+            CloseForms();
+        }
     }
 }

@@ -47,9 +47,8 @@ namespace EvteRo.PosThuChi
         /// </summary>
         private Form GetForm(ActionArgs ctx, string id1, bool p)
         {
-            // This list passes the row's LoaiHT, while the receipt and payment lists pass
-            // HinhThuc.
-            var ht = CoreCols.GetString("LoaiHT", ctx.Grid);
+            // This list passes the row's HinhThuc, as the receipt and payment lists do.
+            var ht = CoreCols.GetString("HinhThuc", ctx.Grid);
             // Only a ThuChi equal to "Chi" opens a payment form. Any other value, including an
             // empty one, opens a receipt form.
             if (StringUtils.IsEqual("Chi", ctx.Grid.GetValue("ThuChi").ToText()))

@@ -130,11 +130,11 @@ namespace EvteRo.PosThuChi
 
         /// <summary>
         /// Any ThuChi value other than "Chi", including an empty one, opens the receipt form. The
-        /// payment method here is read from LoaiHT, not HinhThuc.
+        /// payment method is read from the row's HinhThuc, as in the receipt and payment lists.
         /// </summary>
         private Form GetForm(ActionArgs ctx, string id1, bool p)
         {
-            var hinhThuc = CoreCols.GetString("LoaiHT", ctx.Grid);
+            var hinhThuc = CoreCols.GetString("HinhThuc", ctx.Grid);
             if (StringUtils.IsEqual("Chi", ctx.Grid.GetValue("ThuChi").ToText(""))) 
             {
                 return PosForm.ThuChi_PhieuChi(id1, hinhThuc, p);

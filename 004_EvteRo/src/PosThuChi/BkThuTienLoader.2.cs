@@ -101,19 +101,18 @@ namespace EvteRo.PosThuChi
 		protected override Form OnNewForm(ActionArgs ctx) => GetForm(ctx, "", false);
 
 		/// <summary>
-		/// The target form is picked per row from its ThuChi column, and LoaiHT is passed rather
-		/// than HinhThuc.
+		/// The target form is picked per row from its ThuChi column, and its HinhThuc is passed.
 		/// </summary>
 		private Form GetForm(ActionArgs ctx , string id1, bool copy)
 		{
-			var loaiHt = CoreCols.GetString("LoaiHT", ctx.g);
+			var hinhThuc = CoreCols.GetString("HinhThuc", ctx.g);
 			// Only "Chi" opens the payment form. Any other value, empty included, opens the
 			// receipt form.
 			if(StringUtils.IsEqual("Chi" , Fields.ToText(ctx.g.GetValue("ThuChi"))))
 			{
-				return PosForm.ThuChi_PhieuChi(id1, loaiHt, copy);
+				return PosForm.ThuChi_PhieuChi(id1, hinhThuc, copy);
 			} 
-			else return PosForm.ThuChi_PhieuThu(id1, loaiHt, copy);
+			else return PosForm.ThuChi_PhieuThu(id1, hinhThuc, copy);
 		}
 
 		public override void OnDelete(ActionArgs ctx)
