@@ -82,5 +82,19 @@ namespace AppManager.Tests
                 catch (System.Data.SqlClient.SqlException) { } // the audit queue's worker makes its table before its first write
             Assert.Equal("BGD2", audited);
         }
+
+        // Deleting a list that is not the default of its type leaves that default the only one,
+        // instead of flagging the newest list default beside it.
+        [Fact]
+        public void DeletingAListBesideTheDefaultKeepsOneDefault()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Db.ExecNonQuery("DELETE FROM S00T_DMGiaBan_Info WHERE LoaiBG = N'1'");
+            Db.ExecNonQuery("INSERT INTO S00T_DMGiaBan_Info(MaBG, TenBG_V, LoaiBG, SuDung, MaBGMacDinh) VALUES (N'BGL1', N'L1', N'1', 1, 1), (N'BGL2', N'L2', N'1', 1, 0), (N'BGL3', N'L3', N'1', 1, 0)");
+            BangGiaRepository.Delete("BGL2", LoaiBangGia.BGLe);
+            Assert.Equal("BGL1", string.Join(",", Db.QueryReturnTable("SELECT MaBG FROM S00T_DMGiaBan_Info WHERE LoaiBG = N'1' AND MaBGMacDinh = 1").Rows.Cast<DataRow>().Select(r => r[0])));
+        }
     }
 }

@@ -411,9 +411,10 @@ WHERE NOT EXISTS (
                         "@MaBG", SqlDbType.NVarChar, maBG);
                     db.ExecNonQuery(@"Update S00T_DMGiaBan_Info set Huy = 1,SuDung = 0,MaBGMacDinh = 0 where MaBG=@MaBG",
                         "@MaBG", SqlDbType.NVarChar, maBG);
-                    // "Newest" is the highest MaBG in text order among active, uncancelled lists
-                    // of the same type, excluding the one being cancelled.
-                    object mostNew = db.ExecQuery_Scalar(@"SELECT top(1) MaBG FROM dbo.S00T_DMGiaBan_Info WHERE LoaiBG = @LoaiBG AND ISNULL(Huy,0) = 0 AND SuDung = 1 and MaBG <> @MaBG ORDER BY MaBG DESC",
+                    // A remaining default of the type stays the default; without one, the newest
+                    // (the highest MaBG in text order) of the active, uncancelled lists of the same
+                    // type, excluding the one being cancelled, becomes it.
+                    object mostNew = db.ExecQuery_Scalar(@"SELECT top(1) MaBG FROM dbo.S00T_DMGiaBan_Info WHERE LoaiBG = @LoaiBG AND ISNULL(Huy,0) = 0 AND SuDung = 1 and MaBG <> @MaBG ORDER BY ISNULL(MaBGMacDinh,0) DESC, MaBG DESC",
                         "@LoaiBG", SqlDbType.Int, loai, "@MaBG", SqlDbType.NVarChar, maBG);
                     string id = Fields.ToText(mostNew);
                     db.ExecNonQuery(@"Update S00T_DMGiaBan_Info set Huy = 0,SuDung = 1,MaBGMacDinh = 1 where MaBG=@MaBG",

@@ -625,10 +625,11 @@ WHERE MaBG=@MaBG";
             {
                 db.ExecNonQuery("Update S00T_DMGiaBan_Item set Huy = 1 where MaBG=@MaBG", "@MaBG", (SqlDbType.NVarChar), txtMaBG.Text);
                 db.ExecNonQuery("Update S00T_DMGiaBan_Info set Huy = 1,SuDung = 0,MaBGMacDinh = 0 where MaBG=@MaBG", "@MaBG", (SqlDbType.NVarChar), txtMaBG.Text);
-                // The remaining list with the highest code (ordered by MaBG, descending) that is
-                // active and not cancelled becomes the new default. If none is found, mabg is
-                // empty and the update below matches no row.
-                object idMacDinh = db.ExecQuery_Scalar("SELECT top(1) MaBG FROM dbo.S00T_DMGiaBan_Info WHERE LoaiBG = @LoaiBG AND ISNULL(Huy,0) = 0 AND SuDung = 1 and MaBG <> @MaBG ORDER BY MaBG DESC", "@LoaiBG", (SqlDbType.Int), loaiBG, "@MaBG", (SqlDbType.NVarChar), txtMaBG.Text);
+                // A remaining default of the type stays the default; without one, the remaining
+                // list with the highest code (ordered by MaBG, descending) that is active and not
+                // cancelled becomes it. If none is found, mabg is empty and the update below
+                // matches no row.
+                object idMacDinh = db.ExecQuery_Scalar("SELECT top(1) MaBG FROM dbo.S00T_DMGiaBan_Info WHERE LoaiBG = @LoaiBG AND ISNULL(Huy,0) = 0 AND SuDung = 1 and MaBG <> @MaBG ORDER BY ISNULL(MaBGMacDinh,0) DESC, MaBG DESC", "@LoaiBG", (SqlDbType.Int), loaiBG, "@MaBG", (SqlDbType.NVarChar), txtMaBG.Text);
                 string mabg = Fields.ToText(idMacDinh,"");
 
                 db.ExecNonQuery("Update S00T_DMGiaBan_Info set Huy = 0,SuDung = 1,MaBGMacDinh = 1 where MaBG=@MaBG", "@MaBG", (SqlDbType.NVarChar), mabg);
