@@ -322,6 +322,29 @@ INSERT INTO S04T_HOADONBAN_ITEM (ID1, RowOrder, MaHang, MaBienThe, MaDVT, SoLuon
             }
         }
 
+        // A goods item added on the barcode screen after a price list was chosen carries that list's price.
+        [Fact]
+        public void ABarcodeLabelTakesThePriceOfTheChosenList()
+        {
+            Start();
+            Db.ExecNonQuery(@"DELETE FROM S00T_DMGiaBan_Info WHERE MaBG = N'P60BG'; DELETE FROM S00T_DMGiaBan_Item WHERE MaBG = N'P60BG';
+INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung, MaBGMacDinh) VALUES (N'P60BG', N'Bảng giá P60', 1, 1, 0);
+INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaDVT, Gia1, Huy) VALUES (N'P60BG', N'P25A', N'Cai', 12345, 0);");
+            var type = typeof(EvteRo.Pos_DanhMuc.S02F_TaoBarCode);
+            using (var form = new EvteRo.Pos_DanhMuc.S02F_TaoBarCode())
+            {
+                form.Show();
+                SydaraComboBox Combo(string name) => (SydaraComboBox)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Combo("cboMaBG").SelectedValue = "P60BG";
+                Until(() => Combo("cboMaBG").SelectedRow != null);
+                Combo("cboHangHoa").SelectedValue = "P25A";
+                Until(() => Combo("cboHangHoa").SelectedRow != null);
+                type.GetMethod("btnF3_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                var items = (DataTable)type.GetField("dtItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal(12345m, Convert.ToDecimal(items.Select("MaHang = 'P25A'").Single()["GiaBan"]));
+            }
+        }
+
         // A voucher's own export (F8, ReportProcessor.DoExportVoucher) whose header has no customer code
         // names no customer on its lines, not the first one of the catalog.
         [Fact]

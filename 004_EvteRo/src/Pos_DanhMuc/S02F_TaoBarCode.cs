@@ -37,7 +37,8 @@ namespace EvteRo.Pos_DanhMuc
             cboHangHoa.AddStore("S02S_GetListHangHoaInBarCode");
             cboHangHoa.AddParams("MaHang", SqlDbType.NVarChar, "");
             cboHangHoa.AddParams("NhomHang", SqlDbType.NVarChar, "");
-            cboHangHoa.AddParams("MaBG", SqlDbType.NVarChar, cboMaBG.SelectedValue);
+            // Given the combo itself, the list follows the price list chosen later in cboMaBG.
+            cboHangHoa.AddParams("MaBG", SqlDbType.NVarChar, cboMaBG);
             // The combo's list calls the procedure with Type 0, while grid fetches in FetchData
             // pass Type 1.
             cboHangHoa.AddParams("Type", SqlDbType.Int, 0);
