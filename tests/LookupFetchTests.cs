@@ -115,5 +115,29 @@ namespace AppManager.Tests
                 Assert.Equal(2, fetches);
             }
         }
+
+        // A drag of the multi-choice list's bottom strip that ends with the button let go inside
+        // the strip ends the resize: moving the pointer afterwards leaves the list's size alone.
+        [Fact]
+        public void ReleasingTheButtonInTheResizeStripEndsTheResize()
+        {
+            using (var form = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(50, 50), Size = new System.Drawing.Size(700, 400) })
+            {
+                var list = new PrineVo.Controls.Dropdown.AdaMultiComboBoxDropdown();
+                form.Controls.Add(list);
+                form.Show();
+                Application.DoEvents();
+                var inStrip = new System.Drawing.Point(100, list.g.Bottom + 5);
+                Cursor.Position = list.PointToScreen(inStrip);
+                Application.DoEvents();
+                Action<string, MouseButtons, int> mouse = (name, button, dy) => typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(list, new object[] { new MouseEventArgs(button, 1, inStrip.X, inStrip.Y + dy, 0) });
+                int height = list.Height;
+                mouse("OnMouseDown", MouseButtons.Left, 0);
+                mouse("OnMouseUp", MouseButtons.Left, 0);
+                mouse("OnMouseMove", MouseButtons.None, 30);
+                Assert.Equal(height, list.Height);
+            }
+        }
     }
 }

@@ -157,7 +157,9 @@ namespace PrineVo.Controls.Dropdown
             base.OnMouseUp(e);
             if (e.Button == MouseButtons.Left)
             {
-                CheckResetResize();
+                // Letting go of the button ends the drag wherever the pointer is.
+                bIsResizing = false;
+                this.Cursor = Cursors.Default;
             }
         }
 

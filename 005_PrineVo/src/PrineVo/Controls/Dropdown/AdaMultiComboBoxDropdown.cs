@@ -189,7 +189,9 @@ namespace PrineVo.Controls.Dropdown
 			base.OnMouseUp(e);
 			if (e.Button == MouseButtons.Left)
 			{
-				CheckResetResize();
+				// Letting go of the button ends the drag wherever the pointer is.
+				bIsResizing = false;
+				this.Cursor = Cursors.Default;
 			}
 		}
 		protected override void OnMouseMove(MouseEventArgs e)
