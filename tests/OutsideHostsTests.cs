@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -265,6 +266,73 @@ namespace AppManager.Tests
                     .Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                 Assert.InRange(box[0], 28f, 32f);
                 Assert.InRange(box[3] - box[1], 8f, 14f);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("CUPS_SERVER", null);
+                try { Process.GetProcessById(int.Parse(File.ReadAllText(Path.Combine(dir, "cupsd.pid")).Trim())).Kill(); } catch (Exception) { }
+            }
+        }
+
+        // The preview's print button with pages 2 to 2 of a three-page report picked in the print dialog
+        // prints page 2 alone to the file queue.
+        [Fact]
+        public void ThePreviewPrintsThePagesPickedInThePrintDialog()
+        {
+            int port = OutsideHost.FreePort();
+            string dir = Path.Combine(Path.GetTempPath(), "cups-" + Guid.NewGuid().ToString("N"));
+            Process.Start(new ProcessStartInfo("bash", $"\"{Path.Combine(OutsideHost.Root, "stubs", "Cups", "file-printer.sh")}\" {port} \"{dir}\"") { UseShellExecute = false }).WaitForExit();
+            try
+            {
+                Environment.SetEnvironmentVariable("CUPS_SERVER", "127.0.0.1:" + port);
+                const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                Exception error = null;
+                var printing = new Thread(() =>
+                {
+                    try
+                    {
+                        var report = new FastReport.Report();
+                        report.LoadFromString(Frx.Replace("</Report>", "<ReportPage Name=\"Page2\"><ReportTitleBand Name=\"ReportTitle2\" Height=\"40\"><TextObject Name=\"Text2\" Width=\"500\" Height=\"20\" Text=\"Trang hai\"/></ReportTitleBand></ReportPage>"
+                            + "<ReportPage Name=\"Page3\"><ReportTitleBand Name=\"ReportTitle3\" Height=\"40\"><TextObject Name=\"Text3\" Width=\"500\" Height=\"20\" Text=\"Trang ba\"/></ReportTitleBand></ReportPage></Report>"));
+                        report.Prepare();
+                        using (var form = new Form())
+                        {
+                            var preview = new PrineVo.Reports.SydaraReportPreview { Dock = DockStyle.Fill };
+                            form.Controls.Add(preview);
+                            form.Show();
+                            preview.AttachReport(report);
+                            var pick = new System.Windows.Forms.Timer { Interval = 300 };
+                            pick.Tick += (s, e) =>
+                            {
+                                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                                if (dialog == null) return;
+                                pick.Stop();
+                                object pd = dialog.GetType().GetField("owner", flags).GetValue(dialog);
+                                Func<string, object> field = name => typeof(PrintDialog).GetField(name, flags).GetValue(pd);
+                                ((RadioButton)field("radio_pages")).Checked = true;
+                                ((TextBox)field("txtFrom")).Text = "2";
+                                ((TextBox)field("txtTo")).Text = "2";
+                                ((Button)field("accept_button")).PerformClick();
+                            };
+                            pick.Start();
+                            typeof(PrineVo.Reports.SydaraReportPreview).GetMethod("btnPrint_Click", flags).Invoke(preview, new object[] { null, EventArgs.Empty });
+                        }
+                    }
+                    catch (Exception e) { error = e; }
+                });
+                printing.SetApartmentState(ApartmentState.STA);
+                printing.Start();
+                printing.Join();
+                if (error != null) throw error;
+                string printed = Path.Combine(dir, "out", "print.ps");
+                for (int i = 0; i < 100 && !File.Exists(printed); i++) Thread.Sleep(100);
+                Thread.Sleep(300);
+                var run = Process.Start(new ProcessStartInfo("gs", $"-q -dNOPAUSE -dBATCH -sDEVICE=txtwrite -sOutputFile=- \"{printed}\"") { UseShellExecute = false, RedirectStandardOutput = true });
+                string text = run.StandardOutput.ReadToEnd();
+                run.WaitForExit();
+                Assert.Contains("Trang hai", text);
+                Assert.DoesNotContain("Sổ quỹ tiền mặt", text);
+                Assert.DoesNotContain("Trang ba", text);
             }
             finally
             {

@@ -906,7 +906,9 @@ namespace PrineVo.Reports
                     pd.ShowHelp = true;
                     if (pd.ShowDialog() == DialogResult.OK)
                     {
-                        ReportPrinter.Print(this.Report, pd.PrinterSettings.PrinterName, pd.PrinterSettings.Copies);
+                        // A page range picked in the dialog ("Pages" from/to) prints those pages only.
+                        ReportPrinter.Print(this.Report, pd.PrinterSettings.PrinterName, pd.PrinterSettings.Copies,
+                            pageNumbers: pd.PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.SomePages ? pd.PrinterSettings.FromPage + "-" + pd.PrinterSettings.ToPage : null);
                     }
                 }
             }
