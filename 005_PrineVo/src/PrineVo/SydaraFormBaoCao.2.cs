@@ -725,8 +725,8 @@ namespace PrineVo
             saveFile.FileName = this.Text + ".xlsx";
             if (saveFile.ShowDialog() == DialogResult.OK) {
                 try {
-                    ExportUtils.ExportXlsx(g);
-                    System.Diagnostics.Process.Start(saveFile.FileName);
+                    // The export writes the chosen file and opens it once it is written.
+                    ExportUtils.ExportXlsx(g, saveFile.FileName);
                 } catch (Exception ex) {
                     LogError(ex);
                 }

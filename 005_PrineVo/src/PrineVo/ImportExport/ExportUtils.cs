@@ -558,7 +558,7 @@ namespace PrineVo.ImportExport
             Process.Start(templateFile);
         }
 
-        public static void ExportXlsx(this AdaGrid g)
+        public static void ExportXlsx(this AdaGrid g, string fileName = null)
         {
             var f = g.FindForm();
             var templateName = f.Name + ".xlsx";
@@ -599,8 +599,10 @@ namespace PrineVo.ImportExport
             var copyTable = ReportProcessor.GetCopyTableGrid(g);
 
             // The export is only queued. This method returns before the file is written, and
-            // progress and the result are reported through the task item.
-            ExportTaskManager.Instance.StartExport(f?.Text ?? "Xuất dữ liệu", Path.GetFileNameWithoutExtension(templateName), source, copyTable, null, startDate, endDate);
+            // progress and the result are reported through the task item. A given fileName is
+            // where the file is written; without one it goes to the data folder.
+            ExportTaskManager.Instance.StartExport(f?.Text ?? "Xuất dữ liệu", Path.GetFileNameWithoutExtension(templateName), source, copyTable, null, startDate, endDate,
+                targetFolder: Path.GetDirectoryName(fileName), targetFileName: Path.GetFileName(fileName));
         }
 
         public static void ExportXlsx(this FlatGrid fg)
