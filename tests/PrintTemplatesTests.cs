@@ -431,5 +431,28 @@ INSERT INTO sys_ReportAudit (ID1, ReportID, LanIn) VALUES (N'P26DOC', 5, 2);");
                 ThamSoHeThong.ClearCache();
             }
         }
+
+        // The settings menu's import template (TlsGenXlsx) for a grid given alone, without Form: the
+        // template is generated under the name of the grid's own form.
+        [Fact]
+        public void TheImportTemplateOfAGridGivenWithoutItsFormIsGenerated()
+        {
+            Start();
+            using (var form = new Form { Name = "frmP68", Text = "Mẫu nhập" })
+            {
+                var grid = new AdaGrid { Dock = DockStyle.Fill };
+                form.Controls.Add(grid);
+                form.Show();
+                var table = new DataTable();
+                table.Columns.Add("MaKH");
+                grid.DataSource = table;
+                grid.Cols[0].Name = "STT";
+                string file = ExportUtils.GetDestFile("frmP68.xlsx");
+                File.Delete(file);
+                var menu = new FlatSettingMenuStrip { g = grid };
+                typeof(FlatSettingMenuStrip).GetMethod("TlsGenXlsx_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { null, EventArgs.Empty });
+                Assert.True(File.Exists(file), file);
+            }
+        }
     }
 }

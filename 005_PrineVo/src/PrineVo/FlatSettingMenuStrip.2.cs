@@ -335,9 +335,10 @@ namespace PrineVo
         {
             AdaGrid grid = this.g ?? TypeLoader.GetGrids(this.Form).FirstOrDefault();
 
-            // The file name is the form name plus ".xlsx"; grid is null when the form has no grid
-            // and no g is set.
-            grid?.ExportTemplate(this.Form.Name + ".xlsx", this.Form.Text);
+            // The file name is the form name plus ".xlsx" (Form's, or without Form the form that
+            // holds the grid); grid is null when the form has no grid and no g is set.
+            var f = this.Form ?? grid?.FindForm();
+            grid?.ExportTemplate(f?.Name + ".xlsx", f?.Text);
         }
 
         protected virtual void tlsDeleteCache_Click(object sender, EventArgs e)

@@ -381,16 +381,18 @@ namespace PrineVo
             var grid = this.g ?? this.Form?.GetGrids().FirstOrDefault();
             if (grid != null)
             {
-                // The file name comes from Form.Name, for example "frmOrder" gives
-                // "frmOrder.xlsx". So Form must be set even when the grid came from g.
-                grid.ExportTemplate(Form.Name + ".xlsx", Form.Text);
+                // The file name comes from the form's Name, for example "frmOrder" gives
+                // "frmOrder.xlsx": Form's, or without Form the form that holds the grid.
+                var f = Form ?? grid.FindForm();
+                grid.ExportTemplate(f.Name + ".xlsx", f.Text);
                 return;
             }
 
             var fg = this.FlatGrid ?? this.Form?.GetFlatGrids().FirstOrDefault();
             if (fg != null)
             {
-                fg.ExportTemplate(Form.Name + ".xlsx", Form.Text);
+                var f = Form ?? fg.FindForm();
+                fg.ExportTemplate(f.Name + ".xlsx", f.Text);
             }
         }
     }
