@@ -270,18 +270,20 @@ namespace PrineVo.Sync
 
         /// <summary>
         /// Compares the local cache with the remote state and updates the mismatch streak. A null
-        /// remote state is treated as an empty RemoteTopic with offset 0 and total 0.
+        /// remote state is recorded as an empty RemoteTopic with offset 0 and total 0, but is never
+        /// counted as a mismatch, since the remote totals are unknown.
         /// </summary>
         public void Audit()
         {
             var localTotal = Total;
             var local = Local;
-            var remote = GetRemoteState() ?? new RemoteTopic();
-            // A mismatch counts only when the local offset has caught up with or passed the remote
-            // one and the row totals still differ. If local is behind, differing totals are normal
-            // pending work. For example, offsets 50/50 with totals 98/100 is a mismatch, while
-            // offsets 40/50 is pending.
-            var mismatch = local.LastOffset >= remote.LastOffset && localTotal != remote.Total;
+            var fetched = GetRemoteState();
+            var remote = fetched ?? new RemoteTopic();
+            // A mismatch counts only when the remote state was fetched, the local offset has caught
+            // up with or passed the remote one and the row totals still differ. If local is behind,
+            // differing totals are normal pending work. For example, offsets 50/50 with totals
+            // 98/100 is a mismatch, while offsets 40/50 is pending.
+            var mismatch = fetched != null && local.LastOffset >= remote.LastOffset && localTotal != remote.Total;
 
             lock (healthLock)
             {
