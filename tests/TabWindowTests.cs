@@ -83,6 +83,26 @@ namespace AppManager.Tests
             }
         }
 
+        // A drop-down under a control of a tab's form moves left only where it would pass the
+        // form's right edge on the screen, also when the window is away from the screen's origin.
+        [Fact]
+        public void ADropDownInATabMovesLeftOnlyAtTheFormsEdge()
+        {
+            using (var w = new Window())
+            {
+                w.Tabs.StartPosition = FormStartPosition.Manual;
+                w.Tabs.Location = new Point(600, 50);
+                w.Tabs.Show();
+                var content = new Form { Text = "Danh mục" };
+                var button = new Button { Left = 1000, Top = 10 };
+                content.Controls.Add(button);
+                MainUI.AddTabForm(content);
+                Application.DoEvents();
+                using (var popup = new Form { Size = new Size(300, 200) })
+                    Assert.Equal(button.PointToScreen(Point.Empty).X, Views.FindDropDownLocation(popup, button).X);
+            }
+        }
+
         [Fact]
         public void GiftPromotionAndPointRedemptionOpenInTabs()
         {

@@ -69,13 +69,16 @@ namespace PrineVo
             // The control's top-left corner in screen coordinates, as used by frm.Location.
             Point pnt = ctrl.PointToScreen(Point.Empty);
             pnt = new Point(pnt.X, pnt.Y + ctrl.Height);
+            // The form's corner in screen coordinates too: a form shown inside a tab has its
+            // Location relative to its parent.
+            Point formPnt = ctrlForm.Parent == null ? ctrlForm.Location : ctrlForm.Parent.PointToScreen(ctrlForm.Location);
 
-            if ((pnt.X + frmWidth) > ctrlForm.Location.X + ctrlForm.Width)
+            if ((pnt.X + frmWidth) > formPnt.X + ctrlForm.Width)
             {
                 pnt.X -= frmWidth;
             }
 
-            if ((pnt.Y + frmHeight) > ctrlForm.Location.Y + ctrlForm.Height)
+            if ((pnt.Y + frmHeight) > formPnt.Y + ctrlForm.Height)
             {
                 pnt.Y -= frmHeight;
             }
