@@ -238,7 +238,7 @@ namespace PrineVo
             return full.Length > root.Length && full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
 
-        private void btnF4_Click(object sender, EventArgs e)
+        private async void btnF4_Click(object sender, EventArgs e)
         {
             if (txtCompany.IsEmpty)
             {
@@ -277,7 +277,7 @@ namespace PrineVo
 
                 OnShowLoading(true);
 
-                Utils.Run(() =>
+                await Utils.Run(() =>
                 {
                     Report("Kiểm tra kết nối dữ liệu...");
                     Checker.FirstRegister(txtCompany.Text, txtAddress.Text, txtTel.Text, txtEmail.Text);
@@ -302,7 +302,7 @@ namespace PrineVo
             }
             finally
             {
-                OnShowLoading(true);
+                OnShowLoading(false);
             }
         }
 
