@@ -337,23 +337,26 @@ namespace PrineVo
 
         private void DoDownload(AppDbInfo app)
         {
-            string localZipPath = app.LocalZipFile;
-            if (!File.Exists(localZipPath))
+            lock (app)
             {
-                string dbType = AppTypes.IsPos ? "pos" : "bill";
-                string url = CurrentUser.Api.BaseDownloadUrl + @"/dbsources/" + dbType + "/" + app.DbName + ".7z";
-                DownloadFile(url, localZipPath);
-            }
-
-            if (!File.Exists(app.LocalMdfFile))
-            {
-                try
+                string localZipPath = app.LocalZipFile;
+                if (!File.Exists(localZipPath))
                 {
-                    ZipUtils.Unzip(localZipPath, null);
+                    string dbType = AppTypes.IsPos ? "pos" : "bill";
+                    string url = CurrentUser.Api.BaseDownloadUrl + @"/dbsources/" + dbType + "/" + app.DbName + ".7z";
+                    DownloadFile(url, localZipPath);
                 }
-                catch (Exception ex)
+
+                if (!File.Exists(app.LocalMdfFile))
                 {
-                    log.Error("Error unzip {0}", ex.Message);
+                    try
+                    {
+                        ZipUtils.Unzip(localZipPath, null);
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error("Error unzip {0}", ex.Message);
+                    }
                 }
             }
         }
