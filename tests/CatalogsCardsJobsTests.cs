@@ -238,5 +238,29 @@ VALUES (N'J39VIP', N'The doi diem', N'J39KH', '2026-01-02', '2031-12-31', 500, 0
             CloseForms();
             Assert.Equal(20000m, Convert.ToDecimal(Db.QueryScalar("SELECT TongTien FROM S04T_PhieuTraHangKH_INFO WHERE MaTheVip = N'J39VIP'")));
         }
+
+        // An approval policy saves the rule typed in its grid, and not the blank row under it.
+        [Fact]
+        public void AnApprovalPolicySavesItsRuleWithoutTheBlankRow()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM sys_ApprovalRules WHERE PolicyID = N'J39P'; DELETE FROM sys_ApprovalPolicies WHERE PolicyID = N'J39P'");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            var form = (SydaraChungTu)BaseFormLoader.NewForm(typeof(EvteRo.Pos_DanhMuc.SYSF_ApprovalPolicies), typeof(EvteRo.Pos_DanhMuc.SYSF_ApprovalPolicies).GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            WaitFor(() => form.Entity?.dtInfo?.Rows.Count > 0 && form.g.Table != null);
+            form.Controls.Find("txtPolicyID", true)[0].Text = "J39P";
+            form.Controls.Find("txtPolicyName", true)[0].Text = "Duyet J39";
+            var rule = form.g.Table.NewRow();
+            rule["Approvers"] = "J39G";
+            form.g.Table.Rows.Add(rule);
+            form.g.Table.Rows.Add(form.g.Table.NewRow());
+            ((Button)form.Controls.Find("btnF4", true)[0]).PerformClick();
+            WaitFor(() => form.Entity.IsViewMode);
+            CloseForms();
+            Assert.Equal(new object[] { "J39G" }, Db.QueryReturnTable("SELECT Approvers FROM sys_ApprovalRules WHERE PolicyID = N'J39P'").Rows.Cast<DataRow>().Select(r => r[0]));
+        }
     }
 }

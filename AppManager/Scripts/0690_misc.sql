@@ -337,7 +337,8 @@ GO
 
 -- Rules of an approval policy (SYSF_ApprovalPolicies grid, ApprovalEntity: select * ... where PolicyID;
 -- Approver cancels them with the policy): per row the business unit, the object kind and the objects
--- chosen (ObjectType / ObjectSelect, ';'-separated), the amount threshold (BreakValue) and the approvers.
+-- chosen (ObjectType / ObjectSelect, ';'-separated), the amount threshold (BreakValue), the approvers and
+-- the user who saved the rule (UserTao).
 IF OBJECT_ID(N'[dbo].[sys_ApprovalRules]') IS NULL
 CREATE TABLE [dbo].[sys_ApprovalRules] (
     [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -347,6 +348,7 @@ CREATE TABLE [dbo].[sys_ApprovalRules] (
     [ObjectSelect] nvarchar(max) NULL,
     [BreakValue] decimal(18,4) NULL,
     [Approvers] nvarchar(max) NULL,
+    [UserTao] nvarchar(50) NULL,
     [Huy] bit NOT NULL DEFAULT ((0)),
     [NgayHuy] datetime NULL,
     [UserHuy] nvarchar(50) NULL

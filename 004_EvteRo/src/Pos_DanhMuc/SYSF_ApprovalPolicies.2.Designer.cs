@@ -66,7 +66,7 @@ namespace EvteRo.Pos_DanhMuc
             // 
             // g
             // 
-            this.g.aaColNotNull = "PolicyID";
+            this.g.aaColNotNull = "Approvers";
             this.g.Rows.Count = 51;
             this.g.Rows.DefaultSize = 20;
             this.g.Size = new System.Drawing.Size(1226, 179);

@@ -210,8 +210,8 @@ private void GetDataForSave()
         row["Huy"] = 0;
         row["UserTao"] = CurrentUser.User;
     }
-    // This runs after PolicyID is written into each row, and the grid's not-null column is
-    // PolicyID.
+    // This runs after PolicyID is written into each row. The grid's not-null column is
+    // Approvers, so a row left without approvers is dropped here.
     g.aaDeleteRowNull();
 }
 

@@ -97,7 +97,7 @@ namespace EvteRo.Pos_DanhMuc
             // 
             // g
             // 
-            this.g.aaColNotNull = "PolicyID";
+            this.g.aaColNotNull = "Approvers";
             this.g.Size = new System.Drawing.Size(1226, 179);
             // 
             // grpLeft
