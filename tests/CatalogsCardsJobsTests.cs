@@ -262,5 +262,32 @@ VALUES (N'J39VIP', N'The doi diem', N'J39KH', '2026-01-02', '2031-12-31', 500, 0
             CloseForms();
             Assert.Equal(new object[] { "J39G" }, Db.QueryReturnTable("SELECT Approvers FROM sys_ApprovalRules WHERE PolicyID = N'J39P'").Rows.Cast<DataRow>().Select(r => r[0]));
         }
+
+        // An approval policy without a name is not saved: its save stops at the warning.
+        [Fact]
+        public void AnApprovalPolicyWithoutANameIsNotSaved()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM sys_ApprovalRules WHERE PolicyID = N'J39Q'; DELETE FROM sys_ApprovalPolicies WHERE PolicyID = N'J39Q'");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            ModuleRegistry.LoadModules();
+            var form = (SydaraChungTu)BaseFormLoader.NewForm(typeof(EvteRo.Pos_DanhMuc.SYSF_ApprovalPolicies), typeof(EvteRo.Pos_DanhMuc.SYSF_ApprovalPolicies).GetCustomAttribute<MenuFormAttribute>());
+            form.Show();
+            WaitFor(() => form.Entity?.dtInfo?.Rows.Count > 0 && form.g.Table != null);
+            form.Controls.Find("txtPolicyID", true)[0].Text = "J39Q";
+            var rule = form.g.Table.NewRow();
+            rule["Approvers"] = "J39G";
+            form.g.Table.Rows.Add(rule);
+            ((Button)form.Controls.Find("btnF4", true)[0]).PerformClick();
+            WaitFor(() => form.Entity.IsViewMode);
+            // "Dữ liệu đã thay đổi, bạn có muốn thoát không?" is answered Có.
+            var yes = new Timer { Interval = 100 };
+            yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+            yes.Start();
+            CloseForms();
+            yes.Stop();
+            Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM sys_ApprovalPolicies WHERE PolicyID = N'J39Q'")));
+        }
     }
 }

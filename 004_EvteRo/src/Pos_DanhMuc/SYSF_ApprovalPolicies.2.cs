@@ -46,7 +46,7 @@ protected override void ReadOnlyMode() // CoreUI ReadOnlyMode
 
 /// <summary>
 /// Pattern CoreUI — BeforeSave: gọi CheckDataBeforeSave() validate client-side,
-/// hiện Msg.Warning + return true nếu có lỗi
+/// hiện Msg.Warning + return false nếu có lỗi
 /// </summary>
 protected override bool BeforeSave() // CoreUI BeforeSave
 {
@@ -54,9 +54,9 @@ protected override bool BeforeSave() // CoreUI BeforeSave
     if (!string.IsNullOrEmpty(err))
     {
         Msg.Warning(err);
-        // Returning true cancels the save. The base check runs only when client-side validation
+        // Returning false cancels the save. The base check runs only when client-side validation
         // found no error.
-        return true; // huỷ save
+        return false; // huỷ save
     }
     return base.BeforeSave();
 }

@@ -27,9 +27,9 @@ namespace EvteRo.Pos_DanhMuc
             if (!string.IsNullOrEmpty(WMess))
             {
                 Msg.Warning(WMess);
-                // Any message shows the warning and returns true here without reaching the base
+                // Any message shows the warning and stops the save here without reaching the base
                 // check.
-                return true;
+                return false;
             }
             return base.BeforeSave();
         }
