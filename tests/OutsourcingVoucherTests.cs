@@ -403,5 +403,27 @@ INSERT INTO S08T_PhieuQuyetToan_ITEM (ID1, RowOrder, MaHang, MaBienThe, TenHang2
                 Assert.Equal(2, ColPXK.Parse(reader).MaHang);
             File.Delete(file);
         }
+
+        // A price list picked on a new contract prices its unpriced line, and the line's discount
+        // and amount follow that price: 2 × 50,000 less 10 % = 90,000.
+        [Fact]
+        public void APriceListPricesANewContractsLineAndItsAmount()
+        {
+            Login();
+            Db.ExecNonQuery(@"INSERT INTO S00T_HangHoa (MaHang, TenHang_V, DVT, SuDung) VALUES (N'M64H', N'Đá M64', N'M2', 1);
+INSERT INTO S00T_DMGiaBan_Info (MaBG, TenBG_V, LoaiBG, SuDung) VALUES (N'M64BG', N'Giá M64', N'0', 1);
+INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES (N'M64BG', N'M64H', N'M64H', N'M2', 50000)");
+            using (var form = Open(typeof(S09F_PhieuHopDong)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                var line = g.Table.NewRow();
+                line["MaHang"] = "M64H"; line["MaBienThe"] = "M64H"; line["SoLuong"] = 2; line["DonGia"] = 0; line["CK"] = 10;
+                g.Table.Rows.Add(line);
+                Find<SydaraComboBox>(form, "cboMaBG").SelectedValue = "M64BG";
+                Application.DoEvents();
+                typeof(S09F_PhieuHopDong).GetMethod("cboMaBG_aaItemChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.Equal(90000d, Convert.ToDouble(line["ThanhTien"]));
+            }
+        }
     }
 }

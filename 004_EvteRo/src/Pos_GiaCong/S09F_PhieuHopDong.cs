@@ -224,8 +224,9 @@ namespace EvteRo.Pos_GiaCong
                         if (dg > 0) continue;
 
                         dr["DonGia"] = rs[0]["GiaBanSi"];
-                        // Discount and line amount here use the formula from CapNhatTienCK and
-                        // CapNhatThanhTienRow, without rounding.
+                        dg = Fields.ToDouble(dr["DonGia"], 0);
+                        // Discount and line amount here use the new price with the formula from
+                        // CapNhatTienCK and CapNhatThanhTienRow, without rounding.
                         dr["TienCK"] = sl * dg * Fields.ToDouble(dr["CK"], 0) / 100;
                         dr["ThanhTien"] = sl * dg - Fields.ToDouble(dr["TienCK"], 0);
                     }
