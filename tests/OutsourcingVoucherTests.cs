@@ -425,5 +425,22 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
                 Assert.Equal(90000d, Convert.ToDouble(line["ThanhTien"]));
             }
         }
+
+        // A document link saved again after its parent's links were cancelled (Delete) is in force
+        // again, as the issue from a processing order links its invoice.
+        [Fact]
+        public void ALinkSavedAgainAfterItsParentsLinksWereCancelledIsInForce()
+        {
+            Login();
+            using (var db = new WelteRex.DbExecutor())
+            {
+                db.BeginTransaction();
+                TalriRo.DataFuncs.LinkChungTu.Save(db, "XGC", "M65PX", "PX-M65", "XHH", "M65HD", "HD-M65");
+                TalriRo.DataFuncs.LinkChungTu.Delete(db, "M65PX");
+                TalriRo.DataFuncs.LinkChungTu.Save(db, "XGC", "M65PX", "PX-M65", "XHH", "M65HD", "HD-M65");
+                db.Commit();
+            }
+            Assert.Equal(false, Db.QueryScalar("SELECT Huy FROM S00T_LinkChungTu WHERE TID1 = N'M65PX' AND FID1 = N'M65HD'"));
+        }
     }
 }

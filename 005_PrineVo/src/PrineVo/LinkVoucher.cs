@@ -30,8 +30,8 @@ namespace PrineVo
         }
 
         /// <summary>
-        /// Returns false without writing when every child is already linked, checked by FID1 only,
-        /// so a second child with a known FID1 is skipped.
+        /// Returns false without writing when every child already has a live link, checked by FID1
+        /// only, so a second child with a known FID1 is skipped.
         /// </summary>
         public static bool Save(string parentType,
             string parentID1,
@@ -50,6 +50,10 @@ namespace PrineVo
                 var exists = DataUtil.SelectOne(t, "FID1='" + it.FromID1?.Replace("'", "''") + "'");
                 if (exists != null)
                 {
+                    // A live link is skipped; one cancelled by Delete is made live again.
+                    if (!Equals(exists["Huy"], true)) continue;
+                    has = true;
+                    exists["Huy"] = false;
                     continue;
                 }
 
@@ -76,7 +80,8 @@ namespace PrineVo
             }
 
             var q = "select * from S00T_LinkChungTu";
-            // Only new rows are written back through the adapter built from this select.
+            // Only new and reactivated rows are written back through the adapter built from this
+            // select.
             Db.QueryUpdateTable(q, t);
             return true;
         }

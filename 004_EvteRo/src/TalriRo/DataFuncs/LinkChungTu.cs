@@ -42,7 +42,10 @@ namespace TalriRo.DataFuncs
                 var row = table.SelectOne("FID1='" + childrenId.FromID1?.Replace("'", "''") + "'");
                 if (row != null)
                 {
-                    // skip
+                    // A live link is skipped; one cancelled by Delete is made live again.
+                    if (!Equals(row["Huy"], true)) continue;
+                    hasNewLink = true;
+                    row["Huy"] = false;
                     continue;
                 }
 

@@ -36,7 +36,7 @@ namespace PrineVo.Forms
             string parentID2, string childType, List<IDRefItem> childrenIDs)
         {
             // Existing links are fetched by parent ID1 only. A child already linked under any
-            // parent type, cancelled or not, is skipped below.
+            // parent type is skipped below, or its link made live again if it was cancelled.
             var dt = Db.FetchTable("select * from S00T_LinkChungTu where TID1=@TID1",
                 "@TID1", SqlDbType.NVarChar, parentID1);
             var any = false;
@@ -44,7 +44,14 @@ namespace PrineVo.Forms
             {
                 // Quotes are doubled for the filter literal. A null FromID1 becomes FID1=''.
                 var row = DataUtil.SelectOne(dt, "FID1='" + item.FromID1?.Replace("'", "''") + "'");
-                if (row != null) continue;
+                if (row != null)
+                {
+                    // A live link is skipped; one cancelled by Delete is made live again.
+                    if (!Equals(row["Huy"], true)) continue;
+                    any = true;
+                    row["Huy"] = false;
+                    continue;
+                }
 
                 // create
                 any = true;
@@ -62,7 +69,7 @@ namespace PrineVo.Forms
                 row["Huy"] = false;
                 row["NgayHT"] = DateTime.Now;
             }
-            // Returns false without writing when every child was already linked.
+            // Returns false without writing when every child already had a live link.
             if (!any) return any;
             var sqlSelect = "select * from S00T_LinkChungTu";
             Db.QueryUpdateTable(sqlSelect, dt);
