@@ -442,5 +442,22 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
             }
             Assert.Equal(false, Db.QueryScalar("SELECT Huy FROM S00T_LinkChungTu WHERE TID1 = N'M65PX' AND FID1 = N'M65HD'"));
         }
+
+        // A settlement sheet's mass group ("Khối lượng") puts the actual m² column under it.
+        [Fact]
+        public void ASettlementSheetsMassGroupPutsItsAreaColumn()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+            {
+                var sheet = package.Workbook.Worksheets.Add("PQT");
+                sheet.Cells["A1"].LoadFromArrays(new[] { new object[] { "STT", "Mã hàng", "Khối lượng", "", "Ghi chú" } });
+                sheet.Cells["D3"].Value = "KhoiLuongM2";
+                package.Save();
+            }
+            using (var reader = new ValvaTix.XlsxReader(file))
+                Assert.Equal(4, ColPQuyetToan.Parse(reader).SoLuongM2);
+            File.Delete(file);
+        }
     }
 }

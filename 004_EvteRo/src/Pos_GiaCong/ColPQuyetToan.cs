@@ -63,7 +63,7 @@ namespace EvteRo.Pos_GiaCong
                 }
 
                 bool isQuyCach = Is(Cols.QuyCach, text);
-                bool isKhoiLuong = Is(Cols.QuyCach, text);
+                bool isKhoiLuong = text.Has("khối lượng");
                 if (isQuyCach)
                 {
                     for (int dk = j; dk < column; dk++)
