@@ -406,7 +406,11 @@ INSERT INTO S04T_DonDatHangBan_ITEM (ID1, RowOrder, MaHang, SoLuong, Huy) VALUES
                 typeof(EvteRo.PosBanHang.InTem.S04F_InTemNhomKinh).GetMethod("SydaraForm_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(form, new object[] { form, new KeyEventArgs(Keys.F9) });
                 cancel.Stop();
-                Assert.Contains(shown, name => name.StartsWith("System.Windows.Forms.CommonDialog"));
+                // Past the row check the print goes on to its dialog, or to Mono's printer settings, which fail once a
+                // print test's queue is gone; before it the screen warns that no row has a label count.
+                var toasts = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>().Append(c))).Select(c => c.Text).ToList();
+                Assert.DoesNotContain(toasts, t => t.StartsWith("Chưa chọn dòng nào"));
+                Assert.True(shown.Any(name => name.StartsWith("System.Windows.Forms.CommonDialog")) || toasts.Any(t => t.StartsWith("In tem lỗi")));
             }
         }
 
