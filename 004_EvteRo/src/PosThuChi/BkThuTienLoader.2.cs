@@ -105,14 +105,14 @@ namespace EvteRo.PosThuChi
 		/// </summary>
 		private Form GetForm(ActionArgs ctx , string id1, bool copy)
 		{
-			var hinhThuc = CoreCols.GetString("HinhThuc", ctx.g);
+			var loaiHt = CoreCols.GetString("HinhThuc", ctx.g);
 			// Only "Chi" opens the payment form. Any other value, empty included, opens the
 			// receipt form.
 			if(StringUtils.IsEqual("Chi" , Fields.ToText(ctx.g.GetValue("ThuChi"))))
 			{
-				return PosForm.ThuChi_PhieuChi(id1, hinhThuc, copy);
+				return PosForm.ThuChi_PhieuChi(id1, loaiHt, copy);
 			} 
-			else return PosForm.ThuChi_PhieuThu(id1, hinhThuc, copy);
+			else return PosForm.ThuChi_PhieuThu(id1, loaiHt, copy);
 		}
 
 		public override void OnDelete(ActionArgs ctx)
