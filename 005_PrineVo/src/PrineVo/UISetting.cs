@@ -760,9 +760,10 @@ namespace PrineVo
                     if (ctrl is SydaraTextBox ada)
                     {
                         bool isNumber = (typeof(double) == dr.Table.Columns[key].DataType || typeof(float) == dr.Table.Columns[key].DataType)
-                            || typeof(Int32) == dr.Table.Columns[key].DataType;
-                        // An empty text box bound to a double, float or Int32 column leaves the
-                        // row value unchanged, which avoids a conversion error on "".
+                            || typeof(Int32) == dr.Table.Columns[key].DataType
+                            || typeof(decimal) == dr.Table.Columns[key].DataType || typeof(Int64) == dr.Table.Columns[key].DataType;
+                        // An empty text box bound to a double, float, decimal, Int32 or Int64 column
+                        // leaves the row value unchanged, which avoids a conversion error on "".
                         if (ada.IsEmpty)
                         {
                             if (!isNumber)
