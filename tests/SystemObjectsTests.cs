@@ -175,5 +175,25 @@ INSERT INTO sys_Approvers (ApproverGroupID, Approver, ApprovalLevel) VALUES (N'G
             System.Threading.Thread.Sleep(300);
             Assert.Equal(0, hits);
         }
+
+        // The change history of a record names a stored update an update, also when its payload (a plain
+        // update statement) shows no changed fields.
+        [Fact]
+        public void AnUpdateInTheChangeHistoryIsNotShownAsADelete()
+        {
+            var revisions = new DataTable();
+            revisions.Columns.Add("NgayGio", typeof(DateTime));
+            revisions.Columns.Add("Username");
+            revisions.Columns.Add("Loai", typeof(int));
+            revisions.Columns.Add("Data");
+            revisions.Rows.Add(DateTime.Now, "admin", 1, TalriRo.ZipUtils.CompressString("update T_AL set Ten = N'B' where ID1 = @ID1"));
+            using (var view = new PrineVo.DbAudit.AuditLogView(new Form { Name = "F_AL" }, "AL1"))
+            {
+                var g = view.Controls.Find("g", true)[0];
+                ((AdaGrid)g).DataSource = revisions;
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(g, new object[] { EventArgs.Empty });
+                Assert.Equal("Cập nhật dữ liệu", view.Controls.Find("lblAction", true)[0].Text);
+            }
+        }
     }
 }

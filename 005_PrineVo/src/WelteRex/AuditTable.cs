@@ -276,7 +276,7 @@ namespace WelteRex
         public static DataTable GetAuditData(string table, string ID1, string tableItem = "")
         {
             string tbl = TableAuditTracker.FullTableAud;
-            string sql = $@"select a.BoPhan,a.ChiNhanh,a.Username,a.NgayGio,a.Data 
+            string sql = $@"select a.BoPhan,a.ChiNhanh,a.Username,a.NgayGio,a.Loai,a.Data 
 from {tbl} a where a.ID1=@ID1 order by a.ID";
             return Db.QueryReturnTable(sql, "@ID1", SqlDbType.NVarChar, ID1);
         }

@@ -205,9 +205,9 @@ namespace PrineVo.DbAudit
                 gInfo.Redraw = true;
             }
 
-            // The label reads only from the info grid's row count. When no header field differs,
-            // the revision is shown as a delete.
-            if (gInfo.Table?.Rows.Count > 0)
+            // The label reads the action stored with the revision (Loai), so a revision whose
+            // header is unchanged or whose payload does not parse is not shown as a delete.
+            if (g.GetValueInt("Loai") != (int)PrineVo.Module.Audit.AuditAction.Delete)
             {
                 lblAction.Text = "Cập nhật dữ liệu";
             }
