@@ -32,5 +32,14 @@ namespace AppManager.Tests
                 && !module.GetHideItem().Contains(m.Name) && (string.IsNullOrEmpty(m.Title) || m.Title == m.Name))).Select(m => m.Name);
             Assert.Empty(raw);
         }
+
+        // A user menu item with a label shows the label just before it in the strip it is added to.
+        [Fact]
+        public void AUserMenuItemShowsItsLabel()
+        {
+            var strip = new MenuStrip();
+            strip.Items.Add(UIBuilder.NewUserMenuItem(new Form(), new MenuActionItem { Name = "mnuBan", Text = "Bán hàng", Label = "Nhóm" }));
+            Assert.Equal(new[] { "Nhóm", "Bán hàng" }, strip.Items.Cast<ToolStripItem>().Select(i => i.Text));
+        }
     }
 }

@@ -165,9 +165,10 @@ namespace PrineVo.Forms
 
         public static ToolStripMenuItem NewUserMenuItem(Form form, MenuActionItem item)
         {
+            IconMenuItem menuLabel = null;
             if (!String.IsNullOrEmpty(item.Label))
             {
-                IconMenuItem menuLabel = new IconMenuItem();
+                menuLabel = new IconMenuItem();
                 menuLabel.ImageTransparentColor = System.Drawing.Color.White;
                 menuLabel.Margin = new System.Windows.Forms.Padding(0, 1, 2, 0);
                 menuLabel.MergeAction = System.Windows.Forms.MergeAction.Append;
@@ -193,6 +194,15 @@ namespace PrineVo.Forms
             btn.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.SizeToFit;
             btn.IconChar = item.Icon;
             btn.IconColor = System.Drawing.Color.FromArgb(0, 122, 204);
+            // The label goes just before btn in the strip that btn is added to, so it sits to its left
+            // (Mono sets the owner before btn is in the strip's items: the label is then added first).
+            if (menuLabel != null)
+                btn.OwnerChanged += (s, e) =>
+                {
+                    if (btn.Owner == null || menuLabel.Owner == btn.Owner) return;
+                    var index = btn.Owner.Items.IndexOf(btn);
+                    if (index < 0) btn.Owner.Items.Add(menuLabel); else btn.Owner.Items.Insert(index, menuLabel);
+                };
 
             // Text equal to Name means no caption was supplied, so it is looked up by key. For
             // example, Name "mnuKho" with Text "mnuKho" uses I18n.Get(RefMenu) when RefMenu is

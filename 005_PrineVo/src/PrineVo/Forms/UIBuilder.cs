@@ -218,9 +218,10 @@ namespace PrineVo.Forms
         /// <param name="item">MenuItem</param>
         public static ToolStripMenuItem NewUserMenuItem(Form form, MenuActionItem item)
         {
+            FontAwesome.Sharp.IconMenuItem label = null;
             if (!string.IsNullOrEmpty(item.Label))
             {
-                new FontAwesome.Sharp.IconMenuItem()
+                label = new FontAwesome.Sharp.IconMenuItem()
                 {
                     ImageTransparentColor = Color.White,
                     Margin = new Padding(0, 1, 2, 0),
@@ -249,6 +250,15 @@ namespace PrineVo.Forms
             btn.ImageScaling = ToolStripItemImageScaling.SizeToFit;
             btn.IconChar = item.Icon;
             btn.IconColor = Color.FromArgb(0, 122, 204);
+            // The label goes just before btn in the strip that btn is added to, so it sits to its left
+            // (Mono sets the owner before btn is in the strip's items: the label is then added first).
+            if (label != null)
+                btn.OwnerChanged += (s, e) =>
+                {
+                    if (btn.Owner == null || label.Owner == btn.Owner) return;
+                    var index = btn.Owner.Items.IndexOf(btn);
+                    if (index < 0) btn.Owner.Items.Add(label); else btn.Owner.Items.Insert(index, label);
+                };
             var text = item.Text;
             // A Text equal to Name is treated as untranslated. The caption is then looked up
             // through I18n, using RefMenu when it is set and Name otherwise.
