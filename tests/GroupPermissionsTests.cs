@@ -150,5 +150,38 @@ namespace AppManager.Tests
             }
             Assert.Equal(1, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM sys_Acl WHERE UserID = N'admin' AND FormName = N'FormU.gU'")));
         }
+
+        // A grid's rights saved with F4 stay the list shown after the save, though a function was
+        // picked in the form tree before the grid mode was chosen.
+        [Fact]
+        public void AGridsRightsStayShownAfterF4()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, TalriRo.User.LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("INSERT INTO sys_ModuleMenu (ModuleID, MenuName, FormName, FormID, Enabled) SELECT TOP 1 ModuleID, N'mnuR', N'FormR', 8101, 1 FROM sys_Module");
+            Db.ExecNonQuery("INSERT INTO sys_ModuleControl (ModuleID, FormID, ControlName) VALUES (81, 8101, N'btnR')");
+            Db.ExecNonQuery("INSERT INTO sys_GridView (GridViewName, ColName, Visible, AllowEdit) VALUES (N'FormR.gR', N'Col1', 1, 1)");
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var yes = new Timer { Interval = 200 };
+            yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+            using (var form = new frmPhanQuyen())
+            {
+                form.Show();
+                T Field<T>(string name) => (T)typeof(frmPhanQuyen).GetField(name, flags).GetValue(form);
+                void Pick(AdaGrid g, string col, string value) => g.Row = Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed)
+                    .First(r => { g.Row = r; return g.GetValueString(col) == value; });
+                Pick(Field<AdaGrid>("gUser"), "UserID", "admin");
+                Pick(Field<AdaGrid>("gTree"), "FormName", "FormR");
+                Field<RadioButton>("radPhanQuyenGrid").Checked = true;
+                Pick(Field<AdaGrid>("gTreeGrid"), "GridViewName", "FormR.gR");
+                typeof(frmPhanQuyen).GetMethod("GTreeGrid_MouseClick", flags).Invoke(form, new object[] { null, null });
+                yes.Start();
+                form.btnF4_Click(null, null);
+                yes.Stop();
+                Assert.Equal("FormR.gR", Field<DataTable>("dtRole").Rows.Cast<DataRow>().Single()["FormName"]);
+            }
+        }
     }
 }

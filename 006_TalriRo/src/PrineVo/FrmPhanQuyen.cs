@@ -197,9 +197,9 @@ namespace PrineVo
 
             }
             // Cleared after every save, so permission data cached elsewhere is read again. The
-            // role list is then reloaded from the database for the same tree node.
+            // role list is then reloaded from the database for the same node of the tree in use.
             CacheManager.Clear();
-            LoadSelectedTreeNode();
+            if (radPhanQuyenForm.Checked) { LoadSelectedTreeNode(); } else { GTreeGrid_MouseClick(null, null); }
         }
 
         private void SavePhanQuyenForm()
