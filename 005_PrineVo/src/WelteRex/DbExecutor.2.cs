@@ -909,8 +909,8 @@ WHERE TABLE_NAME = @table";
         }
 
         /// <summary>
-        /// Creates a memory-optimized table type dbo.&lt;tableName&gt; that copies the columns of
-        /// the table, only when the type does not exist yet. Later schema changes are not applied
+        /// Creates a table type dbo.&lt;tableName&gt; that copies the columns of the table, only
+        /// when the type does not exist yet. Later schema changes are not applied
         /// to an existing type.
         /// </summary>
         public void CreateTableType(string tableName)
@@ -935,7 +935,7 @@ where TABLE_NAME = @tablename AND TABLE_SCHEMA = @schemaname
 order by ORDINAL_POSITION;
 
 set @sql = stuff(@sql, 1, 1, N'CREATE TYPE [' + @schemaname + N'].[' + @tablename + N'] AS TABLE(')
-    + nchar(13) + nchar(10) + ') WITH ( MEMORY_OPTIMIZED = ON )' ;
+    + nchar(13) + nchar(10) + ')' ;
 
 exec sp_executesql @sql;
 END";

@@ -1031,10 +1031,9 @@ WHERE TABLE_NAME = @table";
         /// </summary>
         public void CreateTableType(string tableName)
         {
-            // Creates dbo.{tableName} as a memory-optimized table type with the table's columns in
-            // ORDINAL_POSITION order. It runs only while the type does not exist, so later changes
-            // to the table do not reach the type. Memory-optimized types need a database that
-            // supports In-Memory OLTP.
+            // Creates dbo.{tableName} as a table type with the table's columns in ORDINAL_POSITION
+            // order. It runs only while the type does not exist, so later changes to the table do
+            // not reach the type.
             string sql = $@" 
 declare
     @tablename nvarchar(100)='{tableName}',
@@ -1053,7 +1052,7 @@ where TABLE_NAME = @tablename AND TABLE_SCHEMA = @schemaname
 order by ORDINAL_POSITION;
 
 set @sql = stuff(@sql, 1, 1, N'CREATE TYPE [' + @schemaname + N'].[' + @tablename + N'] AS TABLE(')
-    + nchar(13) + nchar(10) + ') WITH ( MEMORY_OPTIMIZED = ON )' ;
+    + nchar(13) + nchar(10) + ')' ;
 
 exec sp_executesql @sql;
 END";
