@@ -183,5 +183,33 @@ namespace AppManager.Tests
                 Assert.Equal("FormR.gR", Field<DataTable>("dtRole").Rows.Cast<DataRow>().Single()["FormName"]);
             }
         }
+
+        // A group added on the rights screen in grid mode leaves the picked grid's rights shown,
+        // not those of the function picked before in the form tree.
+        [Fact]
+        public void AGroupAddedInGridModeLeavesTheGridsRightsShown()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(Application.StartupPath, "DbUp.last"));
+            DbMigrate.DbUpdate(new NoopMigrateReporter());
+            Assert.Equal(DialogResult.OK, TalriRo.User.LoginProcessor.DoLogin("admin", "admin"));
+            Db.ExecNonQuery("INSERT INTO sys_ModuleMenu (ModuleID, MenuName, FormName, FormID, Enabled) SELECT TOP 1 ModuleID, N'mnuS', N'FormS', 8201, 1 FROM sys_Module");
+            Db.ExecNonQuery("INSERT INTO sys_ModuleControl (ModuleID, FormID, ControlName) VALUES (82, 8201, N'btnS')");
+            Db.ExecNonQuery("INSERT INTO sys_GridView (GridViewName, ColName, Visible, AllowEdit) VALUES (N'FormS.gS', N'Col1', 1, 1)");
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            using (var form = new frmPhanQuyen())
+            {
+                form.Show();
+                T Field<T>(string name) => (T)typeof(frmPhanQuyen).GetField(name, flags).GetValue(form);
+                void Pick(AdaGrid g, string col, string value) => g.Row = Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed)
+                    .First(r => { g.Row = r; return g.GetValueString(col) == value; });
+                Field<RadioButton>("radGroup").Checked = true;
+                Pick(Field<AdaGrid>("gTree"), "FormName", "FormS");
+                Field<RadioButton>("radPhanQuyenGrid").Checked = true;
+                Pick(Field<AdaGrid>("gTreeGrid"), "GridViewName", "FormS.gS");
+                typeof(frmPhanQuyen).GetMethod("onLoadGroup", flags).Invoke(form, null);
+                Assert.Equal("FormS.gS", Field<DataTable>("dtRole").Rows.Cast<DataRow>().Single()["FormName"]);
+            }
+        }
     }
 }

@@ -483,9 +483,9 @@ where a.GroupID = @GroupID and a.FormName = @GridViewName";
                 gUser.Redraw = true;
                 gTree.Refresh();
 
-                // Reloads gRole for the tree node that is still selected, so it shows the rights
-                // after the change.
-                LoadSelectedTreeNode();
+                // Reloads gRole for the node still selected in the tree in use, so it shows the
+                // rights after the change.
+                if (radPhanQuyenForm.Checked) { LoadSelectedTreeNode(); } else { GTreeGrid_MouseClick(null, null); }
             }
             catch (Exception ex)
             {
@@ -506,7 +506,7 @@ where a.GroupID = @GroupID and a.FormName = @GridViewName";
         {
             LoadGroup();
             gUser.Select();
-            LoadSelectedTreeNode();
+            if (radPhanQuyenForm.Checked) { LoadSelectedTreeNode(); } else { GTreeGrid_MouseClick(null, null); }
         }
 
         private void gUser_DoubleClick(object sender, EventArgs e)
