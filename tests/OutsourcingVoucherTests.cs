@@ -459,5 +459,25 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
                 Assert.Equal(4, ColPQuyetToan.Parse(reader).SoLuongM2);
             File.Delete(file);
         }
+
+        // A quotation line whose total a helper rebuilt (as after a component price) still follows
+        // its quantity: 3 × 1,000 = 3,000.
+        [Fact]
+        public void AQuotationLineRebuiltByAHelperFollowsItsQuantity()
+        {
+            Login();
+            using (var form = Open(typeof(S09F_PhieuBaoGia)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                var line = g.Table.NewRow();
+                line["MaHang"] = line["MaBienThe"] = "M81H"; line["SoLuong"] = 2; line["DonGia"] = 1000; line["CK"] = 0; line["TienCK"] = 0; line["ThanhTien"] = 0; line["STTien"] = false;
+                g.Table.Rows.Add(line);
+                g.Row = Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed).First(r => g.GetDataRow(r) == line);
+                typeof(S09F_PhieuBaoGia).GetMethod("CapNhatThanhTienRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                g[g.Row, "SoLuong"] = 3;
+                typeof(S09F_PhieuBaoGia).GetMethod("g_AfterEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { g, new C1.Win.C1FlexGrid.RowColEventArgs(g.Row, g.Cols.IndexOf("SoLuong")) });
+                Assert.Equal(3000d, Convert.ToDouble(line["ThanhTien"]));
+            }
+        }
     }
 }

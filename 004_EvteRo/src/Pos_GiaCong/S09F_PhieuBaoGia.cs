@@ -614,13 +614,9 @@ namespace EvteRo.Pos_GiaCong
             double soluong = Fields.ToDouble(this.g.GetValue("SoLuong"));
             double dongia = Fields.ToDouble(this.g.GetValue("DonGia"));
             double ckTienCK = Fields.ToDouble(this.g.GetValue("TienCK"));
-            double ThanhTien = Fields.ToDouble(this.g.GetValue("ThanhTien"));
-            // STTien records whether the total on screen differed from the formula before it is
-            // overwritten. The total is then always set to quantity × price − discount amount,
-            // whatever the flag says.
-            bool sua = (ThanhTien != soluong * dongia - ckTienCK);
-
-            this.g[this.g.Row, "STTien"] = sua;
+            // The total is set to quantity × price − discount amount, so it is no longer a typed
+            // one: STTien is cleared and later edits keep the total up to date.
+            this.g[this.g.Row, "STTien"] = false;
             this.g[this.g.Row, "ThanhTien"] = soluong * dongia - ckTienCK;
             TinhTongTien();
         }
