@@ -479,5 +479,25 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
                 Assert.Equal(3000d, Convert.ToDouble(line["ThanhTien"]));
             }
         }
+
+        // A code-change slip's issue volume counts its pieces, as its receipt side does: 3 pieces
+        // of 2000 × 500 × 20 mm are 0.06 m³.
+        [Fact]
+        public void ACodeChangeSlipsIssueVolumeCountsItsPieces()
+        {
+            Login();
+            using (var form = EvteRo.Pos_Kho.S01F_PhieuCKhoCMa.GCCM(""))
+            {
+                form.Show();
+                WaitFor(() => form.Entity.dtItem?.Columns.Count > 0 && form.Entity.dtInfo?.Rows.Count > 0);
+                var g = Find<FlatGrid>(form, "g");
+                var line = form.Entity.dtItem.NewRow();
+                line["MaHangX"] = "M93H"; line["DoDaiX"] = 2000; line["DoRongX"] = 500; line["DoDayX"] = 20; line["SoLuongCWX"] = 3;
+                form.Entity.dtItem.Rows.Add(line);
+                g.Row = 0;
+                typeof(EvteRo.Pos_Kho.S01F_PhieuCKhoCMa).GetMethod("g_AfterEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { g, new FlatEditEventArgs(0, g.Columns["SoLuongCWX"].Index, "SoLuongCWX") });
+                Assert.Equal(0.06, Convert.ToDouble(line["SoLuongM3X"]));
+            }
+        }
     }
 }

@@ -665,7 +665,7 @@ namespace EvteRo.Pos_Kho
             else if (CoreCols.Is("DoDaiX", c) || CoreCols.Is("DoRongX", c) || CoreCols.Is("DoDayX", c) || CoreCols.Is("SoLuongCWX", c) || CoreCols.Is("GiaVonX", c))
             {
                 // For outgoing dimensions, SoLuongX is set to the same value as SoLuongM2X. The m3
-                // figure here is computed with a count of 1.
+                // figure counts the pieces, as the receipt side does.
                 var dodai = CoreCols.GetDouble("DoDaiX", g);
                 var dorong = CoreCols.GetDouble("DoRongX", g);
                 var dodayX = CoreCols.GetDouble("DoDayX", g);
@@ -673,7 +673,7 @@ namespace EvteRo.Pos_Kho
 
                 var sl2 = Fields.GetSoLuongM2(dodai, dorong, slcwX);
                 var sl3 = Fields.GetSoLuongM(dodai, slcwX);
-                var sl4 = Fields.GetSoLuongM3(dodai, dorong, dodayX, 1d);
+                var sl4 = Fields.GetSoLuongM3(dodai, dorong, dodayX, slcwX);
 
                 CoreCols.SetValue("SoLuongX", g, sl2);
                 CoreCols.SetValue("SoLuongM2X", g, sl2);

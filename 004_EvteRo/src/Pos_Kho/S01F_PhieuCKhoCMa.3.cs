@@ -796,7 +796,7 @@ public partial class S01F_PhieuCKhoCMa : SydaraFormChungTu
 
             var slm2 = TalriRo.Fields.GetSoLuongM2(doDai, doRong, slcw);
             var slm = TalriRo.Fields.GetSoLuongM(doDai, slcw);
-            var slm3 = TalriRo.Fields.GetSoLuongM3(doDai, doRong, doDay, 1);
+            var slm3 = TalriRo.Fields.GetSoLuongM3(doDai, doRong, doDay, slcw);
 
             // The issue quantity is overwritten with the area figure, so a hand-typed SoLuongX is
             // replaced whenever a dimension or the piece count changes.
@@ -832,8 +832,7 @@ public partial class S01F_PhieuCKhoCMa : SydaraFormChungTu
 
         var slm2 = TalriRo.Fields.GetSoLuongM2(doDai, doRong, slcw);
         var slm = TalriRo.Fields.GetSoLuongM(doDai, slcw);
-        // Here the volume uses slcw, while g_AfterEdit computes its issue volume with a count of
-        // 1.
+        // Here the volume uses slcw, as g_AfterEdit's issue volume does.
         var slm3 = TalriRo.Fields.GetSoLuongM3(doDai, doRong, doDay, slcw);
 
         if (CoreCols.GetDouble(EvteRo.Pos_Modules.Cols.DoDaiN, g) <= 0)

@@ -774,7 +774,7 @@ namespace EvteRo.Pos_Kho
 				double soLuongCW = CoreCols.GetDouble("SoLuongCWX", this.g);
 				double slM2 = Fields.GetSoLuongM2(doDai, doRong, soLuongCW);
 				double slM = Fields.GetSoLuongM(doDai, soLuongCW);
-				double slM3 = Fields.GetSoLuongM3(doDai, doRong, doDay, 1.0);
+				double slM3 = Fields.GetSoLuongM3(doDai, doRong, doDay, soLuongCW);
 				CoreCols.SetValue("SoLuongX", this.g, slM2);
 				CoreCols.SetValue("SoLuongM2X", this.g, slM2);
 				CoreCols.SetValue("SoLuongMX", this.g, slM);
