@@ -499,5 +499,20 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
                 Assert.Equal(0.06, Convert.ToDouble(line["SoLuongM3X"]));
             }
         }
+
+        // An outsourcing order sheet whose last column is its "Ghi chú" maps the notes to that column.
+        [Fact]
+        public void AnOrderSheetsLastColumnIsScanned()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            using (var package = new OfficeOpenXml.ExcelPackage(new FileInfo(file)))
+            {
+                package.Workbook.Worksheets.Add("LGC").Cells["A1"].LoadFromArrays(new[] { new object[] { "STT", "Mã HH", "Tên VT", "ĐVT", "Ghi chú" } });
+                package.Save();
+            }
+            using (var reader = new ValvaTix.XlsxReader(file))
+                Assert.Equal(5, ColLenhGiaCong.Parse(reader).GhiChu);
+            File.Delete(file);
+        }
     }
 }

@@ -44,7 +44,7 @@ namespace EvteRo.Pos_GiaCong
             var cols = new ColPQuyetToan();
             headerRow = cols.FindHeaderRow(reader, headerRow);
             int column = reader.Worksheet.Dimension.End.Column;
-            for (int j = 1; j < column; j++)
+            for (int j = 1; j <= column; j++)
             {
                 var head = reader.Worksheet.Cells[headerRow, j];
                 string text = reader.Worksheet.Cells[headerRow, j].ToText();
@@ -66,7 +66,7 @@ namespace EvteRo.Pos_GiaCong
                 bool isKhoiLuong = text.Has("khối lượng");
                 if (isQuyCach)
                 {
-                    for (int dk = j; dk < column; dk++)
+                    for (int dk = j; dk <= column; dk++)
                     {
                         text = reader.Worksheet.Cells[headerRow + 2, dk].ToText();
 
@@ -86,7 +86,7 @@ namespace EvteRo.Pos_GiaCong
 
                 if (isKhoiLuong)
                 {
-                    for (int dk = j; dk < column; dk++)
+                    for (int dk = j; dk <= column; dk++)
                     {
                         text = reader.Worksheet.Cells[headerRow + 2, dk].ToText();
                         if (Is(Cols.KhoiLuongM2, text)) cols.SoLuongM2 = dk;

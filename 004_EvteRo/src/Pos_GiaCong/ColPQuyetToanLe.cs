@@ -34,7 +34,7 @@ namespace EvteRo.Pos_GiaCong
             var cols = new ColPQuyetToanLe();
             headerRow = cols.FindHeaderRow(reader, headerRow);
             int column = reader.Worksheet.Dimension.End.Column;
-            for (int j = 1; j < column; j++)
+            for (int j = 1; j <= column; j++)
             {
                 var head = reader.Worksheet.Cells[headerRow, j];
                 string text = reader.Worksheet.Cells[headerRow, j].ToText();
@@ -65,7 +65,7 @@ namespace EvteRo.Pos_GiaCong
 
                 if (isQuyCach)
                 {
-                    for (int dk = j; dk < column; dk++)
+                    for (int dk = j; dk <= column; dk++)
                     {
                         text = reader.Worksheet.Cells[headerRow + 1, dk].ToText();
 
@@ -77,7 +77,7 @@ namespace EvteRo.Pos_GiaCong
 
                 if (isKhoiLuong)
                 {
-                    for (int dk = j; dk < column; dk++)
+                    for (int dk = j; dk <= column; dk++)
                     {
                         text = reader.Worksheet.Cells[headerRow + 1, dk].ToText();
                         if (Is(Cols.SoLuongCW, text)) cols.SoLuongCW = dk;

@@ -39,7 +39,7 @@ namespace EvteRo.Pos_GiaCong
             cols.SubTotalCol = "H";
             headerRow = cols.FindHeaderRow(reader, headerRow);
             int column = reader.Worksheet.Dimension.End.Column;
-            for (int j = 1; j < column; j++)
+            for (int j = 1; j <= column; j++)
             {
                 string text = reader.Worksheet.Cells[headerRow, j].ToText();
                 if (Is(Cols.DienGiai, text)) // Cột Diễn Giải
@@ -63,7 +63,7 @@ namespace EvteRo.Pos_GiaCong
                 bool isKhoiLuong = text.Has("khối lượng");
                 if (isKhoiLuong)
                 {
-                    for (int dk = j; dk < column; dk++)
+                    for (int dk = j; dk <= column; dk++)
                     {
                         text = reader.Worksheet.Cells[headerRow + 1, dk].ToText();
                         if (Is(Cols.KhoiLuongM2, text)) cols.SoLuongM2 = dk;
@@ -75,7 +75,7 @@ namespace EvteRo.Pos_GiaCong
 
                 if (isQuyCach)
                 {
-                    for (int dk = j; dk < column; dk++)
+                    for (int dk = j; dk <= column; dk++)
                     {
                         text = reader.Worksheet.Cells[headerRow + 1, dk].ToText();
 

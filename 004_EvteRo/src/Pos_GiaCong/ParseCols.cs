@@ -47,7 +47,7 @@ namespace EvteRo.Pos_GiaCong {
             ColHopDong cols = new ColHopDong();
             headerRow = cols.FindHeaderRow(reader, headerRow);
             int limitCol = reader.Worksheet.Dimension.End.Column;
-            for (int col = 1; col < limitCol; col++) {
+            for (int col = 1; col <= limitCol; col++) {
                 ExcelRange range = reader.Worksheet.Cells[headerRow, col];
                 string name = reader.Worksheet.Cells[headerRow, col].ToText();
                 if (CoreCols.Is("ĐVT", name) || CoreCols.Is("DVT", name)) {
@@ -80,7 +80,7 @@ namespace EvteRo.Pos_GiaCong {
                 if (!is1 && !is2 && !is3) continue;
 
                 if (is2) {
-                    for (int col2 = col; col2 < limitCol; col2++) {
+                    for (int col2 = col; col2 <= limitCol; col2++) {
                         name = reader.Worksheet.Cells[headerRow + 1, col2].ToText();
                         if (CoreCols.Is("DIỆN TÍCH (M2)", name)) {
                             cols.SoLuongM2 = col2;
@@ -93,7 +93,7 @@ namespace EvteRo.Pos_GiaCong {
                 }
 
                 if (is1) {
-                    for (int col3 = col; col3 < limitCol; col3++) {
+                    for (int col3 = col; col3 <= limitCol; col3++) {
                         name = reader.Worksheet.Cells[headerRow + 1, col3].ToText();
                         if (CoreCols.Is("DÀI", name)) {
                             cols.DoDai = col3;
@@ -106,7 +106,7 @@ namespace EvteRo.Pos_GiaCong {
                 }
 
                 if (is3) {
-                    for (int col4 = col; col4 < limitCol; col4++) {
+                    for (int col4 = col; col4 <= limitCol; col4++) {
                         name = reader.Worksheet.Cells[headerRow + 1, col4].ToText();
                         if (CoreCols.Is("ĐƠN GIÁ ĐÁ (C+O)", name)) {
                             cols.GiaDa = col4;
@@ -200,7 +200,7 @@ namespace EvteRo.Pos_GiaCong {
             ColLenhGiaCong cols = new ColLenhGiaCong();
             headerRow = cols.FindHeaderRow(reader, headerRow);
             int limitCol = reader.Worksheet.Dimension.End.Column;
-            for (int col = 1; col < limitCol; col++) {
+            for (int col = 1; col <= limitCol; col++) {
                 string name = reader.Worksheet.Cells[headerRow, col].ToText();
                 if (CoreCols.Is("ĐVT", name) || CoreCols.Is("DVT", name)) {
                     cols.DVT = col;
