@@ -514,5 +514,26 @@ INSERT INTO S00T_DMGiaBan_Item (MaBG, MaHang, MaHangPrimary, MaDVT, Gia1) VALUES
                 Assert.Equal(5, ColLenhGiaCong.Parse(reader).GhiChu);
             File.Delete(file);
         }
+
+        // An issue from an outsourcing order keeps an amount typed on its line when the quantity
+        // changes after it: 2,500 stays, not 3 × 1,000.
+        [Fact]
+        public void AnIssueLinesTypedAmountStaysWhenItsQuantityChanges()
+        {
+            Login();
+            using (var form = Open(typeof(S08F_PXKTuLGC)))
+            {
+                var g = Find<AdaGrid>(form, "g");
+                var line = g.Table.NewRow();
+                line["MaHang"] = line["MaBienThe"] = "M80H"; line["SoLuong"] = 2; line["GiaVon"] = 1000; line["ThanhTien"] = 2500;
+                g.Table.Rows.Add(line);
+                g.Row = Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed).First(r => g.GetDataRow(r) == line);
+                var afterEdit = typeof(S08F_PXKTuLGC).GetMethod("g_AfterEdit", BindingFlags.NonPublic | BindingFlags.Instance);
+                afterEdit.Invoke(form, new object[] { g, new C1.Win.C1FlexGrid.RowColEventArgs(g.Row, g.Cols.IndexOf("ThanhTien")) });
+                g[g.Row, "SoLuong"] = 3;
+                afterEdit.Invoke(form, new object[] { g, new C1.Win.C1FlexGrid.RowColEventArgs(g.Row, g.Cols.IndexOf("SoLuong")) });
+                Assert.Equal(2500d, Convert.ToDouble(line["ThanhTien"]));
+            }
+        }
     }
 }

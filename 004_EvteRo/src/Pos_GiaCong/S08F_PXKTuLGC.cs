@@ -386,13 +386,14 @@ namespace EvteRo.Pos_GiaCong
         }
         /// <summary>
         /// Amount is quantity times price on the current row, for example 2.5 times 40 gives 100,
-        /// and the totals are then recalculated.
+        /// unless it was typed by hand (STTien), and the totals are then recalculated.
         /// </summary>
         private void CapNhatThanhTienRow()
         {
             double soLuong = Fields.ToDouble(g.GetValue(Cols.SoLuong), 0);
             double donGiaHaiSan = Fields.ToDouble(g.GetValue(Cols.GiaVon), 0);
-            g[g.Row, Cols.ThanhTien] = soLuong * donGiaHaiSan;
+            if (!Fields.ToBool(g[g.Row, "STTien"]))
+                g[g.Row, Cols.ThanhTien] = soLuong * donGiaHaiSan;
             TinhTongTien();
         }
 
