@@ -232,6 +232,21 @@ INSERT INTO S00T_DKTonKho (Nam, MaKho, MaHang, SoLuong, ThanhTien) VALUES (YEAR(
             CloseForms();
         }
 
+        // "Truy vấn phiếu xuất kho" on a material calculation with no live issue slip opens an empty issue slip.
+        [Fact]
+        public void ACalculationWithoutAnIssueSlipOpensAnEmptyOne()
+        {
+            Start();
+            Db.ExecNonQuery("DELETE FROM S06T_TinhDinhLuong_INFO WHERE ID1 = N'C78TDM1'; INSERT INTO S06T_TinhDinhLuong_INFO (ID1, ID2, NgayLap, LoaiCT, Huy) VALUES (N'C78TDM1', N'TDM-C78-1', GETDATE(), N'TDM', 0)");
+            var list = (SydaraFormBangKe)Open(typeof(BkTinhDinhLuongLoader));
+            list.BtnF6Click();
+            WaitFor(() => list.g.Table?.Select("ID1 = 'C78TDM1'").Length > 0);
+            list.g.Row = list.g.FindRow("C78TDM1", list.g.Rows.Fixed, list.g.Cols.IndexOf("ID1"), false);
+            list.Adapter.Events["Truy vấn phiếu xuất kho"].Action(ActionArgs.Form(list).Build());
+            Assert.Single(Application.OpenForms.OfType<EvteRo.Pos_Kho.S01F_PhieuXuatKho>());
+            CloseForms();
+        }
+
         // A voucher dated in a month locked in S10T_KhoaSoCT is locked; one a month later is not.
         [Fact]
         public void AVoucherDatedInALockedMonthIsLocked()

@@ -94,10 +94,9 @@ namespace EvteRo.Modules
                 if (String.IsNullOrEmpty(ctx.ID1)) {
                     return;
                 }
-                // QueryScalar returns a value that ToString is then called on, so a calculation
-                // with no live issue slip can fail here instead of opening an empty form.
-                // Cancelled slips (Huy = 1) are excluded.
-                string ID2 = Db.QueryScalar("SELECT top(1) ID1 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1Ref = @ID1 and isnull(Huy,0) = 0 GROUP BY ID1", "@ID1", SqlDbType.NVarChar, ctx.ID1).ToString();
+                // QueryScalar returns null for a calculation with no live issue slip; Convert.ToString
+                // turns that into "", so an empty form opens. Cancelled slips (Huy = 1) are excluded.
+                string ID2 = Convert.ToString(Db.QueryScalar("SELECT top(1) ID1 FROM dbo.S01T_PhieuNXCKho_INFO WHERE ID1Ref = @ID1 and isnull(Huy,0) = 0 GROUP BY ID1", "@ID1", SqlDbType.NVarChar, ctx.ID1));
                 ctx.ShowForm(PosForm.Kho_XuatKho(ID2));
             });
             // Lists the uncancelled sales invoices that are linked to this calculation through
