@@ -337,7 +337,7 @@ WHERE FID1  = '{SqlText(ctx.g.ID)}'");
                     .OnCoppy(onCopy)
                     .OnNewEdit(onNewEdit)
                     .Event("Khai báo duyệt", onSetApproval)
-                    .OnDelete((ctx) => PosBanHangs.DeleteDNSX(ctx.g.ID1List, ctx.g.ID2List));
+                    .OnDelete((ctx) => PosBanHangs.DeleteQTSX(ctx.g.ID1List, ctx.g.ID2List));
 
             // The same rule as for bills of materials applies: approval actions exist only when
             // approval is enabled for QTSX.
