@@ -38,7 +38,7 @@ namespace EvteRo.PosOmni.Haravan {
                     row["NgayTao"] = item.CreatedAt;
                     row["MaKH"] = CustomerField(item, "id");
                 }
-                row["NgaySua"] = item.CreatedAt;
+                row["NgaySua"] = item.UpdatedAt;
                 // Last name then first name, with no separator.
                 row["TenKH"] = string.Concat(CustomerField(item, "last_name"), CustomerField(item, "first_name"));
                 row["MaTrangThai"] = "";
