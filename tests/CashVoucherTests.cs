@@ -234,5 +234,28 @@ INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, LoaiCT, LoaiPhieu, HinhThuc, Ngay
             }
             CloseForms();
         }
+
+        // A new receipt asked for as a bank receipt ("NH", the wholesale invoice's "Tạo phiếu thu
+        // ngân hàng") stays one: it starts on a bank fund, not on the list's first fund, the cash one.
+        [Fact]
+        public void ANewBankReceiptStartsOnABankFund()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_HinhThucTT WHERE Ma = N'VJ29NH') INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'VJ29NH', N'Ngân hàng VJ29', N'NH')");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var form = new S05F_PhieuThuTien_TTH("", "NH");
+            form.Show();
+            WaitFor(() => !form.cboHinhThuc.IsEmpty);
+            Assert.NotEqual("TM", form.cboHinhThuc.SelectedValue);
+            Assert.Equal("NH", typeof(S05F_PhieuThuTien_TTH).GetField("strHinhThuc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+            // "Dữ liệu đã thay đổi, bạn có muốn thoát không?" is answered Có.
+            var yes = new Timer { Interval = 100 };
+            yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+            yes.Start();
+            CloseForms();
+            yes.Stop();
+        }
     }
 }
