@@ -121,6 +121,30 @@ INSERT INTO S04T_DonDatHangBan_ITEM (ID1, MaHang, MaDVT, SoLuong, Huy) VALUES (N
             }
         }
 
+        // Once an amount has been received on a service invoice, editing it keeps its debtor
+        // ("Người nợ") locked: picking another buyer leaves the debtor as it is.
+        [Fact]
+        public void APaidServiceInvoicesDebtorStaysWhenTheBuyerChanges()
+        {
+            Start();
+            Catalog();
+            Db.ExecNonQuery(@"DELETE FROM S04T_HOADONBAN_INFO WHERE ID1 = N'SJDV1'; DELETE FROM S10T_CongNoCT_PhaiThu WHERE ID1 = N'SJDV1';
+DELETE FROM S00T_KhachHang WHERE MaKH = N'SJKH2'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, LoaiKH, IsKH) VALUES (N'SJKH2', N'Khách SJ 2', 4, 1);
+INSERT INTO S04T_HOADONBAN_INFO (ID1, ID2, LoaiCT, NgayLap, MaKH, MaKH2, MaKho, TongTien, Huy) VALUES (N'SJDV1', N'DV-SJ-1', N'HDS', GETDATE(), N'SJKH1', N'SJKH1', N'SJK', 300000, 0);
+INSERT INTO S10T_CongNoCT_PhaiThu (ID1, ID2, MaKH, TongThanhToan, TienDaTra, TienConNo) VALUES (N'SJDV1', N'DV-SJ-1', N'SJKH1', 300000, 100000, 200000)");
+            using (var form = new S04F_HoaDonDichVu("SJDV1", false))
+            {
+                form.Show();
+                Pump(() => form.Entity?.dtItem != null && form.cboMaKH.SelectedValue == "SJKH1");
+                if (form.Entity.IsViewMode) ((Button)form.Controls.Find("btnF2", true).Single()).PerformClick();
+                Pump(() => !form.cboMaKH.Enabled);
+                Assert.False(form.cboMaKH.Enabled);
+                form.cboMaKH2.SelectedValue = "SJKH2";
+                Pump(() => form.cboMaKH2.SelectedRow != null, 5);
+                Assert.Equal("SJKH1", form.cboMaKH.SelectedValue);
+            }
+        }
+
         // The repair screen ("Màn hình sửa chữa") opens with its right-hand header (both boxes on
         // NgayLap: the date and the time) and its line grid.
         [Fact]

@@ -929,7 +929,9 @@ namespace EvteRo.BanHang
             txtField1.Text = cboMaKH2.SelectedName;
             txtDiaChi.Text = Convert.ToString(dtInfo.Rows[0]["DiaChi"]);
             txtDienThoai.Text = Convert.ToString(dtInfo.Rows[0]["DienThoai"]);
-            cboMaKH.SelectedValue = CoreCols.GetString("ContactID", dtInfo.Rows[0]);
+            // The debtor stays as it is while AfterEdit keeps it locked (an amount already received).
+            if (IsNewForm || TienDaTra <= 0)
+                cboMaKH.SelectedValue = CoreCols.GetString("ContactID", dtInfo.Rows[0]);
             // Sales staff are taken from the customer only when none is chosen, and the price list
             // only when the customer has one.
             if (cboMaNVKD.IsEmpty)

@@ -1117,7 +1117,9 @@ namespace EvteRo.BanHang
                 txtDienThoai.Text = Convert.ToString(dt.Rows[0]["DienThoai"]);
 
                 // Người nợ tự động theo người mua, validate sẽ khắc phục sau, dể dàng hơn tự động change
-                cboMaKH.SelectedValue = CoreCols.GetString("ContactID", dt.Rows[0]);
+                // The debtor stays as it is while AfterEdit keeps it locked (an amount already received).
+                if (IsNewForm || TienDaTra <= 0)
+                    cboMaKH.SelectedValue = CoreCols.GetString("ContactID", dt.Rows[0]);
 
                 if (cboMaNVKD.IsEmpty)
                 {

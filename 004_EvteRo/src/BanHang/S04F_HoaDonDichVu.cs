@@ -942,8 +942,10 @@ namespace EvteRo.BanHang
                 txtDiaChi.Text = Convert.ToString(dtInfoKH.Rows[0]["DiaChi"]);
                 txtDienThoai.Text = Convert.ToString(dtInfoKH.Rows[0]["DienThoai"]);
                 // The debtor is the buyer's ContactID ("Đối tượng ghi nợ"), else the buyer itself.
+                // It stays as it is while AfterEdit keeps it locked (an amount already received).
                 var contactID = CoreCols.GetString("ContactID", dtInfoKH.Rows[0]);
-                cboMaKH.SelectedValue = string.IsNullOrEmpty(contactID) ? makh : contactID;
+                if (IsNewForm || TienDaTra <= 0)
+                    cboMaKH.SelectedValue = string.IsNullOrEmpty(contactID) ? makh : contactID;
                 if (cboMaNVKD.IsEmpty)
                     cboMaNVKD.SetByValue(Convert.ToString(dtInfoKH.Rows[0]["SalespersonID"]));
 
