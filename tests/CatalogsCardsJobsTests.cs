@@ -289,5 +289,17 @@ VALUES (N'J39VIP', N'The doi diem', N'J39KH', '2026-01-02', '2031-12-31', 500, 0
             yes.Stop();
             Assert.Equal(0, Convert.ToInt32(Db.QueryScalar("SELECT COUNT(*) FROM sys_ApprovalPolicies WHERE PolicyID = N'J39Q'")));
         }
+
+        // An approval rule's object type "Nhân viên" (no stored list) lists the staff, not the
+        // departments of "Bộ phận".
+        [Fact]
+        public void AnApprovalRulesStaffTypeListsTheStaff()
+        {
+            Migrate();
+            Db.ExecNonQuery("DELETE FROM S00T_KhachHang WHERE MaKH = N'J39NV'; INSERT INTO S00T_KhachHang (MaKH, TenKH_V, IsNV, SuDung) VALUES (N'J39NV', N'NV J39', 1, 1)");
+            var staff = new LookupApprovalObjectType().FetchTable().Rows.Cast<DataRow>().Single(r => Convert.ToString(r["Name"]) == "Nhân viên");
+            var listed = Db.FetchTable("S00S_GetCodeName_DoiTuong_Policies", "@type", SqlDbType.NVarChar, staff["Code"]);
+            Assert.Contains("J39NV", listed.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["Code"])));
+        }
     }
 }

@@ -499,8 +499,7 @@ from sys_List where ListType=@ListType and Nhom = @Nhom ORDER BY SapXep,RowID", 
             dt = GetValueList("cboLoaiDoiTuong");
             if (dt == null || dt.Rows.Count == 0)
             {
-                // Two entries share code "3", so selecting by value cannot tell them apart.
-                dt = DbFuncs.DtCodeName("0", "Khách hàng", "1", "Nhà cung cấp", "2", "Nhóm khác hàng", "3", "Bộ phận", "3", "Nhân viên");
+                dt = DbFuncs.DtCodeName("0", "Khách hàng", "1", "Nhà cung cấp", "2", "Nhóm khác hàng", "3", "Bộ phận", "4", "Nhân viên");
             }
 
             return dt;
