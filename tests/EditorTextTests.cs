@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using PrineVo;
@@ -67,6 +68,25 @@ namespace AppManager.Tests
             var date = new DateTimeEditor { Value = new DateTime(2020, 3, 1) };
             date.Clear();
             Assert.True(date.IsEmpty);
+        }
+
+        // The right arrow inside a date picker's text moves the caret: only at the end of the text
+        // does it go on to the next box.
+        [Fact]
+        public void TheRightArrowInsideADateMovesTheCaret()
+        {
+            using (var form = new Form())
+            {
+                var date = new AdaDateTimePicker { Value = new DateTime(2020, 3, 1) };
+                var next = new TextBox();
+                form.Controls.AddRange(new Control[] { date, next });
+                form.Show();
+                var text = (MaskedTextBox)typeof(AdaDateTimePicker).GetField("mtxt", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(date);
+                text.Select();
+                text.SelectionStart = 2;
+                typeof(AdaDateTimePicker).GetMethod("mtxt_KeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(date, new object[] { text, new KeyEventArgs(Keys.Right) });
+                Assert.Same(date, form.ActiveControl);
+            }
         }
     }
 }

@@ -498,7 +498,7 @@ namespace PrineVo
                     this.LogError(ex);
                 }
             }
-            else if (((e.KeyCode == Keys.Tab) | (e.KeyCode == Keys.Right)) | (e.KeyCode == Keys.Left && this.mtxt.SelectionStart == 0))
+            else if (((e.KeyCode == Keys.Tab) | (e.KeyCode == Keys.Right && this.mtxt.SelectionStart >= this.mtxt.Text.Length)) | (e.KeyCode == Keys.Left && this.mtxt.SelectionStart == 0))
             {
                 this.DoNext();
             }

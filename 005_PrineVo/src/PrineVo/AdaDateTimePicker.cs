@@ -365,9 +365,9 @@ namespace PrineVo
                 try { DoNext(); } catch (Exception ex) { LogError(ex); }
                 return;
             }
-            // Tab, Right, or Left at position 0 all move to the next control. Left does not go
-            // back.
-            if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Right || (e.KeyCode == Keys.Left && mtxt.SelectionStart == 0)) { DoNext(); }
+            // Tab, Right at the end of the text, or Left at position 0 all move to the next control.
+            // Left does not go back.
+            if (e.KeyCode == Keys.Tab || (e.KeyCode == Keys.Right && mtxt.SelectionStart >= mtxt.Text.Length) || (e.KeyCode == Keys.Left && mtxt.SelectionStart == 0)) { DoNext(); }
         }
 
         private void mtxt_LostFocus(object sender, EventArgs e)
