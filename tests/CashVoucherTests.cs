@@ -257,5 +257,26 @@ INSERT INTO S05T_ThuChiTien (ID1, ID2, ThuChi, LoaiCT, LoaiPhieu, HinhThuc, Ngay
             CloseForms();
             yes.Stop();
         }
+
+        // A debt receipt opened from a wholesale invoice as a bank receipt ("NH") stays one too.
+        [Fact]
+        public void ANewBankDebtReceiptStartsOnABankFund()
+        {
+            Migrate();
+            Db.ExecNonQuery(@"IF NOT EXISTS (SELECT 1 FROM S00T_HinhThucTT WHERE Ma = N'VJ29NH') INSERT INTO S00T_HinhThucTT (Ma, Ten_V, Loai) VALUES (N'VJ29NH', N'Ngân hàng VJ29', N'NH')");
+            ViewProvider.Instance = new EvteRo.Modules.PosViewProvider();
+            ViewProvider.Instance.Load();
+            PrineVo.Menus.ModuleRegistry.LoadModules();
+            var form = S05F_PhieuThuTien_TCN.FromHDSiThuNH("", "");
+            form.Show();
+            WaitFor(() => !form.cboHinhThuc.IsEmpty);
+            Assert.NotEqual("TM", form.cboHinhThuc.SelectedValue);
+            Assert.Equal("NH", typeof(S05F_PhieuThuTien_TCN).GetField("strHinhThuc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+            var yes = new Timer { Interval = 100 };
+            yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.OfType<PrineVo.Controls.FlatMessageBox>().ToList()) box.DialogResult = DialogResult.Yes; };
+            yes.Start();
+            CloseForms();
+            yes.Stop();
+        }
     }
 }

@@ -791,6 +791,13 @@ namespace EvteRo.Pos_ThuChi
             dtpNgayHT.Value = DateTime.Now;
 
             cboLoaiPhieu.SelectedValue = strLoaiPT;
+            // A bank receipt starts on the first bank fund: the list's first item may be the cash
+            // fund, whose selection would turn it into a cash receipt.
+            if (!DbFuncs.IsTienMat(strHinhThuc))
+            {
+                var quyNH = LookupHinhThucTT.GetSourceNH();
+                if (quyNH.Rows.Count > 0) cboHinhThuc.SelectedValue = CoreCols.GetString("Code", quyNH.Rows[0]);
+            }
             cboHinhThuc.SelectFirstItem();
             if (!string.IsNullOrEmpty(MaKhachHang))
             {

@@ -384,6 +384,13 @@ namespace EvteRo.Pos_ThuChi
             PrineVo.Core.DataFuncs.SysList.Populate(this);
 
             dtpNgayLap.Value = DateTime.Now;
+            // A bank receipt starts on the first bank fund: the list's first item may be the cash
+            // fund, whose selection would turn it into a cash receipt.
+            if (!DbFuncs.IsTienMat(strHinhThuc))
+            {
+                var quyNH = LookupHinhThucTT.GetSourceNH();
+                if (quyNH.Rows.Count > 0) cboHinhThuc.SelectedValue = CoreCols.GetString("Code", quyNH.Rows[0]);
+            }
             cboHinhThuc.SelectFirstItem();
         }
 
